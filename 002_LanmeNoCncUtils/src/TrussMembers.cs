@@ -1,0 +1,159 @@
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
+using LanmeNo.CollectionExtensions;
+using LanmeNo.ElementExtentions.StorageClasses.CNC;
+using LanmeNo.ElementUtils;
+using LanmeNo.Geometry;
+using LanmeNo.GeometryAnalyzer;
+using LanmeNo.Utilities.Extensions;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CNCElementType = LanmeNo.ElementUtils.StorageClasses.CNCElementType;
+
+namespace LanmeNo.CncUtils
+{
+    public class TrussMembers : CNCElementCollection
+    {
+        public Autodesk.Revit.DB.Structure.Truss truss;
+        public List<TrussMember> Chords;
+        public List<TrussMember> Webs;
+
+        private List<long> chordsIds;
+
+        public List<TrussMember> AllTrussMembers
+        {
+            get
+            {
+                List<TrussMember> allMembers = new List<TrussMember>();
+                if (Chords != null && Chords.Count > 0)
+                {
+                    allMembers.AddRange(Chords);
+                }
+                if (Webs != null && Webs.Count > 0)
+                {
+                    allMembers.AddRange(Webs);
+                }
+
+                return allMembers;
+            }
+        }
+
+        #region Methods
+
+
+
+        public override List<CNCElement> GetAllCncElements()
+        {
+            return AllTrussMembers.Where(x => !string.IsNullOrWhiteSpace(x.FM_SortMark)).Cast<CNCElement>().ToList();
+        }
+
+        public void CollectTrussMembers()
+        {
+            if (truss != null)
+            {
+                List<Autodesk.Revit.DB.FamilyInstance> memebers = new List<Autodesk.Revit.DB.FamilyInstance>();
+                List<Autodesk.Revit.DB.FamilyInstance> bottomChords = new List<Autodesk.Revit.DB.FamilyInstance>();
+                List<Autodesk.Revit.DB.FamilyInstance> rightAndLeftChords = new List<Autodesk.Revit.DB.FamilyInstance>();
+                chordsIds = new List<long>();
+                List<Autodesk.Revit.DB.FamilyInstance> webs = new List<Autodesk.Revit.DB.FamilyInstance>();
+
+                TrussUtils.GetTrussMembers(truss, ref memebers, ref bottomChords, ref rightAndLeftChords, ref chordsIds, ref webs);
+                var memebersLocationCurvesAll = CncElementUtils.ExtractLocationCurvesForTrussMembers(bottomChords);
+                List<CNCElement> memebersLocationCurvesChords = CncElementUtils.ExtractLocationCurvesForTrussMembers(rightAndLeftChords, CNCElementType.BottomChord);
+                List<CNCElement> memebersLocationCurvesWebs = CncElementUtils.ExtractLocationCurvesForTrussMembers(webs, CNCElementType.Web);
+
+                Predicate<CNCElement> isChord = x => memebersLocationCurvesChords.Any(y => y.InstanceElement.Id == x.InstanceElement.Id);
+                Predicate<CNCElement> isWeb = x => memebersLocationCurvesWebs.Any(y => y.InstanceElement.Id == x.InstanceElement.Id);
+
+                memebersLocationCurvesAll.ForEach(x =>
+                {
+                    if (isChord(x))
+                        x.MemberType = CNCElementType.BottomChord;
+                    else if (isWeb(x)) x.MemberType = CNCElementType.Web;
+                });
+
+                List<FamilyInstance> hostedElements = GetHostetFaceBasedElements(memebersLocationCurvesAll);
+
+                if (memebersLocationCurvesChords != null && memebersLocationCurvesChords.Count > 0)
+                {
+                    base.CollectedConnectedMembersForFramingElements(hostedElements, memebersLocationCurvesAll, memebersLocationCurvesChords, CNCElementType.BottomChord);
+                }
+                if (memebersLocationCurvesWebs != null && memebersLocationCurvesWebs.Count > 0)
+                {
+                    base.CollectedConnectedMembersForFramingElements(hostedElements, memebersLocationCurvesAll, memebersLocationCurvesWebs, CNCElementType.Web);
+                }
+            }
+        }
+
+        public override CNCElementType GetCNCElementType(CNCElement intersectingMember)
+        {
+
+            CNCElementType trussMemberCncElementType = CNCElementType.Web;
+
+            if (chordsIds.Contains(intersectingMember.InstanceElement.Id.IntOrLong()))
+            {
+                trussMemberCncElementType = CNCElementType.BottomChord;
+            }
+            return trussMemberCncElementType;
+        }
+
+        public override void AddCalculatedMember(CNCElementType trussMemberType, CNCElement member)
+        {
+            if (trussMemberType == CNCElementType.BottomChord)
+            {
+                Chords.Add(new TrussMember(member));
+            }
+            else if (trussMemberType == CNCElementType.Web)
+            {
+                Webs.Add(new TrussMember(member));
+            }
+        }
+        #region Helper Methods
+        private List<FamilyInstance> GetHostetFaceBasedElements(List<CNCElement> memebersLocationCurvesAll)
+        {
+            List<ElementId> memberIds = null;
+
+            try
+            {
+                memberIds = memebersLocationCurvesAll
+                  .Where(m =>
+                      m != null &&
+                      m.InstanceElement != null &&
+                      m.InstanceElement.Id != ElementId.InvalidElementId
+                  )
+                  .Select(m => m.InstanceElement.Id)
+                  .ToList();
+            }
+            catch
+            {
+                memberIds = null;
+            }
+
+            List<FamilyInstance> hostedForTrusses = TrussUtils.GetFaceBasedHostedElements(DocHolder.CurrentProjectDocument, truss, memberIds);
+
+            FilterOutElementsWidthDifferentCNCType(hostedForTrusses);
+            return hostedForTrusses;
+        }
+
+
+        private void FilterOutElementsWidthDifferentCNCType(List<Autodesk.Revit.DB.FamilyInstance> hosted)
+        {
+            // We should only export the match cncType
+            try
+            {
+                if (hosted != null)
+                {
+                    hosted.RemoveAll(x => ParameterUtilsAc.GetParameterValueString(x.Symbol, "CNC Type") != GetCncExportTypeAsString());
+                }
+            }
+            catch
+            {
+            }
+        }
+        #endregion
+        #endregion
+
+    }
+
+}

@@ -1,0 +1,14 @@
+/*
+ * Extent of a chamfer: all, up to a length, or from a length.
+ */
+namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.CutOperations.CutClassesFromSchemas;
+
+[Serializable()]
+public enum ChamferArea
+{
+    All,
+
+    UpToLength,
+
+    FromLength,
+}

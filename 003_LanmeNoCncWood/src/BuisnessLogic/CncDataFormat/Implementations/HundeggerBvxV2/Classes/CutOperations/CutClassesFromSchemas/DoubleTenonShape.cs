@@ -1,0 +1,14 @@
+/*
+ * Double tenon end shape: round, radius or square; written by name.
+ */
+namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.CutOperations.CutClassesFromSchemas;
+
+[Serializable()]
+public enum DoubleTenonShape
+{
+    Round,
+
+    Radius,
+
+    Square,
+}

@@ -1,0 +1,176 @@
+using System.Xml.Serialization;
+
+namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.CutOperations.CutClassesFromSchemas;
+
+[System.SerializableAttribute()]
+[System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
+public class Dowel : OperationBaseBvx {
+    
+    private string descriptionField;
+    
+    private decimal xField;
+    
+    private decimal yField;
+    
+    private decimal diameterField;
+    
+    private string producedField;
+    
+    private string splinterFreeField;
+    
+    private string productionPriorityField;
+    
+    private string isInternalOperationField;
+    
+    private string doNotSubtractFromPartField;
+    
+    private string productionStateField;
+    
+    private string strategyKeyField;
+    
+    private string allowMachiningCollisionField;
+    
+    private string automaticOffcutField;
+    
+    private System.Xml.XmlAttribute[] anyAttrField;
+    
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string Description {
+        get {
+            return this.descriptionField;
+        }
+        set {
+            this.descriptionField = value;
+        }
+    }
+    
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public decimal X {
+        get {
+            return this.xField;
+        }
+        set {
+            this.xField = value;
+        }
+    }
+    
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public decimal Y {
+        get {
+            return this.yField;
+        }
+        set {
+            this.yField = value;
+        }
+    }
+    
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public decimal Diameter {
+        get {
+            return this.diameterField;
+        }
+        set {
+            this.diameterField = value;
+        }
+    }
+    
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string Produced {
+        get {
+            return this.producedField;
+        }
+        set {
+            this.producedField = value;
+        }
+    }
+    
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string SplinterFree {
+        get {
+            return this.splinterFreeField;
+        }
+        set {
+            this.splinterFreeField = value;
+        }
+    }
+    
+    [System.Xml.Serialization.XmlAttributeAttribute(DataType="integer")]
+    public string ProductionPriority {
+        get {
+            return this.productionPriorityField;
+        }
+        set {
+            this.productionPriorityField = value;
+        }
+    }
+    
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string IsInternalOperation {
+        get {
+            return this.isInternalOperationField;
+        }
+        set {
+            this.isInternalOperationField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string DoNotSubtractFromPart {
+        get {
+            return this.doNotSubtractFromPartField;
+        }
+        set {
+            this.doNotSubtractFromPartField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string ProductionState {
+        get {
+            return this.productionStateField;
+        }
+        set {
+            this.productionStateField = value;
+        }
+    }
+    
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string StrategyKey {
+        get {
+            return this.strategyKeyField;
+        }
+        set {
+            this.strategyKeyField = value;
+        }
+    }
+    
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string AllowMachiningCollision {
+        get {
+            return this.allowMachiningCollisionField;
+        }
+        set {
+            this.allowMachiningCollisionField = value;
+        }
+    }
+    
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string AutomaticOffcut {
+        get {
+            return this.automaticOffcutField;
+        }
+        set {
+            this.automaticOffcutField = value;
+        }
+    }
+    
+    [System.Xml.Serialization.XmlAnyAttributeAttribute()]
+    public System.Xml.XmlAttribute[] AnyAttr {
+        get {
+            return this.anyAttrField;
+        }
+        set {
+            this.anyAttrField = value;
+        }
+    }
+}

@@ -1,0 +1,308 @@
+using System.Xml.Serialization;
+
+namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.CutOperations.CutClassesFromSchemas;
+
+[System.SerializableAttribute()]
+[System.Xml.Serialization.XmlRootAttribute(Namespace = "", IsNullable = false)]
+public class DrillingPattern : OperationBaseBvx
+{
+    private DrillingPatternItem[] drillingPatternItemListField;
+
+    private string descriptionField;
+
+    private decimal xField;
+
+    private decimal yField;
+
+    private decimal zField;
+
+    private decimal rotationXField;
+
+    private decimal rotationYField;
+
+    private decimal rotationZField;
+
+    private DrillingPatternDepthUsing depthUsingField;
+
+    private decimal depthField;
+
+    private string producedField;
+
+    private string splinterFreeField;
+
+    private string productionPriorityField;
+
+    private string isInternalOperationField;
+
+    private string doNotSubtractFromPartField;
+
+    private string productionStateField;
+
+    private string strategyKeyField;
+
+    private string allowMachiningCollisionField;
+
+    private string automaticOffcutField;
+
+    private System.Xml.XmlAttribute[] anyAttrField;
+
+    [System.Xml.Serialization.XmlArrayItemAttribute(IsNullable = false)]
+    public DrillingPatternItem[] DrillingPatternItemList
+    {
+        get
+        {
+            return this.drillingPatternItemListField;
+        }
+        set
+        {
+            this.drillingPatternItemListField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string Description
+    {
+        get
+        {
+            return this.descriptionField;
+        }
+        set
+        {
+            this.descriptionField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public decimal X
+    {
+        get
+        {
+            return this.xField;
+        }
+        set
+        {
+            this.xField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public decimal Y
+    {
+        get
+        {
+            return this.yField;
+        }
+        set
+        {
+            this.yField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public decimal Z
+    {
+        get
+        {
+            return this.zField;
+        }
+        set
+        {
+            this.zField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public decimal RotationX
+    {
+        get
+        {
+            return this.rotationXField;
+        }
+        set
+        {
+            this.rotationXField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public decimal RotationY
+    {
+        get
+        {
+            return this.rotationYField;
+        }
+        set
+        {
+            this.rotationYField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public decimal RotationZ
+    {
+        get
+        {
+            return this.rotationZField;
+        }
+        set
+        {
+            this.rotationZField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public DrillingPatternDepthUsing DepthUsing
+    {
+        get
+        {
+            return this.depthUsingField;
+        }
+        set
+        {
+            this.depthUsingField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public decimal Depth
+    {
+        get
+        {
+            return this.depthField;
+        }
+        set
+        {
+            this.depthField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string Produced
+    {
+        get
+        {
+            return this.producedField;
+        }
+        set
+        {
+            this.producedField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string SplinterFree
+    {
+        get
+        {
+            return this.splinterFreeField;
+        }
+        set
+        {
+            this.splinterFreeField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute(DataType = "integer")]
+    public string ProductionPriority
+    {
+        get
+        {
+            return this.productionPriorityField;
+        }
+        set
+        {
+            this.productionPriorityField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string IsInternalOperation
+    {
+        get
+        {
+            return this.isInternalOperationField;
+        }
+        set
+        {
+            this.isInternalOperationField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string DoNotSubtractFromPart
+    {
+        get
+        {
+            return this.doNotSubtractFromPartField;
+        }
+        set
+        {
+            this.doNotSubtractFromPartField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string ProductionState
+    {
+        get
+        {
+            return this.productionStateField;
+        }
+        set
+        {
+            this.productionStateField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string StrategyKey
+    {
+        get
+        {
+            return this.strategyKeyField;
+        }
+        set
+        {
+            this.strategyKeyField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string AllowMachiningCollision
+    {
+        get
+        {
+            return this.allowMachiningCollisionField;
+        }
+        set
+        {
+            this.allowMachiningCollisionField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string AutomaticOffcut
+    {
+        get
+        {
+            return this.automaticOffcutField;
+        }
+        set
+        {
+            this.automaticOffcutField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAnyAttributeAttribute()]
+    public System.Xml.XmlAttribute[] AnyAttr
+    {
+        get
+        {
+            return this.anyAttrField;
+        }
+        set
+        {
+            this.anyAttrField = value;
+        }
+    }
+}

@@ -1,0 +1,593 @@
+using System.Xml.Serialization;
+
+namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.CutOperations.CutClassesFromSchemas;
+
+[System.SerializableAttribute()]
+[System.Xml.Serialization.XmlRootAttribute(Namespace = "", IsNullable = false)]
+public class HousedDovetailTenon : OperationBaseBvx
+{
+	private string descriptionField;
+
+	private decimal xField;
+
+	private decimal yField;
+
+	private decimal zField;
+
+	private decimal rotationXField;
+
+	private decimal rotationYField;
+
+	private decimal rotationZField;
+
+	private decimal offsetField;
+
+	private decimal coneField;
+
+	private decimal middlePlaneField;
+
+	private decimal housingWidthField;
+
+	private decimal housingDepthField;
+
+	private decimal housingOffsetField;
+
+	private decimal dovetailWidthField;
+
+	private decimal dovetailDepthField;
+
+	private decimal flankAngleField;
+
+	private decimal widthCorrectionField;
+
+	private bool widthCorrectionFieldSpecified;
+
+	private decimal offsetCorrectionField;
+
+	private bool offsetCorrectionFieldSpecified;
+
+	private decimal backcutCorrectionField;
+
+	private bool backcutCorrectionFieldSpecified;
+
+	private decimal housingWidthCorrectionField;
+
+	private bool housingWidthCorrectionFieldSpecified;
+
+	private decimal housingOffsetCorrectionField;
+
+	private bool housingOffsetCorrectionFieldSpecified;
+
+	private decimal housingDepthCorrectionField;
+
+	private bool housingDepthCorrectionFieldSpecified;
+
+	private string roundEndField;
+
+	private string producedField;
+
+	private string splinterFreeField;
+
+	private string productionPriorityField;
+
+	private string isInternalOperationField;
+
+	private string doNotSubtractFromPartField;
+
+	private string productionStateField;
+
+	private string strategyKeyField;
+
+	private string allowMachiningCollisionField;
+
+	private string automaticOffcutField;
+
+	private System.Xml.XmlAttribute[] anyAttrField;
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string Description
+	{
+		get
+		{
+			return this.descriptionField;
+		}
+		set
+		{
+			this.descriptionField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal X
+	{
+		get
+		{
+			return this.xField;
+		}
+		set
+		{
+			this.xField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal Y
+	{
+		get
+		{
+			return this.yField;
+		}
+		set
+		{
+			this.yField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal Z
+	{
+		get
+		{
+			return this.zField;
+		}
+		set
+		{
+			this.zField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal RotationX
+	{
+		get
+		{
+			return this.rotationXField;
+		}
+		set
+		{
+			this.rotationXField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal RotationY
+	{
+		get
+		{
+			return this.rotationYField;
+		}
+		set
+		{
+			this.rotationYField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal RotationZ
+	{
+		get
+		{
+			return this.rotationZField;
+		}
+		set
+		{
+			this.rotationZField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal Offset
+	{
+		get
+		{
+			return this.offsetField;
+		}
+		set
+		{
+			this.offsetField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal Cone
+	{
+		get
+		{
+			return this.coneField;
+		}
+		set
+		{
+			this.coneField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal MiddlePlane
+	{
+		get
+		{
+			return this.middlePlaneField;
+		}
+		set
+		{
+			this.middlePlaneField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal HousingWidth
+	{
+		get
+		{
+			return this.housingWidthField;
+		}
+		set
+		{
+			this.housingWidthField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal HousingDepth
+	{
+		get
+		{
+			return this.housingDepthField;
+		}
+		set
+		{
+			this.housingDepthField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal HousingOffset
+	{
+		get
+		{
+			return this.housingOffsetField;
+		}
+		set
+		{
+			this.housingOffsetField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal DovetailWidth
+	{
+		get
+		{
+			return this.dovetailWidthField;
+		}
+		set
+		{
+			this.dovetailWidthField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal DovetailDepth
+	{
+		get
+		{
+			return this.dovetailDepthField;
+		}
+		set
+		{
+			this.dovetailDepthField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal FlankAngle
+	{
+		get
+		{
+			return this.flankAngleField;
+		}
+		set
+		{
+			this.flankAngleField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal WidthCorrection
+	{
+		get
+		{
+			return this.widthCorrectionField;
+		}
+		set
+		{
+			this.widthCorrectionField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlIgnoreAttribute()]
+	public bool WidthCorrectionSpecified
+	{
+		get
+		{
+			return this.widthCorrectionFieldSpecified;
+		}
+		set
+		{
+			this.widthCorrectionFieldSpecified = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal OffsetCorrection
+	{
+		get
+		{
+			return this.offsetCorrectionField;
+		}
+		set
+		{
+			this.offsetCorrectionField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlIgnoreAttribute()]
+	public bool OffsetCorrectionSpecified
+	{
+		get
+		{
+			return this.offsetCorrectionFieldSpecified;
+		}
+		set
+		{
+			this.offsetCorrectionFieldSpecified = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal BackcutCorrection
+	{
+		get
+		{
+			return this.backcutCorrectionField;
+		}
+		set
+		{
+			this.backcutCorrectionField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlIgnoreAttribute()]
+	public bool BackcutCorrectionSpecified
+	{
+		get
+		{
+			return this.backcutCorrectionFieldSpecified;
+		}
+		set
+		{
+			this.backcutCorrectionFieldSpecified = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal HousingWidthCorrection
+	{
+		get
+		{
+			return this.housingWidthCorrectionField;
+		}
+		set
+		{
+			this.housingWidthCorrectionField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlIgnoreAttribute()]
+	public bool HousingWidthCorrectionSpecified
+	{
+		get
+		{
+			return this.housingWidthCorrectionFieldSpecified;
+		}
+		set
+		{
+			this.housingWidthCorrectionFieldSpecified = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal HousingOffsetCorrection
+	{
+		get
+		{
+			return this.housingOffsetCorrectionField;
+		}
+		set
+		{
+			this.housingOffsetCorrectionField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlIgnoreAttribute()]
+	public bool HousingOffsetCorrectionSpecified
+	{
+		get
+		{
+			return this.housingOffsetCorrectionFieldSpecified;
+		}
+		set
+		{
+			this.housingOffsetCorrectionFieldSpecified = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal HousingDepthCorrection
+	{
+		get
+		{
+			return this.housingDepthCorrectionField;
+		}
+		set
+		{
+			this.housingDepthCorrectionField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlIgnoreAttribute()]
+	public bool HousingDepthCorrectionSpecified
+	{
+		get
+		{
+			return this.housingDepthCorrectionFieldSpecified;
+		}
+		set
+		{
+			this.housingDepthCorrectionFieldSpecified = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string RoundEnd
+	{
+		get
+		{
+			return this.roundEndField;
+		}
+		set
+		{
+			this.roundEndField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string Produced
+	{
+		get
+		{
+			return this.producedField;
+		}
+		set
+		{
+			this.producedField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string SplinterFree
+	{
+		get
+		{
+			return this.splinterFreeField;
+		}
+		set
+		{
+			this.splinterFreeField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute(DataType = "integer")]
+	public string ProductionPriority
+	{
+		get
+		{
+			return this.productionPriorityField;
+		}
+		set
+		{
+			this.productionPriorityField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string IsInternalOperation
+	{
+		get
+		{
+			return this.isInternalOperationField;
+		}
+		set
+		{
+			this.isInternalOperationField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string DoNotSubtractFromPart
+	{
+		get
+		{
+			return this.doNotSubtractFromPartField;
+		}
+		set
+		{
+			this.doNotSubtractFromPartField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string ProductionState
+	{
+		get
+		{
+			return this.productionStateField;
+		}
+		set
+		{
+			this.productionStateField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string StrategyKey
+	{
+		get
+		{
+			return this.strategyKeyField;
+		}
+		set
+		{
+			this.strategyKeyField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string AllowMachiningCollision
+	{
+		get
+		{
+			return this.allowMachiningCollisionField;
+		}
+		set
+		{
+			this.allowMachiningCollisionField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string AutomaticOffcut
+	{
+		get
+		{
+			return this.automaticOffcutField;
+		}
+		set
+		{
+			this.automaticOffcutField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAnyAttributeAttribute()]
+	public System.Xml.XmlAttribute[] AnyAttr
+	{
+		get
+		{
+			return this.anyAttrField;
+		}
+		set
+		{
+			this.anyAttrField = value;
+		}
+	}
+}

@@ -1,0 +1,354 @@
+using System.Xml.Serialization;
+
+
+namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.CutOperations.CutClassesFromSchemas;
+
+[System.SerializableAttribute()]
+[System.Xml.Serialization.XmlRootAttribute(Namespace = "", IsNullable = false)]
+public class ImageOutput : OperationBaseBvx
+{
+	private string descriptionField;
+
+	private decimal xField;
+
+	private decimal yField;
+
+	private decimal angleField;
+
+	private string rawDataField;
+
+	private string imageNameField;
+
+	private decimal heightField;
+
+	private decimal widthField;
+
+	private string placementXField;
+
+	private string placementYField;
+
+	private string frameLockedField;
+
+	private string positionXLockedField;
+
+	private string positionYLockedField;
+
+	private string producedField;
+
+	private string splinterFreeField;
+
+	private string productionPriorityField;
+
+	private string isInternalOperationField;
+
+	private string doNotSubtractFromPartField;
+
+	private string productionStateField;
+
+	private string strategyKeyField;
+
+	private string allowMachiningCollisionField;
+
+	private string automaticOffcutField;
+
+	private System.Xml.XmlAttribute[] anyAttrField;
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string Description
+	{
+		get
+		{
+			return this.descriptionField;
+		}
+		set
+		{
+			this.descriptionField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal X
+	{
+		get
+		{
+			return this.xField;
+		}
+		set
+		{
+			this.xField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal Y
+	{
+		get
+		{
+			return this.yField;
+		}
+		set
+		{
+			this.yField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal Angle
+	{
+		get
+		{
+			return this.angleField;
+		}
+		set
+		{
+			this.angleField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string RawData
+	{
+		get
+		{
+			return this.rawDataField;
+		}
+		set
+		{
+			this.rawDataField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string ImageName
+	{
+		get
+		{
+			return this.imageNameField;
+		}
+		set
+		{
+			this.imageNameField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal Height
+	{
+		get
+		{
+			return this.heightField;
+		}
+		set
+		{
+			this.heightField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public decimal Width
+	{
+		get
+		{
+			return this.widthField;
+		}
+		set
+		{
+			this.widthField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string PlacementX
+	{
+		get
+		{
+			return this.placementXField;
+		}
+		set
+		{
+			this.placementXField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string PlacementY
+	{
+		get
+		{
+			return this.placementYField;
+		}
+		set
+		{
+			this.placementYField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string FrameLocked
+	{
+		get
+		{
+			return this.frameLockedField;
+		}
+		set
+		{
+			this.frameLockedField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string PositionXLocked
+	{
+		get
+		{
+			return this.positionXLockedField;
+		}
+		set
+		{
+			this.positionXLockedField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string PositionYLocked
+	{
+		get
+		{
+			return this.positionYLockedField;
+		}
+		set
+		{
+			this.positionYLockedField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string Produced
+	{
+		get
+		{
+			return this.producedField;
+		}
+		set
+		{
+			this.producedField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string SplinterFree
+	{
+		get
+		{
+			return this.splinterFreeField;
+		}
+		set
+		{
+			this.splinterFreeField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute(DataType = "integer")]
+	public string ProductionPriority
+	{
+		get
+		{
+			return this.productionPriorityField;
+		}
+		set
+		{
+			this.productionPriorityField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string IsInternalOperation
+	{
+		get
+		{
+			return this.isInternalOperationField;
+		}
+		set
+		{
+			this.isInternalOperationField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string DoNotSubtractFromPart
+	{
+		get
+		{
+			return this.doNotSubtractFromPartField;
+		}
+		set
+		{
+			this.doNotSubtractFromPartField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string ProductionState
+	{
+		get
+		{
+			return this.productionStateField;
+		}
+		set
+		{
+			this.productionStateField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string StrategyKey
+	{
+		get
+		{
+			return this.strategyKeyField;
+		}
+		set
+		{
+			this.strategyKeyField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string AllowMachiningCollision
+	{
+		get
+		{
+			return this.allowMachiningCollisionField;
+		}
+		set
+		{
+			this.allowMachiningCollisionField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAttributeAttribute()]
+	public string AutomaticOffcut
+	{
+		get
+		{
+			return this.automaticOffcutField;
+		}
+		set
+		{
+			this.automaticOffcutField = value;
+		}
+	}
+
+	[System.Xml.Serialization.XmlAnyAttributeAttribute()]
+	public System.Xml.XmlAttribute[] AnyAttr
+	{
+		get
+		{
+			return this.anyAttrField;
+		}
+		set
+		{
+			this.anyAttrField = value;
+		}
+	}
+}

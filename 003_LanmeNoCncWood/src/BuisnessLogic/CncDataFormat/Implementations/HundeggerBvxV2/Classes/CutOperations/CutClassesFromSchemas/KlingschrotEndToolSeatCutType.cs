@@ -1,0 +1,14 @@
+/*
+ * End tool seat cut shape: diagonal, convex or concave, written by name.
+ */
+namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.CutOperations.CutClassesFromSchemas;
+
+[Serializable()]
+public enum KlingschrotEndToolSeatCutType
+{
+    Diagonal,
+
+    Convex,
+
+    Concave,
+}

@@ -1,0 +1,14 @@
+/*
+ * Notch orientation along Y; XmlEnum writes Y as -Y and Y1 as +Y.
+ */
+namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.CutOperations.CutClassesFromSchemas;
+
+[Serializable()]
+public enum LogDovetailNotchOrientation
+{
+    [System.Xml.Serialization.XmlEnumAttribute("-Y")]
+    Y,
+
+    [System.Xml.Serialization.XmlEnumAttribute("+Y")]
+    Y1,
+}

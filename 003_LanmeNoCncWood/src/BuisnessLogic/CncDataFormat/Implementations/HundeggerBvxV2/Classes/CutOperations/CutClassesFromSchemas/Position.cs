@@ -1,0 +1,12 @@
+/*
+ * Start or end position, written by member name; Start is the default.
+ */
+namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.CutOperations.CutClassesFromSchemas;
+
+[Serializable()]
+public enum Position
+{
+    Start,
+
+    End,
+}

@@ -1,0 +1,34 @@
+using System.Text;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.Attributes;
+using Ac.ExtensionsApp;
+using Ac.AppApi.Controllers.Interfaces;
+using LanmeNo.CncWood.Properties;
+using LanmeNo.Utilities.AppDomainUtils;
+using LanmeNo.Revit.Extentions.Licencing;
+using Ac.Mui;
+using Ac.Products.Licence;
+using Ac.AppApi.Controllers;
+
+namespace LanmeNo.CncWood.Commands
+{
+    [Transaction(TransactionMode.Manual), Regeneration(RegenerationOption.Manual)]
+    public class cAbout : IExternalCommand, ISmartRevitAppWithResult
+    {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            return Start(commandData.Application);
+        }
+        public Result Start(UIApplication UiApp)
+        {
+            Localization.Language = ConfigAppDomain.GetDesiredLanguage("en");
+            ConfigAppDomain.InitAppDomain(Localization.Language, Resources.ApplicationData_ProductG15, Resources.ApplicationData_SubProductG15, cEHelp.GetHelpURL());
+            Utils.Culture.ResetCurrentCultureToOriginal();
+
+            string str1 = Localization.GetString("labelAboutText");
+            Manager.ShowAboutInfo(CurrentPackage.InstalledPackage, CurrentPackage.Package, CurrentComponentId.Id, str1, LicencingManager.ShowLicButton);
+            return Result.Succeeded;
+        }
+    }
+}

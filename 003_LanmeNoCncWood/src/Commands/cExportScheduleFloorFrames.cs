@@ -1,0 +1,46 @@
+using LanmeNo.CncWood.BuisnessLogic.CncGenerator.Implementations;
+using LanmeNo.CncWood.BuisnessLogic.Providers;
+using LanmeNo.CncWood.Service.WorkPieceRenderer.Implementations;
+using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
+using LanmeNo.ElementExtensions.Revit.CollectingElements;
+using LanmeNo.Revit.Extentions.Elements;
+using LanmeNo.Revit.Extentions.Geometry;
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Ac.AppApi.Controllers.Interfaces;
+using Ac.Mui;
+
+namespace LanmeNo.CncWood.Commands
+{
+    [Transaction( TransactionMode.Manual ), Regeneration( RegenerationOption.Manual )]
+    public class cExportScheduleFloorFrames : IExternalCommand , ISmartRevitAppWithResult
+    {
+
+        public Result Execute( ExternalCommandData commandData, ref string message, ElementSet elements )
+        {
+            return Start( commandData.Application );
+        }
+
+        public Result Start(UIApplication UiApp)
+        {
+            var starter = new Core()
+            {
+                uiApp = UiApp,
+                action = "cExportScheduleFloorFrames",
+                TransactionName = Localization.GetString("cExportScheduleFloorFrames"),
+                actionParam = ""
+            };
+
+            starter.Start();
+
+            return starter.Result;
+        }
+
+
+        public bool IsCommandAvailable(UIApplication applicationData , CategorySet selectedCategories)
+        {
+            return true;
+        }
+    }
+}

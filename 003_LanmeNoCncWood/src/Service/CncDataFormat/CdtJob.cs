@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace LanmeNo.CncWood.Service.CncDataFormat
+{
+    public class CdtJob
+    {
+        public string FileName { get; set; }
+        public List<LayeredHostM> AnalyzedFrames { get; set; } = new List<LayeredHostM>();
+    }
+}

@@ -1,0 +1,13 @@
+using LanmeNo.CncUtils.Model.FileNamimg.Providers;
+using Autodesk.Revit.DB;
+
+namespace LanmeNo.CncWood.Service.CncDataFormat
+{
+    public class FileNameProviderRandekRCS
+    {
+        public static IFileNameProvider Create(INameProvider<Element>? nameProvider)
+        {
+            return new FileNameProviderByNameProvider("", nameProvider);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using LanmeNo.CncUtils.Model.FileNamimg.Providers;
+using Autodesk.Revit.DB;
+
+namespace LanmeNo.CncWood.Service.CncDataFormat
+{
+    public class FileNameProviderSpida
+    {
+
+        public static IFileNameProvider Create(INameProvider<Element>? nameProvider)
+        {
+            var fileNamedProvider = new FileNameProviderByNameProvider(".ssf", nameProvider);
+            return fileNamedProvider;
+        }
+
+    }
+}

@@ -1,0 +1,14 @@
+using LanmeNo.CncUtils.Model.FileNamimg.Providers;
+using Autodesk.Revit.DB;
+
+namespace LanmeNo.CncWood.Service.CncDataFormat
+{
+    public class FileNameProviderWup
+    {
+
+        public static IFileNameProvider Create(INameProvider<Element> nameProvider)
+        {
+            return new FileNameProviderByNameProvider(".wup", nameProvider);
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using LanmeNo.CncWood.ExporterConfiguration;
+using LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameMembersAnalyzer;
+using LanmeNo.CncWood.Service.Frame.LayeredFrame;
+using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
+using LanmeNo.Common.Unit;
+using LanmeNo.CommonModel.Beam;
+using LanmeNo.ElementExtentions;
+using LanmeNo.ElementUtils;
+using LanmeNo.Geometry;
+using LanmeNo.Geometry.Extensions;
+using LanmeNo.Geometry.Models;
+using LanmeNo.GeometryAnalyzer.Analyzers;
+using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers;
+using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing;
+using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RoundHoleCuts;
+using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
+using LanmeNo.GeometryAnalyzer.GeometryParsers.PartParsers;
+using LanmeNo.GeometryAnalyzer.GeometryParsers.ProfileVectors;
+using LanmeNo.GeometryAnalyzer.IElementAnalyzers.Beams;
+using LanmeNo.GeometryAnalyzer.ValueObjects;
+using LanmeNo.Revit.FramingExtensions4D.Classes;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
+using LanmeNo.Service.RBO.FramePanelDecomposer;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
+
+namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
+{
+    public class PanelLayerAnalyzerVoid : IPanelLayerAnalyzer
+    {
+        public DocumentContainer DocH { get; set; }
+        public IParsedElementBoundaryPointsCalculatorByFrame BoundaryPointsCalculator { get; set; }
+        
+        public IParsedLayer Analyze(IParsedHost parsedFrame, FrameLayerM layer, FrameAnalyzerConfiguration FrameAnalyzerConfig)
+        {
+            return ParsedLayerVoid.Create(layer);
+        }
+
+    }
+}

@@ -1,0 +1,14 @@
+/*
+ * Arc types; Invalid comes first, so default(WUPArcType) is Invalid. Acw and ACW are distinct
+ * values.
+ */
+namespace LanmeNo.CncWood;
+
+public enum WUPArcType
+{
+	Invalid,
+	Acw,
+	Acc,
+	ACW,
+	ACC
+}

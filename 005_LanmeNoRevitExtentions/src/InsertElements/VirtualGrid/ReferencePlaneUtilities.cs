@@ -1,0 +1,29 @@
+using System;
+using Autodesk.Revit.DB;
+using LanmeNo.ElementUtils;
+using LanmeNo.Geometry;
+
+namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid;
+
+public static class ReferencePlaneUtilities
+{
+    public static ReferencePlane CreateReferencePlane(Document doc, XYZ start, XYZ end)
+    {
+        try
+        {
+            ReferencePlane referencePlane = doc.Create.NewReferencePlane(start,
+                                                                        end,
+                                                                        XYZ.BasisZ,
+                                                                        null);
+            if (referencePlane != null)
+            {
+                return referencePlane;
+            }
+        }
+        catch (Exception)
+        {
+        }
+
+        return null;
+    }
+}

@@ -1,0 +1,21 @@
+using LanmeNo.Revit.FramingDimensioning.UI.Interfaces;
+using System.Windows;
+
+namespace LanmeNo.Revit.FramingDimensioning.UI.View.MessageView
+{
+    public partial class GetValueView : Window
+    {
+        public GetValueView(IClosableViewModel viewModel)
+        {
+            this.InitializeComponent();
+            this.DataContext = viewModel;
+            viewModel.Close += CloseView;
+        }
+
+        private void CloseView(bool value)
+        {
+            this.DialogResult = value;
+            this.Close();
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI.Selection;
+using LanmeNo.ElementUtils;
+using LanmeNo.ElementUtils.SelectionFilter;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.FrameHost;
+
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.Selection
+{
+    public class FramedHostObjectInFrameGroupFilter : NestedSelectionFilter
+	{
+		readonly ISelectionFilter _framehdHostObjectFilter = new FramedHostObjectSelectionFilter();
+		readonly Predicate<Element> _isFramingGroup = (e) => FrameGroupUtils.IsFramingGroup(GroupUtils.GetGroup(e));
+
+        public FramedHostObjectInFrameGroupFilter()
+        {
+			List<Predicate<Element>> predicates = new List<Predicate<Element>>()
+			{
+				(e) => e?.GroupId != ElementId.InvalidElementId,
+				(e) => _framehdHostObjectFilter.AllowElement(e),
+				_isFramingGroup
+			};
+			this.Filter = new PredicatesSelectionFilter(predicates);
+		}
+    }
+}

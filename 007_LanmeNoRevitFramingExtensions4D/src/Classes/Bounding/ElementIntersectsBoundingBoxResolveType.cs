@@ -1,0 +1,27 @@
+/*
+ * Choices for resolving an element that intersects a bounding box, such as deleting, moving,
+ * leaving in place or deleting itself; captions are localized by key.
+ */
+using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.Bounding
+{
+    public enum ElementIntersectsBoundingBoxResolveType
+    {
+        [Localized("buttonDelete", "Delete")] Delete,
+        [Localized("globalCaptionMove", "Move")]
+        Move,
+        [Localized("globalCaptionMove", "Move")]
+        None,
+        [Localized("labelLeaveInPlace", "Leave in Place")]
+        NoneForReal,
+        [Localized("globalCaptionDeleteSelf", "Delete Self")]
+        DeleteSelf,
+        [Localized("globalCaptionMoveConnection", "Move")]
+        MoveConnection,
+        /// <summary>
+        /// Invalid is the only member without a caption attribute.
+        /// </summary>
+        Invalid
+    }
+}

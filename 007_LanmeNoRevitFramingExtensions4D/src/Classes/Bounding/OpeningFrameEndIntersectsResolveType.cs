@@ -1,0 +1,16 @@
+/*
+ * Two ways to resolve a frame end that intersects an opening: delete the frame end elements or the
+ * opening elements.
+ */
+using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.Bounding
+{
+    public enum OpeningFrameEndIntersectsResolveType
+    {
+        [Localized("buttonDeletexx", "Delete Frame End Elements")]
+        DeleteFrameEnd,
+        [Localized("buttonDeletexx", "Delete Opening Elements")]
+        DeleteOpeningElements
+    }
+}

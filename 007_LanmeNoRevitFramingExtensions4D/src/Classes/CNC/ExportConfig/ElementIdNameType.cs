@@ -1,0 +1,14 @@
+/*
+ * Selects which value, if any, names an element in export output.
+ */
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
+{
+    public enum ElementIdNameType
+    {
+        None,
+        CNCMark,
+        MaterialName,
+        FMSortMark,
+        Mark
+    }
+}

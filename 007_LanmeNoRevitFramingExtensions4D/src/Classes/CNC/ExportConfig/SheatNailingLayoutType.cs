@@ -1,0 +1,18 @@
+/*
+ * Selects how sheathing nails are laid out: default spacing, an extra nail at the end, or keeping
+ * the maximal spacing.
+ */
+using LanmeNo.Wpf.Extensions.Attributes;
+
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
+{
+    public enum SheatNailingLayoutType
+    {
+        [LocalizationKey("globalCaptionDefault", "Default")]
+        Default,
+        [LocalizationKey("globalCaptionAddEndNail", "Add Nail on End")]
+        AddEndNail,
+        [LocalizationKey("globalCaptionMaximalSpacing", "Maximal Spacing")]
+        KeepMaximumSpacing
+    }
+}

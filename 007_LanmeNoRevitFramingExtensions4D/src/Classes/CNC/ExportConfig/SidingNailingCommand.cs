@@ -1,0 +1,18 @@
+/*
+ * Selects which siding nailing command is written, FST, NPA or both; Both is first and so the
+ * default.
+ */
+using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
+{
+    public enum SidingNailingCommand
+    {
+        [Localized("globalCaptionBoth", "Both")]
+        Both,
+        [Localized("globalCaptionFST", "FST")]
+        FST,
+        [Localized("globalCaptionNPA", "NPA")]
+        NPA
+    }
+}

@@ -1,0 +1,15 @@
+/*
+ * Selects which of two labels, OG or LS, top pad elements receive in machine export.
+ */
+using LanmeNo.Wpf.Extensions.Attributes;
+
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
+{
+    public enum TopPadType
+    {
+        [LocalizationKey("globalCaptionOG", "OG")]
+        OG,
+        [LocalizationKey("globalCaptionLS", "LS")]
+        LS
+    }
+}

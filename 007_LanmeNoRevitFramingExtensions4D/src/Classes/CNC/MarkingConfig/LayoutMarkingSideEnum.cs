@@ -1,0 +1,28 @@
+/*
+ * Selects where layout markings are placed: the left or right side, the inner or outer face, the
+ * side of a connected member, or the studs side.
+ */
+using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
+{
+    
+    public enum LayoutMarkingSideEnum
+    {
+        [Localized("globalCaptionLeft", "Left")]
+        Left,
+        [Localized("globalCaptionRight", "Right")]
+        Right,
+        [Localized("globalCaptionInner", "Inner")]
+        Inner,
+        [Localized("globalCaptionOuter", "Outer")]
+        Outer,
+        /// <summary>
+        /// Its caption is the shorter word Connected rather than the member name.
+        /// </summary>
+        [Localized("globalCaptionByConnectedMember", "Connected")]
+        ByConnectedMember,
+        [Localized("globalCaptionFromStudsSide", "Studs")]
+        FromStudsSide
+    }
+}

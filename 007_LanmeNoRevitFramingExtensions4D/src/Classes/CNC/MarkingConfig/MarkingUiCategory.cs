@@ -1,0 +1,16 @@
+/*
+ * Groups marking settings by element category for display in the interface.
+ */
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
+{
+    public enum MarkingUiCategory
+    {
+        HostFrame,
+        StructuralFraming,
+        StructuralFramingDetails,
+        Parts,
+        CltPanels,
+        Nailers,
+        Sheathing
+    }
+}

@@ -1,0 +1,21 @@
+/*
+ * Two enums classify additional framing elements: by orientation or block kind, and a horizontal
+ * one as standard or external.
+ */
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement
+{
+    public enum AdditionalElementType
+    {
+        Vertical,
+        Horizontal,
+        Diagonal,
+        SupportStudVertical,
+        VerticalBlock
+    }
+
+    public enum AdditionalHorizontalElementType
+    {
+        Standart,
+        AddedAsExternalElement
+    }
+}

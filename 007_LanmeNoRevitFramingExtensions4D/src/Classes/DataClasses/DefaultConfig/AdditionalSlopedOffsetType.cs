@@ -1,0 +1,20 @@
+/*
+ * Extra offset applied along a slope: none, half of the element depth, or the full depth; captions
+ * are localized.
+ */
+using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
+{
+    public enum AdditionalSlopedOffsetType
+    {
+        [Localized("globalCaptionNone", "None")]
+        None,
+
+        [Localized("globalCaptionAdditionalSlopedOffsetTypeHalfDepth", "Add half Depth")]
+        HalfDepth,
+
+        [Localized("globalCaptionOffsetAdditionalSlopedOffsetTypeFullDepth", "Add Depth")]
+        FullDepth
+    }
+}

@@ -1,0 +1,16 @@
+using LanmeNo.Utilities;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Configurations;
+
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.JoinedOpening;
+
+public class JoinedCrippleSettings : TopCrippleSettings
+{
+  public double StartOffset { get; set; }
+  public bool TopCripplesPlacingByVirtualHeader { get; set; }
+  public JoinedCrippleSettings(){}
+
+  public JoinedCrippleSettings(TopCrippleSettings settings)
+  {
+    ReflectionUtils.CopyBaseClassValuesToDerivedClass(settings, this);
+  }
+}

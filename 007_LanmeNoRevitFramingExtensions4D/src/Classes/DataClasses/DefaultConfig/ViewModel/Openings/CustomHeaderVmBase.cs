@@ -1,0 +1,119 @@
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
+using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
+using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+using LanmeNo.Wpf.Extensions.ObservableCollections;
+using Prism.Events;
+
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings
+{
+	public class CustomHeaderVmBase : CustomJoinVmBase
+	{
+		private readonly DefaultOpeningFrameInfoBase _openingInfo;
+		private readonly ObservableCollectionEx<RuleParameterExtended> _additionalParameters = new ObservableCollectionEx<RuleParameterExtended>();
+
+		public CustomHeaderVmBase(LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model.CustomConnectionBase customConnection, bool extendEndsIsEnabled, StudType studType, bool isInstanceConfiguration, TypesFilter typesFilter, Document doc, DefaultOpeningFrameInfoBase openingInfo, IEventAggregator eventAggregator)
+		: base(customConnection, extendEndsIsEnabled, studType, isInstanceConfiguration, typesFilter, doc, false, eventAggregator, KingSimpleAndCustomVm.GetOpeningElementBelongs(), FrameOpeningType.StandardOpening, LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes.WallJoinType.F, false)
+		{
+			this._openingInfo = openingInfo;
+			if (this.StudsType == StudType.HeaderStud)
+			{
+				this.GroupName = "Header";
+				this.DisplayName = FramingLocalizationUtils.GetString("globalCaptionHeader");
+			}
+			bool flag = this.StudsType == StudType.SillStud;
+			if (flag)
+			{
+				this.GroupName = "Sill";
+				this.DisplayName = FramingLocalizationUtils.GetString("globalCaptionSill");
+			}
+			bool flag2 = this.StudsType == StudType.TopSupportHeaderStud;
+			if (flag2)
+			{
+				this.GroupName = "SupportHeaderStud";
+				this.DisplayName = FramingLocalizationUtils.GetString("globalCaptionTopSupport");
+			}
+		}
+
+		public override void CreateCustomJoinRuleParameters(BeamTypesCahce beamCache, ConfigurationType ct, StructuralMaterialType mt, bool isReadOnly = true)
+		{
+			try
+			{
+				bool flag = this.StudsType == StudType.SillStud;
+				if (flag)
+				{
+					RuleParameterExtended ruleParameterExtended = new RuleParameterExtended
+					{
+						ToolTipDescription = "Black",
+						Name = "additionalParametersGroup",
+						Caption = "Additional Parameters",
+						ValueObject = this._additionalParameters
+					};
+					base.RuleParameters.Add(ruleParameterExtended);
+					this._additionalParameters.Add(this._openingInfo.RuleParametersB.FindParameter("openingSillRotateByRule"));
+					this._additionalParameters.Add(this._openingInfo.RuleParametersB.FindParameter("openingSillIsSkylightLikeRule"));
+					bool flag2 = !this._additionalParameters.Any() || this._additionalParameters.All((RuleParameterExtended x) => !x.IsVisible);
+					if (flag2)
+					{
+						ruleParameterExtended.IsVisible = false;
+					}
+				}
+				bool flag3 = this.StudsType == StudType.HeaderStud;
+				if (flag3)
+				{
+					RuleParameterExtended ruleParameterExtended2 = new RuleParameterExtended
+					{
+						IsVisible = GLOBAL_STATE.IsFloorRoof(),
+						ToolTipDescription = "Black",
+						Name = "additionalParametersGroup",
+						Caption = "Additional Parameters",
+						ValueObject = this._additionalParameters
+					};
+					base.RuleParameters.Add(ruleParameterExtended2);
+					this._additionalParameters.Add(this._openingInfo.RuleParametersB.FindParameter("openingHeaderRotateByRule"));
+					this._additionalParameters.Add(this._openingInfo.RuleParametersB.FindParameter("openingHeaderIsSkylightLikeRule"));
+					bool flag4 = ruleParameterExtended2.IsVisible && !this._additionalParameters.Any() || this._additionalParameters.All((RuleParameterExtended x) => !x.IsVisible);
+					if (flag4)
+					{
+						ruleParameterExtended2.IsVisible = false;
+					}
+				}
+			}
+			catch
+			{
+				
+			}
+			base.CreateCustomJoinRuleParameters(beamCache, ct, mt, true);
+		}
+
+		public override void UpdateCustomJoinParameters()
+		{
+			try
+			{
+				bool flag = this.StudsType == StudType.SillStud;
+				if (flag)
+				{
+					this._openingInfo.SillIsSkylightLike = this._additionalParameters.FindParameter("openingSillIsSkylightLikeRule").GetValueBoolean();
+					this._openingInfo.SillRotateBySlope = this._additionalParameters.FindParameter("openingSillRotateByRule").GetValueBoolean();
+				}
+				bool flag2 = this.StudsType == StudType.HeaderStud;
+				if (flag2)
+				{
+					this._openingInfo.HeaderIsSkylightLike = this._additionalParameters.FindParameter("openingHeaderIsSkylightLikeRule").GetValueBoolean();
+					this._openingInfo.HeaderRotateBySlope = this._additionalParameters.FindParameter("openingHeaderRotateByRule").GetValueBoolean();
+				}
+			}
+			catch
+			{
+				
+			}
+			base.UpdateCustomJoinParameters();
+		}
+	}
+}

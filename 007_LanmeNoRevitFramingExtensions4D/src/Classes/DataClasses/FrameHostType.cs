@@ -1,0 +1,16 @@
+/*
+ * Kind of host a frame belongs to; Invalid is last, so the enum's default value is WallFrame.
+ */
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
+{
+    public enum FrameHostType
+    {
+        WallFrame,
+        FloorFrame,
+        RoofFrame,
+        TrussFrame,
+        RafterFrame,
+        CltFrame,
+        Invalid
+    }
+}

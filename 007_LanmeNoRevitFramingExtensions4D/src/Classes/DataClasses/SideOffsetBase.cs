@@ -1,0 +1,13 @@
+using LanmeNo.Revit.FramingExtensions4D.Studs.Settings;
+
+
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
+{
+    public class SideOffsetBase : BisectingOffsetBase
+    {   
+        
+        public SideOffsetBase()
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+/*
+ * Two ways to place a corner brace: by offsets at both ends, or by a fixed angle, which is shown
+ * for FixedSlope.
+ */
+using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing
+{
+    public enum CornerBracePlacementType
+    {
+        [Localized("globalCaptionBraceBothEndsByOffsets", "by Offsets")]
+        BothEndsByOffsets = 0,
+        [Localized("globalCaptionFixedAngle", "by Fixed Angle")]
+        FixedSlope = 1,
+    }
+}

@@ -1,0 +1,17 @@
+using LanmeNo.CollectionExtensions;
+
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing
+{
+    public static class CalculateFormulasForEndsExtensions
+    {
+        public static bool IsStartCalculatable(this CalculateFormulasForEnds enu)
+        {
+            return enu == CalculateFormulasForEnds.StartAndEnd || enu == CalculateFormulasForEnds.Start;
+        }
+
+        public static bool IsEndCalculatable(this CalculateFormulasForEnds enu)
+        {
+            return enu == CalculateFormulasForEnds.StartAndEnd || enu == CalculateFormulasForEnds.End;
+        }
+    }
+}

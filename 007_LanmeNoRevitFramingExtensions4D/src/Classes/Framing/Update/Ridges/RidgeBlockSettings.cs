@@ -1,0 +1,15 @@
+/*
+ * Holds two ridge block options, both true by default.
+ */
+using System.Xml.Serialization;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Studs.SubStuds;
+
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges
+{
+    public class RidgeBlockSettings
+    {
+        public bool RotateFacingOfStudToOutsideOfFrame { get; set; } = true;
+
+        public bool AllowOnlyOneHighestRidge { get; set; } = true;
+    }
+}

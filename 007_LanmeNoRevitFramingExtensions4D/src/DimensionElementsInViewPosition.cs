@@ -1,0 +1,6 @@
+public enum DimensionElementsInViewPosition
+{
+    Front = 0,
+    Back = 1,
+    Sides = 2
+}

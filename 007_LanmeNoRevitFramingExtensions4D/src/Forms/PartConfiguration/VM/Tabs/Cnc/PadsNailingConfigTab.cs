@@ -1,0 +1,32 @@
+/*
+ * Pads nailing tab for the advanced CNC settings. It sets a fixed tag, the CNC image folder, a
+ * caption looked up by code with an English text, and the pads image, then loads the default
+ * images.
+ */
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
+using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+using System.Text;
+
+
+namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs.Cnc
+{
+    public class PadsNailingConfigTab : MouseMoveChangeImageTabBase
+    {
+        public PadsNailingConfigTab()
+        {
+            TAG = "PadsNailingConfigTab";
+            BaseImagePath = @"pack://application:,,,/LanmeNo.Revit.FramingExtensions4D;component\Forms\PartConfiguration\Resources\Images\Tabs\CNC\";
+            DisplayName = FramingLocalizationUtils.GetString("globalCaptionPadsConfigTab", "Pads");
+            BaseImageName = @"PadsNailing_Tab";
+
+            // Both image fields are set by this point, even though the folder is assigned before
+            // the caption.
+            SetDefaultImages();
+        }
+
+        public void RefreshTabImages(AdvancedConfigVM settings)
+        {
+        }
+    }
+}

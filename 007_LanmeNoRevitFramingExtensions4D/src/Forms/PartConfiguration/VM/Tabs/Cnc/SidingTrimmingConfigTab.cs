@@ -1,0 +1,33 @@
+/*
+ * Siding trimming tab for the advanced CNC settings. It sets a fixed tag, a caption looked up by
+ * code with an English text as second argument, and the siding trimming image from the CNC folder,
+ * then loads the default images.
+ */
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
+using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Main.Sheathing;
+using System.Text;
+
+
+namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs.Cnc
+{
+    public class SidingTrimmingConfigTab : MouseMoveChangeImageTabBase
+    {
+        public SidingTrimmingConfigTab()
+        {
+            TAG = "SidingTrimmingConfigTab";
+            DisplayName = FramingLocalizationUtils.GetString("globalCaptionSidingTrimming", "Siding Trimming");
+            BaseImagePath = @"pack://application:,,,/LanmeNo.Revit.FramingExtensions4D;component\Forms\PartConfiguration\Resources\Images\Tabs\CNC\";
+            BaseImageName = @"SidingTrimming_Tab";
+
+            // Placed after the image folder and name are assigned, so those values are in place
+            // when the defaults load.
+            SetDefaultImages();
+        }
+
+        public void RefreshTabImages(AdvancedConfigVM settings)
+        {
+        }
+    }
+}

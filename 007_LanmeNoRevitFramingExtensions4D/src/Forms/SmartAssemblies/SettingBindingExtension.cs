@@ -1,0 +1,23 @@
+using System.Windows.Data;
+
+namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies
+{
+    public class SettingBindingExtension : Binding
+    {
+        public SettingBindingExtension()
+        {
+            Initialize();
+        }
+        public SettingBindingExtension(string path)
+            : base(path)
+        {
+            Initialize();
+        }
+
+        private void Initialize()
+        {
+            Source = Properties.Settings.Default;
+            Mode = BindingMode.TwoWay;
+        }
+    }
+}

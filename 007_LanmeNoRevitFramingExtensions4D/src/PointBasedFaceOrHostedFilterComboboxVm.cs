@@ -1,0 +1,143 @@
+/*
+ * Offers a combo-box choice between all elements, face-based elements only and hosted elements
+ * only for a filter configuration. The chosen value is read and written directly on that
+ * configuration, not kept in a copy. The item list is built once at construction. The box stays
+ * hidden until SetVisibility shows it, and it stays hidden while the smart-dimensions proficiency
+ * level is Basic.
+ */
+using LanmeNo.CommonControls;
+using LanmeNo.CommonControls.UI;
+using LanmeNo.CommonControls.UI.DisplayModel;
+using LanmeNo.CommonControls.UI.TabControl;
+using LanmeNo.CommonControls.UI.TreeConfiguration;
+using LanmeNo.CommonControls.UI.TreeConfiguration.Templating;
+using LanmeNo.Common.Model;
+using LanmeNo.Revit.CompoundStructureExtensions;
+using LanmeNo.Revit.Extentions.ChangeDown;
+using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
+using LanmeNo.Revit.FramingDimensioning.UI.Forms.BasicFramingDimensioning;
+using LanmeNo.Revit.FramingDimensioning.UI.Resources.Converters;
+using LanmeNo.Revit.FramingDimensioning.UI.ViewModel;
+using LanmeNo.Revit.FramingExtensions4D;
+using LanmeNo.Revit.FramingExtensions4D.Classes.BaseControls.ComboBoxes;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FilterConfig;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FilterConfig.Model;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FilterConfig.PreFilterConfig;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FilterConfig.PreFilterConfig.FilterSettings;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.JoinAssignment;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.JoinAssignment.Model;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.SmartAssembly.HostAssignment;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.SmartAssembly.PluginAssembleAssignment;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.SmartAssembly.PluginAssembleAssignment.ModelExtended;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.SmartAssembly.PluginAssembleAssignment.PluginAssignment;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.SmartAssembly.PluginAssembleAssignment.PluginAssignment.InnerConfig;
+using LanmeNo.Revit.FramingExtensions4D.Classes.EntityFramework.Repository;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Event;
+using LanmeNo.Revit.FramingExtensions4D.Classes.FramingEstimate;
+using LanmeNo.Revit.FramingExtensions4D.Classes.FramingEstimate.Model.FramingPartProperties;
+using LanmeNo.Revit.FramingExtensions4D.Classes.FramingEstimate.ViewModel;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Helpers;
+using LanmeNo.Revit.FramingExtensions4D.Classes.PartJoinConfig.BackEnd;
+using LanmeNo.Revit.FramingExtensions4D.Classes.PartJoinConfig.BackEnd.JoinConfig;
+using LanmeNo.Revit.FramingExtensions4D.Classes.PartJoinConfig.BackEnd.JoinConfig.JoinType;
+using LanmeNo.Revit.FramingExtensions4D.Classes.PartJoinConfig.DataClasses;
+using LanmeNo.Revit.FramingExtensions4D.Classes.PartJoinConfig.Forms.ComboBoxModels;
+using LanmeNo.Revit.FramingExtensions4D.Classes.PartJoinConfig.Forms.ComboBoxModels.JoinHandlerTypesCb;
+using LanmeNo.Revit.FramingExtensions4D.Classes.PartJoinConfig.Forms.ComboBoxModels.JoinHandlerTypesCb.JoinShapingConverter;
+using LanmeNo.Revit.FramingExtensions4D.Classes.PartJoinConfig.Forms.ComboBoxModels.JoinOffsetHandler;
+using LanmeNo.Revit.FramingExtensions4D.Classes.PartJoinConfig.Forms.ComboBoxModels.JoinReferenceHandler;
+using LanmeNo.Revit.FramingExtensions4D.Classes.PartJoinConfig.Forms.ComboBoxModels.PartJoinGapHandler;
+using LanmeNo.Revit.FramingExtensions4D.Classes.PartJoinConfig.Forms.ComboBoxModels.SliceRotationHandler;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Rooms;
+using LanmeNo.Revit.FramingExtensions4D.Forms.Dialogs.FilterSettings.Excepts;
+using LanmeNo.Revit.FramingExtensions4D.Forms.Dialogs.FilterSettings;
+using LanmeNo.Revit.FramingExtensions4D.Forms.Main.FilterElements;
+using LanmeNo.Revit.FramingExtensions4D.Forms.Main.FramingEstimate.CreateBom;
+using LanmeNo.Revit.FramingExtensions4D.Forms.Main.FramingEstimate.EditBom;
+using LanmeNo.Revit.FramingExtensions4D.Forms.Main;
+using LanmeNo.Revit.FramingExtensions4D.Forms;
+using LanmeNo.Revit.FramingExtensions4D.FrameHost.HostObjAttributes;
+using LanmeNo.Revit.FramingExtensions4D.Framing.NumberingSetup.SpecificPartNameConfig;
+using LanmeNo.Revit.FramingExtensions4D.Jointer.Handlers;
+using LanmeNo.Revit.FramingExtensions4D.Properties;
+using LanmeNo.Wpf.Extensions.Controls.Extended;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Text;
+using System.Windows;
+using Revit = Autodesk.Revit;
+using Mui = Ac.Mui;
+
+public class PointBasedFaceOrHostedFilterComboboxVm : ComboBoxVm<PointFaceOrHostBasedFilter>
+{
+    /// <summary>
+    /// The filter configuration that holds the selection. CurrentItem reads and writes it, and only
+    /// the model-taking constructor assigns it.
+    /// </summary>
+    private readonly FilterElementsConfiguration Model;
+    public PointBasedFaceOrHostedFilterComboboxVm(FilterElementsConfiguration model)
+    {
+        Model = model;
+        Init();
+    }
+    public PointBasedFaceOrHostedFilterComboboxVm()
+    {
+        Init();
+    }
+    private void Init()
+    {
+        // Each entry pairs the enum name as its key, a localized caption and the enum value, and
+        // the list order All, FaceBased, Hosted is the order shown. Captions are fetched once
+        // here, so an existing instance keeps the captions of the language active when it was
+        // built.
+        AvailableItems = new ObservableCollection<DisplayModel<PointFaceOrHostBasedFilter>>()
+        {
+            new DisplayModel<PointFaceOrHostBasedFilter>(PointFaceOrHostBasedFilter.All.ToString(), Mui.Localization.GetString("globalCaptionAll"), PointFaceOrHostBasedFilter.All),
+            new DisplayModel<PointFaceOrHostBasedFilter>(PointFaceOrHostBasedFilter.FaceBased.ToString(), Mui.Localization.GetString("globalCaptionOnlyFaceBased"), PointFaceOrHostBasedFilter.FaceBased),
+            new DisplayModel<PointFaceOrHostBasedFilter>(PointFaceOrHostBasedFilter.Hosted.ToString(), Mui.Localization.GetString("globalCaptionOnlyHosted"), PointFaceOrHostBasedFilter.Hosted)
+        };
+    }
+    /// <summary>
+    /// There is no backing field. The getter reads Model.FaceOrHostBasedFilter each time, and the
+    /// setter writes it there and always raises PropertyChanged, even when the value is unchanged.
+    /// Selecting FaceBased therefore updates the configuration immediately.
+    /// </summary>
+    public override PointFaceOrHostBasedFilter CurrentItem { get => Model.FaceOrHostBasedFilter; set { Model.FaceOrHostBasedFilter = value; OnPropertyChanged(); } }
+
+
+    #region VISIBILITY
+    /// <summary>
+    /// Starts as Collapsed, so the box is hidden until SetVisibility passes Visible.
+    /// </summary>
+    private Visibility _isVisible = Visibility.Collapsed;
+    public Visibility IsVisible
+    {
+        // The proficiency check wins over the stored value: at the Basic level the result is
+        // Collapsed even after SetVisibility(Visible), and at any other level the stored value is
+        // returned. The stored value is kept, so it shows again if the level is not Basic when the
+        // getter is next read.
+        get
+        {
+            if (GLOBAL_SETTINGS.UserProficiencySmartDimensions == UserProficiencyLevel.Basic)
+            {
+                return Visibility.Collapsed;
+            }
+            return _isVisible;
+        }
+        // Private, so SetVisibility is the only way to change it. SetProperty raises the change
+        // notification for IsVisible only when the value actually changes.
+        private set => SetProperty(ref _isVisible, value);
+    }
+
+    /// <summary>
+    /// Callers pass the visibility they want, and the Basic-level rule in the getter still applies
+    /// on top of it.
+    /// </summary>
+    public void SetVisibility(Visibility visibility)
+    {
+        IsVisible = visibility;
+    }
+    #endregion
+}

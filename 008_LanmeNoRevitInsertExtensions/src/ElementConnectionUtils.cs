@@ -1,0 +1,353 @@
+using LanmeNo.Revit.Extentions.BID.WallJoins.Enums;
+using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
+using Autodesk.Revit.DB;
+using System;
+
+namespace LanmeNo.Revit.InsertExtensions
+{
+    public class ElementConnectionUtils
+    {
+        public ElementConnectionUtils() { }
+
+        public static ElementArray ElementConnectionsArray(Element element, int value)
+        {
+            if (element is Part)
+            {
+                element = ElementUtils.PartUtilities.PartUtilities.GetPartsHost(element as Part);
+            }
+            if (element is Wall)
+            {
+                if ((element as Wall).Flipped == false)
+                {
+                    if (value == 0)
+                    {
+                        value = 1;
+                    }
+                    else
+                    {
+                        value = 0;
+                    }
+                }
+            }
+            return ((LocationCurve)element.Location).get_ElementsAtJoin(value);
+        }
+        public static bool IsTBConnection(Element mainElement, ElementArray elementsArray)
+        {
+            bool flag = true;
+            foreach (Element item in elementsArray)
+            {
+                if (item.Id != mainElement.Id)
+                {
+                    ElementArray elementArray = ElementConnectionsArray(item, 0);
+                    if (elementArray.Size > 0)
+                    {
+                        foreach (Element item2 in elementArray)
+                        {
+                            if (item.Id != item2.Id && item2.Id == mainElement.Id)
+                            {
+                                flag = false;
+                            }
+                        }
+                    }
+                    ElementArray elementArray2 = ElementConnectionsArray(item, 1);
+                    if (elementArray2.Size > 0)
+                    {
+                        foreach (Element item3 in elementArray2)
+                        {
+                            if (item.Id != item3.Id && item3.Id == mainElement.Id)
+                            {
+                                flag = false;
+                            }
+                        }
+                    }
+                }
+            }
+            return flag;
+        }
+
+        public static bool IsLinesParallel(Element mainElement, ElementArray elementsArray)
+        {
+            foreach (Element item in elementsArray)
+            {
+                if (item.Id != mainElement.Id)
+                {
+                    try
+                    {
+                        Line locationCurveLine = Geometry.LocationUtils.GetLocationCurveLine(mainElement);
+                        Line locationCurveLine2 = Geometry.LocationUtils.GetLocationCurveLine(item);
+                        return Geometry.LineUtils.IsLinesParallel(locationCurveLine, locationCurveLine2);
+                    }
+                    catch
+                    {
+                        return false;
+                    }
+                }
+            }
+            return false;
+        }
+
+        public static bool Is90DegreeConnection(Element mainElement, Element connectedTo)
+        {
+            try
+            {
+                return Geometry.VectorUtils.IsVectorsPerpendicular(Geometry.LocationUtils.GetVectorOfElementLocationCurve(mainElement), Geometry.LocationUtils.GetVectorOfElementLocationCurve(connectedTo));
+            }
+            catch
+            {
+            }
+            return true;
+        }
+
+        public static bool IsZeroOr180DegreeConnection(Element mainElement, Element connectedTo)
+        {
+            try
+            {
+                double minAngle = Geometry.AngleUtils.GetMinAngle(Geometry.LocationUtils.GetVectorOfElementLocationCurve(mainElement), Geometry.LocationUtils.GetVectorOfElementLocationCurve(connectedTo));
+                if (Utilities.DoubleUtilities.IsDoublesEqual(minAngle, Math.PI) || Utilities.DoubleUtilities.IsDoublesEqual(minAngle, 0.0))
+                {
+                    return true;
+                }
+            }
+            catch
+            {
+            }
+            return false;
+        }
+
+        public static bool IsVConnection(Element mainElement, int startOrEnd)
+        {
+            Element connectedToElement = GetConnectedToElement(mainElement, startOrEnd);
+            if (connectedToElement != null && !Is90DegreeConnection(mainElement, connectedToElement) && !IsZeroOr180DegreeConnection(mainElement, connectedToElement))
+            {
+                return true;
+            }
+            return false;
+        }
+
+        public static Element GetConnectedToElement(Element mainElement, int startOrEnd)
+        {
+            foreach (Element item in ElementConnectionsArray(mainElement, startOrEnd))
+            {
+                if (item.Id != mainElement.Id)
+                {
+                    return item;
+                }
+            }
+            return null;
+        }
+
+        public static bool IsLBConnection(Element mainElement, int startOrEnd, EndConnections connectionType)
+        {
+            try
+            {
+                Curve locationCurveCurve = Geometry.LocationUtils.GetLocationCurveCurve(mainElement);
+                Element connectedToElement = GetConnectedToElement(mainElement, startOrEnd);
+                if (connectedToElement != null)
+                {
+                    Curve locationCurveCurve2 = Geometry.LocationUtils.GetLocationCurveCurve(connectedToElement);
+                    if (!Geometry.CurveUtils.IsCollinearCurves(locationCurveCurve, locationCurveCurve2) && (ConnectingByEndsCallOnlyPrechecked(mainElement, connectedToElement, out int wall0End, out int _, out WallConnectionType wtc, out Element _, out Element _) && wtc == WallConnectionType.ExplicitConnectionByEnds))
+                    {
+                        return IsWallEndIntersectableWithItself(mainElement, connectedToElement, locationCurveCurve, wall0End, connectionType);
+                    }
+                }
+            }
+            catch
+            {
+            }
+            return false;
+        }
+
+        public static double GetWallBottomZ(Wall wall1, Curve lc1)
+        {
+            double z = Geometry.CurveUtils.GetEndPoint(lc1, 0).Z;
+            var parameter = ElementUtils.ParameterUtilsAc.GetParameter(wall1, BuiltInParameter.WALL_BASE_OFFSET);
+            return z + parameter.AsDouble();
+        }
+
+        private static Curve GetTestLine(Element mainElement, int wallEnd0, Curve lc0)
+        {
+            Curve curve = Geometry.CurveUtils.MakeUnbound(lc0);
+            try
+            {
+                Wall wall = null;
+                if (mainElement is Wall)
+                {
+                    wall = mainElement as Wall;
+                }
+                bool parameterValueAsBooleanNotNullable = ElementUtils.ParameterUtilsAc.GetParameterValueAsBooleanNotNullable(mainElement, BuiltInParameter.WALL_BOTTOM_IS_ATTACHED);
+                if (!parameterValueAsBooleanNotNullable)
+                {
+                    curve = Geometry.ProjectionUtils.CurveProjectionOnPlane(lc0, Geometry.PlaneUtils.NewPlane(XYZ.BasisZ, Geometry.PointUtils.GetXYZWithZ(Geometry.CurveUtils.GetEndPoint(lc0, wallEnd0), GetWallBottomZ(wall, lc0))));
+                }
+                else
+                {
+                    XYZ mostDistantPointOfElement = ElementUtils.GeometryUtils.ElementGeometryBoundaryUtils.GetMostDistantPointOfElement(mainElement, XYZ.BasisZ.Negate());
+                    if (mostDistantPointOfElement != null)
+                    {
+                        curve = Geometry.ProjectionUtils.CurveProjectionOnPlane(lc0, Geometry.PlaneUtils.NewPlane(XYZ.BasisZ, Geometry.PointUtils.GetXYZWithZ(Geometry.CurveUtils.GetEndPoint(lc0, wallEnd0), mostDistantPointOfElement.Z)));
+                    }
+                }
+            }
+            catch
+            {
+            }
+            return curve;
+        }
+
+        private static bool IsWallEndIntersectableWithItself(Element mainElement, Element connectedTo, Curve lc0, int wallEnd0, EndConnections connectionType)
+        {
+            try
+            {
+                Curve testLine = GetTestLine(mainElement, wallEnd0, lc0);
+                System.Collections.Generic.List<Face> interFaces = new System.Collections.Generic.List<Face>();
+                Geometry.IntersectionUtils.FindIntersectionsMethod(testLine, connectedTo, ref interFaces);
+                if (interFaces != null && interFaces.Count > 0)
+                {
+                    return false;
+                }
+
+                if (Is90DegreeConnection(mainElement, connectedTo))
+                {
+                    if (connectionType == EndConnections.InteriorConnection)
+                    {
+                       return IsLInternal(mainElement, connectedTo, wallEnd0);
+                    }
+                    else if (connectionType == EndConnections.ExteriorConnection)
+                    {
+                        return IsLExternal(mainElement, connectedTo, wallEnd0);
+                    }
+                }
+            }
+            catch
+            {
+            }
+            return false;
+        }
+
+        public static XYZ GetElementNormal(Element element)
+        {
+            if (element is Wall)
+            {
+                return (element as Wall).Orientation;
+            }
+            else if (element is Part)
+            {
+                return (ElementUtils.PartUtilities.PartUtilities.GetPartsHost(element as Part) as Wall).Orientation;
+            }
+            else if (element is FamilyInstance)
+            {
+                return (element as FamilyInstance).FacingOrientation;
+            }
+            return null;
+        }
+        private static bool IsLTypeJoinNotConnectedWalls(Element mainElement, Element connectedTo, int wall0End, out int neededWallEnd)
+        {
+            neededWallEnd = -1;
+            try
+            {
+                Curve locationCurveCurve = Geometry.LocationUtils.GetLocationCurveCurve(mainElement);
+                Curve locationCurveCurve2 = Geometry.LocationUtils.GetLocationCurveCurve(connectedTo);
+                Plane plane = Geometry.PlaneUtils.NewPlane(GetElementNormal(mainElement), Geometry.CurveUtils.GetEndPoint(locationCurveCurve2, 0));
+                if (!Geometry.CurveUtils.IsCollinearCurves(locationCurveCurve, locationCurveCurve2))
+                {
+                    XYZ xYZ = Geometry.IntersectionUtils.LinePlaneIntersection(plane, Geometry.CurveUtils.GetEndPoint(locationCurveCurve, 0), Geometry.CurveUtils.GetEndPoint(locationCurveCurve, 1));
+                    if (xYZ != null)
+                    {
+                        Geometry.CurveUtils.IsPointOnCurve(locationCurveCurve, xYZ);
+                    }
+                }
+            }
+            catch
+            {
+            }
+            return false;
+        }
+        public static bool ConnectingByEndsCallOnlyPrechecked(Element mainElement, Element connectedTo, out int wall0End, out int wall1End, out WallConnectionType wtc, out Element connector, out Element connectsTo)
+        {
+            connector = null;
+            connectsTo = null;
+            wtc = WallConnectionType.ExplicitConnectionByEnds;
+            wall0End = -1;
+            wall1End = -1;
+            LocationCurve locationCurve = (LocationCurve)mainElement.Location;
+            LocationCurve locationCurve2 = (LocationCurve)connectedTo.Location;
+            bool flag = false;
+            bool flag2 = false;
+            for (int i = 0; i < 2; i++)
+            {
+                foreach (Element item in locationCurve.get_ElementsAtJoin(i))
+                {
+                    if (item.Id == connectedTo.Id)
+                    {
+                        wall0End = i;
+                        flag = true;
+                        break;
+                    }
+                }
+            }
+            for (int j = 0; j < 2; j++)
+            {
+                foreach (Element item2 in locationCurve2.get_ElementsAtJoin(j))
+                {
+                    if (item2.Id == mainElement.Id)
+                    {
+                        wall1End = j;
+                        flag2 = true;
+                        break;
+                    }
+                }
+            }
+            if (flag & flag2)
+            {
+                wtc = WallConnectionType.ExplicitConnectionByEnds;
+                return true;
+            }
+            if (flag | flag2)
+            {
+                wtc = WallConnectionType.ImplicitConnection;
+                if (flag)
+                {
+                    connector = mainElement;
+                    connectsTo = connectedTo;
+                }
+                else
+                {
+                    connector = connectedTo;
+                    connectsTo = mainElement;
+                }
+                return true;
+            }
+            return false;
+        }
+
+        public static bool IsLInternal(Element mainElement, Element connectedTo, int connectedToEnd)
+        {
+            XYZ elementNormal = GetElementNormal(mainElement);
+            XYZ zero = XYZ.BasisZ;
+            XYZ xYZ = elementNormal.CrossProduct(zero);
+            Curve locationCurveCurve = Geometry.LocationUtils.GetLocationCurveCurve(connectedTo);
+            XYZ vector = Geometry.VectorUtils.GetVector(Geometry.CurveUtils.GetEndPoint(locationCurveCurve, connectedToEnd), Geometry.CurveUtils.GetEndPoint(locationCurveCurve, (connectedToEnd + 1) % 2));
+            double num = vector.AngleOnPlaneTo(xYZ, zero);
+            if (Utilities.DoubleUtilities.IsDoublesEqual(num, Math.PI / 2.0))
+            {
+                return true;
+            }
+            return false;
+        }
+
+        public static bool IsLExternal(Element mainElement, Element connectedTo, int connectedToEnd)
+        {
+            XYZ elementNormal = GetElementNormal(mainElement);
+            XYZ xYZ = XYZ.BasisZ;
+            XYZ xYZ2 = elementNormal.CrossProduct(xYZ);
+            Curve locationCurveCurve = Geometry.LocationUtils.GetLocationCurveCurve(connectedTo);
+            XYZ vector = Geometry.VectorUtils.GetVector(Geometry.CurveUtils.GetEndPoint(locationCurveCurve, connectedToEnd), Geometry.CurveUtils.GetEndPoint(locationCurveCurve, (connectedToEnd + 1) % 2));
+            double num = vector.AngleOnPlaneTo(xYZ2, xYZ);
+            if (Utilities.DoubleUtilities.IsDoublesEqual(num, 3.0 * Math.PI / 2.0))
+            {
+                return true;
+            }
+            return false;
+        }
+    }
+}

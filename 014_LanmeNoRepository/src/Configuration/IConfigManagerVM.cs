@@ -1,0 +1,10 @@
+using LanmeNo.Repository.Configuration.Interfaces;
+
+namespace LanmeNo.Repository.Configuration
+{
+    public interface IConfigManagerVM<T>
+    {
+        T GetCurentConfigVM();
+        bool SaveAndSetDefaultConfig();
+    }
+}

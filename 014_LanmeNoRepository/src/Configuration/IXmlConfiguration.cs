@@ -1,0 +1,7 @@
+namespace LanmeNo.Repository.Configuration
+{
+    public interface IXmlConfiguration : Interfaces.IConfiguration
+    {
+        bool IsPedefinedConfig { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace LanmeNo.Repository.Configuration 
+{
+    public interface IXmlConfigurationValid
+    {
+        bool IsValid { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace LanmeNo.Repository.Data.Xml.Interfaces;
+
+public interface IXmlReader<T>
+{
+    T DeserializeItem();
+    bool SerializeItem(T item);
+}

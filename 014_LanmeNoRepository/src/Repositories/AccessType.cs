@@ -1,0 +1,3 @@
+namespace LanmeNo.Repository.Repositories;
+
+public enum AccessType {None, Full, Read, ConnectToCloud}

@@ -1,0 +1,7 @@
+namespace LanmeNo.Revit.MenuBuilder
+{
+    public abstract class Item
+    {
+        protected Item() {}
+    }
+}

@@ -1,0 +1,8 @@
+using Autodesk.Revit.UI;
+
+namespace LanmeNo.Revit.MenuBuilder
+{
+    internal class RevitMenuUtils
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace LanmeNo.Revit.MenuBuilder.Ribbon
+{
+    public class PulldownMenuItem : MenuItemBase, IMenuItem
+    {
+        public string Parent { get; set; }
+        public Bitmap SmallImage { get; set; }
+        public Bitmap LargeImage { get; set; }
+        public string ToolTip { get; set; }
+        public string LongDescription { get; set; }
+        public Bitmap ToolTipImage { get; set; }
+        public bool? IsSplitButton { get; set; }
+        public bool? UseSmallImagesForChildItems { get; set; }
+        public IList<IMenuItem> Items { get; set; } = new List<IMenuItem>();
+    }
+}

@@ -1,0 +1,4 @@
+namespace LanmeNo.Revit.MenuBuilder
+{
+    public class Separator : Item { }
+}

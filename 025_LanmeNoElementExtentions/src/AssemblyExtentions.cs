@@ -1,0 +1,260 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LanmeNo.ElementUtils;
+using LanmeNo.ElementUtils.StorageClasses;
+using LanmeNo.Geometry;
+using LanmeNo.ProgressBar;
+using Autodesk.Revit.DB;
+
+namespace LanmeNo.ElementExtentions
+{
+
+
+    public class AssemblyExtentions
+    {
+        
+		public static List<Autodesk.Revit.DB.Element> GetAllElementsForAssemblyFromElements( List<Autodesk.Revit.DB.Element> superComponents)
+		{
+			List<Autodesk.Revit.DB.Element> list = SubComponentsUtils.GetAllLowestLevelSubcomonents(superComponents, null);
+			foreach (Autodesk.Revit.DB.Element superComponent in superComponents)
+			{
+				list.AddRange(ElementInfoCS.GetHostedElements(superComponent, false));
+			}
+			return list;
+		}
+
+		public static void CreateAssemblyFromElement(Autodesk.Revit.DB.Element fi, Document doc, string assemblyName, string transactionName = "Create Assembly")
+		{
+			if (doc == null || fi == null)
+			{
+				return;
+			}
+			Dictionary<AssemblyInstance, string> dictionary = new Dictionary<AssemblyInstance, string>();
+			Transaction transaction = new Transaction(doc, transactionName);
+			FailureHandlingOptions failureHandlingOptions = transaction.GetFailureHandlingOptions();
+			failureHandlingOptions.SetFailuresPreprocessor(new AssemblyFailuresPreprocessor());
+			failureHandlingOptions.SetClearAfterRollback(clearAfterRollback: true);
+			transaction.SetFailureHandlingOptions(failureHandlingOptions);
+			transaction.Start();
+			List<ElementId> list = new List<ElementId>();
+			bool commitAssambly = false;
+			try
+			{
+				List<Autodesk.Revit.DB.Element> superComponents = SubComponentsUtils.GetSuperComponents(new List<Autodesk.Revit.DB.Element> { fi });
+				if (superComponents.Count <= 0)
+				{
+					return;
+				}
+				LanmeNo.ProgressBar.Progress.Show("Creating Assemblies..", true, false);
+				List<NameElementList> list2 = new List<NameElementList>();
+				foreach (Autodesk.Revit.DB.Element item in superComponents)
+				{
+					List<Autodesk.Revit.DB.Element> allElementsForAssemblyFromElements = GetAllElementsForAssemblyFromElements(superComponents);
+					list2.Add(new NameElementList(assemblyName, allElementsForAssemblyFromElements));
+				}
+				AssemblyInstance assemblyInstance = null;
+				ElementId category = fi.Category.Id;
+				foreach (NameElementList item2 in list2)
+				{
+					List<ElementId> list3 = new List<ElementId>();
+					foreach (Autodesk.Revit.DB.Element element in item2.Elements)
+					{
+						list3.Add(element.Id);
+					}
+					if (!AssemblyInstance.IsValidNamingCategory(doc, category, list3))
+					{
+						try
+						{
+							category = item2.Elements[0].Category.Id;
+						}
+						catch
+						{
+						}
+					}
+					if (!AssemblyInstance.IsValidNamingCategory(doc, category, list3))
+					{
+						continue;
+					}
+					try
+					{
+						assemblyInstance = AssemblyInstance.Create(doc, list3, category);
+						AssemblyUtils.SetAssemblyTransform(assemblyInstance, VectorUtils.CalculateFacingOrientation(fi), fi, false, false);
+						if (assemblyInstance != null)
+						{
+							list.Add(assemblyInstance.Id);
+							dictionary.Add(assemblyInstance, item2.Name);
+						}
+					}
+					catch (Exception)
+					{
+					}
+				}
+				commitAssambly = true;
+			}
+			catch
+			{
+			}
+			finally
+			{
+				transaction.Commit();
+				if (commitAssambly)
+				{
+					list = AfterCreatedAssemblyInstance(doc, dictionary, transaction, list);
+				}
+			}
+		}
+
+		private static List<ElementId> AfterCreatedAssemblyInstance(Document doc, Dictionary<AssemblyInstance, string> forNaming, Transaction tr, List<ElementId> createdAssemblies)
+		{
+			try
+			{
+				tr.Start();
+				int num = 1;
+				foreach (KeyValuePair<AssemblyInstance, string> item in forNaming)
+				{
+					string text = item.Value;
+					int num2 = 1;
+					if (num > 1)
+					{
+						num2 = num;
+					}
+					while (true)
+					{
+						try
+						{
+							if (!string.IsNullOrWhiteSpace(text))
+							{
+								item.Key.AssemblyTypeName = text;
+							}
+							break;
+						}
+						catch (Exception)
+						{
+							try
+							{
+								Category category = item.Key.Category;
+							}
+							catch
+							{
+								break;
+							}
+							text = item.Value + num2;
+							num2++;
+						}
+					}
+				}
+			}
+			catch
+			{
+			}
+			finally
+			{
+				LanmeNo.ProgressBar.Progress.Hide();
+				tr.Commit();
+				try
+				{
+					tr.Start();
+					doc.Regenerate();
+					createdAssemblies = AssemblyUtils.GetUniqeAssemblies(doc, createdAssemblies);
+					AssemblyUtils.CreateAllAssemblyViews(doc, createdAssemblies);
+				}
+				catch
+				{
+				}
+				finally
+				{
+					try
+					{
+						tr.Commit();
+					}
+					catch
+					{
+					}
+				}
+			}
+			return createdAssemblies;
+		}
+		
+		
+    }
+
+
+	public class AssemblyFailuresPreprocessor : IFailuresPreprocessor
+	{
+		public FailureProcessingResult PreprocessFailures(FailuresAccessor failuresAccessor)
+		{
+			IList<FailureMessageAccessor> failureMessages = failuresAccessor.GetFailureMessages();
+			int num = 0;
+			foreach (FailureMessageAccessor item in failureMessages)
+			{
+				try
+				{
+					if (failuresAccessor.GetAttemptedResolutionTypes(item).Count >= 3)
+					{
+						return FailureProcessingResult.ProceedWithRollBack;
+					}
+					FailureDefinitionId failureDefinitionId = item.GetFailureDefinitionId();
+					Guid guid = new Guid("1f82236b-e271-49eb-8ed4-8288df919ef8");
+					Guid guid2 = new Guid("16f356e5-5432-452c-acce-4592ee79a910");
+					Guid guid3 = new Guid("30abdfad-ddb8-4c23-8ee0-7f6a3469cf5d");
+					Guid guid4 = new Guid("e69208f0-ef97-4d85-a6e0-6d656613930c");
+					if (failureDefinitionId.Guid == guid || failureDefinitionId.Guid == guid2 || failureDefinitionId.Guid == guid3 || failureDefinitionId.Guid == guid4 || BuiltInFailures.JoinElementsFailures.StructGroupMemberWillDetachFromGrid == item.GetFailureDefinitionId())
+					{
+						if (item.GetSeverity() == FailureSeverity.Warning)
+						{
+							failuresAccessor.DeleteWarning(item);
+						}
+						else if (item.GetSeverity() == FailureSeverity.Error && failureDefinitionId.Guid == guid3)
+						{
+							failuresAccessor.ResolveFailure(item);
+							num++;
+						}
+					}
+					if (item.GetFailureDefinitionId() == BuiltInFailures.DimensionFailures.DimensionOverrideNearByIsLost && item.GetSeverity() == FailureSeverity.Warning)
+					{
+						failuresAccessor.DeleteWarning(item);
+					}
+				}
+				catch
+				{
+				}
+			}
+			if (num > 0)
+			{
+				return FailureProcessingResult.ProceedWithCommit;
+			}
+			return FailureProcessingResult.Continue;
+		}
+	}
+
+	public class AssemblyDisassembleFailuresPreprocessor : IFailuresPreprocessor
+	{
+		public FailureProcessingResult PreprocessFailures(FailuresAccessor failuresAccessor)
+		{
+			IList<FailureMessageAccessor> failureMessages = failuresAccessor.GetFailureMessages();
+			int num = 0;
+			foreach (FailureMessageAccessor item in failureMessages)
+			{
+				if (failuresAccessor.GetAttemptedResolutionTypes(item).Count >= 3)
+				{
+					return FailureProcessingResult.ProceedWithRollBack;
+				}
+				if (item.GetSeverity() == FailureSeverity.Warning)
+				{
+					failuresAccessor.DeleteWarning(item);
+				}
+				else if (item.GetSeverity() == FailureSeverity.Error)
+				{
+					failuresAccessor.ResolveFailure(item);
+					num++;
+				}
+			}
+			if (num > 0)
+			{
+				return FailureProcessingResult.ProceedWithCommit;
+			}
+			return FailureProcessingResult.Continue;
+		}
+	}
+}

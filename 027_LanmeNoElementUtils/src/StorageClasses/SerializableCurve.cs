@@ -1,0 +1,24 @@
+using Autodesk.Revit.DB;
+using LanmeNo.Geometry;
+
+namespace LanmeNo.ElementUtils.StorageClasses;
+
+public enum CNCElementType
+{
+    none,
+    chord,
+    web,
+    plate,
+    hole,
+    stud,
+    log,
+    frameBeam,
+    detail,
+    panel,
+    sheathing
+}
+
+public interface ISerializableCurve
+{
+    public Curve GetCurve();
+}

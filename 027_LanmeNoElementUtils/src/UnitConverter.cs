@@ -1,0 +1,44 @@
+using Autodesk.Revit.DB;
+
+namespace LanmeNo.ElementUtils;
+
+public enum LayerType
+{
+    Undifiend,
+    Top,
+    Bottom,
+    Interior,
+    Exterior,
+    Side
+}
+
+public enum RebarOrientation
+{
+    Horizontal,
+    Vertical,
+    None
+}
+
+[Flags]
+public enum RoofBeamType
+{
+    Undefined = 0,
+    Rafter = 1,
+    Hip = 2,
+    Valley = 4,
+    Ridge = 8,
+    Trimer = 16,
+    Girder = 32,
+    Sleeper = 64
+}
+
+public struct ShiftDimensionLineItem
+{
+    public XYZ _dimVec;
+    public Plane _dimPlane;
+    public XYZ _elementToDimVec;
+    public XYZ _shiftVec;
+    public double _distanceToShift;
+    public double _realOffset;
+    public double _neededOffset;
+}

@@ -1,0 +1,10 @@
+namespace LanmeNo.ElementUtils.WallUtils
+{
+    public enum WallEndType
+    {
+        Invalid = -1,
+        Start = 0,
+        End = 1,
+        Midlle= 2
+    }
+}

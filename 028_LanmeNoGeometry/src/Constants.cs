@@ -1,0 +1,17 @@
+#region Namespaces
+
+
+#endregion Namespaces
+
+namespace LanmeNo.Geometry
+{
+    public class Constants
+    {
+        #region Fields
+
+        public const double DOUBLE_MAX_VALUE = 1.0E+18;
+        public const double DOUBLE_MIN_VALUE = -1.0E+18;
+
+        #endregion Fields
+    }
+}

@@ -1,0 +1,8 @@
+/*
+ * View model exposing the id of the selected configuration as text.
+ */
+namespace LanmeNo.Common.Model {
+    public interface IConfigSelectionViewModel {
+        string SelectedId { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+/*
+ * On and off states for a toggle.
+ */
+namespace LanmeNo.Common.UI.RevitMenuItems {
+    public enum ToggleStatus { On, Off }
+}

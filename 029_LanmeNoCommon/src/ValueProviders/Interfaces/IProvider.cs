@@ -1,0 +1,6 @@
+namespace LanmeNo.Common.ValueProviders.Interfaces;
+
+public interface IProvider<T>
+{
+    T Provide();
+}

@@ -1,0 +1,7 @@
+namespace LanmeNo.Survey.Model
+{
+    public class UserSurveyData
+    {
+        public List<SurveyInfo> SurveyInfos = new List<SurveyInfo>();
+    }
+}

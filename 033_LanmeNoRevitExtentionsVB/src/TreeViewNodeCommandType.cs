@@ -1,0 +1,11 @@
+namespace LanmeNo.Revit.Extentions.VB
+{
+    public enum TreeViewNodeCommandType
+    {
+        Filter = 1,
+        GetChildChild = 2,
+        GetChildFields = 3,
+        GetChildRoomNumbers = 4,
+        ShowChildFieldsData = 5
+    }
+}

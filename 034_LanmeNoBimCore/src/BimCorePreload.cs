@@ -1,0 +1,9 @@
+namespace LanmeNo.BimCore
+{
+    public class BimCorePreload
+    {
+        public BimCorePreload()
+        {
+        }
+    }
+}
