@@ -16,5 +16,37 @@ namespace LanmeNo.Utilities.AppDomainUtils
         }
 
         public static string GetFileName(string fileName) => Path.Combine(GetApplicationDataFolder(), fileName);
+
+        /// <summary>The tool's own folder under application data; the add-in keeps one for all its tools.</summary>
+        public static string GetApplicationDataAndToolFolder() => GetApplicationDataFolder();
+
+        /// <summary>
+        /// Reads an object of the given type from an XML file; null when the file is not there.
+        /// With checkCanDeserialize a file holding another root element also gives null.
+        /// </summary>
+        public static object DeserializeXmlFromPath(Type type, string path, bool checkCanDeserialize = false)
+        {
+            if (!File.Exists(path))
+                return null;
+            return SerializationUtils.Serializer.DeserializeXml(type, path, false, checkCanDeserialize);
+        }
+
+        /// <summary>Writes the object as XML to the path, creating its folder first.</summary>
+        public static void SerializeXmlWithPath(object item, string path)
+        {
+            string folder = Path.GetDirectoryName(path);
+            if (!string.IsNullOrEmpty(folder))
+                Directory.CreateDirectory(folder);
+            SerializationUtils.Serializer.SerializeXml(item, path);
+        }
+
+        /// <summary>
+        /// Reads an object of the given type from a file in the application data folder (a rooted
+        /// path is taken as it is); null when the file is not there.
+        /// </summary>
+        public static object DeserializeXml(Type type, string fileName) => DeserializeXmlFromPath(type, GetFileName(fileName));
+
+        /// <summary>Writes the object as XML to a file in the application data folder (or a rooted path).</summary>
+        public static void SerializeXml(object item, string fileName) => SerializeXmlWithPath(item, GetFileName(fileName));
     }
 }

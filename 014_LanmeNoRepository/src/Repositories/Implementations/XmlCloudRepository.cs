@@ -1,10 +1,8 @@
 using System;
 using System.Net.Http;
 using LanmeNo.Repository.Data.Factory.Interfaces;
-using LanmeNo.Repository.Data.Logic;
 using LanmeNo.Repository.Data.Xml.Interfaces;
 using LanmeNo.Repository.Repositories.Interfaces;
-using LanmeNo.Repository.Shared;
 using LanmeNo.Utilities;
 
 namespace LanmeNo.Repository.Repositories.Implementations

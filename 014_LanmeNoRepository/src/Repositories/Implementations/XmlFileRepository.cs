@@ -1,5 +1,4 @@
 using System;
-using LanmeNo.Repository.Data.Factory.Implementation;
 using LanmeNo.Repository.Data.Factory.Interfaces;
 using LanmeNo.Repository.Data.Xml.Implemantations;
 using LanmeNo.Repository.Data.Xml.Interfaces;

@@ -1,0 +1,13 @@
+/*
+ * Null-tolerant checks on collections.
+ */
+using System.Collections.Generic;
+
+namespace LanmeNo.Utilities
+{
+    public static class CollectionUtils
+    {
+        /// <summary>True for a null list and for a list without items.</summary>
+        public static bool IsNullOrEmptyIList<T>(this IList<T> list) => list == null || list.Count == 0;
+    }
+}

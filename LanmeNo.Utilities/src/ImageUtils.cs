@@ -1,0 +1,35 @@
+/*
+ * Conversions between WPF images and System.Drawing images.
+ */
+using System.Drawing;
+using System.IO;
+using System.Windows.Media.Imaging;
+
+namespace LanmeNo.Utilities
+{
+    public static class ImageUtils
+    {
+        /// <summary>The image scaled to a 16 x 16 icon, as a window or tray icon needs it.</summary>
+        public static Icon ToIcon16(this BitmapSource source)
+        {
+            var encoder = new PngBitmapEncoder();
+            encoder.Frames.Add(BitmapFrame.Create(source));
+            using var stream = new MemoryStream();
+            encoder.Save(stream);
+            stream.Position = 0;
+            using var image = new Bitmap(stream);
+            using var icon = new Bitmap(image, 16, 16);
+            return Icon.FromHandle(icon.GetHicon());
+        }
+
+        /// <summary>The bitmap as a WPF image source (null for null), as the ribbon takes its images.</summary>
+        public static System.Windows.Media.ImageSource BitmapToImageSource(Bitmap image)
+        {
+            if (image == null)
+                return null;
+
+            return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(image.GetHbitmap(), System.IntPtr.Zero,
+                System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+        }
+    }
+}

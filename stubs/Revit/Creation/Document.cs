@@ -1,0 +1,58 @@
+// Stands in for Revit's Autodesk.Revit.Creation.Document (Document.Create): makes new elements in a document.
+// A new fitting is a family instance without a symbol whose connectors sit where the given ones are,
+// facing them, and are linked to them; the stand-in trims no pipe.
+using System.Linq;
+using Autodesk.Revit.DB;
+
+namespace Autodesk.Revit.Creation
+{
+    public class Document
+    {
+        private readonly Autodesk.Revit.DB.Document _document;
+
+        internal Document(Autodesk.Revit.DB.Document document) { _document = document; }
+
+        public FamilyInstance NewElbowFitting(Connector connector1, Connector connector2) =>
+            NewFitting(PartType.Elbow, connector1, connector2);
+
+        public FamilyInstance NewTeeFitting(Connector connector1, Connector connector2, Connector connector3) =>
+            NewFitting(PartType.Tee, connector1, connector2, connector3);
+
+        public FamilyInstance NewCrossFitting(Connector connector1, Connector connector2, Connector connector3, Connector connector4) =>
+            NewFitting(PartType.Cross, connector1, connector2, connector3, connector4);
+
+        public FamilyInstance NewTransitionFitting(Connector connector1, Connector connector2) =>
+            NewFitting(PartType.Transition, connector1, connector2);
+
+        public FamilyInstance NewUnionFitting(Connector connector1, Connector connector2) =>
+            NewFitting(PartType.Union, connector1, connector2);
+
+        /// <summary>The branch connector is linked to a new curve connector of the run at the branch's origin.</summary>
+        public FamilyInstance NewTakeoffFitting(Connector connector, MEPCurve curve)
+        {
+            if (curve == null) throw new Autodesk.Revit.Exceptions.ArgumentNullException(nameof(curve));
+            XYZ origin = connector.Origin;
+            Connector onCurve = curve.ConnectorManager.AddConnector(ConnectorType.Curve, origin, connector.CoordinateSystem.BasisZ);
+            return NewFitting(PartType.Tee, connector, onCurve);
+        }
+
+        private FamilyInstance NewFitting(PartType partType, params Connector[] connectors)
+        {
+            if (connectors.Any(c => c == null)) throw new Autodesk.Revit.Exceptions.ArgumentNullException("connector");
+            FamilyInstance fitting = _document.AddElement(new FamilyInstance());
+            fitting.MEPModel = new MechanicalFitting(fitting, partType);
+            XYZ sum = connectors.Aggregate(XYZ.Zero, (s, c) => s + c.Origin);
+            fitting.Location = new LocationPoint(sum / connectors.Length);
+            foreach (Connector connector in connectors)
+            {
+                Connector own = fitting.MEPModel.ConnectorManager.AddConnector(ConnectorType.End, connector.Origin, connector.CoordinateSystem.BasisZ.Negate());
+                own.Shape = connector.Shape;
+                own.Radius = connector.Radius;
+                own.Width = connector.Width;
+                own.Height = connector.Height;
+                own.ConnectTo(connector);
+            }
+            return fitting;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+// Stands in for Revit's Autodesk.Revit.Creation.FamilyItemFactory (Document.FamilyCreate): makes new elements in a family document.
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+
+namespace Autodesk.Revit.Creation
+{
+    public class FamilyItemFactory
+    {
+        private readonly Autodesk.Revit.DB.Document _document;
+
+        internal FamilyItemFactory(Autodesk.Revit.DB.Document document) { _document = document; }
+
+        public ICollection<ElementId> NewFamilyInstances2(List<FamilyInstanceCreationData> dataList) =>
+            dataList.Select(data =>
+            {
+                FamilyInstance instance = new FamilyInstance { Location = new LocationPoint(data.Location), StructuralType = data.StructuralType, Category = data.Symbol?.Category };
+                instance.ChangeTypeId(data.Symbol?.Id);
+                return _document.AddElement(instance).Id;
+            }).ToList();
+    }
+}

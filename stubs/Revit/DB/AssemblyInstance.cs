@@ -1,0 +1,45 @@
+// Stands in for Revit's Autodesk.Revit.DB.AssemblyInstance: an assembly and its member elements.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public class AssemblyInstance : Element
+    {
+        private readonly List<ElementId> _members = new List<ElementId>();
+
+        public ElementId NamingCategoryId { get; set; } = ElementId.InvalidElementId;
+
+        public string AssemblyTypeName
+        {
+            get => Document?.GetElement(GetTypeId())?.Name ?? Name;
+            set { if (Document?.GetElement(GetTypeId()) is Element type) type.Name = value; else Name = value; }
+        }
+
+        public ICollection<ElementId> GetMemberIds() => _members.ToList();
+
+        public void AddMemberIds(ICollection<ElementId> memberIds)
+        {
+            foreach (ElementId id in memberIds.Where(i => !_members.Contains(i)))
+            {
+                _members.Add(id);
+                if (Document?.GetElement(id) is Element member) member.AssemblyInstanceId = Id;
+            }
+        }
+
+        public void RemoveMemberIds(ICollection<ElementId> memberIds)
+        {
+            foreach (ElementId id in memberIds)
+            {
+                if (_members.Remove(id) && Document?.GetElement(id) is Element member) member.AssemblyInstanceId = ElementId.InvalidElementId;
+            }
+        }
+
+        public static AssemblyInstance Create(Document document, ICollection<ElementId> assemblyMemberIds, ElementId namingCategoryId)
+        {
+            AssemblyInstance assembly = document.AddElement(new AssemblyInstance { NamingCategoryId = namingCategoryId, Category = Category.GetCategory(document, BuiltInCategory.OST_Assemblies) });
+            assembly.AddMemberIds(assemblyMemberIds);
+            return assembly;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+// Stands in for Revit's Autodesk.Revit.DB.BuiltInFailures: the ids of the failures the callers name (the ids are the stand-in's own).
+using System;
+
+namespace Autodesk.Revit.DB
+{
+    public static class BuiltInFailures
+    {
+        public static class JoinElementsFailures
+        {
+            public static FailureDefinitionId StructGroupMemberWillDetachFromGrid { get; } = new FailureDefinitionId(new Guid("c1b0eaae-a442-4ba5-9359-8f8326547261"));
+        }
+
+        public static class DimensionFailures
+        {
+            public static FailureDefinitionId DimensionOverrideNearByIsLost { get; } = new FailureDefinitionId(new Guid("7d6b5c29-70a0-4ab0-9f88-557b38e1e32a"));
+        }
+    }
+}

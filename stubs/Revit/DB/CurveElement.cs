@@ -1,0 +1,7 @@
+// Stands in for Revit's Autodesk.Revit.DB.CurveElement.
+namespace Autodesk.Revit.DB
+{
+    public class CurveElement : Element
+    {
+    }
+}

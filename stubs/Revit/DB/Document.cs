@@ -1,0 +1,134 @@
+// Stands in for Revit's Autodesk.Revit.DB.Document: holds its elements (added with AddElement), tracks
+// whether a transaction is open, and hands out its categories and settings.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB.ExtensibleStorage;
+
+namespace Autodesk.Revit.DB
+{
+    public class Document : IDisposable
+    {
+        private readonly Dictionary<long, Element> _elements = new Dictionary<long, Element>();
+        private readonly List<Element> _order = new List<Element>();
+        private long _nextId = 100000;
+        private int _openTransactions;
+
+        public Document() : this(string.Empty) { }
+
+        public Document(string title) { Title = title; }
+
+        public string Title { get; set; }
+
+        public string PathName { get; set; } = string.Empty;
+
+        public bool IsFamilyDocument { get; set; }
+
+        public bool IsWorkshared { get; set; }
+
+        public bool IsModifiable => _openTransactions > 0;
+
+        public bool IsValidObject => true;
+
+        private Autodesk.Revit.Creation.Document _create;
+
+        public Autodesk.Revit.Creation.Document Create => _create ??= new Autodesk.Revit.Creation.Document(this);
+
+        private Autodesk.Revit.Creation.FamilyItemFactory _familyCreate;
+
+        /// <summary>The element factory of a family document; null in a project.</summary>
+        public Autodesk.Revit.Creation.FamilyItemFactory FamilyCreate => IsFamilyDocument ? _familyCreate ??= new Autodesk.Revit.Creation.FamilyItemFactory(this) : null;
+
+        private Settings _settings;
+
+        public Settings Settings => _settings ??= new Settings(this);
+
+        /// <summary>Stand-in only: puts the element into the document, giving it an id and a unique id.</summary>
+        public T AddElement<T>(T element) where T : Element
+        {
+            if (element.Document != null) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The element already belongs to a document.");
+            element.Document = this;
+            element.Id = new ElementId(_nextId++);
+            element.UniqueId = Guid.NewGuid().ToString() + "-" + element.Id.Value.ToString("x8");
+            _elements[element.Id.Value] = element;
+            _order.Add(element);
+            return element;
+        }
+
+        /// <summary>Stand-in only: every element of the document in the order they were added.</summary>
+        public IEnumerable<Element> Elements => _order;
+
+        internal bool Contains(Element element) => element.Id != null && _elements.TryGetValue(element.Id.Value, out Element e) && ReferenceEquals(e, element);
+
+        public Element GetElement(ElementId id) => id != null && _elements.TryGetValue(id.Value, out Element e) ? e : null;
+
+        public Element GetElement(string uniqueId) => _order.FirstOrDefault(e => e.UniqueId == uniqueId);
+
+        public Element GetElement(Reference reference) => reference == null ? null : GetElement(reference.ElementId);
+
+        public ICollection<ElementId> Delete(ElementId elementId)
+        {
+            Element element = GetElement(elementId);
+            if (element == null) throw new Autodesk.Revit.Exceptions.ArgumentException("The element is not in the document.");
+            _elements.Remove(elementId.Value);
+            _order.Remove(element);
+            return new List<ElementId> { elementId };
+        }
+
+        public ICollection<ElementId> Delete(ICollection<ElementId> elementIds) =>
+            elementIds.Where(id => GetElement(id) != null).ToList().SelectMany(Delete).ToList();
+
+        /// <summary>Nothing to recompute in the stand-in.</summary>
+        public void Regenerate() { }
+
+        public Autodesk.Revit.ApplicationServices.Application Application { get; set; } = new Autodesk.Revit.ApplicationServices.Application();
+
+        public View ActiveView { get; set; }
+
+        public DisplayUnit DisplayUnitSystem { get; set; } = DisplayUnit.METRIC;
+
+        public ProjectInfo ProjectInformation => _order.OfType<ProjectInfo>().FirstOrDefault();
+
+        public PhaseArray Phases => new PhaseArray(_order.OfType<Phase>().ToList());
+
+        private BindingMap _parameterBindings;
+
+        public BindingMap ParameterBindings => _parameterBindings ??= new BindingMap();
+
+        private FamilyManager _familyManager;
+
+        /// <summary>The family manager of a family document; null in a project.</summary>
+        public FamilyManager FamilyManager => IsFamilyDocument ? _familyManager ??= new FamilyManager() : null;
+
+        /// <summary>Stand-in only: the family a family document edits (OwnerFamily).</summary>
+        public Family OwnerFamily { get; set; }
+
+        public Autodesk.Revit.DB.Architecture.Room GetRoomAtPoint(XYZ point) =>
+            _order.OfType<Autodesk.Revit.DB.Architecture.Room>().FirstOrDefault(r => r.IsPointInRoom(point));
+
+        public Autodesk.Revit.DB.Architecture.Room GetRoomAtPoint(XYZ point, Phase phase) =>
+            _order.OfType<Autodesk.Revit.DB.Architecture.Room>().FirstOrDefault(r => (phase == null || r.CreatedPhaseId == ElementId.InvalidElementId || r.CreatedPhaseId == phase.Id) && r.IsPointInRoom(point));
+
+        public Autodesk.Revit.DB.Mechanical.Space GetSpaceAtPoint(XYZ point) =>
+            _order.OfType<Autodesk.Revit.DB.Mechanical.Space>().FirstOrDefault(s => s.IsPointInSpace(point));
+
+        public Autodesk.Revit.DB.Mechanical.Space GetSpaceAtPoint(XYZ point, Phase phase) =>
+            _order.OfType<Autodesk.Revit.DB.Mechanical.Space>().FirstOrDefault(s => (phase == null || s.CreatedPhaseId == ElementId.InvalidElementId || s.CreatedPhaseId == phase.Id) && s.IsPointInSpace(point));
+
+        public void EraseSchemaAndAllEntities(Schema schema)
+        {
+            foreach (Element element in _order) element.EraseEntities(schema.GUID);
+            Schema.Erase(schema);
+        }
+
+        internal void OpenTransaction() => _openTransactions++;
+
+        internal void CloseTransaction() => _openTransactions = Math.Max(0, _openTransactions - 1);
+
+        public bool Close() => Close(false);
+
+        public bool Close(bool saveModified) => true;
+
+        public void Dispose() { }
+    }
+}

@@ -1,0 +1,37 @@
+// Stands in for Revit's Autodesk.Revit.DB.FailuresAccessor: the failures a preprocessor sees; warnings can be deleted, errors resolved.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public class FailuresAccessor
+    {
+        private readonly List<FailureMessageAccessor> _messages;
+        private readonly Dictionary<FailureMessageAccessor, List<FailureResolutionType>> _attempted = new Dictionary<FailureMessageAccessor, List<FailureResolutionType>>();
+
+        public FailuresAccessor(IEnumerable<FailureMessageAccessor> messages)
+        {
+            _messages = messages.ToList();
+        }
+
+        public IList<FailureMessageAccessor> GetFailureMessages() => _messages.ToList();
+
+        public IList<FailureResolutionType> GetAttemptedResolutionTypes(FailureMessageAccessor failure) =>
+            _attempted.TryGetValue(failure, out var types) ? types.ToList() : new List<FailureResolutionType>();
+
+        public void DeleteWarning(FailureMessageAccessor failure)
+        {
+            if (failure.GetSeverity() == FailureSeverity.Warning)
+                _messages.Remove(failure);
+        }
+
+        /// <summary>Resolves the failure with its default resolution: it leaves the list and the attempt is recorded.</summary>
+        public void ResolveFailure(FailureMessageAccessor failure)
+        {
+            if (!_attempted.TryGetValue(failure, out var types))
+                _attempted[failure] = types = new List<FailureResolutionType>();
+            types.Add(FailureResolutionType.Default);
+            _messages.Remove(failure);
+        }
+    }
+}

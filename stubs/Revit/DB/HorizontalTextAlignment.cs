@@ -1,0 +1,5 @@
+// Stands in for Revit's Autodesk.Revit.DB.HorizontalTextAlignment.
+namespace Autodesk.Revit.DB
+{
+    public enum HorizontalTextAlignment { Left, Center, Right }
+}

@@ -1,0 +1,16 @@
+// Stands in for Revit's Autodesk.Revit.DB.Part: a part divided from source elements.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public class Part : Element
+    {
+        private readonly List<LinkElementId> _sources = new List<LinkElementId>();
+
+        /// <summary>Stand-in only: the element the part was made from.</summary>
+        public void AddSourceElementId(ElementId id) => _sources.Add(new LinkElementId(id));
+
+        public ICollection<LinkElementId> GetSourceElementIds() => _sources.ToList();
+    }
+}

@@ -1,0 +1,16 @@
+// Stands in for Revit's Autodesk.Revit.DB.ProjectInfo: the project information element of a document.
+namespace Autodesk.Revit.DB
+{
+    public class ProjectInfo : Element
+    {
+        public string Number { get; set; } = string.Empty;
+
+        public string Address { get; set; } = string.Empty;
+
+        public string ClientName { get; set; } = string.Empty;
+
+        public string Status { get; set; } = string.Empty;
+
+        public string BuildingName { get; set; } = string.Empty;
+    }
+}

@@ -1,0 +1,23 @@
+// Stands in for Revit's Autodesk.Revit.DB.SchedulableField: a parameter that can become a schedule column.
+namespace Autodesk.Revit.DB
+{
+    public class SchedulableField
+    {
+        public SchedulableField() { }
+
+        public SchedulableField(ScheduleFieldType fieldType, ElementId parameterId)
+        {
+            FieldType = fieldType;
+            ParameterId = parameterId;
+        }
+
+        public ScheduleFieldType FieldType { get; } = ScheduleFieldType.Instance;
+
+        public ElementId ParameterId { get; } = ElementId.InvalidElementId;
+
+        /// <summary>Stand-in only: the name returned by GetName.</summary>
+        public string Name { get; set; } = string.Empty;
+
+        public string GetName(Document document) => Name;
+    }
+}

@@ -1,0 +1,45 @@
+// Stands in for Revit's Autodesk.Revit.DB.ScheduleDefinition: the fields, sorting and filters of a schedule.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public class ScheduleDefinition
+    {
+        private readonly List<ScheduleField> _fields = new List<ScheduleField>();
+        private readonly List<ScheduleSortGroupField> _sortGroupFields = new List<ScheduleSortGroupField>();
+        private readonly List<ScheduleFilter> _filters = new List<ScheduleFilter>();
+        private int _nextFieldId;
+
+        public ElementId CategoryId { get; set; } = ElementId.InvalidElementId;
+
+        public int GetFieldCount() => _fields.Count;
+
+        public IList<ScheduleFieldId> GetFieldOrder() => _fields.Select(f => f.FieldId).ToList();
+
+        public ScheduleField GetField(int index) => _fields[index];
+
+        public ScheduleField GetField(ScheduleFieldId fieldId) => _fields.FirstOrDefault(f => f.FieldId == fieldId);
+
+        public ScheduleField AddField(SchedulableField schedulableField)
+        {
+            ScheduleField field = new ScheduleField(new ScheduleFieldId(_nextFieldId++), schedulableField);
+            _fields.Add(field);
+            return field;
+        }
+
+        public void RemoveField(ScheduleFieldId fieldId) => _fields.RemoveAll(f => f.FieldId == fieldId);
+
+        public IList<ScheduleSortGroupField> GetSortGroupFields() => _sortGroupFields.ToList();
+
+        public void AddSortGroupField(ScheduleSortGroupField field) => _sortGroupFields.Add(field);
+
+        public void ClearSortGroupFields() => _sortGroupFields.Clear();
+
+        public IList<ScheduleFilter> GetFilters() => _filters.ToList();
+
+        public void AddFilter(ScheduleFilter filter) => _filters.Add(filter);
+
+        public void ClearFilters() => _filters.Clear();
+    }
+}

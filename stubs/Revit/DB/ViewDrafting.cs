@@ -1,0 +1,8 @@
+// Stands in for Revit's Autodesk.Revit.DB.ViewDrafting.
+namespace Autodesk.Revit.DB
+{
+    public class ViewDrafting : View
+    {
+        public override ViewType ViewType { get; set; } = ViewType.DraftingView;
+    }
+}

@@ -1,0 +1,19 @@
+// Stands in for Revit's Autodesk.Revit.DB.ViewSheet: a sheet and the views placed on it.
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public class ViewSheet : View
+    {
+        private readonly HashSet<ElementId> _placed = new HashSet<ElementId>();
+
+        public override ViewType ViewType { get; set; } = ViewType.DrawingSheet;
+
+        public string SheetNumber { get; set; } = string.Empty;
+
+        /// <summary>Stand-in only: places a view on the sheet (what Viewport.Create does in Revit).</summary>
+        public void PlaceView(View view) => _placed.Add(view.Id);
+
+        public ISet<ElementId> GetAllPlacedViews() => new HashSet<ElementId>(_placed);
+    }
+}

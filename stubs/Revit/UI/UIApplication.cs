@@ -1,0 +1,12 @@
+// Stands in for Revit's Autodesk.Revit.UI.UIApplication.
+namespace Autodesk.Revit.UI
+{
+    public class UIApplication
+    {
+        /// <summary>Stand-in: there is no idle loop, so nothing raises this event.</summary>
+        public event System.EventHandler<Autodesk.Revit.UI.Events.IdlingEventArgs> Idling;
+
+        /// <summary>Stand-in: the host sets the document a command works on.</summary>
+        public UIDocument ActiveUIDocument { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for Autodesk.Windows.RibbonSeparator (AdWindows).
+namespace Autodesk.Windows
+{
+    public class RibbonSeparator : RibbonItem
+    {
+    }
+}

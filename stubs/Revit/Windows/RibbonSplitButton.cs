@@ -1,0 +1,7 @@
+// Stands in for Autodesk.Windows.RibbonSplitButton (AdWindows).
+namespace Autodesk.Windows
+{
+    public class RibbonSplitButton : RibbonListButton
+    {
+    }
+}
