@@ -13,6 +13,8 @@ using System.Windows;
 using System.Windows.Input;
 using LanmeNo.HelpWindow.Events;
 using LanmeNo.Utilities;
+using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils;
+using SerializationUtils = LanmeNo.Utilities.SerializationUtils;
 using LanmeNo.Wpf.Common;
 using LanmeNo.Wpf.Extensions.Base;
 

@@ -10,7 +10,6 @@ using System.Linq;
 using System.Windows;
 using static LanmeNo.Wpf.Styles.AvailableThemeResources;
 using LanmeNo.Wpf.Styles.Utilities;
-using Tallenex.WpfControls.Utilities;
 
 namespace LanmeNo.Wpf.Styles
 {

@@ -9,5 +9,8 @@ namespace LanmeNo.Utilities
     {
         /// <summary>True for a null list and for a list without items.</summary>
         public static bool IsNullOrEmptyIList<T>(this IList<T> list) => list == null || list.Count == 0;
+
+        /// <summary>True for a null sequence and for a sequence without items.</summary>
+        public static bool IsNullOrEmpty<T>(this IEnumerable<T> source) => source == null || !System.Linq.Enumerable.Any(source);
     }
 }

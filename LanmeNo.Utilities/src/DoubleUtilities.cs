@@ -22,5 +22,22 @@ namespace LanmeNo.Utilities
 
         /// <summary>The smallest of the values.</summary>
         public static double GetMin(this double[] values) => System.Linq.Enumerable.Min(values);
+
+        /// <summary>min &lt;= d &lt;= max, each bound taken with the tolerance.</summary>
+        public static bool IsBetween(this double d, double min, double max) => d.IsMoreOrEqual(min) && d.IsLessOrEqual(max);
+
+        /// <summary>The sine of the angle, kept at least the tolerance away from zero so it can divide.</summary>
+        public static double SafeSin(this double angle) => AwayFromZero(Math.Sin(angle));
+
+        /// <summary>The cosine of the angle, kept at least the tolerance away from zero so it can divide.</summary>
+        public static double SafeCos(this double angle) => AwayFromZero(Math.Cos(angle));
+
+        /// <summary>The tangent of the angle, kept at least the tolerance away from zero so it can divide.</summary>
+        public static double SafeTan(this double angle) => AwayFromZero(Math.Tan(angle));
+
+        /// <summary>The value rounded to a whole number and written without decimals: 1234.6 gives "1235".</summary>
+        public static string ToStringWithZeroDecimals(this double d) => d.ToString("0", System.Globalization.CultureInfo.InvariantCulture);
+
+        private static double AwayFromZero(double value) => Math.Abs(value) >= Tolerance ? value : value < 0 ? -Tolerance : Tolerance;
     }
 }

@@ -9,5 +9,35 @@ namespace LanmeNo.Utilities
     {
         /// <summary>False for a blank path as well as for a missing file.</summary>
         public static bool FileExists(string path) => !string.IsNullOrWhiteSpace(path) && File.Exists(path);
+
+        /// <summary>The folder part of a file path.</summary>
+        public static string GetFileDirectoryPath(string path) => Path.GetDirectoryName(path);
+
+        public static string GetFileName(string path) => Path.GetFileName(path);
+
+        public static string GetFileNameWithoutExtension(string path) => Path.GetFileNameWithoutExtension(path);
+
+        /// <summary>The user's temporary folder, ending in a separator so that a file name can be appended.</summary>
+        public static string GetTempPath() => Path.GetTempPath();
+
+        /// <summary>Deletes the file if it is there; false when it is missing or cannot be deleted.</summary>
+        public static bool DeleteFile(string path)
+        {
+            try
+            {
+                if (!FileExists(path))
+                    return false;
+                File.Delete(path);
+                return true;
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+            catch (System.UnauthorizedAccessException)
+            {
+                return false;
+            }
+        }
     }
 }

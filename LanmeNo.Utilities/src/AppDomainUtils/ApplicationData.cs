@@ -17,6 +17,9 @@ namespace LanmeNo.Utilities.AppDomainUtils
 
         public static string GetFileName(string fileName) => Path.Combine(GetApplicationDataFolder(), fileName);
 
+        /// <summary>The application data folder, as callers that keep their own subfolders in it ask for it.</summary>
+        public static string GetApplicationData() => GetApplicationDataFolder();
+
         /// <summary>The tool's own folder under application data; the add-in keeps one for all its tools.</summary>
         public static string GetApplicationDataAndToolFolder() => GetApplicationDataFolder();
 

@@ -10,6 +10,25 @@ namespace LanmeNo.Utilities.FileUtils
 {
     public class FileListProvider
     {
+        private readonly string _path;
+        private readonly SearchOption _searchOption;
+        private readonly string _filter;
+
+        /// <summary>A provider for one folder; without a filter it lists family files (*.rfa).</summary>
+        public FileListProvider(string path, SearchOption searchOption, string filter = "*.rfa")
+        {
+            _path = path;
+            _searchOption = searchOption;
+            _filter = filter;
+        }
+
+        /// <summary>The folder's matching files as full paths, or as file names when fullPaths is false; null when the folder is missing.</summary>
+        public List<string> GetObjectsFromPath(bool fullPaths)
+        {
+            var files = GetFilesFiltered(_path, _filter, _searchOption);
+            return fullPaths || files == null ? files : files.Select(Path.GetFileName).ToList();
+        }
+
         /// <summary>Full paths of the matching files, sorted by path ignoring case; null when the folder is missing.</summary>
         public static List<string> GetFilesFiltered(string path, string filter, SearchOption searchOption)
         {

@@ -1,4 +1,5 @@
 // Stands in for Revit's Autodesk.Revit.Creation.Document (Document.Create): makes new elements in a document.
+using System.Collections.Generic;
 // A new fitting is a family instance without a symbol whose connectors sit where the given ones are,
 // facing them, and are linked to them; the stand-in trims no pipe.
 using System.Linq;
@@ -54,5 +55,36 @@ namespace Autodesk.Revit.Creation
             }
             return fitting;
         }
+
+        public Dimension NewDimension(View view, Line line, ReferenceArray references) => NewDimension(view, line, references, null);
+
+        public Dimension NewDimension(View view, Line line, ReferenceArray references, DimensionType dimensionType)
+        {
+            Dimension dimension = new Dimension { View = view, Curve = line, References = references, OwnerViewId = view?.Id ?? ElementId.InvalidElementId, Category = Category.GetCategory(_document, BuiltInCategory.OST_Dimensions) };
+            if (dimensionType != null) dimension.ChangeTypeId(dimensionType.Id);
+            return _document.AddElement(dimension);
+        }
+
+        public Autodesk.Revit.DB.Mechanical.Space NewSpace(Level level, UV point) => NewSpace(level, null, point);
+
+        public Autodesk.Revit.DB.Mechanical.Space NewSpace(Level level, Phase phase, UV point) =>
+            _document.AddElement(new Autodesk.Revit.DB.Mechanical.Space { LevelId = level?.Id ?? ElementId.InvalidElementId, CreatedPhaseId = phase?.Id ?? ElementId.InvalidElementId, Category = Category.GetCategory(_document, BuiltInCategory.OST_MEPSpaces) });
+
+        /// <summary>A roof on the footprint; the stand-in makes no model curves, so the mapping stays empty.</summary>
+        public FootPrintRoof NewFootPrintRoof(CurveArray footPrint, Level level, RoofType roofType, out ModelCurveArray footPrintToModelCurvesMapping)
+        {
+            footPrintToModelCurvesMapping = new ModelCurveArray();
+            FootPrintRoof roof = new FootPrintRoof { LevelId = level?.Id ?? ElementId.InvalidElementId, Category = Category.GetCategory(_document, BuiltInCategory.OST_Roofs) };
+            roof.ChangeTypeId(roofType?.Id);
+            return _document.AddElement(roof);
+        }
+
+        public Group NewGroup(ICollection<ElementId> elementIds)
+        {
+            Group group = _document.AddElement(new Group { Category = Category.GetCategory(_document, BuiltInCategory.OST_IOSModelGroups) });
+            foreach (ElementId id in elementIds) group.AddMember(_document.GetElement(id));
+            return group;
+        }
+
     }
 }

@@ -10,5 +10,10 @@ namespace Autodesk.Revit.DB
         public bool ComputeVolumes { get; set; }
 
         public static AreaVolumeSettings GetAreaVolumeSettings(Document document) => Settings.GetValue(document, d => new AreaVolumeSettings());
+
+        public SpatialElementBoundaryLocation BoundaryLocation { get; set; } = SpatialElementBoundaryLocation.Finish;
+
+        public SpatialElementBoundaryLocation GetSpatialElementBoundaryLocation(SpatialElementType spatialElementType) => BoundaryLocation;
+
     }
 }

@@ -41,5 +41,19 @@ namespace Autodesk.Revit.DB
             assembly.AddMemberIds(assemblyMemberIds);
             return assembly;
         }
+
+        private Transform _transform;
+
+        public Transform GetTransform() => _transform ?? Transform.Identity;
+
+        public void SetTransform(Transform transform) => _transform = transform;
+
+        public bool AllowsAssemblyViewCreation() => GetMemberIds().Count > 0;
+
+        /// <summary>Elements may form an assembly when they are all in the document, not element types and in no assembly yet.</summary>
+        public static bool AreElementsValidForAssembly(Document document, ICollection<ElementId> assemblyMemberIds, ElementId assemblyInstanceId) =>
+            assemblyMemberIds.Count > 0 && assemblyMemberIds.All(id => document.GetElement(id) is Element e && !(e is ElementType)
+                && (e.AssemblyInstanceId == ElementId.InvalidElementId || e.AssemblyInstanceId == assemblyInstanceId));
+
     }
 }

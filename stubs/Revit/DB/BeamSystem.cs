@@ -12,5 +12,10 @@ namespace Autodesk.Revit.DB
         public void AddBeam(FamilyInstance beam) => _beams.Add(beam.Id);
 
         public ICollection<ElementId> GetBeamIds() => _beams.ToList();
+
+        public FamilySymbol BeamType { get; set; }
+
+        public CurveArray Profile { get; set; } = new CurveArray();
+
     }
 }

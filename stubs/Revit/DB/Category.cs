@@ -63,5 +63,10 @@ namespace Autodesk.Revit.DB
 
         private static string NameOf(BuiltInCategory builtInCategory) =>
             Regex.Replace(builtInCategory.ToString().Replace("OST_", string.Empty), "(?<=[a-z])(?=[A-Z])", " ");
+
+        public bool get_Visible(View view) => view == null || !view.GetCategoryHidden(Id);
+
+        public void set_Visible(View view, bool visible) => view?.SetCategoryHidden(Id, !visible);
+
     }
 }

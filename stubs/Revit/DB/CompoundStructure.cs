@@ -75,5 +75,14 @@ namespace Autodesk.Revit.DB
             copy._layers = _layers.Select(l => l.Copy()).ToList();
             return copy;
         }
+
+        private List<WallSweepInfo> _sweeps = new List<WallSweepInfo>();
+
+        public IList<WallSweepInfo> GetWallSweepsInfo(WallSweepType wallSweepType) => _sweeps.Where(s => s.WallSweepType == wallSweepType).ToList();
+
+        public void AddWallSweep(WallSweepInfo wallSweepInfo) => _sweeps.Add(wallSweepInfo);
+
+        public void ClearWallSweeps(WallSweepType wallSweepType) => _sweeps.RemoveAll(s => s.WallSweepType == wallSweepType);
+
     }
 }

@@ -12,5 +12,7 @@ namespace Autodesk.Revit.DB
         public string Name { get; }
 
         public Definitions Definitions { get; }
+
+        internal DefinitionFile File { get; set; }
     }
 }

@@ -7,6 +7,10 @@ namespace Autodesk.Revit.DB
 {
     public class DefinitionGroups : IEnumerable<DefinitionGroup>
     {
+        private readonly DefinitionFile _file;
+
+        internal DefinitionGroups(DefinitionFile file) { _file = file; }
+
         private readonly List<DefinitionGroup> _groups = new List<DefinitionGroup>();
 
         public int Size => _groups.Count;
@@ -18,13 +22,18 @@ namespace Autodesk.Revit.DB
         public DefinitionGroup Create(string name)
         {
             if (get_Item(name) != null) throw new Autodesk.Revit.Exceptions.ArgumentException("A group with this name exists.");
-            DefinitionGroup group = new DefinitionGroup(name);
+            DefinitionGroup group = new DefinitionGroup(name) { File = _file };
             _groups.Add(group);
+            _file?.Save();
             return group;
         }
 
         public IEnumerator<DefinitionGroup> GetEnumerator() => _groups.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        [System.Runtime.CompilerServices.IndexerName("Items")]
+        public DefinitionGroup this[string name] => get_Item(name);
+
     }
 }

@@ -31,6 +31,7 @@ namespace Autodesk.Revit.DB
                 OwnerGroup = _group,
             };
             _items.Add(definition);
+            _group.File?.Save();
             return definition;
         }
 

@@ -3,5 +3,8 @@ namespace Autodesk.Revit.DB
 {
     public class DimensionType : ElementType
     {
+
+        public DimensionStyleType StyleType { get; set; } = DimensionStyleType.Linear;
+
     }
 }

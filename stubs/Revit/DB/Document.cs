@@ -60,6 +60,9 @@ namespace Autodesk.Revit.DB
 
         internal bool Contains(Element element) => element.Id != null && _elements.TryGetValue(element.Id.Value, out Element e) && ReferenceEquals(e, element);
 
+        /// <summary>Plain answer: an empty family document named after the family; the stand-in keeps no family content.</summary>
+        public Document EditFamily(Family loadedFamily) => new Document(loadedFamily?.Name ?? string.Empty) { IsFamilyDocument = true };
+
         public Element GetElement(ElementId id) => id != null && _elements.TryGetValue(id.Value, out Element e) ? e : null;
 
         public Element GetElement(string uniqueId) => _order.FirstOrDefault(e => e.UniqueId == uniqueId);
@@ -130,5 +133,72 @@ namespace Autodesk.Revit.DB
         public bool Close(bool saveModified) => true;
 
         public void Dispose() { }
+
+        private readonly Dictionary<ElementTypeGroup, ElementId> _defaultTypes = new Dictionary<ElementTypeGroup, ElementId>();
+
+        public ElementId GetDefaultElementTypeId(ElementTypeGroup defaultTypeId) =>
+            _defaultTypes.TryGetValue(defaultTypeId, out ElementId id) ? id : ElementId.InvalidElementId;
+
+        public void SetDefaultElementTypeId(ElementTypeGroup defaultTypeId, ElementId typeId) => _defaultTypes[defaultTypeId] = typeId;
+
+        private ProjectLocation _projectLocation;
+
+        public ProjectLocation ActiveProjectLocation
+        {
+            get => _projectLocation ??= new ProjectLocation();
+            set => _projectLocation = value;
+        }
+
+        /// <summary>Nothing to join in the stand-in.</summary>
+        public void AutoJoinElements() { }
+
+        /// <summary>The stand-in renders nothing: no image file is written.</summary>
+        public void ExportImage(ImageExportOptions options) { }
+
+        private DocumentPreviewSettings _previewSettings;
+
+        public DocumentPreviewSettings GetDocumentPreviewSettings() => _previewSettings ??= new DocumentPreviewSettings(this);
+
+        /// <summary>Stand-in only: the central model's path of a workshared document.</summary>
+        public string CentralModelPath { get; set; } = string.Empty;
+
+        public ModelPath GetWorksharingCentralModelPath() => IsWorkshared ? new ModelPath(CentralModelPath) : null;
+
+        /// <summary>Stand-in only: the families LoadFamily and LoadFamilySymbol can load, by path.</summary>
+        public Dictionary<string, Family> LoadableFamilies { get; } = new Dictionary<string, Family>();
+
+        /// <summary>Loads the family at the path (from LoadableFamilies) with its symbols, unless the document has it already.</summary>
+        public bool LoadFamily(string filename, IFamilyLoadOptions familyLoadOptions, out Family family)
+        {
+            family = null;
+            if (!LoadableFamilies.TryGetValue(filename ?? string.Empty, out Family source)) return false;
+            family = _order.OfType<Family>().FirstOrDefault(f => f.Name == source.Name);
+            if (family != null) return false;
+            family = AddElement(new Family { Name = source.Name, FamilyCategory = source.FamilyCategory, Category = source.Category });
+            foreach (FamilySymbol symbol in source.Document?.Elements.OfType<FamilySymbol>().Where(s => s.Family == source).ToList() ?? new List<FamilySymbol>())
+                AddElement(new FamilySymbol { Name = symbol.Name, Family = family, Category = symbol.Category });
+            return true;
+        }
+
+        public bool LoadFamily(string filename, out Family family) => LoadFamily(filename, null, out family);
+
+        public bool LoadFamilySymbol(string filename, string name, IFamilyLoadOptions familyLoadOptions, out FamilySymbol symbol)
+        {
+            symbol = null;
+            LoadFamily(filename, familyLoadOptions, out Family family);
+            if (family == null && LoadableFamilies.TryGetValue(filename ?? string.Empty, out Family source))
+                family = _order.OfType<Family>().FirstOrDefault(f => f.Name == source.Name);
+            symbol = _order.OfType<FamilySymbol>().FirstOrDefault(s => s.Family == family && s.Name == name);
+            return symbol != null;
+        }
+
+        public bool LoadFamilySymbol(string filename, string name, out FamilySymbol symbol) => LoadFamilySymbol(filename, name, null, out symbol);
+
+        private Units _units;
+
+        public Units GetUnits() => _units ??= new Units();
+
+        public void SetUnits(Units units) => _units = units;
+
     }
 }

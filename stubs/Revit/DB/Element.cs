@@ -9,8 +9,8 @@ namespace Autodesk.Revit.DB
 {
     public class Element : IDisposable
     {
-        private readonly List<Parameter> _parameters = new List<Parameter>();
-        private readonly Dictionary<Guid, Entity> _entities = new Dictionary<Guid, Entity>();
+        private List<Parameter> _parameters = new List<Parameter>();
+        private Dictionary<Guid, Entity> _entities = new Dictionary<Guid, Entity>();
         private string _name = string.Empty;
 
         public Document Document { get; internal set; }
@@ -105,5 +105,55 @@ namespace Autodesk.Revit.DB
         public GeometryElement get_Geometry(Options options) => Geometry;
 
         public void Dispose() { }
+
+        /// <summary>
+        /// Stand-in only: a copy of the element moved by the vector, added to the document: the same class, name,
+        /// category, type, parameter values and entities (other fields of a subclass are shared with the original).
+        /// </summary>
+        internal Element CopyTo(Document document, XYZ translation)
+        {
+            Element copy = (Element)MemberwiseClone();
+            copy.Document = null;
+            copy._parameters = new List<Parameter>();
+            foreach (Parameter p in _parameters) copy.AddParameter(p.Copy());
+            copy._entities = _entities.ToDictionary(e => e.Key, e => e.Value.Copy());
+            copy.Location = Location?.Moved(translation);
+            return document.AddElement(copy);
+        }
+
+        public bool CanBeHidden(View view) => !(this is View) && !(this is ElementType);
+
+        public bool IsHidden(View view) => view != null && view.IsElementHidden(Id);
+
+        /// <summary>The elements of the document that name this one as their host, owner, group, assembly or type, and pass the filter.</summary>
+        public IList<ElementId> GetDependentElements(ElementFilter filter) =>
+            Document?.Elements.Where(e => e != this
+                && (e.GroupId == Id || e.AssemblyInstanceId == Id || e.OwnerViewId == Id || e.GetTypeId() == Id || (e is FamilyInstance f && f.Host == this))
+                && (filter == null || filter.PassesFilter(e))).Select(e => e.Id).ToList() ?? new List<ElementId>();
+
+        /// <summary>Stand-in only: the materials returned by GetMaterialIds.</summary>
+        public ICollection<ElementId> MaterialIds { get; set; } = new List<ElementId>();
+
+        public ICollection<ElementId> GetMaterialIds(bool returnPaintMaterials) => MaterialIds.ToList();
+
+        /// <summary>Stand-in only: the sub-elements returned by GetSubelements.</summary>
+        public IList<Subelement> Subelements { get; set; } = new List<Subelement>();
+
+        public IList<Subelement> GetSubelements() => Subelements.ToList();
+
+        /// <summary>The document's element types of this element's type class.</summary>
+        public ICollection<ElementId> GetValidTypes()
+        {
+            Element type = Document?.GetElement(GetTypeId());
+            return type == null ? new List<ElementId>() : Document.Elements.Where(e => e.GetType() == type.GetType() && e.Category?.Id == type.Category?.Id).Select(e => e.Id).ToList();
+        }
+
+        public bool CanHaveTypeAssigned() => TypeId != ElementId.InvalidElementId;
+
+        /// <summary>The geometry object the reference names (set on the reference), if any.</summary>
+        public GeometryObject GetGeometryObjectFromReference(Reference reference) => reference?.GeometryObject;
+
+        public bool IsTransient => false;
+
     }
 }

@@ -1,11 +1,13 @@
 // Stands in for Revit's Autodesk.Revit.DB.ElementFilter: decides whether an element passes.
 namespace Autodesk.Revit.DB
 {
-    public abstract class ElementFilter
+    public abstract class ElementFilter : System.IDisposable
     {
         protected ElementFilter(bool inverted = false) { Inverted = inverted; }
 
         public bool Inverted { get; }
+
+        public void Dispose() { }
 
         public bool PassesFilter(Element element) => element != null && Passes(element) != Inverted;
 

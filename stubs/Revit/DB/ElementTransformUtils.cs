@@ -1,4 +1,6 @@
 // Stands in for Revit's Autodesk.Revit.DB.ElementTransformUtils.
+using System.Linq;
+using System.Collections.Generic;
 namespace Autodesk.Revit.DB
 {
     public static class ElementTransformUtils
@@ -10,5 +12,31 @@ namespace Autodesk.Revit.DB
             if (element.Location is LocationPoint lp) lp.Point = lp.Point + translation;
             else if (element.Location is LocationCurve lc) lc.Curve = lc.Curve.CreateTransformed(Transform.CreateTranslation(translation));
         }
+
+        public static ICollection<ElementId> CopyElement(Document document, ElementId elementToCopy, XYZ translation) =>
+            CopyElements(document, new List<ElementId> { elementToCopy }, translation);
+
+        /// <summary>Adds a copy of each element moved by the vector (see Element.CopyTo).</summary>
+        public static ICollection<ElementId> CopyElements(Document document, ICollection<ElementId> elementsToCopy, XYZ translation) =>
+            elementsToCopy.Select(id => (document.GetElement(id) ?? throw new Autodesk.Revit.Exceptions.ArgumentException("The element is not in the document.")).CopyTo(document, translation).Id).ToList();
+
+        public static void MoveElements(Document document, ICollection<ElementId> elementsToMove, XYZ translation)
+        {
+            foreach (ElementId id in elementsToMove) MoveElement(document, id, translation);
+        }
+
+        /// <summary>Turns a location point about the axis: the point turns (about a vertical axis) and its rotation grows; a location curve turns with it.</summary>
+        public static void RotateElement(Document document, ElementId elementToRotate, Line axis, double angle)
+        {
+            Element element = document.GetElement(elementToRotate) ?? throw new Autodesk.Revit.Exceptions.ArgumentException("The element is not in the document.");
+            Transform rotation = Transform.CreateRotationAtPoint(axis.Direction, angle, axis.Origin);
+            if (element.Location is LocationPoint lp)
+            {
+                lp.Point = rotation.OfPoint(lp.Point);
+                lp.Rotation += angle;
+            }
+            else if (element.Location is LocationCurve lc) lc.Curve = lc.Curve.CreateTransformed(rotation);
+        }
+
     }
 }

@@ -31,5 +31,9 @@ namespace Autodesk.Revit.DB
             copy._familyName = _familyName;
             return copy;
         }
+
+        /// <summary>The stand-in draws no previews: there is no image.</summary>
+        public System.Drawing.Bitmap GetPreviewImage(System.Drawing.Size size) => null;
+
     }
 }

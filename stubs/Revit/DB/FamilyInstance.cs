@@ -1,4 +1,6 @@
 // Stands in for Revit's Autodesk.Revit.DB.FamilyInstance: a placed family symbol, with its host,
+using Autodesk.Revit.DB.Mechanical;
+using Autodesk.Revit.DB.Architecture;
 // orientation and nested components as they were set.
 using System.Collections.Generic;
 using System.Linq;
@@ -57,5 +59,49 @@ namespace Autodesk.Revit.DB
             HandFlipped = !HandFlipped;
             return true;
         }
+
+        /// <summary>Stand-in only: whether the member may join at its start and end (StructuralFramingUtils).</summary>
+        internal bool[] JoinAllowedAtEnd { get; } = { true, true };
+
+        /// <summary>Stand-in only: the rooms and space the instance stands in or opens between, as set.</summary>
+        public Room Room { get; set; }
+
+        public Room FromRoom { get; set; }
+
+        public Room ToRoom { get; set; }
+
+        public Space Space { get; set; }
+
+        public Room get_Room(Phase phase) => Room;
+
+        public Room get_FromRoom(Phase phase) => FromRoom;
+
+        public Room get_ToRoom(Phase phase) => ToRoom;
+
+        /// <summary>Stand-in only: the points where the instance's room or space is looked for, as set.</summary>
+        public XYZ SpatialElementCalculationPoint { get; set; }
+
+        public IList<XYZ> SpatialElementFromToCalculationPoints { get; set; }
+
+        public bool HasSpatialElementCalculationPoint => SpatialElementCalculationPoint != null;
+
+        public bool HasSpatialElementFromToCalculationPoints => SpatialElementFromToCalculationPoints != null && SpatialElementFromToCalculationPoints.Count == 2;
+
+        public XYZ GetSpatialElementCalculationPoint() => SpatialElementCalculationPoint;
+
+        public IList<XYZ> GetSpatialElementFromToCalculationPoints() => SpatialElementFromToCalculationPoints?.ToList();
+
+        public ElementId StructuralMaterialId { get; set; } = ElementId.InvalidElementId;
+
+        /// <summary>Stand-in only: the members that cope this one.</summary>
+        public ICollection<ElementId> CopingIds { get; set; } = new List<ElementId>();
+
+        public ICollection<ElementId> GetCopingIds() => CopingIds.ToList();
+
+        /// <summary>The end extension settings of a framing member (none for other instances).</summary>
+        public ExtensionUtility ExtensionUtility => StructuralType == StructuralType.Beam || StructuralType == StructuralType.Brace ? _extension ??= new ExtensionUtility() : null;
+
+        private ExtensionUtility _extension;
+
     }
 }

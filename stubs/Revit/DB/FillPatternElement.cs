@@ -9,5 +9,11 @@ namespace Autodesk.Revit.DB
 
         public static FillPatternElement GetFillPatternElementByName(Document document, FillPatternTarget target, string name) =>
             document.Elements.OfType<FillPatternElement>().FirstOrDefault(f => f.Target == target && f.Name == name);
+
+        /// <summary>Stand-in only: the pattern returned by GetFillPattern.</summary>
+        public FillPattern FillPattern { get; set; } = new FillPattern();
+
+        public FillPattern GetFillPattern() => FillPattern;
+
     }
 }

@@ -87,5 +87,8 @@ namespace Autodesk.Revit.DB
             _tests.Add(test);
             return this;
         }
+
+        public FilteredElementCollector WhereElementIsCurveDriven() => Where(e => e.Location is LocationCurve);
+
     }
 }

@@ -6,5 +6,11 @@ namespace Autodesk.Revit.DB
         public ConnectorManager ConnectorManager { get; set; }
 
         public ConnectorManager GetHubConnectorManager() => ConnectorManager;
+
+        /// <summary>Stand-in only: where the hub stands.</summary>
+        public XYZ Origin { get; set; }
+
+        public XYZ GetOrigin() => Origin;
+
     }
 }

@@ -1,4 +1,6 @@
 // Stands in for Revit's Autodesk.Revit.DB.InternalDefinition: the definition of a parameter held in a document.
+using System.Linq;
+using System.Collections.Generic;
 using System;
 
 namespace Autodesk.Revit.DB
@@ -22,5 +24,15 @@ namespace Autodesk.Revit.DB
 
         /// <summary>Stand-in only: the GUID when the parameter is a shared one bound in the document.</summary>
         public Guid? SharedGuid { get; set; }
+
+        public bool Visible { get; set; } = true;
+
+        /// <summary>Lets the parameter's value vary between group instances; answers the group members whose value changed (none in the stand-in).</summary>
+        public ICollection<ElementId> SetAllowVaryBetweenGroups(Document document, bool allowVaryBetweenGroups)
+        {
+            VariesAcrossGroups = allowVaryBetweenGroups;
+            return new List<ElementId>();
+        }
+
     }
 }

@@ -6,5 +6,8 @@ namespace Autodesk.Revit.DB
         public LocationCurve(Curve curve) { Curve = curve; }
 
         public Curve Curve { get; set; }
+
+        internal override Location Moved(XYZ translation) => new LocationCurve(Curve.CreateTransformed(Transform.CreateTranslation(translation)));
+
     }
 }

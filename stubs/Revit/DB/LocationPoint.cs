@@ -12,5 +12,8 @@ namespace Autodesk.Revit.DB
         public XYZ Point { get; set; }
 
         public double Rotation { get; set; }
+
+        internal override Location Moved(XYZ translation) => new LocationPoint(Point + translation, Rotation);
+
     }
 }

@@ -85,6 +85,8 @@ namespace Autodesk.Revit.DB
         /// <summary>Stand-in only: the unit the value is shown in (GetUnitTypeId).</summary>
         public ForgeTypeId UnitTypeId { get; set; } = new ForgeTypeId(string.Empty);
 
+        internal Parameter Copy() => new Parameter(Definition, StorageType) { _value = _value, IsReadOnly = IsReadOnly, UserModifiable = UserModifiable, UnitTypeId = UnitTypeId };
+
         private bool Store(StorageType type, object value)
         {
             if (IsReadOnly) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The parameter is read-only.");

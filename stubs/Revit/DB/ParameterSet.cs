@@ -21,5 +21,13 @@ namespace Autodesk.Revit.DB
         public IEnumerator<Parameter> GetEnumerator() => _items.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        public bool Insert(Parameter parameter)
+        {
+            if (_items.Contains(parameter)) return false;
+            _items.Add(parameter);
+            return true;
+        }
+
     }
 }

@@ -21,5 +21,13 @@ namespace Autodesk.Revit.DB
             Element element = document.GetElement(representation);
             return element == null ? null : new Reference(element);
         }
+
+        /// <summary>Stand-in only: the geometry object the reference names.</summary>
+        public GeometryObject GeometryObject { get; set; }
+
+        /// <summary>A reference to the same element seen through a link instance.</summary>
+        public Reference CreateLinkReference(RevitLinkInstance linkInstance) =>
+            new Reference(linkInstance) { LinkedElementId = ElementId, GeometryObject = GeometryObject, GlobalPoint = GlobalPoint };
+
     }
 }

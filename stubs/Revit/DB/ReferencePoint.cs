@@ -4,5 +4,11 @@ namespace Autodesk.Revit.DB
     public class ReferencePoint : Element
     {
         public XYZ Position { get; set; }
+
+        /// <summary>Stand-in only: the hub the point belongs to.</summary>
+        public ElementId HubId { get; set; } = ElementId.InvalidElementId;
+
+        public ElementId GetHubId() => HubId;
+
     }
 }

@@ -8,5 +8,10 @@ namespace Autodesk.Revit.DB
             get => Document?.GetElement(GetTypeId()) as RoofType;
             set => ChangeTypeId(value?.Id);
         }
+
+        private SlabShapeEditor _slabShapeEditor;
+
+        public SlabShapeEditor GetSlabShapeEditor() => _slabShapeEditor ??= new SlabShapeEditor();
+
     }
 }

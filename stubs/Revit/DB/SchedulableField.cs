@@ -19,5 +19,13 @@ namespace Autodesk.Revit.DB
         public string Name { get; set; } = string.Empty;
 
         public string GetName(Document document) => Name;
+
+        public override bool Equals(object obj) => obj is SchedulableField other && other.FieldType == FieldType && other.ParameterId == ParameterId;
+
+        public override int GetHashCode() => ParameterId.GetHashCode();
+
+        public static bool operator ==(SchedulableField a, SchedulableField b) => a is null ? b is null : a.Equals(b);
+
+        public static bool operator !=(SchedulableField a, SchedulableField b) => !(a == b);
     }
 }

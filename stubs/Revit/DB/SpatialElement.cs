@@ -15,5 +15,12 @@ namespace Autodesk.Revit.DB
         public Level Level => Document?.GetElement(LevelId) as Level;
 
         public IList<IList<BoundarySegment>> GetBoundarySegments(SpatialElementBoundaryOptions options) => Boundary;
+
+        public Level UpperLimit { get; set; }
+
+        public double LimitOffset { get; set; }
+
+        public double BaseOffset { get; set; }
+
     }
 }

@@ -47,5 +47,58 @@ namespace Autodesk.Revit.DB
         {
             if (hide) _hiddenCategories.Add(categoryId); else _hiddenCategories.Remove(categoryId);
         }
+
+        public ViewDetailLevel DetailLevel { get; set; } = ViewDetailLevel.Medium;
+
+        public TemporaryViewModes TemporaryViewModes { get; } = new TemporaryViewModes();
+
+        private readonly HashSet<ElementId> _temporaryHidden = new HashSet<ElementId>();
+
+        public bool CanUseTemporaryVisibilityModes() => !IsTemplate;
+
+        public bool CanCategoryBeHiddenTemporary(ElementId elementId) => true;
+
+        public bool IsTemporaryHideIsolateActive() => TemporaryViewModes.IsModeActive(TemporaryViewMode.TemporaryHideIsolate);
+
+        public void HideElementsTemporary(ICollection<ElementId> elementIds)
+        {
+            _temporaryHidden.UnionWith(elementIds);
+            TemporaryViewModes.Activate(TemporaryViewMode.TemporaryHideIsolate);
+        }
+
+        /// <summary>Hides, for now, every element of the document but these.</summary>
+        public void IsolateElementsTemporary(ICollection<ElementId> elementIds)
+        {
+            _temporaryHidden.UnionWith(Document.Elements.Select(e => e.Id).Where(id => !elementIds.Contains(id)));
+            TemporaryViewModes.Activate(TemporaryViewMode.TemporaryHideIsolate);
+        }
+
+        /// <summary>Stand-in only: the parameters a template of this view controls.</summary>
+        public ICollection<ElementId> TemplateParameterIds { get; set; } = new List<ElementId>();
+
+        public ICollection<ElementId> GetTemplateParameterIds() => TemplateParameterIds.ToList();
+
+        /// <summary>Copies the template's scale, detail level and hidden categories onto this view.</summary>
+        public void ApplyViewTemplateParameters(View viewTemplate)
+        {
+            Scale = viewTemplate.Scale;
+            DetailLevel = viewTemplate.DetailLevel;
+            _hiddenCategories.UnionWith(viewTemplate._hiddenCategories);
+        }
+
+        /// <summary>Stand-in only: the view this one depends on.</summary>
+        public ElementId PrimaryViewId { get; set; } = ElementId.InvalidElementId;
+
+        public ElementId GetPrimaryViewId() => PrimaryViewId;
+
+        /// <summary>A copy of the view (see Element.CopyTo); a dependent copy names this view as its primary view.</summary>
+        public ElementId Duplicate(ViewDuplicateOption duplicateOption)
+        {
+            View copy = (View)CopyTo(Document, XYZ.Zero);
+            copy.Name = Name + " Copy 1";
+            if (duplicateOption == ViewDuplicateOption.AsDependent) copy.PrimaryViewId = Id;
+            return copy.Id;
+        }
+
     }
 }

@@ -6,5 +6,19 @@ namespace Autodesk.Revit.DB
         public override ViewType ViewType { get; set; } = ViewType.ThreeD;
 
         public bool IsPerspective { get; set; }
+
+        private ViewOrientation3D _orientation = new ViewOrientation3D(new XYZ(1, 1, 1), new XYZ(-1, -1, 2).Normalize(), new XYZ(-1, -1, -1).Normalize());
+
+        public ViewOrientation3D GetOrientation() => _orientation;
+
+        public void SetOrientation(ViewOrientation3D newViewOrientation3D) => _orientation = newViewOrientation3D;
+
+        public static View3D CreateIsometric(Document document, ElementId viewFamilyTypeId)
+        {
+            View3D view = new View3D();
+            view.ChangeTypeId(viewFamilyTypeId);
+            return document.AddElement(view);
+        }
+
     }
 }

@@ -4,5 +4,13 @@ namespace Autodesk.Revit.DB
     public class ViewPlan : View
     {
         public override ViewType ViewType { get; set; } = ViewType.FloorPlan;
+
+        public static ViewPlan Create(Document document, ElementId viewFamilyTypeId, ElementId levelId)
+        {
+            ViewPlan view = new ViewPlan { GenLevel = document.GetElement(levelId) as Level };
+            view.ChangeTypeId(viewFamilyTypeId);
+            return document.AddElement(view);
+        }
+
     }
 }

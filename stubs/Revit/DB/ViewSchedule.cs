@@ -6,5 +6,8 @@ namespace Autodesk.Revit.DB
         public override ViewType ViewType { get; set; } = ViewType.Schedule;
 
         public ScheduleDefinition Definition { get; } = new ScheduleDefinition();
+
+        public bool IsTitleblockRevisionSchedule { get; set; }
+
     }
 }

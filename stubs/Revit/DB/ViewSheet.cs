@@ -15,5 +15,8 @@ namespace Autodesk.Revit.DB
         public void PlaceView(View view) => _placed.Add(view.Id);
 
         public ISet<ElementId> GetAllPlacedViews() => new HashSet<ElementId>(_placed);
+
+        public static ViewSheet Create(Document document, ElementId titleBlockTypeId) => document.AddElement(new ViewSheet());
+
     }
 }

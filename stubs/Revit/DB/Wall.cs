@@ -63,5 +63,9 @@ namespace Autodesk.Revit.DB
             wall.ChangeTypeId(wallTypeId);
             return document.AddElement(wall);
         }
+
+        /// <summary>Stand-in only: whether the wall may join at its start and end (WallUtils).</summary>
+        internal bool[] JoinAllowedAtEnd { get; } = { true, true };
+
     }
 }

@@ -8,5 +8,12 @@ namespace Autodesk.Revit.UI
 
         /// <summary>Stand-in: the host sets the document a command works on.</summary>
         public UIDocument ActiveUIDocument { get; set; }
+
+        public Autodesk.Revit.ApplicationServices.Application Application => ActiveUIDocument?.Document?.Application;
+
+        /// <summary>Makes the open document at the path (see Application.OpenDocumentFile) the active one.</summary>
+        public UIDocument OpenAndActivateDocument(string fileName) =>
+            ActiveUIDocument = new UIDocument(Application.OpenDocumentFile(fileName));
+
     }
 }

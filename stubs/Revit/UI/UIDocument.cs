@@ -1,4 +1,6 @@
 // Stands in for Revit's Autodesk.Revit.UI.UIDocument: the open document as the user sees it.
+using System.Linq;
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.UI
@@ -11,5 +13,31 @@ namespace Autodesk.Revit.UI
         }
 
         public Document Document { get; }
+
+        public Autodesk.Revit.UI.Selection.Selection Selection { get; } = new Autodesk.Revit.UI.Selection.Selection();
+
+        public View ActiveView
+        {
+            get => Document.ActiveView;
+            set => Document.ActiveView = value;
+        }
+
+        private UIApplication _application;
+
+        public UIApplication Application => _application ??= new UIApplication { ActiveUIDocument = this };
+
+        /// <summary>The stand-in shows no windows: every view of the document with ActiveView counts as open.</summary>
+        public IList<UIView> GetOpenUIViews() => Document.ActiveView == null ? new List<UIView>() : new List<UIView> { new UIView(Document.ActiveView.Id) };
+
+        /// <summary>Nothing is drawn in the stand-in.</summary>
+        public void RefreshActiveView() { }
+
+        /// <summary>Nothing is shown in the stand-in.</summary>
+        public void ShowElements(ElementSet elements) { }
+
+        public void ShowElements(ICollection<ElementId> elementIds) { }
+
+        public void ShowElements(ElementId elementId) { }
+
     }
 }

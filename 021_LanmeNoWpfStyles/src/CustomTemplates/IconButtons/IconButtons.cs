@@ -7,9 +7,6 @@
  * is first initialised. PopupIconButton looks up two named template parts when its template is
  * applied, and clears IsOpen when its popup closes.
  */
-using LanmeNo.Extensions;
-using LanmeNo.Extensions.Helpers;
-using LanmeNo.Wpf.Styles.Attributes;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -126,6 +123,7 @@ namespace LanmeNo.Wpf.Styles.CustomTemplates.IconButtons
     #endregion
 
     #region GleamButton
+#if false // duplicate: the IIconWithLabel built is the one in AttachedProperties/LanmeNo.Wpf.Styles.cs
     /// <summary>
     /// Read-only view of the properties a labelled icon button exposes, so that code can read icon,
     /// label and colours without knowing the concrete button type.
@@ -142,6 +140,7 @@ namespace LanmeNo.Wpf.Styles.CustomTemplates.IconButtons
 
         public SolidColorBrush IconGlyphColor { get; }
     }
+#endif
     /// <summary>
     /// Labelled icon button. Derived classes inherit these dependency properties but override the
     /// style key, so each one shows the same data through a different template.

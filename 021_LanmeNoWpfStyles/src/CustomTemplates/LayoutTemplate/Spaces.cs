@@ -7,8 +7,6 @@
  * handler that re-coerces both size properties. The coercion then returns zero while the spacer is
  * hidden, and hands back the unchanged stored size once it is shown again.
  */
-using LanmeNo.Extensions;
-using LanmeNo.Extensions.Helpers;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

@@ -9,5 +9,12 @@ namespace Autodesk.Revit.DB.Structure
         public Line DistributionPath { get; set; }
 
         public Line GetDistributionPath() => DistributionPath;
+
+        /// <summary>Stand-in only: where each bar position lies (identity unless set).</summary>
+        public System.Collections.Generic.IList<Transform> BarPositionTransforms { get; set; } = new System.Collections.Generic.List<Transform>();
+
+        public Transform GetBarPositionTransform(int barPositionIndex) =>
+            barPositionIndex < BarPositionTransforms.Count ? BarPositionTransforms[barPositionIndex] : Transform.Identity;
+
     }
 }

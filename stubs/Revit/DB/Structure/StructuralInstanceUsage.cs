@@ -1,5 +1,5 @@
 // Stands in for Revit's Autodesk.Revit.DB.Structure.StructuralInstanceUsage.
 namespace Autodesk.Revit.DB.Structure
 {
-    public enum StructuralInstanceUsage { Undefined, Wall, Column, Girder, Joist, Purlin, Other, Brace, HorizontalBracing, KickerBracing, TrussChord, TrussWeb, Automatic }
+    public enum StructuralInstanceUsage { Undefined, Wall, Column, Girder, Joist, Purlin, Other, Brace, Bracing, HorizontalBracing, KickerBracing, TrussChord, TrussWeb, Automatic }
 }

@@ -14,5 +14,8 @@ namespace Autodesk.Revit.DB.Structure
         public TrussMemberType MemberTypeKey { get; }
 
         public bool LockedToTruss { get; set; } = true;
+
+        public TrussMemberType memberTypeKey => MemberTypeKey;
+
     }
 }

@@ -1,0 +1,9 @@
+/*
+ * Creating one loads this assembly, so its types are ready before the first window needs them.
+ */
+namespace LanmeNo.Wpf.Extensions
+{
+    public class WpfStylesPreload
+    {
+    }
+}

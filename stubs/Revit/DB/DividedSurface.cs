@@ -1,0 +1,7 @@
+// Stands in for Revit's Autodesk.Revit.DB.DividedSurface.
+namespace Autodesk.Revit.DB
+{
+    public class DividedSurface : Element
+    {
+    }
+}

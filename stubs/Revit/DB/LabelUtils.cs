@@ -1,0 +1,11 @@
+// Stands in for Revit's Autodesk.Revit.DB.LabelUtils. The stand-in has no label table: a category's label is its name, a parameter's the enum name.
+namespace Autodesk.Revit.DB
+{
+    public static class LabelUtils
+    {
+        public static string GetLabelFor(BuiltInCategory category) =>
+            System.Text.RegularExpressions.Regex.Replace(category.ToString().Replace("OST_", string.Empty), "(?<=[a-z])(?=[A-Z])", " ");
+
+        public static string GetLabelFor(BuiltInParameter parameter) => parameter.ToString();
+    }
+}
