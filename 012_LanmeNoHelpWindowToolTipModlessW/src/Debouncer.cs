@@ -26,15 +26,16 @@ namespace LanmeNo.HelpWindow.ToolTipModlessWindow
                 // Cancelling first discards any earlier action that is still waiting. For example,
                 // with a 700 ms delay, two calls 300 ms apart run only the second action.
                 this.Cancel();
+                var token = _isRunning.Token;
 
                 await Task.Run(async () =>
                 {
                     try
                     {
-                        _isRunning.Token.ThrowIfCancellationRequested();
+                        token.ThrowIfCancellationRequested();
 
-                        await Task.Delay(this._delay, _isRunning.Token);
-                        _isRunning.Token.ThrowIfCancellationRequested();
+                        await Task.Delay(this._delay, token);
+                        token.ThrowIfCancellationRequested();
 
                         // The action runs on a thread-pool thread, not on the caller's thread.
                         f();
@@ -43,7 +44,7 @@ namespace LanmeNo.HelpWindow.ToolTipModlessWindow
                     {
                         
                     }
-                }, _isRunning.Token);
+                }, token);
             }
             catch (Exception)
             {

@@ -23,7 +23,7 @@ namespace LanmeNo.Utilities
         }
 
         /// <summary>The bitmap as a WPF image source (null for null), as the ribbon takes its images.</summary>
-        public static System.Windows.Media.ImageSource BitmapToImageSource(Bitmap image)
+        public static System.Windows.Media.ImageSource BitmapToImageSource(this Bitmap image)
         {
             if (image == null)
                 return null;

@@ -392,7 +392,7 @@ namespace LanmeNo.Revit.MenuBuilder.Ribbon
             result.ToolTip = GetTooltip(result, isItemNameEnteredManualy, pushMenuItem);
             result.LongDescription = GetLongDescription(result, isItemNameEnteredManualy, pushMenuItem);
 
-            result.Title = GetTitle(result.Name);
+            result.Title = string.IsNullOrEmpty(pushMenuItem.Title) ? GetTitle(result.Name) : pushMenuItem.Title;
             if (result.Title.Contains("$") & isItemNameEnteredManualy && pushMenuItem.ClassType != null)
             {
                 var pushCommandClassName = pushMenuItem.ClassType.Name;

@@ -8,7 +8,7 @@ using Autodesk.Revit.UI;
 
 using Prism.Events;
 
-using Tallenex.Revit.Menu;
+using LanmeNo.Revit.MenuBuilder;
 
 using LanmeNo.Common.Authorization;
 

@@ -1,7 +1,7 @@
 using LanmeNo.CollectionExtensions;
 using LanmeNo.CommonControls.HelperClasses;
 using LanmeNo.Survey.Model;
-using LanmeNo.Utilities;
+using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils;
 
 namespace LanmeNo.Survey.BusinessLogic;
 

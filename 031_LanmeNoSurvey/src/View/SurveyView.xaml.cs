@@ -3,7 +3,7 @@ using System.Windows;
 using LanmeNo.Survey.ViewModel;
 using LanmeNo.Wpf.Extensions.Base;
 using LanmeNo.Wpf.Preload;
-using Ac.Mui;
+using Localization = Ac.Mui.Localization;
 
 namespace LanmeNo.Survey.View
 {

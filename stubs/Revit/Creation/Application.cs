@@ -1,7 +1,14 @@
 // Stands in for Revit's Autodesk.Revit.Creation.Application (Application.Create): makes objects that belong to no document.
+using Autodesk.Revit.DB;
+
 namespace Autodesk.Revit.Creation
 {
     public class Application
     {
+
+        public CategorySet NewCategorySet() => new CategorySet();
+
+        public Options NewGeometryOptions() => new Options();
+
     }
 }

@@ -1,4 +1,5 @@
 // Stands in for Revit's Autodesk.Revit.Creation.Document (Document.Create): makes new elements in a document.
+using Autodesk.Revit.DB.Structure;
 using System.Collections.Generic;
 // A new fitting is a family instance without a symbol whose connectors sit where the given ones are,
 // facing them, and are linked to them; the stand-in trims no pipe.
@@ -84,6 +85,30 @@ namespace Autodesk.Revit.Creation
             Group group = _document.AddElement(new Group { Category = Category.GetCategory(_document, BuiltInCategory.OST_IOSModelGroups) });
             foreach (ElementId id in elementIds) group.AddMember(_document.GetElement(id));
             return group;
+        }
+
+        public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Level level, StructuralType structuralType) =>
+            NewInstance(symbol, new LocationPoint(location), level, structuralType, null);
+
+        public FamilyInstance NewFamilyInstance(Curve curve, FamilySymbol symbol, Level level, StructuralType structuralType) =>
+            NewInstance(symbol, new LocationCurve(curve), level, structuralType, null);
+
+        /// <summary>A view-based instance (an annotation symbol of an annotation symbol type) owned by the view.</summary>
+        public FamilyInstance NewFamilyInstance(XYZ origin, FamilySymbol symbol, View specView) =>
+            NewInstance(symbol, new LocationPoint(origin), null, StructuralType.NonStructural, specView);
+
+        private FamilyInstance NewInstance(FamilySymbol symbol, Location location, Level level, StructuralType structuralType, View view)
+        {
+            if (symbol == null) throw new Autodesk.Revit.Exceptions.ArgumentNullException(nameof(symbol));
+            if (!symbol.IsActive) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The symbol is not active.");
+            FamilyInstance instance = symbol is AnnotationSymbolType ? new AnnotationSymbol() : new FamilyInstance();
+            instance.Location = location;
+            instance.LevelId = level?.Id ?? ElementId.InvalidElementId;
+            instance.OwnerViewId = view?.Id ?? ElementId.InvalidElementId;
+            instance.StructuralType = structuralType;
+            instance.Category = symbol.Category ?? symbol.Family?.FamilyCategory;
+            instance.ChangeTypeId(symbol.Id);
+            return _document.AddElement(instance);
         }
 
     }

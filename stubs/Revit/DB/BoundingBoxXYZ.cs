@@ -6,5 +6,8 @@ namespace Autodesk.Revit.DB
         public XYZ Min { get; set; } = XYZ.Zero;
 
         public XYZ Max { get; set; } = XYZ.Zero;
+
+        public bool Enabled { get; set; } = true;
+
     }
 }

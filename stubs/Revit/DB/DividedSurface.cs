@@ -3,5 +3,8 @@ namespace Autodesk.Revit.DB
 {
     public class DividedSurface : Element
     {
+
+        public Element Host { get; set; }
+
     }
 }

@@ -7,5 +7,15 @@ namespace Autodesk.Revit.DB
             System.Text.RegularExpressions.Regex.Replace(category.ToString().Replace("OST_", string.Empty), "(?<=[a-z])(?=[A-Z])", " ");
 
         public static string GetLabelFor(BuiltInParameter parameter) => parameter.ToString();
+
+        /// <summary>The group's name, from its id (the stand-in has no label table).</summary>
+        public static string GetLabelForGroup(ForgeTypeId groupTypeId)
+        {
+            string id = groupTypeId?.TypeId ?? string.Empty;
+            int colon = id.LastIndexOf(':');
+            int dash = id.LastIndexOf('-');
+            return colon >= 0 && dash > colon ? id.Substring(colon + 1, dash - colon - 1) : id;
+        }
+
     }
 }

@@ -50,6 +50,9 @@ namespace Autodesk.Revit.DB
 
         public static double ConvertFromInternalUnits(double value, ForgeTypeId unitTypeId) => value * Factor(unitTypeId);
 
+        /// <summary>The stand-in's specs that carry a unit are the AEC ones (length, area, angle, number ...).</summary>
+        public static bool IsMeasurableSpec(ForgeTypeId specTypeId) => specTypeId?.TypeId?.StartsWith("autodesk.spec.aec:", StringComparison.Ordinal) == true;
+
         private static double Factor(ForgeTypeId unitTypeId)
         {
             if (unitTypeId != null && UnitsPerInternalUnit.TryGetValue(unitTypeId, out double factor))

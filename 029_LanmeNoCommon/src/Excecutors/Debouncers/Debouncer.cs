@@ -27,17 +27,18 @@ namespace LanmeNo.Common.Excecutors.Debouncers
                 // This cancels whatever wait is pending before the new one starts, so only the
                 // latest call can reach f.
                 Cancel();
+                var token = _isRunning.Token;
                 await Task.Run(async () =>
                 {
                     try
                     {
-                        _isRunning.Token.ThrowIfCancellationRequested();
-                        await Task.Delay(_delay, _isRunning.Token);
-                        _isRunning.Token.ThrowIfCancellationRequested();
+                        token.ThrowIfCancellationRequested();
+                        await Task.Delay(_delay, token);
+                        token.ThrowIfCancellationRequested();
                         f();
                     }
                     catch (Exception){}
-                }, _isRunning.Token);
+                }, token);
 
                 // f2 runs once the background task ends, including when its wait was cancelled
                 // inside it, so f2 running does not mean that f ran.

@@ -8,7 +8,7 @@
 using System;
 using LanmeNo.Common.Authorization;
 using LanmeNo.Common.Events.ExternalApplication;
-using Tallenex.Revit.Menu;
+using LanmeNo.Revit.MenuBuilder;
 using Autodesk.Revit.UI;
 using Prism.Events;
 
@@ -92,7 +92,7 @@ namespace LanmeNo.Common.ExternalApplication.Manager
         /// Holds an instance from IdentityManager.Authorization&lt;T&gt;.CreateInstance&lt;T&gt;()
         /// until SetAuthorization replaces it.
         /// </summary>
-        private IAuthorization<T> _authorization = IdentityManager.Authorization<T>.CreateInstance<T>();
+        private IAuthorization<T> _authorization = Common.Authorization.IdentityManager.Authorization<T>.CreateInstance<T>();
         public IAuthorization<T> Authorization { get { return _authorization; } }
         public ApplicationManager<T> SetAuthorization(IAuthorization<T> authorization)
         {
