@@ -849,7 +849,7 @@ namespace LanmeNo.ElementUtils
         {
           XYZ vectorX = null;
           XYZ vectorY = null;
-          VectorUtils.GetVectorsOfElementCrossSection(element, ref vectorX, ref vectorY);
+          VectorUtils.GetVectorsOfElementCrossSection(element, out vectorX, out vectorY);
           if (vectorX == null || vectorY == null)
           {
             return point;
@@ -880,7 +880,7 @@ namespace LanmeNo.ElementUtils
         {
           XYZ vectorX = null;
           XYZ vectorY = null;
-          VectorUtils.GetVectorsOfElementCrossSection(element, ref vectorX, ref vectorY);
+          VectorUtils.GetVectorsOfElementCrossSection(element, out vectorX, out vectorY);
           if (vectorX == null || vectorY == null)
           {
             return point;
@@ -951,7 +951,7 @@ namespace LanmeNo.ElementUtils
         {
           XYZ vectorX = null;
           XYZ vectorY = null;
-          VectorUtils.GetVectorsOfElementCrossSection(element, ref vectorX, ref vectorY);
+          VectorUtils.GetVectorsOfElementCrossSection(element, out vectorX, out vectorY);
           if (vectorX == null || vectorY == null)
           {
             return point;

@@ -1,7 +1,6 @@
 using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
 using LanmeNo.Utilities.Extensions;
-using ac_utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -390,7 +390,7 @@ public static class HostUtils
     public static List<Element> GetHostedElements(Element hostElement, List<Element> allElements,
         Func<Element, Element> getHostElementCS, bool skipParts = false)
     {
-        return GetHostedElements(new() { hostElement }, getHostElementCS, skipParts, true, allElements);
+        return GetHostedElements(new List<Element>() { hostElement }, getHostElementCS, skipParts, true, allElements);
     }
 
     static List<Element> GetSlabEdgesFromElement( Element el)

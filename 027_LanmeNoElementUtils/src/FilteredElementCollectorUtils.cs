@@ -49,7 +49,7 @@ namespace LanmeNo.ElementUtils {
                 FilteredElementCollector collector = null;
                 XYZ bBoxPoint0 = null;
                 XYZ bBboxPoint1 = null;
-                BoundingBoxUtils.ArrangePoints4Outline(point0, point1, out bBoxPoint0, out bBboxPoint1);
+                BoundingBoxUtils.ArrangePoints4Outline(point0, point1, ref bBoxPoint0, ref bBboxPoint1);
 
                 XYZ newZ0 = bBoxPoint0;
                 XYZ newZ1 = bBboxPoint1 + XYZ.BasisZ * distanceUp;
@@ -97,7 +97,7 @@ namespace LanmeNo.ElementUtils {
                 FilteredElementCollector collector = null;
                 XYZ bBoxPoint0 = null;
                 XYZ bBboxPoint1 = null;
-                BoundingBoxUtils.ArrangePoints4Outline(point0, point1, out bBoxPoint0, out bBboxPoint1);
+                BoundingBoxUtils.ArrangePoints4Outline(point0, point1, ref bBoxPoint0, ref bBboxPoint1);
                 
                 XYZ newZ0 = bBoxPoint0;
                 XYZ newZ1 = bBboxPoint1;

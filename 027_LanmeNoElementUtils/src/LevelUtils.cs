@@ -993,7 +993,7 @@ namespace LanmeNo.ElementUtils
                 if (resultLevel == null)
                 {
                     BoundingBoxXYZ bbox = element.get_BoundingBox(null);
-                    XYZ point = TransformUtils.TransformPointByProjectLocation(bbox.Max, element.Document);
+                    XYZ point = TransformUtils.TransformPointByProjectLocation(bbox.Max, element.Document, false);
 
                     if (allLevels == null)
                         allLevels = GetAllLevels(element.Document);

@@ -3,6 +3,7 @@ using Autodesk.Revit.DB;
 namespace LanmeNo.ElementUtils
 {
     using LanmeNo.CollectionExtensions;
+    using LanmeNo.ElementUtils.ExtensionMethods;
     using System;
     using System.Collections.Generic;
 

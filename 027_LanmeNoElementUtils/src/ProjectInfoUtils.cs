@@ -1,4 +1,3 @@
-using ErrorEventArgs = Autodesk.Revit.DB.Events.ErrorEventArgs;
 
 namespace LanmeNo.ElementUtils;
 

@@ -225,10 +225,10 @@ public class RebarUtils {
     public static IList<Element> GetRebarNumber(Document doc, Rebar rebar) {
         IList<Element> elements = new List<Element>();
         try {
-            var mark = (rebar.GetParameterValueAtIndex(Extensions.ElementIdWrapper.Create(-1154616L),
+            var mark = (rebar.GetParameterValueAtIndex(Utilities.Extensions.ElementIdWrapper.Create(-1154616L),
                 0) as StringParameterValue).Value;
             var valueProvider = new ParameterValueProvider(
-                Extensions.ElementIdWrapper.Create(-1154616L));
+                Utilities.Extensions.ElementIdWrapper.Create(-1154616L));
             FilterStringRuleEvaluator ruleEvaluator = new FilterStringEquals();
             var filterParameterFilter = new ElementParameterFilter(new FilterStringRule(valueProvider, ruleEvaluator,
                 mark));

@@ -17,7 +17,7 @@ public class RoofFaceSelectionFilter : ISelectionFilter {
     }
 
     public RoofFaceSelectionFilter(List<Document> docs, LayerType selectionLayer,
-        Func<Document, string, LayerType, LayerType> extractPersistedLayerType,
+        Func<Document, string, LayerType, LayerType> extractPersistedLayerType = null,
         List<string> excludingReferenceUIDs = null, List<Face> excludingFaces = null) {
         _docs = docs;
         SelectionLayer = selectionLayer;

@@ -693,7 +693,7 @@ namespace LanmeNo.ElementUtils
             /// <returns>Грань</returns>
             public FaceAndTransfom GetFaceFromReference(Reference r)
             {
-                return r.GetFaceFromReference(_doc);
+                return FaceUtils.GetFaceFromReference(r, _doc);
             }
         }
 

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.CollectionExtensions;
 using Ac.Mui;
-using LanmeNo.ElementUtils.SelectionFilter;
+using static LanmeNo.ElementUtils.SelectionFilter;
 using LanmeNo.LoggingUtility;
 using LanmeNo;
 using LanmeNo.Utilities.Extensions;

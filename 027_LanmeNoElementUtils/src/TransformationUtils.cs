@@ -12,7 +12,7 @@ namespace LanmeNo.ElementUtils
     /// </summary>
     public class TransformationUtils
     {
-        public static void RotateElement(Document document, ElementId elementToRotate, Autodesk.Revit.DB.Line axis, double angle, bool regenerate)
+        public static void RotateElement(Document document, ElementId elementToRotate, Autodesk.Revit.DB.Line axis, double angle, bool regenerate = true)
         {
             try
             {

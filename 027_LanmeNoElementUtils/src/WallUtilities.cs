@@ -1,4 +1,5 @@
 using LanmeNo.Geometry;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.LoggingUtility;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;
@@ -213,7 +214,7 @@ public static class WallUtilities
                 continue;
             }
 
-            var p = pf.FaceNormal.NewPlane(pf.Origin);
+            var p = pf.Origin.NewPlane(pf.FaceNormal);
             if (sidePlane0 == null)
             {
                 sidePlane0 = p;
@@ -507,7 +508,7 @@ public static class WallUtilities
         try
         {
             var location = GetWallExteriorLocationCurve(ho);
-            return ho.GetHostObjectNormal().NewPlane(location.GetMiddlePointOfCurve());
+            return location.GetMiddlePointOfCurve().NewPlane(ho.GetHostObjectNormal());
         }
         catch
         {
@@ -521,7 +522,7 @@ public static class WallUtilities
         try
         {
             var location = GetWallInteriorLocationCurve(ho);
-            return ho.GetHostObjectNormal().Negate().NewPlane(location.GetMiddlePointOfCurve());
+            return location.GetMiddlePointOfCurve().NewPlane(ho.GetHostObjectNormal().Negate());
         }
         catch
         {

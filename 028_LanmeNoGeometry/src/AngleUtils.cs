@@ -8,7 +8,7 @@ using LanmeNo.Geometry.Extensions;
 
 namespace LanmeNo.Geometry;
 
-public class AngleUtils
+public static class AngleUtils
 {
     public const double Degres89 = 1.55334303;
 
@@ -26,7 +26,7 @@ public class AngleUtils
         return angle;
     }
 
-    public static double GetAngleOnPlane(XYZ v, XYZ to, XYZ planeNormal, bool returnMin = false,
+    public static double GetAngleOnPlane(this XYZ v, XYZ to, XYZ planeNormal, bool returnMin = false,
         bool return0if180 = false, bool return90if270 = false)
     {
         try
@@ -129,7 +129,7 @@ public class AngleUtils
         return angle;
     }
 
-    public static bool IsValid(double angleTan)
+    public static bool IsValid(this double angleTan)
     {
         try
         {
@@ -171,7 +171,7 @@ public class AngleUtils
         return (CurveUtils.GetEndPoint(oCurve1, 1) - CurveUtils.GetEndPoint(oCurve1, 0)).AngleTo(vec);
     }
 
-    public static double GetAngleWithHorizontalPlain(Element element)
+    public static double GetAngleWithHorizontalPlain(this Element element)
     {
         Line line = LocationUtils.GetLocationCurveCurve(element) as Line;
         if (line is not null)
@@ -504,7 +504,7 @@ public class AngleUtils
         return returnValue;
     }
 
-    public static double GetSmallestAngle(XYZ v1, XYZ v2)
+    public static double GetSmallestAngle(this XYZ v1, XYZ v2)
     {
         double ang1 = v1.AngleTo(v2);
         double ang2 = v2.AngleTo(v1);

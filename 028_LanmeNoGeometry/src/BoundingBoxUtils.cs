@@ -17,12 +17,12 @@ namespace LanmeNo.Geometry
     {
         #region Methods
 
-        public static UV GetCenterPoint(BoundingBoxXYZ box)
+        public static UV GetCenterPoint(this BoundingBoxXYZ box)
         {
             return new UV((box.Max.X - box.Min.X) / 2 + box.Min.X,
                                     (box.Max.Y - box.Min.Y) / 2 + box.Min.Y);
         }
-        public static Outline GetOutline(BoundingBoxXYZ boundingBox)
+        public static Outline GetOutline(this BoundingBoxXYZ boundingBox)
         {
             try
             {
@@ -96,7 +96,7 @@ namespace LanmeNo.Geometry
             }
             return null;
         }
-        public static XYZ GetBoundingBoxMidPoint(Element element)
+        public static XYZ GetBoundingBoxMidPoint(this Element element)
         {
             try
             {

@@ -13,7 +13,7 @@ using Autodesk.Revit.DB.IFC;
 namespace LanmeNo.Geometry
 {
 
-    public class CurveArrayUtils
+    public static class CurveArrayUtils
     {
         public static List<Line> GetContinuosContourLines(Application app, List<Line> lineList)
         {
@@ -543,7 +543,7 @@ namespace LanmeNo.Geometry
             return result;
         }
 
-        public static List<Curve> GetContinuosLinesFromCurveList(List<Curve> curveList)
+        public static List<Curve> GetContinuosLinesFromCurveList(this List<Curve> curveList)
         {
             ProceedLinesData data = new ProceedLinesData(GetLinesTessellated(curveList));
             return data.GetLinesContinuos()[0];

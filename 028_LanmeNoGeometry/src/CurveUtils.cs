@@ -11,7 +11,7 @@ using Line = Autodesk.Revit.DB.Line;
 
 namespace LanmeNo.Geometry
 {
-    public class CurveUtils
+    public static class CurveUtils
     {
         public static Arc GetArcOffsetedToPlusRadiusSide(Arc arc, double offset, bool reversed = false)
         {
@@ -142,7 +142,7 @@ namespace LanmeNo.Geometry
             return startDegree;
         }
 
-        public static double GetDistanceOnArc(Arc arc, XYZ leftP, XYZ rightP)
+        public static double GetDistanceOnArc(this Arc arc, XYZ leftP, XYZ rightP)
         {
             var arcPlane = GetArcPlane(arc);
             leftP = ProjectionUtils.PointProjectionOnPlane(arcPlane, leftP);
@@ -320,7 +320,7 @@ namespace LanmeNo.Geometry
         }
 
 
-        public static Curve LenthenCurveArc(Curve c, double lengthenStart, double lenthenEnd)
+        public static Curve LenthenCurveArc(this Curve c, double lengthenStart, double lenthenEnd)
         {
             try
             {
@@ -378,6 +378,11 @@ namespace LanmeNo.Geometry
             return c;
         }
 
+
+        public static Curve LenthenCurveAsLine(Curve c, double lenthenEnd)
+        {
+            return LenthenCurveAsLine(c, 0, lenthenEnd);
+        }
 
         public static Curve LenthenCurveAsLine(Curve c, double lengthenStart, double lenthenEnd)
         {
@@ -545,7 +550,7 @@ namespace LanmeNo.Geometry
         }
 
 
-        public static bool IsCurvesEqual(Curve curve, Curve curve_2, double treshold = 0.0001)
+        public static bool IsCurvesEqual(this Curve curve, Curve curve_2, double treshold = 0.0001)
         {
             if (curve != null && curve_2 != null)
             {
@@ -739,7 +744,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static XYZ GetMiddlePointOfCurve(Curve curve)
+        public static XYZ GetMiddlePointOfCurve(this Curve curve)
         {
             try
             {
@@ -760,7 +765,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static XYZ GetAnyPointOfUnboundCurve(Curve curve)
+        public static XYZ GetAnyPointOfUnboundCurve(this Curve curve)
         {
             try
             {
@@ -808,7 +813,7 @@ namespace LanmeNo.Geometry
             return inputLine;
         }
 
-        public static bool IsHorizontal(Curve curve)
+        public static bool IsHorizontal(this Curve curve)
         {
             var endP = GetEndPoint(curve, 0);
             var endP1 = GetEndPoint(curve, 1);
@@ -821,7 +826,7 @@ namespace LanmeNo.Geometry
             return false;
         }
 
-        public static bool IsCurveVertical(Curve curve)
+        public static bool IsCurveVertical(this Curve curve)
         {
             try
             {
@@ -913,8 +918,24 @@ namespace LanmeNo.Geometry
             return false;
         }
 
+        /// <summary>
+        /// Whether the curves, both projected onto the plane, cross, touch or overlap there.
+        /// </summary>
+        public static bool IsCurvesIntersectingInAnyWayOnPlane(this Curve curve1, Curve curve2, Plane plane)
+        {
+            try
+            {
+                Curve projected1 = ProjectionUtils.CurveProjectionOnPlane(curve1, plane);
+                Curve projected2 = ProjectionUtils.CurveProjectionOnPlane(curve2, plane);
+                return projected1.Intersect(projected2) != SetComparisonResult.Disjoint;
+            }
+            catch
+            {
+            }
+            return false;
+        }
 
-        public static bool IsCollinearCurves(Curve curve1, Curve curve2)
+        public static bool IsCollinearCurves(this Curve curve1, Curve curve2)
         {
             if (curve1 != null && curve2 != null)
             {
@@ -1386,7 +1407,7 @@ namespace LanmeNo.Geometry
 
 
 
-        public static Curve ReverseCurve(Curve c)
+        public static Curve ReverseCurve(this Curve c)
         {
             if (c != null)
             {
@@ -1527,7 +1548,7 @@ namespace LanmeNo.Geometry
             return false;
         }
 
-        public static List<XYZ> GetPointsOfCurves(List<Curve> curves,
+        public static List<XYZ> GetPointsOfCurves(this List<Curve> curves,
             bool includeMidPointOfArc = false, bool distinct = false, bool includeAllHermitSplineControlPoints = false, bool includeMidPoint = false)
         {
             var points = new List<XYZ>();
@@ -1550,7 +1571,7 @@ namespace LanmeNo.Geometry
             }
             if (distinct && !points.IsNullOrEmptyIList())
             {
-                points = points.GetDistinctPoints();
+                points = points.GetDistinctPoints().ToList();
             }
 
             return points;
@@ -1596,7 +1617,7 @@ namespace LanmeNo.Geometry
             }
             if (distinct && !points.IsNullOrEmptyIList())
             {
-                points = points.GetDistinctPoints();
+                points = points.GetDistinctPoints().ToList();
             }
 
             return points;
@@ -1618,7 +1639,7 @@ namespace LanmeNo.Geometry
             }
             if (distinct && !points.IsNullOrEmptyIList())
             {
-                points = points.GetDistinctPoints();
+                points = points.GetDistinctPoints().ToList();
             }
 
             return points;
@@ -1813,7 +1834,7 @@ namespace LanmeNo.Geometry
             return arc;
         }
 
-        public static XYZ GetArcNormalAtPoint(Arc hostArc, XYZ pointOnArc)
+        public static XYZ GetArcNormalAtPoint(this Arc hostArc, XYZ pointOnArc)
         {
             try
             {
@@ -2335,7 +2356,7 @@ namespace LanmeNo.Geometry
             return curvePoints;
         }
 
-        public static List<XYZ> GetEndPoints(Curve curve)
+        public static List<XYZ> GetEndPoints(this Curve curve)
         {
             var curvePoints = new List<XYZ>();
             try
@@ -2433,7 +2454,7 @@ namespace LanmeNo.Geometry
         /// </summary>
         /// <param name="c"></param>
         /// <returns></returns>
-        public static Curve GetHorizontalLineZ0(Curve c)
+        public static Curve GetHorizontalLineZ0(this Curve c)
         {
             if (c != null)
             {
@@ -2590,7 +2611,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static XYZ GetMostDistantPoint(Curve wCurve, IEnumerable<XYZ> allPoints)
+        public static XYZ GetMostDistantPoint(this Curve wCurve, IEnumerable<XYZ> allPoints)
         {
             try
             {

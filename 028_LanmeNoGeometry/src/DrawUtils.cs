@@ -12,7 +12,7 @@ namespace LanmeNo.Geometry
     /// Utils class to enable RnD work visualization without creation 
     /// of new views or drafting geometry
     /// </summary>
-    public class DrawUtils
+    public static class DrawUtils
     {
         public static Document Doc;
 
@@ -199,7 +199,7 @@ namespace LanmeNo.Geometry
         /// <param name="oDocument">The document in which to draw the line.</param>
         /// <param name="XYZ1">The starting point of the line.</param>
         /// <param name="XYZ2">The ending point of the line.</param>
-        public static ModelLine DrawLine(Document oDocument, XYZ XYZ1, XYZ XYZ2)
+        public static ModelLine DrawLine(this Document oDocument, XYZ XYZ1, XYZ XYZ2)
         {
             ModelLine modelLine = null;
             try
@@ -248,7 +248,7 @@ namespace LanmeNo.Geometry
         /// </summary>
         /// <param name="oDocument">The document in which to draw the curve.</param>
         /// <param name="curve">The curve to be drawn.</param>
-        public static ModelCurve DrawCurve(Document oDocument, Curve curve)
+        public static ModelCurve DrawCurve(this Document oDocument, Curve curve)
         {
             if (curve != default(Curve) && oDocument != null)
             {
@@ -321,7 +321,7 @@ namespace LanmeNo.Geometry
             return DrawLine(oDocument, CurveUtils.GetEndPoint(line, 0) + new XYZ(0, 0, offset), CurveUtils.GetEndPoint(line, 1) + new XYZ(0, 0, offset));
         }
 
-        public static ModelCurve DrawVector(Document oDocument, XYZ start, XYZ vector)
+        public static ModelCurve DrawVector(this Document oDocument, XYZ start, XYZ vector)
         {
             if (oDocument != null && start != null && vector != null)
             {
@@ -746,7 +746,7 @@ namespace LanmeNo.Geometry
         /// <param name="oDocument">The document in which to draw the point.</param>
         /// <param name="origin">The origin point of the lines.</param>
         /// <param name="length">The length of the lines. Default it is 0.05</param>
-        public static void DrawPoint(Document oDocument, XYZ origin, double length = 0.05)
+        public static void DrawPoint(this Document oDocument, XYZ origin, double length = 0.05)
         {
             if (origin != null)
             {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using LanmeNo;
-using LanmeNo.Extensions;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.DataClasses;
 using LanmeNo.Geometry.Comparers;
@@ -14,7 +13,7 @@ using LanmeNo.Utilities;
 
 namespace LanmeNo.Geometry
 {
-    public class EdgeUtils
+    public static class EdgeUtils
     {
         /// <summary>
         /// Check if Edge e1 is equal to e2
@@ -157,7 +156,7 @@ namespace LanmeNo.Geometry
         /// <summary>
         /// Get edges from edge array
         /// </summary>
-        public static List<Edge> GetEgdesFromEdgeArray(EdgeArray ea)
+        public static List<Edge> GetEgdesFromEdgeArray(this EdgeArray ea)
         {
             List<Edge> retVal = new List<Edge>(); try
             {
@@ -382,7 +381,7 @@ namespace LanmeNo.Geometry
 
 
 
-        internal static List<Curve> ConvertToCurveList(EdgeArray ea)
+        internal static List<Curve> ConvertToCurveList(this EdgeArray ea)
         {
             List<Curve> retVal = new List<Curve>(); try
             {

@@ -8,7 +8,7 @@ using Autodesk.Revit.DB;
 
 namespace LanmeNo.Geometry
 {
-  public class FaceUtils
+  public static class FaceUtils
   {
     private const double _minimumSlope = 0.3;
 
@@ -109,7 +109,7 @@ namespace LanmeNo.Geometry
       return 0 > v.Z && _minimumSlope < rebProjectionOnZ / rebProjectionOnHorizontal;
     }
 
-    public static bool IsFacesEqual(Autodesk.Revit.DB.Face face, Autodesk.Revit.DB.Face f)
+    public static bool IsFacesEqual(this Autodesk.Revit.DB.Face face, Autodesk.Revit.DB.Face f)
     {
       if (face.EdgeLoops != null && f.EdgeLoops != null && face.EdgeLoops.Size == f.EdgeLoops.Size &&
          !face.EdgeLoops.IsEmpty)
@@ -130,7 +130,7 @@ namespace LanmeNo.Geometry
       return false;
     }
 
-    public static List<Autodesk.Revit.DB.Face> GetFacesAll(Autodesk.Revit.DB.Element oElement)
+    public static List<Autodesk.Revit.DB.Face> GetFacesAll(this Autodesk.Revit.DB.Element oElement)
     {
       return GetFacesAll(oElement.GetGeometryElement());
     }
@@ -955,7 +955,7 @@ namespace LanmeNo.Geometry
       return null;
     }
 
-    public static List<Autodesk.Revit.DB.Edge> GetEdges(IEnumerable<Autodesk.Revit.DB.Face> faces)
+    public static List<Autodesk.Revit.DB.Edge> GetEdges(this IEnumerable<Autodesk.Revit.DB.Face> faces)
     {
       try
       {
@@ -1872,7 +1872,7 @@ namespace LanmeNo.Geometry
       return 0.0;
     }
 
-    public static XYZ GetAnyPointOnFace(Autodesk.Revit.DB.Face face)
+    public static XYZ GetAnyPointOnFace(this Autodesk.Revit.DB.Face face)
     {
       try
       {

@@ -50,7 +50,7 @@ namespace LanmeNo.Geometry
             oOption.IncludeNonVisibleObjects = includeNotVisible;
             return oOption;
         }
-        public static GeometryElement GetGeometryElement(Element element, Options opt = null, bool computeReferences = true, bool includeNotVisible = false, ViewDetailLevel viewDetailLevel = ViewDetailLevel.Fine, View view = null)
+        public static GeometryElement GetGeometryElement(this Element element, Options opt = null, bool computeReferences = true, bool includeNotVisible = false, ViewDetailLevel viewDetailLevel = ViewDetailLevel.Fine, View view = null)
         {
             return GetGeometryElement(element, element.Document.Application.Create, opt, computeReferences, includeNotVisible, viewDetailLevel, view);
         }
@@ -86,7 +86,7 @@ namespace LanmeNo.Geometry
             catch { }
             return null;
         }
-        public static GeometryElement GetSymbolGeometryElementFromGeometryInstance(GeometryObject geometryObject, ref Transform t)
+        public static GeometryElement GetSymbolGeometryElementFromGeometryInstance(this GeometryObject geometryObject, ref Transform t)
         {
             return GetSymbolGeometryElementFromGeometryInstance(geometryObject as GeometryInstance, ref t);
         }
@@ -94,7 +94,7 @@ namespace LanmeNo.Geometry
         #endregion
 
         #region GetInstanceGeometryElementFromGeometryInstance
-        public static GeometryElement GetInstanceGeometryElementFromGeometryInstance(GeometryInstance geometryInstance)
+        public static GeometryElement GetInstanceGeometryElementFromGeometryInstance(this GeometryInstance geometryInstance)
         {
             try
             {
@@ -106,7 +106,7 @@ namespace LanmeNo.Geometry
             catch { }
             return null;
         }
-        public static GeometryElement GetInstanceGeometryElementFromGeometryInstance(GeometryObject geometryObject)
+        public static GeometryElement GetInstanceGeometryElementFromGeometryInstance(this GeometryObject geometryObject)
         {
             return GetInstanceGeometryElementFromGeometryInstance(geometryObject as GeometryInstance);
         }

@@ -2,6 +2,7 @@ using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LanmeNo.Geometry.Comparers;
+using LanmeNo.Geometry.Extensions;
 using Microsoft.VisualBasic;
 using System;
 using System.Collections.Generic;
@@ -10,7 +11,7 @@ using LanmeNo.Utilities;
 
 namespace LanmeNo.Geometry;
 
-public class LineUtils
+public static class LineUtils
 {
     public static double ShortCurveTolerance;
 
@@ -31,7 +32,7 @@ public class LineUtils
         return CurveUtils.GetEndPoint(line, index);
     }
 
-    public static Line NewLine(XYZ point, XYZ endOrDirection, bool bound)
+    public static Line NewLine(XYZ point, XYZ endOrDirection, bool bound = true)
     {
         Line result = null;
         try
@@ -58,7 +59,7 @@ public class LineUtils
         return result;
     }
 
-    public static Line NewLineUnbound(XYZ point, XYZ direction)
+    public static Line NewLineUnbound(this XYZ point, XYZ direction)
     {
         return NewLine(point, direction, false);
     }
@@ -73,7 +74,7 @@ public class LineUtils
         return NewLine(point + direction.Negate() * totalLength / 2.0, point + direction * totalLength / 2.0, true);
     }
 
-    public static XYZ GetLineMiddle(Line line)
+    public static XYZ GetLineMiddle(this Line line)
     {
         return PointUtils.GetLineMiddle(GetEndPoint(line, 0), GetEndPoint(line, 1));
     }
@@ -93,7 +94,7 @@ public class LineUtils
         pEnd = pEnd2;
     }
 
-    public static Line LengthenLine(Line sourceLine, double lengthenStart, double lengthenEnd)
+    public static Line LengthenLine(this Line sourceLine, double lengthenStart, double lengthenEnd)
     {
         XYZ pStart = GetEndPoint(sourceLine, 0);
         XYZ pEnd = GetEndPoint(sourceLine, 1);
@@ -129,7 +130,7 @@ public class LineUtils
         return MoveLine(sourceline, dv);
     }
 
-    public static Line MakeLineUnbound(Line line)
+    public static Line MakeLineUnbound(this Line line)
     {
         if (line?.IsBound == true)
         {
@@ -615,7 +616,7 @@ public class LineUtils
         return DoubleUtilities.IsDoublesEqual(application.ShortCurveTolerance, length) || length > application.ShortCurveTolerance;
     }
 
-    public static Line MakeLineGoDirection(Line line, XYZ directionForCurve)
+    public static Line MakeLineGoDirection(this Line line, XYZ directionForCurve)
     {
         if (line != null && line.GetVectorOfCurve().DotProduct(directionForCurve) < 0.0)
         {

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace LanmeNo.Geometry
 {
-    public class PlaneUtils
+    public static class PlaneUtils
     {
         public static double TRESHOLD = 0.017;
         public static SketchPlane NewSketchPlane(Document doc, Plane plane)
@@ -105,7 +105,7 @@ namespace LanmeNo.Geometry
             }
             return false;
         }
-        public static bool IsTheSamePlane(Plane p1, Plane p2)
+        public static bool IsTheSamePlane(this Plane p1, Plane p2)
         {
             if (p1 != null && p2 != null)
             {
@@ -272,7 +272,7 @@ namespace LanmeNo.Geometry
             }
             return null;
         }
-        public static Plane NewPlane(XYZ xDir, XYZ yDir, XYZ origin)
+        public static Plane NewPlane(this XYZ xDir, XYZ yDir, XYZ origin)
         {
             return Plane.CreateByOriginAndBasis(origin, xDir, yDir);
         }
@@ -374,7 +374,7 @@ namespace LanmeNo.Geometry
             view.SketchPlane = sp;
         }
 
-        public static bool IsPointInFrontOfPlaneByNormal(XYZ point, Plane p, bool checkIfPointIsOnPlane = false, double treshold = 0.017)
+        public static bool IsPointInFrontOfPlaneByNormal(this XYZ point, Plane p, bool checkIfPointIsOnPlane = false, double treshold = 0.017)
         {
             bool result = true;
             if (point != null && p != null)
@@ -431,7 +431,7 @@ namespace LanmeNo.Geometry
             return NewPlane(view.ViewDirection, view.Origin);
         }
 
-        public static bool IsFaceOnPlane(Face face, Plane p, bool onlyParallel = false, double tollerance = 0.001)
+        public static bool IsFaceOnPlane(this Face face, Plane p, bool onlyParallel = false, double tollerance = 0.001)
         {
             try
             {
@@ -551,7 +551,7 @@ namespace LanmeNo.Geometry
             }
         }
 
-        public static int PointSideOfPlane(Plane plane, XYZ point)
+        public static int PointSideOfPlane(this Plane plane, XYZ point)
         {
             //if point is on the plane == 0
             //point is in front on plane = 1

@@ -11,12 +11,12 @@ namespace LanmeNo.Geometry
 {
     public static class PointUtils
     {
-        public static bool IsTwoPointsEqual(XYZ p1, XYZ p2)
+        public static bool IsTwoPointsEqual(this XYZ p1, XYZ p2)
         {
             return IsTwoPointsEqualByDoubleComparison(p1, p2);
         }
 
-        public static bool IsTwoPointsEqualByDoubleComparison(XYZ p1, XYZ p2, double treshold = 0.0001)
+        public static bool IsTwoPointsEqualByDoubleComparison(this XYZ p1, XYZ p2, double treshold = 0.0001)
         {
             if (p1 == null && p2 == null) return true;
 
@@ -27,7 +27,7 @@ namespace LanmeNo.Geometry
             return false;
         }
 
-        public static XYZ GetXYZMin(XYZ p1, XYZ p2) 
+        public static XYZ GetXYZMin(this XYZ p1, XYZ p2) 
         {
             try
             {
@@ -37,7 +37,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static XYZ GetXYZMax(XYZ p1, XYZ p2)
+        public static XYZ GetXYZMax(this XYZ p1, XYZ p2)
         {
             try
             {
@@ -47,7 +47,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static XYZ CloneXYZ(XYZ xYZ)
+        public static XYZ CloneXYZ(this XYZ xYZ)
         {
             return new XYZ(xYZ.X, xYZ.Y, xYZ.Z);
         }
@@ -122,7 +122,7 @@ namespace LanmeNo.Geometry
             return result;
         }
 
-        public static bool EqualsXYZ(XYZ p1, XYZ p2)
+        public static bool EqualsXYZ(this XYZ p1, XYZ p2)
         {
             try
             {
@@ -169,7 +169,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static XYZ GetNearestPoint(XYZ point, IEnumerable<XYZ> points)
+        public static XYZ GetNearestPoint(this XYZ point, IEnumerable<XYZ> points)
         {
             try
             {
@@ -196,7 +196,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static XYZ GetMostDistantPoint(List<XYZ> points, XYZ point)
+        public static XYZ GetMostDistantPoint(this List<XYZ> points, XYZ point)
         {
             try
             {
@@ -215,7 +215,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static XYZ GetMostDistantPointInVector(List<XYZ> points, XYZ vector)
+        public static XYZ GetMostDistantPointInVector(this List<XYZ> points, XYZ vector)
         {
             try
             {
@@ -229,7 +229,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static XYZ GetXYZWithZ(XYZ p, double z)
+        public static XYZ GetXYZWithZ(this XYZ p, double z)
         {
             if (p != null)
             {
@@ -368,7 +368,7 @@ namespace LanmeNo.Geometry
             return 0;
         }
 
-        public static double GetDistance(XYZ p1, XYZ p2, XYZ vec, double defaultValue = 0)
+        public static double GetDistance(this XYZ p1, XYZ p2, XYZ vec, double defaultValue = 0)
         {
             try
             {
@@ -407,7 +407,7 @@ namespace LanmeNo.Geometry
             return distance*angle.SafeTan();
         }
 
-        public static double Get2DDistance(XYZ p0, XYZ p1)
+        public static double Get2DDistance(this XYZ p0, XYZ p1)
         {
             try
             {
@@ -420,7 +420,7 @@ namespace LanmeNo.Geometry
             return 0;
         }
 
-        public static bool IsPointOnFace(Face face, XYZ point, double treshold = 0.0001)
+        public static bool IsPointOnFace(this Face face, XYZ point, double treshold = 0.0001)
         {
             var p = ProjectionUtils.GetPointProjected(face, point);
             if (p != null)
@@ -534,7 +534,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static XYZ GetXYZMinFromMany(List<XYZ> points)
+        public static XYZ GetXYZMinFromMany(this List<XYZ> points)
         {
             try
             {
@@ -547,7 +547,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static XYZ GetXYZMaxFromMany(List<XYZ> points)
+        public static XYZ GetXYZMaxFromMany(this List<XYZ> points)
         {
             try
             {
@@ -673,7 +673,7 @@ namespace LanmeNo.Geometry
             return items.FirstOrDefault();
         }
 
-        public static List<XYZ> SortPointsInDirection(List<XYZ> points, XYZ dir)
+        public static List<XYZ> SortPointsInDirection(this List<XYZ> points, XYZ dir)
         {
             var comparer = new XYZ_ByDirectionComparer(dir);
             points.Sort(comparer);

@@ -8,7 +8,7 @@ using LanmeNo.Geometry.Extensions;
 
 namespace LanmeNo.Geometry;
 
-public class ProjectionUtils
+public static class ProjectionUtils
 {
     public static XYZ PointProjectionOnPlane(XYZ n, XYZ p, XYZ tp)
     {
@@ -64,7 +64,7 @@ public class ProjectionUtils
     /// <param name="curve">Curve to project on</param>
     /// <param name="point">Point to project on curve</param>
     /// <returns></returns>
-    public static XYZ GetPointProjected(Curve curve, XYZ point)
+    public static XYZ GetPointProjected(this Curve curve, XYZ point)
     {
         try
         {
@@ -147,7 +147,7 @@ public class ProjectionUtils
         return XYZs;
     }
 
-    public static XYZ GetPointProjectedWith90Deg(Line line, XYZ point)
+    public static XYZ GetPointProjectedWith90Deg(this Line line, XYZ point)
     {
         return GetPointProjected(line, point);
     }
@@ -158,7 +158,7 @@ public class ProjectionUtils
     /// <param name="p"></param>
     /// <param name="tp"></param>
     /// <returns></returns>
-    public static XYZ PointProjectionOnPlane(Plane p, XYZ tp)
+    public static XYZ PointProjectionOnPlane(this Plane p, XYZ tp)
     {
         try
         {
@@ -523,7 +523,7 @@ public class ProjectionUtils
         return null;
     }
 
-    public static XYZ VectorProjectionOnPlane(XYZ vector, XYZ planeNormal)
+    public static XYZ VectorProjectionOnPlane(this XYZ vector, XYZ planeNormal)
     {
         try
         {

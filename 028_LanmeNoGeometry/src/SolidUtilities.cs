@@ -13,7 +13,7 @@ using Plane = Autodesk.Revit.DB.Plane;
 
 namespace LanmeNo.Geometry
 {
-	public class SolidUtilities
+	public static class SolidUtilities
 	{
 		public static XYZ ComputeCentroid(Element element, bool includeNotVisible = false)
 		{
@@ -121,7 +121,7 @@ namespace LanmeNo.Geometry
 		public static List<Solid> GetSolids(Element oElement, bool includeNotVisible = false)
 		{
 			return GetSolids(GeometryObjectUtils.GetGeometryElement(oElement,
-				viewDetailLevel: ViewDetailLevel.Fine, includeNotVisibleObjects: includeNotVisible));
+				viewDetailLevel: ViewDetailLevel.Fine, includeNotVisible: includeNotVisible));
 		}
 
 		public static Solid GetJoinedSolid(Element oElement, Transform t, bool tryToJoinOrBiggest,
@@ -132,7 +132,7 @@ namespace LanmeNo.Geometry
 			try
 			{
 				var geo = GeometryObjectUtils.GetGeometryElement(oElement,
-					viewDetailLevel: ViewDetailLevel.Fine, includeNotVisibleObjects: includeNotVisible);
+					viewDetailLevel: ViewDetailLevel.Fine, includeNotVisible: includeNotVisible);
 
 				if (geo != null)
 				{
@@ -261,7 +261,7 @@ namespace LanmeNo.Geometry
 			return result;
 		}
 
-		public static List<Face> GetSolidFaces(Solid solid)
+		public static List<Face> GetSolidFaces(this Solid solid)
 		{
 			var list = new List<Face>();
 
@@ -605,7 +605,7 @@ namespace LanmeNo.Geometry
 			return null;
 		}
 
-		public static Solid GetInflatedSolidBothSidesOfExtrusionDir(List<Curve> profileCurves, XYZ extrusionDir,
+		public static Solid GetInflatedSolidBothSidesOfExtrusionDir(this List<Curve> profileCurves, XYZ extrusionDir,
 			double depth)
 		{
 			try

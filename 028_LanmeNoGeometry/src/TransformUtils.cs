@@ -8,7 +8,7 @@ using LanmeNo.Utilities;
 
 namespace LanmeNo.Geometry
 {
-    public class TransformUtils
+    public static class TransformUtils
     {
         public static XYZ GetPointRotated(XYZ point, XYZ origin, XYZ axis, double angle)
         {
@@ -483,7 +483,7 @@ namespace LanmeNo.Geometry
             return transformedPoints;
         }
 
-        public static List<Curve> GetCurvesTransformed(IList<Curve> curves, Transform t)
+        public static List<Curve> GetCurvesTransformed(this IList<Curve> curves, Transform t)
         {
             List<Curve> res = new List<Curve>();
             if (!CollectionUtils.IsEmptyIList(curves))

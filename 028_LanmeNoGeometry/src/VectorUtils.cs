@@ -7,11 +7,10 @@ using LanmeNo.CollectionExtensions;
 using Microsoft.VisualBasic;
 using System;
 using System.Linq;
-using static LanmeNo.Utilities.ExceptionUtilities;
 
 namespace LanmeNo.Geometry
 {
-    public class VectorUtils
+    public static class VectorUtils
     {
 
         #region Negate Vector
@@ -29,7 +28,7 @@ namespace LanmeNo.Geometry
         #endregion
 
         #region Get Vector
-        public static XYZ GetVector(XYZ p0, XYZ p1)
+        public static XYZ GetVector(this XYZ p0, XYZ p1)
         {
             try
             {
@@ -48,7 +47,7 @@ namespace LanmeNo.Geometry
         #endregion
 
         #region Get Vector Of Curve
-        public static XYZ GetVectorOfCurve(Curve curve)
+        public static XYZ GetVectorOfCurve(this Curve curve)
         {
             try
             {
@@ -129,7 +128,7 @@ namespace LanmeNo.Geometry
 
 
         #region Get Vector Of Curve to right or left side unrelatively to main direction
-        public static XYZ GetVectorOfCurveByToPositiveDirection(Curve curve)
+        public static XYZ GetVectorOfCurveByToPositiveDirection(this Curve curve)
         {
             try
             {
@@ -191,7 +190,7 @@ namespace LanmeNo.Geometry
             }
             return null;
         }
-        public static XYZ GetPositiveVectorByXY(XYZ vector)
+        public static XYZ GetPositiveVectorByXY(this XYZ vector)
         {
             if (vector == null)
             {
@@ -307,7 +306,7 @@ namespace LanmeNo.Geometry
         #endregion
 
         #region Is Horizontal
-        public static bool IsHorizontal(XYZ vector)
+        public static bool IsHorizontal(this XYZ vector)
         {
             try
             {
@@ -424,7 +423,7 @@ namespace LanmeNo.Geometry
         #endregion
 
         #region Distance By Vector
-        public static double GetDistanceByVector(XYZ point1, XYZ point2, XYZ vector, double defaultValue)
+        public static double GetDistanceByVector(this XYZ point1, XYZ point2, XYZ vector, double defaultValue = 0.0)
         {
             try
             {
@@ -486,7 +485,7 @@ namespace LanmeNo.Geometry
         /// <param name="vector2"></param>
         /// <param name="tolerance"></param>
         /// <returns></returns>
-        public static bool IsCollinearVectors(XYZ vector1, XYZ vector2, double tolerance = 0.001)
+        public static bool IsCollinearVectors(this XYZ vector1, XYZ vector2, double tolerance = 0.001)
         {
             try
             {
@@ -516,7 +515,7 @@ namespace LanmeNo.Geometry
         /// <param name="vector1"></param>
         /// <param name="vector2"></param>
         /// <returns></returns>
-        public static bool IsVectorsEqual(XYZ vector1, XYZ vector2)
+        public static bool IsVectorsEqual(this XYZ vector1, XYZ vector2)
         {
             return PointUtils.IsTwoPointsEqual(vector1, vector2);
         }
@@ -551,7 +550,7 @@ namespace LanmeNo.Geometry
         /// <param name="vector">the vector to be  tested - if pointed to the side vector</param>
         /// <param name="side"></param>
         /// <returns></returns>
-        public static bool IsVectorPointingToSide(XYZ vector, XYZ side, double tolerance = 0.0)
+        public static bool IsVectorPointingToSide(this XYZ vector, XYZ side, double tolerance = 0.0)
         {
             try
             {
@@ -582,7 +581,7 @@ namespace LanmeNo.Geometry
         /// <param name="vector2"></param>
         /// <param name="treshold"></param>
         /// <returns></returns>
-        public static bool IsVectorsEqual(XYZ vector1, XYZ vector2, double treshold)
+        public static bool IsVectorsEqual(this XYZ vector1, XYZ vector2, double treshold)
         {
             try
             {
@@ -603,7 +602,7 @@ namespace LanmeNo.Geometry
             return false;
 
         }
-        public static bool IsVectorsEqualAnySide(XYZ vector1, XYZ vector2)
+        public static bool IsVectorsEqualAnySide(this XYZ vector1, XYZ vector2)
         {
             try
             {
@@ -673,7 +672,7 @@ namespace LanmeNo.Geometry
         #endregion
 
         #region Cross Product
-        public static XYZ GetCrossProduct(XYZ vector0, XYZ vector1)
+        public static XYZ GetCrossProduct(this XYZ vector0, XYZ vector1)
         {
             try
             {
@@ -833,7 +832,7 @@ namespace LanmeNo.Geometry
         /// <param name="vec"></param>
         /// <param name="tspPlane"></param>
         /// <returns></returns>
-        public static XYZ GetVectorOnPlane(XYZ vec, Plane tspPlane)
+        public static XYZ GetVectorOnPlane(this XYZ vec, Plane tspPlane)
         {
             try
             {
@@ -1190,7 +1189,7 @@ namespace LanmeNo.Geometry
         /// <param name="v2"></param>
         /// <param name="precision">if v1 is parallel to v2 </param>
         /// <returns></returns>
-        public static bool IsParallel(XYZ v1, XYZ v2, double precision = 0.0001)
+        public static bool IsParallel(this XYZ v1, XYZ v2, double precision = 0.0001)
         {
             if (v1 == null || v2 == null)
             {

@@ -39,5 +39,48 @@ namespace LanmeNo.Utilities
         public static string ToStringWithZeroDecimals(this double d) => d.ToString("0", System.Globalization.CultureInfo.InvariantCulture);
 
         private static double AwayFromZero(double value) => Math.Abs(value) >= Tolerance ? value : value < 0 ? -Tolerance : Tolerance;
+
+        public static bool IsNegative(double d) => d < 0;
+
+        /// <summary>Whether the value is zero within the tolerance.</summary>
+        public static bool IsZero(this double d) => IsDoublesEqual(d, 0);
+
+        /// <summary>Reads a number written with a decimal point or a decimal comma; false when it is no number.</summary>
+        public static bool TryParse(string text, ref double value)
+        {
+            if (double.TryParse(text?.Replace(',', '.'), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double parsed))
+            {
+                value = parsed;
+                return true;
+            }
+            return false;
+        }
+
+    
+
+        /// <summary>d1 above d2 by more than the tolerance.</summary>
+        public static bool IsMoreAndNotEqual(this double d1, double d2) => d1 > d2 && !IsDoublesEqual(d1, d2);
+
+        /// <summary>d1 below d2 by more than the tolerance.</summary>
+        public static bool IsLessAndNotEqual(this double d1, double d2) => d1 < d2 && !IsDoublesEqual(d1, d2);
+
+        /// <summary>d1 below d2, or within the tolerance of it (the name some callers use for IsLessOrEqual).</summary>
+        public static bool IsLesOrEqual(this double d1, double d2) => IsLessOrEqual(d1, d2);
+
+        /// <summary>Zero (within the tolerance) or positive.</summary>
+        public static bool IsZeroOrMore(this double d) => d > 0 || IsZero(d);
+
+        /// <summary>The smaller of two values.</summary>
+        public static double GetMin(double d1, double d2) => Math.Min(d1, d2);
+
+        /// <summary>The value rounded to four decimals (the tolerance), so that near-equal values compare equal: 2.99999 gives 3.</summary>
+        public static double RoundTruncate(this double d) => Math.Round(d, 4);
+
+        /// <summary>A coordinate rounded to four decimals, as the wall-splitting polygons take it.</summary>
+        public static double RoundTruncateSplitWall(double d) => Math.Round(d, 4);
+
+        /// <summary>An angle of plus or minus 90 or 270 degrees (in radians, within the tolerance).</summary>
+        public static bool Is90Or270AnglePlusOrMinus(double angle) =>
+            IsDoublesEqual(Math.Abs(angle), Math.PI / 2) || IsDoublesEqual(Math.Abs(angle), 3 * Math.PI / 2);
     }
 }

@@ -39,5 +39,42 @@ namespace LanmeNo.Utilities
                 return false;
             }
         }
+
+        /// <summary>Moves the file, replacing one at the target; false when it cannot be moved.</summary>
+        public static bool MoveFile(string sourcePath, string targetPath)
+        {
+            try
+            {
+                File.Move(sourcePath, targetPath, true);
+                return true;
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+            catch (System.UnauthorizedAccessException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>Makes the file writable; false when its attributes cannot be changed.</summary>
+        public static bool RemoveReadOnlyAtribute(string path)
+        {
+            try
+            {
+                File.SetAttributes(path, File.GetAttributes(path) & ~FileAttributes.ReadOnly);
+                return true;
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+            catch (System.UnauthorizedAccessException)
+            {
+                return false;
+            }
+        }
+
     }
 }

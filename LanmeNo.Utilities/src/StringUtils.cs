@@ -2,6 +2,7 @@
  * String helpers shared by the parts.
  */
 using System;
+using System.Linq;
 
 namespace LanmeNo.Utilities
 {
@@ -17,5 +18,31 @@ namespace LanmeNo.Utilities
         /// </summary>
         public static bool IsValidObjectId(string id) =>
             id != null && id.Length == 24 && System.Linq.Enumerable.All(id, Uri.IsHexDigit);
+
+        /// <summary>Whether the text begins with the given start (ordinal; false for nulls).</summary>
+        public static bool CompareByLeft(string text, string start) =>
+            text != null && start != null && text.StartsWith(start, StringComparison.Ordinal);
+
+        /// <summary>Whether the text is all lower-case letters (false for an empty text).</summary>
+        public static bool IsLower(string text) => !string.IsNullOrEmpty(text) && text.All(c => char.IsLetter(c) && char.IsLower(c));
+
+        /// <summary>Whether the text is all upper-case letters (false for an empty text).</summary>
+        public static bool IsUpper(string text) => !string.IsNullOrEmpty(text) && text.All(c => char.IsLetter(c) && char.IsUpper(c));
+
+        /// <summary>The number of an upper-case letter suffix as spreadsheet columns count: A is 1, Z is 26, AA is 27.</summary>
+        public static int LetterToNumber(string letters) => letters.Aggregate(0, (n, c) => n * 26 + (c - 'A' + 1));
+
+        /// <summary>The number of a lower-case letter suffix: a is 1, z is 26, aa is 27.</summary>
+        public static int LetterToNumberLower(string letters) => letters.Aggregate(0, (n, c) => n * 26 + (c - 'a' + 1));
+
+        /// <summary>The part of the name after the last separator; empty when the name holds no separator.</summary>
+        public static string getSymbolsAfterSeparator(string name, string separator)
+        {
+            if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(separator))
+                return string.Empty;
+            int index = name.LastIndexOf(separator, StringComparison.Ordinal);
+            return index < 0 ? string.Empty : name.Substring(index + separator.Length);
+        }
+
     }
 }

@@ -111,7 +111,7 @@ namespace LanmeNo.ElementUtils.GeometryUtils
 		/// <param name="points">The collection of points.</param>
 		public static void GetMostDistantPointsInDirection(List<XYZ> points, XYZ direction, ref XYZ firstPoint, ref XYZ lastPoint)
 		{
-			var distinctPoints = points.GetDistinctPoints();
+			var distinctPoints = PointUtils.GetDistinctPoints(points);
 			XYZ_ByDirectionComparer pointComparerF = new XYZ_ByDirectionComparer(direction);
 			distinctPoints.Sort(pointComparerF);
 			firstPoint = distinctPoints.First();
@@ -360,7 +360,7 @@ namespace LanmeNo.ElementUtils.GeometryUtils
 				var points = GetAllPoints(elements, extractHiddenSolid);
 				if (!CollectionUtils.IsNullOrEmptyIList(points))
 				{
-					points = points.GetDistinctPoints();
+					points = PointUtils.GetDistinctPoints(points);
 					XYZ_ByDirectionComparer comparer = new XYZ_ByDirectionComparer(dir);
 					points.Sort(comparer);
 					return points.First();
@@ -420,7 +420,7 @@ namespace LanmeNo.ElementUtils.GeometryUtils
 		public static MostDistantPointsInView GetMostDistantPoints(List<XYZ> points, XYZ leftToRight, XYZ bottomToTop)
 		{
 			MostDistantPointsInView mostDistantPointsInView = new MostDistantPointsInView();
-			points = points.GetDistinctPoints();
+			points = PointUtils.GetDistinctPoints(points);
 			XYZ_ByDirectionComparer pointComparerLft = new(leftToRight);
 			points.Sort(pointComparerLft);
 			mostDistantPointsInView.Left = points.First();

@@ -3,7 +3,7 @@
  * tooltip and images, and can attach a web help link. A second helper replaces only the button's
  * two images, converting them from bitmaps.
  */
-using Tallenex.Revit.Menu;
+using LanmeNo.Revit.MenuBuilder;
 using Autodesk.Revit.UI;
 using LanmeNo.Utilities;
 

@@ -15,7 +15,14 @@ public enum CNCElementType
     frameBeam,
     detail,
     panel,
-    sheathing
+    sheathing,
+    Default,
+    FramingMember,
+    StudFrame,
+    BeamCut,
+    Host,
+    Holder,
+    Mesh
 }
 
 public interface ISerializableCurve

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.Geometry;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.Geometry.Comparers;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Comparers;

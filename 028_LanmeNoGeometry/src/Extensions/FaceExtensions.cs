@@ -5,9 +5,6 @@ namespace LanmeNo.Geometry.Extensions
 {
     using LanmeNo.CollectionExtensions;
     using LanmeNo.Utilities;
-    using Planes;
-    using Points;
-    using RevitAPIUI.Visualization;
     using System;
     using System.Collections.Generic;
     using System.Linq;

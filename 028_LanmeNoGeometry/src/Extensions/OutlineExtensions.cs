@@ -4,7 +4,6 @@ namespace LanmeNo.Geometry.Extensions
 {
     using LanmeNo.Utilities;
     using LanmeNo.Utilities.Comparers;
-    using RevitAPIUI.Visualization;
 
 
     public static class OutlineExtensions

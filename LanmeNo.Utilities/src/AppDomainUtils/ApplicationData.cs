@@ -24,6 +24,17 @@ namespace LanmeNo.Utilities.AppDomainUtils
         public static string GetApplicationDataAndToolFolder() => GetApplicationDataFolder();
 
         /// <summary>
+        /// A subfolder, created if missing, of the tool's folder (folderToolDependency) or else of
+        /// the application data folder.
+        /// </summary>
+        public static string GetFolderInApplicationDataAndToolFolder(string folderName, bool folderToolDependency = false)
+        {
+            string folder = Path.Combine(folderToolDependency ? GetApplicationDataAndToolFolder() : GetApplicationDataFolder(), folderName);
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        /// <summary>
         /// Reads an object of the given type from an XML file; null when the file is not there.
         /// With checkCanDeserialize a file holding another root element also gives null.
         /// </summary>

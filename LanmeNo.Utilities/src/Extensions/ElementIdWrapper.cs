@@ -7,6 +7,6 @@ namespace LanmeNo.Utilities.Extensions
 {
     public static class ElementIdWrapper
     {
-        public static ElementId Create(long id) => new ElementId(id);
+        public static ElementId Create(this long id) => new ElementId(id);
     }
 }

@@ -12,6 +12,14 @@ namespace Autodesk.Revit.ApplicationServices
 
         public DocumentSet Documents { get; } = new DocumentSet();
 
+        /// <summary>Stand-in: transactions do not report their changes here, so nothing raises this event.</summary>
+        public event System.EventHandler<Autodesk.Revit.DB.Events.DocumentChangedEventArgs> DocumentChanged;
+
+        /// <summary>Stand-in: there is no journal; the comments are kept in JournalComments.</summary>
+        public void WriteJournalComment(string comment, bool timeStamp) => JournalComments.Add(comment);
+
+        public System.Collections.Generic.List<string> JournalComments { get; } = new System.Collections.Generic.List<string>();
+
         public string SharedParametersFilename { get; set; } = string.Empty;
 
         public Document OpenDocumentFile(string fileName) =>
@@ -21,5 +29,9 @@ namespace Autodesk.Revit.ApplicationServices
         /// <summary>The shared parameter file named by SharedParametersFilename, or null when there is none.</summary>
         public DefinitionFile OpenSharedParameterFile() =>
             File.Exists(SharedParametersFilename) ? DefinitionFile.Read(SharedParametersFilename) : null;
+    
+
+        /// <summary>About 1/32 inch in feet: bound curves shorter than this are refused.</summary>
+        public double ShortCurveTolerance => Autodesk.Revit.DB.Line.ShortCurveTolerance;
     }
 }

@@ -5,10 +5,12 @@ namespace Autodesk.Revit.Creation
 {
     public class Application
     {
-
         public CategorySet NewCategorySet() => new CategorySet();
 
         public Options NewGeometryOptions() => new Options();
 
+    
+
+        public CurveArray NewCurveArray() => new CurveArray();
     }
 }

@@ -111,5 +111,37 @@ namespace Autodesk.Revit.Creation
             return _document.AddElement(instance);
         }
 
+    
+
+        /// <summary>A model curve (a ModelLine for a line) drawn on the sketch plane.</summary>
+        public ModelCurve NewModelCurve(Curve geometryCurve, SketchPlane sketchPlane)
+        {
+            ModelCurve curve = geometryCurve is Line ? new ModelLine() : new ModelCurve();
+            curve.GeometryCurve = geometryCurve;
+            curve.SketchPlane = sketchPlane;
+            curve.Location = new LocationCurve(geometryCurve);
+            return _document.AddElement(curve);
+        }
+
+        /// <summary>Detail curves drawn in the view, one for each curve.</summary>
+        public DetailCurveArray NewDetailCurveArray(View view, CurveArray geometryCurveArray)
+        {
+            DetailCurveArray result = new DetailCurveArray();
+            foreach (Curve c in geometryCurveArray)
+                result.Append(_document.AddElement(new DetailCurve { GeometryCurve = c, Location = new LocationCurve(c), OwnerViewId = view.Id }));
+            return result;
+        }
+
+        /// <summary>A reference plane through the bubble and free ends, its cut vector given (the normal is their cross product).</summary>
+        public ReferencePlane NewReferencePlane(XYZ bubbleEnd, XYZ freeEnd, XYZ cutVec, View pView) =>
+            _document.AddElement(new ReferencePlane { BubbleEnd = bubbleEnd, FreeEnd = freeEnd, Normal = (freeEnd - bubbleEnd).CrossProduct(cutVec).Normalize(), OwnerViewId = pView?.Id ?? ElementId.InvalidElementId });
+
+        /// <summary>An area boundary line in the area plan (a model curve of the stand-in).</summary>
+        public ModelCurve NewAreaBoundaryLine(SketchPlane sketchPlane, Curve geometryCurve, ViewPlan areaView)
+        {
+            ModelCurve curve = NewModelCurve(geometryCurve, sketchPlane);
+            curve.OwnerViewId = areaView.Id;
+            return curve;
+        }
     }
 }

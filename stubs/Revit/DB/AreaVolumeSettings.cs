@@ -14,6 +14,5 @@ namespace Autodesk.Revit.DB
         public SpatialElementBoundaryLocation BoundaryLocation { get; set; } = SpatialElementBoundaryLocation.Finish;
 
         public SpatialElementBoundaryLocation GetSpatialElementBoundaryLocation(SpatialElementType spatialElementType) => BoundaryLocation;
-
     }
 }

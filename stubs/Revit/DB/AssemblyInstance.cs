@@ -50,10 +50,13 @@ namespace Autodesk.Revit.DB
 
         public bool AllowsAssemblyViewCreation() => GetMemberIds().Count > 0;
 
+        /// <summary>An assembly is named after the category of one of its members.</summary>
+        public static bool IsValidNamingCategory(Document document, ElementId namingCategoryId, ICollection<ElementId> assemblyMemberIds) =>
+            assemblyMemberIds.Any(id => document.GetElement(id)?.Category?.Id == namingCategoryId);
+
         /// <summary>Elements may form an assembly when they are all in the document, not element types and in no assembly yet.</summary>
         public static bool AreElementsValidForAssembly(Document document, ICollection<ElementId> assemblyMemberIds, ElementId assemblyInstanceId) =>
             assemblyMemberIds.Count > 0 && assemblyMemberIds.All(id => document.GetElement(id) is Element e && !(e is ElementType)
                 && (e.AssemblyInstanceId == ElementId.InvalidElementId || e.AssemblyInstanceId == assemblyInstanceId));
-
     }
 }

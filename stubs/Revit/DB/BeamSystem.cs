@@ -16,6 +16,5 @@ namespace Autodesk.Revit.DB
         public FamilySymbol BeamType { get; set; }
 
         public CurveArray Profile { get; set; } = new CurveArray();
-
     }
 }

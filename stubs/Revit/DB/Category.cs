@@ -57,9 +57,6 @@ namespace Autodesk.Revit.DB
         public static Category GetCategory(Document document, ElementId categoryId) =>
             document.Settings.Categories.Cast<Category>().FirstOrDefault(c => c.Id == categoryId);
 
-        public static bool IsBuiltInCategory(ElementId categoryId) => categoryId != null && System.Enum.IsDefined(typeof(BuiltInCategory), (int)categoryId.Value) && categoryId.Value != -1;
-
-        public static BuiltInCategory GetBuiltInCategory(ElementId categoryId) => IsBuiltInCategory(categoryId) ? (BuiltInCategory)(int)categoryId.Value : BuiltInCategory.INVALID;
 
         private static string NameOf(BuiltInCategory builtInCategory) =>
             Regex.Replace(builtInCategory.ToString().Replace("OST_", string.Empty), "(?<=[a-z])(?=[A-Z])", " ");
@@ -67,6 +64,5 @@ namespace Autodesk.Revit.DB
         public bool get_Visible(View view) => view == null || !view.GetCategoryHidden(Id);
 
         public void set_Visible(View view, bool visible) => view?.SetCategoryHidden(Id, !visible);
-
     }
 }

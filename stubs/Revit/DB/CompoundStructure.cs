@@ -83,6 +83,5 @@ namespace Autodesk.Revit.DB
         public void AddWallSweep(WallSweepInfo wallSweepInfo) => _sweeps.Add(wallSweepInfo);
 
         public void ClearWallSweeps(WallSweepType wallSweepType) => _sweeps.RemoveAll(s => s.WallSweepType == wallSweepType);
-
     }
 }

@@ -5,7 +5,6 @@ namespace Autodesk.Revit.DB
 {
     public class CurtainGrid
     {
-
         /// <summary>Stand-in only: the cells returned by GetCurtainCells.</summary>
         public ICollection<CurtainCell> Cells { get; set; } = new List<CurtainCell>();
 
@@ -26,6 +25,5 @@ namespace Autodesk.Revit.DB
         public ICollection<ElementId> GetUGridLineIds() => UGridLineIds.ToList();
 
         public ICollection<ElementId> GetVGridLineIds() => VGridLineIds.ToList();
-
     }
 }

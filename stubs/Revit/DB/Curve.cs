@@ -13,6 +13,17 @@ namespace Autodesk.Revit.DB
 
         public bool IsBound { get; private set; }
 
+        /// <summary>Arcs and ellipses repeat after Period; lines and splines do not.</summary>
+        public bool IsCyclic => this is Arc || this is Ellipse;
+
+        public double Period => IsCyclic ? 2 * Math.PI : 0;
+
+        /// <summary>A whole circle or ellipse, or a bound curve ending where it starts.</summary>
+        public bool IsClosed => IsCyclic && !IsBound || IsBound && GetEndPoint(0).IsAlmostEqualTo(GetEndPoint(1));
+
+        /// <summary>Stand-in only: a reference to the curve, for dimensions; null unless set.</summary>
+        public Reference Reference { get; set; }
+
         /// <summary>Raw parameters of the ends of a bound curve.</summary>
         public double GetEndParameter(int index) => index == 0 ? _start : _end;
 
@@ -146,8 +157,12 @@ namespace Autodesk.Revit.DB
             const double tol = 1e-9;
             if (this is Line a && curve is Line b)
                 return LineIntersect(a, b, out resultArray);
+            if (this is Line la && curve is Arc arcB)
+                return LineArcIntersect(la, arcB, false, out resultArray);
+            if (this is Arc ac && curve is Line al)
+                return LineArcIntersect(al, ac, true, out resultArray);
             List<XYZ> found = new List<XYZ>();
-            IList<XYZ> pa = Tessellate(), pb = curve.Tessellate();
+            IList<XYZ> pa = Chords(this), pb = Chords(curve);
             for (int i = 0; i + 1 < pa.Count; i++)
                 for (int j = 0; j + 1 < pb.Count; j++)
                 {
@@ -169,6 +184,43 @@ namespace Autodesk.Revit.DB
             foreach (XYZ p in found)
                 resultArray.Append(new IntersectionResult(p, Project(p).Parameter, 0) { UVPoint = new UV(Project(p).Parameter, curve.Project(p).Parameter) });
             return SetComparisonResult.Overlap;
+        }
+
+        /// <summary>The tessellation, or for an unbound line a long piece of it.</summary>
+        private static IList<XYZ> Chords(Curve curve) =>
+            curve is Line line && !line.IsBound ? new List<XYZ> { line.Origin - line.Direction * 1e4, line.Origin + line.Direction * 1e4 } : curve.Tessellate();
+
+        /// <summary>Where a line meets an arc: through the arc's plane, or (lying in it) on the circle; kept when on both.</summary>
+        private static SetComparisonResult LineArcIntersect(Line line, Arc arc, bool arcFirst, out IntersectionResultArray resultArray)
+        {
+            const double tol = 1e-6;
+            resultArray = null;
+            XYZ n = arc.Normal, d = line.Direction, w = line.Origin - arc.Center;
+            List<double> ts = new List<double>();
+            if (Math.Abs(d.DotProduct(n)) > 1e-9)
+                ts.Add(-n.DotProduct(w) / d.DotProduct(n));
+            else if (Math.Abs(n.DotProduct(w)) <= tol)
+            {
+                double b = w.DotProduct(d), c = w.DotProduct(w) - arc.Radius * arc.Radius, disc = b * b - c;
+                if (disc >= -tol)
+                {
+                    double root = Math.Sqrt(Math.Max(0, disc));
+                    ts.Add(-b - root);
+                    if (root > 1e-9) ts.Add(-b + root);
+                }
+            }
+            foreach (double t in ts)
+            {
+                if (line.IsBound && (t < line.GetEndParameter(0) - tol || t > line.GetEndParameter(1) + tol)) continue;
+                XYZ p = line.Origin + d * t;
+                IntersectionResult onArc = arc.Project(p);
+                if (onArc.Distance > tol) continue;
+                resultArray ??= new IntersectionResultArray();
+                resultArray.Append(arcFirst
+                    ? new IntersectionResult(p, onArc.Parameter, 0) { UVPoint = new UV(onArc.Parameter, t) }
+                    : new IntersectionResult(p, t, 0) { UVPoint = new UV(t, onArc.Parameter) });
+            }
+            return resultArray == null ? SetComparisonResult.Disjoint : SetComparisonResult.Overlap;
         }
 
         private static SetComparisonResult LineIntersect(Line a, Line b, out IntersectionResultArray resultArray, double tol = 1e-6)
@@ -197,6 +249,13 @@ namespace Autodesk.Revit.DB
                 if (same) return SetComparisonResult.Equal;
                 if (lo <= tol && hi >= a.Length - tol) return SetComparisonResult.Subset;
                 if (lo - Math.Min(s0, s1) <= tol && Math.Max(s0, s1) - hi <= tol) return SetComparisonResult.Superset;
+                // Partly along each other: the results are the two ends of the shared piece.
+                resultArray = new IntersectionResultArray();
+                foreach (double s in new[] { lo, hi })
+                {
+                    XYZ p = a.Origin + d1 * s;
+                    resultArray.Append(new IntersectionResult(p, s, 0) { UVPoint = new UV(s, (p - b.Origin).DotProduct(d2)) });
+                }
                 return SetComparisonResult.Overlap;
             }
             // Skew or crossing: nearest points of the two lines.
@@ -209,6 +268,23 @@ namespace Autodesk.Revit.DB
             resultArray = new IntersectionResultArray();
             resultArray.Append(new IntersectionResult(p1, t1, 0) { UVPoint = new UV(t1, t2) });
             return SetComparisonResult.Overlap;
+        }
+    
+
+        /// <summary>The curve moved in its plane by the distance along (its direction x the reference vector).</summary>
+        public Curve CreateOffset(double offsetDist, XYZ referenceVector)
+        {
+            if (this is Arc arc)
+            {
+                XYZ mid = arc.Evaluate(0.5, true), radial = (mid - arc.Center).Normalize();
+                XYZ shift = arc.ComputeDerivatives(0.5, true).BasisX.Normalize().CrossProduct(referenceVector.Normalize()) * offsetDist;
+                double radius = arc.Radius + shift.DotProduct(radial);
+                return arc.IsBound
+                    ? Arc.Create(arc.Center + (arc.GetEndPoint(0) - arc.Center).Normalize() * radius, arc.Center + (arc.GetEndPoint(1) - arc.Center).Normalize() * radius, arc.Center + radial * radius)
+                    : Arc.Create(arc.Center, radius, 0, 2 * Math.PI, arc.XDirection, arc.YDirection);
+            }
+            XYZ d = ComputeDerivatives(0.5, true).BasisX.Normalize().CrossProduct(referenceVector.Normalize()) * offsetDist;
+            return CreateTransformed(Transform.CreateTranslation(d));
         }
     }
 }

@@ -4,7 +4,6 @@ namespace Autodesk.Revit.DB
 {
     public class CurveElement : Element
     {
-
         public Curve GeometryCurve { get; set; }
 
         public SketchPlane SketchPlane { get; set; }
@@ -15,6 +14,5 @@ namespace Autodesk.Revit.DB
         public ICollection<ElementId> LineStyleIds { get; set; } = new List<ElementId>();
 
         public ICollection<ElementId> GetLineStyleIds() => new List<ElementId>(LineStyleIds);
-
     }
 }

@@ -59,8 +59,10 @@ namespace Autodesk.Revit.DB
                     XYZ mid = arc.Evaluate(0.5, true), radial = (mid - arc.Center).Normalize();
                     result.Add(Arc.Create(starts[i], ends[i], arc.Center + radial * (arc.Radius + Shift(arc, 0.5).DotProduct(radial))));
                 }
-                else
+                else if (curves[i] is Line)
                     result.Add(Line.CreateBound(starts[i], ends[i]));
+                else
+                    result.Add(curves[i].CreateTransformed(Autodesk.Revit.DB.Transform.CreateTranslation(Shift(curves[i], 0.5))));
             }
             return Create(result);
         }
@@ -171,5 +173,14 @@ namespace Autodesk.Revit.DB
         public IEnumerator<Curve> GetEnumerator() => _curves.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        /// <summary>The closed loop around the curve: the curve offset by half the thickness to either side (in the plane normal to the vector), joined at the ends.</summary>
+        public static CurveLoop CreateViaThicken(Curve pCurve, double thickness, XYZ normal)
+        {
+            Curve side1 = pCurve.CreateOffset(thickness / 2, normal);
+            Curve side2 = pCurve.CreateOffset(-thickness / 2, normal).CreateReversed();
+            return Create(new List<Curve> { side1, Line.CreateBound(side1.GetEndPoint(1), side2.GetEndPoint(0)), side2, Line.CreateBound(side2.GetEndPoint(1), side1.GetEndPoint(0)) });
+        }
+
     }
 }

@@ -34,6 +34,5 @@ namespace Autodesk.Revit.DB
 
         [System.Runtime.CompilerServices.IndexerName("Items")]
         public DefinitionGroup this[string name] => get_Item(name);
-
     }
 }

@@ -16,6 +16,9 @@ namespace Autodesk.Revit.DB
 
         public DimensionSegment get_Item(int index) => _items[index];
 
+        [System.Runtime.CompilerServices.IndexerName("Items")]
+        public DimensionSegment this[int index] => _items[index];
+
         public IEnumerator<DimensionSegment> GetEnumerator() => _items.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

@@ -3,8 +3,6 @@ namespace Autodesk.Revit.DB
 {
     public class DimensionType : ElementType
     {
-
         public DimensionStyleType StyleType { get; set; } = DimensionStyleType.Linear;
-
     }
 }

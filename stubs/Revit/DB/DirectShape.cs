@@ -5,7 +5,6 @@ namespace Autodesk.Revit.DB
 {
     public class DirectShape : Element
     {
-
         /// <summary>Stand-in only: the geometry given with SetShape.</summary>
         public IList<GeometryObject> Shape { get; private set; } = new List<GeometryObject>();
 
@@ -13,6 +12,5 @@ namespace Autodesk.Revit.DB
 
         public static DirectShape CreateElement(Document document, ElementId categoryId) =>
             document.AddElement(new DirectShape { Category = Category.GetCategory(document, categoryId) });
-
     }
 }

@@ -3,8 +3,6 @@ namespace Autodesk.Revit.DB
 {
     public class DividedSurface : Element
     {
-
         public Element Host { get; set; }
-
     }
 }

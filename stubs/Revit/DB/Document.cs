@@ -1,5 +1,6 @@
 // Stands in for Revit's Autodesk.Revit.DB.Document: holds its elements (added with AddElement), tracks
-// whether a transaction is open, and hands out its categories and settings.
+// whether a transaction is open (IsModifiable; changes are not refused outside one), and hands out its
+// categories and settings.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -182,6 +183,14 @@ namespace Autodesk.Revit.DB
 
         public bool LoadFamily(string filename, out Family family) => LoadFamily(filename, null, out family);
 
+        /// <summary>Loads this family document's family into the target document: the family of that name there, else a new one.</summary>
+        public Family LoadFamily(Document targetDocument, IFamilyLoadOptions familyLoadOptions)
+        {
+            string name = OwnerFamily?.Name ?? Title;
+            return targetDocument._order.OfType<Family>().FirstOrDefault(f => f.Name == name)
+                ?? targetDocument.AddElement(new Family { Name = name, FamilyCategory = OwnerFamily?.FamilyCategory });
+        }
+
         public bool LoadFamilySymbol(string filename, string name, IFamilyLoadOptions familyLoadOptions, out FamilySymbol symbol)
         {
             symbol = null;
@@ -199,6 +208,5 @@ namespace Autodesk.Revit.DB
         public Units GetUnits() => _units ??= new Units();
 
         public void SetUnits(Units units) => _units = units;
-
     }
 }

@@ -29,6 +29,8 @@ namespace Autodesk.Revit.DB
             set => _items[index] = value;
         }
 
+        public EdgeArrayIterator ForwardIterator() => new EdgeArrayIterator(_items);
+
         public IEnumerator GetEnumerator() => _items.GetEnumerator();
     }
 }

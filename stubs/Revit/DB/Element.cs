@@ -74,7 +74,11 @@ namespace Autodesk.Revit.DB
 
         public virtual ElementId GetTypeId() => TypeId;
 
-        public virtual void ChangeTypeId(ElementId typeId) => TypeId = typeId ?? ElementId.InvalidElementId;
+        public virtual ElementId ChangeTypeId(ElementId typeId)
+        {
+            TypeId = typeId ?? ElementId.InvalidElementId;
+            return Id;
+        }
 
         public Entity GetEntity(Schema schema)
         {
@@ -154,6 +158,5 @@ namespace Autodesk.Revit.DB
         public GeometryObject GetGeometryObjectFromReference(Reference reference) => reference?.GeometryObject;
 
         public bool IsTransient => false;
-
     }
 }

@@ -16,6 +16,9 @@ namespace Autodesk.Revit.DB
 
         public Element get_Item(int index) => _items[index];
 
+        [System.Runtime.CompilerServices.IndexerName("Items")]
+        public Element this[int index] => _items[index];
+
         public void Clear() => _items.Clear();
 
         public IEnumerator<Element> GetEnumerator() => _items.GetEnumerator();

@@ -37,6 +37,5 @@ namespace Autodesk.Revit.DB
             }
             else if (element.Location is LocationCurve lc) lc.Curve = lc.Curve.CreateTransformed(rotation);
         }
-
     }
 }

@@ -34,6 +34,5 @@ namespace Autodesk.Revit.DB
 
         /// <summary>The stand-in draws no previews: there is no image.</summary>
         public System.Drawing.Bitmap GetPreviewImage(System.Drawing.Size size) => null;
-
     }
 }

@@ -180,5 +180,9 @@ namespace Autodesk.Revit.DB
             }
             return false;
         }
+
+        /// <summary>Stand-in only: the face's material, invalid unless set.</summary>
+        public ElementId MaterialElementId { get; set; } = ElementId.InvalidElementId;
+
     }
 }

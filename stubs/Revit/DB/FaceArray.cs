@@ -16,6 +16,9 @@ namespace Autodesk.Revit.DB
 
         public Face get_Item(int index) => _items[index];
 
+        [System.Runtime.CompilerServices.IndexerName("Items")]
+        public Face this[int index] => _items[index];
+
         public FaceArrayIterator ForwardIterator() => new FaceArrayIterator(_items);
 
         public IEnumerator<Face> GetEnumerator() => _items.GetEnumerator();

@@ -103,5 +103,19 @@ namespace Autodesk.Revit.DB
 
         private ExtensionUtility _extension;
 
+    
+
+        /// <summary>Stand-in only: the family's geometry before joins and cuts; the element's geometry when not set.</summary>
+        public GeometryElement OriginalGeometry { get; set; }
+
+        public GeometryElement GetOriginalGeometry(Options options) => OriginalGeometry ?? get_Geometry(options);
+
+        /// <summary>Stand-in only: the instance's named references and the kind of each.</summary>
+        public List<(string Name, FamilyInstanceReferenceType Type, Reference Reference)> NamedReferences { get; } = new List<(string Name, FamilyInstanceReferenceType Type, Reference Reference)>();
+
+        public IList<Reference> GetReferences(FamilyInstanceReferenceType referenceType) =>
+            NamedReferences.Where(r => r.Type == referenceType).Select(r => r.Reference).ToList();
+
+        public Reference GetReferenceByName(string name) => NamedReferences.FirstOrDefault(r => r.Name == name).Reference;
     }
 }

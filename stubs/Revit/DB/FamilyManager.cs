@@ -66,5 +66,12 @@ namespace Autodesk.Revit.DB
         /// <summary>The stand-in records the association on the family parameter.</summary>
         public void AssociateElementParameterToFamilyParameter(Parameter elementParameter, FamilyParameter familyParameter) =>
             familyParameter?.AssociatedParameters.Add(elementParameter);
+
+        public FamilyParameter get_Parameter(BuiltInParameter builtInParameter) =>
+            _parameters.FirstOrDefault(p => builtInParameter != BuiltInParameter.INVALID && p.InternalDefinition.BuiltInParameter == builtInParameter);
+
+        public FamilyParameter get_Parameter(Definition definition) => _parameters.FirstOrDefault(p => p.Definition.Name == definition?.Name);
+
+        public FamilyParameter get_Parameter(System.Guid guid) => _parameters.FirstOrDefault(p => p.InternalDefinition.SharedGuid == guid);
     }
 }

@@ -7,12 +7,15 @@ namespace Autodesk.Revit.DB
     {
         internal FamilyParameter(InternalDefinition definition, bool isInstance)
         {
-            Definition = definition;
+            InternalDefinition = definition;
             IsInstance = isInstance;
             StorageType = StorageType.Double;
         }
 
-        public InternalDefinition Definition { get; }
+        /// <summary>Revit types it as the base Definition; a family's own parameters have an internal definition.</summary>
+        public Definition Definition => InternalDefinition;
+
+        internal InternalDefinition InternalDefinition { get; }
 
         public bool IsInstance { get; }
 
@@ -22,9 +25,9 @@ namespace Autodesk.Revit.DB
 
         public bool IsDeterminedByFormula => !string.IsNullOrEmpty(Formula);
 
-        public bool IsShared => Definition.SharedGuid != null;
+        public bool IsShared => InternalDefinition.SharedGuid != null;
 
-        public System.Guid GUID => Definition.SharedGuid ?? System.Guid.Empty;
+        public System.Guid GUID => InternalDefinition.SharedGuid ?? System.Guid.Empty;
 
         internal string Description { get; set; }
 
@@ -32,6 +35,9 @@ namespace Autodesk.Revit.DB
 
         public ParameterSet AssociatedParametersSet => new ParameterSet(AssociatedParameters);
 
-        public ForgeTypeId GetUnitTypeId() => new ForgeTypeId(string.Empty);
+        /// <summary>Stand-in only: the unit the value is shown in (GetUnitTypeId).</summary>
+        public ForgeTypeId UnitTypeId { get; set; } = new ForgeTypeId(string.Empty);
+
+        public ForgeTypeId GetUnitTypeId() => UnitTypeId;
     }
 }

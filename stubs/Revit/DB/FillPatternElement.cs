@@ -14,6 +14,5 @@ namespace Autodesk.Revit.DB
         public FillPattern FillPattern { get; set; } = new FillPattern();
 
         public FillPattern GetFillPattern() => FillPattern;
-
     }
 }

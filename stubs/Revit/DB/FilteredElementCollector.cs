@@ -89,6 +89,5 @@ namespace Autodesk.Revit.DB
         }
 
         public FilteredElementCollector WhereElementIsCurveDriven() => Where(e => e.Location is LocationCurve);
-
     }
 }

@@ -40,5 +40,8 @@ namespace Autodesk.Revit.DB
             return document.AddElement(floor);
         }
 
+        public static Floor Create(Document document, IList<CurveLoop> profile, ElementId floorTypeId, ElementId levelId, bool isStructural, Line slopeArrow, double slope) =>
+            Create(document, profile, floorTypeId, levelId);
+
     }
 }

@@ -23,5 +23,19 @@ namespace Autodesk.Revit.DB
         public GeometryElement GetInstanceGeometry(Transform transform) => _symbolGeometry.GetTransformed(transform.Multiply(Transform));
 
         internal GeometryInstance Moved(Transform transform) => new GeometryInstance(_symbolGeometry, transform.Multiply(Transform));
+    
+
+        /// <summary>The symbol's geometry (the older name of GetSymbolGeometry).</summary>
+        public GeometryElement SymbolGeometry => _symbolGeometry;
+
+        /// <summary>Stand-in only: the document and symbol the instance's geometry comes from, as set.</summary>
+        public Document Document { get; set; }
+
+        public ElementId SymbolId { get; set; } = ElementId.InvalidElementId;
+
+        public Document GetDocument() => Document;
+
+        public SymbolGeometryId GetSymbolGeometryId() => new SymbolGeometryId(SymbolId);
+
     }
 }

@@ -3,7 +3,6 @@ namespace Autodesk.Revit.DB
 {
     public class GroupType : ElementType
     {
-
         public GroupSet Groups
         {
             get
@@ -14,6 +13,5 @@ namespace Autodesk.Revit.DB
                 return set;
             }
         }
-
     }
 }

@@ -11,6 +11,5 @@ namespace Autodesk.Revit.DB
         public XYZ Origin { get; set; }
 
         public XYZ GetOrigin() => Origin;
-
     }
 }

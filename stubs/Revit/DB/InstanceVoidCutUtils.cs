@@ -23,5 +23,10 @@ namespace Autodesk.Revit.DB
             Pairs(cuttingInstance.Document).Where(p => p.Item2 == cuttingInstance.Id.Value).Select(p => new ElementId(p.Item1)).ToList();
 
         private static HashSet<(long, long)> Pairs(Document document) => Cuts.GetValue(document, d => new HashSet<(long, long)>());
+    
+
+        /// <summary>The family instances recorded as cutting the element with their voids.</summary>
+        public static ICollection<ElementId> GetCuttingVoidInstances(Element element) =>
+            Pairs(element.Document).Where(p => p.Item1 == element.Id.Value).Select(p => new ElementId(p.Item2)).ToList();
     }
 }

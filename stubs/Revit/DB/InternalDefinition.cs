@@ -33,6 +33,5 @@ namespace Autodesk.Revit.DB
             VariesAcrossGroups = allowVaryBetweenGroups;
             return new List<ElementId>();
         }
-
     }
 }

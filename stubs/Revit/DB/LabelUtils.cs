@@ -16,6 +16,5 @@ namespace Autodesk.Revit.DB
             int dash = id.LastIndexOf('-');
             return colon >= 0 && dash > colon ? id.Substring(colon + 1, dash - colon - 1) : id;
         }
-
     }
 }

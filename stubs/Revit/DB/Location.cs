@@ -3,7 +3,6 @@ namespace Autodesk.Revit.DB
 {
     public class Location
     {
-
         /// <summary>Stand-in only: a copy of the location moved by the vector.</summary>
         internal virtual Location Moved(XYZ translation) => this;
 
@@ -14,6 +13,5 @@ namespace Autodesk.Revit.DB
             else return false;
             return true;
         }
-
     }
 }

@@ -9,5 +9,9 @@ namespace Autodesk.Revit.DB
 
         internal override Location Moved(XYZ translation) => new LocationCurve(Curve.CreateTransformed(Transform.CreateTranslation(translation)));
 
+        private readonly ElementArray[] _elementsAtJoin = { new ElementArray(), new ElementArray() };
+
+        /// <summary>The elements joined at the end (0 start, 1 end), as added to it: the stand-in joins nothing itself.</summary>
+        public ElementArray get_ElementsAtJoin(int end) => _elementsAtJoin[end];
     }
 }

@@ -14,6 +14,5 @@ namespace Autodesk.Revit.DB
         public double Rotation { get; set; }
 
         internal override Location Moved(XYZ translation) => new LocationPoint(Point + translation, Rotation);
-
     }
 }

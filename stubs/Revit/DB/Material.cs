@@ -3,7 +3,6 @@ namespace Autodesk.Revit.DB
 {
     public class Material : Element
     {
-
         public Color Color { get; set; } = new Color(127, 127, 127);
 
         public Color CutBackgroundPatternColor { get; set; } = new Color(255, 255, 255);
@@ -12,6 +11,5 @@ namespace Autodesk.Revit.DB
 
         public static ElementId Create(Document document, string name) =>
             document.AddElement(new Material { Name = name, Category = Category.GetCategory(document, BuiltInCategory.OST_Materials) }).Id;
-
     }
 }

@@ -13,6 +13,5 @@ namespace Autodesk.Revit.DB
         public IList<XYZ> BoundaryRect { get; set; }
 
         public bool IsRectBoundary => BoundaryRect != null;
-
     }
 }

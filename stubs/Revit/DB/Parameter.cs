@@ -90,7 +90,7 @@ namespace Autodesk.Revit.DB
         private bool Store(StorageType type, object value)
         {
             if (IsReadOnly) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The parameter is read-only.");
-            if (StorageType != type) throw new Autodesk.Revit.Exceptions.ArgumentException("The value does not match the parameter's storage type.");
+            if (StorageType != type) return false;
             _value = value;
             return true;
         }

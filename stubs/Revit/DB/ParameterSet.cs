@@ -28,6 +28,5 @@ namespace Autodesk.Revit.DB
             _items.Add(parameter);
             return true;
         }
-
     }
 }

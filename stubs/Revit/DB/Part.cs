@@ -12,5 +12,8 @@ namespace Autodesk.Revit.DB
         public void AddSourceElementId(ElementId id) => _sources.Add(new LinkElementId(id));
 
         public ICollection<LinkElementId> GetSourceElementIds() => _sources.ToList();
+
+        /// <summary>The stand-in keeps no shape edits of parts: nothing to reset.</summary>
+        public void ResetPartShape() { }
     }
 }

@@ -5,13 +5,11 @@ namespace Autodesk.Revit.DB
 {
     public class PartMaker : Element
     {
-
         private readonly List<LinkElementId> _sources = new List<LinkElementId>();
 
         /// <summary>Stand-in only: an element the parts are made from.</summary>
         public void AddSourceElementId(ElementId id) => _sources.Add(new LinkElementId(id));
 
         public ICollection<LinkElementId> GetSourceElementIds() => _sources.ToList();
-
     }
 }

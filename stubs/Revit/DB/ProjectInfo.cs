@@ -12,5 +12,10 @@ namespace Autodesk.Revit.DB
         public string Status { get; set; } = string.Empty;
 
         public string BuildingName { get; set; } = string.Empty;
+
+        public string OrganizationName { get; set; } = string.Empty;
+
+        /// <summary>Stand-in: changes only when set; Revit gives a new one with every saved change.</summary>
+        public System.Guid VersionGuid { get; set; } = System.Guid.NewGuid();
     }
 }

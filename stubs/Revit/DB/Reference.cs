@@ -28,6 +28,5 @@ namespace Autodesk.Revit.DB
         /// <summary>A reference to the same element seen through a link instance.</summary>
         public Reference CreateLinkReference(RevitLinkInstance linkInstance) =>
             new Reference(linkInstance) { LinkedElementId = ElementId, GeometryObject = GeometryObject, GlobalPoint = GlobalPoint };
-
     }
 }

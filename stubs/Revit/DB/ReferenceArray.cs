@@ -16,6 +16,9 @@ namespace Autodesk.Revit.DB
 
         public Reference get_Item(int index) => _items[index];
 
+        [System.Runtime.CompilerServices.IndexerName("Items")]
+        public Reference this[int index] => _items[index];
+
         public void Clear() => _items.Clear();
 
         public IEnumerator<Reference> GetEnumerator() => _items.GetEnumerator();

@@ -9,6 +9,5 @@ namespace Autodesk.Revit.DB
         public ElementId HubId { get; set; } = ElementId.InvalidElementId;
 
         public ElementId GetHubId() => HubId;
-
     }
 }

@@ -12,6 +12,5 @@ namespace Autodesk.Revit.DB
         private SlabShapeEditor _slabShapeEditor;
 
         public SlabShapeEditor GetSlabShapeEditor() => _slabShapeEditor ??= new SlabShapeEditor();
-
     }
 }

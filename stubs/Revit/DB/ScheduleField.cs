@@ -65,6 +65,5 @@ namespace Autodesk.Revit.DB
         public bool IsValidCombinedParameters(IList<TableCellCombinedParameterData> data) => data != null && data.Count > 0;
 
         public void SetCombinedParameters(IList<TableCellCombinedParameterData> data) => _combined = data.ToList();
-
     }
 }

@@ -39,5 +39,14 @@ namespace Autodesk.Revit.DB
         }
 
         private static HashSet<(long, long)> Pairs(Document document) => Cuts.GetValue(document, d => new HashSet<(long, long)>());
+    
+
+        /// <summary>The elements recorded as cutting the element.</summary>
+        public static ICollection<ElementId> GetCuttingSolids(Element element) =>
+            Pairs(element.Document).Where(p => p.Item1 == element.Id.Value).Select(p => new ElementId(p.Item2)).ToList();
+
+        /// <summary>The elements recorded as cut by the element.</summary>
+        public static ICollection<ElementId> GetSolidsBeingCut(Element element) =>
+            Pairs(element.Document).Where(p => p.Item2 == element.Id.Value).Select(p => new ElementId(p.Item1)).ToList();
     }
 }

@@ -21,6 +21,5 @@ namespace Autodesk.Revit.DB
         public double LimitOffset { get; set; }
 
         public double BaseOffset { get; set; }
-
     }
 }

@@ -3,7 +3,6 @@ namespace Autodesk.Revit.DB
 {
     public class TextNote : Element
     {
-
         public string Text { get; set; } = string.Empty;
 
         public XYZ Coord { get; set; }
@@ -28,6 +27,5 @@ namespace Autodesk.Revit.DB
             note.HorizontalAlignment = options.HorizontalAlignment;
             return note;
         }
-
     }
 }

@@ -25,6 +25,12 @@ namespace Autodesk.Revit.DB
             return _status = TransactionStatus.Started;
         }
 
+        public TransactionStatus Start(string transactionGroupName)
+        {
+            Name = transactionGroupName;
+            return Start();
+        }
+
         public TransactionStatus Commit() => End(TransactionStatus.Committed);
 
         public TransactionStatus Assimilate() => End(TransactionStatus.Committed);

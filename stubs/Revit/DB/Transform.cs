@@ -84,5 +84,16 @@ namespace Autodesk.Revit.DB
             new Transform(OfPoint(right.Origin), OfVector(right.BasisX), OfVector(right.BasisY), OfVector(right.BasisZ));
 
         public static Transform operator *(Transform left, Transform right) => left.Multiply(right);
+
+        public XYZ get_Basis(int index) => index == 0 ? BasisX : index == 1 ? BasisY : index == 2 ? BasisZ : throw new Autodesk.Revit.Exceptions.ArgumentOutOfRangeException("The basis index is 0, 1 or 2.");
+
+        public void set_Basis(int index, XYZ basis)
+        {
+            if (index == 0) BasisX = basis;
+            else if (index == 1) BasisY = basis;
+            else if (index == 2) BasisZ = basis;
+            else throw new Autodesk.Revit.Exceptions.ArgumentOutOfRangeException("The basis index is 0, 1 or 2.");
+        }
+
     }
 }

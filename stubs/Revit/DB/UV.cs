@@ -31,6 +31,10 @@ namespace Autodesk.Revit.DB
 
         public static UV operator *(UV a, double value) => new UV(a.U * value, a.V * value);
 
+        public static UV operator *(double value, UV a) => a * value;
+
+        public static UV operator /(UV a, double value) => new UV(a.U / value, a.V / value);
+
         public override string ToString() => $"({U:0.000000000}, {V:0.000000000})";
     }
 }

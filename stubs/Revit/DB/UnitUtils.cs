@@ -9,7 +9,7 @@ namespace Autodesk.Revit.DB
         private const double MetersPerFoot = 0.3048;
 
         // How many of each unit make one internal unit (feet, square feet, cubic feet, radians, plain numbers).
-        // The stand-in knows the length, area, volume, angle and number units; any other unit is refused.
+        // The stand-in knows the length, area, volume, angle, number and kilonewton units; any other unit is refused.
         private static readonly Dictionary<ForgeTypeId, double> UnitsPerInternalUnit = new Dictionary<ForgeTypeId, double>
         {
             { UnitTypeId.Feet, 1.0 },
@@ -44,6 +44,7 @@ namespace Autodesk.Revit.DB
             { UnitTypeId.Fixed, 1.0 },
             { UnitTypeId.Percentage, 100.0 },
             { UnitTypeId.PerMille, 1000.0 },
+            { UnitTypeId.Kilonewtons, MetersPerFoot / 1000.0 },
         };
 
         public static double ConvertToInternalUnits(double value, ForgeTypeId unitTypeId) => value / Factor(unitTypeId);

@@ -60,6 +60,8 @@ namespace Autodesk.Revit.DB
 
         public bool IsTemporaryHideIsolateActive() => TemporaryViewModes.IsModeActive(TemporaryViewMode.TemporaryHideIsolate);
 
+        public bool IsInTemporaryViewMode(TemporaryViewMode mode) => TemporaryViewModes.IsModeActive(mode);
+
         public void HideElementsTemporary(ICollection<ElementId> elementIds)
         {
             _temporaryHidden.UnionWith(elementIds);
@@ -100,5 +102,9 @@ namespace Autodesk.Revit.DB
             return copy.Id;
         }
 
+    
+
+        /// <summary>The work plane of the view, as set.</summary>
+        public SketchPlane SketchPlane { get; set; }
     }
 }

@@ -20,5 +20,12 @@ namespace Autodesk.Revit.DB
             return document.AddElement(view);
         }
 
+    
+
+        private BoundingBoxXYZ _sectionBox = new BoundingBoxXYZ { Enabled = false };
+
+        public BoundingBoxXYZ GetSectionBox() => _sectionBox;
+
+        public void SetSectionBox(BoundingBoxXYZ boundingBoxXYZ) => _sectionBox = boundingBoxXYZ;
     }
 }

@@ -11,6 +11,5 @@ namespace Autodesk.Revit.DB
             view.ChangeTypeId(viewFamilyTypeId);
             return document.AddElement(view);
         }
-
     }
 }

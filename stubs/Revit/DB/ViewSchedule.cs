@@ -8,6 +8,5 @@ namespace Autodesk.Revit.DB
         public ScheduleDefinition Definition { get; } = new ScheduleDefinition();
 
         public bool IsTitleblockRevisionSchedule { get; set; }
-
     }
 }

@@ -17,6 +17,5 @@ namespace Autodesk.Revit.DB
         public ISet<ElementId> GetAllPlacedViews() => new HashSet<ElementId>(_placed);
 
         public static ViewSheet Create(Document document, ElementId titleBlockTypeId) => document.AddElement(new ViewSheet());
-
     }
 }

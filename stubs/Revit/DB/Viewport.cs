@@ -3,7 +3,6 @@ namespace Autodesk.Revit.DB
 {
     public class Viewport : Element
     {
-
         public ElementId SheetId { get; private set; } = ElementId.InvalidElementId;
 
         public ElementId ViewId { get; private set; } = ElementId.InvalidElementId;
@@ -22,5 +21,11 @@ namespace Autodesk.Revit.DB
             return document.AddElement(new Viewport { SheetId = viewSheetId, ViewId = viewId, Center = point, OwnerViewId = viewSheetId });
         }
 
+    
+
+        /// <summary>Stand-in only: the viewport's box on the sheet, as set (nothing is laid out).</summary>
+        public Outline BoxOutline { get; set; }
+
+        public Outline GetBoxOutline() => BoxOutline ?? new Outline(Center ?? XYZ.Zero, Center ?? XYZ.Zero);
     }
 }

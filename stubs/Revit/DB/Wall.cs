@@ -66,6 +66,5 @@ namespace Autodesk.Revit.DB
 
         /// <summary>Stand-in only: whether the wall may join at its start and end (WallUtils).</summary>
         internal bool[] JoinAllowedAtEnd { get; } = { true, true };
-
     }
 }

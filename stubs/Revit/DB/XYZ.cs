@@ -64,6 +64,15 @@ namespace Autodesk.Revit.DB
             return Math.Acos(Math.Max(-1.0, Math.Min(1.0, cos)));
         }
 
+        /// <summary>The angle from this vector to the other, both laid onto the plane of the normal, counter-clockwise about it, in [0, 2 pi).</summary>
+        public double AngleOnPlaneTo(XYZ right, XYZ normal)
+        {
+            XYZ n = normal.Normalize();
+            XYZ a = this - n * DotProduct(n), b = right - n * right.DotProduct(n);
+            double angle = Math.Atan2(a.CrossProduct(b).DotProduct(n), a.DotProduct(b));
+            return angle < 0 ? angle + 2 * Math.PI : angle;
+        }
+
         public static XYZ operator +(XYZ a, XYZ b) => new XYZ(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
 
         public static XYZ operator -(XYZ a, XYZ b) => new XYZ(a.X - b.X, a.Y - b.Y, a.Z - b.Z);

@@ -6,6 +6,16 @@ namespace Autodesk.Revit.UI
         /// <summary>Stand-in: there is no idle loop, so nothing raises this event.</summary>
         public event System.EventHandler<Autodesk.Revit.UI.Events.IdlingEventArgs> Idling;
 
+        /// <summary>Stand-in: views are not switched here, so nothing raises this event.</summary>
+        public event System.EventHandler<Autodesk.Revit.UI.Events.ViewActivatedEventArgs> ViewActivated;
+
+        /// <summary>Stand-in: there is no user selecting here, so nothing raises this event.</summary>
+        public event System.EventHandler<Autodesk.Revit.UI.Events.SelectionChangedEventArgs> SelectionChanged;
+
+        /// <summary>Stand-in: no dockable pane is registered here, so every id is refused as Revit refuses an unknown one.</summary>
+        public DockablePane GetDockablePane(DockablePaneId id) =>
+            throw new Autodesk.Revit.Exceptions.InvalidOperationException("No dockable pane is registered with this id.");
+
         /// <summary>Stand-in: the host sets the document a command works on.</summary>
         public UIDocument ActiveUIDocument { get; set; }
 
@@ -14,6 +24,5 @@ namespace Autodesk.Revit.UI
         /// <summary>Makes the open document at the path (see Application.OpenDocumentFile) the active one.</summary>
         public UIDocument OpenAndActivateDocument(string fileName) =>
             ActiveUIDocument = new UIDocument(Application.OpenDocumentFile(fileName));
-
     }
 }

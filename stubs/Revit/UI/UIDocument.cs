@@ -22,6 +22,9 @@ namespace Autodesk.Revit.UI
             set => Document.ActiveView = value;
         }
 
+        /// <summary>The stand-in's views are all graphical: the active view.</summary>
+        public View ActiveGraphicalView => Document.ActiveView;
+
         private UIApplication _application;
 
         public UIApplication Application => _application ??= new UIApplication { ActiveUIDocument = this };
@@ -39,5 +42,7 @@ namespace Autodesk.Revit.UI
 
         public void ShowElements(ElementId elementId) { }
 
+        /// <summary>No user places anything in the stand-in: the request is dropped.</summary>
+        public void PostRequestForElementTypePlacement(ElementType elementType) { }
     }
 }

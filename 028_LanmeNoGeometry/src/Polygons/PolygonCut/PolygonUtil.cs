@@ -11,7 +11,6 @@ using LanmeNo.Geometry.Polygons.Polygons;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using System.Linq;
-using LanmeNo.Revit.Api;
 using LanmeNo.Utilities;
 using LanmeNo.LoggingUtility;
 

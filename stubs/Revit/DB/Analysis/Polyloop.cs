@@ -1,7 +1,19 @@
-// Stands in for Revit's Autodesk.Revit.DB.Analysis.Polyloop.
+// Stands in for Revit's Autodesk.Revit.DB.Analysis.Polyloop: the corner points of a flat loop (energy analysis surfaces).
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Autodesk.Revit.DB.Analysis
 {
     public class Polyloop
     {
+        private readonly List<XYZ> _points;
+
+        /// <summary>Stand-in only: a loop through the points, in order.</summary>
+        public Polyloop(IEnumerable<XYZ> points)
+        {
+            _points = points.ToList();
+        }
+
+        public IList<XYZ> GetPoints() => _points.ToList();
     }
 }

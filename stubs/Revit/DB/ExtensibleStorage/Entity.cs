@@ -30,7 +30,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public T Get<T>(Field field)
         {
-            Check(field);
+            Check(field, typeof(T));
             if (_values.TryGetValue(field.FieldName, out object value)) return (T)CopyOf(field, value);
             if (typeof(T) == typeof(string)) return (T)(object)string.Empty;
             if (typeof(T) == typeof(ElementId)) return (T)(object)ElementId.InvalidElementId;
@@ -47,7 +47,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public void Set<T>(Field field, T value)
         {
-            Check(field);
+            Check(field, typeof(T));
             if (value == null) throw new Autodesk.Revit.Exceptions.ArgumentNullException(nameof(value));
             _values[field.FieldName] = CopyOf(field, value);
         }
@@ -74,10 +74,15 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             return Schema.GetField(fieldName) ?? throw new Autodesk.Revit.Exceptions.ArgumentException("The schema has no field " + fieldName + ".");
         }
 
-        private void Check(Field field)
+        // The value's type must be the field's: the type itself, IList<type> for an array, IDictionary<key, type> for a map.
+        private void Check(Field field, Type valueType)
         {
             if (Schema == null) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The entity is not valid.");
             if (field == null || field.Schema.GUID != Schema.GUID) throw new Autodesk.Revit.Exceptions.ArgumentException("The field does not belong to the entity's schema.");
+            Type expected = field.ContainerType == ContainerType.Simple ? field.ValueType
+                : field.ContainerType == ContainerType.Array ? typeof(IList<>).MakeGenericType(field.ValueType)
+                : typeof(IDictionary<,>).MakeGenericType(field.KeyType, field.ValueType);
+            if (valueType != expected) throw new Autodesk.Revit.Exceptions.ArgumentException("The value type does not match the field " + field.FieldName + ".");
         }
 
         // Arrays and maps are copied so that the caller's collection and the stored one stay apart.

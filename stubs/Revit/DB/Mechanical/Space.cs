@@ -5,6 +5,9 @@ namespace Autodesk.Revit.DB.Mechanical
     {
         public Zone Zone { get; set; }
 
+        /// <summary>Stand-in: the room the space lies in, as set.</summary>
+        public Autodesk.Revit.DB.Architecture.Room Room { get; set; }
+
         public GeometryElement ClosedShell { get; set; }
 
         public bool IsPointInSpace(XYZ point) => new BoundingBoxContainsPointFilter(point).PassesFilter(this);

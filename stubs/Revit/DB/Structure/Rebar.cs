@@ -46,7 +46,7 @@ namespace Autodesk.Revit.DB.Structure
 
         public RebarFreeFormAccessor GetFreeFormAccessor() => FreeFormAccessor;
 
-        public RebarPresentationMode GetPresentationMode(ElementId viewId) => PresentationMode;
+        public RebarPresentationMode GetPresentationMode(View view) => PresentationMode;
 
         public void SetPresentationMode(View view, RebarPresentationMode presentationMode) => PresentationMode = presentationMode;
 

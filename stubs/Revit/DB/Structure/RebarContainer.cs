@@ -10,6 +10,10 @@ namespace Autodesk.Revit.DB.Structure
 
         public int ItemsCount => Items.Count;
 
+        public ElementId HostId { get; set; } = ElementId.InvalidElementId;
+
+        public ElementId GetHostId() => HostId;
+
         public RebarContainerItem GetItem(int itemIndex) => Items[itemIndex];
 
         public IEnumerator<RebarContainerItem> GetEnumerator() => Items.GetEnumerator();

@@ -15,6 +15,5 @@ namespace Autodesk.Revit.DB.Structure
 
         public Transform GetBarPositionTransform(int barPositionIndex) =>
             barPositionIndex < BarPositionTransforms.Count ? BarPositionTransforms[barPositionIndex] : Transform.Identity;
-
     }
 }

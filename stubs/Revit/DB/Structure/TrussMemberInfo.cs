@@ -16,6 +16,5 @@ namespace Autodesk.Revit.DB.Structure
         public bool LockedToTruss { get; set; } = true;
 
         public TrussMemberType memberTypeKey => MemberTypeKey;
-
     }
 }

@@ -37,5 +37,9 @@ namespace Autodesk.Revit.UI.Selection
         public XYZ PickPoint(ObjectSnapTypes snapSettings, string statusPrompt) => throw Cancelled();
 
         private static OperationCanceledException Cancelled() => new OperationCanceledException("No user to pick in the stand-in.");
+
+        public IList<Element> PickElementsByRectangle(string statusPrompt) => throw Cancelled();
+
+        public IList<Element> PickElementsByRectangle() => throw Cancelled();
     }
 }

@@ -1,0 +1,139 @@
+/*
+ * Converts values between Revit's internal units (feet for lengths) and the units a user or a
+ * machine file reads, and answers questions about the spec ids that say what a value measures.
+ * A length shown "with rounding" follows the document's unit system: millimetres to one decimal in
+ * a metric document, inches to three decimals in an imperial one.
+ */
+using System;
+using Autodesk.Revit.DB;
+
+namespace LanmeNo.Revit.UnitUtilities
+{
+    public static class MyUnit
+    {
+        private const string FamilyTypeSpecPrefix = "autodesk.revit.category.family";
+
+        public static double CovertFromAPI(ForgeTypeId unitTypeId, double value) =>
+            UnitUtils.ConvertFromInternalUnits(value, unitTypeId);
+
+        public static double CovertFromApiWithRoundingLengthOnly(double value, Document doc) =>
+            doc != null && doc.DisplayUnitSystem == DisplayUnit.IMPERIAL
+                ? Math.Round(UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Inches), 3)
+                : Math.Round(UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Millimeters), 1);
+
+        /// <summary>
+        /// A pipe size as the user reads it, rounded as above: "15 mm" in a metric document, 0.5" in an imperial one.
+        /// </summary>
+        public static string ConvertPipeSizeFromApiToVisibleStringValue(double value, Document doc) =>
+            CovertFromApiWithRoundingLengthOnly(value, doc).ToString(System.Globalization.CultureInfo.InvariantCulture)
+            + (doc != null && doc.DisplayUnitSystem == DisplayUnit.IMPERIAL ? "\"" : " mm");
+
+        public static double ConvertFromInternalUnitsToDecimalInches(double value) =>
+            UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Inches);
+
+        /// <summary>
+        /// A spec id that names something, as opposed to the empty id of "no spec".
+        /// </summary>
+        public static bool IsValidForgeId(ForgeTypeId forgeTypeId) => forgeTypeId != null && !forgeTypeId.Empty();
+
+        /// <summary>
+        /// A spec whose values carry a unit (length, area, angle, number ...), as opposed to text, yes/no, integers or references.
+        /// </summary>
+        public static bool IsValidUnitType(ForgeTypeId specTypeId) => IsValidForgeId(specTypeId) && UnitUtils.IsMeasurableSpec(specTypeId);
+
+        /// <summary>
+        /// The unit the parameter's value is shown in.
+        /// </summary>
+        public static ForgeTypeId GetDisplayUnitTypeId(this Parameter parameter) => parameter.GetUnitTypeId();
+
+        /// <summary>
+        /// The data type of a family type parameter is the id of the family category it takes types from.
+        /// </summary>
+        public static bool IsFamilyTypeForgeId(ForgeTypeId forgeTypeId) =>
+            IsValidForgeId(forgeTypeId) && forgeTypeId.TypeId.StartsWith(FamilyTypeSpecPrefix, StringComparison.Ordinal);
+
+        /// <summary>A force in kilonewtons in internal units.</summary>
+        public static double ConvertToInternalUnitsKilonewtons(double value) => UnitUtils.ConvertToInternalUnits(value, UnitTypeId.Kilonewtons);
+
+        /// <summary>A value in the parameter's display unit in internal units; unchanged when the parameter has no unit.</summary>
+        public static double ConvertToInternalUnitsParameter(double value, Parameter parameter)
+        {
+            ForgeTypeId unit = parameter?.GetUnitTypeId();
+            return IsValidForgeId(unit) ? UnitUtils.ConvertToInternalUnits(value, unit) : value;
+        }
+
+        public static double ConvertToInternalUnitsParameter(double value, FamilyParameter familyParameter)
+        {
+            ForgeTypeId unit = familyParameter?.GetUnitTypeId();
+            return IsValidForgeId(unit) ? UnitUtils.ConvertToInternalUnits(value, unit) : value;
+        }
+
+        /// <summary>Whether values of the spec are shown in a unit.</summary>
+        public static bool HasDisplayUnitType(this ForgeTypeId specTypeId) => IsValidUnitType(specTypeId);
+
+        /// <summary>
+        /// Reads a number the user typed (with a decimal point or comma, and an optional unit symbol after it) in
+        /// the unit the document shows the spec in, as an internal value; false when the text is no number.
+        /// </summary>
+        public static bool ConvertToApiFromVisibleStringValue(string value, Units units, ForgeTypeId specTypeId, ref double result)
+        {
+            string number = System.Text.RegularExpressions.Regex.Match(value ?? string.Empty, @"^\s*[-+]?[0-9]*[.,]?[0-9]+").Value.Trim();
+            if (!double.TryParse(number.Replace(',', '.'), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double parsed))
+                return false;
+            ForgeTypeId unit = units?.GetFormatOptions(specTypeId).GetUnitTypeId();
+            result = IsValidForgeId(unit) ? UnitUtils.ConvertToInternalUnits(parsed, unit) : parsed;
+            return true;
+        }
+
+        public static double ConvertToApiFromVisibleStringValue(string value, Document doc, ForgeTypeId specTypeId, ref bool isValid)
+        {
+            double result = 0;
+            isValid = ConvertToApiFromVisibleStringValue(value, doc?.GetUnits(), specTypeId, ref result);
+            return result;
+        }
+
+        /// <summary>
+        /// An internal value as the user reads it: in the unit of the format options (or else the parameter's),
+        /// rounded to their accuracy, with the unit symbol when asked for.
+        /// </summary>
+        public static string ConvertFromApiToVisibleStringValue(double value, Document doc, FamilyParameter familyParameter, bool withUnitSymbol, FormatOptions formatOptions)
+        {
+            ForgeTypeId unit = formatOptions?.GetUnitTypeId();
+            if (!IsValidForgeId(unit))
+                unit = familyParameter?.GetUnitTypeId();
+            double shown = IsValidForgeId(unit) ? UnitUtils.ConvertFromInternalUnits(value, unit) : value;
+            double accuracy = formatOptions?.Accuracy ?? 0.01;
+            int decimals = accuracy > 0 ? Math.Max(0, (int)Math.Round(-Math.Log10(accuracy))) : 2;
+            string text = Math.Round(shown, decimals).ToString("0." + new string('#', decimals), System.Globalization.CultureInfo.InvariantCulture);
+            return withUnitSymbol && IsValidForgeId(unit) ? text + " " + GetLenghtUnitsSymbol(unit) : text;
+        }
+
+        /// <summary>The symbol of a length unit (mm, cm, m, ft, in); empty for other units.</summary>
+        public static string GetLenghtUnitsSymbol(ForgeTypeId unitTypeId)
+        {
+            if (unitTypeId == UnitTypeId.Millimeters) return "mm";
+            if (unitTypeId == UnitTypeId.Centimeters) return "cm";
+            if (unitTypeId == UnitTypeId.Decimeters) return "dm";
+            if (unitTypeId == UnitTypeId.Meters || unitTypeId == UnitTypeId.MetersCentimeters) return "m";
+            if (unitTypeId == UnitTypeId.Feet || unitTypeId == UnitTypeId.FeetFractionalInches) return "ft";
+            if (unitTypeId == UnitTypeId.Inches || unitTypeId == UnitTypeId.FractionalInches) return "in";
+            return string.Empty;
+        }
+
+        /// <summary>Whether the parameter's values are shown in a unit.</summary>
+        public static bool HasDisplayUnitType(this Parameter parameter) => parameter?.Definition != null && HasDisplayUnitType(parameter.Definition.GetDataType());
+
+        /// <summary>An internal value in the unit the parameter is shown in; unchanged when the parameter has no unit.</summary>
+        public static double To_Parameter_Dut(this double value, Parameter parameter)
+        {
+            ForgeTypeId unit = parameter?.GetUnitTypeId();
+            return IsValidForgeId(unit) ? UnitUtils.ConvertFromInternalUnits(value, unit) : value;
+        }
+
+        public static double ConvertFromInternalUnitsToMillimeters(double value) => UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Millimeters);
+
+        public static double ConvertFromInternalUnitsToSQUAREMILLIMETERS(double value) => UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.SquareMillimeters);
+
+        public static double ConvertFromInternalUnitsToCUBICMILLIMETERS(double value) => UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.CubicMillimeters);
+    }
+}

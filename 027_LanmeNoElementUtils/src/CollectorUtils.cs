@@ -1,0 +1,105 @@
+/*
+ * Finds elements of a document: by id or unique id (also across linked documents), the type of an
+ * element, the elements or element types of a class or category, title block symbols, view family
+ * types, and the rooms and spaces at a point. Every lookup answers null (or an empty list) where
+ * nothing is found.
+ */
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.DB.Mechanical;
+using Autodesk.Revit.UI;
+
+namespace LanmeNo.ElementUtils
+{
+    public static class CollectorUtils
+    {
+        public static Element GetElement(Document document, ElementId id)
+        {
+            if (document == null || id == null || id == ElementId.InvalidElementId)
+                return null;
+            return document.GetElement(id);
+        }
+
+        public static Element GetElement(Document document, long id) => GetElement(document, new ElementId(id));
+
+        /// <summary>The names of the materials with these ids, in the ids' order; an id that names no material is left out.</summary>
+        public static IList<string> GetMaterialNames(IList<ElementId> materialIds, Document document) =>
+            materialIds?.Select(id => GetElement(document, id) as Material).Where(m => m != null).Select(m => m.Name).ToList() ?? new List<string>();
+
+        public static Element GetElement(Document document, string uniqueId)
+        {
+            if (document == null || string.IsNullOrEmpty(uniqueId))
+                return null;
+            return document.GetElement(uniqueId);
+        }
+
+        public static Element GetElement(UIDocument uiDocument, ElementId id) => GetElement(uiDocument?.Document, id);
+
+        /// <summary>The first of the documents that holds an element with this id.</summary>
+        public static Element GetElement(List<Document> documents, ElementId id) =>
+            documents?.Select(d => GetElement(d, id)).FirstOrDefault(e => e != null);
+
+        /// <summary>The referenced element, looked for in each of the documents in turn.</summary>
+        public static Element GetElement(List<Document> documents, Reference reference) =>
+            reference == null ? null : GetElement(documents, reference.ElementId);
+
+        /// <summary>The element's type, or null when it has none.</summary>
+        public static ElementType GetObjectType(Element element) =>
+            element == null ? null : GetElement(element.Document, element.GetTypeId()) as ElementType;
+
+        public static Category GetCategory(Document document, long categoryId) =>
+            document == null ? null : Category.GetCategory(document, new ElementId(categoryId));
+
+        public static List<Element> GetElementsOfClass(Document document, Type type) =>
+            new FilteredElementCollector(document).OfClass(type).WhereElementIsNotElementType().ToList();
+
+        /// <summary>Every element of the class, element types included.</summary>
+        public static List<Element> GetElementsOfCategoryClass(Document document, Type type) =>
+            new FilteredElementCollector(document).OfClass(type).ToList();
+
+        public static List<Element> GetElementTypesOfClass(Document document, Type type) =>
+            new FilteredElementCollector(document).OfClass(type).WhereElementIsElementType().ToList();
+
+        public static List<T> GetElements<T>(Document document) where T : Element =>
+            new FilteredElementCollector(document).OfClass(typeof(T)).WhereElementIsNotElementType().Cast<T>().ToList();
+
+        public static List<T> GetElementTypes<T>(Document document) where T : ElementType =>
+            new FilteredElementCollector(document).OfClass(typeof(T)).WhereElementIsElementType().Cast<T>().ToList();
+
+        public static List<Element> GetElementsOfCategory(Document document, BuiltInCategory category) =>
+            new FilteredElementCollector(document).OfCategory(category).WhereElementIsNotElementType().ToList();
+
+        public static List<Element> GetElementsOfCategory(Document document, Category category) =>
+            category == null ? new List<Element>() : new FilteredElementCollector(document).OfCategoryId(category.Id).WhereElementIsNotElementType().ToList();
+
+        public static List<FamilySymbol> GetTitleBlocksFamilySymbols(Document document) =>
+            new FilteredElementCollector(document).OfCategory(BuiltInCategory.OST_TitleBlocks).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>().ToList();
+
+        public static ViewFamilyType GetViewFamilyType(Document document, ViewFamily viewFamily) =>
+            new FilteredElementCollector(document).OfClass(typeof(ViewFamilyType)).Cast<ViewFamilyType>().FirstOrDefault(x => x.ViewFamily == viewFamily);
+
+        /// <summary>The elements (not types) whose bounding box holds the point.</summary>
+        public static List<Element> GetElementsByPointContains(Document document, XYZ point) =>
+            new FilteredElementCollector(document).WhereElementIsNotElementType().WherePasses(new BoundingBoxContainsPointFilter(point)).ToList();
+
+        /// <summary>The room at the point, or else the space there.</summary>
+        public static SpatialElement GetSpatialElementAtPoint(Document document, XYZ point) =>
+            (SpatialElement)document.GetRoomAtPoint(point) ?? document.GetSpaceAtPoint(point);
+
+        /// <summary>The distinct rooms and spaces at the point and at the point raised by distanceUp.</summary>
+        public static List<SpatialElement> GetSpatialElementsAtPoint(Document document, XYZ point, double distanceUp)
+        {
+            List<SpatialElement> result = new List<SpatialElement>();
+            foreach (XYZ p in new[] { point, point + XYZ.BasisZ * distanceUp })
+            {
+                Room room = document.GetRoomAtPoint(p);
+                Space space = document.GetSpaceAtPoint(p);
+                if (room != null && result.All(x => x.Id != room.Id))
+                    result.Add(room);
+                if (space != null && result.All(x => x.Id != space.Id))
+                    result.Add(space);
+            }
+            return result;
+        }
+    }
+}

@@ -1,0 +1,505 @@
+/*
+ * Intersections of lines, curves, planes and faces. A line meets a plane where its parameter
+ * solves the plane equation; "projection" variants use the line as if unbound, the "real" ones
+ * keep only points within the line's ends. Two planes meet in an unbound line through the point
+ * of the first plane nearest its origin. Curve-curve intersections come from Curve.Intersect;
+ * points closer than 0.0001 on every axis count as one. Every method catches its own failures and
+ * then returns null (or an empty list where a list is returned).
+ */
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB;
+using LanmeNo.Utilities;
+
+namespace LanmeNo.Geometry
+{
+    public static class IntersectionUtils
+    {
+        /// <summary>
+        /// The point where the line through linePoint1 and linePoint2 meets the plane through
+        /// planePoint with the given normal; null when the line runs parallel to the plane.
+        /// </summary>
+        public static XYZ LinePlaneIntersection(XYZ planeNormal, XYZ planePoint, XYZ linePoint1, XYZ linePoint2)
+        {
+            try
+            {
+                XYZ direction = linePoint2 - linePoint1;
+                double denominator = planeNormal.DotProduct(direction);
+                if (Math.Abs(denominator) < 1e-12)
+                {
+                    return null;
+                }
+
+                double t = planeNormal.DotProduct(planePoint - linePoint1) / denominator;
+                return linePoint1 + direction * t;
+            }
+            catch
+            {
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// The point where the line, taken as unbound, meets the plane.
+        /// </summary>
+        public static XYZ LinePlaneIntersection(this Plane plane, Line line)
+        {
+            try
+            {
+                XYZ origin = line.IsBound ? line.GetEndPoint(0) : line.Origin;
+                return LinePlaneIntersection(plane.Normal, plane.Origin, origin, origin + line.Direction);
+            }
+            catch
+            {
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// The point where the line meets the plane, only when it lies between the line's ends (an
+        /// unbound line always reaches the plane unless parallel to it).
+        /// </summary>
+        public static XYZ LinePlaneIntersectionRealNotProjection(Plane plane, Line line)
+        {
+            try
+            {
+                XYZ point = LinePlaneIntersection(plane, line);
+                if (point != null && (!line.IsBound || IsWithinEnds(line, point)))
+                {
+                    return point;
+                }
+            }
+            catch
+            {
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// The point where the curve meets the plane. With err (projection) set, a line is taken as
+        /// unbound and an arc as its whole circle; otherwise the point must lie on the curve. Of
+        /// several points the one nearest the curve's start is returned.
+        /// </summary>
+        public static XYZ CurvePlaneIntersection(Curve curve, Plane plane, bool err = true)
+        {
+            try
+            {
+                if (curve is Line line)
+                {
+                    return err ? LinePlaneIntersection(plane, line) : LinePlaneIntersectionRealNotProjection(plane, line);
+                }
+
+                Curve target = curve;
+                if (err && curve is Arc && curve.IsBound)
+                {
+                    target = curve.Clone();
+                    target.MakeUnbound();
+                }
+
+                List<XYZ> points = CurvePlaneIntersections(target, plane);
+                if (points.Count > 0)
+                {
+                    XYZ start = curve.IsBound ? curve.GetEndPoint(0) : points[0];
+                    return points.OrderBy(p => p.DistanceTo(start)).First();
+                }
+            }
+            catch
+            {
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Every point where the curve crosses or touches the plane: sign changes of the distance
+        /// to the plane along the curve, refined by bisection. A line (taken as unbound when it is)
+        /// gives at most one point.
+        /// </summary>
+        public static List<XYZ> CurvePlaneIntersections(Curve curve, Plane plane)
+        {
+            List<XYZ> result = new List<XYZ>();
+            try
+            {
+                if (curve is Line line)
+                {
+                    XYZ point = line.IsBound ? LinePlaneIntersectionRealNotProjection(plane, line) : LinePlaneIntersection(plane, line);
+                    if (point != null)
+                    {
+                        result.Add(point);
+                    }
+
+                    return result;
+                }
+
+                double Side(double t) => plane.Normal.DotProduct(curve.Evaluate(t, false) - plane.Origin);
+                double t0 = curve.GetEndParameter(0);
+                double t1 = curve.GetEndParameter(1);
+                const int steps = 72;
+                for (int i = 0; i < steps; i++)
+                {
+                    double a = t0 + (t1 - t0) * i / steps;
+                    double b = t0 + (t1 - t0) * (i + 1) / steps;
+                    double fa = Side(a);
+                    double fb = Side(b);
+                    if (Math.Abs(fa) < 1e-9)
+                    {
+                        AddDistinct(result, curve.Evaluate(a, false));
+                        continue;
+                    }
+
+                    if (i == steps - 1 && Math.Abs(fb) < 1e-9)
+                    {
+                        AddDistinct(result, curve.Evaluate(b, false));
+                        continue;
+                    }
+
+                    if (fa * fb > 0)
+                    {
+                        continue;
+                    }
+
+                    for (int k = 0; k < 60; k++)
+                    {
+                        double m = (a + b) / 2;
+                        double fm = Side(m);
+                        if (fa * fm <= 0)
+                        {
+                            b = m;
+                        }
+                        else
+                        {
+                            a = m;
+                            fa = fm;
+                        }
+                    }
+
+                    AddDistinct(result, curve.Evaluate((a + b) / 2, false));
+                }
+            }
+            catch
+            {
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// The points where the arc (as it is: bound or a whole circle) meets the plane.
+        /// </summary>
+        public static List<XYZ> ArcPlaneIntersection(this Arc arc, Plane plane)
+        {
+            return CurvePlaneIntersections(arc, plane);
+        }
+
+        /// <summary>
+        /// The unbound line where two planes meet, through the point of the first plane nearest its
+        /// origin; null for parallel planes.
+        /// </summary>
+        public static Line PlanePlaneIntersection(Plane plane1, Plane plane2)
+        {
+            try
+            {
+                XYZ n1 = plane1.Normal;
+                XYZ n2 = plane2.Normal;
+                XYZ direction = n1.CrossProduct(n2);
+                if (direction.GetLength() < 1e-9)
+                {
+                    return null;
+                }
+
+                double c = n1.DotProduct(n2);
+                double h = n2.DotProduct(plane2.Origin - plane1.Origin);
+                double beta = h / (1 - c * c);
+                double alpha = -c * beta;
+                XYZ point = plane1.Origin + n1 * alpha + n2 * beta;
+                return Line.CreateUnbound(point, direction.Normalize());
+            }
+            catch
+            {
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// The first point the two curves share, or null.
+        /// </summary>
+        public static XYZ GetIntersectPointFirst(Curve curve1, Curve curve2)
+        {
+            try
+            {
+                return GetIntersectPointsReal(curve1, curve2).FirstOrDefault();
+            }
+            catch
+            {
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// All points the two curves share (for curves lying along each other, the ends of the
+        /// shared piece).
+        /// </summary>
+        public static List<XYZ> GetIntersectPointsReal(Curve curve1, Curve curve2)
+        {
+            List<XYZ> result = new List<XYZ>();
+            try
+            {
+                if (curve1 != null && curve2 != null
+                    && curve1.Intersect(curve2, out IntersectionResultArray results) == SetComparisonResult.Overlap
+                    && results != null)
+                {
+                    foreach (IntersectionResult r in results)
+                    {
+                        AddDistinct(result, r.XYZPoint);
+                    }
+                }
+            }
+            catch
+            {
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// The first point the two curves share, leaving out the given point (where the curves are
+        /// known to join); null when there is none.
+        /// </summary>
+        public static XYZ GetCurvesIntersectionPoint(Curve curve1, Curve curve2, XYZ excludePoint = null)
+        {
+            try
+            {
+                return GetIntersectPointsReal(curve1, curve2)
+                    .FirstOrDefault(p => excludePoint == null || !p.IsTwoPointsEqualByDoubleComparison(excludePoint));
+            }
+            catch
+            {
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Each point where the curve meets the curves of the list, with the curves of the list that
+        /// pass through it (a corner of a loop is one point with its two curves).
+        /// </summary>
+        public static List<Tuple<XYZ, List<Curve>>> GetAllIntersectionPointsAndCurvesWithCurve(List<Curve> curves, Curve curve)
+        {
+            List<Tuple<XYZ, List<Curve>>> result = new List<Tuple<XYZ, List<Curve>>>();
+            try
+            {
+                foreach (Curve c in curves)
+                {
+                    foreach (XYZ point in GetIntersectPointsReal(c, curve))
+                    {
+                        Tuple<XYZ, List<Curve>> same = result.FirstOrDefault(x => x.Item1.IsTwoPointsEqualByDoubleComparison(point));
+                        if (same == null)
+                        {
+                            result.Add(new Tuple<XYZ, List<Curve>>(point, new List<Curve> { c }));
+                        }
+                        else if (!same.Item2.Contains(c))
+                        {
+                            same.Item2.Add(c);
+                        }
+                    }
+                }
+            }
+            catch
+            {
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// As GetAllIntersectionPointsAndCurvesWithCurve, with the curves first laid flat onto the
+        /// datum plane when one is given.
+        /// </summary>
+        public static List<Tuple<XYZ, List<Curve>>> GetIntersectionPointsAndCurvesWithCurve(List<Curve> curves, Curve curve, Plane datumPlane)
+        {
+            if (datumPlane == null)
+            {
+                return GetAllIntersectionPointsAndCurvesWithCurve(curves, curve);
+            }
+
+            List<Curve> flat = curves.Select(c => ProjectionUtils.CurveProjectionOnPlane(c, datumPlane)).ToList();
+            return GetAllIntersectionPointsAndCurvesWithCurve(flat, ProjectionUtils.CurveProjectionOnPlane(curve, datumPlane));
+        }
+
+        /// <summary>
+        /// The points where the curve meets the curves of the list, leaving out the given points.
+        /// </summary>
+        public static List<XYZ> GetIntersectionsWithCurves(List<Curve> curves, Curve curve, List<XYZ> excludePoints = null)
+        {
+            List<XYZ> result = new List<XYZ>();
+            try
+            {
+                foreach (Curve c in curves)
+                {
+                    foreach (XYZ point in GetIntersectPointsReal(c, curve))
+                    {
+                        if (excludePoints == null || !excludePoints.Any(p => p.IsTwoPointsEqualByDoubleComparison(point)))
+                        {
+                            AddDistinct(result, point);
+                        }
+                    }
+                }
+            }
+            catch
+            {
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// The points where the curve crosses the face.
+        /// </summary>
+        public static List<XYZ> GetIntersections(Curve curve, Face face)
+        {
+            List<XYZ> result = new List<XYZ>();
+            try
+            {
+                if (face.Intersect(curve, out IntersectionResultArray results) == SetComparisonResult.Overlap && results != null)
+                {
+                    foreach (IntersectionResult r in results)
+                    {
+                        AddDistinct(result, r.XYZPoint);
+                    }
+                }
+            }
+            catch
+            {
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// The curves where the face meets each of the other faces.
+        /// </summary>
+        public static List<Curve> CollectIntersections(Face face, List<Face> faces)
+        {
+            List<Curve> result = new List<Curve>();
+            try
+            {
+                foreach (Face other in faces)
+                {
+                    if (other != null && !ReferenceEquals(other, face)
+                        && face.Intersect(other, out Curve curve) == FaceIntersectionFaceResult.Intersecting && curve != null)
+                    {
+                        result.Add(curve);
+                    }
+                }
+            }
+            catch
+            {
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// The points where the curve crosses the element's faces. Faces are the element's faces
+        /// when none are given; on return they hold the faces the curve crosses.
+        /// </summary>
+        public static List<XYZ> FindIntersectionsMethod(Curve curve, Element element, ref List<Face> faces, Application app)
+        {
+            List<XYZ> result = new List<XYZ>();
+            try
+            {
+                List<Face> candidates = faces.IsNullOrEmptyIList() ? FaceUtils.GetFacesAll(element) : faces;
+                List<Face> crossed = new List<Face>();
+                foreach (Face face in candidates)
+                {
+                    List<XYZ> points = GetIntersections(curve, face);
+                    if (points.Count > 0)
+                    {
+                        crossed.Add(face);
+                        points.ForEach(p => AddDistinct(result, p));
+                    }
+                }
+
+                faces = crossed;
+            }
+            catch
+            {
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// The points where the curve crosses the element's faces, one for each crossing; on return the
+        /// faces hold the face of each point, in the same order.
+        /// </summary>
+        public static List<XYZ> GetIntersections(Curve curve, Element element, ref List<Face> faces)
+        {
+            List<XYZ> result = new List<XYZ>();
+            List<Face> crossed = new List<Face>();
+            try
+            {
+                foreach (Face face in FaceUtils.GetFacesAll(element))
+                {
+                    foreach (XYZ point in GetIntersections(curve, face))
+                    {
+                        result.Add(point);
+                        crossed.Add(face);
+                    }
+                }
+            }
+            catch
+            {
+            }
+
+            faces = crossed;
+            return result;
+        }
+
+        /// <summary>
+        /// As GetIntersections for an element; the faces are taken in model coordinates, so the transform
+        /// returned with them is the identity.
+        /// </summary>
+        public static List<XYZ> FindIntersectionsMethodEPP(Curve curve, Element element, ref List<Face> faces, Application app, ref Transform transform)
+        {
+            transform = Transform.Identity;
+            return GetIntersections(curve, element, ref faces);
+        }
+
+        /// <summary>Each face the line crosses, with the point where it crosses it.</summary>
+        public static List<Tuple<Face, XYZ>> GetIntersectingFaces(Line line, List<Face> faces)
+        {
+            List<Tuple<Face, XYZ>> result = new List<Tuple<Face, XYZ>>();
+            foreach (Face face in faces ?? new List<Face>())
+            {
+                foreach (XYZ point in GetIntersections(line, face))
+                {
+                    result.Add(new Tuple<Face, XYZ>(face, point));
+                }
+            }
+
+            return result;
+        }
+
+        private static bool IsWithinEnds(Line line, XYZ point)
+        {
+            double along = (point - line.GetEndPoint(0)).DotProduct(line.Direction);
+            return along > -0.0001 && along < line.Length + 0.0001;
+        }
+
+        private static void AddDistinct(List<XYZ> points, XYZ point)
+        {
+            if (point != null && !points.Any(p => p.IsTwoPointsEqualByDoubleComparison(point)))
+            {
+                points.Add(point);
+            }
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+using LanmeNo.ElementUtils;
+using LanmeNo.ElementUtils.WallUtils;
+using Xunit;
+
+namespace LanmeNo.Tests.ElementUtils
+{
+    public class WallAndTypeTests
+    {
+        private readonly Document _doc = new Document();
+
+        /// <summary>A 10 ft wall along X from the origin, of a type with a 0.1 finish and a 0.5 core.</summary>
+        private Wall NewWall(out WallType type, out Material timber)
+        {
+            timber = _doc.AddElement(new Material { Name = "Timber" });
+            type = _doc.AddElement(new WallType { Name = "Frame" });
+            type.SetCompoundStructure(CompoundStructure.CreateSimpleCompoundStructure(new List<CompoundStructureLayer>
+            {
+                new CompoundStructureLayer(0.1, MaterialFunctionAssignment.Finish1, ElementId.InvalidElementId),
+                new CompoundStructureLayer(0.5, MaterialFunctionAssignment.Structure, timber.Id),
+            }));
+            var level = _doc.AddElement(new Level { Name = "Level 1" });
+            return WallUtilities.NewWall(_doc, Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0)), type, level, 3, 0, false, false);
+        }
+
+        [Fact]
+        public void A_new_wall_stands_on_its_level_with_its_type()
+        {
+            var wall = NewWall(out var type, out _);
+
+            Assert.Same(type, wall.WallType);
+            Assert.Equal("Level 1", _doc.GetElement(wall.LevelId).Name);
+            Assert.Same(wall, WallUtilities.GetWall(wall.UniqueId, _doc));
+        }
+
+        [Fact]
+        public void A_clicked_point_picks_the_nearer_wall_end()
+        {
+            var wall = NewWall(out _, out _);
+
+            Assert.Equal(WallEndType.End, WallUtilities.GetWallEndFromClickedPoint(wall, new XYZ(9, 1, 0)));
+            Assert.Equal(WallEndType.Start, WallUtilities.GetWallEndFromClickedPoint(wall, new XYZ(2, 0, 0)));
+        }
+
+        [Fact]
+        public void Shortening_or_lengthening_moves_only_the_chosen_end()
+        {
+            var wall = NewWall(out _, out _);
+
+            Assert.True(new XYZ(8, 0, 0).IsAlmostEqualTo(WallUtilities.MakeWallShorter(wall, 1, 2)));
+            Assert.True(new XYZ(-1, 0, 0).IsAlmostEqualTo(WallUtilities.MakeWallLonger(wall, 0, 1)));
+            Assert.True(new XYZ(8, 0, 0).IsAlmostEqualTo(WallUtilities.GetWallEndPoint(wall, 1)));
+        }
+
+        [Fact]
+        public void Joins_are_disallowed_only_at_a_real_wall_end()
+        {
+            var wall = NewWall(out _, out _);
+
+            WallUtilities.DisallowWallJoinAtEnd(wall, WallEndType.Midlle);
+            WallUtilities.DisallowWallJoinAtEnd(wall, WallEndType.End);
+            Assert.True(Autodesk.Revit.DB.WallUtils.IsWallJoinAllowedAtEnd(wall, 0));
+            Assert.False(Autodesk.Revit.DB.WallUtils.IsWallJoinAllowedAtEnd(wall, 1));
+
+            WallUtilities.AllowWallJoins(wall);
+            Assert.True(Autodesk.Revit.DB.WallUtils.IsWallJoinAllowedAtEnd(wall, 1));
+        }
+
+        [Fact]
+        public void A_types_thickness_is_its_layers_and_every_layer_needs_a_material()
+        {
+            var wall = NewWall(out var type, out var timber);
+
+            Assert.Equal(0.6, CompoundStructureLayerUtils.GetThicknessFromLayers(type), 9);
+            Assert.Equal(0.6, CompoundStructureLayerUtils.GetThicknessFromLayerss(wall), 9);
+            Assert.False(CompoundStructureLayerUtils.AllLayersHasMaterialAssigned(type));
+
+            var layers = type.GetCompoundStructure().GetLayers();
+            layers[0].MaterialId = timber.Id;
+            type.SetCompoundStructure(CompoundStructure.CreateSimpleCompoundStructure(layers));
+            Assert.True(CompoundStructureLayerUtils.AllLayersHasMaterialAssigned(type));
+        }
+    }
+}

@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using LanmeNo.Geometry;
+using LanmeNo.Geometry.Comparers;
+using LanmeNo.Geometry.Extensions;
+using Xunit;
+
+namespace LanmeNo.Tests.Geometry
+{
+    public class PointAndCurveTests
+    {
+        private static readonly Line AlongX = LineUtils.NewLineBound(XYZ.Zero, new XYZ(4, 0, 0));
+
+        private static void Near(XYZ expected, XYZ actual) => Assert.True(actual != null && expected.IsAlmostEqualTo(actual, 1e-6), $"{expected} != {actual}");
+
+        [Fact]
+        public void Points_are_equal_within_the_tolerance_on_each_axis()
+        {
+            XYZ p = new XYZ(1, 2, 3);
+
+            Assert.True(p.IsTwoPointsEqualByDoubleComparison(new XYZ(1.00005, 2, 2.99995)));
+            Assert.False(p.IsTwoPointsEqualByDoubleComparison(new XYZ(1.0002, 2, 3)));
+            Assert.True(p.IsTwoPointsEqualByDoubleComparison(new XYZ(1.0002, 2, 3), 0.001));
+        }
+
+        [Fact]
+        public void Line_shorter_than_the_short_curve_tolerance_is_not_made()
+        {
+            Assert.NotNull(LineUtils.NewLineBound(XYZ.Zero, new XYZ(0.01, 0, 0)));
+            Assert.Null(LineUtils.NewLineBound(XYZ.Zero, new XYZ(0.001, 0, 0)));
+            Assert.False(LineUtils.NewLine(XYZ.Zero, XYZ.BasisX, false).IsBound);
+        }
+
+        [Fact]
+        public void Middle_point_lies_halfway_along_the_curve()
+        {
+            Arc halfCircle = Arc.Create(new XYZ(2, 0, 0), new XYZ(-2, 0, 0), new XYZ(0, 2, 0));
+
+            Near(new XYZ(2, 0, 0), AlongX.GetMiddlePointOfCurve());
+            Near(new XYZ(0, 2, 0), halfCircle.GetMiddlePointOfCurve());
+        }
+
+        [Fact]
+        public void Vector_of_curve_runs_from_start_to_end()
+        {
+            Arc quarter = Arc.Create(new XYZ(2, 0, 0), new XYZ(0, 2, 0), new XYZ(Math.Sqrt(2), Math.Sqrt(2), 0));
+
+            Near(XYZ.BasisX, AlongX.GetVectorOfCurve());
+            Near(new XYZ(-1, 1, 0).Normalize(), quarter.GetVectorOfCurve());
+            Near(XYZ.BasisY, LineUtils.NewLineUnbound(XYZ.Zero, XYZ.BasisY).GetVectorOfCurve());
+        }
+
+        [Fact]
+        public void Curve_splits_at_an_inner_point_but_not_next_to_an_end()
+        {
+            List<Curve> parts = CurveUtils.SplitCurve(AlongX, new XYZ(1, 0, 0));
+
+            Assert.Equal(2, parts.Count);
+            Near(new XYZ(1, 0, 0), parts[0].GetEndPoint(1));
+            Near(new XYZ(1, 0, 0), parts[1].GetEndPoint(0));
+            Assert.Null(CurveUtils.SplitCurve(AlongX, new XYZ(0.001, 0, 0)));
+            Assert.Null(CurveUtils.SplitCurve(AlongX, new XYZ(1, 1, 0)));
+        }
+
+        [Fact]
+        public void Curve_lengthens_at_each_end_by_its_own_amount()
+        {
+            Curve longer = CurveUtils.LenthenCurve(AlongX, 1, 2);
+
+            Near(new XYZ(-1, 0, 0), longer.GetEndPoint(0));
+            Near(new XYZ(6, 0, 0), longer.GetEndPoint(1));
+        }
+
+        [Fact]
+        public void Points_sort_along_a_direction_and_level_points_tie()
+        {
+            var comparer = new XYZ_ByDirectionComparer(XYZ.BasisX);
+            var points = new List<XYZ> { new XYZ(3, 0, 0), new XYZ(-1, 5, 0), new XYZ(1, 0, 0) };
+
+            points.Sort(comparer);
+
+            Assert.Equal(new[] { -1.0, 1, 3 }, points.Select(p => p.X));
+            Assert.Equal(0, comparer.Compare(new XYZ(2, 0, 0), new XYZ(2.00001, 9, 0)));
+        }
+
+        [Fact]
+        public void Angle_on_plane_turns_counter_clockwise_unless_the_smaller_is_asked()
+        {
+            XYZ up = XYZ.BasisZ;
+
+            Assert.Equal(3 * Math.PI / 2, XYZ.BasisX.GetAngleOnPlane(XYZ.BasisY.Negate(), up), 6);
+            Assert.Equal(Math.PI / 2, XYZ.BasisX.GetAngleOnPlane(XYZ.BasisY.Negate(), up, returnMin: true), 6);
+            Assert.Equal(Math.PI, XYZ.BasisX.GetAngleOnPlane(XYZ.BasisX.Negate(), up), 6);
+            Assert.Equal(0, XYZ.BasisX.GetAngleOnPlane(XYZ.BasisX.Negate(), up, return0if180: true), 6);
+            Assert.Equal(0, XYZ.BasisZ.GetAngleOnPlane(XYZ.BasisX, up), 6);
+        }
+
+        [Fact]
+        public void Point_is_in_front_of_a_plane_on_the_side_of_its_normal()
+        {
+            Plane floor = PlaneUtils.NewPlane(XYZ.BasisZ, XYZ.Zero);
+
+            Assert.True(new XYZ(1, 1, 2).IsPointInFrontOfPlaneByNormal(floor));
+            Assert.False(new XYZ(1, 1, -2).IsPointInFrontOfPlaneByNormal(floor));
+            Assert.False(new XYZ(1, 1, 0.01).IsPointInFrontOfPlaneByNormal(floor, checkIfPointIsOnPlane: true));
+        }
+
+        [Fact]
+        public void Curve_is_inside_a_loop_by_an_odd_count_of_crossings()
+        {
+            List<Curve> square = IntersectionTests.Square(0, 0, 4);
+
+            Assert.True(CurveArrayUtils.IsCurveInsideLoop(LineUtils.NewLineBound(new XYZ(1, 1, 0), new XYZ(2, 1, 0)), square));
+            Assert.False(CurveArrayUtils.IsCurveInsideLoop(LineUtils.NewLineBound(new XYZ(5, 1, 0), new XYZ(6, 1, 0)), square));
+        }
+
+        [Fact]
+        public void Closed_outline_extrudes_to_a_solid_of_its_area_times_depth()
+        {
+            Solid solid = IntersectionTests.Square(0, 0, 2).GetSolid(3, XYZ.BasisZ);
+
+            Assert.Equal(12, solid.Volume, 6);
+            Near(new XYZ(1, 1, 1.5), solid.ComputeCentroid());
+            Assert.Null(new List<Curve> { AlongX }.GetSolid(3, XYZ.BasisZ));
+        }
+    }
+}
