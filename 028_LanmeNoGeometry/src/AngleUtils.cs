@@ -470,7 +470,7 @@ public static class AngleUtils
         return tAngfg;
     }
 
-    public static double GetMinAngle(XYZ v1, XYZ v2)
+    public static double GetMinAngle(this XYZ v1, XYZ v2)
     {
         double ang1 = v1.AngleTo(v2);
         double ang2 = v2.AngleTo(v1);
@@ -695,7 +695,7 @@ public static class AngleUtils
     /// <summary>
     ///     angle is 90 degree or 270 degree
     /// </summary>
-    public static bool IsAnglePerpendicular(double p)
+    public static bool IsAnglePerpendicular(this double p)
     {
         try
         {

@@ -1200,7 +1200,7 @@ namespace LanmeNo.Geometry
         }
 
 
-        public static bool AreParallel(Curve oCurve1, Curve oCurve2, double tollerance = 0.01)
+        public static bool AreParallel(this Curve oCurve1, Curve oCurve2, double tollerance = 0.01)
         {
             if (oCurve1 != null && oCurve2 != null)
             {

@@ -272,7 +272,7 @@ namespace LanmeNo.Geometry
         /// The first point the two curves share, leaving out the given point (where the curves are
         /// known to join); null when there is none.
         /// </summary>
-        public static XYZ GetCurvesIntersectionPoint(Curve curve1, Curve curve2, XYZ excludePoint = null)
+        public static XYZ GetCurvesIntersectionPoint(this Curve curve1, Curve curve2, XYZ excludePoint = null)
         {
             try
             {
@@ -284,6 +284,27 @@ namespace LanmeNo.Geometry
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// The point where the infinite lines through the two lines cross, its coordinates rounded
+        /// to the given decimals; null for parallel lines and for lines that pass each other further
+        /// apart than one unit of the last decimal.
+        /// </summary>
+        public static XYZ GetLinesIntersectionPoint(this Line line1, Line line2, int decimals)
+        {
+            if (line1 == null || line2 == null)
+                return null;
+            XYZ d1 = line1.Direction, d2 = line2.Direction;
+            XYZ n = d1.CrossProduct(d2);
+            if (n.GetLength() < 1e-9)
+                return null;
+            XYZ w = line2.Origin - line1.Origin;
+            XYZ p1 = line1.Origin + d1 * (w.CrossProduct(d2).DotProduct(n) / n.DotProduct(n));
+            XYZ p2 = line2.Origin + d2 * (w.CrossProduct(d1).DotProduct(n) / n.DotProduct(n));
+            if (p1.DistanceTo(p2) > Math.Pow(10, -decimals))
+                return null;
+            return new XYZ(Math.Round(p1.X, decimals), Math.Round(p1.Y, decimals), Math.Round(p1.Z, decimals));
         }
 
         /// <summary>

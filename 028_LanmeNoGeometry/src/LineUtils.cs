@@ -117,7 +117,7 @@ public static class LineUtils
         return NewLineBound(p, endPoint);
     }
 
-    public static Line MoveLine(Line sourceline, XYZ dv)
+    public static Line MoveLine(this Line sourceline, XYZ dv)
     {
         XYZ endPoint = CurveUtils.GetEndPoint(sourceline, 0) + dv;
         XYZ endOrDirection = CurveUtils.GetEndPoint(sourceline, 1) + dv;

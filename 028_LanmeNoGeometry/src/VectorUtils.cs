@@ -286,7 +286,7 @@ namespace LanmeNo.Geometry
         #endregion
 
         #region Is Vertical
-        public static bool IsVertical(XYZ vector)
+        public static bool IsVertical(this XYZ vector)
         {
             try
             {

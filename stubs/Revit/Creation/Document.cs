@@ -90,6 +90,10 @@ namespace Autodesk.Revit.Creation
         public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Level level, StructuralType structuralType) =>
             NewInstance(symbol, new LocationPoint(location), level, structuralType, null);
 
+        /// <summary>A level-less instance at the point.</summary>
+        public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, StructuralType structuralType) =>
+            NewInstance(symbol, new LocationPoint(location), null, structuralType, null);
+
         public FamilyInstance NewFamilyInstance(Curve curve, FamilySymbol symbol, Level level, StructuralType structuralType) =>
             NewInstance(symbol, new LocationCurve(curve), level, structuralType, null);
 

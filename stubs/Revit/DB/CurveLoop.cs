@@ -97,14 +97,38 @@ namespace Autodesk.Revit.DB
         /// <summary>The loop's points in order (tessellated), without repeating the joins.</summary>
         private List<XYZ> Points() => _curves.SelectMany(c => c.Tessellate().Take(c.Tessellate().Count - 1)).ToList();
 
-        /// <summary>Newell's normal: its length is twice the area the loop encloses.</summary>
-        private XYZ AreaVector()
+        /// <summary>Newell's normal of the chords: its length is twice the area of the polygon through the points.</summary>
+        private XYZ ChordAreaVector()
         {
             List<XYZ> p = Points();
             XYZ sum = XYZ.Zero;
             for (int i = 0; i < p.Count; i++) sum += p[i].CrossProduct(p[(i + 1) % p.Count]);
             return sum;
         }
+
+        /// <summary>
+        /// The pieces between each arc and its chords (counter-clockwise about the arc's normal): twice their area along
+        /// the arc's normal, and their centroid.
+        /// </summary>
+        private IEnumerable<(XYZ TwiceArea, XYZ Centroid)> ArcSegments()
+        {
+            foreach (Arc arc in _curves.OfType<Arc>())
+            {
+                IList<XYZ> t = arc.Tessellate();
+                for (int i = 0; i + 1 < t.Count; i++)
+                {
+                    double theta = (t[i] - arc.Center).AngleTo(t[i + 1] - arc.Center), r = arc.Radius;
+                    double twiceArea = r * r * (theta - Math.Sin(theta));
+                    if (twiceArea < 1e-15) continue;
+                    XYZ bisector = ((t[i] + t[i + 1]) / 2 - arc.Center).Normalize();
+                    double distance = 4 * r * Math.Pow(Math.Sin(theta / 2), 3) / (3 * (theta - Math.Sin(theta)));
+                    yield return (arc.Normal * twiceArea, arc.Center + bisector * distance);
+                }
+            }
+        }
+
+        /// <summary>Its length is twice the area the loop encloses (arcs counted exactly).</summary>
+        private XYZ AreaVector() => ArcSegments().Aggregate(ChordAreaVector(), (sum, s) => sum + s.TwiceArea);
 
         public bool HasPlane()
         {
@@ -151,20 +175,25 @@ namespace Autodesk.Revit.DB
 
         internal double Area() => AreaVector().GetLength() / 2;
 
-        /// <summary>The centre of the area the loop encloses (for a planar loop).</summary>
+        /// <summary>The centre of the area the loop encloses (for a planar loop; arcs counted exactly).</summary>
         internal XYZ AreaCentroid()
         {
             List<XYZ> p = Points();
             XYZ n = AreaVector();
-            double twiceArea = n.GetLength();
-            if (twiceArea < 1e-12) return p.Aggregate(XYZ.Zero, (s, q) => s + q) / Math.Max(1, p.Count);
-            n = n / twiceArea;
+            if (n.GetLength() < 1e-12) return p.Aggregate(XYZ.Zero, (s, q) => s + q) / Math.Max(1, p.Count);
+            n = n.Normalize();
             XYZ sum = XYZ.Zero;
             double total = 0;
             for (int i = 1; i + 1 < p.Count; i++)
             {
                 double a = (p[i] - p[0]).CrossProduct(p[i + 1] - p[0]).DotProduct(n);
                 sum += (p[0] + p[i] + p[i + 1]) / 3 * a;
+                total += a;
+            }
+            foreach ((XYZ twiceArea, XYZ centroid) in ArcSegments())
+            {
+                double a = twiceArea.DotProduct(n);
+                sum += centroid * a;
                 total += a;
             }
             return sum / total;

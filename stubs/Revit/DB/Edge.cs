@@ -1,13 +1,14 @@
 // Stands in for Revit's Autodesk.Revit.DB.Edge: the curve a face boundary was built from, and the (up to two) faces it bounds.
-// The second face runs along the edge the other way (IsFlippedOnFace).
+// A face whose loop runs along the edge the other way sees it flipped (IsFlippedOnFace).
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
     public class Edge : GeometryObject
     {
         private readonly Curve _curve;
-        private readonly Face[] _faces = new Face[2];
+        private readonly List<(Face Face, bool Flipped)> _faces = new List<(Face Face, bool Flipped)>();
 
         /// <summary>Stand-in only: an edge along a curve, before it is given to faces.</summary>
         public Edge(Curve curve)
@@ -24,9 +25,15 @@ namespace Autodesk.Revit.DB
 
         public Curve AsCurveFollowingFace(Face face) => IsFlippedOnFace(face) ? _curve.CreateReversed() : _curve.Clone();
 
-        public bool IsFlippedOnFace(Face face) => ReferenceEquals(face, _faces[1]);
+        /// <summary>Whether the face's loop runs along the edge against the edge's own direction.</summary>
+        public bool IsFlippedOnFace(Face face) => _faces.Any(f => ReferenceEquals(f.Face, face) && f.Flipped);
 
-        public Face GetFace(int index) => _faces[index];
+        /// <summary>Face 0 is the one whose loop runs with the edge, face 1 the other; null when there is none.</summary>
+        public Face GetFace(int index)
+        {
+            List<Face> ordered = _faces.OrderBy(f => f.Flipped).Select(f => f.Face).ToList();
+            return index < ordered.Count ? ordered[index] : null;
+        }
 
         /// <summary>The stand-in gives the edge's own reference for either end.</summary>
         public Reference GetEndPointReference(int index) => Reference;
@@ -36,10 +43,9 @@ namespace Autodesk.Revit.DB
         /// <summary>The point at a normalized parameter (0 start, 1 end) along the edge.</summary>
         public XYZ Evaluate(double param) => _curve.Evaluate(param, true);
 
-        internal void AddFace(Face face)
+        internal void AddFace(Face face, bool flipped)
         {
-            if (_faces[0] == null) _faces[0] = face;
-            else if (_faces[1] == null && !ReferenceEquals(_faces[0], face)) _faces[1] = face;
+            if (_faces.Count < 2 && !_faces.Any(f => ReferenceEquals(f.Face, face))) _faces.Add((face, flipped));
         }
 
         internal Edge Transformed(Transform transform) => new Edge(_curve.CreateTransformed(transform)) { Reference = Reference };

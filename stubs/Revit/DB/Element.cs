@@ -98,8 +98,8 @@ namespace Autodesk.Revit.DB
 
         internal void EraseEntities(Guid schemaGuid) => _entities.Remove(schemaGuid);
 
-        /// <summary>Stand-in only: the box returned by get_BoundingBox (the stand-in computes none).</summary>
-        public BoundingBoxXYZ BoundingBox { get; set; }
+        /// <summary>Stand-in only: the box returned by get_BoundingBox (the stand-in computes none, but for a pipe or duct).</summary>
+        public virtual BoundingBoxXYZ BoundingBox { get; set; }
 
         public BoundingBoxXYZ get_BoundingBox(View view) => BoundingBox;
 

@@ -13,14 +13,33 @@ namespace Autodesk.Revit.DB
             EdgeLoops = new EdgeArrayArray();
             foreach (IEnumerable<Edge> loop in loops ?? Enumerable.Empty<IEnumerable<Edge>>())
             {
-                EdgeArray edges = new EdgeArray();
-                foreach (Edge edge in loop)
+                List<Edge> edges = loop.ToList();
+                EdgeArray array = new EdgeArray();
+                bool[] flipped = Chain(edges.Select(e => e.AsCurve()).ToList());
+                for (int i = 0; i < edges.Count; i++)
                 {
-                    edge.AddFace(this);
-                    edges.Append(edge);
+                    edges[i].AddFace(this, flipped[i]);
+                    array.Append(edges[i]);
                 }
-                EdgeLoops.Append(edges);
+                EdgeLoops.Append(array);
             }
+        }
+
+        /// <summary>Which curves of a loop must be walked backwards for each to start where the one before ends.</summary>
+        private static bool[] Chain(List<Curve> curves)
+        {
+            bool[] flipped = new bool[curves.Count];
+            if (curves.Count < 2 || curves.Any(c => !c.IsBound)) return flipped;
+            bool Near(XYZ a, XYZ b) => a.DistanceTo(b) < 1e-6;
+            Curve second = curves[1];
+            flipped[0] = !(Near(curves[0].GetEndPoint(1), second.GetEndPoint(0)) || Near(curves[0].GetEndPoint(1), second.GetEndPoint(1)));
+            XYZ current = curves[0].GetEndPoint(flipped[0] ? 0 : 1);
+            for (int i = 1; i < curves.Count; i++)
+            {
+                flipped[i] = !Near(curves[i].GetEndPoint(0), current);
+                current = curves[i].GetEndPoint(flipped[i] ? 0 : 1);
+            }
+            return flipped;
         }
 
         public EdgeArrayArray EdgeLoops { get; }

@@ -5,7 +5,7 @@ namespace Autodesk.Revit.DB
     public class Line : Curve
     {
         /// <summary>About 1/32 inch in feet: shorter bound curves are refused, as the host does.</summary>
-        internal const double ShortCurveTolerance = 0.00256;
+        internal const double ShortCurveTolerance = 0.0025602645572916664;
 
         private Line(XYZ origin, XYZ direction, double start, double end, bool isBound)
         {

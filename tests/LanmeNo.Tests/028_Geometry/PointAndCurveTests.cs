@@ -30,6 +30,7 @@ namespace LanmeNo.Tests.Geometry
         {
             Assert.NotNull(LineUtils.NewLineBound(XYZ.Zero, new XYZ(0.01, 0, 0)));
             Assert.Null(LineUtils.NewLineBound(XYZ.Zero, new XYZ(0.001, 0, 0)));
+            Assert.Null(LineUtils.NewLineBound(XYZ.BasisX, XYZ.BasisX));
             Assert.False(LineUtils.NewLine(XYZ.Zero, XYZ.BasisX, false).IsBound);
         }
 

@@ -12,9 +12,9 @@ namespace Autodesk.Revit.DB.Plumbing
         public bool IsPlaceholder { get; private set; }
 
         public static Pipe Create(Document document, ElementId systemTypeId, ElementId pipeTypeId, ElementId levelId, XYZ startPoint, XYZ endPoint) =>
-            Place(new Pipe(), document, pipeTypeId, levelId, startPoint, endPoint);
+            Place(new Pipe(), document, BuiltInParameter.RBS_PIPING_SYSTEM_TYPE_PARAM, systemTypeId, pipeTypeId, levelId, startPoint, endPoint);
 
         public static Pipe CreatePlaceholder(Document document, ElementId systemTypeId, ElementId pipeTypeId, ElementId levelId, XYZ startPoint, XYZ endPoint) =>
-            Place(new Pipe { IsPlaceholder = true }, document, pipeTypeId, levelId, startPoint, endPoint);
+            Place(new Pipe { IsPlaceholder = true }, document, BuiltInParameter.RBS_PIPING_SYSTEM_TYPE_PARAM, systemTypeId, pipeTypeId, levelId, startPoint, endPoint);
     }
 }
