@@ -18,7 +18,8 @@ namespace LanmeNo.Global
         Mechanical = 4,
         Host = 8,
         Cost = 16,
-        Assembly = 32
+        Assembly = 32,
+        BID = 64
     }
 
     public enum ArrayDirection
@@ -70,6 +71,7 @@ namespace LanmeNo.Global
 
         MaleConnection = 11,
         FemaleConnection = 12,
+        OpenEndNear = 13,
 
         AllowJoinCustom = 20,
         DisallowJoinCustom = 21,

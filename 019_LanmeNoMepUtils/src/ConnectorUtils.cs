@@ -16,7 +16,6 @@ namespace LanmeNo.MepUtils
     using Autodesk.Revit.DB.Mechanical;
     using Autodesk.Revit.DB.Plumbing;
 
-    using ReferenceExtensions = Utilities.Extensions.ReferenceExtensions;
 
     public class ConnectorUtils
     {

@@ -3,14 +3,12 @@ using System.Linq;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.Extensions;
 using LanmeNo.LoggingUtility;
-using LanmeNo.MepUtils.Extensions;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Utilities;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.UI;
 using Ac.Mui;
-using Ac.Mui.Elements;
 
 namespace LanmeNo.ElementExtentions
 {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.MepUtils;
-using LanmeNo.Utilities.DataTypes;
 using Autodesk.Revit.DB;
+using CreateElementUtils = LanmeNo.ElementUtils.CreateElementUtils;
 
 namespace LanmeNo.ElementExtentions
 {

@@ -8,10 +8,8 @@
  */
 using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils;
-using LanmeNo.MepElement_Extentions;
 using LanmeNo.ElementExtentions.StorageClasses;
 using LanmeNo.MepUtils;
-using LanmeNo.Utilities.ExtensionMethods;
 using LanmeNo.Utilities.Extensions;
 using System.Collections.Generic;
 

@@ -39,6 +39,8 @@ namespace LanmeNo.ElementUtils
         public static Element GetElement(List<Document> documents, ElementId id) =>
             documents?.Select(d => GetElement(d, id)).FirstOrDefault(e => e != null);
 
+        public static Element GetElement(List<Document> documents, long id) => GetElement(documents, new ElementId(id));
+
         /// <summary>The referenced element, looked for in each of the documents in turn.</summary>
         public static Element GetElement(List<Document> documents, Reference reference) =>
             reference == null ? null : GetElement(documents, reference.ElementId);
@@ -65,6 +67,12 @@ namespace LanmeNo.ElementUtils
 
         public static List<T> GetElementTypes<T>(Document document) where T : ElementType =>
             new FilteredElementCollector(document).OfClass(typeof(T)).WhereElementIsElementType().Cast<T>().ToList();
+
+        public static List<Element> GetElementTypesOfCategory(Document document, BuiltInCategory category) =>
+            new FilteredElementCollector(document).OfCategory(category).WhereElementIsElementType().ToList();
+
+        public static List<Element> GetElementTypes(Document document, ElementFilter filter) =>
+            new FilteredElementCollector(document).WherePasses(filter).WhereElementIsElementType().ToList();
 
         public static List<Element> GetElementsOfCategory(Document document, BuiltInCategory category) =>
             new FilteredElementCollector(document).OfCategory(category).WhereElementIsNotElementType().ToList();

@@ -12,6 +12,8 @@ namespace LanmeNo.ElementUtils
     {
         public static void RegenerateDocument(this Document document) => DocumentRefreshUtils.RegenerateDocument(document);
 
+        public static void RegenerateWithRefreshActiveView(this Document document) => DocumentRefreshUtils.RegenerateWithRefreshActiveView(document);
+
         public static ICollection<ElementId> DeleteElement(this Document document, ElementId elementId) => DocumentUtils.DeleteElement(document, elementId);
 
         public static ICollection<ElementId> DeleteElements<T>(this IList<T> elements, Document document) where T : Element => DocumentUtils.DeleteElements(elements, document);
@@ -35,5 +37,8 @@ namespace LanmeNo.ElementUtils
 
         public static MostDistantPointsInView GetMostDistantPoints(this List<XYZ> points, XYZ leftToRight, XYZ bottomToTop) =>
             ElementGeometryBoundaryUtils.GetMostDistantPoints(points, leftToRight, bottomToTop);
+    
+
+        public static bool IsDocumentsEqual(this Document document, Document otherDocument) => DocumentUtils.IsDocumentsEqual(document, otherDocument);
     }
 }

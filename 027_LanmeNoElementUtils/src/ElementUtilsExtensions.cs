@@ -68,6 +68,12 @@ namespace LanmeNo.ElementUtils
 
         public static Element GetObjectTypeAsElement(this Element element, Document doc = null) => ElementInfoUtils.GetObjectTypeAsElement(element, doc);
 
+        public static ElementType GetObjectTypeAsElementType(this Element element) => ElementInfoUtils.GetObjectTypeAsElementType(element);
+
+        public static PartType GetPartType(this FamilySymbol familySymbol) => PartTypeUtils.GetPartType(familySymbol);
+
+        public static bool MoveElement(this Element element, XYZ translation, bool regenerate = false) => TransformationUtils.MoveElement(element, translation, regenerate);
+
         public static Level GetLevel(this Element element) => LevelUtils.GetLevel(element);
 
         public static Group GetGroup(this Element element) => GroupUtils.GetGroup(element);
@@ -104,5 +110,69 @@ namespace LanmeNo.ElementUtils
         public static void SetViewScale(this View view, int scale = 100) => ViewUtils.SetViewScale(view, scale);
 
         public static CylindricalFace GetCylindricalFaceOnArc(this Arc arc) => HostObjectUtilities.GetCylindricalFaceOnArc(arc);
+    
+
+        public static Parameter GetParameter(this Element element, Definition definition) => ParameterUtilsAc.GetParameter(element, definition);
+
+        public static string GetParameterValueString(this Element element, string parameterName) => ParameterUtilsAc.GetParameterValueString(element, parameterName);
+
+        public static double GetParameterValueAsDoubleNotNullable(this Element element, string parameterName) => ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(element, parameterName);
+
+        public static double GetParameterValueInstaceOrTypeDoubleNotNulable(this Element element, string parameterName) =>
+            ParameterUtilsAc.GetParameterValueInstaceOrTypeDoubleNotNulable(element, parameterName);
+
+        public static bool GetParameterValueAsBooleanNotNullableInstanceOrType(this Element element, string parameterName) =>
+            ParameterUtilsAc.GetParameterValueAsBooleanNotNullableInstanceOrType(element, parameterName);
+
+        public static bool SetParameterValue(this Element element, BuiltInParameter builtInParameter, string value) => ParameterUtilsAc.SetParameterValue(element, builtInParameter, value);
+
+        public static bool SetParameterValue(this Element element, string parameterName, int value) => ParameterUtilsAc.SetParameterValue(element, parameterName, value);
+
+        public static string GetMark(this Element element) => ParameterUtilsAc.GetMark(element);
+
+        public static string GetFamilyAndTypeName(this Element element, bool skipSpace) => ElementInfoUtils.GetFamilyAndTypeName(element, skipSpace);
+
+        public static ElementType GetObjectType(this Element element) => CollectorUtils.GetObjectType(element);
+
+        public static Material GetFirstMaterialOfElement(this Element element) => MaterialUtils.MaterialUtils.GetFirstMaterialOfElement(element);
+
+        public static HostObject GetParentHostObject(this Element element) => HostObjectUtilities.GetParentHostObject(element);
+
+        public static XYZ GetHostObjectStartToEndDirectionFraming(this HostObject frameHost) => HostObjectUtilities.GetHostObjectStartToEndDirectionFraming(frameHost);
+
+        public static XYZ GetHostObjectBottomToTopVector(this HostObject hostObject) => HostObjectUtilities.GetHostObjectBottomToTopVector(hostObject);
+
+        public static HostObjAttributes GetHostObjectType(this HostObject hostObject) => HostObjectUtilities.GetHostObjectType(hostObject);
+
+        public static XYZ GetHostObjectOrigin(this HostObject frameHost) => HostObjectUtilities.GetHostObjectOrigin(frameHost);
+
+        public static bool IsExteriorWallType(this HostObjAttributes hostObjectType) => HostObjectUtilities.IsExteriorWallType(hostObjectType);
+
+        public static bool IsInteriorWallType(this HostObjAttributes hostObjectType) => HostObjectUtilities.IsInteriorWallType(hostObjectType);
+
+        public static double GetThicknessFromLayers(this HostObjAttributes hostType) => CompoundStructureLayerUtils.GetThicknessFromLayers(hostType);
+
+        public static List<Solid> GetSolids(this Element element, bool recursive)
+        {
+            List<Solid> solids = new List<Solid>();
+            SolidExtensionUtils.GetSolids(element, ref solids, recursive);
+            return solids;
+        }
+
+        public static double GetBeamB(this Element beam) => BeamUtils.GetBeamB(beam);
+
+        public static double GetBeamH(this Element beam) => BeamUtils.GetBeamH(beam);
+
+        public static double GetBeam_b_true(this Element beam) => BeamUtils.GetBeam_b_true(beam);
+
+        public static double GetB(this Element beam) => BeamUtils.GetB(beam);
+
+        public static double GetH(this Element beam) => BeamUtils.GetH(beam);
+
+        public static double GetCutOffset(this Element beam) => BeamUtils.GetCutOffset(beam);
+
+        /// <summary>The elements of the document (element types left out) that are of this type.</summary>
+        public static List<Element> GetAllModelElementsByElementType(this ElementType elementType, Document document) =>
+            new FilteredElementCollector(document).WhereElementIsNotElementType().Where(e => e.GetTypeId() == elementType.Id).ToList();
     }
 }

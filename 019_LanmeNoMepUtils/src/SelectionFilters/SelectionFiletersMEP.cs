@@ -9,7 +9,7 @@ using Autodesk.Revit.DB.Plumbing;
 using LanmeNo.Geometry;
 using System;
 using LanmeNo.ElementUtils;
-using LanmeNo.ElementUtils.SelectionFilter;
+using ElementCategoryFilter = LanmeNo.ElementUtils.SelectionFilter.ElementCategoryFilter;
 
 namespace LanmeNo.MepUtils.SelectionFilters
 {

@@ -8,9 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.ElementUtils;
-using LanmeNo.GlobalConstants;
 using LanmeNo.Revit.UnitUtilities;
-using LanmeNo.Utilities.ExtensionMethods;
 using LanmeNo.Utilities.Extensions;
 using Autodesk.Revit.DB;
 

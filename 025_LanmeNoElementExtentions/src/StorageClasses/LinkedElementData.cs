@@ -5,7 +5,6 @@
  * conversion then returns its input.
  */
 using System.Linq;
-using LanmeNo.GlobalConstants;
 using LanmeNo.Utilities.Extensions;
 using Autodesk.Revit.DB;
 

@@ -23,6 +23,12 @@ namespace LanmeNo.ElementUtils.CreateElementUtils
             return document.Create.NewFamilyInstance(location, symbol, level, structuralType);
         }
 
+        public static FamilyInstance NewFamilyInstance(Document document, XYZ location, FamilySymbol symbol, StructuralType structuralType)
+        {
+            ActivateSymbolIfNeeded(symbol);
+            return document.Create.NewFamilyInstance(location, symbol, structuralType);
+        }
+
         public static FamilyInstance NewFamilyInstance(Document document, Curve curve, FamilySymbol symbol, Level level, StructuralType structuralType)
         {
             ActivateSymbolIfNeeded(symbol);

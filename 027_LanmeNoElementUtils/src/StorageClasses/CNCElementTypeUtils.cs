@@ -4,14 +4,14 @@ namespace LanmeNo.ElementUtils.StorageClasses
 {
     public static class CNCElementTypeUtils
     {
-        public static bool IsStud(CNCElementType elementType)
+        public static bool IsStud(this CNCElementType elementType)
         {
             if (elementType == CNCElementType.stud ||
                 elementType == CNCElementType.web) return true;
             else return false;
         }
 
-        public static bool IsPlate(CNCElementType elementType)
+        public static bool IsPlate(this CNCElementType elementType)
         {
             if (elementType == CNCElementType.plate ||
                 elementType == CNCElementType.chord) return true;

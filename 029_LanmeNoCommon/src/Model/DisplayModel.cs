@@ -1,8 +1,16 @@
 /*
- * An item as a list shows it: its id and the name displayed for it.
+ * An item as a list shows it: its id, the name displayed for it, the group it is listed under, the
+ * ids of the groups that include it, and the flags the list binds to (selected, visible, changed).
  */
+using System.Collections.Generic;
+using LanmeNo.Wpf.Extensions.Base;
+
 namespace LanmeNo.Common.Model {
-    public class DisplayModel {
+    public class DisplayModel : BindableBase {
+        private bool _isSelected;
+        private bool _isItemVisible = true;
+        private bool _valueChanged;
+
         public DisplayModel() { }
 
         public DisplayModel(string id, string name) {
@@ -10,9 +18,35 @@ namespace LanmeNo.Common.Model {
             Name = name;
         }
 
+        public DisplayModel(string groupId, string id, string name) : this(id, name) {
+            GroupId = groupId;
+        }
+
         public string Id { get; set; }
         public string Name { get; set; }
-        public bool IsSelected { get; set; }
+        public string GroupId { get; set; }
+
+        /// <summary>Ids of the groups (filters) under which the item is listed.</summary>
+        public List<string> IncludedInGroupIds { get; set; } = new List<string>();
+
+        public bool IsSelected {
+            get => _isSelected;
+            set => SetProperty(ref _isSelected, value);
+        }
+
+        public bool IsItemVisible {
+            get => _isItemVisible;
+            set => SetProperty(ref _isItemVisible, value);
+        }
+
+        /// <summary>Set when the value behind the item was changed, so that lists showing it refresh.</summary>
+        public bool ValueChanged {
+            get => _valueChanged;
+            set {
+                _valueChanged = value;
+                OnPropertyChanged();
+            }
+        }
 
         public override string ToString() {
             return Name;

@@ -9,6 +9,10 @@ namespace LanmeNo.Common.Model {
             Value = value;
         }
 
+        public DisplayModel(string groupId, string id, string name, T value) : base(groupId, id, name) {
+            Value = value;
+        }
+
         public T Value { get; set; }
     }
 }

@@ -4,7 +4,6 @@
  * container's active view by running Revit's CustomExporter with a context that records the
  * elements it meets. The kind of context depends on whether the view is 3D.
  */
-using Ac = Autodesk.Revit.DB;
 using LanmeNo.ElementExtentions;
 using LanmeNo.BimCore.Services.ElementProviders;
 using System.Collections.Generic;
@@ -13,6 +12,7 @@ using LanmeNo.BimCore.Services.ElementProviders.CustomExporterContext;
 
 namespace LanmeNo.BimCore.ExtensionMethods
 {
+    using Ac = Autodesk.Revit.DB;
     public static class DocumentInfoExtensions
     {
         public static Ac.Category GetCategory(this IEnumerable<DocumentInfo> docInfos, Ac.BuiltInCategory bic)

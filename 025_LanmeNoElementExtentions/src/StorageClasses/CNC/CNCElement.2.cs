@@ -19,15 +19,12 @@ using System.Xml.Serialization;
 using System.Reflection;
 using Color = System.Windows.Media.Color;
 using LanmeNo.Geometry;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
 using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses.Connections;
 using LanmeNo.ElementUtils.StorageClasses;
-using LanmeNo.GlobalConstants.Framing.CNC;
-using LanmeNo.Framing.FamilyTypesTags;
-using LanmeNo.Forms.ProgressBar;
 using LanmeNo.ElementUtils.GeometryUtils;
 using LanmeNo.LoggingUtility;
-using Autodesk.Revit.DB.DirectContext3D;
 
 namespace LanmeNo.ElementExtentions.StorageClasses.CNC
 {

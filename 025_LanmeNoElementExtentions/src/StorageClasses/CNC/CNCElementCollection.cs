@@ -4,11 +4,12 @@ using System.IO;
 using System.Linq;
 using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
 using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses.Connections;
+using LanmeNo.CncUtils.HowickV2;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.MaterialUtils;
 using LanmeNo.ElementUtils.StorageClasses;
 using LanmeNo.Geometry;
-using LanmeNo.GlobalConstants;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;
@@ -1395,7 +1396,7 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
                             var checkConnectionType =
                                 CncConnectionUtils.GetConnectionTypeForLogs(familyInstCurve, cuttingFIElem,
                                     ref pointOfConnection, true);
-                            if (checkConnectionType != CncConnectionType.NONE)
+                            if (checkConnectionType != CncConnectionType.INVALID)
                             {
                                 if (pointOfConnection != null)
                                 {

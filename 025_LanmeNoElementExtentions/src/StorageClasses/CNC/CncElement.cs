@@ -251,7 +251,7 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
                 shStart = InstanceElement.GetParameterValueAsDoubleNotNullable("Sh_Start");
                 shEnd = InstanceElement.GetParameterValueAsDoubleNotNullable("Sh_End");
 
-                if (isWallFloorExport && MemberType == CNCElementType.Stud)
+                if (isWallFloorExport && MemberType == CNCElementType.stud)
                 {
                     if (isLengthenStartTrue)
                     {
@@ -317,7 +317,7 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
             {
                 var cncConnectionType = connectedMember.TypeOfConnection;
 
-                if (cncConnectionType == CncConnectionType.NONE)
+                if (cncConnectionType == CncConnectionType.INVALID)
                 {
                     var externalCommandCode =
                         connectedMember.GetCncCommandCode(GetCncCommandInfo);

@@ -2,12 +2,12 @@
  * Admits elements that VolumeUtils judges non-zero against a threshold, which defaults to 0.0001.
  * An exception counts as rejection.
  */
-using Ac = Autodesk.Revit.DB;
 using LanmeNo.Common.Filtering.Interfaces;
 using LanmeNo.ElementUtils;
 
 namespace LanmeNo.BimCore.Filtering.ElementFilters
 {
+    using Ac = Autodesk.Revit.DB;
     public class IsNonZeroVolumeFilter : IFilter<Ac.Element>
     {
         public string Guid { get; set; }

@@ -8,7 +8,6 @@ using LanmeNo.BimCore.Services.Parameters.ParameterValues.String;
 using LanmeNo.BimCore.Services.Parameters.ValueConverter;
 using LanmeNo.Common.Filtering.Implementations.CriteriaComparers.StringComparers;
 using LanmeNo.Common.Filtering.Interfaces;
-using LanmeNo.Repository.Data.Collections;
 using LanmeNo.Repository.Data.Factory.Interfaces;
 using Autodesk.Revit.DB;
 

@@ -1,12 +1,7 @@
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
-using LanmeNo.CncUtils.BuisnessLogic.FileWritters.Base;
-using LanmeNo.CncUtils.BuisnessLogic.FileWritters.Csv;
-using LanmeNo.CncUtils.ExportDestination.Model;
-using LanmeNo.CncUtils.ExportDestination.Profiles;
 using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
-using LanmeNo.Revit.Extentions;
 
 namespace LanmeNo.CncUtils.HowickV2
 {

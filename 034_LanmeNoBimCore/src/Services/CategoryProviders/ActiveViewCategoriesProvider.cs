@@ -1,0 +1,36 @@
+/*
+ * The model categories of the elements the active view shows, each once.
+ */
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using LanmeNo.Common.ValueProviders.Interfaces;
+using LanmeNo.ElementExtentions;
+
+namespace LanmeNo.BimCore.Services.CategoryProviders
+{
+    public class ActiveViewCategoriesProvider : IProvider<IEnumerable<Category>>
+    {
+        private readonly DocumentContainer _docH;
+
+        public ActiveViewCategoriesProvider(DocumentContainer docH)
+        {
+            _docH = docH;
+        }
+
+        public IEnumerable<Category> Provide()
+        {
+            var view = _docH.ActiveView;
+            if (view == null)
+                return new List<Category>();
+
+            return new FilteredElementCollector(_docH.Doc, view.Id)
+                .WhereElementIsNotElementType()
+                .Select(e => e.Category)
+                .Where(c => c != null && c.CategoryType == CategoryType.Model)
+                .GroupBy(c => c.Id.Value)
+                .Select(g => g.First())
+                .ToList();
+        }
+    }
+}

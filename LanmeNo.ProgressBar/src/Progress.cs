@@ -1,0 +1,72 @@
+/*
+ * The add-in's one progress indicator, shared by all long-running commands. It keeps what the
+ * progress window shows: whether it is shown, its caption, status and comment lines, and a
+ * counter that advances from 0 to the maximum given by ProgressInit, or runs as a marquee when no
+ * count is known. The window itself (a desktop UI) is not part of this build; the state is.
+ */
+namespace LanmeNo.ProgressBar
+{
+    public static class Progress
+    {
+        public static bool IsShown { get; private set; }
+        public static string Caption { get; private set; }
+        public static string Status { get; private set; }
+        public static string Comment { get; private set; }
+        public static bool IsMarquee { get; private set; }
+        public static bool IsCancelable { get; private set; }
+        public static int Maximum { get; private set; }
+        public static int Value { get; private set; }
+
+        public static void Show(string caption, bool isMarquee, bool isCanceleble)
+        {
+            Caption = caption;
+            IsMarquee = isMarquee;
+            IsCancelable = isCanceleble;
+            Status = Comment = string.Empty;
+            Value = Maximum = 0;
+            IsShown = true;
+        }
+
+        /// <summary>
+        /// force also hides a progress that was opened as not cancelable; here both end the same way.
+        /// </summary>
+        public static void Hide(bool force = false)
+        {
+            IsShown = false;
+        }
+
+        /// <summary>
+        /// Switches from marquee to a counted progress of count steps.
+        /// </summary>
+        public static void ProgressInit(int count)
+        {
+            Maximum = count;
+            Value = 0;
+            IsMarquee = false;
+        }
+
+        /// <summary>
+        /// Advances one step, never past the maximum.
+        /// </summary>
+        public static void ProgressNext()
+        {
+            if (Value < Maximum)
+                Value++;
+        }
+
+        public static void ProgressMargue()
+        {
+            IsMarquee = true;
+        }
+
+        public static void SetStatus(string status)
+        {
+            Status = status;
+        }
+
+        public static void SetComment(string comment)
+        {
+            Comment = comment;
+        }
+    }
+}
