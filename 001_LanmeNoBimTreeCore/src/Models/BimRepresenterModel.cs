@@ -11,7 +11,6 @@ using LanmeNo.BimCore.Services.Parameters.ParameterValues;
 using LanmeNo.BimTreeCore.ViewModels.MenuManager;
 using LanmeNo.BimTreeCore.ViewModels.ModelPropertiesViewModels;
 using LanmeNo.BimTreeCore.UI.Events;
-using LanmeNo.BimTreeCore.ViewModels.ElementsList;
 using LanmeNo.BimTreeCore.Models.Tree;
 using LanmeNo.BimTreeCore.Models.Categories;
 using LanmeNo.BimTreeCore.UI.Grouping;
@@ -19,14 +18,10 @@ using LanmeNo.BimTreeCore.UI.Categories;
 using LanmeNo.BimTreeCore.UI.TreeOrganizerViews;
 using LanmeNo.BimTreeCore.UI.Model;
 
-using LanmeNo.CommonControls.UI.Dublications.ViewModels;
-using LanmeNo.CommonControls.UI.Dublications.Providers;
 using LanmeNo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels;
-using LanmeNo.CommonControls.NavigationTree;
 using LanmeNo.Common;
 using LanmeNo.Common.Excecutors.Interfaces;
 using LanmeNo.Common.Filtering.Interfaces;
-using LanmeNo.Common.Extensions;
 using LanmeNo.Common.Model;
 using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.ElementExtentions;
@@ -341,7 +336,7 @@ namespace LanmeNo.BimTreeCore.Models
             IElementParametersProvider instanceParamProvider = new ElementInstanceParametersProvider();
             IElementParametersProvider typeParamProvider = new ElementTypeParametersProvider();
             IElementParametersProvider familyParamsProvider = new FamilyParametersProvider();
-            IElementParametersProvider hostParamsProvider = new ElementHostPredefinedParametersProvider();
+            IPredefinedParametersProvider hostParamsProvider = new ElementHostPredefinedParametersProvider();
 
             var parametersProviderLazy = new ElementsParametersInfoProviderLazy(
                 paramInfoProvider,

@@ -158,5 +158,15 @@ namespace Autodesk.Revit.DB
         public GeometryObject GetGeometryObjectFromReference(Reference reference) => reference?.GeometryObject;
 
         public bool IsTransient => false;
+
+        public static ChangeType GetChangeTypeAny() => new ChangeType("Any");
+
+        public static ChangeType GetChangeTypeElementAddition() => new ChangeType("ElementAddition");
+
+        public static ChangeType GetChangeTypeElementDeletion() => new ChangeType("ElementDeletion");
+
+        public static ChangeType GetChangeTypeGeometry() => new ChangeType("Geometry");
+
+        public static ChangeType GetChangeTypeParameter(ElementId parameterId) => new ChangeType("Parameter:" + parameterId);
     }
 }

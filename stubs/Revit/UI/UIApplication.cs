@@ -19,6 +19,9 @@ namespace Autodesk.Revit.UI
         /// <summary>Stand-in: the host sets the document a command works on.</summary>
         public UIDocument ActiveUIDocument { get; set; }
 
+        /// <summary>Stand-in only: the add-in id set by whoever runs the command.</summary>
+        public Autodesk.Revit.DB.AddInId ActiveAddInId { get; set; }
+
         public Autodesk.Revit.ApplicationServices.Application Application => ActiveUIDocument?.Document?.Application;
 
         /// <summary>Makes the open document at the path (see Application.OpenDocumentFile) the active one.</summary>

@@ -22,7 +22,7 @@ namespace LanmeNo.BimTreeCore.Services.InitialElementsAndCategoryProviders
             {
                 return new ElementsAndCategories
                 {
-                    Categories = elements.GetCategories().Select(x => (BuiltInCategory)x.Id.IntOrLong()),
+                    Categories = CategoryUtils.GetCategories(elements).Select(x => (BuiltInCategory)x.Id.IntOrLong()),
                     Elements = elements
                 };
             }

@@ -6,11 +6,7 @@
  */
 using System.ComponentModel;
 using System.Windows;
-using LanmeNo.BimCore.Models.Tree;
-using LanmeNo.CommonControls.UI.RepositoriesUI.LinkedModelManger.Views;
-using LanmeNo.CommonControls.UI.RepositoriesUI.ModelPreFilterViews;
 using LanmeNo.CommonControls.UI.RepositoriesUI.RepositoryManager.Views;
-using LanmeNo.CommonControls.UI.RepositoriesUI.SchedulerPreFilterViews;
 using LanmeNo.BimTreeCore.Models;
 using LanmeNo.Wpf.Extensions.Base;
 

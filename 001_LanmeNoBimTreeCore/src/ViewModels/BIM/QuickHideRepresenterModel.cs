@@ -14,7 +14,6 @@ using LanmeNo.BimTreeCore.Services.CategoryProviders;
 using LanmeNo.BimTreeCore.UI.Categories;
 using LanmeNo.BimTreeCore.UI.Events;
 using LanmeNo.BimTreeCore.UI.Grouping;
-using LanmeNo.BimTreeCore.UI.ModelPropertiesViews;
 using LanmeNo.BimTreeCore.UI.TreeOrganizerViews;
 using LanmeNo.BimTreeCore.ViewModels.ModelPropertiesViewModels;
 using LanmeNo.BimTreeCore.ViewModels.QuickHide;

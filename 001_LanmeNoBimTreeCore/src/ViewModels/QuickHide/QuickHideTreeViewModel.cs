@@ -68,7 +68,7 @@ namespace LanmeNo.BimTreeCore.ViewModels.QuickHide
             {
                 var dummyNode = TreeNodeVM.CreateDummyNode(
                     level: 0,
-                    paramInfo: SelectedParameters.ElementAt(0),
+                    p: SelectedParameters.ElementAt(0),
                     docH: _docH,
                     taskExecutor: _taskExecutor,
                     eventAggregator: _eventAggregator);

@@ -25,6 +25,7 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Events;
 using LanmeNo.ElementUtils;
 using Prism.Events;
+using SelectionChangedEventArgs = Autodesk.Revit.UI.Events.SelectionChangedEventArgs;
 
 namespace LanmeNo.BimTreeCore.UI.QuickHide.Windows;
 
@@ -325,7 +326,7 @@ public class QuickHideTreeWindow
         viewQuickHideRepresenterModel?.NavigationTreeVM?.GetTreeNodes().Where(w => hiddenNodes != null && hiddenNodes.Contains(w)).ToList().ForEach(
             treeNode =>
             {
-                treeNode.SetIsChecked(true);
+                treeNode.SetIsChecked(true, true, true);
             });
 
         // ParentView is set after SetModel, so SetModel sees null on a new model and calls its

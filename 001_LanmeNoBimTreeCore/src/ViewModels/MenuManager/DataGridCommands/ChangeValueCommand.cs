@@ -196,7 +196,7 @@ public class ChangeValueCommand : IUiCommand, IUiMenuItem
 
                     if (isInTransaction)
                     {
-                        _docH.CommitTransaction(forceCommit: false, showRevitErrors: false);
+                        _docH.CommitTransaction(false);
                     }
                     _progressReportService?.Reset();
                     _progressReportService?.ProgressMarque();

@@ -4,7 +4,6 @@ using LanmeNo.BimCore.Enums;
 using LanmeNo.BimCore.Models.Parameters;
 using LanmeNo.BimTreeCore.Converters;
 using LanmeNo.BimTreeCore.Factories.ModelPropertiesColumns;
-using LanmeNo.BimTreeCore.Helpers;
 using System.Windows.Data;
 using LanmeNo.Common.Excecutors.Interfaces;
 using LanmeNo.Common.ValueProviders.Interfaces;

@@ -12,6 +12,7 @@ using LanmeNo.BimTreeCore.Factories.ModelPropertiesColumns;
 using LanmeNo.Common.Excecutors.Interfaces;
 using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.ElementExtentions;
+using LanmeNo.Wpf.Extensions.Enums;
 
 namespace Tallenex.CutOpening.UI.Controllers.ModelPropertiesColumns.ChainedRules.Rules
 {
@@ -105,8 +106,8 @@ namespace Tallenex.CutOpening.UI.Controllers.ModelPropertiesColumns.ChainedRules
             
 
             dataTemplate.SetValue(UIElement.VisibilityProperty,ParamInfoVisibilityConverter.VisibilityBinding(pIVm.Pi));
-            dataTemplate.SetValue(ItemsControl.DisplayMemberPathProperty, nameof(ParamInfoFilter.Description));
-            dataTemplate.SetValue(Selector.SelectedValuePathProperty, nameof(ParamInfoFilter.Value));
+            dataTemplate.SetValue(ItemsControl.DisplayMemberPathProperty, nameof(EnumerationMember.Description));
+            dataTemplate.SetValue(Selector.SelectedValuePathProperty, nameof(EnumerationMember.Value));
 
 			dataTemplate.SetBinding(Selector.SelectedValueProperty, multiBinding2);
 

@@ -9,7 +9,6 @@ using LanmeNo.BimTreeCore.Converters;
 using LanmeNo.BimTreeCore.Factories.ModelPropertiesColumns;
 using LanmeNo.BimTreeCore.Services;
 using LanmeNo.BimCore.Services;
-using LanmeNo.BimCore.Services.RepositoryInterfaces;
 using LanmeNo.BimCore.ExtensionMethods;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.Common.Excecutors.Interfaces;

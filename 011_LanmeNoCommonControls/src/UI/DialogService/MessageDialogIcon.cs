@@ -1,0 +1,16 @@
+/*
+ * The icon a message dialog shows.
+ */
+namespace LanmeNo.CommonControls.UI.DialogService
+{
+    public enum MessageDialogIcon
+    {
+        None,
+        Information,
+        Success,
+        Warning,
+        Error,
+        Question,
+        Exclamation,
+    }
+}
