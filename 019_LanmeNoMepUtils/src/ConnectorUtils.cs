@@ -17,7 +17,7 @@ namespace LanmeNo.MepUtils
     using Autodesk.Revit.DB.Plumbing;
 
 
-    public class ConnectorUtils
+    public static class ConnectorUtils
     {
         #region --------------------------- Static Methods --------------------------------
         public static List<Connector> GetConnectorsAtOriginPoint(Connector connector)
@@ -40,7 +40,7 @@ namespace LanmeNo.MepUtils
             return null;
         }
 
-        public static XYZ GetConnectorOrigin(Connector connector)
+        public static XYZ GetConnectorOrigin(this Connector connector)
         {
             try
             {
@@ -78,7 +78,7 @@ namespace LanmeNo.MepUtils
             return null;
         }
 
-        public static List<Connector> GetElementsMepConnectors(FamilyInstance element)
+        public static List<Connector> GetElementsMepConnectors(this FamilyInstance element)
         {
             if (element != null)
             {
@@ -298,7 +298,7 @@ namespace LanmeNo.MepUtils
             return null;
         }
 
-        public static Dictionary<int, Connector> GetInOutConnector(FamilyInstance fittingInstance,
+        public static Dictionary<int, Connector> GetInOutConnector(this FamilyInstance fittingInstance,
                                                                    List<Connector> fittingConnectors)
         {
             Dictionary<int, Connector> connectors = new Dictionary<int, Connector>();

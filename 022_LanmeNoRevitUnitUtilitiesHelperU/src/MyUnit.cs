@@ -49,7 +49,7 @@ namespace LanmeNo.Revit.UnitUtilities
         /// <summary>
         /// The data type of a family type parameter is the id of the family category it takes types from.
         /// </summary>
-        public static bool IsFamilyTypeForgeId(ForgeTypeId forgeTypeId) =>
+        public static bool IsFamilyTypeForgeId(this ForgeTypeId forgeTypeId) =>
             IsValidForgeId(forgeTypeId) && forgeTypeId.TypeId.StartsWith(FamilyTypeSpecPrefix, StringComparison.Ordinal);
 
         /// <summary>A force in kilonewtons in internal units.</summary>
@@ -135,5 +135,18 @@ namespace LanmeNo.Revit.UnitUtilities
         public static double ConvertFromInternalUnitsToSQUAREMILLIMETERS(double value) => UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.SquareMillimeters);
 
         public static double ConvertFromInternalUnitsToCUBICMILLIMETERS(double value) => UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.CubicMillimeters);
+
+        /// <summary>
+        /// Whether the text is a number an imperial user may type: a decimal ("2.5"), a fraction
+        /// ("3/4") or a whole number and a fraction ("1 1/2"), optionally negative; a fraction's
+        /// denominator must not be zero.
+        /// </summary>
+        public static bool CheckStringForFractions(string value)
+        {
+            if (string.IsNullOrWhiteSpace(value))
+                return false;
+            var match = System.Text.RegularExpressions.Regex.Match(value.Trim(), @"^-?(?:(\d+(?:[.,]\d+)?)|(?:(\d+)\s+)?(\d+)/(\d+))$");
+            return match.Success && (!match.Groups[4].Success || long.Parse(match.Groups[4].Value) != 0);
+        }
     }
 }

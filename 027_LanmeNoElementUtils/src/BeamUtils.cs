@@ -14,7 +14,7 @@ using LanmeNo.Utilities.Extensions;
 
 namespace LanmeNo.ElementUtils
 {
-  public class BeamUtils
+  public static class BeamUtils
   {
     public static List<string> beamHParameters = new(new string[] 
     { "h", "d", "H", "D"
@@ -49,7 +49,7 @@ namespace LanmeNo.ElementUtils
     /// </summary>
     /// <param name="oBeam"></param>
     /// <returns></returns>
-    public static double GetBeam_b_true(Element oBeam)
+    public static double GetBeam_b_true(this Element oBeam)
     {
       try
       {
@@ -151,7 +151,7 @@ namespace LanmeNo.ElementUtils
       var c2 = LocationUtils.GetLocationCurveCurve(oBeam2);
       return AngleUtils.CurveAngle(c1, c2);
     }
-    public static double GetBeamH(Element oBeam)
+    public static double GetBeamH(this Element oBeam)
     {
       try
       {
@@ -409,7 +409,7 @@ namespace LanmeNo.ElementUtils
       return 0;
     }
 
-    public static double GetBeamB(Element oBeam)
+    public static double GetBeamB(this Element oBeam)
     {
 
       try
@@ -1543,7 +1543,7 @@ namespace LanmeNo.ElementUtils
     /// </summary>
     /// <param name="beam"></param>
     /// <returns></returns>
-    public static double GetB(Element beam)
+    public static double GetB(this Element beam)
     {
       if (beam != null)
       {
@@ -1576,7 +1576,7 @@ namespace LanmeNo.ElementUtils
     /// </summary>
     /// <param name="beam"></param>
     /// <returns></returns>
-    public static double GetH(Element beam)
+    public static double GetH(this Element beam)
     {
       if (beam != null)
       {
@@ -2766,7 +2766,7 @@ namespace LanmeNo.ElementUtils
       return ParameterUtilsAc.GetParameterValueString(element, BuiltInParameter.ALL_MODEL_MARK);
     }
 
-    public static double GetBeamD(Element oBeam)
+    public static double GetBeamD(this Element oBeam)
     {
       try
       {
@@ -3040,7 +3040,7 @@ namespace LanmeNo.ElementUtils
       return false;
     }
 
-    public static double GetCutOffset(Element joinsTo)
+    public static double GetCutOffset(this Element joinsTo)
     {
       var valueCutOffset = ParameterUtilsAc.GetParameterValueInstaceOrTypeDoubleNotNulable(joinsTo, "Cut Offset");
       if (valueCutOffset.IsZero())

@@ -16,7 +16,7 @@ using LanmeNo.ElementUtils.ExtensionMethods;
 // ReSharper disable once CheckNamespace
 namespace LanmeNo.ElementUtils;
 
-public class CategoryUtils
+public static class CategoryUtils
 {
     private static Dictionary<long, string> _modelCategoryIds = null;
 
@@ -347,7 +347,7 @@ public class CategoryUtils
         }
     }
 
-    public static bool IsElementOfCategory(Element element, BuiltInCategory bic)
+    public static bool IsElementOfCategory(this Element element, BuiltInCategory bic)
     {
         if (element?.IsValidObject == true)
         {

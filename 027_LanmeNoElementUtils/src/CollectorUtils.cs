@@ -33,7 +33,7 @@ namespace LanmeNo.ElementUtils
             return document.GetElement(uniqueId);
         }
 
-        public static Element GetElement(UIDocument uiDocument, ElementId id) => GetElement(uiDocument?.Document, id);
+        public static Element GetElement(this UIDocument uiDocument, ElementId id) => GetElement(uiDocument?.Document, id);
 
         /// <summary>The first of the documents that holds an element with this id.</summary>
         public static Element GetElement(List<Document> documents, ElementId id) =>
@@ -46,7 +46,7 @@ namespace LanmeNo.ElementUtils
             reference == null ? null : GetElement(documents, reference.ElementId);
 
         /// <summary>The element's type, or null when it has none.</summary>
-        public static ElementType GetObjectType(Element element) =>
+        public static ElementType GetObjectType(this Element element) =>
             element == null ? null : GetElement(element.Document, element.GetTypeId()) as ElementType;
 
         public static Category GetCategory(Document document, long categoryId) =>
@@ -62,7 +62,7 @@ namespace LanmeNo.ElementUtils
         public static List<Element> GetElementTypesOfClass(Document document, Type type) =>
             new FilteredElementCollector(document).OfClass(type).WhereElementIsElementType().ToList();
 
-        public static List<T> GetElements<T>(Document document) where T : Element =>
+        public static List<T> GetElements<T>(this Document document) where T : Element =>
             new FilteredElementCollector(document).OfClass(typeof(T)).WhereElementIsNotElementType().Cast<T>().ToList();
 
         public static List<T> GetElementTypes<T>(Document document) where T : ElementType =>

@@ -3,7 +3,7 @@ using Autodesk.Revit.DB;
 
 namespace LanmeNo.ElementUtils
 {
-    public class CompoundStructureLayerUtils
+    public static class CompoundStructureLayerUtils
     {
         public static CompoundStructure? GetCompoundStructure(HostObjAttributes elementType)
         {
@@ -120,7 +120,7 @@ namespace LanmeNo.ElementUtils
             }
             return 0;
         }
-        public static double GetThicknessFromLayers(HostObjAttributes element)
+        public static double GetThicknessFromLayers(this HostObjAttributes element)
         {
             double thickness = 0;
             try

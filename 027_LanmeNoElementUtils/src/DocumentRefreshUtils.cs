@@ -5,7 +5,7 @@ using Autodesk.Revit.ApplicationServices;
 
 namespace LanmeNo.ElementUtils
 {
-    public class DocumentRefreshUtils
+    public static class DocumentRefreshUtils
     {
         //optimizes work during series of actions; work will be faster by switching on sets to true
         public static bool OPTIMIZATION_DISABLE_REGENERATE = false;
@@ -32,7 +32,7 @@ namespace LanmeNo.ElementUtils
         /// Regenerate the entire model
         /// </summary>
         /// <param name="document"></param>
-        public static void RegenerateDocument(Document document)
+        public static void RegenerateDocument(this Document document)
         {
             try
             {
@@ -84,7 +84,7 @@ namespace LanmeNo.ElementUtils
         /// Regenerates model and refreshes active view
         /// </summary>
         /// <param name="document"></param>
-        public static void RegenerateWithRefreshActiveView(Document document)
+        public static void RegenerateWithRefreshActiveView(this Document document)
         {
             try
             {

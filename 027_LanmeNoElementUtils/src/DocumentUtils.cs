@@ -10,7 +10,7 @@ using System.Linq;
 
 namespace LanmeNo.ElementUtils
 {
-    public class DocumentUtils
+    public static class DocumentUtils
     {
         public static string GetDocFileName(Autodesk.Revit.DB.Document document)
         {
@@ -381,7 +381,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="document"></param>
         /// <param name="elementId"></param>
         /// <returns></returns>
-        public static ICollection<ElementId> DeleteElement(Autodesk.Revit.DB.Document document, ElementId elementId)
+        public static ICollection<ElementId> DeleteElement(this Autodesk.Revit.DB.Document document, ElementId elementId)
         {
             try
             {
@@ -621,7 +621,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="elements"></param>
         /// <param name="doc"></param>
         /// <returns>Returns list of deleted Ids</returns>
-        public static ICollection<ElementId> DeleteElements<T>(IList<T> elements, Autodesk.Revit.DB.Document doc) where T : Autodesk.Revit.DB.Element
+        public static ICollection<ElementId> DeleteElements<T>(this IList<T> elements, Autodesk.Revit.DB.Document doc) where T : Autodesk.Revit.DB.Element
         {
             List<ElementId> ids = new List<ElementId>();
             foreach (T elem in elements)
@@ -740,7 +740,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="firstDocument"></param>
         /// <param name="secondDocument"></param>
         /// <returns></returns>
-        public static bool IsDocumentsEqual(Autodesk.Revit.DB.Document firstDocument, Autodesk.Revit.DB.Document secondDocument)
+        public static bool IsDocumentsEqual(this Autodesk.Revit.DB.Document firstDocument, Autodesk.Revit.DB.Document secondDocument)
         {
             try
             {

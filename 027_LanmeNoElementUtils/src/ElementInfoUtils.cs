@@ -19,7 +19,7 @@ namespace LanmeNo.ElementUtils
     /// <summary>
     /// Helper methods to read information from Revit elements.
     /// </summary>
-    public class ElementInfoUtils
+    public static class ElementInfoUtils
     {
         #region Name of Family and Type
 
@@ -439,7 +439,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         /// Get family Type as Element.
         /// </summary>
-        public static Element GetObjectTypeAsElement(Element element, Document doc = null)
+        public static Element GetObjectTypeAsElement(this Element element, Document doc = null)
         {
             try
             {
@@ -456,7 +456,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         /// Get family Type as ElementType.
         /// </summary>
-        public static ElementType GetObjectTypeAsElementType(Element element)
+        public static ElementType GetObjectTypeAsElementType(this Element element)
         {
             return GetObjectTypeAsElement(element) as ElementType;
         }

@@ -16,7 +16,7 @@ using LanmeNo.Geometry;
 using LanmeNo.Utilities.Extensions;
 
 namespace LanmeNo.ElementUtils {
-    public class FilteredElementCollectorUtils {
+    public static class FilteredElementCollectorUtils {
 
         #region GetFilteredElementCollector
 
@@ -24,7 +24,7 @@ namespace LanmeNo.ElementUtils {
         /// Matches instances whose bounding box contains the point, with the filter's default
         /// tolerance. Returns null if building the collector throws.
         /// </summary>
-        public static FilteredElementCollector GetFilteredElementCollectorByPointContains(Document document, XYZ point) {
+        public static FilteredElementCollector GetFilteredElementCollectorByPointContains(this Document document, XYZ point) {
             try {
                 BoundingBoxContainsPointFilter bBoxContainsPointFilter = new BoundingBoxContainsPointFilter(point);
                 FilteredElementCollector collector = new FilteredElementCollector(document);
@@ -138,7 +138,7 @@ namespace LanmeNo.ElementUtils {
         /// document. Returns null when no outline can be built or any step throws. Element types
         /// are excluded only when justNotElementTypes is true.
         /// </summary>
-        public static FilteredElementCollector GetFilteredElementCollectorByBoundingBoxXYZ(Element element, bool justNotElementTypes = false) {
+        public static FilteredElementCollector GetFilteredElementCollectorByBoundingBoxXYZ(this Element element, bool justNotElementTypes = false) {
             try {
                 Outline outline = BoundingBoxUtils.GetOutline(element.get_BoundingBox(null));
                 if (outline == null) { return null; }
@@ -213,7 +213,7 @@ namespace LanmeNo.ElementUtils {
         /// When whereElementIsElementType is true, only element types remain. When it is false,
         /// both types and instances pass.
         /// </summary>
-        public static FilteredElementCollector GetFilteredElementCollectorByElementFilter(Document document, ElementFilter filter, bool whereElementIsElementType = false) {
+        public static FilteredElementCollector GetFilteredElementCollectorByElementFilter(this Document document, ElementFilter filter, bool whereElementIsElementType = false) {
             try {
                 FilteredElementCollector collector = new FilteredElementCollector(document);
                 collector.WherePasses(filter);

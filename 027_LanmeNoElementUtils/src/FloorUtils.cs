@@ -20,7 +20,7 @@ namespace LanmeNo.ElementUtils
         public static bool RotateRoofSpanDirection90DegreeClockwise = false;
         public static bool SpanDirectionGoesYThenX = false;
 
-        public static double GetFloorThickness(Floor floor)
+        public static double GetFloorThickness(this Floor floor)
         {
             return GetFloorThickness(floor.FloorType);
         }
@@ -57,7 +57,7 @@ namespace LanmeNo.ElementUtils
             return XYZ.Zero;
         }
 
-        public static FloorFace GetFloorFace(Floor floor, bool useBottomFace = false)
+        public static FloorFace GetFloorFace(this Floor floor, bool useBottomFace = false)
         {
             if (IsFloorSlabShapeEdited(floor) || useBottomFace)
             {
@@ -66,7 +66,7 @@ namespace LanmeNo.ElementUtils
             return FloorFace.Top;
         }
 
-        public static bool IsFloorSlabShapeEdited(Floor floor)
+        public static bool IsFloorSlabShapeEdited(this Floor floor)
         {
             try
             {

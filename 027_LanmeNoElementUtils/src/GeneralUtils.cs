@@ -9,7 +9,7 @@ using LanmeNo.Utilities.Extensions;
 
 namespace LanmeNo.ElementUtils
 {
-    public class GeneralUtils
+    public static class GeneralUtils
     {
         /// <summary>
         /// Verililen listede uniqueId referans olarak verilen eleman var mı kontrol eden metod
@@ -70,7 +70,7 @@ namespace LanmeNo.ElementUtils
             return elementsIds;
         }
 
-        public static List<ElementId> GetElementIdsAsElementId(List<Element> selectedElements)
+        public static List<ElementId> GetElementIdsAsElementId(this List<Element> selectedElements)
         {
             List<ElementId> elementsIds = new List<ElementId>();
 
@@ -137,7 +137,7 @@ namespace LanmeNo.ElementUtils
             return null;
         }
 
-        public static List<Curve> ConvertToList(CurveArray curveArray)
+        public static List<Curve> ConvertToList(this CurveArray curveArray)
         {
             List<Curve> curves = null;
 

@@ -6,9 +6,9 @@ using LanmeNo.Utilities.Extensions;
 
 namespace LanmeNo.ElementUtils
 {
-    public class GroupUtils
+    public static class GroupUtils
     {
-        public static Group GetGroup(Element element)
+        public static Group GetGroup(this Element element)
         {
             Group grp = null;
 
@@ -31,7 +31,7 @@ namespace LanmeNo.ElementUtils
             return grp;
         }
 
-        public static ElementId GetGroupID(Element e)
+        public static ElementId GetGroupID(this Element e)
         {
             ElementId ID = ElementId.InvalidElementId;
 
@@ -100,7 +100,7 @@ namespace LanmeNo.ElementUtils
             return elements;
         }
 
-        public static List<Element> GetGroupElements(Group group)
+        public static List<Element> GetGroupElements(this Group group)
         {
             List<Element> elements = null;
 

@@ -49,7 +49,7 @@ namespace LanmeNo.ElementUtils
         /// </summary>
         /// <param name="arc"></param>
         /// <returns></returns>
-        public static CylindricalFace GetCylindricalFaceOnArc(Arc arc)
+        public static CylindricalFace GetCylindricalFaceOnArc(this Arc arc)
         {
             CylindricalFace result = null;
             // param checks
@@ -96,7 +96,7 @@ namespace LanmeNo.ElementUtils
         /// </summary>
         /// <param name="hostObject"></param>
         /// <returns></returns>
-        public static XYZ GetHostObjectNormal(Element hostObject)
+        public static XYZ GetHostObjectNormal(this Element hostObject)
         {
             // param checks
             try
@@ -155,7 +155,7 @@ namespace LanmeNo.ElementUtils
         /// </summary>
         /// <param name="hostObject"></param>
         /// <returns></returns>
-        public static XYZ GetHostObjectBottomToTopVector(HostObject hostObject)
+        public static XYZ GetHostObjectBottomToTopVector(this HostObject hostObject)
         {
             // param checks
             try
@@ -192,7 +192,7 @@ namespace LanmeNo.ElementUtils
 
 
         #region Host Object Type
-        public static HostObjAttributes GetHostObjectType(HostObject hostObject)
+        public static HostObjAttributes GetHostObjectType(this HostObject hostObject)
         {
             try
             {
@@ -254,7 +254,7 @@ namespace LanmeNo.ElementUtils
 
 
         #region Host Object Origin
-        public static XYZ GetHostObjectOrigin(HostObject frameHost)
+        public static XYZ GetHostObjectOrigin(this HostObject frameHost)
         {
             try
             {
@@ -361,7 +361,7 @@ namespace LanmeNo.ElementUtils
             return null;
         }
 
-        public static XYZ GetHostObjectStartToEndDirectionFraming(HostObject frameHost)
+        public static XYZ GetHostObjectStartToEndDirectionFraming(this HostObject frameHost)
         {
             try
             {
@@ -589,7 +589,7 @@ namespace LanmeNo.ElementUtils
 
 
 
-        public static List<PlanarFace> GetPlanarFaces(HostObject ho, LayerType layerType)
+        public static List<PlanarFace> GetPlanarFaces(this HostObject ho, LayerType layerType)
         {
             List<PlanarFace> planarFaces = null;
             try
@@ -713,7 +713,7 @@ namespace LanmeNo.ElementUtils
         #endregion
 
         #region Is Exterior Wall Type
-        public static bool IsExteriorWallType(HostObjAttributes hostObjectType)
+        public static bool IsExteriorWallType(this HostObjAttributes hostObjectType)
         {
             if (hostObjectType is WallType && (hostObjectType as WallType).Function == WallFunction.Exterior)
             {
@@ -724,7 +724,7 @@ namespace LanmeNo.ElementUtils
         #endregion
 
         #region Is Interior Wall Type
-        public static bool IsInteriorWallType(HostObjAttributes hostObjectType)
+        public static bool IsInteriorWallType(this HostObjAttributes hostObjectType)
         {
             if (hostObjectType is WallType && (hostObjectType as WallType).Function == WallFunction.Interior)
             {
@@ -803,7 +803,7 @@ namespace LanmeNo.ElementUtils
 
 
         #region Get Host Openings
-        public static List<Element> GetHostOpenings(HostObject host)
+        public static List<Element> GetHostOpenings(this HostObject host)
         {
             var resultList = new List<Element>();
 
@@ -868,7 +868,7 @@ namespace LanmeNo.ElementUtils
         }
         #endregion
 
-        public static HostObject GetParentHostObject(Element frameHost)
+        public static HostObject GetParentHostObject(this Element frameHost)
         {
             if (frameHost is Part)
             {

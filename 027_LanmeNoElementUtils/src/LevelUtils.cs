@@ -13,7 +13,7 @@ using View = Autodesk.Revit.DB.View;
 
 namespace LanmeNo.ElementUtils
 {
-    public class LevelUtils
+    public static class LevelUtils
     {
         public static Level Level(Element element)
         {
@@ -94,7 +94,7 @@ namespace LanmeNo.ElementUtils
             return null;
         }
 
-        public static Level GetLevel(Element element)
+        public static Level GetLevel(this Element element)
         {
             Level level = null;
             string levelName = GetLevelName(element, ref level, false, true);

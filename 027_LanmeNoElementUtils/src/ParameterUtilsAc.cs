@@ -16,7 +16,7 @@ namespace LanmeNo.ElementUtils
     /// <summary>
     ///     A set of useful functions for working with element parameters.
     /// </summary>
-    public class ParameterUtilsAc
+    public static class ParameterUtilsAc
     {
         private static readonly long[] PhaseParameterIds = { -1012100, -1012101, -1012110 };
         private const long ViewDisciplineParameterId = -1005163;
@@ -50,7 +50,7 @@ namespace LanmeNo.ElementUtils
             return new ForgeTypeId();
         }
 
-		public static ForgeTypeId GetParameterGroupForgeId(Definition definition)
+		public static ForgeTypeId GetParameterGroupForgeId(this Definition definition)
         {
             try
             {
@@ -64,7 +64,7 @@ namespace LanmeNo.ElementUtils
             return new ForgeTypeId();
         }
 
-        public static BuiltInParameter GetBuiltInParameterEnum(Parameter p)
+        public static BuiltInParameter GetBuiltInParameterEnum(this Parameter p)
         {
             BuiltInParameter bip = BuiltInParameter.INVALID;
             try
@@ -101,7 +101,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         ///     Gets flag indicating if given parameter is visible or for internal use. (for ex. Prpject Name, Last revision and others)
         /// </summary>
-        public static bool IsVisible(Parameter p)
+        public static bool IsVisible(this Parameter p)
         {
             try
             {
@@ -254,7 +254,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="element">Revit element</param>
         /// <param name="oBuiltInParameter">Built-in parameter.</param>
         /// <returns>Parameter as Parameter object or NULL.</returns>
-        public static Parameter GetParameter(Element element, BuiltInParameter oBuiltInParameter)
+        public static Parameter GetParameter(this Element element, BuiltInParameter oBuiltInParameter)
         {
             Parameter result = null;
             try
@@ -317,7 +317,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="element">Revit element</param>
         /// <param name="parameterName">Parameter name.</param>
         /// <returns>Parameter as Parameter object or NULL.</returns>
-        public static Parameter GetParameter(Element element, string parameterName)
+        public static Parameter GetParameter(this Element element, string parameterName)
         {
             return element?.LookupParameter(parameterName);
         }
@@ -382,7 +382,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="element"></param>
         /// <param name="parameterName"></param>
         /// <returns></returns>
-        public static Parameter GetParameter_InstanceOrType(Element element, string parameterName)
+        public static Parameter GetParameter_InstanceOrType(this Element element, string parameterName)
         {
             bool dummyIsType = false;
             return ParameterUtilsAc.GetParameter_InstanceOrType(element, parameterName, ref dummyIsType);
@@ -506,7 +506,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="element">Revit element</param>
         /// <param name="builtInParameter">Built-in parameter.</param>
         /// <returns>Value of the parameter as Object Type, or NULL.</returns>
-        public static object GetParameterValue(Element element, BuiltInParameter builtInParameter)
+        public static object GetParameterValue(this Element element, BuiltInParameter builtInParameter)
         {
             if (element != null && builtInParameter != BuiltInParameter.INVALID)
             {
@@ -546,7 +546,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         /// This function will fetch value from parameter object.
         /// </summary>
-        public static object GetParameterValue(Parameter p)
+        public static object GetParameterValue(this Parameter p)
         {
             try
             {
@@ -620,7 +620,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         /// This function will returns element id from element's id parameter value.
         /// </summary>
-        public static ElementId GetParameterValueAsElementId(Element element, BuiltInParameter oBuiltInParameter)
+        public static ElementId GetParameterValueAsElementId(this Element element, BuiltInParameter oBuiltInParameter)
         {
             try
             {
@@ -711,7 +711,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         /// This function will fetch value from parameter as a string value.
         /// </summary>
-        public static string GetParameterValueAsStringNotNullable(Parameter p, string defaultValue)
+        public static string GetParameterValueAsStringNotNullable(this Parameter p, string defaultValue = "")
         {
             try
             {
@@ -790,7 +790,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         /// This function will fetch value from element parameter and return value as double.
         /// </summary>
-        public static double GetParameterValueAsDoubleNotNullable(Element oElement, BuiltInParameter paramName)
+        public static double GetParameterValueAsDoubleNotNullable(this Element oElement, BuiltInParameter paramName)
         {
             try
             {
@@ -831,7 +831,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         /// Returns always a bool valug. No null.
         /// </summary>
-        public static bool GetParameterValueAsBooleanNotNullable(Element oElement, string name)
+        public static bool GetParameterValueAsBooleanNotNullable(this Element oElement, string name)
         {
             try
             {
@@ -850,7 +850,7 @@ namespace LanmeNo.ElementUtils
         /// Returns always a bool valug. No null.
         /// Will also try to fetch the parameter from the element type.
         /// </summary>
-        public static bool GetParameterValueAsBooleanNotNullableInstanceOrType(Element oElement, string name)
+        public static bool GetParameterValueAsBooleanNotNullableInstanceOrType(this Element oElement, string name)
         {
             try
             {
@@ -868,7 +868,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         /// Returns always a bool valug. No null.
         /// </summary>
-        public static bool GetParameterValueAsBooleanNotNullable(Element oElement, BuiltInParameter builtInParameter)
+        public static bool GetParameterValueAsBooleanNotNullable(this Element oElement, BuiltInParameter builtInParameter)
         {
             try
             {
@@ -1077,7 +1077,7 @@ namespace LanmeNo.ElementUtils
         }
 
 
-        public static List<Parameter> GetElementParameters(Element element, ForgeTypeId parameterType)
+        public static List<Parameter> GetElementParameters(this Element element, ForgeTypeId parameterType)
         {
             try
             {
@@ -1111,7 +1111,7 @@ namespace LanmeNo.ElementUtils
             }
         }
 
-        public static Parameter GetMultiLanguageParameter(Element element, List<string> parameterNames)
+        public static Parameter GetMultiLanguageParameter(this Element element, List<string> parameterNames)
         {
             Parameter p = null;
             try
@@ -1153,7 +1153,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="element"></param>
         /// <param name="parameterTranslations"></param>
         /// <returns></returns> 
-        public static Parameter GetMultiLanguageSharedParameter(Element element, List<string> parameterTranslations)
+        public static Parameter GetMultiLanguageSharedParameter(this Element element, List<string> parameterTranslations)
         {
             try
             {
@@ -1308,7 +1308,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         ///     Sets parameter value in double format.
         /// </summary>
-        public static bool SetParameterValue(Parameter p, double value)
+        public static bool SetParameterValue(this Parameter p, double value)
         {
             try
             {
@@ -1325,7 +1325,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         ///     Sets parameter value according to the type of the given value. Null resets the parameter.
         /// </summary>
-        public static bool SetParameterValue(Parameter p, object value)
+        public static bool SetParameterValue(this Parameter p, object value)
         {
             try
             {
@@ -1449,7 +1449,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         ///     Sets parameter value by provided BuiltInParameter and element.
         /// </summary>
-        public static bool SetParameterValue(Element element, BuiltInParameter builtInParameter, string value)
+        public static bool SetParameterValue(this Element element, BuiltInParameter builtInParameter, string value)
         {
             Parameter p = element.get_Parameter(builtInParameter);
             return p != null && ParameterUtilsAc.SetParameterValue(p, value);
@@ -1458,7 +1458,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         ///     Sets parameter value by provided BuiltInParameter and element.
         /// </summary>
-        public static bool SetParameterValue(Element element, BuiltInParameter builtInParameter, double value)
+        public static bool SetParameterValue(this Element element, BuiltInParameter builtInParameter, double value)
         {
             Parameter p = element.get_Parameter(builtInParameter);
             return p != null && ParameterUtilsAc.SetParameterValue(p, value);
@@ -1467,7 +1467,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         ///     Sets parameter value by provided BuiltInParameter and element.
         /// </summary>
-        public static bool SetParameterValue(Element element, BuiltInParameter builtInParameter, bool value)
+        public static bool SetParameterValue(this Element element, BuiltInParameter builtInParameter, bool value)
         {
             Parameter p = element.get_Parameter(builtInParameter);
             return p != null && ParameterUtilsAc.SetParameterValue(p, value);
@@ -1515,7 +1515,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         ///     Sets parameter value by parameter name identifier.
         /// </summary>
-        public static bool SetParameterValue(Element element, string parameterName, int value)
+        public static bool SetParameterValue(this Element element, string parameterName, int value)
         {
             Parameter p = GetParameter(element, parameterName);
             return p != null && ParameterUtilsAc.SetParameterValue(p, value);
@@ -1671,7 +1671,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         /// Copies value stored in one parameter to another.
         /// </summary>
-        public static void SetParameterValue(Parameter parameterFrom, Parameter parameterTo)
+        public static void SetParameterValue(this Parameter parameterFrom, Parameter parameterTo)
         {
             if (parameterTo == null || parameterFrom == null)
                 return;
@@ -1842,7 +1842,7 @@ namespace LanmeNo.ElementUtils
             return GetParameterValueInstaceOrType(_element, ParameterName, ref p);
         }
 
-        public static string GetParameterValueInstaceOrTypeAsStringNotNullable(Element _element, string ParameterName)
+        public static string GetParameterValueInstaceOrTypeAsStringNotNullable(this Element _element, string ParameterName)
         {
             try
             {
@@ -1857,7 +1857,7 @@ namespace LanmeNo.ElementUtils
             return string.Empty;
         }
 
-        public static double GetParameterValueInstaceOrTypeDoubleNotNulable(Element _element, string ParameterName)
+        public static double GetParameterValueInstaceOrTypeDoubleNotNulable(this Element _element, string ParameterName)
         {
             double result = 0;
             try
@@ -1925,7 +1925,7 @@ namespace LanmeNo.ElementUtils
             return result;
         }
 
-        public static bool GetParameterValueInstaceOrTypeBooleanNotNulable(Element _element, string ParameterName)
+        public static bool GetParameterValueInstaceOrTypeBooleanNotNulable(this Element _element, string ParameterName)
         {
             try
             {
@@ -2091,7 +2091,7 @@ namespace LanmeNo.ElementUtils
             return "";
         }
 
-        public static string GetParameterValueString(Element element, string parameterName)
+        public static string GetParameterValueString(this Element element, string parameterName)
         {
             try
             {
@@ -2129,7 +2129,7 @@ namespace LanmeNo.ElementUtils
             return "";
         }
 
-        public static string GetParameterValueString(Element element, BuiltInParameter builtInParameter)
+        public static string GetParameterValueString(this Element element, BuiltInParameter builtInParameter)
         {
             try
             {
@@ -2181,7 +2181,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         /// This function will fetch value from element parameter and return value as double.
         /// </summary>
-        public static double GetParameterValueAsDoubleNotNullable(Element oElement, string paramName)
+        public static double GetParameterValueAsDoubleNotNullable(this Element oElement, string paramName)
         {
             try
             {
@@ -2204,7 +2204,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         /// This function will fetch value from parameter and return value as double.
         /// </summary>
-        public static double GetParameterValueAsDoubleNotNullable(Parameter param)
+        public static double GetParameterValueAsDoubleNotNullable(this Parameter param)
         {
             try
             {
@@ -2228,7 +2228,7 @@ namespace LanmeNo.ElementUtils
             return 0;
         }
 
-        public static void SetParameterValues(Element element, Dictionary<string, object> parameters)
+        public static void SetParameterValues(this Element element, Dictionary<string, object> parameters)
         {
             foreach (KeyValuePair<string, object> parameter in parameters)
             {
@@ -2353,7 +2353,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         ///     This function will fetch parameter from element by given parameter.
         /// </summary>
-        public static Parameter GetParameter(Element element, Definition definition)
+        public static Parameter GetParameter(this Element element, Definition definition)
         {
             Parameter result = null;
             try
@@ -2782,7 +2782,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="elem"></param>
         /// <param name="parameterName"></param>
         /// <returns></returns>
-        public static bool HasParameter(Element elem, string parameterName)
+        public static bool HasParameter(this Element elem, string parameterName)
         {
             try
             {
@@ -2826,7 +2826,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="elem"></param>
         /// <param name="bic"></param>
         /// <returns></returns>
-        public static bool HasParameter(Element elem, BuiltInParameter bic)
+        public static bool HasParameter(this Element elem, BuiltInParameter bic)
         {
             try
             {
@@ -3015,7 +3015,7 @@ namespace LanmeNo.ElementUtils
         }
 
 
-        public static ParameterSet ParametersSet(Element e)
+        public static ParameterSet ParametersSet(this Element e)
         {
             try
             {
@@ -3082,7 +3082,7 @@ namespace LanmeNo.ElementUtils
             }
         }
 
-        public static string GetMark(Element element)
+        public static string GetMark(this Element element)
         {
             return ParameterUtilsAc.GetParameterValueString(element, BuiltInParameter.ALL_MODEL_MARK);
         }
@@ -3151,7 +3151,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         /// After SAT import.
         /// </summary>
-        public static void CopyParameterValues(Element from, Element to, ForgeTypeId fromParameterGroup, string startsWith, bool takeNamesFromToElement = false, bool trySetAsString = false)
+        public static void CopyParameterValues(this Element from, Element to, ForgeTypeId fromParameterGroup, string startsWith, bool takeNamesFromToElement = false, bool trySetAsString = false)
         {
             try
             {
@@ -3224,7 +3224,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         /// If the target is a string parameter, sets the source value into it as text.
         /// </summary>
-        public static bool TryToCopyAsString(Parameter targetP, Parameter sourceP, object fromValue)
+        public static bool TryToCopyAsString(this Parameter targetP, Parameter sourceP, object fromValue)
         {
             if (targetP.StorageType == StorageType.String)
             {

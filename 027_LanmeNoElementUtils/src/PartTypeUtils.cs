@@ -3,9 +3,9 @@ using System;
 
 namespace LanmeNo.ElementUtils
 {
-    public class PartTypeUtils
+    public static class PartTypeUtils
     {
-        public static PartType GetPartType(FamilySymbol familySymbol)
+        public static PartType GetPartType(this FamilySymbol familySymbol)
         {
             try
             {

@@ -405,7 +405,7 @@ namespace LanmeNo.ElementUtils
             return StarttoEndVec;
         }
 
-        public static bool IsRoofSlabShapeEdited(RoofBase roof)
+        public static bool IsRoofSlabShapeEdited(this RoofBase roof)
         {
             try
             {
@@ -456,7 +456,7 @@ namespace LanmeNo.ElementUtils
             return null;
         }
 
-        public static XYZ GetSlopeArrowDirection(RoofBase roof)
+        public static XYZ GetSlopeArrowDirection(this RoofBase roof)
         {
             try
             {

@@ -17,7 +17,7 @@ using LanmeNo.Utilities;
 
 namespace LanmeNo.ElementUtils
 {
-    public class SelectionUtils
+    public static class SelectionUtils
     {
 
         #region ================================   FROM SELECTION   ================================
@@ -266,7 +266,7 @@ namespace LanmeNo.ElementUtils
             catch { }
         }
 
-        public static void SelectElements(UIDocument uiDocument, List<ElementId> elementIds, bool clearSelection = true)
+        public static void SelectElements(this UIDocument uiDocument, List<ElementId> elementIds, bool clearSelection = true)
         {
             try
             {

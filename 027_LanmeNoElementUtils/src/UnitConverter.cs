@@ -9,7 +9,10 @@ public enum LayerType
     Bottom,
     Interior,
     Exterior,
-    Side
+    Side,
+    Eave,
+    SecondLayer,
+    None
 }
 
 public enum RebarOrientation
@@ -29,7 +32,10 @@ public enum RoofBeamType
     Ridge = 8,
     Trimer = 16,
     Girder = 32,
-    Sleeper = 64
+    Sleeper = 64,
+    Cripple = 128,
+    Outrigger = 256,
+    V = 512
 }
 
 public struct ShiftDimensionLineItem

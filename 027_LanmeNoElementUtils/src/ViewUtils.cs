@@ -11,7 +11,7 @@ using Line = Autodesk.Revit.DB.Line;
 
 namespace LanmeNo.ElementUtils
 {
-    public class ViewUtils
+    public static class ViewUtils
     {
         private static List<ViewType> AllowedViewTypes = new List<ViewType>
         {
@@ -286,7 +286,7 @@ namespace LanmeNo.ElementUtils
             }
         }
 
-        public static void SetViewScale(View view, int scale = 100)
+        public static void SetViewScale(this View view, int scale = 100)
         {
             try
             {

@@ -115,7 +115,7 @@ public static class AngleUtils
         return 0d;
     }
 
-    public static double RecalculateAngle(double angle)
+    public static double RecalculateAngle(this double angle)
     {
         if (angle > Math.PI + Math.PI / 2)
         {
@@ -530,7 +530,7 @@ public static class AngleUtils
         return returnValue;
     }
 
-    public static double GetRealAngle(XYZ v1, XYZ v2)
+    public static double GetRealAngle(this XYZ v1, XYZ v2)
     {
         double i = v1.DotProduct(v2);
         if (i > 0d | DoubleUtilities.IsDoublesEqual(i, 0d))

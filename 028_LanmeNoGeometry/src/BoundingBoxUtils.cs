@@ -205,7 +205,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static Outline GeOutline(CurveArray newProfile)
+        public static Outline GeOutline(this CurveArray newProfile)
         {
             Outline outline = null;
             foreach (Curve tpCur in newProfile)

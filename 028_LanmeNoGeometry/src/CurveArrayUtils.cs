@@ -498,7 +498,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static EdgeArray GetLongestEdgeLoop(EdgeArrayArray edgeArrayArray)
+        public static EdgeArray GetLongestEdgeLoop(this EdgeArrayArray edgeArrayArray)
         {
             double max = -1;
             EdgeArray edgeArrayMax = edgeArrayArray[0];
@@ -659,7 +659,7 @@ namespace LanmeNo.Geometry
             return false;
         }
 
-        public static bool IsRectangular(CurveArray curveArray)
+        public static bool IsRectangular(this CurveArray curveArray)
         {
             try
             {
@@ -889,7 +889,7 @@ namespace LanmeNo.Geometry
             return curveArray;
         }
 
-        public static List<Curve> RemoveDuplicates(List<Curve> curveArray)
+        public static List<Curve> RemoveDuplicates(this List<Curve> curveArray)
         {
             try
             {
@@ -941,7 +941,7 @@ namespace LanmeNo.Geometry
         }
 
 
-        public static List<Curve> ConnectecConnectedParallelCurves(List<Curve> curves, List<Curve> exlude = null,
+        public static List<Curve> ConnectecConnectedParallelCurves(this List<Curve> curves, List<Curve> exlude = null,
             XYZ normal = null, Document doc = null)
         {
             List<Curve> resultCurves = new List<Curve>();
@@ -1184,7 +1184,7 @@ namespace LanmeNo.Geometry
             return result;
         }
 
-        public static bool IsLoopInsideLoopByCurveInsideCompletelyOrEndPoint(List<Curve> innerCurves,
+        public static bool IsLoopInsideLoopByCurveInsideCompletelyOrEndPoint(this List<Curve> innerCurves,
             List<Curve> outerCurves)
         {
             try
@@ -1484,7 +1484,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static List<Curve> DivideCurvesByIntersections(List<Curve> allCurves,double shortCurveTollerance,Document doc = null)
+        public static List<Curve> DivideCurvesByIntersections(this List<Curve> allCurves,double shortCurveTollerance,Document doc = null)
         {
             try
             {

@@ -434,7 +434,7 @@ namespace LanmeNo.Geometry
             return c;
         }
 
-        public static bool AreConnected(Curve c1, Curve c2, double tolerance = 0.0001)
+        public static bool AreConnected(this Curve c1, Curve c2, double tolerance = 0.0001)
         {
             try
             {
@@ -1355,7 +1355,7 @@ namespace LanmeNo.Geometry
         /// </summary>
         /// <param name="curves"></param>
         /// <returns></returns>
-        public static bool CheckIfLoopIsClosed(List<Curve> curves, Document doc = null, double tolerance = 0.0001)
+        public static bool CheckIfLoopIsClosed(this List<Curve> curves, Document doc = null, double tolerance = 0.0001)
         {
             if (curves.IsEmpty())
             {
@@ -1577,7 +1577,7 @@ namespace LanmeNo.Geometry
             return points;
         }
 
-        public static List<XYZ> GetCurvePoints(Curve c, bool includeMidPointOfArc = false, bool includeMidPoint = false)
+        public static List<XYZ> GetCurvePoints(this Curve c, bool includeMidPointOfArc = false, bool includeMidPoint = false)
         {
             var points = new List<XYZ>();
             if (c != null)
@@ -1737,7 +1737,7 @@ namespace LanmeNo.Geometry
             return result;
         }
 
-        public static Curve GetCurveByEndPointEqualToPoint(List<Curve> curves, XYZ point,
+        public static Curve GetCurveByEndPointEqualToPoint(this List<Curve> curves, XYZ point,
             double tolerance = 0.0001)
         {
             try
@@ -1765,7 +1765,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static bool FindConnectedCurves(List<Curve> curves1, List<Curve> curves2, ref Curve curve1,
+        public static bool FindConnectedCurves(this List<Curve> curves1, List<Curve> curves2, ref Curve curve1,
             ref Curve curve2)
         {
             var found = false;
@@ -2124,7 +2124,7 @@ namespace LanmeNo.Geometry
         /// <param name="curve"></param>
         /// <param name="point"></param>
         /// <returns></returns>
-        public static bool IsOnCurveAndNotEndPoint(Curve curve, XYZ point, double treshold = 0.0001)
+        public static bool IsOnCurveAndNotEndPoint(this Curve curve, XYZ point, double treshold = 0.0001)
         {
             try
             {
@@ -2170,7 +2170,7 @@ namespace LanmeNo.Geometry
             return false;
         }
 
-        public static List<Curve> GetCurvesWithEndPoint(List<Curve> curves, XYZ point, double treshold = 0.0001)
+        public static List<Curve> GetCurvesWithEndPoint(this List<Curve> curves, XYZ point, double treshold = 0.0001)
         {
             if (curves != null && point != null)
             {
@@ -2182,7 +2182,7 @@ namespace LanmeNo.Geometry
 
 
 
-        public static List<Curve> GetConnectedCurvesOnEndsOfCurve(List<Curve> curves, Curve c, double treshold = 0.0001)
+        public static List<Curve> GetConnectedCurvesOnEndsOfCurve(this List<Curve> curves, Curve c, double treshold = 0.0001)
         {
             if (curves != null && c != null && c.IsBound)
             {
@@ -2396,7 +2396,7 @@ namespace LanmeNo.Geometry
             return curvePoints;
         }
 
-        public static Curve GetNearestCurveToPoint(XYZ point, List<Curve> curves)
+        public static Curve GetNearestCurveToPoint(this XYZ point, List<Curve> curves)
         {
             try
             {
@@ -2533,7 +2533,7 @@ namespace LanmeNo.Geometry
             }
         }
 
-        public static List<Curve> TryToCloseLoopByOneMissing(List<Curve> curves)
+        public static List<Curve> TryToCloseLoopByOneMissing(this List<Curve> curves)
         {
             try
             {
@@ -2719,7 +2719,7 @@ namespace LanmeNo.Geometry
                    first.ApproximateLength.IsDoublesEqual(second.ApproximateLength);
         }
 
-        public static bool AreCurveDirectionWithAngle0or90(List<Curve> curves)
+        public static bool AreCurveDirectionWithAngle0or90(this List<Curve> curves)
         {
             try
             {
@@ -2824,7 +2824,7 @@ namespace LanmeNo.Geometry
         /// <param name="c"></param>
         /// <param name="plane"></param>
         /// <returns></returns>
-        public static Curve ExtendCurveToPlane(Curve c, Plane plane)
+        public static Curve ExtendCurveToPlane(this Curve c, Plane plane)
         {
             Curve result = null;
             try

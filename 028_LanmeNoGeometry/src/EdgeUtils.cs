@@ -18,7 +18,7 @@ namespace LanmeNo.Geometry
         /// <summary>
         /// Check if Edge e1 is equal to e2
         /// </summary>
-        public static bool IsEqual(Edge e1, Edge e2)
+        public static bool IsEqual(this Edge e1, Edge e2)
         {
             return e1.AsCurve().AreEqualInAnyDirection(e2.AsCurve());
         }

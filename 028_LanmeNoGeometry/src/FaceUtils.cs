@@ -1269,7 +1269,7 @@ namespace LanmeNo.Geometry
       return null;
     }
 
-    public static XYZ GetNotTransformedOrigin(Autodesk.Revit.DB.Face face)
+    public static XYZ GetNotTransformedOrigin(this Autodesk.Revit.DB.Face face)
     {
       try
       {
@@ -1698,7 +1698,7 @@ namespace LanmeNo.Geometry
     }
 
     public static bool IsOnFaceByPointDoubleCompare(
-     Autodesk.Revit.DB.Face mainFace,
+     this Autodesk.Revit.DB.Face mainFace,
      Autodesk.Revit.DB.Face faceOfInterest,
      double treshold = 0.0001)
     {

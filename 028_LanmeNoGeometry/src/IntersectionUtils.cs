@@ -63,7 +63,7 @@ namespace LanmeNo.Geometry
         /// The point where the line meets the plane, only when it lies between the line's ends (an
         /// unbound line always reaches the plane unless parallel to it).
         /// </summary>
-        public static XYZ LinePlaneIntersectionRealNotProjection(Plane plane, Line line)
+        public static XYZ LinePlaneIntersectionRealNotProjection(this Plane plane, Line line)
         {
             try
             {
@@ -85,7 +85,7 @@ namespace LanmeNo.Geometry
         /// unbound and an arc as its whole circle; otherwise the point must lie on the curve. Of
         /// several points the one nearest the curve's start is returned.
         /// </summary>
-        public static XYZ CurvePlaneIntersection(Curve curve, Plane plane, bool err = true)
+        public static XYZ CurvePlaneIntersection(this Curve curve, Plane plane, bool err = true)
         {
             try
             {
@@ -200,7 +200,7 @@ namespace LanmeNo.Geometry
         /// The unbound line where two planes meet, through the point of the first plane nearest its
         /// origin; null for parallel planes.
         /// </summary>
-        public static Line PlanePlaneIntersection(Plane plane1, Plane plane2)
+        public static Line PlanePlaneIntersection(this Plane plane1, Plane plane2)
         {
             try
             {
@@ -291,7 +291,7 @@ namespace LanmeNo.Geometry
         /// to the given decimals; null for parallel lines and for lines that pass each other further
         /// apart than one unit of the last decimal.
         /// </summary>
-        public static XYZ GetLinesIntersectionPoint(this Line line1, Line line2, int decimals)
+        public static XYZ GetLinesIntersectionPoint(this Line line1, Line line2, int decimals = 10)
         {
             if (line1 == null || line2 == null)
                 return null;
@@ -357,7 +357,7 @@ namespace LanmeNo.Geometry
         /// <summary>
         /// The points where the curve meets the curves of the list, leaving out the given points.
         /// </summary>
-        public static List<XYZ> GetIntersectionsWithCurves(List<Curve> curves, Curve curve, List<XYZ> excludePoints = null)
+        public static List<XYZ> GetIntersectionsWithCurves(this List<Curve> curves, Curve curve, List<XYZ> excludePoints = null)
         {
             List<XYZ> result = new List<XYZ>();
             try
@@ -495,7 +495,7 @@ namespace LanmeNo.Geometry
         }
 
         /// <summary>Each face the line crosses, with the point where it crosses it.</summary>
-        public static List<Tuple<Face, XYZ>> GetIntersectingFaces(Line line, List<Face> faces)
+        public static List<Tuple<Face, XYZ>> GetIntersectingFaces(this Line line, List<Face> faces)
         {
             List<Tuple<Face, XYZ>> result = new List<Tuple<Face, XYZ>>();
             foreach (Face face in faces ?? new List<Face>())

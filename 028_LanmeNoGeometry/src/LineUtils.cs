@@ -102,7 +102,7 @@ public static class LineUtils
         return NewLineBound(pStart, pEnd);
     }
 
-    public static Line LengthenLineToPoint(Line oLine, XYZ oPoint)
+    public static Line LengthenLineToPoint(this Line oLine, XYZ oPoint)
     {
         XYZ p = GetEndPoint(oLine, 0);
         XYZ endPoint = GetEndPoint(oLine, 1);
@@ -223,7 +223,7 @@ public static class LineUtils
         return false;
     }
 
-    public static bool IsLinesPerpendicular(Curve curve1, Curve curve2)
+    public static bool IsLinesPerpendicular(this Curve curve1, Curve curve2)
     {
         try
         {
@@ -260,7 +260,7 @@ public static class LineUtils
         return false;
     }
 
-    public static bool AreLinesEqual(Line line1, Line line2)
+    public static bool AreLinesEqual(this Line line1, Line line2)
     {
         try
         {

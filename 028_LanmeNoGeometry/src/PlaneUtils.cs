@@ -276,7 +276,7 @@ namespace LanmeNo.Geometry
         {
             return Plane.CreateByOriginAndBasis(origin, xDir, yDir);
         }
-        public static double GetDistanceBetweenPlanes(Plane plane1, Plane plane2)
+        public static double GetDistanceBetweenPlanes(this Plane plane1, Plane plane2)
         {
             try
             {
@@ -390,7 +390,7 @@ namespace LanmeNo.Geometry
             }
             return result;
         }
-        public static bool IsPointOnPlane(XYZ point, Plane p)
+        public static bool IsPointOnPlane(this XYZ point, Plane p)
         {
             try
             {
@@ -408,7 +408,7 @@ namespace LanmeNo.Geometry
             }
             return false;
         }
-        public static bool IsPointOnPlane(XYZ point, Plane p, double treshold)
+        public static bool IsPointOnPlane(this XYZ point, Plane p, double treshold)
         {
             try
             {
@@ -457,7 +457,7 @@ namespace LanmeNo.Geometry
             }
             return false;
         }
-        public static bool IsCurveOnPlaneByAtleasOneEndPoint(Plane p, Curve c, double tolerance = 0.017)
+        public static bool IsCurveOnPlaneByAtleasOneEndPoint(this Plane p, Curve c, double tolerance = 0.017)
         {
             try
             {
@@ -475,7 +475,7 @@ namespace LanmeNo.Geometry
             }
             return false;
         }
-        public static bool IsCurveOnPlane(Plane p, Curve c, double tolerance = 0.017)
+        public static bool IsCurveOnPlane(this Plane p, Curve c, double tolerance = 0.017)
         {
             try
             {
@@ -512,7 +512,7 @@ namespace LanmeNo.Geometry
             }
             return false;
         }
-        public static bool IsCurveInFrontOfPlaneByAnyEndPoint(Plane p, Curve c, bool checkIfPointIsOnPlane = false)
+        public static bool IsCurveInFrontOfPlaneByAnyEndPoint(this Plane p, Curve c, bool checkIfPointIsOnPlane = false)
         {
             try
             {

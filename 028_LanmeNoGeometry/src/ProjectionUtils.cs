@@ -22,7 +22,7 @@ public static class ProjectionUtils
     /// <param name="line">Curve to project on</param>
     /// <param name="point">Point to project on curve</param>
     /// <returns></returns>
-    public static XYZ GetPointProjectedPerpendicular(Curve line, XYZ point)
+    public static XYZ GetPointProjectedPerpendicular(this Curve line, XYZ point)
     {
         if (line == null)
         {
@@ -323,7 +323,7 @@ public static class ProjectionUtils
     /// <param name="curve"></param>
     /// <param name="plane"></param>
     /// <returns></returns>
-    public static Curve CurveProjectionOnPlane(Curve curve, Plane plane)
+    public static Curve CurveProjectionOnPlane(this Curve curve, Plane plane)
     {
         try
         {
@@ -434,7 +434,7 @@ public static class ProjectionUtils
         return null;
     }
 
-    public static List<XYZ> GetPointsProjectedPerpendicular(Curve line, List<XYZ> points)
+    public static List<XYZ> GetPointsProjectedPerpendicular(this Curve line, List<XYZ> points)
     {
         List<XYZ> projected = null;
         try

@@ -472,7 +472,7 @@ namespace LanmeNo.Geometry
 			}
 		}
 
-		public static Solid GetProximityCylinder(XYZ point, double radius = 0.1, double height = 0.2)
+		public static Solid GetProximityCylinder(this XYZ point, double radius = 0.1, double height = 0.2)
 		{
 			var closedShell = new CurveLoop();
 
@@ -511,7 +511,7 @@ namespace LanmeNo.Geometry
 			return geomObj;
 		}
 
-		public static List<Element> GetSolidCuttingElements(Element e)
+		public static List<Element> GetSolidCuttingElements(this Element e)
 		{
 			try
 			{
@@ -525,7 +525,7 @@ namespace LanmeNo.Geometry
 			return new List<Element>();
 		}
 
-		public static List<Element> GetInstanceVoidCuttingElements(Element e)
+		public static List<Element> GetInstanceVoidCuttingElements(this Element e)
 		{
 			try
 			{

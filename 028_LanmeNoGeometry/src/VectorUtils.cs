@@ -237,7 +237,7 @@ namespace LanmeNo.Geometry
             return TriState.True;
         }
 
-        public static bool isOnTheLeftByCrossProduct(XYZ isOnLeftVector, XYZ cross, XYZ plane)
+        public static bool isOnTheLeftByCrossProduct(this XYZ isOnLeftVector, XYZ cross, XYZ plane)
         {
             try
             {
@@ -252,7 +252,7 @@ namespace LanmeNo.Geometry
             return false;
         }
 
-        public static bool isOnTheLeftByCrossProduct(XYZ isOnLeftVector, XYZ v1, XYZ v2, XYZ plane)
+        public static bool isOnTheLeftByCrossProduct(this XYZ isOnLeftVector, XYZ v1, XYZ v2, XYZ plane)
         {
             try
             {
@@ -625,7 +625,7 @@ namespace LanmeNo.Geometry
         /// <param name="vector2"></param>
         /// <param name="treshold"></param>
         /// <returns></returns>
-        public static bool IsVectorsEqualAnySideByPointCompare(XYZ vector1, XYZ vector2, double treshold = 0.0001)
+        public static bool IsVectorsEqualAnySideByPointCompare(this XYZ vector1, XYZ vector2, double treshold = 0.0001)
         {
             try
             {
@@ -1141,7 +1141,7 @@ namespace LanmeNo.Geometry
         /// </summary>
         /// <param name="line"></param>
         /// <returns></returns>
-        public static XYZ GetPerpendicularVectorToCurveUp(Line line)
+        public static XYZ GetPerpendicularVectorToCurveUp(this Line line)
         {
             try
             {
@@ -1165,7 +1165,7 @@ namespace LanmeNo.Geometry
         /// </summary>
         /// <param name="line"></param>
         /// <returns></returns>
-        public static XYZ GetPerpendicularVectorToCurveUp(Line line, XYZ upVector)
+        public static XYZ GetPerpendicularVectorToCurveUp(this Line line, XYZ upVector)
         {
             try
             {

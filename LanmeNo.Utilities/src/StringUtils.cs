@@ -13,6 +13,9 @@ namespace LanmeNo.Utilities
         /// </summary>
         public static string GetTimeStamp() => DateTime.Now.ToString("yyyy-MM-dd");
 
+        /// <summary>The text with its {0}, {1}, ... placeholders filled from args.</summary>
+        public static string FormatText(string text, params object[] args) => string.Format(text, args);
+
         /// <summary>
         /// True for an object id as the cloud service hands out for buckets: 24 hexadecimal digits.
         /// </summary>

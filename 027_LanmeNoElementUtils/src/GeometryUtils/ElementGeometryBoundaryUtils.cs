@@ -417,7 +417,7 @@ namespace LanmeNo.ElementUtils.GeometryUtils
 			return allPoints;
 		}
 
-		public static MostDistantPointsInView GetMostDistantPoints(List<XYZ> points, XYZ leftToRight, XYZ bottomToTop)
+		public static MostDistantPointsInView GetMostDistantPoints(this List<XYZ> points, XYZ leftToRight, XYZ bottomToTop)
 		{
 			MostDistantPointsInView mostDistantPointsInView = new MostDistantPointsInView();
 			points = PointUtils.GetDistinctPoints(points);

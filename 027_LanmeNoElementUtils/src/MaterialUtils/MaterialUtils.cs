@@ -42,7 +42,7 @@ namespace LanmeNo.ElementUtils.MaterialUtils
             return structuralMaterial;
         }
 
-        public static Material GetFirstMaterialOfElement(Element element)
+        public static Material GetFirstMaterialOfElement(this Element element)
         {
             if (element != null)
             {

@@ -118,7 +118,7 @@ namespace LanmeNo.ElementUtils.PartUtilities
             }
         }
 
-        public static Element GetPartParent(Part part)
+        public static Element GetPartParent(this Part part)
         {
             Element parent = null;
             try

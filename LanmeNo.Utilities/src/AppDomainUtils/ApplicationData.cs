@@ -62,5 +62,39 @@ namespace LanmeNo.Utilities.AppDomainUtils
 
         /// <summary>Writes the object as XML to a file in the application data folder (or a rooted path).</summary>
         public static void SerializeXml(object item, string fileName) => SerializeXmlWithPath(item, GetFileName(fileName));
+        /// <summary>
+        /// The full path of a file in the application data folder; with deleteExisting a file
+        /// already there is deleted first, so the caller writes a fresh one.
+        /// </summary>
+        public static string GetFileName(string fileName, bool deleteExisting)
+        {
+            string path = GetFileName(fileName);
+            if (deleteExisting && File.Exists(path))
+                File.Delete(path);
+            return path;
+        }
+
+        /// <summary>The full path of a file in the application data folder; same as GetFileName.</summary>
+        public static string GetFilePath(string fileName) => GetFileName(fileName);
+
+        /// <summary>
+        /// The full path of a file in the tools' folder, which the add-in keeps together with its
+        /// application data; createFolder makes sure the folder exists.
+        /// </summary>
+        public static string GetFileNameInToolsFolder(string fileName, bool createFolder)
+        {
+            string folder = GetApplicationDataAndToolFolder();
+            if (createFolder)
+                Directory.CreateDirectory(folder);
+            return Path.Combine(folder, fileName);
+        }
+
+        /// <summary>Deletes a file of the application data folder (or a rooted path) if it is there.</summary>
+        public static void DeleteFile(string fileName)
+        {
+            string path = GetFileName(fileName);
+            if (File.Exists(path))
+                File.Delete(path);
+        }
     }
 }

@@ -23,11 +23,14 @@ namespace LanmeNo.Utilities.Comparers
                 string chunk2 = NextChunk(s2, ref i2);
                 int result = char.IsDigit(chunk1[0]) && char.IsDigit(chunk2[0])
                     ? BigInteger.Parse(chunk1).CompareTo(BigInteger.Parse(chunk2))
-                    : string.CompareOrdinal(chunk1, chunk2);
+                    : CompareText(chunk1, chunk2);
                 if (result != 0) return result;
             }
             return (s1.Length - i1).CompareTo(s2.Length - i2);
         }
+
+        /// <summary>Compares two runs that are not both digits.</summary>
+        protected virtual int CompareText(string chunk1, string chunk2) => string.CompareOrdinal(chunk1, chunk2);
 
         private static string NextChunk(string s, ref int index)
         {

@@ -3,39 +3,11 @@
  * the other runs as invariant-culture text, so "W2" comes before "W10". Nulls come first.
  */
 using System;
-using System.Collections.Generic;
-using System.Globalization;
-using System.Numerics;
 
 namespace LanmeNo.Utilities.Comparers
 {
-    public class AlphanumComparatorIvariantCultureInfo<T> : IComparer<T>
+    public class AlphanumComparatorIvariantCultureInfo<T> : AlphanumComparatorFast<T>
     {
-        public int Compare(T x, T y)
-        {
-            string s1 = x?.ToString();
-            string s2 = y?.ToString();
-            if (s1 == null || s2 == null) return s1 == null ? (s2 == null ? 0 : -1) : 1;
-
-            int i1 = 0, i2 = 0;
-            while (i1 < s1.Length && i2 < s2.Length)
-            {
-                string chunk1 = NextChunk(s1, ref i1);
-                string chunk2 = NextChunk(s2, ref i2);
-                int result = char.IsDigit(chunk1[0]) && char.IsDigit(chunk2[0])
-                    ? BigInteger.Parse(chunk1, CultureInfo.InvariantCulture).CompareTo(BigInteger.Parse(chunk2, CultureInfo.InvariantCulture))
-                    : string.Compare(chunk1, chunk2, StringComparison.InvariantCulture);
-                if (result != 0) return result;
-            }
-            return (s1.Length - i1).CompareTo(s2.Length - i2);
-        }
-
-        private static string NextChunk(string s, ref int index)
-        {
-            int start = index;
-            bool digits = char.IsDigit(s[index]);
-            while (index < s.Length && char.IsDigit(s[index]) == digits) index++;
-            return s.Substring(start, index - start);
-        }
+        protected override int CompareText(string chunk1, string chunk2) => string.Compare(chunk1, chunk2, StringComparison.InvariantCulture);
     }
 }

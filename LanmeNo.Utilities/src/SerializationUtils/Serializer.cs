@@ -52,5 +52,19 @@ namespace LanmeNo.Utilities.SerializationUtils
             using StreamWriter writer = new StreamWriter(fileName, false);
             serializer.Serialize(writer, oSerializationObject);
         }
+        /// <summary>Writes the object with the given serializer to the file, replacing it.</summary>
+        public static void SerializeXMLToFile(object oSerializationObject, string fileName, XmlSerializer serializer)
+        {
+            using StreamWriter writer = new StreamWriter(fileName, false);
+            serializer.Serialize(writer, oSerializationObject);
+        }
+
+        /// <summary>The object as XML text, written with the given serializer.</summary>
+        public static string SerializeXmlToString(object oSerializationObject, XmlSerializer serializer)
+        {
+            using StringWriter writer = new StringWriter();
+            serializer.Serialize(writer, oSerializationObject);
+            return writer.ToString();
+        }
     }
 }

@@ -7,26 +7,11 @@ using System.Windows.Input;
 
 namespace LanmeNo.Wpf.Extensions.Base
 {
-    public class RelayCommand : ICommand
+    public class RelayCommand : RelayCommandWithRS
     {
-        private readonly Action<object> _execute;
-        private readonly Predicate<object> _canExecute;
-
-        public RelayCommand(Action<object> execute, Predicate<object> canExecute = null)
+        public RelayCommand(Action<object> execute, Predicate<object> canExecute = null) : base(execute, canExecute)
         {
-            _execute = execute;
-            _canExecute = canExecute;
         }
-
-        public event EventHandler CanExecuteChanged
-        {
-            add => CommandManager.RequerySuggested += value;
-            remove => CommandManager.RequerySuggested -= value;
-        }
-
-        public bool CanExecute(object parameter) => _canExecute == null || _canExecute(parameter);
-
-        public void Execute(object parameter) => _execute(parameter);
 
         public void OnCanExecuteChanged() => CommandManager.InvalidateRequerySuggested();
     }

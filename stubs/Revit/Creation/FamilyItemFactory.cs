@@ -18,20 +18,11 @@ namespace Autodesk.Revit.Creation
                 instance.ChangeTypeId(data.Symbol?.Id);
                 return _document.AddElement(instance).Id;
             }).ToList();
-    
 
-        /// <summary>A model curve (a ModelLine for a line) drawn on the sketch plane of the family.</summary>
-        public ModelCurve NewModelCurve(Curve geometryCurve, SketchPlane sketchPlane)
-        {
-            ModelCurve curve = geometryCurve is Line ? new ModelLine() : new ModelCurve();
-            curve.GeometryCurve = geometryCurve;
-            curve.SketchPlane = sketchPlane;
-            curve.Location = new LocationCurve(geometryCurve);
-            return _document.AddElement(curve);
-        }
+        /// <summary>A model curve (a ModelLine for a line) drawn on the sketch plane of the family, as Document.Create makes it.</summary>
+        public ModelCurve NewModelCurve(Curve geometryCurve, SketchPlane sketchPlane) => new Document(_document).NewModelCurve(geometryCurve, sketchPlane);
 
-        /// <summary>A reference plane through the bubble and free ends, its cut vector given (the normal is their cross product).</summary>
-        public ReferencePlane NewReferencePlane(XYZ bubbleEnd, XYZ freeEnd, XYZ cutVec, View pView) =>
-            _document.AddElement(new ReferencePlane { BubbleEnd = bubbleEnd, FreeEnd = freeEnd, Normal = (freeEnd - bubbleEnd).CrossProduct(cutVec).Normalize(), OwnerViewId = pView?.Id ?? ElementId.InvalidElementId });
+        /// <summary>A reference plane, as Document.Create makes it.</summary>
+        public ReferencePlane NewReferencePlane(XYZ bubbleEnd, XYZ freeEnd, XYZ cutVec, View pView) => new Document(_document).NewReferencePlane(bubbleEnd, freeEnd, cutVec, pView);
     }
 }

@@ -4,7 +4,6 @@ namespace Autodesk.Revit.DB
     public class BoundingBoxIntersectsFilter : ElementQuickFilter
     {
         private readonly Outline _outline;
-        private readonly double _tolerance;
 
         public BoundingBoxIntersectsFilter(Outline outline) : this(outline, 0.0, false) { }
 
@@ -15,16 +14,19 @@ namespace Autodesk.Revit.DB
         public BoundingBoxIntersectsFilter(Outline outline, double tolerance, bool inverted) : base(inverted)
         {
             _outline = outline;
-            _tolerance = tolerance;
+            Tolerance = tolerance;
         }
+
+        /// <summary>How far outside the outline a box may lie and still pass.</summary>
+        public double Tolerance { get; set; }
 
         protected override bool Passes(Element element)
         {
             BoundingBoxXYZ box = element.get_BoundingBox(null);
             return box != null
-                && box.Min.X <= _outline.MaximumPoint.X + _tolerance && box.Max.X >= _outline.MinimumPoint.X - _tolerance
-                && box.Min.Y <= _outline.MaximumPoint.Y + _tolerance && box.Max.Y >= _outline.MinimumPoint.Y - _tolerance
-                && box.Min.Z <= _outline.MaximumPoint.Z + _tolerance && box.Max.Z >= _outline.MinimumPoint.Z - _tolerance;
+                && box.Min.X <= _outline.MaximumPoint.X + Tolerance && box.Max.X >= _outline.MinimumPoint.X - Tolerance
+                && box.Min.Y <= _outline.MaximumPoint.Y + Tolerance && box.Max.Y >= _outline.MinimumPoint.Y - Tolerance
+                && box.Min.Z <= _outline.MaximumPoint.Z + Tolerance && box.Max.Z >= _outline.MinimumPoint.Z - Tolerance;
         }
     }
 }

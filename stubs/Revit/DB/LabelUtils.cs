@@ -16,5 +16,8 @@ namespace Autodesk.Revit.DB
             int dash = id.LastIndexOf('-');
             return colon >= 0 && dash > colon ? id.Substring(colon + 1, dash - colon - 1) : id;
         }
+
+        /// <summary>The spec's name, from its id (the stand-in has no label table).</summary>
+        public static string GetLabelForSpec(ForgeTypeId specTypeId) => GetLabelForGroup(specTypeId);
     }
 }

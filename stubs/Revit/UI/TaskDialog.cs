@@ -19,5 +19,8 @@ namespace Autodesk.Revit.UI
         private readonly Dictionary<TaskDialogCommandLinkId, string> _commandLinks = new Dictionary<TaskDialogCommandLinkId, string>();
 
         public void AddCommandLink(TaskDialogCommandLinkId linkId, string mainContent) => _commandLinks[linkId] = mainContent;
+
+        /// <summary>Stand-in only: no dialog is shown; the answer is the one a closed dialog gives.</summary>
+        public static TaskDialogResult Show(string title, string mainInstruction) => TaskDialogResult.Close;
     }
 }

@@ -3,8 +3,8 @@
  * once; element types are not counted.
  */
 using System.Collections.Generic;
-using System.Linq;
 using Autodesk.Revit.DB;
+using LanmeNo.BimCore.Services.CategoryProviders;
 using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.ElementExtentions;
 
@@ -21,14 +21,7 @@ namespace LanmeNo.BimTreeCore.Services.CategoryProviders
 
         public IEnumerable<Category> Provide()
         {
-            return _docH.AllDocumentsInfo
-                .Where(info => info.Doc != null)
-                .SelectMany(info => new FilteredElementCollector(info.Doc).WhereElementIsNotElementType())
-                .Select(e => e.Category)
-                .Where(c => c != null && c.CategoryType == CategoryType.Model)
-                .GroupBy(c => c.Id.Value)
-                .Select(g => g.First())
-                .ToList();
+            return ModelCategories.OfAllDocuments(_docH);
         }
     }
 }

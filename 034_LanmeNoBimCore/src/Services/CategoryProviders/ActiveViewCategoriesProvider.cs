@@ -2,7 +2,6 @@
  * The model categories of the elements the active view shows, each once.
  */
 using System.Collections.Generic;
-using System.Linq;
 using Autodesk.Revit.DB;
 using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.ElementExtentions;
@@ -24,13 +23,7 @@ namespace LanmeNo.BimCore.Services.CategoryProviders
             if (view == null)
                 return new List<Category>();
 
-            return new FilteredElementCollector(_docH.Doc, view.Id)
-                .WhereElementIsNotElementType()
-                .Select(e => e.Category)
-                .Where(c => c != null && c.CategoryType == CategoryType.Model)
-                .GroupBy(c => c.Id.Value)
-                .Select(g => g.First())
-                .ToList();
+            return ModelCategories.Of(new FilteredElementCollector(_docH.Doc, view.Id).WhereElementIsNotElementType());
         }
     }
 }

@@ -23,13 +23,7 @@ namespace LanmeNo.BimCore.Services.CategoryProviders
         public IEnumerable<Category> Provide()
         {
             var view = _docH.ActiveView;
-            return _docH.AllDocumentsInfo
-                .Where(info => info.Doc != null)
-                .SelectMany(info => new FilteredElementCollector(info.Doc).WhereElementIsNotElementType())
-                .Select(e => e.Category)
-                .Where(c => c != null && c.CategoryType == CategoryType.Model)
-                .GroupBy(c => c.Id.Value)
-                .Select(g => g.First())
+            return ModelCategories.OfAllDocuments(_docH)
                 .Where(c => view == null || view.CanCategoryBeHiddenTemporary(c.Id))
                 .ToList();
         }

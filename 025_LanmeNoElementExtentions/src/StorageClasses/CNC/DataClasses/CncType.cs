@@ -37,5 +37,6 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses
         LormeNixEhxIN4HornetSaw,
         Arkitech,
         EasyFrameEzx,
+        _6,
     }
 }

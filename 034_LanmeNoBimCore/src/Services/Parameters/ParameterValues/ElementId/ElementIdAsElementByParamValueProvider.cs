@@ -8,26 +8,16 @@ using LanmeNo.Common.ValueProviders.Interfaces;
 
 namespace LanmeNo.BimCore.Services.Parameters.ParameterValues.ElementId
 {
-    public class ElementIdAsElementByParamValueProvider : IValueGeterAndSetter<Element, Parameter, object>
+    public class ElementIdAsElementByParamValueProvider : ElementIdByParamValueProvider
     {
-        public IValueProvider<Element, Parameter> ParameterProvider { get; set; }
-
-        public ElementIdAsElementByParamValueProvider(IValueProvider<Element, Parameter> parameterProvider)
+        public ElementIdAsElementByParamValueProvider(IValueProvider<Element, Parameter> parameterProvider) : base(parameterProvider)
         {
-            ParameterProvider = parameterProvider;
         }
 
-        public object Provide(Element item)
+        public override object Provide(Element item)
         {
             Parameter p = ParameterProvider?.Provide(item);
             return p == null ? null : item.Document?.GetElement(p.AsElementId());
-        }
-
-        public bool SetValue(Element item, object value)
-        {
-            Parameter p = ParameterProvider?.Provide(item);
-            Autodesk.Revit.DB.ElementId id = ElementIdByParamValueProvider.ToElementId(value);
-            return p != null && !p.IsReadOnly && id != null && p.Set(id);
         }
     }
 }

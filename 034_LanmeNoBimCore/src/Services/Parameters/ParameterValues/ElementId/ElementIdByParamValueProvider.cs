@@ -17,7 +17,7 @@ namespace LanmeNo.BimCore.Services.Parameters.ParameterValues.ElementId
             ParameterProvider = parameterProvider;
         }
 
-        public object Provide(Element item) => ParameterProvider?.Provide(item)?.AsElementId();
+        public virtual object Provide(Element item) => ParameterProvider?.Provide(item)?.AsElementId();
 
         /// <summary>Takes an element, an ElementId or an id number; false for anything else or when the parameter can't be set.</summary>
         public bool SetValue(Element item, object value)

@@ -1,0 +1,50 @@
+/*
+ * What the running add-in set up for the session: its component names, help address and named
+ * values that commands read back.
+ */
+using System.Collections.Generic;
+using System.Diagnostics;
+
+namespace LanmeNo.Utilities.AppDomainUtils
+{
+    public static class ConfigAppDomain
+    {
+        private static readonly Dictionary<string, string> Values = new Dictionary<string, string>();
+        private static string _componentName = string.Empty;
+        private static string _componentDisplayName = string.Empty;
+        private static string _helpUrl = string.Empty;
+
+        public static void InitAppDomain(string language, string product, string subProduct, string helpUrl, string componentDisplayName = null)
+        {
+            SetValue("Language", language);
+            SetValue("Product", product);
+            SetValue("SubProduct", subProduct);
+            _helpUrl = helpUrl ?? string.Empty;
+            if (componentDisplayName != null)
+                _componentDisplayName = componentDisplayName;
+        }
+
+        public static void SetComponentName(string componentName) => _componentName = componentName ?? string.Empty;
+
+        public static string GetComponentName() => _componentName;
+
+        /// <summary>The display name given at start-up, or else the component name.</summary>
+        public static string GetComponentDisplayName() =>
+            string.IsNullOrEmpty(_componentDisplayName) ? _componentName : _componentDisplayName;
+
+        public static string GetHelpUrl() => _helpUrl;
+
+        /// <summary>Opens the help address given at start-up; does nothing when there is none.</summary>
+        public static void ShowHelp()
+        {
+            if (string.IsNullOrWhiteSpace(_helpUrl))
+                return;
+            Process.Start(new ProcessStartInfo(_helpUrl) { UseShellExecute = true });
+        }
+
+        public static string GetValue(string key, string defaultValue) =>
+            Values.TryGetValue(key, out string value) ? value : defaultValue;
+
+        public static void SetValue(string key, string value) => Values[key] = value;
+    }
+}

@@ -1,0 +1,13 @@
+// Stands in for Revit's Autodesk.Revit.DB.JoinGeometryUtils: the document keeps no geometry joins, so unjoining only checks its arguments.
+using System;
+
+namespace Autodesk.Revit.DB
+{
+    public static class JoinGeometryUtils
+    {
+        public static void UnjoinGeometry(Document document, Element firstElement, Element secondElement)
+        {
+            if (document == null || firstElement == null || secondElement == null) throw new ArgumentNullException();
+        }
+    }
+}
