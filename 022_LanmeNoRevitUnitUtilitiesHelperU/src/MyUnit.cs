@@ -148,5 +148,19 @@ namespace LanmeNo.Revit.UnitUtilities
             var match = System.Text.RegularExpressions.Regex.Match(value.Trim(), @"^-?(?:(\d+(?:[.,]\d+)?)|(?:(\d+)\s+)?(\d+)/(\d+))$");
             return match.Success && (!match.Groups[4].Success || long.Parse(match.Groups[4].Value) != 0);
         }
+
+        /// <summary>
+        /// An angle in radians as decimal degrees, rounded to two decimals. The document is not read: degrees
+        /// show the same in every unit system. With roundToWhole the degrees are rounded to a whole number;
+        /// with positive an angle below zero is turned into its positive equivalent (adding 360).
+        /// </summary>
+        public static double ConvertToDecimalDegreesFromApiWithRounding(this double value, Document doc, bool roundToWhole = false, bool positive = false)
+        {
+            double degrees = Math.Round(value * 180.0 / Math.PI, roundToWhole ? 0 : 2);
+            return positive && degrees < 0 ? degrees + 360.0 : degrees;
+        }
+
+        /// <summary>A length as the document shows it, rounded (CovertFromApiWithRoundingLengthOnly), with its unit: "1219.2 mm" or "48\"".</summary>
+        public static string ConvertLengthFromApiToVisibleStringValue(double value, Document doc) => ConvertPipeSizeFromApiToVisibleStringValue(value, doc);
     }
 }

@@ -2559,7 +2559,7 @@ namespace LanmeNo.ElementUtils
       return false;
     }
 
-    public static List<FamilySymbol> GetValidBeamTypes(Document doc, bool allowGenericModel, bool onlyLineBased = true, bool orderByName = true)
+    public static List<FamilySymbol> GetValidBeamTypes(Document doc, bool allowGenericModel = false, bool onlyLineBased = true, bool orderByName = true)
     {
       List<FamilySymbol> ret = new List<FamilySymbol>();
 

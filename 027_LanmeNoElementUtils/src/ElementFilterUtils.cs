@@ -187,7 +187,11 @@ namespace LanmeNo.ElementUtils
 
 			return new LogicalOrFilter(filter_intersects, filter_isinside);
 		}
+		/// <summary>The symbols of the material whose type name holds one of the given parts, whatever their family name.</summary>
+		public static List<FamilySymbol> FilterOutFamilySymbols(List<FamilySymbol> familySymbols, List<string> typeNames, StructuralMaterialType structuralMaterialType) =>
+			FilterOutFamilySymbols(familySymbols, new List<string>(), typeNames, structuralMaterialType);
 	}
+
 
 
 

@@ -282,7 +282,7 @@ public static class HostUtils
     }
 
 
-    public static List<Element> GetHostedElements(Element hostElement, Func<Element, Element> getHostElementCS,
+    public static List<Element> GetHostedElements(this Element hostElement, Func<Element, Element> getHostElementCS,
         bool skipParts, bool skipWindowsDoors)
     {
         var rebars = new List<Element>();

@@ -234,7 +234,7 @@ namespace LanmeNo.ElementUtils {
         /// instances are returned.
         /// </summary>
         public static FilteredElementCollector GetFilteredElementCollectorByPointContains
-            (Document document, XYZ point, double tolerance, System.Collections.Generic.List<ElementId> searchInElements = null) {
+            (this Document document, XYZ point, double tolerance, System.Collections.Generic.List<ElementId> searchInElements = null) {
             try {
                 BoundingBoxContainsPointFilter bBoxContainsPointFilter = new BoundingBoxContainsPointFilter(point, tolerance);
                 FilteredElementCollector collector = null;

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace LanmeNo.ElementUtils
 {
-    public class SubComponentsUtils
+    public static class SubComponentsUtils
     {
         /// <summary>
         /// Mthdo for determeining is element subcomponent.
@@ -64,7 +64,7 @@ namespace LanmeNo.ElementUtils
         /// </summary>
         /// <param name="fi">Family Instance</param>
         /// <remarks>Method returns list of elements (subcomponents).</remarks>
-        public static List<Element> GetSubComponents(FamilyInstance fi)
+        public static List<Element> GetSubComponents(this FamilyInstance fi)
         {
             List<Element> list = null;
             if (fi?.Document != null)

@@ -182,7 +182,7 @@ public static class AngleUtils
         return 0d;
     }
 
-    public static double GetAngleWithHorizontalPlain(Curve line, bool returnMinusValuesAlso = false)
+    public static double GetAngleWithHorizontalPlain(this Curve line, bool returnMinusValuesAlso = false)
     {
         try
         {
@@ -756,5 +756,12 @@ public static class AngleUtils
     public static bool IsAngle90OrMore(double angle)
     {
         return DoubleUtilities.IsMoreOrEqual(angle, Math.PI * 0.5d);
+
     }
+
+    /// <summary>Degrees to radians: 90 gives pi/2.</summary>
+    public static double ToRadians(this double degrees) => degrees * Math.PI / 180.0;
+
+    /// <summary>Degrees to radians: 90 gives pi/2.</summary>
+    public static double ToRadians(this int degrees) => degrees * Math.PI / 180.0;
 }

@@ -562,7 +562,7 @@ namespace LanmeNo.Geometry
             return spoints;
         }
 
-        public static Outline GetOutline(List<Curve> curves)
+        public static Outline GetOutline(this List<Curve> curves)
         {
             Outline spoints = new(XYZ.Zero, XYZ.Zero);
             try

@@ -12,6 +12,7 @@ namespace LanmeNo.Geometry
         public const double DOUBLE_MAX_VALUE = 1.0E+18;
         public const double DOUBLE_MIN_VALUE = -1.0E+18;
         public const double Pi = System.Math.PI;
+        public const double PiOverTwo = System.Math.PI / 2;
 
         #endregion Fields
     }

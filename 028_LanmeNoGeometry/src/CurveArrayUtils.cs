@@ -327,7 +327,7 @@ namespace LanmeNo.Geometry
             return result;
         }
 
-        public static List<XYZ> GetAllPoints(List<Curve> curves, bool distinct = false, bool includeArcMidle = false)
+        public static List<XYZ> GetAllPoints(this List<Curve> curves, bool distinct = false, bool includeArcMidle = false)
         {
             List<XYZ> result = new List<XYZ>();
             if (curves != null)

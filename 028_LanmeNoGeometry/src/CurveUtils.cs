@@ -487,7 +487,7 @@ namespace LanmeNo.Geometry
             return GetConnectionPoint(c1, c2, 0.0001) != null;
         }
 
-        public static XYZ GetConnectionPoint(Curve c1, Curve c2, double treshold = 0.0001)
+        public static XYZ GetConnectionPoint(this Curve c1, Curve c2, double treshold = 0.0001)
         {
             try
             {
@@ -1437,11 +1437,21 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static List<Curve> GetContiguosCurves(List<Curve> curves, bool recheckEndPoints = false)
+        /// <summary>
+        /// With shouldSetStartingCurveForUpperEndOfCorner the first curve is turned round when the loop
+        /// can only go on from its start point, so that the walk leaves it from its end.
+        /// </summary>
+        public static List<Curve> GetContiguosCurves(List<Curve> curves, bool recheckEndPoints = false, bool shouldSetStartingCurveForUpperEndOfCorner = false)
         {
             if (CheckIfLoopIsClosed(curves))
             {
-                var result = new List<Curve> { curves[0] };
+                var first = curves[0];
+                if (shouldSetStartingCurveForUpperEndOfCorner
+                    && !curves.Skip(1).Any(c => GetEndPoint(first, 1).IsAlmostEqualTo(GetEndPoint(c, 0)) || GetEndPoint(first, 1).IsAlmostEqualTo(GetEndPoint(c, 1))))
+                {
+                    first = ReverseCurve(first) ?? first;
+                }
+                var result = new List<Curve> { first };
 
                 try
                 {

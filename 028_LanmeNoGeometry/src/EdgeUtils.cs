@@ -120,7 +120,7 @@ namespace LanmeNo.Geometry
         /// <summary>
         /// get all edges in array
         /// </summary>
-        public static List<Curve> GetEdgesAsCurves(List<Edge> edges)
+        public static List<Curve> GetEdgesAsCurves(this List<Edge> edges)
         {
             List<Curve> retVal = new List<Curve>(); try
             {

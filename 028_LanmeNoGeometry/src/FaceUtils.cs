@@ -237,7 +237,7 @@ namespace LanmeNo.Geometry
       return eleFaces;
     }
 
-    public static List<Autodesk.Revit.DB.Face> GetFacesAll(Autodesk.Revit.DB.Element oElement,
+    public static List<Autodesk.Revit.DB.Face> GetFacesAll(this Autodesk.Revit.DB.Element oElement,
       out Transform t, bool discardSolidsWithMinusVolume = false, bool includeNotVisible = false)
     {
       t = null;
@@ -437,7 +437,7 @@ namespace LanmeNo.Geometry
         discardSolidsWithMinusVolume);
     }
 
-    public static List<FaceAndTransfom> GetFacesAll(Autodesk.Revit.DB.Element oElement, Options opt,
+    public static List<FaceAndTransfom> GetFacesAll(this Autodesk.Revit.DB.Element oElement, Options opt,
       bool discardSolidsWithMinusVolume = true)
     {
       var eleFaces = new List<FaceAndTransfom>();
@@ -1197,7 +1197,7 @@ namespace LanmeNo.Geometry
       return planarFaces;
     }
 
-    public static XYZ GetNormal(Autodesk.Revit.DB.Face f, Transform t, bool useTransform = true)
+    public static XYZ GetNormal(this Autodesk.Revit.DB.Face f, Transform t, bool useTransform = true)
     {
       try
       {
@@ -1312,7 +1312,7 @@ namespace LanmeNo.Geometry
       return null;
     }
 
-    public static XYZ GetNormal(Autodesk.Revit.DB.Face f, XYZ origin)
+    public static XYZ GetNormal(this Autodesk.Revit.DB.Face f, XYZ origin)
     {
       try
       {
@@ -1499,7 +1499,7 @@ namespace LanmeNo.Geometry
       return false;
     }
 
-    public static XYZ GetFaceCenter(Autodesk.Revit.DB.Face f, Transform t = null)
+    public static XYZ GetFaceCenter(this Autodesk.Revit.DB.Face f, Transform t = null)
     {
       try
       {

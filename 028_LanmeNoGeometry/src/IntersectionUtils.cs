@@ -495,7 +495,7 @@ namespace LanmeNo.Geometry
         }
 
         /// <summary>Each face the line crosses, with the point where it crosses it.</summary>
-        public static List<Tuple<Face, XYZ>> GetIntersectingFaces(this Line line, List<Face> faces)
+        public static List<Tuple<Face, XYZ>> GetIntersectingFaces(Line line, List<Face> faces)
         {
             List<Tuple<Face, XYZ>> result = new List<Tuple<Face, XYZ>>();
             foreach (Face face in faces ?? new List<Face>())
@@ -522,5 +522,20 @@ namespace LanmeNo.Geometry
                 points.Add(point);
             }
         }
+
+        /// <summary>The points where the curve crosses the face (GetIntersections under the name some callers use).</summary>
+        public static List<XYZ> FindIntersectionMethod(Curve curve, Face face) => GetIntersections(curve, face);
+
+        /// <summary>Whether c lies along with: both its end points on with.</summary>
+        public static bool IsCurvesSubsetOrEqual(this Curve c, Curve with) =>
+            c != null && with != null && CurveUtils.IsOnCurve(with, c.GetEndPoint(0)) && CurveUtils.IsOnCurve(with, c.GetEndPoint(1));
+
+        /// <summary>Whether the curves meet anywhere: crossing, touching, or one lying along the other.</summary>
+        public static bool IsCurvesIntersectingInAnyWay(this Curve c1, Curve c2) =>
+            c1 != null && c2 != null && c1.Intersect(c2) != SetComparisonResult.Disjoint;
+
+        /// <summary>The points where the curves cross the plane, one per crossing curve.</summary>
+        public static List<XYZ> CurvePlaneIntersection(this List<Curve> curves, Plane plane, bool err = true) =>
+            curves.Select(c => CurvePlaneIntersection(c, plane, err)).Where(p => p != null).ToList();
     }
 }

@@ -32,14 +32,14 @@ public static class LineUtils
         return CurveUtils.GetEndPoint(line, index);
     }
 
-    public static Line NewLine(XYZ point, XYZ endOrDirection, bool bound = true)
+    public static Line NewLine(XYZ point, XYZ endOrDirection, bool isFinite = true)
     {
         Line result = null;
         try
         {
             if (point != null && endOrDirection != null)
             {
-                if (bound)
+                if (isFinite)
                 {
                     double num = point.DistanceTo(endOrDirection);
                     if (!DoubleUtilities.IsDoublesEqual(num, 0.0) && (num > ShortCurveTolerance || DoubleUtilities.IsDoublesEqual(num, ShortCurveTolerance)))

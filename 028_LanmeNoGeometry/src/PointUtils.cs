@@ -297,7 +297,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static double GetDistance(XYZ p1, XYZ p2, double defaultValue)
+        public static double GetDistance(this XYZ p1, XYZ p2, double defaultValue = 0)
         {
             try
             {

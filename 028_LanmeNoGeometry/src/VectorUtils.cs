@@ -786,7 +786,7 @@ namespace LanmeNo.Geometry
         #endregion
 
         #region Parallel
-        public static bool AreParallel(XYZ v1, XYZ v2)
+        public static bool AreParallel(this XYZ v1, XYZ v2)
         {
             var result = false;
             try

@@ -30,6 +30,11 @@ namespace Ac.Mui
         public static string GetString(string mlCode, string defaultValue) =>
             GetString(Assembly.GetCallingAssembly(), mlCode, defaultValue);
 
+        /// <summary>The text of mlCode with its {0}, {1}, ... placeholders filled from args.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string GetString(string mlCode, params object[] args) =>
+            string.Format(CultureInfo.CurrentCulture, GetString(Assembly.GetCallingAssembly(), mlCode, null), args);
+
         public static string GetString(Assembly assembly, string mlCode, string defaultValue = "")
         {
             if (!string.IsNullOrEmpty(mlCode) && assembly != null)

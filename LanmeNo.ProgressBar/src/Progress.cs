@@ -27,6 +27,24 @@ namespace LanmeNo.ProgressBar
             IsShown = true;
         }
 
+        /// <summary>A marquee progress with no caption, not cancelable.</summary>
+        public static void Show() => Show(string.Empty, true, false);
+
+        public static void Show(string caption) => Show(caption, true, false);
+
+        public static void Show(string caption, bool isMarquee) => Show(caption, isMarquee, false);
+
+        public static void Show(bool isMarquee, bool isCanceleble = false) => Show(string.Empty, isMarquee, isCanceleble);
+
+        /// <summary>The owner window only places the progress window; the state is the same.</summary>
+        public static void Show(string caption, bool isMarquee, System.Windows.Forms.IWin32Window owner) => Show(caption, isMarquee, false);
+
+        /// <summary>Makes the shown progress not cancelable.</summary>
+        public static void HideCancelButton() => IsCancelable = false;
+
+        /// <summary>Makes the shown progress cancelable.</summary>
+        public static void ShowCancelButton() => IsCancelable = true;
+
         /// <summary>
         /// force also hides a progress that was opened as not cancelable; here both end the same way.
         /// </summary>
@@ -67,6 +85,38 @@ namespace LanmeNo.ProgressBar
         public static void SetComment(string comment)
         {
             Comment = comment;
+        }
+
+        /// <summary>The window shows itself while the progress is shown.</summary>
+        public static bool IsVisible => IsShown;
+
+        /// <summary>Set when the user cancels from the window; with no window here nobody can, so it stays false.</summary>
+        public static bool WasTerminatedByUser { get; private set; }
+
+        /// <summary>The percentage as text, when a caller gives it that way.</summary>
+        public static string PercentageText { get; private set; }
+
+        /// <summary>Raises the window above others; the window is not part of this build.</summary>
+        public static void BringToFront()
+        {
+        }
+
+        public static void SetTitle(string title)
+        {
+            Caption = title;
+        }
+
+        /// <summary>Shows current of total as a counted progress.</summary>
+        public static void SetProgressPercentage(int current, int total)
+        {
+            Maximum = total;
+            Value = current;
+            IsMarquee = false;
+        }
+
+        public static void SetProgressPercentage(string progress)
+        {
+            PercentageText = progress;
         }
     }
 }

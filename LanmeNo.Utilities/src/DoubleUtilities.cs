@@ -82,5 +82,14 @@ namespace LanmeNo.Utilities
         /// <summary>An angle of plus or minus 90 or 270 degrees (in radians, within the tolerance).</summary>
         public static bool Is90Or270AnglePlusOrMinus(double angle) =>
             IsDoublesEqual(Math.Abs(angle), Math.PI / 2) || IsDoublesEqual(Math.Abs(angle), 3 * Math.PI / 2);
+
+        /// <summary>d1 below d2 by more than the tolerance (the name some callers use for IsLessAndNotEqual).</summary>
+        public static bool IsLessOrEqualAndNotEqual(double d1, double d2) => IsLessAndNotEqual(d1, d2);
+
+        /// <summary>The value rounded to the given number of decimals.</summary>
+        public static double RoundOff(double d, int decimals) => Math.Round(d, decimals);
+
+        /// <summary>Whether the two values lie within the given tolerance of each other.</summary>
+        public static bool IsDoublesEqualWithTolerance(double d1, double d2, double tolerance) => IsDoublesEqual(d1, d2, tolerance);
     }
 }

@@ -1,4 +1,3 @@
-using LanmeNo.Revit.Extentions.Classes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 

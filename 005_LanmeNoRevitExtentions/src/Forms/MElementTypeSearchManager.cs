@@ -19,6 +19,7 @@ using AcLocalization = Ac.Mui.Localization;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2;
 
 namespace LanmeNo.Revit.Extentions.Forms
 {

@@ -695,13 +695,34 @@ namespace LanmeNo.Geometry.Extensions
         /// <returns></returns>
         public static double DistanceTo(this Curve c, int endPoint, Plane plane) => c.EndPoint(endPoint).DistanceTo(plane);
 
-        public static List<Curve> GetContiguosCurves(this List<Curve> curves, bool recheckEndPoints = false) => CurveUtils.GetContiguosCurves(curves, recheckEndPoints);
+        public static List<Curve> GetContiguosCurves(this List<Curve> curves, bool recheckEndPoints = false, bool shouldSetStartingCurveForUpperEndOfCorner = false) => CurveUtils.GetContiguosCurves(curves, recheckEndPoints, shouldSetStartingCurveForUpperEndOfCorner);
         public static void Visualize(this CurveLoop curveLoop, Document doc)
         {
             DirectShape visualizationDS = DirectShape.CreateElement(doc, ElementIdWrapper.Create((long)BuiltInCategory.OST_GenericModel));
             List<GeometryObject> gos = new List<GeometryObject>();
             gos.AddRange(curveLoop);
             visualizationDS.SetShape(gos);
+        }
+
+        /// <summary>The curves with repeats (the same curve either way round) left out.</summary>
+        public static List<Curve> Distinct(this List<Curve> curves) => CurveArrayUtils.RemoveDuplicates(curves);
+
+        /// <summary>The curves that lie along one of the other curves (both end points on it).</summary>
+        public static List<Curve> FindCurvesOnCurves(this List<Curve> curves, List<Curve> onCurves) =>
+            curves.FindAll(c => onCurves.Any(o => CurveUtils.IsOnCurve(o, c.GetEndPoint(0)) && CurveUtils.IsOnCurve(o, c.GetEndPoint(1))));
+
+        /// <summary>The curves that lie along a curve of one of the loops.</summary>
+        public static List<Curve> FindCurvesOnCurves(this List<Curve> curves, List<List<Curve>> onLoops) =>
+            FindCurvesOnCurves(curves, onLoops.SelectMany(l => l).ToList());
+
+        /// <summary>The chain of curves with a line added from the last end point back to the first start point, when they differ.</summary>
+        public static List<Curve> CloseLoop(this List<Curve> curves)
+        {
+            List<Curve> result = new List<Curve>(curves);
+            if (result.Count == 0) return result;
+            XYZ start = result[0].GetEndPoint(0), end = result[result.Count - 1].GetEndPoint(1);
+            if (!start.IsAlmostEqualTo(end)) result.Add(Line.CreateBound(end, start));
+            return result;
         }
     }
 }

@@ -55,15 +55,17 @@ namespace LanmeNo.Geometry.Extensions
             return FaceUtils.GetFaceCenter(f)!;
         }
 
-        public static IEnumerable<Curve> GetEdgesAsCurves (this Face face)
+        public static List<Curve> GetEdgesAsCurves (this Face face)
         {
+            List<Curve> curves = new List<Curve>();
             foreach (EdgeArray edgeArray in face.EdgeLoops)
             {
                 foreach (Edge edge in edgeArray)
                 {
-                    yield return edge.AsCurve();
+                    curves.Add(edge.AsCurve());
                 }
             }
+            return curves;
         }
         
         public static Plane GetPlane(this Face face)

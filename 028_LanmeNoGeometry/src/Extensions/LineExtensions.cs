@@ -86,5 +86,9 @@ namespace LanmeNo.Geometry.Extensions
             DirectShape ds = DirectShape.CreateElement(doc, ElementIdWrapper.Create((long)BuiltInCategory.OST_GenericModel));  
             ds.SetShape(new List<GeometryObject>() { line });
         }
+
+        /// <summary>The faces the line crosses (IntersectionUtils.GetIntersectingFaces without the points).</summary>
+        public static List<Face> GetIntersectingFaces(this Line line, List<Face> faces) =>
+            System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(IntersectionUtils.GetIntersectingFaces(line, faces) ?? new List<System.Tuple<Face, XYZ>>(), t => t.Item1));
     }
 }

@@ -30,5 +30,8 @@ namespace LanmeNo.Geometry.Extensions
             
             return outline.MinimumPoint.NewLine(outline.MaximumPoint);
         }
+
+        /// <summary>The distance between the outline's two corners.</summary>
+        public static double GetDiagonalLength(this Outline outline) => outline.MinimumPoint.DistanceTo(outline.MaximumPoint);
     }
 }

@@ -665,5 +665,8 @@ namespace LanmeNo.Geometry.Extensions
         {
             return PlaneUtils.IsVectorParallelToPlane(plane, vector);
         }
+
+        /// <summary>Whether the point lies on the plane (PlaneUtils.IsPointOnPlane, read from the plane).</summary>
+        public static bool IsPointOnPlane(this Plane plane, XYZ point) => PlaneUtils.IsPointOnPlane(point, plane);
     }
 }

@@ -18,7 +18,7 @@ namespace LanmeNo.Geometry.Extensions
         /// <returns>
         /// The distinct points from the input collection.
         /// </returns>
-        public static IEnumerable<XYZ> GetDistinctPoints(this IEnumerable<XYZ> points)
+        public static List<XYZ> GetDistinctPoints(this IEnumerable<XYZ> points)
         {
             return PointUtils.GetDistinctPoints(points.ToList());
         }
@@ -549,6 +549,13 @@ namespace LanmeNo.Geometry.Extensions
         {
             DirectShape.CreateElement(document, new ElementId(BuiltInCategory.OST_GenericModel))
                 .SetShape(new List<GeometryObject>() { Point.Create(point) });
+        }
+
+        /// <summary>The unit vector from the point to its perpendicular foot on the line (taken unbound); null when the point lies on the line.</summary>
+        public static XYZ DirectionToLine(this XYZ p, Curve line)
+        {
+            XYZ foot = line is Line l ? l.Origin + l.Direction * (p - l.Origin).DotProduct(l.Direction) : line.Project(p)?.XYZPoint ?? p;
+            return foot.IsAlmostEqualTo(p) ? null : (foot - p).Normalize();
         }
     }
 }

@@ -24,5 +24,17 @@ namespace LanmeNo.Geometry.Extensions
         {
             return AngleUtils.GetAngleOnPlane(v, to, plane.Normal, returnMin, return0if180, return90if270);
         }
+
+        /// <summary>Whether the vector runs along the plane's normal, either way.</summary>
+        public static bool AreEqualInAnyDirection(this XYZ v, Plane plane, double tolerance = 0.0001) => plane != null && AreEqualInAnyDirection(v, plane.Normal, tolerance);
+
+        /// <summary>Whether other lies to the left of vector, seen from the side the plane's normal points to.</summary>
+        public static bool IsOnLeft(XYZ vector, XYZ other, Plane plane) => vector.CrossProduct(other).DotProduct(plane.Normal) > 0;
+
+        /// <summary>The vector from p0 to p1.</summary>
+        public static XYZ GetVector(XYZ p0, XYZ p1) => VectorUtils.GetVector(p0, p1);
+
+        /// <summary>Whether the vector points the way the plane's normal does (a positive dot product).</summary>
+        public static bool IsVectorPointingToPlaneDirection(this XYZ v, Plane plane) => v.DotProduct(plane.Normal) > 0;
     }
 }

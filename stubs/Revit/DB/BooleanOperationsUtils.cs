@@ -17,5 +17,8 @@ namespace Autodesk.Revit.DB
         }
 
         private static XYZ Moment(Solid solid) => solid.Volume == 0 ? XYZ.Zero : solid.ComputeCentroid() * solid.Volume;
+
+        /// <summary>With no geometry kernel the cut is not made: an empty solid comes back.</summary>
+        public static Solid CutWithHalfSpace(Solid solid, Plane plane) => new Solid(Enumerable.Empty<Face>(), Enumerable.Empty<Edge>(), 0, null);
     }
 }

@@ -1,4 +1,4 @@
-// Stands in for Revit's Autodesk.Revit.DB.BuiltInCategory: the names the parts use; the numbers are the stand-in's own (negative, as built-in ids are).
+// Stands in for Revit's Autodesk.Revit.DB.BuiltInCategory: the names the parts use; the numbers are the stand-in's own (negative, as built-in ids are), but for those the parts compare as numbers (framing, columns, connections, center lines).
 namespace Autodesk.Revit.DB
 {
     public enum BuiltInCategory
@@ -11,7 +11,7 @@ namespace Autodesk.Revit.DB
         OST_Areas = -2000005,
         OST_Assemblies = -2000006,
         OST_AudioVisualDevices = -2000007,
-        OST_CLines = -2000008,
+        OST_CLines = -2000269,
         OST_CableTray = -2000009,
         OST_CableTrayFitting = -2000010,
         OST_CableTrayRun = -2000011,
@@ -112,11 +112,11 @@ namespace Autodesk.Revit.DB
         OST_Stairs = -2000106,
         OST_StairsRailing = -2000107,
         OST_StructConnectionProfiles = -2000108,
-        OST_StructConnections = -2000109,
-        OST_StructuralColumns = -2000110,
+        OST_StructConnections = -2009030,
+        OST_StructuralColumns = -2001330,
         OST_StructuralConnections = -2000111,
         OST_StructuralFoundation = -2000112,
-        OST_StructuralFraming = -2000113,
+        OST_StructuralFraming = -2001320,
         OST_StructuralFramingOpening = -2000114,
         OST_StructuralFramingSystem = -2000115,
         OST_StructuralStiffener = -2000116,

@@ -34,6 +34,15 @@ namespace Autodesk.Revit.DB
         /// <summary>Stand-in: settable, so a test can give the flow direction.</summary>
         public FlowDirectionType Direction { get; set; }
 
+        /// <summary>The connector's discipline, as set.</summary>
+        public Domain Domain { get; set; } = Domain.DomainUndefined;
+
+        /// <summary>The pressure drop at the connector, as set (no network calculation here).</summary>
+        public double PressureDrop { get; set; }
+
+        /// <summary>The connector's angle (for a fitting's bend), as set.</summary>
+        public double Angle { get; set; }
+
         public ConnectorProfileType Shape { get; set; } = ConnectorProfileType.Round;
 
         public double Radius { get; set; }

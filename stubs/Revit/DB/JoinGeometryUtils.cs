@@ -9,5 +9,8 @@ namespace Autodesk.Revit.DB
         {
             if (document == null || firstElement == null || secondElement == null) throw new ArgumentNullException();
         }
+
+        /// <summary>The document keeps no geometry joins, so no element is joined to another.</summary>
+        public static System.Collections.Generic.ICollection<ElementId> GetJoinedElements(Document document, Element element) => new System.Collections.Generic.List<ElementId>();
     }
 }

@@ -4,6 +4,7 @@ using LanmeNo.Revit.Extentions.Common.Controls.DataSerializations;
 using LanmeNo.Utilities.AppDomainUtils;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
+using ElementFilter = LanmeNo.Revit.Extentions.Common.Controls.DataSerializations.ElementFilter;
 
 namespace LanmeNo.Revit.Extentions.BID.AnalyzeQuantities
 {

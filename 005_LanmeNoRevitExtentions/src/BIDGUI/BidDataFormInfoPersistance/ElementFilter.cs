@@ -18,7 +18,7 @@ using System.Xml.Serialization;
 
 using Ac.Mui;
 
-namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance
+namespace LanmeNo.Revit.Extentions.Common.Controls.DataSerializations
 {
     public class ElementFilter
     {

@@ -16,7 +16,7 @@ using LanmeNo.Utilities.AppDomainUtils;
 
 using LanmeNo.Revit.Extentions.Utilities;
 
-namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance
+namespace LanmeNo.Revit.Extentions.Common.Controls.DataSerializations
 {
     public class ElementFilterSelected
     {

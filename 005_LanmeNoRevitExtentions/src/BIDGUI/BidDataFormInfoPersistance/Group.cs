@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 using Ac.Mui;
 
-namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance
+namespace LanmeNo.Revit.Extentions.Common.Controls.DataSerializations
 {
     public class Group
     {

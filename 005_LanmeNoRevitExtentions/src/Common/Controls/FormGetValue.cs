@@ -222,7 +222,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     case "System.Int16":
                     case "System.Integer":
                         // All three whole-number type names share the ±1e8 range.
-                        return MyGUI.CheckNumber(ref ctrl, -1E+8, 1E+8, msgBoxErrors);
+                        return MyGUI.CheckNumber(ref ctrl, -1E+8, 1E+8, msgBoxErrors, 0);
                     case "System.String":
                         // The trimmed entry is read first as a display-unit string, which requires
                         // a unit type with display units and non-null units, and then as a plain

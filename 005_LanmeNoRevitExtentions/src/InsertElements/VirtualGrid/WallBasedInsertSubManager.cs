@@ -5,7 +5,6 @@
 namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid;
 #region USING COMMON NAMESPACE
 using Ac;
-using LanmeNo.Revit.ExcelReader;
 using LanmeNo.Wpf;
 using LanmeNo.Wpf.Extensions;
 

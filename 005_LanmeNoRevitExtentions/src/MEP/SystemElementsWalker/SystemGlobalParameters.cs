@@ -1,7 +1,6 @@
 using System;
 using Ac.Mui;
 using LanmeNo.ElementUtils;
-using LanmeNo.Utilities.HashSets;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Plumbing;
 

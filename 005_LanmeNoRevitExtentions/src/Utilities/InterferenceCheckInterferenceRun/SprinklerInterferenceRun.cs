@@ -1,8 +1,6 @@
 using Autodesk.Revit.DB;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.Extentions.Common.Serializations.RuleParameters;
-using LanmeNo.Revit.Extentions.Utilities.InterferenceCheck;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+
+namespace LanmeNo.Revit.Extentions.Common.InterferenceCheck.WithTable
+{
+    /// <summary>
+    /// Sorts the elements to check into their spaces, by category, and records which space each
+    /// element lies in.
+    /// </summary>
+    public interface IInterferenceElementFillManager
+    {
+        void FillSpatialElementCategoriesList(Dictionary<long, Dictionary<long, List<Element>>> spatialCategoryElements, Dictionary<long, SpatialElement> spatialElementsDictionary,
+            ref List<Element> selectedElements, ref Dictionary<long, long> elementSpaceDictionary, Document doc = null);
+    }
+}

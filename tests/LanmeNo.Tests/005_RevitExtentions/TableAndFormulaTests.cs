@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using System.IO;
+using Autodesk.Revit.DB;
+using LanmeNo.Revit.Extentions.CalculateValue;
+using LanmeNo.Revit.Extentions.Common;
+using LanmeNo.Revit.Extentions.KeyNotes;
+using Xunit;
+
+namespace LanmeNo.Tests.RevitExtentions
+{
+    public class TableAndFormulaTests
+    {
+        private static string WriteTable(params string[] lines)
+        {
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".txt");
+            File.WriteAllText(path, string.Join("\r\n", lines));
+            return path;
+        }
+
+        [Fact]
+        public void A_tab_table_is_read_into_typed_rows_and_rows_lacking_a_required_value_are_dropped()
+        {
+            string path = WriteTable("Name\tCount\tActive", "string\tinteger\tboolean", "\"Duct\"\t3\ttrue", "Pipe\t\tfalse");
+            try
+            {
+                var rows = MyCSV.ReadFile(path, new List<string> { "Name", "Count" });
+
+                var row = Assert.Single(rows);
+                Assert.Equal("Duct", row["Name"]);
+                Assert.Equal(3, row["Count"]);
+                Assert.Equal(true, row["Active"]);
+                Assert.Null(MyCSV.ReadFile(path, new List<string> { "Width" }));
+                Assert.Null(MyCSV.ReadFile(path + ".missing"));
+            }
+            finally { File.Delete(path); }
+        }
+
+        [Fact]
+        public void A_key_note_value_is_read_along_a_property_path_or_else_from_the_parameter_of_that_name()
+        {
+            var doc = new Document("Keynotes");
+            var wall = doc.AddElement(new Wall { Category = Category.GetCategory(doc, BuiltInCategory.OST_Walls) });
+            wall.AddParameter(new Parameter(new InternalDefinition("Mark", SpecTypeId.String.Text), StorageType.String)).Set("W-7");
+
+            Assert.Equal("Walls", Analizer.GetPropertyValue(wall, "Category.Name"));
+            Assert.Equal("W-7", Analizer.GetPropertyValue(wall, "Mark"));
+            Assert.Null(Analizer.GetPropertyValue(wall, "Category.NoSuchMember"));
+        }
+
+        [Fact]
+        public void Formula_signs_are_escaped_and_only_the_first_kind_of_doubled_sign_is_collapsed()
+        {
+            string escaped = null;
+            CommonForCalculateValue.AddDoubleSlashesForMathSignsNew("(a+b)", ref escaped);
+            string formula = "a--b++c";
+            CommonForCalculateValue.ReplaceRepeatedSignsInFormula(ref formula);
+
+            Assert.Equal(@"\(\a\+\b\)\", escaped);
+            Assert.Equal("a+b++c", formula);
+            Assert.Equal(new List<string> { "+" }, CommonForCalculateValue.GetAvailableMathFunctionNamesByStorageType(StorageType.String));
+            Assert.Contains("sqrt", CommonForCalculateValue.GetAvailableMathFunctionNamesByStorageType(StorageType.Integer));
+        }
+    }
+}
