@@ -9,10 +9,6 @@ using System.Threading;
 using LanmeNo.Revit.Extentions.Utilities;
 
 using Sp.Agent;
-using Sp.Agent.Communication;
-using Sp.Agent.Communication.Messages.Identification;
-using Sp.Agent.Execution;
-using Sp.Agent.Stores;
 
 using Ac.Gui.Forms;
 

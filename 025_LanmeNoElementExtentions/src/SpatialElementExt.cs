@@ -15,7 +15,7 @@ using System.Collections.Generic;
 
 namespace LanmeNo.ElementExtentions
 {
-    public class SpatialElementExt
+    public static class SpatialElementExt
     {
         /// <summary>
         /// The category filter is built once and shared by every spatial element in the list. If
@@ -132,7 +132,7 @@ namespace LanmeNo.ElementExtentions
         /// With it true, only family instances whose spatial element matches by UniqueId are
         /// returned. An exception on one element skips that element only.
         /// </summary>
-        public static List<Element> GetAllElementsInSpatialElements(SpatialElement spatialElement, ICollection<long> categoryIds, bool searchOnlyForInstance = false)
+        public static List<Element> GetAllElementsInSpatialElements(this SpatialElement spatialElement, ICollection<long> categoryIds, bool searchOnlyForInstance = false)
         {
             var fullElementCatFilter = ElementFilterUtils.GetCategoriesFilter(categoryIds);
 

@@ -1026,7 +1026,7 @@ namespace LanmeNo.ElementUtils
         /// Return all family symbols (type instances) from family parameter
         /// </summary>
         /// <returns></returns>
-        public static List<FamilySymbol> Symbols(Family family)
+        public static List<FamilySymbol> Symbols(this Family family)
         {
             List<FamilySymbol> symbVals = new List<FamilySymbol>();
             try

@@ -15,7 +15,7 @@ namespace LanmeNo.ElementUtils
 {
     public static class LevelUtils
     {
-        public static Level Level(Element element)
+        public static Level Level(this Element element)
         {
             Level level = null;
 
@@ -514,7 +514,7 @@ namespace LanmeNo.ElementUtils
         /// </summary>
         /// <param name="document"></param>
         /// <returns></returns>
-        public static List<Level> GetAllLevels(Document document)
+        public static List<Level> GetAllLevels(this Document document)
         {
             List<Level> documentLevels = new List<Level>();
 

@@ -1485,7 +1485,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         ///     Sets parameter value by provided BuiltInParameter and element.
         /// </summary>
-        public static bool SetParameterValue(Element element, BuiltInParameter builtInParameter, ElementId value)
+        public static bool SetParameterValue(this Element element, BuiltInParameter builtInParameter, ElementId value)
         {
             Parameter p = element.get_Parameter(builtInParameter);
             return p != null && ParameterUtilsAc.SetParameterValue(p, value);

@@ -753,7 +753,7 @@ public static class AngleUtils
                || DoubleUtilities.IsDoublesEqual(difference, Math.PI);
     }
 
-    public static bool IsAngle90OrMore(double angle)
+    public static bool IsAngle90OrMore(this double angle)
     {
         return DoubleUtilities.IsMoreOrEqual(angle, Math.PI * 0.5d);
 

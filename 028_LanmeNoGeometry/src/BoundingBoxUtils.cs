@@ -81,7 +81,7 @@ namespace LanmeNo.Geometry
             }
             return null;
         }
-        public static BoundingBoxXYZ GetBoundingBox(Element element, View view = null)
+        public static BoundingBoxXYZ GetBoundingBox(this Element element, View view = null)
         {
             try
             {
@@ -411,7 +411,7 @@ namespace LanmeNo.Geometry
                 Max = Max + expandVector.Negate() * lengthenDistance;
             }
         }
-        public static void Expand3(BoundingBoxXYZ bbox, XYZ expandVector0, XYZ expandVector1, double lengthenDistance)
+        public static void Expand3(this BoundingBoxXYZ bbox, XYZ expandVector0, XYZ expandVector1, double lengthenDistance)
         {
             XYZ tmp_City = ((bbox.Min + bbox.Max) / 2) + expandVector0 * 10;
             if (bbox.Min.DistanceTo(tmp_City) < bbox.Max.DistanceTo(tmp_City))

@@ -508,7 +508,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static XYZ GetXYZMinFromMany(params XYZ[] points)
+        public static XYZ GetXYZMinFromMany(this XYZ[] points)
         {
             try
             {
@@ -521,7 +521,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static XYZ GetXYZMaxFromMany(params XYZ[] points)
+        public static XYZ GetXYZMaxFromMany(this XYZ[] points)
         {
             try
             {

@@ -76,5 +76,8 @@ namespace LanmeNo.Utilities
             }
         }
 
+
+        /// <summary>Makes the folder (and the folders above it) when it is not there yet.</summary>
+        public static void CreateDirectory(string path) => System.IO.Directory.CreateDirectory(path);
     }
 }

@@ -1,3 +1,4 @@
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;

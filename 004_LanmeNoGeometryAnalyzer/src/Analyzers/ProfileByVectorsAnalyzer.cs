@@ -6,7 +6,6 @@ using LanmeNo.Geometry;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.GeometryAnalyzer.Utils;
 using LanmeNo.Geometry.DataClasses;
-using LanmeNo.Repository;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.GeometryAnalyzer.Enums;
 using System;

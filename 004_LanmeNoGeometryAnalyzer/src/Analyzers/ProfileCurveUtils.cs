@@ -435,15 +435,15 @@ public static class ProfileCurveUtils {
   /// or failing that the secondary side, is found and the traced chain keeps every curve. Otherwise
   /// the input order is kept.
   /// </summary>
-  public static List<Curve> OrderedAndReversedCurves(List<Curve> sideToReorder,
+  public static List<Curve> OrderedAndReversedCurves(this List<Curve> sideToReorder,
     List<Curve> primarySideFrom, List<Curve> secondarySideFrom) {
 
     List<Curve> result = sideToReorder.Select(x => x).ToList();
     Curve curveFrom = null;
     Curve curveTo = null;
-    CurveUtils.FindConnectedCurves(sideToReorder, primarySideFrom, out curveFrom, out curveTo);
+    CurveUtils.FindConnectedCurves(sideToReorder, primarySideFrom, ref curveFrom, ref curveTo);
     if(curveFrom == null && curveTo == null) {
-      CurveUtils.FindConnectedCurves(sideToReorder, secondarySideFrom, out curveFrom, out curveTo);
+      CurveUtils.FindConnectedCurves(sideToReorder, secondarySideFrom, ref curveFrom, ref curveTo);
     }
     if(curveFrom != null && curveTo != null) {
       var connectionPoint = CurveUtils.GetConnectionPoint(curveFrom, curveTo);

@@ -5,7 +5,6 @@ using LanmeNo.Geometry.Extensions;
 using LanmeNo.GeometryAnalyzer.HostModel;
 using LanmeNo.GeometryAnalyzer.Models;
 using LanmeNo.Utilities;
-using LanmeNo.Utilities.Exceptions;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using System;
@@ -380,7 +379,7 @@ namespace LanmeNo.GeometryAnalyzer.Analyzers
                     {
                         typeNamesToUse.Add(ridgeBeamTypeName);
                     }
-                    else if(beam.RoofbeamType == RoofBeamType.Trimmer)
+                    else if(beam.RoofbeamType == RoofBeamType.Trimer)
                     {
                         typeNamesToUse.Add(trimmerTypeName);
                     }
@@ -425,7 +424,7 @@ namespace LanmeNo.GeometryAnalyzer.Analyzers
                         parameters["Ch_LTA"] = beam.BeamInfo.LTA;
                     }
                 }
-                else if (beam.RoofbeamType == RoofBeamType.Trimmer)
+                else if (beam.RoofbeamType == RoofBeamType.Trimer)
                 {
                     if (beam.LeftFace.Layer != LayerType.SecondLayer)
                     {

@@ -13,7 +13,6 @@ namespace LanmeNo.GeometryAnalyzer.Analyzers
     using LanmeNo.Geometry;
     using LanmeNo.Geometry.Comparers;
     using LanmeNo.Geometry.Extensions;
-    using LanmeNo.Utilities.GenericUtils;
     using Autodesk.Revit.DB;
     using System;
     using System.Collections.Generic;

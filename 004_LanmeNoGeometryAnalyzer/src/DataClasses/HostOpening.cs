@@ -125,7 +125,7 @@ public class HostOpening
     // otherwise the outline is computed from the boundary curves.
     if (opening.IsRectBoundary)
     {
-      XYZ[] boundaryRect = opening.BoundaryRect;
+      XYZ[] boundaryRect = opening.BoundaryRect.ToArray();
       var minimumPoint = opening.BoundaryRect[0];
       var maximumPoint = opening.BoundaryRect[1];
       _openingOutline = new Outline(minimumPoint, maximumPoint);

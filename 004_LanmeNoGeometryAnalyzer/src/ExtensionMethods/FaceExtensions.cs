@@ -6,6 +6,7 @@
  * one-unit solid and returns the solid face that lies in the original plane. Any failure yields
  * null.
  */
+using System;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
@@ -92,7 +93,7 @@ public static class FaceExtensions
         x is PlanarFace && x.GetNormal().AreEqualInAnyDirection(plane.Normal, 0.0001));
       if (planarFaces != null)
       {
-        var predicate = (Face f) => cornerPoints.GetMiddlePoint().IsOnFace(f, 0.0001);
+        Predicate<Face> predicate = (Face f) => cornerPoints.GetMiddlePoint().IsOnFace(f, 0.0001);
         planarFace = planarFaces.Find(predicate) as PlanarFace;
       }
     }

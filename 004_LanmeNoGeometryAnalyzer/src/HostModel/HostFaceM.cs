@@ -7,6 +7,7 @@
  * plane, so a frame and profile must exist first, and it pairs each closed loop of the outline
  * with a host opening.
  */
+using LanmeNo.Geometry.Extensions;
 using Autodesk.Revit.DB;
 
 using LanmeNo.ElementUtils;

@@ -15,8 +15,6 @@ using LanmeNo.GeometryAnalyzer.Enums;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;
-using LanmeNo.GeometryAnalyzer.Analysers.UtilityMethods;
-using LanmeNo.GeometryAnalyzer.Utilities;
 using LanmeNo.Utilities;
 using System.Collections.Generic;
 using System.Linq;

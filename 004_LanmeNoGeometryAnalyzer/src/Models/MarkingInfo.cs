@@ -7,16 +7,14 @@
  * them along the right-plane and fence-side normals, and add a centre line when exactly two
  * parallel edges exist. Any failure ends in null.
  */
+using LanmeNo.Geometry.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LanmeNo.BimCore.BimObjects;
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.Enums;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.MaterialParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
-using LanmeNo.Repository.Sqlite;
 using LanmeNo.Utilities;
 using Autodesk.Revit.DB;
 

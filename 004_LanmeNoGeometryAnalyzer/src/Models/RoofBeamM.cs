@@ -507,7 +507,7 @@ namespace LanmeNo.GeometryAnalyzer.Models
             try
             {
                 LineConection position = 0;
-                var point = CurveUtils.GetConnectionPointAndPosition(lc, c, ref position);
+                var point = CurveUtils.GetConnectionPointAndPosition(lc, c, out position);
                 if (point != null && position != LineConection.None)
                 {
                     var vectorMyPoint = lc.GetVectorFromPoint(point);

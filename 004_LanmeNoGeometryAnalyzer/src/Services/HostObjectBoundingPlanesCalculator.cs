@@ -4,7 +4,6 @@ using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Extensions;
-using LanmeNo.Geometry.GraphicOutputs;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations;
 using LanmeNo.GeometryAnalyzer.Models;
 using LanmeNo.GeometryAnalyzer.Utils;

@@ -37,7 +37,7 @@ namespace LanmeNo.GeometryAnalyzer.Utils
         {
             try
             {
-                List<XYZ> points = GeometryUtils.ElementGeometryBoundaryUtils.GetAllPoints(element, true);
+                List<XYZ> points = ElementGeometryBoundaryUtils.GetAllPoints(element, true);
                 if (includeLocationPoints)
                 {
                     points.AddRange(LocationUtils.GetLocationPoints(element));
@@ -62,7 +62,7 @@ namespace LanmeNo.GeometryAnalyzer.Utils
         {
             try
             {
-                return CreateBoundingPlanes(GeometryUtils.ElementGeometryBoundaryUtils.GetAllPoints(elements.Cast<Element>().ToList(), false), fv);
+                return CreateBoundingPlanes(ElementGeometryBoundaryUtils.GetAllPoints(elements.Cast<Element>().ToList(), false), fv);
             }
             catch
             {
@@ -125,17 +125,17 @@ namespace LanmeNo.GeometryAnalyzer.Utils
                     //define side points
                     XYZ? leftSidePoint = null;
                     XYZ? rightSidePoint = null;
-                    GeometryUtils.ElementGeometryBoundaryUtils.GetMostDistantPointsInDirection(points, fv.LeftToRight,
+                    ElementGeometryBoundaryUtils.GetMostDistantPointsInDirection(points, fv.LeftToRight,
                         ref leftSidePoint, ref rightSidePoint);
                     //define vertical points
                     XYZ? topPoint = null;
                     XYZ? bottomPoint = null;
-                    GeometryUtils.ElementGeometryBoundaryUtils.GetMostDistantPointsInDirection(points, fv.BottomToTop,
+                    ElementGeometryBoundaryUtils.GetMostDistantPointsInDirection(points, fv.BottomToTop,
                         ref bottomPoint, ref topPoint);
                     //define end and start points
                     XYZ? endPoint = null;
                     XYZ? startPoint = null;
-                    GeometryUtils.ElementGeometryBoundaryUtils.GetMostDistantPointsInDirection(points, fv.Normal.Negate(), ref startPoint,
+                    ElementGeometryBoundaryUtils.GetMostDistantPointsInDirection(points, fv.Normal.Negate(), ref startPoint,
                         ref endPoint);
 
 

@@ -352,7 +352,7 @@ public class BoundingPlanes : BoundingPlanesBase
     }
 
     public BoundingPlanes() : base() { }
-    public BoundingPlanes(Plane left, Plane right, Plane top, Plane bottom, Plane front, Plane back):base(left, right, top, bottom, front, back) { }
+    public BoundingPlanes(Plane left, Plane right, Plane top, Plane bottom, Plane front = null, Plane back = null):base(left, right, top, bottom, front, back) { }
 
     public void CalculateBoundingSideLines()
     {

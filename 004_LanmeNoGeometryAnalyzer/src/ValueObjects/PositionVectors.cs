@@ -1,6 +1,5 @@
 using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
-using LanmeNo.Utilities.GenericUtils;
 
 namespace LanmeNo.GeometryAnalyzer.ValueObjects;
 

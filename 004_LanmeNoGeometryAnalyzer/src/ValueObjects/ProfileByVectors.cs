@@ -1,11 +1,9 @@
 using Autodesk.Revit.DB;
 using LanmeNo.CollectionExtensions;
-using LanmeNo.Common.Configs;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.DataClasses;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.GeometryAnalyzer.Analyzers;
-using LanmeNo.GeometryAnalyzer.ConstructGeometry;
 using LanmeNo.GeometryAnalyzer.Enums;
 using LanmeNo.Utilities;
 using LanmeNo.Revit.UnitUtilities;

@@ -6,7 +6,6 @@ using System;
 using System.Drawing;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.ElementUtils;
-using LanmeNo.ElementUtils.SelectionFilter;
 using LanmeNo.WorkshopDrawings.Image.CurvesTo2DProvider;
 
 using Autodesk.Revit.UI;

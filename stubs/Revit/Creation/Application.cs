@@ -12,5 +12,9 @@ namespace Autodesk.Revit.Creation
     
 
         public CurveArray NewCurveArray() => new CurveArray();
+
+        public InstanceBinding NewInstanceBinding(CategorySet categorySet) => new InstanceBinding(categorySet);
+
+        public TypeBinding NewTypeBinding(CategorySet categorySet) => new TypeBinding(categorySet);
     }
 }

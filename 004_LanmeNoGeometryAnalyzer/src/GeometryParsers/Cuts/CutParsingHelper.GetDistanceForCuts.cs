@@ -24,7 +24,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 namespace LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts {
-	public class CutParsingHelperUtils {
+	public static class CutParsingHelperUtils {
 
 		/// <summary>
 		/// Numbers the four long sides: TopSide 1, FenceOpSide 2, TableSide 3, FenceSide 4. The end
@@ -51,7 +51,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts {
 		/// call is swallowed and reported as 0, so a zero here cannot be told apart from a point
 		/// lying on the start plane.
 		/// </summary>
-		public static double DistanceFromStart(XYZ p, Plane startPlane)
+		public static double DistanceFromStart(this XYZ p, Plane startPlane)
 		{
 			try
 			{
@@ -174,7 +174,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts {
 		/// A null face, or one without geometry, counts as perpendicular. An angle computation that
 		/// throws also falls through to true.
 		/// </summary>
-		public static bool CheckIfFaceIsPerpendicularToPositionPlane(FaceInfo f, Plane cutPositionPlane)
+		public static bool CheckIfFaceIsPerpendicularToPositionPlane(this FaceInfo f, Plane cutPositionPlane)
 		{
 			try
 			{

@@ -25,7 +25,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts
 		/// throws. Only the parameter value is lowercased before comparing, so cncType must be
 		/// passed in lowercase: "BVX" would never match.
 		/// </summary>
-		public static string GetDetailCommandName(Element detail, bool checkForCncType = false, string cncType = "bvx")
+		public static string GetDetailCommandName(this Element detail, bool checkForCncType = false, string cncType = "bvx")
 		{
 			string command = string.Empty;
 			try
@@ -196,7 +196,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts
 		/// <summary>
 		/// The connector's location point replaces the element's own when a connector exists.
 		/// </summary>
-		public static XYZ GetLocationPointByConnector(FamilyInstance element)
+		public static XYZ GetLocationPointByConnector(this FamilyInstance element)
 		{
 			try
 			{
@@ -237,7 +237,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts
 		/// Length follows FacingOrientation and width, in GetDetailWidthDirection, follows
 		/// HandOrientation, each taken from the connector when present.
 		/// </summary>
-		public static XYZ GetDetailLengthDirection(FamilyInstance detail)
+		public static XYZ GetDetailLengthDirection(this FamilyInstance detail)
 		{
 			try
 			{
@@ -257,7 +257,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts
 			return null;
 		}
 
-		public static XYZ GetDetailWidthDirection(FamilyInstance detail)
+		public static XYZ GetDetailWidthDirection(this FamilyInstance detail)
 		{
 			try
 			{
@@ -281,7 +281,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts
 		/// Prefers the connector's transform Z axis and falls back to the cross product of length
 		/// and width, which needs no connector.
 		/// </summary>
-		public static XYZ GetDetailNormalByPriority(FamilyInstance detail)
+		public static XYZ GetDetailNormalByPriority(this FamilyInstance detail)
 		{
 			try
 			{

@@ -4,13 +4,8 @@
  */
 using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
-using LanmeNo.WorkshopDrawings.Dimensioning.Interfaces;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.Utilities;
-using LanmeNo.GeometryAnalyzer.GeometryExtractors.Abstracts;
-using LanmeNo.GeometryAnalyzer.GeometryExtractors;
-using LanmeNo.Utilities.GenericUtils;
-using LanmeNo.ElementUtils.Data.Collectors;
 
 namespace LanmeNo.WorkshopDrawings.Dimensioning.Rebar
 {

@@ -3,6 +3,7 @@
  * one segment and grows while each new box overlaps the last one added. Only runs with at least
  * two members count as valid.
  */
+using LanmeNo.Geometry.Extensions;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;

@@ -7,7 +7,6 @@
  * document.
  */
 using Autodesk.Revit.DB;
-using LanmeNo.Utilities.GenericUtils;
 using System.Collections.Generic;
 using System.Linq;
 

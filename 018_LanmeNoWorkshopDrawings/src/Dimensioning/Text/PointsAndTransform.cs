@@ -12,7 +12,6 @@ using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Utilities;
-using LanmeNo.Utilities.GenericUtils;
 
 namespace LanmeNo.WorkshopDrawings.Dimensioning.Text
 {

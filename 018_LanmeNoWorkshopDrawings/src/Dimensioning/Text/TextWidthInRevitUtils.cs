@@ -14,7 +14,6 @@ using Autodesk.Revit.UI;
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.ElementUtils;
-using LanmeNo.ElementUtils.SelectionFilter;
 
 namespace LanmeNo.WorkshopDrawings.Dimensioning.Text
 {

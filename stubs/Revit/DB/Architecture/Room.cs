@@ -5,6 +5,8 @@ namespace Autodesk.Revit.DB.Architecture
     {
         public GeometryElement ClosedShell { get; set; }
 
+        public double UnboundedHeight { get; set; }
+
         public bool IsPointInRoom(XYZ point) => new BoundingBoxContainsPointFilter(point).PassesFilter(this);
     }
 }

@@ -14,8 +14,6 @@ using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;
 using LanmeNo.GeometryAnalyzer.Models;
-using LanmeNo.Repository.Config.Concretes;
-using LanmeNo.Repository.Repository.AutoDesk;
 using LanmeNo.Utilities;
 using System;
 using System.Collections.Generic;

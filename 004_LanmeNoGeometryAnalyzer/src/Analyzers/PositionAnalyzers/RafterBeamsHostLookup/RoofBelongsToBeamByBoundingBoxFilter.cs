@@ -8,9 +8,7 @@ using System.Security.AccessControl;
 using LanmeNo.Common.Filtering.Interfaces;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Comparers;
-using LanmeNo.GeometryAnalyzer.Analyzers.DirectionalAnalyzers;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.Framing;
 using LanmeNo.Utilities;
 using Autodesk.Revit.DB;
 

@@ -4,26 +4,18 @@ using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.Geometry;
 using System.Collections.Generic;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
-using LanmeNo.CollectionExtensions.Lists.ForEachs;
 using LanmeNo.ElementUtils;
-using LanmeNo.Models;
-using LanmeNo.Geometry.Predicates;
 using System.Linq;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.GeometryAnalyzer.Models;
-using rsg.PartModel;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.Common.Processing.SingleItem;
-using LanmeNo.Common.Processing.DoubleItem;
-using LanmeNo.Repository.BaseElements;
 using System;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.Utilities;
 using Microsoft.VisualBasic;
-using LanmeNo.Utilities.Naming;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts;
-using LanmeNo.CollectionExtensions.IList.ForEachs;
 namespace LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations
 {
     /// <summary>

@@ -4,16 +4,11 @@ using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.Geometry;
 using System.Collections.Generic;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
-using LanmeNo.CollectionExtensions.Lists.ForEachs;
 using LanmeNo.ElementUtils;
-using LanmeNo.Models;
-using LanmeNo.Geometry.Predicates;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.GeometryAnalyzer.Models;
-using rsg.PartModel;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.Common.Processing.SingleItem;
-using LanmeNo.Common.Processing.DoubleItem;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts;
 using System;
 

@@ -1,3 +1,4 @@
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.Models;
 using LanmeNo.Geometry;

@@ -183,11 +183,11 @@ public class ParsedBeam : IParsedBeam
     public List<ConnectedParsedBeamInfo> AdjacentBeams { get; set; } = new List<ConnectedParsedBeamInfo>();
     public Dictionary<string, object> AdditionalCachedProperties { get; set; } = new Dictionary<string, object>();
 
-    public ParsedBeam(Element e)
+    public ParsedBeam(Element element)
     {
-        Doc = e?.Document;
-        ElementUID = e?.UniqueId;
-        _e = e;
+        Doc = element?.Document;
+        ElementUID = element?.UniqueId;
+        _e = element;
     }
 
     public List<Curve> GetSideCenterLines(double offset, bool includeLc = true)

@@ -4,11 +4,7 @@
 using Autodesk.Revit.Creation;
 using System;
 using System.Collections.Generic;
-using LanmeNo.BimCore.GeometryUtilities;
-using LanmeNo.Common.Utilities.ExtentionsMethods.CollectionExtensions;
-using LanmeNo.Common.Utilities.ExtentionsMethods.ElementExtensions;
 using LanmeNo.Geometry;
-using LanmeNo.Geometry.Enums;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.GeometryAnalyzer.Models;
 using LanmeNo.GeometryAnalyzer.ValueObjects;

@@ -1,6 +1,6 @@
+using LanmeNo.Utilities;
 using Autodesk.Revit.DB;
 using System;
-using LanmeNo.Utilities.GenericUtils;
 using LanmeNo.GeometryAnalyzer.Utils;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.GeometryAnalyzer.ValueObjects;

@@ -17,7 +17,6 @@ using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.AlongSideCutParse
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.ArcCuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.BirdMouths;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.BirdMouths.HipValleyBirdMouth;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.BlockHouseCuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.CleanCuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.DovtailCuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.FrontSlotCuts;
@@ -28,16 +27,9 @@ using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.MortiseCuts.CltPa
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.MortiseShoulderCuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.Nailing;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.ProfileCutParsers;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RectangularHoleCuts;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RipCuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RoundHoleCuts;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.SeatCuts;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.SeatCuts.BTL;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.ShoulderCuts;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.SimpleScarfCuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.SlotCuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.TenonCuts;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.VCuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 using LanmeNo.GeometryAnalyzer.Models;
 using Autodesk.Revit.DB;

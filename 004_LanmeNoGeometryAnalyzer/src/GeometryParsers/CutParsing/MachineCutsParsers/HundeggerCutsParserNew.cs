@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using LanmeNo.BimCore;
 using LanmeNo.ElementExtentions;
 using LanmeNo.GeometryAnalyzer.Enums;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.AtuhorizationMarks;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.AlongSideCutParsers;
@@ -19,20 +18,11 @@ using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.MortiseCuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.MortiseCuts.CltPanelsConnectionDovetailMortises;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.MortiseShoulderCuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.ProfileCutParsers;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RectangularHoleCuts;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RipCuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RoundHoleCuts;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.SeatCuts;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.SeatCuts.Hundegger;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.ShoulderCuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.SlotCuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.TenonCuts;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.VCuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts.INumericCutsParsers;
 using LanmeNo.GeometryAnalyzer.Models;
-using LanmeNo.GeometryAnalyzer.SerializedInfo;
-using LanmeNo.GeometryAnalyzer.SerializedInfo.FabricationEntities;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.MachineCutsParsers

@@ -15,7 +15,6 @@ using LanmeNo.BimCore.Services.Parameters.ParameterValues.String;
 using LanmeNo.Common.Filtering.Implementations;
 using LanmeNo.Common.Filtering.Interfaces;
 using LanmeNo.Common.ValueProviders.Interfaces;
-using LanmeNo.GeometryAnalyzer.ElementFilters;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.MarkingInfoCollectors;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;

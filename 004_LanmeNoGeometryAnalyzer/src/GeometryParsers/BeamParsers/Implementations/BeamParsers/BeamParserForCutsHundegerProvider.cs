@@ -12,7 +12,6 @@ using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.Posit
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators.PositionVectorsByFrameCorrection;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Implementations.CutProviders;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.MachineCutsParsers;
 using Autodesk.Revit.DB;
 

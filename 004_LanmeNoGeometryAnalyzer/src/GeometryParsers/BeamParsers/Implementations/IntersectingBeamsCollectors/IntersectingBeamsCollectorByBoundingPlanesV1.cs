@@ -4,7 +4,6 @@ using LanmeNo.GeometryAnalyzer;
 using LanmeNo.GeometryAnalyzer.Enums;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.Models;
-using LanmeNo.Repository;
 using LanmeNo.Utilities;
 using Microsoft.VisualBasic;
 using System;

@@ -6,6 +6,7 @@
  * nothing, and the elements are not reported as cut, does SearchByBoundingPlanesInstersections
  * compare the other beam's bounding planes with each of the main beam's side planes.
  */
+using LanmeNo.Geometry.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+using LanmeNo.Geometry.Extensions;
 using Autodesk.Revit.DB;
 using LanmeNo.GeometryAnalyzer.Enums;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;

@@ -1,3 +1,4 @@
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.GeometryAnalyzer.Enums;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;
@@ -6,44 +7,26 @@ using LanmeNo.GeometryAnalyzer.Models;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.Utilities;
-using LanmeNo.Repository;
 using LanmeNo.Geometry;
 using LanmeNo.ElementUtils;
 
 
 using static LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts.CutParsingHelperUtils;
 using static LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts.CutsByDetailsHelperUtils;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts.CutsByDetailsNotDetailHelperUtils;
 using static LanmeNo.Geometry.Extensions.VectorExtentions;
 using static LanmeNo.Geometry.LocationUtils;
 using static LanmeNo.Geometry.CurveUtils;
 using static LanmeNo.Geometry.Extensions.PlaneExtensions;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.BirdMouths.Modifications.BirdMouthModificator;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.ChamferParsers.ChamferParser;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.LengthMeasParsers.LengthMeasParser;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RipCuts.LongitudinalRipCutBtlParser;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.SimpleCuts.TipCutParser;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.SpotNotchParsers.DetailApproach.UtilsSpotNotch;
-using static LanmeNo.GeometryAnalyzer.Models.AngleUtilsCutAdditionalData;
-using static LanmeNo.GeometryAnalyzer.Models.KerfCutInfo;
 using static LanmeNo.Geometry.AngleUtils;
-using static LanmeNo.Geometry.ColorUtils;
 using static LanmeNo.Geometry.FaceUtils;
-using static LanmeNo.Geometry.FaceUtils.ListPlanesMixer;
-using static LanmeNo.Geometry.FamilyInstanceUtils;
-using static LanmeNo.Geometry.GeometryElementUtils;
 using static LanmeNo.Geometry.IntersectionUtils;
 using static LanmeNo.Geometry.LineUtils;
-using static LanmeNo.Geometry.LineUtils.DistinctebleBounded;
 using static LanmeNo.Geometry.PlaneUtils;
-using static LanmeNo.Geometry.PlaneUtils.PlaneUtilsPlaneIntersection;
 using static LanmeNo.Geometry.PointUtils;
 using static LanmeNo.Geometry.ProjectionUtils;
-using static LanmeNo.Geometry.SolidUtils;
 using static LanmeNo.Geometry.VectorUtils;
 using static LanmeNo.Utilities.CollectionUtils;
 using static LanmeNo.Utilities.DoubleUtilities;
-using static LanmeNo.Utilities.UtilsNames;
 using static LanmeNo.ElementUtils.ParameterUtilsAc;
 
 

@@ -1,3 +1,4 @@
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.ElementUtils.Extensions;
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;

@@ -5,41 +5,25 @@ using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.BirdMouths.HipValleyBirdMouth;
 using LanmeNo.GeometryAnalyzer.Models;
 using LanmeNo.Utilities;
+using LanmeNo.ElementUtils;
 using Autodesk.Revit.DB;
 
 
 using static LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts.CutParsingHelperUtils;
 using static LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts.CutsByDetailsHelperUtils;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts.CutsByDetailsNotDetailHelperUtils;
 using static LanmeNo.Geometry.Extensions.VectorExtentions;
 using static LanmeNo.Geometry.LocationUtils;
 using static LanmeNo.Geometry.CurveUtils;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.BirdMouths.Modifications.BirdMouthModificator;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.ChamferParsers.ChamferParser;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.LengthMeasParsers.LengthMeasParser;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.SimpleCuts.TipCutParser;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.SimpleSideCutParsers.SimpleSideCutParser;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.SpotNotchParsers.DetailApproach.UtilsSpotNotch;
-using static LanmeNo.GeometryAnalyzer.Models.AngleUtilsCutAdditionalData;
-using static LanmeNo.GeometryAnalyzer.Models.KerfCutInfo;
 using static LanmeNo.Geometry.AngleUtils;
-using static LanmeNo.Geometry.ColorUtils;
 using static LanmeNo.Geometry.FaceUtils;
-using static LanmeNo.Geometry.FaceUtils.ListPlanesMixer;
-using static LanmeNo.Geometry.FamilyInstanceUtils;
-using static LanmeNo.Geometry.GeometryElementUtils;
 using static LanmeNo.Geometry.IntersectionUtils;
 using static LanmeNo.Geometry.LineUtils;
-using static LanmeNo.Geometry.LineUtils.DistinctebleBounded;
 using static LanmeNo.Geometry.PlaneUtils;
-using static LanmeNo.Geometry.PlaneUtils.PlaneUtilsPlaneIntersection;
 using static LanmeNo.Geometry.PointUtils;
 using static LanmeNo.Geometry.ProjectionUtils;
-using static LanmeNo.Geometry.SolidUtils;
 using static LanmeNo.Geometry.VectorUtils;
 using static LanmeNo.Utilities.CollectionUtils;
 using static LanmeNo.Utilities.DoubleUtilities;
-using static LanmeNo.Utilities.UtilsNames;
 using static LanmeNo.ElementUtils.ParameterUtilsAc;
 
 
@@ -54,9 +38,9 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.ArcCuts
             {
                 if (cutInfo?.CuttingElement != null)
                 {
-                    double depth = GetParameterValueAsDoubleNotNullable(GetParameter_InstanceOrType(cutInfo?.CuttingElement, "CNC Depth"));
-                    double width = GetParameterValueAsDoubleNotNullable(GetParameter_InstanceOrType(cutInfo?.CuttingElement, "CNC Width"));
-                    double length = GetParameterValueAsDoubleNotNullable(GetParameter_InstanceOrType(cutInfo?.CuttingElement, "CNC Length"));
+                    double depth = ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(ParameterUtilsAc.GetParameter_InstanceOrType(cutInfo?.CuttingElement, "CNC Depth"));
+                    double width = ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(ParameterUtilsAc.GetParameter_InstanceOrType(cutInfo?.CuttingElement, "CNC Width"));
+                    double length = ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(ParameterUtilsAc.GetParameter_InstanceOrType(cutInfo?.CuttingElement, "CNC Length"));
                     if (depth > 0 && width > 0 && length > 0)
                     {
                         var locationPoint = cutInfo.CuttingElement.GetLocationPointPoint();
@@ -112,7 +96,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.ArcCuts
             {
                 if (e != null)
                 {
-                    var name = GetDetailCommandName(e, false, "bvx");
+                    var name = CutsByDetailsHelperUtils.GetDetailCommandName(e, false, "bvx");
                     return name.ToLower() == "arch cut";
                 }
             }

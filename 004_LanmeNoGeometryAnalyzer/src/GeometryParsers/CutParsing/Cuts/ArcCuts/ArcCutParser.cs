@@ -2,45 +2,29 @@ using LanmeNo.GeometryAnalyzer.Enums;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.SimpleSideCutParsers;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.BirdMouths.HipValleyBirdMouth;
 using LanmeNo.GeometryAnalyzer.Models;
 using LanmeNo.Utilities;
+using LanmeNo.Geometry;
+using LanmeNo.Geometry.Extensions;
 using Autodesk.Revit.DB;
 
 
 using static LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts.CutParsingHelperUtils;
 using static LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts.CutsByDetailsHelperUtils;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts.CutsByDetailsNotDetailHelperUtils;
 using static LanmeNo.Geometry.Extensions.VectorExtentions;
 using static LanmeNo.Geometry.LocationUtils;
 using static LanmeNo.Geometry.CurveUtils;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.BirdMouths.Modifications.BirdMouthModificator;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.ChamferParsers.ChamferParser;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.LengthMeasParsers.LengthMeasParser;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.SimpleCuts.TipCutParser;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.SimpleSideCutParsers.SimpleSideCutParser;
-using static LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.SpotNotchParsers.DetailApproach.UtilsSpotNotch;
-using static LanmeNo.GeometryAnalyzer.Models.AngleUtilsCutAdditionalData;
-using static LanmeNo.GeometryAnalyzer.Models.KerfCutInfo;
 using static LanmeNo.Geometry.AngleUtils;
-using static LanmeNo.Geometry.ColorUtils;
 using static LanmeNo.Geometry.FaceUtils;
-using static LanmeNo.Geometry.FaceUtils.ListPlanesMixer;
-using static LanmeNo.Geometry.FamilyInstanceUtils;
-using static LanmeNo.Geometry.GeometryElementUtils;
 using static LanmeNo.Geometry.IntersectionUtils;
 using static LanmeNo.Geometry.LineUtils;
-using static LanmeNo.Geometry.LineUtils.DistinctebleBounded;
 using static LanmeNo.Geometry.PlaneUtils;
-using static LanmeNo.Geometry.PlaneUtils.PlaneUtilsPlaneIntersection;
 using static LanmeNo.Geometry.PointUtils;
 using static LanmeNo.Geometry.ProjectionUtils;
-using static LanmeNo.Geometry.SolidUtils;
 using static LanmeNo.Geometry.VectorUtils;
 using static LanmeNo.Utilities.CollectionUtils;
 using static LanmeNo.Utilities.DoubleUtilities;
-using static LanmeNo.Utilities.UtilsNames;
 
 
 
@@ -87,18 +71,18 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.ArcCuts
             {
                 try
                 {
-                    if (IsDoublesEqual(GetRealAngle(cf.Axis, beam.BP.GetBoundingPlaneByPosition(cut.Position).Normal), Math.PI / 2))
+                    if (DoubleUtilities.IsDoublesEqual(AngleUtils.GetRealAngle(cf.Axis, beam.BP.GetBoundingPlaneByPosition(cut.Position).Normal), Math.PI / 2))
                     {
                         var center = cf.Origin;
                         var radius = center.DistanceTo(center + cf.get_Radius(0));
                         var arc = NewArc(NewPlane(cf.Axis, center), radius, 0, 2 * Math.PI);
-                        var ips = ArcPlaneIntersection(arc, beam.BP.GetBoundingPlaneByPosition(cut.Position));
-                        if (!IsNullOrEmptyIList(ips) && ips.Count == 2)
+                        var ips = IntersectionUtils.ArcPlaneIntersection(arc, beam.BP.GetBoundingPlaneByPosition(cut.Position));
+                        if (!CollectionUtils.IsNullOrEmptyIList(ips) && ips.Count == 2)
                         {
                             var mp = ips.GetMiddlePoint();
-                            var mpVectorN = GetVector(arc.Center, mp) * 1000;
+                            var mpVectorN = VectorUtils.GetVector(arc.Center, mp) * 1000;
                             var lineThroughArnCenter = NewLineBound(arc.Center, arc.Center + mpVectorN);
-                            var ip = GetCurvesIntersectionPoint(arc, lineThroughArnCenter);
+                            var ip = IntersectionUtils.GetCurvesIntersectionPoint(arc, lineThroughArnCenter);
                             if (ip != null)
                             {
                                 var rs = NewArc(ips[0], ips[1], ip);

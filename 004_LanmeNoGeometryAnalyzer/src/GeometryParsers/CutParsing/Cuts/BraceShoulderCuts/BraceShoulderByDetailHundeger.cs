@@ -1,4 +1,3 @@
-using LanmeNo.Common.Extensions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Extensions;
@@ -48,7 +47,7 @@ public class BraceShoulderByDetailHundeger : ICutParser
                     if (beamM.BP.FindPlaneByNormal(d1, false) is not null)
                     {
                         var position = beamM.BP.FindPositionByNormal(d1);
-                        if (position != CutPosition.NotDefined)
+                        if (position != CutPosition.None)
                         {
                             return new BraceShoulder
                             {

@@ -1,3 +1,4 @@
+using LanmeNo.Geometry.Extensions;
 using System;
 using System.Collections.Generic;
 using LanmeNo.CollectionExtensions;

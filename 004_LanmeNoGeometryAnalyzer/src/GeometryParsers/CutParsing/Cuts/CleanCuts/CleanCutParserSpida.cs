@@ -1,4 +1,3 @@
-using LanmeNo.Common.Math;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.GeometryAnalyzer.Enums;

@@ -5,7 +5,6 @@ using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 using LanmeNo.GeometryAnalyzer.Models;
 using LanmeNo.Geometry;
-using LanmeNo.Repository.Agents;
 using LanmeNo.Utilities;
 using LanmeNo.CollectionExtensions;
 

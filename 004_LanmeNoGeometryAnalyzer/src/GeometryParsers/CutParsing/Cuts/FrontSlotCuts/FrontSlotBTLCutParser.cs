@@ -1,26 +1,16 @@
 using LanmeNo.CollectionExtensions;
 using LanmeNo.Common;
-using LanmeNo.Common.CSVUtils;
 using LanmeNo.ElementExtentions;
-using LanmeNo.ElementExtentions.ExtentionModels.Beam;
-using LanmeNo.ElementExtentions.ExtentionModels.Beam.Calculators.Cuts.CutFaces;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
-using LanmeNo.Geometry.Base;
 using LanmeNo.Geometry.Extensions;
-using LanmeNo.Geometry.Infrastructure;
 using LanmeNo.GeometryAnalyzer.Enums;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts.CutParsers.ByTag;
 using LanmeNo.GeometryAnalyzer.Models;
-using LanmeNo.Repository;
-using LanmeNo.Revit.ElementsUtills;
 using LanmeNo.Utilities.Extensions;
-using LanmeNo.Utilities.GenericUtils;
 using Autodesk.Revit.DB;
-using BezierSplinesB;
 using Microsoft.VisualBasic;
 
 namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.FrontSlotCuts
@@ -54,10 +44,10 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.FrontSlotCuts
                     var depthPoint = bInfo.SlotBoundigMainInfo.EndCutPosition == CutPosition.Left ? bInfo.StartP : bInfo.EndP;
 
                     cut1.Angle = AngleUtils.GetAngleOnPlane(bInfo.SlotBoundigMainInfo.RSP.Normal, (cutDepthDir).Negate(),
-                        bInfo.SlotBoundigMainInfo.CPP.Normal, debug: false);
+                        bInfo.SlotBoundigMainInfo.CPP.Normal);
 
                     cut1.Rotation = AngleUtils.GetAngleOnPlane((cutDepthDir).Negate(),
-                        bInfo.SlotBoundigMainInfo.CPP.Normal, bInfo.SlotBoundigMainInfo.RSP.Normal, debug: false);
+                        bInfo.SlotBoundigMainInfo.CPP.Normal, bInfo.SlotBoundigMainInfo.RSP.Normal);
 
                     var bevN = bInfo.SlotBoundigMainInfo.EndCutPosition == CutPosition.Left ? bInfo.LeftPlane.Normal : bInfo.RightPlane.Normal;
                     
@@ -72,12 +62,12 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.FrontSlotCuts
                     if (bInfo.SlotBoundigMainInfo.EndCutPosition == CutPosition.Left)
                     {
                         cut1.Bevel = AngleUtils.GetAngleOnPlane(bevN, VectorUtils.GetVectorOnPlane(
-                            bInfo.SlotBoundigMainInfo.CPP.Normal, bInfo.EndPlane), bInfo.EndPlane.Normal, debug: false);
+                            bInfo.SlotBoundigMainInfo.CPP.Normal, bInfo.EndPlane), bInfo.EndPlane.Normal);
                     }
                     else
                     {
                         cut1.Bevel = AngleUtils.GetAngleOnPlane(VectorUtils.GetVectorOnPlane(
-                            bInfo.SlotBoundigMainInfo.CPP.Normal, bInfo.EndPlane), bevN, bInfo.EndPlane.Normal, debug: false);
+                            bInfo.SlotBoundigMainInfo.CPP.Normal, bInfo.EndPlane), bevN, bInfo.EndPlane.Normal);
                     }
 
                     cut1.Type = CutType.EndSlotCutout;

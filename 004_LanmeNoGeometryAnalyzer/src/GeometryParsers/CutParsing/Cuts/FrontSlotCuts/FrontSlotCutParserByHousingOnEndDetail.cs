@@ -1,20 +1,16 @@
 using LanmeNo.ElementExtentions;
-using LanmeNo.ElementExtentions.ExtentionModels.Beam;
 using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
 using LanmeNo.ElementUtils;
-using LanmeNo.Geometry.Infrastructure;
 using LanmeNo.GeometryAnalyzer.Enums;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 using LanmeNo.GeometryAnalyzer.Models;
 using Autodesk.Revit.DB;
 using LanmeNo.Geometry.Extensions;
-using Autodesk.Revit.DB.Visual;
 using System.Security.Policy;
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;
 using LanmeNo.Utilities.Extensions;
-using LanmeNo.Utilities.GenericUtils;
 using Microsoft.VisualBasic;
 
 namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.FrontSlotCuts
@@ -84,13 +80,13 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.FrontSlotCuts
                                 var depthPointForCalculations = pos == CutPosition.Left ? depthP : insertionPoint;
 
                                 cut1.Angle = AngleUtils.GetAngleOnPlane(rightSidePlane.Normal,
-                                    (cutDepthDir).Negate(), cutPositionPlane.Normal, debug: false);
+                                    (cutDepthDir).Negate(), cutPositionPlane.Normal);
 
                                 cut1.Rotation = AngleUtils.GetAngleOnPlane((cutDepthDir).Negate(),
-                                    cutPositionPlane.Normal, rightSidePlane.Normal, debug: false);
+                                    cutPositionPlane.Normal, rightSidePlane.Normal);
 
                                 cut1.Bevel = AngleUtils.GetAngleOnPlane(rightSidePlane.Normal,
-                                dirOfLegth, bndPlane.Normal, debug: false);
+                                dirOfLegth, bndPlane.Normal);
 
                                 cut1.Type = CutType.EndSlotCutout;
 

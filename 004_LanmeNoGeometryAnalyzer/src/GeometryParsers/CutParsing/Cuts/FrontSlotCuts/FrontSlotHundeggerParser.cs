@@ -1,19 +1,13 @@
 using LanmeNo.Common;
 using LanmeNo.ElementExtentions;
-using LanmeNo.ElementExtentions.ExtentionModels.Beam.Calculators.Cuts.CutFaces;
-using LanmeNo.ElementExtentions.StorageClasses.Cut;
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.Enums;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts.CutParsers.ByTag;
 using LanmeNo.GeometryAnalyzer.Models;
 using Autodesk.Revit.DB;
-using BeamAnchors.BusinessLogic.Repository.UnionsTypes;
-using BezierSplinesB;
 using LanmeNo.Geometry.Extensions;
-using Autodesk.Revit.DB.Visual;
 using LanmeNo.ElementUtils;
 
 namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.FrontSlotCuts
@@ -87,7 +81,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.FrontSlotCuts
 
                     var angle2 = bInfo.BottomLeft.Direction()
                         .Negate().GetAngleOnPlane(bInfo.FacesPlanesInterectiosnInfo.LfcplToEnd.Direction()
-                        , c4, debug: false);
+                        , c4);
 
                     if (angle2 > Math.PI)
                     {

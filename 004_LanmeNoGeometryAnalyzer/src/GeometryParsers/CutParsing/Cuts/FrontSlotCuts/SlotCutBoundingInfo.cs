@@ -2,7 +2,6 @@ using Autodesk.Revit.DB;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.Models;
 using LanmeNo.Geometry;
-using LanmeNo.Repository.Agents;
 using LanmeNo.Utilities;
 using Enums = LanmeNo.GeometryAnalyzer.Enums;
 

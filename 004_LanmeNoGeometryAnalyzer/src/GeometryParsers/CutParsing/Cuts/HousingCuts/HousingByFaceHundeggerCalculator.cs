@@ -6,7 +6,6 @@ using LanmeNo.GeometryAnalyzer.Enums;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Common;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Parsers.RevitElements.FreeFormElements;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;
 using LanmeNo.GeometryAnalyzer.Models;
 using System;
@@ -69,7 +68,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.HousingCuts
                 hc.Angle = AngleUtils.GetAngleOnPlane(lengthL.Direction(), leftP.Normal, pos.Normal);
                 hc.Bevel = 0d;
 
-                double detAngle = AngleUtils.GetAngleOnPlane(beamM.BP.Right.Normal, lengthL.Direction(), leftP.Normal, freezeDirections: true);
+                double detAngle = AngleUtils.GetAngleOnPlane(beamM.BP.Right.Normal, lengthL.Direction(), leftP.Normal);
                 if (detAngle > Math.PI / 2)
                 {
                     detAngle = detAngle - 2 * Math.PI;

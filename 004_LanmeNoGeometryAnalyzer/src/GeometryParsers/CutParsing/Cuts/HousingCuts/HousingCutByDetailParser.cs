@@ -5,7 +5,6 @@ using LanmeNo.Geometry.Extensions;
 using LanmeNo.GeometryAnalyzer.Enums;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Parsers.RevitElements.FreeFormElements;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;
 using LanmeNo.GeometryAnalyzer.Models;
 using System;
@@ -61,7 +60,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.HousingCuts
                             }
 
 
-                            if (hc.Type != CutType.None)
+                            if (hc.Type != CutType.Undifiend)
                             {
                                 res.Add(hc);
                             }
@@ -180,7 +179,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.HousingCuts
                 hc.Angle = AngleUtils.GetAngleOnPlane(_lDir, leftP.Normal, pos.Normal);
                 hc.Bevel = 0d;
 
-                double detAngle = AngleUtils.GetAngleOnPlane(element.BP.Right.Normal, _lDir, leftP.Normal, freezeDirections: true);
+                double detAngle = AngleUtils.GetAngleOnPlane(element.BP.Right.Normal, _lDir, leftP.Normal);
                 if (detAngle > Math.PI / 2)
                 {
                     detAngle = detAngle - 2 * Math.PI;

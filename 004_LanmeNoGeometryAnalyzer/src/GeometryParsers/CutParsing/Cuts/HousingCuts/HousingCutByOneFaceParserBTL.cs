@@ -31,7 +31,7 @@ public class HousingCutByOneFaceParserBTL : ICutParser
                     continue;
                 if (!f.EdgesAllAsCurves.All(e => e is Line))
                     continue;
-                if (CutParsingHelperUtils.IsUnboundLineFromFaceEdgesIntersecting(f, f.N, beam.Faces))
+                if (CutParsingHelperUtils.IsUnboundLineFromFaceEdgesIntersecting(f, f.N, beam.Faces, Transform.Identity))
                     continue;
                 if (!f.EdgesAllAsCurves.AreCurveDirectionWithAngle0or90())
                     continue;

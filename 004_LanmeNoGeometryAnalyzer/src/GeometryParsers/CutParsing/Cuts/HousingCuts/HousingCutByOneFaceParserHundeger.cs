@@ -25,7 +25,7 @@ public class HousingCutByOneFaceParserHundeger : ICutParser
             {
                 if (cutFace.F is CylindricalFace)
                     continue;
-                if (CutParsingHelperUtils.IsUnboundLineFromFaceEdgesIntersecting(cutFace, cutFace.N, beam.Faces))
+                if (CutParsingHelperUtils.IsUnboundLineFromFaceEdgesIntersecting(cutFace, cutFace.N, beam.Faces, Transform.Identity))
                     continue;
                 if (!cutFace.EdgesAllAsCurves.AreCurveDirectionWithAngle0or90())
                     continue;

@@ -1,5 +1,3 @@
-using LanmeNo.Common.Extensions;
-using LanmeNo.CoordinateSystems.Extentions;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.GeometryAnalyzer.Enums;
@@ -86,7 +84,7 @@ public class HousingCutParserBTL : ICutParser
         cutF.CutDepth = CutParsingHelperUtils.CalculateDepth(
             cut.CutFaces,
             cutPositionPlane,
-            out cutPointForDepth);
+            ref cutPointForDepth);
 
         var dim = FaceAnalyzerForDimensions.Create(cutPositionFace.F).Analyze().SwapForBiggerLength();
 

@@ -5,7 +5,6 @@ using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;
 using LanmeNo.GeometryAnalyzer.Models;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.Visual;
 
 
 namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.HousingCuts

@@ -6,6 +6,7 @@ using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 using LanmeNo.GeometryAnalyzer.Models;
 using LanmeNo.Utilities;
+using LanmeNo.Geometry;
 using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils;
 using AngleUtils = LanmeNo.Geometry.AngleUtils;
@@ -90,7 +91,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.MortiseShould
 
                 var cutPosition = element.BP.FindPositionByNormal(position.Normal);
 
-                if(cutPosition == CutPosition.Undefined)
+                if(cutPosition == CutPosition.None)
                 {
                     return cuts;
                 }
@@ -127,7 +128,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.MortiseShould
                 housingCut1.DistanceFromReferenceSide = insertionPoint.DistanceTo(right);
                 housingCut1.Angle = AngleUtils.GetAngleOnPlane(firstPoint.GetVector(secondPoint), left.Normal, position.Normal);
                 housingCut1.Bevel = 0;
-                var rotationAngle1 = AngleUtils.GetAngleOnPlane(element.BP.Right.Normal, firstPoint.GetVector(secondPoint), left.Normal, reversed: false, counterclockwise: true);
+                var rotationAngle1 = AngleUtils.GetAngleOnPlane(element.BP.Right.Normal, firstPoint.GetVector(secondPoint), left.Normal);
                 if(rotationAngle1 > Math.PI / 2) 
                 { 
                     rotationAngle1 = rotationAngle1 - 2 * Math.PI; 
@@ -166,7 +167,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.MortiseShould
                 housingCut2.DistanceFromReferenceSide = fp.DistanceTo(right);
                 housingCut2.Angle = housingCut1.Angle;
                 housingCut2.Bevel = 0;
-                var rotationAngle2 = AngleUtils.GetAngleOnPlane(position.Normal, vector1, left.Normal, reversed: false, counterclockwise: true);
+                var rotationAngle2 = AngleUtils.GetAngleOnPlane(position.Normal, vector1, left.Normal);
                 if(rotationAngle2 > Math.PI / 2) 
                 { 
                     rotationAngle2 = rotationAngle2 - 2 * Math.PI; 

@@ -50,7 +50,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.MortiseShould
           return result;
 
         CutPosition position = element.BP.FindPositionByNormal(cutPositionPlane.Normal);
-        if (position == CutPosition.Unknown)
+        if (position == CutPosition.None)
           return result;
 
         Plane leftPlane = null, rightPlane = null;
@@ -174,7 +174,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.MortiseShould
           return result;
 
         CutPosition position = element.BP.FindPositionByNormal(cutPositionPlane.Normal);
-        if (position == CutPosition.Unknown)
+        if (position == CutPosition.None)
           return result;
 
         Plane leftPlane = null, rightPlane = null;

@@ -1,7 +1,6 @@
 using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementExtentions;
-using LanmeNo.Common.ProjectSettings;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 using System;
@@ -54,7 +53,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.ProfileCutPar
                         if (side != null)
                         {
                             var position = beamM.BP.FindPositionByNormal(lengthDir);
-                            if (position != CutPosition.Undefined)
+                            if (position != CutPosition.None)
                             {
                                 var cutProfileContour = new ProfileArchCotour();
                                 cutProfileContour.Orientation = orientation;

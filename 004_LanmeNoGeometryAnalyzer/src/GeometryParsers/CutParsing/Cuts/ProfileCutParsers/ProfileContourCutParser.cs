@@ -8,7 +8,6 @@ using LanmeNo.Geometry.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.Helpers;
 using LanmeNo.GeometryAnalyzer.Analyzers;
 using LanmeNo.Geometry;
 using LanmeNo.Utilities.Extensions;
@@ -75,7 +74,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.ProfileCutPar
                         out cutSide, new List<CutPosition>() { currentCutPosition, currentCutPosOp, CutPosition.Right, CutPosition.Left }, true);
                 }
 
-                if (cutSide != CutPosition.Undefined && plane1 != null && plane2 != null)
+                if (cutSide != CutPosition.None && plane1 != null && plane2 != null)
                 {
                     var contourCutSide = plane1.Project(GetCurvesOnPlane(cut.CutFaces, plane1, beamM.Doc.Application.ShortCurveTolerance));
                     var contourCutOpSide = plane1.Project(GetCurvesOnPlane(cut.CutFaces, plane2, beamM.Doc.Application.ShortCurveTolerance));

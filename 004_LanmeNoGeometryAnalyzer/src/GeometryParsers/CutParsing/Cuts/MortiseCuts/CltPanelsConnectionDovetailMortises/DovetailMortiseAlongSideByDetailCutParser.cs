@@ -6,7 +6,6 @@ using LanmeNo.ElementUtils;
 using LanmeNo.GeometryAnalyzer.Models;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;
-using LanmeNo.Utilities.GenericUtils;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 using LanmeNo.ElementExtentions;
