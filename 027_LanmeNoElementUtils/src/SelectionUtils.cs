@@ -782,6 +782,12 @@ namespace LanmeNo.ElementUtils
             return (null);
         }
 
+        /// <summary>Lets the user pick only elements that pass the element filter.</summary>
+        public static Element PromptUserToSelectInModel(UIDocument uiDoc, ObjectType objectType,
+            ElementFilter elementFilter, string statusPrompt, bool clearBeforeSelection = true) =>
+            PromptUserToSelectInModel(uiDoc, objectType,
+                new SelectionFilter.PredicateSelectionFilter(elementFilter.PassesFilter), statusPrompt, clearBeforeSelection);
+
         public static Element PromptUserToSelectInModel(UIDocument uiDoc, ObjectType objectType,
             ISelectionFilter selectionFilter, string statusPrompt, bool clearBeforeSelection = true)
         {

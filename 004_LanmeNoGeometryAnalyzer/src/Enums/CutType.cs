@@ -72,8 +72,9 @@ namespace LanmeNo.GeometryAnalyzer.Enums;
         PositionLayoutMark = 56,
         AperturePocket = 57,
         /// <summary>
-        /// Parametrized holds the highest value, 58, so a new kind would take 59 to keep the
-        /// sequence unbroken.
+        /// Parametrized holds 58; the kind added after it takes 59 to keep the sequence unbroken.
         /// </summary>
-        Parametrized = 58
+        Parametrized = 58,
+        /// <summary>A mortise for a rectangular tenon placed by detail.</summary>
+        RectangularTenonMortise = 59
     }

@@ -9,5 +9,8 @@ namespace Autodesk.Revit.DB
 
         public static ImageType Create(Document document, ImageTypeOptions options) =>
             document.AddElement(new ImageType { Name = System.IO.Path.GetFileName(options.Path), Path = options.Path, Source = options.SourceType });
+
+        // Plain stand-in: the picture is not read, so rereading the linked file changes nothing.
+        public void Reload() { }
     }
 }

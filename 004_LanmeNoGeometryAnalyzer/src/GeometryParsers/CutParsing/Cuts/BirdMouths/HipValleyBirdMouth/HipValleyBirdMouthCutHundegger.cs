@@ -152,7 +152,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.BirdMouths.Hi
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    var ridgeLinesSorted = mainFace.EdgesAll.Select(x => x.AsCurve()).ToList().CurvePlaneIntersection(leftSidePlane.Normal.NewPlane(lastPointOnConnEdge), true).SortPointsInDirection(beamM.BP.Right.Normal);
+                                                                                    var ridgeLinesSorted = mainFace.EdgesAll.Select(x => x.AsCurve()).ToList().CurvePlaneIntersection(PlaneUtils.NewPlane(leftSidePlane.Normal, lastPointOnConnEdge), true).SortPointsInDirection(beamM.BP.Right.Normal);
                                                                                     leftLine = LineUtils.NewLineUnbound(ridgeLinesSorted.Last(), lineLeftFace.AsCurve().GetVectorOfCurve());
                                                                                     rightLine = LineUtils.NewLineUnbound(ridgeLinesSorted.Last(), lineRightFace.AsCurve().GetVectorOfCurve());
                                                                                 }
