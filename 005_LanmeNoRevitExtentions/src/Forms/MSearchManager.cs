@@ -19,7 +19,6 @@ using Ac.Mui;
 
 using _uiApp = Autodesk.Revit.UI.UIApplication;
 using _doc = Autodesk.Revit.DB.Document;
-using LanmeNo.Repository.Enums;
 using System.Windows;
 
 namespace LanmeNo.Revit.Extentions.Forms

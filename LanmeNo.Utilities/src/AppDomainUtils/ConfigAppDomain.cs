@@ -28,6 +28,10 @@ namespace LanmeNo.Utilities.AppDomainUtils
 
         public static string GetComponentName() => _componentName;
 
+        /// <summary>Whether the running component is Wood Framing CLT or Smart Documentation (by its component name).</summary>
+        public static bool IsWoodFramingCltOrSmartDocumentation() =>
+            _componentName == "Wood Framing CLT" || _componentName == "Smart Documentation";
+
         /// <summary>The display name given at start-up, or else the component name.</summary>
         public static string GetComponentDisplayName() =>
             string.IsNullOrEmpty(_componentDisplayName) ? _componentName : _componentDisplayName;

@@ -50,7 +50,7 @@ namespace LanmeNo.BimCore.Models.Parameters
             ParameterProvider = parameterProvider;
         }
 
-        public ParamInfo(string uid, string name, ParameterSource source)
+        public ParamInfo(string uid, string name, ParameterSource source = default)
         {
             Uid = uid;
             Name = name;
