@@ -79,6 +79,15 @@ namespace LanmeNo.Geometry.Extensions
             
         }
 
+        /// <summary>The plain average of the points (PointUtils.GetMeanPoint).</summary>
+        public static XYZ GetMeanPoint(this IEnumerable<XYZ> points) => PointUtils.GetMeanPoint(points.ToList());
+
+        /// <summary>PointUtils.SortPointsByMultipleDirections as an extension.</summary>
+        public static List<XYZ> SortPointsByMultipleDirections(this List<XYZ> points, XYZ primaryDir, XYZ secondaryDir) => PointUtils.SortPointsByMultipleDirections(points, primaryDir, secondaryDir);
+
+        /// <summary>LineUtils.NewLineBound as an extension: a bound line from this point to the end point.</summary>
+        public static Line NewLineBound(this XYZ point, XYZ endPoint) => LineUtils.NewLineBound(point, endPoint);
+
         /// <summary>
         /// Calculates the average of the distinct points of a sequence.
         /// </summary>

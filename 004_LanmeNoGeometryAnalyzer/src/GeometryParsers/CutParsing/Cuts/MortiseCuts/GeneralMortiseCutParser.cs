@@ -6,6 +6,7 @@ using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 using LanmeNo.GeometryAnalyzer.Models;
 using LanmeNo.Geometry;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.Utilities;
 using LanmeNo.GeometryAnalyzer.Enums;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;
