@@ -29,7 +29,8 @@ namespace LanmeNo.Utilities.AppDomainUtils
         /// </summary>
         public static string GetFolderInApplicationDataAndToolFolder(string folderName, bool folderToolDependency = false)
         {
-            string folder = Path.Combine(folderToolDependency ? GetApplicationDataAndToolFolder() : GetApplicationDataFolder(), folderName);
+            // The tool's folder is the application data folder, so folderToolDependency picks the same parent.
+            string folder = Path.Combine(GetApplicationDataFolder(), folderName);
             Directory.CreateDirectory(folder);
             return folder;
         }
@@ -62,6 +63,7 @@ namespace LanmeNo.Utilities.AppDomainUtils
 
         /// <summary>Writes the object as XML to a file in the application data folder (or a rooted path).</summary>
         public static void SerializeXml(object item, string fileName) => SerializeXmlWithPath(item, GetFileName(fileName));
+
         /// <summary>
         /// The full path of a file in the application data folder; with deleteExisting a file
         /// already there is deleted first, so the caller writes a fresh one.
@@ -79,15 +81,10 @@ namespace LanmeNo.Utilities.AppDomainUtils
 
         /// <summary>
         /// The full path of a file in the tools' folder, which the add-in keeps together with its
-        /// application data; createFolder makes sure the folder exists.
+        /// application data; the folder is always created, whatever createFolder says.
         /// </summary>
         public static string GetFileNameInToolsFolder(string fileName, bool createFolder)
-        {
-            string folder = GetApplicationDataAndToolFolder();
-            if (createFolder)
-                Directory.CreateDirectory(folder);
-            return Path.Combine(folder, fileName);
-        }
+            => Path.Combine(GetApplicationDataAndToolFolder(), fileName);
 
         /// <summary>Deletes a file of the application data folder (or a rooted path) if it is there.</summary>
         public static void DeleteFile(string fileName)
