@@ -216,8 +216,8 @@ public class FaceInfo
         Edge edge = GetConnectionEdge(f1, f2);
         if (edge == null || !(Curve(f1, edge) is Line line)) return;
         XYZ mid = line.Evaluate(0.5, true);
-        v1 = FaceUtils.GetVectorToFaceInsideFromPointAndLine(mid, line, f1.F, shortCurveTolerance);
-        v2 = FaceUtils.GetVectorToFaceInsideFromPointAndLine(mid, line, f2.F, shortCurveTolerance);
+        v1 = FaceUtils.GetVectorToFaceInsideFromPointAndLine(mid, line.Direction.CrossProduct(f1.N).Normalize(), f1.F, shortCurveTolerance);
+        v2 = FaceUtils.GetVectorToFaceInsideFromPointAndLine(mid, line.Direction.CrossProduct(f2.N).Normalize(), f2.F, shortCurveTolerance);
     }
 
     /// <summary>

@@ -21,4 +21,8 @@ public class BirdMouthHipValley : MachineOperation
     public double RidgeHeight { get; set; }
     public double PurlinLeft { get; set; }
     public double PurlinRight { get; set; }
+    /// <summary>Only one of the two sloped faces is cut (the other side stays whole); the BTL export then writes no counterpart widths.</summary>
+    public bool OneSided { get; set; }
+    /// <summary>Which way the one-sided cut's main face leans: Left when it leans towards the cut side by less than a right angle.</summary>
+    public VectorDirection Orientation { get; set; }
 }

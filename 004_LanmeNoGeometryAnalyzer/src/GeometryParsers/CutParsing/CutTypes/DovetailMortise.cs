@@ -27,4 +27,10 @@ public class DovetailMortise : MachineOperation
     public double Width { get; set; }
     public double Cone { get; set; }
     public double CutLength { get; set; }
+    /// <summary>The distance of the mortise's centre from the reference side.</summary>
+    public double Offset { get; set; }
+    public double AddDepth { get; set; }
+    /// <summary>The run of the mortise's centre (the detail's CNC Center run).</summary>
+    public double MiddlePlane { get; set; }
+    public Enums.ReferenceEnumerationType ReferenceEdge { get; set; }
 }

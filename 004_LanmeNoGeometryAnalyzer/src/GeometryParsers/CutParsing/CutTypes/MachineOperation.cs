@@ -66,6 +66,8 @@ public class MachineOperation : ICut
     public Plane RightSidePlane { get; set; }
 
     public ICut AlternativeCut { get; set; }
+    /// <summary>The along-side cut on the same side that meets this one, exported with it as one cut.</summary>
+    public MachineOperation CombinedCut { get; set; }
 
     /// <summary>Same kind of cut on the same side, starting at the same distance.</summary>
     public virtual bool AreEqual(ICut other) =>

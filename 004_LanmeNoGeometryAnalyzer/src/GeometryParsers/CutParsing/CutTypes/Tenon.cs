@@ -27,4 +27,8 @@ public class Tenon : MachineOperation, IDovetailTenonBaseCut
     public XYZ Point { get; set; }
     public XYZ PointOposite { get; set; }
     public VectorDirection Orientation { get; set; }
+    /// <summary>The corner radius (the detail's CNC Corner radius).</summary>
+    public double Radius { get; set; }
+    public double Offset { get; set; }
+    public double Rotation { get; set; }
 }

@@ -56,7 +56,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.MachineCutsParsers
             // One VoidParser instance is the provisional Next of every rule. The linking loop at
             // the end overwrites it on every rule except the last, so this object is what ends the
             // chain.
-            var cutParser = new VoidParser() as ICutParser;
+            var cutParser = new VoidParser();
 
             // Typed as ICutParser rather than the concrete class so that the Spida branch can
             // assign a different implementation. Every other CncType keeps the BTL clean-cut

@@ -38,5 +38,7 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses
         Arkitech,
         EasyFrameEzx,
         _6,
+        Spida,
+        BvxClt,
     }
 }

@@ -57,9 +57,9 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.AlongSideCutP
                                     var beamDir = beamM.BP.Right.Normal;
                                     var mainPlane = cut.MainFace.PlaneByCenter;
 
-                                    var cutLocationLine = PlanePlaneIntersection(cuttingPositionPlane, mainPlane);
-                                    var lspFPlaneIntersection = PlanePlaneIntersection(lsp, mainPlane);
-                                    var rspFPlaneIntersection = PlanePlaneIntersection(rsp, mainPlane);
+                                    var cutLocationLine = IntersectionUtils.PlanePlaneIntersection(cuttingPositionPlane, mainPlane);
+                                    var lspFPlaneIntersection = IntersectionUtils.PlanePlaneIntersection(lsp, mainPlane);
+                                    var rspFPlaneIntersection = IntersectionUtils.PlanePlaneIntersection(rsp, mainPlane);
                                     if (
                                         lspFPlaneIntersection != null && rspFPlaneIntersection!=null
                                         && cutLocationLine != null
@@ -152,6 +152,9 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.AlongSideCutP
             }
             return new List<ICut>() { };
         }
+        /// <summary>The same cut measured by its one face (insertion point, cross measures, order), the way AlongSideCutParserWUP measures it.</summary>
+        private List<ICut> CalculateForOneFace(IParsedElement beamM, CutInfo cut) => new AlongSideCutParserWUP().Calculate(beamM, cut);
+
         public static void GetSidePlanes(IParsedElement beamM, CutInfo cut, Plane cutPositionPlane, out Plane lsp,  out Plane rsp)
         {
             lsp = null;
@@ -172,7 +175,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.AlongSideCutP
             {
                 var cl = analyzedBeam.Cuts.FindAll(x => x.Type == CutType.AlongSideCut).Cast<MachineOperation>().ToList();
 
-                if (!IsNullOrEmptyIList(cl) && cl.Count > 1)
+                if (!CollectionUtils.IsNullOrEmptyIList(cl) && cl.Count > 1)
                 {
                     // Group by the CutPosition
                     var groupedByCutPosition = cl.GroupBy(x => x.CutData.Position);

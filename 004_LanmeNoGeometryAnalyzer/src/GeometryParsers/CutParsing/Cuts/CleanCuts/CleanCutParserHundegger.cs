@@ -59,12 +59,12 @@ public class CleanCutParserHundegger : ICutParser
                         }
                     }
 
-                    var cutPlane = cut.CutFaces[0].N.NewPlane(cut.CutFaces[0].F.GetNotTransformedOrigin());
+                    var cutPlane = cut.CutFaces[0].F.GetNotTransformedOrigin().NewPlane(cut.CutFaces[0].N);
                     var fencePlane = parsedElement.BP.TableSide;
                     var intLine = cutPlane.PlanePlaneIntersection(fencePlane);
                     if (intLine == null) return null;
                     var cutCenter = cut.CutFaces[0].F.GetFaceCenter();
-                    var intLineUpperFence = intLine.Direction.NewPlane(cutCenter);
+                    var intLineUpperFence = cutCenter.NewPlane(intLine.Direction);
                     var intLine1 = intLineUpperFence.PlanePlaneIntersection(cutPlane).Direction.Normalize();
                     var intLine2 = intLineUpperFence.PlanePlaneIntersection(fencePlane).Direction.Normalize();
                     var intLine2Point = cutCenter + intLine2 * 1000000;

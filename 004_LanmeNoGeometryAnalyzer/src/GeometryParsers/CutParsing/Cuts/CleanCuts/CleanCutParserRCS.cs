@@ -26,7 +26,7 @@ public class CleanCutParserRCS : ICutParser
                 machineCut.Bevel = Math.PI / 2;
                 if (!CollectionUtils.IsNullOrEmptyIList(cut.CutFaces))
                 {
-                    var cutPlane = cut.CutFaces[0].N.NewPlane(cut.CutFaces[0].F.GetNotTransformedOrigin());
+                    var cutPlane = cut.CutFaces[0].F.GetNotTransformedOrigin().NewPlane(cut.CutFaces[0].N);
                     var fencePlane = beamM.BP.Back;
                     var intLine = cutPlane.PlanePlaneIntersection(fencePlane);
                     if (intLine == null) return null;
@@ -35,7 +35,7 @@ public class CleanCutParserRCS : ICutParser
                     var intLineUpperFence = VectorUtils.GetVector(intLineUpperPoint2, intLineUpperPoint);
                     machineCut.Angle = AngleUtils.GetAngleOnPlane(beamM.BP.Right.Normal, intLineUpperFence, beamM.BP.TopSide.Normal, false, false, false);
                     var cutCenter = cut.CutFaces[0].F.GetFaceCenter();
-                    var intLineUpperPlane = intLine.Direction.NewPlane(cutCenter);
+                    var intLineUpperPlane = cutCenter.NewPlane(intLine.Direction);
                     var intLine1 = intLineUpperPlane.PlanePlaneIntersection(cutPlane).Direction.Normalize();
                     var intLine2 = intLineUpperPlane.PlanePlaneIntersection(fencePlane).Direction.Normalize();
                     var intLine2Point = cutCenter + intLine2 * 1000000;

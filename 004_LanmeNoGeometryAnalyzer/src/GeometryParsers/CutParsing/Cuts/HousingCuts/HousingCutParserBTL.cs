@@ -20,11 +20,11 @@ public class HousingCutParserBTL : ICutParser
     public HousingCutParserBTL(
         ICutParser byDetailCutParser = null,
         ICutParser byDetailAsSlotOnEndParser = null,
-        Func<List<CutPosition>, CutPosition> defineCutPositionByPriority = null)
+        Func<List<CutPosition>, CutPosition> defineSide = null)
     {
         _byDetailCutParser = byDetailCutParser;
         _byDetailAsSlotOnEndParser = byDetailAsSlotOnEndParser;
-        _defineCutPositionByPriority = defineCutPositionByPriority ?? DefineHousingCutPosition;
+        _defineCutPositionByPriority = defineSide ?? DefineHousingCutPosition;
     }
 
 

@@ -76,7 +76,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.BirdMouths.Hi
                                     cv.CutCenterDistanceFromRightSide = 0;
                                     cv.RidgeHeight = ridgeHeight;
 
-                                    Line purlinLine = LineUtils.NewLineUnbound(notCommon.GetPoints().GetMostDistantPoint(def), initialInfo.ConnectionLine.GetVectorOfCurve());
+                                    Line purlinLine = LineUtils.NewLineUnbound(EdgeUtils.GetPoints(notCommon).GetMostDistantPoint(def), initialInfo.ConnectionLine.GetVectorOfCurve());
                                     cv.PurlinRight = def.DistanceTo(ProjectionUtils.GetPointProjectedWith90Deg(purlinLine, def));
                                     cv.PurlinLeft = cv.PurlinRight;
                                     return new List<ICut>
@@ -118,7 +118,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.BirdMouths.Hi
                                 FaceInfo secondFace = cut.CutFaces[1];
                                 XYZ firstConnectionVector = null;
                                 XYZ secondConnectionVector = null;
-                                FaceInfo.GetVectorsOnConnectedFaces(firstFace, secondFace, out firstConnectionVector, out secondConnectionVector, beam.E.Document.Application.ShortCurveTolerance); // перебрали оба случая для векторов на fi и fii, важно для сравнения нормали plane1 и нормали конечного плана
+                                FaceInfo.GetVectorsOnConnectedFaces(firstFace, secondFace, ref firstConnectionVector, ref secondConnectionVector, beam.E.Document.Application.ShortCurveTolerance); // перебрали оба случая для векторов на fi и fii, важно для сравнения нормали plane1 и нормали конечного плана
                                 Line ln1 = LineUtils.NewLineBound(cut.CutFaces[0].C, cut.CutFaces[0].C + cut.CutFaces[0].N * 1000000);
                                 Line ln2 = LineUtils.NewLineBound(cut.CutFaces[1].C, cut.CutFaces[1].C + cut.CutFaces[1].N * 1000000);
                                 Line ln3 = LineUtils.NewLineBound(cut.CutFaces[0].C, cut.CutFaces[0].C + firstConnectionVector * 1000000);
@@ -146,7 +146,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.BirdMouths.Hi
                                         XYZ v2 = secondConnectionVector.GetVectorOnPlane(anglePlane);
 
 
-                                        if (CutsRecognizeUtils.GetAndDefineLeftRightSides(positionPlane.Normal, anglePlane.Normal, out FaceInfo FL, out FaceInfo FR, 
+                                        if (CutsRecognizeUtils.GetAndDefineLeftRightSides(positionPlane.Normal, anglePlane.Normal, firstFace, secondFace, firstConnectionVector, secondConnectionVector, out FaceInfo FL, out FaceInfo FR, 
                                                 out XYZ vonFL, out XYZ vonFR))
                                         { // если перепутано место векторов на основное ребро и стороны, то меняем их местами
                                             PointUtils.SwapPoints(ref firstConnectionVector, ref secondConnectionVector);
@@ -158,7 +158,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.BirdMouths.Hi
                                                 XYZ vForBevel = firstConnectionVector.IsTwoPointsEqual(v1) ? v1 : v2;
                                                 FaceInfo mainFace = PointUtils.IsTwoPointsEqual(FL.N, vForBevel) ? FL : FR; // если вектор на сторону равняется вектору скоса, то мы определили основную грань
                                                 XYZ v3 = positionPlane.Normal;
-                                                CutsRecognizeUtils.GetAndDefineLeftRightVectors(positionPlane.Normal, anglePlane.Normal, out v3, out vForBevel);// положение основной грани по отношению к ломаной линии скосов, то есть, левая основная грань или правая основная грань
+                                                CutsRecognizeUtils.GetAndDefineLeftRightVectors(positionPlane.Normal, anglePlane.Normal, ref v3, ref vForBevel);// положение основной грани по отношению к ломаной линии скосов, то есть, левая основная грань или правая основная грань
                                                 double aa = AngleUtils.GetAngleOnPlane(v3, vForBevel, anglePlane.Normal, false, false, false); // это трёхгранный угол, ну тоесть угол между линиями скосов, далее этот угол будет делится на два угла, перпендикулярных угловому ребру, то есть угол основной грани и угол боковой, производных от фронтальной
                                                 if (aa < Math.PI / 2 && !aa.IsDoublesEqual(Math.PI / 2) && !aa.IsDoublesEqual(0))
                                                 { // записываем result
