@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Autodesk.Revit.DB;
 using LanmeNo.GeometryAnalyzer.Enums;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.BoundingFaceParsers;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators.PositionVectorsByFrameCorrection;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.AlongSideCutParsers;
@@ -23,40 +19,7 @@ namespace LanmeNo.Tests.GeometryAnalyzer
     /// </summary>
     public class AlongSideCutTests
     {
-        private static IParsedBeam Parse(params (double Y, double Z)[] section)
-        {
-            var doc = new Document("Beams");
-            var loop = new List<Curve>();
-            for (int i = 0; i < section.Length; i++)
-            {
-                var (y0, z0) = section[i];
-                var (y1, z1) = section[(i + 1) % section.Length];
-                loop.Add(Line.CreateBound(new XYZ(0, y0, z0), new XYZ(0, y1, z1)));
-            }
-            Solid solid = GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { CurveLoop.Create(loop) }, XYZ.BasisX, 10);
-            var placement = Transform.Identity;
-            placement.BasisX = XYZ.BasisY.Negate();
-            placement.BasisY = XYZ.BasisZ.Negate();
-            placement.BasisZ = XYZ.BasisX;
-            var model = new GeometryElement(new GeometryObject[] { solid });
-            var beam = doc.AddElement(new FamilyInstance
-            {
-                Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))),
-                Transform = placement,
-                Geometry = model,
-                OriginalGeometry = model.GetTransformed(placement.Inverse),
-                StructuralType = Autodesk.Revit.DB.Structure.StructuralType.Beam,
-            });
-            beam.Category = Category.GetCategory(doc, BuiltInCategory.OST_StructuralFraming);
-            return new BeamParser(new PositionVectorsAdjusterEmpty())
-            {
-                PositionVectorsCalculatorProvider = new PositionVectorsCalculatorProviderFactory().Provide(),
-                SolidsExtractor = new JoinedSolidExtractor(),
-                BeamFacesCollector = new FaceInfoCollectorWithJoinedFacesCollector(),
-                BoundaryPlanesParser = new BoundingPlanesParser(),
-                BoundaryFacesParserProvider = new BoundingFacesParserProviderFactory(null).Provide(),
-            }.Parse(beam, Transform.Identity);
-        }
+        private static IParsedBeam Parse(params (double Y, double Z)[] section) => TestBeams.Parse(TestBeams.CrossSection(section));
 
         // The top corner on the +Y side is planed off along the whole length, 0.2 ft each way.
         private static readonly (double, double)[] Chamfered = { (-0.25, -0.5), (0.25, -0.5), (0.25, 0.3), (0.05, 0.5), (-0.25, 0.5) };

@@ -2,12 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.Enums;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.BoundingFaceParsers;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators.PositionVectorsByFrameCorrection;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
@@ -28,48 +23,13 @@ namespace LanmeNo.Tests.GeometryAnalyzer
     {
         private static readonly double SlantTop = 10 - Math.Tan(Math.PI / 6);
 
-        private static FamilyInstance Beam(Document doc, double topEndX)
-        {
-            // The side profile (in the XZ plane) is extruded across the beam's width, along Y.
-            var profile = CurveLoop.Create(new List<Curve>
-            {
-                Line.CreateBound(new XYZ(0, -0.25, -0.5), new XYZ(10, -0.25, -0.5)),
-                Line.CreateBound(new XYZ(10, -0.25, -0.5), new XYZ(topEndX, -0.25, 0.5)),
-                Line.CreateBound(new XYZ(topEndX, -0.25, 0.5), new XYZ(0, -0.25, 0.5)),
-                Line.CreateBound(new XYZ(0, -0.25, 0.5), new XYZ(0, -0.25, -0.5)),
-            });
-            Solid solid = GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { profile }, XYZ.BasisY, 0.5);
-            var placement = Transform.Identity;
-            placement.BasisX = XYZ.BasisY.Negate();
-            placement.BasisY = XYZ.BasisZ.Negate();
-            placement.BasisZ = XYZ.BasisX;
-            var model = new GeometryElement(new GeometryObject[] { solid });
-            var beam = doc.AddElement(new FamilyInstance
-            {
-                Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))),
-                Transform = placement,
-                Geometry = model,
-                OriginalGeometry = model.GetTransformed(placement.Inverse),
-                StructuralType = Autodesk.Revit.DB.Structure.StructuralType.Beam,
-            });
-            beam.Category = Category.GetCategory(doc, BuiltInCategory.OST_StructuralFraming);
-            return beam;
-        }
-
-        private static BeamParser Parser() => new BeamParser(new PositionVectorsAdjusterEmpty())
-        {
-            PositionVectorsCalculatorProvider = new PositionVectorsCalculatorProviderFactory().Provide(),
-            SolidsExtractor = new JoinedSolidExtractor(),
-            BeamFacesCollector = new FaceInfoCollectorWithJoinedFacesCollector(),
-            BoundaryPlanesParser = new BoundingPlanesParser(),
-            BoundaryFacesParserProvider = new BoundingFacesParserProviderFactory(null).Provide(),
-        };
+        /// <summary>The side profile (in the XZ plane), its top end at topEndX, extruded across the beam's width.</summary>
+        private static IParsedBeam Parse(double topEndX) => TestBeams.Parse(TestBeams.SideProfile((0, -0.5), (10, -0.5), (topEndX, 0.5), (0, 0.5)));
 
         [Fact]
         public void A_beam_is_parsed_from_its_solid_and_family_frame_into_vectors_faces_and_bounding_planes()
         {
-            var doc = new Document("Beams");
-            IParsedBeam parsed = Parser().Parse(Beam(doc, 10), Transform.Identity);
+            IParsedBeam parsed = Parse(10);
 
             Assert.NotNull(parsed);
             Assert.True(parsed.PV.Right.IsAlmostEqualTo(XYZ.BasisX));
@@ -85,9 +45,9 @@ namespace LanmeNo.Tests.GeometryAnalyzer
 
         private static (IParsedBeam Parsed, CutInfo EndCut) ParseWithEndCut(double topEndX, bool withSlantedFace)
         {
-            IParsedBeam parsed = Parser().Parse(Beam(new Document("Beams"), topEndX), Transform.Identity);
+            IParsedBeam parsed = Parse(topEndX);
             // A slanted end is the one face that lies on none of the bounding planes.
-            List<FaceInfo> cutFaces = withSlantedFace ? parsed.Faces.FindAll(f => !parsed.BP.AllPlanes.Any(p => PlaneUtils.IsFaceOnPlane(f.F, p))) : new List<FaceInfo>();
+            List<FaceInfo> cutFaces = withSlantedFace ? TestBeams.CutFaces(parsed) : new List<FaceInfo>();
             var endCut = new CutInfo { CutFaces = cutFaces, Position = CutPosition.Right, Type = CutType.EndCut, HostSolidData = parsed };
             parsed.InitialCutouts = new List<CutInfo> { endCut };
             return (parsed, endCut);

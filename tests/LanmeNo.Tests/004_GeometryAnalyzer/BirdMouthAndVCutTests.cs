@@ -4,10 +4,6 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.Enums;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.BoundingFaceParsers;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators.PositionVectorsByFrameCorrection;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
@@ -28,42 +24,12 @@ namespace LanmeNo.Tests.GeometryAnalyzer
     {
         private static readonly double Deg = Math.PI / 180;
 
-        private static IParsedBeam Rafter(params (double X, double Z)[] profile)
-        {
-            var doc = new Document("Rafters");
-            var curves = profile.Select((p, i) => (Curve)Line.CreateBound(new XYZ(p.X, -0.25, p.Z),
-                new XYZ(profile[(i + 1) % profile.Length].X, -0.25, profile[(i + 1) % profile.Length].Z))).ToList();
-            Solid solid = GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { CurveLoop.Create(curves) }, XYZ.BasisY, 0.5);
-            var placement = Transform.Identity;
-            placement.BasisX = XYZ.BasisY.Negate();
-            placement.BasisY = XYZ.BasisZ.Negate();
-            placement.BasisZ = XYZ.BasisX;
-            var model = new GeometryElement(new GeometryObject[] { solid });
-            var beam = doc.AddElement(new FamilyInstance
-            {
-                Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))),
-                Transform = placement,
-                Geometry = model,
-                OriginalGeometry = model.GetTransformed(placement.Inverse),
-                StructuralType = Autodesk.Revit.DB.Structure.StructuralType.Beam,
-            });
-            beam.Category = Category.GetCategory(doc, BuiltInCategory.OST_StructuralFraming);
-            var parser = new BeamParser(new PositionVectorsAdjusterEmpty())
-            {
-                PositionVectorsCalculatorProvider = new PositionVectorsCalculatorProviderFactory().Provide(),
-                SolidsExtractor = new JoinedSolidExtractor(),
-                BeamFacesCollector = new FaceInfoCollectorWithJoinedFacesCollector(),
-                BoundaryPlanesParser = new BoundingPlanesParser(),
-                BoundaryFacesParserProvider = new BoundingFacesParserProviderFactory(null).Provide(),
-            };
-            return parser.Parse(beam, Transform.Identity);
-        }
+        private static IParsedBeam Rafter(params (double X, double Z)[] profile) => TestBeams.Parse(new Document("Rafters"), TestBeams.SideProfile(profile));
 
         /// <summary>The cutout is every face lying on none of the bounding planes.</summary>
         private static CutInfo CutOf(IParsedBeam beam, CutPosition position)
         {
-            var faces = beam.Faces.FindAll(f => !beam.BP.AllPlanes.Any(p => PlaneUtils.IsFaceOnPlane(f.F, p)));
-            var cut = new CutInfo { CutFaces = faces, Position = position, HostSolidData = beam };
+            var cut = new CutInfo { CutFaces = TestBeams.CutFaces(beam), Position = position, HostSolidData = beam };
             beam.InitialCutouts = new List<CutInfo> { cut };
             return cut;
         }

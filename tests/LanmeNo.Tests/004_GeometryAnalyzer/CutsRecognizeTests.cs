@@ -2,11 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using LanmeNo.Geometry;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.BoundingFaceParsers;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators.PositionVectorsByFrameCorrection;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts;
 using LanmeNo.GeometryAnalyzer.Models;
@@ -25,32 +20,10 @@ namespace LanmeNo.Tests.GeometryAnalyzer
         private static CutInfo CutOf(params List<Curve>[] loops)
         {
             Solid solid = GeometryCreationUtilities.CreateExtrusionGeometry(loops.Select(CurveLoop.Create).ToList(), XYZ.BasisY, 0.5);
-            var placement = Transform.Identity;
-            placement.BasisX = XYZ.BasisY.Negate();
-            placement.BasisY = XYZ.BasisZ.Negate();
-            placement.BasisZ = XYZ.BasisX;
-            var model = new GeometryElement(new GeometryObject[] { solid });
-            var doc = new Document("Beams");
-            var beam = doc.AddElement(new FamilyInstance
-            {
-                Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))),
-                Transform = placement,
-                Geometry = model,
-                OriginalGeometry = model.GetTransformed(placement.Inverse),
-                StructuralType = Autodesk.Revit.DB.Structure.StructuralType.Beam,
-            });
-            beam.Category = Category.GetCategory(doc, BuiltInCategory.OST_StructuralFraming);
-            IParsedBeam parsed = new BeamParser(new PositionVectorsAdjusterEmpty())
-            {
-                PositionVectorsCalculatorProvider = new PositionVectorsCalculatorProviderFactory().Provide(),
-                SolidsExtractor = new JoinedSolidExtractor(),
-                BeamFacesCollector = new FaceInfoCollectorWithJoinedFacesCollector(),
-                BoundaryPlanesParser = new BoundingPlanesParser(),
-                BoundaryFacesParserProvider = new BoundingFacesParserProviderFactory(null).Provide(),
-            }.Parse(beam, Transform.Identity);
+            IParsedBeam parsed = TestBeams.Parse(solid);
 
             var cut = new CutInfo { HostSolidData = parsed };
-            cut.CutFaces = parsed.Faces.FindAll(f => !parsed.BP.AllPlanes.Any(p => PlaneUtils.IsFaceOnPlane(f.F, p)));
+            cut.CutFaces = TestBeams.CutFaces(parsed);
             cut.Position = CutInfo.GetCutPosition(cut);
             cut.MainFace = parsed.BF.GetFacesByPosition(cut.Position)?.OrderBy(x => x.F.Area).LastOrDefault();
             return cut;

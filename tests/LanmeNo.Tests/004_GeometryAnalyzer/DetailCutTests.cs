@@ -4,10 +4,6 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.Enums;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.BoundingFaceParsers;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators.PositionVectorsByFrameCorrection;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
@@ -28,39 +24,7 @@ namespace LanmeNo.Tests.GeometryAnalyzer
     /// </summary>
     public class DetailCutTests
     {
-        private static IParsedBeam ParsedBeam(Document doc)
-        {
-            var profile = CurveLoop.Create(new List<Curve>
-            {
-                Line.CreateBound(new XYZ(0, -0.25, -0.5), new XYZ(10, -0.25, -0.5)),
-                Line.CreateBound(new XYZ(10, -0.25, -0.5), new XYZ(10, -0.25, 0.5)),
-                Line.CreateBound(new XYZ(10, -0.25, 0.5), new XYZ(0, -0.25, 0.5)),
-                Line.CreateBound(new XYZ(0, -0.25, 0.5), new XYZ(0, -0.25, -0.5)),
-            });
-            Solid solid = GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { profile }, XYZ.BasisY, 0.5);
-            var placement = Transform.Identity;
-            placement.BasisX = XYZ.BasisY.Negate();
-            placement.BasisY = XYZ.BasisZ.Negate();
-            placement.BasisZ = XYZ.BasisX;
-            var model = new GeometryElement(new GeometryObject[] { solid });
-            var beam = doc.AddElement(new FamilyInstance
-            {
-                Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))),
-                Transform = placement,
-                Geometry = model,
-                OriginalGeometry = model.GetTransformed(placement.Inverse),
-                StructuralType = Autodesk.Revit.DB.Structure.StructuralType.Beam,
-            });
-            beam.Category = Category.GetCategory(doc, BuiltInCategory.OST_StructuralFraming);
-            return new BeamParser(new PositionVectorsAdjusterEmpty())
-            {
-                PositionVectorsCalculatorProvider = new PositionVectorsCalculatorProviderFactory().Provide(),
-                SolidsExtractor = new JoinedSolidExtractor(),
-                BeamFacesCollector = new FaceInfoCollectorWithJoinedFacesCollector(),
-                BoundaryPlanesParser = new BoundingPlanesParser(),
-                BoundaryFacesParserProvider = new BoundingFacesParserProviderFactory(null).Provide(),
-            }.Parse(beam, Transform.Identity);
-        }
+        private static IParsedBeam ParsedBeam(Document doc) => TestBeams.Parse(doc, TestBeams.SideProfile(TestBeams.Square));
 
         private static FamilyInstance Detail(Document doc, string command, XYZ point, XYZ facing, XYZ hand, FamilyInstance superComponent, params (string Name, double Value)[] sizes)
         {

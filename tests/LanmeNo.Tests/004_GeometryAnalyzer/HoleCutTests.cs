@@ -5,10 +5,6 @@ using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.GeometryAnalyzer.Enums;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.BoundingFaceParsers;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators.PositionVectorsByFrameCorrection;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
@@ -46,30 +42,7 @@ namespace LanmeNo.Tests.GeometryAnalyzer
 
         private static IParsedBeam Beam(Solid solid, CutPosition seenFrom)
         {
-            var doc = new Document("Beams");
-            var placement = Transform.Identity;
-            placement.BasisX = XYZ.BasisY.Negate();
-            placement.BasisY = XYZ.BasisZ.Negate();
-            placement.BasisZ = XYZ.BasisX;
-            var model = new GeometryElement(new GeometryObject[] { solid });
-            var beam = doc.AddElement(new FamilyInstance
-            {
-                Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))),
-                Transform = placement,
-                Geometry = model,
-                OriginalGeometry = model.GetTransformed(placement.Inverse),
-                StructuralType = Autodesk.Revit.DB.Structure.StructuralType.Beam,
-            });
-            beam.Category = Category.GetCategory(doc, BuiltInCategory.OST_StructuralFraming);
-            var parser = new BeamParser(new PositionVectorsAdjusterEmpty())
-            {
-                PositionVectorsCalculatorProvider = new PositionVectorsCalculatorProviderFactory().Provide(),
-                SolidsExtractor = new JoinedSolidExtractor(),
-                BeamFacesCollector = new FaceInfoCollectorWithJoinedFacesCollector(),
-                BoundaryPlanesParser = new BoundingPlanesParser(),
-                BoundaryFacesParserProvider = new BoundingFacesParserProviderFactory(null).Provide(),
-            };
-            IParsedBeam parsed = parser.Parse(beam, Transform.Identity);
+            IParsedBeam parsed = TestBeams.Parse(solid);
 
             // The hole's faces are those on none of the bounding planes.
             var side = parsed.BP.GetBoundingPlaneByPosition(seenFrom);
@@ -77,7 +50,7 @@ namespace LanmeNo.Tests.GeometryAnalyzer
             {
                 new CutInfo
                 {
-                    CutFaces = parsed.Faces.FindAll(f => !parsed.BP.AllPlanes.Any(p => PlaneUtils.IsFaceOnPlane(f.F, p))),
+                    CutFaces = TestBeams.CutFaces(parsed),
                     MainFace = parsed.Faces.Find(f => f.F is PlanarFace && PlaneUtils.IsFaceOnPlane(f.F, side)),
                     Position = seenFrom,
                     HostSolidData = parsed,
@@ -180,10 +153,7 @@ namespace LanmeNo.Tests.GeometryAnalyzer
         public void A_cutout_through_the_width_at_the_beam_end_is_measured_by_the_middle_of_its_mouth_for_WUP()
         {
             // The side profile with a notch 0.3 deep and 0.2 wide cut into its right end, extruded along Y.
-            var points = new[] { new XYZ(0, 0, -0.5), new XYZ(10, 0, -0.5), new XYZ(10, 0, -0.1), new XYZ(9.7, 0, -0.1), new XYZ(9.7, 0, 0.1), new XYZ(10, 0, 0.1), new XYZ(10, 0, 0.5), new XYZ(0, 0, 0.5) }
-                .Select(p => p + new XYZ(0, -0.25, 0)).ToList();
-            var outline = CurveLoop.Create(points.Select((p, i) => (Curve)Line.CreateBound(p, points[(i + 1) % points.Count])).ToList());
-            var parsed = Beam(GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { outline }, XYZ.BasisY, 0.5), CutPosition.TopSide);
+            var parsed = Beam(TestBeams.SideProfile((0, -0.5), (10, -0.5), (10, -0.1), (9.7, -0.1), (9.7, 0.1), (10, 0.1), (10, 0.5), (0, 0.5)), CutPosition.TopSide);
 
             var cutout = Assert.IsType<RectHoleCut>(Assert.Single(new RectCutoutOnEndParserWup().Calculate(parsed, parsed.InitialCutouts[0])));
 

@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.Enums;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.BoundingFaceParsers;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators.PositionVectorsByFrameCorrection;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts;
@@ -29,35 +25,7 @@ namespace LanmeNo.Tests.GeometryAnalyzer
 
         public LapDetailCutTests()
         {
-            var profile = CurveLoop.Create(new List<Curve>
-            {
-                Line.CreateBound(new XYZ(0, -0.25, -0.5), new XYZ(10, -0.25, -0.5)),
-                Line.CreateBound(new XYZ(10, -0.25, -0.5), new XYZ(10, -0.25, 0.5)),
-                Line.CreateBound(new XYZ(10, -0.25, 0.5), new XYZ(0, -0.25, 0.5)),
-                Line.CreateBound(new XYZ(0, -0.25, 0.5), new XYZ(0, -0.25, -0.5)),
-            });
-            var model = new GeometryElement(new GeometryObject[] { GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { profile }, XYZ.BasisY, 0.5) });
-            var placement = Transform.Identity;
-            placement.BasisX = XYZ.BasisY.Negate();
-            placement.BasisY = XYZ.BasisZ.Negate();
-            placement.BasisZ = XYZ.BasisX;
-            var beam = _doc.AddElement(new FamilyInstance
-            {
-                Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))),
-                Transform = placement,
-                Geometry = model,
-                OriginalGeometry = model.GetTransformed(placement.Inverse),
-                StructuralType = Autodesk.Revit.DB.Structure.StructuralType.Beam,
-            });
-            beam.Category = Category.GetCategory(_doc, BuiltInCategory.OST_StructuralFraming);
-            _beam = new BeamParser(new PositionVectorsAdjusterEmpty())
-            {
-                PositionVectorsCalculatorProvider = new PositionVectorsCalculatorProviderFactory().Provide(),
-                SolidsExtractor = new JoinedSolidExtractor(),
-                BeamFacesCollector = new FaceInfoCollectorWithJoinedFacesCollector(),
-                BoundaryPlanesParser = new BoundingPlanesParser(),
-                BoundaryFacesParserProvider = new BoundingFacesParserProviderFactory(null).Provide(),
-            }.Parse(beam, Transform.Identity);
+            _beam = TestBeams.Parse(_doc, TestBeams.SideProfile(TestBeams.Square));
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -21,24 +20,7 @@ namespace LanmeNo.Tests.GeometryAnalyzer
         public void A_notched_beam_parses_through_the_hundegger_chain_into_its_end_cuts_and_the_seat()
         {
             var doc = new Document("Beams");
-            var side = new[] { (0d, -0.5), (10d, -0.5), (10d, 0.5), (5d, 0.5), (5d, 0.25), (4d, 0.25), (4d, 0.5), (0d, 0.5) };
-            var profile = CurveLoop.Create(side.Select((p, i) => (Curve)Line.CreateBound(new XYZ(p.Item1, -0.25, p.Item2),
-                new XYZ(side[(i + 1) % side.Length].Item1, -0.25, side[(i + 1) % side.Length].Item2))).ToList());
-            Solid solid = GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { profile }, XYZ.BasisY, 0.5);
-            var placement = Transform.Identity;
-            placement.BasisX = XYZ.BasisY.Negate();
-            placement.BasisY = XYZ.BasisZ.Negate();
-            placement.BasisZ = XYZ.BasisX;
-            var model = new GeometryElement(new GeometryObject[] { solid });
-            var beam = doc.AddElement(new FamilyInstance
-            {
-                Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))),
-                Transform = placement,
-                Geometry = model,
-                OriginalGeometry = model.GetTransformed(placement.Inverse),
-                StructuralType = Autodesk.Revit.DB.Structure.StructuralType.Beam,
-            });
-            beam.Category = Category.GetCategory(doc, BuiltInCategory.OST_StructuralFraming);
+            var beam = TestBeams.Beam(doc, TestBeams.SideProfile((0, -0.5), (10, -0.5), (10, 0.5), (5, 0.5), (5, 0.25), (4, 0.25), (4, 0.5), (0, 0.5)));
             var docH = new DocumentContainer(new UIApplication { ActiveUIDocument = new UIDocument(doc) });
 
             var parsed = new BeamParserForCutsHundegerProvider(docH).Provide().Parse(beam, Transform.Identity);

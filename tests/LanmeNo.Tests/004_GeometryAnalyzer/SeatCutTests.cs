@@ -2,12 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.Enums;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.BoundingFaceParsers;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators.PositionVectorsByFrameCorrection;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
@@ -25,49 +20,18 @@ namespace LanmeNo.Tests.GeometryAnalyzer
     public class SeatCutTests
     {
         /// <summary>The beam from its side profile (x, z points) extruded across its width.</summary>
-        private static (IParsedBeam Parsed, CutInfo Cut) NotchedBeam(params (double X, double Z)[] top)
-        {
-            var points = new List<XYZ> { new XYZ(0, -0.25, -0.5), new XYZ(10, -0.25, -0.5) };
-            points.AddRange(top.Select(p => new XYZ(p.X, -0.25, p.Z)));
-            return Parse(GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { Loop(points) }, XYZ.BasisY, 0.5));
-        }
+        private static (IParsedBeam Parsed, CutInfo Cut) NotchedBeam(params (double X, double Z)[] top) =>
+            Parse(TestBeams.SideProfile(new[] { (0d, -0.5), (10d, -0.5) }.Concat(top).ToArray()));
 
         /// <summary>The beam from its cross-section (y, z points) extruded along its length.</summary>
-        private static (IParsedBeam Parsed, CutInfo Cut) BeamBySection(params (double Y, double Z)[] section) =>
-            Parse(GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { Loop(section.Select(p => new XYZ(0, p.Y, p.Z)).ToList()) }, XYZ.BasisX, 10));
-
-        private static CurveLoop Loop(List<XYZ> points) =>
-            CurveLoop.Create(points.Select((p, i) => (Curve)Line.CreateBound(p, points[(i + 1) % points.Count])).ToList());
+        private static (IParsedBeam Parsed, CutInfo Cut) BeamBySection(params (double Y, double Z)[] section) => Parse(TestBeams.CrossSection(section));
 
         private static (IParsedBeam Parsed, CutInfo Cut) Parse(Solid solid)
         {
-            var doc = new Document("Beams");
-            var placement = Transform.Identity;
-            placement.BasisX = XYZ.BasisY.Negate();
-            placement.BasisY = XYZ.BasisZ.Negate();
-            placement.BasisZ = XYZ.BasisX;
-            var model = new GeometryElement(new GeometryObject[] { solid });
-            var beam = doc.AddElement(new FamilyInstance
-            {
-                Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))),
-                Transform = placement,
-                Geometry = model,
-                OriginalGeometry = model.GetTransformed(placement.Inverse),
-                StructuralType = Autodesk.Revit.DB.Structure.StructuralType.Beam,
-            });
-            beam.Category = Category.GetCategory(doc, BuiltInCategory.OST_StructuralFraming);
-            var parser = new BeamParser(new PositionVectorsAdjusterEmpty())
-            {
-                PositionVectorsCalculatorProvider = new PositionVectorsCalculatorProviderFactory().Provide(),
-                SolidsExtractor = new JoinedSolidExtractor(),
-                BeamFacesCollector = new FaceInfoCollectorWithJoinedFacesCollector(),
-                BoundaryPlanesParser = new BoundingPlanesParser(),
-                BoundaryFacesParserProvider = new BoundingFacesParserProviderFactory(null).Provide(),
-            };
-            IParsedBeam parsed = parser.Parse(beam, Transform.Identity);
+            IParsedBeam parsed = TestBeams.Parse(solid);
             var cut = new CutInfo
             {
-                CutFaces = parsed.Faces.FindAll(f => !parsed.BP.AllPlanes.Any(p => PlaneUtils.IsFaceOnPlane(f.F, p))),
+                CutFaces = TestBeams.CutFaces(parsed),
                 Type = CutType.SeatCut,
                 HostSolidData = parsed,
             };
