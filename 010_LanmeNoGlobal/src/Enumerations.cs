@@ -67,6 +67,8 @@ namespace LanmeNo.Global
 
         RefreshData = 10,
 
+        DataRefresh = 100,
+
         AdjustView = 99,
 
         MaleConnection = 11,

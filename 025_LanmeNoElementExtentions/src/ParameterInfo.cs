@@ -230,6 +230,11 @@ public class ParameterInfo : ParameterInfoBase
 
     #endregion properties
 
+    /// <summary>A parameter of a type counts as a type parameter, any other as an instance parameter.</summary>
+    public ParameterInfo(Parameter parameter) : this(parameter, !(parameter.Element is ElementType))
+    {
+    }
+
     public ParameterInfo(Parameter parameter, bool instance)
     {
         p = parameter;

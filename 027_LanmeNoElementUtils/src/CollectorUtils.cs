@@ -5,6 +5,7 @@
  * nothing is found.
  */
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Analysis;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.UI;
@@ -32,6 +33,10 @@ namespace LanmeNo.ElementUtils
                 return null;
             return document.GetElement(uniqueId);
         }
+
+        /// <summary>The model element an energy-analysis opening was made from; null when the document has none such.</summary>
+        public static Element GetOriginatingElement(Document document, EnergyAnalysisOpening opening) =>
+            opening == null ? null : GetElement(document, opening.CADObjectUniqueId);
 
         public static Element GetElement(this UIDocument uiDocument, ElementId id) => GetElement(uiDocument?.Document, id);
 
@@ -67,6 +72,9 @@ namespace LanmeNo.ElementUtils
 
         public static List<T> GetElementTypes<T>(Document document) where T : ElementType =>
             new FilteredElementCollector(document).OfClass(typeof(T)).WhereElementIsElementType().Cast<T>().ToList();
+
+        /// <summary>The text note types of the document.</summary>
+        public static List<TextNoteType> CollectAllTextNoteTypes(Document document) => GetElementTypes<TextNoteType>(document);
 
         public static List<Element> GetElementTypesOfCategory(Document document, BuiltInCategory category) =>
             new FilteredElementCollector(document).OfCategory(category).WhereElementIsElementType().ToList();

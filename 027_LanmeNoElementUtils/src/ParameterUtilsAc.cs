@@ -292,7 +292,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="element"></param>
         /// <param name="parameterName"></param>
         /// <returns></returns>
-        public static Parameter GetTypeParameter(Element element, string parameterName)
+        public static Parameter GetTypeParameter(this Element element, string parameterName)
         {
             try
             {
@@ -975,7 +975,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         /// This function will fetch value from element parameter.
         /// </summary>
-        public static object GetParameterValue(Element element, string parameterName)
+        public static object GetParameterValue(this Element element, string parameterName)
         {
             try
             {

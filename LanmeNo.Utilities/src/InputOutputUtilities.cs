@@ -40,6 +40,24 @@ namespace LanmeNo.Utilities
             }
         }
 
+        /// <summary>Copies the file, replacing one at the target; false when it cannot be copied.</summary>
+        public static bool CopyFile(string sourcePath, string targetPath)
+        {
+            try
+            {
+                File.Copy(sourcePath, targetPath, true);
+                return true;
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+            catch (System.UnauthorizedAccessException)
+            {
+                return false;
+            }
+        }
+
         /// <summary>Moves the file, replacing one at the target; false when it cannot be moved.</summary>
         public static bool MoveFile(string sourcePath, string targetPath)
         {

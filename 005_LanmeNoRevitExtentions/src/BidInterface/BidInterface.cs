@@ -1,4 +1,4 @@
-using LanmeNo.Common.Excecutors;
+using AppDomainBasedStatic = LanmeNo.Common.Excecutors.AppDomainBasedStatic;
 using LanmeNo.Revit.Extentions.Common.Controls.DataSerializations;
 using LanmeNo.Revit.Extentions.DrawDataTable;
 using Autodesk.Revit.UI;

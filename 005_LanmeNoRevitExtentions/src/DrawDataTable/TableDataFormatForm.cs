@@ -11,7 +11,6 @@ using LanmeNo.BimCore;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
-using LanmeNo.GlobalConstants;
 using LanmeNo.Utilities;
 using Form = System.Windows.Forms.Form;
 using View = Autodesk.Revit.DB.View;

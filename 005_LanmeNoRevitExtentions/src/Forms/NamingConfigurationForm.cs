@@ -21,7 +21,6 @@ using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using Ac.Mui;
 using LanmeNo.ElementUtils;
-using LanmeNo.Revit.Extentions.Wpf;
 using LanmeNo.Utilities;
 
 namespace LanmeNo.Revit.Extentions.Forms

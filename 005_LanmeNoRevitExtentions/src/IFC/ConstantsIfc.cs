@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.SerializationUtils;
-using LanmeNo.Revit.Extentions.InsertElements.InsertElements;
 
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;

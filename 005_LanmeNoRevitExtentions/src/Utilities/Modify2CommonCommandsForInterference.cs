@@ -17,18 +17,12 @@ using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 
-using Ac.Utilities;
 using LanmeNo.Common;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
-using LanmeNo.GlobalConstants;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Revit.Extentions.Common.Controls.DataSerializations;
-using LanmeNo.Revit.Extentions.Common.Controls.GenericUserControls.XBidBrowser;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers;
-using LanmeNo.Revit.Extentions.Common.Controls.Modify2.DataSerializations;
-using LanmeNo.Revit.Extentions.CommonControls.Controls.Revit.Modify2.Controllers;
-using LanmeNo.Revit.Extentions.LibCore.Revit.Modify2;
 using LanmeNo.Utilities;
 
 using Ac.Mui;

@@ -14,13 +14,10 @@ using System.Windows.Forms;
 using Ac.Mui;
 
 using LanmeNo.Common;
-using LanmeNo.GlobalConstants;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Revit.Extentions.Common.Controls;
 using LanmeNo.Revit.Extentions.Common.Controls.DataSerializations;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers;
-using LanmeNo.Revit.Extentions.Common.Controls.Modify2.DataSerializations;
-using LanmeNo.Revit.Extentions.CommonControls.Controls.Revit.Modify2.Controllers;
 using LanmeNo.Utilities;
 
 namespace LanmeNo.Revit.Extentions.Utilities

@@ -5,9 +5,9 @@ using LanmeNo.Utilities.Extensions;
 
 namespace LanmeNo.ElementUtils.GeometryUtils
 {
-    public class LocationExtensionUtils
+    public static class LocationExtensionUtils
     {
-        public static Curve GetLocationCurveCurveRecalculated(Element element)
+        public static Curve GetLocationCurveCurveRecalculated(this Element element)
         {
             try
             {

@@ -76,6 +76,52 @@ namespace LanmeNo.Utilities.AppDomainUtils
             return path;
         }
 
+        /// <summary>What GetFileName does about the file (or its folder) before giving its path.</summary>
+        public enum FileExistsAction
+        {
+            /// <summary>Nothing.</summary>
+            None,
+            /// <summary>Nothing: the path as it is, unchecked.</summary>
+            UseDefaultWithoutCheck,
+            /// <summary>An existing file is left as it is.</summary>
+            LeaveExisting,
+            /// <summary>The file's folder is made, so the file can be written.</summary>
+            Create,
+            /// <summary>The file's folder is made, so the file can be written.</summary>
+            CreateIfNotExists,
+            /// <summary>An existing file is deleted, so the caller writes a fresh one.</summary>
+            Overwrite,
+            /// <summary>A missing file throws FileNotFoundException.</summary>
+            Exception,
+            /// <summary>A missing file throws FileNotFoundException.</summary>
+            ThrowIfDoesNotExist
+        }
+
+        /// <summary>The full path of a file in the application data folder, after the given action.</summary>
+        public static string GetFileName(string fileName, FileExistsAction action)
+        {
+            string path = GetFileName(fileName);
+            switch (action)
+            {
+                case FileExistsAction.Create:
+                case FileExistsAction.CreateIfNotExists:
+                    string folder = Path.GetDirectoryName(path);
+                    if (!string.IsNullOrEmpty(folder))
+                        Directory.CreateDirectory(folder);
+                    break;
+                case FileExistsAction.Overwrite:
+                    if (File.Exists(path))
+                        File.Delete(path);
+                    break;
+                case FileExistsAction.Exception:
+                case FileExistsAction.ThrowIfDoesNotExist:
+                    if (!File.Exists(path))
+                        throw new FileNotFoundException("File not found.", path);
+                    break;
+            }
+            return path;
+        }
+
         /// <summary>The full path of a file in the application data folder; same as GetFileName.</summary>
         public static string GetFilePath(string fileName) => GetFileName(fileName);
 

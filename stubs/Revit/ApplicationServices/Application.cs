@@ -26,6 +26,14 @@ namespace Autodesk.Revit.ApplicationServices
             Documents.FirstOrDefault(d => d.PathName == fileName)
             ?? throw new Autodesk.Revit.Exceptions.ArgumentException("No document at " + fileName + ".");
 
+        /// <summary>A new, empty project document, opened; the stand-in reads nothing from the template.</summary>
+        public Document NewProjectDocument(string templateFileName)
+        {
+            Document document = new Document();
+            Documents.Insert(document);
+            return document;
+        }
+
         /// <summary>The shared parameter file named by SharedParametersFilename, or null when there is none.</summary>
         public DefinitionFile OpenSharedParameterFile() =>
             File.Exists(SharedParametersFilename) ? DefinitionFile.Read(SharedParametersFilename) : null;

@@ -83,7 +83,12 @@ namespace Autodesk.Revit.Creation
         public Group NewGroup(ICollection<ElementId> elementIds)
         {
             Group group = _document.AddElement(new Group { Category = Category.GetCategory(_document, BuiltInCategory.OST_IOSModelGroups) });
+            // As in Revit, each new group gets a type of its own, named "Group N".
+            group.GroupType = _document.AddElement(new GroupType { Name = "Group " + (System.Linq.Enumerable.Count(System.Linq.Enumerable.OfType<GroupType>(_document.Elements)) + 1) });
             foreach (ElementId id in elementIds) group.AddMember(_document.GetElement(id));
+            // A group of elements drawn in one view is a detail group, owned by that view.
+            List<ElementId> owners = elementIds.Select(id => _document.GetElement(id)?.OwnerViewId).Distinct().ToList();
+            if (owners.Count == 1 && owners[0] != null) group.OwnerViewId = owners[0];
             return group;
         }
 

@@ -48,5 +48,8 @@ namespace Autodesk.Revit.DB
         }
 
         public IEnumerator GetEnumerator() => All.GetEnumerator();
+
+        // A Revit API object releases its native handle here; the stand-in holds none.
+        public void Dispose() { }
     }
 }

@@ -28,5 +28,8 @@ namespace Autodesk.Revit.DB
         public IEnumerator<Category> GetEnumerator() => _items.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        // A Revit API object releases its native handle here; the stand-in holds none.
+        public void Dispose() { }
     }
 }

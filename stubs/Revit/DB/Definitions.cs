@@ -18,6 +18,9 @@ namespace Autodesk.Revit.DB
 
         public Definition get_Item(string name) => _items.FirstOrDefault(d => d.Name == name);
 
+        [System.Runtime.CompilerServices.IndexerName("Items")]
+        public Definition this[string name] => get_Item(name);
+
         public bool Contains(Definition definition) => _items.Contains(definition);
 
         public Definition Create(ExternalDefinitionCreationOptions options)

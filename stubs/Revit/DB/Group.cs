@@ -14,6 +14,13 @@ namespace Autodesk.Revit.DB
             set => ChangeTypeId(value?.Id);
         }
 
+        /// <summary>A group is named by its type.</summary>
+        public override string Name
+        {
+            get => GroupType?.Name ?? base.Name;
+            set { if (GroupType != null) GroupType.Name = value; else base.Name = value; }
+        }
+
         /// <summary>Stand-in only: puts the element into the group.</summary>
         public void AddMember(Element element)
         {

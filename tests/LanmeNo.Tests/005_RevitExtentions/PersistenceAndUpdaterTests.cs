@@ -5,7 +5,7 @@ using Autodesk.Revit.DB;
 using LanmeNo.Revit.Extentions.Common.InterferenceCheck.WithTable.TrigerUpdater;
 using LanmeNo.Revit.Extentions.Common.Controls.DataSerializations;
 using LanmeNo.Revit.Extentions.Forms;
-using LanmeNo.Revit.Extentions.MEP.SystemElementsWalker;
+using LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker;
 using Xunit;
 using ElementFilter = LanmeNo.Revit.Extentions.Common.Controls.DataSerializations.ElementFilter;
 

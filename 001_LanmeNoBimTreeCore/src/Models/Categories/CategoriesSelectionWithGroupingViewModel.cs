@@ -39,6 +39,14 @@ namespace LanmeNo.BimTreeCore.Models.Categories
         public List<BuiltInCategory> SelectedBuiltInCategories =>
             Categories?.Where(x => x.IsSelected).Select(x => (BuiltInCategory)x.Cat.Id.Value).ToList() ?? new List<BuiltInCategory>();
 
+        public List<Category> SelectedCategories => Categories?.Where(x => x.IsSelected).Select(x => x.Cat).ToList() ?? new List<Category>();
+
+        /// <summary>When set, checking a category unchecks the others.</summary>
+        public bool OnlyOneCategory { get; set; }
+
+        /// <summary>Whether the view shows how many elements each category has.</summary>
+        public bool ShowElementsCountVisible { get; set; } = true;
+
         private CategoriesSelectionWithGroupingViewModel()
         {
             OkCommand = new RelayCommand(_ => CloseView(true));
@@ -62,6 +70,10 @@ namespace LanmeNo.BimTreeCore.Models.Categories
             };
         }
 
+        /// <summary>Lists exactly the given categories, checking those whose id is given.</summary>
+        public static CategoriesSelectionWithGroupingViewModel InitByExisting(DocumentContainer docH, List<long> selectedCategoriesIds, List<CategoryVM> availableCategories) =>
+            InitFull(docH, null, selectedCategoriesIds, availableCategories);
+
         public override void ViewLoaded()
         {
             var categories = _availableCategories ?? _categoriesProvider?.Provide()?.ToList() ?? new List<CategoryVM>();
@@ -71,6 +83,14 @@ namespace LanmeNo.BimTreeCore.Models.Categories
             }
 
             Categories = new ObservableCollectionWithItemChangeEvent<CategoryVM>(categories);
+            Categories.ItemPropertyChanged += (sender, e) =>
+            {
+                if (OnlyOneCategory && e.PropertyName == nameof(CategoryVM.IsSelected) && sender is CategoryVM checkedCategory && checkedCategory.IsSelected)
+                {
+                    foreach (var other in Categories.Where(x => x != checkedCategory && x.IsSelected))
+                        other.IsSelected = false;
+                }
+            };
         }
 
         public void CategoriesListDataGrid_OnKeyDown(object sender, KeyEventArgs e)

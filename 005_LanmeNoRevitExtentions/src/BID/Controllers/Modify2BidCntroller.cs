@@ -3,7 +3,6 @@ using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.StorageClasses;
 using LanmeNo.Global;
 using LanmeNo.Revit.Extentions.Common.Controls;
-using LanmeNo.Revit.Extentions.Common.Controls.DefineConnections;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers;
 using LanmeNo.Revit.Extentions.Common.Interfaces;
 using LanmeNo.Utilities.Extensions;

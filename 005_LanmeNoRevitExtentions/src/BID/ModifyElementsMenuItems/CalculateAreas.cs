@@ -11,12 +11,10 @@ using LanmeNo.Utilities.Extensions;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Analysis;
 using Autodesk.Revit.UI;
-using LanmeNo.Revit.Extentions.Common.Controls.DefineConnections;
 using Ac.Mui;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.BimCore;
 using LanmeNo.ProgressBar;
-using LanmeNo.Utilities.ExceptionUtilities;
 
 namespace LanmeNo.Revit.Extentions.BID.ModifyElementsMenuItems
 {

@@ -10,10 +10,11 @@ using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Utilities.SerializationUtils;
 using Ac.Mui;
 using System.Xml.Serialization;
+using LanmeNo.Revit.Extentions.Common.Controls.DataSerializations;
 
 namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance
 {
-    public class BidDataSortControler : ElementInfoController
+    public class BidDataSortControler : Common.Controls.ElementInfoControler
     {
         DataGridView _dataGridView;
         public BidDataSortControler()

@@ -9,6 +9,7 @@ using System.Linq;
 using System.Data;
 
 using Ac.Mui;
+using LanmeNo.Revit.Extentions.Common.Controls.DataSerializations;
 
 namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance
 {

@@ -12,5 +12,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.DataSerializations
         public string mlCode;
         public string Caption;
         public List<string> GroupCollection;
+        /// <summary>The field's default position within each group it appears in.</summary>
+        public List<FieldOrderIndex> fieldOrderIndex = new List<FieldOrderIndex>();
     }
 }

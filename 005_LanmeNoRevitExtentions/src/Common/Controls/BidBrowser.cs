@@ -29,7 +29,6 @@ using LanmeNo.Revit.Extentions.Forms;
 using Autodesk.Revit.UI;
 using LanmeNo.ElementUtils;
 using LanmeNo.Utilities;
-using LanmeNo.Revit.Extentions.Common.EventHandlers;
 using LanmeNo.Wpf.Extensions.Base;
 using LanmeNo.CommonControls.UI.GetValueViews;
 using LanmeNo.Common.Model;

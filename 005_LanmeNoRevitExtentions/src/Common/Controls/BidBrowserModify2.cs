@@ -21,7 +21,6 @@ using LanmeNo.ElementUtils;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.Revit.Extentions.Common.Controls.DataSerializations;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers;
-using LanmeNo.Revit.Extentions.Common.EventHandlers;
 using LanmeNo.Revit.Extentions.Common.Interfaces;
 using LanmeNo.Revit.UnitUtilities;
 using ElementFilter = LanmeNo.Revit.Extentions.Common.Controls.DataSerializations.ElementFilter;

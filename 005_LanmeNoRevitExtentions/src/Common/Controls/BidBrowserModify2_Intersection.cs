@@ -18,8 +18,6 @@ using Autodesk.Revit.UI;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Utilities.Extensions;
-using LanmeNo.Revit.Extentions.Common.Controls.Extensions;
-using LanmeNo.Revit.Extentions.Common.EventHandlers;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers;
 using LanmeNo.Revit.UnitUtilities;
 using Application = Autodesk.Revit.ApplicationServices.Application;
@@ -27,8 +25,6 @@ using LanmeNo.Revit.Extentions.Common.Controls.DataSerializations;
 using LanmeNo.Revit.Extentions.Common.InterferenceCheck.WithTable;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify3.Interfaces;
-using LanmeNo.Revit.Extentions.Common.Controls.Modify3.Interfaces.Implementations;
-using LanmeNo.Geometry.BasicGeometricObjects;
 using System.ComponentModel;
 
 namespace LanmeNo.Revit.Extentions.Common.Controls

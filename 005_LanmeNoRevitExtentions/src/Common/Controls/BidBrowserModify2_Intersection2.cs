@@ -23,6 +23,7 @@ using DataTable = System.Data.DataTable;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers;
 using LanmeNo.Revit.Extentions.Common.InterferenceCheck.WithTable;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify3.Interfaces;
+using LanmeNo.Revit.Extentions.Common.Interfaces;
 
 namespace LanmeNo.Revit.Extentions.Common.Controls
 {

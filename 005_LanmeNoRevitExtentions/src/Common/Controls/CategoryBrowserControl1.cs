@@ -243,7 +243,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 // instances become the elements to highlight in the tree. Any exception here is
                 // swallowed, leaving the argument as passed.
                 var initialSelectedElementsInEditor = LanmeNo.ElementUtils.SelectionUtils.GetSelectionElements(uiApp.ActiveUIDocument);
-                if(initialSelectedElements == null && uiApp != null && uiApp != null && uiApp.ActiveUIDocument != null && LanmeNo.Utilities.CollectionUtils.IsNullOrEmptyIList((System.Collections.IList)initialSelectedElementsInEditor) == false)
+                if(initialSelectedElements == null && uiApp != null && uiApp != null && uiApp.ActiveUIDocument != null && LanmeNo.Utilities.CollectionUtils.IsNullOrEmptyIList(initialSelectedElementsInEditor) == false)
                 {
                     initialSelectedElements = new List<Element>();
                     foreach (var item in initialSelectedElementsInEditor)
@@ -1610,7 +1610,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 // Returns the argument unchanged when the selection is empty, otherwise a new list
                 // of its family instances; null when reading the selection throws.
                 var initialSelectedElementsInEditor = LanmeNo.ElementUtils.SelectionUtils.GetSelectionElements(_uiApp.ActiveUIDocument);
-                if (_uiApp != null && _uiApp != null && _uiApp.ActiveUIDocument != null && LanmeNo.Utilities.CollectionUtils.IsNullOrEmptyIList((System.Collections.IList)initialSelectedElementsInEditor) == false)
+                if (_uiApp != null && _uiApp != null && _uiApp.ActiveUIDocument != null && LanmeNo.Utilities.CollectionUtils.IsNullOrEmptyIList(initialSelectedElementsInEditor) == false)
                 {
                     initialSelectedElements = new List<Element>();
                     foreach (var item in initialSelectedElementsInEditor)
@@ -2136,7 +2136,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             // item's own style overrides them.
             item.UseItemStyleForSubItems = false;
             item.SubItems.Add(new ListViewItem.ListViewSubItem(item, "subitem",
-                Color.White, Color.Blue, item.Font));
+                System.Drawing.Color.White, System.Drawing.Color.Blue, item.Font));
             ListViewImages.Items.Add(item);
             // Selecting and focusing the new item raises SelectedIndexChanged and moves keyboard
             // focus to the list.

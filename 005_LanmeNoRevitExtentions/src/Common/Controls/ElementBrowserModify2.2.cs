@@ -6,15 +6,10 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
     using LanmeNo.ElementExtentions;
     using LanmeNo.ElementUtils;
     using LanmeNo.Revit.Extentions.Common.Controls;
-    using LanmeNo.Revit.Extentions.Common.Controls.DataReader;
     using LanmeNo.Revit.Extentions.BID;
     using LanmeNo.Revit.Extentions.Common.Forms;
     using LanmeNo.Revit.Extentions.Common.Interfaces;
-    using LanmeNo.Revit.Extentions.Common.Normatives;
-    using LanmeNo.Revit.Extentions.Common.Utilities;
-    using LanmeNo.Revit.Extentions.Common.Variables;
     using LanmeNo.Revit.Extentions.Utilities;
-    using LanmeNo.Utilities.DataGridViewUtils;
     using LanmeNo.Utilities.Extensions;
     using Autodesk.Revit.DB;
     using Autodesk.Revit.UI;
@@ -23,15 +18,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
     using System.Data;
     using System.Linq;
     using System.Windows.Forms;
-    using LanmeNo.Common.Excecutors.AppDomainBased;
     using Ac.Mui;
     using LanmeNo.Common.UI;
     using LanmeNo.Utilities.AppDomainUtils;
     using System.CodeDom;
-    using LanmeNo.Revit.Extentions.Common.Helpers;
     using LanmeNo.Revit.Extentions.Common.InterferenceCheck.WithTable;
-    using LanmeNo.Revit.Extentions.Common.PhysicalConflicts;
-    using LanmeNo.Revit.Extentions.Common.ClashCheck;
 
     /// <summary>
     /// User control that browses element data in a grid with the selected parameter columns

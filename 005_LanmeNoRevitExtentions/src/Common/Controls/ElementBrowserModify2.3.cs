@@ -10,15 +10,10 @@ using LanmeNo.Common.Excecutors.AppDomainBasedStatic;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.MepUtils;
-using LanmeNo.Repository.DocumentParameterConfigurationsDb;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers;
-using LanmeNo.Revit.ProjectSpecificData;
-using static LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyModlessFormControls;
-using LanmeNo.Utility.Common.StackFlowSKI;
+using LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyModlessFormControls;
 using Autodesk.Revit.UI;
-using LanmeNo.Repository.DocumentProjectSpecificDataDb;
 using LanmeNo.Revit.UnitUtilities;
-using LanmeNo.Repository.UserSettings;
 using LanmeNo.Utilities;
 using LanmeNo.BimTreeCore;
 

@@ -1,11 +1,9 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
 using Ac.Mui;
-using LanmeNo.BimTreeCore.TreeListView;
 using Autodesk.Revit.Exceptions;
 using Autodesk.Revit.UI;
 using LanmeNo.CommonControls;
-using LanmeNo.Common.ExcelExtensions;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Repository;

@@ -7,18 +7,12 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LanmeNo.Global;
 using Ac.Mui;
-using Ac.Mui.Serialization;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementExtentions.StorageClasses;
 using LanmeNo.ElementUtils;
-using LanmeNo.Forms.FormReadObjectByTxtFile;
 using LanmeNo.MepUtils;
 using LanmeNo.ProgressBar;
-using LanmeNo.Revit.Manager.AsyncCommand;
 using LanmeNo.Utilities.Extensions;
-using LanmeNo.Global.Extensions;
-using LanmeNo.ProgressBar.Extentions;
-using LanmeNo.WinForms.Extentions;
 
 namespace LanmeNo.Revit.Extentions.Common.Controls
 {

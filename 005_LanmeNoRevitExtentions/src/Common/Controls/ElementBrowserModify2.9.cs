@@ -9,18 +9,13 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
     using Ac.Mui;
     using LanmeNo.ElementExtentions;
     using LanmeNo.ElementExtentions.StorageClasses;
-    using LanmeNo.ElementExtentions.UIExtentions;
     using LanmeNo.ElementUtils;
-    using LanmeNo.ElementUtils.Converters;
-    using LanmeNo.ElementUtils.ParameterConvert;
-    using LanmeNo.Master;
     using LanmeNo.Revit.Extentions.Forms;
     using LanmeNo.Utilities.AppDomainUtils;
     using Autodesk.Revit.DB;
     using Autodesk.Revit.DB.Mechanical;
     using Autodesk.Revit.DB.Structure;
     using Autodesk.Revit.UI;
-    using BimDocPlatformDataAnalytics;
 
 
     public partial class ElementBrowserModify2 : System.Windows.Forms.UserControl

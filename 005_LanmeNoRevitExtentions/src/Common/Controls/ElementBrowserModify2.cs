@@ -11,40 +11,26 @@ using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.Exceptions;
 using Autodesk.Revit.UI;
 
-using LanmeNo.BID.HighlightElement;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.Common.Excecutors.AppDomainBasedStatic;
-using LanmeNo.DataExtentions.DataTableExtentions;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.MepUtils;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.AppDomainUtils;
-using LanmeNo.Utilities.TaskExecutor;
 
-using LanmeNo.Revit.Controlling;
-using LanmeNo.Revit.ElementInfoFields;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers;
 using LanmeNo.Revit.Extentions.BID;
 using LanmeNo.Revit.Extentions.Common.Forms;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.Extentions.Utilities.InterferenceCheckInterferenceRun;
-using LanmeNo.GlobalConstants.Parameters;
-using LanmeNo.CommonControls.PresetComboBox;
-using LanmeNo.Revit.Controlling.Forms;
 using LanmeNo.ProgressBar;
 
-using LanmeNo.Revit.Extentions.BID.Plumbing;
 
 using ADB = Autodesk.Revit.DB;
-using ADBME = Autodesk.Revit.DB.Mechanical.Enums;
 using Category = Autodesk.Revit.DB.Category;
-using LanmeNo.Revit.ExcelReader;
-using LanmeNo.GlobalConstants;
 using static System.Resources.ResXFileRef;
-using LanmeNo.BIM.Tree;
-using LanmeNo.Revit.Utilities;
 
 namespace LanmeNo.Revit.Extentions.Common.Controls
 {

@@ -648,13 +648,13 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             if (window is FamilyInstance)
             {
                 FamilyInstance windowI = window as FamilyInstance;
-                assemblyIdSymbol = (Autodesk.Revit.DB.ElementId)ElementUtils.ParameterUtilsAc.GetParameterValue(windowI, Forms.WindowsAssemblyName.AssemblyParameterName);
-                assemblyIdInstance = (Autodesk.Revit.DB.ElementId)ElementUtils.ParameterUtilsAc.GetParameterValue(windowI.Symbol, Forms.WindowsAssemblyName.AssemblyParameterName);
+                assemblyIdSymbol = (Autodesk.Revit.DB.ElementId)ElementUtils.ParameterUtilsAc.GetParameterValue(windowI, WindowsAssemblyName.AssemblyParameterName);
+                assemblyIdInstance = (Autodesk.Revit.DB.ElementId)ElementUtils.ParameterUtilsAc.GetParameterValue(windowI.Symbol, WindowsAssemblyName.AssemblyParameterName);
             }
             else if (window is FamilySymbol)
             {
-                assemblyIdSymbol = (Autodesk.Revit.DB.ElementId)ElementUtils.ParameterUtilsAc.GetParameterValue(window, Forms.WindowsAssemblyName.AssemblyParameterName);
-                assemblyIdInstance = (Autodesk.Revit.DB.ElementId)ElementUtils.ParameterUtilsAc.GetParameterValue((FamilySymbol)window, Forms.WindowsAssemblyName.AssemblyParameterName);
+                assemblyIdSymbol = (Autodesk.Revit.DB.ElementId)ElementUtils.ParameterUtilsAc.GetParameterValue(window, WindowsAssemblyName.AssemblyParameterName);
+                assemblyIdInstance = (Autodesk.Revit.DB.ElementId)ElementUtils.ParameterUtilsAc.GetParameterValue((FamilySymbol)window, WindowsAssemblyName.AssemblyParameterName);
 
             }
             // Example: instance value null and type value 345 returns 345; 345 on both returns
@@ -753,7 +753,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 {
                     // Collector results that are not FamilySymbols are dropped, and the rest are
                     // grouped by family name in ascending order.
-                    var families = from f in elements.Select(e => new
+                    var families = from a in elements.Select(e => new
                     {
                         element = e,
                         family = e as FamilySymbol
@@ -1110,7 +1110,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 IList<Element> elements = collector.ToElements();
                 if (elements.Count != 0)
                 {
-                    var families = from f in elements.Select(e => new
+                    var families = from a in elements.Select(e => new
                     {
                         element = e,
                         family = e as FamilySymbol
@@ -1513,7 +1513,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             IList<Element> elements = collector.ToElements();
 
 
-            var families = from f in elements.Select(e => new
+            var families = from a in elements.Select(e => new
             {
                 element = e,
                 family = e as FamilySymbol
@@ -1559,7 +1559,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 return;
             }
 
-            var families = from f in elements.Select(e => new
+            var families = from a in elements.Select(e => new
             {
                 element = e,
                 family = e as FamilySymbol
@@ -1629,7 +1629,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 return;
             }
 
-            var families = from f in elements.Select(e => new
+            var families = from a in elements.Select(e => new
             {
                 element = e,
                 family = e as FamilySymbol
@@ -1708,7 +1708,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     IList<Element> elements = collector.ToElements();
                     if (elements.Count != 0)
                     {
-                        var families = from f in elements.Select(e => new
+                        var families = from a in elements.Select(e => new
                         {
                             element = e,
                             family = e as FamilySymbol
@@ -1756,7 +1756,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 {
                     return;
                 }
-                var families = from f in elements.Select(e => new
+                var families = from a in elements.Select(e => new
                 {
                     element = e,
                     family = e as FamilySymbol

@@ -25,7 +25,7 @@ using Form = System.Windows.Forms.Form;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;
 using SizeF = System.Drawing.SizeF;
-using ElementInfoControler4SelectedParameters = LanmeNo.ElementExtentions.ElementInfoControler4SelectedParameters;
+using ElementInfoControler4SelectedParameters = LanmeNo.Revit.Extentions.Common.Controls.ElementInfoControler4SelectedParameters;
 using ElementInfoCS = LanmeNo.ElementExtentions.ElementInfoCS;
 
 namespace LanmeNo.Revit.Extentions.Common.Controls;

@@ -18,7 +18,6 @@ using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 
 using LanmeNo.ElementUtils;
-using LanmeNo.GlobalConstants;
 using LanmeNo.MepUtils;
 using LanmeNo.Revit.Extentions.Forms;
 using LanmeNo.Utilities;

@@ -23,7 +23,6 @@ using LanmeNo.Global;
 using LanmeNo.Revit.Extentions.Common.Controls.DataSerializations;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers;
 using LanmeNo.Revit.Extentions.Common.Interfaces;
-using LanmeNo.Revit.Extentions.Migrate2013.Schedules;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.AppDomainUtils;

@@ -11,6 +11,17 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
         ElementId _typeId;
 
         public bool NoImage { get; set; }
+
+        /// <summary>A category root node: only the category id.</summary>
+        public TreeNodeTagInfo(ElementId catId) : this(catId, null, null)
+        {
+        }
+
+        /// <summary>A family node: the category and the family id (also read as the node's TypeId), no image.</summary>
+        public TreeNodeTagInfo(ElementId catId, ElementId famId) : this(catId, famId, famId, null)
+        {
+        }
+
         public TreeNodeTagInfo(ElementId catId, ElementId typeId, Bitmap image)
         {
             _categoryId = catId;

@@ -18,7 +18,6 @@ using LanmeNo.Revit.Extentions.Common.FormSettings;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Utilities.SerializationUtils;
 using AG = LanmeNo.Revit.Extentions.Common.Controls;
-using LanmeNo.Revit.Extentions.Common.Controls.TabArrange;
 using LanmeNo.Revit.Extentions.Common.Serializations.RuleParameters;
 using LanmeNo.Global;
 

@@ -17,7 +17,7 @@ using LanmeNo.Utilities;
 
 namespace LanmeNo.Revit.Extentions.Common.Forms
 {
-    public class RuleParameterSetControl1 : System.Windows.Forms.UserControl
+    public class RuleParameterSetControl : System.Windows.Forms.UserControl
     {
 #pragma warning disable IDE1006 // Стили именования
 
@@ -46,7 +46,7 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
 
 #pragma warning restore IDE1006 // Стили именования
 
-        public RuleParameterSetControl1()
+        public RuleParameterSetControl()
         {
             this.InitializeComponent();
         }

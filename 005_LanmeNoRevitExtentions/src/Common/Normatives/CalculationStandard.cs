@@ -7,7 +7,6 @@ using LanmeNo.Common.Model;
 using LanmeNo.Revit.Extentions.Common.Forms;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Utilities.FileUtils;
-using LanmeNo.Utilities.ValidationUtils.Exceptions;
 using Autodesk.Revit.DB;
 using RevitProperties = LanmeNo.Revit.Extentions.Utilities.SharedParameters.Definition;
 

@@ -4,6 +4,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.Diffusers
     using Autodesk.Revit.DB;
     using Autodesk.Revit.UI.Selection;
     using LanmeNo.ElementUtils;
+    using LanmeNo.Global;
     using LanmeNo.Utilities.Extensions;
     #region
     using LanmeNo.Revit.Extentions.InsertElements.VirtualGrid;

@@ -1,7 +1,7 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
 
-using LanmeNo.ElementUtils.SelectionFilter;
+using static LanmeNo.ElementUtils.SelectionFilter;
 using LanmeNo.Revit.Extentions.InsertElements.VirtualGrid;
 
 namespace LanmeNo.Revit.Extentions.InsertElements.Sprinklers

@@ -4,6 +4,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
 
 using LanmeNo.ElementUtils;
+using LanmeNo.Global;
 using LanmeNo.Revit.Extentions.InsertElements.VirtualGrid;
 using LanmeNo.Utilities.Extensions;
 

@@ -13,7 +13,6 @@ using Ac;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.ExcelReader;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Wpf;
 using LanmeNo.Wpf.Extensions;

@@ -26,7 +26,7 @@ public static class VGInsertUtilities
 	{
 		if (hostWall != null)
 		{
-			var listOfFaces = hostWall.GetWallFaces();
+			var listOfFaces = WallUtilities.GetWallFaces(hostWall);
 			listOfFaces = ExplodeWall.NewWallInformation.GetFacesWithReferences(hostWall, listOfFaces);
 
 			double minDist = double.MaxValue;
@@ -34,7 +34,7 @@ public static class VGInsertUtilities
 			{
 				if (f != null)
 				{
-					XYZ projP = f.GetPointProjected(p);
+					XYZ projP = ProjectionUtils.GetPointProjected(f, p);
 					if (projP != null)
 					{
 						double dist = projP.DistanceTo(p);
@@ -42,7 +42,7 @@ public static class VGInsertUtilities
 						{
 							minDist = dist;
 							fInsert = f;
-							pInsert = f.GetPointProjected(p);
+							pInsert = ProjectionUtils.GetPointProjected(f, p);
 						}
 					}
 				}

@@ -18,7 +18,7 @@ using System.Collections.Generic;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.CreateElementUtils;
 using LanmeNo.Geometry.Polygons.Polygons;
-using LanmeNo.GlobalConstants;
+using LanmeNo.Global;
 using System;
 using Ac.Mui;
 using LanmeNo.Geometry;

@@ -5,6 +5,7 @@
  */
 using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils;
+using LanmeNo.Global;
 
 namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
 {

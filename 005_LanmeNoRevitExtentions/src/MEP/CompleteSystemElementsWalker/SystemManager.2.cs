@@ -6,7 +6,6 @@ using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.UI;
 using LanmeNo.Geometry;
-using LanmeNo.Repository.Constants;
 using LanmeNo.Revit.Extentions.MEP;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Utilities.Extensions;

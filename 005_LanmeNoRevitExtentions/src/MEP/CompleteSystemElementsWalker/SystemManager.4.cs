@@ -1,7 +1,6 @@
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using System;
-using LanmeNo.ElementUtils.Parameters;
 using LanmeNo.Geometry;
 using System.Linq;
 using Autodesk.Revit.DB.Plumbing;

@@ -10,10 +10,8 @@ using Autodesk.Revit.UI;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.ExcelReader;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.Revit.UnitUtilities;
-using LanmeNo.Service;
 using LanmeNo.Utilities.Extensions;
 
 namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker

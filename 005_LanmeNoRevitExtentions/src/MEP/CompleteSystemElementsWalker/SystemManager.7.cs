@@ -7,11 +7,9 @@ using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
 
 using LanmeNo.Revit.Extentions.Utilities;
-using LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker.Connectors;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.UnitUtilities;
 using System.Windows.Forms;
-using LanmeNo.Revit.Extentions.MEP.ElementDataManager;
 using Autodesk.Revit.DB.Electrical;
 using Element = Autodesk.Revit.DB.Element;
 using MessageBox = System.Windows.Forms.MessageBox;

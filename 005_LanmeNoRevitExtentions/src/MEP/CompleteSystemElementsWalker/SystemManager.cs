@@ -186,9 +186,9 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
                     var te = BuildLine(b.Element, direction);
 
                     if (direction.WalkDirection == TreeWalkDirection.Direction.Supply)
-                        _ = CalculateSupplyLine(te, true);
+                        CalculateSupplyLine(te, true);
                     else
-                        _ = CalculateReturnLine(te, true);
+                        CalculateReturnLine(te, true);
                     b.TotalLineDrop = te.TotalLineDrop;
                 }
             }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace LanmeNo.Revit.Extentions.MEP.SystemElementsWalker
+namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
 {
     /// <summary>
     /// The plumbing fixtures and sprinklers a system tree element serves: SK counts them and

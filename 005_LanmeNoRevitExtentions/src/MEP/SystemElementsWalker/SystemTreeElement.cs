@@ -5,12 +5,12 @@ using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.UI;
 using System.Collections.Generic;
-namespace LanmeNo.Revit.Extentions.MEP.SystemElementsWalker
+namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
 {
     /// <summary>
     /// Represents element in tree structure of certain system
     /// </summary>
-    public class SystemTreeElement
+    public partial class SystemTreeElement
     {
         Element e;
         Connector cOut;
@@ -66,6 +66,7 @@ namespace LanmeNo.Revit.Extentions.MEP.SystemElementsWalker
         public List<SystemTreeElement> Childs
         {
             get => childs;
+            set => childs = value;
         }
 
         double pressureDrop;

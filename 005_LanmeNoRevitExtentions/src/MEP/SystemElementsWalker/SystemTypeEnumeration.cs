@@ -1,4 +1,4 @@
-namespace LanmeNo.Revit.Extentions.MEP.SystemElementsWalker
+namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
 {
     public class SystemTypeEnumeration
     {

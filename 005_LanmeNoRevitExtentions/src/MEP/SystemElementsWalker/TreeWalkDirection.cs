@@ -1,7 +1,7 @@
 using Autodesk.Revit.DB;
-namespace LanmeNo.Revit.Extentions.MEP.SystemElementsWalker
+namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
 {
-    public class TreeWalkDirection
+    public partial class TreeWalkDirection
     {
         public enum Direction
         {

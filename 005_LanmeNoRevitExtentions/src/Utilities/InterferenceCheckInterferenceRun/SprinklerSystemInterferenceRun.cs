@@ -4,7 +4,6 @@ using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.Extentions.Common.General;
-using LanmeNo.Revit.Extentions.Common.Serializations.Rules;
 using LanmeNo.Revit.Extentions.Common.Serializations.RuleParameters;
 using LanmeNo.Revit.Extentions.Utilities.InterferenceCheck;
 using LanmeNo.Revit.UnitUtilities;
@@ -69,7 +68,7 @@ namespace LanmeNo.Revit.Extentions.Utilities.InterferenceCheckInterferenceRun
                                         {
                                             foreach (Face face in facesList)
                                             {
-                                                XYZ pointOnSprinklerFace = face.GetPointProjected(connectorOne.Origin);
+                                                XYZ pointOnSprinklerFace = ProjectionUtils.GetPointProjected(face, connectorOne.Origin);
                                                 if (pointOnSprinklerFace != null)
                                                 {
                                                     double pointOnSprinklerFaceDistance = pointOnSprinklerFace.DistanceTo(connectorOne.Origin);

@@ -15,5 +15,14 @@ namespace Autodesk.Revit.DB.Analysis
         }
 
         public IList<XYZ> GetPoints() => _points.ToList();
+
+        /// <summary>The area the flat loop encloses: half the length of the summed edge cross products.</summary>
+        public double ComputeArea()
+        {
+            XYZ sum = XYZ.Zero;
+            for (int i = 0; i < _points.Count; i++)
+                sum = sum + _points[i].CrossProduct(_points[(i + 1) % _points.Count]);
+            return sum.GetLength() / 2;
+        }
     }
 }

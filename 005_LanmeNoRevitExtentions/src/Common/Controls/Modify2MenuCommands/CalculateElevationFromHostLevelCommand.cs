@@ -5,9 +5,9 @@ using System.Windows.Forms;
 using Ac.Mui;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
+using LanmeNo.ElementUtils.ExtensionMethods;
 using LanmeNo.ElementUtils.GeometryUtils;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.Extentions.Database.Controls;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Utilities.Extensions;
@@ -131,7 +131,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
                     {
                         foreach (var f in addedPatrameters)
                         {
-                            SharedParameters.CreateSharedParametersNew(doc, fullFileName, f.Key, f.Value, autoHide: false, isInstance: false, overwriteExisted: true, binding: false);
+                            SharedParameters.CreateSharedParametersNew(doc, fullFileName, f.Key, f.Value, false, fileNameIsFullPath: true, forceToCreateDefinitionInFile: true);
                         }
                     }
                     doc.Application.SharedParametersFilename = oriShared;

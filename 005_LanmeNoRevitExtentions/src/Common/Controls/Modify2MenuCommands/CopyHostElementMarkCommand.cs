@@ -2,9 +2,7 @@ using Ac.Mui;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.Extentions.BIDGUI.Utils;
 using LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses;
-using LanmeNo.Revit.Extentions.Common.Controls.WpfHosts;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;
@@ -33,7 +31,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
                     Parameter oParameter = oElement.GetParameter(parameterName);
                     if (oParameter != null)
                     {
-                        sHostElementMark = oElement.GetHostData().HostElement.GetParameterValueString(BuiltInParameter.ALL_MODEL_MARK);
+                        sHostElementMark = ElementInfoCS.GetHostData(oElement).HostElement.GetParameterValueString(BuiltInParameter.ALL_MODEL_MARK);
                     }
                     if (!string.IsNullOrEmpty(sHostElementMark))
                     {
@@ -686,7 +684,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
                 {
                     return false;
                 }
-                var oElementerInfo = oElement.GetHostData();
+                var oElementerInfo = ElementInfoCS.GetHostData(oElement);
                 if (oElementerInfo == null)
                 {
                     return false;

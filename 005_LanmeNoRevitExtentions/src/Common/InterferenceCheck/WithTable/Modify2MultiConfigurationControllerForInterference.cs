@@ -5,7 +5,6 @@ using LanmeNo.Revit.Extentions.Common.Controls;
 using LanmeNo.Revit.Extentions.Common.Controls.DataSerializations;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers;
 
-using LanmeNo.Revit.Extentions.BimTree;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Utilities;

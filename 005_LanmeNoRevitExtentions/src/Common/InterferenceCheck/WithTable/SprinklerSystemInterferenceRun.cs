@@ -149,7 +149,7 @@ public class SprinklerSystemInterferenceRun:IInterferenceRun
             if (elementSpaceDictionary != null && elementSpaceDictionary.Count > 0 &&
                 elementSpaceDictionary.ContainsKey(element.Id.IntOrLong()))
             {
-                var hostSpace = element.Document.GetElement(elementSpaceDictionary[element.Id.IntOrLong()]);
+                var hostSpace = element.Document.GetElement(new ElementId(elementSpaceDictionary[element.Id.IntOrLong()]));
                 if (hostSpace is SpatialElement)
                 {
                     //STEP-0 

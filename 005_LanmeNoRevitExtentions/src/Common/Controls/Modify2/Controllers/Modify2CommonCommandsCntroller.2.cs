@@ -1,9 +1,7 @@
 namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers;
 
-using LanmeNo.Common.Interfaces;
 using LanmeNo.Common.Model;
 using LanmeNo.Repository;
-using LanmeNo.Revit.Extentions.ManageSchedule.Controlers;
 using LanmeNo.Utilities;
 using System;
 using System.Collections.Generic;
@@ -11,18 +9,13 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 
-using LanmeNo.Revit.Extentions.Common.Classes;
 using LanmeNo.Revit.Extentions.Common.Controls;
-using LanmeNo.Revit.Extentions.Common.Controls.Controllers;
-using LanmeNo.Revit.Extentions.Common.Controls.Forms;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2;
 using LanmeNo.Revit.Extentions.Common.Interfaces;
 using LanmeNo.Revit.Extentions.Forms;
 
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using LanmeNo.Revit.Extentions.UniformatClasificationReader;
-using LanmeNo.Revit.Extentions.UniformatClasificationReader.Forms;
 
 
 public partial class Modify2CommonCommandsCntroller : ElementInfoControlerModify2, IModifyElementsController2

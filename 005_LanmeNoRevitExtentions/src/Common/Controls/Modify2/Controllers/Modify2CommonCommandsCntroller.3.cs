@@ -1,14 +1,10 @@
 using Ac.Mui;
 using LanmeNo.Common.Excecutors.AppDomainBasedStatic;
 using LanmeNo.ElementUtils;
-using LanmeNo.Modify2;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands;
-using LanmeNo.Revit.Extentions.Common.Controls.ModifyExtentions;
 using LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses;
 using LanmeNo.Revit.Extentions.Common.Interfaces;
 using LanmeNo.Revit.Extentions.Utilities;
-using LanmeNo.Revit.Extentions.UniformatClasificationReader;
-using LanmeNo.Revit.Extentions.UniformatClasificationReader.Forms;
 using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;

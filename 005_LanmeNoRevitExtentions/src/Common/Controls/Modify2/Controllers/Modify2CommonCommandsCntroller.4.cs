@@ -11,12 +11,8 @@ using Autodesk.Revit.UI.Selection;
 using AcGVar = LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.CalculateAreas.AcGlobalVariables;
 using Ac.Mui;
 using CalcAreasCommand = LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.CalculateAreas.CalculateAreasCommand;
-using static LanmeNo.Revit.Extentions.Common.Controls.SwingDirection.SwingDirection;
-using LanmeNo.Revit.Extentions.Common.Controls.Modify2.Menus;
 
-using static LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.AllowDisallowWallJoinsEndCommand;
 using LanmeNo.Common.Excecutors;
-using LanmeNo.Common.SmartClasses.UserCommandCallers;
 using LanmeNo.Revit.Extentions.Common.Interfaces;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;

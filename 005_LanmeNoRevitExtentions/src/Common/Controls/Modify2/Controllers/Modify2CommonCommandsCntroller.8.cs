@@ -20,32 +20,8 @@ using System.Diagnostics;
 
 namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
 {
-    public class Modify2CommonCommandsCntroller : ElementInfoControlerModify2, IModifyElementsController2
+    public partial class Modify2CommonCommandsCntroller : ElementInfoControlerModify2, IModifyElementsController2
     {
-        public ElementBrowserModify2 _elementBrowser;
-         UIApplication _uiApp;
-
-        protected ToolStripMenuItem menuItemCalculateCoordinates;
-
-        protected ToolStripMenuItem menuItemCalculateCoordinatesSharedByStartPoint;
-        protected ToolStripMenuItem menuItemCalculateCoordinatesSharedByMiddlePoint;
-        protected ToolStripMenuItem menuItemCalculateCoordinatesSharedByEndPoint;
-
-        protected ToolStripMenuItem menuItemCalculateCoordinatesProjectByStartPoint;
-        protected ToolStripMenuItem menuItemCalculateCoordinatesProjectByMiddlePoint;
-        protected ToolStripMenuItem menuItemCalculateCoordinatesProjectByEndPoint;
-
-        protected ToolStripMenuItem menuItemCalculateElevations;
-        protected ToolStripMenuItem menuItemCalculateElevationsSharedTop;
-        protected ToolStripMenuItem menuItemCalculateElevationsSharedBottom;
-        protected ToolStripMenuItem menuItemCalculateElevationsProjectTop;
-        protected ToolStripMenuItem menuItemCalculateElevationsProjectBottom;
-
-        protected ToolStripMenuItem menuItemSetFramingLocationMark;
-        protected ToolStripMenuItem menuItemReplaceWindow;
-        protected ToolStripMenuItem menuItemReplaceDoor;
-        protected ToolStripMenuItem menuItemReplaceCurtainWallWithWindow;
-
         private void SetRecalculateSharedCoordinatesMenu(bool visible)
         {
             if (menuItemCalculateCoordinates != null)

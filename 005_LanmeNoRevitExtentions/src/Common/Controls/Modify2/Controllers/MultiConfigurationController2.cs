@@ -14,7 +14,6 @@ using LanmeNo.Utilities;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Revit.Extentions.Common.Forms;
 using LanmeNo.Revit.Extentions.Common.Controls.DataSerializations;
-using LanmeNo.Revit.Extentions.Common.Controls.Modify2.Workers;
 using Ac.Mui;
 using LanmeNo.Revit.Extentions.Common.Interfaces;
 

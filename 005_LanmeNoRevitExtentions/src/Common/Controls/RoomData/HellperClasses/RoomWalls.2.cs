@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.UnitUtilities;

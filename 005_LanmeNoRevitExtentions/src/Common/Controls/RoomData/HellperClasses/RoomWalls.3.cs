@@ -1,7 +1,6 @@
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.Utilities.Extensions;
-using LanmeNo.Utilities.Extensions.UIApplication;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.UI;

@@ -1,6 +1,4 @@
 using LanmeNo.Revit.Extentions.Common.Controls.DataSerializations;
-using LanmeNo.Revit.Extentions.Extensions;
-using LanmeNo.Revit.Extentions.Nomenclatures;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.AppDomainUtils;

@@ -8,15 +8,12 @@ using LanmeNo.ElementUtils;
 using System.Windows.Forms;
 using Autodesk.Revit.UI.Events;
 using LanmeNo.ElementExtentions;
-using LanmeNo.Revit.Extentions.Geometry;
 using System.Drawing;
 using System.Windows.Media.Imaging;
 using LanmeNo.Wpf.Controls.Converters;
 using LanmeNo.Utilities;
 using LanmeNo.Revit.Extentions.BID.Controllers;
 using Ac.Mui;
-using LanmeNo.Wpf.Controls.ComboBoxes;
-using CategoryBrowserLib.CategoryBrowser.ControlToolBar;
 using LanmeNo.Revit.Extentions.Utilities;
 
 namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyModlessFormControls

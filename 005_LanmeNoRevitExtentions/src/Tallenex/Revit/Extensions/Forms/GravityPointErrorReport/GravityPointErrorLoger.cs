@@ -1,4 +1,4 @@
-using Tallenex.Mui;
+using Ac.Mui;
 using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;
@@ -47,7 +47,7 @@ namespace Tallenex.Revit.Extensions.Forms.GravityPointErrorReport
 
                 GravityPointReport f = new GravityPointReport("");
 
-                f.Title = Tallenex.Mui.Localization.GetString("globalGravityPointCreateReport", "Gravity Point Create Report");
+                f.Title = Ac.Mui.Localization.GetString("globalGravityPointCreateReport", "Gravity Point Create Report");
                 f.groupboxInfo.Visibility = Visibility.Visible;
 
                 ConfigurableWindowSettings s = ConfigurableWindowSettings.Get("ReportWindowSettings.xml");
@@ -202,7 +202,7 @@ namespace Tallenex.Revit.Extensions.Forms.GravityPointErrorReport
                 {
                     case ReportItemType.NoAssemblyRotationTransformSet:
                         {
-                            return Tallenex.Mui.Localization.GetString("warnNoAssemblyRotationTransformSet");
+                            return Ac.Mui.Localization.GetString("warnNoAssemblyRotationTransformSet");
                         }
 
                     case ReportItemType.AssemblyTypeNameWasNotUnque:
@@ -217,7 +217,7 @@ namespace Tallenex.Revit.Extensions.Forms.GravityPointErrorReport
 
                     case ReportItemType.AssemblyViewCreationNotAllowed:
                         {
-                            return Tallenex.Mui.Localization.GetString("warnAssemblyViewCreationNotAllowed");
+                            return Ac.Mui.Localization.GetString("warnAssemblyViewCreationNotAllowed");
                         }
 
                     case ReportItemType.CalculateAssemblyWeightFailed:
@@ -227,12 +227,12 @@ namespace Tallenex.Revit.Extensions.Forms.GravityPointErrorReport
 
                     case ReportItemType.MainElementHasNoMaterial:
                         {
-                            return Tallenex.Mui.Localization.GetString("warnMainElementHasNoMaterial");
+                            return Ac.Mui.Localization.GetString("warnMainElementHasNoMaterial");
                         }
 
                     case ReportItemType.MainElementMaterialDoesNotMatchAnyFaceMaterial:
                         {
-                            return Tallenex.Mui.Localization.GetString("warnMainElementMaterialDoesNotMatchAnyFaceMaterial");
+                            return Ac.Mui.Localization.GetString("warnMainElementMaterialDoesNotMatchAnyFaceMaterial");
                         }
 
                     case ReportItemType.SettingAssemblyViewNameFailed:
@@ -308,7 +308,7 @@ namespace Tallenex.Revit.Extensions.Forms.GravityPointErrorReport
         public static string GetMessage(Tuple<ElementId, Element, LanmeNo.Revit.Extentions.GravityPoint.GravityPointManager.GravityPointMissinCommponent, LanmeNo.Revit.Extentions.GravityPoint.GravityPointManager.GravityPointErroLogItemTextData> elementWhichDoNotHaveUnitWeightOrMaterial, Element parentElement)
         {
             System.Data.DataTable dt = LanmeNo.Revit.Extentions.GravityPoint.GravityPointManager.CreateDataTableGravityPoints(elementWhichDoNotHaveUnitWeightOrMaterial, "Warning Message", parentElement);
-            return Tallenex.Mui.Localization.GetString("warnCalculateAssemblyWeightFailed") + dt.Rows[0][0].ToString() + " " + dt.Rows[0][3].ToString();
+            return Ac.Mui.Localization.GetString("warnCalculateAssemblyWeightFailed") + dt.Rows[0][0].ToString() + " " + dt.Rows[0][3].ToString();
         }
     }
 }

@@ -1,0 +1,10 @@
+namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
+{
+    /// <summary>Which height of an element's bounding box an elevation is taken at.</summary>
+    public enum ElevationPositionType
+    {
+        Bottom,
+        Center,
+        Top
+    }
+}

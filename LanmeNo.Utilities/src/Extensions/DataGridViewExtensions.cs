@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace LanmeNo.Utilities.Extensions
+{
+    public static class DataGridViewExtensions
+    {
+        /// <summary>The rows holding a selected cell (or selected as a whole), each once, in grid order.</summary>
+        public static List<DataGridViewRow> GetSelectedRows(this DataGridView dataGridView) => DgvUtils.GetSelectedRows(dataGridView);
+    }
+}

@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Analysis;
+using Autodesk.Revit.UI;
+using LanmeNo.ElementUtils.WallUtils;
+using LanmeNo.Revit.Extentions.BID.ModifyElementsMenuItems;
+using LanmeNo.Revit.Extentions.BID.WallSplits;
+using Xunit;
+
+namespace LanmeNo.Tests.RevitExtentions
+{
+    public class BidTests
+    {
+        private static Polyloop Rectangle(double width, double height) =>
+            new Polyloop(new[] { new XYZ(0, 0, 0), new XYZ(width, 0, 0), new XYZ(width, 0, height), new XYZ(0, 0, height) });
+
+        [Fact]
+        public void Opening_areas_are_summed_per_originating_element()
+        {
+            var doc = new Document("Areas");
+            var wall = doc.AddElement(new Wall());
+            var other = doc.AddElement(new Wall());
+            doc.AddElement(new EnergyAnalysisOpening { CADObjectUniqueId = wall.UniqueId, Polyloops = { Rectangle(2, 3) } });
+            doc.AddElement(new EnergyAnalysisOpening { CADObjectUniqueId = wall.UniqueId, Polyloops = { Rectangle(1, 1) } });
+            doc.AddElement(new EnergyAnalysisOpening { CADObjectUniqueId = other.UniqueId, Polyloops = { Rectangle(5, 5) } });
+
+            var result = new CalculateAreas(new UIApplication { ActiveUIDocument = new UIDocument(doc) }).Calculate(new List<Element> { wall });
+
+            Assert.Same(wall, Assert.Single(result).Element);
+            Assert.Equal(7.0, (double)result[0].Value, 6);
+        }
+
+        [Fact]
+        public void Wall_split_information_is_stored_on_the_wall_and_read_back()
+        {
+            var doc = new Document("Splits");
+            var wall = doc.AddElement(new Wall());
+            var information = new WallSplitPersitInformation { SchemaVersion = 2 };
+            information.WallEndsSplits[WallEndType.End] = new WallSplitPersitInfo();
+
+            Assert.Null(WallSplitPersistance.GetWallSplitsInformation(wall));
+            WallSplitPersistance.SetWallSplitsInformation(wall, information);
+            var read = WallSplitPersistance.GetWallSplitsInformation(wall);
+
+            Assert.Equal(2, read.SchemaVersion);
+            Assert.Equal(new[] { WallEndType.End }, read.WallEndsSplits.Keys);
+            WallSplitPersistance.DeleteWallSplitsInformation(wall);
+            Assert.Null(WallSplitPersistance.GetWallSplitsInformation(wall));
+        }
+    }
+}
