@@ -102,7 +102,17 @@ namespace LanmeNo.Global
 
         DeleteFrame = 70,
 
-        ShowElements = 71
+        ShowElements = 71,
+
+        OK = Ok,
+
+        PickNewWall = 72,
+
+        PickNewWallById = 73,
+
+        SelectValues = 74,
+
+        ConfigurationChanged = 75
 
     }
 

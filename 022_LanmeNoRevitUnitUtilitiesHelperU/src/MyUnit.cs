@@ -16,6 +16,10 @@ namespace LanmeNo.Revit.UnitUtilities
         public static double CovertFromAPI(ForgeTypeId unitTypeId, double value) =>
             UnitUtils.ConvertFromInternalUnits(value, unitTypeId);
 
+        /// <summary>The value floored to a whole number when the document shows lengths in millimetres; otherwise as it is.</summary>
+        public static double FloorValueIfMillimeters(Document doc, double value) =>
+            doc != null && doc.GetUnits().GetFormatOptions(SpecTypeId.Length).GetUnitTypeId() == UnitTypeId.Millimeters ? Math.Floor(value) : value;
+
         public static double CovertFromApiWithRoundingLengthOnly(double value, Document doc) =>
             doc != null && doc.DisplayUnitSystem == DisplayUnit.IMPERIAL
                 ? Math.Round(UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Inches), 3)
@@ -130,6 +134,14 @@ namespace LanmeNo.Revit.UnitUtilities
             return IsValidForgeId(unit) ? UnitUtils.ConvertFromInternalUnits(value, unit) : value;
         }
 
+        /// <summary>A value in the unit the parameter is shown in, converted to watts.</summary>
+        public static double Parameter_Dut_To_DUT_WATTS(this double value, Parameter parameter) =>
+            UnitsFromApiConversionExtensionMethods.DUT_WATTS_FromApi(UnitsToApiConversionExtensionMethods.Parameter_DUT_ToApi(value, parameter));
+
+        /// <summary>A value in liters per second, converted to the unit the parameter is shown in.</summary>
+        public static double DUT_LITERS_PER_SECOND_To_Parameter_Dut(this double value, Parameter parameter) =>
+            UnitsToApiConversionExtensionMethods.DUT_LITERS_PER_SECOND_ToApi(value).To_Parameter_Dut(parameter);
+
         public static double ConvertFromInternalUnitsToMillimeters(double value) => UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Millimeters);
 
         public static double ConvertFromInternalUnitsToSQUAREMILLIMETERS(double value) => UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.SquareMillimeters);
@@ -162,5 +174,12 @@ namespace LanmeNo.Revit.UnitUtilities
 
         /// <summary>A length as the document shows it, rounded (CovertFromApiWithRoundingLengthOnly), with its unit: "1219.2 mm" or "48\"".</summary>
         public static string ConvertLengthFromApiToVisibleStringValue(double value, Document doc) => ConvertPipeSizeFromApiToVisibleStringValue(value, doc);
+
+        /// <summary>How many decimals the document shows for values of the spec (from its display accuracy: 0.01 gives 2, 1 gives 0).</summary>
+        public static int GetDisplayUnitRounding(ForgeTypeId specTypeId, Document doc)
+        {
+            double accuracy = doc.GetUnits().GetFormatOptions(specTypeId).Accuracy;
+            return accuracy > 0 && accuracy < 1 ? (int)Math.Ceiling(-Math.Log10(accuracy) - 1e-9) : 0;
+        }
     }
 }

@@ -230,5 +230,13 @@ namespace LanmeNo.ElementExtentions
             }
             return foundInSpatialElements;
         }
+
+        /// <summary>The room or space the element lies in (ElementInfoCS.GetSpatialElement).</summary>
+        public static SpatialElement GetSpatialElement(this Element element, bool roomFirst) =>
+            ElementInfoCS.GetSpatialElement(element, roomFirst);
+
+        /// <summary>The ends of the boundary curves of the room or space (PolygonXYZManager).</summary>
+        public static List<XYZ> GetBoundryPoints(this SpatialElement spatialElement) =>
+            LanmeNo.Geometry.Polygons.Polygons.PolygonXYZManager.GetBoundryPoints(spatialElement);
     }
 }

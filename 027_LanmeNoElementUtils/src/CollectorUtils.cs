@@ -91,6 +91,15 @@ namespace LanmeNo.ElementUtils
         public static List<FamilySymbol> GetTitleBlocksFamilySymbols(Document document) =>
             new FilteredElementCollector(document).OfCategory(BuiltInCategory.OST_TitleBlocks).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>().ToList();
 
+        /// <summary>The document's truss types.</summary>
+        public static List<Autodesk.Revit.DB.Structure.TrussType> GetTrussTypes(this Document document) =>
+            new FilteredElementCollector(document).OfClass(typeof(Autodesk.Revit.DB.Structure.TrussType)).Cast<Autodesk.Revit.DB.Structure.TrussType>().ToList();
+
+        /// <summary>The family symbol of that type name and family name in the category; null when there is none.</summary>
+        public static FamilySymbol GetFamilySymbolBySymbolNameFamilyNameAndCategory(this Document document, string symbolName, string familyName, Category category) =>
+            new FilteredElementCollector(document).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>()
+                .FirstOrDefault(s => s.Name == symbolName && s.Family?.Name == familyName && (category == null || s.Category?.Id == category.Id));
+
         public static ViewFamilyType GetViewFamilyType(Document document, ViewFamily viewFamily) =>
             new FilteredElementCollector(document).OfClass(typeof(ViewFamilyType)).Cast<ViewFamilyType>().FirstOrDefault(x => x.ViewFamily == viewFamily);
 

@@ -303,7 +303,7 @@ namespace LanmeNo.ElementUtils
         /// </summary>
         /// <param name="document"></param>
         /// <returns></returns>
-        public static List<Autodesk.Revit.DB.Document> GetLinkedDocuments(Autodesk.Revit.DB.Document document)
+        public static List<Autodesk.Revit.DB.Document> GetLinkedDocuments(this Autodesk.Revit.DB.Document document)
         {
             List<string> linkedDocNames = new List<string>();
 

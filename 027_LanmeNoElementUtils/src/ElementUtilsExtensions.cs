@@ -36,7 +36,18 @@ namespace LanmeNo.ElementUtils
 
         public static string GetFamilyAndTypeName(this Element element, bool skipSpace) => ElementInfoUtils.GetFamilyAndTypeName(element, skipSpace);
 
-        public static List<Solid> GetSolids(this Element element, bool recursive)
+        public static void GetWidthAndHeight(this Opening opening, ref double width, ref double height) =>
+            SystemOpeningUtilities.GetWidthAndHeight(opening, ref width, ref height);
+
+        public static Phase GetPhase(this FamilyInstance familyInstance) => PhaseUtils.GetPhase(familyInstance);
+
+        /// <summary>The element's bounding box in the model (no view); null when it has none.</summary>
+        public static BoundingBoxXYZ BoundingBoxXYZ(this Element element) => element.get_BoundingBox(null);
+
+        /// <summary>The document and the documents linked into it.</summary>
+        public static List<Document> GetAllDocuments(this Document document) => DocumentUtils.GetAllDocuments(document);
+
+        public static List<Solid> GetSolids(this Element element, bool recursive = false)
         {
             List<Solid> solids = new List<Solid>();
             SolidExtensionUtils.GetSolids(element, ref solids, recursive);

@@ -44,7 +44,7 @@ namespace LanmeNo.ElementUtils {
         /// (10,5,0), distanceUp 3 gives an outline from (0,0,0) to (10,5,3).
         /// </summary>
         public static FilteredElementCollector GetFilteredElementCollectorByOutlinePoints
-            (Document document, XYZ point0, XYZ point1, double distanceUp) {
+            (this Document document, XYZ point0, XYZ point1, double distanceUp) {
             try {
                 FilteredElementCollector collector = null;
                 XYZ bBoxPoint0 = null;
@@ -180,7 +180,7 @@ namespace LanmeNo.ElementUtils {
         /// BoundingBoxUtils.GetOutline builds from the point and distanceUp. Returns null if no
         /// outline is produced or an exception occurs.
         /// </summary>
-        public static FilteredElementCollector GetFilteredElementCollectorByPoint(Document document, XYZ point, double distanceUp = 2) {
+        public static FilteredElementCollector GetFilteredElementCollectorByPoint(this Document document, XYZ point, double distanceUp = 2) {
             try {
                 Outline outline = BoundingBoxUtils.GetOutline(point, distanceUp);
                 if (outline == null) { return null; }

@@ -1020,7 +1020,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="oElement"></param>
         /// <param name="param"></param>
         /// <returns></returns>
-        public static double? GetParameterValueAsDoubleNullable(Element oElement, BuiltInParameter param)
+        public static double? GetParameterValueAsDoubleNullable(this Element oElement, BuiltInParameter param)
         {
             try
             {
@@ -1061,7 +1061,7 @@ namespace LanmeNo.ElementUtils
         /// </summary>
         /// <param name="parameter"></param>
         /// <returns></returns>
-        public static double? GetParameterValueAsDoubleNullable(Parameter parameter)
+        public static double? GetParameterValueAsDoubleNullable(this Parameter parameter)
         {
             try
             {
@@ -1456,6 +1456,15 @@ namespace LanmeNo.ElementUtils
         }
 
         /// <summary>
+        ///     Sets the element id value of the element's parameter of that name.
+        /// </summary>
+        public static bool SetParameterValue(this Element element, string parameterName, ElementId value)
+        {
+            Parameter p = GetParameter(element, parameterName);
+            return p != null && ParameterUtilsAc.SetParameterValue(p, value);
+        }
+
+        /// <summary>
         ///     Sets parameter value by provided BuiltInParameter and element.
         /// </summary>
         public static bool SetParameterValue(this Element element, BuiltInParameter builtInParameter, double value)
@@ -1506,7 +1515,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         ///     Sets parameter value by parameter name identifier.
         /// </summary>
-        public static bool SetParameterValue(Element element, string parameterName, double value)
+        public static bool SetParameterValue(this Element element, string parameterName, double value)
         {
             Parameter p = GetParameter(element, parameterName);
             return p != null && ParameterUtilsAc.SetParameterValue(p, value);
@@ -2310,7 +2319,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         ///     Retrieves length parameter from element as double or returns 0 if not found.
         /// </summary>
-        public static double GetLengthByName(Element element)
+        public static double GetLengthByName(this Element element)
         {
             try
             {

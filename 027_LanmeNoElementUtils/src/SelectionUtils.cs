@@ -28,7 +28,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="uiDocument">Active document</param>
         /// <returns></returns>
         
-        public static List<Element> GetSelectionElements(UIDocument uiDocument)
+        public static List<Element> GetSelectionElements(this UIDocument uiDocument)
         {
             List<Element> selElements = new List<Element>();
             try

@@ -11,7 +11,7 @@ using System.Linq;
 
 namespace LanmeNo.ElementUtils
 {
-    public class SpatialElementUtils
+    public static class SpatialElementUtils
     {
         private static double _defaulHeight = 13.123359580052494d;
 
@@ -21,7 +21,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="spatialElement"></param>
         /// <param name="point"></param>
         /// <returns></returns>
-        public static bool IsPointInSpatialElement(SpatialElement spatialElement, XYZ point)
+        public static bool IsPointInSpatialElement(this SpatialElement spatialElement, XYZ point)
         {
             try
             {
@@ -47,7 +47,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="spatialElement"></param>
         /// <param name="point"></param>
         /// <returns></returns>
-        public static bool IsPointInSpatialElement(SpatialElement spatialElement, XYZ point, bool useTolerance)
+        public static bool IsPointInSpatialElement(this SpatialElement spatialElement, XYZ point, bool useTolerance)
         {
             if (spatialElement != null)
             {
@@ -219,7 +219,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="point"></param>
         /// <param name="vector"></param>
         /// <returns></returns>
-        public static XYZ GetVector2SpaceElement(SpatialElement spatialElement, XYZ point, XYZ vector)
+        public static XYZ GetVector2SpaceElement(this SpatialElement spatialElement, XYZ point, XYZ vector)
         {
             try
             {

@@ -443,7 +443,7 @@ namespace LanmeNo.Geometry
             return GetNearestCurve(curves, point, ref foundPoint);
         }
 
-        public static Curve GetNearestCurve(List<Curve> curves, XYZ point, ref XYZ foundPoint)
+        public static Curve GetNearestCurve(this List<Curve> curves, XYZ point, ref XYZ foundPoint)
         {
             try
             {

@@ -427,10 +427,20 @@ namespace LanmeNo.Geometry
             return result;
         }
 
+        /// <summary>The points where the curve crosses any of the element's faces.</summary>
+        public static List<XYZ> FindIntersectionsMethod(this Curve curve, Element element)
+        {
+            List<Face> faces = null;
+            return FindIntersectionsMethod(curve, element, ref faces, (Application)null);
+        }
+
         /// <summary>
         /// The points where the curve crosses the element's faces. Faces are the element's faces
         /// when none are given; on return they hold the faces the curve crosses.
         /// </summary>
+        public static List<XYZ> FindIntersectionsMethod(Curve curve, Element element, ref List<Face> faces, Autodesk.Revit.UI.UIApplication uiApp) =>
+            FindIntersectionsMethod(curve, element, ref faces, uiApp?.Application);
+
         public static List<XYZ> FindIntersectionsMethod(Curve curve, Element element, ref List<Face> faces, Application app)
         {
             List<XYZ> result = new List<XYZ>();
@@ -449,6 +459,32 @@ namespace LanmeNo.Geometry
                 }
 
                 faces = crossed;
+            }
+            catch
+            {
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// The points where the curve crosses the solid's faces, one for each crossing, with the face of
+        /// each point in the same order.
+        /// </summary>
+        public static List<XYZ> FindIntersectionsMethod(Curve curve, Solid solid, out List<Face> faces, Application app)
+        {
+            List<XYZ> result = new List<XYZ>();
+            faces = new List<Face>();
+            try
+            {
+                foreach (Face face in FaceUtils.GetFacesAll(solid))
+                {
+                    foreach (XYZ point in GetIntersections(curve, face))
+                    {
+                        result.Add(point);
+                        faces.Add(face);
+                    }
+                }
             }
             catch
             {

@@ -81,7 +81,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static XYZ GetPointTransformed(Transform transform, XYZ point)
+        public static XYZ GetPointTransformed(this Transform transform, XYZ point)
         {
             try
             {

@@ -10,6 +10,10 @@ namespace LanmeNo.Utilities
         /// <summary>False for a blank path as well as for a missing file.</summary>
         public static bool FileExists(string path) => !string.IsNullOrWhiteSpace(path) && File.Exists(path);
 
+        /// <summary>Opens the file with the program the system associates with it.</summary>
+        public static void RunFile(string path) =>
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(path) { UseShellExecute = true });
+
         /// <summary>The folder part of a file path.</summary>
         public static string GetFileDirectoryPath(string path) => Path.GetDirectoryName(path);
 

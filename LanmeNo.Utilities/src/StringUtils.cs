@@ -38,6 +38,25 @@ namespace LanmeNo.Utilities
         /// <summary>The number of a lower-case letter suffix: a is 1, z is 26, aa is 27.</summary>
         public static int LetterToNumberLower(string letters) => letters.Aggregate(0, (n, c) => n * 26 + (c - 'a' + 1));
 
+        /// <summary>
+        /// The symbol after the given one: a number counts up (1, 2, ...), letters count on as
+        /// spreadsheet columns do in their own case (a, b, ... z, aa; A ... Z, AA); anything else gets
+        /// "1" appended.
+        /// </summary>
+        public static string getNextSymbolFromSymbol(string symbol)
+        {
+            if (int.TryParse(symbol, out int number))
+                return (number + 1).ToString();
+            bool lower = IsLower(symbol);
+            if (!lower && !IsUpper(symbol))
+                return (symbol ?? string.Empty) + "1";
+            int next = (lower ? LetterToNumberLower(symbol) : LetterToNumber(symbol)) + 1;
+            string letters = string.Empty;
+            for (; next > 0; next = (next - 1) / 26)
+                letters = (char)((lower ? 'a' : 'A') + (next - 1) % 26) + letters;
+            return letters;
+        }
+
         /// <summary>The part of the name after the last separator; empty when the name holds no separator.</summary>
         public static string getSymbolsAfterSeparator(string name, string separator)
         {
@@ -47,5 +66,8 @@ namespace LanmeNo.Utilities
             return index < 0 ? string.Empty : name.Substring(index + separator.Length);
         }
 
+        /// <summary>A new list holding the same strings (null for null).</summary>
+        public static System.Collections.Generic.List<string> Clone(System.Collections.Generic.List<string> list) =>
+            list == null ? null : new System.Collections.Generic.List<string>(list);
     }
 }

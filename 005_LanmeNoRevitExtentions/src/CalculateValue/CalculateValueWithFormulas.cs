@@ -21,6 +21,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Form = System.Windows.Forms.Form;
 using Color = System.Drawing.Color;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace LanmeNo.Revit.Extentions.CalculateValue
 {

@@ -21,6 +21,7 @@ using ApplicationData = LanmeNo.Utilities.AppDomainUtils.ApplicationData;
 using CheckBox = System.Windows.Forms.CheckBox;
 using Form = System.Windows.Forms.Form;
 using ListView = System.Windows.Forms.ListView;
+using CreateElementUtils = LanmeNo.ElementUtils.CreateElementUtils;
 
 namespace LanmeNo.Revit.Extentions.Forms
 {

@@ -9,6 +9,7 @@ using LanmeNo.Utilities;
 using LanmeNo.ElementUtils;
 using LanmeNo.Utilities.Extensions;
 using Point = System.Drawing.Point;
+using Panel = System.Windows.Forms.Panel;
 namespace LanmeNo.Revit.Extentions.Forms
 {
     public partial class CategoryBrowserFormAssemblyForm

@@ -841,8 +841,8 @@ namespace LanmeNo.Revit.Extentions.Forms
         {
             string appData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 
-            string productValue = Resources.ApplicationData_ProductG15;
-            string subProductValue = Resources.ApplicationData_SubProductG15;
+            string productValue = Properties.Resources.ApplicationData_ProductG15;
+            string subProductValue = Properties.Resources.ApplicationData_SubProductG15;
 
             string localAppDataProductoG15 = AppDomainUtils.ConfigAppDomain.GetValue("ApplicationData_ProductG15", productValue);
             string localAppDataSubProductoG15 = AppDomainUtils.ConfigAppDomain.GetValue("ApplicationData_SubProductG15", subProductValue);

@@ -26,11 +26,9 @@ using System.Text;
 using System.Windows.Forms;
 
 using LanmeNo.Common.Excecutors.AppDomainBasedStatic;
-using LanmeNo.CommonControls.MSearchControl;
 using LanmeNo.ElementUtils;
 using LanmeNo.ProgressBar;
 using LanmeNo.Revit.Extentions.Common.Controls;
-using LanmeNo.Revit.Extentions.Forms.TypeNameConfigurator.CBTypeNameConfiguration;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Utilities.Extensions;

@@ -15,6 +15,7 @@ namespace LanmeNo.Revit.Extentions.Forms
     using LanmeNo.Utilities;
     using LanmeNo.ProgressBar;
     using LanmeNo.CollectionExtensions;
+    using Panel = System.Windows.Forms.Panel;
 
     public partial class MElementTypeBrowserForm : Form, IF1Help
     {

@@ -25,6 +25,7 @@ using LanmeNo.Utilities;
 using System.Drawing;
 using LanmeNo.ProgressBar;
 using LanmeNo.CollectionExtensions;
+using Point = System.Drawing.Point;
 
 
 
@@ -1160,8 +1161,8 @@ namespace LanmeNo.Revit.Extentions.Forms
         {
             string folderPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
 
-            string product = Resources.ApplicationData_ProductG15;
-            string subProduct = Resources.ApplicationData_SubProductG15;
+            string product = Properties.Resources.ApplicationData_ProductG15;
+            string subProduct = Properties.Resources.ApplicationData_SubProductG15;
 
             string appKeepProductG15 = AppDomainUtils.ConfigAppDomain.GetValue("ApplicationData_ProductG15", product);
             string appKeepSubProductG15 = AppDomainUtils.ConfigAppDomain.GetValue("ApplicationData_SubProductG15", subProduct);

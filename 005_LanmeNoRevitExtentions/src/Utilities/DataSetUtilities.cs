@@ -29,6 +29,25 @@ namespace LanmeNo.Revit.Extentions.Utilities
             return string.Join(", ", fields.Select(f => "[" + f.Replace("]", "\\]") + "]"));
         }
 
+        /// <summary>
+        /// Copies each source row's <paramref name="sourceColumn"/> into <paramref name="targetColumn"/> of the
+        /// target rows with the same <paramref name="keyColumn"/> value (the two tables hold paired rows). With
+        /// digits of 0 or more a double is rounded to that many decimals; -1 copies it as it is.
+        /// </summary>
+        public static void UpdateAllDoubleRows(ref DataTable source, ref DataTable target, string keyColumn, string sourceColumn, string targetColumn, int digits)
+        {
+            foreach (DataRow row in source.Rows)
+            {
+                if (row.RowState == DataRowState.Deleted || row[keyColumn] == DBNull.Value)
+                    continue;
+                object value = row[sourceColumn];
+                if (digits >= 0 && value is double d)
+                    value = Math.Round(d, digits);
+                foreach (DataRowView paired in new DataView(target, "[" + keyColumn + "]=" + Convert.ToString(row[keyColumn], System.Globalization.CultureInfo.InvariantCulture), "", DataViewRowState.CurrentRows))
+                    paired[targetColumn] = value;
+            }
+        }
+
         /// <summary>The row's value of the column as a bool; false when the column is missing, empty or not a bool.</summary>
         public static bool GetValueBool(this DataRow row, string column)
         {

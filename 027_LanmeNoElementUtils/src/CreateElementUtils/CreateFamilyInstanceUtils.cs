@@ -23,6 +23,30 @@ namespace LanmeNo.ElementUtils.CreateElementUtils
             return document.Create.NewFamilyInstance(location, symbol, level, structuralType);
         }
 
+        public static FamilyInstance NewFamilyInstance(Document document, XYZ location, FamilySymbol symbol, Element host, Level level, StructuralType structuralType)
+        {
+            ActivateSymbolIfNeeded(symbol);
+            return document.Create.NewFamilyInstance(location, symbol, host, level, structuralType);
+        }
+
+        public static FamilyInstance NewFamilyInstance(Document document, XYZ location, FamilySymbol symbol, Element host, StructuralType structuralType)
+        {
+            ActivateSymbolIfNeeded(symbol);
+            return document.Create.NewFamilyInstance(location, symbol, host, structuralType);
+        }
+
+        public static FamilyInstance NewFamilyInstance(Document document, Reference reference, XYZ location, XYZ referenceDirection, FamilySymbol symbol)
+        {
+            ActivateSymbolIfNeeded(symbol);
+            return document.Create.NewFamilyInstance(reference, location, referenceDirection, symbol);
+        }
+
+        public static FamilyInstance NewFamilyInstance(Document document, Face face, XYZ location, XYZ referenceDirection, FamilySymbol symbol)
+        {
+            ActivateSymbolIfNeeded(symbol);
+            return document.Create.NewFamilyInstance(face, location, referenceDirection, symbol);
+        }
+
         public static FamilyInstance NewFamilyInstance(Document document, XYZ location, FamilySymbol symbol, StructuralType structuralType)
         {
             ActivateSymbolIfNeeded(symbol);

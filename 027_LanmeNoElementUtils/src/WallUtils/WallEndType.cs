@@ -5,6 +5,9 @@ namespace LanmeNo.ElementUtils.WallUtils
         Invalid = -1,
         Start = 0,
         End = 1,
-        Midlle= 2
+        Midlle= 2,
+        Undefined = -2,
+        None = -3,
+        NoWallEnd = -4
     }
 }

@@ -59,7 +59,7 @@ namespace LanmeNo.Utilities.AppDomainUtils
         /// Reads an object of the given type from a file in the application data folder (a rooted
         /// path is taken as it is); null when the file is not there.
         /// </summary>
-        public static object DeserializeXml(Type type, string fileName) => DeserializeXmlFromPath(type, GetFileName(fileName));
+        public static object DeserializeXml(Type type, string fileName, bool checkCanDeserialize = false) => DeserializeXmlFromPath(type, GetFileName(fileName), checkCanDeserialize);
 
         /// <summary>Writes the object as XML to a file in the application data folder (or a rooted path).</summary>
         public static void SerializeXml(object item, string fileName) => SerializeXmlWithPath(item, GetFileName(fileName));

@@ -23,7 +23,7 @@ namespace LanmeNo.Utilities.SerializationUtils
         /// Reads an object of the given type: from the XML text itself when isXmlString is true,
         /// otherwise from the file the first argument names.
         /// </summary>
-        public static object DeserializeXml(string source, Type type, bool isXmlString)
+        public static object DeserializeXml(this string source, Type type, bool isXmlString)
         {
             XmlSerializer serializer = new XmlSerializer(type);
             using TextReader reader = isXmlString ? new StringReader(source) : new StreamReader(source);

@@ -95,6 +95,40 @@ namespace Autodesk.Revit.Creation
         public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Level level, StructuralType structuralType) =>
             NewInstance(symbol, new LocationPoint(location), level, structuralType, null);
 
+        /// <summary>An instance at the point, hosted by the element, on the level.</summary>
+        public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Element host, Level level, StructuralType structuralType)
+        {
+            FamilyInstance instance = NewInstance(symbol, new LocationPoint(location), level, structuralType, null);
+            instance.Host = host;
+            return instance;
+        }
+
+        /// <summary>An instance at the point, hosted by the element.</summary>
+        public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Element host, StructuralType structuralType)
+        {
+            FamilyInstance instance = NewInstance(symbol, new LocationPoint(location), null, structuralType, null);
+            instance.Host = host;
+            return instance;
+        }
+
+        /// <summary>A face-based instance at the point on the referenced face (the direction is not kept: no orientation is worked out).</summary>
+        public FamilyInstance NewFamilyInstance(Reference reference, XYZ location, XYZ referenceDirection, FamilySymbol symbol)
+        {
+            FamilyInstance instance = NewInstance(symbol, new LocationPoint(location), null, StructuralType.NonStructural, null);
+            instance.HostFace = reference;
+            instance.Host = _document.GetElement(reference.ElementId);
+            return instance;
+        }
+
+        /// <summary>A face-based instance at the point on the face (the direction is not kept: no orientation is worked out).</summary>
+        public FamilyInstance NewFamilyInstance(Face face, XYZ location, XYZ referenceDirection, FamilySymbol symbol)
+        {
+            FamilyInstance instance = NewInstance(symbol, new LocationPoint(location), null, StructuralType.NonStructural, null);
+            instance.HostFace = face.Reference;
+            if (face.Reference != null) instance.Host = _document.GetElement(face.Reference.ElementId);
+            return instance;
+        }
+
         /// <summary>A level-less instance at the point.</summary>
         public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, StructuralType structuralType) =>
             NewInstance(symbol, new LocationPoint(location), null, structuralType, null);

@@ -27,6 +27,9 @@ namespace Autodesk.Revit.DB
 
         public bool IsWorkshared { get; set; }
 
+        /// <summary>Whether the document is open as a link in another one (set by whoever loads it so).</summary>
+        public bool IsLinked { get; set; }
+
         public bool IsModifiable => _openTransactions > 0;
 
         public bool IsValidObject => true;
@@ -128,6 +131,11 @@ namespace Autodesk.Revit.DB
         internal void OpenTransaction() => _openTransactions++;
 
         internal void CloseTransaction() => _openTransactions = Math.Max(0, _openTransactions - 1);
+
+        /// <summary>Stand-in: takes the path as the document's PathName; no file is written.</summary>
+        public void SaveAs(string filepath) => PathName = filepath;
+
+        public Family LoadFamily(Document targetDocument) => LoadFamily(targetDocument, null);
 
         public bool Close() => Close(false);
 

@@ -152,6 +152,8 @@ namespace Autodesk.Revit.DB
             return type == null ? new List<ElementId>() : Document.Elements.Where(e => e.GetType() == type.GetType() && e.Category?.Id == type.Category?.Id).Select(e => e.Id).ToList();
         }
 
+        public bool IsValidType(ElementId typeId) => typeId != null && GetValidTypes().Contains(typeId);
+
         public bool CanHaveTypeAssigned() => TypeId != ElementId.InvalidElementId;
 
         /// <summary>The geometry object the reference names (set on the reference), if any.</summary>

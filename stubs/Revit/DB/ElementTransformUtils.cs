@@ -20,6 +20,11 @@ namespace Autodesk.Revit.DB
         public static ICollection<ElementId> CopyElements(Document document, ICollection<ElementId> elementsToCopy, XYZ translation) =>
             elementsToCopy.Select(id => (document.GetElement(id) ?? throw new Autodesk.Revit.Exceptions.ArgumentException("The element is not in the document.")).CopyTo(document, translation).Id).ToList();
 
+        /// <summary>Adds a copy of each source element to the destination document, moved by the transform's origin (a rotation is not applied).</summary>
+        public static ICollection<ElementId> CopyElements(Document sourceDocument, ICollection<ElementId> elementsToCopy, Document destinationDocument, Transform transform, CopyPasteOptions options) =>
+            elementsToCopy.Select(id => (sourceDocument.GetElement(id) ?? throw new Autodesk.Revit.Exceptions.ArgumentException("The element is not in the document."))
+                .CopyTo(destinationDocument, transform?.Origin ?? XYZ.Zero).Id).ToList();
+
         public static void MoveElements(Document document, ICollection<ElementId> elementsToMove, XYZ translation)
         {
             foreach (ElementId id in elementsToMove) MoveElement(document, id, translation);

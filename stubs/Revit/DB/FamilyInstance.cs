@@ -39,6 +39,10 @@ namespace Autodesk.Revit.DB
 
         public bool CanFlipHand { get; set; }
 
+        public bool CanFlipWorkPlane { get; set; }
+
+        public bool IsWorkPlaneFlipped { get; set; }
+
         public StructuralType StructuralType { get; set; } = StructuralType.NonStructural;
 
         public StructuralInstanceUsage StructuralUsage { get; set; } = StructuralInstanceUsage.Undefined;

@@ -6,6 +6,9 @@ namespace Autodesk.Revit.DB
         /// <summary>Stand-in only: a copy of the location moved by the vector.</summary>
         internal virtual Location Moved(XYZ translation) => this;
 
+        /// <summary>Stand-in: settable; a location is writable unless a test says otherwise.</summary>
+        public bool IsReadOnly { get; set; }
+
         public bool Move(XYZ translation)
         {
             if (this is LocationPoint lp) lp.Point = lp.Point + translation;

@@ -11,5 +11,11 @@ namespace Autodesk.Revit.DB
         }
 
         public IList<XYZ> Vertices { get; }
+
+        /// <summary>The triangles of the fan over the vertices: one fewer than the vertices past the first.</summary>
+        public int NumTriangles => Vertices.Count < 3 ? 0 : Vertices.Count - 2;
+
+        /// <summary>Triangle i of the fan: the first vertex with vertices i+1 and i+2.</summary>
+        public MeshTriangle get_Triangle(int index) => new MeshTriangle(Vertices[0], Vertices[index + 1], Vertices[index + 2]);
     }
 }

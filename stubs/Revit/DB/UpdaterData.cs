@@ -26,5 +26,17 @@ namespace Autodesk.Revit.DB
         public ICollection<ElementId> GetModifiedElementIds() => _modified.ToList();
 
         public ICollection<ElementId> GetDeletedElementIds() => _deleted.ToList();
+
+        /// <summary>Whether the change covers the element: an addition the added ones, a deletion the deleted ones, any other kind the modified ones; Any covers all three.</summary>
+        public bool IsChangeTriggered(ElementId id, ChangeType changeType)
+        {
+            foreach (string kind in changeType.Kinds)
+            {
+                if ((kind == "Any" || kind == "ElementAddition") && _added.Contains(id)) return true;
+                if ((kind == "Any" || kind == "ElementDeletion") && _deleted.Contains(id)) return true;
+                if (kind != "ElementAddition" && kind != "ElementDeletion" && _modified.Contains(id)) return true;
+            }
+            return false;
+        }
     }
 }

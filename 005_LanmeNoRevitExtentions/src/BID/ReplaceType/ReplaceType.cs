@@ -5,14 +5,13 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using LanmeNo.ElementExtentions;
-using LanmeNo.ElementUtils.SelectionFilter;
+using FamilyInstanceFilter = LanmeNo.ElementUtils.SelectionFilter.FamilyInstanceFilter;
 using LanmeNo.Revit.Extentions.Forms;
 using LanmeNo.Revit.Extentions.Utilities;
 using System.Windows.Forms;
 using LanmeNo.Utilities.AppDomainUtils;
 using Ac.Mui;
 using LanmeNo.ElementUtils;
-using LanmeNo.Utilities.ExceptionUtilities;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.ProgressBar;
 

@@ -197,7 +197,7 @@ public class InsertedRadiatorDataPersistence : ProjectInfoPersistence
                     wall = (fi.SuperComponent as FamilyInstance).Host as Wall;
             }
 
-            spatialElement = ElementInfoCS.GetSpatialElement(ifo);
+            spatialElement = ElementInfoCS.GetSpatialElement(ifo, false);
             var opt = new Autodesk.Revit.DB.SpatialElementBoundaryOptions();
             opt.SpatialElementBoundaryLocation = SpatialElementBoundaryLocation.Finish;
             var scA = SpatialElementUtils.GetBoundaryCurveList(spatialElement, opt);

@@ -36,6 +36,7 @@ using LanmeNo.ProgressBar;
 using System.IO;
 using Autodesk.Revit.UI.Selection;
 using Microsoft.Win32;
+using LanmeNo.Revit.Extentions.VB;
 using ElementFilter = LanmeNo.Revit.Extentions.Common.Controls.DataSerializations.ElementFilter;
 
 

@@ -13,6 +13,8 @@ using System;
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using System.Drawing;
+using Color = System.Drawing.Color;
+using Point = System.Drawing.Point;
 using System.Windows.Forms;
 using LanmeNo.Revit.Extentions.Common.FormSettings;
 using LanmeNo.Utilities.AppDomainUtils;
@@ -233,6 +235,12 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
         /// Same setup without a grid manager; the lock button becomes a labelled Delete button, and
         /// size persistence stays off.
         /// </summary>
+        /// <summary>Same setup with no check of typed numbers: every value is accepted.</summary>
+        public FormExtendedRuleParameters(RuleParameterSet oParameterSet, string formText, bool columnHeadersVisible, Document doc)
+            : this(oParameterSet, formText, columnHeadersVisible, doc, (name, value) => true)
+        {
+        }
+
         public FormExtendedRuleParameters(RuleParameterSet oParameterSet, string formText, bool columnHeadersVisible, Document doc, System.Func<string, double, bool> checkValuesFunc):this()
         {
            
@@ -667,11 +675,11 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
                 if (this.vgManager!= null &&  this.vgManager.IsLocked)
                 {
                     this.Lock();
-                    this.buttonLock.BackgroundImage = Resources.LockIcon24x24;
+                    this.buttonLock.BackgroundImage = Properties.Resources.LockIcon24x24;
                 }
                 else if(this.vgManager!= null)
                 {
-                    this.buttonLock.BackgroundImage = Resources.UnLockIcon24x30;
+                    this.buttonLock.BackgroundImage = Properties.Resources.UnLockIcon24x30;
                 }
 
             }
@@ -1151,7 +1159,7 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
             this.applyPerformed = false;
             this.buttonApply.Enabled = false;
 
-            this.buttonLock.BackgroundImage = Resources.LockIcon24x24;
+            this.buttonLock.BackgroundImage = Properties.Resources.LockIcon24x24;
         }
         private void UnLock()
         {
@@ -1172,7 +1180,7 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
 
                 this.InitalizeGridLook();
 
-                this.buttonLock.BackgroundImage = Resources.UnLockIcon24x30;
+                this.buttonLock.BackgroundImage = Properties.Resources.UnLockIcon24x30;
             }
             catch { }
         }

@@ -10,14 +10,12 @@ using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.UI;
 
 using LanmeNo.ElementUtils;
+using LanmeNo.ElementUtils.ExtensionMethods;
 using LanmeNo.ElementUtils.StorageClasses;
 using LanmeNo.Geometry;
 using LanmeNo.MepUtils;
 using LanmeNo.Utilities;
 
-using LanmeNo.Revit.Extentions.Components.HangersAndVerticalPipes.InsertElements;
-using LanmeNo.Revit.Extentions.DataTableRelated;
-using LanmeNo.Revit.Extentions.DataTableRelated.Columns;
 using LanmeNo.Revit.Extentions.MEP.Common;
 using LanmeNo.Revit.Extentions.MEP.Hangers;
 
@@ -206,7 +204,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.InsertElements
                     {
                         XYZ facingDiriection = crosprd * -1;
                         Line axis = LineUtils.NewLineUnbound(LocationUtils.GetLocationPointPoint(familyInstance), facingDiriection);
-                        TransformationUtils.RotateElement(familyInstance, axis, angleFound, copyIfNotInCurrentView: true);
+                        TransformationUtils.RotateElement(familyInstance, axis, angleFound, true);
                     }
 
                 }

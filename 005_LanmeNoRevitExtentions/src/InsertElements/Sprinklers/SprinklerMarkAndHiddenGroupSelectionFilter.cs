@@ -9,10 +9,9 @@ namespace LanmeNo.Revit.Extentions.InsertElements.Sprinklers
     public class SprinklerMarkAndHiddenGroupSelectionFilter : ISelectionFilter
     {
         LogicalAndSelectionFilter filter = new LogicalAndSelectionFilter(
-            [
             new SprinklerVirtualGridElementSelectionFilter()
             , new HiddenGroupElementSelectionFilter()
-            ]);
+            );
 
         public bool AllowElement(Element elem)
         {

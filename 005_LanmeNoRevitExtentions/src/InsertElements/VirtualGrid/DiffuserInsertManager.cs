@@ -12,6 +12,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid;
 using Ac;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
+using CreateElementUtils = LanmeNo.ElementUtils.CreateElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Wpf;
@@ -168,7 +169,7 @@ public class DiffuserInsertManager : IElementInsertion
 						try
 						{
 							Reference referenceOnLinkedFace = fInsert.Reference;
-							RevitLinkInstance doc_linkInstance = doc.GetDocumentInstance(host.Document) as RevitLinkInstance;
+							RevitLinkInstance doc_linkInstance = DocumentInfo.GetDocumentInstance(doc, host.Document) as RevitLinkInstance;
 							Reference linkedReference = referenceOnLinkedFace.CreateLinkReference(doc_linkInstance);
 							insertedElement = CreateElementUtils.CreateFamilyInstanceUtils.NewFamilyInstance(
 								document,
@@ -661,7 +662,7 @@ public class DiffuserInsertManager : IElementInsertion
 							try
 							{
 								Reference referenceOnLinkedFace = fInsert.Reference;
-								RevitLinkInstance doc_linkInstance = doc.GetDocumentInstance(host.Document) as RevitLinkInstance;
+								RevitLinkInstance doc_linkInstance = DocumentInfo.GetDocumentInstance(doc, host.Document) as RevitLinkInstance;
 								Reference linkedReference = referenceOnLinkedFace.CreateLinkReference(doc_linkInstance);
 								insertedElement = CreateElementUtils.CreateFamilyInstanceUtils.NewFamilyInstance(document,
 									linkedReference,

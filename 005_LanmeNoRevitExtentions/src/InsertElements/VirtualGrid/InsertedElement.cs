@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
@@ -22,6 +24,16 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
             Point = point;
             XIndex = xIndex;
             YIndex = yIndex;
+        }
+
+        public static List<ElementId> ToElementIds(List<InsertedElement> insertedElements)
+        {
+            return insertedElements.Select(x => x.Fi.Id).ToList();
+        }
+
+        public static List<FamilyInstance> ToFamilyInstances(List<InsertedElement> insertedElements)
+        {
+            return insertedElements.Select(x => x.Fi).ToList();
         }
     }
 }

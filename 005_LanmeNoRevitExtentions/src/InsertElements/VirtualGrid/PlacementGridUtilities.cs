@@ -12,7 +12,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid;
 
 public static class PlacementGridUtilities
 {
-    public static void MoveXYElementsToPoints(List<InsertedElement> groupElements, XYZ[,] coords)
+    public static void MoveXYElementsToPoints(this List<InsertedElement> groupElements, XYZ[,] coords)
     {
         List<InsertedElement> groupElementsOutOfIndex = new();
         XYZ[,] testXyzArray = coords.Clone() as XYZ[,];
@@ -76,7 +76,7 @@ public static class PlacementGridUtilities
         catch { }
     }
 
-    public static List<List<XYZ>> GroupByCoords(List<FamilyInstance> subComponents, XYZ origin, XYZ orientation)
+    public static List<List<XYZ>> GroupByCoords(this List<FamilyInstance> subComponents, XYZ origin, XYZ orientation)
     {
         List<List<XYZ>> pseudoLines = new List<List<XYZ>>();
         List<XYZ> points = GetLocationPointsFromSubcomponents(subComponents);

@@ -24,9 +24,7 @@ using Ac.Mui;
 using LanmeNo.Geometry;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Revit.Extentions.Utilities;
-using LanmeNo.GeometryAnalyzer;
 using LanmeNo.Utilities;
-using LanmeNo.Utilities.LinqEx;
 using LanmeNo.Revit.Extentions.InsertElements.VirtualGrid.Binding;
 using LanmeNo.Revit.Extentions.InsertElements.VirtualGrid.Schemas;
 using LanmeNo.Revit.Extentions.InsertElements.Grouping;
@@ -96,7 +94,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
             set => _groupID = value;
         }
 
-        public WallUtils.WallEndType wallEnd = WallUtils.WallEndType.None;
+        public LanmeNo.ElementUtils.WallUtils.WallEndType wallEnd = LanmeNo.ElementUtils.WallUtils.WallEndType.None;
         public VirtualGridType gridType = VirtualGridType.Return;
         public bool Use_Predefined_Number = true;
         /// <summary>
@@ -1036,7 +1034,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
             list2 = polygon.FindSmallestBoundingRectangle().ToList();
             XYZ xTempStart = XYZ.Zero;
             XYZ xTempEnd = XYZ.Zero;
-            polygon.GetEdgePoints(ref xTempStart, ref xTempEnd);
+            polygon.GetEdgePoints(out xTempStart, out xTempEnd);
 
 
             List<XYZ> list4_2 = new List<XYZ>();
@@ -1307,7 +1305,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
             points = polygon.FindSmallestBoundingRectangle().ToList();
             XYZ xTempStart = XYZ.Zero;
             XYZ xTempEnd = XYZ.Zero;
-            polygon.GetEdgePoints(ref xTempStart, ref xTempEnd);
+            polygon.GetEdgePoints(out xTempStart, out xTempEnd);
 
 
             var list3 = (from x in new List<XYZ> { xTempStart, xTempEnd } orderby x.X, x.Y select x).ToList();

@@ -1,5 +1,5 @@
 using Ac.Mui;
-using Revit.LanmeNo.Unit.UnitUtilities;
+using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.MepUtils;

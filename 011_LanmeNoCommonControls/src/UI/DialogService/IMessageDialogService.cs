@@ -6,5 +6,7 @@ namespace LanmeNo.CommonControls.UI.DialogService
 {
     public interface IMessageDialogService
     {
+        /// <summary>Shows the text under the title with an OK button, over the owner window when one is given.</summary>
+        void ShowOkDialog(string title, string text, MessageDialogResult kind, System.Windows.Window owner = null);
     }
 }

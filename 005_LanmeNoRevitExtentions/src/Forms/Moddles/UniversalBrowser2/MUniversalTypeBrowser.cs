@@ -23,7 +23,6 @@ using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using LanmeNo.Revit.ExcelReader;
 
 namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
 {

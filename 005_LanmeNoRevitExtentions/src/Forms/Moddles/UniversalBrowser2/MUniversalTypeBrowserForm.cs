@@ -25,7 +25,6 @@ using LanmeNo.Geometry;
 using LanmeNo.MepUtils;
 using LanmeNo.ProgressBar;
 using LanmeNo.Revit.Extentions.Common.Controls;
-using LanmeNo.Revit.Extentions.Extentions;
 using LanmeNo.Revit.Extentions.Properties;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Utilities;
@@ -36,8 +35,8 @@ using Autodesk.Revit.UI;
 using Document = Autodesk.Revit.DB.Document;
 using Val = LanmeNo.Revit.Extentions.Properties.Resources;
 using LanmeNo.ElementUtils.Extensions;
-using LanmeNo.ElementExtentions.Extensions;
 using WindowsForms = System.Windows.Forms;
+using FamilyLoaderOptions = LanmeNo.ElementExtentions.FamilyLoaderOptions;
 
 using MAppDomain = LanmeNo.Utilities.AppDomainUtils.ConfigAppDomain;
 using Autodesk.Revit.UI.Selection;

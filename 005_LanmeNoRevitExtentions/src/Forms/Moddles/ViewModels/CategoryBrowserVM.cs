@@ -1176,13 +1176,13 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.ViewModels
 
         }
 
-        public void SearchBySearchRequest(LanmeNo.Revit.Extentions.Forms.Moddles.ViewModels.MSearchRequestManager searchRequest,
+        public void SearchBySearchRequest(MSearchRequestManager searchRequest,
             bool showMessage = true
         )
         {
             if (!this.FilterAssemblys)
             {
-                LanmeNo.Revit.Extentions.Forms.Moddles.ViewModels.MSearchManager searchManager = new MSearchManager(
+                MSearchManager searchManager = new MSearchManager(
                     _familyIdHash,
                     searchRequest, _uiApp, _currentDoc);
                 System.Collections.Generic.HashSet<Autodesk.Revit.DB.ElementId> foundFamilies = searchManager.Search();
@@ -1209,7 +1209,7 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.ViewModels
 
         public void FoundFamiliesCallBack(
             System.Collections.Generic.HashSet<Autodesk.Revit.DB.ElementId> filteredFamilies,
-            LanmeNo.Revit.Extentions.Forms.Moddles.ViewModels.MSearchRequestManager searchRequest,
+            MSearchRequestManager searchRequest,
             bool showMessage)
 
         {

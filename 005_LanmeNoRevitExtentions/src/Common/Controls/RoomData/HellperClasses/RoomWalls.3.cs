@@ -1,5 +1,6 @@
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.Utilities.Extensions;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;

@@ -163,7 +163,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
             List<List<Curve>> movedLines, double distance, Solid roomClosedShellSolid)
         {
             Solid oRoomSolid = GeometryCreationUtilities.CreateExtrusionGeometry
-                (movedLines.GetCurveLoopListMax(), new XYZ(0, 0, 1), distance);
+                (CurveArrayUtils.GetCurveLoopListMax(movedLines), new XYZ(0, 0, 1), distance);
 
             Document curDocument = oRoom.Document;
 
@@ -177,16 +177,15 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
                     foreach (Solid oSolid in element.GetSolids())
                     {
                         bool flag = false;
-                        foreach (var item in BooleanOperationsUtils
-                            .ExecuteBooleanOperation(oRoomSolid, oSolid, BooleanOperationsType.Intersect)
-                            .GetFacesAll())
+                        foreach (var item in FaceUtils.GetFacesAll(BooleanOperationsUtils
+                            .ExecuteBooleanOperation(oRoomSolid, oSolid, BooleanOperationsType.Intersect)))
                         {
                             try
                             {
                                 //Získám plošné vnitřní objekty
-                                var ca = curDocument.GetCurveArray(item);
+                                var ca = FaceUtils.GetCurveArray(curDocument, item);
                                 
-                                var pointsIn = ca.GetPointsAll();
+                                var pointsIn = CurveArrayUtils.GetPointsAll(ca);
 
                                 XYZ firstPoint = pointsIn[0];
                                 XYZ anotherPoint = pointsIn
@@ -209,8 +208,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
                                 Line oLineFacet = LineUtils.NewLineUnbound(oPointMiddle, planarFace.FaceNormal);
                                 List<Face> oFaceArray = null;
                                 //'Pokusím se najít nejlěží průsečík (měl by tam být)                    
-                                var intersectionResult = oLineFacet.FindIntersectionsMethod
-                                    (roomClosedShellSolid, ref oFaceArray, curDocument.Application)
+                                var intersectionResult = IntersectionUtils.FindIntersectionsMethod
+                                    (oLineFacet, roomClosedShellSolid, out oFaceArray, curDocument.Application)
                                     .Select(a => new { item = a, dist = oPointMiddle.DistanceTo(a) })
                                     .OrderBy(a => a.dist)
                                     .Select(a => new { dist = a.dist, item = a.item });

@@ -1,0 +1,34 @@
+using System;
+using LanmeNo.Utilities.AppDomainUtils;
+
+namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData
+{
+    /// <summary>
+    /// The options of the room data views, kept as XML in the application data folder.
+    /// </summary>
+    public class RoomsData
+    {
+        /// <summary>Curtain walls in a room's walls count as windows (their area is taken off the wall).</summary>
+        public bool CurtainWallAsWindow { get; set; }
+
+        /// <summary>
+        /// The options read from the file; when it is missing or can't be read, the default options
+        /// with <paramref name="defaultIfMissing"/>, else null.
+        /// </summary>
+        public static RoomsData init(bool defaultIfMissing, string fileName)
+        {
+            RoomsData result = null;
+            try
+            {
+                result = (RoomsData)ApplicationData.DeserializeXml(typeof(RoomsData), fileName);
+            }
+            catch (Exception)
+            {
+            }
+            return result ?? (defaultIfMissing ? new RoomsData() : null);
+        }
+
+        /// <summary>The value of the named yes/no option; null when there is no such option.</summary>
+        public bool? GetPropertyValue(string propertyName) => GetType().GetProperty(propertyName)?.GetValue(this) as bool?;
+    }
+}

@@ -1,0 +1,28 @@
+using Autodesk.Revit.DB;
+
+namespace LanmeNo.Revit.Extentions.InsertElements
+{
+    /// <summary>
+    /// The one transaction a running command shares with the code it calls, so that code can
+    /// close it (to show a dialog or refresh the view on committed changes) and open it again.
+    /// Without a transaction set, both calls do nothing.
+    /// </summary>
+    public static class GlobalTransaction
+    {
+        public static Transaction Transaction;
+
+        /// <summary>Starts the shared transaction again unless it is running.</summary>
+        public static void StartTransaction()
+        {
+            if (Transaction != null && !Transaction.HasStarted())
+                Transaction.Start();
+        }
+
+        /// <summary>Commits the shared transaction if it is running.</summary>
+        public static void CommitTransaction()
+        {
+            if (Transaction != null && Transaction.HasStarted())
+                Transaction.Commit();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace LanmeNo.CommonControls.UI.ViewLayoutManagement
+{
+    /// <summary>
+    /// A view model whose items an IViewLayoutManager lays out.
+    /// </summary>
+    public interface IViewLayoutViewModel
+    {
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.UI;
+using LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses;
+using Xunit;
+
+namespace LanmeNo.Tests.RevitExtentions
+{
+    public class RoomWallsTests
+    {
+        [Fact]
+        public void GetRoomsWalls_GivesEachBoundingWallItsAreaByRoomHeight()
+        {
+            var doc = new Document("Rooms");
+            doc.GetUnits().SetFormatOptions(SpecTypeId.Length, new FormatOptions(UnitTypeId.Meters));
+            doc.GetUnits().SetFormatOptions(SpecTypeId.Area, new FormatOptions(UnitTypeId.SquareMeters));
+            var corners = new[] { new XYZ(0, 0, 0), new XYZ(20, 0, 0), new XYZ(20, 10, 0), new XYZ(0, 10, 0) };
+            var room = new Room { Area = 200, UnboundedHeight = 8, Number = "1", Location = new LocationPoint(new XYZ(10, 5, 0)) };
+            var loop = new List<BoundarySegment>();
+            for (int i = 0; i < 4; i++)
+            {
+                var wall = doc.AddElement(new Wall());
+                loop.Add(new BoundarySegment(Line.CreateBound(corners[i], corners[(i + 1) % 4]), wall.Id));
+            }
+            room.Boundary.Add(loop);
+            doc.AddElement(room);
+            var uiApp = new UIApplication { ActiveUIDocument = new UIDocument(doc) };
+            var display = new DataSet();
+            var selection = new DataTable();
+            selection.Columns.Add("ElementObject", typeof(Element));
+            selection.Rows.Add(room);
+
+            Assert.True(RoomWalls.GetRoomsWalls(uiApp, ref display, ref selection, WallCalculationMetod.Room));
+
+            var rows = display.Tables["RoomCurves"].Rows.Cast<DataRow>().Where(r => r["WallId"] != DBNull.Value).ToList();
+            Assert.Equal(4, rows.Count);
+            foreach (DataRow row in rows)
+                Assert.Equal((double)row["Length"] * (double)row["RoomUnboundedHeight"], (double)row["AreaBrutto"], 2);
+        }
+    }
+}
