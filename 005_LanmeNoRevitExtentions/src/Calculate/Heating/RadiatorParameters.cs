@@ -7,6 +7,7 @@ using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.CreateElementUtils;
 using LanmeNo.ElementUtils.ExtensibleStorageUtils;
+using LanmeNo.ElementUtils.ExtensionMethods;
 using LanmeNo.Geometry;
 using LanmeNo.ProgressBar;
 using LanmeNo.Revit.Extentions.Utilities;
