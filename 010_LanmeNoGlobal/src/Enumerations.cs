@@ -112,7 +112,11 @@ namespace LanmeNo.Global
 
         SelectValues = 74,
 
-        ConfigurationChanged = 75
+        ConfigurationChanged = 75,
+
+        Continue = 76,
+
+        GotoDataManager = 77
 
     }
 

@@ -21,6 +21,18 @@ namespace LanmeNo.ElementUtils
             return document.GetElement(id);
         }
 
+        /// <summary>The document's categories by name, in name order.</summary>
+        public static SortedDictionary<string, Category> GetAllCategories(Document document)
+        {
+            var categories = new SortedDictionary<string, Category>();
+            if (document == null)
+                return categories;
+            foreach (Category category in document.Settings.Categories)
+                if (!string.IsNullOrEmpty(category?.Name) && !categories.ContainsKey(category.Name))
+                    categories.Add(category.Name, category);
+            return categories;
+        }
+
         public static Element GetElement(Document document, long id) => GetElement(document, new ElementId(id));
 
         /// <summary>The names of the materials with these ids, in the ids' order; an id that names no material is left out.</summary>
@@ -33,6 +45,11 @@ namespace LanmeNo.ElementUtils
                 return null;
             return document.GetElement(uniqueId);
         }
+
+        /// <summary>The element with this unique id in the document, else in the first of its linked documents that holds one; null when none does.</summary>
+        public static Element GetElementFromDocumentOrLinkedDocuments(this Document document, string uniqueId) =>
+            GetElement(document, uniqueId)
+            ?? document?.GetLinkedDocuments()?.Select(d => GetElement(d, uniqueId)).FirstOrDefault(e => e != null);
 
         /// <summary>The model element an energy-analysis opening was made from; null when the document has none such.</summary>
         public static Element GetOriginatingElement(Document document, EnergyAnalysisOpening opening) =>

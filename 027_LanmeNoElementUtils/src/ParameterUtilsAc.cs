@@ -1845,7 +1845,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         /// Fetches parameter value from the instance, and if there is none - from the element type.
         /// </summary>
-        public static object GetParameterValueInstaceOrType(Element _element, string ParameterName)
+        public static object GetParameterValueInstaceOrType(this Element _element, string ParameterName)
         {
             Parameter p = null;
             return GetParameterValueInstaceOrType(_element, ParameterName, ref p);

@@ -562,7 +562,7 @@ namespace LanmeNo.ElementUtils
             }
         }
 
-        public static void SelectElementsInDocument<T>(UIDocument uidocument, List<T> elements, bool clearSelection= false) where T : Element
+        public static void SelectElementsInDocument<T>(this UIDocument uidocument, List<T> elements, bool clearSelection= false) where T : Element
         {
             try
             {
@@ -613,7 +613,7 @@ namespace LanmeNo.ElementUtils
         /// Reset active Selection
         /// </summary>
         /// <param name="uiDocument">Active document</param>
-        public static void ClearSelection(UIDocument uiDocument)
+        public static void ClearSelection(this UIDocument uiDocument)
         {
             try
             {

@@ -20,6 +20,16 @@ namespace Ac.Mui
         private static readonly ConcurrentDictionary<Assembly, List<ResourceManager>> _managers = new();
 
         /// <summary>
+        /// The two-letter code of the UI language the texts are looked up in ("en", "de" ...);
+        /// setting it sets the current UI culture.
+        /// </summary>
+        public static string Language
+        {
+            get => CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
+            set => CultureInfo.CurrentUICulture = CultureInfo.GetCultureInfo(value);
+        }
+
+        /// <summary>
         /// Without inlining, GetCallingAssembly names the caller's assembly.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -53,6 +53,31 @@ namespace LanmeNo.Revit.Extentions.InsertElements
             return new XYZ(location.X, location.Y, height);
         }
 
+        /// <summary>
+        /// Places one instance of the family type on each coordinate: on the insert manager's host
+        /// wall when it is wall based, else free-standing or on the host faces above, as the family
+        /// is hosted. Both flags are cleared first, so they tell about this placement only.
+        /// </summary>
+        public static List<VirtualGrid.InsertedElement> PlaceOnCoords(VirtualGrid.DiffuserInsertManager im, Document doc, XYZ[,] coords, FamilySymbol fs, SpatialElement spatialElement, Level level)
+        {
+            NO_HOST_FOUND_FOR_FACE_BASED = false;
+            CANT_FLIP_HOST_BASED_SYMBOL = false;
+            var inserted = new List<VirtualGrid.InsertedElement>();
+            if (im.WallBased && im.Host is Wall wall)
+            {
+                XYZ midPoint = (spatialElement.Location as LocationPoint)?.Point;
+                for (int i = 0; i < coords.GetLength(0); i++)
+                    for (int j = 0; j < coords.GetLength(1); j++)
+                        if (coords[i, j] != null)
+                            im.AddWallSingle(doc, fs, inserted, true, doc, coords[i, j], coords[i, j], i + 1, j + 1, wall, midPoint, level);
+            }
+            else if (LanmeNo.ElementUtils.HostUtils.GetFamilyHostingBehavior(fs) == FamilyHostingBehavior.None)
+                im.AddNone(doc, coords, fs, ref inserted, level);
+            else
+                im.AddFace(doc, coords, fs, ref inserted, true, level);
+            return inserted;
+        }
+
         /// <summary>The first family symbol whose family (or own) name is one of the names; null when the document has none.</summary>
         public static Element GetSpecialGridFamilySymbol(Document doc, List<string> familyNames)
         {

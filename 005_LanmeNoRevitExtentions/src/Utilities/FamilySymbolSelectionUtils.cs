@@ -18,8 +18,20 @@ namespace LanmeNo.Revit.Extentions.Utilities
         public static FamilySymbol PromptUserToSelectFamilySymbol(UIApplication uiApp, BuiltInCategory category, string caption)
         {
             Document document = uiApp.ActiveUIDocument.Document;
-            List<FamilySymbol> symbols = new FilteredElementCollector(document).OfClass(typeof(FamilySymbol)).OfCategory(category)
-                .Cast<FamilySymbol>().OrderBy(s => s.FamilyName).ThenBy(s => s.Name).ToList();
+            return PromptToSelect(new FilteredElementCollector(document).OfClass(typeof(FamilySymbol)).OfCategory(category)
+                .Cast<FamilySymbol>(), caption);
+        }
+
+        /// <summary>As PromptUserToSelectFamilySymbol, offering the family types of the given ids.</summary>
+        public static FamilySymbol PromptToSelectFamilySymbol(UIApplication uiApp, string caption, IEnumerable<ElementId> symbolIds)
+        {
+            Document document = uiApp.ActiveUIDocument.Document;
+            return PromptToSelect((symbolIds ?? Enumerable.Empty<ElementId>()).Select(id => document.GetElement(id)).OfType<FamilySymbol>(), caption);
+        }
+
+        static FamilySymbol PromptToSelect(IEnumerable<FamilySymbol> familySymbols, string caption)
+        {
+            List<FamilySymbol> symbols = familySymbols.OrderBy(s => s.FamilyName).ThenBy(s => s.Name).ToList();
             if (symbols.Count == 0)
             {
                 return null;

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Panel = System.Windows.Forms.Panel;
 
 namespace LanmeNo.Revit.Extentions.Common.Controls
 {

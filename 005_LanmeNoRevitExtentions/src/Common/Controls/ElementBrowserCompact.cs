@@ -18,7 +18,6 @@ using LanmeNo.Global;
 using LanmeNo.Repository;
 using LanmeNo.ElementUtils;
 using Ac.Mui;
-using LanmeNo.Revit.Parameters;
 using LanmeNo.BimCore;
 using LanmeNo.ElementExtentions;
 using Autodesk.Revit.UI;

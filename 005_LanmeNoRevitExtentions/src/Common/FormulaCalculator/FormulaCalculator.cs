@@ -374,11 +374,11 @@ namespace LanmeNo.Revit.Extentions.Common.FormulaCalculator
                     return;
                 }
 
-                FormulaData item = FormulaData.Deserialize(element, templateFormulaData.FormulaDataParameterName);
+                FormulaData foundItem = FormulaData.Deserialize(element, templateFormulaData.FormulaDataParameterName);
 
-                if (item != null)
+                if (foundItem != null)
                 {
-                    foundFormulaData.Add(item);
+                    foundFormulaData.Add(foundItem);
                 }
             }
 

@@ -4,11 +4,9 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory
     using System.Data;
     using Autodesk.Revit.DB;
     using LanmeNo.ElementExtentions;
-    using LanmeNo.GlobalConstants;
 
     using LanmeNo.Revit.Extentions.Common;
     using LanmeNo.Revit.Extentions.Common.Controls;
-    using LanmeNo.Utilities.TraceLog;
 
     using LanmeNo.Revit.Extentions.Common.Interfaces;
     using LanmeNo.Utilities.Extensions;

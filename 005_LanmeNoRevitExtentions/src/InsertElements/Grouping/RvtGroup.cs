@@ -63,6 +63,65 @@ namespace LanmeNo.Revit.Extentions.InsertElements.Grouping
                 .ToList();
         }
 
+        /// <summary>The family instances in the room or space grouped directly under the group name.</summary>
+        public static List<FamilyInstance> GetGroupElements(this SpatialElement spatialElement, string group)
+        {
+            return new FilteredElementCollector(spatialElement.Document).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
+                .Where(fi => GetGroup(fi) == group)
+                .Where(fi => fi.GetSpatialElement(false)?.UniqueId == spatialElement.UniqueId)
+                .ToList();
+        }
+
+        /// <summary>The grid members among the instances with their place in the grid (VirtualGridManager.GetGroupElementsXYSt).</summary>
+        public static List<InsertedElement> GetGroupElementsXY(this List<FamilyInstance> groupElements) =>
+            VirtualGridManager.GetGroupElementsXYSt(groupElements);
+
+        /// <summary>
+        /// Makes the group hold as many members as the grid has valid coordinates (count): surplus
+        /// members are deleted from the end, missing ones are copies of the reference instance put on
+        /// the free grid places. With refreshXYs the kept members first take the valid places in
+        /// order. The reference instance is replaced by a kept member when it was deleted, and is null
+        /// when none is left. The callers move the members onto their coordinates afterwards.
+        /// The three flags are passed by callers with meanings not recorded; they are not used here.
+        /// </summary>
+        public static List<InsertedElement> UpdateGroupElementsXYAuto(IElementInsertion insertManager, ref FamilyInstance familyInstance, List<InsertedElement> groupElements, int count, XYZ[,] coords, Document doc, string groupId, Level level, bool flag1, bool flag2, bool flag3, IVirtualGridManager vgManager, bool refreshXYs)
+        {
+            var elements = (groupElements ?? new List<InsertedElement>()).Where(e => e?.Fi != null && doc.GetElement(e.Fi.Id) != null).ToList();
+            var template = familyInstance ?? elements.FirstOrDefault()?.Fi;
+            while (elements.Count > count)
+            {
+                var last = elements[elements.Count - 1];
+                elements.RemoveAt(elements.Count - 1);
+                doc.Delete(last.Fi.Id);
+            }
+            if (familyInstance == null || doc.GetElement(familyInstance.Id) == null)
+                familyInstance = elements.FirstOrDefault()?.Fi;
+
+            var places = new List<(int X, int Y)>();
+            for (int x = 0; x < coords.GetLength(0); x++)
+                for (int y = 0; y < coords.GetLength(1); y++)
+                    if (coords[x, y] != null) places.Add((x + 1, y + 1));
+            if (refreshXYs)
+            {
+                for (int i = 0; i < elements.Count && i < places.Count; i++)
+                {
+                    elements[i].XIndex = places[i].X;
+                    elements[i].YIndex = places[i].Y;
+                }
+            }
+            var free = places.Where(p => !elements.Any(e => e.XIndex == p.X && e.YIndex == p.Y)).ToList();
+
+            for (int i = 0; elements.Count < count && template != null && i < free.Count; i++)
+            {
+                var copy = doc.GetElement(ElementTransformUtils.CopyElement(doc, template.Id, XYZ.Zero).First()) as FamilyInstance;
+                if (copy == null) break;
+                elements.Add(new InsertedElement(copy, coords[free[i].X - 1, free[i].Y - 1], free[i].X, free[i].Y));
+            }
+            if (familyInstance == null)
+                familyInstance = elements.FirstOrDefault()?.Fi;
+            return elements;
+        }
+
         static string ReadString(Element element, Schema schema, string fieldName)
         {
             if (element == null || schema == null) return null;

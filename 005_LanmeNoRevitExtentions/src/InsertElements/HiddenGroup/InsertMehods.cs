@@ -53,7 +53,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.HiddenGroup
                 foreach (Element elem in elements)
                 {
                     if (elem != null && elem.Name == InsertMehods.OriginFamilyName
-                             && elem.ParameterUtils().GetParameterValueAsInteger(BuiltInParameter.IS_VIEW_TEMPLATE, -1) == 0)
+                             && ParameterUtilsAc.GetParameterValueAsInteger(elem, BuiltInParameter.IS_VIEW_TEMPLATE, -1) == 0)
                     {
                         if (elem is Family && IsValidOriginFamily((Family)elem))
                         {
@@ -65,7 +65,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.HiddenGroup
                 string fullLibPath = LibraryUtilities.GetLibraryLocation(doc.DisplayUnitSystem, libraryPath);
                 fullLibPath = libraryPath;
                 bool addFamilyToRepository = false;
-                LoadFamilyResult result = LoadFamilyResult.FamilyAlreadyExists;
+                LoadFamilyResult result = LoadFamilyResult.AlreadyExists;
                 if (!mustBeLoaded)
                 {
                     FamilyLoaderUtilities.LoadFamilyOverwriteExisting(uiApp, fullLibPath + OriginFileName, addFamilyToRepository, ref result, ConfigAppDomain.GetComponentDisplayName());
@@ -486,7 +486,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.HiddenGroup
                     XYZ clickPoint = null;
                     Wall wall = SelectionUtils.PromptUserToSelectInModel(uiApp.ActiveUIDocument,
                         ObjectType.Element, new SelectionFilter.ElementCategoryFilter(new[] { BuiltInCategory.OST_Walls }, false, null),
-                        GetString("messageSelectWall"), ref clickPoint, true) as Wall;
+                        GetString("messageSelectWall"), out clickPoint, true) as Wall;
                     if (wall == null)
                     {
                         wall = VGSelectionUtilities.PickWallByPoint(uiApp.ActiveUIDocument, LocationUtils.GetLocationPointPoint(sp).Z, out clickPoint);
@@ -520,7 +520,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.HiddenGroup
                         if (familySymbol != null)
                         {
                             var _vg = new VirtualGrid.VirtualGrid(_doc, sp, wall, familySymbol);
-                            _vg.wallEnd = WallUtils.WallEndType.NoWallEnd;
+                            _vg.wallEnd = LanmeNo.ElementUtils.WallUtils.WallEndType.NoWallEnd;
                             _vg.WallBased = true;
                             _vg.wallEnd = WallUtilities.GetWallEndFromClickedPoint(wall, clickPoint);
                             var _vgInfo = new VirtualGridInfo(wall, true);

@@ -11,9 +11,12 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
         /// the wall's width of its location line) that stands at the given height; the nearest
         /// such wall, or null when there is none. Cancelling the pick throws as the pick does.
         /// </summary>
-        public static Wall PickWallByPoint(UIDocument uiDoc, double z, string prompt = "")
+        public static Wall PickWallByPoint(UIDocument uiDoc, double z, string prompt = "") => PickWallByPoint(uiDoc, z, out _, prompt);
+
+        /// <summary>As PickWallByPoint, also giving the picked point.</summary>
+        public static Wall PickWallByPoint(UIDocument uiDoc, double z, out XYZ picked, string prompt = "")
         {
-            XYZ picked = uiDoc.Selection.PickPoint(prompt);
+            picked = uiDoc.Selection.PickPoint(prompt);
             Document doc = uiDoc.Document;
             Wall nearest = null;
             double nearestDistance = double.MaxValue;

@@ -33,6 +33,7 @@ using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.Utilities.SerializationUtils;
+using Serializer = LanmeNo.Utilities.SerializationUtils.Serializer;
 using LanmeNo.Wpf.Extensions;
 using LanmeNo.Wpf.Preload;
 using Autodesk.Revit.Attributes;
@@ -593,7 +594,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
             {
              // Without an explicit space, the space is looked up from the instance itself. If none
              // is found, the manager is marked invalid and nothing else is loaded.
-             _spatialElement = _vgSubComponent.GetSpatialElement();
+             _spatialElement = _vgSubComponent.GetSpatialElement(false);
             }
 
             if (_spatialElement != null)

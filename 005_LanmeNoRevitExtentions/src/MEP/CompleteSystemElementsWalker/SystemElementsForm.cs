@@ -31,6 +31,7 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Color = System.Drawing.Color;
 
 
 namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
