@@ -61,7 +61,7 @@ namespace LanmeNo.ElementUtils
         public static Element GetElement(List<Document> documents, ElementId id) =>
             documents?.Select(d => GetElement(d, id)).FirstOrDefault(e => e != null);
 
-        public static Element GetElement(List<Document> documents, long id) => GetElement(documents, new ElementId(id));
+        public static Element GetElement(this List<Document> documents, long id) => GetElement(documents, new ElementId(id));
 
         /// <summary>The referenced element, looked for in each of the documents in turn.</summary>
         public static Element GetElement(List<Document> documents, Reference reference) =>

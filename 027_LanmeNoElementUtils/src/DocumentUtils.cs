@@ -271,7 +271,7 @@ namespace LanmeNo.ElementUtils
         /// </summary>
         /// <param name="document"></param>
         /// <returns></returns>
-        public static List<Autodesk.Revit.DB.Document> GetAllDocuments(Autodesk.Revit.DB.Document document)
+        public static List<Autodesk.Revit.DB.Document> GetAllDocuments(this Autodesk.Revit.DB.Document document)
         {
             var documents = GetLinkedDocuments(document);
             documents.Add(document);

@@ -47,7 +47,7 @@ public static class HostUtils
         return null;
     }
 
-    public static FamilyHostingBehavior GetFamilyHostingBehavior(FamilySymbol familySymbol)
+    public static FamilyHostingBehavior GetFamilyHostingBehavior(this FamilySymbol familySymbol)
     {
         var hostingBehavior = FamilyHostingBehavior.None;
         try

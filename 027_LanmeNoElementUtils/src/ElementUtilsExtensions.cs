@@ -44,18 +44,6 @@ namespace LanmeNo.ElementUtils
         /// <summary>The element's bounding box in the model (no view); null when it has none.</summary>
         public static BoundingBoxXYZ BoundingBoxXYZ(this Element element) => element.get_BoundingBox(null);
 
-        /// <summary>The document and the documents linked into it.</summary>
-        public static List<Document> GetAllDocuments(this Document document) => DocumentUtils.GetAllDocuments(document);
-
-        /// <summary>The element of that id in the first of the documents holding one; null when none does.</summary>
-        public static Element GetElement(this List<Document> documents, long id) => CollectorUtils.GetElement(documents, id);
-
-        public static FamilyHostingBehavior GetFamilyHostingBehavior(this FamilySymbol familySymbol) => HostUtils.GetFamilyHostingBehavior(familySymbol);
-
-        /// <summary>The elevation taken to the project survey point.</summary>
-        public static double GetElevationByProjectSurveyPoint(this Document doc, double elevation) =>
-            ProjectBasePointUtils.GetElevationByProjectSurveyPoint(doc, elevation);
-
         public static List<Solid> GetSolids(this Element element, bool recursive = false)
         {
             List<Solid> solids = new List<Solid>();

@@ -93,7 +93,7 @@ namespace LanmeNo.ElementUtils
         /// <returns>
         /// <see cref="GetTransformedByProjectSurveyPoint"/> 輸出的 Z 軸數字(<see cref="double"/>)。
         /// </returns>
-        public static double GetElevationByProjectSurveyPoint(Document doc, double elevation)
+        public static double GetElevationByProjectSurveyPoint(this Document doc, double elevation)
         {
             return GetTransformedByProjectSurveyPoint(doc, new XYZ(0, 0, elevation)).Z;
         }

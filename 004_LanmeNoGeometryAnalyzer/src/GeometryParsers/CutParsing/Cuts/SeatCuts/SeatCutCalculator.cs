@@ -1,4 +1,6 @@
 using Autodesk.Revit.DB;
+using LanmeNo.Geometry;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.GeometryAnalyzer.Enums;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
@@ -54,11 +56,11 @@ public static class SeatCutCalculator
         List<XYZ> points = FaceInfo.CollectAllCutFacesPoints(new List<FaceInfo> { seatFace });
         if (points.Count < 3)
             return null;
-        List<XYZ> onSide = points.Select(p => p - n * (p - positionPlane.Origin).DotProduct(n)).ToList();
+        List<XYZ> onSide = points.Select(positionPlane.PointProjectionOnPlane).ToList();
 
         XYZ deepest = points.OrderByDescending(p => (positionPlane.Origin - p).DotProduct(n)).First();
-        double minRefDistance = onSide.Min(p => DistanceTo(p, rightPlane));
-        XYZ insertionPoint = onSide.Where(p => DoubleUtilities.IsDoublesEqual(DistanceTo(p, rightPlane), minRefDistance))
+        double minRefDistance = onSide.Min(p => rightPlane.DistanceTo(p));
+        XYZ insertionPoint = onSide.Where(p => DoubleUtilities.IsDoublesEqual(rightPlane.DistanceTo(p), minRefDistance))
             .OrderBy(p => p.DotProduct(beamDir)).First();
         XYZ center = onSide.Aggregate(XYZ.Zero, (s, p) => s + p) / onSide.Count;
 
@@ -123,6 +125,4 @@ public static class SeatCutCalculator
 
     /// <summary>A face that can be a seat's heel: turned, at least partly, towards the beam's ends.</summary>
     public static bool IsAcrossBeam(FaceInfo face, XYZ beamDir) => !face.N.DotProduct(beamDir).IsDoublesEqual(0d);
-
-    private static double DistanceTo(XYZ p, Plane plane) => Math.Abs((p - plane.Origin).DotProduct(plane.Normal));
 }
