@@ -425,7 +425,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="parameterName"></param>
         /// <param name="isType"></param>
         /// <returns></returns>
-        public static Parameter GetParameter_InstanceOrType(Element element, string parameterName, ref bool isType)
+        public static Parameter GetParameter_InstanceOrType(this Element element, string parameterName, ref bool isType)
         {
             try
             {
