@@ -84,7 +84,7 @@ public static class WallUtilities
         return null;
     }
 
-    public static Wall GetWall(ElementId wallId, Document doc)
+    public static Wall GetWall(this ElementId wallId, Document doc)
     {
         var wall = CollectorUtils.GetElement(doc, wallId);
         if (wall != null && wall is Wall)
@@ -140,7 +140,7 @@ public static class WallUtilities
         return rValue;
     }
 
-    public static XYZ MakeWallShorter(Wall wall, int wallEnd, double distanceToShorthenInFeet)
+    public static XYZ MakeWallShorter(this Wall wall, int wallEnd, double distanceToShorthenInFeet)
     {
         if (!distanceToShorthenInFeet.IsDoublesEqual(0))
         {
@@ -164,7 +164,7 @@ public static class WallUtilities
         return null;
     }
 
-    public static XYZ MakeWallLonger(Wall wall, int wallEnd, double distanceToLenthenInFeet)
+    public static XYZ MakeWallLonger(this Wall wall, int wallEnd, double distanceToLenthenInFeet)
     {
         var lc = wall.GetLocationCurve();
         if (lc != null)
@@ -185,7 +185,7 @@ public static class WallUtilities
         return null;
     }
 
-    public static XYZ GetWallEndPoint(Wall w, int endPoint)
+    public static XYZ GetWallEndPoint(this Wall w, int endPoint)
     {
         var l = w.GetLocationCurve();
         if (l != null)
@@ -200,7 +200,7 @@ public static class WallUtilities
 
     #region Face cross section related
 
-    public static void GetWallSideFacesPlanes(Wall wall, out Plane sidePlane0, out Plane sidePlane1)
+    public static void GetWallSideFacesPlanes(this Wall wall, out Plane sidePlane0, out Plane sidePlane1)
     {
         sidePlane0 = null;
         sidePlane1 = null;
@@ -320,7 +320,7 @@ public static class WallUtilities
         }
     }
 
-    public static void DisallowWallJoinAtEnd(Wall wall, WallUtils.WallEndType endType)
+    public static void DisallowWallJoinAtEnd(this Wall wall, WallUtils.WallEndType endType)
     {
         if (!IsWallEndValid(endType))
         {
@@ -330,7 +330,7 @@ public static class WallUtilities
         Autodesk.Revit.DB.WallUtils.DisallowWallJoinAtEnd(wall, (int)endType);
     }
 
-    public static void AllowWallJoinAtEnd(Wall wall, WallUtils.WallEndType endType)
+    public static void AllowWallJoinAtEnd(this Wall wall, WallUtils.WallEndType endType)
     {
         if (!IsWallEndValid(endType))
         {

@@ -118,16 +118,23 @@ namespace LanmeNo.Geometry
         /// <summary>
         /// Every point where the curve crosses or touches the plane: sign changes of the distance
         /// to the plane along the curve, refined by bisection. A line (taken as unbound when it is)
-        /// gives at most one point.
+        /// gives at most one point. With err (projection) set, a line is taken as unbound and an arc
+        /// as its whole circle.
         /// </summary>
-        public static List<XYZ> CurvePlaneIntersections(Curve curve, Plane plane)
+        public static List<XYZ> CurvePlaneIntersections(Curve curve, Plane plane, bool err = false)
         {
             List<XYZ> result = new List<XYZ>();
             try
             {
+                if (err && curve is Arc && curve.IsBound)
+                {
+                    curve = curve.Clone();
+                    curve.MakeUnbound();
+                }
+
                 if (curve is Line line)
                 {
-                    XYZ point = line.IsBound ? LinePlaneIntersectionRealNotProjection(plane, line) : LinePlaneIntersection(plane, line);
+                    XYZ point = line.IsBound && !err ? LinePlaneIntersectionRealNotProjection(plane, line) : LinePlaneIntersection(plane, line);
                     if (point != null)
                     {
                         result.Add(point);

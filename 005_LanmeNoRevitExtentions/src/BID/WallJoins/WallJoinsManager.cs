@@ -8,14 +8,12 @@ using LanmeNo.Common;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.Utilities.AppDomainUtils;
-using LanmeNo.Revit.ExcelReader;
 using LanmeNo.Revit.Extentions.BID.WallJoins.Configuration;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands;
 using LanmeNo.Revit.Extentions.BID.WallJoins.Enums;
 using LanmeNo.Utilities;
 using LanmeNo.Revit.Extentions.BID.WallJoins.Container;
 using static LanmeNo.Utilities.AppDomainUtils.ApplicationData;
-using LanmeNo.Revit.Extentions.ZRevitControlBuilder;
 using LanmeNo.Revit.Extentions.BID.WallJoins.AutoClick;
 using LanmeNo.ElementUtils.WallUtils;
 
@@ -62,15 +60,15 @@ namespace LanmeNo.Revit.Extentions.BID.WallJoins
                 {
                     try
                     {
-                        var wallwef = wallEnds.wallEnds[WallEndType.WallEndTypeStart];
-                        wallEnds.ResoreToOriginalState(WallEndType.WallEndTypeStart, uiApp, wall);
+                        var wallwef = wallEnds.wallEnds[WallEndType.Start];
+                        wallEnds.ResoreToOriginalState(WallEndType.Start, uiApp, wall);
                     }
                     catch (Exception) { }
 
                     try
                     {
-                        var wallwef = wallEnds.wallEnds[WallEndType.WallEndTypeEnd];
-                        wallEnds.ResoreToOriginalState(WallEndType.WallEndTypeEnd, uiApp, wall);
+                        var wallwef = wallEnds.wallEnds[WallEndType.End];
+                        wallEnds.ResoreToOriginalState(WallEndType.End, uiApp, wall);
                     }
                     catch (Exception) { }
                 }
@@ -104,10 +102,10 @@ namespace LanmeNo.Revit.Extentions.BID.WallJoins
                         WTConfigurations = WallConnections.InvestigateWallsConnections22(wall, selectedWalls);
                         break;
                     case WallShorteningType.AtStartPoint:
-                        WTConfigurations = WallConnections.InvestigateWallsConnectionsOneEnd(wall, WallEndType.WallEndTypeStart);
+                        WTConfigurations = WallConnections.InvestigateWallsConnectionsOneEnd(wall, WallEndType.Start);
                         break;
                     case WallShorteningType.AtEndPoint:
-                        WTConfigurations = WallConnections.InvestigateWallsConnectionsOneEnd(wall, WallEndType.WallEndTypeEnd);
+                        WTConfigurations = WallConnections.InvestigateWallsConnectionsOneEnd(wall, WallEndType.End);
                         break;
                 }
                 
@@ -335,7 +333,7 @@ namespace LanmeNo.Revit.Extentions.BID.WallJoins
             WallEndInformation wEI_0, wEI_1;
 
             XYZ xyz;
-            if (wtc.Wall0EndType == WallEndType.WallEndTypeStart)
+            if (wtc.Wall0EndType == WallEndType.Start)
             {
                 double dist0 = t1.DistanceTo(CurveUtils.GetEndPoint(location.Curve, 1));
 
@@ -573,8 +571,8 @@ namespace LanmeNo.Revit.Extentions.BID.WallJoins
             {
                 try
                 {
-                    WallUtils.AllowWallJoinAtEnd(wall, (int)WallEndType.WallEndTypeStart);
-                    WallUtils.AllowWallJoinAtEnd(wall, (int)WallEndType.WallEndTypeEnd);
+                    WallUtils.AllowWallJoinAtEnd(wall, (int)WallEndType.Start);
+                    WallUtils.AllowWallJoinAtEnd(wall, (int)WallEndType.End);
                 }
                 catch { }
             }
@@ -801,7 +799,7 @@ namespace LanmeNo.Revit.Extentions.BID.WallJoins
             WallEnds wallEnds = WallJoinsPersistance.GetWallJoinInformation(wall);
             if (wallEnds == null)
                 return;
-            wallEnds.Reverse(endType, _uiApp, ifDontRevertOnceMore: false);
+            wallEnds.Reverse(endType, _uiApp, useTypeConfig: false);
         }
 
         private void ProceedTJT2(WallsToConnectJoin wtc, double gapDistanceInFeet)
@@ -830,7 +828,7 @@ namespace LanmeNo.Revit.Extentions.BID.WallJoins
             WallEndInformation wEI_0, wEI_1;
 
             XYZ xyz;
-            if (wtc.Wall0EndType == WallEndType.WallEndTypeStart)
+            if (wtc.Wall0EndType == WallEndType.Start)
             {
                 double dist0 = t1.DistanceTo(CurveUtils.GetEndPoint(location.Curve, 1));
 
