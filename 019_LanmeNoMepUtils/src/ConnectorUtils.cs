@@ -1566,7 +1566,7 @@ namespace LanmeNo.MepUtils
             }
         }
 
-        public static void SetDimentionsByMepCurveConnector(FamilyInstance mepElement, Connector connector)
+        public static void SetDimentionsByMepCurveConnector(this FamilyInstance mepElement, Connector connector)
         {
             try
             {

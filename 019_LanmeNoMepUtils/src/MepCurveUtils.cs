@@ -16,7 +16,7 @@ using System.Linq;
 
 namespace LanmeNo.MepUtils
 {
-    public class MepCurveUtils
+    public static class MepCurveUtils
     {
         public static DataTable GetMepSizesData(PipeType pipeType)
         {
@@ -547,7 +547,7 @@ namespace LanmeNo.MepUtils
             }
             return false;
         }
-        public static bool ShortenElement(Element element, XYZ point, XYZ toPoint)
+        public static bool ShortenElement(this Element element, XYZ point, XYZ toPoint)
         {
             try
             {

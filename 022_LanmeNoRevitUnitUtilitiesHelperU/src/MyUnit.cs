@@ -17,6 +17,13 @@ namespace LanmeNo.Revit.UnitUtilities
             UnitUtils.ConvertFromInternalUnits(value, unitTypeId);
 
         /// <summary>The value floored to a whole number when the document shows lengths in millimetres; otherwise as it is.</summary>
+        /// <summary>A value given in the unit the document shows the spec in, in internal units.</summary>
+        public static double CovertToAPI(double value, Document doc, ForgeTypeId specTypeId) =>
+            UnitUtils.ConvertToInternalUnits(value, doc.GetUnits().GetFormatOptions(specTypeId).GetUnitTypeId());
+
+        /// <summary>A value given in the unit, in internal units.</summary>
+        public static double CovertToAPI(double value, ForgeTypeId unitTypeId) => UnitUtils.ConvertToInternalUnits(value, unitTypeId);
+
         public static double FloorValueIfMillimeters(Document doc, double value) =>
             doc != null && doc.GetUnits().GetFormatOptions(SpecTypeId.Length).GetUnitTypeId() == UnitTypeId.Millimeters ? Math.Floor(value) : value;
 

@@ -360,7 +360,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="document"></param>
         /// <param name="element"></param>
         /// <returns></returns>
-        public static ICollection<ElementId> DeleteElement(Autodesk.Revit.DB.Document document, Element element)
+        public static ICollection<ElementId> DeleteElement(this Autodesk.Revit.DB.Document document, Element element)
         {
             try
             {

@@ -560,7 +560,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static XYZ OffsetPoint(XYZ point, double dist, XYZ vec)
+        public static XYZ OffsetPoint(this XYZ point, double dist, XYZ vec)
         {
             XYZ p = null;
 

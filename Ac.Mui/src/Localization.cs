@@ -70,7 +70,7 @@ namespace Ac.Mui
         /// Captions the container and every control below it: a control's name is its ml code,
         /// looked up in the container's assembly; a control whose code is not found keeps its text.
         /// </summary>
-        public static void SetControlsText(System.Windows.Forms.Control container)
+        public static void SetControlsText(this System.Windows.Forms.Control container)
         {
             if (container == null)
                 return;

@@ -21,6 +21,23 @@ namespace LanmeNo.Utilities
             return rows.OrderBy(row => row.Index).ToList();
         }
 
+        /// <summary>
+        /// The width each column needs to show its header and every value in full, in pixels of the
+        /// grid's font, by column name.
+        /// </summary>
+        public static Dictionary<string, double> GetColumnWidthsForDataGridView(DataGridView dataGridView)
+        {
+            var widths = new Dictionary<string, double>();
+            foreach (DataGridViewColumn column in dataGridView.Columns)
+            {
+                double width = TextRenderer.MeasureText(column.HeaderText ?? string.Empty, dataGridView.Font).Width;
+                foreach (DataGridViewRow row in dataGridView.Rows)
+                    width = System.Math.Max(width, TextRenderer.MeasureText(row.Cells[column.Index].FormattedValue?.ToString() ?? string.Empty, dataGridView.Font).Width);
+                widths[column.Name] = width;
+            }
+            return widths;
+        }
+
         /// <summary>True when all the cells lie in one row (and there is at least one).</summary>
         public static bool IsSelectedCellsOnSameRow(DataGridViewSelectedCellCollection cells)
         {

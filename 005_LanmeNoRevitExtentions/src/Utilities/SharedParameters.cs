@@ -54,6 +54,10 @@ namespace LanmeNo.Revit.Extentions.Utilities
             public Definition(string Name, ForgeTypeId ParameterType, CategorySet Categories, ForgeTypeId ParameterGroup) : this(Name, ParameterType, Categories, ParameterGroup, true, false)
             { }
 
+            /// <summary>A group given as an object (null, or the id a file name's "PG_" part names).</summary>
+            public Definition(string Name, ForgeTypeId ParameterType, CategorySet Categories, object ParameterGroup, bool Visible) : this(Name, ParameterType, Categories, ParameterGroup as ForgeTypeId, Visible, false)
+            { }
+
         }
 
         public static string ErrorMessage = "";

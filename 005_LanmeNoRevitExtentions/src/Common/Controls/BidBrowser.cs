@@ -333,6 +333,13 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             }
         }
 
+        /// <summary>Sets the browser's texts and its grid menu's again, in the current language.</summary>
+        public void SetControlText()
+        {
+            Ac.Mui.Localization.SetControlsText(this);
+            SetMenuItemsMultiLanguage();
+        }
+
         /// <summary>
         /// Each menu item gets its text from the localisation lookup, under a key equal to its
         /// designer name.

@@ -12,7 +12,6 @@ using LanmeNo.ElementExtentions;
 using LanmeNo.Revit.Extentions.Common.Controls.DataReader;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.UnitUtilities.HelperUtilities;
-using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils;
 
 namespace LanmeNo.Revit.Extentions.Common.Controls
 {

@@ -10,11 +10,11 @@ using LanmeNo.Revit.UnitUtilities;
 
 namespace LanmeNo.Revit.Extentions.Common.Controls
 {
-    public class MyGUI
+    public static class MyGUI
     {
         private static Dictionary<string, Color> lastBgColors;
 
-        public static void SetFormLocationByMouse(Form form)
+        public static void SetFormLocationByMouse(this Form form)
         {
             // Сдвигаем форму так, что бы она отобразилась по центру в позиции мыши
             Point newPosition = CalcUpperCornerFromCenterPoint(Control.MousePosition, form.Size);

@@ -3,6 +3,9 @@ using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.MepUtils;
+using LanmeNo.MepUtils.MepExtensionMethods;
+using LanmeNo.ElementUtils.ExtensionMethods;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.Revit.Extentions.InsertElements;
 using LanmeNo.Revit.Extentions.MEP.DuctAccesories;
 using Autodesk.Revit.DB;
@@ -14,6 +17,7 @@ using System.Text;
 
 namespace LanmeNo.Revit.Extentions.MEP.DuctAccesories
 {
+    using Common = LanmeNo.Revit.Extentions.Common;
     public class Utilities
     {
         public static FamilyInstance InsertAccesory(Document doc, FamilySymbol symbol, XYZ point, MEPCurve mepCurve, ref MEPCurve splitedMepCurve)

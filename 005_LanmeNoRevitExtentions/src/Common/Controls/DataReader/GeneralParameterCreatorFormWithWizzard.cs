@@ -17,11 +17,8 @@ using Autodesk.Revit.UI;
 using LanmeNo.Common;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
-using LanmeNo.Revit.Extentions.Classes;
 using LanmeNo.Revit.Extentions.Common.Controls.DataReader;
 using LanmeNo.Revit.Extentions.Common.Controls.DataReader.DataReaderForRooms;
-using LanmeNo.Revit.Extentions.IFC.Classes;
-using LanmeNo.Revit.Extentions.Schemas;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Utilities;
@@ -36,6 +33,8 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using Color = System.Drawing.Color;
+using Point = System.Drawing.Point;
 
 namespace LanmeNo.Revit.Extentions.Common.Controls.DataReader
 {
@@ -486,7 +485,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.DataReader
                 {
                     // A null result means the key names no known category; the message below is
                     // shown and the create button is disabled.
-                    object cat = HelperUtilities.UnitTypeEnumerator.GetCategoryId(names[names.Length - 2]);
+                    object cat = LanmeNo.Revit.UnitUtilities.HelperUtilities.UnitTypeEnumerator.GetCategoryId(names[names.Length - 2]);
                     if (cat != null)
                     {
                         this._builtInCategory = (BuiltInCategory)cat;
@@ -1761,7 +1760,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.DataReader
         /// </summary>
         private void InitializeComponent()
         {
-            this.dataReader = new LanmeNo.Revit.Extentions.Common.Controls.DataReader.DataReaderControl();
+            this.dataReader = new LanmeNo.Revit.Extentions.Common.Controls.DataReaderControl();
             this.buttonOK = new System.Windows.Forms.Button();
             this.buttonCancel = new System.Windows.Forms.Button();
             this.tableLayoutPanelOKCancel = new System.Windows.Forms.TableLayoutPanel();
