@@ -19,5 +19,8 @@ namespace Autodesk.Revit.DB
 
         /// <summary>The spec's name, from its id (the stand-in has no label table).</summary>
         public static string GetLabelForSpec(ForgeTypeId specTypeId) => GetLabelForGroup(specTypeId);
+
+        /// <summary>The unit's name, from its id (the stand-in has no label table).</summary>
+        public static string GetLabelForUnit(ForgeTypeId unitTypeId) => GetLabelForGroup(unitTypeId);
     }
 }

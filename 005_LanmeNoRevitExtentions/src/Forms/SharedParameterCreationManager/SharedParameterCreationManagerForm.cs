@@ -15,7 +15,6 @@ using LanmeNo.Revit.Extentions.Common.Controls;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.AppDomainUtils;
-using LanmeNo.Wpf.Tuples;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.UI;
