@@ -79,6 +79,13 @@ namespace Ac.Mui
             CaptionControl(assembly, container);
         }
 
+        /// <summary>Captions the control itself (not the controls below it) from its name, as SetControlsText does.</summary>
+        public static void SetControlText(System.Windows.Forms.Control control)
+        {
+            if (control != null && !string.IsNullOrEmpty(control.Name))
+                control.Text = GetString(control.GetType().Assembly, control.Name, control.Text);
+        }
+
         private static void CaptionControl(Assembly assembly, System.Windows.Forms.Control control)
         {
             if (!string.IsNullOrEmpty(control.Name))

@@ -12,7 +12,6 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Revit.Extentions.Common.Controls;
-using LanmeNo.Revit.Extentions.Common.Controls.BidBrowser;
 using LanmeNo.Revit.Extentions.Common.Forms;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Utilities.AppDomainUtils;
