@@ -65,6 +65,8 @@ namespace LanmeNo.Global
 
         Action1 = 1,
 
+        Cancel = 2,
+
         RefreshData = 10,
 
         DataRefresh = 100,
@@ -113,6 +115,10 @@ namespace LanmeNo.Global
         SelectValues = 74,
 
         ConfigurationChanged = 75,
+
+        MultiConfigStarted = 80,
+
+        SortStarted = 81,
 
         Continue = 76,
 

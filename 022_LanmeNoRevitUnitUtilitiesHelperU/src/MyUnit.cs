@@ -103,6 +103,10 @@ namespace LanmeNo.Revit.UnitUtilities
             return result;
         }
 
+        /// <summary>A length as the document shows it, in internal units; isValid tells whether the text was a length.</summary>
+        public static double ConvertLengthToApiFromVisibleStringValue(this string value, Document doc, ref bool isValid) =>
+            ConvertToApiFromVisibleStringValue(value, doc, SpecTypeId.Length, ref isValid);
+
         /// <summary>
         /// An internal value as the user reads it: in the unit of the format options (or else the parameter's),
         /// rounded to their accuracy, with the unit symbol when asked for.

@@ -33,8 +33,8 @@ namespace Ac.Mui
         /// Without inlining, GetCallingAssembly names the caller's assembly.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string GetString(string mlCode) =>
-            GetString(Assembly.GetCallingAssembly(), mlCode, null);
+        public static string GetString(string key) =>
+            GetString(Assembly.GetCallingAssembly(), key, null);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetString(string mlCode, string defaultValue) =>

@@ -10,6 +10,8 @@ namespace LanmeNo.Utilities
         /// <summary>False for a blank path as well as for a missing file.</summary>
         public static bool FileExists(string path) => !string.IsNullOrWhiteSpace(path) && File.Exists(path);
 
+        public static bool DirectoryExists(string path) => !string.IsNullOrWhiteSpace(path) && Directory.Exists(path);
+
         /// <summary>Opens the file with the program the system associates with it.</summary>
         public static void RunFile(string path) =>
             System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(path) { UseShellExecute = true });

@@ -37,6 +37,9 @@ namespace Autodesk.Revit.DB
 
         public ElementId DemolishedPhaseId { get; set; } = ElementId.InvalidElementId;
 
+        /// <summary>Whether the element is phased: here, whether it was given a created phase.</summary>
+        public bool HasPhases() => CreatedPhaseId != ElementId.InvalidElementId;
+
         public bool ViewSpecific => OwnerViewId != ElementId.InvalidElementId;
 
         public bool Pinned { get; set; }

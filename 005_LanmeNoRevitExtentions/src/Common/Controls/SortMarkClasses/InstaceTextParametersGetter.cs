@@ -34,7 +34,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses
             string caption = Ac.Mui.Localization.GetString("SelectParameterForm");
             string columnByPconfigHeader = Ac.Mui.Localization.GetString("globalCaptionParameter");
             string columnNameHeader = Ac.Mui.Localization.GetString("globalCaptionParameterName") + " [" + LabelUtils.GetLabelForSpec(SpecTypeId.String.Text) + "] ";
-            Forms.FormShowData dialog = new Forms.FormShowData(dtParameters.DefaultView, caption, System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect, new[] { true, false, false }, new int[] { 0 }, new[] {  columnNameHeader, columnByPconfigHeader }, 0);
+            Common.Forms.FormShowData dialog = new Common.Forms.FormShowData(dtParameters.DefaultView, caption, System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect, new[] { true, false, false }, new int[] { 0 }, new[] {  columnNameHeader, columnByPconfigHeader }, 0);
             dialog.ShowDataCellDoubleClick += FormShowData_CellDoubleClick;
             dialog.dataGrid.MultiSelect = false;
             if (!string.IsNullOrWhiteSpace(msg))
@@ -138,7 +138,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses
             caption = string.IsNullOrWhiteSpace(caption) ? Ac.Mui.Localization.GetString("SelectParameterForm") : caption;
             string columnNameHeader = Ac.Mui.Localization.GetString("globalCaptionParameterName") + " [" + LabelUtils.GetLabelForSpec(parameterType) + "]";
             string columnByPconfigHeader =Ac.Mui.Localization.GetString("globalCaptionParameter");
-            Forms.FormShowData dialog = new Forms.FormShowData(dtParameters.DefaultView, caption, System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect, new[] { true, false,false}, new  int[] { 0 }, new[] { columnNameHeader , columnByPconfigHeader },0);
+            Common.Forms.FormShowData dialog = new Common.Forms.FormShowData(dtParameters.DefaultView, caption, System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect, new[] { true, false,false}, new  int[] { 0 }, new[] { columnNameHeader , columnByPconfigHeader },0);
             dialog.ShowDataCellDoubleClick += FormShowData_CellDoubleClick;
             dialog.dataGrid.MultiSelect = false;
             dialog.AutoSize = true;
@@ -176,7 +176,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses
             string caption = Ac.Mui.Localization.GetString("SelectParameterForm");
             string columnNameHeader = Ac.Mui.Localization.GetString("globalCaptionParameterName") + " [" + LabelUtils.GetLabelForSpec(parameterType) + "]";
             string columnByPconfigHeader = Ac.Mui.Localization.GetString("globalCaptionParameter");
-            Forms.FormShowData dialog = new Forms.FormShowData(dtParameters.DefaultView, caption, System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect, new[] { true, false,false }, new int[] { 0 }, new[] { columnNameHeader , columnByPconfigHeader },0);
+            Common.Forms.FormShowData dialog = new Common.Forms.FormShowData(dtParameters.DefaultView, caption, System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect, new[] { true, false,false }, new int[] { 0 }, new[] { columnNameHeader , columnByPconfigHeader },0);
             dialog.ShowDataCellDoubleClick += FormShowData_CellDoubleClick;
             dialog.dataGrid.MultiSelect = false;
             dialog.AutoSize = true;
@@ -213,7 +213,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses
             string caption = Ac.Mui.Localization.GetString("SelectParameterForm");
             string columnNameHeader = Ac.Mui.Localization.GetString("globalCaptionParameterName") + " [" + LabelUtils.GetLabelForSpec(parameterType) + "]";
             string columnByPconfigHeader = Ac.Mui.Localization.GetString("globalCaptionParameter");
-            Forms.FormShowData dialog = new Forms.FormShowData(dtParameters.DefaultView, caption, System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect, new[] { true, false,false }, new int[] { 0 }, new[] { columnNameHeader, columnByPconfigHeader },0);
+            Common.Forms.FormShowData dialog = new Common.Forms.FormShowData(dtParameters.DefaultView, caption, System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect, new[] { true, false,false }, new int[] { 0 }, new[] { columnNameHeader, columnByPconfigHeader },0);
             dialog.ShowDataCellDoubleClick += FormShowData_CellDoubleClick;
             dialog.dataGrid.MultiSelect = false;
             dialog.AutoSize = true;
@@ -259,7 +259,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses
             {
                 columnHeader = Ac.Mui.Localization.GetString("globalCaptionParameterName") + " [" + LabelUtils.GetLabelForSpec(parameterType) + "]";
             }
-            Forms.FormShowData dialog = new Forms.FormShowData(dtParameters.DefaultView, caption, System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect, new[] { true, false,false }, new int[] { 0 }, new[] { columnHeader, columnByPconfigHeader },0);
+            Common.Forms.FormShowData dialog = new Common.Forms.FormShowData(dtParameters.DefaultView, caption, System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect, new[] { true, false,false }, new int[] { 0 }, new[] { columnHeader, columnByPconfigHeader },0);
             dialog.ShowDataCellDoubleClick += FormShowData_CellDoubleClick;
             dialog.dataGrid.MultiSelect = false;
             dialog.AutoSize = true;
@@ -887,7 +887,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses
             }
             string caption = Ac.Mui.Localization.GetString("SelectParameterForm");
             string  columnByPconfigHeader = Ac.Mui.Localization.GetString("globalCaptionParameter");
-            Forms.FormShowData dialog = new Forms.FormShowData(dtParameters.DefaultView, caption, System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect, new[] { true, false,false }, new[] { 300 }, new[] { Ac.Mui.Localization.GetString("globalCaptionParameterName") + " [" + LabelUtils.GetLabelForSpec(SpecTypeId.String.Text) + "] " , columnByPconfigHeader },0);
+            Common.Forms.FormShowData dialog = new Common.Forms.FormShowData(dtParameters.DefaultView, caption, System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect, new[] { true, false,false }, new[] { 300 }, new[] { Ac.Mui.Localization.GetString("globalCaptionParameterName") + " [" + LabelUtils.GetLabelForSpec(SpecTypeId.String.Text) + "] " , columnByPconfigHeader },0);
             dialog.ShowDataCellDoubleClick += FormShowData_CellDoubleClick;
             dialog.dataGrid.MultiSelect = false;
             if (!string.IsNullOrWhiteSpace(msg))

@@ -1,19 +1,16 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using LanmeNo.Common.Controllers;
-using LanmeNo.Common.Structs;
 using LanmeNo.ElementExtentions;
-using LanmeNo.Revit.Extentions.Common.Controls.SortMark.Controllers;
 using LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
 using LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers;
 using LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses.Forms;
 using LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses.MultiConfig;
 using LanmeNo.Revit.Extentions.Utilities;
-using LanmeNo.Revit.Extentions.Utilities.Math;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.ElementUtils;
+using LanmeNo.ElementUtils.ExtensionMethods;
 using Ac.Mui;
 
 namespace LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses
