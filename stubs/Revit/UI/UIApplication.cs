@@ -12,6 +12,9 @@ namespace Autodesk.Revit.UI
         /// <summary>Stand-in: there is no user selecting here, so nothing raises this event.</summary>
         public event System.EventHandler<Autodesk.Revit.UI.Events.SelectionChangedEventArgs> SelectionChanged;
 
+        /// <summary>Stand-in: Revit shows no dialogs here, so nothing raises this event.</summary>
+        public event System.EventHandler<Autodesk.Revit.UI.Events.DialogBoxShowingEventArgs> DialogBoxShowing;
+
         /// <summary>Stand-in: no dockable pane is registered here, so every id is refused as Revit refuses an unknown one.</summary>
         public DockablePane GetDockablePane(DockablePaneId id) =>
             throw new Autodesk.Revit.Exceptions.InvalidOperationException("No dockable pane is registered with this id.");
