@@ -20,8 +20,8 @@ using Ac.Mui;
 
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
-using LanmeNo.Geometry;
 using LanmeNo.Revit.Extentions.ElementsFilter;
+using LanmeNo.Geometry;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.Extentions.VB.PelreLiaSerialization;
 using LanmeNo.Revit.Extentions.VB.InsertElements;

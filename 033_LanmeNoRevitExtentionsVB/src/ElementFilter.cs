@@ -6,9 +6,10 @@ using System.Reflection;
 using System.Windows.Forms;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.ElementExtentions;
+using LanmeNo.Revit.Extentions.VB;
 
 
-namespace LanmeNo.Revit.Extentions.VB
+namespace LanmeNo.Revit.Extentions.ElementsFilter
 {
   internal class ElementFilter
   {

@@ -26,11 +26,11 @@ using LanmeNo.Revit.UnitUtilities;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Microsoft.VisualBasic.CompilerServices;
-using static LanmeNo.Revit.Extentions.InsertElements.InsertElements;
+using LanmeNo.Revit.Extentions.InsertElements.InsertElements;
 using Ex = System.Exception;
 
 namespace LanmeNo.Revit.Extentions.VB {
-    public partial class ElementInserRules : InsertElements.InsertElements.ElementInserRules {
+    public partial class ElementInserRules : Extentions.InsertElements.InsertElements.ElementInserRules {
         /// <summary>
         /// Returns early, silently or after a message, unless project information is accessible,
         /// the symbol's document is the active one and its display units are imperial. Any

@@ -1,6 +1,5 @@
 using Microsoft.VisualBasic;
 using MyGUI = LanmeNo.Revit.Extentions.Common.Controls.MyGUI;
-using Json = LanmeNo.Revit.Extentions.Common.Serializations.Json;
 using RuleParameters = LanmeNo.Revit.Extentions.Common.Serializations.RuleParameters;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
@@ -13,7 +12,7 @@ using LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
 
 namespace LanmeNo.Revit.Extentions.VB
 {
-    public partial class ElementInserRules : InsertElements.InsertElements.ElementInserRules
+    public partial class ElementInserRules : Extentions.InsertElements.InsertElements.ElementInserRules
     {
     }
 }

@@ -11,7 +11,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Mechanical;
-using Autodesk.Revit.DB.Visual;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 
@@ -32,21 +31,20 @@ using LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses;
 namespace LanmeNo.Revit.Extentions.VB;
 
 using SpatialElement = Autodesk.Revit.DB.SpatialElement;
-using InsertElements = LanmeNo.Revit.Extentions.InsertElements.InsertElements;
 
-public partial class ElementInserRules : InsertElements.ElementInserRules
+public partial class ElementInserRules : Extentions.InsertElements.InsertElements.ElementInserRules
 {
     private void InsetElements2Wall(UIApplication uiApp, ref InsertedElementData oElementSet, 
                                     FamilySymbol oFamilySymbol, 
                                     double HorizontalOffset, 
                                     double elevation, 
                                     double offset,
-                                    InsertElements.Justification _justification, 
-                                    RulesConfiguration.HostType hostType, 
-                                    RulesConfiguration.LayoutRule _layoutRule, 
+                                    Extentions.InsertElements.InsertElements.Justification _justification, 
+                                    Extentions.InsertElements.ByCategory.RulesConfiguration.HostType hostType, 
+                                    Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutRule _layoutRule, 
                                     int number, 
                                     double distance, 
-                                    RulesConfiguration.LayoutDirection _layoutDirection)
+                                    Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutDirection _layoutDirection)
     {
         List<DataRow> rows = null;
         var _with2 = new ParameterChanger(_relatedElements1, true);
@@ -142,8 +140,8 @@ public partial class ElementInserRules : InsertElements.ElementInserRules
                 var _minusPoint = _p + _DirectionMinus * (_RealtedWidth / 2 + HorizontalOffset);
                 if (Abs(_plusPoint.DistanceTo(_minusPoint)) < 0.001)
                 {
-                    _Justification = InsertElements.Justification.Center;
-                    _LayoutRule = RulesConfiguration.LayoutRule.Spacing;
+                    _Justification = Extentions.InsertElements.InsertElements.Justification.Center;
+                    _LayoutRule = Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutRule.Spacing;
                     Num = 1;
                 }
 
@@ -154,20 +152,20 @@ public partial class ElementInserRules : InsertElements.ElementInserRules
                 XYZ _startingEndPoint = null;
                 switch (_Justification)
                 {
-                    case InsertElements.Justification.Left:
-                    case InsertElements.Justification.Fill:
+                    case Extentions.InsertElements.InsertElements.Justification.Left:
+                    case Extentions.InsertElements.InsertElements.Justification.Fill:
                         {
                             _startingPoint = _ptPlus;
                             break;
                         }
 
-                    case InsertElements.Justification.Right:
+                    case Extentions.InsertElements.InsertElements.Justification.Right:
                         {
                             _startingPoint = _ptMinus;
                             break;
                         }
 
-                    case InsertElements.Justification.Center:
+                    case Extentions.InsertElements.InsertElements.Justification.Center:
                         {
                             if (Abs(_ptPlus.DistanceTo(_ptMinus)) < 0.001)
                             {
@@ -186,13 +184,13 @@ public partial class ElementInserRules : InsertElements.ElementInserRules
                 if (_startingPoint is null)
                     continue;
 
-                if (_layoutDirection == RulesConfiguration.LayoutDirection.Left)
+                if (_layoutDirection == Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutDirection.Left)
                 {
                     _Direction = _Direction * -1;
                 }
 
                 _startingEndPoint = _startingPoint + _Direction * _distance;
-                if (_Justification == InsertElements.Justification.Fill)
+                if (_Justification == Extentions.InsertElements.InsertElements.Justification.Fill)
                 {
                     _startingPoint = _ptPlus;
                     _startingEndPoint = _ptMinus;
@@ -200,7 +198,7 @@ public partial class ElementInserRules : InsertElements.ElementInserRules
 
                 var _IsWithSpace = false;
 
-                if (_LayoutRule == RulesConfiguration.LayoutRule.Spacing)
+                if (_LayoutRule == Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutRule.Spacing)
                 {
                     _IsWithSpace = true;
                 }
@@ -218,21 +216,21 @@ public partial class ElementInserRules : InsertElements.ElementInserRules
                 List<XYZ> _hostpoints = null;
                 double _CenterLineWithSpace = 0;
                 double _CenterLineSpace = 0;
-                InsertElements.SEExtensionOption _seExtensionOption = InsertElements.SEExtensionOption.None;
-                if (_Justification == InsertElements.Justification.Fill)
+                Extentions.InsertElements.InsertElements.SEExtensionOption _seExtensionOption = Extentions.InsertElements.InsertElements.SEExtensionOption.None;
+                if (_Justification == Extentions.InsertElements.InsertElements.Justification.Fill)
                 {
-                    if (_layoutDirection == RulesConfiguration.LayoutDirection.Left)
+                    if (_layoutDirection == Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutDirection.Left)
                     {
-                        _hostpoints = GetPointsOnLine_new(_line, 0, 0, _IsWithSpace, Num, distance, InsertElements.Justification.Fill, ref _CenterLineSpace, ref _CenterLineWithSpace, ref _seExtensionOption);
+                        _hostpoints = GetPointsOnLine_new(_line, 0, 0, _IsWithSpace, Num, distance, Extentions.InsertElements.InsertElements.Justification.Fill, ref _CenterLineSpace, ref _CenterLineWithSpace, ref _seExtensionOption);
                     }
-                    else if (_layoutDirection == RulesConfiguration.LayoutDirection.Right)
+                    else if (_layoutDirection == Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutDirection.Right)
                     {
-                        _hostpoints = GetPointsOnLine_new(_line, 0, 0, _IsWithSpace, Num, distance, InsertElements.Justification.Center, ref _CenterLineWithSpace, ref _CenterLineSpace, ref _seExtensionOption);
+                        _hostpoints = GetPointsOnLine_new(_line, 0, 0, _IsWithSpace, Num, distance, Extentions.InsertElements.InsertElements.Justification.Center, ref _CenterLineWithSpace, ref _CenterLineSpace, ref _seExtensionOption);
                     }
                 }
                 else
                 {
-                    _hostpoints = GetPointsOnLine_new(_line, 0, 0, _IsWithSpace, Num, distance, InsertElements.Justification.Left, ref _CenterLineSpace, ref _CenterLineWithSpace, ref _seExtensionOption);
+                    _hostpoints = GetPointsOnLine_new(_line, 0, 0, _IsWithSpace, Num, distance, Extentions.InsertElements.InsertElements.Justification.Left, ref _CenterLineSpace, ref _CenterLineWithSpace, ref _seExtensionOption);
                 }
 
                 if (_hostpoints is null)
@@ -244,13 +242,13 @@ public partial class ElementInserRules : InsertElements.ElementInserRules
                     {
                         try
                         {
-                            if (hostType == RulesConfiguration.HostType.Face)
+                            if (hostType == Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Face)
                                 InsetElementFace(uiApp, oFamilySymbol, oWall, withBlock[i], spatialelement, elevation, HostCurve, ref oInstanceElement);
-                            else if (hostType == RulesConfiguration.HostType.Wall)
+                            else if (hostType == Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Wall)
                                 InsetElementWall(uiApp, oFamilySymbol, oWall, withBlock[i], spatiallocationpoint, elevation, HostCurve, LevelUtils.Level(_relatedFamilyInstance), ref oInstanceElement, spatialelement);
-                            else if (hostType == RulesConfiguration.HostType.Point)
+                            else if (hostType == Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Point)
                                 InsetElementPoint(uiApp, oFamilySymbol, withBlock[i], _relatedFamilyInstance, oWall, spatialelement, HostCurve, offset, elevation, ref oInstanceElement);
-                            else if (hostType == RulesConfiguration.HostType.Line)
+                            else if (hostType == Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Line)
                             {
                                 if (i == 0)
                                     continue;
@@ -279,7 +277,7 @@ public partial class ElementInserRules : InsertElements.ElementInserRules
         }
     }
 
-    private void SetParameterChanger(ref FamilyInstance oFamilyInstance, ref FamilyInstance relatedFamilyInstance, ref ElementSet oElementSet, ref ParameterChanger oParameterChanger, RulesConfiguration.HostType hostType, double offset)
+    private void SetParameterChanger(ref FamilyInstance oFamilyInstance, ref FamilyInstance relatedFamilyInstance, ref ElementSet oElementSet, ref ParameterChanger oParameterChanger, Extentions.InsertElements.ByCategory.RulesConfiguration.HostType hostType, double offset)
     {
         try
         {
@@ -327,7 +325,7 @@ public partial class ElementInserRules : InsertElements.ElementInserRules
                                      ref FamilyInstance relatedFamilyInstance, 
                                      ref InsertedElementData oElementSet, 
                                      ref ParameterChanger oParameterChanger, 
-                                     RulesConfiguration.HostType hostType, 
+                                     Extentions.InsertElements.ByCategory.RulesConfiguration.HostType hostType, 
                                      double offset)
     {
         try

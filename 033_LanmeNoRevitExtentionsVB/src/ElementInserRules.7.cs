@@ -6,7 +6,6 @@ using LanmeNo.Revit.Extentions.Common;
 using LanmeNo.Revit.Extentions.Common.Serializations.RuleParameters;
 using LanmeNo.Revit.Extentions.InsertElements;
 using LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
-using LanmeNo.Revit.Extentions.InsertElements.Elements;
 using LanmeNo.Revit.Extentions.InsertElements.InsertElements;
 using LanmeNo.Revit.Extentions.MEP.Common;
 using LanmeNo.Revit.UnitUtilities;
@@ -15,17 +14,12 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using LanmeNo.Revit.Extentions.Common.Serializations;
-using LanmeNo.Revit.Extentions.Additional;
 using LanmeNo.Geometry;
 using System;
 using System.Data;
-using LanmeNo.Utilities.Utils;
 using System.Xml.Serialization;
-using LanmeNo.GlobalConstants;
+using LanmeNo.Global;
 using System.Linq;
-using LanmeNo.Revit.Extentions.Common.Serializations.ParameterMapping;
-using LanmeNo.Revit.Extentions.Common.Serializations.ParameterMapping.Collections;
-using Elsehemy.Windows.Forms;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Collections.Generic;
@@ -35,7 +29,7 @@ using Microsoft.VisualBasic.CompilerServices;
 
 namespace LanmeNo.Revit.Extentions.VB
 {
-    public partial class ElementInserRules : InsertElements.InsertElements.ElementInserRules
+    public partial class ElementInserRules : Extentions.InsertElements.InsertElements.ElementInserRules
     {
 
         private void InsetElementPoint2SpatialElement(UIApplication uiApp, FamilySymbol oFamilySymbol, XYZ insertionPoint, FamilyInstance relatedFamilyInstance

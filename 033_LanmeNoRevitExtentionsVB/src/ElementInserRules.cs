@@ -63,7 +63,7 @@ namespace LanmeNo.Revit.Extentions.VB
                 {
                     // The parameter stores the option as a number string. A value that does not
                     // convert throws, and the catch below swallows it, leaving the list unchanged.
-                    LanmeNo.Revit.Extentions.InsertElements.InsertElements.SEExtensionOption sEExtensionOption = (InsertElements.InsertElements.SEExtensionOption)Conversions.ToInteger(ruleParameter.ValueString);
+                    LanmeNo.Revit.Extentions.InsertElements.InsertElements.SEExtensionOption sEExtensionOption = (Extentions.InsertElements.InsertElements.SEExtensionOption)Conversions.ToInteger(ruleParameter.ValueString);
                     // Each pass removes at most one match, then loops to search again. Example
                     // with RemoveBoth_Start_End_03 and points [A, S, B, S2], where S2 is within
                     // App.tolerance of S: the first pass removes S, the second removes S2, and the
@@ -75,7 +75,7 @@ namespace LanmeNo.Revit.Extentions.VB
                         IEnumerable<XYZ> enumerable2 = from item in points
                                                        where item.IsAlmostEqualTo(startCalculatedPoint, App.tolerance)
                                                        select item;
-                        if (sEExtensionOption == InsertElements.InsertElements.SEExtensionOption.AdjustStartPoint_01 || sEExtensionOption == InsertElements.InsertElements.SEExtensionOption.AdjustBoth_Start_End_05)
+                        if (sEExtensionOption == Extentions.InsertElements.InsertElements.SEExtensionOption.AdjustStartPoint_01 || sEExtensionOption == Extentions.InsertElements.InsertElements.SEExtensionOption.AdjustBoth_Start_End_05)
                         {
                             if (enumerable2.Count() == 0)
                             {
@@ -85,7 +85,7 @@ namespace LanmeNo.Revit.Extentions.VB
 
                         // Only the two removing options continue past this point. Every other
                         // option, or an empty match, ends the loop after at most one append.
-                        if ((sEExtensionOption != InsertElements.InsertElements.SEExtensionOption.RemoveBoth_Start_End_03 && sEExtensionOption != InsertElements.InsertElements.SEExtensionOption.AdjustEndPoint_02) || enumerable2.Count() <= 0)
+                        if ((sEExtensionOption != Extentions.InsertElements.InsertElements.SEExtensionOption.RemoveBoth_Start_End_03 && sEExtensionOption != Extentions.InsertElements.InsertElements.SEExtensionOption.AdjustEndPoint_02) || enumerable2.Count() <= 0)
                         {
                             break;
                         }
@@ -108,7 +108,7 @@ namespace LanmeNo.Revit.Extentions.VB
                         IEnumerable<XYZ> enumerable3 = from item in points
                                                        where item.IsAlmostEqualTo(endCalculatedPoint, App.tolerance)
                                                        select item;
-                        if (sEExtensionOption == InsertElements.InsertElements.SEExtensionOption.AdjustEndPoint_02 || sEExtensionOption == InsertElements.InsertElements.SEExtensionOption.AdjustBoth_Start_End_05)
+                        if (sEExtensionOption == Extentions.InsertElements.InsertElements.SEExtensionOption.AdjustEndPoint_02 || sEExtensionOption == Extentions.InsertElements.InsertElements.SEExtensionOption.AdjustBoth_Start_End_05)
                         {
                             if (enumerable3.Count() == 0)
                             {
@@ -116,7 +116,7 @@ namespace LanmeNo.Revit.Extentions.VB
                             }
                         }
 
-                        if ((sEExtensionOption != InsertElements.InsertElements.SEExtensionOption.RemoveBoth_Start_End_03 && sEExtensionOption != InsertElements.InsertElements.SEExtensionOption.AdjustStartPoint_01) || enumerable3.Count() <= 0)
+                        if ((sEExtensionOption != Extentions.InsertElements.InsertElements.SEExtensionOption.RemoveBoth_Start_End_03 && sEExtensionOption != Extentions.InsertElements.InsertElements.SEExtensionOption.AdjustStartPoint_01) || enumerable3.Count() <= 0)
                         {
                             break;
                         }

@@ -8,7 +8,7 @@ using System.Security;
 using LanmeNo;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
-using LanmeNo.GlobalConstants;
+using LanmeNo.Global;
 using LanmeNo.Revit.Extentions.MEP.Common;
 using LanmeNo.Utilities;
 using LanmeNo.Revit.UnitUtilities;
@@ -17,7 +17,7 @@ using Microsoft.VisualBasic.CompilerServices;
 
 namespace LanmeNo.Revit.Extentions.VB
 {
-    public class ElementInserRules : InsertElements.InsertElements.ElementInserRules
+    public partial class ElementInserRules : Extentions.InsertElements.InsertElements.ElementInserRules
     {
         private const BuiltInParameter ReportedElevationParameter = (BuiltInParameter)(-1001364);
 
@@ -173,9 +173,9 @@ namespace LanmeNo.Revit.Extentions.VB
                                             BoundarySegment boundarySegment,
                                             ref double startDistance, ref double endDistance,
                                             double distance, double elevation, double offset,
-                                            InsertElements.InsertElements.Justification _justification,
-                                            InsertElements.ByCategory.RulesConfiguration.LayoutDirection _layoutDirection,
-                                            InsertElements.ByCategory.RulesConfiguration.HostType hostType,
+                                            Extentions.InsertElements.InsertElements.Justification _justification,
+                                            Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutDirection _layoutDirection,
+                                            Extentions.InsertElements.ByCategory.RulesConfiguration.HostType hostType,
                                             FamilySymbol oFamilySymbol,
                                             SpatialElement room,
                                             FamilyInstance relatedFamilyInstance,
@@ -193,12 +193,12 @@ namespace LanmeNo.Revit.Extentions.VB
                 Wall wall = (Wall)ElementUtils.CollectorUtils.GetElement(room.Document, boundarySegment.ElementId);
                 double roomLineDistance2Start = 0;
                 double extraLenght = 0;
-                InsertElements.InsertElements.SEExtensionOption extensionOption = InsertElements.InsertElements.SEExtensionOption.None;
+                Extentions.InsertElements.InsertElements.SEExtensionOption extensionOption = Extentions.InsertElements.InsertElements.SEExtensionOption.None;
 
                 pointList = GetPointsOnLine_new(
                     rulesLine, startDistance, endDistance, enabled, extraNumber, distance, _justification,
                     ref roomLineDistance2Start, ref extraLenght, ref extensionOption);
-                if (_layoutDirection == InsertElements.ByCategory.RulesConfiguration.LayoutDirection.EndToStart)
+                if (_layoutDirection == Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutDirection.EndToStart)
                 {
                     endDistance = roomLineDistance2Start - extraLenght;
                 }
@@ -213,24 +213,24 @@ namespace LanmeNo.Revit.Extentions.VB
                     {
                         switch (hostType)
                         {
-                            case InsertElements.ByCategory.RulesConfiguration.HostType.CeilingFace:
+                            case Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.CeilingFace:
                                 InsetElementFace(uiApp, oFamilySymbol, wall,
                                                  item, room, elevation, (Line)rulesLine, ref oFamilyInstance);
 
                                 break;
 
-                            case InsertElements.ByCategory.RulesConfiguration.HostType.WallFace:
+                            case Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.WallFace:
                                 InsetElementWall(uiApp, oFamilySymbol, wall,
                                                       item, point, elevation, (Line)rulesLine, ElementUtils.LevelUtils.Level(room), ref oFamilyInstance, room);
                                 break;
 
-                            case InsertElements.ByCategory.RulesConfiguration.HostType.IndependentPoint:
+                            case Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.IndependentPoint:
                                 InsetElementPoint(uiApp, oFamilySymbol,
                                                   item, relatedFamilyInstance, wall, room, (Line)rulesLine, offset, elevation,
                                                   ref oFamilyInstance);
                                 break;
 
-                            case InsertElements.ByCategory.RulesConfiguration.HostType.IndependentCeiling:
+                            case Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.IndependentCeiling:
                                 InsetElementCeiling(uiApp, oFamilySymbol,
                                                          item, relatedFamilyInstance, wall, room, (Line)rulesLine, offset, elevation,
                                                          ref oFamilyInstance);

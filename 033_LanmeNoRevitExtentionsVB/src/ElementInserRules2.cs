@@ -15,7 +15,7 @@ using LineUtils = LanmeNo.Geometry.LineUtils;
 namespace LanmeNo.Revit.Extentions.VB
 {
     
-    public partial class ElementInserRules : InsertElements.InsertElements.ElementInserRules
+    public partial class ElementInserRules : Extentions.InsertElements.InsertElements.ElementInserRules
     {
 
 
@@ -23,7 +23,7 @@ namespace LanmeNo.Revit.Extentions.VB
             RuleParameters.RuleParameterSet oRuleParameterSet, 
             FamilySymbol oFamilySymbol, 
             StorageClasses.InsertedElementData oElementSet, 
-            InsertElements.ByCategory.RulesConfiguration.RulesConfigurationItem oRulesConfigurationItem)
+            Extentions.InsertElements.ByCategory.RulesConfiguration.RulesConfigurationItem oRulesConfigurationItem)
         {
             double _elevation = oRuleParameterSet.GetValueDouble("Elevation");
             double _offset = oRuleParameterSet.GetValueDouble("Offset");
@@ -40,32 +40,32 @@ namespace LanmeNo.Revit.Extentions.VB
             double _offset_ft = _offset.Document_Length_DUT_ToApi(uiApp.ActiveUIDocument.Document);
             double _soExtension_ft = _soExtension.Document_Length_DUT_ToApi(uiApp.ActiveUIDocument.Document);
 
-            InsertElements.ByCategory.RulesConfiguration.DistributionBy _DistributionBy = (InsertElements.ByCategory.RulesConfiguration.DistributionBy)Conversions.ToInteger(_distributionBy);
-            InsertElements.ByCategory.RulesConfiguration.DistributionOn _DistributionOn = (InsertElements.ByCategory.RulesConfiguration.DistributionOn)Conversions.ToInteger(_distributionOn);
-            InsertElements.ByCategory.RulesConfiguration.LayoutRule _LayoutRule = (InsertElements.ByCategory.RulesConfiguration.LayoutRule)Conversions.ToInteger(_layoutRule);
-            InsertElements.ByCategory.RulesConfiguration.LayoutDirection _LayoutDirection = (InsertElements.ByCategory.RulesConfiguration.LayoutDirection)Conversions.ToInteger(_layoutDirection);
-            InsertElements.InsertElements.Justification _Justification = (InsertElements.InsertElements.Justification)Conversions.ToInteger(_justification);
+            Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionBy _DistributionBy = (Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionBy)Conversions.ToInteger(_distributionBy);
+            Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionOn _DistributionOn = (Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionOn)Conversions.ToInteger(_distributionOn);
+            Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutRule _LayoutRule = (Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutRule)Conversions.ToInteger(_layoutRule);
+            Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutDirection _LayoutDirection = (Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutDirection)Conversions.ToInteger(_layoutDirection);
+            Extentions.InsertElements.InsertElements.Justification _Justification = (Extentions.InsertElements.InsertElements.Justification)Conversions.ToInteger(_justification);
 
             double _layoutRuleValueInFeet = 0.0;
             int _layoutRuleValueRows = 0;
 
             switch (_LayoutRule)
             {
-                case InsertElements.ByCategory.RulesConfiguration.LayoutRule.MaximumHorizontalSpacing:
+                case Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutRule.MaximumHorizontalSpacing:
                     _layoutRuleValueInFeet = Conversions.ToDouble(_layoutRuleValue).Document_Length_DUT_ToApi(uiApp.ActiveUIDocument.Document);
                     break;
-                case InsertElements.ByCategory.RulesConfiguration.LayoutRule.FixedNumberOfRows:
+                case Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutRule.FixedNumberOfRows:
                     _layoutRuleValueRows = Conversions.ToInteger(_layoutRuleValue);
                     break;
             }
 
-            InsertElements.ByCategory.RulesConfiguration.HostType _InsertFamilyType = oRulesConfigurationItem.InsertFamilyType;
+            Extentions.InsertElements.ByCategory.RulesConfiguration.HostType _InsertFamilyType = oRulesConfigurationItem.InsertFamilyType;
 
             switch (_InsertFamilyType)
             {
-                case InsertElements.ByCategory.RulesConfiguration.HostType.Wall_Insert:
+                case Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Wall_Insert:
                     {
-                        if (_DistributionBy == InsertElements.ByCategory.RulesConfiguration.DistributionBy.HostType_Count & _DistributionOn == InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnWall_And_Passing_SpacingRules & _LayoutRule == InsertElements.ByCategory.RulesConfiguration.LayoutRule.FixedNumberOfRows & _layoutRuleValueRows == 1) // Evenly Distributed, One row
+                        if (_DistributionBy == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionBy.HostType_Count & _DistributionOn == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnWall_And_Passing_SpacingRules & _LayoutRule == Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutRule.FixedNumberOfRows & _layoutRuleValueRows == 1) // Evenly Distributed, One row
                         {
                             FamilyInstance relatedFamilyInstance = default;
                             Line tmpLine = default;
@@ -74,11 +74,11 @@ namespace LanmeNo.Revit.Extentions.VB
 
                             InsetElements2Wall(uiApp, oElementSet, oFamilySymbol, _soExtension_ft, _elevation_ft, _offset_ft, _Justification, oRulesConfigurationItem.InsertFamilyType, _LayoutDirection, insertRadiatorData: null, ref relatedFamilyInstance, ref tmpLine, ref relatedInfos);
                         }
-                        else if (_DistributionBy == InsertElements.ByCategory.RulesConfiguration.DistributionBy.MaxSpacing & _DistributionOn == InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnWall) // Evenly Distributed, maxSpacing
+                        else if (_DistributionBy == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionBy.MaxSpacing & _DistributionOn == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnWall) // Evenly Distributed, maxSpacing
                         {
                             InsetElements2Wall(uiApp, ref oElementSet, oFamilySymbol, _soExtension_ft, _elevation_ft, _offset_ft, _Justification, oRulesConfigurationItem.InsertFamilyType, _LayoutRule, _layoutRuleValueRows, _layoutRuleValueInFeet, _LayoutDirection);
                         }
-                        else if (_DistributionBy == InsertElements.ByCategory.RulesConfiguration.DistributionBy.RoomPerimeter & _DistributionOn == InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnRoom_Passing_DistributedOnRoomPerimeter & _LayoutRule == InsertElements.ByCategory.RulesConfiguration.LayoutRule.MaximumHorizontalSpacing)
+                        else if (_DistributionBy == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionBy.RoomPerimeter & _DistributionOn == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnRoom_Passing_DistributedOnRoomPerimeter & _LayoutRule == Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutRule.MaximumHorizontalSpacing)
                         {
                             InsetElements2WallByRoomPerimeter(uiApp, oElementSet, oFamilySymbol, _soExtension_ft, _elevation_ft, _offset_ft, _Justification, oRulesConfigurationItem.InsertFamilyType, _LayoutRule, _layoutRuleValueRows, _layoutRuleValueInFeet, _LayoutDirection);
                         }
@@ -86,9 +86,9 @@ namespace LanmeNo.Revit.Extentions.VB
                         break;
                     }
 
-                case InsertElements.ByCategory.RulesConfiguration.HostType.Wall_WindowHost:
+                case Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Wall_WindowHost:
                     {
-                        if (_DistributionBy == InsertElements.ByCategory.RulesConfiguration.DistributionBy.HostType_Count & _DistributionOn == InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnWall_And_Passing_SpacingRules & _LayoutRule == InsertElements.ByCategory.RulesConfiguration.LayoutRule.FixedNumberOfRows & _layoutRuleValueRows == 1) // Evenly Distributed, One row
+                        if (_DistributionBy == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionBy.HostType_Count & _DistributionOn == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnWall_And_Passing_SpacingRules & _LayoutRule == Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutRule.FixedNumberOfRows & _layoutRuleValueRows == 1) // Evenly Distributed, One row
                         {
                             FamilyInstance relatedFamilyInstance = default;
                             Line tmpLine = default;
@@ -97,11 +97,11 @@ namespace LanmeNo.Revit.Extentions.VB
 
                             InsetElements2Wall(uiApp, oElementSet, oFamilySymbol, _soExtension_ft, _elevation_ft, _offset_ft, _Justification, oRulesConfigurationItem.InsertFamilyType, _LayoutDirection, insertRadiatorData: null, ref relatedFamilyInstance, ref tmpLine, ref relatedInfos);
                         }
-                        else if (_DistributionBy == InsertElements.ByCategory.RulesConfiguration.DistributionBy.MaxSpacing & _DistributionOn == InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnWall) // Evenly Distributed, maxSpacing
+                        else if (_DistributionBy == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionBy.MaxSpacing & _DistributionOn == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnWall) // Evenly Distributed, maxSpacing
                         {
                             InsetElements2Wall(uiApp, ref oElementSet, oFamilySymbol, _soExtension_ft, _elevation_ft, _offset_ft, _Justification, oRulesConfigurationItem.InsertFamilyType, _LayoutRule, _layoutRuleValueRows, _layoutRuleValueInFeet, _LayoutDirection);
                         }
-                        else if (_DistributionBy == InsertElements.ByCategory.RulesConfiguration.DistributionBy.RoomPerimeter & _DistributionOn == InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnRoom_Passing_DistributedOnRoomPerimeter & _LayoutRule == InsertElements.ByCategory.RulesConfiguration.LayoutRule.MaximumHorizontalSpacing)
+                        else if (_DistributionBy == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionBy.RoomPerimeter & _DistributionOn == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnRoom_Passing_DistributedOnRoomPerimeter & _LayoutRule == Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutRule.MaximumHorizontalSpacing)
                         {
                             InsetElements2WallByRoomPerimeter(uiApp, oElementSet, oFamilySymbol, _soExtension_ft, _elevation_ft, _offset_ft, _Justification, oRulesConfigurationItem.InsertFamilyType, _LayoutRule, _layoutRuleValueRows, _layoutRuleValueInFeet, _LayoutDirection);
                         }
@@ -109,10 +109,10 @@ namespace LanmeNo.Revit.Extentions.VB
                         break;
                     }
 
-                case InsertElements.ByCategory.RulesConfiguration.HostType.FloorHost:
-                case InsertElements.ByCategory.RulesConfiguration.HostType.Floor_Insert:
+                case Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.FloorHost:
+                case Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Floor_Insert:
                     {
-                        if (_DistributionBy == InsertElements.ByCategory.RulesConfiguration.DistributionBy.HostType_Count & _DistributionOn == InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnRoom_Passing_DistributedOnRoomPerimeter & _LayoutRule == InsertElements.ByCategory.RulesConfiguration.LayoutRule.FixedNumberOfRows & _layoutRuleValueRows == 1) // Evenly Distributed, One row
+                        if (_DistributionBy == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionBy.HostType_Count & _DistributionOn == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnRoom_Passing_DistributedOnRoomPerimeter & _LayoutRule == Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutRule.FixedNumberOfRows & _layoutRuleValueRows == 1) // Evenly Distributed, One row
                         {
                             FamilyInstance relatedFamilyInstance = default;
                             Line tmpLine = default;
@@ -121,11 +121,11 @@ namespace LanmeNo.Revit.Extentions.VB
 
                             InsetElements2Wall(uiApp, oElementSet, oFamilySymbol, _soExtension_ft, _elevation_ft, _offset_ft, _Justification, oRulesConfigurationItem.InsertFamilyType, _LayoutDirection, insertRadiatorData: null, ref relatedFamilyInstance, ref tmpLine, ref relatedInfos);
                         }
-                        else if (_DistributionBy == InsertElements.ByCategory.RulesConfiguration.DistributionBy.MaxSpacing & _DistributionOn == InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnWall) // Evenly Distributed, maxSpacing
+                        else if (_DistributionBy == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionBy.MaxSpacing & _DistributionOn == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnWall) // Evenly Distributed, maxSpacing
                         {
                             InsetElements2Wall(uiApp, ref oElementSet, oFamilySymbol, _soExtension_ft, _elevation_ft, _offset_ft, _Justification, oRulesConfigurationItem.InsertFamilyType, _LayoutRule, _layoutRuleValueRows, _layoutRuleValueInFeet, _LayoutDirection);
                         }
-                        else if (_DistributionBy == InsertElements.ByCategory.RulesConfiguration.DistributionBy.RoomPerimeter & _DistributionOn == InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnRoom_Passing_DistributedOnRoomPerimeter & _LayoutRule == InsertElements.ByCategory.RulesConfiguration.LayoutRule.MaximumHorizontalSpacing)
+                        else if (_DistributionBy == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionBy.RoomPerimeter & _DistributionOn == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnRoom_Passing_DistributedOnRoomPerimeter & _LayoutRule == Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutRule.MaximumHorizontalSpacing)
                         {
                             InsetElements2WallByRoomPerimeter(uiApp, oElementSet, oFamilySymbol, _soExtension_ft, _elevation_ft, _offset_ft, _Justification, oRulesConfigurationItem.InsertFamilyType, _LayoutRule, _layoutRuleValueRows, _layoutRuleValueInFeet, _LayoutDirection);
                         }
@@ -133,9 +133,9 @@ namespace LanmeNo.Revit.Extentions.VB
                         break;
                     }
 
-                case InsertElements.ByCategory.RulesConfiguration.HostType.Detail:
+                case Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Detail:
                     {
-                        if (_DistributionBy == InsertElements.ByCategory.RulesConfiguration.DistributionBy.HostType_Count & _DistributionOn == InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnRoom_Passing_DistributedOnRoomPerimeter & _LayoutRule == InsertElements.ByCategory.RulesConfiguration.LayoutRule.FixedNumberOfRows & _layoutRuleValueRows == 1) // Evenly Distributed, One row
+                        if (_DistributionBy == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionBy.HostType_Count & _DistributionOn == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnRoom_Passing_DistributedOnRoomPerimeter & _LayoutRule == Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutRule.FixedNumberOfRows & _layoutRuleValueRows == 1) // Evenly Distributed, One row
                         {
                             FamilyInstance relatedFamilyInstance = default;
                             Line tmpLine = default;
@@ -144,7 +144,7 @@ namespace LanmeNo.Revit.Extentions.VB
 
                             InsetElements2Wall(uiApp, oElementSet, oFamilySymbol, _soExtension_ft, _elevation_ft, _offset_ft, _Justification, oRulesConfigurationItem.InsertFamilyType, _LayoutDirection, insertRadiatorData: null, ref relatedFamilyInstance, ref tmpLine, ref relatedInfos);
                         }
-                        else if (_DistributionBy == InsertElements.ByCategory.RulesConfiguration.DistributionBy.MaxSpacing & _DistributionOn == InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnWall) // Evenly Distributed, maxSpacing
+                        else if (_DistributionBy == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionBy.MaxSpacing & _DistributionOn == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnWall) // Evenly Distributed, maxSpacing
                         {
                             InsetElements2Wall(uiApp, ref oElementSet, oFamilySymbol, _soExtension_ft, _elevation_ft, _offset_ft, _Justification, oRulesConfigurationItem.InsertFamilyType, _LayoutRule, _layoutRuleValueRows, _layoutRuleValueInFeet, _LayoutDirection);
                         }
@@ -160,13 +160,13 @@ namespace LanmeNo.Revit.Extentions.VB
         }
 
 
-        private void GetStartEndPoints(UIApplication uiApp, InsertElements.InsertElements.Justification _justification, InsertElements.ByCategory.RulesConfiguration.LayoutDirection _layoutDirection, FamilyInstance relatedFamilyInstance, Line line, double horizontalOffset, ref XYZ pointStart, ref XYZ pointEnd)
+        private void GetStartEndPoints(UIApplication uiApp, Extentions.InsertElements.InsertElements.Justification _justification, Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutDirection _layoutDirection, FamilyInstance relatedFamilyInstance, Line line, double horizontalOffset, ref XYZ pointStart, ref XYZ pointEnd)
         {
             try
             {
                 XYZ originPoint = LocationUtils.GetLocationPointPoint(relatedFamilyInstance);
 
-                InsertElements.InsertElements.Justification _calcJustification = _justification;
+                Extentions.InsertElements.InsertElements.Justification _calcJustification = _justification;
 
                 double widthRelatedFamilyInstance = 0.0;
                 double heightRelatedFamilyInstance = 0.0;
@@ -187,7 +187,7 @@ namespace LanmeNo.Revit.Extentions.VB
                 XYZ p3 = originPoint + dir_2 * (widthRelatedFamilyInstance / 2.0 + horizontalOffset);
 
                 if (Math.Abs(p2.DistanceTo(p3)) < 0.001)
-                    _calcJustification = InsertElements.InsertElements.Justification.Center;
+                    _calcJustification = Extentions.InsertElements.InsertElements.Justification.Center;
 
                 var pLc = new XYZ(p2.X, p2.Y, p2.Z);
                 var pRc = new XYZ(p3.X, p3.Y, p3.Z);
@@ -196,19 +196,19 @@ namespace LanmeNo.Revit.Extentions.VB
 
                 switch (_calcJustification)
                 {
-                    case InsertElements.InsertElements.Justification.Left or InsertElements.InsertElements.Justification.LeftOrBottom:
+                    case Extentions.InsertElements.InsertElements.Justification.Left or Extentions.InsertElements.InsertElements.Justification.LeftOrBottom:
                         {
                             pointStart = pLc;
                             break;
                         }
 
-                    case InsertElements.InsertElements.Justification.RightOrTop:
+                    case Extentions.InsertElements.InsertElements.Justification.RightOrTop:
                         {
                             pointStart = pRc;
                             break;
                         }
 
-                    case InsertElements.InsertElements.Justification.Center:
+                    case Extentions.InsertElements.InsertElements.Justification.Center:
                         {
                             if (Math.Abs(pLc.DistanceTo(pRc)) < 0.001)
                             {
@@ -224,7 +224,7 @@ namespace LanmeNo.Revit.Extentions.VB
                         }
                 }
 
-                if (_layoutDirection == InsertElements.ByCategory.RulesConfiguration.LayoutDirection.Left)
+                if (_layoutDirection == Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutDirection.Left)
                     dir_1 *= -1.0;
 
                 pointEnd = pointStart + dir_1 * dAB;

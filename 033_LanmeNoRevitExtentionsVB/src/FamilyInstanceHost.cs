@@ -19,10 +19,8 @@ using RevitApplication = Autodesk.Revit.ApplicationServices.Application;
 using Autodesk.Revit.DB.Electrical;
 using RvtElectricalSystem = Autodesk.Revit.DB.Electrical.ElectricalSystem;
 using static LanmeNo.Utilities.Extensions.ElementIdExtensions;
-using static LanmeNo.MepUtils.TranslatedNamesUtils;
 using static LanmeNo.Utilities.StringUtils;
 using static LanmeNo.Utilities.AppDomainUtils.ConfigAppDomain;
-using static LanmeNo.Revit.Extentions.Utilities.DataTableUtils;
 
 namespace LanmeNo.Revit.Extentions.VB
 {

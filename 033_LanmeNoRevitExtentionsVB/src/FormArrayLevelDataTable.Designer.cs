@@ -2,7 +2,6 @@ using Ac.Mui;
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.Extentions.VB.PelreLiaSerialization;
-using LanmeNo.Revit.Extentions.VB.MiscellaneousUtilities;
 using LanmeNo.Utilities.AppDomainUtils;
 using Autodesk.Revit.DB;
 using Microsoft.VisualBasic.CompilerServices;

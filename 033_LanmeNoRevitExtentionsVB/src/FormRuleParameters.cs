@@ -21,7 +21,6 @@ using LanmeNo.Revit.Extentions.Utilities;
 using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils;
 using LanmeNo.Utilities.AppDomainUtils;
-using static LanmeNo.Revit.Extentions.Utilities.DataTableUtils;
 
 namespace LanmeNo.Revit.Extentions.VB
 {

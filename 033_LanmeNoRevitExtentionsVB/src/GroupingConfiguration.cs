@@ -18,7 +18,7 @@ namespace LanmeNo.Revit.Extentions.VB
         {
         }
 
-        public override void GetFilter(ref ElementFilter filter, ref ElementFilterSelected filterSelected)
+        public override void GetFilter(out ElementFilter filter, out ElementFilterSelected filterSelected)
         {
             // Both outputs start as null. If an exception is swallowed before the filter is
             // assigned, the caller gets null for both; a failure after that leaves the filter set

@@ -18,7 +18,6 @@ using LanmeNo.Common.Excecutors.AppDomainBasedStatic;
 using LanmeNo.Utilities.AppDomainUtils;
 
 using LanmeNo.Revit.Extentions.Common.Serializations.RuleParameters;
-using LanmeNo.Revit.Extentions.VB.Forms;
 
 namespace LanmeNo.Revit.Extentions.VB
 {

@@ -21,8 +21,6 @@ using Microsoft.VisualBasic.CompilerServices;
 
 using LanmeNo;
 using LanmeNo.Revit.Extentions;
-using LanmeNo.Revit.Extentions.BIDGUI.Forms;
-using LanmeNo.Revit.Extentions.BIDGUI.UserControls;
 using LanmeNo.Revit.Extentions.Common;
 using LanmeNo.Revit.Extentions.Common.Controls;
 using LanmeNo.Revit.Extentions.Common.StorageClasses;
@@ -32,16 +30,11 @@ using LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
 using LanmeNo.Revit.Extentions.InsertElements.InsertElements;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.UnitUtilities;
-using LanmeNo.Revit.UnitUtilities.Exceptions;
 using LanmeNo.Common.Excecutors;
-using LanmeNo.Common.Forms;
-using LanmeNo.Common.MsgBox.LanmeNo;
-using LanmeNo.Drawing.Utilities;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.Utilities;
-using LanmeNo.Utilities.Commands;
 using LanmeNo.Utilities.Extensions;
 
 namespace LanmeNo.Revit.Extentions.VB

@@ -766,7 +766,7 @@ namespace LanmeNo.Revit.Extentions.VB
             DataTable dt = new DataTable("RelatedCategories");
             dt.Columns.Add("Id", typeof(int));
             dt.Columns.Add("Name");
-            CategoryList cl = InsertElements.InsertElements.InsertElementsControler.GetCategoryList(_libraryLocation);
+            CategoryList cl = Extentions.InsertElements.InsertElements.InsertElementsControler.GetCategoryList(_libraryLocation);
             if (cl != null)
             {
                 foreach (BuiltInCategory item in cl.Categories)

@@ -9,17 +9,9 @@
  * mode revitApp_Idling shows the form, runs queued tasks in the API context, and calls
  * ElementParametersInsert again when the form asks for a change.
  */
-using LanmeNo.Revit.Extentions.BIDGUI.Forms;
 using LanmeNo.Revit.Extentions.BID;
 using LanmeNo.Revit.Extentions.Common;
-using LanmeNo.Revit.Extentions.Common.ClassesSerializable;
-using LanmeNo.Revit.Extentions.Common.ClassesSerializable.Abstract;
-using LanmeNo.Revit.Extentions.Common.CommandsElementsApp;
 using LanmeNo.Revit.Extentions.Common.Controls;
-using LanmeNo.Revit.Extentions.Common.Controls.RoutingSimulation;
-using LanmeNo.Revit.Extentions.Common.Liscences;
-using LanmeNo.Revit.Extentions.Common.ModifyElements;
-using LanmeNo.Revit.Extentions.Common.Remote;
 using LanmeNo.Revit.Extentions.Common.StorageClasses;
 using LanmeNo.Revit.Extentions.LevelSectionRowAddition;
 using LanmeNo.Revit.Extentions.MEP;
@@ -29,7 +21,7 @@ using LanmeNo.Revit.Extentions.VB.PelreLiaSerialization;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
-using LanmeNo.GlobalConstants;
+using LanmeNo.Global;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Utilities.Extensions;

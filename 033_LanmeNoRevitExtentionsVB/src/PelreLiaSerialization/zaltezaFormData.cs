@@ -1,7 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using LanmeNo.Common.Config;
-using LanmeNo.Revit.Extentions.PelreLiaSerialization;
 
 namespace LanmeNo.Revit.Extentions.VB.PelreLiaSerialization;
 

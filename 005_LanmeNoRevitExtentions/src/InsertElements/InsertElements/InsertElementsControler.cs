@@ -1,0 +1,6 @@
+namespace LanmeNo.Revit.Extentions.InsertElements.InsertElements
+{
+    public class InsertElementsControler
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using Autodesk.Revit.DB;
+
+namespace LanmeNo.Revit.Extentions.VB
+{
+    /// <summary>
+    /// One condition on the offered family types: the family name and the type name a type must
+    /// have, each left null to accept any.
+    /// </summary>
+    public class FamilySymbolsDataItem
+    {
+        public string FamilyName;
+
+        public string SymbolName;
+
+        public bool AllowFamilySymbol(FamilySymbol familySymbol)
+        {
+            return (FamilyName == null || familySymbol.FamilyName == FamilyName) && (SymbolName == null || familySymbol.Name == SymbolName);
+        }
+    }
+}
