@@ -6,6 +6,7 @@
  */
 using Ac.Mui;
 using LanmeNo.Revit.Extentions.Common.Controls;
+using LanmeNo.Revit.Extentions.Common.FormSettings;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

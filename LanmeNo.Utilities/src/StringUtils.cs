@@ -66,6 +66,10 @@ namespace LanmeNo.Utilities
             return index < 0 ? string.Empty : name.Substring(index + separator.Length);
         }
 
+        /// <summary>The name with each character a file name can't hold replaced by '_', so "A/B.xml" gives "A_B.xml".</summary>
+        public static string PrepareFileName(string fileName) =>
+            new string(fileName.Select(c => System.IO.Path.GetInvalidFileNameChars().Contains(c) ? '_' : c).ToArray());
+
         /// <summary>A new list holding the same strings (null for null).</summary>
         public static System.Collections.Generic.List<string> Clone(System.Collections.Generic.List<string> list) =>
             list == null ? null : new System.Collections.Generic.List<string>(list);

@@ -23,6 +23,24 @@ namespace LanmeNo.Revit.Extentions.Utilities
             return column + " = '" + Convert.ToString(value).Replace("'", "''") + "'";
         }
 
+        /// <summary>
+        /// The text made safe to stand inside a quoted literal of a DataView/DataTable filter:
+        /// each single quote is doubled, so O'Neil gives O''Neil.
+        /// </summary>
+        public static string SqlEncode(this string text) => text?.Replace("'", "''");
+
+        /// <summary>
+        /// An empty table of filter terms, one row a (Name, Value) pair: the column filtered on and
+        /// the value it must have.
+        /// </summary>
+        public static DataTable createFilterTable()
+        {
+            DataTable table = new DataTable("Filter");
+            table.Columns.Add("Name", typeof(string));
+            table.Columns.Add("Value", typeof(string));
+            return table;
+        }
+
         /// <summary>The DataView Sort expression for the fields, in order: "[A], [B]".</summary>
         public static string GetSortString4DataView(List<string> fields)
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Xml.Schema;
 using System.Xml.Serialization;
+using LanmeNo.Utilities.SerializationUtils;
 
 namespace LanmeNo.Revit.Extentions.VB.PelreLiaSerialization
 {

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
+using LanmeNo.Utilities.SerializationUtils;
 
 namespace LanmeNo.Revit.Extentions.VB.PelreLiaSerialization;
 
