@@ -16,6 +16,10 @@ namespace LanmeNo.Revit.UnitUtilities
         public static double CovertFromAPI(ForgeTypeId unitTypeId, double value) =>
             UnitUtils.ConvertFromInternalUnits(value, unitTypeId);
 
+        /// <summary>The value in the unit the document shows the spec (length, area, ...) in.</summary>
+        public static double CovertFromAPI(Document doc, ForgeTypeId specTypeId, double value) =>
+            UnitUtils.ConvertFromInternalUnits(value, doc.GetUnits().GetFormatOptions(specTypeId).GetUnitTypeId());
+
         /// <summary>The value floored to a whole number when the document shows lengths in millimetres; otherwise as it is.</summary>
         public static double FloorValueIfMillimeters(Document doc, double value) =>
             doc != null && doc.GetUnits().GetFormatOptions(SpecTypeId.Length).GetUnitTypeId() == UnitTypeId.Millimeters ? Math.Floor(value) : value;

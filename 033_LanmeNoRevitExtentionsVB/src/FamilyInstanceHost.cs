@@ -124,7 +124,7 @@ namespace LanmeNo.Revit.Extentions.VB
                     // Structural framing and generic model types that carry either of two specific
                     // built-in parameters are treated as line-based before the family's hosting
                     // behavior is consulted; other categories go straight to that check.
-                    if (IntOrLong(oFamilySymbol.Category.Id) == (int)BuiltInCategory.OST_StructuralFraming || IntOrLong(oFamilySymbol.Category.Id) == (int)BuiltInCategory.OST_GenericModel)
+                    if (oFamilySymbol.Category.Id.IntOrLong() == (int)BuiltInCategory.OST_StructuralFraming || oFamilySymbol.Category.Id.IntOrLong() == (int)BuiltInCategory.OST_GenericModel)
                     {
                         if (oFamilySymbol.GetParameter((BuiltInParameter)(-1001306)) != null)
                         {
@@ -267,7 +267,7 @@ namespace LanmeNo.Revit.Extentions.VB
                     if (oItem is ModelLine)
                     {
                         Element oElement = (Element)oItem;
-                        if (oElement.Category is object && IntOrLong(oElement.Category.Id) == (int)BuiltInCategory.OST_CLines)
+                        if (oElement.Category is object && oElement.Category.Id.IntOrLong() == (int)BuiltInCategory.OST_CLines)
                         {
                             try
                             {
