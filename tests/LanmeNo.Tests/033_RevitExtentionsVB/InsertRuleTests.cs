@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using Autodesk.Revit.DB;
+using LanmeNo.Revit.Extentions.InsertElements.InsertElements;
+using LanmeNo.Revit.Extentions.VB;
+using Xunit;
+using Parameter = Autodesk.Revit.DB.Parameter;
+using Rule = LanmeNo.Revit.Extentions.VB.Rule;
+
+namespace LanmeNo.Tests.RevitExtentionsVB
+{
+    public class InsertRuleTests
+    {
+        [Fact]
+        public void The_rule_types_come_from_the_library_list_or_else_from_the_built_in_list()
+        {
+            string library = Path.Combine(Path.GetTempPath(), "InsertRuleTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(library);
+            try
+            {
+                DataTable builtIn = Rule.GetElementInserRulesTypes(library);
+                Assert.Equal(18, builtIn.Rows.Count);
+                Assert.Contains(builtIn.Rows.Cast<DataRow>(), r => (int)r["Id"] == (int)ElementInserRulesType.ElementsInWall);
+
+                File.WriteAllText(Path.Combine(library, "RulesList.xml"),
+                    "<RulesList><Rules>" +
+                    "<RulesListItem><Rule>PowerLines</Rule><mlCode>labelUnderWindowsPower</mlCode></RulesListItem>" +
+                    "<RulesListItem><Rule>Floor_Plinth</Rule><mlCode>labelPlinth</mlCode></RulesListItem>" +
+                    "</Rules></RulesList>");
+                DataTable fromLibrary = Rule.GetElementInserRulesTypes(library);
+                Assert.Equal(new[] { (int)ElementInserRulesType.PowerLines, (int)ElementInserRulesType.Floor_Plinth },
+                    fromLibrary.Rows.Cast<DataRow>().Select(r => (int)r["Id"]));
+            }
+            finally
+            {
+                Directory.Delete(library, true);
+            }
+        }
+
+        [Fact]
+        public void Inserting_copies_the_selected_fields_from_the_related_element_and_records_its_id()
+        {
+            const string key = "AppConfig.InsertElementsSelectedFields.";
+            var doc = new Document("Insert");
+            var related = doc.AddElement(new FamilyInstance());
+            related.AddParameter(new Parameter(new InternalDefinition("Comments", SpecTypeId.String.Text), StorageType.String)).Set("Room 12");
+            var inserted = doc.AddElement(new FamilyInstance());
+            var comments = inserted.AddParameter(new Parameter(new InternalDefinition("Comments", SpecTypeId.String.Text), StorageType.String));
+            var hostId = inserted.AddParameter(new Parameter(new InternalDefinition("HostID", SpecTypeId.Int.Integer), StorageType.Integer));
+
+            AppDomain.CurrentDomain.SetData(key, new List<string> { "Comments" });
+            try
+            {
+                new ParameterChanger(null).Change(related, inserted, true);
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.SetData(key, null);
+            }
+
+            Assert.Equal("Room 12", comments.AsString());
+            Assert.Equal((int)related.Id.Value, hostId.AsInteger());
+        }
+    }
+}
