@@ -6,7 +6,6 @@
  * dictionary is loaded from this add-in's assembly through a pack URI.
  */
 using LanmeNo.CommonControls.UI.TreeConfiguration;
-using LanmeNo.Revit.FramingDimensioning.UI.Forms.BasicFramingDimensioning;
 using System;
 using System.Windows;
 

@@ -2,9 +2,9 @@ namespace LanmeNo.Revit.FramingExtensions4D;
 
 using Autodesk.Revit.DB;
 
-using Classes.JoinTypes.JoinDataTypes;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 
-using FramingJoins.JoinTypes;
+using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 
 using Wall = Autodesk.Revit.DB.Wall;
 

@@ -13,7 +13,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
-using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using LanmeNo.Utilities.Extensions;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -21,10 +20,6 @@ using Ac.Mui;
 using Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes;
 using System.Collections.Generic;
 using System.Linq;
-using LanmeNo.Wpf.Controls.Gui;
-using Tallenex.Revit.Framing4D.UserSettings.OperationUtils;
-using LanmeNo.Revit.Framing4D;
-using Tallenex.Revit.Framing4D.XmlConfigurations;
 using static Tallenex.Revit.Framing4D.UserSettings.OperationUtils.AutoJoinsVariables;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes

@@ -7,7 +7,6 @@
  * RefreshWallframingsForm reloads the snapshot and re-runs the form's adjust-view handler.
  * ColumnSizePeristance stores two column-size strings as XML.
  */
-using Tallenex.Revit.Framing.UI.Function;
 using Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes;
 using LanmeNo.Common.Excecutors.AppDomainBasedStatic;
 using LanmeNo.ElementExtentions;
@@ -17,7 +16,6 @@ using LanmeNo.Revit.Extentions.Common.Controls;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyModlessFormControls;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2.SideBar;
-using LanmeNo.Revit.Extentions.Models;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
@@ -33,7 +31,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.UI;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2;
-using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using Application = Autodesk.Revit.ApplicationServices.Application;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms

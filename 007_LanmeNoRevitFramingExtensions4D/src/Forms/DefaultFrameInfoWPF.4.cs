@@ -22,6 +22,7 @@ using LanmeNo.Wpf.Extensions.ObservableCollections;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Prism.Events;
+using LanmeNo.Revit.FramingExtensions4D.Classes;
 
 #endregion
 

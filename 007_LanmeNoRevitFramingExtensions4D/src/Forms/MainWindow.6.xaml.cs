@@ -17,7 +17,6 @@ using System.Windows.Media;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.BimCore.Services;
-using Ac.Gui.Helpers;
 using static LanmeNo.Revit.FramingExtensions4D.Enums.Enums;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
@@ -34,7 +33,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Layere
 using LanmeNo.Wpf.Extensions.Enums;
 using LanmeNo.ElementExtentions.StorageClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel;
-using LanmeNo.CommonControls.Filtering.Interfaces;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Details;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;

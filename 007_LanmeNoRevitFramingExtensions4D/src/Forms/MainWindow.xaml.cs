@@ -50,11 +50,8 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewMod
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using LanmeNo.Revit.FramingExtensions4D.Forms.HostLink;
-using LanmeNo.Revit.FramingExtensions4D.Forms.VM;
-using LanmeNo.Revit.FramingExtensions4D.Properties;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Wpf.Extensions.EventsHandlers;
 using LanmeNo.Wpf.Preload;

@@ -1,12 +1,9 @@
 using LanmeNo.Collections.Extensions;
 using LanmeNo.Revit.Extentions.Common.Forms;
 using LanmeNo.Revit.Extentions.UValue;
-using LanmeNo.Revit.Extentions.UValue.ElementBrowserInh;
 using LanmeNo.Revit.Extentions.Utilities;
-using LanmeNo.Revit.Framing4D.Dialogs;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using Ac.Products.Licence;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -10,15 +10,12 @@ using LanmeNo.Repository;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Persistance;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.FramingDimensionConfig;
+using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.InserdDetailsDialog;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Shopdrawings200;
 using LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
-using LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations.Shopdrawings200;
 using LanmeNo.Revit.FramingExtensions4D.Forms;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
-using LanmeNo.Revit.FramingExtensions4D.Utils.Dialogs;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly

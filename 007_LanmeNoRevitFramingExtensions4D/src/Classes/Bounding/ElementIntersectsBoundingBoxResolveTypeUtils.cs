@@ -1,5 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+using LanmeNo.BimCore.Enums;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Bounding;
 

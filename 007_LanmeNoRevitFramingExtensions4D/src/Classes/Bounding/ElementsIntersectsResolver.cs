@@ -1,11 +1,7 @@
 using LanmeNo.Geometry;
-using LanmeNo.Revit.Extentions.Calculate.Intersections;
-using LanmeNo.Revit.Extentions.Wrappers;
-using LanmeNo.Revit.FramingDimensioning.Overlayed.Frame;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Helpers;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using MessageBoxEx;

@@ -2,6 +2,7 @@ using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+using LanmeNo.ElementUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Bounding;
 

@@ -1,12 +1,9 @@
 using LanmeNo.Revit.Extentions.Calculate.Intersections;
-using LanmeNo.Revit.Extentions.Dimension;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update;
-using LanmeNo.Revit.FramingExtensions4D.Classes.SheetingProducts.Specials;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
-using LanmeNo.Revit.UnitUtilities.UnitUtilities;
 using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;

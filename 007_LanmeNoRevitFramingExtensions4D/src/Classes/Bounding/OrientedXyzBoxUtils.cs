@@ -8,7 +8,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Revit.RF5PluginData.AxilliaryElements;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB;

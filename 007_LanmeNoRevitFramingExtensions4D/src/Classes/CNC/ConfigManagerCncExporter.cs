@@ -1,7 +1,6 @@
 using Ac.Mui;
 using LanmeNo.CommonControls.UI.GetValueViews;
-using LanmeNo.CommonControls.UI.TreeConfiguration;
-using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
+using LanmeNo.Utilities;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Configuration;
 using LanmeNo.Repository.Common;
 using LanmeNo.Repository.Configuration;

@@ -1,7 +1,5 @@
 using LanmeNo.Common;
-using LanmeNo.Compound.Wall.CompoundManager.Frame;
-using LanmeNo.Framing;
-using LanmeNo.Framing.FramingObjectWalk;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Comparers;
 using LanmeNo.Revit.Extentions;
@@ -11,16 +9,13 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Co
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile.CurtainWallModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile.CurtainWallModel.Classes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement.FetchSettings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Services.OptionsControl;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
-using LanmeNo.Revit.FramingExtensions4D.FramingAlgorithm;
 using LanmeNo.Utilities;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;

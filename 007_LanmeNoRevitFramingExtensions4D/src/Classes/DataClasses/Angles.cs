@@ -5,6 +5,7 @@
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB;
 using System.Xml.Serialization;
+using LanmeNo.ElementUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 {

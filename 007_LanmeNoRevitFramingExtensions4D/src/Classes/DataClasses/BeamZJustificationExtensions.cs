@@ -1,4 +1,5 @@
 using Autodesk.Revit.DB.Structure;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 {

@@ -8,7 +8,6 @@
  */
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Wpf.Extensions.Helpers;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
@@ -20,10 +19,8 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Vertical;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Profile.Data;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.FaceUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Wall;
 using static LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using Color = System.Windows.Media.Color;

@@ -7,7 +7,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.Extentions.Serialization;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Profile.Data;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;

@@ -14,15 +14,11 @@ using LanmeNo.Revit.FramingExtensions4D.FramingJoins;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Commands.DefaultConfigration.ViewModel;
+using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Joins;
 using LanmeNo.Utilities;
 using Math = System.Math;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Connections;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Joins.Definition;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Commands.DefaultConfigration.UserControls.VerticalPlateViewModels;
 using System.Xml.Serialization;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses

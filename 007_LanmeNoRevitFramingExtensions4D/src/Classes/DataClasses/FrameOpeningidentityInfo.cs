@@ -6,7 +6,6 @@
  */
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Peristance;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Utilities.SerializationUtils;
 using System.Collections.Generic;

@@ -1,16 +1,9 @@
 using LanmeNo.Geometry;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Extentions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Services.Door;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Services.Tag;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Factory;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Split;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Staircase.Extentions;
-using LanmeNo.Revit.FramingExtensions4D.Frame.Extentions;
 using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;

@@ -6,10 +6,8 @@
  * properties that wrap those fields. Beam collection and removal are delegated to the
  * ProfileCurve.
  */
-using LanmeNo.CollectionExtensions.ListEx;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.Services.Miter;
-using LanmeNo.Revit.FramingExtensions4D.Classes.General;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split;
 using LanmeNo.Revit.FramingExtensions4D.Frame;

@@ -1,5 +1,4 @@
 using LanmeNo.Geometry;
-using LanmeNo.GlobalConstants;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;

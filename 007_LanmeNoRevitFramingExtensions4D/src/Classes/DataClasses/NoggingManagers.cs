@@ -2,7 +2,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Extentions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile.CurtainWallModel;
 using Autodesk.Revit.DB;

@@ -1,9 +1,7 @@
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
-using LanmeNo.GlobalConstants;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Extentions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile.CurtainWallModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split;

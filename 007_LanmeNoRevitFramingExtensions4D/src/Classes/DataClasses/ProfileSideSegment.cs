@@ -1,4 +1,3 @@
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Extentions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Frame;

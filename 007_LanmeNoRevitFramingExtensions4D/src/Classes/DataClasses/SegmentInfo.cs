@@ -4,9 +4,7 @@
  */
 using System.Windows;
 using Autodesk.Revit.DB;
-using LanmeNo.Revit.Extentions.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
-using LanmeNo.Revit.FramingExtensions4D.Utils;
 using LanmeNo.Utilities.SerializationUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses

@@ -1,4 +1,3 @@
-using LanmeNo.Revit.FramingExtensions4D.Studs.Settings;
 
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses

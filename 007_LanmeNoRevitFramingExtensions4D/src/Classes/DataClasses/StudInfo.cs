@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using Autodesk.Revit.DB;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Peristance;
 
 using Autodesk.Revit.DB.ExtensibleStorage;
 using LanmeNo.Revit.Extentions.Utilities;

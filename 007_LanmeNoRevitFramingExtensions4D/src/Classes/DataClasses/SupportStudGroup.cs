@@ -11,10 +11,7 @@ using System.Drawing.Design;
 using System.Xml.Serialization;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.Revit.Extentions.Serialization;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Banners;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horozontal;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Vertical.Hardware;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using static LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 

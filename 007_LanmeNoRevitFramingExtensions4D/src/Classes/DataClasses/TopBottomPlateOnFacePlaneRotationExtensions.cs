@@ -1,3 +1,4 @@
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 {
     public static class TopBottomPlateOnFacePlaneRotationExtensions

@@ -1,5 +1,4 @@
 using LanmeNo.CompoundStructureExtensions.Classes;
-using LanmeNo.Revit.FramingDimensioning.Common.PositionAndPlanes.Planes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Peristance.Frame;
@@ -20,19 +19,12 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Header;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.VerticalHoles;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.PolyLine;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges.MiddleStudRidge;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.ConfigAndPersist;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 using System.Diagnostics.CodeAnalysis;
-using LanmeNo.Revit.FramingDimensioning.Common.PointCalculators;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
 using LanmeNo.Revit.FramingExtensions4D.Common.Util;
-using LanmeNo.Revit.FramingExtensions4D.Frame.Creator;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using LanmeNo.Revit.FramingDimensioning.Common.PointCalculators.FinalPointUpdaters.Alligners.HorizontalAllignerOnMultipleFrameSegment;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 

@@ -6,17 +6,15 @@ using System.Linq;
 using System.Xml.Serialization;
 
 using LanmeNo.Geometry;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Peristance;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins;
-using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
@@ -25,7 +23,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Ve
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.AdditionalVerticalBlock;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.CommonWallFramesInfo;
 using System.Windows;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses

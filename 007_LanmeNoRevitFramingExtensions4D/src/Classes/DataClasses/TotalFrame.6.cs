@@ -2,25 +2,18 @@ using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.DrawLayersSettings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Providers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
-using LanmeNo.Revit.FramingExtensions4D.Classes.UserInterface.MagnetOptions;
-using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using System.Linq;
 using System.Xml.Serialization;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.EndFrame;
 using LanmeNo.Utilities;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses

@@ -1,15 +1,12 @@
 using LanmeNo.Geometry;
 using LanmeNo.Utilities;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Commands.Intersections.App;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Extentions.ElementAlignment.Prototypes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Services.On_application.Args.Abstract;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 

@@ -5,8 +5,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.WindowTail;
-using LanmeNo.Revit.FramingExtensions4D.Tools.Work_Set_Manipulation_and_Utilitarian.Rebar_Manage;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.Revit.FramingExtensions4D.Frame;

@@ -3,7 +3,6 @@ using LanmeNo.Revit.FramingExtensions4D.Frame;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using LanmeNo.Common.GeometryXmlRecord;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 {

@@ -12,13 +12,12 @@ using LanmeNo.Geometry;
 using LanmeNo.Geometry.Comparers;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.DTOs;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Dimensions;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Dimensions.DimensionLines;
+using Tallenex.Revit.Extensions.Forms.GravityPointErrorReport;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Dimensions.Tags;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Dimensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags.TagOverlap;
-using LanmeNo.Revit.FramingExtensions4D.Forms.AssemblyErrorReport;
+using LanmeNo.Revit.FramingExtensions4D.Forms;
 using LanmeNo.Revit.FramingExtensions4D.Resources.ML;
 using LanmeNo.Utilities.Extensions;
 using Autodesk.Revit.DB;
@@ -26,6 +25,7 @@ using LanmeNo.ElementUtils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LanmeNo.ElementExtentions.StorageClasses;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Dimensions
 {

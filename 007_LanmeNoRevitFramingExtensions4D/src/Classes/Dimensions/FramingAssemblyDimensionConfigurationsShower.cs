@@ -5,7 +5,6 @@
  * provider used by the dimensioning UI.
  */
 using LanmeNo.Common.UI;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Providers;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Providers;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels.TreeViewModels;
 using LanmeNo.Revit.FramingExtensions4D.Translation;

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using LanmeNo.BimCore.Extentions;
-using LanmeNo.Common.Serializers.Serialize;
-using LanmeNo.Common.Serializers.Serialize.Implementations;
 using LanmeNo.Common.ValueProviders.Implementations;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories;
@@ -13,7 +10,6 @@ using LanmeNo.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.AppDomainUtils;
 using Autodesk.Revit.DB;
-using Ac.Products;
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 

@@ -4,7 +4,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing
     using LanmeNo.ElementUtils.ExtensionMethods;
     using LanmeNo.Geometry;
     using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
-    using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FormulaManager;
+    using LanmeNo.Revit.FramingExtensions4D.FormulaManager;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;

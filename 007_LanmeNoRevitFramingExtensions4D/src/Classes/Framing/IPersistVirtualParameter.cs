@@ -2,9 +2,6 @@
  * Contract for writing virtual parameters onto a Revit element.
  */
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.LayeredConfigs;
-using LanmeNo.Revit.FramingExtensions4D.Classes.FramingException;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Parameter;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Parameters.Nogging;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing

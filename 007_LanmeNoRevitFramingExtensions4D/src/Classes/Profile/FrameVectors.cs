@@ -3,7 +3,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
-using LanmeNo.GlobalConstants;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile;

@@ -6,10 +6,8 @@ using Autodesk.Revit.DB.Architecture;
 
 using Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes;
 
-using LanmeNo.Revit.FramingExtensions4D.Application;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 
 using LanmeNo.CompoundStructureExtensions.Classes;
 using LanmeNo.CompoundStructureExtensions.Utilities;

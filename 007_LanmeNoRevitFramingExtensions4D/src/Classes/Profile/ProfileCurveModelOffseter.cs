@@ -4,6 +4,7 @@ using LanmeNo.Geometry.DataClasses;
 using LanmeNo.GeometryAnalyzer.Analyzers;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
+using LanmeNo.Geometry.Extensions;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
 {

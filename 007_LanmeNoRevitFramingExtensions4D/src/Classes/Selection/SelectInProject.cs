@@ -9,15 +9,11 @@ using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Settings;
 using LanmeNo.ElementUtils;
 using Autodesk.Revit.UI;
-using LanmeNo.Revit.FramingExtensions4D.Definitions;
-using LanmeNo.Wpf.Extensions.DataValidationUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Types.Wall;
 using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.FrameHost;
 using LanmeNo.ProgressBar;
 using LanmeNo.Wpf.Extensions;
 

@@ -12,8 +12,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Layer;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
-using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
-using LanmeNo.SplitExtentions.ColumnTemplatesExtentions;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
 {

@@ -5,7 +5,6 @@ using LanmeNo.ElementUtils.StorageClasses;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.Extentions.Common;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands;
-using LanmeNo.Revit.Extentions.Common.EventHandlers;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;

@@ -5,16 +5,12 @@ using Autodesk.Revit.DB;
 
 using LanmeNo.Repository;
 using LanmeNo.ElementUtils;
-using LanmeNo.GlobalConstants;
-using LanmeNo.BimCore.Utilities.Const;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;
-using LanmeNo.Utilities.Logging;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
-using LanmeNo.Revit.FramingExtensions4D.Classes.ConfigWindow.ConfigSimple;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Settings

@@ -4,7 +4,6 @@ using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Windows.Documents;
 using Ac.Mui;
-using LanmeNo.Revit.FramingExtensions4D.Properties;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 

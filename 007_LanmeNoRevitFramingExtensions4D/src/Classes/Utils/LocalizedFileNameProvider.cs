@@ -1,5 +1,4 @@
 using System;
-using LanmeNo.Revit.FramingExtensions4D.Properties;
 using Ac.Mui;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils

@@ -1,13 +1,9 @@
-using LanmeNo.BimCore.Constants;
-using LanmeNo.CommonUtilities.Revit;
 using LanmeNo.ElementUtils.GeometryUtils;
 using LanmeNo.ElementUtils.PartUtilities;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Dimensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parameters;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Structures;
-using LanmeNo.Revit.FramingExtensions4D.ViewModels.ExtendedParameters;
 using LanmeNo.Utilities;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;

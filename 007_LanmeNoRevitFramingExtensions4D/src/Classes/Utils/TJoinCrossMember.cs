@@ -1,4 +1,3 @@
-using LanmeNo.BimCore.Constants;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Dimensions;
 using LanmeNo.Utilities;

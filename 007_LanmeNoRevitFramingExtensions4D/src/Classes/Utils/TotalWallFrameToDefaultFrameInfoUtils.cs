@@ -6,7 +6,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
-using LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations.Helper;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using LanmeNo.Utilities;
 using System;

@@ -3,7 +3,7 @@ using LanmeNo.CompoundStructureExtensions.Utilities;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.Extentions.BID.WallJoins.Enums;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.VJoin;
+using LanmeNo.BimCore.Enums;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.TouchingWalls;

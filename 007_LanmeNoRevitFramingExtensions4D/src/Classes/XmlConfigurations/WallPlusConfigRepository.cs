@@ -20,7 +20,7 @@ using Tallenex.Revit.Framing4D.UI.ViewModels;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Cache;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations

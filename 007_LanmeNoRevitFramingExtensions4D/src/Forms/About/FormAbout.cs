@@ -6,7 +6,6 @@
  * button closes the dialog and records that choice in ResultOperation, which the caller reads
  * after the dialog returns.
  */
-using Ac.Products;
 using System;
 using System.Drawing;
 using System.IO;

@@ -1,4 +1,3 @@
-using Ac.Products;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.About
 {

@@ -6,6 +6,7 @@
 
 using System;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Resources;
+using LanmeNo.Wpf.Controls.Converters;
 
 #endregion
 

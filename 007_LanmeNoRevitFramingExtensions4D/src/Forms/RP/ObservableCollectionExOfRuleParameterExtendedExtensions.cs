@@ -1,4 +1,3 @@
-using LanmeNo.Revit.UnitUtilities.Extensions;
 using LanmeNo.Wpf.Extensions.ObservableCollections;
 using System;
 using System.Collections.Generic;

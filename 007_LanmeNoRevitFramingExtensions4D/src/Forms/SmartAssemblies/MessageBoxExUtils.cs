@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Ac.Mui;
 using LanmeNo.Utilities.AppDomainUtils;
-using Brite.Controls;
+using LanmeNo.CommonControls.UI.MessageBoxEx;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 

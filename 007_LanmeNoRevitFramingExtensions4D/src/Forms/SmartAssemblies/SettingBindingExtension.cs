@@ -1,4 +1,5 @@
 using System.Windows.Data;
+using LanmeNo.Revit.Extentions;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies
 {

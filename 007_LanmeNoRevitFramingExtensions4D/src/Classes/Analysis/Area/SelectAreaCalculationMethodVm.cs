@@ -12,6 +12,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System;
 using System.Collections.Generic;
+using LanmeNo.Revit.FramingDimensioning.DataAccess.Repositories;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Area
 {

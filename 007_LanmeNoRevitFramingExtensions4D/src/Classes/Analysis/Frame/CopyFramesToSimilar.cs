@@ -1,13 +1,9 @@
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.Extentions.Utilities;
-using LanmeNo.Revit.FramingDimensioning.DataAccess.Repositories;
-using LanmeNo.Revit.FramingDimensioning.UI;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.IdenticalHosts;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.ProfileComparison;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Manager;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Fixtures;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.TypeEditor;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;

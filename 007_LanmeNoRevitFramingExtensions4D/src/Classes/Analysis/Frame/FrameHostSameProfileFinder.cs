@@ -1,5 +1,4 @@
 using LanmeNo.ElementUtils;
-using LanmeNo.Revit.FramingDimensioning.Classes.Other.Identitites;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.ProfileComparison;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;

@@ -10,9 +10,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
     using LanmeNo.Revit.FramingDimensioning.DataAccess.Repositories;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.MultiHostAssembly.Persistance;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-    using LanmeNo.Revit.FramingExtensions4D.Classes.StartUp;
+    using LanmeNo.ElementUtils;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-    using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.AssemblyPartialUpdate;
     using LanmeNo.Revit.FramingExtensions4D.Forms.AssemblyErrorReport;
     using LanmeNo.ProgressBar;
 

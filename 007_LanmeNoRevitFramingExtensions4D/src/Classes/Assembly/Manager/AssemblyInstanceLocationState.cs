@@ -1,5 +1,6 @@
 using LanmeNo.Geometry;
 using Autodesk.Revit.DB;
+using LanmeNo.Geometry.Extensions;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Manager
 {

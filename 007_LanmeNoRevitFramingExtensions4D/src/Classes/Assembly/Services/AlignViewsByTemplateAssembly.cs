@@ -8,7 +8,6 @@ using LanmeNo.Utilities;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartAssemblies;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
 
 using Autodesk.Revit.DB;
 

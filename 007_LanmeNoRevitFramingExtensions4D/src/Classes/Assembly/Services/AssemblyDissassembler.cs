@@ -1,7 +1,5 @@
-using LanmeNo.CommonControls.Common;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
-using LanmeNo.Revit.Extentions.FailuresPreprocessors;
 using LanmeNo.Revit.Extentions.GravityPoint;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly;

@@ -4,7 +4,6 @@ using LanmeNo.ElementUtils;
 using LanmeNo.Revit.Extentions.GravityPoint;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews;
 using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 

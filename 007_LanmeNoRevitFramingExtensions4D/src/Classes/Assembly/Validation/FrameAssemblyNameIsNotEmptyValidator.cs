@@ -5,7 +5,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using Ac.Mui;
 using Autodesk.Revit.DB;
-using Brite.Controls;
+using LanmeNo.CommonControls.UserControls;
 using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils.ConfigAppDomain;
 using ElementIdExtensions = LanmeNo.Utilities.Extensions.ElementIdExtensions;
 

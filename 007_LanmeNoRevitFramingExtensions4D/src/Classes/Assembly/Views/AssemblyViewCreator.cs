@@ -2,8 +2,8 @@ using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.CustomViews;
-using LanmeNo.Revit.FramingExtensions4D.Forms.AssemblyErrorReport;
+using Tallenex.Revit.Extensions.Forms.GravityPointErrorReport;
+using LanmeNo.Revit.FramingExtensions4D.Forms;
 using LanmeNo.Revit.FramingExtensions4D.Resources.ML;
 using Autodesk.Revit.DB;
 

@@ -1,5 +1,4 @@
 using LanmeNo.CollectionExtensions;
-using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using GongSolutions.Wpf.DragDrop;
 using System;
 using System.Windows.Controls;

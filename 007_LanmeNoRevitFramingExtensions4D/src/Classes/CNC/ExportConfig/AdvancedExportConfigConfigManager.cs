@@ -3,9 +3,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using LanmeNo.Repository.Common;
-using LanmeNo.Common.UI.Dialogs;
+using LanmeNo.Utilities;
 using LanmeNo.CommonControls.UI.GetValueViews;
-using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Configuration;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Controls.ViewModels.TreeConfig;
 using LanmeNo.Repository.Configuration;
@@ -18,7 +17,6 @@ using LanmeNo.CollectionExtensions;
 using Ac.Mui;
 using LanmeNo.CommonControls.UI.TreeConfiguration;
 using LanmeNo.ElementExtentions;
-using LanmeNo.Wpf.Data;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
 {

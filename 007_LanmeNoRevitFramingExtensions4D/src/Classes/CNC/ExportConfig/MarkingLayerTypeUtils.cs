@@ -1,4 +1,3 @@
-using LanmeNo.Revit.FramingExtensions4D.Actions.Layers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig

@@ -1,4 +1,3 @@
-using LanmeNo.CommonControls.UI.ItemsMapping.TwoTextBoxMapping;
 using Ac.Mui;
 using Prism.Events;
 using System;

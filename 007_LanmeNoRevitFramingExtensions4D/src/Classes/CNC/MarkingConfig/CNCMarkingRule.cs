@@ -5,7 +5,6 @@ using LanmeNo.BimCore.Models.NamingPartInfo;
 using LanmeNo.CommonControls.UI.ItemsSelection;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingItem;
-using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingItem.CNCItems;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules;
 using LanmeNo.Wpf.Extensions.ObservableCollections;
 using Autodesk.Revit.DB;

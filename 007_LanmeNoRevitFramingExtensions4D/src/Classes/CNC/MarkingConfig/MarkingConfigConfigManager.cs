@@ -1,9 +1,7 @@
 using LanmeNo.BimCore.Models.Parameters;
-using LanmeNo.CommonControls.UI.TreeConfiguration;
-using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
+using LanmeNo.Utilities;
 using LanmeNo.Common.Filtering.Model;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Configuration;
-using LanmeNo.CommonControls.UI.TreeConfiguration.Events;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules;
 using LanmeNo.Repository.Common;
@@ -19,7 +17,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Ac.Mui;
 
-using LanmeNo.Revit.UnitUtilities.Helpers;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig

@@ -1,25 +1,18 @@
 using LanmeNo.Repository.Configuration;
 using Autodesk.Revit.DB;
-using LanmeNo.CommonControls.UI.TreeConfiguration;
 using LanmeNo.Repository.Repositories;
-using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.Repository.Repositories.Interfaces;
 using System.Collections.Generic;
-using LanmeNo.Repository.Common.Output;
 using LanmeNo.Utilities;
 using LanmeNo.Repository.Common;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Common.UI;
-using LanmeNo.CommonControls.UI.Debugging.Error;
-using LanmeNo.Repository.Repositories.Interfaces.Defaultable;
 using LanmeNo.Common;
 using LanmeNo.Common.Filtering.Model;
 using LanmeNo.Common.Filtering.Interfaces;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.BimCore.Models.Parameters;
-using LanmeNo.Repository.Configuration.UiFitters;
-using LanmeNo.Revit.FramingDimensioning.Analyzing.Model.NameParts;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
 {

@@ -11,7 +11,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs.Cnc;
 
-using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Classes.Interfaces;
 using LanmeNo.CommonControls.UI.ItemsSelection;
 

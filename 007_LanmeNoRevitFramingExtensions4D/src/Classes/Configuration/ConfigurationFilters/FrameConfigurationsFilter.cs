@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Library;
 using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Configuration.ConfigurationFilters

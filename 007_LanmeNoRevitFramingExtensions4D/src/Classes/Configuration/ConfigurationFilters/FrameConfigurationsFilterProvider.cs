@@ -4,6 +4,7 @@ using LanmeNo.Utilities;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Cache;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Configuration.ConfigurationFilters
 {

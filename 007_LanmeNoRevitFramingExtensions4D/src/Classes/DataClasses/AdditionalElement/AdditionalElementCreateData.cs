@@ -7,7 +7,6 @@
  * the created segment and by each nested element.
  */
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Models;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Utilities;

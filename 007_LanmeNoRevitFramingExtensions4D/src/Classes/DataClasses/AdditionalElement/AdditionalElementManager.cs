@@ -20,10 +20,8 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewMo
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingStudsServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update;
-using LanmeNo.Revit.FramingExtensions4D.Update.FromHostUpdate;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 

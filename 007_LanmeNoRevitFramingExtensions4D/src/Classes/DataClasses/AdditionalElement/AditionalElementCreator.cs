@@ -38,7 +38,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.Filters;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms;
-using LanmeNo.Utilities.GenericUtils;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;

@@ -8,7 +8,6 @@
  * parameters were created. MigrateCutBottomPlateSettings turns a stored CutBottomPlate of false
  * into an uncut plate count.
  */
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Noggings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
@@ -20,8 +19,6 @@ using System;
 using System.Linq;
 using LanmeNo.Wpf.Extensions.EventsHandlers.WeakAction;
 using static LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings.UI_CommonBridgingSettings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.InsertingPlate;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Plates.NonRectangular;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using System.Xml.Serialization;
 using Ac.Mui;

@@ -16,7 +16,6 @@ using Autodesk.Revit.DB.Structure;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.ElementExtentions.StorageClasses;
 using LanmeNo.ElementUtils;
-using LanmeNo.Revit.Extentions.Classes.FilterProvider;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;

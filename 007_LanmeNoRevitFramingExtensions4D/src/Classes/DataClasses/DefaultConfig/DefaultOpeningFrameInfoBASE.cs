@@ -12,15 +12,12 @@
 using Ac.Gui;
 using Ac.Mui;
 using Autodesk.Revit.DB.Structure;
-using LanmeNo.Revit.Extensions.Extensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.RevitExtentions.ExtendedClasses;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.ToggleRule;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
@@ -34,12 +31,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Xml.Serialization;
-using LanmeNo.Revit.Extensions.Extensions.CollectionExtensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Configurations;
 using LanmeNo.Wpf.Extensions.EventsHandlers;
 using LanmeNo.Wpf.Extensions.EventsHandlers.WeakAction;
-using LanmeNo.Wpf.Extensions.ObservableCollections.Extentions;
 using LayeredTypes = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 using Mui = Ac.Mui;
 

@@ -7,23 +7,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
     using System.IO;
 
     using LanmeNo.CollectionExtensions;
-    using LanmeNo.Common.Globals;
-    using LanmeNo.CommonControls.MessageBoxUtilities.Services;
-    using LanmeNo.CompoundStructureExtensions.Entities.Enums;
-    using LanmeNo.Revit.FramingDimensioning.Entities;
-    using LanmeNo.Revit.FramingExtensions4D.Classes.Comparers;
-    using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Control;
-    using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Frames.Plates;
     using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.LayeredConfigs;
     using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
     using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
-    using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Producer;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
     using LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
     using LanmeNo.Revit.FramingExtensions4D.FramingJoins;
     using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
-    using LanmeNo.Revit.FramingExtensions4D.Properties;
     using LanmeNo.Utilities.AppDomainUtils;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
     using Ac.Mui;

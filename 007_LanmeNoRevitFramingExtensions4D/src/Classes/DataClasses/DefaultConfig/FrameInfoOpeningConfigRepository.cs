@@ -11,6 +11,8 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Cache;
+using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using LanmeNo.CommonControls.ControlsExt.Helpers;
 using LanmeNo.Revit.Extentions.Common.Serializations.RuleParameters;
 
 using Autodesk.Revit.DB;

@@ -9,7 +9,7 @@ using System.Text;
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 {
     using OpeningModel.Configurations.LayeredTypes;
-    using Frame.FrameElements.Opening;
+    using LanmeNo.Revit.FramingExtensions4D.Frame.FrameElements.Opening;
     public class TrimmerBaseVm
     {
         ComponentWithLayeredTypesVM component;

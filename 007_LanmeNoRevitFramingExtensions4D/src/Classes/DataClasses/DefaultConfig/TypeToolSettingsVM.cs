@@ -14,7 +14,6 @@ using System;
 using System.Linq;
 using Ac.Mui;
 using LanmeNo.CollectionExtensions;
-using LanmeNo.Revit.FramingDimensioning;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Features.VirtualLayers.AddVirtualLayerProjectSettings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;

@@ -1,7 +1,5 @@
-using Ac.Products.Classes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.ImagePreview;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
 using LanmeNo.Wpf.Extensions.ObservableCollections;
 using Autodesk.Revit.DB;

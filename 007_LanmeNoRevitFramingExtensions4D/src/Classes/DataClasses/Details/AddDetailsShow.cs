@@ -1,8 +1,6 @@
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingDimensioning.Common.Providers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DataExchange;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.FramingConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Common.ValueProviders.Interfaces;
 using Autodesk.Revit.UI;

@@ -17,7 +17,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
     using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
     using LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
     using LanmeNo.Revit.FramingExtensions4D.Frame;
-    using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
     using LanmeNo.Utilities;
     using LanmeNo.Utilities.SerializationUtils;
     using Autodesk.Revit.DB;

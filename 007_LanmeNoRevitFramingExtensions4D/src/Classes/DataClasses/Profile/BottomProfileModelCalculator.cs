@@ -6,7 +6,7 @@ using LanmeNo.Geometry;
 using LanmeNo.Geometry.DataClasses;
 using LanmeNo.GeometryAnalyzer.Analyzers;
 using LanmeNo.CompoundStructureExtensions.Classes;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges;
@@ -18,7 +18,6 @@ using LanmeNo.Revit.FramingExtensions4D.Frame;
 using System;
 using LanmeNo.Utilities;
 using LanmeNo.GeometryAnalyzer.Analyzers.ReintersectOnLayerByPlane;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FramingLayerServices;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
 {

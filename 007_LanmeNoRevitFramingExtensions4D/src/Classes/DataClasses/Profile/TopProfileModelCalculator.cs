@@ -7,7 +7,6 @@ using LanmeNo.CompoundStructureExtensions.Classes;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.DataClasses;
 using LanmeNo.GeometryAnalyzer.Analyzers;
-using LanmeNo.Revit.FramingExtensions4D.Classes.CrossBracing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;

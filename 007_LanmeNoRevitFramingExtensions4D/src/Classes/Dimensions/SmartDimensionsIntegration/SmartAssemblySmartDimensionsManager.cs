@@ -6,22 +6,20 @@ using Autodesk.Revit.UI;
 
 using LanmeNo.Common.ValueProviders.Implementations;
 using LanmeNo.ElementUtils;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.DataRepositories;
+using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.DTOs;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Manager;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasurers;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Providers;
 using LanmeNo.Revit.FramingDimensioning.Common.Factories;
 using LanmeNo.Revit.FramingDimensioning.DataAccess.DimensionRepositories;
 using LanmeNo.Revit.FramingDimensioning.DataAccess.Repositories;
-using LanmeNo.WorkshopDrawings.Model;
 using LanmeNo.WorkshopDrawings.TextNote.TextNotePossition;
-using ac_WorkshopDrawing_0.Revit.SmartElement.UI;
 
 using LanmeNo.CollectionExtensions;
 using LanmeNo.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories;
+using LanmeNo.ElementExtentions.StorageClasses;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Dimensions.SmartDimensionsIntegration;
 

@@ -1,31 +1,16 @@
 using LanmeNo.Common.Model;
 using LanmeNo.Repository.Configuration;
-using ac_WorkshopDrawing_0.Revit.SmartElement.UI;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using NoteInformation;
 using System.Collections.Generic;
 using System.Configuration.Assemblies;
 using System.IO;
 using System.Linq;
 using System.Windows.Controls;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.DTOs;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Providers;
 using LanmeNo.Utilities.AppDomainUtils;
-using DimnsBp;
 using Ac.Mui;
-using LanmeNo.BimCore.Concrete.SmartMenu.UI.Properties;
-using LanmeNo.GlobalConstants;
-using CompoundStructures;
-using CompoundStructures.Properties;
-using CompoundStructures.View.SmartStructures;
-using ElementExtentions.Helpers.MemberPosition;
-using CA_LanmeNo.Common.App.Interface;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Dimensions.SmartDimensionsIntegration;
-using LanmeNo.Revit.FramingDimensioning.DataAccess.Repositories;
-using LanmeNo.Utilities.Reflection;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Dimensions.SmartDimensionsIntegration;
 

@@ -7,7 +7,6 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.Extentions.Extensions;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Geometry.Comparers;

@@ -9,7 +9,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Geometry;
 using LanmeNo.Utilities;
-using LanmeNo.Utilities.GenericUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Allign
 {

@@ -6,7 +6,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.Parts;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Intersect;
+using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;

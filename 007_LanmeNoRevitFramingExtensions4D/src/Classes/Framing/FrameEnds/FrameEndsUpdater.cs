@@ -1,14 +1,10 @@
 using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils;
-using LanmeNo.Geometry.Lines;
-using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Model.CustomJoinItems;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Repositories.Models;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins;

@@ -1,7 +1,6 @@
 using LanmeNo.Utilities;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Roof.HipValley.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Roof.HipValley;
 using Autodesk.Revit.DB;
 

@@ -7,8 +7,6 @@ using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.ProgressBar;
 using LanmeNo.Revit.Extentions.InsertElements;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Data.ModelVmDtos;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingPositioning.DataAccess;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Utilities;

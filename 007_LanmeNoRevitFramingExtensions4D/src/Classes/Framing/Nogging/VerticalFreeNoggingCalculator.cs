@@ -5,23 +5,12 @@
  * frame chosen by the caller's flag. Any failure leaves the caller with an empty list rather than
  * an exception.
  */
-using LanmeNo.CommonControls.Services.DuplicateExtension;
-using LanmeNo.CommonControls.SharedAccess;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.Exctentions.ProjectAndSharedParameters;
-using LanmeNo.Revit.Exctentions.RevitBaseExtentions.FamilyLoader;
-using LanmeNo.Revit.Exctentions.RevitBaseExtentions.FamilyLoader.FamilySymbol;
-using LanmeNo.Revit.Exctentions.RevitBaseExtentions.FamilyLoader.Host.Element_Commands;
-using LanmeNo.Revit.Exctentions.RevitBaseExtentions.LineExtensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Win;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Verticals.FrameServices;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Intersecting;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement;
 using LanmeNo.Revit.UnitUtilities;
-using LanmeNo.Revit.FramingDimensioning.NoggingExtentions.DataClasses.FramingHelperClasses;
 using LanmeNo.WorkshopDrawings.Nogging;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;

@@ -3,30 +3,25 @@ using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.FramingDimensioning.ClickToDimension.Dimensioner.BeamList.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.TopElementsSettings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.SplitUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split.StudSplit;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.FrameElements;
 using Autodesk.Revit.DB;
 
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.SplitExtentions;
 using LanmeNo.Wpf.Extensions.ObservableCollections;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging

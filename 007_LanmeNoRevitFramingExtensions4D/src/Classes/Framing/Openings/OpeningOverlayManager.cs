@@ -17,12 +17,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Geometry;
 using LanmeNo.ElementUtils.StorageClasses;
-using LanmeNo.ElementExtentions.Selections.Interfaces;
 using LanmeNo.CollectionExtensions;
-using LanmeNo.Revit.FramingExtensions4D.ExternalPostEvents;
-using LanmeNo.Revit.FramingExtensions4D.Controls.ProgressTrackerView.VMs;
-using LanmeNo.Revit.FramingDimensioning.Classes.Dimensioning;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.GeometryBooleans;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Openings;
 

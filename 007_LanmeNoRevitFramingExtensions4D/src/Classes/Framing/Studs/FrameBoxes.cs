@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.Revit.Extentions.Calculate.Intersections;
-using LanmeNo.Revit.ExtentionsSpecial.Calculate.Wallly;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Bounding;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;

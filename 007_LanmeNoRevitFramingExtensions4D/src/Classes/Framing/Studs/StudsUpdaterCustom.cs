@@ -8,7 +8,6 @@
  */
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Constructor;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Databases.BoxesDb;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs
 {

@@ -17,6 +17,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningE
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Top;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Services;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs
 {

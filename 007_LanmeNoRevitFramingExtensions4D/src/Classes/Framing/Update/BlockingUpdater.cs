@@ -1,6 +1,6 @@
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
-using LanmeNo.GlobalConstants;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Bounding;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
@@ -9,7 +9,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewMo
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Update;
+using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging.Bays;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging.Services;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate.Common;

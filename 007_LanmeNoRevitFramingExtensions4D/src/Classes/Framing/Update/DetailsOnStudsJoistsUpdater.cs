@@ -10,8 +10,8 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Framing.VerticalHoles.Editor.ViewModel;
-using LanmeNo.Revit.FramingExtensions4D.Framing.VerticalHoles.Inserter.ViewModel;
+using LanmeNo.Geometry.Extensions;
+using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using Autodesk.Revit.DB;
 using System;
@@ -20,11 +20,8 @@ using System.Linq;
 using static LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.InsertLocationUtils;
 using static LanmeNo.Revit.FramingExtensions4D.Classes.Utils.FramingBeamUtils;
 using static LanmeNo.Revit.FramingExtensions4D.Classes.Utils.FramingParameterUtils;
-using LanmeNo.Revit.FramingExtensions4D.Framing.Inserter.ViewModel;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Calculations;
+using LanmeNo.ElementUtils.ParameterUtilsAc;
 using LanmeNo.Revit.Extentions.Calculate.Intersections;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Profile.FullProfile;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Mark.Execution;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
 {

@@ -23,6 +23,8 @@ using LanmeNo.CollectionExtensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split.PlateSplitFromFrameEnds;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split;
+using LanmeNo.Geometry.Extensions;
+using LanmeNo.ElementUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
 {

@@ -7,8 +7,6 @@ using LanmeNo.ElementUtils.PartUtilities;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Parts;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.Filters.Assembly;
-using LanmeNo.SplitExtentions.Models;
-using LanmeNo.SplitExtentions.Persistance.Schemas;
 
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;

@@ -11,7 +11,7 @@ using LanmeNo.Geometry;
 using LanmeNo.ProgressBar;
 using LanmeNo.Revit.Extentions.InsertElements;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Dimensions;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Merge;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Sheathing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify;

@@ -9,7 +9,6 @@
  */
 using LanmeNo.Geometry.Comparers;
 using LanmeNo.Geometry.DataClasses;
-using LanmeNo.Revit.FramingDimensioning.FramesForDimensioning;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Intersect;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Merge;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies;

@@ -3,7 +3,6 @@
  * settable properties; the two references stay null and the index stays zero until assigned.
  */
 using LanmeNo.Revit.FramingExtensions4D.Classes.Roof.HipValley;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Roof.PureRoof.Helpers;
 using System;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Roof.ConfigsSelection

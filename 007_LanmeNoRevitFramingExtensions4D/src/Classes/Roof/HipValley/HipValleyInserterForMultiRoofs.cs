@@ -11,14 +11,11 @@ using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using LanmeNo.SplitExtentions.Selection.RoofsProviders;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using LanmeNo.Common.General;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.SelectionFilter;
 using LanmeNo.GeometryAnalyzer.Models;
 using LanmeNo.SplitExtentions.Utilities;
 using LanmeNo.Utilities;
-using LanmeNo.SplitExtentions.Selection.Dialogs;
-using LanmeNo.SplitExtentions.Selection.Providers;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Roof.HipValley
 {

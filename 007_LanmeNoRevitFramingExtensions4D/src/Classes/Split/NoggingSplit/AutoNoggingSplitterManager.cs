@@ -12,7 +12,7 @@ using LanmeNo.Utilities;
 using Autodesk.Revit.UI.Selection;
 using System.Collections.Generic;
 using System.Linq;
-using Pribedex.Controls;
+using LanmeNo.CommonControls.UI.MessageBoxEx;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.NoggingSplit
 {

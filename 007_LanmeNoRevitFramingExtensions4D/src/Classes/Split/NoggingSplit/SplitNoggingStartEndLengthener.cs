@@ -2,7 +2,7 @@ using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FormulaManager;
+using LanmeNo.Revit.FramingExtensions4D.FormulaManager;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split.PlateSplit;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 

@@ -10,16 +10,12 @@ using LanmeNo.Geometry;
 using LanmeNo.Geometry.Comparers;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.Utilities;
-using LanmeNo.Utilities.Logging;
 using LanmeNo.Revit.Extentions;
-using LanmeNo.Revit.FramingExtensions4D.Classes.ConfigWindow.ConfigSimple;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Settings;
 using LanmeNo.BimCore.Enums;
-using LanmeNo.Revit.FramingExtensions4D.Classes.SplitExt.Core;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Split.SplitSettings;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.NoggingSplit
 {

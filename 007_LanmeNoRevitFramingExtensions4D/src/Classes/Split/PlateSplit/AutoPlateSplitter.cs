@@ -1,14 +1,12 @@
 using Ac.Mui;
-using LanmeNo.CollectionExtensions.ADOCollections;
+using LanmeNo.CommonControls.UI.MessageBoxEx;
 using LanmeNo.Geometry;
 using LanmeNo.ProgressBar;
-using LanmeNo.Repository.Models.RunningPath.TypedModel;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.Revit.Extentions.InsertElements;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.ElementCalculations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;

@@ -16,10 +16,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly.Model;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WinForms.Learnings.Dialogs.IdealAnalyzer;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Views;
-using LanmeNo.Revit.UnitUtilities.Utilities;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 

@@ -14,8 +14,6 @@ using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.GlobalConstants;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly.Commands;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using MessageBoxEx = System.Windows.Forms.MessageBox;

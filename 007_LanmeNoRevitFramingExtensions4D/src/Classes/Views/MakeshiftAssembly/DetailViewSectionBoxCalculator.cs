@@ -21,7 +21,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews;
 using LanmeNo.Utilities;
-using LanmeNo.Utilities.GenericUtils;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using System;

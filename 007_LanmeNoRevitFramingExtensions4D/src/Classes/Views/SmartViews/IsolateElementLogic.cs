@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews;
 using LanmeNo.Utilities.Extensions;
 using Autodesk.Revit.DB;
 

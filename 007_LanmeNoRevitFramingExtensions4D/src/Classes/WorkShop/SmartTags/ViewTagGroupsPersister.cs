@@ -7,11 +7,11 @@ using LanmeNo.Common.ValueProviders.Implementations;
 using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.DTOs;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Interfaces;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Providers;
 using LanmeNo.Revit.FramingDimensioning.Common.Factories;
 using LanmeNo.Revit.FramingDimensioning.DataAccess.DimensionRepositories;
 using LanmeNo.Utilities;
+using LanmeNo.ElementExtentions.StorageClasses;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
 {

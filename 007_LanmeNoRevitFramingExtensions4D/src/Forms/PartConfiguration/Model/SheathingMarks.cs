@@ -1,7 +1,6 @@
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.View;
 using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.View;
 using System.Collections.Generic;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model; 

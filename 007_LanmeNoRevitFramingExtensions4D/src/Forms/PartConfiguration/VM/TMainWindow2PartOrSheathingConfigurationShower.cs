@@ -15,7 +15,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes;
-using LanmeNo.CommonControls.UI.TreeConfiguration;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Configuration;
 using LanmeNo.DataAnalytics.GoogleAnalytics;
 using LanmeNo.ElementExtentions;

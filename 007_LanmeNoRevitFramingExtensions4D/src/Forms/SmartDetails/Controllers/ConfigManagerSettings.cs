@@ -19,18 +19,15 @@ using LanmeNo.CommonControls.UI.TreeConfiguration;
 using LanmeNo.Common.Excecutors.Implementations;
 using LanmeNo.Revit.Extentions.Common.ConfigurationFiles;
 using LanmeNo.Repository.Common;
-using LanmeNo.Revit.FramingExtensions4D.Forms.DetailConfiguratorClasses.ConfigurationFiles;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.InserdDetailsDialog;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
-using LanmeNo.Revit.Forms.DetailsDialogBase;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Prism.Events;
 using Window = System.Windows.Window;
-using LanmeNo.Wpf.Extensions.EventsHandlers;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
 {

@@ -10,7 +10,6 @@ using System;
 using System.Windows;
 using LanmeNo.Common.UI;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameSupport.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameSupport.View;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;

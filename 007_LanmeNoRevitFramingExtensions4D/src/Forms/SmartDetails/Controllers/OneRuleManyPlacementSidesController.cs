@@ -8,7 +8,6 @@
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using System.Collections.Generic;
 using System.Linq;
-using LanmeNo.Common.Wpf.Extentions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;

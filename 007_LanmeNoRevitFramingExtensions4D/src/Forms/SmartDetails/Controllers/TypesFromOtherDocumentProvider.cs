@@ -6,6 +6,7 @@ using Ac.Mui;
 
 using LanmeNo.ElementExtentions;
 using LanmeNo.Revit.Extentions.Utilities;
+using LanmeNo.ElementUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
 {

@@ -12,7 +12,6 @@ using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
-using LanmeNo.Revit.MenuBuilder.Utils.ExtensibleStorage;
 using LanmeNo.Utilities.SerializationUtils;
 using System;
 using System.Collections.Generic;

@@ -9,6 +9,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using System;
 using System.Collections.Generic;
+using LanmeNo.Revit.Extentions.MEP.Common.Peristance;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model
 {

@@ -6,6 +6,7 @@ using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.Geometry;
 using Ac.Mui;
+using LanmeNo.ElementUtils.ExtensionMethods;
 
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model

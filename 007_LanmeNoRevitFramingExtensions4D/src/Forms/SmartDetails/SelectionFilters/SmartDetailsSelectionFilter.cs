@@ -3,6 +3,7 @@ using Autodesk.Revit.UI.Selection;
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;
+using LanmeNo.ElementUtils.ExtensionMethods;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.SelectionFilters
 {

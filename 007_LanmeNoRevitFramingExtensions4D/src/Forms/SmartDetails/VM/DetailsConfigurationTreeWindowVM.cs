@@ -12,7 +12,6 @@ using System.ComponentModel;
 using System.Reflection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Classes.Interfaces;
 using LanmeNo.Common.Excecutors.Implementations;
 using LanmeNo.ElementExtentions;

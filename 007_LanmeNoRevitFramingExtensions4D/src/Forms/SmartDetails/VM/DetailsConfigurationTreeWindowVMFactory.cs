@@ -1,4 +1,3 @@
-using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;

@@ -19,7 +19,6 @@ using System.Windows.Media.Imaging;
 using LanmeNo.Common.Excecutors.Implementations;
 using LanmeNo.Common.UI;
 using LanmeNo.CommonControls.UI.TreeConfiguration;
-using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.DataAnalytics.GoogleAnalytics;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers;

@@ -1,5 +1,6 @@
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
+using LanmeNo.Revit.Extentions.InsertElements.InsertElements;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop {
     public static class LayoutDirectionEnumUtils {

@@ -1,11 +1,7 @@
-using LanmeNo.CompoundStructureExtensions.Extentions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.Create.Persistance;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Reinforcment;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.StudsKing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
-using LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies.MessageBoxWpfTemplates;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;

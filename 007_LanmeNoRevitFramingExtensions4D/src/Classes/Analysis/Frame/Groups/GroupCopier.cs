@@ -1,13 +1,11 @@
-using LanmeNo.CompoundStructureExtensions.Extentions;
+using LanmeNo.Revit.Extentions.InsertElements.Grouping;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.IdenticalHosts;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.ProfileComparison;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Openings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.ParamsProviders;
+using LanmeNo.ProgressBar;
+using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.CategoryFilters;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.FrameHost;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies.MessageBoxWpfTemplates;

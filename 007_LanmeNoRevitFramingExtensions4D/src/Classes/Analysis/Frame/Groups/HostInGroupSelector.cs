@@ -1,6 +1,5 @@
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.CategoryFilters;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.FrameHost;
+using LanmeNo.Revit.Extentions.InsertElements.Grouping;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;

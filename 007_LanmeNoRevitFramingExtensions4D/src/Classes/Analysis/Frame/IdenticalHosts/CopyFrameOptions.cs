@@ -1,5 +1,4 @@
 using Autodesk.Revit.UI;
-using CopyFramesPlugin.Models;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.IdenticalHosts
 {

@@ -1,23 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LanmeNo.Revit.Extentions.Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.ProfileComparison;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Copy;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Registry.Migrators;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.FrameHost;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.UI;
 using LanmeNo.ProgressBar;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Registry.Constants;
 using Ac.Mui;
 using static LanmeNo.ElementUtils.SelectionUtils;
 using System.Windows.Forms;
-using LanmeNo.Revit.FramingExtensions4D.Plugin.Common;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.IdenticalHosts

@@ -1,17 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LanmeNo.Revit.Extentions.Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.FrameHost;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LanmeNo.ProgressBar;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Registry.Constants;
 using static LanmeNo.ElementUtils.SelectionUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.ProfileComparison;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LanmeNo.Revit.Extentions.Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
@@ -11,7 +10,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LanmeNo.ElementUtils;
 using LanmeNo.ProgressBar;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Registry.Constants;
 using static LanmeNo.ElementUtils.SelectionUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.ProfileComparison;
 

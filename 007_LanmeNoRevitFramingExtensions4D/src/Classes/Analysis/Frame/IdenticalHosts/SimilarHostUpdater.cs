@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LanmeNo.Revit.Extentions.Autodesk.Revit.DB;
+using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using Autodesk.Revit.UI;

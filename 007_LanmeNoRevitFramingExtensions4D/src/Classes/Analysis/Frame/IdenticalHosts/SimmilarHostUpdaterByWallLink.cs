@@ -1,5 +1,5 @@
 using System.Linq;
-using LanmeNo.Revit.Extentions.Autodesk.Revit.DB;
+using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using Autodesk.Revit.DB;

@@ -1,4 +1,3 @@
-using LanmeNo.Revit.Extentions.Autodesk.Revit.DB;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Manager;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
@@ -8,7 +7,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Registry.Constants;
 using static LanmeNo.ElementUtils.SelectionUtils;
 using System.Windows.Forms;
 using Ac.Mui;

@@ -1,6 +1,5 @@
 using LanmeNo.CollectionExtensions;
 using LanmeNo.ElementUtils.GeometryUtils;
-using LanmeNo.GeometryAnalyzer.EdgeExtensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
@@ -14,8 +13,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.Geometry;
 using LanmeNo.CompoundStructureExtensions.Utilities;
-using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
-using LanmeNo.Revit.MenuBuilder.PromptForFilter;
 using LanmeNo.ElementUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.ProfileComparison

@@ -3,8 +3,6 @@ using LanmeNo.CompoundStructureExtensions.Utilities;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Comparers;
-using LanmeNo.Revit.FramingDimensioning.Classes.JoinData.Enums;
-using LanmeNo.Revit.FramingDimensioning.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;

@@ -2,7 +2,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Events;
 
 using LanmeNo.Statistic;
-using LanmeNo.Statistic.Attributes;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.DynamicUpdate;
 

@@ -3,7 +3,6 @@ using System;
 using Autodesk.Revit.DB;
 
 using LanmeNo.Statistic;
-using LanmeNo.Statistic.Attributes;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.DynamicUpdate;
 

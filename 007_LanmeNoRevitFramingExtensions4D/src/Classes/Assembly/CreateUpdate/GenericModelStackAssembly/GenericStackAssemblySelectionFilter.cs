@@ -1,6 +1,7 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
 using LanmeNo.ElementUtils;
+using LanmeNo.ElementUtils.ExtensionMethods;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.GenericModelStackAssembly;
 public class GenericStackAssemblySelectionFilter : ISelectionFilter

@@ -1,5 +1,4 @@
 using Autodesk.Revit.DB;
-using LanmeNo.GlobalConstants.Strings;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.ElementUtils;
@@ -9,7 +8,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Members;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.MultiHostAssembly.Persistance;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Services;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Common.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;

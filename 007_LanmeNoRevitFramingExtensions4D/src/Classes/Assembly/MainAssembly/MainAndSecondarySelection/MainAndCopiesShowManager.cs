@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using LanmeNo.Common.Excecutors.AppDomainBasedStatic;
 using LanmeNo.Common.UI;
 using LanmeNo.CommonControls.Models.Commands;
-using LanmeNo.Revit.FramingExtensions4D.Classes.HardWork;
 using LanmeNo.Wpf.Preload;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Events;

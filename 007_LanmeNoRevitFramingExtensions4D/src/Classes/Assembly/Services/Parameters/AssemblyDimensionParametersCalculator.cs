@@ -10,7 +10,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Area;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.MainAssembly;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Frame.Enums;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using System;

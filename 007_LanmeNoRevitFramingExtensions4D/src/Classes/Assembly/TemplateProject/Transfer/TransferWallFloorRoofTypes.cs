@@ -1,7 +1,6 @@
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Library;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Library.View;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartAssemblies;
 using LanmeNo.Common.UI;

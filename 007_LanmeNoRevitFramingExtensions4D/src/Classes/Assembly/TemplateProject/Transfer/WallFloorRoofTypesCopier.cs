@@ -1,4 +1,3 @@
-using LanmeNo.ElementUtils.CopyUtils;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using System.Linq;

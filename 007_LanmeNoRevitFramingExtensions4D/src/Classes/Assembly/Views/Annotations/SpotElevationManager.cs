@@ -5,7 +5,6 @@ using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Comparers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement.Base;
 using LanmeNo.UnitUtilities;
 using Autodesk.Revit.DB;
 using View = Autodesk.Revit.DB.View;

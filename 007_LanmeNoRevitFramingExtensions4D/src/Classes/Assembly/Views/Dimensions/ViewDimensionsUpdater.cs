@@ -10,7 +10,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Views.Tag;
 using LanmeNo.Revit.FramingDimensioning.DataAccess.Repositories;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.AssemblyPartialUpdate;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.CommonManager;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement;
@@ -19,7 +18,6 @@ using LanmeNo.Revit.Extentions.InsertElements;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.ProgressBar;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.SheetManagement;
 using Document = Autodesk.Revit.DB.Document;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Views.Dimensions

@@ -1,6 +1,5 @@
 using LanmeNo.BimCore.Models.NamingPartInfo;
 using LanmeNo.BimCore.Models.Parameters;
-using LanmeNo.Common.Config.Interfaces;
 using LanmeNo.Common.DTO;
 using LanmeNo.Common.Model;
 using LanmeNo.Common.ValueProviders.Interfaces;

@@ -2,13 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Ac.Mui;
-using Ac.Products.LicenseWrapper;
+using LanmeNo.Repository.Repositories.Interfaces;
 using LanmeNo.Common.UI;
 using LanmeNo.ElementUtils;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Common;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.LockedTo;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
@@ -18,24 +17,14 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Settings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms;
-using LanmeNo.Revit.FramingExtensions4D.Frame.MetaData.BeamInfo;
 
-using LanmeNo.Revit.FramingExtensions4D.Frame.MetaData.BeamInfo.BeamInfos;
-using LanmeNo.Revit.FramingExtensions4D.Frame.MetaData.BeamInfo.BeamInfos.LayeredBeamsInfo;
-using LanmeNo.Revit.FramingExtensions4D.Frame.MetaData.FrameInfos.PartitionKinds;
-using LanmeNo.Revit.FramingExtensions4D.Frame.MetaData.SegmentsContainers;
-using LanmeNo.Revit.FramingExtensions4D.Frame.MetaData.SegmentsContainers.Segments;
-using LanmeNo.Revit.FramingExtensions4D.Frame.ValueObjects;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
-using LanmeNo.Wpf.Extensions.EventsHandlers;
 using LanmeNo.Wpf.Styles.Window;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Geometry;
-using LanmeNo.BimCore.BimCore;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
@@ -44,8 +33,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Openin
 using FrameOpeningType = LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model.FrameOpeningType;
 
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
-using LanmeNo.Wpf.Controls.Controls.CustomMessageBox;
-using LanmeNo.Utilities.WPF;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.ProgressBar;
 

@@ -1,10 +1,8 @@
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Common;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.LockedTo;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.FrameJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;

@@ -1,17 +1,12 @@
 using System;
 using System.ComponentModel;
-using LanmeNo.Common.XmlFile;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
-using LanmeNo.ElementUtils.Lock;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Common;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Enums;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Types;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;

@@ -11,7 +11,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Ve
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.MultiHostMiscServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Service;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs;
@@ -21,7 +20,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split.StudSplit;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms;
-using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using static GLOBAL_SETTINGS;

@@ -3,8 +3,6 @@ using System.Linq;
 
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Comparers;
-using LanmeNo.Geometry.Extentions;
-using LanmeNo.Geometry.Extentions.Extentions;
 using LanmeNo.ProgressBar;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.Revit.Extentions.Calculate.Intersections;
@@ -12,7 +10,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewMo
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.NoggingFramingJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Utilities;
 
@@ -20,7 +17,6 @@ using Autodesk.Revit.DB;
 
 using LanmeNo.ElementUtils;
 
-using Create.Ext;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal 
 {

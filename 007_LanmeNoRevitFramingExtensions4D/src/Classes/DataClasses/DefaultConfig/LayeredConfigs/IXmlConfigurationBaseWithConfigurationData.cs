@@ -6,27 +6,9 @@
  */
 using System.Xml.Serialization;
 using LanmeNo.Repository.Configuration;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.BridgingSettings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ConnectionDetails;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Family;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Nogging;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Offsets;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Sheathing;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Stud;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Views;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Features.AutoFirstStud;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Features.ExtendingPlates;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Features.Logos;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Features.Sections;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.GlobalGroupingSettings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Settings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Settings.CommonSettings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.SingleSilCOnfigs;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.VerticalHoles.Groups;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.PlateAlignment;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB.Structure;
 

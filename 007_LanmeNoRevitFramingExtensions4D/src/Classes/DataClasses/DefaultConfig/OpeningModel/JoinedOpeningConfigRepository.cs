@@ -1,13 +1,8 @@
-using LanmeNo.GlobalConstants;
-using LanmeNo.GlobalConstants.Architecture56;
 using LanmeNo.Repository.Common;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.JoinedOpening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Util;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Controlers;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.MenuBuilder;

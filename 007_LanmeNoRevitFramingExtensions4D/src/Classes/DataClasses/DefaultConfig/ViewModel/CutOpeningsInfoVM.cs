@@ -9,45 +9,26 @@
  * the NoggingInfo.
  */
 using Ac;
-using AcFieldLines;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.Revit.FramingExtensions4D.Annotations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Blocking;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Common;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.LinkedWalls;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Extensions;
-using LanmeNo.Revit.FramingExtensions4D.Classes.FilteringTypes;
-using LanmeNo.Revit.FramingExtensions4D.Classes.FramingOptions;
-using LanmeNo.Revit.FramingExtensions4D.Classes.FramingWallsProcessing;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Geometry.FramingOptions;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Intersections;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Intersections.LinkedWalls;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Intersections.LinkIntersectionsProcess;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Intersections.Structures;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
 using LanmeNo.Wpf.Extensions.ObservableCollections;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
-using CommonUtils;
-using studWall4GEO;
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
 using LanmeNo.Wpf.Extensions.EventsHandlers;
 using Autodesk.Revit.DB.Visual;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Intersections.VerticalFraming;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DebuggingEntities;
-using LanmeNo.Revit.FramingExtensions4D.DebuggingEntities;
 using LanmeNo.Revit.FramingExtensions4D.Classes;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel

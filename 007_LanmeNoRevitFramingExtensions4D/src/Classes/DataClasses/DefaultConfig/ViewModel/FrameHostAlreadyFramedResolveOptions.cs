@@ -3,7 +3,6 @@
  * existing frame, numbered 0 to 2 with localized captions.
  */
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Wpf.Extensions.Interfaces;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel
 {

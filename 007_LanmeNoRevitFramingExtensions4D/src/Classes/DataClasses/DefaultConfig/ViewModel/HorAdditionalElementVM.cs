@@ -11,10 +11,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.CommonControls.Filtering.Implementations;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
-using LanmeNo.CommonControls.Filtering.Implementations.Result;
-using LanmeNo.CommonControls.Filtering.Interfaces;
-using LanmeNo.CommonControls.Windows;
-using LanmeNo.Revit.Elementutils;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -24,7 +20,6 @@ using System.Xml.Serialization;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Braces;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.FilterTypes.ByUsage;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
@@ -38,12 +33,10 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
 using LanmeNo.ElementExtentions.StorageClasses;
 using LanmeNo.CommonControls.Filtering;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging;
-using LanmeNo.Revit.Extentions.ElementExtentions;
+using LanmeNo.Revit.Extentions.InsertElements.InsertElements;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Utilities;
-using ToolUserManager.IRestoreClasses.Implementations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.Interfaces;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel
 {

@@ -1,5 +1,4 @@
 using System.Text;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Global;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;

@@ -6,9 +6,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using LanmeNo.Revit.Extentions.Common.Serializations.RuleParameters;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
-using AutodeskRevitFramingDesigner.Serializations.DefaultConfig;
-using AutodeskRevitFramingDesigner.Serializations.DefaultConfig.Settings.Marks;
-using AutodeskRevitFramingDesigner.Serializations.DefaultConfig.Settings.Marks.MaterialTakeOffSettings;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel
 {

@@ -12,8 +12,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewMo
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging.Bays;
-using LanmeNo.Revit.FramingExtensions4D.Classes.FramingColors;
-using LanmeNo.Revit.FramingExtensions4D.Classes.LayoutPerRoom;
 using LanmeNo.Revit.FramingExtensions4D.Forms.MarkupExtensions;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
 using LanmeNo.Wpf.Extensions;
@@ -21,7 +19,6 @@ using LanmeNo.Wpf.Extensions.ObservableCollections;
 using LanmeNo.Wpf.Extensions.EventsHandlers;
 using LanmeNo.Revit.FramingExtensions4D.Api.Utils;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
-using LanmeNo.CommonControls.Filtering.Interfaces;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Bounding;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;

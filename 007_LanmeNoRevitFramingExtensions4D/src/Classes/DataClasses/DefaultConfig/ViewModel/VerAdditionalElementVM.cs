@@ -23,9 +23,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewMo
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
-using LanmeNo.Revit.FramingExtensions4D.Forms.SplitWindows;
 using LanmeNo.Wpf.Extensions.Base;
 using LanmeNo.Wpf.Extensions.EventsHandlers.WeakAction;
 using LanmeNo.Wpf.Extensions.ObservableCollections;

@@ -9,7 +9,6 @@
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.CreateElementUtils;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Details.DetailManager;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark;

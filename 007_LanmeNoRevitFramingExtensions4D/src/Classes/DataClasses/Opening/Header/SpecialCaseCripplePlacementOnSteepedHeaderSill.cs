@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Lengthen;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins;
 using LanmeNo.Utilities;

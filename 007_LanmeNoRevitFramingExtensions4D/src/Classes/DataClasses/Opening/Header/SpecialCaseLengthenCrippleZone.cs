@@ -8,7 +8,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Lengthen;
 using Autodesk.Revit.DB;
 

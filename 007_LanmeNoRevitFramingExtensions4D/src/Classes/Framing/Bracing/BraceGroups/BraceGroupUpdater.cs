@@ -19,8 +19,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Services;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut.FrameCutters;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Stud;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Frame;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
@@ -29,10 +27,9 @@ using LanmeNo.Revit.SortAndCope.ExternalCommands;
 using LanmeNo.Revit.SortAndCope.Utilities;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Comparers;
-using LanmeNo.GlobalConstants;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementExtentions;
-using LanmeNo.Geometry.Finding.Framing;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.Utilities;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups

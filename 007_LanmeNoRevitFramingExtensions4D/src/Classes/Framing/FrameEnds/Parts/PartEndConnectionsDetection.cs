@@ -7,7 +7,6 @@
  */
 using System.Collections.Generic;
 using System.Linq;
-using LanmeNo.Common.Validation;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using LanmeNo.Revit.FramingExtensions4D.Frame;

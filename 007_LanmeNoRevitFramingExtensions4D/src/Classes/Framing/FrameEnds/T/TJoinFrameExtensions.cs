@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update;
-using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;

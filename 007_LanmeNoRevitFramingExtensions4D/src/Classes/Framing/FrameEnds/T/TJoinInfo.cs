@@ -1,13 +1,9 @@
 using LanmeNo.CollectionExtensions;
 using LanmeNo.ElementUtils;
-using LanmeNo.GlobalConstants;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split;
-using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
-using LanmeNo.Wpf.Extensions.Dispatcher;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,7 +4,6 @@ using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.ProgressBar;
 using LanmeNo.Revit.Extentions.Calculate.Intersections;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Common;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update;

@@ -10,7 +10,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.C
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using Autodesk.Revit.DB;
 using System;

@@ -14,7 +14,6 @@ using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using Autodesk.Revit.DB;
 using System;
 using System.Linq;
-using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;
 
 public class TJoinPanelSplitterObsoleteFramePanels : TJoinPanelSplitterBase

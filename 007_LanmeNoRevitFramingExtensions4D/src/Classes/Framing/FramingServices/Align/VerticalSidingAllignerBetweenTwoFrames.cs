@@ -10,6 +10,7 @@ using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using Autodesk.Revit.DB;
+using LanmeNo.Global;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Align;
 

@@ -4,7 +4,6 @@
  * open. ShowOpening shows the given window directly.
  */
 using System.Windows;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.View;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.ApplyConfig;
 

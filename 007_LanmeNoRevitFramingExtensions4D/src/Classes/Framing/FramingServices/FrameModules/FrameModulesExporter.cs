@@ -16,6 +16,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;
 using Autodesk.Revit.DB;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameModules

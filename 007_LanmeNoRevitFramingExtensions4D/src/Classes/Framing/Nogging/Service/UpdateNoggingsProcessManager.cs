@@ -6,8 +6,6 @@ using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Bounding;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Features;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Features.SubFeatures;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split;
@@ -15,7 +13,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.FrameElements.Limits;
 using Ac.Mui;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split.NoggingSplit;
 using LanmeNo.ProgressBar;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Common;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Service
 {

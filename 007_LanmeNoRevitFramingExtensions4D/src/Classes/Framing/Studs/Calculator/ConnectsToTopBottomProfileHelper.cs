@@ -6,7 +6,6 @@
  */
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator;
 

@@ -15,7 +15,6 @@ using Autodesk.Revit.UI;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.External;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Books.ElementUidByMarkBooks;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;

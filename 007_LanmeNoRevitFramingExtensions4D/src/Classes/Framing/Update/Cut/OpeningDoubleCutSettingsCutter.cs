@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.Wpf.Extensions;
 using Autodesk.Revit.DB;
-using CompoundStructureExtensions.Extentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.CutUtils;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FramingShape.Framing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut;
 

@@ -2,25 +2,18 @@ using System;
 using System.Linq;
 using System.Transactions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Exceptions.Framing.Creation;
-using LanmeNo.Wpf.CustomMessageBoxes;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.Wpf.Extensions;
 using LanmeNo.WorkshopDrawings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using Autodesk.Revit.DB;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FramingShape.Framing;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.CutUtils;
 using LanmeNo.CollectionExtensions;
-using CompoundStructureExtensions.Extentions;
 using System.Collections.Generic;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut;
 using System.Runtime.CompilerServices;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Anchor;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Control.StudsShare;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
 {

@@ -13,17 +13,15 @@ using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate;
+using LanmeNo.ElementUtils.CutUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut.Cutters;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut.FrameCutters;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement.FetchSettings;
-using LanmeNo.Revit.SortAndCope.Utilities;
 using Autodesk.Revit.DB;
-using FramingCutsCncInverseCommands = LanmeNo.Revit.FramingExtensions4D.Classes.Framing.HorisontalFraming.ApplyToFrame.Commands.CncInverse.FramingCutsCncInverseCommands;
+using FramingCutsCncInverseCommands = LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut.FramingCutsCncInverseCommands;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
 {

@@ -14,7 +14,8 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut.Cutters;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB;
-using FramingCutsCncInverseCommands = LanmeNo.Revit.FramingExtensions4D.Classes.Framing.HorisontalFraming.ApplyToFrame.Commands.CncInverse.FramingCutsCncInverseCommands;
+using LanmeNo.ElementUtils;
+using FramingCutsCncInverseCommands = LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut.FramingCutsCncInverseCommands;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
 {

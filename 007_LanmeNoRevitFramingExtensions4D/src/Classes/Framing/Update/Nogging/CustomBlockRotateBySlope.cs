@@ -3,7 +3,6 @@ using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Symbols;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Walls;
 using System;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging

@@ -8,24 +8,16 @@
  */
 using LanmeNo.CollectionExtensions;
 using LanmeNo.CompoundStructureExtensions;
-using LanmeNo.CurveAndPlanarFaceUtils;
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Bounding;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Config.Enums;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.StudsProtection;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.JoiningOrCutting;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Studs;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Studs.Generic;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Studs.Generic.Filtering;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Studs.Vertical;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Types.Family;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 

@@ -4,7 +4,6 @@
  * merges bounds that overlap or lie closer than the configured join distance. A joined opening is
  * treated as one wide opening, so a single bound spans the whole group.
  */
-using LanmeNo.CurveAndPlanarFaceUtils;
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;

@@ -4,15 +4,11 @@
  * Each pair's reference points are the start points of the left and right segments' profile lines,
  * and the ordering and merging along the frame's left-to-right vector follow from those points.
  */
-using LanmeNo.CurveAndPlanarFaceUtils;
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile.FrameAsCurveModel;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Studs;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Studs.Vertical;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Types.Family;
 using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@
  */
 using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.Extentions.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;

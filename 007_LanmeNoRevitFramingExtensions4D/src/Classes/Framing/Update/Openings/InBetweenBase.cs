@@ -7,7 +7,6 @@
  * gap width.
  */
 using Autodesk.Revit.DB;
-using LanmeNo.Revit.Extentions.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;

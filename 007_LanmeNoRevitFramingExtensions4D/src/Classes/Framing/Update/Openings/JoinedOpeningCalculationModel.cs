@@ -1,14 +1,9 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.OpeningModel;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Extensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.JoinedOpening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
-using LanmeNo.Revit.FramingExtensions4D.Classes.ViewModels.MVVM;
 using LanmeNo.Wpf.Styles;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,16 +4,13 @@ using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.InBetween;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Common;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Joins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.JoinedOpening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using LanmeNo.Revit.FramingExtensions4D.Frame.FrameElements.Opening;
-using LanmeNo.Revit.FramingExtensions4D.Revit.Utils;
 using Autodesk.Revit.DB;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Segments;
 
 #endregion
 

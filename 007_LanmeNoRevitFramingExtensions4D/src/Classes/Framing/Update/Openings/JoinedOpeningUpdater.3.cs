@@ -1,18 +1,12 @@
 using LanmeNo.Common;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
-using LanmeNo.Geometry.Vectors;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Joins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Configurations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Layers;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Base;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.JoinedOpening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Joins;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using LanmeNo.Revit.FramingExtensions4D.Frame.FrameElements.Opening;
@@ -20,7 +14,6 @@ using LanmeNo.ProgressBar;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using SegmentsModels.Models.FrameModels.Areas;
 using BimAreaFrame = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Wall.ExtensionsArea.BimAreaFrame;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings;

@@ -6,41 +6,24 @@
  * side only, chosen by the caller. The mode extensions turn an OpeningUpdateMode into two yes/no
  * answers, one for horizontal elements and one for vertical elements.
  */
-using _Acad.PipesExtensions.Classes.Common.ElementExtentions.BasicClasses;
 using LanmeNo.CollectionExtensions;
-using LanmeNo.Common.Storage.Revit.Class.ICuloidOverlay;
 using LanmeNo.ElementExtentions;
-using LanmeNo.ElementUtils.DataModel.Parameters;
-using LanmeNo.ElementUtils.ParameterConfigurators;
-using LanmeNo.ElementUtils.ParameterUtils.Version1_0_0;
 using LanmeNo.ElementUtils.StorageClasses;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.JoinedOpening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Framing.Json;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Framing.Json.Opening.TopSizeCriple;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningElementUpdaters;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Trimmer;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Methods.Tekla;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Targets;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Plugins.OpeningTop;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.Logger;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.Stopwatches;
-using LanmeNo.Revit.FramingExtensions4D.Views.Json;
-using LanmeNo.Revit.FramingExtensions4D.Views.Json.Opening.TopSizeCriple;
-using LanmeNo.Wpf.Extensions.Logger;
-using LanmeNo.Wpf.MessageBoxEx;
 using MessageBoxEx = LanmeNo.Wpf.MessageBoxEx.MessageBoxEx;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.DB;

@@ -9,7 +9,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Trimmer;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Intersect;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Configuration.Blocks;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using System;
 using System.Collections.Generic;

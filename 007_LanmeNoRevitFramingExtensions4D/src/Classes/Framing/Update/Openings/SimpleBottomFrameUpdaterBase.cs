@@ -3,27 +3,19 @@
  * constructor stores both exactly as given, with no checks, so a null document or level reaches
  * whatever subclass code later reads Doc or FrameLevel.
  */
-using LanmeNo.Common.Storage.Revit.Class.BasicClasses;
 using LanmeNo.CommonControls;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using Autodesk.Revit.DB;
 using LanmeNo.BimCore;
 using LanmeNo.ElementUtils.StorageClasses;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Omnicuboids;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Omnigons;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningElementUpdaters;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Intersect;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Helpers;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.Logger;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
-using LanmeNo.Revit.FramingExtensions4D.Json.OpeningTop;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings
 {

@@ -3,13 +3,11 @@
  * constructor wires a stud updater for the ridge block's Block together with the frame manager,
  * the bottom intersection data and the ridge block, and CreateUpdate only triggers UpdateVertical.
  */
-using LanmeNo.ElementUtils.ElementCollectors;
 using LanmeNo.ElementUtils.StorageClasses;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Ridge.Services.CreateUpdate;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;

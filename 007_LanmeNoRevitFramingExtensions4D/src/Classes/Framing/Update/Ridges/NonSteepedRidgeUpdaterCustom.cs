@@ -11,7 +11,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Bounding;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Top;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges.RidgeFnc;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using Autodesk.Revit.DB;
 
@@ -19,13 +19,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges
 {
     using System.Collections.Generic;
     using LanmeNo.Geometry;
-    using LanmeNo.Revit.Extentions.Calculate.Intersections;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Bounding;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Top;
-    using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges.RidgeFnc;
-    using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
     using Autodesk.Revit.DB;
 
     public class NonSteepedRidgeUpdaterCustom : StudCustomUpdater

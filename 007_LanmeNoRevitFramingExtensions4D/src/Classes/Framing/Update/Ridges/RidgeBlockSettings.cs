@@ -2,7 +2,6 @@
  * Holds two ridge block options, both true by default.
  */
 using System.Xml.Serialization;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Studs.SubStuds;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges
 {

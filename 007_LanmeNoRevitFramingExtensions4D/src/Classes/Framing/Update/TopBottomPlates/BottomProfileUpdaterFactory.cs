@@ -1,6 +1,5 @@
 using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.TotalFramePartitions;
 using System;
 using System.Collections.Generic;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split;

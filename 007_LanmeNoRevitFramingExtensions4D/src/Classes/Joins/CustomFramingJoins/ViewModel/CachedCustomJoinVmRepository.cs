@@ -8,7 +8,6 @@
 using System.Collections.Generic;
 using LanmeNo.Repository.Common;
 using LanmeNo.Repository.Repositories.Implementations;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Augmented;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 

@@ -2,7 +2,6 @@
  * Sets up the Custom Joins tab of the part configuration window. The constructor assigns its tag,
  * captions and image folder and base name, and only then calls SetDefaultImages.
  */
-using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.NonPersisted;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel

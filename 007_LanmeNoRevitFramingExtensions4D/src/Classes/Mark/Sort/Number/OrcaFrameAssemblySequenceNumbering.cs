@@ -16,7 +16,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement.FetchSettings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.Comparers;
 using LanmeNo.Utilities;
 using System;
 using System.Collections.Generic;

@@ -6,8 +6,8 @@
  * folder and rebinds the list. The _refresh flag lets Reload change the selection without
  * rebinding the window. PersistDefault writes the current selection back as the stored default.
  */
-using LanmeNo.CommonControls.UI.TreeConfiguration;
-using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
+using LanmeNo.Utilities;
+using System.Windows;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Configuration;
 using LanmeNo.Repository.Common;
 using LanmeNo.Repository.Configuration;

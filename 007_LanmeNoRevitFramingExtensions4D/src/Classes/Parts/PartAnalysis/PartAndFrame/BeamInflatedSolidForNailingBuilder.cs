@@ -4,6 +4,7 @@ using LanmeNo.Geometry.Extensions;
 using LanmeNo.Utilities;
 
 using Autodesk.Revit.DB;
+using LanmeNo.Common.Infrastructure;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFrame;
 

@@ -1,12 +1,9 @@
-using LanmeNo.Common.Directories;
 using LanmeNo.CompoundStructureExtensions.Classes;
 using LanmeNo.CompoundStructureExtensions.Utilities;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.PartUtilities;
 using LanmeNo.GeometryAnalyzer.ExtensionMethods;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.ANFAnalysis;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -14,7 +11,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Parts;
 using LanmeNo.Utilities;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.Analysis;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFrame
 {

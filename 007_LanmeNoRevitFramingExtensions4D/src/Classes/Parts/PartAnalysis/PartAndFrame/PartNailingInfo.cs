@@ -4,7 +4,6 @@
  */
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.UnitUtilities;
-using LanmeNo.Revit.UnitUtilities.Extensions;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 

@@ -13,18 +13,12 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.AdditionalOp
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.Filters;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Extensions;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Families;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Services.SqliteDatabase.Implementations.ConfigurationProviders;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Services.SqliteDatabase.Implementations.PartsSheathingsProvider;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
-using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils;
 using Ac.Mui;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.ParallelsForm.Classes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Parts;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using UiApp = Autodesk.Revit.UI.UIApplication;

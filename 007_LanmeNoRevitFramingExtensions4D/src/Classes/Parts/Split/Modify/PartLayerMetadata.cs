@@ -1,8 +1,5 @@
 #region Namespaces
 
-using LanmeNo.Common.Repository;
-using LanmeNo.Common.ValueOperations.Interfaces;
-using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.ViewModels;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LanmeNo.Revit.Extentions.Revit.LocationPoint;
-using LanmeNo.Revit.Extentions.Revit.Parts;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM;
@@ -19,11 +17,8 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.NRound;
 using Autodesk.Revit.UI;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
-using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model.Layout;
-using LanmeNo.CollectionExtensions.Comparers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Elements;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins;
 using LanmeNo.Revit.UnitUtilities;
 

@@ -1,14 +1,10 @@
-using LanmeNo.CompoundStructureExtensions.Scheme;
 using LanmeNo.ElementUtils.GeometryUtils;
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer;
-using LanmeNo.GeometryAnalyzer.AdditionalPoints;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Revit.Extentions;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingConstructs;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Sheathing;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.BeamWithDivisionProfile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.NRound;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.PartIntersections;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.SmartWalls;
@@ -20,7 +16,7 @@ using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.PartSplitter;
+using static LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.PartSplitter;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies;
 

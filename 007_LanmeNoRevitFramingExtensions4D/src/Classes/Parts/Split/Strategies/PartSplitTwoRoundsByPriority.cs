@@ -6,18 +6,16 @@ using LanmeNo.Revit.Extentions;
 using LanmeNo.Revit.Extentions.InsertElements;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Sheathing;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.BeamWithDivisionProfile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.NRound;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.PartIntersections;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.SmartWalls;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM;
-using LanmeNo.WorkshopDrawings.Model;
 using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.PartSplitter;
+using static LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.PartSplitter;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies;
 

@@ -3,17 +3,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LanmeNo.CommonControls.Classes;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.Extentions.Collector;
-using LanmeNo.Revit.FramingDimensioning.GrouperData;
-using LanmeNo.Revit.FramingDimensioning.GrouperData.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DirectSplitPart;
-using LanmeNo.Revit.FramingExtensions4D.Classes.GrouperData;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Intersect;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.PostSplit.MarkPart;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.NRound;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.OtherElements;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.SmartWalls;
@@ -24,7 +17,6 @@ using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.SheetingDimensions;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.SpliSinglePart;
-using LanmeNo.Revit.FramingExtensions4D.Repository.Mark;
 using LanmeNo.Utilities;
 
 #endregion

@@ -11,8 +11,8 @@
  */
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using GongSolutions.Wpf.DragDrop.Utilities;
-using Ac.Automation;
+using LanmeNo.Utilities;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.BimCore;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Comparers;
@@ -20,7 +20,6 @@ using LanmeNo.Revit.Extentions.Common;
 using LanmeNo.Revit.Extentions.Serialization;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.Revit.UnitUtilities;
-using ShapeChangeMullion.Copier.Serialization;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,7 +4,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags.Enums;
 using LanmeNo.Utilities.Extensions;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags.TagOverlap

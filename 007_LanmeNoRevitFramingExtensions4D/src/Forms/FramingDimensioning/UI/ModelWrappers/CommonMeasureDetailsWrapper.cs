@@ -1,9 +1,9 @@
 using LanmeNo.CommonControls.Filtering.Implementations.RecursiveFilter.Model;
-using LanmeNo.CommonControls.Filtering.Implementations.RecursiveFilter.ViewModel;
+using LanmeNo.Wpf.Extensions;
 using LanmeNo.Common.Model;
 using LanmeNo.CommonControls.UI;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
+using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 

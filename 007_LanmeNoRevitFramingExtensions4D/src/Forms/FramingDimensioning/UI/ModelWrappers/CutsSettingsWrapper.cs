@@ -1,6 +1,7 @@
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
+using LanmeNo.Wpf.Extensions;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers
 {

@@ -1,8 +1,9 @@
 using LanmeNo.Common.Model;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
+using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
+using LanmeNo.Wpf.Extensions;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers
 {

@@ -1,5 +1,5 @@
 using LanmeNo.Common.Model;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
+using LanmeNo.Wpf.Extensions;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers
 {

@@ -1,6 +1,7 @@
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
-using LanmeNo.Revit.FramingDimensioning.Common.Model.DTOs.DisplayModels;
+using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails;
+using LanmeNo.Revit.Extentions.VB;
 using System.Linq;
+using LanmeNo.Wpf.Extensions;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers
 {

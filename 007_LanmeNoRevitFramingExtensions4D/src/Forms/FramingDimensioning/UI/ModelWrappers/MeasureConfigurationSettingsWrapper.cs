@@ -2,6 +2,8 @@ using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
+using LanmeNo.Wpf.Extensions;
+using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers
 {

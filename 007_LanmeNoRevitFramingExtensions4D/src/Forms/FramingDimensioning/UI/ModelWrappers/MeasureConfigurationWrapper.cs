@@ -1,5 +1,6 @@
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
+using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails;
 using System;
+using LanmeNo.Wpf.Extensions;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers
 {

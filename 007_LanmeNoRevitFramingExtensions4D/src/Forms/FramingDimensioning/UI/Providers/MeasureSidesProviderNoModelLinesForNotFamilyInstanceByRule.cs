@@ -1,5 +1,4 @@
 using LanmeNo.ElementUtils;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
 using System.Collections.Generic;

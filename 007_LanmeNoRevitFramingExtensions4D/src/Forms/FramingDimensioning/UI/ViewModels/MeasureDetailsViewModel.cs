@@ -2,15 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.Common.Model;
-using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.Repository.Repositories.Interfaces;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Occurrence;
-using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.Model.Constants;
-using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Base;
+using LanmeNo.Revit.FramingDimensioning.UI.ModelWrappers;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers;
 using LanmeNo.Wpf.Extensions.EventsHandlers.WeakAction;
 

@@ -10,7 +10,7 @@ using LanmeNo.Revit.FramingDimensioning.DataAccess.DecoratingRepositories;
 using LanmeNo.Revit.FramingDimensioning.DataAccess.Repositories;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Base;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Events;
-using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Models;
+using LanmeNo.Revit.FramingDimensioning.UI.ModelWrappers;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels.TextNotes;
 using Autodesk.Revit.DB;

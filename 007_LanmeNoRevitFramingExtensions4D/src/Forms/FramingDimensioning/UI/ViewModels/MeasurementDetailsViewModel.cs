@@ -8,7 +8,7 @@ using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.Model;
-using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Base;
+using LanmeNo.Revit.FramingDimensioning.UI.ModelWrappers;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels;

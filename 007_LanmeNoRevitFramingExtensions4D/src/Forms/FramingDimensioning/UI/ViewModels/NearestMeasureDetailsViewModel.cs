@@ -3,17 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using LanmeNo.Common.Model;
-using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.Repository.Repositories.Interfaces;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Base;
-using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.DataManagers.Enumerations;
-using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Models;
+using LanmeNo.Revit.FramingDimensioning.UI.ModelWrappers;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers;
-using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels.LocalyzeSections;
 using LanmeNo.Wpf.Extensions.EventsHandlers.WeakAction;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels;

@@ -6,10 +6,8 @@ using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
-using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Base;
-using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.DataManagers.Enumerations;
+using LanmeNo.Revit.FramingDimensioning.UI.ModelWrappers;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers;
-using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels.LocalyzeSections;
 
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels;

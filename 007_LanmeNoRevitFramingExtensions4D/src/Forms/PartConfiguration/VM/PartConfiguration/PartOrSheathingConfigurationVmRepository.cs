@@ -19,7 +19,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.PartConfi
     using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Roof.HipValley;
-    using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
     using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
     using Ac.Mui;
     using LanmeNo.Revit.FramingExtensions4D;

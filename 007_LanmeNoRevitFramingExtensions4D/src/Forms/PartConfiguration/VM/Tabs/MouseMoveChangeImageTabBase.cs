@@ -4,7 +4,6 @@
  * swapping the image root to match the shared host type and steel-tool state. Subclasses set both
  * fields and then call SetDefaultImages.
  */
-using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.View;
 using LanmeNo.Wpf.Extensions.Base;
@@ -14,8 +13,6 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Xml.Serialization;
 using Ac.Gui;
-using LanmeNo.Revit.FramingExtensions4D.GlobalConstants;
-using LanmeNo.Revit.FramingExtensions4D.Common;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs
 {

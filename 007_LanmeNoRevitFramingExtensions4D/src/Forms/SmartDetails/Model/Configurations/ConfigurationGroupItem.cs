@@ -1,6 +1,5 @@
 using Ac.Mui;
 using LanmeNo.Common.Model;
-using LanmeNo.Revit.Extentions.Repository;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations
 {

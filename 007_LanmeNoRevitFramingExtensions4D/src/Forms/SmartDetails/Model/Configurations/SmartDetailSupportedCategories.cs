@@ -6,6 +6,7 @@ using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.GeometryUtils;
 using LanmeNo.ElementUtils.PartUtilities;
 using Ac.Mui;
+using LanmeNo.ElementUtils.ExtensionMethods;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;
 

@@ -1,9 +1,7 @@
 using System.Windows.Controls;
 using Ac.Mui;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM;
-using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.SmartGroupSchemeManageDialog;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
-using LanmeNo.Revit.FramingExtensions4D.Extensions;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.InserdDetailsDialog
 {

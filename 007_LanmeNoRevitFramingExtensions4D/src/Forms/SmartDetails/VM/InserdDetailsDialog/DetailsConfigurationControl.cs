@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Controls;
-using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.SmartGroupSchemeManageDialog;
 using Autodesk.Revit.DB;
 using Ac.Mui;
-using LanmeNo.Elements;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
-using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Environment;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.InserdDetailsDialog
 {

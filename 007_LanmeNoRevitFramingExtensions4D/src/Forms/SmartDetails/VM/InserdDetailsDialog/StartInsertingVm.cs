@@ -7,7 +7,6 @@
  * looks up the matching configuration and turns the preview bitmap of its first assigned detail
  * type into a WPF image.
  */
-using LanmeNo.Common.Extensions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Repository.Configuration;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;

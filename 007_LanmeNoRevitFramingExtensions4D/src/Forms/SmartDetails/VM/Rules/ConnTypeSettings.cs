@@ -12,7 +12,7 @@ using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.CommonControls.Filtering.Implementations.RecursiveFilter.Model;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
-using LanmeNo.Revit.FramingExtensions4D.Forms.ElementSelection;
+using LanmeNo.Revit.FramingDimensioning.DataAccess.Repositories;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;

@@ -1,14 +1,8 @@
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.ExportPicture;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
-using LanmeNo.Revit.FramingExtensions4D.Profile.Serialization;
 using System.Xml.Serialization;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.CoordinateSystemUtils;
-using LanmeNo.Revit.FramingExtensions.Analytiс;
-using LanmeNo.Revit.FramingExtensions.Analytiс.GroupBeamStep;
-using LanmeNo.Revit.FramingExtensions.Extentions;
 using Location = LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules

@@ -1,9 +1,5 @@
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.CoordinateSystemUtils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
-using LanmeNo.Revit.FramingExtensions.Analytiс;
-using LanmeNo.Revit.FramingExtensions.Analytiс.GroupBeamStep;
-using LanmeNo.Revit.FramingExtensions.Extentions;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using LanmeNo.Revit.FramingExtensions4D.Classes;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.BeamUtils;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.ExportPicture.Line;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.ExportPicture.Plane;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using LanmeNo.Revit.FramingExtensions4D.Forms.MarkupExtensions;

@@ -8,7 +8,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Library;
 using LanmeNo.Revit.FramingExtensions4D.Forms.MarkupExtensions;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using LanmeNo.Wpf.Extensions.EventsHandlers;
-using SelvaRa;
 using Autodesk.Revit.DB;
 using Location = LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules

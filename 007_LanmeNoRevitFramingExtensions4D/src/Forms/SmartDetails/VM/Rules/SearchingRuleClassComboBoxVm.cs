@@ -4,7 +4,6 @@ using LanmeNo.Common.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using LanmeNo.Wpf.Extensions.Enums;
-using LanmeNo.Wpf.Extensions.PropertyChanged;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 

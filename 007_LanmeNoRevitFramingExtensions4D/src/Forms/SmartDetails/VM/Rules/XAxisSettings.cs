@@ -1,20 +1,15 @@
 using System;
 using System.Xml.Serialization;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Converters;
-using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Exceptions;
+using LanmeNo.Revit.Extentions.InsertElements.InsertElements;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Resources;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using Ac.Mui;
-using LanmeNo.DataProviderFactory.Settings;
 using LanmeNo.Geometry;
 using LanmeNo.Repository;
-using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Framestype;
 using LanmeNo.Utilities;
-using FramingDimensioning.Model;
-using FramingDimensioning.Model.Splitter;
-using FramingDimensioning.ViewModels.Rules;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules

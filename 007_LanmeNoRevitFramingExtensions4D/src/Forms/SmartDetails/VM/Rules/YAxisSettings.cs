@@ -8,6 +8,7 @@ using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using LanmeNo.Utilities;
 using LanmeNo.Geometry;
 using System.Xml.Serialization;
+using LanmeNo.Revit.Extentions.InsertElements.InsertElements;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
 {

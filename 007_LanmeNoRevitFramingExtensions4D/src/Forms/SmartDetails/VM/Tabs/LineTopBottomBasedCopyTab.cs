@@ -2,16 +2,8 @@ using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.Wpf.Extensions.EventsHandlers.WeakAction;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Extensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Controls.SmartDetails;
-using LanmeNo.Revit.FramingExtensions4D.Controls.SmartDetails.Model;
-using LanmeNo.Revit.FramingExtensions4D.Extensions;
-using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Configurators;
-using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.DrawTaskProviders.Configurators;
-using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.FormConfigurations;
-using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Forms;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;
-using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.ExtendedProperties;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.View;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
 

@@ -6,26 +6,6 @@ using System.Windows;
 using System.Runtime.InteropServices;
 using Autodesk.Revit.DB;
 
-using LanmeNo.Revit.FramingDimensioning.Classes.Utils;
-using LanmeNo.Revit.FramingDimensioning.Classes.Utils.Untent;
-using LanmeNo.Revit.FramingDimensioning.Fraiming.Components.Details.Lables;
-using LanmeNo.Revit.FramingDimensioning.Fraiming.ViewModel.TabManagmentVM.Tabs.Common;
-using LanmeNo.CompoundStructureExtensions.Models;
-using LanmeNo.Geometry.Core.Basic.GeoObjects.Point;
-using LanmeNo.CompoundStructureExtensions.Extentions;
-using LanmeNo.CompoundStructureExtensions.Classes.HelperClasses;
-using LanmeNo.Revit.FramingDimensioning.Fraiming.Models.Concrete.Entities;
-using LanmeNo.Revit.FramingDimensioning.Classes.Graphics;
-using LanmeNo.Geometry.Core.Basic.BasicMath;
-using LanmeNo.Revit.FramingDimensioning.Fraiming.Models.Abstract;
-using LanmeNo.Revit.FramingDimensioning.Fraiming.Models.Concrete.RevitSymbol;
-using LanmeNo.Geometry.Core.Basic.GeoObjects.Vector;
-using LanmeNo.Geometry.Core.Basic.GeoObjects.Line;
-using LanmeNo.Revit.FramingDimensioning.Classes.Utils.Dimensioning;
-using LanmeNo.Revit.FramingDimensioning.Classes.HelperClasses;
-using LanmeNo.Revit.FramingDimensioning.Forms.SmartDetails.VM.Tabs.ForJustRevitSymbols;
-using LanmeNo.Geometry.Core.Conversion.Converters;
-using LanmeNo.Revit.FramingDimensioning.Classes.Utils.Geoeteric;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
 {

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Windows;
-using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.Wpf.Extensions.ObservableCollections;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs

@@ -7,12 +7,7 @@ using System.Windows.Data;
 using System.Windows.Markup;
 
 using Ac.Mui;
-using LanmeNo.Wpf.Extensions.EventsHandlers;
-using LanmeNo.Revit.FramingExtensions4D.Controls.SmartDetails;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers;
-using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controls.TreeViewTabs;
-using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Forms;
-using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Managers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using LanmeNo.ElementUtils;

@@ -9,7 +9,6 @@ using LanmeNo.ElementUtils;
 using LanmeNo.Revit.Extentions.Utilities;
 using System.Windows.Forms;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.FrameHost;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.Selection;

@@ -4,7 +4,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.SelectionFilter;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.FrameHost;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.Selection
 {

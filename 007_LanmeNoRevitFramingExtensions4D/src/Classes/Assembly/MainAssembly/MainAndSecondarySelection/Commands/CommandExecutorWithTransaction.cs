@@ -3,6 +3,7 @@ using Autodesk.Revit.UI;
 using System;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Utilities.AppDomainUtils;
+using LanmeNo.ElementUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.MainAssembly.MainAndSecondarySelection.Commands
 {

@@ -4,24 +4,18 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
 using Ac.Mui;
 using LanmeNo.Common.ValueProviders.Interfaces;
-using LanmeNo.CommonControls.ProgressBar;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Services;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Infrastucture.HostManager;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
-using LanmeNo.Revit.FramingExtensions4D.Framing3D.UI.UserControls.FramingDrawingPresenter.ControlActions;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
-using Ac.Products.Exceptions;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.SelectionFilter;
-using LanmeNo.Framing.Utils.Curves;
 using LanmeNo.Geometry;
-using LanmeNo.GlobalConstants;
 using LanmeNo.Utilities;
 using CsvHelper;
 using Line = Autodesk.Revit.DB.Line;
@@ -32,8 +26,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.Filters.FrameElements;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.Filters;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Factory;
-using LanmeNo.Revit.FramingExtensions4D.Framing3D.UI;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal.AddExternalAsAdditonal
 

@@ -8,17 +8,9 @@
  */
 using System.Linq;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.Extentions.Calculate.Beams;
-using LanmeNo.Revit.Extentions.Calculate.Common;
-using LanmeNo.Revit.Extentions.Calculate.Intersections;
-using LanmeNo.Revit.Extentions.Calculate.Transform;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Common;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
-using LanmeNo.Revit.FramingExtensions4D.Functions;
-using LanmeNo.Revit.FramingExtensions4D.Functions.Update.Frame.AdditionalElements;
-using LanmeNo.Revit.FramingExtensions4D.Functions.Update.Frame.AdditionalElements.IndividualUpdate;
-using LanmeNo.Revit.FramingExtensions4D.View3D;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical.VerticalSupport;

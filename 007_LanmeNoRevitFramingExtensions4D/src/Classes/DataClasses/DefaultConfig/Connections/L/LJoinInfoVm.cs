@@ -15,7 +15,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Joins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.FrameJoins;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
@@ -29,7 +28,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.Configuration;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
-using LanmeNo.Revit.FramingExtensions4D.Utils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Connections.L
 {

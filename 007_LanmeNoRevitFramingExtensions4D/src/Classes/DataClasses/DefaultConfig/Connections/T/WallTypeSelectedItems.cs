@@ -4,6 +4,7 @@
  */
 using System.Collections.Generic;
 using System.Linq;
+using LanmeNo.Geometry;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Connections.T
 {

@@ -5,15 +5,10 @@ using Autodesk.Revit.DB.Structure;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using LanmeNo.Revit.FramingExtensions4D.Frame.FrameElements.Opening;
-using LanmeNo.Revit.FramingExtensions4D.Frame.FrameConfigurations.BuiltIn;
-using LanmeNo.Revit.FramingExtensions4D.Frame.Interfaces;
-using LanmeNo.Revit.FramingExtensions4D.Frame.SeparationShport;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.Opening;
-using LanmeNo.Revit.FramingExtensions4D.Enums;
 
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations

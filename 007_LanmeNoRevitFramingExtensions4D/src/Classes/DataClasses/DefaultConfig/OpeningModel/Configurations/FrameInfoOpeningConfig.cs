@@ -8,7 +8,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
-using LanmeNo.Revit.FramingExtensions4D.Enums;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingMissingTypes;
 using LanmeNo.Utilities.AppDomainUtils;
 using Autodesk.Revit.DB.Structure;

@@ -1,5 +1,3 @@
-using LanmeNo.Geometry.Revit.DoubleLineStuds;
-using LanmeNo.Geometry.RevitSolidEx;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using Autodesk.Revit.DB;

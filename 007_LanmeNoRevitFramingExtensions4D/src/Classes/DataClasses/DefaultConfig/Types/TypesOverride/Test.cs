@@ -17,8 +17,6 @@ using LanmeNo.Common.Persistance;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.ElementUtils;
-using LanmeNo.ElementUtils.Selection.Helpers;
-using LanmeNo.Revit.Extentions.Services;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride.Model;
@@ -27,7 +25,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameSup
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Utilities;
-using LanmeNo.Wpf.Extensions.Themes;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride
 {

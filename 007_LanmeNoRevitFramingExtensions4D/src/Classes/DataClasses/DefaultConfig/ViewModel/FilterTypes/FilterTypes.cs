@@ -9,7 +9,6 @@
 using LanmeNo.BimCore.Filtering.FiltersBy;
 using LanmeNo.Common.Filtering.Interfaces;
 using LanmeNo.Common.Filtering.Model;
-using LanmeNo.Common.Filtering.StandardNonGenericCriteriaComparers.StandardCriteriaComparers;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.Repository.Repositories.Interfaces;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;

@@ -30,7 +30,6 @@ using TaskDialog = Autodesk.Revit.UI.TaskDialog;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using Ac.Gui;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Wpf.Extensions.Utility;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Joins
 {

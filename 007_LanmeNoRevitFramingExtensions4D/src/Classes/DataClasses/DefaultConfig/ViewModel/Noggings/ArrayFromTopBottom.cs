@@ -2,7 +2,6 @@
  * Start point for arraying noggings vertically: none, from the bottom, from the top, from the
  * centre of the frame, or from the higher element of a pair.
  */
-using LanmeNo.Repository.Configuration.Base;
 using LanmeNo.Wpf.Extensions.Attributes;
 using System;
 using System.Linq;

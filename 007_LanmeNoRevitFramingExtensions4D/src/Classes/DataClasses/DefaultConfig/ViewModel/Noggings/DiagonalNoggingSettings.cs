@@ -6,14 +6,10 @@ using Autodesk.Revit;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Elements.Concretes.Styles.Cuts;
 using LanmeNo.Revit.FramingExtensions4D.Forms.MarkupExtensions;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.FramingJoins.Decorators;
-using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using Ac.Mui;
 using LanmeNo.Wpf.Extensions.Enums;
 

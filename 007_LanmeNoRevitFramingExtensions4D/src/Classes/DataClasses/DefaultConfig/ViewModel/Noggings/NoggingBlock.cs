@@ -9,7 +9,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewMo
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using LanmeNo.Revit.FramingExtensions4D.Forms.MarkupExtensions;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.Wpf.Extensions;
@@ -20,7 +19,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
 using System.Windows;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Elements.Concretes.Views;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings {
 	public class NoggingBlock  {

@@ -15,7 +15,6 @@ using System.Text;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
@@ -32,7 +31,6 @@ using Autodesk.Revit.DB.Structure;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
 using System.ComponentModel;
 using System.Windows;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Elements.Concretes.Views;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings {
 	public class NoggingBlockVm : CustomJoinVmBase {

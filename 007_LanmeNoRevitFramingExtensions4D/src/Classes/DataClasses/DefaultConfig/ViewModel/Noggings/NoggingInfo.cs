@@ -8,14 +8,11 @@
  * type.
  */
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Bracing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
-using LanmeNo.Revit.FramingExtensions4D.Interfaces;
-using Ac.Mui.DataClasses.Wpf.BelvavioViwHelpers.FileWrapper;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Reflection;

@@ -5,18 +5,13 @@
  * UpdateCustomJoinParameters reads the option first, then always calls the base update.
  */
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
-using LanmeNo.Geometry.Primitives;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.JoinedOpening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomBeamTransforms;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Definitions;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
-using LanmeNo.Revit.FramingExtensions4D.Forms.RP.Xaml;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using Autodesk.Revit.DB.Structure;
 using Ac.Mui;

@@ -16,7 +16,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.ImagePreview;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Opening.OpeningModel.RO.JoinedOpening.JoinOpeningLayeredTypes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RO.JoinedOpening;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;

@@ -10,16 +10,11 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.JoinedOpening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.RO.JoinedOpening.JoinOpeningLayeredTypes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Wpf.Extensions.EventsHandlers;
 using LanmeNo.Wpf.Extensions.ObservableCollections;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.ImagePreview;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
-using LanmeNo.Revit.FramingExtensions4D.Forms.RP.Xaml;
-using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using Autodesk.Revit.DB.Structure;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings

@@ -12,7 +12,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges.View;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
-using LanmeNo.Revit.FramingExtensions4D.Tabs;
 using LanmeNo.Wpf.Extensions.EventsHandlers.WeakAction;
 using LanmeNo.Wpf.Extensions.ObservableCollections;
 using Prism.Events;

@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.Geometry;
 using LanmeNo.Utilities;
+using LanmeNo.Geometry.Extensions;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups.BraceGroupAlgorithms
 {

@@ -18,7 +18,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewMo
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Forms;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
-using LanmeNo.Revit.FramingExtensions4D.Forms.TypeSelectors;
 using LanmeNo.Wpf.Extensions.EventsHandlers;
 using LanmeNo.Wpf.Extensions.ObservableCollections;
 using Autodesk.Revit.DB;

@@ -16,7 +16,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.
     using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
     using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride;
     using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-    using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Configurations;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 

@@ -12,7 +12,7 @@ using LanmeNo.Geometry;
 using LanmeNo.Geometry.Comparers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator.Bounds;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Intersect;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using Autodesk.Revit.DB;
 

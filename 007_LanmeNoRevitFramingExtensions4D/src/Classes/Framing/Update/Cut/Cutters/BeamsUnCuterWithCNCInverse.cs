@@ -11,11 +11,7 @@ using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils.CutUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Setters;
-using Ac.Products.Licence.Exceptions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
-using LanmeNo.Revit.SortAndCope.Framing.Cutting.Cut;
-using LanmeNo.Revit.SortAndCope.Framing.Dimensioning.Dimensionator.Commands;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut.Cutters
 {

@@ -11,13 +11,10 @@ using LanmeNo.CollectionExtensions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Binding;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Recreate.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
-using LanmeNo.Revit.SortAndCope.Utilities;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut.FrameCutters

@@ -13,10 +13,6 @@ using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.SortAndCope.Framing.Cutting;
-using LanmeNo.Revit.SortAndCope.Framing.Cutting.Cut;
-using LanmeNo.Revit.SortAndCope.Framing.Dimensioning.Dimensionator.Commands;
-using LanmeNo.Revit.SortAndCope.Utilities;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut.FrameCutters
 {

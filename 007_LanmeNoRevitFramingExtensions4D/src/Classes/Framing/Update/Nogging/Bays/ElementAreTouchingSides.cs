@@ -6,7 +6,7 @@
  * swallowed, so a failure reads as not touching.
  */
 using Autodesk.Revit.DB;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Features;
+using LanmeNo.WorkshopDrawings.Dimensioning.Text;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using System;

@@ -12,8 +12,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging.UpdateNoggingEndsWhenRungBecomeSloped;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Creator;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging.Bays {
     public class LongBayCountManager : BayCountManager {

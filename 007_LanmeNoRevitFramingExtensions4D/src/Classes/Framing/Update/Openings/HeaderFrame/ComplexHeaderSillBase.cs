@@ -3,7 +3,7 @@ using LanmeNo.Geometry.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Header;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningElementUpdaters;
@@ -11,7 +11,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.C
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Frame.FrameElements.Opening;
 using Autodesk.Revit.DB;
 using System;
 using System.Linq;

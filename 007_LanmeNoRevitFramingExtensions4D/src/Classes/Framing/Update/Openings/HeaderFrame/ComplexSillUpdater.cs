@@ -7,7 +7,6 @@
  */
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CornerStuds.Updating;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Joins;
 using Autodesk.Revit.DB;

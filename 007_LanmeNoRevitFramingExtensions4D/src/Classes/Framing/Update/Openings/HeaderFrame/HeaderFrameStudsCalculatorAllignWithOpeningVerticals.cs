@@ -12,6 +12,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies;
 using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.Geometry;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.HeaderFrame
 {

@@ -9,9 +9,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.SingleOpening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.SingleOpening.Trimmers;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.SingleOpening.Trimmers.HeaderStudsMatrix;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.JoinedOpening

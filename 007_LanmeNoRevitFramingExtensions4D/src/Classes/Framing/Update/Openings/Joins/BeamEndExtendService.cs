@@ -4,6 +4,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewMod
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB;
+using LanmeNo.ElementUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Joins
 {

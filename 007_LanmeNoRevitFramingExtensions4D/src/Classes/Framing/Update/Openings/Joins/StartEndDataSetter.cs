@@ -19,7 +19,7 @@ using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.ElementUtils;
 
 using LanmeNo.Revit.FramingExtensions4D.Frame;
-using LanmeNo.Revit.FramingExtensions4D.CompoundStructuresG;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.SideCutOutOpening;
 
@@ -32,8 +32,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Header;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.Params;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Internal.Surfaces;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 using static LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using static LanmeNo.Revit.FramingExtensions4D.Classes.Enums.HeaderDirectionExtStrategy;

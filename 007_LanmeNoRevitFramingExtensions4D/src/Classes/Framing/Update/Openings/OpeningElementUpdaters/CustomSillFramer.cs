@@ -5,9 +5,10 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Joins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB;
-using JetBrains.Annotations;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using System;
 using System.Linq;
+using LanmeNo.Geometry.Extensions;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningElementUpdaters {
 

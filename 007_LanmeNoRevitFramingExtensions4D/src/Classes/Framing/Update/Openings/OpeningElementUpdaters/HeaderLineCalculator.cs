@@ -11,9 +11,10 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Exceptions;
-using JetBrains.Annotations;
+using LanmeNo.Geometry;
 using System;
 using System.Collections.Generic;
+using LanmeNo.Geometry.Extensions;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningElementUpdaters {
 

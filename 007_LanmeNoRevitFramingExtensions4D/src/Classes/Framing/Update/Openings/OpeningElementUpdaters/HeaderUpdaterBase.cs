@@ -11,25 +11,16 @@
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.ProfileCurveCustom;
-using LanmeNo.Revit.FramingExtensions4D.Classes.UiBinding.Sketching;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils; 
 using Autodesk.Revit.DB;
-using LanmeNo.Revit.FramingExtensions4D.Tools.Framing.OpeningFraming;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Joins;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Treeview;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementExtentions;
-using LanmeNo.CollectionExtensions.Extensions;
 using LanmeNo.Geometry;
-using LanmeNo.GeometryAnalyzer.Objects;
-using LanmeNo.CommonControls.Enums;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Computation;
 using static LanmeNo.Revit.FramingExtensions4D.Classes.Utils.BeamSizeCalculator;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Computation.ValueObjects;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.ValueObjects;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Services;
 

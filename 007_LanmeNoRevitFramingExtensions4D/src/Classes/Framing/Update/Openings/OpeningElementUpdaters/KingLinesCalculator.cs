@@ -3,13 +3,10 @@
  * from. GetVirtualCalculator builds an instance with only the document, leaving the frame and
  * provider null, so code using such an instance cannot rely on either being set.
  */
-using LanmeNo.GeometryAnalyzer.Objects;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Intersect;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Openings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Tools.FramingRules.ValueObject;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningElementUpdaters {

@@ -8,34 +8,20 @@
  * direction and the right side the negated end-to-start direction, so the two sides push in
  * opposite directions along the wall.
  */
-using LanmeNo.CommonControls.Enums;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Geometry;
-using LanmeNo.Geometry.Iso10303;
-using LanmeNo.GeometryAnalyzer.Objects;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.ProfileCurveCustom;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Complements;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Services;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.StudModifiers;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.ValueObjects;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningElementUpdaters.PostUpdate;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Treeview;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Intersect;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Openings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
-using LanmeNo.Revit.FramingExtensions4D.Classes.UiBinding.Sketching;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.RecalculateFraming;
-using LanmeNo.Revit.FramingExtensions4D.List;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
-using LanmeNo.SplitExtentions.Profile.Walls;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningElementUpdaters {

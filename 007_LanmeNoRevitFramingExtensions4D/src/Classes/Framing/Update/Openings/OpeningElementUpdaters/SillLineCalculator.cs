@@ -7,13 +7,11 @@
  * lengthened ends by each analyzed item's translations, giving one parallel line per member. Each
  * line carries the left and right flange data.
  */
-using LanmeNo.GeometryAnalyzer.Objects;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Joins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningElementUpdaters;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Treeview;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Geometry;

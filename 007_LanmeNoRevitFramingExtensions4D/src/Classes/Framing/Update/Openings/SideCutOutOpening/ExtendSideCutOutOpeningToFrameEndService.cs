@@ -9,7 +9,6 @@ using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Updating;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Frame;

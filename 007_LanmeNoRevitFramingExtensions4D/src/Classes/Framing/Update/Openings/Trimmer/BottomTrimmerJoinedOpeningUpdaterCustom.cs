@@ -8,7 +8,6 @@
  */
 using LanmeNo.ElementUtils.StorageClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Omnicuboids;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
@@ -16,14 +15,11 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningElementUpdaters;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Intersect;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.Logger;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using System.Windows;
 using LanmeNo.Wpf.Extensions;
-using LanmeNo.Wpf.MessageBoxEx;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Exceptions;
 using Autodesk.Revit.UI;
@@ -31,7 +27,6 @@ using LanmeNo.CollectionExtensions;
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Repository;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.Stopwatches;
 using Line = Autodesk.Revit.DB.Line;
 using Plane = Autodesk.Revit.DB.Plane;
 

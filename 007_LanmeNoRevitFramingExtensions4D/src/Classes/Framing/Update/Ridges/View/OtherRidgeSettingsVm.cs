@@ -8,7 +8,6 @@
 using System.ComponentModel;
 using Ac.Mui;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
-using LanmeNo.Wpf.Extensions.Data_ErrorsValidation;
 using LanmeNo.Wpf.Extensions.EventsHandlers;
 using LanmeNo.Wpf.Extensions.ObservableCollections;
 

@@ -5,7 +5,6 @@ using Autodesk.Revit.DB.Structure;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
-using LanmeNo.GeometryAnalyzer.ValueObjects.Geometry;
 using LanmeNo.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
@@ -20,8 +19,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.Math;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.TopOrBottomPlateUpdateUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate
 {

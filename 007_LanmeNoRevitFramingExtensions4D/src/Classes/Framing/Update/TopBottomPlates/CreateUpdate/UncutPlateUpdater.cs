@@ -9,7 +9,6 @@
  */
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB;

@@ -1,7 +1,4 @@
 using Autodesk.Revit.DB;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Frameworks;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Frameworks.FaceParents;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Split.SplitForms.FramingPartIntersections;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.OtherElements;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
 using LanmeNo.Geometry;

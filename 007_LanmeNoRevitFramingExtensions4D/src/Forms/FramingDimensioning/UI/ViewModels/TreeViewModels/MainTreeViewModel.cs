@@ -11,8 +11,6 @@
  */
 using LanmeNo.CollectionExtensions;
 using LanmeNo.CommonControls.UI.TreeConfiguration;
-using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
-using LanmeNo.CommonControls.UI.TreeConfiguration.Classes.Interfaces;
 using LanmeNo.CommonControls.UI.UserProficiencySettings;
 using LanmeNo.CommonControls.UI.UserProficiencySettings.Model;
 using LanmeNo.CommonControls.UI.UserProficiencySettings.View;
@@ -20,7 +18,7 @@ using LanmeNo.CommonControls.UI.UserProficiencySettings.ViewModel;
 using LanmeNo.Common.UI.ViewInitialization;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Base;
+using LanmeNo.Revit.FramingDimensioning.UI.ModelWrappers;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Events;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers;
 using Ac;

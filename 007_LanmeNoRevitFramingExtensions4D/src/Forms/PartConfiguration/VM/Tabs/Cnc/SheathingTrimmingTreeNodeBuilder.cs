@@ -10,7 +10,6 @@
 using System;
 using Ac.Mui;
 using LanmeNo.CommonControls.UI.TreeConfiguration;
-using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Classes.Interfaces;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;

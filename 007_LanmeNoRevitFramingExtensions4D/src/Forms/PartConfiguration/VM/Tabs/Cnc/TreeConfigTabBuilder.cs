@@ -4,7 +4,6 @@
  * the data context. Values persist across builds, so one builder can produce several tabs.
  */
 using System;
-using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs.Cnc
 {

@@ -3,9 +3,6 @@
  * caption and the picture folder and base name, then has the base class load the default images.
  */
 using Ac.Mui;
-using LanmeNo.Revit.FramingExtensions4D.Forms.BaseForms.VM;
-using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs.PartConnectionSettings;
-using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs.PartConnectionSettings.Wall;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs.L
 {

@@ -4,28 +4,14 @@
  * Name, Guid and the public material field are open to XML serialization, while DisplayName is
  * excluded.
  */
-using LanmeNo.CommonControls.UI.TreeConfiguration.Templating;
-using LanmeNo.Revit.Extentions.ChangeDown;
-using LanmeNo.Revit.FramingDimensioning.UI.Resources.Converters;
-using LanmeNo.Revit.FramingDimensioning.UI.ViewModel;
+using LanmeNo.BimCore.Enums;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FilterConfig.Model;
-using LanmeNo.Revit.FramingExtensions4D.FrameHost.HostObjAttributes;
 using System;
 using System.Windows.Interop;
 using System.Windows;
 using System.Xml.Serialization;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Classes.PartJoinConfig.BackEnd.JoinConfig.JoinType;
-using LanmeNo.Revit.FramingExtensions4D.Classes.PartJoinConfig.BackEnd.JoinConfig;
-using LanmeNo.CommonControls.UI.TabControl;
-using LanmeNo.Revit.CompoundStructureExtensions;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.SmartAssembly.PluginAssembleAssignment.PluginAssignment;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.SmartAssembly.PluginAssembleAssignment.PluginAssignment.InnerConfig;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.SmartAssembly.PluginAssembleAssignment;
 using LanmeNo.Common.Model;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FilterConfig;
 
 namespace Tallenex.Revit.Framing4D.UI.ViewModels
 {

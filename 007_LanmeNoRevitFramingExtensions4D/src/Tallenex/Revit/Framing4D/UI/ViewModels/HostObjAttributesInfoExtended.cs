@@ -4,15 +4,12 @@
  * the type for a 256 by 256 preview and turns it into a 32 by 32 WPF bitmap for display.
  */
 using Autodesk.Revit.DB;
-using LanmeNo.Revit.CompoundStructureExtensions;
 using System;
 using System.Drawing;
 using System.Windows.Media.Imaging;
 using System.Windows.Interop;
 using System.Xml.Serialization;
 using LanmeNo.Revit.FramingExtensions4D.FrameHost.HostObjAttributes;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
-using LanmeNo.Revit.CompoundStructureExtensions.Classes.FrameData.FrameHostOverrides;
 using System.Windows;
 
 namespace Tallenex.Revit.Framing4D.UI.ViewModels

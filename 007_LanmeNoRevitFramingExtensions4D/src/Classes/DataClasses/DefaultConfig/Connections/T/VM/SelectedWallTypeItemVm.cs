@@ -3,7 +3,6 @@
  * IsSelected change notification fires, so subscribers hear of both selections and deselections.
  */
 using System.ComponentModel;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Library;
 using Prism.Events;
 using Tallenex.Revit.Framing4D.UI.ViewModels;
 

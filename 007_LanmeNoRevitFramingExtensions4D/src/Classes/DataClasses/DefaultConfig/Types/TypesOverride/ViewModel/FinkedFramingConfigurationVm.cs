@@ -5,12 +5,10 @@
  * event aggregator, so the type-change event the combo box publishes goes out on the aggregator
  * they share.
  */
-using LanmeNo.Common.Enums;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride.Model;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Model.Buckets;
 using LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using LanmeNo.Wpf.Extensions.Model;
 using Prism.Events;

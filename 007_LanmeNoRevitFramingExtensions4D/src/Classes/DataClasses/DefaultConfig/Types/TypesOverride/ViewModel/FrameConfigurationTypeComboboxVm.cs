@@ -12,8 +12,6 @@ using LanmeNo.CommonControls.UI.DisplayModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.MarkupExtensions;
-using LanmeNo.Revit.FramingExtensions4D.GlobalConstants;
-using LanmeNo.Revit.FramingExtensions4D.Utils;
 using LanmeNo.Wpf.Extensions.Model;
 using Prism.Events;
 

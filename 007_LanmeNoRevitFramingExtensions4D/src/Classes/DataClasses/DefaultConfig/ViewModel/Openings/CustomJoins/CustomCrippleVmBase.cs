@@ -9,11 +9,8 @@
  */
 using System.Runtime.CompilerServices;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Library;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings.OpeningModel.Modification.Configuration.SimpleOpening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Configurations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;

@@ -11,7 +11,7 @@ using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Configurations;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.FramingLocalizationUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
@@ -20,6 +20,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Prism.Events;
 using System.ComponentModel;
+using LanmeNo.BimCore.ExtensionMethods;
 using static LanmeNo.Revit.FramingExtensions4D.Classes.Utils.FramingLocalizationUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings.CustomJoins;

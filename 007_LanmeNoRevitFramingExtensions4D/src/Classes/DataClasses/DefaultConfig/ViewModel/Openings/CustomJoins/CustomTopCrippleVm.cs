@@ -8,34 +8,19 @@
  * rows locked or unlocked as values change; in joined mode it makes every other row read-only
  * while the virtual-header toggle is off.
  */
-using LanmeNo.CommunicationModels;
-using LanmeNo.CommunicationModels.Views.Settings.Framing.OpeningEdit;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.CompoundStructureExtensions;
-using LanmeNo.Dimensions.Data;
-using LanmeNo.Geometry.BaseStructs.Solids;
-using LanmeNo.Geometry.Utilities;
-using LanmeNo.Image.Common;
-using LanmeNo.Revit.FramingDimensioning.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FilteringValues.Joins;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FilteringValues.Opening;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Configurations;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataExport;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Friers;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.ImagePreview;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.TriangularJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
-using LanmeNo.Revit.FramingExtensions4D.Forms.RP.RuleParameterControls;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
-using LanmeNo.Revit.FramingExtensions4D.Friers;
 using LanmeNo.Utilities.CollectionUtils;
-using LanmeNo.Utilities.FileSystem;
-using LanmeNo.Utilities.FileSystem.Directories;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Prism.Events;

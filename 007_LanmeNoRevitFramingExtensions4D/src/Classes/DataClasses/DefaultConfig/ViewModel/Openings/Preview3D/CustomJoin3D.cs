@@ -13,7 +13,6 @@ using System.Windows.Media.Media3D;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.Extentions.Serialization;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Configurations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Top;
@@ -22,7 +21,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningE
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Services.FramingFactories.Providers;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 
 

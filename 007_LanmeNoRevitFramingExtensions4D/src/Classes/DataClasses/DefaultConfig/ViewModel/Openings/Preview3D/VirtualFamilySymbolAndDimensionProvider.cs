@@ -3,16 +3,11 @@
  * request gets back one shared dimension object.
  */
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings.OpeningModel.Modification.Configuration.SimpleOpening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Configurations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Symbols;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.UserFamilySymbols;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.UserFamilySymbols.InitiFamilySymbols;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using Ac.Mui;
 using Autodesk.Revit.DB;
-using LanmeNo.Revit.FramingExtensions4D.Views;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings.Preview3D
 {

@@ -9,7 +9,6 @@ using System.Linq;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Cripple;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Configurations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Joins;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using Autodesk.Revit.DB;

@@ -4,8 +4,6 @@
  * meets at its start and end.
  */
 using Autodesk.Revit.DB;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Common;
 using LanmeNo.ElementUtils.StorageClasses;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Top {

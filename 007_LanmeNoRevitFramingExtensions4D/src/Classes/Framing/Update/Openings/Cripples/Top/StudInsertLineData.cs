@@ -4,8 +4,6 @@
  * position to another.
  */
 using Autodesk.Revit.DB;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Common;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Top {
   public class StudInsertLineData : IInsertLineData {

@@ -9,13 +9,9 @@
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.ProfileOffset;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Openings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Common;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Custom;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Standart;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate.Common;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Intersect;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;

@@ -7,18 +7,14 @@
  * header point straight to the virtual top stud connection.
  */
 using Autodesk.Revit.DB;
-using LanmeNo.Revit.FramingExtensions4D.Classes.ComplexJoins.Model.Offsets;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Cripple;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.ProfileOffset;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Openings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Common;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Custom;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Standart;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Joins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningElementUpdaters;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;

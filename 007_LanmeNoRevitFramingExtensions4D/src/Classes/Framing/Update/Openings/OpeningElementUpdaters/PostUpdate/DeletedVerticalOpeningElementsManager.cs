@@ -8,11 +8,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.ElementUtils;
-using LanmeNo.Revit.CodeExtensions;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Configurations.GlobalSettings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningElementUpdaters.PostUpdate.DeletedVerticalOpeningReconnection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using LanmeNo.Revit.FramingExtensions4D.Frame.FrameElements.Opening;

@@ -19,7 +19,6 @@ using LanmeNo.Utilities;
 
 using LanmeNo.CompoundStructureExtensions.Classes;
 using LanmeNo.CompoundStructureExtensions.Utilities;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Peristance;
 using LanmeNo.Revit.UnitUtilities;
 
 
@@ -33,9 +32,7 @@ using System.Windows;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using System.Windows.Media.Animation;
-using LanmeNo.Revit.FramingExtensions4D.ViewModels.SmartWalls;
 using LanmeNo.Revit.FramingExtensions4D;
-using LanmeNo.Revit.FramingExtensions4D.NewFolder;
 
 namespace Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes
 {
