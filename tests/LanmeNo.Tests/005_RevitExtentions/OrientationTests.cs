@@ -1,5 +1,6 @@
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands;
+using LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm;
 using Xunit;
 
 namespace LanmeNo.Tests.RevitExtentions
@@ -30,7 +31,7 @@ namespace LanmeNo.Tests.RevitExtentions
         [Fact]
         public void Angles_fall_into_eight_or_sixteen_compass_points_counter_clockwise_from_north()
         {
-            var sixteen = new OrientationForm.CalculateOrientationConfig { Compass = OrientationForm.CalculateOrientationConfig.CompasePointsKey.Point16 };
+            var sixteen = new CalculateOrientationConfig { Compass = CalculateOrientationConfig.CompasePointsKey.Point16 };
 
             Assert.Equal(Orientation.W, OrientationServices.GetOrientationFromAngle(System.Math.PI / 2));
             Assert.Equal(Orientation.NE, OrientationServices.GetOrientationFromAngle(-System.Math.PI / 4));

@@ -3,6 +3,7 @@
  * leaving in place or deleting itself; captions are localized by key.
  */
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+using LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Bounding
 {

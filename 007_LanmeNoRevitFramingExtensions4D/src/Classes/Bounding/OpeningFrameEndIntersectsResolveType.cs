@@ -3,6 +3,7 @@
  * opening elements.
  */
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+using LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Bounding
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.Revit.Extentions.Utilities;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
+using static LanmeNo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CurtainWall;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile.CurtainWallModel;

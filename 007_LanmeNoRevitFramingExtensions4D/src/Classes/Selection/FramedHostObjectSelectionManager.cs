@@ -1,7 +1,7 @@
 using LanmeNo.CollectionExtensions;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.PartUtilities;
-using LanmeNo.ElementUtils.SelectionFilter;
+using static LanmeNo.ElementUtils.SelectionFilter;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.GenericModelStackAssembly;

@@ -9,7 +9,6 @@
 using LanmeNo.Repository.Common;
 using LanmeNo.Repository.Configuration;
 using LanmeNo.Repository.Repositories.Interfaces;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.FrameJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;

@@ -1,12 +1,11 @@
 using LanmeNo.Utilities.AppDomainUtils;
 
-namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
+// OrientationForm is a namespace: the parts name it in their usings and qualify types with it.
+namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm
 {
     /// <summary>
     /// Settings of the orientation calculation (shown in CalculateOrientationForm).
     /// </summary>
-    public static class OrientationForm
-    {
         public class CalculateOrientationConfig
         {
             private const string FileName = "CalculateOrientationConfig.xml";
@@ -39,5 +38,4 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
                     ?? new CalculateOrientationConfig();
             }
         }
-    }
 }

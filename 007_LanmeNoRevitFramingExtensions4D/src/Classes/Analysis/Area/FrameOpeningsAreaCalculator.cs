@@ -1,5 +1,5 @@
 using LanmeNo.Geometry.DataClasses;
-using LanmeNo.Geometry.LocationUtils;
+using static LanmeNo.Geometry.LocationUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;

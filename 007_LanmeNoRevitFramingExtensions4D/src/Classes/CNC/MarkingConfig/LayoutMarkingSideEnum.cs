@@ -3,6 +3,7 @@
  * side of a connected member, or the studs side.
  */
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+using LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
 {

@@ -1,5 +1,4 @@
 using System.IO;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;

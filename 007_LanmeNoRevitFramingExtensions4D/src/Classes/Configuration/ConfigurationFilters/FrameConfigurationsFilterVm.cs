@@ -3,7 +3,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
 using LanmeNo.CollectionExtensions;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Cache;

@@ -12,7 +12,7 @@
 using Ac.Mui;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.ElementUtils;
-using LanmeNo.ElementUtils.SelectionFilter;
+using static LanmeNo.ElementUtils.SelectionFilter;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Comparers;
 using LanmeNo.ProgressBar;

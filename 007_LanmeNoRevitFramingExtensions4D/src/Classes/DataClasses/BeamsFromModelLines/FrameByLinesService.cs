@@ -4,7 +4,7 @@
  * Every path returns a Revit Result.
  */
 using LanmeNo.ElementUtils;
-using LanmeNo.ElementUtils.SelectionFilter;
+using static LanmeNo.ElementUtils.SelectionFilter;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using Autodesk.Revit.UI;

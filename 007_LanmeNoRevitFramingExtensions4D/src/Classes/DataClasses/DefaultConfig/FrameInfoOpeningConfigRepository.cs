@@ -3,7 +3,6 @@ using System.Linq;
 using Autodesk.Revit.DB.Structure;
 
 using LanmeNo.Repository.Common;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Controlers;

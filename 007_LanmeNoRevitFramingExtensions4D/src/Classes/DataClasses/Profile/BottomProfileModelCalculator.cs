@@ -17,7 +17,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using System;
 using LanmeNo.Utilities;
-using LanmeNo.GeometryAnalyzer.Analyzers.ReintersectOnLayerByPlane;
+using static LanmeNo.GeometryAnalyzer.Analyzers.ReintersectOnLayerByPlane;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
 {

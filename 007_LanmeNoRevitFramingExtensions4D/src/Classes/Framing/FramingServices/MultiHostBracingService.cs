@@ -29,7 +29,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.Filters;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms;
 using LanmeNo.ElementUtils;
-using LanmeNo.ElementUtils.SelectionFilter;
+using static LanmeNo.ElementUtils.SelectionFilter;
 using LanmeNo.ProgressBar;
 using LanmeNo.Utilities.Extensions;
 using Ac.Mui;

@@ -20,7 +20,7 @@ using System.Linq;
 using static LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.InsertLocationUtils;
 using static LanmeNo.Revit.FramingExtensions4D.Classes.Utils.FramingBeamUtils;
 using static LanmeNo.Revit.FramingExtensions4D.Classes.Utils.FramingParameterUtils;
-using LanmeNo.ElementUtils.ParameterUtilsAc;
+using static LanmeNo.ElementUtils.ParameterUtilsAc;
 using LanmeNo.Revit.Extentions.Calculate.Intersections;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update

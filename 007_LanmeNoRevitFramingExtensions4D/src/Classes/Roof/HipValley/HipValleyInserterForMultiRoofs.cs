@@ -12,7 +12,7 @@ using LanmeNo.SplitExtentions.Selection.RoofsProviders;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LanmeNo.ElementUtils;
-using LanmeNo.ElementUtils.SelectionFilter;
+using static LanmeNo.ElementUtils.SelectionFilter;
 using LanmeNo.GeometryAnalyzer.Models;
 using LanmeNo.SplitExtentions.Utilities;
 using LanmeNo.Utilities;

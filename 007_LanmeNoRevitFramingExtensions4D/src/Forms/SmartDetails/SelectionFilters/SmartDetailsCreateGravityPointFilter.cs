@@ -1,6 +1,6 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
-using LanmeNo.ElementUtils.SelectionFilter;
+using LanmeNo.ElementUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.SelectionFilters
 {

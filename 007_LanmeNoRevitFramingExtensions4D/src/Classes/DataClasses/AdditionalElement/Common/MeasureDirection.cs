@@ -3,6 +3,7 @@
  * start or end, an inserted point, or a selected main frame stud.
  */
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+using LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Common
 {

@@ -3,6 +3,7 @@
  * captioned Wall Edge, or the first stud's center.
  */
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+using LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config
 {

@@ -5,6 +5,7 @@
  */
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using System.ComponentModel;
+using LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config
 {

@@ -1,7 +1,7 @@
 using Autodesk.Revit.DB.Structure;
 
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
+using static LanmeNo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
 using LanmeNo.ElementExtentions.StorageClasses;

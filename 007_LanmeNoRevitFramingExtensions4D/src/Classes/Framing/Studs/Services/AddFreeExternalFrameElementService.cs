@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.ElementUtils;
-using LanmeNo.ElementUtils.SelectionFilter;
+using static LanmeNo.ElementUtils.SelectionFilter;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.External;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;

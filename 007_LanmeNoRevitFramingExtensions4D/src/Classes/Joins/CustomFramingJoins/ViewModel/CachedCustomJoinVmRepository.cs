@@ -8,7 +8,7 @@
 using System.Collections.Generic;
 using LanmeNo.Repository.Common;
 using LanmeNo.Repository.Repositories.Implementations;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Cache;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel

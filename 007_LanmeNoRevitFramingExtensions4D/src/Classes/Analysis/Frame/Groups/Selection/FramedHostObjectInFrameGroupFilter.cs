@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
 using LanmeNo.ElementUtils;
-using LanmeNo.ElementUtils.SelectionFilter;
+using static LanmeNo.ElementUtils.SelectionFilter;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.Selection
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
-using LanmeNo.ElementUtils.SelectionFilter;
+using static LanmeNo.ElementUtils.SelectionFilter;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.Selection

@@ -24,8 +24,8 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.ImagePreview;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
-using static LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.GLOBAL_SETTINGS;
-using static LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.GLOBAL_STATE;
+using static LanmeNo.Revit.FramingExtensions4D.GLOBAL_SETTINGS;
+using static LanmeNo.Revit.FramingExtensions4D.GLOBAL_STATE;
 using static Ac.Mui.Localization;
 using RuleParameterExtendedExtensions = LanmeNo.Revit.FramingExtensions4D.Forms.RP.ObservableCollectionExOfRuleParameterExtendedExtensions;
 

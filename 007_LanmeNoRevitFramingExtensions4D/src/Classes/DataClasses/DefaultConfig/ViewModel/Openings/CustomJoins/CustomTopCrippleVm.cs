@@ -20,7 +20,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
-using LanmeNo.Utilities.CollectionUtils;
+using static LanmeNo.Utilities.CollectionUtils;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Prism.Events;

@@ -1,0 +1,63 @@
+/*
+ * The role of a framing member in its frame (stud, plate, header, cripple, nogging, ...), under
+ * which the framing engine marks, filters and configures its members; INVALID marks a member
+ * whose role is not known.
+ */
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.Mark
+{
+    public enum StudType
+    {
+        INVALID,
+        None,
+        RegularStud,
+        VerticalStud,
+        TopStud,
+        BottomStud,
+        SillStud,
+        HeaderStud,
+        TopSupportHeaderStud,
+        KingStud,
+        TrimmerStud,
+        TopTrimmerStud,
+        BottomTrimmerStud,
+        TopCrippleStud,
+        BottomCripleStud,
+        TopCrippleRidgeStud,
+        RidgeStud,
+        WallEndStud,
+        WallEndFEnd,
+        WallEndLEnd,
+        WallStartSegmentStud,
+        WallEndSegmentStud,
+        TJoinStud,
+        VJoinStud,
+        CutOpeningStud,
+        NoggingStud,
+        NoggingStud2,
+        VerticalNoggingStud,
+        VerticalFreeNoggingStud,
+        VerticalBlockStud,
+        AdditionalVerticalBlock,
+        BracingStud,
+        BracingGroupStud,
+        HorAdditionalElementStud,
+        VerAdditionalElementStud,
+        VerAdditionalElementSupportStud,
+        AddedExternalFreeFrameElement,
+        TopCover,
+        BottomPad,
+        BottomPlate,
+        HeaderFrameStud,
+        HeaderFrameBottom,
+        SillFrameStud,
+        SillFrameBottom,
+        DetailsOnStud,
+        DetailsOnHorizontal,
+        DetailsOnVerticalFace,
+        VerHoleElement,
+        Assembly,
+        MainFramePart,
+        SheetingWallOrPart,
+        Sheeting2
+    }
+}
