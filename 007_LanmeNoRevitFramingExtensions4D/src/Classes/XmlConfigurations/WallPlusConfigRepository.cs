@@ -9,7 +9,6 @@
 using LanmeNo.Repository.Common;
 using LanmeNo.Repository.Configuration;
 using LanmeNo.Repository.Repositories.Interfaces;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.FrameJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;
@@ -20,7 +19,7 @@ using Tallenex.Revit.Framing4D.UI.ViewModels;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Cache;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations

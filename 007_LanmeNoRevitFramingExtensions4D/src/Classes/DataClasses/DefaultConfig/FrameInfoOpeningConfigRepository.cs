@@ -3,7 +3,6 @@ using System.Linq;
 using Autodesk.Revit.DB.Structure;
 
 using LanmeNo.Repository.Common;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Controlers;
@@ -11,6 +10,8 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Cache;
+using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 {

@@ -6,7 +6,7 @@ using LanmeNo.Geometry;
 using LanmeNo.Geometry.DataClasses;
 using LanmeNo.GeometryAnalyzer.Analyzers;
 using LanmeNo.CompoundStructureExtensions.Classes;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges;
@@ -17,8 +17,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using System;
 using LanmeNo.Utilities;
-using LanmeNo.GeometryAnalyzer.Analyzers.ReintersectOnLayerByPlane;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FramingLayerServices;
+using static LanmeNo.GeometryAnalyzer.Analyzers.ReintersectOnLayerByPlane;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
 {
