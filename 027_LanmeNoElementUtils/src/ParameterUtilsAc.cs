@@ -810,7 +810,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         /// This function will fetch value from element parameter and return value as integer.
         /// </summary>
-        public static int GetParameterValueAsInteger(Element element, BuiltInParameter builtInParameter, int defaultValue)
+        public static int GetParameterValueAsInteger(this Element element, BuiltInParameter builtInParameter, int defaultValue)
         {
             try
             {

@@ -10,7 +10,7 @@ namespace LanmeNo.ElementUtils
     /// <summary>
     /// Provides utility methods for transforming Revit elements including rotation, movement, arraying, and copying operations.
     /// </summary>
-    public class TransformationUtils
+    public static class TransformationUtils
     {
         public static void RotateElement(Document document, ElementId elementToRotate, Autodesk.Revit.DB.Line axis, double angle, bool regenerate = true)
         {
@@ -27,7 +27,7 @@ namespace LanmeNo.ElementUtils
             }
         }
 
-        public static void RotateElement(Element elementToRotate, Autodesk.Revit.DB.Line axis, double angle, bool regenerate)
+        public static void RotateElement(this Element elementToRotate, Autodesk.Revit.DB.Line axis, double angle, bool regenerate = true)
         {
             try
             {

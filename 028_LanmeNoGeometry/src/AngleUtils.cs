@@ -341,7 +341,7 @@ public static class AngleUtils
         return false;
     }
 
-    public static double SlopeAngle(Curve curve)
+    public static double SlopeAngle(this Curve curve)
     {
         return SlopeAngle(CurveUtils.GetEndPoint(curve, 1) - CurveUtils.GetEndPoint(curve, 0));
     }

@@ -43,13 +43,13 @@ namespace LanmeNo.Geometry
             return arc;
         }
 
-        public static double GetLinearDistanceFromArDistance(Arc arc, double arcDistance)
+        public static double GetLinearDistanceFromArDistance(this Arc arc, double arcDistance)
         {
             var angle = arcDistance / arc.Radius;
             return Math.Sin(angle / 2) * arc.Radius * 2;
         }
 
-        public static double GetDistanceOnArc(Arc arc, double offset, double arcRadiusOffset)
+        public static double GetDistanceOnArc(this Arc arc, double offset, double arcRadiusOffset = 0)
         {
             var pi = 3.14159265358979;
             var angle = offset / (arc.Radius + arcRadiusOffset);
@@ -851,7 +851,7 @@ namespace LanmeNo.Geometry
             return false;
         }
 
-        public static bool IsPointOnCurve(Curve curve, XYZ point)
+        public static bool IsPointOnCurve(this Curve curve, XYZ point)
         {
             try
             {
@@ -1214,7 +1214,7 @@ namespace LanmeNo.Geometry
         }
 
 
-        public static bool AreParallel(Curve oCurve1, XYZ dir, double tollerance = 0.01)
+        public static bool AreParallel(this Curve oCurve1, XYZ dir, double tollerance = 0.01)
         {
             if (oCurve1 != null && dir != null)
             {
@@ -1874,7 +1874,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static double GetDistanceOnSurface(Curve curve, XYZ leftP, XYZ rightP)
+        public static double GetDistanceOnSurface(this Curve curve, XYZ leftP, XYZ rightP)
         {
             try
             {
@@ -1890,7 +1890,7 @@ namespace LanmeNo.Geometry
             return leftP.Get2DDistance(rightP);
         }
 
-        public static XYZ OffsetPointOnCurve(Curve curve, XYZ point, XYZ direction, double offset)
+        public static XYZ OffsetPointOnCurve(this Curve curve, XYZ point, XYZ direction, double offset)
         {
             try
             {
@@ -2225,7 +2225,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static List<Curve> GetConnectedCurveOnEndPoint(List<Curve> curves, Curve c, XYZ endPoint)
+        public static List<Curve> GetConnectedCurveOnEndPoint(this List<Curve> curves, Curve c, XYZ endPoint)
         {
             if (curves != null && c != null && c.IsBound)
             {

@@ -831,7 +831,7 @@ namespace LanmeNo.Geometry
       return null;
     }
 
-    public static XYZ GetMiddlePointOfFace(Autodesk.Revit.DB.Face face)
+    public static XYZ GetMiddlePointOfFace(this Autodesk.Revit.DB.Face face)
     {
       try
       {

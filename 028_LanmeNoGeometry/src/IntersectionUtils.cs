@@ -269,6 +269,22 @@ namespace LanmeNo.Geometry
         }
 
         /// <summary>
+        /// The point where the line really meets one of the curves, nearest to the given point
+        /// (or, without one, to the line's origin); the given point itself is left out, as the
+        /// line usually starts on one of the curves there. Null when the line meets none.
+        /// </summary>
+        public static XYZ FindIntersectionReal(Line line, List<Curve> curves, XYZ nearestTo = null)
+        {
+            if (line == null || curves == null)
+                return null;
+            XYZ from = nearestTo ?? line.Origin;
+            return curves.SelectMany(c => GetIntersectPointsReal(line, c))
+                .Where(p => nearestTo == null || !p.IsTwoPointsEqualByDoubleComparison(nearestTo))
+                .OrderBy(p => p.DistanceTo(from))
+                .FirstOrDefault();
+        }
+
+        /// <summary>
         /// The first point the two curves share, leaving out the given point (where the curves are
         /// known to join); null when there is none.
         /// </summary>

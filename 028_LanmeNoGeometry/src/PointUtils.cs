@@ -652,7 +652,7 @@ namespace LanmeNo.Geometry
             return -1;
         }
 
-        public static XYZ FindPoint(List<XYZ> points, XYZ primaryDir, XYZ secondaryDir, XYZ thirdDir)
+        public static XYZ FindPoint(this List<XYZ> points, XYZ primaryDir, XYZ secondaryDir = null, XYZ thirdDir = null)
         {
             if (points.IsNullOrEmptyIList()) return null;
             if (points.Count == 1) return points[0];

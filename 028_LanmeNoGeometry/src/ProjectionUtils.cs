@@ -118,7 +118,7 @@ public static class ProjectionUtils
     /// <param name="face">Face to project on</param>
     /// <param name="point">Point to project on face</param>
     /// <returns></returns>
-    public static XYZ GetPointProjected(Autodesk.Revit.DB.Face face, XYZ point)
+    public static XYZ GetPointProjected(this Autodesk.Revit.DB.Face face, XYZ point)
     {
         if (face != null && point != null)
         {

@@ -723,7 +723,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static XYZ Get2DVector(XYZ vec)
+        public static XYZ Get2DVector(this XYZ vec)
         {
             try
             {

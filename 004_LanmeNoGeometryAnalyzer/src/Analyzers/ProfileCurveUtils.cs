@@ -263,7 +263,7 @@ public static class ProfileCurveUtils {
 
         comparer = new XYZ_ByDirectionComparer(pv.Top);
         xyzList.Sort(comparer); ;
-        var vert = LineUtils.NewLine(xyzList.First(), pv.Right);
+        var vert = LineUtils.NewLine(xyzList.First(), pv.Right, false);
         startPoint = ProjectionUtils.GetPointProjectedWith90Deg(vert, startPoint);
         endPoint = ProjectionUtils.GetPointProjectedWith90Deg(vert, endPoint);
 
@@ -290,7 +290,7 @@ public static class ProfileCurveUtils {
 
         comparer = new XYZ_ByDirectionComparer(pv.Right);
         xyzList.Sort(comparer); ;
-        var vert = LineUtils.NewLine(xyzList.First(), pv.Top);
+        var vert = LineUtils.NewLine(xyzList.First(), pv.Top, false);
         startPoint = ProjectionUtils.GetPointProjectedWith90Deg(vert, startPoint);
         endPoint = ProjectionUtils.GetPointProjectedWith90Deg(vert, endPoint);
 

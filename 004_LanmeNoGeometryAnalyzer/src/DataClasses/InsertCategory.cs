@@ -1,5 +1,5 @@
 /*
- * Explicitly numbered kinds of insert, from Window 0 to Undifiend 7.
+ * Explicitly numbered kinds of insert, from Window 0 to ProfileOpening 9.
  */
 namespace LanmeNo.GeometryAnalyzer.DataClasses;
 
@@ -11,5 +11,7 @@ public enum InsertCategory {
     Mixed = 4,
     System = 5,
     Other = 6,
-    Undifiend = 7
+    Undifiend = 7,
+    Dependent = 8,
+    ProfileOpening = 9
 }

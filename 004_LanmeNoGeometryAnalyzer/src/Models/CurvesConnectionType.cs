@@ -7,5 +7,6 @@ public enum CurvesConnectionType
 {
     None =0,
     AreEqual = 1,
-    Common = 2
+    Common = 2,
+    Colinear = 3
 }

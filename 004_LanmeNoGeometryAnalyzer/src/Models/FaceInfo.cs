@@ -35,6 +35,12 @@ public class FaceInfo
         StableRepresentationGuid = element?.Document != null && R != null ? R.ConvertToStableRepresentation(element.Document) : GUID;
     }
 
+    /// <summary>A face the user picked: the picked reference (which holds the picked point) stands for the face's own.</summary>
+    public FaceInfo(Face face, Reference reference, Element element, Transform transform) : this(face, element, transform)
+    {
+        R = reference ?? R;
+    }
+
     public Face F { get; set; }
     public Element E { get; set; }
     public Transform T { get; set; }

@@ -6,7 +6,6 @@
  */
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
-using LanmeNo.ElementExtentions.Extentions;
 using LanmeNo.SplitExtentions.Enums;
 using LanmeNo.SplitExtentions.Persistance.Schemas;
 using LanmeNo.Utilities;

@@ -5,7 +5,6 @@
  */
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
-using LanmeNo.ElementExtentions.Extentions;
 using LanmeNo.SplitExtentions.Enums;
 using LanmeNo.SplitExtentions.Models;
 using LanmeNo.SplitExtentions.Persistance.Schemas;

@@ -718,7 +718,7 @@ public class HostFaceSplitUtils
                     {
                         foreach (var piCurve in piCurves)
                         {
-                            var splitResult = piCurve.SplitCurve(ap, hostFace.ParentHostM.DocH.UiApp.Application.ShortCurveTolerance, withSplitByLyingCurveControl: true, splitOnIntersection: false);
+                            var splitResult = piCurve.SplitCurve(ap, hostFace.ParentHostM.DocH.UiApp.Application.ShortCurveTolerance, preserveDirection: true, returnSameCurveIfPointIsOnAnyEnd: false);
                             if (!splitResult.IsNullOrEmptyIList())
                             {
                                 profileCurves.RemoveAll(x => x.IsCurvesEqual(piCurve, 0.0001));
@@ -855,8 +855,8 @@ public class HostFaceSplitUtils
 
             Plane intPlane = PlaneUtils.NewPlane(hostFace.FaceVectors.Normal, hostFace.FaceI.C);
             ProfileByVectors analizedProfileByVectors = ProfileByVectorsAnalyzer.GetProfileByVectors(layoutProfileCurves, intPlane,
-                                                                                                                                                                   hostFace.FaceVectors.GetPV(intPlane.Normal), joinCollinearCurves, doc, isHostFaceAnalyze: false,
-                                                                                                                                                                   magicVectorCalculationTolerance: 0.0001, reAssembleCurvesWithTransform: true);
+                                                                                                                                                                   hostFace.FaceVectors.GetPV(intPlane.Normal), joinCollinearCurves, doc, checkForOnlyOnSideBoundingPlanes: false,
+                                                                                                                                                                   curvesTolerance: 0.0001, shouldProjectCurves: true);
             if (analizedProfileByVectors != null)
             {
                 if (analizedProfileByVectors.ContourLoop.CheckIfLoopIsClosed(null,0.0001))

@@ -66,7 +66,7 @@ namespace LanmeNo.SplitExtentions.Utilities
             if (roofSelected.Count == 0)
             {
                 List<Document> docs = docH.UiDoc.Document.GetAllDocuments();
-                ISelectionFilter isF = new HasHostInfoOrSidePanePersistance(docs, LayerType.Undefined, hostInfos, hostCategory, exludedElementUids);
+                ISelectionFilter isF = new HasHostInfoOrSidePanePersistance(docs, LayerType.Undifiend, hostInfos, hostCategory, exludedElementUids);
                 Reference result = SelectionUtils.PromptUserToSelectAndGetReference(docH.UiDoc.Application, ObjectType.PointOnElement, isF, message);
 
                 if (result != null)
@@ -77,11 +77,11 @@ namespace LanmeNo.SplitExtentions.Utilities
 
                     if ((BuiltInCategory)hostCategory == BuiltInCategory.OST_Roofs)
                     {
-                        selFace = RoofUtilities.GetFaceAndRoofByReference(docs, result, ElementUtils.LayerType.Exterior, ref hostObj, ref trans);
+                        selFace = RoofUtilities.GetFaceAndRoofByReference(docs, result, ElementUtils.LayerType.Exterior, out hostObj, out trans);
                     }
                     else
                     {
-                        selFace = FloorUtils.GetFaceAndFloorByReference(docs, result, ElementUtils.LayerType.Exterior, ref hostObj, ref trans);                    
+                        selFace = FloorUtils.GetFaceAndFloorByReference(docs, result, ElementUtils.LayerType.Exterior, out hostObj, out trans);                    
                     }
                     
                     if (hostObj != null && hostObj.Category != null && hostObj.Category.Id.IntOrLong() == (int)hostCategory)
@@ -177,7 +177,7 @@ namespace LanmeNo.SplitExtentions.Utilities
                     if (hostInfo != null)                    
                     {
                         Transform t = null;
-                        hostObject = docH.GetElement(hostInfo.HostGuid, ref t) as HostObject;                                                
+                        hostObject = docH.GetElement(hostInfo.HostGuid, out t) as HostObject;                                                
                     }
                 }
 
@@ -205,7 +205,7 @@ namespace LanmeNo.SplitExtentions.Utilities
                             FaceInfo fi = null;
                             if (isTopRoofOrFloor)
                             {
-                                lt = LayerType.Undefined;                                
+                                lt = LayerType.Undifiend;                                
                                 fi = new FaceInfo(r.SelectedFace, r.SelectedFace.Reference, r.Host, r.Transform);
                             }                              
                             

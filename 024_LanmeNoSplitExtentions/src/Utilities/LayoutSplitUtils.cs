@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.Common;
-using LanmeNo.Common.Extensions;
-using LanmeNo.Common.Json;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.SplitExtentions.Enums;
@@ -746,7 +744,7 @@ namespace LanmeNo.SplitExtentions.Utilities
             if (CurveUtils.FindConnectedCurves(leftSideCurves, rightSideCurves, ref leftCurveMin, ref rightCurveMin))
             {
                 XYZ conPoint = leftCurveMin.GetConnectionPoint(rightCurveMin);
-                var curveIntersection = IntersectionUtils.FindIntersectionReal(LineUtils.NewLine(conPoint, splitLineDir), oposideSideCurves, null);
+                var curveIntersection = IntersectionUtils.FindIntersectionReal(LineUtils.NewLine(conPoint, splitLineDir, false), oposideSideCurves, null);
                 if (curveIntersection != null)
                 {
                     Line splitLine = LineUtils.NewLine(curveIntersection, conPoint);

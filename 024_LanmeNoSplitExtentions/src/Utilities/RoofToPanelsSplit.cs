@@ -37,7 +37,7 @@ namespace LanmeNo.SplitExtentions.Utilities
         /// <summary>
         /// основной метод для разбития крыши на панели - точка входа
         /// </summary>
-        public static Result Split(DocumentContainer docH, LayerType layer = LayerType.top_layer)
+        public static Result Split(DocumentContainer docH, LayerType layer = LayerType.Top)
         {
             var selFilter = new RoofFaceSelectionFilter(docH.AllDocuments, layer);
 
@@ -50,7 +50,7 @@ namespace LanmeNo.SplitExtentions.Utilities
             Transform lrTransform = null;
             HostObject roof = null;
 
-            var face = RoofUtilities.GetFaceAndRoofByReference(docH.AllDocuments, reference, layer, ref roof, ref lrTransform);
+            var face = RoofUtilities.GetFaceAndRoofByReference(docH.AllDocuments, reference, layer, out roof, out lrTransform);
             if (roof == null || roof.Category == null || roof.Category.Id.IntOrLong() != (long)BuiltInCategory.OST_Roofs || face == null)
             {
                 return Result.Cancelled;
@@ -58,18 +58,18 @@ namespace LanmeNo.SplitExtentions.Utilities
 
             FaceInfo pf = new FaceInfo(face, reference, roof, lrTransform);
 
-            var roofM = CreateRoofHostSplitModel(docH, roof as RoofBase, pf, HostInfoPersistanceSchema.CreateRoofSplitHostDataSchema(), null, lrTransform, LayerType.top_layer, false, true, false);
+            var roofM = CreateRoofHostSplitModel(docH, roof as RoofBase, pf, HostInfoPersistanceSchema.CreateRoofSplitHostDataSchema(), null, lrTransform, LayerType.Top, false, true, false);
             if (roofM == null)
             {
                 return Result.Cancelled;
             }
 
             bool isSplit = false;
-            if (layer == LayerType.top_layer)
+            if (layer == LayerType.Top)
             {
                 isSplit = SplitToPanels(docH, roofM, roofM.HostModel.TopFaces);
             }
-            else if (layer == LayerType.bottom_layer)
+            else if (layer == LayerType.Bottom)
             {
                 isSplit = SplitToPanels(docH, roofM, roofM.HostModel.BottomFaces);
             }
@@ -84,7 +84,7 @@ namespace LanmeNo.SplitExtentions.Utilities
         }
 
         public static HostSplitM CreateRoofHostSplitModel(DocumentContainer docH, HostObject host, FaceInfo pf,
-            HostInfoPersistanceSchema persistenceSchema, LayoutCurvePersistanceSchema curvePersistanceSchema, Transform tLinked = null, LayerType layerPosition = LayerType.top_layer, bool update = false, bool init = true, bool fillLayoutCurves = true)
+            HostInfoPersistanceSchema persistenceSchema, LayoutCurvePersistanceSchema curvePersistanceSchema, Transform tLinked = null, LayerType layerPosition = LayerType.Top, bool update = false, bool init = true, bool fillLayoutCurves = true)
         {
             var roofM = HostSplitM.Create(docH, host as RoofBase, pf, persistenceSchema, curvePersistanceSchema, tLinked, layerPosition, update, init, fillLayoutCurves);
             if (roofM != null)
@@ -188,7 +188,7 @@ namespace LanmeNo.SplitExtentions.Utilities
 
                     ModelCurveArray modelLineOut = null;
 
-                    var level = roofM.HostModel.HostElement.GetLevelByElementInfoCS();
+                    var level = ElementInfoCS.GetLevelByElementInfoCS(roofM.HostModel.HostElement);
 
                     var rType = (roofM.HostModel.HostElement as RoofBase).RoofType;
 
@@ -219,7 +219,7 @@ namespace LanmeNo.SplitExtentions.Utilities
                     {
                         var plane = PlaneUtils.NewPlane(XYZ.BasisZ, new XYZ(0, 0, level.Elevation));
 
-                        var createdRoof = RoofUtilities.NewFootPrintRoof(roofM.DocH.Doc, csNew, level, rType, ref modelLineOut);
+                        var createdRoof = RoofUtilities.NewFootPrintRoof(roofM.DocH.Doc, csNew, level, rType, out modelLineOut);
                         if (createdRoof != null)
                         {
                             List<ModelCurve> csList = modelLineOut.ToList();
@@ -269,7 +269,7 @@ namespace LanmeNo.SplitExtentions.Utilities
                                     z1 = 1;
                                 }
 
-                                var roofMainFaces = createdRoof.GetPlanarFaces(LayerType.top_layer);
+                                var roofMainFaces = createdRoof.GetPlanarFaces(LayerType.Top);
                                 List<XYZ> newRoofTopFacePoints = new List<XYZ>();
                                 roofMainFaces.ForEach(x => newRoofTopFacePoints.AddRange(x.GetPointsOfFaceEadges()));
 
@@ -397,7 +397,7 @@ namespace LanmeNo.SplitExtentions.Utilities
                         {
                             foreach (var panel in hostSide.SidePanels)
                             {
-                                roofM.DocH.Doc.DeleteElement(panel.CreatedElementGUID);
+                                DocumentUtils.DeleteElements(roofM.DocH.Doc, new List<string> { panel.CreatedElementGUID });
                             }
                         }
                     }
@@ -451,7 +451,7 @@ namespace LanmeNo.SplitExtentions.Utilities
                     if (fop.Opening is FamilyInstance tInstance)
                     {
 
-                        var fs = CollectorUtils.GetFamilySymbolBySymbolNameAndFamilyName(createdRoof.Document, tInstance.Symbol.Name, tInstance.Symbol.Family.Name);
+                        var fs = CollectorUtils.GetFamilySymbolBySymbolNameFamilyNameAndCategory(createdRoof.Document, tInstance.Symbol.Name, tInstance.Symbol.Family.Name, null);
                         if (fs == null)
                         {
                             var copyPasteOptions = new CopyPasteOptions();
@@ -468,7 +468,7 @@ namespace LanmeNo.SplitExtentions.Utilities
 
                         if (fs != null)
                         {
-                            var fPlanars = FaceInfo.GetPlanarFacesInfo(createdRoof, LayerType.top_layer);
+                            var fPlanars = FaceInfo.GetPlanarFacesInfo(createdRoof, LayerType.Top);
                             if (fPlanars.Count == 1 && !familyInstanceOpenigsForReinsert.IsNullOrEmptyIList())
                             {
                                 XYZ pt = fPlanars[0].F.GetPointProjected(lp);

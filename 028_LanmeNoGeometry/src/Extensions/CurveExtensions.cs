@@ -350,6 +350,11 @@ namespace LanmeNo.Geometry.Extensions
             return curves;
         }
 
+        /// <summary>
+        /// The model curves of a ModelCurveArray as a list, in their order.
+        /// </summary>
+        public static List<ModelCurve> ToList(this ModelCurveArray modelCurveArray) => modelCurveArray.Cast<ModelCurve>().ToList();
+
         public static List<CurveLoop> ToCurveLoopList(this CurveArray curveArray)
         {
             CurveLoop curveLoop = CurveLoop.Create(curveArray.ToList());

@@ -1,4 +1,6 @@
 // Stands in for Revit's Autodesk.Revit.DB.FootPrintRoof.
+using System.Collections.Generic;
+
 namespace Autodesk.Revit.DB
 {
     public class FootPrintRoof : RoofBase
@@ -6,6 +8,15 @@ namespace Autodesk.Revit.DB
         /// <summary>Stand-in only: the footprint's model curves returned by GetProfiles.</summary>
         public ModelCurveArrArray Profiles { get; set; } = new ModelCurveArrArray();
 
+        private readonly Dictionary<ModelCurve, bool> _definesSlope = new Dictionary<ModelCurve, bool>();
+        private readonly Dictionary<ModelCurve, double> _slopeAngle = new Dictionary<ModelCurve, double>();
+
         public ModelCurveArrArray GetProfiles() => Profiles;
+
+        /// <summary>Keeps whether the footprint curve defines a slope (the stand-in does not reshape the roof).</summary>
+        public void set_DefinesSlope(ModelCurve profileCurve, bool value) => _definesSlope[profileCurve] = value;
+
+        /// <summary>Keeps the slope of the footprint curve, as rise over run.</summary>
+        public void set_SlopeAngle(ModelCurve profileCurve, double value) => _slopeAngle[profileCurve] = value;
     }
 }

@@ -30,9 +30,9 @@ namespace LanmeNo.SplitExtentions.Selection.SelectionFilters
 
 		private List<Document> _docs;
 		/// <summary>
-		/// Layer passed to the face lookup. With Base, a resolved host passes even without a face.
+		/// Layer passed to the face lookup. With Undifiend, a resolved host passes even without a face.
 		/// </summary>
-		public LayerType SelectionLayer = LayerType.Base;
+		public LayerType SelectionLayer = LayerType.Undifiend;
 		/// <summary>
 		/// Chooses which utility resolves references; any category other than roofs or floors
 		/// resolves nothing, so references fail.
@@ -107,11 +107,11 @@ namespace LanmeNo.SplitExtentions.Selection.SelectionFilters
 
                     if (_category == BuiltInCategory.OST_Roofs)
                     {
-                        pf = RoofUtilities.GetFaceAndRoofByReference(_docs, r, SelectionLayer, ref hO, ref transform);
+                        pf = RoofUtilities.GetFaceAndRoofByReference(_docs, r, SelectionLayer, out hO, out transform);
                     }
                     else if (_category == BuiltInCategory.OST_Floors)
                     {
-                        pf = FloorUtils.GetFaceAndFloorByReference(_docs, r, SelectionLayer, ref hO, ref transform);
+                        pf = FloorUtils.GetFaceAndFloorByReference(_docs, r, SelectionLayer, out hO, out transform);
                     }
 
                     // A resolved host is refused when its unique id matches neither a HostGuid nor
@@ -127,9 +127,9 @@ namespace LanmeNo.SplitExtentions.Selection.SelectionFilters
                         return false;
                     }
 
-                    // On the Base layer a face is not needed; on any other layer the face lookup
+                    // On the Undifiend layer a face is not needed; on any other layer the face lookup
                     // must also succeed.
-                    if (hO != null && SelectionLayer == LayerType.Base)
+                    if (hO != null && SelectionLayer == LayerType.Undifiend)
                     {
                         return true;
                     }
