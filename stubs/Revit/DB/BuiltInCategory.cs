@@ -1,4 +1,4 @@
-// Stands in for Revit's Autodesk.Revit.DB.BuiltInCategory: the names the parts use; the numbers are the stand-in's own (negative, as built-in ids are), but for those the parts compare as numbers (framing, columns, connections, center lines).
+// Stands in for Revit's Autodesk.Revit.DB.BuiltInCategory: the names the parts use; the numbers are the stand-in's own (negative, as built-in ids are), but for those the parts compare as numbers (framing, columns, connections, center lines, project information).
 namespace Autodesk.Revit.DB
 {
     public enum BuiltInCategory
@@ -89,7 +89,7 @@ namespace Autodesk.Revit.DB
         OST_Planting = -2000083,
         OST_PlumbingFixtures = -2000084,
         OST_ProjectBasePoint = -2000085,
-        OST_ProjectInformation = -2000086,
+        OST_ProjectInformation = -2003101,
         OST_Ramps = -2000087,
         OST_Rebar = -2000088,
         OST_RebarTags = -2000089,

@@ -51,7 +51,8 @@ namespace LanmeNo.BimCore.Models.Parameters
         /// The element's value. apiValue: as the API holds it, else converted for display (appendUnitSymbol passed to the
         /// converter). throwOnError: let a failure through, else a failed read gives null and a failed write does nothing.
         /// </summary>
-        object this[Element e, bool apiValue, bool appendUnitSymbol, bool throwOnError] { get; set; }
+        // Callers that pass the element alone read its display value, without unit symbol, and never throw.
+        object this[Element e, bool apiValue = false, bool appendUnitSymbol = false, bool throwOnError = false] { get; set; }
         object this[IBimElement e, bool apiValue, bool appendUnitSymbol, bool throwOnError] { get; set; }
 
         /// <summary>True when the wrapped element has the parameter.</summary>
