@@ -1,0 +1,44 @@
+/*
+ * What the framing engine works on now: the kind of frame host the running command collects and
+ * the structural material of the tool (the CNC wood exporter frames timber). Commands set
+ * FRAME_HOST_TYPE before they collect frames; the predicates below read it.
+ */
+using Autodesk.Revit.DB.Structure;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
+
+namespace LanmeNo.Revit.FramingExtensions4D
+{
+    public static class GLOBAL_STATE
+    {
+        public static FrameHostType FRAME_HOST_TYPE = FrameHostType.WallFrame;
+
+        public static StructuralMaterialType TOOL_MATERIAL_TYPE = StructuralMaterialType.Wood;
+
+        public static bool SMART_WALLS;
+
+        public static bool IsRockwoolTool;
+
+        /// <summary>The folder, under the tool's application data, of the settings all framing tools share.</summary>
+        public static string CommonSettingFolderName = "Common Settings";
+
+        public static StructuralMaterialType GetCurrentStructuralMaterialType() => TOOL_MATERIAL_TYPE;
+
+        public static bool IsWoodTool() => TOOL_MATERIAL_TYPE == StructuralMaterialType.Wood;
+
+        public static bool IsSteelTool() => TOOL_MATERIAL_TYPE == StructuralMaterialType.Steel;
+
+        public static bool IsConcreteTool() => TOOL_MATERIAL_TYPE == StructuralMaterialType.Concrete;
+
+        public static bool IsWall() => FRAME_HOST_TYPE == FrameHostType.WallFrame;
+
+        public static bool IsFloor() => FRAME_HOST_TYPE == FrameHostType.FloorFrame;
+
+        public static bool IsRoof() => FRAME_HOST_TYPE == FrameHostType.RoofFrame || FRAME_HOST_TYPE == FrameHostType.RafterFrame;
+
+        public static bool IsFloorRoof() => IsFloor() || IsRoof();
+
+        public static bool IsWoodWall() => IsWall() && IsWoodTool();
+
+        public static bool IsFloorConcrete() => IsFloor() && IsConcreteTool();
+    }
+}
