@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig;
-using LanmeNo.Utilities.AppDomainUtils;
 using Xunit;
 using static LanmeNo.Tests.BimCore.Model;
 
@@ -33,21 +32,30 @@ namespace LanmeNo.Tests.FramingExtensions4D
         }
 
         [Fact]
-        public void A_marking_rule_read_back_from_its_file_marks_as_the_one_stored()
+        public void A_marking_configuration_is_stored_in_its_folder_and_read_back_with_missing_rules_filled()
         {
-            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            var exportConfigDir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             try
             {
-                ApplicationData.SerializeXmlWithPath(CNCMarkingRule.CreateDefaultStudsNamigConfiguration(), file);
-                var read = (CNCMarkingRule)ApplicationData.DeserializeXmlFromPath(typeof(CNCMarkingRule), file);
+                var repository = new MarkingConfigRepository(MarkingConfigVM.GetPath(exportConfigDir));
+                Assert.Empty(repository.Configurations);
+                var config = new MarkingConfigVM { IsPedefinedConfig = true, ConfigurationName = "Default Configuration" };
+                config.PlatesMarkingRules = CNCMarkingRule.CreateDefaultPlatesNamigConfiguration();
+                config.PlatesMarkingRules.MarkNamingRule.RuleItems[0].Suffix = "-";
+                config.Persist("Default Configuration", repository.Path);
 
-                Assert.Equal("Studs", read.Name);
-                Assert.Equal("TP_3", read.GenerateMarkName(Plate("TP", "3")));
-                Assert.Equal(FontSizeEnumerationType.VerySmall, read.PositionNamingRule.TextPositioningRule.TextFontSize);
+                repository.ReLoad();
+                var read = Assert.Single(repository.GetConfigBaseInfo());
+
+                Assert.Equal("Default Configuration", read.ConfigurationName);
+                Assert.True(read.IsPedefinedConfig);
+                Assert.Equal("TP-3", read.PlatesMarkingRules.GenerateMarkName(Plate("TP", "3")));
+                Assert.Equal("TP_3", read.StudsMarkingRules.GenerateMarkName(Plate("TP", "3")));
+                Assert.Same(read, repository.GetDefaultConfig().Item);
             }
             finally
             {
-                File.Delete(file);
+                if (Directory.Exists(exportConfigDir)) Directory.Delete(exportConfigDir, true);
             }
         }
     }
