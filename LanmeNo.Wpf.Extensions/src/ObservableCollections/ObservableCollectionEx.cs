@@ -1,0 +1,67 @@
+/*
+ * An observable collection of view-model items that passes their property changes on through its
+ * public PropertyChanged event, with the item as sender: a view model listens to one collection of
+ * rule parameters instead of to each row. Items added later are listened to as well, and removed
+ * ones are let go.
+ */
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.ComponentModel;
+
+namespace LanmeNo.Wpf.Extensions.ObservableCollections
+{
+    public class ObservableCollectionEx<T> : ObservableCollection<T>
+    {
+        /// <summary>Raised when a property of an item changes (sender: the item).</summary>
+        public new event PropertyChangedEventHandler PropertyChanged;
+
+        public ObservableCollectionEx()
+        {
+        }
+
+        public ObservableCollectionEx(IEnumerable<T> collection) : base(collection)
+        {
+            foreach (var item in this)
+                Subscribe(item);
+        }
+
+        /// <summary>Adds a listener to the item changes, as the view models set theirs (possibly a weak one).</summary>
+        public void SetPropertyChangedEventHandler(PropertyChangedEventHandler handler)
+        {
+            PropertyChanged += handler;
+        }
+
+        protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
+        {
+            if (e.OldItems != null)
+                foreach (T item in e.OldItems)
+                    Unsubscribe(item);
+            if (e.NewItems != null)
+                foreach (T item in e.NewItems)
+                    Subscribe(item);
+            base.OnCollectionChanged(e);
+        }
+
+        protected override void ClearItems()
+        {
+            foreach (var item in this)
+                Unsubscribe(item);
+            base.ClearItems();
+        }
+
+        private void Subscribe(T item)
+        {
+            if (item is INotifyPropertyChanged notifying)
+                notifying.PropertyChanged += OnItemPropertyChanged;
+        }
+
+        private void Unsubscribe(T item)
+        {
+            if (item is INotifyPropertyChanged notifying)
+                notifying.PropertyChanged -= OnItemPropertyChanged;
+        }
+
+        private void OnItemPropertyChanged(object sender, PropertyChangedEventArgs e) => PropertyChanged?.Invoke(sender, e);
+    }
+}
