@@ -75,7 +75,7 @@ public static class CategoryUtils
         return builtInCategory;
     }
 
-    public static BuiltInCategory GetBuiltInCategory(ElementId categoryId)
+    public static BuiltInCategory GetBuiltInCategory(this ElementId categoryId)
     {
         BuiltInCategory builtInCategory = BuiltInCategory.INVALID;
         try
@@ -93,7 +93,7 @@ public static class CategoryUtils
         return builtInCategory;
     }
 
-    public static BuiltInCategory GetBuiltInCategory(long categoryId)
+    public static BuiltInCategory GetBuiltInCategory(this long categoryId)
     {
         BuiltInCategory builtInCategory = BuiltInCategory.INVALID;
         try
@@ -375,7 +375,7 @@ public static class CategoryUtils
         return false;
     }
 
-    public static bool IsElementOfCategory(Element element, params BuiltInCategory[] bics)
+    public static bool IsElementOfCategory(this Element element, params BuiltInCategory[] bics)
     {
         foreach (BuiltInCategory bic in bics)
         {
@@ -420,7 +420,7 @@ public static class CategoryUtils
         return false;
     }
 
-    public static bool IsCategoryOneOf(long categoryId, IEnumerable<BuiltInCategory> categories)
+    public static bool IsCategoryOneOf(this long categoryId, IEnumerable<BuiltInCategory> categories)
     {
         try
         {

@@ -153,6 +153,12 @@ namespace LanmeNo.ElementUtils {
             return null;
         }
 
+        /// <summary>The other elements whose bounding boxes meet this element's (see above).</summary>
+        public static List<Element> GetElementsByBoundingBoxXYZ(this Element element, bool justNotElementTypes = false) {
+            return element.GetFilteredElementCollectorByBoundingBoxXYZ(justNotElementTypes)?
+                .Where(e => e.Id != element.Id).ToList() ?? new List<Element>();
+        }
+
 
         /// <summary>
         /// Builds a cube centred on the point with half-size distance in internal units. For

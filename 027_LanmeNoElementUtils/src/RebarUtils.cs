@@ -5,7 +5,7 @@ using Extensions = LanmeNo.Utilities.Extensions;
 
 namespace LanmeNo.ElementUtils;
 
-public class RebarUtils {
+public static class RebarUtils {
     public static Element GetHost(Rebar rebar) {
         Element host = null;
         try {
@@ -153,7 +153,7 @@ public class RebarUtils {
         return null;
     }
 
-    public static XYZ GetRebarDirectionFromLongestLine(Element rebar) {
+    public static XYZ GetRebarDirectionFromLongestLine(this Element rebar) {
         try {
             var crv = GetRebarCenterLines(rebar)
                 .Where(x => x is Line)
@@ -181,14 +181,14 @@ public class RebarUtils {
         return res;
     }
 
-    public static RebarShape GetShape(Element reb) {
+    public static RebarShape GetShape(this Element reb) {
         if (reb is Rebar rb) return CollectorUtils.GetElement(rb.Document, GetRebarShapeId(rb)) as RebarShape;
         if (reb is RebarInSystem ris)
             return CollectorUtils.GetElement(ris.Document, ris.RebarShapeId) as RebarShape;
         return null;
     }
 
-    public static XYZ GetNormal(Element rebar) {
+    public static XYZ GetNormal(this Element rebar) {
         try {
             if (rebar is Rebar rb) return GetRebarNormal(rb);
             if (rebar is RebarInSystem ris) return ris.Normal;
@@ -206,7 +206,7 @@ public class RebarUtils {
     }
 
 
-    public static bool IsRebarSet(Element element) {
+    public static bool IsRebarSet(this Element element) {
         if (CategoryUtils.IsElementOfCategory(element, BuiltInCategory.OST_Rebar))
             if (element is Rebar r)
                 return r.Quantity > 1;
@@ -215,7 +215,7 @@ public class RebarUtils {
         return false;
     }
 
-    public static bool IsSingleBar(Element element) {
+    public static bool IsSingleBar(this Element element) {
         if (CategoryUtils.IsElementOfCategory(element, BuiltInCategory.OST_Rebar))
             if (element is Rebar r)
                 return r.LayoutRule == RebarLayoutRule.Single;

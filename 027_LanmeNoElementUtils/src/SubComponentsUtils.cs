@@ -233,7 +233,7 @@ namespace LanmeNo.ElementUtils
         /// </summary>
         /// <param name="familyInstance">Element from which we belive that he have super component</param>
         /// <remarks>Returns super component or null if fails.</remarks>
-        public static FamilyInstance GetSuperComponentFromElement(FamilyInstance familyInstance)
+        public static FamilyInstance GetSuperComponentFromElement(this FamilyInstance familyInstance)
         {
             try
             {

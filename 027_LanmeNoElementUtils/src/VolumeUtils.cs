@@ -9,7 +9,7 @@ namespace LanmeNo.ElementUtils;
 
 public static class VolumeUtils
 {
-    public static bool IsNonZeroVolume(Element e)
+    public static bool IsNonZeroVolume(this Element e)
     {
         var volume = GetElementVolume(e);
         return !volume.IsDoublesEqual(0);

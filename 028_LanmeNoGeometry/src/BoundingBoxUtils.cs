@@ -15,6 +15,10 @@ namespace LanmeNo.Geometry
 {
     public static class BoundingBoxUtils
     {
+        /// <summary>Whether the other outline lies wholly inside this one, within the tolerance.</summary>
+        public static bool ContainsOtherOutline(this Outline outline, Outline other, double tolerance) =>
+            outline.Contains(other.MinimumPoint, tolerance) && outline.Contains(other.MaximumPoint, tolerance);
+
         #region Methods
 
         public static UV GetCenterPoint(this BoundingBoxXYZ box)

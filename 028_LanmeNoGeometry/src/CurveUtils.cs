@@ -1273,7 +1273,7 @@ namespace LanmeNo.Geometry
             return XYZ.Zero;
         }
 
-        public static double GetDistanceBetweenParallelLines(Curve curve1, Curve curve2)
+        public static double GetDistanceBetweenParallelLines(this Curve curve1, Curve curve2)
         {
             try
             {
@@ -1679,7 +1679,7 @@ namespace LanmeNo.Geometry
             return points;
         }
 
-        public static List<XYZ> GetEndPoints(List<Curve> curves, bool distinct = true)
+        public static List<XYZ> GetEndPoints(this List<Curve> curves, bool distinct = true)
         {
             var points = new List<XYZ>();
             if (!curves.IsNullOrEmptyIList())
@@ -1699,7 +1699,7 @@ namespace LanmeNo.Geometry
             }
         }
 
-        public static bool IsOneCurveFullyOnAnother(Curve curve1, Curve curve2)
+        public static bool IsOneCurveFullyOnAnother(this Curve curve1, Curve curve2)
         {
             try
             {

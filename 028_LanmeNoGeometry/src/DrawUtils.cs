@@ -283,7 +283,7 @@ namespace LanmeNo.Geometry
         /// </summary>
         /// <param name="document">The document in which to draw the line.</param>
         /// <param name="line">The line to draw.</param>
-        public static ModelLine DrawLine(Document document, Curve line)
+        public static ModelLine DrawLine(this Document document, Curve line)
         {
             ModelLine ModelLine = null;
             if (line != null)

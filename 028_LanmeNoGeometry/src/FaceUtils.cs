@@ -916,7 +916,7 @@ namespace LanmeNo.Geometry
       return null;
     }
 
-    public static List<Autodesk.Revit.DB.Edge> GetEdges(Autodesk.Revit.DB.Face face)
+    public static List<Autodesk.Revit.DB.Edge> GetEdges(this Autodesk.Revit.DB.Face face)
     {
       try
       {

@@ -229,7 +229,7 @@ namespace LanmeNo.Geometry
         /// <summary>
         /// The first point the two curves share, or null.
         /// </summary>
-        public static XYZ GetIntersectPointFirst(Curve curve1, Curve curve2)
+        public static XYZ GetIntersectPointFirst(this Curve curve1, Curve curve2)
         {
             try
             {
@@ -343,7 +343,7 @@ namespace LanmeNo.Geometry
         /// As GetAllIntersectionPointsAndCurvesWithCurve, with the curves first laid flat onto the
         /// datum plane when one is given.
         /// </summary>
-        public static List<Tuple<XYZ, List<Curve>>> GetIntersectionPointsAndCurvesWithCurve(List<Curve> curves, Curve curve, Plane datumPlane)
+        public static List<Tuple<XYZ, List<Curve>>> GetIntersectionPointsAndCurvesWithCurve(this List<Curve> curves, Curve curve, Plane datumPlane)
         {
             if (datumPlane == null)
             {
@@ -565,6 +565,18 @@ namespace LanmeNo.Geometry
         /// <summary>Whether c lies along with: both its end points on with.</summary>
         public static bool IsCurvesSubsetOrEqual(this Curve c, Curve with) =>
             c != null && with != null && CurveUtils.IsOnCurve(with, c.GetEndPoint(0)) && CurveUtils.IsOnCurve(with, c.GetEndPoint(1));
+
+        /// <summary>
+        /// Whether the curve meets the arc only at the given points or where it touches the arc
+        /// (runs square to the arc's radius there) without crossing it.
+        /// </summary>
+        public static bool OnlyTouchesArc(this Arc arc, Curve curve, List<XYZ> excludePoints)
+        {
+            var direction = (curve.GetEndPoint(1) - curve.GetEndPoint(0)).Normalize();
+            return GetIntersectPointsReal(arc, curve)
+                .Where(p => excludePoints == null || !excludePoints.Any(e => e.IsTwoPointsEqualByDoubleComparison(p)))
+                .All(p => Math.Abs((p - arc.Center).Normalize().DotProduct(direction)) < 0.0001);
+        }
 
         /// <summary>Whether the curves meet anywhere: crossing, touching, or one lying along the other.</summary>
         public static bool IsCurvesIntersectingInAnyWay(this Curve c1, Curve c2) =>

@@ -425,7 +425,7 @@ public static class LineUtils
         return list;
     }
 
-    public static List<Tuple<Line, Transform>> GetLinesAntTransformsAll(Element oElement, out Transform t, bool includeNotVisible = false, View view = null)
+    public static List<Tuple<Line, Transform>> GetLinesAntTransformsAll(this Element oElement, out Transform t, bool includeNotVisible = false, View view = null)
     {
         return GetLinesAntTransformsAll(oElement.GetGeometryElement(null, true, includeNotVisible, ViewDetailLevel.Fine, view), out t);
     }
@@ -497,7 +497,7 @@ public static class LineUtils
         return result;
     }
 
-    public static Line ReverseLine(Line line)
+    public static Line ReverseLine(this Line line)
     {
         try
         {

@@ -90,7 +90,7 @@ public static class ProjectionUtils
     /// <param name="line">the line to project on line</param>
     /// <param name="projectToLine">the line to be projected on</param>
     /// <returns></returns>
-    public static Line LineProjectationOnLine(Curve line, Curve projectToLine)
+    public static Line LineProjectationOnLine(this Curve line, Curve projectToLine)
     {
         try
         {

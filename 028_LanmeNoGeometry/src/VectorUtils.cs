@@ -324,7 +324,7 @@ namespace LanmeNo.Geometry
         #endregion
 
         #region Is Perpendicular
-        public static bool IsVectorsPerpendicular(XYZ vec1, XYZ vec2)
+        public static bool IsVectorsPerpendicular(this XYZ vec1, XYZ vec2)
         {
             try
             {

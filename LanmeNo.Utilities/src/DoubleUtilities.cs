@@ -3,6 +3,7 @@
  * 1.00005 counts as equal to 1.0, 1.0002 does not.
  */
 using System;
+using System.Linq;
 
 namespace LanmeNo.Utilities
 {
@@ -40,7 +41,14 @@ namespace LanmeNo.Utilities
 
         private static double AwayFromZero(double value) => Math.Abs(value) >= Tolerance ? value : value < 0 ? -Tolerance : Tolerance;
 
-        public static bool IsNegative(double d) => d < 0;
+        public static bool IsNegative(this double d) => d < 0;
+
+        /// <summary>The smallest of the values that are greater than zero, or 0 when none is.</summary>
+        public static double GetMinOnlyPossitive(params double[] values)
+        {
+            var positive = values.Where(v => v > 0).ToList();
+            return positive.Count == 0 ? 0 : positive.Min();
+        }
 
         /// <summary>Whether the value is zero within the tolerance.</summary>
         public static bool IsZero(this double d) => IsDoublesEqual(d, 0);

@@ -22,6 +22,22 @@ namespace LanmeNo.Utilities
         public static bool IsValidObjectId(string id) =>
             id != null && id.Length == 24 && System.Linq.Enumerable.All(id, Uri.IsHexDigit);
 
+        /// <summary>
+        /// Whether the text ends with a whole number, given in number: "Rule 12" gives 12, "Rule"
+        /// gives false.
+        /// </summary>
+        public static bool EndsWithInt(this string text, out int number)
+        {
+            number = 0;
+            if (string.IsNullOrEmpty(text))
+            {
+                return false;
+            }
+
+            var digits = new string(text.Reverse().TakeWhile(char.IsDigit).Reverse().ToArray());
+            return digits.Length > 0 && int.TryParse(digits, out number);
+        }
+
         /// <summary>Whether the text begins with the given start (ordinal; false for nulls).</summary>
         public static bool CompareByLeft(string text, string start) =>
             text != null && start != null && text.StartsWith(start, StringComparison.Ordinal);

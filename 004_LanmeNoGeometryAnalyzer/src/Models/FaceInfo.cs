@@ -135,6 +135,10 @@ public class FaceInfo
         return result;
     }
 
+    /// <summary>The faces with their element and transform, for measuring them.</summary>
+    public static List<FaceAndTransfom> ConvertToFaceAndTransfoms(List<FaceInfo> faces) =>
+        faces?.Where(f => f?.F != null).Select(f => new FaceAndTransfom(f.F, f.T) { Element = f.E }).ToList() ?? new List<FaceAndTransfom>();
+
     /// <summary>The edges of the main face along which the cut faces meet it.</summary>
     public static List<Edge> ExtractEagesOnFace(FaceInfo mainFace, List<FaceInfo> cutFaces)
     {

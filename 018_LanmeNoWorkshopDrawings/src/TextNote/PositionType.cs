@@ -19,6 +19,8 @@ namespace LanmeNo.WorkshopDrawings.TextNote
         Right = 1 << 6,
         LeftRight = Left | Right,
         MiddleHorizontal = 1 << 7, 
-        MiddleVertical = 1 << 8
+        MiddleVertical = 1 << 8,
+        OutOfBoundHorizontal = 1 << 9,
+        OutOfBoundVertical = 1 << 10
     }
 }

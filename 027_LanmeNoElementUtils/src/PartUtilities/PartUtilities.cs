@@ -208,7 +208,7 @@ namespace LanmeNo.ElementUtils.PartUtilities
 
         #endregion new part
 
-        public static Element GetPartsHost(Part part)
+        public static Element GetPartsHost(this Part part)
         {
             Element host = null;
             try
@@ -240,7 +240,7 @@ namespace LanmeNo.ElementUtils.PartUtilities
             return false;
         }
 
-        public static bool IsElementPartAndIsPartSplitted(Element element)
+        public static bool IsElementPartAndIsPartSplitted(this Element element)
         {
             try
             {

@@ -89,6 +89,17 @@ namespace LanmeNo.Geometry.Extensions
         public static Line NewLineBound(this XYZ point, XYZ endPoint) => LineUtils.NewLineBound(point, endPoint);
 
         /// <summary>
+        /// Whether the point lies between two parallel lines (or on one): the ways from the point
+        /// to the nearest points of the two lines, taken unbound, do not point the same way.
+        /// </summary>
+        public static bool IsBetweenParallelLines(this XYZ point, Line line1, Line line2)
+        {
+            XYZ toFirst = Line.CreateUnbound(line1.Origin, line1.Direction).Project(point).XYZPoint - point;
+            XYZ toSecond = Line.CreateUnbound(line2.Origin, line2.Direction).Project(point).XYZPoint - point;
+            return toFirst.DotProduct(toSecond) <= 1e-9;
+        }
+
+        /// <summary>
         /// Calculates the average of the distinct points of a sequence.
         /// </summary>
         /// <param name="sequence">The list of points.</param>

@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace LanmeNo.Geometry.ReferencePlanesUtilities
 {
-    public class ReferencePlaneUtils
+    public static class ReferencePlaneUtils
     {
         public static ReferencePlane CreateReferencePlane(Document doc, XYZ start, XYZ end)
         {
@@ -60,7 +60,7 @@ namespace LanmeNo.Geometry.ReferencePlanesUtilities
             return reference;
         }
 
-        public static IList<Reference> GetReferencesFromInstanceByType(FamilyInstance fi, FamilyInstanceReferenceType referenceType)
+        public static IList<Reference> GetReferencesFromInstanceByType(this FamilyInstance fi, FamilyInstanceReferenceType referenceType)
         {
             IList<Reference> reference = null;
             try

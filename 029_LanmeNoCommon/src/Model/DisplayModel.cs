@@ -22,6 +22,11 @@ namespace LanmeNo.Common.Model {
             GroupId = groupId;
         }
 
+        /// <summary>The item that stands for no choice: id "-1", named None.</summary>
+        public static DisplayModel GetNone() => new DisplayModel("-1", "None");
+
+        public static DisplayModel<T> Create<T>(string id, string name, T value) => new DisplayModel<T>(id, name, value);
+
         public string Id { get; set; }
         public string Name { get; set; }
         public string GroupId { get; set; }

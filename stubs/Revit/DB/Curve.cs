@@ -24,6 +24,11 @@ namespace Autodesk.Revit.DB
         /// <summary>Stand-in only: a reference to the curve, for dimensions; null unless set.</summary>
         public Reference Reference { get; set; }
 
+        /// <summary>Stand-in only: the references at the two ends (none unless set).</summary>
+        public Reference[] EndPointReferences { get; } = new Reference[2];
+
+        public Reference GetEndPointReference(int index) => EndPointReferences[index];
+
         /// <summary>Raw parameters of the ends of a bound curve.</summary>
         public double GetEndParameter(int index) => index == 0 ? _start : _end;
 

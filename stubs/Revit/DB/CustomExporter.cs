@@ -32,6 +32,15 @@ namespace Autodesk.Revit.DB
             _context.Finish();
         }
 
+        /// <summary>Exports each view whose id is given, in turn.</summary>
+        public void Export(System.Collections.Generic.IList<ElementId> viewIds)
+        {
+            foreach (ElementId id in viewIds)
+            {
+                if (_document.GetElement(id) is View view) Export(view);
+            }
+        }
+
         private void Walk(Document document, View view, bool intoLinks)
         {
             foreach (Element e in new FilteredElementCollector(document, view.Id).ToList())

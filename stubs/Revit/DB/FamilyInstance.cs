@@ -121,5 +121,17 @@ namespace Autodesk.Revit.DB
             NamedReferences.Where(r => r.Type == referenceType).Select(r => r.Reference).ToList();
 
         public Reference GetReferenceByName(string name) => NamedReferences.FirstOrDefault(r => r.Name == name).Reference;
+
+        /// <summary>The kind of a reference of the instance; NotAReference for one it does not name.</summary>
+        public FamilyInstanceReferenceType GetReferenceType(Reference reference) =>
+            NamedReferences.Where(r => r.Reference == reference).Select(r => (FamilyInstanceReferenceType?)r.Type).FirstOrDefault() ?? FamilyInstanceReferenceType.NotAReference;
+
+        /// <summary>The name of a reference of the instance; null for one it does not name.</summary>
+        public string GetReferenceName(Reference reference) => NamedReferences.FirstOrDefault(r => r.Reference == reference).Name;
+
+        /// <summary>Stand-in: the orientations before any flip are the current ones with the flips undone.</summary>
+        public XYZ GetOriginalFacingOrientation() => FacingFlipped ? FacingOrientation?.Negate() : FacingOrientation;
+
+        public XYZ GetOriginalHandOrientation() => HandFlipped ? HandOrientation?.Negate() : HandOrientation;
     }
 }

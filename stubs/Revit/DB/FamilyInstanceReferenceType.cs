@@ -6,8 +6,14 @@ namespace Autodesk.Revit.DB
         Left,
         Right,
         Front,
+        Back,
         Bottom,
         Top,
-        WeakReference
+        CenterLeftRight,
+        CenterFrontBack,
+        CenterElevation,
+        StrongReference,
+        WeakReference,
+        NotAReference
     }
 }

@@ -3,5 +3,7 @@ namespace Autodesk.Revit.DB
 {
     public abstract class GeometryObject
     {
+        /// <summary>Stand-in only: the number of the object within its element's geometry, as set.</summary>
+        public int Id { get; set; }
     }
 }

@@ -5,6 +5,9 @@ namespace Autodesk.Revit.DB
     {
         public double Elevation { get; set; }
 
+        /// <summary>The level's plane as a reference to dimension to.</summary>
+        public Reference GetPlaneReference() => new Reference(this);
+
         public double ProjectElevation { get; set; }
     }
 }

@@ -25,6 +25,9 @@ namespace Autodesk.Revit.DB
 
         public bool CropBoxActive { get; set; }
 
+        /// <summary>The crop region, in the box's own coordinates (see its Transform).</summary>
+        public BoundingBoxXYZ CropBox { get; set; }
+
         public Level GenLevel { get; set; }
 
         public XYZ ViewDirection { get; set; } = XYZ.BasisZ;

@@ -22,7 +22,21 @@ namespace Autodesk.Revit.UI
         /// <summary>Stand-in only: the add-in id set by whoever runs the command.</summary>
         public Autodesk.Revit.DB.AddInId ActiveAddInId { get; set; }
 
-        public Autodesk.Revit.ApplicationServices.Application Application => ActiveUIDocument?.Document?.Application;
+        public UIApplication()
+        {
+        }
+
+        /// <summary>Stand-in: the active document is the first one the application has open.</summary>
+        public UIApplication(Autodesk.Revit.ApplicationServices.Application application)
+        {
+            _application = application;
+            var document = System.Linq.Enumerable.FirstOrDefault(application.Documents);
+            if (document != null) ActiveUIDocument = new UIDocument(document);
+        }
+
+        private readonly Autodesk.Revit.ApplicationServices.Application _application;
+
+        public Autodesk.Revit.ApplicationServices.Application Application => ActiveUIDocument?.Document?.Application ?? _application;
 
         /// <summary>Makes the open document at the path (see Application.OpenDocumentFile) the active one.</summary>
         public UIDocument OpenAndActivateDocument(string fileName) =>

@@ -15,7 +15,6 @@ using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.Enums;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using LanmeNo.Revit.Extentions.Utilities;
 using Autodesk.Revit.DB;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Common;
 
 namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Dimensioning
 {

@@ -55,7 +55,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories
         /// Builds a new factory on every call, with no caching. It passes the providers themselves
         /// rather than a document or view, so nothing is read from the model at this point.
         /// </summary>
-        public IFactory<SystemMeasurementInfo, IEnumerable<Helpers.ElementOrLinkedElement>>
+        public IFactory<SystemMeasurementInfo, IEnumerable<ElementOrLinkedElement>>
         Create(MeasureConfiguration helper)
         {
             return new SystemMeasurementInfoFactoryByConfiguration(

@@ -32,13 +32,13 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories
             if (helper.NestedElements != null)
             {
                 return new ElementWithFaceMeasure(helper.ElementOrLinkedElement, helper.FacesProvider, helper.ViewX,
-                    helper.ViewY, helper.View, defaultIsNegative: true, nestedElements: helper.NestedElements);
+                    helper.ViewY, helper.View, init: true, nestedElements: helper.NestedElements);
             }
 
             // Reached only when NestedElements is null, so passing null matches the branch above;
             // both plain branches set defaultIsNegative to true.
             return new ElementWithFaceMeasure(helper.ElementOrLinkedElement, helper.FacesProvider,
-                helper.ViewX, helper.ViewY, helper.View, defaultIsNegative: true, nestedElements: null);
+                helper.ViewX, helper.ViewY, helper.View, init: true, nestedElements: null);
         }
     }
 }

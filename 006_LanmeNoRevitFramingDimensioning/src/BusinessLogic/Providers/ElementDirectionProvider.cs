@@ -9,10 +9,8 @@ using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Comparers.Equality;
 using Autodesk.Revit.DB;
-using LanmeNo.Transformers.Extensions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
-using LanmeNo.ElementUtils.DividedPathUtils;
 using LanmeNo.ElementUtils.PartUtilities;
 
 namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Providers

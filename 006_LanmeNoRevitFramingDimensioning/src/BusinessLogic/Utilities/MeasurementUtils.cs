@@ -22,7 +22,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Utilities
 
         static MeasurementUtils()
         {
-            _measurmentEqualityComparer = new MeasurementsEqualityComparer();
+            _measurmentEqualityComparer = new MeasurementEqualityComparer();
         }
 
         public static IEnumerable<Measurement> JoinMeasurements(IEnumerable<Measurement> measurements,

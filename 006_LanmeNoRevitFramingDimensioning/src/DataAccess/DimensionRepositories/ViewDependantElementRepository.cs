@@ -40,10 +40,9 @@ namespace LanmeNo.Revit.FramingDimensioning.DataAccess.DimensionRepositories
                 return;
             }
 
-            var serializer = SerializationUtils.Serializer;
 
 
-            var dimensionGroup = serializer.DeserializeXml(mapping[itemId], typeof(DimensionGroup), true) as DimensionGroup;
+            var dimensionGroup = SerializationUtils.Serializer.DeserializeXml(mapping[itemId], typeof(DimensionGroup), true) as DimensionGroup;
             mapping.Remove(itemId);
 
             if (dimensionGroup != null)

@@ -6,7 +6,6 @@ using LanmeNo.Common.Filtering.Interfaces;
 using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.ElementExtentions;
 using Autodesk.Revit.DB;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.ParametersModel;
 using System.Collections.Generic;
 using System.Linq;
 

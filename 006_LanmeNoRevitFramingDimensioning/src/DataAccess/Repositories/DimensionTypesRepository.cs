@@ -5,7 +5,6 @@ using LanmeNo.Common.Model;
 using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.DataRepositories;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.UIModels;
 using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.ElementUtils;

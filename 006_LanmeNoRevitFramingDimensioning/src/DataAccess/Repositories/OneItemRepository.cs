@@ -12,11 +12,11 @@ using LanmeNo.Revit.FramingDimensioning.BusinessLogic.DataRepositories;
 
 namespace LanmeNo.Revit.FramingDimensioning.DataAccess.Repositories;
 
-public class OneItemRepository<T> : IRepository<T> {
-	private IRepository<T> _mainRepository;
+public class OneItemRepository<T> : BusinessLogic.DataRepositories.IRepository<T> {
+	private BusinessLogic.DataRepositories.IRepository<T> _mainRepository;
 	private string _id;
 
-	public OneItemRepository(IRepository<T> mainRepository, string id) {
+	public OneItemRepository(BusinessLogic.DataRepositories.IRepository<T> mainRepository, string id) {
 		_mainRepository = mainRepository;
 		_id = id;
 	}

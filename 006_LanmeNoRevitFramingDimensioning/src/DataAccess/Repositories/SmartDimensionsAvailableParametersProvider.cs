@@ -33,7 +33,7 @@ public class SmartDimensionsAvailableParametersProvider : ISmartDimensionsAvaila
 
 	private SmartDimensionsAvailableParametersProvider(Document doc, String[] suitableLinkedDocPaths = null, Boolean includeCurrentDoc = true) {
 		_docContainer = new DocumentContainer(new UIApplication(doc.Application), false, includeCurrentDoc);
-		_docContainer.FilterAllDocuments(linkedDocsRelativePaths: suitableLinkedDocPaths);
+		_docContainer.FilterAllDocuments(suitableLinkedDocPaths: suitableLinkedDocPaths);
 	}
 
 	public static SmartDimensionsAvailableParametersProvider Create(Document doc) {
@@ -78,11 +78,11 @@ public class SmartDimensionsAvailableParametersProvider : ISmartDimensionsAvaila
 		// filter leaves out DirectShape elements. No extra parameters are added.
 		var availableParamsProvider = new AvailableFiltersByParamInfoFromCategoriesProvider(
 			docH: docH,
-			defaultParamsForCategoriesFilter: new CategoryNotTypeElementsFilterProvider(
+			collectorFilterProvider: new CategoryNotTypeElementsFilterProvider(
 				linkedInclude: false,
 				elementClassFilter: new ElementClassFilter(typeof(DirectShape), true)),
-			additionalParamsFilter: new EmptyFilter<Element>()
+			multiElementsFilter: new EmptyFilter<Element>()
 		);
-		return availableParamsProvider.Provide(value: parametersOfElementCategories);
+		return availableParamsProvider.Provide(parametersOfElementCategories);
 	}
 }

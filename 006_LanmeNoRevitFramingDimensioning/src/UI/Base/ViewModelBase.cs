@@ -1,4 +1,4 @@
-using LanmeNo.Revit.FramingDimensioning.UI.Interfaces;
+using LanmeNo.Common.UI.ViewInitialization;
 using System;
 
 namespace LanmeNo.Revit.FramingDimensioning.UI.Base

@@ -28,6 +28,13 @@ namespace Autodesk.Revit.DB.Structure
         public RebarFreeFormAccessor FreeFormAccessor { get; set; }
 
         public RebarPresentationMode PresentationMode { get; set; } = RebarPresentationMode.All;
+        public double MaxSpacing { get; set; }
+        /// <summary>Stand-in only: the views the bar is shown solid in.</summary>
+        public HashSet<ElementId> SolidInViews { get; } = new HashSet<ElementId>();
+        /// <summary>Stand-in only: the views the bar is shown unobscured in.</summary>
+        public HashSet<ElementId> UnobscuredInViews { get; } = new HashSet<ElementId>();
+        public void SetSolidInView(View view, bool solid) { if (solid) SolidInViews.Add(view.Id); else SolidInViews.Remove(view.Id); }
+        public void SetUnobscuredInView(View view, bool unobscured) { if (unobscured) UnobscuredInViews.Add(view.Id); else UnobscuredInViews.Remove(view.Id); }
 
         public bool DoesBarExistAtPosition(int barPositionIndex) => barPositionIndex >= 0 && barPositionIndex < NumberOfBarPositions;
 

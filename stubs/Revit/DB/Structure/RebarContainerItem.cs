@@ -9,6 +9,7 @@ namespace Autodesk.Revit.DB.Structure
         public IList<Curve> Centerlines { get; set; } = new List<Curve>();
 
         public Line DistributionPath { get; set; }
+        public XYZ Normal { get; set; }
 
         public IList<Curve> GetCenterlineCurves(bool adjustForSelfIntersection, bool suppressHooks, bool suppressBendRadius) => Centerlines.ToList();
 

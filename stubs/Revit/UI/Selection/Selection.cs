@@ -40,6 +40,8 @@ namespace Autodesk.Revit.UI.Selection
 
         public IList<Element> PickElementsByRectangle(string statusPrompt) => throw Cancelled();
 
+        public IList<Element> PickElementsByRectangle(ISelectionFilter selectionFilter) => throw Cancelled();
+
         public IList<Element> PickElementsByRectangle() => throw Cancelled();
     }
 }

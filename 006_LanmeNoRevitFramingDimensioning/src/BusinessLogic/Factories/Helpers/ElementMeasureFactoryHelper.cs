@@ -10,7 +10,6 @@ using System.Linq;
 using LanmeNo.ElementExtentions.StorageClasses;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.Common;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers

@@ -6,10 +6,7 @@
  * providers, no search-distance limit is applied here.
  */
 using Autodesk.Revit.DB;
-using LanmeNo.BimCore.Element;
-using LanmeNo.Common.LINQ;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.Extentions.Elements;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Measure;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
@@ -109,7 +106,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.NearestEleme
                         {
                             // In Edge mode only the two end distances compete; otherwise the
                             // element's center distance is a candidate too.
-                            if (_settings.MeasureNearestSide == MeasureLineMode.Edge)
+                            if (_settings.MeasureNearestSide == SearchForNearestSide.NearestSide)
                             {
                                 return new DistanceAndMeasure(
                                     DoubleUtilities.GetMinOnlyPossitive(length1, length2), near, nearestSearchDir.GetInversed());

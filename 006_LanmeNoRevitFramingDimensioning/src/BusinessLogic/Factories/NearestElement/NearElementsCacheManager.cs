@@ -9,6 +9,7 @@
  * built from those directions.
  */
 using LanmeNo.ElementUtils;
+using LanmeNo.ElementUtils.ExtensionMethods;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.DataClasses;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers;

@@ -8,8 +8,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using LanmeNo.BimCore.Element;
-using LanmeNo.Common.LINQ;
 using LanmeNo.ElementUtils.GridUtils;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Measure;

@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.Common;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.Common;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.DTOs;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Measure;

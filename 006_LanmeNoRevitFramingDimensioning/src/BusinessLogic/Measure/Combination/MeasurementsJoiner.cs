@@ -6,8 +6,6 @@
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Base;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.DTOs;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Measure;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Settings.Splitters;
-using LanmeNo.WorkshopDrawings.DTO;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,7 +8,6 @@ using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasurers;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using LanmeNo.Revit.FramingDimensioning.DataAccess.Repositories;
-using LanmeNo.WorkshopDrawings.Measure;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using System.Windows.Controls;
@@ -43,7 +42,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasure
                 // measurer is built from the UI document alone.
                 if (_view is not null)
                 {
-                    measurer = new ElementMeasurerGeneric(_docH.UiDoc, new Common.ValueProviders.Implementations.QuickProvider<View>(_view));
+                    measurer = new ElementMeasurerGeneric(_docH.UiDoc, new LanmeNo.Common.ValueProviders.Implementations.QuickProvider<View>(_view));
                 }
                 else
                 {

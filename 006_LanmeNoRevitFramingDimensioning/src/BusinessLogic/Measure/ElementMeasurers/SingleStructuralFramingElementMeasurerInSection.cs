@@ -434,7 +434,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasure
                     foreach (ICut cut in parsedBeam.Cuts)
                     {
                         if (cut.Position != CutPosition.None &&
-                            cut.Type != CutType.Opening)
+                            !CutParsingHelperUtils.IsOpeningCut(cut))
                         {
                             Plane boundingPlane =
                                 parsedBeam.BP.GetBoundingPlaneByPosition(cut.Position);

@@ -762,7 +762,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.Manager
         /// </summary>
         private Offset CreateVerticalOffset(XYZ side, XYZ horizontalCenter, HorizontalDirection horizontalSide, Plane sidePlane)
         {
-            var sideProjection = sidePlane.Project(side);
+            var sideProjection = sidePlane?.Project(side) ?? side;
 
             Plane toMeasureCenterPlane = PlaneUtils.NewPlane(_upDirection, sideProjection);
 
@@ -797,7 +797,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.Manager
         /// </summary>
         private Offset CreateHorizontalOffset(XYZ side, XYZ verticalCenter, VerticalDirection verticalSide, Plane sidePlane)
         {
-            var sideProjection = sidePlane.Project(side);
+            var sideProjection = sidePlane?.Project(side) ?? side;
 
             Plane toMeasureCenterPlane = PlaneUtils.NewPlane(_upDirection, sideProjection);
 

@@ -13,7 +13,6 @@ using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.Provides;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Base;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Measure;
 

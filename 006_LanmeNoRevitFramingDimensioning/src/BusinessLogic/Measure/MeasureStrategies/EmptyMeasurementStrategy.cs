@@ -2,7 +2,6 @@
  * Strategy that ignores its input and always returns a new empty list of measurements, so choosing
  * it places no dimensions.
  */
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.Provides;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Base;
 using System.Collections.Generic;
 

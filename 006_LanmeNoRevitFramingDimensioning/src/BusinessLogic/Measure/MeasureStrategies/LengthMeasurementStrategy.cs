@@ -4,11 +4,7 @@
  */
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Comparers;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Disposition;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Extentions;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.Provides;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Base;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Disposition;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
 using Autodesk.Revit.DB;
 using System;

@@ -10,8 +10,6 @@ using System;
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using System.Linq;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.Base;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.Provides;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Base;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Measure;
@@ -33,7 +31,7 @@ public class SdimReferencePlaneMeasurementStrategy : ReferencePlanesMeasurementS
         _validRefPlaneNames = validRefPlaneNames.Select(x => x.ToLower()).ToList();
     }
 
-    protected override List<Tuple<Line, Tuple<Transform, XYZ>>> GetReferencePlaneLines(IEnumerable<Tuple<Line, Tuple<Transform, XYZ>>> lines, FamilyInstance fi)
+    protected override List<(Line, (Transform Transform, XYZ MeasureViewDirection))> GetReferencePlaneLines(IEnumerable<(Line, (Transform Transform, XYZ MeasureViewDirection))> lines, FamilyInstance fi)
     {
         // Both sides are lower-cased, so the match is a case-insensitive substring test. With the
         // default filter a plane named "SDIM_Left" matches, and a plane with a null name never
@@ -59,7 +57,7 @@ public class CenterReferencePlaneMeasurementStrategy : ReferencePlanesMeasuremen
     {
     }
 
-    protected override List<Tuple<Line, Tuple<Transform, XYZ>>> GetReferencePlaneLines(IEnumerable<Tuple<Line, Tuple<Transform, XYZ>>> lines, FamilyInstance fi)
+    protected override List<(Line, (Transform Transform, XYZ MeasureViewDirection))> GetReferencePlaneLines(IEnumerable<(Line, (Transform Transform, XYZ MeasureViewDirection))> lines, FamilyInstance fi)
     {
         // Keeps every line whose reference the instance reports as a centre reference plane, which
         // may be more than one.
@@ -79,7 +77,7 @@ public class SingleReferencePlaneMeasurementStrategy : ReferencePlanesMeasuremen
         _familyInstanceReferenceType = familyInstanceReferenceType;
     }
 
-    protected override List<Tuple<Line, Tuple<Transform, XYZ>>> GetReferencePlaneLines(IEnumerable<Tuple<Line, Tuple<Transform, XYZ>>> lines, FamilyInstance fi)
+    protected override List<(Line, (Transform Transform, XYZ MeasureViewDirection))> GetReferencePlaneLines(IEnumerable<(Line, (Transform Transform, XYZ MeasureViewDirection))> lines, FamilyInstance fi)
     {
         // Uses exact equality on the reference type, so an instance with no plane of this type
         // yields an empty list.

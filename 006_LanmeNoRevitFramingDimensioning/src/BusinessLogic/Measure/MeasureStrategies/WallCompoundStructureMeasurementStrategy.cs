@@ -9,7 +9,6 @@ using Autodesk.Revit.DB;
 using LanmeNo.Geometry.Comparers;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Helpers;
 
 namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrategies
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 
-using LanmeNo.Common.Extensions;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.Revit.FramingDimensioning.Common.Model.DTOs;
@@ -100,7 +99,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Base
         public abstract Curve GetLocationCurve();
         public abstract IEnumerable<XYZ> GetAllVertexes();
         public abstract IReadOnlyDictionary<XYZ, Reference> GetAllReferences();
-        public abstract Measurement GetOpeningMeasurements();
+        public virtual Measurement GetOpeningMeasurements() => null;
 
         public override Reference GetFarestReference(XYZ direction, XYZ referenceDirection)
         {
@@ -369,7 +368,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Base
 
         public Measurement GetTotalWithoutFaces(XYZ rightDirection, XYZ upDirection, View view)
         {
-            MeasurementStrategy strategy = new ModelLineMeasurementStrategy(rightDirection, upDirection, null, measureObstructions: true);
+            IMeasurementStrategy strategy = new ModelLineMeasurementStrategy(rightDirection, upDirection, null, isMeasuringTotal: true);
             var measurement = new Measurement(rightDirection, upDirection);
             var measurables = GetInnerMeasurables().ToList();
 

@@ -81,7 +81,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Base
         /// A null direction skips the edge search entirely, and the result is null when the point
         /// has neither a matching edge nor an entry in _allReferences.
         /// </summary>
-        public virtual Reference GetReference(XYZ point, XYZ direction)
+        public virtual Reference GetReference(XYZ point, XYZ direction = null)
         {
             if (direction is null)
                 return GetPointReference(point);

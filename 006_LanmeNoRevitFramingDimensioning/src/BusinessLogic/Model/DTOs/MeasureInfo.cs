@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.Strategy;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.Strategy.Predefined;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.Combination;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrategies;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;

@@ -1,4 +1,3 @@
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.OverallHelper;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations

@@ -1,5 +1,6 @@
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Measure;
 using Autodesk.Revit.DB;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LanmeNo.Common.TupleWithHashCodeEqualsComparer;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Comparers.Compasrison;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Comparers.Equality;
@@ -38,8 +37,8 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Measure
                     if ((f.Element is Rebar || f.Element is RebarInSystem))
                         return new RebarFaceMeasure(
                             f.Element, view,
-                            f.Face, f.T.HasValue ? f.T.Value : Autodesk.Revit.DB.Transform.Identity, viewX, viewY);
-                    return new FaceMeasure(f.Face, f.T.HasValue ? f.T.Value : Autodesk.Revit.DB.Transform.Identity, viewX,
+                            f.Face, f.T ?? Autodesk.Revit.DB.Transform.Identity, viewX, viewY);
+                    return new FaceMeasure(f.Face, f.T ?? Autodesk.Revit.DB.Transform.Identity, viewX,
                         viewY);
                 }).ToList();
                 Initialize();

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.BuildingElementFaceAndReference;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Base;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.DTOs;

@@ -3,7 +3,6 @@ using System.Linq;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.DTOs;
 using LanmeNo.ElementExtentions.StorageClasses;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.BuildingElementFaceAndReference;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Measure

@@ -13,12 +13,12 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Measure
             : base(faces, viewX, viewY, view, false)
         {
             _instance = instance;
-            this.FaceMeasures = faces.Select(f => {
+            this.FaceMeasures = faces.Select<FaceAndTransfom, FaceMeasure>(f => {
                 if ((f.Element is Autodesk.Revit.DB.Structure.Rebar || f.Element is Autodesk.Revit.DB.Structure.RebarInSystem))
                     return new RebarFaceMeasure(
                         f.Element, view,
-                        f.Face, f.T.HasValue ? f.T.Value : Autodesk.Revit.DB.Transform.Identity, viewX, viewY);
-                return new LinkedFaceMeasure(instance, f.Face, f.T.HasValue ? f.T.Value : Autodesk.Revit.DB.Transform.Identity, viewX, viewY);
+                        f.Face, f.T ?? Autodesk.Revit.DB.Transform.Identity, viewX, viewY);
+                return new LinkedFaceMeasure(instance, f.Face, f.T ?? Autodesk.Revit.DB.Transform.Identity, viewX, viewY);
             }).ToList();
             Initialize();
         }

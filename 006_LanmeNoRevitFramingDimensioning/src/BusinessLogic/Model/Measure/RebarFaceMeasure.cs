@@ -1,7 +1,6 @@
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Base;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.DTOs;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Services.Flipping.Filters;
 using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using LanmeNo.CollectionExtensions.FilterLogic;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.BuildingElementFaceAndReference;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureLogic.BasicMeasure;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Measure

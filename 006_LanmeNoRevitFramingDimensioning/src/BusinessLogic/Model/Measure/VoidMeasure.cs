@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LanmeNo.ElementExtentions.ElementHelpers;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure;

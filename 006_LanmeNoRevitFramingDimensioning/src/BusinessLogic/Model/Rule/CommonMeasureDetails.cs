@@ -11,7 +11,6 @@ using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.CommonControls.Filtering.Implementations.RecursiveFilter;
 using LanmeNo.CommonControls.Filtering.Implementations.RecursiveFilter.Model;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Interfaces;
 using LanmeNo.Utilities.Extensions;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@
  */
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Config;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Interfaces;
 using System;
 
 namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
@@ -43,7 +42,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
 
         public double BaseOffset { get; set; } = 1.5;
 
-        public Common.Model.DisplayModel DimensionType { get; set; } = new Common.Model.DisplayModel();
+        public LanmeNo.Common.Model.DisplayModel DimensionType { get; set; } = new LanmeNo.Common.Model.DisplayModel();
         #endregion
 
 

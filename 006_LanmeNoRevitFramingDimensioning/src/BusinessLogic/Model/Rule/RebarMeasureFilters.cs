@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrategies.Rebar.Helpper;
 using LanmeNo.ElementUtils;
+using LanmeNo.WorkshopDrawings.Dimensioning.Rebar;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule

@@ -12,7 +12,6 @@ using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Comparers;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.DTOs.MeasurementsBoundigs;
-using LanmeNo.Utilities.GenericUtils;
 using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;
@@ -58,7 +57,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Providers.MeasurementB
 
                             Plane leftPlane = null;
                             Plane rightPlane = null;
-                            beamBoundingPlanes.FindLeftRightSidePlanesForCutPossition(beamFacingPlane, out leftPlane, out rightPlane);
+                            beamBoundingPlanes.FindLeftRightSidePlanesForCutPossition(beamFacingPlane, ref leftPlane, ref rightPlane);
 
                             if (leftPlane != null && rightPlane != null)
                             {

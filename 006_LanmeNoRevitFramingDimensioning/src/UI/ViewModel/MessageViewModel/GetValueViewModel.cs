@@ -1,4 +1,4 @@
-using LanmeNo.Revit.Extentions.Utilities;
+using LanmeNo.Utilities;
 using LanmeNo.Revit.FramingDimensioning.UI.Base;
 
 namespace LanmeNo.Revit.FramingDimensioning.UI.ViewModel.MessageViewModel

@@ -16,6 +16,7 @@ using LanmeNo.Geometry;
 using LanmeNo.ElementUtils;
 using LanmeNo.Utilities;
 using LanmeNo.Geometry.Comparers;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Measure;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrategies.Rebar.Helpper;
 
@@ -47,9 +48,9 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrateg
                     List<Line> hiddenLinesOrigin = GetLinesFromGeometry(rInfo);
                     hiddenLinesOrigin.RemoveAll(x => !VectorUtils.IsVectorsEqualAnySide(x.Direction, rInfo.RebarDrivingCurveVec));
 
-                    var rHiddenLinesNotOverlaping = RemoveOverlaped(hiddenLinesOrigin);
+                    var sectionLinesNotOverlaping = RemoveOverlaped(hiddenLinesOrigin);
 
-                    return GetReferenceArrayNotSingleLR(rInfo, rHiddenLinesNotOverlaping);
+                    return GetReferenceArrayNotSingleLR(rInfo, sectionLinesNotOverlaping);
                 }
 
                 // The measurement crosses the bars, so it is a width, whenever the driving curve

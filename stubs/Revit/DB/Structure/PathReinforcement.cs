@@ -1,0 +1,7 @@
+// Stands in for Revit's Autodesk.Revit.DB.Structure.PathReinforcement: a reinforcement system whose bars are RebarInSystem elements.
+namespace Autodesk.Revit.DB.Structure
+{
+    public class PathReinforcement : Element
+    {
+    }
+}
