@@ -85,6 +85,12 @@ namespace LanmeNo.Revit.FramingExtensions4D
 
         public static StructuralType STRUCTURAL_TYPE = StructuralType.Beam;
 
+        /// <summary>The document's line-based framing types, collected when a framing command starts.</summary>
+        public static Classes.DataClasses.DefaultConfig.Util.BeamTypesCahce GlobalBeamsCache;
+
+        /// <summary>The document's detail (not line-based) framing types, collected with GlobalBeamsCache.</summary>
+        public static Classes.DataClasses.DefaultConfig.Util.BeamTypesCahce GlobalDetailsStatic;
+
         /// <summary>The stud type headers are created and joined as.</summary>
         public static StudType StandartHeaderStudType = StudType.HeaderStud;
     }

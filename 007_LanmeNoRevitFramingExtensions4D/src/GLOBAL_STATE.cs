@@ -3,7 +3,9 @@
  * the structural material of the tool (the CNC wood exporter frames timber). Commands set
  * FRAME_HOST_TYPE before they collect frames; the predicates below read it.
  */
+using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 
 namespace LanmeNo.Revit.FramingExtensions4D
@@ -40,5 +42,14 @@ namespace LanmeNo.Revit.FramingExtensions4D
         public static bool IsWoodWall() => IsWall() && IsWoodTool();
 
         public static bool IsFloorConcrete() => IsFloor() && IsConcreteTool();
+
+        /// <summary>
+        /// The family names whose types a configuration of that kind offers. No tool here narrows
+        /// the families, so none are named and every type of the material is offered.
+        /// </summary>
+        public static List<string> GetFamilyFilter(Document doc, ConfigurationType ct, bool forBeams = true, bool extendEnds = false) => new List<string>();
+
+        /// <summary>Whether only the types of GetFamilyFilter's families may be offered, even where none is found.</summary>
+        public static bool GetFamilyStrictByFiltervalue(ConfigurationType ct, bool forBeams = true) => false;
     }
 }

@@ -263,7 +263,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 
                     // par is only a holder here: FillBeamTypes fills its KeyValues, which become
                     // the available types for the new UI data.
-                    DefaultSettingsUtilities.FillBeamTypes(dpi, _typesFilter, GLOBAL_SETTINGS.GlobalBeamsCache, _mt, par, GLOBAL_STATE.GetFamilyFilter(dpi, ct, false), ct, GLOBAL_STATE.GetFamilyStrictByFiltervalue(ct, false), onlyDesigned: false, addLenghtCondition: false);
+                    DefaultSettingsUtilities.FillBeamTypes(dpi, _typesFilter, GLOBAL_SETTINGS.GlobalBeamsCache, _mt, par, GLOBAL_STATE.GetFamilyFilter(dpi, ct, false), ct, GLOBAL_STATE.GetFamilyStrictByFiltervalue(ct, false), false, false);
                     contyp.AllAvailableTypes = par.KeyValues;
                 }
 
@@ -1043,7 +1043,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
             // Family symbols are filled into a new ComboBoxRevitVM, which is then shared with the
             // custom connection and used as the item source for each join item's own combo box
             // below.
-            DefaultSettingsUtilities.FillBeamTypesWithFamilySymbols(dpi, _typesFilter, GlobalBeams, _mt, customJoinVM, GLOBAL_STATE.GetFamilyFilter(dpi, ct, false), ct, GLOBAL_STATE.GetFamilyStrictByFiltervalue(ct, false), onlyDesigned: false, addLenghtCondition: false);
+            DefaultSettingsUtilities.FillBeamTypesWithFamilySymbols(dpi, _typesFilter, GlobalBeams, _mt, customJoinVM, GLOBAL_STATE.GetFamilyFilter(dpi, ct, false), ct, GLOBAL_STATE.GetFamilyStrictByFiltervalue(ct, false), false, false);
 
             dro.CustomConnection.ComboBoxRevitVMDataContext = customJoinVM.ComboBoxRevitVMDataContext;
 
