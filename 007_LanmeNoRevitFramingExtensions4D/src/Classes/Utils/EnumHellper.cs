@@ -11,7 +11,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
 {
     public static class EnumHellper
     {
-        public static string GetDescription(Enum value)
+        public static string GetDescription(this Enum value)
         {
             FieldInfo field = value.GetType().GetField(value.ToString());
             if (field == null)
