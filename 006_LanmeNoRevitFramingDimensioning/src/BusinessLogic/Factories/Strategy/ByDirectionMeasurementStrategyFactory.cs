@@ -43,7 +43,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.Strategy
             _isSectionMeasurement = isSectionMeasurement;
         }
 
-        public IMeasurementStrategy Create(ElementViewType elementPositionInView, MeasurementDetailsBase measurementDetails, MeasureSide side)
+        public virtual IMeasurementStrategy Create(ElementViewType elementPositionInView, MeasurementDetailsBase measurementDetails, MeasureSide side)
         {
             switch (side)
             {
