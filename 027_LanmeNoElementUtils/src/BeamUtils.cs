@@ -97,7 +97,7 @@ namespace LanmeNo.ElementUtils
       return b_true;
     }
 
-    public static bool isBeam(FamilyInstance beam)
+    public static bool isBeam(this FamilyInstance beam)
     {
       if (beam.Location == null)
         return false;
@@ -145,7 +145,7 @@ namespace LanmeNo.ElementUtils
       { }
       return false;
     }
-    public static double Angle(FamilyInstance oBeam1, FamilyInstance oBeam2)
+    public static double Angle(this FamilyInstance oBeam1, FamilyInstance oBeam2)
     {
       var c1 = LocationUtils.GetLocationCurveCurve(oBeam1);
       var c2 = LocationUtils.GetLocationCurveCurve(oBeam2);
@@ -1315,7 +1315,7 @@ namespace LanmeNo.ElementUtils
       return 0;
     }
 
-    public static double GetBeamBTransformed(Element oBeam)
+    public static double GetBeamBTransformed(this Element oBeam)
     {
       double retValue = 0;
       bool isTransformWayFromBtoH = GetBeamTransformedWay(oBeam);

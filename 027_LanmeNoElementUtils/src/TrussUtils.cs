@@ -54,11 +54,11 @@ namespace LanmeNo.ElementUtils
             List<FamilyInstance> justwebs = new List<FamilyInstance>();
             List<long> chordIDs = new List<long>();
             List<FamilyInstance> nonZeroAllMembers = new List<FamilyInstance>();
-            GetTrussMembers(truss, ref allMembers, ref justchords, ref justwebs, ref chordIDs, ref nonZeroAllMembers);
+            GetTrussMembers(truss, out allMembers, out justchords, out justwebs, out chordIDs, out nonZeroAllMembers);
             return justchords;
         }
 
-        public static void GetTrussMembers(Truss truss, ref List<FamilyInstance> allMembers, ref List<FamilyInstance> nonZeroVolumeAllMembers, ref List<FamilyInstance> nonZeroVolumeChords, ref List<long> nonZeroVolumeChordsIds, ref List<FamilyInstance> nonZeroVolumeWebs)
+        public static void GetTrussMembers(Truss truss, out List<FamilyInstance> allMembers, out List<FamilyInstance> nonZeroVolumeAllMembers, out List<FamilyInstance> nonZeroVolumeChords, out List<long> nonZeroVolumeChordsIds, out List<FamilyInstance> nonZeroVolumeWebs)
         {
             allMembers = new List<FamilyInstance>();
             nonZeroVolumeAllMembers = new List<FamilyInstance>();

@@ -159,7 +159,7 @@ public static class AngleUtils
         return false;
     }
 
-    public static double CurveAngle(Curve oCurve1, Curve oCurve2)
+    public static double CurveAngle(this Curve oCurve1, Curve oCurve2)
     {
         XYZ vector1 = VectorUtils.GetVectorOfCurve(oCurve1);
         XYZ vector2 = VectorUtils.GetVectorOfCurve(oCurve2);

@@ -331,6 +331,20 @@ namespace LanmeNo.Geometry
         }
 
         /// <summary>
+        /// Where two lines that don't cross meet end to end (collinear or bent members): the
+        /// middle of their nearest end points, when those lie within 0.001 of each other; else null.
+        /// </summary>
+        public static XYZ GetIntersectionPointByMinimumDistanceBetweenEndPoints(Line line1, Line line2)
+        {
+            if (line1 == null || line2 == null || !line1.IsBound || !line2.IsBound)
+                return null;
+            var nearest = new[] { 0, 1 }.SelectMany(i => new[] { 0, 1 }, (i, j) => (p1: line1.GetEndPoint(i), p2: line2.GetEndPoint(j)))
+                .OrderBy(x => x.p1.DistanceTo(x.p2))
+                .First();
+            return nearest.p1.DistanceTo(nearest.p2) < 0.001 ? (nearest.p1 + nearest.p2) / 2 : null;
+        }
+
+        /// <summary>
         /// Each point where the curve meets the curves of the list, with the curves of the list that
         /// pass through it (a corner of a loop is one point with its two curves).
         /// </summary>

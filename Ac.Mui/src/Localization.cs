@@ -45,8 +45,13 @@ namespace Ac.Mui
         public static string GetString(string mlCode, params object[] args) =>
             string.Format(CultureInfo.CurrentCulture, GetString(Assembly.GetCallingAssembly(), mlCode, null), args);
 
+        /// <summary>In debug mode every text is shown as its ml code, so a translator sees which code stands where.</summary>
+        public static bool DebugMode { get; set; }
+
         public static string GetString(Assembly assembly, string mlCode, string defaultValue = "")
         {
+            if (DebugMode)
+                return mlCode;
             if (!string.IsNullOrEmpty(mlCode) && assembly != null)
             {
                 foreach (var manager in GetManagers(assembly))

@@ -42,8 +42,7 @@ namespace LanmeNo.Revit.SortAndCope.Core
 		public void Start()
         {
 			// StartProtected is passed as a delegate together with the sort-and-cope licence
-			// check. Because the check happens here, the commands below get useLicenseCheck:
-			// false.
+			// check, so the commands below run only behind it.
 			LicencingValidation.StartIfValid(StartProtected, Licensing.Licenses.CheckForSortCopeLicense);
         }
 
@@ -69,19 +68,19 @@ namespace LanmeNo.Revit.SortAndCope.Core
                 switch (action)
                 {
 					case "CopingAlong":
-						Result = ExternalCommandCopingAlong.CopingAlong(uiApp, useLicenseCheck: false);
+						Result = ExternalCommandCopingAlong.CopingAlong(uiApp);
 						break;
 					case "CopingAlong1":
-						Result = ExternalCommandCopingAlong2.CopingAlong2(silent: false, uiApp, useLicenseCheck: false, Localization.GetString("commandCopeAlong2"));
+						Result = ExternalCommandCopingAlong2.CopingAlong2(silent: false, uiApp, Localization.GetString("commandCopeAlong2"));
 						break;
 					case "CopingAlong2":
-						Result = ExternalCommandCopingAlong2.CopingAlong2(silent: true, uiApp, useLicenseCheck: false, Localization.GetString("commandCopeAlong3"));
+						Result = ExternalCommandCopingAlong2.CopingAlong2(silent: true, uiApp, Localization.GetString("commandCopeAlong3"));
                         break;
                     case "CopingBetween":
-                        Result = ExternalCommandCopingBetween.CopingBetween(uiApp, useLicenseCheck: false);
+                        Result = ExternalCommandCopingBetween.CopingBetween(uiApp);
                         break;
                     case "CopingSelected":
-                        Result = ExternalCommandCopingSelected.CopingSelected(uiApp, useLicenseCheck: false);
+                        Result = ExternalCommandCopingSelected.CopingSelected(uiApp);
                         break;
                     case "Cope":
                         Result = ExternalCommandCope.CopeSelected(uiApp);
@@ -106,13 +105,13 @@ namespace LanmeNo.Revit.SortAndCope.Core
 						break;
 					case "Coping2Columns":
 						var eccc2Columns = new ExternalCommandCopingColumns(uiApp);
-						Result = eccc2Columns.MakeCoping2Columns(useCutTypeSwitching: false);
+						Result = eccc2Columns.MakeCoping2Columns(useCut: false);
 						break;
 					case "CopingColumns2Beams":
 						var eccc2Beams = new ExternalCommandCopingColumns(uiApp);
 						// Same call as Coping2Columns, except that CutType is set to Column first.
 						eccc2Beams.CutType = ExternalCommandCopingColumns.CutTypeEnum.Column;
-						Result = eccc2Beams.MakeCoping2Columns(useCutTypeSwitching: false);
+						Result = eccc2Beams.MakeCoping2Columns(useCut: false);
 						break;
 				}
             }
@@ -200,7 +199,7 @@ namespace LanmeNo.Revit.SortAndCope.Core
 			}
 			// A sloped line adds height × tan(slope): a slope of 0.1 rad with H = 0.5 adds about
 			// 0.05. Slopes up to 0.001 rad add nothing.
-			double num3 = Math.Abs(line.GetAngleWithHorizontalPlain(useRight: false));
+			double num3 = Math.Abs(line.GetAngleWithHorizontalPlain(returnMinusValuesAlso: false));
 			if (num3 > 0.001)
 			{
 				num += beamHTransformed * Tangent(num3);

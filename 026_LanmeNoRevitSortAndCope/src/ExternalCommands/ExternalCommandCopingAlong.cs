@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Ac.Mui;
-using Ac.Products;
 
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;

@@ -232,9 +232,9 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
 
             if (pnt != null)
             {
-                XYZ pnt2 = new XYZ(pnt.X, pnt.Y, boundCol.Max.Z);
+                XYZ pntTop = new XYZ(pnt.X, pnt.Y, boundCol.Max.Z);
 
-                lineColumn = LineUtils.NewLineBound(pnt, pnt2);
+                lineColumn = LineUtils.NewLineBound(pnt, pntTop);
             }
             else
             {

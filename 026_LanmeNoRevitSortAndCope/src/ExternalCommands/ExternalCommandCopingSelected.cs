@@ -18,7 +18,6 @@ using LanmeNo.Revit.SortAndCope.Forms;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
-using Autodesk.Revit.DB.Visual;
 using Autodesk.Revit.UI;
 using LanmeNo.Revit.SortAndCope.Core;
 using Autodesk.Revit.DB.Plumbing;

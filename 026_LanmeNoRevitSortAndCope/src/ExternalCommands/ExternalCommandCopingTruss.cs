@@ -9,6 +9,7 @@
  */
 using Ac.Mui;
 using LanmeNo.Revit.Extentions.Utilities;
+using LanmeNo.Licensing.Product;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;

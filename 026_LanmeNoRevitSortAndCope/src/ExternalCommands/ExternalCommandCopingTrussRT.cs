@@ -15,6 +15,7 @@ using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.StorageClasses;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.Extentions.Utilities;
+using LanmeNo.Licensing.Product;
 using LanmeNo.Revit.MenuBuilder;
 using LanmeNo.Revit.SortAndCope.Classes;
 using LanmeNo.Revit.SortAndCope.Core;
@@ -112,10 +113,10 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
                     TrussUtils.GetTrussMembers(selectedTrusses[i], out allMembers, out webs, out chords, out chordsIds,
                         out zeroVolumeMembers);
 
-                    List<FamilyInstanceCurve> webCurves;
+                    List<FamilyInstanceCurve> webCurves = null;
                     // Nodes are built from the webs only, and webCurves receives each web with its
                     // location curve measured against the truss plane.
-                    var nodesWithMembers = TrussUtils.CollectAllTrussJunctions(webs, out webCurves, trussLcPlane);
+                    var nodesWithMembers = TrussUtils.CollectAllTrussJunctions(webs, ref webCurves, trussLcPlane);
 
                     if (webCurves != null && webCurves.Count > 0)
                     {
@@ -628,8 +629,8 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
             List<long> chordsIds,
             ref Dictionary<long, List<long>> memberCopingMembers, bool verticalWebConnection, Plane trussLocationLinePlane)
         {
-            List<FamilyInstanceCurve> memberCurves;
-            List<ZaltezaHub> trussNodes = TrussUtils.CollectAllTrussJunctions(members, out memberCurves, trussLocationLinePlane);
+            List<FamilyInstanceCurve> memberCurves = null;
+            List<ZaltezaHub> trussNodes = TrussUtils.CollectAllTrussJunctions(members, ref memberCurves, trussLocationLinePlane);
 
             if (memberCurves != null && memberCurves.Count > 0)
             {

@@ -102,6 +102,18 @@ namespace Autodesk.Revit.DB
 
         public ICollection<ElementId> GetCopingIds() => CopingIds.ToList();
 
+        /// <summary>Copes this instance by the other one (kept in CopingIds); false when it is already coped by it.</summary>
+        public bool AddCoping(FamilyInstance cutter)
+        {
+            if (cutter == null || CopingIds.Contains(cutter.Id))
+                return false;
+            CopingIds.Add(cutter.Id);
+            return true;
+        }
+
+        /// <summary>Removes the cope by the other instance; false when there is none.</summary>
+        public bool RemoveCoping(FamilyInstance cutter) => cutter != null && CopingIds.Remove(cutter.Id);
+
         /// <summary>The end extension settings of a framing member (none for other instances).</summary>
         public ExtensionUtility ExtensionUtility => StructuralType == StructuralType.Beam || StructuralType == StructuralType.Brace ? _extension ??= new ExtensionUtility() : null;
 
