@@ -1,4 +1,4 @@
-// Stands in for Revit's Autodesk.Revit.DB.BuiltInCategory: the names the parts use; the numbers are the stand-in's own (negative, as built-in ids are), but for those the parts compare as numbers (framing, columns, connections, center lines, project information).
+// Stands in for Revit's Autodesk.Revit.DB.BuiltInCategory: the names the parts use; the numbers are the stand-in's own (negative, as built-in ids are), but for those the parts compare as numbers (framing, columns, connections, center lines, project information, doors, windows).
 namespace Autodesk.Revit.DB
 {
     public enum BuiltInCategory
@@ -17,7 +17,7 @@ namespace Autodesk.Revit.DB
         OST_CableTrayRun = -2000011,
         OST_CalloutHeads = -2000012,
         OST_Cameras = -2000013,
-        OST_Casework = -2000014,
+        OST_Casework = -2000132,
         OST_CeilingOpening = -2000015,
         OST_Ceilings = -2000016,
         OST_Columns = -2000017,
@@ -26,7 +26,7 @@ namespace Autodesk.Revit.DB
         OST_ConduitFitting = -2000020,
         OST_ConduitRun = -2000021,
         OST_Connector = -2000022,
-        OST_Cornices = -2000023,
+        OST_Cornices = -2000033,
         OST_Coupler = -2000024,
         OST_CurtaSystem = -2000025,
         OST_CurtainWallMullions = -2000026,
@@ -36,7 +36,7 @@ namespace Autodesk.Revit.DB
         OST_DetailComponents = -2000030,
         OST_Dimensions = -2000031,
         OST_DoorTags = -2000032,
-        OST_Doors = -2000033,
+        OST_Doors = -2000023,
         OST_DuctAccessory = -2000034,
         OST_DuctCurves = -2000035,
         OST_DuctFitting = -2000036,
@@ -135,7 +135,7 @@ namespace Autodesk.Revit.DB
         OST_Views = -2000129,
         OST_Walls = -2000130,
         OST_WindowTags = -2000131,
-        OST_Windows = -2000132,
+        OST_Windows = -2000014,
         OST_Wire = -2000133
     }
 }
