@@ -122,7 +122,13 @@ namespace LanmeNo.Global
 
         Continue = 76,
 
-        GotoDataManager = 77
+        GotoDataManager = 77,
+
+        Refresh = 78,
+
+        RefreshList = 79,
+
+        CloseForSelectionInModel = 82
 
     }
 

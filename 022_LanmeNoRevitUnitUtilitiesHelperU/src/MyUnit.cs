@@ -33,6 +33,18 @@ namespace LanmeNo.Revit.UnitUtilities
                 : Math.Round(UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Millimeters), 1);
 
         /// <summary>
+        /// A double parameter's value in the unit it is shown in, rounded to three decimals; with
+        /// floorIfMillimeters floored as FloorValueIfMillimeters does.
+        /// </summary>
+        public static double CovertFromApiWithRounding(Parameter parameter, bool floorIfMillimeters)
+        {
+            ForgeTypeId unitTypeId = parameter.GetUnitTypeId();
+            double value = IsValidForgeId(unitTypeId) ? UnitUtils.ConvertFromInternalUnits(parameter.AsDouble(), unitTypeId) : parameter.AsDouble();
+            value = Math.Round(value, 3);
+            return floorIfMillimeters ? FloorValueIfMillimeters(parameter.Element?.Document, value) : value;
+        }
+
+        /// <summary>
         /// A pipe size as the user reads it, rounded as above: "15 mm" in a metric document, 0.5" in an imperial one.
         /// </summary>
         public static string ConvertPipeSizeFromApiToVisibleStringValue(double value, Document doc) =>

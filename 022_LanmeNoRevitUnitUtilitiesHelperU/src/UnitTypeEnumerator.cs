@@ -46,4 +46,24 @@ public static class UnitTypeEnumerator
         }
         return names;
     }
+
+    /// <summary>
+    /// The specs by discipline, each by its label: every measurable spec under its discipline,
+    /// and text, integer and yes/no under the discipline of lengths.
+    /// </summary>
+    public static Dictionary<ForgeTypeId, Dictionary<string, ForgeTypeId>> GetGroupedParameterTypesByUnitGroup(Document document)
+    {
+        var groups = new Dictionary<ForgeTypeId, Dictionary<string, ForgeTypeId>>();
+        ForgeTypeId common = UnitUtils.GetDiscipline(SpecTypeId.Length);
+        foreach (ForgeTypeId spec in UnitUtils.GetAllMeasurableSpecs().Concat(new[] { SpecTypeId.String.Text, SpecTypeId.Int.Integer, SpecTypeId.Boolean.YesNo }))
+        {
+            ForgeTypeId discipline = UnitUtils.IsMeasurableSpec(spec) ? UnitUtils.GetDiscipline(spec) : common;
+            if (!groups.TryGetValue(discipline, out Dictionary<string, ForgeTypeId> specs))
+            {
+                groups[discipline] = specs = new Dictionary<string, ForgeTypeId>();
+            }
+            specs[LabelUtils.GetLabelForSpec(spec)] = spec;
+        }
+        return groups;
+    }
 }

@@ -3366,7 +3366,7 @@ namespace LanmeNo.ElementExtentions
 			return null;
 		}
 		
-		public static SpatialElement GetSpatialElement(Element element, bool roomFirst)
+		public static SpatialElement GetSpatialElement(Element element, bool roomFirst = false)
 		{
 			ElementInfoCS eic = new ElementInfoCS(element, false);
 			eic.Space = GetSpace(element, null, false);

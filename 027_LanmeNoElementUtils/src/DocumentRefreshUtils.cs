@@ -59,7 +59,7 @@ namespace LanmeNo.ElementUtils
         /// Regenerates model and refreshes active view
         /// </summary>
         /// <param name="document"></param>
-        public static void RegenerateWithRefreshActiveView(UIDocument document)
+        public static void RegenerateWithRefreshActiveView(this UIDocument document)
         {
             try
             {

@@ -104,7 +104,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="element">Revit element</param>
         /// <param name="projectDocument">Project revit document</param>
         /// <returns></returns>
-        public static bool IsElementLinked(Element element, Autodesk.Revit.DB.Document projectDocument)
+        public static bool IsElementLinked(this Element element, Autodesk.Revit.DB.Document projectDocument)
         {
             try
             {

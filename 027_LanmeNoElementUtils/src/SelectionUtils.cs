@@ -160,7 +160,7 @@ namespace LanmeNo.ElementUtils
             return IsMultipleCategoriesSelected(uiApp.ActiveUIDocument);
         }
 
-        public static bool IsMultipleCategoriesSelected(UIDocument activeUiDocument)
+        public static bool IsMultipleCategoriesSelected(this UIDocument activeUiDocument)
         {
             List<Element> selectionList = GetSelectionElements(activeUiDocument);
             if (!selectionList.IsNullOrEmptyIList())

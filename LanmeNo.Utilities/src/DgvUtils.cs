@@ -11,6 +11,63 @@ namespace LanmeNo.Utilities
     public class DgvUtils
     {
         /// <summary>
+        /// The column DataGridView_SetCurrentCell searches when the grid shows more than one column.
+        /// </summary>
+        public string KeyFieldName;
+
+        /// <summary>
+        /// KeyPress handler of a grid: a typed letter or digit moves the current cell to the next
+        /// visible row (wrapping round) whose key column starts with it. The key column is the
+        /// grid's only visible column, or else the one named KeyFieldName.
+        /// </summary>
+        public void DataGridView_SetCurrentCell(object sender, KeyPressEventArgs e)
+        {
+            if (!(sender is DataGridView grid) || e.KeyChar < '0' || grid.RowCount == 0) return;
+            List<DataGridViewColumn> visibleColumns = GetVisibleColumns(grid);
+            DataGridViewColumn column = visibleColumns.Count == 1 ? visibleColumns[0]
+                : visibleColumns.FirstOrDefault(c => c.Name == KeyFieldName || c.DataPropertyName == KeyFieldName);
+            if (column == null) return;
+            char ch = char.ToUpperInvariant(e.KeyChar);
+            int start = grid.CurrentCell != null ? grid.CurrentCell.RowIndex : -1;
+            for (int n = 1; n <= grid.RowCount; n++)
+            {
+                DataGridViewRow row = grid.Rows[(start + n) % grid.RowCount];
+                string text = row.Cells[column.Index].Value?.ToString();
+                if (row.Visible && !string.IsNullOrEmpty(text) && char.ToUpperInvariant(text[0]) == ch)
+                {
+                    grid.CurrentCell = row.Cells[column.Index];
+                    e.Handled = true;
+                    return;
+                }
+            }
+        }
+
+        /// <summary>The grid's visible columns in display order.</summary>
+        public static List<DataGridViewColumn> GetVisibleColumns(DataGridView dataGridView)
+        {
+            return dataGridView.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).ToList();
+        }
+
+        /// <summary>
+        /// Sizes every visible column to its content plus padding pixels; a column named in
+        /// columnWidths gets that width instead. With includeHeaders the header text counts too.
+        /// </summary>
+        public static void SetAutoColumnWidths(DataGridView dataGridView, Dictionary<string, int> columnWidths, int padding, bool includeHeaders)
+        {
+            foreach (DataGridViewColumn column in GetVisibleColumns(dataGridView))
+            {
+                if (columnWidths != null && columnWidths.TryGetValue(column.Name, out int width))
+                {
+                    column.Width = width;
+                    continue;
+                }
+                column.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
+                dataGridView.AutoResizeColumn(column.Index, includeHeaders ? DataGridViewAutoSizeColumnMode.AllCells : DataGridViewAutoSizeColumnMode.AllCellsExceptHeader);
+                column.Width += padding;
+            }
+        }
+
+        /// <summary>
         /// The rows holding a selected cell (or selected as a whole), each once, in grid order.
         /// </summary>
         public static List<DataGridViewRow> GetSelectedRows(DataGridView dataGridView)

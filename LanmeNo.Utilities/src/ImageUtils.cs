@@ -12,14 +12,20 @@ namespace LanmeNo.Utilities
         /// <summary>The image scaled to a 16 x 16 icon, as a window or tray icon needs it.</summary>
         public static Icon ToIcon16(this BitmapSource source)
         {
+            using var icon = source.ConvertBitmapImageToBitmap16();
+            return Icon.FromHandle(icon.GetHicon());
+        }
+
+        /// <summary>The image as a 16 x 16 bitmap.</summary>
+        public static Bitmap ConvertBitmapImageToBitmap16(this BitmapSource source)
+        {
             var encoder = new PngBitmapEncoder();
             encoder.Frames.Add(BitmapFrame.Create(source));
             using var stream = new MemoryStream();
             encoder.Save(stream);
             stream.Position = 0;
             using var image = new Bitmap(stream);
-            using var icon = new Bitmap(image, 16, 16);
-            return Icon.FromHandle(icon.GetHicon());
+            return new Bitmap(image, 16, 16);
         }
 
         /// <summary>The bitmap as a WPF image source (null for null), as the ribbon takes its images.</summary>

@@ -149,6 +149,78 @@ namespace LanmeNo.Revit.Extentions.CalculateValue
         }
 
         /// <summary>
+        /// Recalculates this saved formula for the elements and writes each result into their
+        /// parameter: a single number as it is, a text parameter through the text formula, any other
+        /// through the check family. Elements lacking the parameter or a referenced one are skipped.
+        /// With useTransaction the values are written in a transaction of their own (unless one is
+        /// open). Returns the number of elements written.
+        /// </summary>
+        public int CalculateFormulaForElements(Document doc, List<Element> elements, ParameterInfo parameter, string pathForFormulaCheckFamily, bool useTransaction)
+        {
+            var results = new Dictionary<Element, object>();
+            var elementsWithValues = new Dictionary<Element, Dictionary<string, ParameterInfo>>();
+            var calculator = new JITCalculator { ShowMessages = false };
+            foreach (Element e in elements.Where(e => e != null && ParameterInfo.GetParameter(e, parameter) != null).Distinct())
+            {
+                if (SimpleDoubleFormula)
+                {
+                    results[e] = SingleValueApi;
+                }
+                else if (parameter.StorageType == StorageType.String)
+                {
+                    object value = null;
+                    string text = GenerateTextFormula(parameter, e);
+                    if (text != null && calculator.CompileFormula(text, ref value) && value != null)
+                        results[e] = value.ToString();
+                }
+                else
+                {
+                    var values = new Dictionary<string, ParameterInfo>();
+                    foreach (ParameterInfo pInfo in FormulaElements.OfType<ParameterInfo>())
+                    {
+                        Parameter p = ParameterInfo.GetParameter(e, pInfo);
+                        if (p == null)
+                        {
+                            values = null;
+                            break;
+                        }
+                        values[pInfo.Name] = new ParameterInfo
+                        {
+                            Value = LanmeNo.ElementUtils.ParameterUtilsAc.GetParameterValueString(p, false),
+                            ApiValueDouble = p.StorageType == StorageType.Double ? p.AsDouble() : 0.0,
+                        };
+                    }
+                    if (values != null)
+                        elementsWithValues[e] = values;
+                }
+            }
+            if (elementsWithValues.Count > 0)
+            {
+                foreach (var kvp in CalculateFormulaForElements(doc, pathForFormulaCheckFamily, parameter, this, elementsWithValues, false) ?? new Dictionary<Element, object>())
+                    results[kvp.Key] = kvp.Value;
+            }
+
+            Transaction t = null;
+            if (useTransaction && !doc.IsModifiable)
+            {
+                t = new Transaction(doc, formulaTXT ?? "Formula");
+                t.Start();
+            }
+            int written = 0;
+            foreach (var kvp in results)
+            {
+                Parameter p = ParameterInfo.GetParameter(kvp.Key, parameter);
+                bool set = p.StorageType == StorageType.Double ? p.Set(Convert.ToDouble(kvp.Value))
+                    : p.StorageType == StorageType.Integer ? p.Set(Convert.ToInt32(kvp.Value))
+                    : p.Set(Convert.ToString(kvp.Value));
+                if (set)
+                    written++;
+            }
+            t?.Commit();
+            return written;
+        }
+
+        /// <summary>
         /// Sets the given values (by parameter name) on the check family's parameters and reads the
         /// result parameter Revit computed from the formula. Null when it can't be had.
         /// </summary>

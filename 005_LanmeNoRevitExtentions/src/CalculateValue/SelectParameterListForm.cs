@@ -39,6 +39,12 @@ namespace LanmeNo.Revit.Extentions.CalculateValue
             StartPosition = FormStartPosition.CenterParent;
         }
 
+        public SelectParameterListForm(List<string> items, string title)
+            : this(items)
+        {
+            Text = title;
+        }
+
         /// <summary>Index of the picked entry in the list given, -1 when none is picked.</summary>
         public int SelectedId => listItems.SelectedIndex;
     }

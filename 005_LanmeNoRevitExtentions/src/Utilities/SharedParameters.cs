@@ -35,7 +35,7 @@ namespace LanmeNo.Revit.Extentions.Utilities
             public string Description = "";
 
             public Definition(string Name, ForgeTypeId ParameterType, CategorySet Categories,
-                ForgeTypeId ParameterGroup, bool Visible, bool TypeBinded)
+                ForgeTypeId ParameterGroup, bool Visible, bool TypeBinded = false)
             {
                 this.Name = Name;
                 this.ParameterType = ParameterType;

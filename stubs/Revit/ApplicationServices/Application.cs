@@ -22,6 +22,9 @@ namespace Autodesk.Revit.ApplicationServices
 
         public string SharedParametersFilename { get; set; } = string.Empty;
 
+        /// <summary>The language Revit runs in; the stand-in runs in English unless set.</summary>
+        public LanguageType Language { get; set; } = LanguageType.English_USA;
+
         public Document OpenDocumentFile(string fileName) =>
             Documents.FirstOrDefault(d => d.PathName == fileName)
             ?? throw new Autodesk.Revit.Exceptions.ArgumentException("No document at " + fileName + ".");

@@ -71,6 +71,9 @@ namespace Autodesk.Revit.Creation
         public Autodesk.Revit.DB.Mechanical.Space NewSpace(Level level, Phase phase, UV point) =>
             _document.AddElement(new Autodesk.Revit.DB.Mechanical.Space { LevelId = level?.Id ?? ElementId.InvalidElementId, CreatedPhaseId = phase?.Id ?? ElementId.InvalidElementId, Category = Category.GetCategory(_document, BuiltInCategory.OST_MEPSpaces) });
 
+        public Autodesk.Revit.DB.Mechanical.Zone NewZone(Level level, Phase phase) =>
+            _document.AddElement(new Autodesk.Revit.DB.Mechanical.Zone { LevelId = level?.Id ?? ElementId.InvalidElementId, Phase = phase, Category = Category.GetCategory(_document, BuiltInCategory.OST_HVAC_Zones) });
+
         /// <summary>A roof on the footprint; the stand-in makes no model curves, so the mapping stays empty.</summary>
         public FootPrintRoof NewFootPrintRoof(CurveArray footPrint, Level level, RoofType roofType, out ModelCurveArray footPrintToModelCurvesMapping)
         {

@@ -11,7 +11,41 @@ namespace Autodesk.Revit.DB
         private readonly List<ScheduleFilter> _filters = new List<ScheduleFilter>();
         private int _nextFieldId;
 
+        private readonly ViewSchedule _schedule;
+
+        public ScheduleDefinition() { }
+
+        internal ScheduleDefinition(ViewSchedule schedule) { _schedule = schedule; }
+
         public ElementId CategoryId { get; set; } = ElementId.InvalidElementId;
+
+        /// <summary>
+        /// The parameters the schedule's elements carry (all elements when it has no category): an
+        /// Instance field for each instance parameter, an ElementType field for each type parameter.
+        /// </summary>
+        public IList<SchedulableField> GetSchedulableFields()
+        {
+            var fields = new List<SchedulableField>();
+            Document document = _schedule?.Document;
+            if (document == null) return fields;
+            foreach (Element element in document.Elements.Where(e => !(e is ElementType) && e.Category != null
+                && (CategoryId == ElementId.InvalidElementId || e.Category.Id == CategoryId)))
+            {
+                Add(fields, element, ScheduleFieldType.Instance);
+                Add(fields, document.GetElement(element.GetTypeId()), ScheduleFieldType.ElementType);
+            }
+            return fields;
+        }
+
+        private static void Add(List<SchedulableField> fields, Element element, ScheduleFieldType fieldType)
+        {
+            if (element == null) return;
+            foreach (Parameter parameter in element.GetOrderedParameters())
+            {
+                var field = new SchedulableField(fieldType, parameter.Id) { Name = parameter.Definition?.Name ?? string.Empty };
+                if (!fields.Contains(field)) fields.Add(field);
+            }
+        }
 
         public int GetFieldCount() => _fields.Count;
 

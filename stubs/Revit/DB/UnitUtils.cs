@@ -54,6 +54,23 @@ namespace Autodesk.Revit.DB
         /// <summary>The stand-in's specs that carry a unit are the AEC ones (length, area, angle, number ...).</summary>
         public static bool IsMeasurableSpec(ForgeTypeId specTypeId) => specTypeId?.TypeId?.StartsWith("autodesk.spec.aec:", StringComparison.Ordinal) == true;
 
+        /// <summary>The measurable specs the stand-in names (SpecTypeId's AEC ones).</summary>
+        public static IList<ForgeTypeId> GetAllMeasurableSpecs()
+        {
+            var specs = new List<ForgeTypeId>();
+            foreach (System.Reflection.PropertyInfo property in typeof(SpecTypeId).GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+            {
+                if (property.GetValue(null) is ForgeTypeId spec && IsMeasurableSpec(spec)) specs.Add(spec);
+            }
+            return specs;
+        }
+
+        /// <summary>
+        /// The discipline of a spec. The stand-in has no discipline table: every spec is of the
+        /// common discipline.
+        /// </summary>
+        public static ForgeTypeId GetDiscipline(ForgeTypeId specTypeId) => new ForgeTypeId("autodesk.spec.discipline:common-1.0.0");
+
         private static double Factor(ForgeTypeId unitTypeId)
         {
             if (unitTypeId != null && UnitsPerInternalUnit.TryGetValue(unitTypeId, out double factor))

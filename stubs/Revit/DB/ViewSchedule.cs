@@ -5,7 +5,17 @@ namespace Autodesk.Revit.DB
     {
         public override ViewType ViewType { get; set; } = ViewType.Schedule;
 
-        public ScheduleDefinition Definition { get; } = new ScheduleDefinition();
+        public ScheduleDefinition Definition { get; }
+
+        public ViewSchedule() { Definition = new ScheduleDefinition(this); }
+
+        /// <summary>A new schedule of the category (InvalidElementId: a multi-category schedule), added to the document.</summary>
+        public static ViewSchedule CreateSchedule(Document document, ElementId categoryId)
+        {
+            ViewSchedule schedule = document.AddElement(new ViewSchedule());
+            schedule.Definition.CategoryId = categoryId ?? ElementId.InvalidElementId;
+            return schedule;
+        }
 
         public bool IsTitleblockRevisionSchedule { get; set; }
     }

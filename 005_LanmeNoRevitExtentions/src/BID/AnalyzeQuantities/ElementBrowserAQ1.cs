@@ -10,10 +10,8 @@ using LanmeNo.ElementExtentions.StorageClasses;
 using LanmeNo.ElementUtils;
 using LanmeNo.Global;
 using LanmeNo.ProgressBar;
-using LanmeNo.Revit.Extentions.BID.Configure.ConfigControls.QuantityCalculatorConfigurationControl;
 using LanmeNo.Revit.Extentions.Common.Controls;
 using LanmeNo.Revit.Extentions.Common.Controls.DataSerializations;
-using LanmeNo.Revit.Extentions.Common.EventHandlers;
 using LanmeNo.Revit.Extentions.Common.Forms;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Utilities;
@@ -325,7 +323,7 @@ namespace LanmeNo.Revit.Extentions.BID.AnalyzeQuantities
                     if ((object)par != null && par.mlCode != "globalCaptionQuantity" &&
                         dv.Table.Columns.Contains(par.Name))
                     {
-                        if (par.KeyValueList.GetItemValueAsBoolean("Total"))
+                        if (KeyValue.GetItemValueAsBoolean(par.KeyValueList, "Total"))
                         {
                             double dSum = 0.0;
                             foreach (DataRowView rowV in dv)

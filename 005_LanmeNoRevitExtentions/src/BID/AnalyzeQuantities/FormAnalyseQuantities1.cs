@@ -270,13 +270,13 @@ namespace LanmeNo.Revit.Extentions.BID.AnalyzeQuantities
 			var iModifyControlerModify2 = elementBrowser.controler as IModifyElementsController2;
 			if (iModifyControlerModify2 != null)
 			{
-				var modifyControler2 = this.elementBrowser;
+				ElementBrowserModify2 modifyControler2 = this.elementBrowser;
 				iModifyControlerModify2.InitController(ref modifyControler2);
 			}
 
 			if (FormMultiConfigurationController != null)
 			{
-				var elementsBrowserBase = this.elementBrowser;
+				ElementBrowserModify2 elementsBrowserBase = this.elementBrowser;
 
 				if (elementsBrowserBase != null)
 				{

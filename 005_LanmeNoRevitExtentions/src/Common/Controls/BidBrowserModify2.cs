@@ -24,6 +24,7 @@ using LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers;
 using LanmeNo.Revit.Extentions.Common.Interfaces;
 using LanmeNo.Revit.UnitUtilities;
 using ElementFilter = LanmeNo.Revit.Extentions.Common.Controls.DataSerializations.ElementFilter;
+using LanmeNo.Revit.Extentions.VB;
 using ElementFieldGroups = LanmeNo.Global.ElementFieldGroups;
 using Form = System.Windows.Forms.Form;
 
@@ -421,7 +422,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     Form form = FindForm();
                     if (!form.Modal)
                     {
-                        transaction = LanmeNo.Revit.Extentions.Utilities.TransactionUtilities.Start(_docH.Doc, form.Text);
+                        transaction = TransactionUtilities.Start(_docH.Doc, form.Text);
                     }
                     BeforeDelete?.Invoke(sender, e);
                     var rows = new List<DataRow>(dataGridView.SelectedRows.Count);
@@ -497,12 +498,12 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     UpdateTree();
                     if (transaction != null)
                     {
-                        LanmeNo.Revit.Extentions.Utilities.TransactionUtilities.Commit(transaction);
+                        TransactionUtilities.Commit(transaction);
                     }
                 }
                 catch (Exception)
                 {
-                    LanmeNo.Revit.Extentions.Utilities.TransactionUtilities.RollBack(transaction);
+                    TransactionUtilities.RollBack(transaction);
                     LanmeNo.ProgressBar.Progress.Hide();
                     AfterDelete?.Invoke(sender, e);
                 }
@@ -636,7 +637,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     }
                     if (group == "Costs")
                     {
-                        groups |= ElementFieldGroups.Costs;
+                        groups |= ElementFieldGroups.Cost;
                     }
                     if (group == "Assembly")
                     {
@@ -673,7 +674,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 }
                 if (group == "Costs")
                 {
-                    groups |= ElementFieldGroups.Costs;
+                    groups |= ElementFieldGroups.Cost;
                 }
                 if (group == "Assembly")
                 {
@@ -694,7 +695,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             BeforeConfigure?.Invoke(sender, e);
             ConfigureGroupingOK = false;
             _controler.GetFilter(out _filter, out _filterSelected);
-            var form = new LanmeNo.Revit.Extentions.Forms.FormConfgirueFilterModify2(_filter, _filterSelected, ((Button)sender).Text);
+            var form = new LanmeNo.Revit.Extentions.Forms.FormConfgirueFilter(_filter, _filterSelected, ((Button)sender).Text);
             form.ShowDialog();
             if (form.DialogResult == DialogResult.OK)
             {
@@ -2220,7 +2221,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     }
                 }
                 parameterNames.Sort();
-                var form = new LanmeNo.Revit.Extentions.CalculateValue.SelectParameterListForm2(parameterNames, string.Format(Ac.Mui.Localization.GetString("globalCaptionSelectParameterForCategory"), host.Category.Name));
+                var form = new LanmeNo.Revit.Extentions.CalculateValue.SelectParameterListForm(parameterNames, string.Format(Ac.Mui.Localization.GetString("globalCaptionSelectParameterForCategory"), host.Category.Name));
                 if (form.ShowDialog() == DialogResult.OK && form.SelectedId >= 0)
                 {
                     string selectedName = "";

@@ -274,7 +274,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
                 frm.Width = 300;
 
-                DialogResult dialogResult = frm.ShowDialog(new RevitOwnerWindowHandler());
+                DialogResult dialogResult = frm.ShowDialog(new LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyModlessFormControls.FormWrapper());
 
                 Category selectedCat = null;
 
@@ -471,7 +471,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     }
 
                     // SELECT FROM DLL - current main logic
-                    else if (new GeneralParameterCreatorForm(uiApp,
+                    else if (new DataReader.GeneralParameterCreatorFormWithWizzard(uiApp,
                         Localization.GetString("commandCreateParametes"), elements, true).ShowDialog() == DialogResult.OK)
                     {
                         // Refresh - resets headers too

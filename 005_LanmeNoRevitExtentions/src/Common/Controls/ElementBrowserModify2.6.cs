@@ -18,7 +18,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 {
     public partial class ElementBrowserModify2 : UserControl
     {
-        public void RefreshDataLIGHT(string parameterName,
+        public void RefreshDataLIGHT(string parameterName = "",
                                          List<string> parameterNames = null,
                                          bool regenerate = true,
                                          bool resetFilter = true,

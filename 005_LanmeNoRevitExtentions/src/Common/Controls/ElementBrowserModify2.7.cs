@@ -15,6 +15,7 @@ using LanmeNo.Revit.Extentions.Forms;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Utilities.Extensions;
+using LanmeNo.Revit.Extentions.Migrate2013.Schedules;
 
 namespace LanmeNo.Revit.Extentions.Common.Controls
 {
@@ -372,7 +373,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 Category elementCategory = null;
 
                 if (CopyHostElementMarkCommand.CopyHostElementMarkGetDataFromDataGridREFACTORED(
-                        out forHead, ref elementCategory, ref selectedParameterName, ref elements, ref DataGridView, uiApp.ActiveUIDocument.Document, onlyKnowestParameters: true))
+                        out forHead, ref elementCategory, ref selectedParameterName, ref elements, ref DataGridView, uiApp.ActiveUIDocument.Document))
                 {
                     if (forHead)
                     {
@@ -497,7 +498,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                             }
                         }
 
-                        RefreshDataLIGHT(selectedParameterName, null, hideZALTEZAElementHid: true, hideZALTEZAElementHIDParameters: true, false);
+                        RefreshDataLIGHT(selectedParameterName, null, true, true, false);
                     }
                 }
 

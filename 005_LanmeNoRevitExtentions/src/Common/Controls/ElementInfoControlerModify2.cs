@@ -3,6 +3,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LanmeNo.ElementExtentions;
+using LanmeNo.Global;
 using LanmeNo.Revit.Extentions.Common.Controls.DataSerializations;
 using LanmeNo.Revit.Extentions.Common.Interfaces;
 using LanmeNo.Utilities.AppDomainUtils;
@@ -31,6 +32,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
         public IDefaultConfigurationControler DefaultConfiguration { get; set; }
 
+        /// <summary>The folder of the library (families, templates) the browser's commands take from.</summary>
+        public string LibraryLocation;
+
         public ElementInfoControlerModify2()
         {
         }
@@ -40,11 +44,49 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             Init(groupingFileName, selectedParametersFileName);
         }
 
+        public ElementInfoControlerModify2(string groupingFileName, string selectedParametersFileName, string libraryLocation)
+            : this(groupingFileName, selectedParametersFileName)
+        {
+            LibraryLocation = libraryLocation;
+        }
+
         public void Init(string groupingFileName, string selectedParametersFileName)
         {
             this.groupingFileName = groupingFileName;
             this.selectedParametersFileName = selectedParametersFileName;
             serializationName = groupingFileName;
+        }
+
+        /// <summary>
+        /// The field groups the controller's grouping configuration (groupingFilePrefix + the
+        /// selected-parameters file, which Init makes the controller's) chooses: its groups by name
+        /// ("Costs" is Cost; with getAllGroups every group), or, when it names no group, the groups
+        /// of its fields. Always Common besides.
+        /// </summary>
+        public ElementFieldGroups GetAgregattedGroups(string selectedParametersFile, bool getAllGroups, ElementInfoControlerModify2 controller, string groupingFilePrefix)
+        {
+            controller.Init(groupingFilePrefix + selectedParametersFile, selectedParametersFile);
+            controller.GetFilter(out ElementFilter filter, out ElementFilterSelected filterSelected);
+            ElementFieldGroups groups = ElementFieldGroups.Common;
+            if (filterSelected?.Groups == null)
+            {
+                return groups;
+            }
+            if (filterSelected.Groups.Count == 0 && filterSelected.Fields != null && filterSelected.Fields.Count > 0)
+            {
+                return groups | GroupUtils.GetAgregattedGroupsFromFields(filterSelected, filter);
+            }
+            foreach (string group in filterSelected.Groups)
+            {
+                groups |= getAllGroups ? ElementFieldGroups.Architectural | ElementFieldGroups.Mechanical | ElementFieldGroups.Host | ElementFieldGroups.Cost | ElementFieldGroups.Assembly
+                    : group == "Architectural" ? ElementFieldGroups.Architectural
+                    : group == "Mechanical" ? ElementFieldGroups.Mechanical
+                    : group == "Host" ? ElementFieldGroups.Host
+                    : group == "Costs" ? ElementFieldGroups.Cost
+                    : group == "Assembly" ? ElementFieldGroups.Assembly
+                    : ElementFieldGroups.None;
+            }
+            return groups;
         }
 
         public override void GetFilter(out ElementFilter filter, out ElementFilterSelected filterSelected)

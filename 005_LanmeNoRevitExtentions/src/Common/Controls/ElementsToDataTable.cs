@@ -142,7 +142,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
                 foreach (var pair in parameters)
                 {
-                    row[pair.Key] = pair.Value.HasValue ? (object)(pair.Value.AsValueString() ?? pair.Value.AsString() ?? string.Empty) : System.DBNull.Value;
+                    row[pair.Key] = ValueOf(pair.Value);
                 }
 
                 dataTable.Rows.Add(row);
@@ -160,6 +160,184 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             hiddenColumns.ExceptWith(allParameters.Keys);
             _groupingFields = groupingFields;
             return dataTable;
+        }
+
+        /// <summary>
+        /// As BuildTable, reading every parameter into allParameters and commonParameters, but the
+        /// table keeps only the columns of the selected parameters (and the hidden and grouping
+        /// columns); the columns of hiddenParameters are listed in hiddenColumns.
+        /// </summary>
+        public DataTable BuildTableBySelectedParametersWithAllParametersExtraction(List<ElementInfoCS> elements, List<ParameterInfo> selectedParameters,
+            HashSet<string> hiddenColumns, HashSet<string> hiddenParameters, ref Dictionary<string, ParameterInfo> allParameters,
+            ref Dictionary<string, ParameterInfo> commonParameters, List<Document> allDocuments, bool addBidGouping, bool temp,
+            ref Dictionary<string, ParameterInfo> groupingFields)
+        {
+            DataTable dataTable = BuildTable(elements, hiddenColumns, ref allParameters, ref commonParameters, allDocuments, addBidGouping, temp, ref groupingFields);
+            var selected = new HashSet<string>((selectedParameters ?? new List<ParameterInfo>()).Where(p => p != null).Select(p => p.Name));
+            selected.UnionWith(groupingFields.Keys);
+            foreach (string name in allParameters.Keys.Where(n => !selected.Contains(n)))
+            {
+                if (dataTable.Columns.Contains(name))
+                {
+                    dataTable.Columns.Remove(name);
+                }
+            }
+
+            if (hiddenParameters != null)
+            {
+                hiddenColumns.UnionWith(hiddenParameters.Where(n => dataTable.Columns.Contains(n)));
+            }
+
+            return dataTable;
+        }
+
+        /// <summary>
+        /// Adds the columns of selected parameters the table lacks, filled from each row's element.
+        /// </summary>
+        public static void AddMissingValues(List<ParameterInfo> selectedParameters, ref DataTable dataTable)
+        {
+            if (selectedParameters == null || dataTable == null)
+            {
+                return;
+            }
+
+            foreach (ParameterInfo parameter in selectedParameters.Where(p => p != null && !string.IsNullOrEmpty(p.Name)))
+            {
+                if (!dataTable.Columns.Contains(parameter.Name))
+                {
+                    dataTable.Columns.Add(parameter.Name, typeof(string));
+                    RefillColumn(ref dataTable, parameter.Name, false);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Reads the parameter again into its column (added when missing) for every row: from the
+        /// element or else its type, or with getParameterFromType from the type only. An empty
+        /// name reads every column again that names a parameter of the row's element.
+        /// </summary>
+        public static void RefillColumn(ref DataTable dataTable, string parameterName, bool getParameterFromType)
+        {
+            DataTable table = dataTable;
+            if (!string.IsNullOrEmpty(parameterName) && !table.Columns.Contains(parameterName))
+            {
+                table.Columns.Add(parameterName, typeof(string));
+            }
+
+            foreach (DataRow row in table.Rows)
+            {
+                if (row[ElementColumnName] is ElementInfoCS elementInfo && elementInfo.Element != null)
+                {
+                    Element owner = getParameterFromType ? elementInfo.Element.Document?.GetElement(elementInfo.Element.GetTypeId()) : elementInfo.Element;
+                    Dictionary<string, Parameter> parameters = GetParameters(owner);
+                    if (string.IsNullOrEmpty(parameterName))
+                    {
+                        foreach (var pair in parameters.Where(p => table.Columns.Contains(p.Key)))
+                        {
+                            SetCell(row, pair.Key, ValueOf(pair.Value));
+                        }
+                    }
+                    else
+                    {
+                        SetCell(row, parameterName, parameters.TryGetValue(parameterName, out Parameter parameter) ? ValueOf(parameter) : System.DBNull.Value);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Fills availableParameters with the element's parameters, except the hidden ones, and
+        /// returns their names (the set a row keeps in its parameters column).
+        /// </summary>
+        public static HashSet<string> GetParameterNamesAndValuesTEMP(HashSet<string> hiddenParameters, Dictionary<string, Parameter> availableParameters, ElementInfoCS elementInfo)
+        {
+            foreach (var pair in GetParameters(elementInfo.Element))
+            {
+                if (hiddenParameters == null || !hiddenParameters.Contains(pair.Key))
+                {
+                    availableParameters[pair.Key] = pair.Value;
+                }
+            }
+
+            return new HashSet<string>(availableParameters.Keys);
+        }
+
+        /// <summary>
+        /// Fills a new row for the element: its ElementInfoCS, its parameter names, the values of
+        /// the parameters whose columns the table has and, with addBidGouping, its grouping fields.
+        /// </summary>
+        public static void NewMethodOpeningsRow(bool addBidGouping, Dictionary<string, Parameter> availableParameters, ElementInfoCS elementInfo,
+            HashSet<string> parameterNames, DataRow row)
+        {
+            DataTable table = row.Table;
+            row[ElementColumnName] = elementInfo;
+            row[ParametersColumnName] = parameterNames;
+            foreach (var pair in availableParameters.Where(p => table.Columns.Contains(p.Key)))
+            {
+                row[pair.Key] = ValueOf(pair.Value);
+            }
+
+            if (addBidGouping)
+            {
+                SetFieldValues(row, elementInfo, GroupFields.Values.SelectMany(x => x).Where(f => table.Columns.Contains(f)));
+            }
+        }
+
+        /// <summary>
+        /// Reads the element's parameters again into every row that shows it, then hands each
+        /// row's ElementInfoCS to collectAdditionalInfo.
+        /// </summary>
+        public static void UpdateData(Element element, ref DataTable dataTable, System.Action<ElementInfoCS> collectAdditionalInfo)
+        {
+            UpdateRows(element, dataTable, null, collectAdditionalInfo);
+        }
+
+        /// <summary>As UpdateData, for the columns of the selected parameters only.</summary>
+        public static void UpdateDataBySelectedParametersList(Element element, List<ParameterInfo> selectedParameters, ref DataTable dataTable,
+            System.Action<ElementInfoCS> collectAdditionalInfo)
+        {
+            UpdateRows(element, dataTable, new HashSet<string>((selectedParameters ?? new List<ParameterInfo>()).Where(p => p != null).Select(p => p.Name)), collectAdditionalInfo);
+        }
+
+        private static void UpdateRows(Element element, DataTable dataTable, HashSet<string> columns, System.Action<ElementInfoCS> collectAdditionalInfo)
+        {
+            if (element == null || dataTable == null || !dataTable.Columns.Contains(ElementColumnName))
+            {
+                return;
+            }
+
+            Dictionary<string, Parameter> parameters = GetParameters(element);
+            foreach (DataRow row in dataTable.Rows)
+            {
+                if (!(row[ElementColumnName] is ElementInfoCS elementInfo) || elementInfo.Element == null || elementInfo.Element.Id != element.Id
+                    || !ReferenceEquals(elementInfo.Element.Document, element.Document))
+                {
+                    continue;
+                }
+
+                foreach (var pair in parameters.Where(p => dataTable.Columns.Contains(p.Key) && (columns == null || columns.Contains(p.Key))))
+                {
+                    SetCell(row, pair.Key, ValueOf(pair.Value));
+                }
+
+                collectAdditionalInfo?.Invoke(elementInfo);
+            }
+        }
+
+        /// <summary>Writes a cell, of a read-only column too.</summary>
+        private static void SetCell(DataRow row, string column, object value)
+        {
+            DataColumn dataColumn = row.Table.Columns[column];
+            bool readOnly = dataColumn.ReadOnly;
+            dataColumn.ReadOnly = false;
+            row[column] = value;
+            dataColumn.ReadOnly = readOnly;
+        }
+
+        /// <summary>A cell's value: the parameter's value as shown, or DBNull when it has none.</summary>
+        private static object ValueOf(Parameter parameter)
+        {
+            return parameter.HasValue ? (object)(parameter.AsValueString() ?? parameter.AsString() ?? string.Empty) : System.DBNull.Value;
         }
 
         /// <summary>

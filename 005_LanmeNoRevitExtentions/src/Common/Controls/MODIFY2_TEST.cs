@@ -34,6 +34,7 @@ using System.Linq;
 using LanmeNo.ProgressBar;
 using System.Data;
 using LanmeNo.Revit.Extentions.Common.InterferenceCheck.WithTable;
+using LanmeNo.Revit.Extentions.Migrate2013.Schedules;
 using Form = System.Windows.Forms.Form;
 using Point = System.Drawing.Point;
 
@@ -199,7 +200,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             // whatever the general pass gave them.
             Ac.Mui.Localization.SetControlsText(this);
 
-            Ac.Mui.Localization.SetControlText(elementBrowser.bidBrowser);
+            Ac.Mui.Localization.SetControlsText(elementBrowser.bidBrowser);
 
 
             buttonAdjustView.Text = Ac.Mui.Localization.GetString("buttonAdjustView");
@@ -1041,7 +1042,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
                         if (group == "Costs" | getAllGroups)
                         {
-                            groups = groups | ElementFieldGroups.Costs;
+                            groups = groups | ElementFieldGroups.Cost;
                         }
 
                         if (group == "Assembly" | getAllGroups)

@@ -1,8 +1,10 @@
 /*
- * Lets the user choose which parameters a browser shows, and in which order. The list holds the
- * previously chosen parameters first, checked and in their saved order, then the other known
- * parameters sorted by shown name. "Common only" narrows the unchecked ones to the parameters
- * every listed element has. After OK, SelectedParameters holds the checked ones in list order.
+ * Lets the user choose which parameters a browser shows, and in which order. dgAvailable lists the
+ * known parameters not chosen yet, sorted by shown name ("Common only" narrows them to the
+ * parameters every listed element has); dgSelected lists the chosen ones in their order, starting
+ * with the previously chosen. Each row shows the name under "Description" and keeps its
+ * ParameterInfo in the hidden "ParameterInfo" column. After OK, SelectedParameters holds the
+ * chosen ones in order.
  */
 using System.Collections.Generic;
 using System.Drawing;
@@ -15,82 +17,149 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 {
     public class SelectElementsForm : Form
     {
+        public const string DescriptionColumn = "Description";
+        public const string ParameterInfoColumn = "ParameterInfo";
+
         private readonly Dictionary<string, ParameterInfo> allParameters;
         private readonly Dictionary<string, ParameterInfo> commonParameters;
-        private readonly CheckedListBox listParameters;
         private readonly CheckBox checkCommonOnly;
+
+        public DataGridView dgAvailable;
+        public DataGridView dgSelected;
 
         public SelectElementsForm(Dictionary<string, ParameterInfo> allParameters, Dictionary<string, ParameterInfo> commonParameters, List<ParameterInfo> selectedParameters)
         {
             this.allParameters = allParameters ?? new Dictionary<string, ParameterInfo>();
             this.commonParameters = commonParameters ?? new Dictionary<string, ParameterInfo>();
 
-            listParameters = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true };
-            listParameters.Format += (s, e) => e.Value = ShownName((ParameterInfo)e.ListItem);
+            dgAvailable = CreateGrid();
+            dgSelected = CreateGrid();
+            dgAvailable.CellDoubleClick += (s, e) => MoveRows(dgAvailable, dgSelected);
+            dgSelected.CellDoubleClick += (s, e) => MoveRows(dgSelected, dgAvailable);
             checkCommonOnly = new CheckBox { Text = Ac.Mui.Localization.GetString("checkBoxCommonParameters", "Common parameters only"), Dock = DockStyle.Top };
-            checkCommonOnly.CheckedChanged += (s, e) => Fill(SelectedParameters);
+            checkCommonOnly.CheckedChanged += (s, e) => FillAvailable();
+
+            var buttonAdd = new Button { Text = ">" };
+            var buttonRemove = new Button { Text = "<" };
             var buttonUp = new Button { Text = Ac.Mui.Localization.GetString("buttonMoveUp", "Up") };
             var buttonDown = new Button { Text = Ac.Mui.Localization.GetString("buttonMoveDown", "Down") };
-            buttonUp.Click += (s, e) => Move(-1);
-            buttonDown.Click += (s, e) => Move(1);
+            buttonAdd.Click += (s, e) => MoveRows(dgAvailable, dgSelected);
+            buttonRemove.Click += (s, e) => MoveRows(dgSelected, dgAvailable);
+            buttonUp.Click += (s, e) => MoveSelected(-1);
+            buttonDown.Click += (s, e) => MoveSelected(1);
+            var middle = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown };
+            middle.Controls.AddRange(new Control[] { buttonAdd, buttonRemove, buttonUp, buttonDown });
+
+            var grids = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 3 };
+            grids.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
+            grids.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 90));
+            grids.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
+            grids.Controls.Add(dgAvailable, 0, 0);
+            grids.Controls.Add(middle, 1, 0);
+            grids.Controls.Add(dgSelected, 2, 0);
+
             var buttonOK = new Button { Text = Ac.Mui.Localization.GetString("buttonOK", "OK"), DialogResult = DialogResult.OK };
             var buttonCancel = new Button { Text = Ac.Mui.Localization.GetString("buttonCancel", "Cancel"), DialogResult = DialogResult.Cancel };
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 35 };
-            buttons.Controls.AddRange(new Control[] { buttonCancel, buttonOK, buttonDown, buttonUp });
+            buttons.Controls.AddRange(new Control[] { buttonCancel, buttonOK });
 
-            Controls.Add(listParameters);
+            Controls.Add(grids);
             Controls.Add(checkCommonOnly);
             Controls.Add(buttons);
             AcceptButton = buttonOK;
             CancelButton = buttonCancel;
-            ClientSize = new Size(350, 500);
+            ClientSize = new Size(600, 500);
             ShowIcon = false;
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
             Text = Ac.Mui.Localization.GetString("SelectElementsForm", "Select parameters");
 
-            Fill(selectedParameters ?? new List<ParameterInfo>());
-        }
-
-        /// <summary>The checked parameters in list order.</summary>
-        public List<ParameterInfo> SelectedParameters => listParameters.CheckedItems.Cast<ParameterInfo>().ToList();
-
-        private void Fill(List<ParameterInfo> selected)
-        {
-            listParameters.Items.Clear();
             var names = new HashSet<string>();
-            foreach (ParameterInfo parameter in selected)
+            foreach (ParameterInfo parameter in selectedParameters ?? new List<ParameterInfo>())
             {
-                if (names.Add(parameter.Name))
+                if (parameter != null && names.Add(parameter.Name))
                 {
-                    listParameters.Items.Add(allParameters.TryGetValue(parameter.Name, out ParameterInfo known) ? known : parameter, true);
+                    AddRow(dgSelected, this.allParameters.TryGetValue(parameter.Name, out ParameterInfo known) ? known : parameter);
                 }
             }
+            FillAvailable();
+        }
 
-            var rest = (checkCommonOnly.Checked ? commonParameters : allParameters).Values.Where(p => !names.Contains(p.Name)).OrderBy(ShownName);
-            foreach (ParameterInfo parameter in rest)
+        /// <summary>The chosen parameters in their order.</summary>
+        public List<ParameterInfo> SelectedParameters =>
+            dgSelected.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[ParameterInfoColumn].Value as ParameterInfo).Where(p => p != null).ToList();
+
+        /// <summary>Adds a row showing the parameter; returns its index.</summary>
+        protected virtual int AddRow(DataGridView grid, ParameterInfo parameter)
+        {
+            int index = grid.Rows.Add();
+            grid.Rows[index].Cells[DescriptionColumn].Value = ShownName(parameter);
+            grid.Rows[index].Cells[ParameterInfoColumn].Value = parameter;
+            return index;
+        }
+
+        private static DataGridView CreateGrid()
+        {
+            var grid = new DataGridView
             {
-                listParameters.Items.Add(parameter, false);
+                Dock = DockStyle.Fill,
+                AllowUserToAddRows = false,
+                AllowUserToDeleteRows = false,
+                RowHeadersVisible = false,
+                SelectionMode = DataGridViewSelectionMode.FullRowSelect,
+                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill,
+            };
+            grid.Columns.Add(new DataGridViewTextBoxColumn { Name = DescriptionColumn, HeaderText = Ac.Mui.Localization.GetString("globalCaptionParameter", "Parameter"), ReadOnly = true });
+            grid.Columns.Add(new DataGridViewTextBoxColumn { Name = ParameterInfoColumn, Visible = false, ValueType = typeof(ParameterInfo) });
+            return grid;
+        }
+
+        protected void FillAvailable()
+        {
+            dgAvailable.Rows.Clear();
+            var chosen = new HashSet<string>(SelectedParameters.Select(p => p.Name));
+            foreach (ParameterInfo parameter in (checkCommonOnly.Checked ? commonParameters : allParameters).Values.Where(p => !chosen.Contains(p.Name)).OrderBy(ShownName))
+            {
+                AddRow(dgAvailable, parameter);
             }
         }
 
-        private void Move(int step)
+        private void MoveRows(DataGridView from, DataGridView to)
         {
-            int index = listParameters.SelectedIndex;
-            int target = index + step;
-            if (index < 0 || target < 0 || target >= listParameters.Items.Count)
+            var rows = from.SelectedRows.Cast<DataGridViewRow>().OrderBy(r => r.Index).ToList();
+            foreach (DataGridViewRow row in rows)
+            {
+                if (row.Cells[ParameterInfoColumn].Value is ParameterInfo parameter)
+                {
+                    AddRow(to, parameter);
+                }
+                from.Rows.Remove(row);
+            }
+            if (to == dgAvailable)
+            {
+                FillAvailable();
+            }
+        }
+
+        private void MoveSelected(int step)
+        {
+            if (dgSelected.SelectedRows.Count != 1)
             {
                 return;
             }
-            object item = listParameters.Items[index];
-            bool isChecked = listParameters.GetItemChecked(index);
-            listParameters.Items.RemoveAt(index);
-            listParameters.Items.Insert(target, item);
-            listParameters.SetItemChecked(target, isChecked);
-            listParameters.SelectedIndex = target;
+            DataGridViewRow row = dgSelected.SelectedRows[0];
+            int target = row.Index + step;
+            if (target < 0 || target >= dgSelected.Rows.Count)
+            {
+                return;
+            }
+            dgSelected.Rows.Remove(row);
+            dgSelected.Rows.Insert(target, row);
+            dgSelected.ClearSelection();
+            row.Selected = true;
         }
 
-        private static string ShownName(ParameterInfo parameter) =>
+        protected static string ShownName(ParameterInfo parameter) =>
             string.IsNullOrEmpty(parameter.mlCode) ? parameter.Name : Ac.Mui.Localization.GetString(parameter.mlCode, parameter.Name);
     }
 }

@@ -8,7 +8,6 @@ using Autodesk.Revit.UI;
 using LanmeNo.Global;
 using LanmeNo.ProgressBar;
 using LanmeNo.Revit.Extentions.Utilities;
-using LanmeNo.Revit.Extentions.Controls.TreeviewHelper;
 
 using LanmeNo.Revit.Extentions.Common.Controls;
 using LanmeNo.Revit.Extentions.Common.Controls.DataSerializations;
@@ -755,7 +754,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory
                         if (group == "Mechanical" || getAllGroups)
                             fieldGroups = fieldGroups | ElementFieldGroups.Mechanical;
                         if (group == "Costs" || getAllGroups)
-                            fieldGroups = fieldGroups | ElementFieldGroups.Quantifying;
+                            fieldGroups = fieldGroups | ElementFieldGroups.Cost;
                         if (group == "Assembly" || getAllGroups)
                             fieldGroups = fieldGroups | ElementFieldGroups.Assembly;
                     }

@@ -9,25 +9,19 @@ using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.UI;
 using Ac.Mui;
 using LanmeNo.Revit.Extentions.Utilities;
-using LanmeNo.Revit.Extentions.Constants;
 using LanmeNo.Geometry;
 using LanmeNo.Utilities.Extensions;
-using LanmeNo.ElementUtils.Parameters;
 using System.Windows.Forms;
 using System.Drawing;
 using Autodesk.Revit.UI.Events;
-using LanmeNo.Revit.Extentions.BalanceValves;
 using LanmeNo.ProgressBar;
 using LanmeNo.Utilities;
 using LanmeNo.ElementUtils;
-using LanmeNo.MepUtils.NetworkAnalyzer;
 using LanmeNo.MepUtils;
-using LanmeNo.Geometry.Intersections;
-using LanmeNo.Geometry.GeometryAnalysis;
 using System.Windows;
-using LanmeNo.DataAnalytics;
 
 using Control = System.Windows.Forms.Control;
+using LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyModlessFormControls;
 
 namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
 {

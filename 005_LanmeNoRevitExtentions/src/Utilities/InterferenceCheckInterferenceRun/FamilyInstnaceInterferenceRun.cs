@@ -7,7 +7,7 @@ using LanmeNo.Utilities.Extensions;
 
 namespace LanmeNo.Revit.Extentions.Utilities.InterferenceCheckInterferenceRun
 {
-    public class FamilyInstnaceInterferenceRun : IInterferenceRun
+    public class FamilyInstnaceInterferenceRun : IInterferenceRun, LanmeNo.Revit.Extentions.Common.InterferenceCheck.WithTable.IInterferenceRun
     {
         public double DefaultRadius = UnitsToApiConversionExtensionMethods.DUT_MILLIMETERS_ToApi(500);
 

@@ -1,7 +1,9 @@
+using System.Globalization;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LanmeNo.Geometry;
+using LanmeNo.Revit.UnitUtilities;
 
 namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
 {
@@ -46,6 +48,56 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
 
         public double CalculateLevelAboveElevationBottomBoundingBox(Element element, Level level, bool useProjectElevation, BoundingBoxXYZ precalculatedBBox) =>
             FromLevel(element, GetLevelAbove(level ?? GetLevel(element)), useProjectElevation, precalculatedBBox, ElevationPositionType.Bottom);
+
+        /// <summary>
+        /// The coordinates of the element's start, middle or end ("x; y; z", in the document's
+        /// length unit, rounded): in shared coordinates east/west, north/south and elevation, in
+        /// project coordinates as they are. A point-based element has one point for all three;
+        /// an element without a location gives an empty text.
+        /// </summary>
+        public string CalculateCoordinatess(Element element, CurveCalculationtype pointType)
+        {
+            XYZ point;
+            if (element.Location is LocationCurve locationCurve && locationCurve.Curve != null)
+            {
+                Curve curve = locationCurve.Curve;
+                switch (pointType)
+                {
+                    case CurveCalculationtype.SharedStartPoint:
+                    case CurveCalculationtype.ProjectStartPoint:
+                        point = curve.GetEndPoint(0);
+                        break;
+                    case CurveCalculationtype.SharedEndPoint:
+                    case CurveCalculationtype.ProjectEndPoint:
+                        point = curve.GetEndPoint(1);
+                        break;
+                    default:
+                        point = curve.Evaluate(0.5, true);
+                        break;
+                }
+            }
+            else if (element.Location is LocationPoint locationPoint)
+            {
+                point = locationPoint.Point;
+            }
+            else
+            {
+                return string.Empty;
+            }
+
+            bool shared = pointType == CurveCalculationtype.SharedStartPoint || pointType == CurveCalculationtype.SharedMiddlePoint || pointType == CurveCalculationtype.SharedEndPoint;
+            double[] values;
+            if (shared)
+            {
+                ProjectPosition position = LocationUtils.GetProjectPositionForPoint(element.Document, point);
+                values = new[] { position.EastWest, position.NorthSouth, position.Elevation };
+            }
+            else
+            {
+                values = new[] { point.X, point.Y, point.Z };
+            }
+            return string.Join("; ", values.Select(v => MyUnit.CovertFromApiWithRoundingLengthOnly(v, element.Document).ToString(CultureInfo.CurrentCulture)));
+        }
 
         private static double FromLevel(Element element, Level level, bool useProjectElevation, BoundingBoxXYZ precalculatedBBox, ElevationPositionType position)
         {

@@ -5,6 +5,7 @@ using LanmeNo.Geometry;
 using LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Utilities;
+using LanmeNo.Revit.Extentions.BIDGUI.Utils;
 using LanmeNo.Utilities.Extensions;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;

@@ -425,7 +425,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses
                     try
                     {
                         //sometimes more than one element is returned (editied in revit when status bar in reavit told Elements: 0 )
-                        var unikalitySelector = e.Id.IntOrLong().ToString() + e.AssemblyInstanceId.IntOrLong().ToString() + GroupUtils.GetGroupID(e).IntOrLong().ToString();
+                        var unikalitySelector = e.Id.IntOrLong().ToString() + e.AssemblyInstanceId.IntOrLong().ToString() + e.GetGroupID().IntOrLong().ToString();
                         try
                         {
                             unikalitySelector += e.ParametersSet().Size.ToString();

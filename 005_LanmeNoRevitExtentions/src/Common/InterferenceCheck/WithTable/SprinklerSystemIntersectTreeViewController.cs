@@ -4,7 +4,6 @@ using LanmeNo.Revit.Extentions.Common.Controls;
 using LanmeNo.Revit.Extentions.Utilities;
 using Autodesk.Revit.DB.Mechanical;
 using System;
-using LanmeNo.Revit.Extentions.Utilities.GeneralUtils;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using System.Data;
@@ -12,11 +11,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.Attributes;
-using LanmeNo.Revit.Extentions.Utilities.RevitUtils;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Utilities.Extensions;
-using static LanmeNo.Revit.Extentions.Common.Interfering.Interfering;
 
 namespace LanmeNo.Revit.Extentions.Common.InterferenceCheck.WithTable;
 

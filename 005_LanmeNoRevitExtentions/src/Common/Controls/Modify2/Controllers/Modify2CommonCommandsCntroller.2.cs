@@ -3,6 +3,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers;
 using LanmeNo.Common.Model;
 using LanmeNo.Repository;
 using LanmeNo.Utilities;
+using LanmeNo.Revit.Extentions.UniformatClasificationReader;
 using System;
 using System.Collections.Generic;
 using System.Data;

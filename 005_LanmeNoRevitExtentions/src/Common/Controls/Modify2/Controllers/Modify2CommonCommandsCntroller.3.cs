@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using LanmeNo.Utilities;
+using LanmeNo.Revit.Extentions.UniformatClasificationReader;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.Utilities.AppDomainUtils;
 namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers

@@ -8,15 +8,12 @@ using System.Windows.Forms;
 using Autodesk.Revit.UI.Selection;
 
 
-using AcGVar = LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.CalculateAreas.AcGlobalVariables;
 using Ac.Mui;
-using CalcAreasCommand = LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.CalculateAreas.CalculateAreasCommand;
 
 using LanmeNo.Common.Excecutors;
 using LanmeNo.Revit.Extentions.Common.Interfaces;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;
-using MenuChangeType = LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.ChangeType;
 
 namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
 {
@@ -658,7 +655,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
 
         private void menuItemInsertGravityPoint_Click(object sender, EventArgs e)
         {
-            AppDomainBasedStatic.TaskExecutor.ExecuteTaskModalOrModless(() => menuItemInsertGravityPoint_Click(sender, e), "");
+            LanmeNo.Common.Excecutors.AppDomainBasedStatic.TaskExecutor.ExecuteTaskModalOrModless(() => menuItemInsertGravityPoint_ClickTask(sender, e), "");
         }
     }
 }

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using LanmeNo.ElementUtils;
 using Application = Autodesk.Revit.ApplicationServices.Application;
-using DataObject = Autodesk.Revit.DB.DataObject;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Keys = System.Windows.Forms.Keys;
@@ -20,6 +19,7 @@ using LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses;
 using LanmeNo.Global;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses;
+using LanmeNo.Revit.Extentions.GravityPoint;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.Wpf.Preload;
 

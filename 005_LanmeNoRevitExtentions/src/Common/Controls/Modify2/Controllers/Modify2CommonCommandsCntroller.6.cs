@@ -471,7 +471,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                     #region Remove & restore Sorting if sorting is present
                     string sortColumn = "";
                     List<Tuple<DataRow, string>> modifiedRows = new List<Tuple<DataRow, string>>();
-                    Controllers.BidBrowserModify2.IfColumnSortedBeforeChange(dataGridView, out sortColumn, out modifiedRows);
+                    Controls.BidBrowserModify2.IfColumnSortedBeforeChange(dataGridView, out sortColumn, out modifiedRows);
                     #endregion
 
                     foreach (DataGridViewCell cell in dataGridView.SelectedCells)
@@ -496,7 +496,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                     }
 
                     #region Restore Sorting of sorting is present
-                    Controllers.BidBrowserModify2.IfColumnSortedAfterChange(dataGridView, sortColumn, modifiedRows);
+                    Controls.BidBrowserModify2.IfColumnSortedAfterChange(dataGridView, sortColumn, modifiedRows);
                     #endregion
 
                     _elementBrowser.bidBrowser.buttonExport2Excel.Focus();

@@ -82,7 +82,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                     return;
                 }
 
-                Revit.Extentions.Forms.CategoryBrowserForm frmCategoryTypeChange = new Forms.CategoryBrowserForm();
+                Revit.Extentions.Forms.CategoryBrowserForm frmCategoryTypeChange = new Revit.Extentions.Forms.CategoryBrowserForm();
                 frmCategoryTypeChange.ShowKeepOldDimensionsCheckBox(false);
                 frmCategoryTypeChange.buttonEditFamilySetVisible(false);
                 frmCategoryTypeChange.buttonCloseVisible(true);

@@ -729,13 +729,13 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
 
             _elementBrowser.selectedElements = new HashSet<ElementInfoCS>();
 
-            if (IsNullOrEmptyIList(es))
+            if (es.IsNullOrEmptyIList())
             {
                 es = GetSelectedElementsOfBrowserCategories();
             }
 
 
-            if (IsNullOrEmptyIList(es))
+            if (es.IsNullOrEmptyIList())
             {
                 return;
             }

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using dgvElementBrowser = LanmeNo.ElementUtils.DataGridView.ElementBrowserModifyDgv;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using System.Windows.Forms.Integration;

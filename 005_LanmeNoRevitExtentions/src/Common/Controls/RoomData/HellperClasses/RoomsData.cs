@@ -1,7 +1,13 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.UI;
+using LanmeNo.ElementUtils;
 using LanmeNo.Utilities.AppDomainUtils;
 
-namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData
+namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
 {
     /// <summary>
     /// The options of the room data views, kept as XML in the application data folder.
@@ -26,6 +32,16 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData
             {
             }
             return result ?? (defaultIfMissing ? new RoomsData() : null);
+        }
+
+        /// <summary>
+        /// Whether the browser offers the room data of its selection: only for rooms, all of the
+        /// active document.
+        /// </summary>
+        public static bool SetShowRoomDataMenu(List<Element> selectedElements, UIApplication uiApp)
+        {
+            return selectedElements != null && selectedElements.Count > 0
+                && selectedElements.All(e => e is Room && DocumentUtils.IsActiveUIDocument(uiApp, e.Document));
         }
 
         /// <summary>The value of the named yes/no option; null when there is no such option.</summary>

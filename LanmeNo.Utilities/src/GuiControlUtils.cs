@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace LanmeNo.Revit.Extentions.Utilities
+namespace LanmeNo.Utilities
 {
     /// <summary>
     /// Lookups in control trees and menus.
@@ -42,6 +42,38 @@ namespace LanmeNo.Revit.Extentions.Utilities
                 }
             }
             return -1;
+        }
+
+        /// <summary>The menu item of that name among items and their drop-downs; null when there is none.</summary>
+        public static ToolStripMenuItem GetToolStripMenuItemByName(ToolStripItemCollection items, string name)
+        {
+            ToolStripItem[] found = items.Find(name, true);
+            foreach (ToolStripItem item in found)
+            {
+                if (item is ToolStripMenuItem menuItem)
+                {
+                    return menuItem;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>Shows or hides the item; an item not created yet is left alone.</summary>
+        public static void SetMenuItemVisible(ref ToolStripMenuItem menuItem, bool visible)
+        {
+            if (menuItem != null)
+            {
+                menuItem.Visible = visible;
+            }
+        }
+
+        /// <summary>Enables or disables the item; an item not created yet is left alone.</summary>
+        public static void SetMenuItemEnabled(ref ToolStripMenuItem menuItem, bool enabled)
+        {
+            if (menuItem != null)
+            {
+                menuItem.Enabled = enabled;
+            }
         }
     }
 }
