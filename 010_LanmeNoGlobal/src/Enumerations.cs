@@ -65,6 +65,8 @@ namespace LanmeNo.Global
 
         Action1 = 1,
 
+        Cancel = 2,
+
         RefreshData = 10,
 
         DataRefresh = 100,
@@ -114,9 +116,19 @@ namespace LanmeNo.Global
 
         ConfigurationChanged = 75,
 
+        MultiConfigStarted = 80,
+
+        SortStarted = 81,
+
         Continue = 76,
 
-        GotoDataManager = 77
+        GotoDataManager = 77,
+
+        Refresh = 78,
+
+        RefreshList = 79,
+
+        CloseForSelectionInModel = 82
 
     }
 

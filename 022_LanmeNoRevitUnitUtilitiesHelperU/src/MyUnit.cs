@@ -37,6 +37,18 @@ namespace LanmeNo.Revit.UnitUtilities
                 : Math.Round(UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Millimeters), 1);
 
         /// <summary>
+        /// A double parameter's value in the unit it is shown in, rounded to three decimals; with
+        /// floorIfMillimeters floored as FloorValueIfMillimeters does.
+        /// </summary>
+        public static double CovertFromApiWithRounding(Parameter parameter, bool floorIfMillimeters)
+        {
+            ForgeTypeId unitTypeId = parameter.GetUnitTypeId();
+            double value = IsValidForgeId(unitTypeId) ? UnitUtils.ConvertFromInternalUnits(parameter.AsDouble(), unitTypeId) : parameter.AsDouble();
+            value = Math.Round(value, 3);
+            return floorIfMillimeters ? FloorValueIfMillimeters(parameter.Element?.Document, value) : value;
+        }
+
+        /// <summary>
         /// A pipe size as the user reads it, rounded as above: "15 mm" in a metric document, 0.5" in an imperial one.
         /// </summary>
         public static string ConvertPipeSizeFromApiToVisibleStringValue(double value, Document doc) =>
@@ -106,6 +118,10 @@ namespace LanmeNo.Revit.UnitUtilities
             isValid = ConvertToApiFromVisibleStringValue(value, doc?.GetUnits(), specTypeId, ref result);
             return result;
         }
+
+        /// <summary>A length as the document shows it, in internal units; isValid tells whether the text was a length.</summary>
+        public static double ConvertLengthToApiFromVisibleStringValue(this string value, Document doc, ref bool isValid) =>
+            ConvertToApiFromVisibleStringValue(value, doc, SpecTypeId.Length, ref isValid);
 
         /// <summary>
         /// An internal value as the user reads it: in the unit of the format options (or else the parameter's),
