@@ -123,6 +123,21 @@ namespace LanmeNo.Revit.UnitUtilities
             return withUnitSymbol && IsValidForgeId(unit) ? text + " " + GetLenghtUnitsSymbol(unit) : text;
         }
 
+        /// <summary>An internal value of the spec as the document shows it: in its display unit, rounded to its accuracy, without the unit symbol.</summary>
+        public static string ConvertFromApiToVisibleStringValue(double value, Document doc, ForgeTypeId specTypeId)
+        {
+            FormatOptions options = doc != null && IsValidForgeId(specTypeId) && UnitUtils.IsMeasurableSpec(specTypeId) ? doc.GetUnits().GetFormatOptions(specTypeId) : null;
+            return ConvertFromApiToVisibleStringValue(value, doc, null, false, options);
+        }
+
+        /// <summary>An area as the document shows it, with its unit: "12.5 m²" or "134.55 ft²".</summary>
+        public static string ConvertAreaFromApiToVisibleStringValue(double value, Document doc)
+        {
+            bool imperial = doc != null && doc.DisplayUnitSystem == DisplayUnit.IMPERIAL;
+            double shown = UnitUtils.ConvertFromInternalUnits(value, imperial ? UnitTypeId.SquareFeet : UnitTypeId.SquareMeters);
+            return Math.Round(shown, 2).ToString(System.Globalization.CultureInfo.InvariantCulture) + (imperial ? " ft²" : " m²");
+        }
+
         /// <summary>The symbol of a length unit (mm, cm, m, ft, in); empty for other units.</summary>
         public static string GetLenghtUnitsSymbol(ForgeTypeId unitTypeId)
         {

@@ -1,6 +1,6 @@
 /*
  * Tags an enum member with the localization key of its caption and the text shown when the key
- * has no translation.
+ * has no translation, and optionally the key and text of its tool tip.
  */
 using System;
 
@@ -15,8 +15,18 @@ namespace LanmeNo.Wpf.Extensions.Attributes
             DefaultValue = defaultValue;
         }
 
+        public LocalizationKeyAttribute(string key, string defaultValue, string toolTipKey, string toolTipDefaultValue) : this(key, defaultValue)
+        {
+            ToolTipKey = toolTipKey;
+            ToolTipDefaultValue = toolTipDefaultValue;
+        }
+
         public string Key { get; }
 
         public string DefaultValue { get; }
+
+        public string ToolTipKey { get; }
+
+        public string ToolTipDefaultValue { get; }
     }
 }

@@ -1,3 +1,4 @@
+using LanmeNo.CncWood.UI.Converters;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm;
 using LanmeNo.Wpf.Extensions.Enums;
 using System;

@@ -63,6 +63,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
         /// <summary>The structural material class of the types offered (a StructuralMaterialType).</summary>
         public int MaterialClass { get; set; } = (int)StructuralMaterialType.Wood;
 
+        /// <summary>Whether the group's page is shown in the configuration tree.</summary>
+        [XmlIgnore]
+        public bool IsVisible { get; set; } = true;
+
         /// <summary>The document the type is resolved in while the configuration pages are open.</summary>
         [XmlIgnore]
         public Document Doc { get; set; }
