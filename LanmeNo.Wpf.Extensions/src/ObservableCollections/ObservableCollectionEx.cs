@@ -2,7 +2,8 @@
  * An observable collection of view-model items that passes their property changes on through its
  * public PropertyChanged event, with the item as sender: a view model listens to one collection of
  * rule parameters instead of to each row. Items added later are listened to as well, and removed
- * ones are let go.
+ * ones are let go. A page built from such a collection may show a symbolic preview of what it
+ * configures, unless told not to.
  */
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -24,6 +25,21 @@ namespace LanmeNo.Wpf.Extensions.ObservableCollections
         {
             foreach (var item in this)
                 Subscribe(item);
+        }
+
+        private bool _isSymbolicPreviewVisible = true;
+
+        /// <summary>Whether the page built from the collection shows its symbolic preview.</summary>
+        public bool IsSymbolicPreviewVisible
+        {
+            get => _isSymbolicPreviewVisible;
+            set
+            {
+                if (_isSymbolicPreviewVisible == value)
+                    return;
+                _isSymbolicPreviewVisible = value;
+                OnPropertyChanged(new PropertyChangedEventArgs(nameof(IsSymbolicPreviewVisible)));
+            }
         }
 
         /// <summary>Adds a listener to the item changes, as the view models set theirs (possibly a weak one).</summary>

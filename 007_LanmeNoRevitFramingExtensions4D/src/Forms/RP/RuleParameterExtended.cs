@@ -16,6 +16,7 @@ using LanmeNo.CommonControls.UI.ItemsSelection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.ElementExtentions.StorageClasses;
 using LanmeNo.Revit.UnitUtilities;
+using LanmeNo.Wpf.Extensions.EventsHandlers.WeakAction;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.RP
 {
@@ -62,6 +63,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.RP
 
         /// <summary>The Revit type picker of a type row.</summary>
         public ComboBoxRevitVM ComboBoxRevitVMDataContext { get => _comboBoxRevitVMDataContext; set => SetProperty(ref _comboBoxRevitVMDataContext, value); }
+
+        /// <summary>Checks a value the user typed: the message to show, or null when it is valid.</summary>
+        public WeakFunc<Document, RuleParameterExtended, string> ValidationCallback { get; set; }
 
         public Type DataType => _dataType;
 
