@@ -376,7 +376,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
             }
         }
 
-        public static void RemoveAddSegmentFramingBeams(ProfileCurve segmentProfileCurve, int neededCount, Document doc)
+        public static void RemoveAddSegmentFramingBeams(this ProfileCurve segmentProfileCurve, int neededCount, Document doc)
         {
             if (segmentProfileCurve.FramingBeamsMngr.FramingBeams == null)
             {

@@ -38,14 +38,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                     {
                         if (st == StudType.DetailsOnStud)
                         {
-                            if (GLOBAL_STATE.IsWoodTool() && GLOBAL_STATE.FRAME_HOST_TYPE == eFrameHostType.Wall)
+                            if (GLOBAL_STATE.IsWoodTool() && GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame)
                                 return Localization.GetString("globalCaptionStartExteriorEdge");
                             else
                                 return Localization.GetString("globalCaptionStartBottomEdge");
                         }
                         else
                         {
-                            if (GLOBAL_STATE.IsWoodTool() && GLOBAL_STATE.FRAME_HOST_TYPE == eFrameHostType.Wall)
+                            if (GLOBAL_STATE.IsWoodTool() && GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame)
                                 return Localization.GetString("globalCaptionTopFaceExteriorEdge");
                             else
                                 return FramingLocalizationUtils.GetString("globalCaptionTopFaceAndRearEdge");
@@ -55,14 +55,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                     {
                         if (st == StudType.DetailsOnStud)
                         {
-                            if (GLOBAL_STATE.IsWoodTool() && GLOBAL_STATE.FRAME_HOST_TYPE == eFrameHostType.Wall)
+                            if (GLOBAL_STATE.IsWoodTool() && GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame)
                                 return Localization.GetString("globalCaptionStartInteriorEdge");
                             else
                                 return Localization.GetString("globalCaptionStartTopEdge");
                         }
                         else
                         {
-                            if (GLOBAL_STATE.IsWoodTool() && GLOBAL_STATE.FRAME_HOST_TYPE == eFrameHostType.Wall)
+                            if (GLOBAL_STATE.IsWoodTool() && GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame)
                                 return Localization.GetString("globalCaptionTopFaceInteriorEdge");
                             else
                                 return FramingLocalizationUtils.GetString("globalCaptionTopFaceAndFrontEdge");
@@ -72,14 +72,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                     {
                         if (st == StudType.DetailsOnStud)
                         {
-                            if (GLOBAL_STATE.IsWoodTool() && GLOBAL_STATE.FRAME_HOST_TYPE == eFrameHostType.Wall)
+                            if (GLOBAL_STATE.IsWoodTool() && GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame)
                                 return Localization.GetString("globalCaptionEndExteriorEdge");
                             else
                                 return Localization.GetString("globalCaptionEndBottomEdge");
                         }
                         else
                         {
-                            if (GLOBAL_STATE.IsWoodTool() && GLOBAL_STATE.FRAME_HOST_TYPE == eFrameHostType.Wall)
+                            if (GLOBAL_STATE.IsWoodTool() && GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame)
                                 return Localization.GetString("globalCaptionBottomFaceExteriorEdge");
                             else
                                 return FramingLocalizationUtils.GetString("globalCaptionBottomFaceAndRearEdge");
@@ -89,14 +89,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                     {
                         if (st == StudType.DetailsOnStud)
                         {
-                            if (GLOBAL_STATE.IsWoodTool() && GLOBAL_STATE.FRAME_HOST_TYPE == eFrameHostType.Wall)
+                            if (GLOBAL_STATE.IsWoodTool() && GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame)
                                 return Localization.GetString("globalCaptionEndInteriorEdge");
                             else
                                 return Localization.GetString("globalCaptionEndTopEdge");
                         }
                         else
                         {
-                            if (GLOBAL_STATE.IsWoodTool() && GLOBAL_STATE.FRAME_HOST_TYPE == eFrameHostType.Wall)
+                            if (GLOBAL_STATE.IsWoodTool() && GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame)
                                 return Localization.GetString("globalCaptionBottomFaceInteriorEdge");
                             else
                                 return FramingLocalizationUtils.GetString("globalCaptionBottomFaceAndFrontEdge");
@@ -120,7 +120,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                     }
                 case InsertLocation.ExternalFlangeFace:
                     {
-                        if (GLOBAL_STATE.FRAME_HOST_TYPE != eFrameHostType.Wall)
+                        if (GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame)
                         {
                             if (GLOBAL_STATE.IsSteelTool())
                             {
@@ -139,7 +139,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                     }
                 case InsertLocation.InternalFlangeFace:
                     {
-                        if (GLOBAL_STATE.FRAME_HOST_TYPE != eFrameHostType.Wall)
+                        if (GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame)
                         {
                             if (GLOBAL_STATE.IsSteelTool())
                             {
