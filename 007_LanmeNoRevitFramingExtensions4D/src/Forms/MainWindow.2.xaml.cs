@@ -35,6 +35,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewMo
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model.Database;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split.StudSplit;

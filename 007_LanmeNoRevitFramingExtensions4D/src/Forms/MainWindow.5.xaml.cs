@@ -24,6 +24,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Details.AdditionalDe
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Wpf.Extensions.ObservableCollections;

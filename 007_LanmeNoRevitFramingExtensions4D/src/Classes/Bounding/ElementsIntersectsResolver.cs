@@ -1,4 +1,5 @@
 using LanmeNo.Geometry;
+using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;

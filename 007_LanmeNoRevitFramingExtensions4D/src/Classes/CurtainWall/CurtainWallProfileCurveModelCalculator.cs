@@ -9,6 +9,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Co
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile.CurtainWallModel;

@@ -14,6 +14,7 @@ using LanmeNo.Revit.FramingExtensions4D.FramingJoins;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Utilities;

@@ -1,5 +1,5 @@
 /*
- * Chooses a start flange source: default, self or external.
+ * Chooses a start flange source: default, self, external or the profile node the segment ends at.
  */
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 {
@@ -7,6 +7,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
     {
         Default,
         Self,
-        External
+        External,
+        Node
     }
 }

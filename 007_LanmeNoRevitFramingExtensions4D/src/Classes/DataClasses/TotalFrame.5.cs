@@ -13,6 +13,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.Comparers;
 using Autodesk.Revit.DB;
 using Document = Autodesk.Revit.DB.Document;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses

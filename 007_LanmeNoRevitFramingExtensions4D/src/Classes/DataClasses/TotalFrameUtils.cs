@@ -9,6 +9,7 @@ using LanmeNo.CompoundStructureExtensions.Utilities;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.PartUtilities;
 using LanmeNo.Geometry;
+using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using LanmeNo.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;

@@ -8,6 +8,7 @@ using Ac.Mui;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Comparers;
 using LanmeNo.Utilities;
+using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;

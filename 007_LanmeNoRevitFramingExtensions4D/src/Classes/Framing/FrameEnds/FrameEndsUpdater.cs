@@ -1,5 +1,6 @@
 using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils;
+using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;

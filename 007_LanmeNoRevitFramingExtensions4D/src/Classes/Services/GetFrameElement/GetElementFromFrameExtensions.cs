@@ -3,6 +3,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement

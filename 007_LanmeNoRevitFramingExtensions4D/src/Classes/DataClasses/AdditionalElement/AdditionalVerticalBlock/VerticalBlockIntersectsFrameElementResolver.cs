@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.ElementUtils;
+using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Bounding;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.AdditionalVerticalBlock;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;

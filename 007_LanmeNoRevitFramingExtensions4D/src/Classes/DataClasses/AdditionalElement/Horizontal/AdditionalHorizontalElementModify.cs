@@ -20,6 +20,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split.StudSplit;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms;
+using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using static GLOBAL_SETTINGS;

@@ -32,6 +32,7 @@ using System.Collections.Generic;
 using System.Linq;
 using static LanmeNo.ProgressBar.Progress;
 using static Ac.Mui.Localization;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer;
 using LanmeNo.Common.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Actions;
 

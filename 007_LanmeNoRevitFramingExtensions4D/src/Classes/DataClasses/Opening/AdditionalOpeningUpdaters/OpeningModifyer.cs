@@ -13,6 +13,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Actions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Modify;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Parameters;

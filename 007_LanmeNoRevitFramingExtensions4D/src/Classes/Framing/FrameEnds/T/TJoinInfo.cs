@@ -1,6 +1,7 @@
 using LanmeNo.CollectionExtensions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
+using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split;

@@ -7,6 +7,7 @@ using LanmeNo.Wpf.Extensions;
 using LanmeNo.WorkshopDrawings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using Autodesk.Revit.DB;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.CutUtils;
 using LanmeNo.CollectionExtensions;

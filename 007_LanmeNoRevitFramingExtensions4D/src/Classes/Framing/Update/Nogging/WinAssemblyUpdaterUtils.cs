@@ -12,6 +12,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging.Services;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;

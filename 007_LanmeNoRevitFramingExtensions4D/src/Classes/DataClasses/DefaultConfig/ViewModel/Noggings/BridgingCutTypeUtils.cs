@@ -13,6 +13,7 @@ using System.Windows.Data;
 using System.Windows.Markup;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Wpf.Extensions.Enums;
 using LanmeNo.Revit.FramingExtensions4D.Forms.MarkupExtensions;

@@ -9,6 +9,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config
 using LanmeNo.Revit.FramingExtensions4D.Forms.MarkupExtensions;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using Ac.Mui;
 using LanmeNo.Wpf.Extensions.Enums;

@@ -6,6 +6,7 @@
  * modes.
  */
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
 using System.Xml.Serialization;

@@ -18,6 +18,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Services;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningElementUpdaters.PostUpdate;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Intersect;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;

@@ -4,6 +4,7 @@ using System.Linq;
 using LanmeNo.BimCore;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Comparers;
+using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Intersect;
