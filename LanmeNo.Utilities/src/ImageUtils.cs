@@ -22,6 +22,15 @@ namespace LanmeNo.Utilities
             return Icon.FromHandle(icon.GetHicon());
         }
 
+        /// <summary>The image with the badge drawn over its top left corner, at the badge's size.</summary>
+        public static void AddUpdateImage(ref Image image, Image badge)
+        {
+            var result = new Bitmap(image);
+            using (var graphics = Graphics.FromImage(result))
+                graphics.DrawImage(badge, 0, 0, badge.Width, badge.Height);
+            image = result;
+        }
+
         /// <summary>The bitmap as a WPF image source (null for null), as the ribbon takes its images.</summary>
         public static System.Windows.Media.ImageSource BitmapToImageSource(this Bitmap image)
         {

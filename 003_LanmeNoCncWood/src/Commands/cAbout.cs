@@ -6,10 +6,8 @@ using Ac.ExtensionsApp;
 using Ac.AppApi.Controllers.Interfaces;
 using LanmeNo.CncWood.Properties;
 using LanmeNo.Utilities.AppDomainUtils;
-using LanmeNo.Revit.Extentions.Licencing;
 using Ac.Mui;
 using Ac.Products.Licence;
-using Ac.AppApi.Controllers;
 
 namespace LanmeNo.CncWood.Commands
 {
@@ -24,7 +22,7 @@ namespace LanmeNo.CncWood.Commands
         {
             Localization.Language = ConfigAppDomain.GetDesiredLanguage("en");
             ConfigAppDomain.InitAppDomain(Localization.Language, Resources.ApplicationData_ProductG15, Resources.ApplicationData_SubProductG15, cEHelp.GetHelpURL());
-            Utils.Culture.ResetCurrentCultureToOriginal();
+            Ac.Mui.Utils.Culture.ResetCurrentCultureToOriginal();
 
             string str1 = Localization.GetString("labelAboutText");
             Manager.ShowAboutInfo(CurrentPackage.InstalledPackage, CurrentPackage.Package, CurrentComponentId.Id, str1, LicencingManager.ShowLicButton);

@@ -9,7 +9,7 @@
  */
 using LanmeNo.CncWood.Commands;
 using LanmeNo.CncWood.Utils;
-using LanmeNo.Licensing.PackageManager;
+using Ac.ExtensionsApp;
 using Autodesk.Revit.UI;
 using System.Drawing;
 using LanmeNo.Common;

@@ -24,6 +24,9 @@ namespace LanmeNo.Utilities.AppDomainUtils
                 _componentDisplayName = componentDisplayName;
         }
 
+        /// <summary>The language the session was set up in (InitAppDomain), or else the default.</summary>
+        public static string GetDesiredLanguage(string defaultLanguage = "en") => GetValue("Language", defaultLanguage);
+
         public static void SetComponentName(string componentName) => _componentName = componentName ?? string.Empty;
 
         public static string GetComponentName() => _componentName;

@@ -23,6 +23,8 @@ namespace Autodesk.Revit.UI
             AddTab(AddInsTabName);
         }
 
+        public Autodesk.Revit.ApplicationServices.ControlledApplication ControlledApplication { get; } = new Autodesk.Revit.ApplicationServices.ControlledApplication();
+
         /// <summary>Stand-in only: the names of the ribbon tabs, in the order they were created, so a host can print the ribbon.</summary>
         public IList<string> RibbonTabNames => _tabNames.ToList();
 
