@@ -16,6 +16,10 @@ namespace LanmeNo.Revit.UnitUtilities
         public static double CovertFromAPI(ForgeTypeId unitTypeId, double value) =>
             UnitUtils.ConvertFromInternalUnits(value, unitTypeId);
 
+        /// <summary>The value in the unit the document shows the spec (length, area, ...) in.</summary>
+        public static double CovertFromAPI(Document doc, ForgeTypeId specTypeId, double value) =>
+            UnitUtils.ConvertFromInternalUnits(value, doc.GetUnits().GetFormatOptions(specTypeId).GetUnitTypeId());
+
         /// <summary>The value floored to a whole number when the document shows lengths in millimetres; otherwise as it is.</summary>
         /// <summary>A value given in the unit the document shows the spec in, in internal units.</summary>
         public static double CovertToAPI(double value, Document doc, ForgeTypeId specTypeId) =>
@@ -31,6 +35,18 @@ namespace LanmeNo.Revit.UnitUtilities
             doc != null && doc.DisplayUnitSystem == DisplayUnit.IMPERIAL
                 ? Math.Round(UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Inches), 3)
                 : Math.Round(UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Millimeters), 1);
+
+        /// <summary>
+        /// A double parameter's value in the unit it is shown in, rounded to three decimals; with
+        /// floorIfMillimeters floored as FloorValueIfMillimeters does.
+        /// </summary>
+        public static double CovertFromApiWithRounding(Parameter parameter, bool floorIfMillimeters)
+        {
+            ForgeTypeId unitTypeId = parameter.GetUnitTypeId();
+            double value = IsValidForgeId(unitTypeId) ? UnitUtils.ConvertFromInternalUnits(parameter.AsDouble(), unitTypeId) : parameter.AsDouble();
+            value = Math.Round(value, 3);
+            return floorIfMillimeters ? FloorValueIfMillimeters(parameter.Element?.Document, value) : value;
+        }
 
         /// <summary>
         /// A pipe size as the user reads it, rounded as above: "15 mm" in a metric document, 0.5" in an imperial one.
@@ -121,6 +137,21 @@ namespace LanmeNo.Revit.UnitUtilities
             int decimals = accuracy > 0 ? Math.Max(0, (int)Math.Round(-Math.Log10(accuracy))) : 2;
             string text = Math.Round(shown, decimals).ToString("0." + new string('#', decimals), System.Globalization.CultureInfo.InvariantCulture);
             return withUnitSymbol && IsValidForgeId(unit) ? text + " " + GetLenghtUnitsSymbol(unit) : text;
+        }
+
+        /// <summary>An internal value of the spec as the document shows it: in its display unit, rounded to its accuracy, without the unit symbol.</summary>
+        public static string ConvertFromApiToVisibleStringValue(double value, Document doc, ForgeTypeId specTypeId)
+        {
+            FormatOptions options = doc != null && IsValidForgeId(specTypeId) && UnitUtils.IsMeasurableSpec(specTypeId) ? doc.GetUnits().GetFormatOptions(specTypeId) : null;
+            return ConvertFromApiToVisibleStringValue(value, doc, null, false, options);
+        }
+
+        /// <summary>An area as the document shows it, with its unit: "12.5 m²" or "134.55 ft²".</summary>
+        public static string ConvertAreaFromApiToVisibleStringValue(double value, Document doc)
+        {
+            bool imperial = doc != null && doc.DisplayUnitSystem == DisplayUnit.IMPERIAL;
+            double shown = UnitUtils.ConvertFromInternalUnits(value, imperial ? UnitTypeId.SquareFeet : UnitTypeId.SquareMeters);
+            return Math.Round(shown, 2).ToString(System.Globalization.CultureInfo.InvariantCulture) + (imperial ? " ft²" : " m²");
         }
 
         /// <summary>The symbol of a length unit (mm, cm, m, ft, in); empty for other units.</summary>

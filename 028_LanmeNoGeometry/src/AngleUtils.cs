@@ -159,7 +159,7 @@ public static class AngleUtils
         return false;
     }
 
-    public static double CurveAngle(Curve oCurve1, Curve oCurve2)
+    public static double CurveAngle(this Curve oCurve1, Curve oCurve2)
     {
         XYZ vector1 = VectorUtils.GetVectorOfCurve(oCurve1);
         XYZ vector2 = VectorUtils.GetVectorOfCurve(oCurve2);
@@ -341,7 +341,7 @@ public static class AngleUtils
         return false;
     }
 
-    public static double SlopeAngle(Curve curve)
+    public static double SlopeAngle(this Curve curve)
     {
         return SlopeAngle(CurveUtils.GetEndPoint(curve, 1) - CurveUtils.GetEndPoint(curve, 0));
     }

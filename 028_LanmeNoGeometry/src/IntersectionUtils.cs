@@ -236,7 +236,7 @@ namespace LanmeNo.Geometry
         /// <summary>
         /// The first point the two curves share, or null.
         /// </summary>
-        public static XYZ GetIntersectPointFirst(Curve curve1, Curve curve2)
+        public static XYZ GetIntersectPointFirst(this Curve curve1, Curve curve2)
         {
             try
             {
@@ -273,6 +273,22 @@ namespace LanmeNo.Geometry
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// The point where the line really meets one of the curves, nearest to the given point
+        /// (or, without one, to the line's origin); the given point itself is left out, as the
+        /// line usually starts on one of the curves there. Null when the line meets none.
+        /// </summary>
+        public static XYZ FindIntersectionReal(Line line, List<Curve> curves, XYZ nearestTo = null)
+        {
+            if (line == null || curves == null)
+                return null;
+            XYZ from = nearestTo ?? line.Origin;
+            return curves.SelectMany(c => GetIntersectPointsReal(line, c))
+                .Where(p => nearestTo == null || !p.IsTwoPointsEqualByDoubleComparison(nearestTo))
+                .OrderBy(p => p.DistanceTo(from))
+                .FirstOrDefault();
         }
 
         /// <summary>
@@ -315,6 +331,20 @@ namespace LanmeNo.Geometry
         }
 
         /// <summary>
+        /// Where two lines that don't cross meet end to end (collinear or bent members): the
+        /// middle of their nearest end points, when those lie within 0.001 of each other; else null.
+        /// </summary>
+        public static XYZ GetIntersectionPointByMinimumDistanceBetweenEndPoints(Line line1, Line line2)
+        {
+            if (line1 == null || line2 == null || !line1.IsBound || !line2.IsBound)
+                return null;
+            var nearest = new[] { 0, 1 }.SelectMany(i => new[] { 0, 1 }, (i, j) => (p1: line1.GetEndPoint(i), p2: line2.GetEndPoint(j)))
+                .OrderBy(x => x.p1.DistanceTo(x.p2))
+                .First();
+            return nearest.p1.DistanceTo(nearest.p2) < 0.001 ? (nearest.p1 + nearest.p2) / 2 : null;
+        }
+
+        /// <summary>
         /// Each point where the curve meets the curves of the list, with the curves of the list that
         /// pass through it (a corner of a loop is one point with its two curves).
         /// </summary>
@@ -350,7 +380,7 @@ namespace LanmeNo.Geometry
         /// As GetAllIntersectionPointsAndCurvesWithCurve, with the curves first laid flat onto the
         /// datum plane when one is given.
         /// </summary>
-        public static List<Tuple<XYZ, List<Curve>>> GetIntersectionPointsAndCurvesWithCurve(List<Curve> curves, Curve curve, Plane datumPlane)
+        public static List<Tuple<XYZ, List<Curve>>> GetIntersectionPointsAndCurvesWithCurve(this List<Curve> curves, Curve curve, Plane datumPlane)
         {
             if (datumPlane == null)
             {
@@ -572,6 +602,18 @@ namespace LanmeNo.Geometry
         /// <summary>Whether c lies along with: both its end points on with.</summary>
         public static bool IsCurvesSubsetOrEqual(this Curve c, Curve with) =>
             c != null && with != null && CurveUtils.IsOnCurve(with, c.GetEndPoint(0)) && CurveUtils.IsOnCurve(with, c.GetEndPoint(1));
+
+        /// <summary>
+        /// Whether the curve meets the arc only at the given points or where it touches the arc
+        /// (runs square to the arc's radius there) without crossing it.
+        /// </summary>
+        public static bool OnlyTouchesArc(this Arc arc, Curve curve, List<XYZ> excludePoints)
+        {
+            var direction = (curve.GetEndPoint(1) - curve.GetEndPoint(0)).Normalize();
+            return GetIntersectPointsReal(arc, curve)
+                .Where(p => excludePoints == null || !excludePoints.Any(e => e.IsTwoPointsEqualByDoubleComparison(p)))
+                .All(p => Math.Abs((p - arc.Center).Normalize().DotProduct(direction)) < 0.0001);
+        }
 
         /// <summary>Whether the curves meet anywhere: crossing, touching, or one lying along the other.</summary>
         public static bool IsCurvesIntersectingInAnyWay(this Curve c1, Curve c2) =>

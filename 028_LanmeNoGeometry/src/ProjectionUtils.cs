@@ -90,7 +90,7 @@ public static class ProjectionUtils
     /// <param name="line">the line to project on line</param>
     /// <param name="projectToLine">the line to be projected on</param>
     /// <returns></returns>
-    public static Line LineProjectationOnLine(Curve line, Curve projectToLine)
+    public static Line LineProjectationOnLine(this Curve line, Curve projectToLine)
     {
         try
         {
@@ -118,7 +118,7 @@ public static class ProjectionUtils
     /// <param name="face">Face to project on</param>
     /// <param name="point">Point to project on face</param>
     /// <returns></returns>
-    public static XYZ GetPointProjected(Autodesk.Revit.DB.Face face, XYZ point)
+    public static XYZ GetPointProjected(this Autodesk.Revit.DB.Face face, XYZ point)
     {
         if (face != null && point != null)
         {

@@ -324,7 +324,7 @@ namespace LanmeNo.Geometry
         #endregion
 
         #region Is Perpendicular
-        public static bool IsVectorsPerpendicular(XYZ vec1, XYZ vec2)
+        public static bool IsVectorsPerpendicular(this XYZ vec1, XYZ vec2)
         {
             try
             {
@@ -723,7 +723,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static XYZ Get2DVector(XYZ vec)
+        public static XYZ Get2DVector(this XYZ vec)
         {
             try
             {

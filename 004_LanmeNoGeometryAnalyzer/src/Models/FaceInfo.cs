@@ -35,6 +35,12 @@ public class FaceInfo
         StableRepresentationGuid = element?.Document != null && R != null ? R.ConvertToStableRepresentation(element.Document) : GUID;
     }
 
+    /// <summary>A face the user picked: the picked reference (which holds the picked point) stands for the face's own.</summary>
+    public FaceInfo(Face face, Reference reference, Element element, Transform transform) : this(face, element, transform)
+    {
+        R = reference ?? R;
+    }
+
     public Face F { get; set; }
     public Element E { get; set; }
     public Transform T { get; set; }
@@ -134,6 +140,10 @@ public class FaceInfo
             }
         return result;
     }
+
+    /// <summary>The faces with their element and transform, for measuring them.</summary>
+    public static List<FaceAndTransfom> ConvertToFaceAndTransfoms(List<FaceInfo> faces) =>
+        faces?.Where(f => f?.F != null).Select(f => new FaceAndTransfom(f.F, f.T) { Element = f.E }).ToList() ?? new List<FaceAndTransfom>();
 
     /// <summary>The edges of the main face along which the cut faces meet it.</summary>
     public static List<Edge> ExtractEagesOnFace(FaceInfo mainFace, List<FaceInfo> cutFaces)

@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
-using LanmeNo.Common.Config;
-using LanmeNo.Revit.Extentions.PelreLiaSerialization;
+using LanmeNo.Utilities.SerializationUtils;
 
 namespace LanmeNo.Revit.Extentions.VB.PelreLiaSerialization;
 

@@ -102,6 +102,18 @@ namespace Autodesk.Revit.DB
 
         public ICollection<ElementId> GetCopingIds() => CopingIds.ToList();
 
+        /// <summary>Copes this instance by the other one (kept in CopingIds); false when it is already coped by it.</summary>
+        public bool AddCoping(FamilyInstance cutter)
+        {
+            if (cutter == null || CopingIds.Contains(cutter.Id))
+                return false;
+            CopingIds.Add(cutter.Id);
+            return true;
+        }
+
+        /// <summary>Removes the cope by the other instance; false when there is none.</summary>
+        public bool RemoveCoping(FamilyInstance cutter) => cutter != null && CopingIds.Remove(cutter.Id);
+
         /// <summary>The end extension settings of a framing member (none for other instances).</summary>
         public ExtensionUtility ExtensionUtility => StructuralType == StructuralType.Beam || StructuralType == StructuralType.Brace ? _extension ??= new ExtensionUtility() : null;
 
@@ -121,5 +133,17 @@ namespace Autodesk.Revit.DB
             NamedReferences.Where(r => r.Type == referenceType).Select(r => r.Reference).ToList();
 
         public Reference GetReferenceByName(string name) => NamedReferences.FirstOrDefault(r => r.Name == name).Reference;
+
+        /// <summary>The kind of a reference of the instance; NotAReference for one it does not name.</summary>
+        public FamilyInstanceReferenceType GetReferenceType(Reference reference) =>
+            NamedReferences.Where(r => r.Reference == reference).Select(r => (FamilyInstanceReferenceType?)r.Type).FirstOrDefault() ?? FamilyInstanceReferenceType.NotAReference;
+
+        /// <summary>The name of a reference of the instance; null for one it does not name.</summary>
+        public string GetReferenceName(Reference reference) => NamedReferences.FirstOrDefault(r => r.Reference == reference).Name;
+
+        /// <summary>Stand-in: the orientations before any flip are the current ones with the flips undone.</summary>
+        public XYZ GetOriginalFacingOrientation() => FacingFlipped ? FacingOrientation?.Negate() : FacingOrientation;
+
+        public XYZ GetOriginalHandOrientation() => HandFlipped ? HandOrientation?.Negate() : HandOrientation;
     }
 }

@@ -1,49 +1,76 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
+using System.Windows.Forms;
+using Ac.Mui;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.Extentions.Migrate2013.Schedules
 {
     /// <summary>
-    /// Marks the grid columns that a schedule of the shown categories could not hold: it finds the
-    /// categories' schedulable fields (their elements' instance parameters and their types'
-    /// parameters) and tells its owner, through the callback, when the marking is switched.
+    /// The check box of a browser's top controls that turns the colouring of parameters a
+    /// schedule can't show on and off; each change goes to the callback given.
     /// </summary>
     public class SchedulableFieldColorController
     {
-        private readonly Action<bool> _onCheckedChanged;
+        private readonly Action<bool> _onCheckChanged;
+        private CheckBox _checkBox;
 
-        public IList<SchedulableField> SchedulableFields = new List<SchedulableField>();
+        /// <summary>The state the check box starts with, and keeps while it isn't shown.</summary>
+        public bool IsChecked = true;
 
-        public SchedulableFieldColorController(Action<bool> onCheckedChanged)
+        public SchedulableFieldColorController(Action<bool> onCheckChanged)
         {
-            _onCheckedChanged = onCheckedChanged;
+            _onCheckChanged = onCheckChanged;
         }
 
-        public void ExtractSchedulableFields(Document doc, List<Category> categories)
+        /// <summary>The fields that schedules of the shown categories offer, once extracted.</summary>
+        public List<SchedulableField> SchedulableFields = new List<SchedulableField>();
+
+        /// <summary>Asks each category's schedule for its fields (this takes a while).</summary>
+        public void ExtractSchedulableFields(Document document, List<Category> categories)
         {
-            Dictionary<(ScheduleFieldType, long), SchedulableField> fields = new Dictionary<(ScheduleFieldType, long), SchedulableField>();
+            SchedulableFields = new List<SchedulableField>();
             foreach (Category category in categories)
             {
-                foreach (Element element in new FilteredElementCollector(doc).OfCategoryId(category.Id).WhereElementIsNotElementType().ToElements())
-                {
-                    Add(fields, ScheduleFieldType.Instance, element);
-                    Add(fields, ScheduleFieldType.ElementType, doc.GetElement(element.GetTypeId()));
-                }
+                SchedulableFields.AddRange(ScheduleManager.GetCategorySchedulableFields(document, category.Id));
             }
-            SchedulableFields = fields.Values.ToList();
         }
 
-        private static void Add(Dictionary<(ScheduleFieldType, long), SchedulableField> fields, ScheduleFieldType fieldType, Element owner)
+        /// <summary>Puts the check box into the panel's last column (once).</summary>
+        public void RefreshControls(TableLayoutPanel panel)
         {
-            foreach (Parameter parameter in owner?.GetOrderedParameters() ?? new List<Parameter>())
+            if (_checkBox == null)
             {
-                if (!fields.ContainsKey((fieldType, parameter.Id.Value)))
+                _checkBox = new CheckBox
                 {
-                    fields[(fieldType, parameter.Id.Value)] = new SchedulableField(fieldType, parameter.Id) { Name = parameter.Definition?.Name };
-                }
+                    Name = "checkBoxColorNotSchedulableFields",
+                    Text = Localization.GetString("checkBoxColorNotSchedulableFields"),
+                    AutoSize = true,
+                    Anchor = AnchorStyles.Left,
+                    Checked = IsChecked,
+                };
+                _checkBox.CheckedChanged += OnCheckChanged;
             }
+            if (panel != null && !panel.Controls.Contains(_checkBox))
+            {
+                panel.Controls.Add(_checkBox, panel.ColumnCount - 1, 0);
+            }
+        }
+
+        /// <summary>Hands the current state to the callback.</summary>
+        public void OnCheckChanged(object sender, EventArgs e)
+        {
+            if (_checkBox != null)
+            {
+                IsChecked = _checkBox.Checked;
+            }
+            _onCheckChanged?.Invoke(IsChecked);
+        }
+
+        /// <summary>The width the check box takes; 0 while it isn't shown.</summary>
+        public int GetWidth()
+        {
+            return _checkBox != null ? _checkBox.PreferredSize.Width : 0;
         }
     }
 }

@@ -12,7 +12,7 @@
 using Ac.Mui;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.ElementUtils;
-using LanmeNo.ElementUtils.SelectionFilter;
+using static LanmeNo.ElementUtils.SelectionFilter;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Comparers;
 using LanmeNo.ProgressBar;
@@ -38,7 +38,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.Filters;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms;
-using LanmeNo.Utilities.GenericUtils;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;

@@ -6,7 +6,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
     using LanmeNo.CompoundStructureExtensions.Utilities;
     using LanmeNo.ElementExtentions;
     using LanmeNo.ElementUtils;
-    using LanmeNo.ElementUtils.SelectionFilter;
     using LanmeNo.Geometry;
     using LanmeNo.Geometry.Comparers;
     using LanmeNo.Revit.Extentions.Utilities;
@@ -17,7 +16,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
     using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
     using LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
     using LanmeNo.Revit.FramingExtensions4D.Frame;
-    using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
     using LanmeNo.Utilities;
     using LanmeNo.Utilities.SerializationUtils;
     using Autodesk.Revit.DB;

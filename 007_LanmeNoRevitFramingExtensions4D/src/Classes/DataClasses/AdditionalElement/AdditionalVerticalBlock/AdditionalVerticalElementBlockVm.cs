@@ -1,13 +1,9 @@
 using System;
 using System.ComponentModel;
-using LanmeNo.Common.XmlFile;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
-using LanmeNo.ElementUtils.Lock;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Common;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Enums;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Types;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings;

@@ -11,7 +11,6 @@ using LanmeNo.ElementUtils;
 using LanmeNo.Revit.Extentions.InsertElements;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Actions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.GlobalState;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Modify;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer;

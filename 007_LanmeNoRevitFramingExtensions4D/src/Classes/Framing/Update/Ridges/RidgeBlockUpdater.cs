@@ -11,7 +11,7 @@
 using LanmeNo.Geometry;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.Revit.Extentions.Calculate.Intersections;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Connections.Manual.Calculate.Ridges;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;

@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
 using LanmeNo.ElementUtils;
-using LanmeNo.ElementUtils.SelectionFilter;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.FrameHost;
+using static LanmeNo.ElementUtils.SelectionFilter;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.Selection
 {

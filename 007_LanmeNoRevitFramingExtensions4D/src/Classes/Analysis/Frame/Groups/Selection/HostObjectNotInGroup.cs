@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
-using LanmeNo.ElementUtils.SelectionFilter;
+using static LanmeNo.ElementUtils.SelectionFilter;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.FrameHost;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.Selection
 {

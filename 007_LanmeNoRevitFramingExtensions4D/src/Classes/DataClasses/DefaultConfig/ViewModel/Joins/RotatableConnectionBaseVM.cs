@@ -15,16 +15,11 @@ using System.Linq;
 using System.Text;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
-using LanmeNo.Revit.FramingDimensioning;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Bounding;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Main;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.CommonControls.UI.ItemsSelection;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Common;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Common.Constants;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.ListClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Controlers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
@@ -269,7 +264,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 
                     // par is only a holder here: FillBeamTypes fills its KeyValues, which become
                     // the available types for the new UI data.
-                    DefaultSettingsUtilities.FillBeamTypes(dpi, _typesFilter, GLOBAL_SETTINGS.GlobalBeamsCache, _mt, par, GLOBAL_STATE.GetFamilyFilter(dpi, ct, false), ct, GLOBAL_STATE.GetFamilyStrictByFiltervalue(ct, false), onlyDesigned: false, addLenghtCondition: false);
+                    DefaultSettingsUtilities.FillBeamTypes(dpi, _typesFilter, GLOBAL_SETTINGS.GlobalBeamsCache, _mt, par, GLOBAL_STATE.GetFamilyFilter(dpi, ct, false), ct, GLOBAL_STATE.GetFamilyStrictByFiltervalue(ct, false), false, false);
                     contyp.AllAvailableTypes = par.KeyValues;
                 }
 
@@ -1049,7 +1044,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
             // Family symbols are filled into a new ComboBoxRevitVM, which is then shared with the
             // custom connection and used as the item source for each join item's own combo box
             // below.
-            DefaultSettingsUtilities.FillBeamTypesWithFamilySymbols(dpi, _typesFilter, GlobalBeams, _mt, customJoinVM, GLOBAL_STATE.GetFamilyFilter(dpi, ct, false), ct, GLOBAL_STATE.GetFamilyStrictByFiltervalue(ct, false), onlyDesigned: false, addLenghtCondition: false);
+            DefaultSettingsUtilities.FillBeamTypesWithFamilySymbols(dpi, _typesFilter, GlobalBeams, _mt, customJoinVM, GLOBAL_STATE.GetFamilyFilter(dpi, ct, false), ct, GLOBAL_STATE.GetFamilyStrictByFiltervalue(ct, false), false, false);
 
             dro.CustomConnection.ComboBoxRevitVMDataContext = customJoinVM.ComboBoxRevitVMDataContext;
 

@@ -32,7 +32,6 @@ using Autodesk.Revit.DB.Structure;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
 using System.ComponentModel;
 using System.Windows;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Elements.Concretes.Views;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings {
 	public class NoggingBlockVm : CustomJoinVmBase {

@@ -12,7 +12,7 @@ using System.ComponentModel;
 using System.Linq;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Library;
+using LanmeNo.BimCore.ExtensionMethods;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
@@ -26,7 +26,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Ac.Mui;
 using Prism.Events;
-using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using LanmeNo.Wpf.Extensions.EventsHandlers;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings.CustomJoins

@@ -7,7 +7,6 @@
  * checks and the trimmer types with values given to its constructor.
  */
 using System.Linq;
-using LanmeNo.GlobalConstants;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
