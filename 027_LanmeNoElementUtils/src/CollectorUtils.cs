@@ -105,6 +105,10 @@ namespace LanmeNo.ElementUtils
         public static List<Element> GetElementsOfCategory(Document document, Category category) =>
             category == null ? new List<Element>() : new FilteredElementCollector(document).OfCategoryId(category.Id).WhereElementIsNotElementType().ToList();
 
+        /// <summary>The category's elements, less those excluded.</summary>
+        public static List<Element> GetElementsOfCategory(Document document, Category category, ICollection<ElementId> excludedIds) =>
+            category == null ? new List<Element>() : new FilteredElementCollector(document).OfCategoryId(category.Id).WhereElementIsNotElementType().Excluding(excludedIds).ToList();
+
         public static List<FamilySymbol> GetTitleBlocksFamilySymbols(Document document) =>
             new FilteredElementCollector(document).OfCategory(BuiltInCategory.OST_TitleBlocks).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>().ToList();
 

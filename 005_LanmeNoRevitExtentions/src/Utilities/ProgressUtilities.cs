@@ -413,13 +413,13 @@ public class ProgressUtilities
     /// Выводит информацию в области Comment.
     /// </summary>
     [Conditional("DESKTOP")]
-    public static void SetComment(string message, bool forceSetComment = false)
+    public static void SetComment(string message, bool forceSetComment = false, bool isCodeStringKey = false)
     {
         try
         {
             if (Progress.IsShown && AllowProgressChange|forceSetComment)
             {
-                Progress.SetComment(message);
+                Progress.SetComment(isCodeStringKey ? Localization.GetString(message) : message);
             }
         }
         catch

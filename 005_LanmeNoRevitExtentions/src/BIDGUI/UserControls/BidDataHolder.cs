@@ -408,12 +408,12 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
 
             if (!WorkOnlyWithSelectedElements && !ExtractElementsFromModelByCategoriesOrPromtToChoseCategory(AddUserGroups))
             {
-                return LanmeNo.Global.ElementsExtractResult.Cancelled;
+                return LanmeNo.Global.ElementsExtractResult.Canceled;
             }
 
             if (AllElements == null || (AllElements != null && AllElements.Count == 0))
             {
-                return LanmeNo.Global.ElementsExtractResult.ElementListIsEmpty;
+                return LanmeNo.Global.ElementsExtractResult.NoElements;
             }
 
             return LanmeNo.Global.ElementsExtractResult.OK;
