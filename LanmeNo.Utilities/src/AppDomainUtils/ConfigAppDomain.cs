@@ -49,9 +49,6 @@ namespace LanmeNo.Utilities.AppDomainUtils
             Process.Start(new ProcessStartInfo(_helpUrl) { UseShellExecute = true });
         }
 
-        /// <summary>The language the session was set up in (InitAppDomain), or else the given default.</summary>
-        public static string GetDesiredLanguage(string defaultLanguage = "en") => GetValue("Language", defaultLanguage);
-
         public static string GetValue(string key, string defaultValue) =>
             Values.TryGetValue(key, out string value) ? value : defaultValue;
 

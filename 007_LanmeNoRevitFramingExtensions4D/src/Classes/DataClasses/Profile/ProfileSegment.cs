@@ -59,7 +59,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
         public SegmentSplits Splits { get; set; }
 
         [System.Xml.Serialization.XmlIgnore]
-        public SegmentVJoinsData VJoinData = new SegmentVJoinsData();
+        public VJoinData VJoinData = new VJoinData();
 
         [System.Xml.Serialization.XmlIgnore]
         public LengthenPlatesNearSideCutOpening SideCutOpeningConnection = new LengthenPlatesNearSideCutOpening();
