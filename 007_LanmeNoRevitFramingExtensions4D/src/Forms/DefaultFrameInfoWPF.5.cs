@@ -1,3 +1,4 @@
+using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using Ac.Gui;
 using Ac.Mui;
 using LanmeNo.CommonControls.Services;

@@ -1,3 +1,4 @@
+using LanmeNo.Revit.Extentions.UValue.ElementBrowserInh;
 using LanmeNo.Collections.Extensions;
 using LanmeNo.Revit.Extentions.Common.Forms;
 using LanmeNo.Revit.Extentions.UValue;

@@ -9,6 +9,7 @@
  * swapped. PersistDefault writes the chosen category, configuration and group to the configuration
  * root and to the category folder.
  */
+using LanmeNo.Wpf.Extensions.EventsHandlers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

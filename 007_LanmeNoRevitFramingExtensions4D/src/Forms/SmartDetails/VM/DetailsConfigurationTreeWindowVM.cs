@@ -7,6 +7,7 @@
  * tab of every node in TreeNodes and calls its RefreshTabImages method, if it has one, so tab
  * images follow the settings.
  */
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using System.Linq;
 using System.ComponentModel;
 using System.Reflection;

@@ -1,3 +1,4 @@
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;

@@ -8,6 +8,7 @@
  * selected node's data and visible tabs into the form and record the node index; the tab handler
  * records the tab index in the same configuration.
  */
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System;

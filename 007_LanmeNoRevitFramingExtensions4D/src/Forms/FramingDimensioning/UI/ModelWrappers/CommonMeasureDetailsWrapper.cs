@@ -1,3 +1,4 @@
+using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
 using LanmeNo.CommonControls.Filtering.Implementations.RecursiveFilter.Model;
 using LanmeNo.Wpf.Extensions;
 using LanmeNo.Common.Model;

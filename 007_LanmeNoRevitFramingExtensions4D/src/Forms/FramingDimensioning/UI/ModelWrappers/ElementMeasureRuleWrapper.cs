@@ -1,3 +1,4 @@
+using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
 using LanmeNo.Common.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;

@@ -1,3 +1,4 @@
+using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using LanmeNo.Common.Model;
 using LanmeNo.Wpf.Extensions;
 

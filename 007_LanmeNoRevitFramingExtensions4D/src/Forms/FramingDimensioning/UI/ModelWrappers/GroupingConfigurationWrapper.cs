@@ -1,3 +1,5 @@
+using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
+using LanmeNo.Revit.FramingDimensioning.Common.Model.DTOs.DisplayModels;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails;
 using LanmeNo.Revit.Extentions.VB;
 using System.Linq;

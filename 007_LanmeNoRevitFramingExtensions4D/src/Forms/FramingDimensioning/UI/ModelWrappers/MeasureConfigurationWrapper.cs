@@ -1,3 +1,4 @@
+using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails;
 using System;
 using LanmeNo.Wpf.Extensions;

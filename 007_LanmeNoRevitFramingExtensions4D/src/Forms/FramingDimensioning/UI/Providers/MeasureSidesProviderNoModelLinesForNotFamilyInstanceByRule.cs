@@ -1,3 +1,4 @@
+using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;

@@ -1,3 +1,5 @@
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
+using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories;
 using System;
 using System.Collections.Generic;
 using System.Linq;

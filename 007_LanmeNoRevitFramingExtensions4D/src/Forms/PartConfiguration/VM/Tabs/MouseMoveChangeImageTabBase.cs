@@ -4,6 +4,7 @@
  * swapping the image root to match the shared host type and steel-tool state. Subclasses set both
  * fields and then call SetDefaultImages.
  */
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.View;
 using LanmeNo.Wpf.Extensions.Base;

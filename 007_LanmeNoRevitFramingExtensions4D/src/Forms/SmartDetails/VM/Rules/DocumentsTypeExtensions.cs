@@ -1,3 +1,4 @@
+using LanmeNo.Wpf.Extensions.EventsHandlers;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.CompoundStructureExtensions;
 using LanmeNo.ElementUtils;

@@ -9,6 +9,7 @@
  * itself. The predicates at the end classify a rule either by X-axis location and placement type
  * or by its concrete subclass.
  */
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.Revit.Extentions.InsertElements.InsertElements;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;

@@ -1,3 +1,4 @@
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using System;
 using System.Collections;
 using System.Collections.Generic;

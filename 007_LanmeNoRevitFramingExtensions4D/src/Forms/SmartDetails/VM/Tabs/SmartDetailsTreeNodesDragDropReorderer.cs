@@ -1,3 +1,4 @@
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using System.Linq;
 using System.Windows;
 using LanmeNo.Wpf.Extensions.ObservableCollections;

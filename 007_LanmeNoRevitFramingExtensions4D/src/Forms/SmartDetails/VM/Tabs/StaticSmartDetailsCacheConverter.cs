@@ -1,3 +1,4 @@
+using LanmeNo.Wpf.Extensions.EventsHandlers;
 using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;

@@ -9,6 +9,8 @@
  * ShowView, because they replace the default button bindings and because _applyAction decides
  * whether the window opens modal or modeless.
  */
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes.Interfaces;
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.CommonControls.UI.TreeConfiguration;
 using LanmeNo.CommonControls.UI.UserProficiencySettings;

@@ -1,3 +1,8 @@
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
+using LanmeNo.Revit.FramingDimensioning.BusinessLogic.DataRepositories;
+using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
+using LanmeNo.Revit.FramingDimensioning.Common.Factories;
+using LanmeNo.Revit.FramingDimensioning.Common.Providers;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.CommonControls.UI.GetValueViews;
 using LanmeNo.Utilities;

@@ -1,3 +1,4 @@
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;

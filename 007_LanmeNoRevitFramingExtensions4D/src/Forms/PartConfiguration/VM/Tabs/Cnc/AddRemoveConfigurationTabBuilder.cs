@@ -6,6 +6,7 @@
  */
 #region Namespaces
 
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.Wpf.Extensions.EventsHandlers.WeakAction;
 
 #endregion

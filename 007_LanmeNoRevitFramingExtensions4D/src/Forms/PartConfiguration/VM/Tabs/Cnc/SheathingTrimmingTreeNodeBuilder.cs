@@ -7,6 +7,7 @@
  */
 #region Namespaces
 
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using System;
 using Ac.Mui;
 using LanmeNo.CommonControls.UI.TreeConfiguration;

@@ -3,6 +3,7 @@
  * Build creates a T, copies every stored value onto it, reloads its default images and attaches
  * the data context. Values persist across builds, so one builder can produce several tabs.
  */
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using System;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs.Cnc
