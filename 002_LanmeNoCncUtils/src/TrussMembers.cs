@@ -58,7 +58,7 @@ namespace LanmeNo.CncUtils
                 chordsIds = new List<long>();
                 List<Autodesk.Revit.DB.FamilyInstance> webs = new List<Autodesk.Revit.DB.FamilyInstance>();
 
-                TrussUtils.GetTrussMembers(truss, ref memebers, ref bottomChords, ref rightAndLeftChords, ref chordsIds, ref webs);
+                TrussUtils.GetTrussMembers(truss, out memebers, out bottomChords, out rightAndLeftChords, out chordsIds, out webs);
                 var memebersLocationCurvesAll = CncElementUtils.ExtractLocationCurvesForTrussMembers(bottomChords);
                 List<CNCElement> memebersLocationCurvesChords = CncElementUtils.ExtractLocationCurvesForTrussMembers(rightAndLeftChords, CNCElementType.BottomChord);
                 List<CNCElement> memebersLocationCurvesWebs = CncElementUtils.ExtractLocationCurvesForTrussMembers(webs, CNCElementType.Web);

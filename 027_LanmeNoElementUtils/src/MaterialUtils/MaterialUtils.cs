@@ -66,7 +66,7 @@ namespace LanmeNo.ElementUtils.MaterialUtils
             return null;
         }
 
-        public static Material GetStructuralOrFirstElementMaterial(FamilyInstance element)
+        public static Material GetStructuralOrFirstElementMaterial(this FamilyInstance element)
         {
             var material = GetStructuralMaterial(element);
 

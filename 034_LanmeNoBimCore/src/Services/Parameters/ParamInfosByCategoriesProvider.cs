@@ -2,7 +2,8 @@
  * Describes the parameters that the elements of some categories have, in every document of the
  * container. The elements are collected with the filter made for the categories and kept when the
  * element filter lets them through; of the elements sharing a key, one stands for all. Their
- * instance, type and family parameters are described once each, by name.
+ * instance, type and family parameters are described once each, by name. With no key provider,
+ * every element stands for itself.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -28,8 +29,8 @@ namespace LanmeNo.BimCore.Services.Parameters
         public ParamInfosByCategoriesProvider(DocumentContainer docH,
             IValueProvider<List<BuiltInCategory>, ElementFilter> collectorFilterProvider,
             IFilter<Element> elementsFilter,
-            IValueProvider<Element, string> elementKeyProvider,
-            bool checkStorageType)
+            IValueProvider<Element, string> elementKeyProvider = null,
+            bool checkStorageType = false)
         {
             _docH = docH;
             _collectorFilterProvider = collectorFilterProvider;
@@ -45,7 +46,7 @@ namespace LanmeNo.BimCore.Services.Parameters
                 .SelectMany(info => new FilteredElementCollector(info.Doc).WherePasses(filter).ToElements()
                     .Where(e => _elementsFilter.Belongs(e))
                     .Select(e => ElementAndDocInstance.Create(e, info)))
-                .DistinctByExt(e => _elementKeyProvider.Provide(e.E))
+                .DistinctByExt(e => _elementKeyProvider != null ? _elementKeyProvider.Provide(e.E) : (object)e)
                 .ToList();
 
             var infos = new ElementsParametersInfoProviderLazy(

@@ -1,20 +1,12 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using LanmeNo.Repository.CncRepository;
-using LanmeNo.Repository.RevitRepository;
 using LanmeNo.Utilities;
-using LanmeNo.CuttingStock.Enums;
 using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
-using LanmeNo.Revit.FramingExtensions4D.TrussRT.TrussMemberMark.ViewModel;
 using LanmeNo.ElementUtils.StorageClasses;
-using LanmeNo.BimCore.BimFunctions;
-using LanmeNo.Revit.Extentions.BimFunction;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
-using LanmeNo.Revit.Extentions.BimFunction.TrussFunctions;
-using LanmeNo.Revit.UnitUtilities.Converters.Angle;
 using System.Windows.Threading;
 
 namespace LanmeNo.Revit.FramingExtensions4D.TrussRT.TrussMemberMark.View

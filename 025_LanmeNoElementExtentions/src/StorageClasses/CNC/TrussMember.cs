@@ -1,6 +1,5 @@
 using LanmeNo.ElementUtils.StorageClasses;
 using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
-using LanmeNo.CuttingStock.Enums;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.DB;
 using System;
