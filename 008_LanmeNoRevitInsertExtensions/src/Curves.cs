@@ -244,7 +244,7 @@ namespace LanmeNo.Revit.InsertExtensions
             {
                 XYZ vectorX = null;
                 XYZ vectorY = null;
-                VectorUtils.GetVectorsOfElementCrossSection(element, ref vectorX, ref vectorY);
+                VectorUtils.GetVectorsOfElementCrossSection(element, out vectorX, out vectorY);
                 if (vectorX == null || vectorY == null)
                 {
                     return point;
@@ -294,7 +294,7 @@ namespace LanmeNo.Revit.InsertExtensions
             {
                 XYZ vectorX = null;
                 XYZ vectorY = null;
-                VectorUtils.GetVectorsOfElementCrossSection(element, ref vectorX, ref vectorY);
+                VectorUtils.GetVectorsOfElementCrossSection(element, out vectorX, out vectorY);
                 if (vectorX == null || vectorY == null)
                 {
                     return point;
