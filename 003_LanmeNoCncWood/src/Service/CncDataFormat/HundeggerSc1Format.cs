@@ -845,9 +845,9 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                     }
 
                     analyzedBeam.Cuts = analyzedBeam.Cuts.OrderBy(x => x.DistanceFromStart1)
-                        .ThenBy(x => x.Type == LanmeNo.GeometryAnalyzer.Enums.CutType.MachineCut &&
+                        .ThenBy(x => x.Type == LanmeNo.GeometryAnalyzer.Enums.CutType.Cut &&
                                      x.Position == LanmeNo.GeometryAnalyzer.Enums.CutPosition.Start)
-                        .ThenBy(x => x.Type == LanmeNo.GeometryAnalyzer.Enums.CutType.MachineCut &&
+                        .ThenBy(x => x.Type == LanmeNo.GeometryAnalyzer.Enums.CutType.Cut &&
                                      x.Position == LanmeNo.GeometryAnalyzer.Enums.CutPosition.End)
                         .ToList();
 
@@ -856,7 +856,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                     LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts.CutParsingHelperUtils.RemoveCleanCutsWhitchInterferenceWithTenons(analyzedBeam, ref hasNoSawStartCut, ref hasSeatCutsAgainstTheTenons);
                     if (!hasSeatCutsAgainstTheTenons)
                     {
-                        if (!analyzedBeam.Cuts.Any(cI => cI is MachineOperation && cI.Type == CutType.MachineCut &&
+                        if (!analyzedBeam.Cuts.Any(cI => cI is MachineOperation && cI.Type == CutType.Cut &&
                                                                                    (cI as MachineOperation).Position == CutPosition.End &&
                                                                                    DoubleUtilities.IsDoublesEqual((cI as MachineOperation).Angle, Math.PI / 2) &&
                                                                                    DoubleUtilities.IsDoublesEqual((cI as MachineOperation).Bevel, Math.PI / 2)))
@@ -878,7 +878,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                     {
                         switch (cI.Type)
                         {
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.MachineCut:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.Cut:
                             {
                                 HundeggerScValueObject.SawCutType
                                     machineOperation = CreateSawCutOperation(analyzedBeam.ParsedBeam,
@@ -892,7 +892,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
                                 break;
                             }
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.ArchCut:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.ArcCut:
                                 HundeggerScValueObject.ArchCutType archCutOperation =
                                     CreateArchCutOperation(analyzedBeam.ParsedBeam,
                                         cI as LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes.ArcCut);
@@ -961,7 +961,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                 }
 
                                 break;
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.BirdMouthSimple:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.BirdsMouth:
                                 var birdMouthCutOperation = CreateBirdsMouthCut(analyzedBeam.ParsedBeam, cI as LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes.BirdMouthSimple);
                                 if (birdMouthCutOperation != null)
                                 {
@@ -970,9 +970,9 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                     operationTypes.Add(ItemsChoiceType.BirdsMouth);
                                 }
                                 break;
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.DrillCut90:
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.DrillCut0:
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.DrillCut:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.RoundHole:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.RoundOpening:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.DrillByDetail:
                             {
                                 var drilling = CreateDrillCut(analyzedBeam.ParsedBeam, cI as LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes.DrillCut);
                                 if (drilling != null)
@@ -982,7 +982,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                 }
                                 break;
                             }
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.HousingCut:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.Housing:
                                     HundeggerScValueObject.HousingType
                                 housingOperationHousingCut = null;
                                     if (cI is LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes.MachineOperation)
@@ -1004,7 +1004,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                 }
 
                                 break;
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.MachineHousingCut:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.HousingByDetail:
                                 HundeggerScValueObject.HousingType
                                     housingOperationMachineHousingCut = CreateHousing(analyzedBeam.ParsedBeam,
                                         cI as
@@ -1020,7 +1020,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                 break;
                             case LanmeNo.GeometryAnalyzer.Enums.CutType.DrillCut0Opening:
                             case LanmeNo.GeometryAnalyzer.Enums.CutType.DrillCut90Opening:
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.RectOpening:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.RectangularOpening:
                                 HundeggerScValueObject.HousingType
                                     housingOperationRectOpening = CreateRectOpening(analyzedBeam.ParsedBeam,
                                         cI as
@@ -1034,7 +1034,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
                                 break;
                             case LanmeNo.GeometryAnalyzer.Enums.CutType.Mortise:
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.MortiseAlongBrep:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.MortiseRadius:
                                 var mortiseOperation = CreateMortiseCut(analyzedBeam.ParsedBeam, cI as LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes.MortiseCut);
                                 if (mortiseOperation != null)
                                 {
@@ -1090,7 +1090,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
                                 break;
                             }
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.ValleyBirdmouth:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.ValleyRafterBirdsmouth:
                                 var valleyRafterCutOperation = CreateValleyRafterBirdsmouth(analyzedBeam.ParsedBeam,
                                     cI as
                                         LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes
@@ -1102,7 +1102,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                 }
 
                                 break;
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.HipBirdmouth:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.HipRafterBirdsmouth:
                                 var slopingCutOperation = CreateSlopingBirdsmouth(analyzedBeam.ParsedBeam,
                                     cI as
                                         LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes
@@ -1147,7 +1147,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                 }
 
                                 break;
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.Tenon:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.RoundedTenon:
                                 var tenonOperation = CreateTenonTypeCut(analyzedBeam.ParsedBeam, cI as LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes.Tenon);
                                 if (tenonOperation != null)
                                 {
@@ -1156,7 +1156,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                 }
 
                                 break;
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.ProfileArch:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.ProfileArchCotour:
                                 var profileContourType =
                                     CreateProfileContourTypeCut(analyzedBeam.ParsedBeam,
                                         cI as LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes.ProfileArchCotour);
@@ -1167,7 +1167,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                 }
 
                                 break;
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.ProfileContour:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.ProfileCotour:
                                 var profileContourCutType =
                                     CreateContourTypeCut(analyzedBeam.ParsedBeam,
                                         cI as LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes.ProfileContourCut, frameAnalyzerConfiguration);
@@ -1190,7 +1190,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
                                 break;
 
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.LayoutPositionMarcription:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.PositionLayoutMark:
                                 var marking = CreateLayoutMarkingOperation(analyzedBeam,
                                     cI as LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes.LayoutPositionMarkCut);
                                 if (marking != null)
@@ -1206,7 +1206,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
                     if (!hasNoSawStartCut)
                     {
-                        if (!analyzedBeam.Cuts.Any(cI => cI is MachineOperation && cI.Type == CutType.MachineCut &&
+                        if (!analyzedBeam.Cuts.Any(cI => cI is MachineOperation && cI.Type == CutType.Cut &&
                                                                                    (cI as MachineOperation).Position == CutPosition.Start &&
                                                                                    DoubleUtilities.IsDoublesEqual((cI as MachineOperation).Angle, Math.PI / 2) &&
                                                                                    DoubleUtilities.IsDoublesEqual((cI as MachineOperation).Bevel, Math.PI / 2)))

@@ -114,7 +114,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat.Implementations.Btlx
 
                 btlxPart.Processings = new ComponentTypeProcessings();
 
-                if (analyzedBeam.Cuts.Any(x => x.Type == LanmeNo.GeometryAnalyzer.Enums.CutType.BlockHouseHalfLaps))
+                if (analyzedBeam.Cuts.Any(x => x.Type == LanmeNo.GeometryAnalyzer.Enums.CutType.BlockHouseHalfLapBTL))
                 {
                     GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.AlongSideCutParsers.AlongSideCutParser.GroupAlongSideCuts(analyzedBeam);
                 }
@@ -243,7 +243,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat.Implementations.Btlx
             try
             {
                 var processLongitudinalCuts = frameAnalyzerConfig.ExportConfig.FrameElementsConfig.ProcessLongitudinalCuts;
-                if (!processLongitudinalCuts && cI.Type == GeometryAnalyzer.Enums.CutType.BlockHouseHalfLaps)
+                if (!processLongitudinalCuts && cI.Type == GeometryAnalyzer.Enums.CutType.BlockHouseHalfLapBTL)
                 {
                     return false;
                 }

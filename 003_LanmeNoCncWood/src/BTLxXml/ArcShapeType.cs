@@ -1,0 +1,10 @@
+namespace BTLxXml {
+    
+    [System.SerializableAttribute()]
+    public enum ArcShapeType {
+        
+        convex,
+        
+        concave,
+    }
+}

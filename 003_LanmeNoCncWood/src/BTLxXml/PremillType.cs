@@ -1,0 +1,8 @@
+namespace BTLxXml {
+    
+    [System.SerializableAttribute()]
+    public enum PremillType {
+        
+        angular,
+    }
+}

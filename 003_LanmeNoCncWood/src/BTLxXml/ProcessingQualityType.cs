@@ -1,0 +1,16 @@
+namespace BTLxXml {
+    
+    [System.SerializableAttribute()]
+    public enum ProcessingQualityType {
+        
+        automatic,
+        
+        fast,
+        
+        visible,
+        
+        auto,
+        
+        precision,
+    }
+}

@@ -1,0 +1,10 @@
+namespace BTLxXml {
+    
+    [System.SerializableAttribute()]
+    public enum TenonShapeType {
+        
+        automatic,
+        
+        square,
+    }
+}

@@ -1,0 +1,10 @@
+namespace BTLxXml {
+    
+    [System.SerializableAttribute()]
+    public enum ToolPositionType {
+        
+        left,
+        
+        right,
+    }
+}

@@ -1,0 +1,6 @@
+namespace HundeggerScValueObject {
+    
+    [System.SerializableAttribute()]
+    public enum DimOffsetReferenceEnumerationType {
+    }
+}
