@@ -24,6 +24,9 @@ namespace LanmeNo.Utilities.AppDomainUtils
                 _componentDisplayName = componentDisplayName;
         }
 
+        /// <summary>The language the session was set up in (InitAppDomain), or else the default.</summary>
+        public static string GetDesiredLanguage(string defaultLanguage = "en") => GetValue("Language", defaultLanguage);
+
         public static void SetComponentName(string componentName) => _componentName = componentName ?? string.Empty;
 
         public static string GetComponentName() => _componentName;
@@ -45,9 +48,6 @@ namespace LanmeNo.Utilities.AppDomainUtils
                 return;
             Process.Start(new ProcessStartInfo(_helpUrl) { UseShellExecute = true });
         }
-
-        /// <summary>The language the session was set up in (InitAppDomain), or else the given default.</summary>
-        public static string GetDesiredLanguage(string defaultLanguage = "en") => GetValue("Language", defaultLanguage);
 
         public static string GetValue(string key, string defaultValue) =>
             Values.TryGetValue(key, out string value) ? value : defaultValue;
