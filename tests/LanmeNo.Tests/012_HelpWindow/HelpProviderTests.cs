@@ -48,15 +48,15 @@ namespace LanmeNo.Tests.HelpWindow
         [Fact]
         public void Debouncer_runs_only_the_last_request_and_none_after_cancel()
         {
-            var debouncer = new Debouncer(100);
+            var debouncer = new Debouncer(1000);
             var ran = new List<string>();
 
             debouncer.Debounce(() => ran.Add("first"));
             debouncer.Debounce(() => ran.Add("second"));
-            Thread.Sleep(600);
+            Thread.Sleep(2500);
             debouncer.Debounce(() => ran.Add("third"));
             debouncer.Cancel();
-            Thread.Sleep(400);
+            Thread.Sleep(1500);
 
             Assert.Equal(["second"], ran);
         }

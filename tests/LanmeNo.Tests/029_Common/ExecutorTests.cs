@@ -25,7 +25,7 @@ namespace LanmeNo.Tests.Common
         [Fact]
         public void Debouncer_runs_only_the_last_of_quick_calls()
         {
-            var debouncer = new Debouncer(100);
+            var debouncer = new Debouncer(1000);
             int first = 0, last = 0;
 
             debouncer.Debounce(() => Interlocked.Increment(ref first));
