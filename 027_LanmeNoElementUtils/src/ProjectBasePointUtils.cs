@@ -5,7 +5,7 @@ namespace LanmeNo.ElementUtils
 {
     public static class ProjectBasePointUtils
     {
-        public static XYZ GetProjectBaseCoordinate(Document document)
+        public static XYZ GetProjectBaseCoordinate(this Document document)
         {
             // Project Base Point Coordinates
             XYZ pt = new XYZ(0, 0, 0);

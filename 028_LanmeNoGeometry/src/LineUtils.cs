@@ -974,7 +974,7 @@ public static class LineUtils
         return line;
     }
 
-    public static bool IsPointInLine(Line line, XYZ point)
+    public static bool IsPointInLine(this Line line, XYZ point)
     {
         return DoubleUtilities.IsDoublesEqual(line.Distance(point), 0.0);
     }

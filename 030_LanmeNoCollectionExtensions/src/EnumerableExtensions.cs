@@ -45,7 +45,7 @@ namespace LanmeNo.CollectionExtensions
         }
 
 
-        public static IEnumerable<T> OfOneExt<T>(T item)
+        public static IEnumerable<T> OfOneExt<T>(this T item)
         {
             // The list always has exactly one element, even when item is null.
             return new List<T> { item };

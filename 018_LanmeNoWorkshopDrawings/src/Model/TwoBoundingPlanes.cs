@@ -1,7 +1,9 @@
 /*
  * Two planes that bound something from two opposite sides.
  */
+using System;
 using Autodesk.Revit.DB;
+using LanmeNo.Utilities;
 
 namespace LanmeNo.WorkshopDrawings.Model
 {
@@ -16,5 +18,20 @@ namespace LanmeNo.WorkshopDrawings.Model
         public Plane Plane1 { get; set; }
 
         public Plane Plane2 { get; set; }
+
+        /// <summary>
+        /// Whether the point lies between the two planes, measured along the first plane's normal.
+        /// A point on either plane counts as inside unless the caller says otherwise.
+        /// </summary>
+        public bool IsPointBetweenBounds(XYZ point, bool pointOnBoundPlaneShouldBeConsideredAsInsideBounds = true)
+        {
+            double toPoint = Plane1.Normal.DotProduct(point - Plane1.Origin);
+            double toPlane2 = Plane1.Normal.DotProduct(Plane2.Origin - Plane1.Origin);
+            double min = Math.Min(0, toPlane2);
+            double max = Math.Max(0, toPlane2);
+            return pointOnBoundPlaneShouldBeConsideredAsInsideBounds
+                ? toPoint.IsBetween(min, max)
+                : toPoint.IsMoreAndNotEqual(min) && toPoint.IsLessAndNotEqual(max);
+        }
     }
 }

@@ -6,12 +6,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing
     {
         public static bool IsStartCalculatable(this CalculateFormulasForEnds enu)
         {
-            return enu == CalculateFormulasForEnds.StartAndEnd || enu == CalculateFormulasForEnds.Start;
+            return enu == CalculateFormulasForEnds.Both || enu == CalculateFormulasForEnds.Start;
         }
 
         public static bool IsEndCalculatable(this CalculateFormulasForEnds enu)
         {
-            return enu == CalculateFormulasForEnds.StartAndEnd || enu == CalculateFormulasForEnds.End;
+            return enu == CalculateFormulasForEnds.Both || enu == CalculateFormulasForEnds.End;
         }
     }
 }

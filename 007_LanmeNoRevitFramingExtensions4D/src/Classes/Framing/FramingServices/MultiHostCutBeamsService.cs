@@ -14,7 +14,6 @@ using LanmeNo.Utilities.Extensions;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
-using MessageBoxEx;
 using CutUtils = LanmeNo.ElementUtils.CutUtils;
 using CategorySelectionFilter = LanmeNo.ElementUtils.SelectionFilter.ElementCategoryFilter;
 

@@ -3,6 +3,7 @@
  * host model.
  */
 using Autodesk.Revit.DB;
+using LanmeNo.SplitExtentions.Models;
 
 namespace  LanmeNo.Revit.FramingExtensions4D.Classes.Roof.Sleepers.DTO
 {

@@ -16,9 +16,9 @@ namespace  LanmeNo.Revit.FramingExtensions4D.Classes.Roof.Sleepers.Persistance
             // Each call builds a new schema object with the same guid, name and field name, so
             // writers and readers always get matching values.
             return new GeneralElementSchema<SleeperInsertionInfo>(
-                    guid: new Guid("682FE3E9-195D-4716-A1D0-E0BBAAA031A6"),
+                    schemaGuid: new Guid("682FE3E9-195D-4716-A1D0-E0BBAAA031A6"),
                     schemaName: "Tools4Revit_Inserted_Sleeper_Info_Schema",
-                    docu: "Entity for persisting insertion information",
+                    documentation: "Entity for persisting insertion information",
                     fieldName: "SleeperInsertionInformation"
             );
         }

@@ -22,7 +22,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.SortAndCope.Framing.Dimensioning.Dimensionator.Commands;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut.CutsInverser
 {

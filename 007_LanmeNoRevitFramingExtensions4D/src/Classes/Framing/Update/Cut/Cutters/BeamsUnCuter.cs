@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using LanmeNo.ElementUtils;
 using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils.CutUtils;
-using LanmeNo.Revit.SortAndCope.Framing.Dimensioning.Dimensionator.Commands;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut.Cutters
 {

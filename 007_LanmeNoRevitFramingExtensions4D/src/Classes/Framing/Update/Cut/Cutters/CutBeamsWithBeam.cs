@@ -8,7 +8,6 @@ using LanmeNo.ElementUtils;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using LanmeNo.Revit.SortAndCope.Framing.Dimensioning.Dimensionator.Commands;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut.Cutters
 {

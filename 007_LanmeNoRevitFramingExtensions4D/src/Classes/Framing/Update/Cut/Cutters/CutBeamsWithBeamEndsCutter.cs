@@ -8,7 +8,6 @@ using System.Linq;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.SortAndCope.Framing.Dimensioning.Dimensionator.Commands;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut.Cutters
 {
