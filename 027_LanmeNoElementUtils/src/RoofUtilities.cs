@@ -86,7 +86,7 @@ namespace LanmeNo.ElementUtils
             return rFace;
         }
 
-        public static FaceArray GetTopOrBottomFaces(HostObject objRoof, bool top)
+        public static FaceArray GetTopOrBottomFaces(this HostObject objRoof, bool top)
         {
             FaceArray resultFaces = new FaceArray();
             try

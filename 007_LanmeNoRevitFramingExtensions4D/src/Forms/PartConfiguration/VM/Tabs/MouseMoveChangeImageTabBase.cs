@@ -6,7 +6,6 @@
  */
 using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.View;
 using LanmeNo.Wpf.Extensions.Base;
 using System;
 using System.Windows;
