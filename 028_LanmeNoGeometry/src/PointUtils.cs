@@ -326,7 +326,7 @@ namespace LanmeNo.Geometry
             return 0;
         }
         
-        public static double GetDistanceInVerctorWithSign(XYZ p1, XYZ p2, XYZ positiveVec)
+        public static double GetDistanceInVerctorWithSign(this XYZ p1, XYZ p2, XYZ positiveVec)
         {
             try
             {

@@ -3,7 +3,6 @@
  * parameter, keeping each command's distance. An empty or whitespace parameter leaves the list
  * unchanged, and exceptions are swallowed.
  */
-using LanmeNo.Common.Extentions;
 using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using LanmeNo.Geometry;
+using LanmeNo.Utilities;
 using LanmeNo.WorkshopDrawings.Model;
 using Autodesk.Revit.DB;
 

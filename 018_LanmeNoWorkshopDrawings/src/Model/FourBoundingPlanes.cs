@@ -1,6 +1,7 @@
 /*
  * The planes that bound something in a view from its top, bottom, left and right.
  */
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.WorkshopDrawings.Model
@@ -13,6 +14,22 @@ namespace LanmeNo.WorkshopDrawings.Model
             Bottom = bottom;
             Left = left;
             Right = right;
+        }
+
+        /// <summary>
+        /// Bounds of points: Bottom and Top through the first and the last point along up, Left
+        /// and Right through the first and the last along left; null when there are no points.
+        /// </summary>
+        public static FourBoundingPlanes GetFourBoundingPlanes(XYZ upDirection, XYZ leftDirection, IEnumerable<XYZ> points)
+        {
+            var alongUp = points.GetFromPointsByDirection(upDirection);
+            var alongLeft = points.GetFromPointsByDirection(leftDirection);
+            if (alongUp == null || alongLeft == null)
+            {
+                return null;
+            }
+
+            return new FourBoundingPlanes(alongUp.Plane2, alongUp.Plane1, alongLeft.Plane1, alongLeft.Plane2);
         }
 
         public Plane Top { get; set; }
