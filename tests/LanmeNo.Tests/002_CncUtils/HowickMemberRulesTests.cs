@@ -11,8 +11,8 @@ namespace LanmeNo.Tests.CncUtils
 {
     /// <summary>
     /// The member rules that the Howick and Pinnacle exporters apply to each stud or plate before
-    /// its commands are written: mirroring the commands, shifting the end dimples, the profile
-    /// grade and grouping by flange (tf).
+    /// its commands are written: mirroring the commands, shifting the end dimples, the member's own
+    /// dimple command, the profile grade and grouping by flange (tf).
     /// </summary>
     public class HowickMemberRulesTests
     {
@@ -64,6 +64,21 @@ namespace LanmeNo.Tests.CncUtils
             new HowickAdditionalStartEndDimpleOffset("DIMPLE").Offset(member);
 
             Assert.Equal(new[] { Tuple.Create(0.5, "DIMPLE") }, member.RawCommandsAndDistances);
+        }
+
+        [Fact]
+        public void Dimples_take_the_members_own_cnc_command_where_it_has_one()
+        {
+            var member = Stud(10, null, (0.5, "DIMPLE"), (4, "SWAGE"), (9, "DIMPLE"));
+            SetText(member.InstanceElement, "CNC Command", "BOLT");
+            var plain = Stud(10, null, (0.5, "DIMPLE"));
+            SetText(plain.InstanceElement, "CNC Command", " ");
+
+            new HowickDimpleToCustomCommandReplacer("DIMPLE").Replace(member);
+            new HowickDimpleToCustomCommandReplacer("DIMPLE").Replace(plain);
+
+            Assert.Equal(new[] { Tuple.Create(0.5, "BOLT"), Tuple.Create(4.0, "SWAGE"), Tuple.Create(9.0, "BOLT") }, member.RawCommandsAndDistances);
+            Assert.Equal(new[] { Tuple.Create(0.5, "DIMPLE") }, plain.RawCommandsAndDistances);
         }
 
         [Fact]
