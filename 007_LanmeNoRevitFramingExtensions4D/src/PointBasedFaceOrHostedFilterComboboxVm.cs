@@ -10,6 +10,7 @@ using LanmeNo.CommonControls.UI;
 using LanmeNo.CommonControls.UI.DisplayModel;
 using LanmeNo.Common.Model;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
+using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
 using LanmeNo.Revit.FramingExtensions4D;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
@@ -45,9 +46,9 @@ public class PointBasedFaceOrHostedFilterComboboxVm : ComboBoxVm<PointFaceOrHost
         // built.
         AvailableItems = new ObservableCollection<DisplayModel<PointFaceOrHostBasedFilter>>()
         {
-            new DisplayModel<PointFaceOrHostBasedFilter>(PointFaceOrHostBasedFilter.All.ToString(), Mui.Localization.GetString("globalCaptionAll"), PointFaceOrHostBasedFilter.All),
-            new DisplayModel<PointFaceOrHostBasedFilter>(PointFaceOrHostBasedFilter.FaceBased.ToString(), Mui.Localization.GetString("globalCaptionOnlyFaceBased"), PointFaceOrHostBasedFilter.FaceBased),
-            new DisplayModel<PointFaceOrHostBasedFilter>(PointFaceOrHostBasedFilter.Hosted.ToString(), Mui.Localization.GetString("globalCaptionOnlyHosted"), PointFaceOrHostBasedFilter.Hosted)
+            new DisplayModel<PointFaceOrHostBasedFilter>(PointFaceOrHostBasedFilter.AllPoints.ToString(), Mui.Localization.GetString("globalCaptionAll"), PointFaceOrHostBasedFilter.AllPoints),
+            new DisplayModel<PointFaceOrHostBasedFilter>(PointFaceOrHostBasedFilter.OnlyFaceBased.ToString(), Mui.Localization.GetString("globalCaptionOnlyFaceBased"), PointFaceOrHostBasedFilter.OnlyFaceBased),
+            new DisplayModel<PointFaceOrHostBasedFilter>(PointFaceOrHostBasedFilter.OnlyHosted.ToString(), Mui.Localization.GetString("globalCaptionOnlyHosted"), PointFaceOrHostBasedFilter.OnlyHosted)
         };
     }
     /// <summary>

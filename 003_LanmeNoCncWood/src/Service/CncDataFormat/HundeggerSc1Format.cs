@@ -2512,7 +2512,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                     }
                 }
                 else if (rules.MarkNamingRule.TextPositioningRule.TextPlacement ==
-                         TextPositioningType.Middle)
+                         TextPositioningType.Center)
                 {
                     HHTextType startLabel = CreateTextType(beamM.L_by_Solids / 2,
                         beamM.b() / 2, side, markName,
@@ -2536,7 +2536,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                     }
                 }
                 else if (rules.MarkNamingRule.TextPositioningRule.TextPlacement ==
-                         TextPositioningType.StartAndEnd)
+                         TextPositioningType.Both)
                 {
                     HHTextType startLabel = CreateTextType(offset,
                         beamM.b() / 2, side, markName,

@@ -5,7 +5,6 @@
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Profile.Data;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.Services.Miter;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;

@@ -6,7 +6,6 @@
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Profile.Data;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.Services.Miter;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
