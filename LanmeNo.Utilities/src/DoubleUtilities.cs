@@ -91,6 +91,9 @@ namespace LanmeNo.Utilities
         public static bool Is90Or270AnglePlusOrMinus(double angle) =>
             IsDoublesEqual(Math.Abs(angle), Math.PI / 2) || IsDoublesEqual(Math.Abs(angle), 3 * Math.PI / 2);
 
+        /// <summary>Above zero by more than the tolerance.</summary>
+        public static bool IsMoreThenZero(this double d) => IsMoreAndNotEqual(d, 0);
+
         /// <summary>d1 below d2 by more than the tolerance (the name some callers use for IsLessAndNotEqual).</summary>
         public static bool IsLessOrEqualAndNotEqual(double d1, double d2) => IsLessAndNotEqual(d1, d2);
 

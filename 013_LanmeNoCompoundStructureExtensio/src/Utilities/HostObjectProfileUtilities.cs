@@ -83,7 +83,7 @@ namespace LanmeNo.CompoundStructureExtensions.Utilities {
             return layerInfos;
         }
 
-        public static List<CompoundStructureLayerInfo> GetAllLayers(HostObject host) {
+        public static List<CompoundStructureLayerInfo> GetAllLayers(this HostObject host) {
             List<CompoundStructureLayerInfo> ret = new List<CompoundStructureLayerInfo>();
 
             try {
@@ -98,7 +98,7 @@ namespace LanmeNo.CompoundStructureExtensions.Utilities {
             return ret;
         }
 
-        public static List<CompoundStructureLayerInfo> GetAllLayers(Wall wall) {
+        public static List<CompoundStructureLayerInfo> GetAllLayers(this Wall wall) {
             List<CompoundStructureLayerInfo> ret = new List<CompoundStructureLayerInfo>();
 
             try {
@@ -406,7 +406,7 @@ namespace LanmeNo.CompoundStructureExtensions.Utilities {
             return layerPartBind;
         }
 
-        public static List<CompoundStructureLayerInfo> GetAllLayers(CeilingAndFloor floor) {
+        public static List<CompoundStructureLayerInfo> GetAllLayers(this CeilingAndFloor floor) {
             List<CompoundStructureLayerInfo> ret = new List<CompoundStructureLayerInfo>();
             try {
                 HostObjAttributes floorType = floor.GetHostObjectType();
@@ -454,7 +454,7 @@ namespace LanmeNo.CompoundStructureExtensions.Utilities {
             } catch { }
             return ret;
         }
-        public static List<CompoundStructureLayerInfo> GetAllLayers(RoofBase roofBase) {
+        public static List<CompoundStructureLayerInfo> GetAllLayers(this RoofBase roofBase) {
             List<CompoundStructureLayerInfo> ret = new List<CompoundStructureLayerInfo>();
             try {
                 HostObjAttributes floorType = roofBase.GetHostObjectType();
@@ -500,7 +500,7 @@ namespace LanmeNo.CompoundStructureExtensions.Utilities {
             } catch { }
             return ret;
         }
-        public static List<CompoundStructureLayerInfo> GetAllLayers(HostObjAttributes hostType) {
+        public static List<CompoundStructureLayerInfo> GetAllLayers(this HostObjAttributes hostType) {
             List<CompoundStructureLayerInfo> ret = new List<CompoundStructureLayerInfo>();
             try {
                 if (HostObjectUtilities.IsCurtainWall(hostType))

@@ -13,7 +13,7 @@ using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.Revit.Extentions.Serialization;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
-using static LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 

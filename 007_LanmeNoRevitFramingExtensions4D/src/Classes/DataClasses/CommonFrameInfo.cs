@@ -22,7 +22,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Wall;
-using static LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using Color = System.Windows.Media.Color;
 using SpacingType = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.SpacingType;
 

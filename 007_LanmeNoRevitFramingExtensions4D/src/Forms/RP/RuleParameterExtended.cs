@@ -117,6 +117,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.RP
         public double GetLenghtValueDoubleFromDoubleOfFractional(Document doc, double defaultValue) =>
             TryParseNumber(ValueString, out double value) ? ToInternal(doc, SpecTypeId.Length, value) : defaultValue;
 
+        /// <summary>
+        /// The length a spacing or offset row holds, read as the validators check it; the default
+        /// when it is no number.
+        /// </summary>
+        public double GetValueDoubleFromDoubleForValidation(Document doc, double defaultValue) =>
+            GetLenghtValueDoubleFromDoubleOfFractional(doc, defaultValue);
+
         /// <summary>An angle the user typed in display units (degrees), in radians; the default when it is no number.</summary>
         public double GetAngleValueDoubleFromDoubleOfFractional(Document doc, double defaultValue) =>
             TryParseNumber(ValueString, out double value) ? ToInternal(doc, SpecTypeId.Angle, value) : defaultValue;
