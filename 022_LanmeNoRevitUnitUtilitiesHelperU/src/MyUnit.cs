@@ -214,6 +214,33 @@ namespace LanmeNo.Revit.UnitUtilities
             return positive && degrees < 0 ? degrees + 360.0 : degrees;
         }
 
+        /// <summary>An angle in radians as decimal degrees, rounded to the given number of decimals.</summary>
+        public static double ConvertToDecimalDegreesFromApiWithRoundingSpecified(this double value, Document doc, int decimals = 2) =>
+            Math.Round(value * 180.0 / Math.PI, decimals);
+
+        /// <summary>
+        /// A length in internal units as millimetres, rounded to two decimals, whatever unit the document shows
+        /// lengths in. With roundToWhole it is rounded to a whole millimetre; with positive a negative length
+        /// is turned into its magnitude.
+        /// </summary>
+        public static double ConvertToMillimetersFromApiWithRounding(this double value, Document doc, bool roundToWhole = false, bool positive = false)
+        {
+            double millimeters = Math.Round(ConvertFromInternalUnitsToMillimeters(value), roundToWhole ? 0 : 2);
+            return positive ? Math.Abs(millimeters) : millimeters;
+        }
+
+        /// <summary>A length in internal units as millimetres, rounded to the given number of decimals.</summary>
+        public static double ConvertToMillimetersFromApiWithRoundingSpecified(this double value, Document doc, int decimals = 2) =>
+            Math.Round(ConvertFromInternalUnitsToMillimeters(value), decimals);
+
+        /// <summary>As ConvertToMillimetersFromApiWithRoundingSpecified: the precision is the number of decimals.</summary>
+        public static double ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(this double value, Document doc, int precision) =>
+            ConvertToMillimetersFromApiWithRoundingSpecified(value, doc, precision);
+
+        /// <summary>A length in internal units as decimal inches, rounded to the given number of decimals.</summary>
+        public static double ConvertToDecimalInchesFromApiWithRoundingSpecified(this double value, Document doc, int decimals) =>
+            Math.Round(UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Inches), decimals);
+
         /// <summary>A length as the document shows it, rounded (CovertFromApiWithRoundingLengthOnly), with its unit: "1219.2 mm" or "48\"".</summary>
         public static string ConvertLengthFromApiToVisibleStringValue(double value, Document doc) => ConvertPipeSizeFromApiToVisibleStringValue(value, doc);
 

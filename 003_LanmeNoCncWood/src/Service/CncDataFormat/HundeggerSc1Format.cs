@@ -846,9 +846,9 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
                     analyzedBeam.Cuts = analyzedBeam.Cuts.OrderBy(x => x.DistanceFromStart1)
                         .ThenBy(x => x.Type == LanmeNo.GeometryAnalyzer.Enums.CutType.Cut &&
-                                     x.Position == LanmeNo.GeometryAnalyzer.Enums.CutPosition.Start)
+                                     x.Position == LanmeNo.GeometryAnalyzer.Enums.CutPosition.Left)
                         .ThenBy(x => x.Type == LanmeNo.GeometryAnalyzer.Enums.CutType.Cut &&
-                                     x.Position == LanmeNo.GeometryAnalyzer.Enums.CutPosition.End)
+                                     x.Position == LanmeNo.GeometryAnalyzer.Enums.CutPosition.Right)
                         .ToList();
 
                     bool hasNoSawStartCut = false;
@@ -857,7 +857,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                     if (!hasSeatCutsAgainstTheTenons)
                     {
                         if (!analyzedBeam.Cuts.Any(cI => cI is MachineOperation && cI.Type == CutType.Cut &&
-                                                                                   (cI as MachineOperation).Position == CutPosition.End &&
+                                                                                   (cI as MachineOperation).Position == CutPosition.Right &&
                                                                                    DoubleUtilities.IsDoublesEqual((cI as MachineOperation).Angle, Math.PI / 2) &&
                                                                                    DoubleUtilities.IsDoublesEqual((cI as MachineOperation).Bevel, Math.PI / 2)))
                         {
@@ -1207,7 +1207,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                     if (!hasNoSawStartCut)
                     {
                         if (!analyzedBeam.Cuts.Any(cI => cI is MachineOperation && cI.Type == CutType.Cut &&
-                                                                                   (cI as MachineOperation).Position == CutPosition.Start &&
+                                                                                   (cI as MachineOperation).Position == CutPosition.Left &&
                                                                                    DoubleUtilities.IsDoublesEqual((cI as MachineOperation).Angle, Math.PI / 2) &&
                                                                                    DoubleUtilities.IsDoublesEqual((cI as MachineOperation).Bevel, Math.PI / 2)))
                         {
@@ -1650,8 +1650,8 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
             try
             {
                 var drillType = new DrillingType();
-                if (cI.Position == LanmeNo.GeometryAnalyzer.Enums.CutPosition.Start ||
-                    cI.Position == LanmeNo.GeometryAnalyzer.Enums.CutPosition.End)
+                if (cI.Position == LanmeNo.GeometryAnalyzer.Enums.CutPosition.Left ||
+                    cI.Position == LanmeNo.GeometryAnalyzer.Enums.CutPosition.Right)
                 {
                     drillType.ReferenceSide = 1;
                 }
@@ -1680,8 +1680,8 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                 drillType.CrossMeas1 =
                     LanmeNo.Revit.UnitUtilities.MyUnit.ConvertToMillimetersFromApiWithRoundingSpecified(
                         cI.CrossMeas1, DocH.CurrentProjectDocument, 1);
-                if (cI.Position == LanmeNo.GeometryAnalyzer.Enums.CutPosition.Start ||
-                    cI.Position == LanmeNo.GeometryAnalyzer.Enums.CutPosition.End)
+                if (cI.Position == LanmeNo.GeometryAnalyzer.Enums.CutPosition.Left ||
+                    cI.Position == LanmeNo.GeometryAnalyzer.Enums.CutPosition.Right)
                 {
                     drillType.CrossMeas2 =
                         LanmeNo.Revit.UnitUtilities.MyUnit.ConvertToMillimetersFromApiWithRoundingSpecified(
@@ -1814,7 +1814,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                 return new SawCutType()
                 {
                     ReferenceSide = 3,
-                    Orientation = cI.Position == LanmeNo.GeometryAnalyzer.Enums.CutPosition.Start
+                    Orientation = cI.Position == LanmeNo.GeometryAnalyzer.Enums.CutPosition.Left
                         ? PartEndEnumerationType.Right
                         : PartEndEnumerationType.Left,
                     Angle = LanmeNo.Revit.UnitUtilities.MyUnit.ConvertToDecimalDegreesFromApiWithRoundingSpecified(cI.Angle, DocH.CurrentProjectDocument, 1),

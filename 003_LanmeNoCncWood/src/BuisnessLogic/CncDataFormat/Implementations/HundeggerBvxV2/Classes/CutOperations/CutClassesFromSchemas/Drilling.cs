@@ -108,14 +108,14 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
                     // the depth reaches the thickness, or whenever the depth is zero. Example:
                     // with a thickness of 0.5, depth 0.5 gives Infinite only with makeInfinite,
                     // depth 0 always gives Infinite, and depth 0.3 always gives DrillingDepth.
-                    drill.DepthUsing = makeInfinite && DoubleUtilities.IsMoreOrEqual(cI.Depth, distance) || DoubleUtilities.IsDoublesEqual(cI.Depth, 0) ? DrillingDepthUsing.Infinite : DrillingDepthUsing.DrillingDepth;
+                    drill.DepthUsing = makeInfinite && DoubleUtilities.IsMoreOrEqual(cI.Depth, distance) || DoubleUtilities.IsDoublesEqual(cI.Depth, 0) ? DrillingDepthUsing.Infinite : DrillingDepthUsing.Value;
                     drill.RotationX = MyUnit.ConvertToDecimalDegreesFromApiWithRoundingSpecified(cI.Angle, doc);
                     drill.RotationY = MyUnit.ConvertToDecimalDegreesFromApiWithRoundingSpecified(cI.Bevel, doc);
-                    // Off for null, blank text or "no" in any casing (such as "No"). On for every
+                    // sfNone for null, blank text or "no" in any casing (such as "No"). sfToolPath for every
                     // other text, such as "yes".
                     drill.SplinterFree = string.IsNullOrWhiteSpace(cI.SplinterFree) || cI.SplinterFree.ToLower() == "no"
-                                     ? SplinterFreeEnum.Off
-                                     : SplinterFreeEnum.On;
+                                     ? SplinterFreeEnum.sfNone
+                                     : SplinterFreeEnum.sfToolPath;
                 }
             }
             catch (Exception)

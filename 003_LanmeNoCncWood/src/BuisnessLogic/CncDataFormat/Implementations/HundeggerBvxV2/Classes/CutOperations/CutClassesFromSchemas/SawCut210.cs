@@ -39,7 +39,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
 
         private static SawCutOrientation CutSideId(MachineOperation cI)
         {
-            return cI.Position == CutPosition.Start ? SawCutOrientation.Left : SawCutOrientation.Right;
+            return cI.Position == CutPosition.Left ? SawCutOrientation.Left : SawCutOrientation.Right;
         }
 
 
