@@ -66,6 +66,14 @@ namespace Autodesk.Revit.Creation
             return _document.AddElement(dimension);
         }
 
+        /// <summary>A spot elevation at the point of the reference, placed in the view; the stand-in measures nothing.</summary>
+        public SpotDimension NewSpotElevation(View view, Reference reference, XYZ origin, XYZ bend, XYZ end, XYZ refPt, bool hasLeader)
+        {
+            SpotDimension spot = new SpotDimension { View = view, Origin = origin, OwnerViewId = view?.Id ?? ElementId.InvalidElementId };
+            if (reference != null) spot.References.Append(reference);
+            return _document.AddElement(spot);
+        }
+
         public Autodesk.Revit.DB.Mechanical.Space NewSpace(Level level, UV point) => NewSpace(level, null, point);
 
         public Autodesk.Revit.DB.Mechanical.Space NewSpace(Level level, Phase phase, UV point) =>

@@ -16,6 +16,9 @@ namespace Autodesk.Revit.DB
 
         public ICollection<ElementId> VGridLineIds { get; set; } = new List<ElementId>();
 
+        /// <summary>The stand-in grid knows no outline: the new line has no curve and no segments.</summary>
+        public CurtainGridLine AddGridLine(bool isUGridLine, XYZ position, bool oneSegmentOnly) => new CurtainGridLine { IsUGridLine = isUGridLine };
+
         public ICollection<CurtainCell> GetCurtainCells() => Cells.ToList();
 
         public ICollection<ElementId> GetMullionIds() => MullionIds.ToList();

@@ -11,6 +11,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.Filters;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies;
+using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using LanmeNo.Utilities.AppDomainUtils;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;

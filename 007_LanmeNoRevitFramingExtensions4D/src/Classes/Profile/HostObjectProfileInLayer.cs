@@ -8,6 +8,7 @@ using Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes;
 
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 
 using LanmeNo.CompoundStructureExtensions.Classes;
 using LanmeNo.CompoundStructureExtensions.Utilities;

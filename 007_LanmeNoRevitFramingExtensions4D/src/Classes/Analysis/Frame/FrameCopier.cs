@@ -13,6 +13,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
+using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;

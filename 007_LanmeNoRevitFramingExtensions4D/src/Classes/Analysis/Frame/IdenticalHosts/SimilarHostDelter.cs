@@ -5,6 +5,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LanmeNo.ProgressBar;

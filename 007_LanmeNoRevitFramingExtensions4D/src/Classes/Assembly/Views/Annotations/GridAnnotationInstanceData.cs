@@ -1,5 +1,6 @@
 using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils;
+using GridUtils = LanmeNo.ElementUtils.GridUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Views.Annotations

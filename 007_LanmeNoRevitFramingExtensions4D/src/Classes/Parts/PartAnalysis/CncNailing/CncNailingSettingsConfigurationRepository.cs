@@ -9,6 +9,7 @@
 using LanmeNo.Repository.Common;
 using LanmeNo.Repository.Configuration;
 using LanmeNo.Repository.Repositories.Interfaces;
+using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,6 +4,7 @@ using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.PartUtilities;
 using LanmeNo.GeometryAnalyzer.ExtensionMethods;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;

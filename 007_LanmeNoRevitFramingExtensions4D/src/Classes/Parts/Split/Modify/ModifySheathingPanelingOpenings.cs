@@ -16,6 +16,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.Filters;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
+using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils;
 using Ac.Mui;
