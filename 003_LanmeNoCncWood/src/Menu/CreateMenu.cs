@@ -14,11 +14,11 @@ using Autodesk.Revit.UI;
 using System.Drawing;
 using LanmeNo.Common;
 using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
-using LanmeNo.Revit.CommonMethodsUtil;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.Revit.MenuBuilder;
 using LanmeNo.Utilities;
 using LanmeNo.Revit.Extentions.AppVerCheckUtils;
+using CncTypeExtensions = LanmeNo.CncWood.Utils.CncTypeExtensions;
 
 namespace LanmeNo.CncWood.Menu
 {

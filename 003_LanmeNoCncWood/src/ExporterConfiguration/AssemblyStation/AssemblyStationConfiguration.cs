@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.BimCore.Models.Parameters;
-using LanmeNo.CncWood.core;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.CommonControls.UI.ItemsSelection;
 using LanmeNo.ElementExtentions;

@@ -1,4 +1,3 @@
-using LanmeNo.CncWood.Core;
 using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using LanmeNo.BimCore.Models.Parameters;
 using LanmeNo.Wpf.Extensions.Base;

@@ -1,4 +1,3 @@
-using LanmeNo.CncWood.Core;
 using LanmeNo.Wpf.Extensions.Base;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;

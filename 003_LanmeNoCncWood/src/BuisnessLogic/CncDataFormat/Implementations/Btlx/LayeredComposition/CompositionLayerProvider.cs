@@ -17,7 +17,6 @@ using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;
 using System.Collections.Generic;
-using BTLxXml = LanmeNo.CncWood.BtlxXml;
 using Ge = LanmeNo.Geometry.Extensions;
 using Plane = Autodesk.Revit.DB.Plane;
 using RevitDB = Autodesk.Revit.DB;

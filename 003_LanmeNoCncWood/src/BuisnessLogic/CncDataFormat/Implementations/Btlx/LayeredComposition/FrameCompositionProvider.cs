@@ -15,7 +15,6 @@ using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using System.Collections.Generic;
 using System.Linq;
 using RevitDB = Autodesk.Revit.DB;
-using BTLxXml = LanmeNo.CncWood.BtlxXml;
 using Ge = LanmeNo.Geometry.Extensions;
 namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Btlx.LayeredComposition
 {
