@@ -6,7 +6,7 @@ using Autodesk.Revit.DB.Structure;
 
 namespace LanmeNo.ElementUtils;
 
-public class AssemblyUtils
+public static class AssemblyUtils
 {
     public static string GetAssemblyName(Element superComponent)
     {
@@ -326,7 +326,7 @@ public class AssemblyUtils
         return null;
     }
 
-    public static List<Element> GetMembers(AssemblyInstance assemblyInstance)
+    public static List<Element> GetMembers(this AssemblyInstance assemblyInstance)
     {
         var result = new List<Element>();
 

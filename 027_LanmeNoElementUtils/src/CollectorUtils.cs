@@ -74,7 +74,7 @@ namespace LanmeNo.ElementUtils
         public static Category GetCategory(Document document, long categoryId) =>
             document == null ? null : Category.GetCategory(document, new ElementId(categoryId));
 
-        public static List<Element> GetElementsOfClass(Document document, Type type) =>
+        public static List<Element> GetElementsOfClass(this Document document, Type type) =>
             new FilteredElementCollector(document).OfClass(type).WhereElementIsNotElementType().ToList();
 
         /// <summary>Every element of the class, element types included.</summary>

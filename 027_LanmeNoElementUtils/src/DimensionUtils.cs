@@ -121,7 +121,7 @@ namespace LanmeNo.ElementUtils
             return 0;
         }
 
-        public static double GetDimensionSnapDistance(DimensionType? dt)
+        public static double GetDimensionSnapDistance(this DimensionType? dt)
         {
             try
             {

@@ -250,7 +250,7 @@ namespace LanmeNo.ElementUtils
         /// </summary>
         /// <param name="uiDocument">Active document</param>
         /// <param name="element"></param>
-        public static void SelectElement(UIDocument uiDocument, Element element, bool clearSelection = true)
+        public static void SelectElement(this UIDocument uiDocument, Element element, bool clearSelection = true)
         {
             try
             {

@@ -1,7 +1,8 @@
 /*
  * Null-tolerant transaction steps: Start opens a named transaction on a document, Commit and
  * RollBack end one only while it is still running, so a catch block may roll back whatever state
- * the transaction is in.
+ * the transaction is in. Commit hands back the transaction's failure handling options, so that
+ * the same transaction can be started again with them.
  */
 using Autodesk.Revit.DB;
 
@@ -19,11 +20,26 @@ namespace LanmeNo.ElementUtils
         public static TransactionStatus GetStatus(Transaction transaction) =>
             transaction == null ? TransactionStatus.Uninitialized : transaction.GetStatus();
 
-        public static void Commit(Transaction transaction)
+        public static FailureHandlingOptions Commit(Transaction transaction)
         {
+            FailureHandlingOptions options = transaction?.GetFailureHandlingOptions();
             if (GetStatus(transaction) == TransactionStatus.Started)
             {
                 transaction.Commit();
+            }
+            return options;
+        }
+
+        public static void Start(Transaction transaction, FailureHandlingOptions options)
+        {
+            if (transaction == null || GetStatus(transaction) == TransactionStatus.Started)
+            {
+                return;
+            }
+            transaction.Start();
+            if (options != null)
+            {
+                transaction.SetFailureHandlingOptions(options);
             }
         }
 

@@ -582,7 +582,7 @@ namespace LanmeNo.ElementUtils
             return result;
         }
 
-        public static List<View> GetViewsOnSheet(ViewSheet sheet)
+        public static List<View> GetViewsOnSheet(this ViewSheet sheet)
         {
             var res = new List<View>();
             try
@@ -605,7 +605,7 @@ namespace LanmeNo.ElementUtils
             return res;
         }
 
-        public static List<View> GetViewsOnSheet(ViewSheet sheet, ViewType type, List<ViewType> typeFilter)
+        public static List<View> GetViewsOnSheet(this ViewSheet sheet, ViewType type, List<ViewType> typeFilter)
         {
             var res = new List<View>();
             try

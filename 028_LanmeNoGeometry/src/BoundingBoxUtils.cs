@@ -471,7 +471,7 @@ namespace LanmeNo.Geometry
             Expand3(bbox, expandVector0, expandVector1, lengthenDistance2);
         }
 
-        public static BoundingBoxXYZ GetBoundingBoxWithoutLabel(Element viewPort, View view = null)
+        public static BoundingBoxXYZ GetBoundingBoxWithoutLabel(this Element viewPort, View view = null)
         {
             try
             {

@@ -48,6 +48,9 @@ namespace Autodesk.Revit.DB
 
         public void SetTransform(Transform transform) => _transform = transform;
 
+        /// <summary>Stand-in only: the assembly's geometry is not known, so its centre is the origin of its transform.</summary>
+        public XYZ GetCenter() => GetTransform().Origin;
+
         public bool AllowsAssemblyViewCreation() => GetMemberIds().Count > 0;
 
         /// <summary>An assembly is named after the category of one of its members.</summary>

@@ -75,5 +75,11 @@ namespace Autodesk.Revit.DB
         public void AddFilter(ScheduleFilter filter) => _filters.Add(filter);
 
         public void ClearFilters() => _filters.Clear();
+
+        public void SetFilters(IList<ScheduleFilter> filters)
+        {
+            _filters.Clear();
+            _filters.AddRange(filters);
+        }
     }
 }

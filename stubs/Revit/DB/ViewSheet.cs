@@ -1,4 +1,5 @@
 // Stands in for Revit's Autodesk.Revit.DB.ViewSheet: a sheet and the views placed on it.
+using System.Linq;
 using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
@@ -15,6 +16,10 @@ namespace Autodesk.Revit.DB
         public void PlaceView(View view) => _placed.Add(view.Id);
 
         public ISet<ElementId> GetAllPlacedViews() => new HashSet<ElementId>(_placed);
+
+        /// <summary>The viewports of the document that stand on this sheet.</summary>
+        public ISet<ElementId> GetAllViewports() =>
+            new HashSet<ElementId>(new FilteredElementCollector(Document).OfClass(typeof(Viewport)).Cast<Viewport>().Where(v => v.SheetId == Id).Select(v => v.Id));
 
         public static ViewSheet Create(Document document, ElementId titleBlockTypeId) => document.AddElement(new ViewSheet());
     }

@@ -26,6 +26,10 @@ namespace Autodesk.Revit.DB
         /// <summary>Stand-in only: the viewport's box on the sheet, as set (nothing is laid out).</summary>
         public Outline BoxOutline { get; set; }
 
+        public XYZ GetBoxCenter() => Center ?? XYZ.Zero;
+
+        public void SetBoxCenter(XYZ point) => Center = point;
+
         public Outline GetBoxOutline() => BoxOutline ?? new Outline(Center ?? XYZ.Zero, Center ?? XYZ.Zero);
     }
 }

@@ -1,6 +1,6 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
+using LanmeNo.Common.DTO;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.SerializationUtils;
 using System.Collections.Generic;
@@ -13,15 +13,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Persistance
         public string AssemblyName { get; set; } = "-";
         public FrameAssemblyInfo() { }
 
-        public FrameAssemblyInfo(GuidAndName assemblyConfiguration)
+        public FrameAssemblyInfo(EntryGuidAndName assemblyConfiguration)
         {
             AssemblyConfiguration = assemblyConfiguration;
         }
 
-        public GuidAndName AssemblyConfiguration { get; set; }
+        public EntryGuidAndName AssemblyConfiguration { get; set; }
         public FrameAssemblyType FrameAssemblyType { get; set; }
 
-        public static void PeristStatic(AssemblyInstance assembly, GuidAndName assemblyConfiguration)
+        public static void PeristStatic(AssemblyInstance assembly, EntryGuidAndName assemblyConfiguration)
         {
             new FrameAssemblyInfo(assemblyConfiguration).Perist(assembly);
         }
@@ -69,7 +69,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Persistance
             catch { }
         }
 
-        public static FrameAssemblyInfo Get(Element assembly)
+        public static FrameAssemblyInfo Get(this Element assembly)
         {
             var def = new FrameAssemblyInfo();
             try
@@ -96,7 +96,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Persistance
             return def;
         }
 
-        public static bool HasExtendedData(Element assembly)
+        public static bool HasExtendedData(this Element assembly)
         {
             try
             {

@@ -1,5 +1,5 @@
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
-using LanmeNo.Revit.Extentions.InsertElements.Grouping;
+using LanmeNo.ElementUtils;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
