@@ -24,5 +24,16 @@ namespace LanmeNo.Revit.Extentions.InsertElements
             if (Transaction != null && Transaction.HasStarted())
                 Transaction.Commit();
         }
+
+        /// <summary>
+        /// Commits what the command has done so far and starts the shared transaction again, so the
+        /// changes are in the model (for a group, a dialog or a refreshed view) and the command goes on
+        /// changing it.
+        /// </summary>
+        public static void CommitTransactionWallPlus()
+        {
+            CommitTransaction();
+            StartTransaction();
+        }
     }
 }

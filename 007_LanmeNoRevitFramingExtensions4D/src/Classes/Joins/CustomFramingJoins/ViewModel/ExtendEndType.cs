@@ -1,0 +1,13 @@
+/*
+ * When a member's end is marked extended: never, at an L connection, at a T connection, or at any connection.
+ */
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel
+{
+    public enum ExtendEndType
+    {
+        NoExtend,
+        ExtendWhenLConnection,
+        ExtendWhenTConnection,
+        ExtendWhenAnyConnection
+    }
+}
