@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using Ac.Mui;
+using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.Extentions.Migrate2013.Schedules
 {
@@ -19,6 +21,19 @@ namespace LanmeNo.Revit.Extentions.Migrate2013.Schedules
         public SchedulableFieldColorController(Action<bool> onCheckChanged)
         {
             _onCheckChanged = onCheckChanged;
+        }
+
+        /// <summary>The fields that schedules of the shown categories offer, once extracted.</summary>
+        public List<SchedulableField> SchedulableFields = new List<SchedulableField>();
+
+        /// <summary>Asks each category's schedule for its fields (this takes a while).</summary>
+        public void ExtractSchedulableFields(Document document, List<Category> categories)
+        {
+            SchedulableFields = new List<SchedulableField>();
+            foreach (Category category in categories)
+            {
+                SchedulableFields.AddRange(ScheduleManager.GetCategorySchedulableFields(document, category.Id));
+            }
         }
 
         /// <summary>Puts the check box into the panel's last column (once).</summary>
