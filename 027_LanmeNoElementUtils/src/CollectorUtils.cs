@@ -74,7 +74,7 @@ namespace LanmeNo.ElementUtils
         public static Category GetCategory(Document document, long categoryId) =>
             document == null ? null : Category.GetCategory(document, new ElementId(categoryId));
 
-        public static List<Element> GetElementsOfClass(Document document, Type type) =>
+        public static List<Element> GetElementsOfClass(this Document document, Type type) =>
             new FilteredElementCollector(document).OfClass(type).WhereElementIsNotElementType().ToList();
 
         /// <summary>Every element of the class, element types included.</summary>
@@ -104,6 +104,10 @@ namespace LanmeNo.ElementUtils
 
         public static List<Element> GetElementsOfCategory(Document document, Category category) =>
             category == null ? new List<Element>() : new FilteredElementCollector(document).OfCategoryId(category.Id).WhereElementIsNotElementType().ToList();
+
+        /// <summary>The category's elements, less those excluded.</summary>
+        public static List<Element> GetElementsOfCategory(Document document, Category category, ICollection<ElementId> excludedIds) =>
+            category == null ? new List<Element>() : new FilteredElementCollector(document).OfCategoryId(category.Id).WhereElementIsNotElementType().Excluding(excludedIds).ToList();
 
         public static List<FamilySymbol> GetTitleBlocksFamilySymbols(Document document) =>
             new FilteredElementCollector(document).OfCategory(BuiltInCategory.OST_TitleBlocks).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>().ToList();
