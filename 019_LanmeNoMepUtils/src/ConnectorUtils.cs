@@ -478,7 +478,7 @@ namespace LanmeNo.MepUtils
             return null;
         }
 
-        public static List<Connector> GetConnectorsAtPoint(Document _document,
+        public static List<Connector> GetConnectorsAtPoint(this Document _document,
                                                                   XYZ point)
         {
             try

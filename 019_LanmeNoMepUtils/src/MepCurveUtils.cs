@@ -923,7 +923,7 @@ namespace LanmeNo.MepUtils
             }
             return elem;
         }
-        public static List<ConnectorConnectedToElementConnector> GetMepCurvesSideElementsWithInCurveConnectorType(MEPCurve mepCurve)
+        public static List<ConnectorConnectedToElementConnector> GetMepCurvesSideElementsWithInCurveConnectorType(this MEPCurve mepCurve)
         {
             List<ConnectorConnectedToElementConnector> c2eConnectors = new List<ConnectorConnectedToElementConnector>();
             try

@@ -40,7 +40,7 @@ namespace LanmeNo.Revit.UnitUtilities
         /// A double parameter's value in the unit it is shown in, rounded to three decimals; with
         /// floorIfMillimeters floored as FloorValueIfMillimeters does.
         /// </summary>
-        public static double CovertFromApiWithRounding(Parameter parameter, bool floorIfMillimeters)
+        public static double CovertFromApiWithRounding(this Parameter parameter, bool floorIfMillimeters = false)
         {
             ForgeTypeId unitTypeId = parameter.GetUnitTypeId();
             double value = IsValidForgeId(unitTypeId) ? UnitUtils.ConvertFromInternalUnits(parameter.AsDouble(), unitTypeId) : parameter.AsDouble();

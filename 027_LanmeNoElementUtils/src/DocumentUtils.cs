@@ -170,7 +170,7 @@ namespace LanmeNo.ElementUtils
             return null;
         }
 
-        public static bool IsActiveUIDocument(Autodesk.Revit.UI.UIApplication application, Autodesk.Revit.DB.Document document)
+        public static bool IsActiveUIDocument(this Autodesk.Revit.UI.UIApplication application, Autodesk.Revit.DB.Document document)
         {
             return document.PathName == application.ActiveUIDocument.Document.PathName;
         }
@@ -181,7 +181,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="documentMain"></param>
         /// <param name="documentChild"></param>
         /// <returns></returns>
-        public static bool IsActiveUIDocument(Autodesk.Revit.DB.Document documentMain, Autodesk.Revit.DB.Document documentChild)
+        public static bool IsActiveUIDocument(this Autodesk.Revit.DB.Document documentMain, Autodesk.Revit.DB.Document documentChild)
         {
             return documentChild.PathName == documentMain.PathName;
         }

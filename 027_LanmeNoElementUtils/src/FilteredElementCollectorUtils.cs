@@ -92,7 +92,7 @@ namespace LanmeNo.ElementUtils {
         /// raise. The retry uses the original points swapped.
         /// </summary>
         public static FilteredElementCollector GetFilteredElementCollectorByOutlinePointsVertical
-        (Document document, XYZ point0, XYZ point1) {
+        (this Document document, XYZ point0, XYZ point1) {
             try {
                 FilteredElementCollector collector = null;
                 XYZ bBoxPoint0 = null;
@@ -283,7 +283,7 @@ namespace LanmeNo.ElementUtils {
         /// Keeps only instances of the given class. Returns null if OfClass or the collector
         /// throws.
         /// </summary>
-        public static FilteredElementCollector GetFilteredElementCollectorByClass(Document document, Type type) {
+        public static FilteredElementCollector GetFilteredElementCollectorByClass(this Document document, Type type) {
             try {
                 FilteredElementCollector collector = new FilteredElementCollector(document);
                 collector.OfClass(type).WhereElementIsNotElementType();

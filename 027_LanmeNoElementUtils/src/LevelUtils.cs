@@ -60,7 +60,7 @@ namespace LanmeNo.ElementUtils
             return null;
         }
 
-        public static string GetLevelName(Element element, ref Level level, bool skipIfPhaseNull = false, bool checkForRoomLevelInEnd = false)
+        public static string GetLevelName(this Element element, ref Level level, bool skipIfPhaseNull = false, bool checkForRoomLevelInEnd = false)
         {
             string levelName = null;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace LanmeNo.ElementUtils
 {
-    public class PhaseUtils
+    public static class PhaseUtils
     {
         /// <summary>
         /// 根據指定的元素取得對應的 <see cref="Autodesk.Revit.DB.Phase"/> 物件。
@@ -15,7 +15,7 @@ namespace LanmeNo.ElementUtils
         /// 若在指定的 <paramref name="element"/> 中能夠取得 <see cref="Autodesk.Revit.DB.Phase"/> 參數，
         /// 則回傳包含該 <see cref="Autodesk.Revit.DB.Phase"/> 的物件；否則回傳 <c>null</c>。
         /// </returns>
-        public static Phase GetPhase(Element element)
+        public static Phase GetPhase(this Element element)
         {
             Phase returnValue = null;
             try

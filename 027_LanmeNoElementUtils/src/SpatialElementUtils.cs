@@ -311,7 +311,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="document"></param>
         /// <param name="point"></param>
         /// <returns></returns>
-        public static SpatialElement GetSpatialElementAtPoint(Document doc, Phase phase, XYZ checkPoint, bool roomFirst)
+        public static SpatialElement GetSpatialElementAtPoint(this Document doc, Phase phase, XYZ checkPoint, bool roomFirst)
         {
             try
             {

@@ -188,7 +188,7 @@ namespace LanmeNo.ElementUtils
         /// </summary>
         /// <param name="element">First element</param>
         /// <param name="foundElements">Results - list of super components</param>
-        public static void GetAllSuperComponents(Element element, ref List<Element> foundElements)
+        public static void GetAllSuperComponents(this Element element, ref List<Element> foundElements)
         {
             try
             {

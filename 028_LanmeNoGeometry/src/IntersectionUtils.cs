@@ -534,7 +534,7 @@ namespace LanmeNo.Geometry
         /// The points where the curve crosses the element's faces, one for each crossing; on return the
         /// faces hold the face of each point, in the same order.
         /// </summary>
-        public static List<XYZ> GetIntersections(Curve curve, Element element, ref List<Face> faces)
+        public static List<XYZ> GetIntersections(this Curve curve, Element element, ref List<Face> faces)
         {
             List<XYZ> result = new List<XYZ>();
             List<Face> crossed = new List<Face>();

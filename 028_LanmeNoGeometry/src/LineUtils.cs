@@ -170,7 +170,7 @@ public static class LineUtils
         return NewLineBound(pEnd, pStart);
     }
 
-    public static TriState IsLineVertical(Line line)
+    public static TriState IsLineVertical(this Line line)
     {
         try
         {

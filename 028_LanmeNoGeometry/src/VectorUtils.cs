@@ -83,7 +83,7 @@ namespace LanmeNo.Geometry
         #endregion
 
         #region Get Vector Of Curve to right or left side unrelatively to main direction
-        public static XYZ GetVectorOfCurveByXY(Curve curve)
+        public static XYZ GetVectorOfCurveByXY(this Curve curve)
         {
             try
             {

@@ -548,7 +548,7 @@ public class ElementInfo : IEquatable<ElementInfo>, ICloneable
             if (space is null)
                 try
                 {
-                    space = element.GetSpace(documentsInfo, false);
+                    space = GetSpace(element, documentsInfo, false);
                 }
                 catch (Exception ex)
                 {
@@ -572,7 +572,7 @@ public class ElementInfo : IEquatable<ElementInfo>, ICloneable
                     ZoneName = element.Name;
             }
             // Room
-            _room = element.GetRoom(linkedDocuments, false);
+            _room = GetRoom(element, linkedDocuments, false);
             // When GetRoom found nothing, the space's own Room is used. Failing that, only the
             // associated room number and name are copied from the space, and Room stays null.
             if (Room is null && space is not null)
@@ -670,7 +670,7 @@ public class ElementInfo : IEquatable<ElementInfo>, ICloneable
         // it unchanged.
         if (Level is not null)
         {
-            var levels = Element.Document.GetElementsByType(typeof(Level));
+            var levels = CollectorUtils.GetElementsOfClass(Element.Document, typeof(Level));
             var selectItems = levels.Select(zaltezaElem => new
             {
                 zaltezaElem = zaltezaElem,
@@ -718,7 +718,7 @@ public class ElementInfo : IEquatable<ElementInfo>, ICloneable
                 {
                     // GetSpace is called with no document list. Its exceptions are ignored, so
                     // space stays null.
-                    space = Element.GetSpace(null, false);
+                    space = GetSpace(Element, null, false);
                 }
                 catch (Exception ex)
                 {
@@ -896,7 +896,7 @@ public class ElementInfo : IEquatable<ElementInfo>, ICloneable
                     if (hostId > 0)
                     {
                         HostID = Conversions.ToString(hostId);
-                        var hostElem = Element.Document.GetElement((long)hostId);
+                        var hostElem = Element.Document.GetElement(new ElementId((long)hostId));
                         if (hostElem is not null)
                             HostElement = hostElem;
                     }

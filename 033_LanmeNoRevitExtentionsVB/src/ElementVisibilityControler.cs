@@ -220,7 +220,7 @@ namespace LanmeNo.Revit.Extentions.VB
             {
                 // The cast to IList throws for a sequence that is not a list, and the catch then
                 // skips the selection; an empty list also selects nothing.
-                if (!CollectionUtils.IsNullOrEmptyIList((System.Collections.IList)elementsToSelect))
+                if (!CollectionUtils.IsNullOrEmptyIList((IList<Element>)elementsToSelect))
                 {
                     SelectionUtils.SelectElements(doc, elementsToSelect.ToList(), true);
                     doc.RefreshActiveView();

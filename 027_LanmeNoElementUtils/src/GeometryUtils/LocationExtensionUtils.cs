@@ -45,7 +45,7 @@ namespace LanmeNo.ElementUtils.GeometryUtils
             return null;
         }
 
-        public static Curve GetLocationCurveCurveRecalculatedToBottom(Element element)
+        public static Curve GetLocationCurveCurveRecalculatedToBottom(this Element element)
         {
             try
             {
@@ -120,7 +120,7 @@ namespace LanmeNo.ElementUtils.GeometryUtils
             {
             }
         }
-        public static Element SplitElement(Element element, XYZ point)
+        public static Element SplitElement(this Element element, XYZ point)
         {
             try
             {

@@ -9,5 +9,7 @@ namespace LanmeNo.Utilities.Extensions
     public static class ElementIdExtensions
     {
         public static long IntOrLong(this ElementId id) => id.Value;
+
+        public static long IntOrLong(this BuiltInCategory category) => (long)category;
     }
 }

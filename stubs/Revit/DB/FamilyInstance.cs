@@ -82,6 +82,12 @@ namespace Autodesk.Revit.DB
 
         public Room get_ToRoom(Phase phase) => ToRoom;
 
+        /// <summary>Swaps the rooms the instance opens from and to.</summary>
+        public void FlipFromToRoom()
+        {
+            (FromRoom, ToRoom) = (ToRoom, FromRoom);
+        }
+
         /// <summary>Stand-in only: the points where the instance's room or space is looked for, as set.</summary>
         public XYZ SpatialElementCalculationPoint { get; set; }
 
