@@ -22,5 +22,12 @@ namespace LanmeNo.Revit.Extentions.InsertElements.InsertElements
         public XYZ WidthVector { get; }
 
         public XYZ HeigthVector { get; }
+
+        /// <summary>Takes an inserted element's height and offset directions from the curve's height and width, as CorrectHeightAndOffsetVectorsForMEPCurves does.</summary>
+        public void CorrectHeightAndOffsetVectors(ref XYZ heightVector, ref XYZ offsetVector)
+        {
+            heightVector = HeigthVector;
+            offsetVector = WidthVector;
+        }
     }
 }

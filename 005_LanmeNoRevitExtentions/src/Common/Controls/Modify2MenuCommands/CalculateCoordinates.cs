@@ -110,6 +110,12 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
 
         private static double GetZ(Element element, BoundingBoxXYZ precalculatedBBox, ElevationPositionType position)
         {
+            if (position == ElevationPositionType.BaseLevelOffset)
+            {
+                Level baseLevel = GetLevel(element);
+                Parameter offset = element.get_Parameter(BuiltInParameter.INSTANCE_ELEVATION_PARAM) ?? element.get_Parameter(BuiltInParameter.WALL_BASE_OFFSET);
+                return baseLevel == null ? double.NaN : baseLevel.ProjectElevation + (offset?.AsDouble() ?? 0);
+            }
             BoundingBoxXYZ box = precalculatedBBox ?? element.get_BoundingBox(null);
             if (box == null)
             {
@@ -118,6 +124,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
             switch (position)
             {
                 case ElevationPositionType.Bottom:
+                case ElevationPositionType.BottomOfBoundingBox:
                     return box.Min.Z;
                 case ElevationPositionType.Top:
                     return box.Max.Z;

@@ -5,6 +5,10 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
     {
         Bottom,
         Center,
-        Top
+        Top,
+        /// <summary>The bottom of the bounding box, as Bottom.</summary>
+        BottomOfBoundingBox,
+        /// <summary>The element's base: its level's elevation plus its offset from that level, not its bounding box.</summary>
+        BaseLevelOffset
     }
 }

@@ -15,6 +15,12 @@ namespace LanmeNo.Revit.Extentions.Common.Serializations.RuleParameters
         public string Name;
         public string Caption;
         public string ValueString;
+        /// <summary>The value as a number in API units, set by a rule that converts ValueString; not serialized.</summary>
+        [XmlIgnore]
+        public double ValueDouble;
+        /// <summary>Display name ("Family : Type") of the element whose id ValueString holds; not serialized.</summary>
+        [XmlIgnore]
+        public string ObjectDisplayName;
         /// <summary>Number format the grid shows the value with, such as "0.00".</summary>
         public string Format;
         public string Group;
