@@ -18,6 +18,47 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
             oRoom.GetBoundarySegments(new SpatialElementBoundaryOptions { SpatialElementBoundaryLocation = SpatialElementBoundaryLocation.Finish })
             ?? new List<IList<BoundarySegment>>();
 
+        /// <summary>The segments of all of the room's or space's boundary loops, in loop order.</summary>
+        public static IList<BoundarySegment> GetBoundarySegments(SpatialElement spatialElement) =>
+            spatialElement.GetBoundarySegments(new SpatialElementBoundaryOptions { SpatialElementBoundaryLocation = SpatialElementBoundaryLocation.Finish })?
+                .SelectMany(loop => loop).ToList() ?? new List<BoundarySegment>();
+
+        /// <summary>The boundary curves that the wall bounds, or all boundary curves without a wall.</summary>
+        public static IList<Curve> GetBoundaryCurves(SpatialElement spatialElement, Wall wall = null) =>
+            GetBoundarySegments(spatialElement).Where(segment => wall == null || segment.ElementId == wall.Id).Select(segment => segment.GetCurve()).ToList();
+
+        /// <summary>The boundary curve nearest to the point, or null without a room or boundary.</summary>
+        public static Curve GetBoundaryCurveAtPointNearest(SpatialElement spatialElement, XYZ point) =>
+            spatialElement == null ? null : GetBoundaryCurves(spatialElement).OrderBy(curve => curve.Distance(point)).FirstOrDefault();
+
+        /// <summary>
+        /// The whole stretch of boundary along the wall: one line between the two farthest ends of the
+        /// wall's boundary pieces, running as the first piece does; null where the wall bounds nothing.
+        /// </summary>
+        public static Curve GetBoundaryLineFull(SpatialElement spatialElement, Wall wall)
+        {
+            IList<Curve> curves = GetBoundaryCurves(spatialElement, wall);
+            if (curves.Count < 2)
+            {
+                return curves.FirstOrDefault();
+            }
+            List<XYZ> ends = curves.SelectMany(curve => new[] { curve.GetEndPoint(0), curve.GetEndPoint(1) }).ToList();
+            XYZ start = ends[0], end = ends[1];
+            foreach (XYZ a in ends)
+            {
+                foreach (XYZ b in ends)
+                {
+                    if (a.DistanceTo(b) > start.DistanceTo(end))
+                    {
+                        start = a;
+                        end = b;
+                    }
+                }
+            }
+            XYZ direction = curves[0].GetEndPoint(1) - curves[0].GetEndPoint(0);
+            return (end - start).DotProduct(direction) < 0 ? Line.CreateBound(end, start) : Line.CreateBound(start, end);
+        }
+
         /// <summary>
         /// The rooms (of the document and its links) met looking from the element along the vector: at the
         /// centre of its bounding box, just past the box's face (0.1 ft) and a foot past it. Each room once,
