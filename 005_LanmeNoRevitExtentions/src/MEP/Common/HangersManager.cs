@@ -42,6 +42,40 @@ namespace LanmeNo.Revit.Extentions.MEP.Common
         /// <summary>The hanger's length parameter up to the wall (horizontal connection).</summary>
         public const string DistanceToWall_ParameterName = "Distance To Wall";
 
+        public HangersManager()
+        {
+        }
+
+        /// <summary>The hanger's document and the caller's open transaction are used; neither argument changes that.</summary>
+        public HangersManager(Autodesk.Revit.UI.UIApplication uiApp, string transactionName)
+        {
+        }
+
+        /// <summary>Stores on the inserted element the rule that inserted it, its host and the rule instance it belongs to.</summary>
+        public static void AddRule(FamilyInstance inserted, Element host, RulesConfigurationItem rule, string ruleInstanceGUID)
+        {
+            InsertedElementInfo info = InsertedElementInfo.GetPersistedOrNew(inserted, ruleInstanceGUID);
+            info.Rule = rule;
+            info.HostInfo = host == null ? null : new InsertedElementHostInfo(host);
+            info.PersistOn(inserted);
+        }
+
+        /// <summary>Records on the hanger the element it was attached to at the point met ("V" above it, else beside it).</summary>
+        public static void AddNewAttachment(FamilyInstance hanger, LanmeNo.ElementUtils.StorageClasses.PointAndElement nearestPoint, string connectionType)
+        {
+            InsertedElementInfo info = InsertedElementInfo.GetPersistedOrNew(hanger, null);
+            info.NewAttachment(hanger, nearestPoint?.Element, connectionType);
+            info.PersistOn(hanger);
+        }
+
+        /// <summary>Attaches the hanger across its host to the element beside it: its wall distance is set and the attachment stored.</summary>
+        public void ProceedHorizontal(FamilyInstance hanger, Element connectTo)
+        {
+            Element host = HostUtils.GetHost(hanger);
+            Curve hostCurve = host?.Location is LocationCurve location ? location.Curve : null;
+            AttachHanger(hanger, host, "H", Intersect(hanger, "H", hostCurve, new[] { connectTo }), true);
+        }
+
         /// <summary>
         /// Where the hanger meets the element it was attached to (found in the hanger's document or
         /// its links): connectedTo is that element, the result the points met, nearest first.
