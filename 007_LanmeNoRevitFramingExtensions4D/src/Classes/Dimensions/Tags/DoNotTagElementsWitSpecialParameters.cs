@@ -8,7 +8,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Dimensions.Tags
     {
         public static Predicate<Element> GetSkipElementTaggingPredicate()
         {
-            if (Ac.Products.GLOBAL_PARAMETERS.IsFramingTool)
+            if (GLOBAL_PARAMETERS.IsFramingTool)
             {
                 return e =>
                 {
