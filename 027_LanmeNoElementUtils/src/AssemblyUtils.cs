@@ -65,6 +65,13 @@ public static class AssemblyUtils
         return uniqueAssemblyIds;
     }
 
+    /// <summary>The views of the document that belong to the assembly.</summary>
+    public static List<View> GetAllAssemblyViews(this AssemblyInstance assembly)
+    {
+        return new FilteredElementCollector(assembly.Document).OfClass(typeof(View)).Cast<View>()
+            .Where(view => view.AssociatedAssemblyInstanceId == assembly.Id).ToList();
+    }
+
     public static int CreateAllAssemblyViews(Document doc, List<ElementId> assemblyIds)
     {
         int counter = 0;
