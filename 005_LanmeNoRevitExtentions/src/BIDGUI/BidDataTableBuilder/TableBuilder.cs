@@ -147,8 +147,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataTableBuilder
                 List<ParameterInfo> parameters = ReadParameterInfos(element);
                 foreach (ParameterInfo parameter in parameters.Where(p => dataTable.Columns.Contains(p.Name) && (parameterNames == null || parameterNames.Contains(p.Name))))
                 {
-                    SetCell(row, parameter.Name, parameter.P != null && parameter.P.HasValue
-                        ? (object)(parameter.P.AsValueString() ?? parameter.P.AsString() ?? string.Empty) : System.DBNull.Value);
+                    SetCell(row, parameter.Name, parameter.P != null ? ValueOf(parameter.P) : System.DBNull.Value);
                 }
 
                 if (dataTable.Columns.Contains(ParameterInfoListColumnName))
@@ -167,15 +166,6 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataTableBuilder
         private static IEnumerable<DataRow> Rows(DataTable dataTable)
         {
             return dataTable == null || !dataTable.Columns.Contains(ElementColumnName) ? Enumerable.Empty<DataRow>() : dataTable.Rows.Cast<DataRow>();
-        }
-
-        private static void SetCell(DataRow row, string column, object value)
-        {
-            DataColumn dataColumn = row.Table.Columns[column];
-            bool readOnly = dataColumn.ReadOnly;
-            dataColumn.ReadOnly = false;
-            row[column] = value;
-            dataColumn.ReadOnly = readOnly;
         }
     }
 }

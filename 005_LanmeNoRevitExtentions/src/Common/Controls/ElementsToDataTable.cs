@@ -325,7 +325,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
         }
 
         /// <summary>Writes a cell, of a read-only column too.</summary>
-        private static void SetCell(DataRow row, string column, object value)
+        protected static void SetCell(DataRow row, string column, object value)
         {
             DataColumn dataColumn = row.Table.Columns[column];
             bool readOnly = dataColumn.ReadOnly;
@@ -335,7 +335,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
         }
 
         /// <summary>A cell's value: the parameter's value as shown, or DBNull when it has none.</summary>
-        private static object ValueOf(Parameter parameter)
+        protected static object ValueOf(Parameter parameter)
         {
             return parameter.HasValue ? (object)(parameter.AsValueString() ?? parameter.AsString() ?? string.Empty) : System.DBNull.Value;
         }

@@ -14,14 +14,13 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
     public partial class RoomWalls
     {
         /// <summary>The room's boundary loops, taken at the finish faces of its bounding elements.</summary>
-        private static IList<IList<BoundarySegment>> GetBoundarySegmentArrayArray(Room oRoom) =>
+        private static IList<IList<BoundarySegment>> GetBoundarySegmentArrayArray(SpatialElement oRoom) =>
             oRoom.GetBoundarySegments(new SpatialElementBoundaryOptions { SpatialElementBoundaryLocation = SpatialElementBoundaryLocation.Finish })
             ?? new List<IList<BoundarySegment>>();
 
         /// <summary>The segments of all of the room's or space's boundary loops, in loop order.</summary>
         public static IList<BoundarySegment> GetBoundarySegments(SpatialElement spatialElement) =>
-            spatialElement.GetBoundarySegments(new SpatialElementBoundaryOptions { SpatialElementBoundaryLocation = SpatialElementBoundaryLocation.Finish })?
-                .SelectMany(loop => loop).ToList() ?? new List<BoundarySegment>();
+            GetBoundarySegmentArrayArray(spatialElement).SelectMany(loop => loop).ToList();
 
         /// <summary>The boundary curves that the wall bounds, or all boundary curves without a wall.</summary>
         public static IList<Curve> GetBoundaryCurves(SpatialElement spatialElement, Wall wall = null) =>
