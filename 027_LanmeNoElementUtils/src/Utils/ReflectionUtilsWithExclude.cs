@@ -5,7 +5,7 @@ namespace LanmeNo.ElementUtils.Utils
 {
     public static class ReflectionUtilsWithExclude
     {
-        public static List<T> FindPropertiesOfType<T>(object obj) where T : class
+        public static List<T> FindPropertiesOfType<T>(this object obj) where T : class
         {
             try
             {
@@ -22,7 +22,7 @@ namespace LanmeNo.ElementUtils.Utils
         /// <summary>
         /// Used convert addition for Framing Missing Types Report
         /// </summary>
-        public static List<T> FindPropertiesOfTypeFramingMissingTypesReport<T>(object obj) where T : class
+        public static List<T> FindPropertiesOfTypeFramingMissingTypesReport<T>(this object obj) where T : class
         {
             try
             {

@@ -2666,7 +2666,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         /// <param name="fetchSettings"></param>
         /// <param name="includeMiddleStuds"></param>
         /// <returns></returns>
-        public static List<LineBeamAndSegmentUID> GetVerticalLinesAndBeams(TotalFrame frame, Document doc, SheathigNearOpeningsSettings openingSheathingSettings = null,FetchVerticalLinesAndBeamsSettings fetchSettings = null,bool includeMiddleStuds = true)
+        public static List<LineBeamAndSegmentUID> GetVerticalLinesAndBeams(this TotalFrame frame, Document doc, SheathigNearOpeningsSettings openingSheathingSettings = null,FetchVerticalLinesAndBeamsSettings fetchSettings = null,bool includeMiddleStuds = true)
         {
             List<LineBeamAndSegmentUID> vertical = new List<LineBeamAndSegmentUID>();
 
@@ -3105,7 +3105,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 
 
 
-        public static List<LineBeamAndSegmentUID> GetFrameVerticalsForSplitPurposes(TotalFrame frame, Document doc)
+        public static List<LineBeamAndSegmentUID> GetFrameVerticalsForSplitPurposes(this TotalFrame frame, Document doc)
         {
           var fetchSettings =   FetchVerticalLinesAndBeamsSettings.GetSettingsForSplitPlates();
 

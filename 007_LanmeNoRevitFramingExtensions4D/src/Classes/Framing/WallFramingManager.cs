@@ -49,7 +49,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing
                 Frame.DefaultFrameInfo = defaultFrameInfo;
             }
             TmpFrame = new FrameInfo(false) { Left = DatumPlane.LeftToRight, Right = DatumPlane.LeftToRight.Negate(), Center = GetProfileCenterPoint() };
-            ProtectionBounds = new ProtectionZones(this);
+            ProtectionBounds = new ProtectionZones();
         }
 
         /// <summary>

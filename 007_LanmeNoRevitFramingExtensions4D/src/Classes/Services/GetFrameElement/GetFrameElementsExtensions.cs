@@ -268,7 +268,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement
             return ret;
         }
 
-        public static WeakFunc<string, bool> GetBeamExistInFramePredicate(TotalFrame frame, StudType studType)
+        public static WeakFunc<string, bool> GetBeamExistInFramePredicate(this TotalFrame frame, StudType studType)
         {
             switch (studType)
             {

@@ -89,7 +89,7 @@ public static class SearchInFrameUtils
     /// <param name="doc"> The revit document - <see cref="Document"/>.</param>
     /// <returns>A beam number in the segment, when exists, and actually is calculated, otherwise "0".</returns>
     public static string GetBeamNumberInSegment(
-        TotalFrame frame,
+        this TotalFrame frame,
         string segmentBeamUid,
         Document doc)
     {

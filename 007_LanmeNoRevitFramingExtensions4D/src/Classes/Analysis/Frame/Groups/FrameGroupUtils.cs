@@ -18,7 +18,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups
                                  select elem).ToList();
         }
 
-        public static List<FamilyInstance> GetElementsFromFrame(TotalFrame frame, Document doc)
+        public static List<FamilyInstance> GetElementsFromFrame(this TotalFrame frame, Document doc)
         {
             var rez = frame.GetAllFrameBeams(doc, AddDetails);
 
