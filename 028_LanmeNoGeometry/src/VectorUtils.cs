@@ -870,7 +870,7 @@ namespace LanmeNo.Geometry
         /// <param name="wall"></param>
         /// <param name="negateArcNormal">since dynamo arc normal is negated default </param>
         /// <returns></returns>
-        public static XYZ GetWallNormal(Wall wall, bool negateArcNormal = false)
+        public static XYZ GetWallNormal(this Wall wall, bool negateArcNormal = false)
         {
             try
             {

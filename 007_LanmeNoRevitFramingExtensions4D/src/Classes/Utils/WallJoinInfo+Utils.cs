@@ -4,6 +4,8 @@ using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.Extentions.BID.WallJoins.Enums;
 using LanmeNo.BimCore.Enums;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.VJoin;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.TouchingWalls;
