@@ -14,6 +14,10 @@ namespace LanmeNo.MepUtils
         public Autodesk.Revit.DB.Connector Parent { get; set; }
         public Autodesk.Revit.DB.Connector Child { get; set; }
         public Autodesk.Revit.DB.Element ChildElement { get; set; }
+        /// <summary>Where the side element meets the curve: the connector's origin and its place on the parent's location.</summary>
+        public List<XYZ> GetElementFacePoints() =>
+            new[] { Origin, OriginOnParentLocation }.Where(point => point != null).ToList();
+
         public bool Disconect()
         {
             return ConnectorUtils.DisconnectFrom(this.Parent, this.Child);

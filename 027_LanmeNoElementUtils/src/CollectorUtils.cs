@@ -99,6 +99,10 @@ namespace LanmeNo.ElementUtils
         public static List<Element> GetElementTypes(Document document, ElementFilter filter) =>
             new FilteredElementCollector(document).WherePasses(filter).WhereElementIsElementType().ToList();
 
+        /// <summary>The elements, types among them, of the class and the category.</summary>
+        public static HashSet<Element> GetElementsByTypeAndCategory(Document document, Type type, BuiltInCategory category) =>
+            new HashSet<Element>(new FilteredElementCollector(document).OfClass(type).OfCategory(category));
+
         public static List<Element> GetElementsOfCategory(Document document, BuiltInCategory category) =>
             new FilteredElementCollector(document).OfCategory(category).WhereElementIsNotElementType().ToList();
 

@@ -807,7 +807,7 @@ namespace LanmeNo.Geometry
         Autodesk.Revit.DB.Face face = null;
         var unboundLine = LineUtils.NewLineUnbound(new XYZ(oInsertionPoint.X, oInsertionPoint.Y, oInsertionPoint.Z), vector);
         List<Autodesk.Revit.DB.Face> faces = null;
-        List<XYZ> facesPoints = null;
+        List<XYZ> facesPoints = IntersectionUtils.GetIntersections(unboundLine, Wall, ref faces);
 
         //the face closest to the room point is taken
         double distance = Double.MaxValue;

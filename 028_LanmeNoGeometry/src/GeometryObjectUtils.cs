@@ -10,7 +10,17 @@ namespace LanmeNo.Geometry
         Undefined,
         Instance,
         Solid,
-        Both
+        Both,
+        /// <summary>The faces stand only in the geometry of a family symbol's instance.</summary>
+        GeometryInstance,
+        /// <summary>The faces stand in more than one solid of the element's own geometry.</summary>
+        SolidsUnion,
+        FamilyInstanceNoTwoMasterFace,
+        /// <summary>A face search that keeps horizontal faces only; no element is of this kind.</summary>
+        Horizontal,
+        Face_CollectorFaces,
+        /// <summary>The faces stand in one solid of the element's own geometry.</summary>
+        Face_GeoSolidFaces
     }
     public static class GeometryObjectUtils
     {
@@ -153,6 +163,7 @@ namespace LanmeNo.Geometry
             ElementGeometryType etGeometryType = ElementGeometryType.Undefined;
             bool bIsSolidGeometry = false;
             bool bIsInstanceGeometry = false;
+            int solidsWithFaces = 0;
 
             GeometryElement oGeomElem = GetGeometryElement(oElement);
             if (oGeomElem != null)
@@ -164,14 +175,18 @@ namespace LanmeNo.Geometry
                         Solid oSolid = (Solid)oGeomObj;
                         if (oSolid.Faces != null)
                         {
+                            bool hasFace = false;
                             FaceArrayIterator itFace = oSolid.Faces.ForwardIterator();
                             while (itFace.MoveNext())
                             {
                                 if (itFace.Current is Face)
                                 {
                                     bIsSolidGeometry = true;
+                                    hasFace = true;
                                 }
                             }
+                            if (hasFace)
+                                solidsWithFaces++;
                         }
                     }
                     if (oGeomObj is GeometryInstance)
@@ -204,9 +219,9 @@ namespace LanmeNo.Geometry
             }
 
             if (bIsInstanceGeometry == true && bIsSolidGeometry == false)
-                etGeometryType = ElementGeometryType.Instance;
+                etGeometryType = ElementGeometryType.GeometryInstance;
             if (bIsInstanceGeometry == false && bIsSolidGeometry == true)
-                etGeometryType = ElementGeometryType.Solid;
+                etGeometryType = solidsWithFaces > 1 ? ElementGeometryType.SolidsUnion : ElementGeometryType.Face_GeoSolidFaces;
             return etGeometryType;
         }
         public static Transform GetTransformFromElementGeometry(Autodesk.Revit.ApplicationServices.Application application, Element oElement)

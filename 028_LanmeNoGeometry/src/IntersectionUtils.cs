@@ -567,6 +567,56 @@ namespace LanmeNo.Geometry
             return GetIntersections(curve, element, ref faces);
         }
 
+        /// <summary>FindIntersectionsMethodEPP with the transform before the application.</summary>
+        public static List<XYZ> FindIntersectionsMethodEPP(this Curve curve, Element element, ref List<Face> faces, ref Transform transform, Application app) =>
+            FindIntersectionsMethodEPP(curve, element, ref faces, app, ref transform);
+
+        /// <summary>
+        /// Each point where the line crosses the element's faces, with the face it crosses there; the
+        /// faces are also handed back alone, in the same order, in model coordinates (identity transform).
+        /// </summary>
+        public static List<Tuple<Face, XYZ>> FindIntersectionsMethodEPP(this Line line, Element element, out List<Face> faces, out Transform transform, Application app)
+        {
+            List<Face> crossed = null;
+            transform = null;
+            List<XYZ> points = FindIntersectionsMethodEPP(line, element, ref crossed, app, ref transform);
+            faces = crossed;
+            return points.Select((point, index) => Tuple.Create(crossed[index], point)).ToList();
+        }
+
+        /// <summary>
+        /// As GetIntersections, with the curve given in the coordinates of the element's family symbol:
+        /// the points where it crosses the faces of the symbol geometry of the element's instances, and
+        /// on return those faces, one for each point.
+        /// </summary>
+        public static List<XYZ> GetIntersectionsGeometryInstanceLocal(Curve curve, Element element, ref List<Face> faces)
+        {
+            List<XYZ> result = new List<XYZ>();
+            List<Face> crossed = new List<Face>();
+            try
+            {
+                foreach (GeometryObject geometryObject in GeometryObjectUtils.GetGeometryElement(element) ?? Enumerable.Empty<GeometryObject>())
+                {
+                    GeometryElement symbolGeometry = GeometryObjectUtils.GetSymbolGeometryElementFromGeometryInstance(geometryObject);
+                    if (symbolGeometry == null)
+                        continue;
+                    foreach (Face face in FaceUtils.GetFacesAll(symbolGeometry))
+                    {
+                        foreach (XYZ point in GetIntersections(curve, face))
+                        {
+                            result.Add(point);
+                            crossed.Add(face);
+                        }
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+            faces = crossed;
+            return result;
+        }
+
         /// <summary>Each face the line crosses, with the point where it crosses it.</summary>
         public static List<Tuple<Face, XYZ>> GetIntersectingFaces(Line line, List<Face> faces)
         {

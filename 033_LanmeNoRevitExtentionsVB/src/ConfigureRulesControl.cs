@@ -312,7 +312,7 @@ namespace LanmeNo.Revit.Extentions.VB
 			string Caption = this.Text;
 
 			_controlerGroupingConfiguration = new GroupingConfiguration();
-		  _controlerGroupingConfiguration.GetFilter(ref filter, ref filterSelected);
+		  _controlerGroupingConfiguration.GetFilter(out filter, out filterSelected);
 			UtilitiesVB.SetCaptions(ref filter);
 			LanmeNo.Revit.Extentions.Forms.FormConfgirueFilter frm =new LanmeNo.Revit.Extentions.Forms.FormConfgirueFilter(filter , filterSelected , buttonConfigureGrouping.Text);
 		 
@@ -330,7 +330,7 @@ namespace LanmeNo.Revit.Extentions.VB
 			if (initFilter)
 			{
 				_controlerGroupingConfiguration = new GroupingConfiguration();
-				_controlerGroupingConfiguration.GetFilter(ref filter, ref filterSelected);
+				_controlerGroupingConfiguration.GetFilter(out filter, out filterSelected);
 			}
 
 			MyBid.SetAllRowsVisibe(ref dgData, true);

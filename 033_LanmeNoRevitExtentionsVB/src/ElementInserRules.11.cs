@@ -18,6 +18,7 @@ using LanmeNo.Revit.Extentions.Calculate.Heating;
 using LanmeNo.Revit.Extentions.InsertElements.InsertElements;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.Extentions.Common.Persistence;
+using LanmeNo.Revit.Extentions.Exceptions;
 
 namespace LanmeNo.Revit.Extentions.VB
 {

@@ -28,6 +28,7 @@ using Autodesk.Revit.UI;
 using Microsoft.VisualBasic.CompilerServices;
 using LanmeNo.Revit.Extentions.InsertElements.InsertElements;
 using Ex = System.Exception;
+using LanmeNo.Revit.Extentions.Exceptions;
 
 namespace LanmeNo.Revit.Extentions.VB {
     public partial class ElementInserRules : Extentions.InsertElements.InsertElements.ElementInserRules {

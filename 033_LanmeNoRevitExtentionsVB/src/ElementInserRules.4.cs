@@ -27,6 +27,7 @@ using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.Revit.Extentions.InsertElements.ByCategory;
+using CreateElementUtils = LanmeNo.ElementUtils.CreateElementUtils;
 
 namespace LanmeNo.Revit.Extentions.VB
 {

@@ -6,6 +6,7 @@ using LanmeNo.ElementUtils;
 using LanmeNo.Utilities.Extensions;
 using System.Collections.Generic;
 using System.Linq;
+using CreateElementUtils = LanmeNo.ElementUtils.CreateElementUtils;
 
 namespace LanmeNo.Revit.Extentions.VB;
 
@@ -223,7 +224,7 @@ public partial class ElementInserRules : LanmeNo.Revit.Extentions.InsertElements
                     }
                     if (nearestCeiling != null)
                     {
-                        FaceUtils.GetFaceNearest2Point(nearestCeiling, out centrePointOnOffsetsLine, pointOnCeilingLevel, new XYZ(0, 0, 1));
+                        FaceUtils.GetFaceNearest2Point(nearestCeiling, ref centrePointOnOffsetsLine, pointOnCeilingLevel, new XYZ(0, 0, 1));
                         SubTransaction subTransaction = new(uiApp.ActiveUIDocument.Document);
                         if (subTransaction.Start() == TransactionStatus.Started)
                         {

@@ -425,7 +425,7 @@ namespace LanmeNo.Revit.Extentions.VB
                 List<Face> faceList2 = null;
                 if (relatedElementType == ElementGeometryType.FamilyInstanceNoTwoMasterFace)
                 {
-                    Transform tWihoutOrigin = TransformUtils.GetInstanceTransformOrigin(relatedElement);
+                    XYZ tWihoutOrigin = TransformUtils.GetInstanceTransformOrigin(relatedElement);
                     
                     IntersectionUtils.GetIntersectionsGeometryInstanceLocal(
                             LanmeNo.Geometry.LineUtils.NewLineUnbound(TransformUtils.GetInstanceTransform(relatedElement).Inverse.OfPoint(point), new XYZ(0, 0, 1)),
@@ -505,7 +505,7 @@ namespace LanmeNo.Revit.Extentions.VB
             List<Face> faceList2 = null;
             if (relatedElementType == ElementGeometryType.FamilyInstanceNoTwoMasterFace)
             {
-                Transform tWihoutOrigin = TransformUtils.GetInstanceTransformOrigin(relatedElement);
+                XYZ tWihoutOrigin = TransformUtils.GetInstanceTransformOrigin(relatedElement);
 
                 IntersectionUtils.GetIntersectionsGeometryInstanceLocal(
                         LanmeNo.Geometry.LineUtils.NewLineUnbound(TransformUtils.GetInstanceTransform(relatedElement).Inverse.OfPoint(point), new XYZ(0, 0, 1)),

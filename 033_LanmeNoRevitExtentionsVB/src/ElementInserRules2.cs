@@ -72,7 +72,7 @@ namespace LanmeNo.Revit.Extentions.VB
 
                             List<DocumentInfo> relatedInfos = default;
 
-                            InsetElements2Wall(uiApp, oElementSet, oFamilySymbol, _soExtension_ft, _elevation_ft, _offset_ft, _Justification, oRulesConfigurationItem.InsertFamilyType, _LayoutDirection, insertRadiatorData: null, ref relatedFamilyInstance, ref tmpLine, ref relatedInfos);
+                            InsetElements2Wall(uiApp, oElementSet, oFamilySymbol, _soExtension_ft, _elevation_ft, _offset_ft, _Justification, oRulesConfigurationItem.InsertFamilyType, _LayoutDirection, item: null, ref relatedFamilyInstance, ref tmpLine, ref relatedInfos);
                         }
                         else if (_DistributionBy == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionBy.MaxSpacing & _DistributionOn == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnWall) // Evenly Distributed, maxSpacing
                         {
@@ -95,7 +95,7 @@ namespace LanmeNo.Revit.Extentions.VB
 
                             List<DocumentInfo> relatedInfos = default;
 
-                            InsetElements2Wall(uiApp, oElementSet, oFamilySymbol, _soExtension_ft, _elevation_ft, _offset_ft, _Justification, oRulesConfigurationItem.InsertFamilyType, _LayoutDirection, insertRadiatorData: null, ref relatedFamilyInstance, ref tmpLine, ref relatedInfos);
+                            InsetElements2Wall(uiApp, oElementSet, oFamilySymbol, _soExtension_ft, _elevation_ft, _offset_ft, _Justification, oRulesConfigurationItem.InsertFamilyType, _LayoutDirection, item: null, ref relatedFamilyInstance, ref tmpLine, ref relatedInfos);
                         }
                         else if (_DistributionBy == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionBy.MaxSpacing & _DistributionOn == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnWall) // Evenly Distributed, maxSpacing
                         {
@@ -119,7 +119,7 @@ namespace LanmeNo.Revit.Extentions.VB
 
                             List<DocumentInfo> relatedInfos = default;
 
-                            InsetElements2Wall(uiApp, oElementSet, oFamilySymbol, _soExtension_ft, _elevation_ft, _offset_ft, _Justification, oRulesConfigurationItem.InsertFamilyType, _LayoutDirection, insertRadiatorData: null, ref relatedFamilyInstance, ref tmpLine, ref relatedInfos);
+                            InsetElements2Wall(uiApp, oElementSet, oFamilySymbol, _soExtension_ft, _elevation_ft, _offset_ft, _Justification, oRulesConfigurationItem.InsertFamilyType, _LayoutDirection, item: null, ref relatedFamilyInstance, ref tmpLine, ref relatedInfos);
                         }
                         else if (_DistributionBy == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionBy.MaxSpacing & _DistributionOn == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnWall) // Evenly Distributed, maxSpacing
                         {
@@ -142,7 +142,7 @@ namespace LanmeNo.Revit.Extentions.VB
 
                             List<DocumentInfo> relatedInfos = default;
 
-                            InsetElements2Wall(uiApp, oElementSet, oFamilySymbol, _soExtension_ft, _elevation_ft, _offset_ft, _Justification, oRulesConfigurationItem.InsertFamilyType, _LayoutDirection, insertRadiatorData: null, ref relatedFamilyInstance, ref tmpLine, ref relatedInfos);
+                            InsetElements2Wall(uiApp, oElementSet, oFamilySymbol, _soExtension_ft, _elevation_ft, _offset_ft, _Justification, oRulesConfigurationItem.InsertFamilyType, _LayoutDirection, item: null, ref relatedFamilyInstance, ref tmpLine, ref relatedInfos);
                         }
                         else if (_DistributionBy == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionBy.MaxSpacing & _DistributionOn == Extentions.InsertElements.ByCategory.RulesConfiguration.DistributionOn.OnWall) // Evenly Distributed, maxSpacing
                         {

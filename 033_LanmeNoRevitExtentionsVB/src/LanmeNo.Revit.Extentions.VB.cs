@@ -54,7 +54,7 @@ public class ParameterChanger
     /// Copies each configured name onto the same name on ElementTo, then optionally records the
     /// source element id in a HostID parameter.
     /// </summary>
-    public void Change(Element elementFrom, Element ElementTo, bool addHostId)
+    public void Change(Element elementFrom, Element ElementTo, bool? addHostId = null)
     {
         try
         {
@@ -62,7 +62,7 @@ public class ParameterChanger
             {
                 foreach (var parameterName in _paramNames)
                     Change(elementFrom, ElementTo, parameterName, parameterName);
-                if (addHostId)
+                if (addHostId == true)
                     try
                     {
                         // checked makes an id outside the int range throw OverflowException. The

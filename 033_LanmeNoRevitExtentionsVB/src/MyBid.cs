@@ -28,6 +28,7 @@ using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;
 using Autodesk.Revit.DB;
+using ElementFilter = LanmeNo.Revit.Extentions.ElementsFilter.ElementFilter;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;

@@ -381,7 +381,7 @@ internal class UserControlRuleParameters : UserControl
             IEnumerator enumerator = null;
             try
             {
-                enumerator = dgData.Rows.GetEnumerator();
+                enumerator = ((IEnumerable)dgData.Rows).GetEnumerator();
                 while (enumerator.MoveNext())
                 {
                     DataGridViewRow dataGridViewRow = (DataGridViewRow)enumerator.Current;

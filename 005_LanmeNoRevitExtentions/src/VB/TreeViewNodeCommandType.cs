@@ -6,6 +6,7 @@ namespace LanmeNo.Revit.Extentions.VB
         GetChildChild = 2,
         GetChildFields = 3,
         GetChildRoomNumbers = 4,
-        ShowChildFieldsData = 5
+        ShowChildFieldsData = 5,
+        IsLastLevel = 6
     }
 }

@@ -103,6 +103,14 @@ namespace Autodesk.Revit.Creation
             return group;
         }
 
+        /// <summary>A new instance of the group type at the point; its members are not copied (no element is).</summary>
+        public Group PlaceGroup(XYZ location, GroupType groupType)
+        {
+            Group group = _document.AddElement(new Group { Category = Category.GetCategory(_document, BuiltInCategory.OST_IOSModelGroups), Location = new LocationPoint(location) });
+            group.GroupType = groupType;
+            return group;
+        }
+
         public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Level level, StructuralType structuralType) =>
             NewInstance(symbol, new LocationPoint(location), level, structuralType, null);
 

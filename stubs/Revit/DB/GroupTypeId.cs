@@ -13,6 +13,8 @@ namespace Autodesk.Revit.DB
 
         public static ForgeTypeId AdskModelProperties => new ForgeTypeId("autodesk.parameter.group:adskModelProperties");
 
+        public static ForgeTypeId Construction => new ForgeTypeId("autodesk.parameter.group:construction");
+
         public static ForgeTypeId Structural => new ForgeTypeId("autodesk.parameter.group:structural");
 
         public static ForgeTypeId Mechanical => new ForgeTypeId("autodesk.parameter.group:mechanical");

@@ -470,7 +470,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
                                                             , DataTable dtFamilyInstances
                                                             , Autodesk.Revit.DB.Line oLine
                                                             , Wall oWall
-                                                            , Room oRoom
+                                                            , SpatialElement oRoom
                                                             , int zaltezaId
                                                            , Wall jointToWall = null)
         {
@@ -499,7 +499,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
                     dr2["Qualified"] = true;
                 }
                 else if (point_DV_FamilyInstance.Z >= CurveUtils.GetEndPoint(oLine, 0).Z
-                            && point_DV_FamilyInstance.Z <= CurveUtils.GetEndPoint(oLine, 0).Z + oRoom.UnboundedHeight - 0.01)// Height
+                            && point_DV_FamilyInstance.Z <= CurveUtils.GetEndPoint(oLine, 0).Z + ((oRoom as Room)?.UnboundedHeight ?? SpatialElementUtils.GetUnboundedHeight(oRoom)) - 0.01)// Height
                 {
                     var xyz = new XYZ(point_DV_FamilyInstance.X, point_DV_FamilyInstance.Y, CurveUtils.GetEndPoint(oLine, 0).Z);
                     distance_DV_FamilyInstance = oLine.Distance(xyz);

@@ -14,16 +14,16 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
     public partial class RoomWalls
     {
         /// <summary>The room's boundary loops, taken at the finish faces of its bounding elements.</summary>
-        private static IList<IList<BoundarySegment>> GetBoundarySegmentArrayArray(SpatialElement oRoom) =>
-            oRoom.GetBoundarySegments(new SpatialElementBoundaryOptions { SpatialElementBoundaryLocation = SpatialElementBoundaryLocation.Finish })
-            ?? new List<IList<BoundarySegment>>();
+        public static List<List<BoundarySegment>> GetBoundarySegmentArrayArray(SpatialElement oRoom) =>
+            (oRoom.GetBoundarySegments(new SpatialElementBoundaryOptions { SpatialElementBoundaryLocation = SpatialElementBoundaryLocation.Finish })
+            ?? new List<IList<BoundarySegment>>()).Select(loop => loop.ToList()).ToList();
 
         /// <summary>The segments of all of the room's or space's boundary loops, in loop order.</summary>
         public static IList<BoundarySegment> GetBoundarySegments(SpatialElement spatialElement) =>
             GetBoundarySegmentArrayArray(spatialElement).SelectMany(loop => loop).ToList();
 
         /// <summary>The boundary curves that the wall bounds, or all boundary curves without a wall.</summary>
-        public static IList<Curve> GetBoundaryCurves(SpatialElement spatialElement, Wall wall = null) =>
+        public static List<Curve> GetBoundaryCurves(SpatialElement spatialElement, Wall wall = null) =>
             GetBoundarySegments(spatialElement).Where(segment => wall == null || segment.ElementId == wall.Id).Select(segment => segment.GetCurve()).ToList();
 
         /// <summary>The boundary curve nearest to the point, or null without a room or boundary.</summary>
@@ -31,15 +31,41 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
             spatialElement == null ? null : GetBoundaryCurves(spatialElement).OrderBy(curve => curve.Distance(point)).FirstOrDefault();
 
         /// <summary>
+        /// The ceiling of the room's or space's document met first going up from the point: the ceiling
+        /// as host, the point where a vertical line through the point crosses its face, and that face.
+        /// The ref arguments stay as they were where no ceiling lies above the point.
+        /// </summary>
+        public static void GetCeilingAtPoint(UIApplication uiApp, SpatialElement spatialElement, XYZ point, ref Element host, ref XYZ pointOnCeiling, ref Face face)
+        {
+            Line vertical = Line.CreateUnbound(point, XYZ.BasisZ);
+            double lowest = double.MaxValue;
+            foreach (Element ceiling in new FilteredElementCollector(spatialElement.Document).OfCategory(BuiltInCategory.OST_Ceilings).WhereElementIsNotElementType())
+            {
+                List<Face> faces = null;
+                List<XYZ> points = LanmeNo.Geometry.IntersectionUtils.GetIntersections(vertical, ceiling, ref faces);
+                for (int i = 0; i < points.Count; i++)
+                {
+                    if (points[i].Z >= point.Z && points[i].Z < lowest)
+                    {
+                        lowest = points[i].Z;
+                        host = ceiling;
+                        pointOnCeiling = points[i];
+                        face = faces[i];
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// The whole stretch of boundary along the wall: one line between the two farthest ends of the
         /// wall's boundary pieces, running as the first piece does; null where the wall bounds nothing.
         /// </summary>
-        public static Curve GetBoundaryLineFull(SpatialElement spatialElement, Wall wall)
+        public static Line GetBoundaryLineFull(SpatialElement spatialElement, Wall wall)
         {
-            IList<Curve> curves = GetBoundaryCurves(spatialElement, wall);
+            List<Curve> curves = GetBoundaryCurves(spatialElement, wall);
             if (curves.Count < 2)
             {
-                return curves.FirstOrDefault();
+                return curves.FirstOrDefault() as Line;
             }
             List<XYZ> ends = curves.SelectMany(curve => new[] { curve.GetEndPoint(0), curve.GetEndPoint(1) }).ToList();
             XYZ start = ends[0], end = ends[1];
