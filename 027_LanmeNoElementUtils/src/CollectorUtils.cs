@@ -35,6 +35,12 @@ namespace LanmeNo.ElementUtils
 
         public static Element GetElement(Document document, long id) => GetElement(document, new ElementId(id));
 
+        /// <summary>Drops the elements that were deleted from their document (and null entries) from the list.</summary>
+        public static void CheckElementListForDestroyesElements(ref List<Element> elements)
+        {
+            elements?.RemoveAll(e => e == null || !e.IsValidObject);
+        }
+
         /// <summary>The names of the materials with these ids, in the ids' order; an id that names no material is left out.</summary>
         public static IList<string> GetMaterialNames(IList<ElementId> materialIds, Document document) =>
             materialIds?.Select(id => GetElement(document, id) as Material).Where(m => m != null).Select(m => m.Name).ToList() ?? new List<string>();

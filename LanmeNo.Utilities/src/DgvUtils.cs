@@ -67,6 +67,12 @@ namespace LanmeNo.Utilities
             }
         }
 
+        /// <summary>The names of the columns holding a selected cell, each once, in selection order.</summary>
+        public static List<string> GetSelectedColumnsNames(DataGridView dataGridView)
+        {
+            return dataGridView.SelectedCells.Cast<DataGridViewCell>().Select(c => c.OwningColumn.Name).Distinct().ToList();
+        }
+
         /// <summary>
         /// The rows holding a selected cell (or selected as a whole), each once, in grid order.
         /// </summary>

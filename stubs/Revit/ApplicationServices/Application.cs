@@ -22,6 +22,9 @@ namespace Autodesk.Revit.ApplicationServices
 
         public string SharedParametersFilename { get; set; } = string.Empty;
 
+        /// <summary>The add-in whose code runs; the host sets it.</summary>
+        public Autodesk.Revit.DB.AddInId ActiveAddInId { get; set; }
+
         /// <summary>The language Revit runs in; the stand-in runs in English unless set.</summary>
         public LanguageType Language { get; set; } = LanguageType.English_USA;
 

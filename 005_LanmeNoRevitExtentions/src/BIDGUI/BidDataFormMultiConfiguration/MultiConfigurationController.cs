@@ -19,6 +19,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
     using System.Windows.Forms;
 
     using LanmeNo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance;
+    using LanmeNo.Revit.Extentions.Common.Controls.DataSerializations;
     using LanmeNo.Revit.Extentions.BIDGUI.UserControls;
     using LanmeNo.Revit.Extentions.Common.Controls;
     using LanmeNo.Revit.Extentions.Common.Forms;

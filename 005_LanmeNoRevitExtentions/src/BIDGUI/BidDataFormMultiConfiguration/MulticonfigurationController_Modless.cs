@@ -17,6 +17,7 @@ using LanmeNo.Utilities;
 using LanmeNo.Utilities.AppDomainUtils;
 
 using LanmeNo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance;
+using LanmeNo.Revit.Extentions.Common.Controls.DataSerializations;
 
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.Extentions.Common.Controls;

@@ -20,18 +20,18 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Events;
 using LanmeNo.ElementExtentions;
-using LanmeNo.Revit.Extentions.Utils;
+//TMPUSING using LanmeNo.Revit.Extentions.Utils;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
-using LanmeNo.ElementUtils.FilterUtils;
+//TMPUSING using LanmeNo.ElementUtils.FilterUtils;
 using System.Windows.Forms;
 using LanmeNo.Utilities;
-using LanmeNo.Utilities.RevitDialogs;
+//TMPUSING using LanmeNo.Utilities.RevitDialogs;
 using LanmeNo.Revit.Extentions.BIDGUI.Utils;
 using LanmeNo.Revit.Extentions.BIDGUI.UserControls;
 using LanmeNo.Global;
-using LanmeNo.Geometry.Model;
+//TMPUSING using LanmeNo.Geometry.Model;
 
 namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
 {

@@ -26,7 +26,6 @@ using LanmeNo.Revit.ExcelReader.ExcelExportImport;
 using ElementExtentions;
 using System.IO;
 using LanmeNo.ElementUtils;
-using LanmeNo.ElementExtentions.Extensions;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.Revit.Extentions.Utilities;
 using Ac.Mui;

@@ -2,27 +2,18 @@
 
 using Autodesk.Revit.DB;
 
-using LanmeNo.Analytics.Logging;
 
 using LanmeNo.Common;
-using LanmeNo.Common.Interfaces;
 using LanmeNo.Common.Excecutors.AppDomainBasedStatic;
 
-using LanmeNo.Revit.Common.Controls.Controls.MuiComboBoxes;
 
-using LanmeNo.Revit.Extentions.Link.Link___Finder;
-using LanmeNo.Revit.Extentions.ModifyElement;
 using LanmeNo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance;
+using ElementFilterSelected = LanmeNo.Revit.Extentions.Common.Controls.DataSerializations.ElementFilterSelected;
 using LanmeNo.Revit.Extentions.BIDGUI.Forms;
-using LanmeNo.Revit.Extentions.BIDGUI.PinWin.Utils;
 using LanmeNo.Revit.Extentions.BIDGUI.Utils;
-using LanmeNo.Revit.Extentions.BIDGUI.PinWin.Forms;
 using LanmeNo.Revit.Extentions.Common.Forms;
-using LanmeNo.Revit.Extentions.Common.Controls.CalculationParametersClasses;
 using LanmeNo.Revit.Extentions.Common.Controls;
-using LanmeNo.Revit.Extentions.Common.Controls.SortGrids;
 using LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses;
-using LanmeNo.Revit.Extentions.Link;
 
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
@@ -30,12 +21,10 @@ using LanmeNo.ProgressBar;
 
 using Au = Autodesk.Revit.DB.ElementId;
 
-using DataGridViewExtentions;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using LanmeNo.Common.Excecutors;
-using LanmeNo.Revit.Extentions.BIDGUI.Classes;
 using System.Windows.Forms;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.Revit.Extentions.Utilities;
@@ -492,7 +481,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
         public void menuItemSort_Click(object sender, System.EventArgs e)
         {
             var sortCol = new BidDataSortControler(this.dataGridView);
-            BidDataFormInfoPersistance.ElementFilter elemfilter;
+            Common.Controls.DataSerializations.ElementFilter elemfilter;
             ElementFilterSelected elemSelected;
             sortCol.GetFilter(out elemfilter, out elemSelected);
             try

@@ -18,16 +18,15 @@ using System.Linq;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Revit.Extentions.Common;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands;
+using OrientationForm = LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm;
 using LanmeNo.Revit.Extentions.Common.Controls.SwingDirection;
 using LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses;
 using LanmeNo.Revit.Extentions.Common.Forms;
 using LanmeNo.ElementUtils;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.ElementUtils.StorageClasses;
-using LanmeNo.Revit.Extentions.Commands;
 using LanmeNo.Common.Excecutors.AppDomainBasedStatic;
 using LanmeNo.ProgressBar;
-using LanmeNo.Revit.Extentions.Emulator.Forms.dataGrid;
 
 namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
 {
@@ -448,7 +447,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                 if (selectedElements != null && selectedElements.Count > 0)
                 {
                     Family commonFamily = null;
-                    if (ElementInfoUtils.CheckIfChangeTypeIsAvailable(selectedElements, ref commonFamily)
+                    if (ElementInfoUtils.CheckIfChangeTypeIsAvailable(selectedElements, out commonFamily)
                         && commonFamily != null)
                     {
                         DataTable availableSymbols = new DataTable();

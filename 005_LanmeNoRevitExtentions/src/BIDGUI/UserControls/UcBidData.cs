@@ -1,42 +1,26 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using LanmeNo.CommonControls.TreeListView;
 using LanmeNo.ElementExtentions.StorageClasses;
 using LanmeNo.ElementUtils;
-using LanmeNo.GlobalConstants;
-using LanmeNo.GlobalConstants.Namings;
-using LanmeNo.GlobalConstants.Parameters;
 using LanmeNo.Repository;
 using LanmeNo.Revit.Extentions.BID;
 using LanmeNo.Revit.Extentions.BIDGUI.BidDataFormInfoPersistance;
 using LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration;
 using LanmeNo.Revit.Extentions.BIDGUI.CommandsController;
-using LanmeNo.Revit.Extentions.BIDGUI.Enums;
 using LanmeNo.Revit.Extentions.BIDGUI.Forms;
-using LanmeNo.Revit.Extentions.BIDGUI.Model;
 using LanmeNo.Revit.Extentions.BIDGUI.UpdateTriggers;
 using LanmeNo.Revit.Extentions.BIDGUI.Utils;
 using LanmeNo.Revit.Extentions.Common;
 using LanmeNo.Revit.Extentions.Common.Controls;
-using LanmeNo.Revit.Extentions.Common.Utils;
 using LanmeNo.Revit.Extentions.DrawDataTable;
 using LanmeNo.Revit.UnitUtilities;
-using LanmeNo.Revit.Views;
 using Ac.Mui;
-using LanmeNo.BimTreeCore.Tree.Utils;
 using LanmeNo.ElementExtentions;
-using LanmeNo.ElementExtentions.Enums;
-using LanmeNo.ElementUtils.TreeReset;
 using LanmeNo.Geometry;
 using LanmeNo.TreeListViewControl;
 using LanmeNo.Utilities;
-using LanmeNo.Utilities.LogUtils;
-using LanmeNo.Utilities.StringUtils;
-using LanmeNo.Wpf.Extensions.ContextMenus;
-using LanmeNo.GlobalConstants.Parameters.CommonParameters;
+using LanmeNo.Utilities.Extensions;
 using LanmeNo.Revit.ExcelReader.ExcelExportImport;
-using LanmeNo.CommonControls.Dialogs;
-using Spire.Pdf;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -48,15 +32,10 @@ using System.Windows.Threading;
 using System.Windows.Forms;
 using DataTable = System.Data.DataTable;
 using DialogResult = System.Windows.Forms.DialogResult;
-using Keys = System.Windows.Input.Keys;
 using MessageBox = System.Windows.MessageBox;
 using Binding = System.Windows.Data.Binding;
 using LanmeNo.Common.Excecutors.AppDomainBasedStatic;
-using LanmeNo.Repository.SettingsRepository;
 using LanmeNo.CollectionExtensions;
-using LanmeNo.Utilities.ExceptionHandling;
-using LanmeNo.CollectionExtensions.WithoutDependencies;
-using LanmeNo.Revit.TypeCategorisation;
 
 namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
 {
@@ -870,11 +849,11 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                             {
                                 bool fail = true;
                                 Double d = 0;
-                                if (DoubleUtilities.TryParse(e.FormattedValue.ToString(), out d))
+                                if (DoubleUtilities.TryParse(e.FormattedValue.ToString(), ref d))
                                 {
                                     fail = false;
                                 }
-                                else if (MyUnit.ConvertToApiFromVisibleStringValue(e.FormattedValue.ToString(), DocumentHolder.CurrentProjectDocument.GetUnits(), pI.P.Definition.GetDataType(), out d))
+                                else if (MyUnit.ConvertToApiFromVisibleStringValue(e.FormattedValue.ToString(), DocumentHolder.CurrentProjectDocument.GetUnits(), pI.P.Definition.GetDataType(), ref d))
                                 {
                                     fail = false;
                                 }

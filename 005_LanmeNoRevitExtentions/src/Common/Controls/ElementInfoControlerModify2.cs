@@ -222,7 +222,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             };
         }
 
-        private List<ParameterInfo> LoadSelectedParameters()
+        public List<ParameterInfo> LoadSelectedParameters()
         {
             if (string.IsNullOrEmpty(selectedParametersFileName))
             {

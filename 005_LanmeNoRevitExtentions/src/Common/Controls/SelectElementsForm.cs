@@ -27,6 +27,12 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
         public DataGridView dgAvailable;
         public DataGridView dgSelected;
 
+        /// <summary>The parameters given as lists, keyed by name (the first of a name counts).</summary>
+        public SelectElementsForm(List<ParameterInfo> allParameters, List<ParameterInfo> commonParameters, List<ParameterInfo> selectedParameters)
+            : this(allParameters?.GroupBy(p => p.Name).ToDictionary(g => g.Key, g => g.First()), commonParameters?.GroupBy(p => p.Name).ToDictionary(g => g.Key, g => g.First()), selectedParameters)
+        {
+        }
+
         public SelectElementsForm(Dictionary<string, ParameterInfo> allParameters, Dictionary<string, ParameterInfo> commonParameters, List<ParameterInfo> selectedParameters)
         {
             this.allParameters = allParameters ?? new Dictionary<string, ParameterInfo>();
