@@ -24,7 +24,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs
             StudBoxDbBlock = studBoxDbBlock;
         }
 
-        public void Update()
+        public void UpdateStuds()
         {
             Studs_Start();
         }

@@ -1,0 +1,105 @@
+/*
+ * Reads a TrimmerType as the two ends it names: whether the trimmer starts on the bottom frame,
+ * the sill or the header, and whether it ends on the header or the top frame; and from that,
+ * whether a neighbouring opening's sill or header may pass over the trimmer's place.
+ */
+using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
+
+namespace LanmeNo.Revit.FramingExtensions4D.Frame.FrameElements.Opening
+{
+    public static class TrimmerTypeUtils
+    {
+        /// <summary>
+        /// Off: a trimmer through a split sill or header runs on to the split member's far beam, as
+        /// SillToSplittedHeader always does; on, it would stop at the nearest one.
+        /// </summary>
+        public static bool TrimmerConnectsToClosestElementsWhenSplitedSillHeader { get; }
+
+        public static bool IsTrimmerByDefaultConnectingToBottomFrame(TrimmerType trimmerType)
+        {
+            switch (trimmerType)
+            {
+                case TrimmerType.BottomFrameToTopFrame:
+                case TrimmerType.BottomFrameToTopSupportHeader:
+                case TrimmerType.BottomFrameToHeader:
+                case TrimmerType.BottomFrameToSill:
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        public static bool IsTrimmerByDefaultConnectingToTopFrame(TrimmerType trimmerType)
+        {
+            switch (trimmerType)
+            {
+                case TrimmerType.BottomFrameToTopFrame:
+                case TrimmerType.HeaderToTopFrame:
+                case TrimmerType.BottomFrameToTopSupportHeader:
+                case TrimmerType.SillToTopFrame:
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        public static bool IsFromSill(TrimmerType trimmerType)
+        {
+            switch (trimmerType)
+            {
+                case TrimmerType.SillToHeader:
+                case TrimmerType.SplittedSillToHeader:
+                case TrimmerType.SillToSplittedHeader:
+                case TrimmerType.SplittedSillToSplittedHeader:
+                case TrimmerType.SillToTopFrame:
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        public static bool IsToHeader(TrimmerType trimmerType)
+        {
+            switch (trimmerType)
+            {
+                case TrimmerType.BottomFrameToHeader:
+                case TrimmerType.SillToHeader:
+                case TrimmerType.SplittedSillToHeader:
+                case TrimmerType.SillToSplittedHeader:
+                case TrimmerType.SplittedSillToSplittedHeader:
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        public static bool IsFromHeader(TrimmerType trimmerType)
+        {
+            return trimmerType == TrimmerType.HeaderToTopFrame;
+        }
+
+        /// <summary>
+        /// A sill passes where the trimmer stands on it or ends under it; a trimmer from the bottom
+        /// frame up past the sill blocks it.
+        /// </summary>
+        public static bool IsTrimmerAllowingToPassAtSillLevel(TrimmerType trimmerType)
+        {
+            return IsFromSill(trimmerType) || trimmerType == TrimmerType.BottomFrameToSill;
+        }
+
+        /// <summary>
+        /// A header passes where the trimmer ends under it, starts on it or stays below the sill; a
+        /// top support header also passes over a trimmer that ends on it. A trimmer running up past
+        /// the header's level blocks it.
+        /// </summary>
+        public static bool IsTrimmerAllowingToPassAtHeaderLevel(TrimmerType trimmerType, StudType headerStudType)
+        {
+            if (headerStudType == StudType.TopSupportHeaderStud)
+            {
+                return trimmerType == TrimmerType.BottomFrameToTopSupportHeader || IsToHeader(trimmerType) ||
+                       trimmerType == TrimmerType.BottomFrameToSill;
+            }
+            return IsToHeader(trimmerType) || IsFromHeader(trimmerType) || trimmerType == TrimmerType.BottomFrameToSill;
+        }
+    }
+}
