@@ -29,7 +29,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Ty
             }
         }
 
-        public static void OverrideDepthByCore(CustomConnectionBase block, bool depthByCore)
+        public static void OverrideDepthByCore(this CustomConnectionBase block, bool depthByCore)
         {
             try
             {
@@ -67,7 +67,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Ty
             }
         }
 
-        public static void OverrideType(CustomConnectionBase block, SerializedTypeByDepth type)
+        public static void OverrideType(this CustomConnectionBase block, SerializedTypeByDepth type)
         {
             if (block != null)
             {
@@ -96,7 +96,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Ty
             }
         }
 
-        public static void OverrideType(CustomConnectionBase block, string typeUid)
+        public static void OverrideType(this CustomConnectionBase block, string typeUid)
         {
             try
             {

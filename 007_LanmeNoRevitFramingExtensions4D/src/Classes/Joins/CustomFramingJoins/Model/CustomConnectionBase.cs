@@ -1,0 +1,114 @@
+/*
+ * A custom framing join as a frame configuration holds it: its definition (the items and types it
+ * places), the data its settings screen shows, and the preview image. The definition may follow a
+ * configuration of the join database (LinkWithConfiguration): then a changed configuration there
+ * is taken over by UpdateFromDatabase.
+ */
+using System.Linq;
+using System.Xml.Serialization;
+using LanmeNo.CommonControls.UI.ItemsSelection;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings.Preview3D;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model.Database;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.ImagePreview;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+using Prism.Events;
+
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model
+{
+    public class CustomConnectionBase
+    {
+        /// <summary>
+        /// The name of a join that no configuration of the database stands behind.
+        /// </summary>
+        public const string EmptyConfigurationName = "";
+
+        public CustomConnectionBaseBase Definition { get; set; } = new CustomConnectionBaseBase();
+
+        [XmlIgnore]
+        public CustomConnectionBaseUiData UiData { get; set; } = new CustomConnectionBaseUiData();
+
+        [XmlIgnore]
+        public ComboBoxRevitVM ComboBoxRevitVMDataContext { get; set; }
+
+        [XmlIgnore]
+        public PreviewImageVm PreviewImageVm { get; set; }
+
+        [XmlIgnore]
+        public SymbolicOpeningPreviewManager SymbolicOpeningPreviewManager { get; set; }
+
+        /// <summary>
+        /// A join of one member of the type the settings name, centred, turned as they say.
+        /// </summary>
+        public static CustomConnectionBase CreateSingleItemCustomConnection(CommonTypeInfoBase typeInfo)
+        {
+            var connection = new CustomConnectionBase();
+            var item = new CustomJoinItemWithType();
+            item.JoinItemDefinition.Position = JoinItemPossition.Center;
+            item.JoinItemDefinition.Count = 1;
+            item.JoinItemDefinition.Rotate180 = typeInfo.Rotate180;
+            item.JoinItemDefinition.DepthByLayer = typeInfo.UseCoreData;
+            item.TypeDefinition = new SerializedTypeByDepth(typeInfo);
+            connection.Definition.Items.Add(item);
+            return connection;
+        }
+
+        public bool HasDefinedBeams()
+        {
+            return Definition?.GetTotalBeamCount() > 0;
+        }
+
+        /// <summary>
+        /// Leaves the join in place but lets it place no member.
+        /// </summary>
+        public void NullifyBeamCount()
+        {
+            foreach (var item in Definition.Items)
+            {
+                item.JoinItemDefinition.Count = 0;
+            }
+        }
+
+        /// <summary>
+        /// Takes over a changed configuration of the join database if this join follows it (same name,
+        /// filed under the same identity). Returns whether it did.
+        /// </summary>
+        public bool UpdateFromDatabase(CustomConnectionBaseBase joinInDatabase)
+        {
+            if (joinInDatabase == null || Definition == null || !Definition.LinkWithConfiguration ||
+                joinInDatabase.ConfigurationName != Definition.ConfigurationName ||
+                CustomJoinVmRepository.GetConfigurationFolderName(joinInDatabase.Identity) != CustomJoinVmRepository.GetConfigurationFolderName(Definition.Identity))
+            {
+                return false;
+            }
+            AssignConfigurationFromDatabase(ObjectCopier.CloneXML(joinInDatabase), Definition._eventAggregator);
+            return true;
+        }
+
+        /// <summary>
+        /// Puts the items and name of a database configuration in place of this join's, keeping its
+        /// identity, its link and what the settings screen set on it.
+        /// </summary>
+        public void AssignConfigurationFromDatabase(CustomConnectionBaseBase joinInDatabase, IEventAggregator eventAggregator)
+        {
+            var old = Definition;
+            Definition = joinInDatabase;
+            Definition.Identity = old.Identity;
+            Definition.LinkWithConfiguration = old.LinkWithConfiguration;
+            Definition.RaiseConfigurationListChangedEvent = old.RaiseConfigurationListChangedEvent;
+            Definition._eventAggregator = eventAggregator;
+            if (ComboBoxRevitVMDataContext != null)
+            {
+                foreach (var item in Definition.Items.Where(x => x.TypeDefinition != null))
+                {
+                    item.ComboBoxRevitVMDataContext = new ComboBoxRevitVM(ComboBoxRevitVMDataContext.Items, item.TypeDefinition.TypeUID);
+                }
+            }
+            if (UiData?.PreviewData != null)
+            {
+                UiData.PreviewData.Items = new Wpf.Extensions.ObservableCollections.ObservableCollectionEx<ViewModel.ItemInJoinVm>(Definition.Items.Select(x => x.JoinItemDefinition));
+            }
+        }
+    }
+}
