@@ -39,6 +39,20 @@ namespace LanmeNo.Revit.FramingExtensions4D
 
         public static bool IsFloorRoof() => IsFloor() || IsRoof();
 
+        /// <summary>
+        /// The text a framing member's "Framing" parameter carries for the tool's host kind.
+        /// </summary>
+        public static string GetToolFrameHostString() => FRAME_HOST_TYPE switch
+        {
+            FrameHostType.WallFrame => "Wall",
+            FrameHostType.FloorFrame => "Floor",
+            FrameHostType.RoofFrame => "Roof",
+            FrameHostType.TrussFrame => "Truss",
+            FrameHostType.RafterFrame => "Rafter",
+            FrameHostType.CltFrame => "CLT",
+            _ => ""
+        };
+
         public static bool IsWoodWall() => IsWall() && IsWoodTool();
 
         public static bool IsFloorConcrete() => IsFloor() && IsConcreteTool();

@@ -406,7 +406,23 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing
         /// <summary>
         /// The openings of the host in the framed layer, as frame openings.
         /// </summary>
-        public List<FrameOpening> FrameHostOpenings => _frameHostOpenings ??= FrameOpening.GetFrameHostOpenings(this);
+        public List<FrameOpening> FrameHostOpenings => _frameHostOpenings ??= GetFrameHostOpenings();
+
+        /// <summary>
+        /// One frame opening for each opening element of the host, its info refreshed from the element and the
+        /// framed layer's profile.
+        /// </summary>
+        private List<FrameOpening> GetFrameHostOpenings()
+        {
+            var result = new List<FrameOpening>();
+            foreach (var element in FrameHost.GetFrameHostOpenings(false))
+            {
+                var opening = new FrameOpening { OpeningInfo = new FrameOpeningInfo { OpeningUID = element.UniqueId } };
+                opening.UpdateInfo(FrameHost.Document, Frame, FrameHostProfile);
+                result.Add(opening);
+            }
+            return result;
+        }
 
         /// <summary>
         /// Aligns the studs with the project base point when the frame's stud settings ask for it.

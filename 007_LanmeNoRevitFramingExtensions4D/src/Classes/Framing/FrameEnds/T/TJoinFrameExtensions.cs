@@ -7,6 +7,7 @@ using System.Linq;
 using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using Autodesk.Revit.DB;
+using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;
 
