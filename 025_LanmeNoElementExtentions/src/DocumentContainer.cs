@@ -482,7 +482,7 @@ namespace LanmeNo.ElementExtentions
 			}
 		}
 
-		public void CommitTransaction(bool rollBack, bool dispose = false)
+		public void CommitTransaction(bool rollBack = false, bool dispose = false)
 		{
 			try
 			{
@@ -536,7 +536,7 @@ namespace LanmeNo.ElementExtentions
 			return false;
 		}
 
-		public void CommitSubTransaction(bool rollBack, bool dispose = false)
+		public void CommitSubTransaction(bool rollBack = false, bool dispose = false)
 		{
 			try
 			{

@@ -20,18 +20,15 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Events;
 using LanmeNo.ElementExtentions;
-//TMPUSING using LanmeNo.Revit.Extentions.Utils;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
-//TMPUSING using LanmeNo.ElementUtils.FilterUtils;
 using System.Windows.Forms;
 using LanmeNo.Utilities;
-//TMPUSING using LanmeNo.Utilities.RevitDialogs;
+using LanmeNo.Utilities.RevitDialogs;
 using LanmeNo.Revit.Extentions.BIDGUI.Utils;
 using LanmeNo.Revit.Extentions.BIDGUI.UserControls;
 using LanmeNo.Global;
-//TMPUSING using LanmeNo.Geometry.Model;
 
 namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
 {
@@ -443,7 +440,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
 
                                 if (selectedElementLevels2.Count() == 0)
                                 {
-                                    selectedElementLevels2 = allLevels2;
+                                    selectedElementLevels2 = allLevels2.OrderBy(level => level.ProjectElevation);
                                 }
 
                                 double minSelected = (selectedElementLevels2.ElementAt(0)).ProjectElevation;

@@ -4,7 +4,7 @@
  * restores the box saved at start-up. On construction the active 3D view and its section box are
  * captured once, and every later document change is queued through TaskExecutor. Each box method
  * opens a sub-transaction inside an outer transaction, which it owns only when FormDialogType is
- * ModelessForm. Boxes are built as a level band around the grid's elements, around the outline of
+ * Modeless. Boxes are built as a level band around the grid's elements, around the outline of
  * chosen elements, or around a point on its level. Other 3D views read as active are recorded so a
  * reset can refresh them, and the checkbox state is kept per component in a static dictionary for
  * the rest of the process.
@@ -115,7 +115,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
             try
             {
                 bool res = false;
-                string key = Utilities.AppDomainUtils.ConfigAppDomain.GetComponentName();
+                string key = AppDomainUtils.ConfigAppDomain.GetComponentName();
                 if (DynCheckboxpersistance.ContainsKey(key))
                 {
                     res = DynCheckboxpersistance[key];
@@ -139,7 +139,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
         {
             try
             {
-                string key = Utilities.AppDomainUtils.ConfigAppDomain.GetComponentName();
+                string key = AppDomainUtils.ConfigAppDomain.GetComponentName();
                 if (DynCheckboxpersistance.ContainsKey(key))
                 {
                     return true;
@@ -159,7 +159,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
         {
             try
             {
-                string key = Utilities.AppDomainUtils.ConfigAppDomain.GetComponentName();
+                string key = AppDomainUtils.ConfigAppDomain.GetComponentName();
                 if (DynCheckboxpersistance.ContainsKey(key))
                 {
                     DynCheckboxpersistance[key] = CheckBoxDynamicSectionBox.Checked;
@@ -232,7 +232,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
         /// With ModelessForm, each box or reset method opens and closes its own outer transaction
         /// around the sub-transaction. With any other value, only the sub-transaction is opened.
         /// </summary>
-        public LanmeNo.Global.FormDialogType FormDialogType = Global.FormDialogType.ModelessForm;
+        public LanmeNo.Global.FormDialogType FormDialogType = Global.FormDialogType.Modeless;
         /// <summary>
         /// This flag is set to true when we couldn't get a 3D view in which to create the dynamic section box
         /// </summary>
@@ -361,7 +361,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
             // An outer transaction is opened only for modeless use. The finally block closes it
             // and the sub-transaction on every path, both after the success path has already
             // committed them and after a swallowed exception.
-            if (FormDialogType == Global.FormDialogType.ModelessForm)
+            if (FormDialogType == Global.FormDialogType.Modeless)
             {
                 _docHolder.StartTransaction(Localization.GetString("menuItemUnhideHiddenElements"));
             }
@@ -479,7 +479,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
                                 _docHolder.CommitSubTransaction(false);
                                 _docHolder.RegenerateWithRefreshActiveView();
 
-                                if (FormDialogType == Global.FormDialogType.ModelessForm)
+                                if (FormDialogType == Global.FormDialogType.Modeless)
                                 {
                                     _docHolder.CommitTransaction(false);
                                 }
@@ -492,7 +492,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
             finally
             {
                 _docHolder.CommitSubTransaction(true);
-                if (FormDialogType == Global.FormDialogType.ModelessForm)
+                if (FormDialogType == Global.FormDialogType.Modeless)
                 {
                     _docHolder.CommitTransaction(true);
                 }
@@ -535,7 +535,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
         /// </summary>
         public void BoxLevelsWithSelectedElement222(List<Element> elements, Autodesk.Revit.DB.Document document)
         {
-            if (FormDialogType == Global.FormDialogType.ModelessForm)
+            if (FormDialogType == Global.FormDialogType.Modeless)
             {
                 _docHolder.StartTransaction(Localization.GetString("menuItemUnhideHiddenElements"));
             }
@@ -684,7 +684,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
                         }
                     }
 
-                    if (FormDialogType == Global.FormDialogType.ModelessForm)
+                    if (FormDialogType == Global.FormDialogType.Modeless)
                     {
                         _docHolder.CommitTransaction(false);
                     }
@@ -693,7 +693,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
             catch { }
             finally
             {
-                if (FormDialogType == Global.FormDialogType.ModelessForm)
+                if (FormDialogType == Global.FormDialogType.Modeless)
                 {
                     _docHolder.CommitTransaction(true);
                 }
@@ -708,7 +708,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
         /// </summary>
         public void BoxLevelsAndPointWithSelectedElement(List<Element> elements,Element host,XYZ point,Autodesk.Revit.DB.Document document)
         {
-            if (FormDialogType == Global.FormDialogType.ModelessForm)
+            if (FormDialogType == Global.FormDialogType.Modeless)
             {
                 _docHolder.StartTransaction(Localization.GetString("menuItemUnhideHiddenElements"));
             }
@@ -765,7 +765,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
                         ViewUtils.ShowAndSelectElements(new List<Element>() { host });
                     }
 
-                    if (FormDialogType == Global.FormDialogType.ModelessForm)
+                    if (FormDialogType == Global.FormDialogType.Modeless)
                     {
                         _docHolder.CommitTransaction(false);
                     }
@@ -774,7 +774,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
             catch { }
             finally
             {
-                if (FormDialogType == Global.FormDialogType.ModelessForm)
+                if (FormDialogType == Global.FormDialogType.Modeless)
                 {
                     _docHolder.CommitTransaction(true);
                 }
@@ -794,7 +794,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
             {
                 if (!cantCreate)
                 {
-                    if (FormDialogType == Global.FormDialogType.ModelessForm)
+                    if (FormDialogType == Global.FormDialogType.Modeless)
                     {
                         // Both transactions target the entry view's document, the one whose box is
                         // written back here.
@@ -830,7 +830,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
                     }
                     _docHolder.CommitSubTransaction(false);
                     _docHolder.RegenerateWithRefreshActiveView();
-                    if (FormDialogType == Global.FormDialogType.ModelessForm)
+                    if (FormDialogType == Global.FormDialogType.Modeless)
                     {
                         _docHolder.CommitTransaction(false);
                     }
@@ -842,7 +842,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
             }
             finally
             {
-                if (FormDialogType == Global.FormDialogType.ModelessForm)
+                if (FormDialogType == Global.FormDialogType.Modeless)
                 {
                     _docHolder.CommitTransaction(true);
                 }
@@ -1060,7 +1060,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
         {
             try
             {
-                if ((sender as System.Windows.Forms.Form).DialogResult == DialogResult.OK || FormDialogType == Global.FormDialogType.ModelessForm)
+                if ((sender as System.Windows.Forms.Form).DialogResult == DialogResult.OK || FormDialogType == Global.FormDialogType.Modeless)
                 {
                     try
                     {

@@ -34,7 +34,7 @@ using System.Windows.Threading;
 
 namespace LanmeNo.Revit.Extentions.BIDGUI.Utils
 {
-    public class BidDataUtils
+    public static class BidDataUtils
     {
         /// <summary>
         /// Retrieves an Autodesk.Revit.DB.Element from a DataGridViewRow based on its 'ZALTEZAElementHid' column value,
@@ -233,7 +233,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.Utils
         /// Assumes the 'ZALTEZAElementHid' column exists and contains valid element references or object.
         /// Handles exceptions during conversion, returning a partially populated list.
         /// </remarks>
-        public static List<Element> GetSelectedElements(DataGridView dataGridView)
+        public static List<Element> GetSelectedElements(this DataGridView dataGridView)
         {
             List<Element> elements = new List<Element>();
             if (dataGridView.Columns.Contains("ZALTEZAElementHid"))
@@ -461,7 +461,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.Utils
         }
 
 
-        public static List<Element> GetGridViewRowsElements(DataGridView dataGridView, string columnName = "")
+        public static List<Element> GetGridViewRowsElements(this DataGridView dataGridView, string columnName = "")
         {
             List<Element> elements = new List<Element>();
             foreach (DataGridViewRow row in dataGridView.Rows)
