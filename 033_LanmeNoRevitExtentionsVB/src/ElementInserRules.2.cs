@@ -4,6 +4,7 @@ using Microsoft.VisualBasic.CompilerServices;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
@@ -376,6 +377,25 @@ namespace LanmeNo.Revit.Extentions.VB
                 oSelectedFace = null;
                 oSelectedPoint = null;
             }
+        }
+
+        /// <summary>
+        /// Of the crossings of a line with an element's faces, keeps those whose face fits the search
+        /// (Horizontal: planar faces facing up or down; any other kind keeps all), and hands them back
+        /// as faces and points. The selected crossing is the first kept along the line when it is
+        /// linear, else the lowest.
+        /// </summary>
+        private void GetSelectedFaceData(List<Tuple<Face, XYZ>> elementIntersections, bool isLinear, LanmeNo.Geometry.ElementGeometryType faceGeometrySearchType, out List<Face> faces, out List<XYZ> faceLocations, out Face selectedFace, out XYZ selectedIntersection)
+        {
+            List<Tuple<Face, XYZ>> kept = (elementIntersections ?? new List<Tuple<Face, XYZ>>())
+                .Where(i => faceGeometrySearchType != LanmeNo.Geometry.ElementGeometryType.Horizontal
+                            || (i.Item1 is PlanarFace planarFace && planarFace.FaceNormal.CrossProduct(XYZ.BasisZ).IsZeroLength()))
+                .ToList();
+            faces = kept.Select(i => i.Item1).ToList();
+            faceLocations = kept.Select(i => i.Item2).ToList();
+            Tuple<Face, XYZ> selected = isLinear ? kept.FirstOrDefault() : kept.OrderBy(i => i.Item2.Z).FirstOrDefault();
+            selectedFace = selected?.Item1;
+            selectedIntersection = selected?.Item2;
         }
 
         public void InsetElementsLintel(UIApplication uiApp, System.Collections.Generic.HashSet<FamilySymbol> oFamilySymbolSet, ElementSet oElementSet, LanmeNo.Revit.Extentions.Common.Serializations.RuleParameters.RuleParameterSet oRuleParameterSet)

@@ -12,6 +12,9 @@ namespace LanmeNo.Revit.Extentions.VB
 
         public string SymbolName;
 
+        /// <summary>The name of the category whose types are offered.</summary>
+        public string Category;
+
         public bool AllowFamilySymbol(FamilySymbol familySymbol)
         {
             return (FamilyName == null || familySymbol.FamilyName == FamilyName) && (SymbolName == null || familySymbol.Name == SymbolName);

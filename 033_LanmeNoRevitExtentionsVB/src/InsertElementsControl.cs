@@ -347,9 +347,9 @@ namespace LanmeNo.Revit.Extentions.VB
                         // result variable is overwritten by this second call.
                         if (loadFamilyResult == LanmeNo.ElementExtentions.LoadFamilyResult.LoadedByNewer)
                         {
-                            var transMaster = LanmeNo.Revit.Extentions.Utilities.TransactionUtilities.Start(_uiApp.ActiveUIDocument.Document, "Load Family");
+                            var transMaster = LanmeNo.ElementUtils.TransactionUtilities.Start(_uiApp.ActiveUIDocument.Document, "Load Family");
                             LanmeNo.ElementExtentions.FamilyLoaderUtilities.LoadFamily(_uiApp, insertFamily, false, ref loadFamilyResult, ConfigAppDomain.GetComponentDisplayName(), false);
-                            LanmeNo.Revit.Extentions.Utilities.TransactionUtilities.Commit(transMaster);
+                            LanmeNo.ElementUtils.TransactionUtilities.Commit(transMaster);
                         }
                     }
                     catch (Exception ex2)

@@ -23,6 +23,8 @@ using LanmeNo;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.Revit.Extentions.Common;
 using LanmeNo.Revit.Extentions.Common.Controls;
+using LanmeNo.Revit.Extentions.BIDGUI.Forms;
+using LanmeNo.Revit.Extentions.BIDGUI.UserControls;
 using LanmeNo.Revit.Extentions.Common.StorageClasses;
 using LanmeNo.Revit.Extentions.Common.Serializations.RuleParameters;
 using LanmeNo.Revit.Extentions.InsertElements.ByCategory;
@@ -31,6 +33,7 @@ using LanmeNo.Revit.Extentions.InsertElements.InsertElements;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Common.Excecutors;
+using AppDomainBasedStatic = LanmeNo.Common.Excecutors.AppDomainBasedStatic;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
@@ -45,7 +48,7 @@ namespace LanmeNo.Revit.Extentions.VB
     /// RulesSelection, CloseForm, SelectedFamilySymbolsData, SetButtonsEnabled, SetControls1 and
     /// GetConnect2CategoryData.
     /// </summary>
-    public class InsertElementsControler : LanmeNo.Revit.Extentions.InsertElements.InsertElements.InsertElementsControler
+    public partial class InsertElementsControler : LanmeNo.Revit.Extentions.InsertElements.InsertElements.InsertElementsControler
     {
         /// <summary>
         /// When true, ReadInsertFamiliesSymbols and RefreshNodes expand the whole tree and select

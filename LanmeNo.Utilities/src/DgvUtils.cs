@@ -84,6 +84,12 @@ namespace LanmeNo.Utilities
             return rows.OrderBy(row => row.Index).ToList();
         }
 
+        /// <summary>The columns holding a selected cell, each once.</summary>
+        public static List<DataGridViewColumn> GetSelectedColumns(DataGridView dataGridView)
+        {
+            return dataGridView.SelectedCells.Cast<DataGridViewCell>().Select(cell => cell.OwningColumn).Distinct().ToList();
+        }
+
         /// <summary>
         /// The width each column needs to show its header and every value in full, in pixels of the
         /// grid's font, by column name.
@@ -123,6 +129,16 @@ namespace LanmeNo.Utilities
             if (!(grid[e.ColumnIndex, e.RowIndex] is DataGridViewComboBoxCell cell) || cell.ReadOnly) return;
             grid.BeginEdit(true);
             if (grid.EditingControl is ComboBox comboBox) comboBox.DroppedDown = true;
+        }
+
+        /// <summary>
+        /// A choice made in a combo box cell is committed at once, so that the grid's CellValueChanged
+        /// follows the choice and not only the leaving of the cell.
+        /// </summary>
+        public static void DataGridViewComboBox_CurrentCellDirtyStateChanged(object sender, System.EventArgs e)
+        {
+            if (sender is DataGridView grid && grid.IsCurrentCellDirty && grid.CurrentCell is DataGridViewComboBoxCell)
+                grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
         }
     }
 }

@@ -10,6 +10,7 @@
  * ElementParametersInsert again when the form asks for a change.
  */
 using LanmeNo.Revit.Extentions.BID;
+using LanmeNo.Revit.Extentions.BIDGUI.Forms;
 using LanmeNo.Revit.Extentions.Common;
 using LanmeNo.Revit.Extentions.Common.Controls;
 using LanmeNo.Revit.Extentions.Common.StorageClasses;
