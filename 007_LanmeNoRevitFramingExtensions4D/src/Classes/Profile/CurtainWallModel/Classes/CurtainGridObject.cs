@@ -18,6 +18,7 @@ using LanmeNo.Geometry;
 using LanmeNo.Geometry.Comparers;
 using LanmeNo.Revit.Extentions.Common;
 using LanmeNo.Revit.Extentions.Serialization;
+using XYZ = Autodesk.Revit.DB.XYZ;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.Revit.UnitUtilities;
 using System;

@@ -17,6 +17,7 @@ using System.Text;
 using Autodesk.Revit.DB;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.Revit.Extentions.Serialization;
+using XYZ = Autodesk.Revit.DB.XYZ;
 using LanmeNo.Revit.Extentions.Common;
 using LanmeNo.Wpf.Extensions;
 using Autodesk.Revit.UI;
