@@ -2,6 +2,7 @@ using LanmeNo.CompoundStructureExtensions.Classes;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.GeometryAnalyzer.Analyzers;
+using static LanmeNo.GeometryAnalyzer.Analyzers.ReintersectOnLayerByPlane;
 using LanmeNo.Repository;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;

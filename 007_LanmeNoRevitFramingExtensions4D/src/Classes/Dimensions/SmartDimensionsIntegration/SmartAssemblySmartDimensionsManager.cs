@@ -16,6 +16,7 @@ using LanmeNo.Revit.FramingDimensioning.Common.Factories;
 using LanmeNo.Revit.FramingDimensioning.DataAccess.DimensionRepositories;
 using LanmeNo.Revit.FramingDimensioning.DataAccess.Repositories;
 using LanmeNo.WorkshopDrawings.TextNote.TextNotePossition;
+using LanmeNo.WorkshopDrawings.Model;
 
 using LanmeNo.CollectionExtensions;
 using LanmeNo.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories;

@@ -1,0 +1,23 @@
+/*
+ * A node of a frame's top or bottom profile: the point where two profile segments meet, kept with
+ * the frame by its id and number, with its distance from the frame's side (DLR) and the ridge
+ * standing on it.
+ */
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
+{
+    public class ProfileNode
+    {
+        public string UID { get; set; }
+
+        public int Number { get; set; }
+
+        /// <summary>Distance of the node from the frame's left or right side.</summary>
+        public double DLR { get; set; }
+
+        public bool Deleted { get; set; }
+
+        public Ridge Ridge { get; set; }
+
+        public bool IsHighestRidge { get; set; }
+    }
+}
