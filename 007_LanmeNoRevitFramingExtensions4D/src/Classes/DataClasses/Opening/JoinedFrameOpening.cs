@@ -68,12 +68,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
 
         public SharedSegmentAndHeader GetHeaderByOpening(string openingUid)
         {
-            return HeaderPool?.SharedSegments.Find(x => x.SharedBetween.Contains(openingUid));
+            return HeaderPool?.SharedSegments.Find(x => x.SharedSegment?.SharedSegment?.SharedBetween?.Contains(openingUid) == true);
         }
 
         public SharedSegmentAndSill GetSillByOpening(string openingUid)
         {
-            return SillPool?.SharedSegments.Find(x => x.SharedBetween.Contains(openingUid));
+            return SillPool?.SharedSegments.Find(x => x.SharedSegment?.SharedSegment?.SharedBetween?.Contains(openingUid) == true);
         }
 
         #region settings
