@@ -428,21 +428,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
             return beams != null && beams.Count > 0;
         }
 
+        /// <summary>Removes the kings of a side: the manager keeps no stud there.</summary>
         public void ClearKingStudsOnSide(FrameSide side)
         {
-            if (OpeningSettings?.CustomKingType == null)
-            {
-                return;
-            }
-
-            if (side == FrameSide.Left)
-            {
-                OpeningSettings.CustomKingType.CustomKingTypeLeft.Clear();
-            }
-            else
-            {
-                OpeningSettings.CustomKingType.CustomKingTypeRight.Clear();
-            }
+            KingStudsManager?.ClearStudCount(side);
         }
 
         #endregion
