@@ -15,7 +15,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Frame.FrameElements.Opening
         /// </summary>
         public static bool TrimmerConnectsToClosestElementsWhenSplitedSillHeader { get; }
 
-        public static bool IsTrimmerByDefaultConnectingToBottomFrame(TrimmerType trimmerType)
+        public static bool IsTrimmerByDefaultConnectingToBottomFrame(this TrimmerType trimmerType)
         {
             switch (trimmerType)
             {
@@ -29,7 +29,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Frame.FrameElements.Opening
             }
         }
 
-        public static bool IsTrimmerByDefaultConnectingToTopFrame(TrimmerType trimmerType)
+        public static bool IsTrimmerByDefaultConnectingToTopFrame(this TrimmerType trimmerType)
         {
             switch (trimmerType)
             {
@@ -43,7 +43,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Frame.FrameElements.Opening
             }
         }
 
-        public static bool IsFromSill(TrimmerType trimmerType)
+        public static bool IsFromSill(this TrimmerType trimmerType)
         {
             switch (trimmerType)
             {
@@ -58,7 +58,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Frame.FrameElements.Opening
             }
         }
 
-        public static bool IsToHeader(TrimmerType trimmerType)
+        public static bool IsToHeader(this TrimmerType trimmerType)
         {
             switch (trimmerType)
             {
@@ -73,7 +73,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Frame.FrameElements.Opening
             }
         }
 
-        public static bool IsFromHeader(TrimmerType trimmerType)
+        public static bool IsFromHeader(this TrimmerType trimmerType)
         {
             return trimmerType == TrimmerType.HeaderToTopFrame;
         }
@@ -82,7 +82,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Frame.FrameElements.Opening
         /// A sill passes where the trimmer stands on it or ends under it; a trimmer from the bottom
         /// frame up past the sill blocks it.
         /// </summary>
-        public static bool IsTrimmerAllowingToPassAtSillLevel(TrimmerType trimmerType)
+        public static bool IsTrimmerAllowingToPassAtSillLevel(this TrimmerType trimmerType)
         {
             return IsFromSill(trimmerType) || trimmerType == TrimmerType.BottomFrameToSill;
         }
@@ -92,7 +92,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Frame.FrameElements.Opening
         /// top support header also passes over a trimmer that ends on it. A trimmer running up past
         /// the header's level blocks it.
         /// </summary>
-        public static bool IsTrimmerAllowingToPassAtHeaderLevel(TrimmerType trimmerType, StudType headerStudType)
+        public static bool IsTrimmerAllowingToPassAtHeaderLevel(this TrimmerType trimmerType, StudType headerStudType)
         {
             if (headerStudType == StudType.TopSupportHeaderStud)
             {

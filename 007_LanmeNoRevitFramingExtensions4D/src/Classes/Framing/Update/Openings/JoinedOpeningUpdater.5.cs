@@ -360,7 +360,7 @@ public partial class JoinedOpeningUpdater : InBetweenBase
         {
             if (topCrippleData.LeftSide.LeftMainTrimmerStudsManager != null)
             {
-                var res = topCrippleData.LeftSide.LeftMainTrimmerStudsManager.GetPassThroughDistanceTop(_doc, out _, out var rightDistance,
+                var res = topCrippleData.LeftSide.LeftMainTrimmerStudsManager.GetPassThroughDistanceTop(_doc, out _, out double rightDistance,
                     GLOBAL_SETTINGS.StandartHeaderStudType, FrameSide.Right);
                 if (res)
                 {
@@ -376,7 +376,7 @@ public partial class JoinedOpeningUpdater : InBetweenBase
             }
             else if (topCrippleData.LeftSide.LeftTrimmerManager != null)
             {
-                var res = topCrippleData.LeftSide.LeftTrimmerManager.GetPassThroughDistanceTop(_doc, out _, out var rightDistance,
+                var res = topCrippleData.LeftSide.LeftTrimmerManager.GetPassThroughDistanceTop(_doc, out _, out double rightDistance,
                     GLOBAL_SETTINGS.StandartHeaderStudType, FrameSide.Left);
                 if (!res)
                 {
