@@ -377,7 +377,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
                     _bracingInfoVM,
                     _bracingCornerInfoVM,
                     _bracingGroupInfoVM
-                }, nameof(Brace));
+                }, "Brace");
             bracesTab.ImageResourceName = treeInfo.Brace.ResourceImage;
             treeTabs.Add(bracesTab);
 

@@ -251,7 +251,7 @@ public static class NoggingUpdaterUtils
         return parametersToCopyFromVertical;
     }
 
-    public static void SetLeftRightParameters(bool setLeftRightParameters, bool isLeft, bool isRight, FamilyInstance beam, Brace.BraceAddPossiton braceAddPossiton)
+    public static void SetLeftRightParameters(bool setLeftRightParameters, bool isLeft, bool isRight, FamilyInstance beam, BraceAddPossiton braceAddPossiton)
     {
         if (setLeftRightParameters)
         {

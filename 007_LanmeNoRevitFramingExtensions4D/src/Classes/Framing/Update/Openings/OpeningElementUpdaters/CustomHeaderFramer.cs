@@ -411,7 +411,7 @@ internal class CustomHeaderFramer : HeaderUpdaterBase
                                 new BraceGroupBoundary(startBoundaryLineBeamUid, endBoundaryLineBeamUid));
                             braceGroup.Settings.AddBridgingNogging = false;
                             braceGroup.Settings.AddDiagonalBracing = true;
-                            braceGroup.Settings.AddToSide = Brace.BraceAddPossiton.ToCenter;
+                            braceGroup.Settings.AddToSide = Bracing.Brace.BraceAddPossiton.ToCenter;
                             braceGroup.Settings.SpacingType = BraceGroupSpacingType.FixedSpacing;
                             braceGroup.Settings.BuildInPlace = false;
                         }
