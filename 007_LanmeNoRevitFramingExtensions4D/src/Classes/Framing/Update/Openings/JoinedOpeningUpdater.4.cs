@@ -264,15 +264,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings
         {
             var kingLeftLine = _inBetweens.First().InBetween.Right.Line.GetLine();
             var kingRightLine = _inBetweens.Last().InBetween.Left.Line.GetLine();
-            var leftKingConfig = jOpening.GetKingSettings(Frame.FrameSide.Left, _frame, _frameHost);
-            var rightKingConfig = jOpening.GetKingSettings(Frame.FrameSide.Right, _frame, _frameHost);
-            var leftTrimmerSettings = jOpening.GetTrimmerSettings(Frame.FrameSide.Left, _frame, _frameHost);
-            var rightTrimmerSettings = jOpening.GetTrimmerSettings(Frame.FrameSide.Right, _frame, _frameHost);
+            var leftKingConfig = jOpening.GetKingSettings(FramingExtensions4D.Frame.FrameSide.Left, _frame, _frameHost);
+            var rightKingConfig = jOpening.GetKingSettings(FramingExtensions4D.Frame.FrameSide.Right, _frame, _frameHost);
+            var leftTrimmerSettings = jOpening.GetTrimmerSettings(FramingExtensions4D.Frame.FrameSide.Left, _frame, _frameHost);
+            var rightTrimmerSettings = jOpening.GetTrimmerSettings(FramingExtensions4D.Frame.FrameSide.Right, _frame, _frameHost);
 
             if (jOpening.LeftKingManager == null)
             {
                 jOpening.LeftKingManager = new KingStudManagerWithCustomBlock(1, leftKingConfig);
-                var leftKingSegment = new VerticalFrameSegment(kingLeftLine, 0, Frame.FrameSide.Left);
+                var leftKingSegment = new VerticalFrameSegment(kingLeftLine, 0, FramingExtensions4D.Frame.FrameSide.Left);
                 jOpening.LeftKingManager.LeftStuds.Segments.Add(leftKingSegment);
             }
             else
@@ -284,7 +284,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings
             if (jOpening.RightKingManager == null)
             {
                 jOpening.RightKingManager = new KingStudManagerWithCustomBlock(1, rightKingConfig);
-                var rightKingSegment = new VerticalFrameSegment(kingRightLine, 0, Frame.FrameSide.Right);
+                var rightKingSegment = new VerticalFrameSegment(kingRightLine, 0, FramingExtensions4D.Frame.FrameSide.Right);
                 jOpening.RightKingManager.LeftStuds.Segments.Add(rightKingSegment);
             }
             else
@@ -311,7 +311,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings
             updater.CreateUpdateKingStudsBySide(
                 leftKingConfig.CustomKingTypeLeft,
                 jOpening.LeftKingManager.GetLeftSegment(), _frameVectors.LeftToRight.Negate(),
-                jOpening.LeftTrimmerManager.GetOffsetWidth(Frame.FrameSide.Left) + jOpening.LeftKingManager.GetAdditionalOffset(Frame.FrameSide.Left), Frame.FrameSide.Left);
+                jOpening.LeftTrimmerManager.GetOffsetWidth(FramingExtensions4D.Frame.FrameSide.Left) + jOpening.LeftKingManager.GetAdditionalOffset(FramingExtensions4D.Frame.FrameSide.Left), FramingExtensions4D.Frame.FrameSide.Left);
 
             if (Progress.IsShown)
             {
@@ -324,7 +324,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings
             updater.CreateUpdateKingStudsBySide(
                 rightKingConfig.CustomKingTypeRight,
                 jOpening.RightKingManager.GetLeftSegment(), _frameVectors.LeftToRight,
-                jOpening.RightTrimmerManager.GetOffsetWidth(Frame.FrameSide.Right) + jOpening.RightKingManager.GetAdditionalOffset(Frame.FrameSide.Right), Frame.FrameSide.Right);
+                jOpening.RightTrimmerManager.GetOffsetWidth(FramingExtensions4D.Frame.FrameSide.Right) + jOpening.RightKingManager.GetAdditionalOffset(FramingExtensions4D.Frame.FrameSide.Right), FramingExtensions4D.Frame.FrameSide.Right);
 
             try
             {
