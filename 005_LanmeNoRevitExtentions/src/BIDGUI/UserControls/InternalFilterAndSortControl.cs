@@ -264,7 +264,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
             _shownElementIds = ids;
         }
 
-        /// <summary>Orders the shown rows by the fields ("Name" or "Name DESC") and keeps the order as the sort.</summary>
+        /// <summary>Orders the shown rows by the fields, in turn, and keeps them as the sort.</summary>
         public void SortDataGridView(List<string> fields)
         {
             try

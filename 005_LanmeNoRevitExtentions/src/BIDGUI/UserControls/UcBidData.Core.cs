@@ -135,11 +135,6 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
         {
             InitializeComponent();
             FilterAndSortControl = new InternalFilterAndSortControl(this);
-            buttonConfigureGrouping.Text = Localization.GetString("buttonConfigureGrouping");
-            buttonSelectCategories.Text = Localization.GetString("buttonSelectCategories");
-            buttonDrawTable.Text = Localization.GetString("buttonDrawTable");
-            buttonOK.Text = Localization.GetString("globalCaptionOK");
-            buttonCancel.Text = Localization.GetString("globalCaptionCancel");
         }
 
         public void EndTransaction()
@@ -384,7 +379,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
         {
             if (dataGridView.SortedColumn != null)
             {
-                FilterAndSortControl.Sort = new List<string> { dataGridView.SortedColumn.Name + (dataGridView.SortOrder == System.Windows.Forms.SortOrder.Descending ? " DESC" : "") };
+                FilterAndSortControl.Sort = new List<string> { dataGridView.SortedColumn.Name };
             }
             ColorCells();
         }
@@ -448,7 +443,6 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
             {
                 if (BidDataHolder.Categories == null || BidDataHolder.Categories.Count != 1)
                 {
-                    MessageBoxUtilities.ShowMessage1(Localization.GetString("messageSelectOneCategory"), MessageBoxIcon.Information);
                     return;
                 }
                 Document document = DocumentHolder.CurrentProjectDocument;
