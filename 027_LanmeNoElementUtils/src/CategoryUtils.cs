@@ -734,7 +734,7 @@ public static class CategoryUtils
         return availableCategories;
     }
 
-    public static bool IsElementOfModelCategory(Element element, Categories categories)
+    public static bool IsElementOfModelCategory(this Element element, Categories categories)
     {
         if (element.Category != null)
         {

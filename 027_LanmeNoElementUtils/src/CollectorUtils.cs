@@ -109,6 +109,10 @@ namespace LanmeNo.ElementUtils
         public static HashSet<Element> GetElementsByTypeAndCategory(Document document, Type type, BuiltInCategory category) =>
             new HashSet<Element>(new FilteredElementCollector(document).OfClass(type).OfCategory(category));
 
+        /// <summary>An element (not a type) of the category, or null where the document holds none.</summary>
+        public static Element GetElementSingleOfCategory(Document document, Category category) =>
+            category == null ? null : new FilteredElementCollector(document).OfCategoryId(category.Id).WhereElementIsNotElementType().FirstElement();
+
         public static List<Element> GetElementsOfCategory(Document document, BuiltInCategory category) =>
             new FilteredElementCollector(document).OfCategory(category).WhereElementIsNotElementType().ToList();
 

@@ -23,7 +23,7 @@ namespace LanmeNo.Revit.Extentions.VB
             }
         }
 
-        public static void ShowMessage(string messageCode, string[] args)
+        public static void ShowMessage(string messageCode, params string[] args)
         {
             try
             {

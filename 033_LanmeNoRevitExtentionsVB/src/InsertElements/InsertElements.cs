@@ -13,6 +13,7 @@ using LanmeNo.Revit.Extentions.BID;
 using LanmeNo.Revit.Extentions.BIDGUI.Forms;
 using LanmeNo.Revit.Extentions.Common;
 using LanmeNo.Revit.Extentions.Common.Controls;
+using LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyModlessFormControls;
 using LanmeNo.Revit.Extentions.Common.StorageClasses;
 using LanmeNo.Revit.Extentions.LevelSectionRowAddition;
 using LanmeNo.Revit.Extentions.MEP;
