@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using Autodesk.Revit.DB;
+using LanmeNo.ElementUtils;
 using LanmeNo.Revit.Extentions.InsertElements.InsertElements;
 using LanmeNo.Revit.Extentions.VB;
 using Xunit;
@@ -38,6 +39,19 @@ namespace LanmeNo.Tests.RevitExtentionsVB
             {
                 Directory.Delete(library, true);
             }
+        }
+
+        [Fact]
+        public void Of_stacked_ceilings_only_a_lower_one_has_a_ceiling_operating_above_it()
+        {
+            // The ceiling rule takes, of several ceilings over a point, the one with another above it.
+            var doc = new Document("Ceilings");
+            Ceiling Add(double x, double z) => doc.AddElement(new Ceiling { BoundingBox = new BoundingBoxXYZ { Min = new XYZ(x, 0, z), Max = new XYZ(x + 10, 10, z + 0.1) } });
+            Ceiling lower = Add(0, 8), upper = Add(5, 9), aside = Add(20, 10);
+
+            Assert.Equal(new[] { upper.Id }, lower.GetRelationships<CeilingAndFloor>(RelationshipTypes.OperatingAbove).Select(c => c.Id));
+            Assert.Empty(upper.GetRelationships<CeilingAndFloor>(RelationshipTypes.OperatingAbove));
+            Assert.Empty(aside.GetRelationships<CeilingAndFloor>(RelationshipTypes.OperatingAbove));
         }
 
         [Fact]
