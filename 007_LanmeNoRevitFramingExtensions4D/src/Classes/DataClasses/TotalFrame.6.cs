@@ -395,7 +395,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 
 
 
-            return CommonOpeningConfiguration.CommonOpeningConfigurationManager.GetFrameConfigurationData(this.DefaultFrameInfo as FrameConfigurationInfo, guid, this.CommonWallFrameInfo.InitialConfigurationName, this.GetConfigurationType(), bearingType, openingsType);
+            return Opening.CommonOpeningConfiguration.CommonOpeningConfigurationManager.GetFrameConfigurationData(this.DefaultFrameInfo as FrameConfigurationInfo, guid, this.CommonWallFrameInfo.InitialConfigurationName, this.GetConfigurationType(), bearingType, openingsType);
         }
 
         public void InitAdditionalManagerIfEmpty()

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
+using LanmeNo.ElementUtils;
 using LanmeNo.Geometry.DataClasses;
 using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Bounding;
@@ -347,12 +348,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
 
         public static double GetKingPassTrough(KingStudManager manager, Document doc, FrameSide side, StudType headerStudType, TotalFrame frame)
         {
-            if (manager == null || !manager.HasCount(side))
+            if (manager == null || !manager.HasCount(side) || doc == null)
             {
                 return 0;
             }
 
-            return manager.GetWidthWithoutFirstElement(side);
+            List<FamilyInstance> kings = side == FrameSide.Left ? manager.GetLeftBeams(doc) : manager.GetRightBeams(doc);
+            return System.Math.Max(0, kings.Sum(x => x.GetB()) - manager.GetFirstItemDimension(side));
         }
 
         /// <summary>The kings of this opening as configured by its custom king type.</summary>
@@ -424,14 +426,26 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
                 return false;
             }
 
-            List<FamilyInstance> beams = side == FrameSide.Left ? KingStudsManager.GetLeftBeams() : KingStudsManager.GetRightBeams();
-            return beams != null && beams.Count > 0;
+            List<VerticalFrameSegment> segments = side == FrameSide.Left ? KingStudsManager.GetLeftSegments() : KingStudsManager.GetRightSegments();
+            return segments != null && segments.Any(VerticalFrameSegment.HasFramingBeams);
         }
 
         /// <summary>Removes the kings of a side: the manager keeps no stud there.</summary>
         public void ClearKingStudsOnSide(FrameSide side)
         {
-            KingStudsManager?.ClearStudCount(side);
+            if (KingStudsManager == null)
+            {
+                return;
+            }
+
+            if (side == FrameSide.Left)
+            {
+                KingStudsManager.CountLeft = 0;
+            }
+            else
+            {
+                KingStudsManager.CountRight = 0;
+            }
         }
 
         #endregion
@@ -609,8 +623,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
             List<FamilyInstance> beams = new List<FamilyInstance>();
             if (KingStudsManager != null)
             {
-                beams.AddRange(KingStudsManager.GetLeftBeams());
-                beams.AddRange(KingStudsManager.GetRightBeams());
+                beams.AddRange(KingStudsManager.GetLeftBeams(doc));
+                beams.AddRange(KingStudsManager.GetRightBeams(doc));
             }
 
             return beams;
@@ -732,7 +746,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
 
             if (KingStudsManager != null)
             {
-                beams.AddRange(side == FrameSide.Left ? KingStudsManager.GetLeftBeams() : KingStudsManager.GetRightBeams());
+                beams.AddRange(side == FrameSide.Left ? KingStudsManager.GetLeftBeams(doc) : KingStudsManager.GetRightBeams(doc));
             }
 
             return beams;
@@ -776,10 +790,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
             double tolerance = addWidthTolerance ? 0.01 : 0;
             XYZ start = startPoint - direction * tolerance;
             XYZ end = endPoint + direction * tolerance;
-            double height = calculateRealBoxHeight ? (end - start).DotProduct(bottomToTopDirection) : boxHeight;
-            XYZ bottomEnd = end - bottomToTopDirection * (end - start).DotProduct(bottomToTopDirection);
+            if (!calculateRealBoxHeight)
+            {
+                end = end - bottomToTopDirection * (end - start).DotProduct(bottomToTopDirection) + bottomToTopDirection * boxHeight;
+            }
 
-            return new OrientedXYZBox(start, bottomEnd, height, frame.GetCurrentLayerWidth(), boxFacingDirection);
+            // Across the frame the box reaches well past both faces, as the boxes of studs do.
+            const double across = 10.0;
+            XYZ thickness = boxFacingDirection.Normalize() * across;
+            return new OrientedXYZBox(start + thickness, end - thickness, start - thickness, end + thickness, boxFacingDirection, direction, false);
         }
 
         private void GetBoxPoints(Document doc, XYZ direction, XYZ bottomToTopDirection, bool realWidth, bool realHeight, out XYZ startPoint, out XYZ endPoint)
@@ -792,8 +811,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
 
             if (realWidth)
             {
-                left += GetSideOffsetForKingLeft() + (KingStudsManager?.GetOffsetWidth(FrameSide.Left) ?? 0);
-                right += GetSideOffsetForKingRight() + (KingStudsManager?.GetOffsetWidth(FrameSide.Right) ?? 0);
+                left += GetSideOffsetForKingLeft() + GetKingsWidth(doc, FrameSide.Left);
+                right += GetSideOffsetForKingRight() + GetKingsWidth(doc, FrameSide.Right);
             }
 
             if (realHeight)
@@ -804,6 +823,18 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
 
             startPoint = location - direction * left + bottomToTopDirection * bottom;
             endPoint = location + direction * right + bottomToTopDirection * top;
+        }
+
+        /// <summary>The width the placed kings of a side take across the frame.</summary>
+        private double GetKingsWidth(Document doc, FrameSide side)
+        {
+            if (KingStudsManager == null || doc == null)
+            {
+                return 0;
+            }
+
+            List<FamilyInstance> beams = side == FrameSide.Left ? KingStudsManager.GetLeftBeams(doc) : KingStudsManager.GetRightBeams(doc);
+            return beams.Sum(x => x.GetB());
         }
 
         #endregion

@@ -7,6 +7,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
@@ -177,13 +178,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
             {
                 width += sides.LeftMainTrimmerStudsManager?.GetOffsetWidth(FrameSide.Left) ?? 0;
                 width += sides.LeftTrimmerManager?.GetOffsetWidth(FrameSide.Left) ?? 0;
-                width += sides.LeftKingManager?.GetOffsetWidth(FrameSide.Left) ?? 0;
+                width += sides.LeftKingManager?.GetLeftBeams(doc).Sum(x => x.GetB()) ?? 0;
             }
             else
             {
                 width += sides.RightMainTrimmerStudsManager?.GetOffsetWidth(FrameSide.Right) ?? 0;
                 width += sides.RightTrimmerManager?.GetOffsetWidth(FrameSide.Right) ?? 0;
-                width += sides.RightKingManager?.GetOffsetWidth(FrameSide.Right) ?? 0;
+                width += sides.RightKingManager?.GetRightBeams(doc).Sum(x => x.GetB()) ?? 0;
             }
 
             return width;
@@ -199,8 +200,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
             beams.AddRange(LeftTrimmerManager?.GetAllBeams(doc) ?? new List<FamilyInstance>());
             beams.AddRange(RightTrimmerManager?.GetAllBeams(doc) ?? new List<FamilyInstance>());
             OtherTrimmerManagers?.ForEach(x => beams.AddRange(x.GetAllBeams(doc)));
-            beams.AddRange(GetKingBeams(LeftKingManager));
-            beams.AddRange(GetKingBeams(RightKingManager));
+            beams.AddRange(GetKingBeams(LeftKingManager, doc));
+            beams.AddRange(GetKingBeams(RightKingManager, doc));
             TopTrimmerManagers?.ForEach(x => beams.AddRange(x.GetAllSegments().SelectMany(s => s.GetAllBeams(doc))));
             BottomTrimmerManagers?.ForEach(x => beams.AddRange(x.GetAllSegments().SelectMany(s => s.GetAllBeams(doc))));
             TopCrippleManagers?.ForEach(x => beams.AddRange(x.GetAllSegments().SelectMany(s => s.GetAllBeams(doc))));
@@ -221,13 +222,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
             return beams.Where(x => x != null).GroupBy(x => x.Id).Select(x => x.First()).ToList();
         }
 
-        private static List<FamilyInstance> GetKingBeams(KingStudManager manager)
+        private static List<FamilyInstance> GetKingBeams(KingStudManager manager, Document doc)
         {
             List<FamilyInstance> beams = new List<FamilyInstance>();
             if (manager != null)
             {
-                beams.AddRange(manager.GetLeftBeams());
-                beams.AddRange(manager.GetRightBeams());
+                beams.AddRange(manager.GetLeftBeams(doc));
+                beams.AddRange(manager.GetRightBeams(doc));
             }
 
             return beams;
@@ -262,7 +263,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
 
             if (kings != null)
             {
-                beams.AddRange(side == FrameSide.Left ? kings.GetLeftBeams() : kings.GetRightBeams());
+                beams.AddRange(side == FrameSide.Left ? kings.GetLeftBeams(doc) : kings.GetRightBeams(doc));
             }
 
             return beams;
