@@ -67,6 +67,12 @@ namespace LanmeNo.Utilities
             }
         }
 
+        /// <summary>The names of the columns holding a selected cell, each once, in selection order.</summary>
+        public static List<string> GetSelectedColumnsNames(DataGridView dataGridView)
+        {
+            return dataGridView.SelectedCells.Cast<DataGridViewCell>().Select(c => c.OwningColumn.Name).Distinct().ToList();
+        }
+
         /// <summary>
         /// The rows holding a selected cell (or selected as a whole), each once, in grid order.
         /// </summary>
@@ -76,6 +82,12 @@ namespace LanmeNo.Utilities
             foreach (DataGridViewCell cell in dataGridView.SelectedCells)
                 rows.Add(cell.OwningRow);
             return rows.OrderBy(row => row.Index).ToList();
+        }
+
+        /// <summary>The columns holding a selected cell, each once.</summary>
+        public static List<DataGridViewColumn> GetSelectedColumns(DataGridView dataGridView)
+        {
+            return dataGridView.SelectedCells.Cast<DataGridViewCell>().Select(cell => cell.OwningColumn).Distinct().ToList();
         }
 
         /// <summary>
@@ -117,6 +129,16 @@ namespace LanmeNo.Utilities
             if (!(grid[e.ColumnIndex, e.RowIndex] is DataGridViewComboBoxCell cell) || cell.ReadOnly) return;
             grid.BeginEdit(true);
             if (grid.EditingControl is ComboBox comboBox) comboBox.DroppedDown = true;
+        }
+
+        /// <summary>
+        /// A choice made in a combo box cell is committed at once, so that the grid's CellValueChanged
+        /// follows the choice and not only the leaving of the cell.
+        /// </summary>
+        public static void DataGridViewComboBox_CurrentCellDirtyStateChanged(object sender, System.EventArgs e)
+        {
+            if (sender is DataGridView grid && grid.IsCurrentCellDirty && grid.CurrentCell is DataGridViewComboBoxCell)
+                grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
         }
     }
 }
