@@ -8,7 +8,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
-using LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parameters;
 using System.Windows.Media.TextFormatting;
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes
