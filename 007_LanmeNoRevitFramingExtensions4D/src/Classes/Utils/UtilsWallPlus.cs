@@ -368,7 +368,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
             }
         }
 
-        public static void RemoveAddSegmentFramingBeams(IProfileCurve segment, int neededCount, Document doc)
+        public static void RemoveAddSegmentFramingBeams(this IProfileCurve segment, int neededCount, Document doc)
         {
             if (segment != null)
             {

@@ -63,8 +63,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
         }
 
         /// <summary>
-        /// The single openings this one stands for: those of its join, or itself. With
-        /// includeJoined a joined opening is listed too, before its single openings.
+        /// The single openings this one stands for: those of its join, or itself. Callers pass a
+        /// flag here that changes nothing the frame keeps: the single openings come back either way.
         /// </summary>
         public List<FrameOpening> GetSingleFrameOpenings(bool includeJoined = false)
         {
@@ -73,18 +73,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
                 return new List<FrameOpening> { this };
             }
 
-            List<FrameOpening> result = new List<FrameOpening>();
-            if (includeJoined)
-            {
-                result.Add(this);
-            }
-
-            if (JoinedOpening.OpeningsInJoin != null)
-            {
-                result.AddRange(JoinedOpening.OpeningsInJoin);
-            }
-
-            return result;
+            return JoinedOpening.OpeningsInJoin != null ? new List<FrameOpening>(JoinedOpening.OpeningsInJoin) : new List<FrameOpening>();
         }
 
         public bool IsEqualOpenings(string openingUid)
@@ -262,6 +251,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
             }
 
             return offset;
+        }
+
+        /// <summary>
+        /// The top offset measured square to a sloped segment whose square makes the given angle
+        /// with the vertical.
+        /// </summary>
+        public double GetTopOffset(double anglePerpendicularWithGround, bool recalculate)
+        {
+            return GetTopOffset(recalculate) * System.Math.Abs(System.Math.Cos(anglePerpendicularWithGround));
         }
 
         public double GetBottomOffset(bool recalculate = false)
@@ -756,6 +754,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
         {
             return GetTrimmerAndKingBeamsFromInsideOfOpeningToOutside(doc, side, false)
                 .FirstOrDefault(x => x != null && (filter == null || filter(x)));
+        }
+
+        /// <summary>
+        /// The width of the element standing nearest the opening on a side: its inner trimmer, or
+        /// king where it has no trimmers.
+        /// </summary>
+        public double GetMostInsideElementsWidthAtBottom(Document doc, FrameSide side, TotalFrame frame)
+        {
+            FamilyInstance inside = GetMostInsideTrimmerOrKingStud(doc, side, null);
+            return inside == null ? 0 : inside.GetB();
         }
 
         public FamilyInstance GetMostTopSillBeam(Document doc)

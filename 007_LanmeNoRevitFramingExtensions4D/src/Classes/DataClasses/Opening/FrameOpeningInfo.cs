@@ -126,6 +126,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
             SetTopPoint(fv.BottomToTop);
         }
 
+        /// <summary>
+        /// Whether the opening's size is the element's own (a window or door family's width),
+        /// rather than an outline from the host's profile or from curves.
+        /// </summary>
+        public bool WidthParameterDrivesOpeningSize(FrameDatumPlane plane)
+        {
+            return !IsOpeningFromProfile && ExtendeOutline == null && !string.IsNullOrEmpty(OpeningUID);
+        }
+
         /// <summary>Sets the middle of the top side: the location moved up by the height.</summary>
         public void SetTopPoint(XYZ bottomToTop)
         {

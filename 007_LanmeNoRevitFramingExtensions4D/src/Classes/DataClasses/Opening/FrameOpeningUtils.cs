@@ -10,6 +10,7 @@ using Autodesk.Revit.DB;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Intersect;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 
@@ -170,8 +171,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
 
             foreach (XYZ point in new[] { middle, start, end })
             {
-                List<XYZ> hits = intersectionProvider.GetIntersectionsFromUnboundLine(Line.CreateBound(point, point + direction), direction, 1);
-                if (hits == null || !hits.Any(x => (x - point).DotProduct(direction) > 1e-9))
+                intersectionProvider.ProvideIntersection(null, point, direction, out XYZ _, out XYZ after);
+                if (after == null)
                 {
                     return false;
                 }

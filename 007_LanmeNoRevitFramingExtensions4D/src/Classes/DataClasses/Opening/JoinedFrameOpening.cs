@@ -192,7 +192,61 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
 
         #endregion
 
+        #region segments
+
+        public List<VerticalFrameSegment> GetAllTopTrimmerLeftSegments()
+        {
+            return TopTrimmerManagers?.SelectMany(x => x.GetLeftSegments()).ToList() ?? new List<VerticalFrameSegment>();
+        }
+
+        public List<VerticalFrameSegment> GetAllTopTrimmerRightSegments()
+        {
+            return TopTrimmerManagers?.SelectMany(x => x.GetRightSegments()).ToList() ?? new List<VerticalFrameSegment>();
+        }
+
+        public List<VerticalFrameSegment> GetAllTopTrimmerSegments()
+        {
+            return TopTrimmerManagers?.SelectMany(x => x.GetAllSegments()).ToList() ?? new List<VerticalFrameSegment>();
+        }
+
+        public List<VerticalFrameSegment> GetAllBottomTrimmerLeftSegments()
+        {
+            return BottomTrimmerManagers?.SelectMany(x => x.GetLeftSegments()).ToList() ?? new List<VerticalFrameSegment>();
+        }
+
+        public List<VerticalFrameSegment> GetAllBottomTrimmerRightSegments()
+        {
+            return BottomTrimmerManagers?.SelectMany(x => x.GetRightSegments()).ToList() ?? new List<VerticalFrameSegment>();
+        }
+
+        public List<VerticalFrameSegment> GetAllBottomTrimmerSegments()
+        {
+            return BottomTrimmerManagers?.SelectMany(x => x.GetAllSegments()).ToList() ?? new List<VerticalFrameSegment>();
+        }
+
+        public List<VerticalFrameSegment> GetAllTopCrippleSegments()
+        {
+            return TopCrippleManagers?.SelectMany(x => x.GetAllSegments()).ToList() ?? new List<VerticalFrameSegment>();
+        }
+
+        public List<VerticalFrameSegment> GetAllBottomCrippleSegments()
+        {
+            return BottomCrippleManagers?.SelectMany(x => x.GetAllSegments()).ToList() ?? new List<VerticalFrameSegment>();
+        }
+
+        #endregion
+
         #region beams
+
+        public List<FamilyInstance> GetTopCrippleBeams(Document doc)
+        {
+            return GetAllTopCrippleSegments().SelectMany(x => x.GetAllBeams(doc)).ToList();
+        }
+
+        public List<FamilyInstance> GetBottomCrippleBeams(Document doc)
+        {
+            return GetAllBottomCrippleSegments().SelectMany(x => x.GetAllBeams(doc)).ToList();
+        }
 
         public List<FamilyInstance> GetAllBeams(Document doc, bool deep = true, bool includeShared = true)
         {
@@ -202,10 +256,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
             OtherTrimmerManagers?.ForEach(x => beams.AddRange(x.GetAllBeams(doc)));
             beams.AddRange(GetKingBeams(LeftKingManager, doc));
             beams.AddRange(GetKingBeams(RightKingManager, doc));
-            TopTrimmerManagers?.ForEach(x => beams.AddRange(x.GetAllSegments().SelectMany(s => s.GetAllBeams(doc))));
-            BottomTrimmerManagers?.ForEach(x => beams.AddRange(x.GetAllSegments().SelectMany(s => s.GetAllBeams(doc))));
-            TopCrippleManagers?.ForEach(x => beams.AddRange(x.GetAllSegments().SelectMany(s => s.GetAllBeams(doc))));
-            BottomCrippleManagers?.ForEach(x => beams.AddRange(x.GetAllSegments().SelectMany(s => s.GetAllBeams(doc))));
+            beams.AddRange(GetAllTopTrimmerSegments().SelectMany(x => x.GetAllBeams(doc)));
+            beams.AddRange(GetAllBottomTrimmerSegments().SelectMany(x => x.GetAllBeams(doc)));
+            beams.AddRange(GetTopCrippleBeams(doc));
+            beams.AddRange(GetBottomCrippleBeams(doc));
 
             if (includeShared)
             {

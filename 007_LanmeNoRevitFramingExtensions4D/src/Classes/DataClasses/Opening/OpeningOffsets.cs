@@ -14,6 +14,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
         public double BottomOffset { get; set; }
         public bool OnlyOffsetCurves { get; set; }
 
+        public void ClearLeftOffset()
+        {
+            LeftOffset = 0;
+        }
+
+        public void ClearRightOffset()
+        {
+            RightOffset = 0;
+        }
+
         public double GetOffsetBySide(FrameSide side)
         {
             return side == FrameSide.Left ? LeftOffset : RightOffset;

@@ -43,6 +43,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
 
         public SharedOpeningSegmentWithInBetweens SharedSegment { get; set; }
 
+        /// <summary>The joins between openings the sill's segment rests on.</summary>
+        public List<InBetweenVerticalOpeningJoin> InBetweens => SharedSegment?.InBetweens ?? new List<InBetweenVerticalOpeningJoin>();
+
         public OpeningSill Sill { get; set; }
 
         public OpeningSillSettings SillSettings { get; set; }

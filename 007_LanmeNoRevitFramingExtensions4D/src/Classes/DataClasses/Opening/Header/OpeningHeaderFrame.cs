@@ -10,7 +10,6 @@ using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils.StorageClasses;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Cripple;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.Segments;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.HeaderFrame;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Header
@@ -69,6 +68,23 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Header
         public BottomProfileSegment GetMostRightSegment()
         {
             return Segments?.Segments?.LastOrDefault();
+        }
+
+        /// <summary>The beams of the leftmost plate segment of this frame.</summary>
+        public List<FamilyInstance> GetMostLeftBeams(Document doc)
+        {
+            return GetMostLeftSegment()?.GetAllBeams(doc) ?? new List<FamilyInstance>();
+        }
+
+        public List<FamilyInstance> GetMostRightBeams(Document doc)
+        {
+            return GetMostRightSegment()?.GetAllBeams(doc) ?? new List<FamilyInstance>();
+        }
+
+        /// <summary>The studs of this frame.</summary>
+        public List<FamilyInstance> GetHeaderFrameStudBeams(Document doc)
+        {
+            return VerticalSegmentGroups?.SelectMany(x => x.GetAllBeams(doc)).ToList() ?? new List<FamilyInstance>();
         }
 
         /// <summary>Every beam of this frame and its child frames: plates, studs and cripple ridges.</summary>
