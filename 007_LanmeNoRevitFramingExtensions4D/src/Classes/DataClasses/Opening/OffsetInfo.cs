@@ -1,20 +1,13 @@
 /*
  * The offsets of a frame's profile from its host's outline: top, bottom, left and right, the
  * offsets of sloped top and bottom edges, whether each is measured off the frame's plane, and how
- * opening profiles follow the offset.
+ * opening profiles follow the offset. Its four side offsets are those of OpeningOffsets, which
+ * it extends, so it is handed on where an opening's offsets are asked for.
  */
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
 {
-    public class OffsetInfo
+    public class OffsetInfo : OpeningOffsets
     {
-        public double TopOffset { get; set; }
-
-        public double BottomOffset { get; set; }
-
-        public double LeftOffset { get; set; }
-
-        public double RightOffset { get; set; }
-
         public double TopSlopedOffset { get; set; }
 
         public double BottomSlopedOffset { get; set; }

@@ -9,6 +9,7 @@ using Autodesk.Revit.DB;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.JoinedOpening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
@@ -43,8 +44,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
 
         public SharedOpeningSegmentWithInBetweens SharedSegment { get; set; }
 
-        /// <summary>The joins between openings the sill's segment rests on.</summary>
-        public List<InBetweenVerticalOpeningJoin> InBetweens => SharedSegment?.InBetweens ?? new List<InBetweenVerticalOpeningJoin>();
+        /// <summary>The configurations of the joins between openings the sill's segment rests on.</summary>
+        public List<JoinedOpeningConfig> InBetweens => SharedSegment?.InBetweens?.Where(x => x != null).Select(x => x.Config).ToList() ?? new List<JoinedOpeningConfig>();
 
         public OpeningSill Sill { get; set; }
 
@@ -79,6 +80,17 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
                 Sill.SillType = settings.SillType;
                 Sill.IsSkylightLike = settings.SillIsSkylightLike;
                 Sill.RotateBySlope = settings.SillRotateBySlope;
+            }
+        }
+
+        public void SetSillSettings(OpeningSillSettings settings)
+        {
+            SillSettings = settings;
+            if (Sill != null && settings != null)
+            {
+                Sill.SillType = settings.SillType;
+                Sill.IsSkylightLike = settings.IsSkylightLike;
+                Sill.RotateBySlope = settings.RotateBySlope;
             }
         }
 
