@@ -15,7 +15,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.StartUp;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement;
-using LanmeNo.UnitUtilities;
+using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;
 using Autodesk.Revit.DB;

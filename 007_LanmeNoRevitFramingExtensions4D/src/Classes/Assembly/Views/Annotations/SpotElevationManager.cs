@@ -5,7 +5,7 @@ using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Comparers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
-using LanmeNo.UnitUtilities;
+using LanmeNo.Revit.UnitUtilities;
 using Autodesk.Revit.DB;
 using View = Autodesk.Revit.DB.View;
 
