@@ -9,6 +9,7 @@ using Autodesk.Revit.DB;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using LanmeNo.Revit.FramingExtensions4D.Frame.FrameElements.Opening;
