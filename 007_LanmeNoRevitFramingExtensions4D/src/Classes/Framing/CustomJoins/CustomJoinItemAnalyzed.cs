@@ -5,6 +5,7 @@
  * the item.
  */
 using Autodesk.Revit.DB;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Symbols;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins

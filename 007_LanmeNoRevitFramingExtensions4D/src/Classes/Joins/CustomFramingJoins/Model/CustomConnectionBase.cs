@@ -4,7 +4,13 @@
  * configuration of the join database (LinkWithConfiguration): then a changed configuration there
  * is taken over by UpdateFromDatabase.
  */
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using Autodesk.Revit.DB;
+using LanmeNo.Revit.Extentions.Calculate.Intersections;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using System.Xml.Serialization;
 using LanmeNo.CommonControls.UI.ItemsSelection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
@@ -57,6 +63,38 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Mod
         public bool HasDefinedBeams()
         {
             return Definition?.GetTotalBeamCount() > 0;
+        }
+
+        /// <summary>
+        /// The footprint of the join's members laid out (as CustomJoinAnalyzer.AnalyzeT does) on the
+        /// frame at point: along the frame and across its layer; null when the join places none.
+        /// </summary>
+        public OrientedXYZBox GetBox(TotalFrame frame, Document doc, XYZ point)
+        {
+            var fv = frame.CommonWallFrameInfo.FrameV;
+            var analyzer = new CustomJoinAnalyzer(this, frame.GetCurrentLayerWidth(), doc,
+                familySymbolAndDimensionProvider: frame.GetIFamilySymbolAndDimensionDataProvider());
+            List<CustomJoinItemAnalyzed> items = analyzer.AnalyzeT(point, fv.LeftToRight, fv.Normal, fv.Normal);
+            if (!items.Any())
+            {
+                return null;
+            }
+            XYZ x = fv.LeftToRight.Normalize();
+            XYZ y = fv.Normal.Normalize();
+            double minX = double.MaxValue, maxX = double.MinValue, minY = double.MaxValue, maxY = double.MinValue;
+            foreach (var item in items)
+            {
+                double halfX = analyzer.GetDimensionInXAxis(item.Item, item.Symbol) / 2;
+                double halfY = (item.Item.JoinItemDefinition.Rotate90 ? item.Symbol.B : item.Symbol.H) / 2;
+                double centreX = item.TranslationFromZeroXAxis.DotProduct(x);
+                double centreY = item.TranslationFromXAxisToYAxis.DotProduct(y);
+                minX = Math.Min(minX, centreX - halfX);
+                maxX = Math.Max(maxX, centreX + halfX);
+                minY = Math.Min(minY, centreY - halfY);
+                maxY = Math.Max(maxY, centreY + halfY);
+            }
+            return new OrientedXYZBox(point + x * minX + y * minY, point + x * maxX + y * minY,
+                point + x * maxX + y * maxY, point + x * minX + y * maxY, y, x);
         }
 
         /// <summary>

@@ -86,6 +86,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Vie
             set { SetProperty(ref _extendEnds, value); }
         }
 
+        /// <summary>
+        /// Read where the item frames a trimmer beside an opening.
+        /// </summary>
+        public JoinItemTrimmerData TrimmerData { get; set; } = new JoinItemTrimmerData();
+
         public JoinItemCutSettings CutSettings { get; set; } = new JoinItemCutSettings();
 
         public JoinItemBuildInPlaceSettings BuildInPlaceSettings { get; set; } = new JoinItemBuildInPlaceSettings();
