@@ -7,6 +7,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
@@ -68,12 +69,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
 
         public SharedSegmentAndHeader GetHeaderByOpening(string openingUid)
         {
-            return HeaderPool?.SharedSegments.Find(x => x.SharedBetween.Contains(openingUid));
+            return HeaderPool?.SharedSegments.Find(x => x.SharedSegment?.SharedSegment?.SharedBetween?.Contains(openingUid) == true);
         }
 
         public SharedSegmentAndSill GetSillByOpening(string openingUid)
         {
-            return SillPool?.SharedSegments.Find(x => x.SharedBetween.Contains(openingUid));
+            return SillPool?.SharedSegments.Find(x => x.SharedSegment?.SharedSegment?.SharedBetween?.Contains(openingUid) == true);
         }
 
         #region settings
@@ -177,13 +178,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
             {
                 width += sides.LeftMainTrimmerStudsManager?.GetOffsetWidth(FrameSide.Left) ?? 0;
                 width += sides.LeftTrimmerManager?.GetOffsetWidth(FrameSide.Left) ?? 0;
-                width += sides.LeftKingManager?.GetOffsetWidth(FrameSide.Left) ?? 0;
+                width += sides.LeftKingManager?.GetLeftBeams(doc).Sum(x => x.GetB()) ?? 0;
             }
             else
             {
                 width += sides.RightMainTrimmerStudsManager?.GetOffsetWidth(FrameSide.Right) ?? 0;
                 width += sides.RightTrimmerManager?.GetOffsetWidth(FrameSide.Right) ?? 0;
-                width += sides.RightKingManager?.GetOffsetWidth(FrameSide.Right) ?? 0;
+                width += sides.RightKingManager?.GetRightBeams(doc).Sum(x => x.GetB()) ?? 0;
             }
 
             return width;
@@ -191,7 +192,61 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
 
         #endregion
 
+        #region segments
+
+        public List<VerticalFrameSegment> GetAllTopTrimmerLeftSegments()
+        {
+            return TopTrimmerManagers?.SelectMany(x => x.GetLeftSegments()).ToList() ?? new List<VerticalFrameSegment>();
+        }
+
+        public List<VerticalFrameSegment> GetAllTopTrimmerRightSegments()
+        {
+            return TopTrimmerManagers?.SelectMany(x => x.GetRightSegments()).ToList() ?? new List<VerticalFrameSegment>();
+        }
+
+        public List<VerticalFrameSegment> GetAllTopTrimmerSegments()
+        {
+            return TopTrimmerManagers?.SelectMany(x => x.GetAllSegments()).ToList() ?? new List<VerticalFrameSegment>();
+        }
+
+        public List<VerticalFrameSegment> GetAllBottomTrimmerLeftSegments()
+        {
+            return BottomTrimmerManagers?.SelectMany(x => x.GetLeftSegments()).ToList() ?? new List<VerticalFrameSegment>();
+        }
+
+        public List<VerticalFrameSegment> GetAllBottomTrimmerRightSegments()
+        {
+            return BottomTrimmerManagers?.SelectMany(x => x.GetRightSegments()).ToList() ?? new List<VerticalFrameSegment>();
+        }
+
+        public List<VerticalFrameSegment> GetAllBottomTrimmerSegments()
+        {
+            return BottomTrimmerManagers?.SelectMany(x => x.GetAllSegments()).ToList() ?? new List<VerticalFrameSegment>();
+        }
+
+        public List<VerticalFrameSegment> GetAllTopCrippleSegments()
+        {
+            return TopCrippleManagers?.SelectMany(x => x.GetAllSegments()).ToList() ?? new List<VerticalFrameSegment>();
+        }
+
+        public List<VerticalFrameSegment> GetAllBottomCrippleSegments()
+        {
+            return BottomCrippleManagers?.SelectMany(x => x.GetAllSegments()).ToList() ?? new List<VerticalFrameSegment>();
+        }
+
+        #endregion
+
         #region beams
+
+        public List<FamilyInstance> GetTopCrippleBeams(Document doc)
+        {
+            return GetAllTopCrippleSegments().SelectMany(x => x.GetAllBeams(doc)).ToList();
+        }
+
+        public List<FamilyInstance> GetBottomCrippleBeams(Document doc)
+        {
+            return GetAllBottomCrippleSegments().SelectMany(x => x.GetAllBeams(doc)).ToList();
+        }
 
         public List<FamilyInstance> GetAllBeams(Document doc, bool deep = true, bool includeShared = true)
         {
@@ -199,12 +254,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
             beams.AddRange(LeftTrimmerManager?.GetAllBeams(doc) ?? new List<FamilyInstance>());
             beams.AddRange(RightTrimmerManager?.GetAllBeams(doc) ?? new List<FamilyInstance>());
             OtherTrimmerManagers?.ForEach(x => beams.AddRange(x.GetAllBeams(doc)));
-            beams.AddRange(GetKingBeams(LeftKingManager));
-            beams.AddRange(GetKingBeams(RightKingManager));
-            TopTrimmerManagers?.ForEach(x => beams.AddRange(x.GetAllSegments().SelectMany(s => s.GetAllBeams(doc))));
-            BottomTrimmerManagers?.ForEach(x => beams.AddRange(x.GetAllSegments().SelectMany(s => s.GetAllBeams(doc))));
-            TopCrippleManagers?.ForEach(x => beams.AddRange(x.GetAllSegments().SelectMany(s => s.GetAllBeams(doc))));
-            BottomCrippleManagers?.ForEach(x => beams.AddRange(x.GetAllSegments().SelectMany(s => s.GetAllBeams(doc))));
+            beams.AddRange(GetKingBeams(LeftKingManager, doc));
+            beams.AddRange(GetKingBeams(RightKingManager, doc));
+            beams.AddRange(GetAllTopTrimmerSegments().SelectMany(x => x.GetAllBeams(doc)));
+            beams.AddRange(GetAllBottomTrimmerSegments().SelectMany(x => x.GetAllBeams(doc)));
+            beams.AddRange(GetTopCrippleBeams(doc));
+            beams.AddRange(GetBottomCrippleBeams(doc));
 
             if (includeShared)
             {
@@ -221,13 +276,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
             return beams.Where(x => x != null).GroupBy(x => x.Id).Select(x => x.First()).ToList();
         }
 
-        private static List<FamilyInstance> GetKingBeams(KingStudManager manager)
+        private static List<FamilyInstance> GetKingBeams(KingStudManager manager, Document doc)
         {
             List<FamilyInstance> beams = new List<FamilyInstance>();
             if (manager != null)
             {
-                beams.AddRange(manager.GetLeftBeams());
-                beams.AddRange(manager.GetRightBeams());
+                beams.AddRange(manager.GetLeftBeams(doc));
+                beams.AddRange(manager.GetRightBeams(doc));
             }
 
             return beams;
@@ -262,7 +317,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
 
             if (kings != null)
             {
-                beams.AddRange(side == FrameSide.Left ? kings.GetLeftBeams() : kings.GetRightBeams());
+                beams.AddRange(side == FrameSide.Left ? kings.GetLeftBeams(doc) : kings.GetRightBeams(doc));
             }
 
             return beams;
