@@ -38,6 +38,7 @@ namespace LanmeNo.Revit.FramingExtensions4D
         public static bool DETAILS_FLIP_HAND;
         public static bool DETAILS_FILTER_TYPES_BY_MATERIAL;
         public static bool SplitBridgingWithFrameCommand;
+        public static LanmeNo.CommonControls.UI.UserProficiencyLevel UserProficiencySmartDimensions;
         public static bool SplitTopBottomPlatesWithFrameCommand;
         public static bool SplitStudsWithFrameCommand;
         public static bool SplitPartsWithFrameCommand;

@@ -18,7 +18,6 @@ using LanmeNo.Wpf.Extensions.EventsHandlers;
 using LanmeNo.Wpf.Extensions.ObservableCollections;
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing;
-using MessageBoxEx = LanmeNo.CommonControls.UserControls.MessageBoxEx;
 using static LanmeNo.Revit.FramingExtensions4D.GLOBAL_STATE;
 using LanmeNo.BimCore;
 using static Ac.Mui.Localization;

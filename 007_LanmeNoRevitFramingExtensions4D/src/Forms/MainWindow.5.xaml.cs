@@ -29,7 +29,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Wpf.Extensions.ObservableCollections;
 using HelixToolkit.Wpf;
-using MessageBoxEx;
 using Microsoft.Win32;
 using Application = System.Windows.Application;
 using Border = System.Windows.Controls.Border;

@@ -27,7 +27,6 @@ using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Repository.Configuration;
 using Autodesk.Revit.UI;
-using MessageBoxEx;
 using LanmeNo.Wpf.Extensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.LayeredConfigs;
 using LanmeNo.Wpf.Extensions.Enums;

@@ -14,6 +14,7 @@ using Autodesk.Revit.DB;
 using LanmeNo.CommonControls.UserControls;
 using Mui = Ac.Mui.Localization;
 using LanmeNo.CommonControls.UI;
+using Brite.Controls;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Actions
 {

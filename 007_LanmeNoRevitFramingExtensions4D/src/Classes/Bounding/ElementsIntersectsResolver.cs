@@ -5,7 +5,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using MessageBoxEx;
 using System.Collections.Generic;
 using System.Linq;
 using ProtoType = LanmeNo.Geometry.Parenting.Prototype;

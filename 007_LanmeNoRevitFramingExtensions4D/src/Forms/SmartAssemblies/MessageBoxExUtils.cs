@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Ac.Mui;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.CommonControls.UI.MessageBoxEx;
+using Brite.Controls;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 

@@ -16,6 +16,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement.IncludeInAssembly;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies;
+using LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies.MessageBoxWpfTemplates;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 using LanmeNo.CommonControls.UI.MessageBoxEx;
 using LanmeNo.Utilities.AppDomainUtils;

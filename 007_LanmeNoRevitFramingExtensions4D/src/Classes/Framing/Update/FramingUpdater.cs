@@ -73,7 +73,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.DB.Structure.StructuralSections;
 using Autodesk.Revit.UI;
-using MessageBoxEx;
 using Ac.Mui;
 using LanmeNo.ElementUtils.Wall;
 using Rectangle = System.Windows.Shapes.Rectangle;

@@ -8,11 +8,13 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split.NoggingSplit;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies;
+using MessageBoxWpfTemplates = LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies.MessageBoxWpfTemplates;
 using LanmeNo.Utilities;
 using Autodesk.Revit.UI.Selection;
 using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.CommonControls.UI.MessageBoxEx;
+using Brite.Controls;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.NoggingSplit
 {

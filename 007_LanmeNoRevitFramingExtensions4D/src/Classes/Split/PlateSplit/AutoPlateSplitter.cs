@@ -1,5 +1,6 @@
 using Ac.Mui;
 using LanmeNo.CommonControls.UI.MessageBoxEx;
+using Brite.Controls;
 using LanmeNo.Geometry;
 using LanmeNo.ProgressBar;
 using LanmeNo.Revit.Extentions;
@@ -13,6 +14,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies;
+using MessageBoxWpfTemplates = LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies.MessageBoxWpfTemplates;
 using LanmeNo.Utilities;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;

@@ -131,7 +131,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups
                 Progress.Hide(false);
             }
 
-            var res = LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies.MessageBoxExWPF.Show(new Brite.Controls.MessageBoxExInfo()
+            var res = LanmeNo.CommonControls.UI.MessageBoxEx.MessageBoxExWPF.Show(new Brite.Controls.MessageBoxExInfo()
             {
                 Text = "a",
                 Title = title,

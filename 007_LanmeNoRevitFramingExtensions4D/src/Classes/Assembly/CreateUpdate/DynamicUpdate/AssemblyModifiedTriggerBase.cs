@@ -5,6 +5,7 @@ using LanmeNo.ElementUtils;
 using LanmeNo.ProgressBar;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies;
+using LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies.MessageBoxWpfTemplates;
 using LanmeNo.CommonControls.UI.MessageBoxEx;
 using Autodesk.Revit.DB;
 using LanmeNo.Utilities.AppDomainUtils;

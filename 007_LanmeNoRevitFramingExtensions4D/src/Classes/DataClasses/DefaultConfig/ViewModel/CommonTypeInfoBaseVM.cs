@@ -18,7 +18,6 @@ using LanmeNo.Wpf.Extensions.EventsHandlers.WeakAction;
 using LanmeNo.Wpf.Extensions.ObservableCollections;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
-using MessageBoxEx;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementExtentions;
 

@@ -25,7 +25,6 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
-using MessageBoxEx = LanmeNo.Wpf.MessageBoxEx.MessageBoxEx;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
