@@ -87,6 +87,14 @@ namespace LanmeNo.ElementUtils
         public static List<Element> GetElementsOfCategoryClass(Document document, Type type) =>
             new FilteredElementCollector(document).OfClass(type).ToList();
 
+        /// <summary>Every element of the class in the active document, element types included.</summary>
+        public static List<Element> GetElementsByType(UIApplication uiApp, Type type) =>
+            new FilteredElementCollector(uiApp.ActiveUIDocument.Document).OfClass(type).ToList();
+
+        /// <summary>The families of the document whose name starts with nameStart.</summary>
+        public static List<Family> GetFamiliesByNameStart(Document document, string nameStart) =>
+            new FilteredElementCollector(document).OfClass(typeof(Family)).Cast<Family>().Where(f => f.Name != null && f.Name.StartsWith(nameStart, StringComparison.Ordinal)).ToList();
+
         public static List<Element> GetElementTypesOfClass(Document document, Type type) =>
             new FilteredElementCollector(document).OfClass(type).WhereElementIsElementType().ToList();
 

@@ -744,7 +744,7 @@ namespace LanmeNo.ElementUtils
         }
         #endregion
 
-        public static bool WindowSelect(UIDocument uidoc, string prompt)
+        public static bool WindowSelect(UIDocument uidoc, string prompt = "")
         {
             try
             {

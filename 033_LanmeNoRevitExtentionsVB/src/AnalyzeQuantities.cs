@@ -32,6 +32,8 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
+using Parameter = Autodesk.Revit.DB.Parameter;
+using ElementFilter = LanmeNo.Revit.Extentions.ElementsFilter.ElementFilter;
 
 namespace LanmeNo.Revit.Extentions.VB
 {
@@ -1485,6 +1487,39 @@ namespace LanmeNo.Revit.Extentions.VB
                         oParameter.Set(value);
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// Writes the count column names, from iStarFromColumn on, into the legend texts of the
+        /// copies in order: text n gets column iStarFromColumn + n - 1.
+        /// </summary>
+        private void SetTextNoteFromDataTable(List<Element> oElementSet, ref DataTable dtData, int iStarFromColumn)
+        {
+            var components = new Dictionary<int, Element>();
+            var texts = new Dictionary<int, Element>();
+            var detailItems = new Dictionary<int, Element>();
+            GetLegendElements(oElementSet, ref components, ref texts, ref detailItems);
+            for (int n = 1; n <= texts.Count && iStarFromColumn + n - 1 < dtData.Columns.Count; n++)
+            {
+                SetLegendAnnotationParameters(ref texts, ref n, dtData.Columns[iStarFromColumn + n - 1].ColumnName);
+            }
+        }
+
+        /// <summary>
+        /// Writes the grouping fields' captions (their names where no caption is set) into the
+        /// legend texts of the copies in order: text n gets grouping field n.
+        /// </summary>
+        private void SetTextNoteFromGroupingFields(List<Element> oElementSet, zaltezaChoosedCategories oChoosedCategories)
+        {
+            var components = new Dictionary<int, Element>();
+            var texts = new Dictionary<int, Element>();
+            var detailItems = new Dictionary<int, Element>();
+            GetLegendElements(oElementSet, ref components, ref texts, ref detailItems);
+            for (int n = 1; n <= texts.Count && n <= oChoosedCategories.GroupingFields.Count; n++)
+            {
+                var field = oChoosedCategories.GroupingFields[n - 1];
+                SetLegendAnnotationParameters(ref texts, ref n, string.IsNullOrEmpty(field.Caption) ? field.FieldName : field.Caption);
             }
         }
 

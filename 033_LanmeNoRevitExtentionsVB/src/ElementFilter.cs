@@ -355,7 +355,7 @@ namespace LanmeNo.Revit.Extentions.ElementsFilter
       return res;
     }
 
-    public static void FormFilterTree(TreeNode rootNode, LanmeNo.Revit.Extentions.ElementsFilter.GroupingNodeInfo filterNode, IEnumerable<ElementInfoCS> catalog, HashSet<ElementFilterInfo> baseFilters)
+    public static void FormFilterTree(TreeNode rootNode, LanmeNo.Revit.Extentions.ElementsFilter.GroupingNodeInfo filterNode, IEnumerable<ElementInfoCS> catalog, HashSet<ElementFilterInfo> baseFilters = null)
     {
         rootNode.Nodes.Clear();
 

@@ -1,5 +1,6 @@
 using Ac.Mui;
 using LanmeNo.ElementUtils;
+using LanmeNo.Revit.Extentions.Common.FormSettings;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.Extentions.VB.PelreLiaSerialization;
 using LanmeNo.Utilities.AppDomainUtils;
@@ -11,6 +12,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
+using Parameter = Autodesk.Revit.DB.Parameter;
 
 namespace LanmeNo.Revit.Extentions.VB;
 

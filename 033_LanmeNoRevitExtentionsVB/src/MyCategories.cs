@@ -136,6 +136,12 @@ namespace LanmeNo.Revit.Extentions.VB
             };
         }
 
+		/// <summary>Whether the category may be used for the set: the same exceptions GetModelCategories leaves out.</summary>
+		public static bool IsCategoryAllowed(int categoryId, CategorySetType type) =>
+			type == CategorySetType.AllCategories ||
+			!AnalyseDataCategoryExceptions.Contains(categoryId) &&
+			(type == CategorySetType.Categories4AnalyseData || !LegendCategoryExceptions.Contains(categoryId));
+
 		public static Dictionary<int, string> GetModelCategories(ref Categories cats)
 		{
 			if (_modelCategoryIds == null)

@@ -66,6 +66,17 @@ namespace LanmeNo.Revit.Extentions.Utilities
             }
         }
 
+        /// <summary>
+        /// Relates parentColumn of parentTable to childColumn of childTable under relationName; the
+        /// relation's foreign key constraint on the child table carries the same name.
+        /// </summary>
+        public static void AddRelation(ref DataSet dataSet, string relationName, string parentTable, string parentColumn, string childTable, string childColumn) =>
+            dataSet.Relations.Add(relationName, dataSet.Tables[parentTable].Columns[parentColumn], dataSet.Tables[childTable].Columns[childColumn]);
+
+        /// <summary>The value as text; defaultValue when it is null or DBNull.</summary>
+        public static string GetStringValue(object value, string defaultValue) =>
+            value == null || value == DBNull.Value ? defaultValue : value.ToString();
+
         /// <summary>The row's value of the column as a bool; false when the column is missing, empty or not a bool.</summary>
         public static bool GetValueBool(this DataRow row, string column)
         {

@@ -151,7 +151,7 @@ namespace LanmeNo.Revit.Extentions.VB.PelreLiaSerialization
     }
     public void SaveData(View oView)
     {
-      Parameter param = ParameterUtilsAc.GetParameter(oView, AnalyzeQuantities.BidLegendBlock);
+      Autodesk.Revit.DB.Parameter param = ParameterUtilsAc.GetParameter(oView, AnalyzeQuantities.BidLegendBlock);
       if (param is object && param.StorageType == StorageType.String)
       {
         string serializedData = LanmeNo.Revit.Extentions.Utilities.Serializer.SerializeXml(this);
