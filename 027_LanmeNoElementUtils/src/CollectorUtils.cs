@@ -89,7 +89,7 @@ namespace LanmeNo.ElementUtils
 
         /// <summary>Every element of the class in the active document, element types included.</summary>
         public static List<Element> GetElementsByType(UIApplication uiApp, Type type) =>
-            new FilteredElementCollector(uiApp.ActiveUIDocument.Document).OfClass(type).ToList();
+            GetElementsOfCategoryClass(uiApp.ActiveUIDocument.Document, type);
 
         /// <summary>The families of the document whose name starts with nameStart.</summary>
         public static List<Family> GetFamiliesByNameStart(Document document, string nameStart) =>

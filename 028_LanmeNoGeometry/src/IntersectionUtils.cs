@@ -534,13 +534,17 @@ namespace LanmeNo.Geometry
         /// The points where the curve crosses the element's faces, one for each crossing; on return the
         /// faces hold the face of each point, in the same order.
         /// </summary>
-        public static List<XYZ> GetIntersections(this Curve curve, Element element, ref List<Face> faces)
+        public static List<XYZ> GetIntersections(this Curve curve, Element element, ref List<Face> faces) =>
+            GetIntersections(curve, () => FaceUtils.GetFacesAll(element), ref faces);
+
+        /// <summary>The points where the curve crosses the faces given, and on return the face of each point.</summary>
+        private static List<XYZ> GetIntersections(Curve curve, Func<IEnumerable<Face>> facesToCross, ref List<Face> faces)
         {
             List<XYZ> result = new List<XYZ>();
             List<Face> crossed = new List<Face>();
             try
             {
-                foreach (Face face in FaceUtils.GetFacesAll(element))
+                foreach (Face face in facesToCross())
                 {
                     foreach (XYZ point in GetIntersections(curve, face))
                     {
@@ -589,33 +593,11 @@ namespace LanmeNo.Geometry
         /// the points where it crosses the faces of the symbol geometry of the element's instances, and
         /// on return those faces, one for each point.
         /// </summary>
-        public static List<XYZ> GetIntersectionsGeometryInstanceLocal(Curve curve, Element element, ref List<Face> faces)
-        {
-            List<XYZ> result = new List<XYZ>();
-            List<Face> crossed = new List<Face>();
-            try
-            {
-                foreach (GeometryObject geometryObject in GeometryObjectUtils.GetGeometryElement(element) ?? Enumerable.Empty<GeometryObject>())
-                {
-                    GeometryElement symbolGeometry = GeometryObjectUtils.GetSymbolGeometryElementFromGeometryInstance(geometryObject);
-                    if (symbolGeometry == null)
-                        continue;
-                    foreach (Face face in FaceUtils.GetFacesAll(symbolGeometry))
-                    {
-                        foreach (XYZ point in GetIntersections(curve, face))
-                        {
-                            result.Add(point);
-                            crossed.Add(face);
-                        }
-                    }
-                }
-            }
-            catch (Exception)
-            {
-            }
-            faces = crossed;
-            return result;
-        }
+        public static List<XYZ> GetIntersectionsGeometryInstanceLocal(Curve curve, Element element, ref List<Face> faces) =>
+            GetIntersections(curve, () => (GeometryObjectUtils.GetGeometryElement(element) ?? Enumerable.Empty<GeometryObject>())
+                .Select(GeometryObjectUtils.GetSymbolGeometryElementFromGeometryInstance)
+                .Where(symbolGeometry => symbolGeometry != null)
+                .SelectMany(FaceUtils.GetFacesAll), ref faces);
 
         /// <summary>Each face the line crosses, with the point where it crosses it.</summary>
         public static List<Tuple<Face, XYZ>> GetIntersectingFaces(Line line, List<Face> faces)

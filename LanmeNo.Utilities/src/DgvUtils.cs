@@ -70,7 +70,7 @@ namespace LanmeNo.Utilities
         /// <summary>The names of the columns holding a selected cell, each once, in selection order.</summary>
         public static List<string> GetSelectedColumnsNames(DataGridView dataGridView)
         {
-            return dataGridView.SelectedCells.Cast<DataGridViewCell>().Select(c => c.OwningColumn.Name).Distinct().ToList();
+            return GetSelectedColumns(dataGridView).Select(column => column.Name).Distinct().ToList();
         }
 
         /// <summary>

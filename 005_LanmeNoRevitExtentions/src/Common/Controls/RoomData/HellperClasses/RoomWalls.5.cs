@@ -39,7 +39,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
         {
             Line vertical = Line.CreateUnbound(point, XYZ.BasisZ);
             double lowest = double.MaxValue;
-            foreach (Element ceiling in new FilteredElementCollector(spatialElement.Document).OfCategory(BuiltInCategory.OST_Ceilings).WhereElementIsNotElementType())
+            foreach (Element ceiling in CollectorUtils.GetElementsOfCategory(spatialElement.Document, BuiltInCategory.OST_Ceilings))
             {
                 List<Face> faces = null;
                 List<XYZ> points = LanmeNo.Geometry.IntersectionUtils.GetIntersections(vertical, ceiling, ref faces);
