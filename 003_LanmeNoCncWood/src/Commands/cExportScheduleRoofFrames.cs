@@ -1,10 +1,5 @@
-using LanmeNo.CncWood.BuisnessLogic.CncGenerator.Implementations;
 using LanmeNo.CncWood.BuisnessLogic.Providers;
-using LanmeNo.CncWood.Service.WorkPieceRenderer.Implementations;
 using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
-using LanmeNo.ElementExtensions.Revit.CollectingElements;
-using LanmeNo.Revit.Extentions.Elements;
-using LanmeNo.Revit.Extentions.Geometry;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;

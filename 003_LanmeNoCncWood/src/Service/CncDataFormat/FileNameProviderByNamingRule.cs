@@ -1,12 +1,8 @@
 using LanmeNo.BimCore.Models.NamingPartInfo;
-using LanmeNo.BimCore.Models.ProjectConfig;
-using LanmeNo.BimCore.Repository.ElementRepositories;
-using LanmeNo.CncUtils.Model.FileNamimg.Generators;
 using LanmeNo.CncWood.ExporterConfiguration;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
 using LanmeNo.ElementExtentions;
-using LanmeNo.Repository.BimApiLatest.Assessability;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.Utilities;
@@ -15,15 +11,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using LanmeNo.Repository.BimApiLatest.Expandability;
-using LanmeNo.Repository.BimApiStatic.Creation;
 using LanmeNo.Repository;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules;
-using LanmeNo.Revit.FramingExtensions.Classes.CNC;
-using LanmeNo.Revit.Extentions.KeyStrokes;
-using LanmeNo.Revit.Extentions.CncNaming;
-using LanmeNo.CncWood.Service.UIs.GUIUtils;
-using LanmeNo.CncUtils.Model.FileNamimg.Namers;
 
 
 namespace LanmeNo.CncWood.Service.CncDataFormat

@@ -1,4 +1,3 @@
-using LanmeNo.CncUtils.Model.FileNamimg.Providers;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules;

@@ -1,5 +1,3 @@
-using LanmeNo.GeometryAnalyzer.GeometryParsers.Wall;
-using LanmeNo.Geometry.FrameFromGeometry;
 using LanmeNo.Geometry;
 using Autodesk.Revit.DB;
 using LanmeNo.GeometryAnalyzer.ValueObjects;

@@ -4,10 +4,8 @@ using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
 using System.Collections.Generic;
 
-using LanmeNo.CommonControls.ViewModels.ModulesProps;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
-using LanmeNo.CncWood.Service.Frame.LayeredFrame.ViewModel;
 using LanmeNo.ElementExtentions;
 using LanmeNo.BimCore;
 using LanmeNo.Geometry.Models;

@@ -4,7 +4,6 @@
  * on, so Window is set before base initialization runs. Facing comes from the window instance.
  */
 using System.Collections.Generic;
-using LanmeNo.Revit.InsertExtensions.Insertion.Validators;
 using LanmeNo.Revit.InsertExtensions.Model.Base;
 using LanmeNo.ElementUtils;
 using Autodesk.Revit.DB;

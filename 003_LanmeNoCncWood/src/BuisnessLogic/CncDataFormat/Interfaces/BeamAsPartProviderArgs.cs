@@ -1,7 +1,5 @@
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
-using LanmeNo.Revit.FramingExtensions4D.Basics.ExportFraming;
-using LanmeNo.Revit.FramingExtensions4D.FramingTypes.Basements.Layered.Providers;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Interfaces {

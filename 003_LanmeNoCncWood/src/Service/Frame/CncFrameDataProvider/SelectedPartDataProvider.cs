@@ -5,12 +5,9 @@
  */
 using LanmeNo.Common.Filtering.Implementations;
 using LanmeNo.Common.Filtering.Interfaces;
-using LanmeNo.Common.Helper;
-using LanmeNo.Core.Interfaces.Loggers;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.PartUtilities;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Parts;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.Filters;

@@ -9,7 +9,6 @@ using Autodesk.Revit.UI;
 using LanmeNo.Common;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
-using LanmeNo.Revit.FramingExtensions4D.Frame.Structural.Truss;
 using LanmeNo.ElementUtils;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.Utilities;

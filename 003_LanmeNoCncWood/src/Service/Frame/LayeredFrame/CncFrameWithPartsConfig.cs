@@ -3,8 +3,6 @@
  * string and those without one, kept as Revit elements.
  */
 using LanmeNo.CncWood.ExporterConfiguration;
-using LanmeNo.CncWood.Service.Frame.Scantling;
-using LanmeNo.CncWood.Service.Frame.Scantling.FrameScantlings;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 

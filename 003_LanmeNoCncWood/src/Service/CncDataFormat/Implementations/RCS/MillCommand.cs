@@ -3,14 +3,8 @@
  * public fields, each mapped by name to an XML element for XmlSerializer.
  */
 using System.Xml.Serialization;
-using LanmeNo.CncWood.Service.CncDataFormat.Interfaces;
-using LanmeNo.Common.Loggers;
 using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.Geometry;
-using LanmeNo.Geometry.Curves.Ellipses;
-using LanmeNo.Geometry.Lines;
-using LanmeNo.Geometry.Planes;
-using LanmeNo.Geometry.Points;
 
 namespace LanmeNo.CncWood.Service.CncDataFormat.Implementations.RCS
 {

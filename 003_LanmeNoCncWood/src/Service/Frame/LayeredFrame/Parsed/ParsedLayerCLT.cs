@@ -6,7 +6,6 @@
  */
 using Autodesk.Revit.DB;
 using LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations.NailingLines;
-using LanmeNo.GeometryAnalyzer.Interfaces.OutlineProvider;
 using LanmeNo.GeometryAnalyzer.Models;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.PartParsers;

@@ -1,11 +1,9 @@
 using LanmeNo.CncWood.ExporterConfiguration;
 using LanmeNo.CncWood.UI.Converters;
-using LanmeNo.CncWood.UI.Converters.Filters;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm;
 using LanmeNo.Wpf.Extensions.Enums;
-using LanmeNo.Wpf.Extensions.Models;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using System.ComponentModel;

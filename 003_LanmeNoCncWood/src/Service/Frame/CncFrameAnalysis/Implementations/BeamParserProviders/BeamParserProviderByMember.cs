@@ -5,7 +5,6 @@
  */
 namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.BeamParserProviders
 {
-    using Ac.Interfaces;
     using LanmeNo.Common.ValueProviders.Interfaces;
     using LanmeNo.ElementExtentions;
 
@@ -14,8 +13,6 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.BeamPar
     using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators;
     using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators.PositionVectorsByFrameCorrection;
     using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
-    using LanmeNo.CollectionExtensions.CollectionExtensions.Utils;
-    using LanmeNo.ElementExtentions.AcElementExtentions.Extentions;
     using LanmeNo.GeometryAnalyzer.ValueObjects;
     using LanmeNo.GeometryAnalyzer.Models;
 

@@ -8,7 +8,6 @@
 namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.BeamParserProviders
 {
     using System.Collections.Generic;
-    using Ac.Interfaces;
     using LanmeNo.Common.ValueProviders.Interfaces;
     using LanmeNo.ElementExtentions;
 
@@ -17,11 +16,9 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.BeamPar
     using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators;
     using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators.PositionVectorsByFrameCorrection;
     using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
-    using LanmeNo.CollectionExtensions.CollectionExtensions.Utils;
 
     using Autodesk.Revit.DB;
     using Autodesk.Revit.DB.ExtensibleStorage;
-    using LanmeNo.ElementExtentions.AcElementExtentions.Extentions;
     using LanmeNo.GeometryAnalyzer.Models;
     using LanmeNo.CollectionExtensions;
     using System.Security.Policy;

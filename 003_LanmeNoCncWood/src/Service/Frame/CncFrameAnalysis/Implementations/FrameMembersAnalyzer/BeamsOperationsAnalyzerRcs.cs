@@ -6,7 +6,6 @@ using LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.BeamParserP
 using LanmeNo.CncWood.Service.Frame.LayeredFrame;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
 using LanmeNo.CncWood.Service.ProgressMessages;
-using LanmeNo.CncWood.Settings;
 using LanmeNo.ElementExtentions;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces.CuttingDetailFacesParsers;
