@@ -35,6 +35,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop {
 
         public static bool AllowRealIntersectionAsYLayout(SDRule rule)
             => rule.IsPointBased()
-               && Forms.Model.ConnectionTypeExtensions.IsVirtualIntersectionType(rule.ConnTypeSettings.ConnectionType);
+               && ConnectionTypeExtensions.IsVirtualIntersectionType(rule.ConnTypeSettings.ConnectionType);
     }
 }

@@ -11,6 +11,7 @@ using LanmeNo.Geometry;
 using LanmeNo.Repository;
 using LanmeNo.Utilities;
 using Autodesk.Revit.DB;
+using Location = LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
 {

@@ -61,6 +61,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
 
         internal bool _isEnabledYLayoutDirection = true;
 
+        internal bool _isEnabledYSideOffset = true;
+
         internal bool _isEnabledYStartExtension;
 
         internal bool _isEnabledYEndExtension;
@@ -408,6 +410,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
                 this._isEnabledYLayoutRule = value;
                 this.OnPropertyChanged("IsEnabledYLayoutRule");
             }
+        }
+
+        [XmlIgnore]
+        public bool IsEnabledYSideOffset
+        {
+            get { return this._isEnabledYSideOffset; }
+            set { this._isEnabledYSideOffset = value; this.OnPropertyChanged("IsEnabledYSideOffset"); }
         }
 
         [XmlIgnore]

@@ -1,0 +1,21 @@
+/*
+ * How a smart detail rule lays its details out along an axis: centred (None, also read as
+ * Center), from the start, from the end, from both ends, at the host's gravity point, at the real
+ * intersection found, or at the connected end or centre of a connection. None, at 0, is what an
+ * unset value reads as.
+ */
+namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
+{
+    public enum LayoutDirection
+    {
+        None,
+        Center = None,
+        Start,
+        End,
+        StartEnd,
+        ByGravityPoint,
+        RealIntersection,
+        ConnectedEnd,
+        ConnectionCenter
+    }
+}
