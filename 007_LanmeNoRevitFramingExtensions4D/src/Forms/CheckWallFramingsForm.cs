@@ -7,6 +7,7 @@
  * RefreshWallframingsForm reloads the snapshot and re-runs the form's adjust-view handler.
  * ColumnSizePeristance stores two column-size strings as XML.
  */
+using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils;
 using Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes;
 using LanmeNo.Common.Excecutors.AppDomainBasedStatic;
 using LanmeNo.ElementExtentions;

@@ -1,3 +1,4 @@
+using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;

@@ -1,3 +1,4 @@
+using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Utilities;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;

@@ -1,3 +1,4 @@
+using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LanmeNo.ProgressBar;

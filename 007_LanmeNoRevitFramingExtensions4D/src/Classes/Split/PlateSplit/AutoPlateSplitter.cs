@@ -1,3 +1,4 @@
+using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils;
 using Ac.Mui;
 using LanmeNo.CommonControls.UI.MessageBoxEx;
 using Brite.Controls;

@@ -8,6 +8,7 @@
  * manager's duplicate, rename and delete events. The modification modes push metadata into each
  * configuration view model whenever the current one changes.
  */
+using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.CommonControls.UI.TreeConfiguration;
 using System;
 using System.Linq;

@@ -1,3 +1,4 @@
+using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Utilities;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.View

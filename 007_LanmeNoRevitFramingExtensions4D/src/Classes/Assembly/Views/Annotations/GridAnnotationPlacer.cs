@@ -1,3 +1,4 @@
+using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils;
 using Ac.Mui;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.Repository.Repositories.Interfaces;

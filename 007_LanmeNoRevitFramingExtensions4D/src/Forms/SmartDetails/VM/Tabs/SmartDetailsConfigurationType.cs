@@ -6,6 +6,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
     public enum SmartDetailsConfigurationType
     {
         Details = 0,
-        Splits = 1
+        Splits = 1,
+        Default = Details
     }
 }

@@ -8,6 +8,7 @@
  * merged resource dictionary. After the window closes, the model's types and level names are
  * refreshed and the same instance is written back to the file.
  */
+using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

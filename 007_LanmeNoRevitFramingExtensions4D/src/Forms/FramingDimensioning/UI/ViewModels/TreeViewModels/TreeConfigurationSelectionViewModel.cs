@@ -1,3 +1,4 @@
+using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.DataRepositories;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
