@@ -44,7 +44,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model
         };
 
 
-        public static string ConvertFromRepositoryFolderNameToCategoryDisplayName(string repositoryFolder)
+        public static string ConvertFromRepositoryFolderNameToCategoryDisplayName(this string repositoryFolder)
         {
             if (repositoryFolder == Localization.GetString("globalCaptionGenericModel")) // on UI we want to display "Line based Generic Model" instead of "Generic Model"
             {

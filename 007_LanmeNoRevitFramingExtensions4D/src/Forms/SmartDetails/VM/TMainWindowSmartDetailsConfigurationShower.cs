@@ -9,6 +9,7 @@
  * records the tab index in the same configuration.
  */
 using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes.Interfaces;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System;
