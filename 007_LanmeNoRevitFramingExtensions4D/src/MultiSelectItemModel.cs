@@ -1,6 +1,7 @@
 /*
- * A checkable item of a multi-select list: the item, whether it is ticked and the name the list
- * shows for it. A change of the tick or of the name is announced to the view.
+ * A checkable item of a multi-select list: the item, whether it is ticked, the name the list
+ * shows for it and the key of its tooltip text. A change of the tick or of the name is announced
+ * to the view.
  */
 using LanmeNo.Wpf.Extensions.Base;
 
@@ -24,4 +25,6 @@ public class MultiSelectItemModel<T> : SelectItemModel<T>
         get => _displayName;
         set => SetProperty(ref _displayName, value);
     }
+
+    public string TooltipKey { get; set; }
 }

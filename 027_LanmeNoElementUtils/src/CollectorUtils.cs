@@ -83,6 +83,10 @@ namespace LanmeNo.ElementUtils
         public static List<Element> GetElementsOfClass(this Document document, Type type) =>
             new FilteredElementCollector(document).OfClass(type).WhereElementIsNotElementType().ToList();
 
+        /// <summary>The elements of the class T (element types included) in each of the documents.</summary>
+        public static List<T> GetElementsOfClass<T>(this List<Document> documents) where T : Element =>
+            documents.SelectMany(d => new FilteredElementCollector(d).OfClass(typeof(T)).OfType<T>()).ToList();
+
         /// <summary>Every element of the class, element types included.</summary>
         public static List<Element> GetElementsOfCategoryClass(Document document, Type type) =>
             new FilteredElementCollector(document).OfClass(type).ToList();

@@ -93,6 +93,19 @@ namespace Autodesk.Revit.DB
             }
         }
 
+        /// <summary>
+        /// The first connector of its owner (the lowest id) is the primary one and the next the
+        /// secondary one, as a family numbers them.
+        /// </summary>
+        public MEPConnectorInfo GetMEPConnectorInfo()
+        {
+            var ids = new List<int>();
+            foreach (Connector c in ConnectorManager.Connectors)
+                ids.Add(c.Id);
+            ids.Sort();
+            return new MEPConnectorInfo(ids.Count > 0 && ids[0] == Id, ids.Count > 1 && ids[1] == Id);
+        }
+
         public bool IsConnected => _refs.Count > 0;
 
         public bool IsConnectedTo(Connector other) => other != null && _refs.Contains(other);

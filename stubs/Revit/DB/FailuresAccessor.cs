@@ -9,10 +9,16 @@ namespace Autodesk.Revit.DB
         private readonly List<FailureMessageAccessor> _messages;
         private readonly Dictionary<FailureMessageAccessor, List<FailureResolutionType>> _attempted = new Dictionary<FailureMessageAccessor, List<FailureResolutionType>>();
 
-        public FailuresAccessor(IEnumerable<FailureMessageAccessor> messages)
+        private readonly string _transactionName;
+
+        public FailuresAccessor(IEnumerable<FailureMessageAccessor> messages, string transactionName = "")
         {
             _messages = messages.ToList();
+            _transactionName = transactionName;
         }
+
+        /// <summary>The name of the transaction whose failures these are.</summary>
+        public string GetTransactionName() => _transactionName;
 
         public IList<FailureMessageAccessor> GetFailureMessages() => _messages.ToList();
 

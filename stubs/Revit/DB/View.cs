@@ -28,6 +28,11 @@ namespace Autodesk.Revit.DB
         /// <summary>The crop region, in the box's own coordinates (see its Transform).</summary>
         public BoundingBoxXYZ CropBox { get; set; }
 
+        private ViewCropRegionShapeManager _cropRegionShapeManager;
+
+        /// <summary>The manager of the view's crop region, one for the view.</summary>
+        public ViewCropRegionShapeManager GetCropRegionShapeManager() => _cropRegionShapeManager ??= new ViewCropRegionShapeManager(this);
+
         public Level GenLevel { get; set; }
 
         public XYZ ViewDirection { get; set; } = XYZ.BasisZ;

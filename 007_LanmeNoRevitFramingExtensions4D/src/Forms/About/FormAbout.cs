@@ -10,6 +10,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using Ac.Products;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.About
 {

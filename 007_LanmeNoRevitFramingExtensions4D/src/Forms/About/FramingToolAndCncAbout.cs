@@ -1,4 +1,5 @@
 
+using Ac.Products;
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.About
 {
     public static class FramingToolAndCncAbout

@@ -1,6 +1,5 @@
 using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.Wpf.Extensions.EventsHandlers.WeakAction;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Extensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;

@@ -1,7 +1,6 @@
 using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.Wpf.Extensions.EventsHandlers.WeakAction;
 using System;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Extensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using System.Runtime.InteropServices;
 using System.Windows;
