@@ -361,7 +361,7 @@ public static class CategoryUtils
         return false;
     }
 
-    public static bool IsElementOfCategory(Element element, IEnumerable<BuiltInCategory> bics)
+    public static bool IsElementOfCategory(this Element element, IEnumerable<BuiltInCategory> bics)
     {
         foreach (BuiltInCategory bic in bics)
         {
@@ -437,7 +437,7 @@ public static class CategoryUtils
         return false;
     }
 
-    public static string GetLabelForBuiltinCategory(Document doc, BuiltInCategory bic)
+    public static string GetLabelForBuiltinCategory(this Document doc, BuiltInCategory bic)
     {
         if (doc != null)
         {

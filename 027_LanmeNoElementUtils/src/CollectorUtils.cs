@@ -57,6 +57,11 @@ namespace LanmeNo.ElementUtils
             GetElement(document, uniqueId)
             ?? document?.GetLinkedDocuments()?.Select(d => GetElement(d, uniqueId)).FirstOrDefault(e => e != null);
 
+        /// <summary>The element with this id in the document, else in the first of its linked documents that holds one; null when none does.</summary>
+        public static Element GetElementFromDocumentOrLinkedDocuments(this Document document, ElementId id) =>
+            GetElement(document, id)
+            ?? document?.GetLinkedDocuments()?.Select(d => GetElement(d, id)).FirstOrDefault(e => e != null);
+
         /// <summary>The model element an energy-analysis opening was made from; null when the document has none such.</summary>
         public static Element GetOriginatingElement(Document document, EnergyAnalysisOpening opening) =>
             opening == null ? null : GetElement(document, opening.CADObjectUniqueId);

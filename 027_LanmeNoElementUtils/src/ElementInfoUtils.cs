@@ -62,7 +62,7 @@ namespace LanmeNo.ElementUtils
             return "Unknown type";
         }
 
-        public static string GetFamilyAndTypeNameFromParameter(Element element)
+        public static string GetFamilyAndTypeNameFromParameter(this Element element)
         {
             try
             {
@@ -465,7 +465,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         /// Get family Type as ElementType.
         /// </summary>
-        public static ElementType GetElementType(Element element)
+        public static ElementType GetElementType(this Element element)
         {
             try
             {

@@ -102,5 +102,9 @@ namespace LanmeNo.Utilities
 
         /// <summary>Whether the two values lie within the given tolerance of each other.</summary>
         public static bool IsDoublesEqualWithTolerance(double d1, double d2, double tolerance) => IsDoublesEqual(d1, d2, tolerance);
+
+        /// <summary>Of the two values, the one nearer to the target (the first when both are as near).</summary>
+        public static double PickNearest(double first, double second, double target) =>
+            Math.Abs(first - target) <= Math.Abs(second - target) ? first : second;
     }
 }

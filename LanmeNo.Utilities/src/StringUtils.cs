@@ -89,5 +89,8 @@ namespace LanmeNo.Utilities
         /// <summary>A new list holding the same strings (null for null).</summary>
         public static System.Collections.Generic.List<string> Clone(System.Collections.Generic.List<string> list) =>
             list == null ? null : new System.Collections.Generic.List<string>(list);
+
+        /// <summary>The parts joined by " : " in double quotes: ("Family", "Type") gives "Family : Type" with its quotes.</summary>
+        public static string PutIntoQuotes(params string[] parts) => "\"" + string.Join(" : ", parts) + "\"";
     }
 }

@@ -1,6 +1,7 @@
 /*
  * Orders values by their text in natural ("alphanum") order, comparing the text runs ordinally:
- * runs of digits compare as numbers, so "W2" comes before "W10". Nulls come first.
+ * runs of digits compare as numbers, so "W2" comes before "W10". Nulls come first. Made with
+ * ignoreCase, text runs compare without regard to case.
  */
 using System;
 using System.Collections.Generic;
@@ -10,6 +11,17 @@ namespace LanmeNo.Utilities.Comparers
 {
     public class AlphanumComparatorFast<T> : IComparer<T>
     {
+        private readonly bool _ignoreCase;
+
+        public AlphanumComparatorFast()
+        {
+        }
+
+        public AlphanumComparatorFast(bool ignoreCase)
+        {
+            _ignoreCase = ignoreCase;
+        }
+
         public int Compare(T x, T y)
         {
             string s1 = x?.ToString();
@@ -30,7 +42,8 @@ namespace LanmeNo.Utilities.Comparers
         }
 
         /// <summary>Compares two runs that are not both digits.</summary>
-        protected virtual int CompareText(string chunk1, string chunk2) => string.CompareOrdinal(chunk1, chunk2);
+        protected virtual int CompareText(string chunk1, string chunk2) =>
+            _ignoreCase ? string.Compare(chunk1, chunk2, StringComparison.OrdinalIgnoreCase) : string.CompareOrdinal(chunk1, chunk2);
 
         private static string NextChunk(string s, ref int index)
         {

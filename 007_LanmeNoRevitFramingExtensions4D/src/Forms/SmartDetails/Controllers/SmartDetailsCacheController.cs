@@ -15,6 +15,7 @@ using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.ElementUtils;
+using LanmeNo.ElementUtils.ExtensionMethods;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
@@ -128,7 +129,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
                 }
                 // Entries that appear both as connection elements and as point-based symbols share
                 // an ElementID, so deduplicating by it keeps one of each before the name sort.
-                _connectionSearchingTypes = _connectionSearchingTypes.DistinctByExt(x => x.ElementID).OrderBy(x => x.Name, new AlphanumComparatorFast<string>(false)).ToList(); 
+                _connectionSearchingTypes = _connectionSearchingTypes.DistinctByExt(x => x.Id).OrderBy(x => x.Name, new AlphanumComparatorFast<string>(false)).ToList(); 
 
                 // Filled last on purpose: ConstructCacheIfEmpty treats this dictionary as the
                 // "cache built" marker.
@@ -436,7 +437,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
                     {
                         // Skips a symbol whose id is already in this batch; the check does not
                         // look at _allSymbols.
-                        if (!newSymbols.All(x => x.ElementID != s.Id)) continue;
+                        if (!newSymbols.All(x => x.Id != s.Id)) continue;
                         newSymbols.Add(new ElementAndIdAndName(s, s.Id, s.GetFamilyAndTypeName()));
                     }
 

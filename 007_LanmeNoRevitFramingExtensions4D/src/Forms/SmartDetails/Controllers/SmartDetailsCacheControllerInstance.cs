@@ -1,4 +1,5 @@
 using LanmeNo.ElementUtils;
+using LanmeNo.ElementUtils.ExtensionMethods;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurations;
 using LanmeNo.Utilities.Comparers;

@@ -412,7 +412,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurati
             return enu == SelectCategory.MechanicalEquipment;
         }
 
-        public static SelectCategory ToSelectCategory(Autodesk.Revit.DB.BuiltInCategory bic)
+        public static SelectCategory ToSelectCategory(this Autodesk.Revit.DB.BuiltInCategory bic)
         {
             if (SmartDetailSupportedCategories.DetailCategoryToNameMap.ContainsKey(bic))
                 return SmartDetailSupportedCategories.DetailCategoryToNameMap[bic];

@@ -192,6 +192,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.InserdDetailsD
             set => _dimesnioningConfig = value;
         }
 
+        public string SelectedConfigurationName => _groupsAndConfigurations?.SelectedConfigurationName;
+
         public SmartDetailsFilterConfigurationsByGroupVm GroupsAndConfigurations
         {
             get => _groupsAndConfigurations;
