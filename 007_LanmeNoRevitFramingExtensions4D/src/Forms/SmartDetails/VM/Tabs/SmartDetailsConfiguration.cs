@@ -33,7 +33,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
 
         public string ElementCategory { get; set; }
 
-        public ConfigurationGroup ConfigurationGroup { get; set; } = new ConfigurationGroup();
+        public Model.Configurations.ConfigurationGroup ConfigurationGroup { get; set; } = new Model.Configurations.ConfigurationGroup();
 
         public List<SDRule> Rules { get; set; }
 

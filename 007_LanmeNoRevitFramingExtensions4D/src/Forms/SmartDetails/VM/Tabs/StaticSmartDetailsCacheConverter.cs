@@ -47,7 +47,7 @@ public class StaticSmartDetailsCacheConverter : MarkupExtension, IMultiValueConv
 	{
 		var rtn = SmartDetailsCacheController.GetNonFilteredElementsByCategory(DetailSettings.doc
 			, selectedCategory.ToBuiltinCategories()
-			, ifHostRequired: true);
+			, onlyFromCurrentDocument: true);
 
 		var noneHost = new List<ElementAndIdAndName>() { new ElementAndIdAndName(null, ElementId.InvalidElementId, Localization.GetString("cNone")) };
 
@@ -60,7 +60,7 @@ public class StaticSmartDetailsCacheConverter : MarkupExtension, IMultiValueConv
 	{ 
 		var rtn = SmartDetailsCacheController.GetNonFilteredElementsByCategory(DetailSettings.doc
 			, selectedCategory.ToBuiltinCategories()
-			, ifHostRequired: true);
+			, onlyFromCurrentDocument: true);
 		Func<ElementAndIdAndName, bool> filter = (fs) => fs.Elem is FamilySymbol { Family.FamilyPlacementType : FamilyPlacementType.WorkPlaneBased};
 
 		if(selectedCategory == SelectCategory.FabricationDuctwork)
