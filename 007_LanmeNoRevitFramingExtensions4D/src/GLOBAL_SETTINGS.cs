@@ -4,7 +4,11 @@
  * every switch is off.
  */
 using Autodesk.Revit.DB;
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB.Structure;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 
 namespace LanmeNo.Revit.FramingExtensions4D
@@ -94,5 +98,29 @@ namespace LanmeNo.Revit.FramingExtensions4D
 
         /// <summary>The stud type headers are created and joined as.</summary>
         public static StudType StandartHeaderStudType = StudType.HeaderStud;
+
+        /// <summary>An opening at least this many times wider than high gets only cripples (no trimmers); set from the tool settings.</summary>
+        public static double ThinLongOpeningWithOnlyCrriplesWidthToHeightRatio = 10;
+
+        /// <summary>Rotate 180 is offered for all tools but the wood ones, where the tool settings can turn it on.</summary>
+        public static bool IsRotate180Visible() => !GLOBAL_STATE.IsWoodTool() || Rotate180StudVisibleInWoodTools;
+
+        /// <summary>
+        /// Whether a member type's parameters are previewed beside it on the configuration pages:
+        /// for every configuration type but NONE (forOpening is not told apart).
+        /// </summary>
+        public static bool IsTypePreviewVsible(ConfigurationType ct, bool forOpening) => ct != ConfigurationType.NONE;
+
+        /// <summary>
+        /// Whether the plates of a frame are split at its ends by the frame end settings: for the
+        /// frame configurations (wood and steel), not for nailers, sidings, battens or logs. The
+        /// document is not consulted.
+        /// </summary>
+        public static bool IsFrameEndSplitsEnabled(ConfigurationType ct, Document doc) =>
+            ct == ConfigurationType.Wood || ct == ConfigurationType.Steel || ct == ConfigurationType.SecondaryFrame;
+
+        /// <summary>The configuration types a frame configuration can be made of (all but NONE).</summary>
+        public static List<ConfigurationType> GetAvailableConfigurationTypes() =>
+            Enum.GetValues(typeof(ConfigurationType)).Cast<ConfigurationType>().Where(x => x != ConfigurationType.NONE).ToList();
     }
 }

@@ -10,7 +10,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 
 namespace LanmeNo.Revit.FramingExtensions4D
 {
-    public static class GLOBAL_STATE
+    public static partial class GLOBAL_STATE
     {
         public static FrameHostType FRAME_HOST_TYPE = FrameHostType.WallFrame;
 
@@ -54,6 +54,9 @@ namespace LanmeNo.Revit.FramingExtensions4D
         };
 
         public static bool IsWoodWall() => IsWall() && IsWoodTool();
+
+        /// <summary>Whether the gap between the parts of a split stud can be set: for walls, whose studs are split.</summary>
+        public static bool IsSplitGapsEnabled() => IsWall();
 
         public static bool IsFloorConcrete() => IsFloor() && IsConcreteTool();
 

@@ -49,6 +49,12 @@ namespace LanmeNo.Utilities.AppDomainUtils
             Process.Start(new ProcessStartInfo(_helpUrl) { UseShellExecute = true });
         }
 
+        /// <summary>
+        /// The unit system of the component library in use, which is also the name of its folder
+        /// under the library ("Metric" or "Imperial"); "Metric" until the add-in sets another.
+        /// </summary>
+        public static string GetComponentLibraryUnitType() => GetValue("ComponentLibraryUnitType", "Metric");
+
         public static string GetValue(string key, string defaultValue) =>
             Values.TryGetValue(key, out string value) ? value : defaultValue;
 

@@ -17,7 +17,7 @@ namespace LanmeNo.Wpf.Extensions.EventsHandlers
         /// A handler of type TDelegate ((object sender, TArgs e)) that calls the given one while its
         /// target lives; a static handler is returned as it is.
         /// </summary>
-        public static TDelegate MakeWeakSpecial<TDelegate>(TDelegate handler, Action<TDelegate> unregister) where TDelegate : Delegate
+        public static TDelegate MakeWeakSpecial<TDelegate>(this TDelegate handler, Action<TDelegate> unregister) where TDelegate : Delegate
         {
             if (handler == null || handler.Target == null)
                 return handler;
@@ -29,7 +29,7 @@ namespace LanmeNo.Wpf.Extensions.EventsHandlers
             return result;
         }
 
-        public static PropertyChangedEventHandler MakeWeakSpecial(PropertyChangedEventHandler handler, Action<PropertyChangedEventHandler> unregister)
+        public static PropertyChangedEventHandler MakeWeakSpecial(this PropertyChangedEventHandler handler, Action<PropertyChangedEventHandler> unregister)
         {
             return MakeWeakSpecial<PropertyChangedEventHandler>(handler, unregister);
         }

@@ -48,6 +48,15 @@ namespace LanmeNo.Wpf.Extensions.ObservableCollections
             PropertyChanged += handler;
         }
 
+        /// <summary>Adds the items at the end, one after another.</summary>
+        public void AddRange(IEnumerable<T> items)
+        {
+            if (items == null)
+                return;
+            foreach (var item in items)
+                Add(item);
+        }
+
         protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
         {
             if (e.OldItems != null)

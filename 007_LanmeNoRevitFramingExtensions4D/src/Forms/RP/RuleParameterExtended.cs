@@ -36,6 +36,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.RP
         private List<KeyValue> _keyValues;
         private ComboBoxRevitVM _comboBoxRevitVMDataContext;
         private Type _dataType;
+        private Document _doc;
 
         public string Name { get => _name; set => SetProperty(ref _name, value); }
 
@@ -100,6 +101,29 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.RP
         #region values
 
         public string GetValueString() => ValueString;
+
+        /// <summary>The spec of the value (length, angle, ...): set by the length and angle factories and by SetValueDouble.</summary>
+        public ForgeTypeId UnitType { get; set; }
+
+        /// <summary>
+        /// The value in internal units: the number shown, from the display units of UnitType in the
+        /// row's document (the number as it is when the row has none); 0 when it is no number.
+        /// </summary>
+        public double ValueDouble =>
+            TryParseNumber(ValueString, out double value) ? (UnitType != null && _doc != null ? ToInternal(_doc, UnitType, value) : value) : 0;
+
+        /// <summary>Shows a value given in internal units in the document's display units of that spec.</summary>
+        public void SetValueDouble(Document doc, ForgeTypeId unitType, double value)
+        {
+            _doc = doc;
+            UnitType = unitType;
+            ValueString = ToDisplay(doc, unitType, value, null);
+        }
+
+        public void SetReadOnly(bool readOnly) => ReadOnly = readOnly;
+
+        /// <summary>An angle the user typed in display units, in radians; the default when it is no number.</summary>
+        public double GetAngleValueDouble(Document doc, double defaultValue) => GetAngleValueDoubleFromDoubleOfFractional(doc, defaultValue);
 
         /// <summary>True only for a value reading "True" (any case).</summary>
         public bool GetValueBoolean() => bool.TryParse(ValueString, out bool value) && value;
@@ -176,10 +200,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.RP
         #region factories
 
         /// <summary>A length given in internal units, shown in the document's display units (written with format, if any).</summary>
-        public static RuleParameterExtended CreateLength(Document doc, string name, string caption, double value, string format, bool isVisible = true, bool readOnly = false, string group = "")
+        public static RuleParameterExtended CreateLength(Document doc, string name, string caption, double value, string format = null, bool isVisible = true, bool readOnly = false, string groupName = "")
         {
-            var rp = new RuleParameterExtended { Name = name, Caption = caption, IsVisible = isVisible, ReadOnly = readOnly, Group = group };
+            var rp = new RuleParameterExtended { Name = name, Caption = caption, IsVisible = isVisible, ReadOnly = readOnly, Group = groupName };
             rp.ValueString = ToDisplay(doc, SpecTypeId.Length, value, format);
+            rp.UnitType = SpecTypeId.Length;
+            rp._doc = doc;
             rp.SetDataType(typeof(double));
             return rp;
         }
@@ -193,6 +219,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.RP
         {
             var rp = new RuleParameterExtended { Name = name, Caption = caption, IsVisible = isVisible, ReadOnly = readOnly };
             rp.ValueString = ToDisplay(doc, SpecTypeId.Angle, value, null);
+            rp.UnitType = SpecTypeId.Angle;
+            rp._doc = doc;
             rp.SetDataType(typeof(double));
             return rp;
         }

@@ -657,7 +657,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                 }
                 if (!RecalculateFirstLastStudSpacing.HasValue)
                 {
-                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.Wall)
+                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame)
                     {
                         if (GLOBAL_PARAMETERS.DUT == DisplayUnit.IMPERIAL)
                         {
@@ -675,7 +675,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                 }
                 if (!AutoAllignCripplesWithStuds.HasValue)
                 {
-                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.Wall)
+                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame)
                     {
                         if (GLOBAL_PARAMETERS.DUT == DisplayUnit.IMPERIAL)
                         {

@@ -204,8 +204,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
         /// </summary>
         bool IsLinkToWallVisible()
         {
-            return (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.Wall) &&
-                (ct != ConfigurationType.None) && (ct != ConfigurationType.WoodLog) && (IsCustomJoin(_ruleParameters) == false)
+            return (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame) &&
+                (ct != ConfigurationType.NONE) && (ct != ConfigurationType.WoodLog) && (IsCustomJoin(_ruleParameters) == false)
                 || GLOBAL_SETTINGS.OPEN_ALL_TREE;
         }
 
@@ -815,7 +815,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                 // wall, or when OPEN_ALL_TREE is set.
                 RuleParameterExtended ruleRecalculateFrameHostEndOffsetByMainFrame = new RuleParameterExtended
                 {
-                    IsVisible = ((GLOBAL_SETTINGS.IsFrameEndSplitsEnabled(ct, dpi) && ct != ConfigurationType.None && GLOBAL_STATE.IsWall())) || GLOBAL_SETTINGS.OPEN_ALL_TREE,
+                    IsVisible = ((GLOBAL_SETTINGS.IsFrameEndSplitsEnabled(ct, dpi) && ct != ConfigurationType.NONE && GLOBAL_STATE.IsWall())) || GLOBAL_SETTINGS.OPEN_ALL_TREE,
                     Group = GroupName,
                     Name = GroupName + "ruleRecalculateFrameHostEndOffsetByMainFrameStud",
                     Caption = Localization.GetString("globalCaptionRecalculateFrameHostEndOffsetByMainFrameStud"),

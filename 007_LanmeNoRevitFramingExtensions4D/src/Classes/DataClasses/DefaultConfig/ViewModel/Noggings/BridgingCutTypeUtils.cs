@@ -104,7 +104,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 								case BridgingCutType.BridgingElementCutsOtherElements:
 									// The blocking wording is used whenever the frame host type is
 									// not the enum's default value.
-									if ( GLOBAL_STATE.FRAME_HOST_TYPE != default(FramingExtensions4D.FramingJoins.JoinTypes.FrameHostType) ) {
+									if ( GLOBAL_STATE.FRAME_HOST_TYPE != default(FramingExtensions4D.Classes.DataClasses.FrameHostType) ) {
 										return FramingLocalizationUtils.GetString ("globalCaptionBracingCutBridgingNoggingBlocking",
 												"");
 									}
@@ -142,7 +142,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 								case BridgingCutType.BridgingElementCutsOtherElements:
 									return FramingLocalizationUtils.GetString ("globalCaptionCutStuds", "");
 								case BridgingCutType.OtherElementsCutsBridgingElement:
-									if ( GLOBAL_STATE.FRAME_HOST_TYPE != default(FramingExtensions4D.FramingJoins.JoinTypes.FrameHostType) ) {
+									if ( GLOBAL_STATE.FRAME_HOST_TYPE != default(FramingExtensions4D.Classes.DataClasses.FrameHostType) ) {
 										return FramingLocalizationUtils.GetString ("globalCaptionBracingCutBridgingNoggingBlocking",
 												"");
 									}

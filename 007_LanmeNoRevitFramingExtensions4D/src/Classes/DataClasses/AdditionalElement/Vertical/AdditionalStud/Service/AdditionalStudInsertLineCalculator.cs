@@ -67,7 +67,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
     {
       leftP = null;
       rightP = null;
-      if(GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.Wall)
+      if(GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame)
       {
         wallFramingMngr.GetFloorStartEndPointsWithNoOffset(  wallFramingMngr.Frame, wallFramingMngr.Frame.CommonWallFrameInfo.StartToEndDirection.GetXYZ(), out leftP, out rightP);
       }

@@ -54,7 +54,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
     /// </summary>
     public void CreateRuleParameters(BeamTypesCahce beamCache,ConfigurationType ct, StructuralMaterialType mt)
     {
-      RuleParameters.SetPropertyChanged(new PropertyChangedEventHandler(PropertyChangedCoOpInfo));
+      RuleParameters.SetPropertyChangedEventHandler(new PropertyChangedEventHandler(PropertyChangedCoOpInfo));
 
       // Four spaces are prepended to each caption to indent it.
       var groupIdent ="    "; 

@@ -73,7 +73,7 @@ public class CustomTopCrippleVm : CustomCrippleVmBase
    {
       // PropertyChangedCoOpInfo is registered as the list's change handler before any rows are
       // added.
-      RuleParameters.SetPropertyChanged(PropertyChangedCoOpInfo);
+      RuleParameters.SetPropertyChangedEventHandler(PropertyChangedCoOpInfo);
 
       if (_joinedCrippleSettings != null)
       {
