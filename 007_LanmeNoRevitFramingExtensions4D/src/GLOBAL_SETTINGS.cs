@@ -29,6 +29,7 @@ namespace LanmeNo.Revit.FramingExtensions4D
         public static bool DEPTH_OF_BEAM_IS_ALWAYS_READONLY;
         public static bool DEPTH_BY_CORE_IS_NOT_READONLY_FORALL;
         public static bool IS_DEPTH_BY_CORE_READONLY;
+        public static bool DEPTH_BY_CORE_IS_VISBLE_FOR_OPENINGS;
         public static bool IsSmartAssembliesTool;
         public static bool IsSmartAssemblies;
         public static bool LOCK_MATERIAL;

@@ -143,6 +143,10 @@ namespace LanmeNo.ElementUtils
             new FilteredElementCollector(document).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>()
                 .FirstOrDefault(s => s.Name == symbolName && s.Family?.Name == familyName && (category == null || s.Category?.Id == category.Id));
 
+        /// <summary>The family types (symbols) of the category.</summary>
+        public static List<Element> GetFamilySymbolsOfCategory(this Document document, BuiltInCategory category) =>
+            new FilteredElementCollector(document).OfClass(typeof(FamilySymbol)).OfCategory(category).ToElements().ToList();
+
         public static ViewFamilyType GetViewFamilyType(Document document, ViewFamily viewFamily) =>
             new FilteredElementCollector(document).OfClass(typeof(ViewFamilyType)).Cast<ViewFamilyType>().FirstOrDefault(x => x.ViewFamily == viewFamily);
 

@@ -18,6 +18,9 @@ namespace LanmeNo.Utilities
         /// <summary>d1 above d2, or within the tolerance of it.</summary>
         public static bool IsMoreOrEqual(this double d1, double d2) => d1 > d2 || IsDoublesEqual(d1, d2);
 
+        /// <summary>As IsMoreOrEqual; false when there is no d2.</summary>
+        public static bool IsMoreOrEqual(this double d1, double? d2) => d2.HasValue && IsMoreOrEqual(d1, d2.Value);
+
         /// <summary>d1 below d2, or within the tolerance of it.</summary>
         public static bool IsLessOrEqual(this double d1, double d2) => d1 < d2 || IsDoublesEqual(d1, d2);
 
@@ -71,6 +74,9 @@ namespace LanmeNo.Utilities
 
         /// <summary>d1 below d2 by more than the tolerance.</summary>
         public static bool IsLessAndNotEqual(this double d1, double d2) => d1 < d2 && !IsDoublesEqual(d1, d2);
+
+        /// <summary>As IsLessAndNotEqual; false when there is no d2.</summary>
+        public static bool IsLessAndNotEqual(this double d1, double? d2) => d2.HasValue && IsLessAndNotEqual(d1, d2.Value);
 
         /// <summary>d1 below d2, or within the tolerance of it (the name some callers use for IsLessOrEqual).</summary>
         public static bool IsLesOrEqual(this double d1, double d2) => IsLessOrEqual(d1, d2);

@@ -1,11 +1,12 @@
 /*
  * What the frame end layouts have in common: which layouts a join of a configuration and material
  * offers, which hand the end to a custom join, which have no stud at the end (the end is extended
- * instead), which have two side studs, and the tag a layout's choice carries for the view.
+ * instead), which have two side studs, the tag a layout's choice carries for the view and its caption.
  */
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.FramingJoins
 {
@@ -44,5 +45,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.FramingJoins
 
         /// <summary>The tag of a layout's choice for a join: the join's and the layout's names ("F_1Y0X").</summary>
         public static string GenereateFrameEndTag(this FrameEndType endType, WallJoinType joinType) => joinType + endType.ToString();
+
+        /// <summary>The layout's caption (its Description, else its localized caption, else its name).</summary>
+        public static string GetDescription(this FrameEndType endType) => EnumHellper.GetDescription(endType);
     }
 }

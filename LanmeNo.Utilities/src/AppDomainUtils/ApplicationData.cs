@@ -132,6 +132,38 @@ namespace LanmeNo.Utilities.AppDomainUtils
         public static string GetFileNameInToolsFolder(string fileName, bool createFolder)
             => Path.Combine(GetApplicationDataAndToolFolder(), fileName);
 
+        /// <summary>
+        /// The path of a folder in the parent folder, after the given action: made when missing
+        /// (Create, CreateIfNotExists, LeaveExisting, Overwrite), or a missing folder throws
+        /// DirectoryNotFoundException (Exception, ThrowIfDoesNotExist); else the path unchecked.
+        /// </summary>
+        public static string GetFolderNameInFolder(string toolNameFolderName, string parentFoldePath, FileExistsAction action = FileExistsAction.None)
+        {
+            string path = Path.Combine(parentFoldePath ?? string.Empty, toolNameFolderName ?? string.Empty);
+            switch (action)
+            {
+                case FileExistsAction.Create:
+                case FileExistsAction.CreateIfNotExists:
+                case FileExistsAction.LeaveExisting:
+                case FileExistsAction.Overwrite:
+                    Directory.CreateDirectory(path);
+                    break;
+                case FileExistsAction.Exception:
+                case FileExistsAction.ThrowIfDoesNotExist:
+                    if (!Directory.Exists(path))
+                        throw new DirectoryNotFoundException(path);
+                    break;
+            }
+            return path;
+        }
+
+        /// <summary>Deletes the file at the full path if it is there.</summary>
+        public static void DeleteFileByFullPath(string path)
+        {
+            if (File.Exists(path))
+                File.Delete(path);
+        }
+
         /// <summary>Deletes a file of the application data folder (or a rooted path) if it is there.</summary>
         public static void DeleteFile(string fileName)
         {

@@ -208,7 +208,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         /// the connected wall; every other join type falls to the F configuration, chosen by join
         /// type alone. Failures return null.
         /// </summary>
-        public static RotatableConnectionBase PickConnectionConfigFromDefaultConfiguration(DefaultWallFrameInfo defaultWallFrameInfo, WallJoinType joinType, Wall connectedWall)
+        public static RotatableConnectionBase PickConnectionConfigFromDefaultConfiguration(DefaultWallFrameInfo defaultWallFrameInfo, WallJoinType joinType, Wall connectedWall = null)
         {
 		    try
 		    {

@@ -15,7 +15,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Mark
         public static bool IsVerticalNoggingSingle(this StudType studType) => studType == StudType.VerticalNoggingStud;
 
         /// <summary>A horizontal nogging (of the first or second nogging rows).</summary>
-        public static bool IsHorizontalNogging(StudType studType) => studType == StudType.NoggingStud || studType == StudType.NoggingStud2;
+        public static bool IsHorizontalNogging(this StudType studType) => studType == StudType.NoggingStud || studType == StudType.NoggingStud2;
 
         /// <summary>A top or bottom plate (the top and bottom "studs" of the frame are its plates).</summary>
         public static bool IsTopOrBottomPlate(StudType studType) =>

@@ -15,6 +15,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.FilterTypes;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
@@ -76,6 +77,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
                 return;
             foreach (CustomJoinItemWithType item in customConnection.Definition.Items)
                 FindAndUpdateType(item?.TypeDefinition, beamCache, materialType);
+        }
+
+        /// <summary>Finds and sets the types of the members of every ridge.</summary>
+        public void FindAndSetType(FrameRidgeSettings ridgeSettings, BeamTypesCahce beamCache, StructuralMaterialType materialType)
+        {
+            if (ridgeSettings == null)
+                return;
+            foreach (var block in ridgeSettings.GetAllRidgeBlocks())
+                FindAndSetType(block, beamCache, materialType);
         }
 
         /// <summary>Finds and sets the type of a frame end connection and of the members of its custom join.</summary>

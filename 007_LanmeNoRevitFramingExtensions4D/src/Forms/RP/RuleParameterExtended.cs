@@ -38,6 +38,28 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.RP
         private Type _dataType;
         private Document _doc;
 
+        public RuleParameterExtended()
+        {
+        }
+
+        /// <summary>
+        /// A row of a value of that spec (a length, as a rule) given in internal units, shown in the
+        /// document's display units (written with format, if any).
+        /// </summary>
+        public RuleParameterExtended(Document doc, string name, string caption, ForgeTypeId unitType, double value, string format,
+            bool isVisible = true, bool readOnly = false, string groupName = "")
+        {
+            Name = name;
+            Caption = caption;
+            IsVisible = isVisible;
+            ReadOnly = readOnly;
+            Group = groupName;
+            _doc = doc;
+            UnitType = unitType;
+            ValueString = ToDisplay(doc, unitType ?? SpecTypeId.Length, value, format);
+            SetDataType(typeof(double));
+        }
+
         public string Name { get => _name; set => SetProperty(ref _name, value); }
 
         public string Caption { get => _caption; set => SetProperty(ref _caption, value); }

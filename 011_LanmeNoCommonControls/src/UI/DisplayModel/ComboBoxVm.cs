@@ -1,6 +1,7 @@
 /*
  * The model behind a combo box: the items it offers, each a DisplayModel carrying its value, and
- * the current value, which each derived view model reads from and writes to its own settings.
+ * the current value, which a derived view model may read from and write to its own settings (else
+ * the model keeps it).
  */
 using System.Collections.ObjectModel;
 
@@ -19,6 +20,12 @@ namespace LanmeNo.CommonControls.UI.DisplayModel
             set => SetProperty(ref _availableItems, value);
         }
 
-        public abstract T CurrentItem { get; set; }
+        private T _currentItem;
+
+        public virtual T CurrentItem
+        {
+            get => _currentItem;
+            set => SetProperty(ref _currentItem, value);
+        }
     }
 }

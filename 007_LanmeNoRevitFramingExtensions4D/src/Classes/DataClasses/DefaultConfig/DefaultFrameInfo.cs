@@ -761,7 +761,7 @@ public class DefaultFrameInfo : BindableBase
         if (openingCategoryId == (long)BuiltInCategory.OST_Windows)
         {
             ranges = WindowOpeningsRanges.NonBearingWalls.Ranges;
-            if (confData.BearingTypeOf == BearingTypeOf.Bearing)
+            if (confData.BearingTypeOf == BearingType.Bearing)
             {
                 confData.OpeningType = WallOpeningType.Window;
                 ranges = WindowOpeningsRanges.BearingWalls.Ranges;
@@ -771,13 +771,13 @@ public class DefaultFrameInfo : BindableBase
         {
             ranges = DoorOpeningsRanges.NonBearingWalls.Ranges;
             confData.OpeningType = WallOpeningType.Door;
-            if (confData.BearingTypeOf == BearingTypeOf.Bearing) ranges = DoorOpeningsRanges.BearingWalls.Ranges;
+            if (confData.BearingTypeOf == BearingType.Bearing) ranges = DoorOpeningsRanges.BearingWalls.Ranges;
         }
         else
         {
             ranges = SystemOpeningsRanges.NonBearingWalls.Ranges;
             confData.OpeningType = WallOpeningType.SystemOpening;
-            if (confData.BearingTypeOf == BearingTypeOf.Bearing) ranges = SystemOpeningsRanges.BearingWalls.Ranges;
+            if (confData.BearingTypeOf == BearingType.Bearing) ranges = SystemOpeningsRanges.BearingWalls.Ranges;
         }
 
         var result =
@@ -924,7 +924,7 @@ public class DefaultFrameInfo : BindableBase
         {
             confData.OpeningType = WallOpeningType.Door;
             confData.OpeningToOpeningJoinType = OpeningOpeningJoinType.DoorToWindow;
-            if (confData.BearingTypeOf == BearingTypeOf.Bearing)
+            if (confData.BearingTypeOf == BearingType.Bearing)
                 return
                     BeforeReturn(
                         GetFromToJoined(confData, width, DoorWindowJoinRanges.BearingWalls.Ranges));
@@ -936,7 +936,7 @@ public class DefaultFrameInfo : BindableBase
 
         confData.OpeningType = WallOpeningType.Window;
         confData.OpeningToOpeningJoinType = OpeningOpeningJoinType.WindowToWindow;
-        if (confData.BearingTypeOf == BearingTypeOf.Bearing)
+        if (confData.BearingTypeOf == BearingType.Bearing)
             return
                 BeforeReturn(
                     GetFromToJoined(confData, width, WindowWindowJoinRanges.BearingWalls.Ranges));

@@ -3,7 +3,7 @@ using Ac.Mui;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects {
     public static class OffsetFromTypeUtils {
-        public static string GetCaption(OffsetFromType enu, StudType studType) {
+        public static string GetCaption(this OffsetFromType enu, StudType studType) {
             var isWoodAndStudDetails = GLOBAL_STATE.IsWoodTool() && studType == StudType.DetailsOnStud;
             switch (enu) {
                 case OffsetFromType.FromRight:
@@ -30,7 +30,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects
                 return "";
             }
         }
-        public static bool IsValid(OffsetFromType enu, StudType st) {
+        public static bool IsValid(this OffsetFromType enu, StudType st) {
             if (enu==OffsetFromType.FromExternalFlange || enu==OffsetFromType.FromInternalFlange || enu==OffsetFromType.FromFrameLeft || enu==OffsetFromType.FromFrameRight) {
                 return false;
             }

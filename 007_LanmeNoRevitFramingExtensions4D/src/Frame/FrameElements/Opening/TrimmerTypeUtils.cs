@@ -1,9 +1,11 @@
 /*
  * Reads a TrimmerType as the two ends it names: whether the trimmer starts on the bottom frame,
  * the sill or the header, and whether it ends on the header or the top frame; and from that,
- * whether a neighbouring opening's sill or header may pass over the trimmer's place.
+ * whether a neighbouring opening's sill or header may pass over the trimmer's place; which
+ * positions the tool offers, and their captions.
  */
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Frame.FrameElements.Opening
 {
@@ -101,5 +103,27 @@ namespace LanmeNo.Revit.FramingExtensions4D.Frame.FrameElements.Opening
             }
             return IsToHeader(trimmerType) || IsFromHeader(trimmerType) || trimmerType == TrimmerType.BottomFrameToSill;
         }
+
+        /// <summary>A trimmer that starts on a split sill.</summary>
+        public static bool IsSplitedSill(this TrimmerType trimmerType) =>
+            trimmerType == TrimmerType.SplittedSillToHeader || trimmerType == TrimmerType.SplittedSillToSplittedHeader;
+
+        /// <summary>
+        /// Whether the position is offered in the running tool: a trimmer from the header to the top
+        /// frame only where the settings allow it in simple openings, every other one always.
+        /// </summary>
+        public static bool IsTrimmerPossiotionAllowedInThisTool(this TrimmerType trimmerType) =>
+            trimmerType != TrimmerType.HeaderToTopFrame || GLOBAL_SETTINGS.AllowHeaderToTopPlateTrimmerTypeInSimpleOpenings;
+
+        /// <summary>
+        /// Whether a trimmer row of this position leaves room for a second row between sill and header
+        /// or header and top: the trimmers that run from the bottom frame past the sill (to the top
+        /// frame or to the header).
+        /// </summary>
+        public static bool IsTrimmerTypeValidToAllowSillToHeaderHeaderToTop(this TrimmerType trimmerType) =>
+            trimmerType == TrimmerType.BottomFrameToTopFrame || trimmerType == TrimmerType.BottomFrameToHeader;
+
+        /// <summary>The position's caption (its Description, else its localized caption, else its name).</summary>
+        public static string GetDescription(this TrimmerType trimmerType) => EnumHellper.GetDescription(trimmerType);
     }
 }

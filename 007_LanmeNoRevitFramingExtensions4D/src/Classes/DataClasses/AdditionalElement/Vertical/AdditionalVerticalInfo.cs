@@ -31,6 +31,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
                 BuildInPlace = other.BuildInPlace;
                 CutType = other.CutType;
                 AddToSide = other.AddToSide;
+                GroupUid = other.GroupUid;
+                NumberInGroup = other.NumberInGroup;
             }
         }
 
@@ -52,5 +54,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
         public BridgingCutType CutType { get; set; }
 
         public BraceAddPossiton AddToSide { get; set; } = BraceAddPossiton.ToCenter;
+
+        /// <summary>The group of elements added together (by GUID); empty for an element not added yet.</summary>
+        public string GroupUid { get; set; } = string.Empty;
+
+        /// <summary>The element's number in its group, from 1.</summary>
+        public int NumberInGroup { get; set; }
     }
 }

@@ -359,7 +359,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
       foreach (BraceAddPossiton braceAddPossiton in Enum.GetValues(typeof(BraceAddPossiton)))
       {
         if (braceAddPossiton != BraceAddPossiton.ToCenterSided &&
-            braceAddPossiton != BraceAddPossiton.Invalid)
+            braceAddPossiton != BraceAddPossiton.NONE)
         {
           ruleParameterExtended.AddKeyValue(Enum.GetName(typeof(BraceAddPossiton), braceAddPossiton), BraceAddPossitonUtils.GetCaption(braceAddPossiton, StudType.INVALID));
         }

@@ -20,7 +20,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
             def.showReason = formShowReason;
             return new NoggingBlockVm(null, null, settings.NoggingSettings.Block,
                 extendEndsEnabled, StudType.RegularStud, frame.GetConfigurationType(), 
-                constructionInfo, typesFilter, doc, TypeOfNogging.Additional,
+                constructionInfo, typesFilter, doc, TypeOfNogging.HorizontalAdditionalNogging,
                 eventAggregator, KingSimpleAndCustomVm.GetNonExistingElementBelongs(), null, def, null);
         }
     }

@@ -8,7 +8,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 {
     public static class InsertLocationUtils
     {
-        public static string GetCaption(InsertLocation enu, StudType st)
+        public static string GetCaption(this InsertLocation enu, StudType st)
         {
             switch (enu)
             {

@@ -307,7 +307,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
         {
             RuleParameterExtended ruleParam = new RuleParameterExtended()
             {
-                IsVisible = additionalElementType == AdditionalElementType.Stud ||
+                IsVisible = additionalElementType == AdditionalElementType.Vertical ||
                             additionalElementType == AdditionalElementType.SupportStudVertical,
                 Name = "ruleFrameSide",
                 Caption = FramingLocalizationUtils.GetString("globalCaptionFrameSide")

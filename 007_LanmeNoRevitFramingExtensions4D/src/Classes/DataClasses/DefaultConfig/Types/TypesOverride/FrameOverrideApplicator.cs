@@ -11,6 +11,8 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Utilities;
 using Autodesk.Revit.DB;
 using DoubleUtilities = LanmeNo.Utilities.DoubleUtilities;
+using LanmeNo.Common.Persistance;
+using LevelType = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride.ViewModel.LevelType;
 
 #endregion
 

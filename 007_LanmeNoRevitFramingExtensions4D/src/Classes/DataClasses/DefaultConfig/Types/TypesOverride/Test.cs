@@ -25,6 +25,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameSup
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Utilities;
+using LevelType = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride.ViewModel.LevelType;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride
 {

@@ -373,7 +373,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		public void PropertyChangedMy (object sender, PropertyChangedEventArgs e) {
+		public void PropertyChangedMy (object sender, PropertyChangedEventArgs e = null) {
 			// Every change is passed to all present sub models before this block reacts to it.
 			_otherSettingsVm?.PropertyChangedMy(sender, e);
 			_cutOpeningVm?.PropertyChangedMy(sender, e);

@@ -50,7 +50,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 				enu== NoggingPlacementLimits.OnlyDoorsCat ||
 				enu== NoggingPlacementLimits.OnlyOpeningsCat;
 		}
-		public static bool UseFromToLimits(NoggingPlacementLimits enu) {
+		public static bool UseFromToLimits(this NoggingPlacementLimits enu) {
 			return enu== NoggingPlacementLimits.OnlyDoorsCat ||
 				enu== NoggingPlacementLimits.OnlyWindowsCat ||
 				enu== NoggingPlacementLimits.OnlyOpeningsCat ||
@@ -59,7 +59,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 		/// <summary>
 		/// The same two values that IsJoinOpeningsEnabled checks before it looks at the distance.
 		/// </summary>
-		public static bool AllowsOpeningJoining(NoggingPlacementLimits enu) {
+		public static bool AllowsOpeningJoining(this NoggingPlacementLimits enu) {
 			return enu == NoggingPlacementLimits.OnlyOpenings ||
 				enu == NoggingPlacementLimits.SkipOpenings;
 		}

@@ -107,7 +107,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
             }
         }
         /// <summary>
-        /// ToExternalSide maps to OnLayerTop and ToInternalSide to OnLayerBottom. The core centre
+        /// ToExternalSide maps to OnLayerTop and ToInternalSide to OnLayerBottom. The centre
         /// and any other value map to OnLayerCenter.
         /// </summary>
         private static ArrayNoggingOffsetType GetOffsetType(BraceAddPossiton addToSide)
@@ -118,7 +118,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                     return ArrayNoggingOffsetType.OnLayerTop;
                 case BraceAddPossiton.ToInternalSide:
                     return ArrayNoggingOffsetType.OnLayerBottom;
-                case BraceAddPossiton.ToCoreCenter:
+                case BraceAddPossiton.ToCenter:
                 default:
                     return ArrayNoggingOffsetType.OnLayerCenter;
             }

@@ -113,7 +113,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                     return JoinItemRotatedPositionType.External;
                 case BraceAddPossiton.ToInternalSide:
                     return JoinItemRotatedPositionType.Internal;
-                case BraceAddPossiton.ToCoreCenter:
+                case BraceAddPossiton.ToCenter:
                 default:
                     return JoinItemRotatedPositionType.Center;
             }

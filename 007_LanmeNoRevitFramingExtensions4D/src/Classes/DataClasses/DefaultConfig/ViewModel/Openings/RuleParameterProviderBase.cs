@@ -51,6 +51,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
             ElementBelongsPredicate = elementBelongsPredicate;
         }
 
+        /// <summary>Whether the element of that unique id belongs to what the page configures (false without a predicate).</summary>
+        public virtual bool ElementBelongs(string elementGuid) => ElementBelongsPredicate?.Execute(elementGuid) ?? false;
+
         protected void OnPropertyChanged([CallerMemberName] string propertyName = null) =>
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
 

@@ -1,5 +1,4 @@
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Wall;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using LanmeNo.Revit.FramingExtensions4D.Frame.FrameElements.Opening;
 using LanmeNo.Repository;

@@ -28,8 +28,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using static LanmeNo.CollectionExtensions.EnumerableExtensions;
-using static LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.JoinedOpening.JoinedCrippleSettings.Parameters;
-using static LanmeNo.Revit.FramingExtensions4D.Classes.Utils.UnitUtils;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings.CustomJoins;
 
