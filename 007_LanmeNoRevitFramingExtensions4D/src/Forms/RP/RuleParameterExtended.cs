@@ -90,7 +90,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.RP
         /// <summary>Checks a value the user typed: the message to show, or null when it is valid.</summary>
         public WeakFunc<Document, RuleParameterExtended, string> ValidationCallback { get; set; }
 
-        public Type DataType => _dataType;
+        public Type DataType { get => _dataType; set => _dataType = value; }
 
         public void SetDataType(Type type)
         {

@@ -18,7 +18,6 @@ using System.Windows.Controls;
 using System;
 using System.Linq;
 using LanmeNo.Wpf.Extensions.EventsHandlers.WeakAction;
-using static LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings.UI_CommonBridgingSettings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using System.Xml.Serialization;
 using Ac.Mui;
@@ -249,7 +248,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
         /// </summary>
         public void UpdateFromRuleParameters(Document doc)
         {
-            base.UpdateFromRuleParametersBASE(_ruleParameters, doc, storeParameters: false);
+            base.UpdateFromRuleParametersBASE(_ruleParameters, doc);
             try
             {
                 Bottom_Plate_N = GetBottomPlateN();

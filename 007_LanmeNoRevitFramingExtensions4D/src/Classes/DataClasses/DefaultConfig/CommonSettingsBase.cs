@@ -3,7 +3,6 @@
  * screens as rule parameters under the fixed group name "Common". CreateRuleParameters builds the
  * parameter list, and RidgeSettings is created on demand from InsertRidgeStuds.
  */
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Settings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;

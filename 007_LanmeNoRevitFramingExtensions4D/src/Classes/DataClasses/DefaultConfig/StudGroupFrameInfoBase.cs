@@ -270,7 +270,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                         // When the global setting forces depth to be read-only, the core-depth
                         // option is ignored and depth stays locked. Otherwise, setting the option
                         // locks depth and clearing it unlocks depth.
-                        if (!LanmeNo.Revit.FramingExtensions4D.Classes.GLOBAL_SETTINGS.DEPTH_OF_BEAM_IS_ALWAYS_READONLY)
+                        if (!LanmeNo.Revit.FramingExtensions4D.GLOBAL_SETTINGS.DEPTH_OF_BEAM_IS_ALWAYS_READONLY)
                         {
 
                             if (rp.GetValueBoolean())

@@ -28,7 +28,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
 using LanmeNo.Wpf.Extensions.EventsHandlers;
-using Autodesk.Revit.DB.Visual;
 using LanmeNo.Revit.FramingExtensions4D.Classes;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel

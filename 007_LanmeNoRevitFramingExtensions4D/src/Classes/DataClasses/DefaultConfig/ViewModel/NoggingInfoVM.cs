@@ -1047,7 +1047,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
     /// </summary>
     public void UpdateFromRuleParameters(Document doc)
     {
-      this.UpdateFromRuleParameters(_ruleParameters, doc, isRemoveControlsBoundDataAndDispose: false, setValueInSetter: null);
+      this.UpdateFromRuleParameters(_ruleParameters, doc);
 
       if (_base1 != null)
       {

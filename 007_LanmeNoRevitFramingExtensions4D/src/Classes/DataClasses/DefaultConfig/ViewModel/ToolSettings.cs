@@ -14,7 +14,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis;
-using LanmeNo.Revit.UnitUtilities.Global;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Utilities.SerializationUtils;
 using System;

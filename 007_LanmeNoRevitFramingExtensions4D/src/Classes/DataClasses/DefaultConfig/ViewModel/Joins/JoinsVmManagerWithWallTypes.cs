@@ -17,7 +17,6 @@ using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.Repository.Repositories.Implementations;
 using LanmeNo.Repository.Repositories.Interfaces;
-using LanmeNo.Revit.Extentions.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Connections.Common;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Connections.Common.VM;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Connections.T;
@@ -27,7 +26,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.V
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Balloon.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;

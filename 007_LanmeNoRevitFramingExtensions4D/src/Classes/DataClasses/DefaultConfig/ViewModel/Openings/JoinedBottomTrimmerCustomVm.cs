@@ -40,6 +40,18 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
         /// </summary>
         private bool _isJoinedBottomTrimmerWindowWindow;
 
+        /// <summary>The custom join of the bottom trimmers between two joined openings (their double position join).</summary>
+        public JoinedBottomTrimmerCustomVm(JoinedBottomTrimmer joinedBottomTrimmer, bool extendEndsEnabled, StudType studType,
+            bool isInstanceConfiguration, TypesFilter typesFilter, Document doc, Prism.Events.IEventAggregator eventAggregator,
+            bool isJoinedBottomTrimmerWindowWindow)
+            : base(joinedBottomTrimmer.DoublePositionJoin.Block, extendEndsEnabled, studType, isInstanceConfiguration, typesFilter, doc,
+                false, eventAggregator, KingSimpleAndCustomVm.GetOpeningElementBelongs(),
+                isJoinedBottomTrimmerWindowWindow: isJoinedBottomTrimmerWindowWindow)
+        {
+            _joinedBottomTrimmer = joinedBottomTrimmer;
+            _isJoinedBottomTrimmerWindowWindow = isJoinedBottomTrimmerWindowWindow;
+        }
+
         public override void CreateCustomJoinRuleParameters(BeamTypesCahce beamCache, ConfigurationType ct,
             StructuralMaterialType mt, bool isReadOnly = true)
         {

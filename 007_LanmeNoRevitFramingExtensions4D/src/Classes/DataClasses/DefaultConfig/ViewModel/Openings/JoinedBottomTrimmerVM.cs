@@ -17,7 +17,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.ImagePreview;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Forms.RO.JoinedOpening;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
 using LanmeNo.Wpf.Extensions.EventsHandlers;
 using LanmeNo.Wpf.Extensions.ObservableCollections;

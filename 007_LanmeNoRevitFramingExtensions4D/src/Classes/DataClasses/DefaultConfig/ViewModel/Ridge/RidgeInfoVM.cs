@@ -1,6 +1,5 @@
 using Ac.Mui;
 
-using LanmeNo.Revit.Extentions.FramingElements.Mark.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
