@@ -3,6 +3,9 @@
  * offers, which hand the end to a custom join, which have no stud at the end (the end is extended
  * instead), which have two side studs, the tag a layout's choice carries for the view and its caption.
  */
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
@@ -48,5 +51,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.FramingJoins
 
         /// <summary>The layout's caption (its Description, else its localized caption, else its name).</summary>
         public static string GetDescription(this FrameEndType endType) => EnumHellper.GetDescription(endType);
+
+        /// <summary>The layouts offered for L corners, in the order of their captions.</summary>
+        public static IEnumerable<FrameEndType> GetSortedLJoinEnumValues() =>
+            Enum.GetValues(typeof(FrameEndType)).Cast<FrameEndType>().OrderBy(x => x.GetDescription());
     }
 }

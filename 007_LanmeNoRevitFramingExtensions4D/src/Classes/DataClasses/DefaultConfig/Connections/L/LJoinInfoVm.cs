@@ -122,7 +122,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Co
             {
                 // Types not allowed for this join type, configuration and material are left out;
                 // if none pass, the list is empty but a value is still set below.
-                if (IsConfigurationAllowed(value, _lJoinType, ct, mt))
+                if (value.IsConfigurationAllowed(_lJoinType, ct, mt))
                     ruleLeftWallEndType.AddKeyValue(Enum.GetName(
                             frameEndType.GetType(), value),
                         value.GetDescription(),FrameEndTypeUtils.GenereateFrameEndTag(value, _lJoinType));
