@@ -1,11 +1,15 @@
 /*
  * What the frame end layouts have in common: which layouts a join of a configuration and material
  * offers, which hand the end to a custom join, which have no stud at the end (the end is extended
- * instead), which have two side studs, and the tag a layout's choice carries for the view.
+ * instead), which have two side studs, the tag a layout's choice carries for the view and its caption.
  */
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.FramingJoins
 {
@@ -44,5 +48,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.FramingJoins
 
         /// <summary>The tag of a layout's choice for a join: the join's and the layout's names ("F_1Y0X").</summary>
         public static string GenereateFrameEndTag(this FrameEndType endType, WallJoinType joinType) => joinType + endType.ToString();
+
+        /// <summary>The layout's caption (its Description, else its localized caption, else its name).</summary>
+        public static string GetDescription(this FrameEndType endType) => EnumHellper.GetDescription(endType);
+
+        /// <summary>The layouts offered for L corners, in the order of their captions.</summary>
+        public static IEnumerable<FrameEndType> GetSortedLJoinEnumValues() =>
+            Enum.GetValues(typeof(FrameEndType)).Cast<FrameEndType>().OrderBy(x => x.GetDescription());
     }
 }

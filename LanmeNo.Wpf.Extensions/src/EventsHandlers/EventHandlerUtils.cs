@@ -29,7 +29,7 @@ namespace LanmeNo.Wpf.Extensions.EventsHandlers
             return result;
         }
 
-        public static PropertyChangedEventHandler MakeWeakSpecial(PropertyChangedEventHandler handler, Action<PropertyChangedEventHandler> unregister)
+        public static PropertyChangedEventHandler MakeWeakSpecial(this PropertyChangedEventHandler handler, Action<PropertyChangedEventHandler> unregister)
         {
             return MakeWeakSpecial<PropertyChangedEventHandler>(handler, unregister);
         }

@@ -9,14 +9,12 @@ using LanmeNo.ElementUtils;
 using LanmeNo.Repository;
 using LanmeNo.Repository.Common;
 using LanmeNo.Repository.Configuration;
-using LanmeNo.Revit.FramingDimensioning.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
@@ -761,7 +759,7 @@ public class DefaultFrameInfo : BindableBase
         if (openingCategoryId == (long)BuiltInCategory.OST_Windows)
         {
             ranges = WindowOpeningsRanges.NonBearingWalls.Ranges;
-            if (confData.BearingTypeOf == BearingTypeOf.Bearing)
+            if (confData.BearingTypeOf == BearingType.Bearing)
             {
                 confData.OpeningType = WallOpeningType.Window;
                 ranges = WindowOpeningsRanges.BearingWalls.Ranges;
@@ -771,13 +769,13 @@ public class DefaultFrameInfo : BindableBase
         {
             ranges = DoorOpeningsRanges.NonBearingWalls.Ranges;
             confData.OpeningType = WallOpeningType.Door;
-            if (confData.BearingTypeOf == BearingTypeOf.Bearing) ranges = DoorOpeningsRanges.BearingWalls.Ranges;
+            if (confData.BearingTypeOf == BearingType.Bearing) ranges = DoorOpeningsRanges.BearingWalls.Ranges;
         }
         else
         {
             ranges = SystemOpeningsRanges.NonBearingWalls.Ranges;
             confData.OpeningType = WallOpeningType.SystemOpening;
-            if (confData.BearingTypeOf == BearingTypeOf.Bearing) ranges = SystemOpeningsRanges.BearingWalls.Ranges;
+            if (confData.BearingTypeOf == BearingType.Bearing) ranges = SystemOpeningsRanges.BearingWalls.Ranges;
         }
 
         var result =
@@ -924,7 +922,7 @@ public class DefaultFrameInfo : BindableBase
         {
             confData.OpeningType = WallOpeningType.Door;
             confData.OpeningToOpeningJoinType = OpeningOpeningJoinType.DoorToWindow;
-            if (confData.BearingTypeOf == BearingTypeOf.Bearing)
+            if (confData.BearingTypeOf == BearingType.Bearing)
                 return
                     BeforeReturn(
                         GetFromToJoined(confData, width, DoorWindowJoinRanges.BearingWalls.Ranges));
@@ -936,7 +934,7 @@ public class DefaultFrameInfo : BindableBase
 
         confData.OpeningType = WallOpeningType.Window;
         confData.OpeningToOpeningJoinType = OpeningOpeningJoinType.WindowToWindow;
-        if (confData.BearingTypeOf == BearingTypeOf.Bearing)
+        if (confData.BearingTypeOf == BearingType.Bearing)
             return
                 BeforeReturn(
                     GetFromToJoined(confData, width, WindowWindowJoinRanges.BearingWalls.Ranges));

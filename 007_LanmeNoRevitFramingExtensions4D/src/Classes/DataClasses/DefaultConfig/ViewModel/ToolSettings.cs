@@ -14,7 +14,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis;
-using LanmeNo.Revit.UnitUtilities.Global;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Utilities.SerializationUtils;
 using System;
@@ -657,7 +656,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                 }
                 if (!RecalculateFirstLastStudSpacing.HasValue)
                 {
-                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.Wall)
+                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame)
                     {
                         if (GLOBAL_PARAMETERS.DUT == DisplayUnit.IMPERIAL)
                         {
@@ -675,7 +674,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                 }
                 if (!AutoAllignCripplesWithStuds.HasValue)
                 {
-                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.Wall)
+                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame)
                     {
                         if (GLOBAL_PARAMETERS.DUT == DisplayUnit.IMPERIAL)
                         {

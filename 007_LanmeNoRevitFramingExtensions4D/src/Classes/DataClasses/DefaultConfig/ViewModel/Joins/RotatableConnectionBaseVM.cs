@@ -22,6 +22,7 @@ using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.CommonControls.UI.ItemsSelection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Controlers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model.Database;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split.PlateSplitFromFrameEnds;
@@ -204,8 +205,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
         /// </summary>
         bool IsLinkToWallVisible()
         {
-            return (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.Wall) &&
-                (ct != ConfigurationType.None) && (ct != ConfigurationType.WoodLog) && (IsCustomJoin(_ruleParameters) == false)
+            return (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame) &&
+                (ct != ConfigurationType.NONE) && (ct != ConfigurationType.WoodLog) && (IsCustomJoin(_ruleParameters) == false)
                 || GLOBAL_SETTINGS.OPEN_ALL_TREE;
         }
 
@@ -815,7 +816,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                 // wall, or when OPEN_ALL_TREE is set.
                 RuleParameterExtended ruleRecalculateFrameHostEndOffsetByMainFrame = new RuleParameterExtended
                 {
-                    IsVisible = ((GLOBAL_SETTINGS.IsFrameEndSplitsEnabled(ct, dpi) && ct != ConfigurationType.None && GLOBAL_STATE.IsWall())) || GLOBAL_SETTINGS.OPEN_ALL_TREE,
+                    IsVisible = ((GLOBAL_SETTINGS.IsFrameEndSplitsEnabled(ct, dpi) && ct != ConfigurationType.NONE && GLOBAL_STATE.IsWall())) || GLOBAL_SETTINGS.OPEN_ALL_TREE,
                     Group = GroupName,
                     Name = GroupName + "ruleRecalculateFrameHostEndOffsetByMainFrameStud",
                     Caption = Localization.GetString("globalCaptionRecalculateFrameHostEndOffsetByMainFrameStud"),

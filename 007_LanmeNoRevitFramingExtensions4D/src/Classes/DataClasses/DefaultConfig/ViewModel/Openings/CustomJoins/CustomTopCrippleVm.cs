@@ -28,8 +28,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using static LanmeNo.CollectionExtensions.EnumerableExtensions;
-using static LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.JoinedOpening.JoinedCrippleSettings.Parameters;
-using static LanmeNo.Revit.FramingExtensions4D.Classes.Utils.UnitUtils;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings.CustomJoins;
 
@@ -73,7 +72,7 @@ public class CustomTopCrippleVm : CustomCrippleVmBase
    {
       // PropertyChangedCoOpInfo is registered as the list's change handler before any rows are
       // added.
-      RuleParameters.SetPropertyChanged(PropertyChangedCoOpInfo);
+      RuleParameters.SetPropertyChangedEventHandler(PropertyChangedCoOpInfo);
 
       if (_joinedCrippleSettings != null)
       {
