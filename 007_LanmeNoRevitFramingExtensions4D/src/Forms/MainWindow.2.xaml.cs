@@ -56,11 +56,6 @@ public partial class MainWindow :
     Window, INotifyPropertyChanged, IBindCondigurationToFramingWindow
 {
     /// <summary>
-    /// Backing field for MARKS; SetMarkingParams replaces it with a new view on every call.
-    /// </summary>
-    private CollectionView _MARKS;
-
-    /// <summary>
     /// Wraps _markConf.StudsMarkParameters in a fresh ListCollectionView, so any filter or sort set
     /// on the previous view is dropped; _markConf must already have been set by an Init overload
     /// that calls MarkConfig.GetConfig.
