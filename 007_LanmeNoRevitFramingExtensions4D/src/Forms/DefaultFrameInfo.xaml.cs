@@ -28,6 +28,7 @@ using Ac.Mui;
 using Autodesk.Revit.DB;
 using Prism.Events;
 using Autodesk.Revit.DB.Structure;
+using Util = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 
 #pragma warning disable 618
 #pragma warning disable 1591

@@ -157,7 +157,7 @@ public partial class MainWindow :
     {
         this._markConf = MarkConfig.GetConfig(frame.GetConfigurationType(), null, null);
         this.InitDocumentAndBeams(doc, beamCache, globalDetails);
-        this.WPF = new DefaultFrameInfoWPF(frame, doc, mode, beamCache, globalDetails, (IBindCondigurationToFramingWindow) this,
+        this.WPF = new DefaultFrameInfoWPF(frame, doc, mode, beamCache, globalDetails, this,
             this._ft);
         this._ConfigController = (IMultiConfigController) new ModificationConfigController(
             (IBindCondigurationToFramingWindow) this, frame);

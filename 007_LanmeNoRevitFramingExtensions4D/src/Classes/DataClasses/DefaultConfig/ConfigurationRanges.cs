@@ -5,6 +5,7 @@
  */
 using LanmeNo.Repository.Configuration;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
 using LanmeNo.Wpf.Extensions.Base;
 using LanmeNo.Wpf.Extensions.ObservableCollections;
 
@@ -29,5 +30,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
             get => _ranges;
             set => SetProperty(ref _ranges, value);
         }
+
+        /// <summary>
+        /// The kind of opening (or the kind of joined openings) this table is for, and the walls it serves.
+        /// </summary>
+        public WallOpeningType OpeningType { get; set; }
+
+        public BearingType BearingType { get; set; }
+
+        public OpeningOpeningJoinType OpeningToOpeningJoinType { get; set; }
     }
 }

@@ -10,6 +10,7 @@ using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.Model;
 using LanmeNo.Revit.FramingDimensioning.UI.ModelWrappers;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers;
+using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Base;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels;
 

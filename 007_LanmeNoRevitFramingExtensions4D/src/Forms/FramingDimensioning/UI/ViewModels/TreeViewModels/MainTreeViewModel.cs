@@ -39,6 +39,7 @@ using LanmeNo.Wpf.Extensions.EventsHandlers.WeakAction;
 using GongSolutions.Wpf.DragDrop;
 using System.Xml.Serialization;
 using LanmeNo.Revit.FramingExtensions4D;
+using DragDrop = GongSolutions.Wpf.DragDrop.DragDrop;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels.TreeViewModels
 {
