@@ -403,7 +403,7 @@ public static class CategoryUtils
         return BuiltInCategory.INVALID;
     }
 
-    public static bool IsCategoryOneOf(long categoryId, params BuiltInCategory[] categories)
+    public static bool IsCategoryOneOf(this long categoryId, params BuiltInCategory[] categories)
     {
         try
         {

@@ -153,7 +153,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
                     typeToolSettingsVM,
                     _configurationsFilter
                 },
-                nameof(CommonSettings));
+                nameof(TreeNodesInfoVM.CommonSettings));
             commonSettingsTab.ImageResourceName = treeInfo.CommonSettings.ResourceImage;
 
             #endregion
@@ -173,7 +173,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
             wallFramingProviders.Add(_defaultsFrameInfo.DefaultWallOffsetsInfo);
             NameIRuleParameterProviderExtended studTab = new NameIRuleParameterProviderExtended(
                 treeInfo.WallFraming.DisplayName,
-                wallFramingProviders, nameof(WallFraming));
+                wallFramingProviders, nameof(TreeNodesInfoVM.WallFraming));
             studTab.ImageResourceName = treeInfo.WallFraming.ResourceImage;
             treeTabs.Add(studTab);
             #endregion
@@ -188,12 +188,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
                 treeInfo.OpeningFraming.DisplayName,
                 new ObservableCollectionEx<IRuleParameterExtendedProvider>()
                 {
-                        new CommWindowWidthTab(nameof(WindowFraming), useWindowConfiguration),
-                        new CommWindowWidthTab(nameof(DoorFraming), useDoorConfiguration),
-                        new CommWindowWidthTab(nameof(OpeningFraming), true),
-                        new CommWindowWidthTab(nameof(WindowWindowJoin), useWindowWindowConfiguration),
-                        new CommWindowWidthTab(nameof(DoorWindowJoin), useDoorWindowConfiguration),
-                    }, nameof(OpeningFraming));
+                        new CommWindowWidthTab(nameof(TreeNodesInfoVM.WindowFraming), useWindowConfiguration),
+                        new CommWindowWidthTab(nameof(TreeNodesInfoVM.DoorFraming), useDoorConfiguration),
+                        new CommWindowWidthTab(nameof(TreeNodesInfoVM.OpeningFraming), true),
+                        new CommWindowWidthTab(nameof(TreeNodesInfoVM.WindowWindowJoin), useWindowWindowConfiguration),
+                        new CommWindowWidthTab(nameof(TreeNodesInfoVM.DoorWindowJoin), useDoorWindowConfiguration),
+                    }, nameof(TreeNodesInfoVM.OpeningFraming));
             openingFramingTab.ImageResourceName = treeInfo.OpeningFraming.ResourceImage;
 
             if (CommonOpeningConfigurationManager.EnableCommonOpeningConfigurations)
@@ -244,7 +244,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
             NameIRuleParameterProviderExtended lJoinTab = new NameIRuleParameterProviderExtended(
                 treeInfo.LConnection.DisplayName,
                 new ObservableCollectionEx<IRuleParameterExtendedProvider>(LJoinsManager.GetTabs()),
-                nameof(LConnection));
+                nameof(TreeNodesInfoVM.LConnection));
             lJoinTab.ImageResourceName = treeInfo.LConnection.ResourceImage;
             treeTabs.Add(lJoinTab);
 
@@ -258,7 +258,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
                             fWall,
                             fWallSide,
                             fWallExternal
-                 }, nameof(FConnection));
+                 }, nameof(TreeNodesInfoVM.FConnection));
             fJoinTab.ImageResourceName = treeInfo.FConnection.ResourceImage;
             treeTabs.Add(fJoinTab);
 
@@ -271,7 +271,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
             NameIRuleParameterProviderExtended vJoinTab = new NameIRuleParameterProviderExtended(
                 treeInfo.VConnection.DisplayName,
                 new ObservableCollectionEx<IRuleParameterExtendedProvider>(VJoinsManager.GetTabs()),
-                nameof(VConnection));
+                nameof(TreeNodesInfoVM.VConnection));
             vJoinTab.ImageResourceName = treeInfo.VConnection.ResourceImage;
             treeTabs.Add(vJoinTab);
 
@@ -287,7 +287,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
                 {
                             TJoinsManager.GetTabs(),
                             fWallToInternalStud,
-                }, nameof(TConnection));
+                }, nameof(TreeNodesInfoVM.TConnection));
             tJoinTab.ImageResourceName = treeInfo.TConnection.ResourceImage;
             treeTabs.Add(tJoinTab);
             #endregion
@@ -331,7 +331,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
 
             var noggingsTab = new NameIRuleParameterProviderExtended(
                 treeInfo.Nogging.DisplayName,
-                new ObservableCollectionEx<IRuleParameterExtendedProvider>(StandartNoggingsManager.ViewModels), nameof(Nogging));
+                new ObservableCollectionEx<IRuleParameterExtendedProvider>(StandartNoggingsManager.ViewModels), nameof(TreeNodesInfoVM.Nogging));
             StandartNoggingsManager.SetTreeNode(noggingsTab, _defaultsFrameInfo);
             noggingsTab.ImageResourceName = treeInfo.Nogging.ResourceImage;
             treeTabs.Add(noggingsTab);
@@ -348,7 +348,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
             vNoggings.AddRange(VerticalFreeNoggingsManager.ViewModels);
             var vNoggingsTab = new NameIRuleParameterProviderExtended(
                 treeInfo.VerticalNogging.DisplayName,
-                vNoggings, nameof(VerticalNogging));
+                vNoggings, nameof(TreeNodesInfoVM.VerticalNogging));
             VerticalNoggingsManager.SetTreeNode(vNoggingsTab, _defaultsFrameInfo);
             vNoggingsTab.ImageResourceName = treeInfo.VerticalNogging.ResourceImage;
             treeTabs.Add(vNoggingsTab);
@@ -397,7 +397,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
 
             var cutOpeningsTab = new NameIRuleParameterProviderExtended(
                 treeInfo.CutOpenings.DisplayName,
-                new ObservableCollectionEx<IRuleParameterExtendedProvider>(CutOpeningNoggingsManager.ViewModels), nameof(CutOpenings));
+                new ObservableCollectionEx<IRuleParameterExtendedProvider>(CutOpeningNoggingsManager.ViewModels), nameof(TreeNodesInfoVM.CutOpenings));
             cutOpeningsTab.ImageResourceName = treeInfo.CutOpenings.ResourceImage;
             treeTabs.Add(cutOpeningsTab);
 

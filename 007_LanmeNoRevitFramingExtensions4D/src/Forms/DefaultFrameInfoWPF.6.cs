@@ -171,7 +171,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
                                 case Config.SpacingType.ElementInCenter:
                                 case Config.SpacingType.SpacingInCenter:
                                 case Config.SpacingType.LastCentered:
-                                    Start2(verticalSpacingVm);
+                                    Start(verticalSpacingVm);
                                     break;
                                 case Config.SpacingType.End:
                                 case Config.SpacingType.FirstCentered:

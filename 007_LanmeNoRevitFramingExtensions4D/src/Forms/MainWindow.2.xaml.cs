@@ -488,7 +488,7 @@ public partial class MainWindow :
     {
         this.ProjectDocument = doc;
         this._markConf = MarkConfig.GetConfig(totalWallFrame.GetConfigurationType(), null, null);
-        this.WPF = new DefaultFrameInfoWPF(tJoinInfo, totalWallFrame, doc, mode, (IBindCondigurationToFramingWindow) this, beamCache,
+        this.WPF = new DefaultFrameInfoWPF(tJoinInfo, totalWallFrame, doc, mode, this, beamCache,
             this._ft);
         this.DataContext = (object) this.WPF.TreeTabs;
         this.listBox.SelectedIndex = 0;
@@ -513,7 +513,7 @@ public partial class MainWindow :
         this._markConf = MarkConfig.GetConfig(totalWallFrame.GetConfigurationType(), null, null);
         this.ProjectDocument = doc;
         this.WPF = new DefaultFrameInfoWPF(additionalVerticalElementInfo, totalWallFrame, doc, mode,
-            (IBindCondigurationToFramingWindow) this,
+            this,
             beamCache, this._ft, isModify, additionalElementType,
             showSelectStartOffsetElementButton);
         this.DataContext = (object) this.WPF.TreeTabs;
@@ -589,7 +589,7 @@ public partial class MainWindow :
         this._markConf = MarkConfig.GetConfig(totalWallFrame.GetConfigurationType(), null, null);
         this.ProjectDocument = doc;
         this.WPF = new DefaultFrameInfoWPF(additionalElementInfo, totalWallFrame, doc, mode,
-            (IBindCondigurationToFramingWindow) this, beamCache, this._ft,
+            this, beamCache, this._ft,
             formShowReason);
         this.DataContext = (object) this.WPF.TreeTabs;
         this.HideTreeViewAndSetFirstSelected();
@@ -609,7 +609,7 @@ public partial class MainWindow :
         out SplitStudSettingsVm splitStudSettingsVm)
     {
         this.ProjectDocument = doc;
-        this.WPF = new DefaultFrameInfoWPF(splitSettings, frame, doc, mode, (IBindCondigurationToFramingWindow) this,
+        this.WPF = new DefaultFrameInfoWPF(splitSettings, frame, doc, mode, this,
             this._ft, formShowReason, tabCaption, out splitStudSettingsVm);
         this.DataContext = (object) this.WPF.TreeTabs;
         this.HideTreeViewAndSetFirstSelected();
@@ -630,7 +630,7 @@ public partial class MainWindow :
         out AdditionalVerticalBlockVm splitStudSettingsVm)
     {
         this.ProjectDocument = doc;
-        this.WPF = new DefaultFrameInfoWPF(settings, frame, doc, mode, (IBindCondigurationToFramingWindow) this, beamCache,
+        this.WPF = new DefaultFrameInfoWPF(settings, frame, doc, mode, this, beamCache,
             this._ft, mt, tabCaption, out splitStudSettingsVm);
         this.DataContext = (object) this.WPF.TreeTabs;
         this.HideTreeViewAndSetFirstSelected();
@@ -648,7 +648,7 @@ public partial class MainWindow :
         FormShowReason formShowReason)
     {
         this.ProjectDocument = doc;
-        this.WPF = new DefaultFrameInfoWPF(braceGroup, totalWallFrame, doc, mode, (IBindCondigurationToFramingWindow) this,
+        this.WPF = new DefaultFrameInfoWPF(braceGroup, totalWallFrame, doc, mode, this,
             beamCache, this._ft, formShowReason);
         this.DataContext = (object) this.WPF.TreeTabs;
         this.HideTreeViewAndSetFirstSelected();
@@ -665,7 +665,7 @@ public partial class MainWindow :
         BeamTypesCahce beamCache)
     {
         this.ProjectDocument = doc;
-        this.WPF = new DefaultFrameInfoWPF(bracingInfo, totalWallFrame, doc, mode, (IBindCondigurationToFramingWindow) this,
+        this.WPF = new DefaultFrameInfoWPF(bracingInfo, totalWallFrame, doc, mode, this,
             beamCache, this._ft);
         this.DataContext = (object) this.WPF.TreeTabs;
         this.HideTreeViewAndSetFirstSelected();
@@ -683,7 +683,7 @@ public partial class MainWindow :
         BeamTypesCahce beamCache)
     {
         this.ProjectDocument = doc;
-        this.WPF = new DefaultFrameInfoWPF(endSegment, totalWallFrame, doc, mode, (IBindCondigurationToFramingWindow) this,
+        this.WPF = new DefaultFrameInfoWPF(endSegment, totalWallFrame, doc, mode, this,
             beamCache, this._ft);
         this.DataContext = (object) this.WPF.TreeTabs;
         this.listBox.SelectedIndex = 0;

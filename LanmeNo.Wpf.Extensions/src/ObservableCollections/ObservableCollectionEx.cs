@@ -48,6 +48,21 @@ namespace LanmeNo.Wpf.Extensions.ObservableCollections
             PropertyChanged += handler;
         }
 
+        /// <summary>Adds the items one after another, each telling the view as it comes.</summary>
+        public void AddRange(IEnumerable<T> items)
+        {
+            if (items == null)
+                return;
+            foreach (var item in items)
+                Add(item);
+        }
+
+        /// <summary>Tells the view to read the whole collection again (a Reset change).</summary>
+        public void TriggerCollectionChangedEvent()
+        {
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
+
         protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
         {
             if (e.OldItems != null)
