@@ -67,6 +67,16 @@ namespace LanmeNo.Utilities
             }
         }
 
+        /// <summary>Gives every visible column the same width.</summary>
+        public static void SetColumnWidths(DataGridView dataGridView, int width)
+        {
+            foreach (DataGridViewColumn column in GetVisibleColumns(dataGridView))
+            {
+                column.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
+                column.Width = width;
+            }
+        }
+
         /// <summary>The names of the columns holding a selected cell, each once, in selection order.</summary>
         public static List<string> GetSelectedColumnsNames(DataGridView dataGridView)
         {

@@ -17,5 +17,25 @@ namespace LanmeNo.Utilities
             }
             return null;
         }
+
+        /// <summary>Whether a form of that name is open.</summary>
+        public static bool IsFormOpen(string formName)
+        {
+            return GetFormOpen(formName) != null;
+        }
+
+        /// <summary>Brings the form to the front, restoring it when it is minimized.</summary>
+        public static void ActivateForm(Form form)
+        {
+            if (form == null)
+            {
+                return;
+            }
+            if (form.WindowState == FormWindowState.Minimized)
+            {
+                form.WindowState = FormWindowState.Normal;
+            }
+            form.Activate();
+        }
     }
 }

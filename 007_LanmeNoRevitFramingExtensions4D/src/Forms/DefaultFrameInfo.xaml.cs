@@ -29,6 +29,7 @@ using Autodesk.Revit.DB;
 using Prism.Events;
 using Autodesk.Revit.DB.Structure;
 using Util = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
+using StudSplit = LanmeNo.Revit.FramingExtensions4D.Classes.Split.StudSplit;
 
 #pragma warning disable 618
 #pragma warning disable 1591

@@ -6,7 +6,6 @@
 using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Main.Sheathing;
 using System.Text;
 
 

@@ -4,7 +4,6 @@
  */
 using Ac.Mui;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
-using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Main.Sheathing;
 using System.Text;
 
 

@@ -1,0 +1,72 @@
+/*
+ * A named sheathing split configuration: how the sheathing layers of a frame are laid out in sheets. It is kept as one XML file in the repository's folder; Persist writes it there
+ * under its name. In the modify window, Visibility is built from the layer being modified, and
+ * HideUnusedTabs tells the window to show only the tabs that layer uses.
+ */
+using System.IO;
+using LanmeNo.Repository.Configuration;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify;
+using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.PartConfiguration;
+using LanmeNo.Utilities.AppDomainUtils;
+using LanmeNo.Wpf.Extensions.Base;
+
+namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
+{
+    public class SheathingConfigurationVM : BindableBase, IXmlConfiguration, IXmlConfigurationWithPersistance<SheathingConfigurationVM>
+    {
+        private string _configurationName;
+        private bool _hideUnusedTabs;
+
+        public string ConfigurationName
+        {
+            get => _configurationName;
+            set => SetProperty(ref _configurationName, value);
+        }
+
+        public string GUID { get; set; }
+
+        public bool IsPedefinedConfig { get; set; }
+
+        public bool HideUnusedTabs
+        {
+            get => _hideUnusedTabs;
+            set => SetProperty(ref _hideUnusedTabs, value);
+        }
+
+        [System.Xml.Serialization.XmlIgnore]
+        public VisibilitySettings Visibility { get; set; }
+
+        public bool Persist(string name = "")
+        {
+            if (!string.IsNullOrWhiteSpace(name))
+            {
+                ConfigurationName = name;
+            }
+
+            try
+            {
+                var repository = PartOrSheathingConfigurationVmRepository<SheathingConfigurationVM>.GetRepository();
+                ApplicationData.SerializeXmlWithPath(this, Path.Combine(repository.GetPath(), ConfigurationName + ".xml"));
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The layer a modified part belongs to: which side of the wall it is on, whether it is the first
+        /// layer and how the wall is joined at its ends.
+        /// </summary>
+        public class VisibilitySettings
+        {
+            public VisibilitySettings(PartLayerMetadata partLayerMetadata)
+            {
+                PartLayerMetadata = partLayerMetadata;
+            }
+
+            public PartLayerMetadata PartLayerMetadata { get; }
+        }
+    }
+}
