@@ -196,7 +196,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.RP
         }
 
 
-        public static bool UpdateBoolean(this ObservableCollectionEx<RuleParameterExtended> parameters, string name, bool defaulValue)
+        public static bool UpdateBoolean(this ObservableCollectionEx<RuleParameterExtended> parameters, string name, bool defaulValue = false)
         {
             RuleParameterExtended rp = parameters?.FindParameter(name);
             if (rp != null) return rp.GetValueBoolean();

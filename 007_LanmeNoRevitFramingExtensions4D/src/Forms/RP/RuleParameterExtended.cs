@@ -128,6 +128,19 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.RP
         public double GetAngleValueDoubleFromDoubleOfFractional(Document doc, double defaultValue) =>
             TryParseNumber(ValueString, out double value) ? ToInternal(doc, SpecTypeId.Angle, value) : defaultValue;
 
+        /// <summary>
+        /// Sets a length given in internal units, shown in the document's display units. With notify false the
+        /// value is changed without telling the listeners.
+        /// </summary>
+        public void SetValueDoubleLength(Document doc, double value, bool notify)
+        {
+            string text = ToDisplay(doc, SpecTypeId.Length, value, null);
+            if (notify)
+                ValueString = text;
+            else
+                _valueString = text;
+        }
+
         private static bool TryParseNumber(string text, out double value)
         {
             value = 0;
