@@ -339,7 +339,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
             {
                 try
                 {
-                    this.RetriggerRuleParameter(this.tJoinInfo.RuleParameters.FirstOrDefault(x => x.Name == tJoinInfo.GroupName + "ruleBeamType"));
+                    RetriggerRuleParameter(this.tJoinInfo.RuleParameters.FirstOrDefault(x => x.Name == tJoinInfo.GroupName + "ruleBeamType"));
                 }
                 catch
                 {
@@ -356,7 +356,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
             {
                 try
                 {
-                    this.RetriggerRuleParameter(this.tJoinInfo.RuleParameters.FirstOrDefault(x => x.Name.Contains("ruleBeamType")));
+                    RetriggerRuleParameter(this.tJoinInfo.RuleParameters.FirstOrDefault(x => x.Name.Contains("ruleBeamType")));
                 }
                 catch
                 {

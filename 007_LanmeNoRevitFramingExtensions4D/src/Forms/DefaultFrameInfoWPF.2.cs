@@ -25,13 +25,11 @@ using Autodesk.Revit.DB.Structure;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
 using MessageBox = System.Windows.MessageBox;
 using LanmeNo.Wpf.Extensions;
-using LanmeNo.Wpf.Extensions.Commands;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.FilterTypes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
-using static LanmeNo.Revit.FramingExtensions4D.Localization.Localization.Keys.Joins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Connections.L;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings;
@@ -41,7 +39,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewMo
 using static LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.IRuleParameterExtendedProvider;
 using LanmeNo.Revit.Extentions.Common.Serializations.RuleParameters;
 using System.Collections.ObjectModel;
-using static LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.TypeToolSettings;
 using Ac.Mui;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Connections.T.VM;
 
@@ -161,7 +158,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
             treeTabs.Add(commonSettingsTab);
 
             _plateVmsManager = new PlateVmsManager(doc, _defaultsFrameInfo, _eventAggregator,
-                _defaultsFrameInfo.DefaultWallFrame.ToolsSettings.EnableFormulasForWoodElements);
+                _defaultsFrameInfo.DefaultWallFrame.ToolsSettings.EnableFormulasForWoodElements, null);
             _plateVmsManager.Create(beamCache, ct, currentStructuralMaterialType, _typesFilter);
 
             #region Stud

@@ -6,6 +6,7 @@
 using System.IO;
 using LanmeNo.Repository.Configuration;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify;
+using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.PartConfiguration;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Wpf.Extensions.Base;
@@ -32,6 +33,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
             get => _hideUnusedTabs;
             set => SetProperty(ref _hideUnusedTabs, value);
         }
+
+        /// <summary>
+        /// How the panels are split around windows, doors and other openings.
+        /// </summary>
+        public PanelingAdditionalOpeningOffset OpeningsSettings { get; set; } = new PanelingAdditionalOpeningOffset();
 
         [System.Xml.Serialization.XmlIgnore]
         public VisibilitySettings Visibility { get; set; }

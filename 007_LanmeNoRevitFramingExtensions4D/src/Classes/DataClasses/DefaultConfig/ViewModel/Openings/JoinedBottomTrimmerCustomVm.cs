@@ -40,6 +40,19 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
         /// </summary>
         private bool _isJoinedBottomTrimmerWindowWindow;
 
+        /// <summary>
+        /// Edits the block of the joined openings' bottom trimmers, drawn to the right as a T connection.
+        /// </summary>
+        public JoinedBottomTrimmerCustomVm(JoinedBottomTrimmer joinedBottomTrimmer, bool extendEndsEnabled, StudType studType,
+            bool isInstanceConfiguration, TypesFilter typesFilter, Document doc, Prism.Events.IEventAggregator eventAggregator,
+            bool isJoinedBottomTrimmerWindowWindow)
+            : base(joinedBottomTrimmer.DoublePositionJoin.Block, extendEndsEnabled, studType, isInstanceConfiguration, typesFilter, doc,
+                false, eventAggregator, null, FrameOpeningType.StandardOpening, WallJoinType.T, isJoinedBottomTrimmerWindowWindow)
+        {
+            _joinedBottomTrimmer = joinedBottomTrimmer;
+            _isJoinedBottomTrimmerWindowWindow = isJoinedBottomTrimmerWindowWindow;
+        }
+
         public override void CreateCustomJoinRuleParameters(BeamTypesCahce beamCache, ConfigurationType ct,
             StructuralMaterialType mt, bool isReadOnly = true)
         {
