@@ -20,6 +20,9 @@ namespace LanmeNo.Revit.FramingExtensions4D
 
         public static bool IsRockwoolTool;
 
+        /// <summary>Whether the framing configuration shown in the settings window is a predefined (locked) one.</summary>
+        public static bool IS_LOCKED_CONFIG;
+
         /// <summary>The folder, under the tool's application data, of the settings all framing tools share.</summary>
         public static string CommonSettingFolderName = "Common Settings";
 

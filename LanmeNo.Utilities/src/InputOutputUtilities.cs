@@ -46,6 +46,46 @@ namespace LanmeNo.Utilities
             }
         }
 
+        /// <summary>Moves the folder to its new path; false when it is missing or cannot be moved.</summary>
+        public static bool RenameDirectory(string sourcePath, string targetPath)
+        {
+            try
+            {
+                if (!DirectoryExists(sourcePath))
+                    return false;
+                Directory.Move(sourcePath, targetPath);
+                return true;
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+            catch (System.UnauthorizedAccessException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>Deletes the folder with everything in it; false when it is missing or cannot be deleted.</summary>
+        public static bool DeleteDirectory(string path)
+        {
+            try
+            {
+                if (!DirectoryExists(path))
+                    return false;
+                Directory.Delete(path, true);
+                return true;
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+            catch (System.UnauthorizedAccessException)
+            {
+                return false;
+            }
+        }
+
         /// <summary>Copies the file, replacing one at the target; false when it cannot be copied.</summary>
         public static bool CopyFile(string sourcePath, string targetPath)
         {

@@ -11,5 +11,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
         public bool MultiConfigurationVisible { get; set; }
 
         public bool ShowDimensionigWindow { get; set; }
+
+        /// <summary>
+        /// Whether the smart assemblies tools also show the tab of the assembly's detail views.
+        /// </summary>
+        public bool DetailsViewTabVisible { get; set; }
     }
 }

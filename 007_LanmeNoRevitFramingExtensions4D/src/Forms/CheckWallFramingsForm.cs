@@ -295,7 +295,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
         {
           // The whitespace check stops a blank layer GUID from matching a configuration whose GUID
           // is also blank.
-          if (found.LayerInfo.Any(x=> x.FramingLayerType != FramingLayerType.NONE &&
+          if (found.LayerInfo.Any(x=> x.FramingLayerType != Frame.Layers.FrameLayerType.None &&
             (CheckWallFramingsForm.AllModelLinkInfo.AllFramingConfigurations.Any(y=>!string.IsNullOrWhiteSpace(y.Guid)&& y.Guid == x.ConfigurationGUID ) || 
             CheckWallFramingsForm.AllModelLinkInfo.AllFramingConfigurations.Any(y => y.Name == x.ConfigurationName))))
           {

@@ -472,7 +472,7 @@ public partial class MainWindow :
         // The same manager object is handed to WPF.CC, so both hold one instance.
         this.WPF.CC =
             this.OpeningConfigOrJoinedOpeningConfigController;
-        this.EventAggregator.GetEvent<JoinDatabaseConfigurationChanged>().Subscribe(new Action<CustomConnectionBaseBase>(this.UpdateCustomFramingJoins));
+        EventAggregator.GetEvent<JoinDatabaseConfigurationChanged>().Subscribe(new Action<CustomConnectionBaseBase>(this.UpdateCustomFramingJoins));
     }
 
     /// <summary>
@@ -700,7 +700,7 @@ public partial class MainWindow :
         this.FromWasClosedByMissingTypesReport = true;
         this.tc.AddTabClick -= new RoutedEventHandler(this.btAddTab_Click);
         this.tc.RemoveTabClick -= new RoutedEventHandler(this.btDeleteTab_Click);
-        this.EventAggregator.GetEvent<JoinDatabaseConfigurationChanged>().Unsubscribe(new Action<CustomConnectionBaseBase>(UpdateCustomFramingJoins));
+        EventAggregator.GetEvent<JoinDatabaseConfigurationChanged>().Unsubscribe(new Action<CustomConnectionBaseBase>(UpdateCustomFramingJoins));
     }
 
     /// <summary>

@@ -78,7 +78,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
 
             ////Baseplate
 
-            if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostTypes.WALL)
+            if (GLOBAL_STATE.FRAME_HOST_TYPE == Classes.DataClasses.FrameHostType.WallFrame)
             {
                 // With Z = 115 and `joistHeight` 5, the baseplate is 112.5 high and centred at Z =
                 // 115 + 57.5 + 2.5 = 175.
@@ -472,11 +472,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
                             // configuration explicitly.
                             if (!isFromMultiLevelConfigratuion)
                             {
-                                WPF.PersistConfig(ProjectDocument, name, isPredefined: false, guid);
+                                WPF.PersistConfig(ProjectDocument, name, isPredefinedConfig: false, guid);
                             }
                             else
                             {
-                                WPF.PersistConfig(ProjectDocument, fcii, name, isPredefined: false, guid);
+                                WPF.PersistConfig(ProjectDocument, fcii, name, isPredefinedConfig: false, guid);
                             }
                       
                             // The new name is set as default before the refresh, so the rebuilt
@@ -525,7 +525,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
                         string savPath = WallPlusConfigRepository.GetConfigurationsRepositoryPath(true);
                          InputOutputUtilities.RenameDirectory( Path.Combine( savPath, fcii.ConfigurationName) ,Path.Combine(savPath, name));
                         WallPlusConfigRepository.GetConfigurationsRepository().Delete(fcii);
-                        WPF.PersistConfig(ProjectDocument, name, isPredefined: fcii.IsPedefinedConfig, guid: "X");
+                        WPF.PersistConfig(ProjectDocument, name, isPredefinedConfig: fcii.IsPedefinedConfig, GUID: "X");
                         _ConfigController.DefaultConfig = name;
 
                         _ConfigController.RefreshControls(fcii.DefaultCommonFramingSettings.ConfigType, GLOBAL_STATE.GetCurrentStructuralMaterialType());

@@ -89,6 +89,18 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Co
         }
 
         /// <summary>
+        /// Every framing configuration as it is saved now, read again from the configurations' folder rather
+        /// than from the cached repository.
+        /// </summary>
+        public static System.Collections.Generic.List<FrameConfigurationInfo> GetSavedConfigurations(string name, Document doc,
+            BeamTypesCahce beamCache, BeamTypesCahce globalDetails)
+        {
+            var repository = new WallPlusConfigRepository(WallPlusConfigRepository.GetConfigurationsRepositoryPath());
+            return repository.Configurations?.Select(x => x.Item).Where(x => x != null).ToList()
+                   ?? new System.Collections.Generic.List<FrameConfigurationInfo>();
+        }
+
+        /// <summary>
         /// Save As with nothing selected copies the configuration the framed element uses.
         /// </summary>
         public FrameConfigurationInfo SaveAsClickedOnNoConfiguration()

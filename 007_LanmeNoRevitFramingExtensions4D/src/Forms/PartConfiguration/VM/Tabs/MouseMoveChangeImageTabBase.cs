@@ -70,7 +70,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs
             if (this.BaseImagePath.Contains("NonSheathingParts"))
             {
                 // Any host type other than Wall uses the floor image roots, metal or wood by tool.
-                if (FrameHostTypes.Wall != GLOBAL_STATE.FRAME_HOST_TYPE)
+                if (Classes.DataClasses.FrameHostType.WallFrame != GLOBAL_STATE.FRAME_HOST_TYPE)
                 {
                     if (GLOBAL_STATE.IsSteelTool())
                     {
@@ -93,7 +93,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs
             }
             else
             {
-                if (FrameHostTypes.Wall != GLOBAL_STATE.FRAME_HOST_TYPE)
+                if (Classes.DataClasses.FrameHostType.WallFrame != GLOBAL_STATE.FRAME_HOST_TYPE)
                 {
                     if (GLOBAL_STATE.IsSteelTool())
                     {
