@@ -32,6 +32,8 @@ using LanmeNo.Utilities;
 using LanmeNo.Wpf.Extensions.Converters;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using Binding = System.Windows.Data.Binding;
+using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
 {

@@ -20,6 +20,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.PartConfi
     using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Roof.HipValley;
     using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
+    using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
     using Ac.Mui;
     using LanmeNo.Revit.FramingExtensions4D;
 
