@@ -41,6 +41,19 @@ namespace LanmeNo.Utilities.AppDomainUtils
 
         public static string GetHelpUrl() => _helpUrl;
 
+        /// <summary>
+        /// The address of a page of the help: a full address is kept, a page name is appended to the help
+        /// address; no page gives the help address itself.
+        /// </summary>
+        public static string GetHelpUrl(string page)
+        {
+            if (string.IsNullOrWhiteSpace(page))
+                return _helpUrl;
+            if (System.Uri.IsWellFormedUriString(page, System.UriKind.Absolute) || string.IsNullOrWhiteSpace(_helpUrl))
+                return page;
+            return _helpUrl.TrimEnd('/') + "/" + page.TrimStart('/');
+        }
+
         /// <summary>Opens the help address given at start-up; does nothing when there is none.</summary>
         public static void ShowHelp()
         {
