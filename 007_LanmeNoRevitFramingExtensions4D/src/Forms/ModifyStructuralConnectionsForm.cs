@@ -1,5 +1,5 @@
 using LanmeNo.Revit.Extentions.UValue.ElementBrowserInh;
-using LanmeNo.Collections.Extensions;
+using LanmeNo.CollectionExtensions;
 using LanmeNo.Revit.Extentions.Common.Forms;
 using LanmeNo.Revit.Extentions.UValue;
 using LanmeNo.Revit.Extentions.Utilities;
@@ -32,7 +32,7 @@ public static class ModifyStructuralConnectionsForm
 
         if (elements.Count > 0)
         {
-            modifyForm.ShowDialog(uiApp, documents, elements, [.. elements], new UValueElementInfoControlerTruss("_ElementInfoDataStrConnections.xml"), category, enabledElements: true);
+            modifyForm.ShowDialog(uiApp, documents, elements, [.. elements], new UValueElementInfoControler("_ElementInfoDataStrConnections.xml"), category, enabledElements: true);
             if (modifyForm.DialogResult == DialogResult.OK)
             {
                 return Result.Succeeded;

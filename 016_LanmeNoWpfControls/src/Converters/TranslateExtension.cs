@@ -44,6 +44,11 @@ public class TranslateExtension : MarkupExtension
         set => _key = value;
      }
 
+     /// <summary>
+     /// Text put before the looked-up text by extensions that add one; empty by default.
+     /// </summary>
+     public string Prefix { get; set; } = "";
+
      [ConstructorArgument("postfix")]
      public string Postfix
      {

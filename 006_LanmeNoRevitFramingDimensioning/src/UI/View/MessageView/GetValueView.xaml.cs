@@ -12,6 +12,11 @@ namespace LanmeNo.Revit.FramingDimensioning.UI.View.MessageView
             viewModel.Close += CloseView;
         }
 
+        public GetValueView(IClosableViewModel viewModel, IViewInitializer viewInitializer) : this(viewModel)
+        {
+            viewInitializer?.InitializeView(this);
+        }
+
         private void CloseView(bool value)
         {
             this.DialogResult = value;

@@ -443,7 +443,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
             var grid = View.assViewConfigGrid;
             if (_userProfciencySettings == null)
             {
-                _userProfciencySettings = new UserProficiencySettingsModel(UserProficiencyLevel.Basic);
+                _userProfciencySettings = new UserProficiencySettingsModel(LanmeNo.CommonControls.UI.UserProficiencyLevel.Basic);
             }
 
             _btnUserProficiency = UserProficiencyButtonCreator.CreateUserProficiencyButton(_userProfciencySettings, View);
