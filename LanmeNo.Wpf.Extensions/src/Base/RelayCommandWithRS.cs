@@ -12,9 +12,9 @@ namespace LanmeNo.Wpf.Extensions.Base
         private readonly Action<object> _execute;
         private readonly Predicate<object> _canExecute;
 
-        public RelayCommandWithRS(Action<object> execute, Predicate<object> canExecute = null)
+        public RelayCommandWithRS(Action<object> exec, Predicate<object> canExecute = null)
         {
-            _execute = execute;
+            _execute = exec;
             _canExecute = canExecute;
         }
 
