@@ -7,11 +7,9 @@ using LanmeNo.CollectionExtensions;
 using LanmeNo.CommonControls.UI.GetValueViews;
 using LanmeNo.Utilities;
 using LanmeNo.CommonControls.UI.TreeConfiguration;
-using LanmeNo.Repository.Data.Factory.Interfaces;
 using LanmeNo.Common.UI;
 using LanmeNo.Common.UI.ViewInitialization;
 using LanmeNo.Common;
-using LanmeNo.Repository.Repositories.Interfaces;
 using LanmeNo.Revit.FramingDimensioning.UI.ModelWrappers;
 using LanmeNo.Revit.FramingDimensioning.UI.View.MessageView;
 using LanmeNo.Revit.FramingDimensioning.UI.ViewModel.MessageViewModel;
@@ -29,6 +27,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using MeasureConfigurationWrapper = LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers.MeasureConfigurationWrapper;
+using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels.TreeViewModels
 {
