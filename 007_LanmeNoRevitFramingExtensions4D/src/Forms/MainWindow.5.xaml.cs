@@ -70,7 +70,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
                     }
                     catch
                     {
-                        newSetting = new NoggingSettings(NoggingInfo.GetConfig(), null);
+                        newSetting = new NoggingSettings(NoggingInfo.GetConfig());
                         SerializedTypeByDepth type = null;
                         if (CurrentConfiguration != null)
                             type = CurrentConfiguration.NoggingsConfiguration.Noggings.FirstOrDefault()?.Block.Block.Definition.Items.FirstOrDefault()?.TypeDefinition;
@@ -136,7 +136,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
                     }
                     catch
                     {
-                        newSetting = new NoggingSettings(NoggingInfo.GetConfig(), null);
+                        newSetting = new NoggingSettings(NoggingInfo.GetConfig());
                         newSetting.Settings.StudsType = StudType.VerticalNoggingStud;
                         SerializedTypeByDepth type = null;
                         if (CurrentConfiguration != null)
