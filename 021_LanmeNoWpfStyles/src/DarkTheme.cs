@@ -332,6 +332,7 @@ internal class DarkTheme : IThemeResources
         // Status foregrounds: error (255, 91, 91), OK ForestGreen, warning (255, 200, 0) and new
         // item pure blue (0, 0, 255).
         ThemeResourceValues.Add(ThemeResourceKey.TabItemErrorForeground, _tabItemErrorForeground);
+        ThemeResourceValues.Add(ThemeResourceKey.RegularErrorText, _tabItemErrorForeground);
         ThemeResourceValues.Add(ThemeResourceKey.TabItemOkForeground, _tabItemOkForeground);
         ThemeResourceValues.Add(ThemeResourceKey.TabItemWarningForeground, _tabItemWarningForeground);
         ThemeResourceValues.Add(ThemeResourceKey.TabItemNewItemForeground, _tabItemNewItemForeground);

@@ -288,6 +288,7 @@ namespace LanmeNo.Wpf.Styles
             ThemeResourceValues.Add(ThemeResourceKey.SecondaryTabItemMouseOverBackground, _secondaryTabItemMouseOverBackground);
 
             ThemeResourceValues.Add(ThemeResourceKey.TabItemErrorForeground, _tabItemErrorForeground);
+            ThemeResourceValues.Add(ThemeResourceKey.RegularErrorText, _tabItemErrorForeground);
             ThemeResourceValues.Add(ThemeResourceKey.TabItemOkForeground, _tabItemOkForeground);
             ThemeResourceValues.Add(ThemeResourceKey.TabItemWarningForeground, _tabItemWarningForeground);
             ThemeResourceValues.Add(ThemeResourceKey.TabItemNewItemForeground, _tabItemNewItemForeground);

@@ -175,7 +175,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
         {
             string caption = null;
             if (_frameHostType == FrameHostType.FloorFrame)
+            {
+                // A key the resources do not hold comes back as the key itself.
                 caption = FramingLocalizationUtils.GetString(captionKey + "Floor", null);
+                if (caption == captionKey + "Floor")
+                    caption = null;
+            }
             if (string.IsNullOrEmpty(caption))
                 caption = FramingLocalizationUtils.GetString(captionKey);
             return new TreeNodeInfo(caption, ImageFolder + imageName + ".png", imageName);

@@ -506,6 +506,8 @@ namespace LanmeNo.Wpf.Styles
         MainTabItemMouseOverFontWeight,
         MainTabItemSelectedOverFontWeight,
         TabItemErrorForeground,
+        /// <summary>Text that reports an error outside a tab header, such as a window's warning label.</summary>
+        RegularErrorText,
         TabItemWarningForeground,
         TabItemNewItemForeground,
         TabItemOkForeground,

@@ -8,7 +8,7 @@ using LanmeNo.Wpf.Extensions.Base;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel
 {
-    public class CobnfigurationFromToItem : BindableBase
+    public partial class CobnfigurationFromToItem : BindableBase
     {
         private double _from;
         private double _to;
