@@ -28,6 +28,8 @@ using Ac.Mui;
 using Autodesk.Revit.DB;
 using Prism.Events;
 using Autodesk.Revit.DB.Structure;
+using Util = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
+using StudSplit = LanmeNo.Revit.FramingExtensions4D.Classes.Split.StudSplit;
 
 #pragma warning disable 618
 #pragma warning disable 1591
@@ -337,7 +339,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
             {
                 try
                 {
-                    this.RetriggerRuleParameter(this.tJoinInfo.RuleParameters.FirstOrDefault(x => x.Name == tJoinInfo.GroupName + "ruleBeamType"));
+                    RetriggerRuleParameter(this.tJoinInfo.RuleParameters.FirstOrDefault(x => x.Name == tJoinInfo.GroupName + "ruleBeamType"));
                 }
                 catch
                 {
@@ -354,7 +356,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
             {
                 try
                 {
-                    this.RetriggerRuleParameter(this.tJoinInfo.RuleParameters.FirstOrDefault(x => x.Name.Contains("ruleBeamType")));
+                    RetriggerRuleParameter(this.tJoinInfo.RuleParameters.FirstOrDefault(x => x.Name.Contains("ruleBeamType")));
                 }
                 catch
                 {

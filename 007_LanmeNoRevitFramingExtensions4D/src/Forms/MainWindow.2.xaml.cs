@@ -56,11 +56,6 @@ public partial class MainWindow :
     Window, INotifyPropertyChanged, IBindCondigurationToFramingWindow
 {
     /// <summary>
-    /// Backing field for MARKS; SetMarkingParams replaces it with a new view on every call.
-    /// </summary>
-    private CollectionView _MARKS;
-
-    /// <summary>
     /// Wraps _markConf.StudsMarkParameters in a fresh ListCollectionView, so any filter or sort set
     /// on the previous view is dropped; _markConf must already have been set by an Init overload
     /// that calls MarkConfig.GetConfig.
@@ -162,7 +157,7 @@ public partial class MainWindow :
     {
         this._markConf = MarkConfig.GetConfig(frame.GetConfigurationType(), null, null);
         this.InitDocumentAndBeams(doc, beamCache, globalDetails);
-        this.WPF = new DefaultFrameInfoWPF(frame, doc, mode, beamCache, globalDetails, (IBindCondigurationToFramingWindow) this,
+        this.WPF = new DefaultFrameInfoWPF(frame, doc, mode, beamCache, globalDetails, this,
             this._ft);
         this._ConfigController = (IMultiConfigController) new ModificationConfigController(
             (IBindCondigurationToFramingWindow) this, frame);
@@ -477,7 +472,7 @@ public partial class MainWindow :
         // The same manager object is handed to WPF.CC, so both hold one instance.
         this.WPF.CC =
             this.OpeningConfigOrJoinedOpeningConfigController;
-        this.EventAggregator.GetEvent<JoinDatabaseConfigurationChanged>().Subscribe(new Action<CustomConnectionBaseBase>(this.UpdateCustomFramingJoins));
+        EventAggregator.GetEvent<JoinDatabaseConfigurationChanged>().Subscribe(new Action<CustomConnectionBaseBase>(this.UpdateCustomFramingJoins));
     }
 
     /// <summary>
@@ -493,7 +488,7 @@ public partial class MainWindow :
     {
         this.ProjectDocument = doc;
         this._markConf = MarkConfig.GetConfig(totalWallFrame.GetConfigurationType(), null, null);
-        this.WPF = new DefaultFrameInfoWPF(tJoinInfo, totalWallFrame, doc, mode, (IBindCondigurationToFramingWindow) this, beamCache,
+        this.WPF = new DefaultFrameInfoWPF(tJoinInfo, totalWallFrame, doc, mode, this, beamCache,
             this._ft);
         this.DataContext = (object) this.WPF.TreeTabs;
         this.listBox.SelectedIndex = 0;
@@ -518,7 +513,7 @@ public partial class MainWindow :
         this._markConf = MarkConfig.GetConfig(totalWallFrame.GetConfigurationType(), null, null);
         this.ProjectDocument = doc;
         this.WPF = new DefaultFrameInfoWPF(additionalVerticalElementInfo, totalWallFrame, doc, mode,
-            (IBindCondigurationToFramingWindow) this,
+            this,
             beamCache, this._ft, isModify, additionalElementType,
             showSelectStartOffsetElementButton);
         this.DataContext = (object) this.WPF.TreeTabs;
@@ -594,7 +589,7 @@ public partial class MainWindow :
         this._markConf = MarkConfig.GetConfig(totalWallFrame.GetConfigurationType(), null, null);
         this.ProjectDocument = doc;
         this.WPF = new DefaultFrameInfoWPF(additionalElementInfo, totalWallFrame, doc, mode,
-            (IBindCondigurationToFramingWindow) this, beamCache, this._ft,
+            this, beamCache, this._ft,
             formShowReason);
         this.DataContext = (object) this.WPF.TreeTabs;
         this.HideTreeViewAndSetFirstSelected();
@@ -614,7 +609,7 @@ public partial class MainWindow :
         out SplitStudSettingsVm splitStudSettingsVm)
     {
         this.ProjectDocument = doc;
-        this.WPF = new DefaultFrameInfoWPF(splitSettings, frame, doc, mode, (IBindCondigurationToFramingWindow) this,
+        this.WPF = new DefaultFrameInfoWPF(splitSettings, frame, doc, mode, this,
             this._ft, formShowReason, tabCaption, out splitStudSettingsVm);
         this.DataContext = (object) this.WPF.TreeTabs;
         this.HideTreeViewAndSetFirstSelected();
@@ -635,7 +630,7 @@ public partial class MainWindow :
         out AdditionalVerticalBlockVm splitStudSettingsVm)
     {
         this.ProjectDocument = doc;
-        this.WPF = new DefaultFrameInfoWPF(settings, frame, doc, mode, (IBindCondigurationToFramingWindow) this, beamCache,
+        this.WPF = new DefaultFrameInfoWPF(settings, frame, doc, mode, this, beamCache,
             this._ft, mt, tabCaption, out splitStudSettingsVm);
         this.DataContext = (object) this.WPF.TreeTabs;
         this.HideTreeViewAndSetFirstSelected();
@@ -653,7 +648,7 @@ public partial class MainWindow :
         FormShowReason formShowReason)
     {
         this.ProjectDocument = doc;
-        this.WPF = new DefaultFrameInfoWPF(braceGroup, totalWallFrame, doc, mode, (IBindCondigurationToFramingWindow) this,
+        this.WPF = new DefaultFrameInfoWPF(braceGroup, totalWallFrame, doc, mode, this,
             beamCache, this._ft, formShowReason);
         this.DataContext = (object) this.WPF.TreeTabs;
         this.HideTreeViewAndSetFirstSelected();
@@ -670,7 +665,7 @@ public partial class MainWindow :
         BeamTypesCahce beamCache)
     {
         this.ProjectDocument = doc;
-        this.WPF = new DefaultFrameInfoWPF(bracingInfo, totalWallFrame, doc, mode, (IBindCondigurationToFramingWindow) this,
+        this.WPF = new DefaultFrameInfoWPF(bracingInfo, totalWallFrame, doc, mode, this,
             beamCache, this._ft);
         this.DataContext = (object) this.WPF.TreeTabs;
         this.HideTreeViewAndSetFirstSelected();
@@ -688,7 +683,7 @@ public partial class MainWindow :
         BeamTypesCahce beamCache)
     {
         this.ProjectDocument = doc;
-        this.WPF = new DefaultFrameInfoWPF(endSegment, totalWallFrame, doc, mode, (IBindCondigurationToFramingWindow) this,
+        this.WPF = new DefaultFrameInfoWPF(endSegment, totalWallFrame, doc, mode, this,
             beamCache, this._ft);
         this.DataContext = (object) this.WPF.TreeTabs;
         this.listBox.SelectedIndex = 0;
@@ -705,7 +700,7 @@ public partial class MainWindow :
         this.FromWasClosedByMissingTypesReport = true;
         this.tc.AddTabClick -= new RoutedEventHandler(this.btAddTab_Click);
         this.tc.RemoveTabClick -= new RoutedEventHandler(this.btDeleteTab_Click);
-        this.EventAggregator.GetEvent<JoinDatabaseConfigurationChanged>().Unsubscribe(new Action<CustomConnectionBaseBase>(UpdateCustomFramingJoins));
+        EventAggregator.GetEvent<JoinDatabaseConfigurationChanged>().Unsubscribe(new Action<CustomConnectionBaseBase>(UpdateCustomFramingJoins));
     }
 
     /// <summary>

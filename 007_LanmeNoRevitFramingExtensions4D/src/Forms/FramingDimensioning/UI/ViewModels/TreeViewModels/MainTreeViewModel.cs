@@ -39,6 +39,7 @@ using LanmeNo.Wpf.Extensions.EventsHandlers.WeakAction;
 using GongSolutions.Wpf.DragDrop;
 using System.Xml.Serialization;
 using LanmeNo.Revit.FramingExtensions4D;
+using DragDrop = GongSolutions.Wpf.DragDrop.DragDrop;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels.TreeViewModels
 {
@@ -442,7 +443,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
             var grid = View.assViewConfigGrid;
             if (_userProfciencySettings == null)
             {
-                _userProfciencySettings = new UserProficiencySettingsModel(UserProficiencyLevel.Basic);
+                _userProfciencySettings = new UserProficiencySettingsModel(LanmeNo.CommonControls.UI.UserProficiencyLevel.Basic);
             }
 
             _btnUserProficiency = UserProficiencyButtonCreator.CreateUserProficiencyButton(_userProfciencySettings, View);
