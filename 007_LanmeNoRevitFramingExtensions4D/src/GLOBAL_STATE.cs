@@ -39,6 +39,58 @@ namespace LanmeNo.Revit.FramingExtensions4D
 
         public static bool IsFloorRoof() => IsFloor() || IsRoof();
 
+        /// <summary>Sets the kind of frame host the commands collect from the host kind of an element.</summary>
+        public static void InitFrameHostType(LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType hostType)
+        {
+            switch (hostType)
+            {
+                case LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Floor:
+                case LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Ceiling:
+                    FRAME_HOST_TYPE = FrameHostType.FloorFrame;
+                    break;
+                case LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Roof:
+                    FRAME_HOST_TYPE = FrameHostType.RoofFrame;
+                    break;
+                default:
+                    FRAME_HOST_TYPE = FrameHostType.WallFrame;
+                    break;
+            }
+        }
+
+        /// <summary>The category of the elements the tool frames.</summary>
+        public static BuiltInCategory GetBuiltinCategoryOfTool()
+        {
+            if (IsFloor())
+            {
+                return BuiltInCategory.OST_Floors;
+            }
+
+            return IsRoof() ? BuiltInCategory.OST_Roofs : BuiltInCategory.OST_Walls;
+        }
+
+        /// <summary>
+        /// Whether an element is a frame host of the tool: a host object of one of its valid classes, or, without
+        /// checkHostClass, any host object of the tool's category.
+        /// </summary>
+        public static Func<Element, bool> IsValidFrameHostPredicate(bool checkHostClass = true)
+        {
+            return element =>
+            {
+                if (element is not HostObject)
+                {
+                    return false;
+                }
+
+                if (checkHostClass)
+                {
+                    var elementType = element.GetType();
+                    return LanmeNo.Revit.FramingExtensions4D.Classes.Settings.ValidFrameHostTypes.GetValidFrameHostTypes().Any(t => t.IsAssignableFrom(elementType));
+                }
+
+                return element.Category != null && element.Category.Id.Value == (long)GetBuiltinCategoryOfTool();
+            };
+        }
+
         /// <summary>
         /// The text a framing member's "Framing" parameter carries for the tool's host kind.
         /// </summary>

@@ -9,6 +9,10 @@ namespace LanmeNo.WorkshopDrawings.Model
 {
     public class TwoBoundingPlanes
     {
+        public TwoBoundingPlanes()
+        {
+        }
+
         public TwoBoundingPlanes(Plane plane1, Plane plane2)
         {
             Plane1 = plane1;
@@ -18,6 +22,38 @@ namespace LanmeNo.WorkshopDrawings.Model
         public Plane Plane1 { get; set; }
 
         public Plane Plane2 { get; set; }
+
+        /// <summary>Plane1 is the bottom (start) bound of the element these bounds were cut from.</summary>
+        public bool Plane1IsBottomOfOriginal { get; set; }
+
+        /// <summary>Plane2 is the top (end) bound of the element these bounds were cut from.</summary>
+        public bool Plane2IsTopOfOriginal { get; set; }
+
+        /// <summary>Position of these bounds among the bounds the original element was cut into.</summary>
+        public int IndexOfThisElementInOriginal { get; set; }
+
+        /// <summary>Distance between the two planes, along the first plane's normal.</summary>
+        public double GetDistanceBetweenPlanes()
+        {
+            return Math.Abs(Plane1.Normal.Normalize().DotProduct(Plane2.Origin - Plane1.Origin));
+        }
+
+        /// <summary>
+        /// The line through the point that spans from the first plane to the second, along the first plane's normal.
+        /// With alongPlane1Normal the line always runs the way the first plane's normal points.
+        /// </summary>
+        public Line GetLineBetweenBounds(XYZ point, bool alongPlane1Normal = false)
+        {
+            var normal = Plane1.Normal.Normalize();
+            var start = point - normal * normal.DotProduct(point - Plane1.Origin);
+            var end = point - normal * normal.DotProduct(point - Plane2.Origin);
+            if (alongPlane1Normal && (end - start).DotProduct(normal) < 0)
+            {
+                return Line.CreateBound(end, start);
+            }
+
+            return Line.CreateBound(start, end);
+        }
 
         /// <summary>
         /// Whether the point lies between the two planes, measured along the first plane's normal.

@@ -22,5 +22,12 @@ namespace LanmeNo.WorkshopDrawings.Model
                 Plane.CreateByNormalAndOrigin(direction, ordered[0]),
                 Plane.CreateByNormalAndOrigin(direction, ordered[ordered.Count - 1]));
         }
+
+        /// <summary>Bounds of the points along the height direction and along the width direction.</summary>
+        public static HeightAndWidthBoundingPlanes GetFromPointsByDirection(this IEnumerable<XYZ> points, XYZ heightDirection, XYZ widthDirection)
+        {
+            var list = points.ToList();
+            return new HeightAndWidthBoundingPlanes(list.GetFromPointsByDirection(heightDirection), list.GetFromPointsByDirection(widthDirection));
+        }
     }
 }

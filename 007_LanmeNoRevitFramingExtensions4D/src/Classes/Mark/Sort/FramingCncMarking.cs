@@ -14,6 +14,7 @@ using LanmeNo.GeometryAnalyzer.Utils;
 using LanmeNo.ProgressBar;
 using LanmeNo.Repository.Data.Factory.Interfaces;
 using LanmeNo.Revit.Extentions.InsertElements.InsertElements;
+using LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;

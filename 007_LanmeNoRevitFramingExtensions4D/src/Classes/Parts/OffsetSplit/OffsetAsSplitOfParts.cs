@@ -8,6 +8,7 @@ using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.PartUtilities;
 using LanmeNo.Utilities;
+using LanmeNo.WorkshopDrawings.Model;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using System.Linq;
