@@ -124,7 +124,7 @@ public static class HostUtils
     }
 
 
-    public static List<Element> GetShadowInserts(Element hostElement)
+    public static List<Element> GetShadowInserts(this Element hostElement)
     {
         var inserts = new List<Element>();
         var hostObject = hostElement as HostObject;

@@ -1025,7 +1025,7 @@ namespace LanmeNo.Geometry
             return resultCurves;
         }
         
-        public static List<Curve> ConnectAllConnectedOrIntersectedParallelCurves(List<Curve> curves,
+        public static List<Curve> ConnectAllConnectedOrIntersectedParallelCurves(this List<Curve> curves,
             List<Curve> exlude = null, XYZ normal = null)
         {
             List<Curve> resultCurves = new List<Curve>();

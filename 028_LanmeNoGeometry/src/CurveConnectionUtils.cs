@@ -10,7 +10,7 @@ namespace LanmeNo.Geometry
         /// <summary>
         /// Служебный метод для анализа соединения двух кривых
         /// </summary>
-        public static CurveConnectionData GetCurvesConnectionData(Curve firstCurve, Curve secondCurve)
+        public static CurveConnectionData GetCurvesConnectionData(this Curve firstCurve, Curve secondCurve)
         {
             CurveConnectionData curvesConnectionData = new CurveConnectionData(firstCurve, secondCurve);
 

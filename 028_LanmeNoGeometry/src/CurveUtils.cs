@@ -117,7 +117,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static double GetArcStartEndDegree(Arc arc, double startDegree, ref double endDegree)
+        public static double GetArcStartEndDegree(this Arc arc, double startDegree, ref double endDegree)
         {
             var pi = 3.14159265358979;
             var normalChange = arc.Normal.Z == -1;
@@ -189,7 +189,7 @@ namespace LanmeNo.Geometry
             }
         }
 
-        public static double GetLengthOnArc(Arc arc, double linearLength)
+        public static double GetLengthOnArc(this Arc arc, double linearLength)
         {
             try
             {
@@ -203,7 +203,7 @@ namespace LanmeNo.Geometry
             return linearLength;
         }
 
-        public static double GetRawParameterByPoint(Arc arc, XYZ pointOnArc)
+        public static double GetRawParameterByPoint(this Arc arc, XYZ pointOnArc)
         {
             try
             {
@@ -237,7 +237,7 @@ namespace LanmeNo.Geometry
         }
 
 
-        public static XYZ PushOnCurveByCurve(Curve curve, XYZ point, XYZ linerVector, double offset)
+        public static XYZ PushOnCurveByCurve(this Curve curve, XYZ point, XYZ linerVector, double offset)
         {
             try
             {
@@ -252,7 +252,7 @@ namespace LanmeNo.Geometry
 
             return point + (linerVector * offset);
         }
-        public static Transform GetArcRotateTransform(Curve curve, XYZ linerVector, double offset)
+        public static Transform GetArcRotateTransform(this Curve curve, XYZ linerVector, double offset)
         {
             var arc = curve as Arc;
             var angle = offset / arc.Radius;
@@ -284,7 +284,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static XYZ PushOnCurveLineary(Curve curve, XYZ point, XYZ linerVector, double offset)
+        public static XYZ PushOnCurveLineary(this Curve curve, XYZ point, XYZ linerVector, double offset)
         {
             try
             {
@@ -694,7 +694,7 @@ namespace LanmeNo.Geometry
         }
 
 
-        public static bool IsCurvesEqualAnyDirection(Curve c, List<Curve> curves)
+        public static bool IsCurvesEqualAnyDirection(this Curve c, List<Curve> curves)
         {
             try
             {
@@ -1611,7 +1611,7 @@ namespace LanmeNo.Geometry
             return points;
         }
 
-        public static List<XYZ> GetAllPointsOfCurves(IEnumerable<Curve> curves, bool distinct = true)
+        public static List<XYZ> GetAllPointsOfCurves(this IEnumerable<Curve> curves, bool distinct = true)
         {
             var points = new List<XYZ>();
             if (curves != null)

@@ -240,7 +240,7 @@ public static class LineUtils
         return false;
     }
 
-    public static bool IsLinesParallel(Line line1, Line line2)
+    public static bool IsLinesParallel(this Line line1, Line line2)
     {
         try
         {
@@ -549,7 +549,7 @@ public static class LineUtils
         return (endPoint2.X - endPoint.X) * (point2D.Y - endPoint.Y) - (endPoint2.Y - endPoint.Y) * (point2D.X - endPoint.X);
     }
 
-    public static LineConection IsConectedOnEnd(Curve mainLine, Curve oLine2)
+    public static LineConection IsConectedOnEnd(this Curve mainLine, Curve oLine2)
     {
         LineConection result = LineConection.Undefined;
         if (mainLine != null && oLine2 != null)
@@ -667,7 +667,7 @@ public static class LineUtils
         return list;
     }
 
-    public static Line JoinLines(Line line1, Line line2, XYZ planeNormalLinesLiesOn)
+    public static Line JoinLines(this Line line1, Line line2, XYZ planeNormalLinesLiesOn)
     {
         try
         {
@@ -714,7 +714,7 @@ public static class LineUtils
         return false;
     }
 
-    public static Line GetCommonLine(Line left, Line right, XYZ linesLiesOnPlaneNormal, XYZ resultLiesOnPlaneNormal, bool getCommonLineOnLeftOneNotInMiddle = false)
+    public static Line GetCommonLine(this Line left, Line right, XYZ linesLiesOnPlaneNormal, XYZ resultLiesOnPlaneNormal, bool getCommonLineOnLeftOneNotInMiddle = false)
     {
         try
         {
@@ -855,7 +855,7 @@ public static class LineUtils
         return list;
     }
 
-    public static List<XYZ> GetPointsOfLine(Line line)
+    public static List<XYZ> GetPointsOfLine(this Line line)
     {
         List<XYZ> list = new List<XYZ>();
         if (line != null)
@@ -979,7 +979,7 @@ public static class LineUtils
         return DoubleUtilities.IsDoublesEqual(line.Distance(point), 0.0);
     }
 
-    public static bool IsAllPointsInLine(Line line, List<XYZ> points)
+    public static bool IsAllPointsInLine(this Line line, List<XYZ> points)
     {
         try
         {
@@ -1003,14 +1003,14 @@ public static class LineUtils
         return Math.Min(line.GetEndPoint(0).DistanceTo(point), line.GetEndPoint(1).DistanceTo(point));
     }
 
-    public static bool IsLinesConnected(Line mainLine, Line connectedLine)
+    public static bool IsLinesConnected(this Line mainLine, Line connectedLine)
     {
         XYZ endPoint = connectedLine.GetEndPoint(0);
         XYZ endPoint2 = connectedLine.GetEndPoint(1);
         return IsPointInLine(mainLine, endPoint) || IsPointInLine(mainLine, endPoint2);
     }
 
-    public static bool IsLinesConnectedByEndPoints(Line line1, Line line2)
+    public static bool IsLinesConnectedByEndPoints(this Line line1, Line line2)
     {
         return PointUtils.IsTwoPointsEqual(line1.GetEndPoint(0), line2.GetEndPoint(0)) || PointUtils.IsTwoPointsEqual(line1.GetEndPoint(0), line2.GetEndPoint(1)) || PointUtils.IsTwoPointsEqual(line1.GetEndPoint(1), line2.GetEndPoint(0)) || PointUtils.IsTwoPointsEqual(line1.GetEndPoint(1), line2.GetEndPoint(1));
     }

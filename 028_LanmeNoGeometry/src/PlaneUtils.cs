@@ -625,7 +625,7 @@ namespace LanmeNo.Geometry
             catch { }
             return null;
         }
-        public static Plane GetCurvePlane(Curve curve, XYZ normal)
+        public static Plane GetCurvePlane(this Curve curve, XYZ normal)
         {
             try
             {

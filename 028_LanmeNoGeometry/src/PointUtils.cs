@@ -633,7 +633,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static int GetCurveEndIndexCloserToPoint(Curve curve, XYZ point)
+        public static int GetCurveEndIndexCloserToPoint(this Curve curve, XYZ point)
         {
             try
             {

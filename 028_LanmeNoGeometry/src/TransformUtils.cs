@@ -10,7 +10,7 @@ namespace LanmeNo.Geometry
 {
     public static class TransformUtils
     {
-        public static XYZ GetPointRotated(XYZ point, XYZ origin, XYZ axis, double angle)
+        public static XYZ GetPointRotated(this XYZ point, XYZ origin, XYZ axis, double angle)
         {
             try
             {

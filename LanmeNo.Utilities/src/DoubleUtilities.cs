@@ -91,6 +91,10 @@ namespace LanmeNo.Utilities
         public static bool Is90Or270AnglePlusOrMinus(double angle) =>
             IsDoublesEqual(Math.Abs(angle), Math.PI / 2) || IsDoublesEqual(Math.Abs(angle), 3 * Math.PI / 2);
 
+        /// <summary>An angle of 0, 180 or 360 degrees, either sign (in radians, within the tolerance).</summary>
+        public static bool Is0Or180Or360Angle(double angle) =>
+            IsZero(angle) || IsDoublesEqual(Math.Abs(angle), Math.PI) || IsDoublesEqual(Math.Abs(angle), 2 * Math.PI);
+
         /// <summary>Above zero by more than the tolerance.</summary>
         public static bool IsMoreThenZero(this double d) => IsMoreAndNotEqual(d, 0);
 

@@ -127,7 +127,7 @@ namespace LanmeNo.ElementUtils.GeometryUtils
 		/// <param name="thirdVector">The third direction vector.</param>
 		/// <param name="firstPoint">The most distant point of the specified primary direction.</param>
 		/// <param name="lastPoint">The most distant point of the specified primary direction's reverse.</param>
-		public static void GetMostDistantPointsOfElement(Element element, XYZ mainVector, XYZ secondaryVector, XYZ thirdVector,
+		public static void GetMostDistantPointsOfElement(this Element element, XYZ mainVector, XYZ secondaryVector, XYZ thirdVector,
 			out XYZ firstPoint, out XYZ lastPoint)
 		{
 			firstPoint = null;

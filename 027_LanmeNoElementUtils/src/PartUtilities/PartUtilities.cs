@@ -13,7 +13,7 @@ namespace LanmeNo.ElementUtils.PartUtilities
 
     public static class PartUtilities
     {
-        public static List<Part> GetAllParts(Element frameHost)
+        public static List<Part> GetAllParts(this Element frameHost)
         {
             var doc = frameHost.Document;
 
@@ -151,7 +151,7 @@ namespace LanmeNo.ElementUtils.PartUtilities
             return parent;
         }
 
-        public static Part GetPartsMostParentPart(Part part)
+        public static Part GetPartsMostParentPart(this Part part)
         {
             Part mostParentPart = part;
             try
@@ -305,7 +305,7 @@ namespace LanmeNo.ElementUtils.PartUtilities
             return parts;
         }
 
-        public static bool HidePart(Part x, bool hide)
+        public static bool HidePart(this Part x, bool hide)
         {
             return x.SetParameterValue(BuiltInParameter.DPART_EXCLUDED, hide);
         }
@@ -379,7 +379,7 @@ namespace LanmeNo.ElementUtils.PartUtilities
             return material;
         }
 
-        public static List<Part> GetParts(PartMaker partMaker)
+        public static List<Part> GetParts(this PartMaker partMaker)
         {
             var list = new List<Part>();
             try

@@ -53,7 +53,7 @@ namespace LanmeNo.ElementUtils.WallUtils
         /// Removes sweeps and reveals from walls
         /// </summary>
         /// <returns>True if sweeps or reveals were removed, false if not</returns>
-        public static bool RemoveSweepsAndReveals(HostObject wall, bool checkForWallSeepsAndReveals = false)
+        public static bool RemoveSweepsAndReveals(this HostObject wall, bool checkForWallSeepsAndReveals = false)
         {
             bool sweepsRemoved = false;
             try

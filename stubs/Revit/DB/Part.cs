@@ -13,6 +13,14 @@ namespace Autodesk.Revit.DB
 
         public ICollection<LinkElementId> GetSourceElementIds() => _sources.ToList();
 
+        private readonly Dictionary<Face, double> _faceOffsets = new Dictionary<Face, double>();
+
+        /// <summary>The stand-in has no geometry kernel that would forbid an offset: every face can be offset.</summary>
+        public bool CanOffsetFace(Face face) => face != null;
+
+        /// <summary>Keeps the offset given to the face.</summary>
+        public void SetFaceOffset(Face face, double offset) => _faceOffsets[face] = offset;
+
         /// <summary>The stand-in keeps no shape edits of parts: nothing to reset.</summary>
         public void ResetPartShape() { }
     }

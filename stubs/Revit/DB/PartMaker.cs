@@ -11,5 +11,8 @@ namespace Autodesk.Revit.DB
         public void AddSourceElementId(ElementId id) => _sources.Add(new LinkElementId(id));
 
         public ICollection<LinkElementId> GetSourceElementIds() => _sources.ToList();
+
+        /// <summary>Stand-in only: how a dividing maker divides its sources (null for other makers).</summary>
+        internal PartMakerMethodToDivideVolumes DivisionMethod { get; set; }
     }
 }

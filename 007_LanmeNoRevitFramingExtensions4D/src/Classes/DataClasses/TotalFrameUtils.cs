@@ -1529,7 +1529,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
             return new List<TotalFrame>();
         }
 
-        public static List<TotalFrame> GetAllTotalFramesFromElement(HostObject frameHost)
+        public static List<TotalFrame> GetAllTotalFramesFromElement(this HostObject frameHost)
         {
 
 

@@ -139,7 +139,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
                         {
                             double pLeftToArc = CurrentArc.GetRawParameterByPoint(CurrentArc.GetPointProjected(left));
                             double pRightToArc = CurrentArc.GetRawParameterByPoint(CurrentArc.GetPointProjected(right));
-                            pLeftToArc = CurrentArc.GetArcStartEndDegree(pLeftToArc, out pRightToArc);
+                            pLeftToArc = CurrentArc.GetArcStartEndDegree(pLeftToArc, ref pRightToArc);
                             double parForMid = 0;
                             if (pLeftToArc < pRightToArc)
                             {

@@ -573,7 +573,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
         /// Mean Z of the two endpoints, so Z values 2 and 6 give 4; a null curve, or one whose
         /// endpoints cannot be read, returns 0, the same as a true average of 0.
         /// </summary>
-        public static double AverageZOfCurve(Curve c)
+        public static double AverageZOfCurve(this Curve c)
         {
             try
             {

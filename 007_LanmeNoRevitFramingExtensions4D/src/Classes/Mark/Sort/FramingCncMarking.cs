@@ -25,6 +25,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Settings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Utilities;
+using LanmeNo.Utilities.Extensions;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
