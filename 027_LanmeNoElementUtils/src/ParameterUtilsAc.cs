@@ -1503,7 +1503,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         ///     Sets parameter value by parameter name identifier.
         /// </summary>
-        public static bool SetParameterValue(Element element, string parameterName, string value)
+        public static bool SetParameterValue(this Element element, string parameterName, string value)
         {
                 if (element == null)
                     return false;

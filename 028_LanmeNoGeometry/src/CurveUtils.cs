@@ -421,7 +421,7 @@ namespace LanmeNo.Geometry
             return MakeCurveGoDirection(c, directionForCurve, out a);
         }
 
-        public static Curve MakeCurveGoDirection(Curve c, XYZ directionForCurve, out bool curveWasReversed)
+        public static Curve MakeCurveGoDirection(this Curve c, XYZ directionForCurve, out bool curveWasReversed)
         {
             curveWasReversed = false;
 

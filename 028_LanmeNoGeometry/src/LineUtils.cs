@@ -1090,7 +1090,7 @@ public static class LineUtils
         return result;
     }
 
-    public static Line TrimLineToPlane(Line line, Plane plane, bool useRealIntersectionNotProjection)
+    public static Line TrimLineToPlane(this Line line, Plane plane, bool useRealIntersectionNotProjection = false)
     {
         try
         {

@@ -640,5 +640,40 @@ namespace LanmeNo.Geometry
             }
             return null;
         }
+
+        /// <summary>
+        /// Where the two lines, projected onto the plane, cross; null when they are parallel or when the point lies
+        /// outside a bound line.
+        /// </summary>
+        public static XYZ GetLinesIntersectionPointOnPlane(this Plane plane, Line line1, Line line2)
+        {
+            if (plane == null || line1 == null || line2 == null)
+            {
+                return null;
+            }
+
+            var projected1 = ProjectLineOnPlane(plane, line1);
+            var projected2 = ProjectLineOnPlane(plane, line2);
+            var point = IntersectionUtils.GetLinesIntersectionPoint(Line.CreateUnbound(projected1.Origin, projected1.Direction),
+                Line.CreateUnbound(projected2.Origin, projected2.Direction), 6);
+            if (point == null)
+            {
+                return null;
+            }
+
+            bool IsOnLine(Line l) => !l.IsBound || l.Distance(point) < 0.0001;
+            return IsOnLine(projected1) && IsOnLine(projected2) ? point : null;
+        }
+
+        private static Line ProjectLineOnPlane(Plane plane, Line line)
+        {
+            if (line.IsBound)
+            {
+                return Line.CreateBound(plane.PointProjectionOnPlane(line.GetEndPoint(0)), plane.PointProjectionOnPlane(line.GetEndPoint(1)));
+            }
+
+            var origin = plane.PointProjectionOnPlane(line.Origin);
+            return Line.CreateUnbound(origin, plane.PointProjectionOnPlane(line.Origin + line.Direction) - origin);
+        }
     }
 }

@@ -309,7 +309,7 @@ namespace LanmeNo.Geometry
             return defaultValue;
         }
 
-        public static double GetDistanceWithSign(XYZ p1, XYZ p2, XYZ positiveVec)
+        public static double GetDistanceWithSign(this XYZ p1, XYZ p2, XYZ positiveVec)
         {
             try
             {
@@ -908,7 +908,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static double GetDimensionInVector(List<XYZ> allGeometryPoints, XYZ measureVector)
+        public static double GetDimensionInVector(this List<XYZ> allGeometryPoints, XYZ measureVector)
         {
             try
             {

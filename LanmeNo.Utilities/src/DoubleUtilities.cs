@@ -11,7 +11,7 @@ namespace LanmeNo.Utilities
     {
         public const double Tolerance = 0.0001;
 
-        public static bool IsDoublesEqual(this double d1, double d2) => IsDoublesEqual(d1, d2, Tolerance);
+        public static bool IsDoublesEqual(this double d1, double d2 = 0) => IsDoublesEqual(d1, d2, Tolerance);
 
         public static bool IsDoublesEqual(this double d1, double d2, double tolerance) => Math.Abs(d1 - d2) < tolerance;
 

@@ -29,6 +29,9 @@ namespace Autodesk.Revit.DB
             set => _items[index] = value;
         }
 
-        public IEnumerator GetEnumerator() => _items.GetEnumerator();
+        /// <summary>The curves in order; a foreach over the array gets each as a Curve.</summary>
+        public IEnumerator<Curve> GetEnumerator() => _items.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => _items.GetEnumerator();
     }
 }

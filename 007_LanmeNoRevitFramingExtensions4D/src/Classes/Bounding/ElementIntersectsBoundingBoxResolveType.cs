@@ -21,8 +21,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Bounding
         [Localized("globalCaptionMoveConnection", "Move")]
         MoveConnection,
         /// <summary>
-        /// Invalid is the only member without a caption attribute.
+        /// Invalid, ErrorMoveThis and Ignore are the members without a caption attribute.
         /// </summary>
-        Invalid
+        Invalid,
+        /// <summary>The intersection can't be resolved by moving: the element is reported, not inserted.</summary>
+        ErrorMoveThis,
+        /// <summary>The intersection is left as it is.</summary>
+        Ignore
     }
 }

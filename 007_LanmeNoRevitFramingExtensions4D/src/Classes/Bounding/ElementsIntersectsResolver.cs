@@ -7,7 +7,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System.Collections.Generic;
 using System.Linq;
-using ProtoType = LanmeNo.Geometry.Parenting.Prototype;
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Bounding;
 
 public class ElementsIntersectsResolver

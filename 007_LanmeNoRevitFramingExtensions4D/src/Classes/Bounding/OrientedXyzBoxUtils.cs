@@ -1,7 +1,6 @@
 using LanmeNo.Geometry;
 using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Beam;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds;

@@ -64,7 +64,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         [System.Xml.Serialization.XmlIgnore]
         public StudType TypeOfStud = StudType.INVALID;
 
-        public LineBeamAndSegmentUID(Line segmentLine, string segmentUid, FamilyInstance segmentBeam, StudType typeOStud = StudType.INVALID)
+        public LineBeamAndSegmentUID(Line segmentLine, string segmentUid, FamilyInstance segmentBeam = null, StudType typeOStud = StudType.INVALID)
         {
             TypeOfStud = typeOStud;
             SegmentLine = segmentLine;

@@ -288,7 +288,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts
                                                                   {
                                                                       var configs = PartOrSheathingConfigRepo.GetAllConfigurations(x.FramingLayerType).Select(y => 
                                                                           new LanmeNo.Common.Model.DisplayModel(y.GetConfigurationIdentity().GUID, y.GetConfigurationIdentity().ConfigurationName)).ToList();
-                                                                      return new LayerVm(x.Number, x.Function, x.Material, x.Thickness,
+                                                                      return new LayerVm(x.Number, x.Function, x.MaterialName, x.LayerThicknes,
                                                                                          configs, x.SheathingConfigurationGUID);
                                                                   }).ToList();
             if (layers.Count == 0)
@@ -370,9 +370,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts
             if (!calculateOnlyOuterInnerData)
             {
                 ElementGeometryBoundaryUtils.GetMostDistantPointsOfElement((Element)sheetingPart, _starToEndDirection, _frameV.Normal,
-                                                                           _frameV.BottomToTop, ref partStartPoint, ref partEndPoint,
-                                                                           ref partTopStartPoint,
-                                                                           ref partTopEndPoint);
+                                                                           _frameV.BottomToTop, out partStartPoint, out partEndPoint,
+                                                                           out partTopStartPoint,
+                                                                           out partTopEndPoint);
             }
 
             var partJoinInfo = new PartJoinInfo
@@ -568,9 +568,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts
             var partTopEndPoint = partJoinInfo.PartTopEndPoint;
             var partTopStartPoint = partJoinInfo.PartTopStartPoint;
             ElementGeometryBoundaryUtils.GetMostDistantPointsOfElement((Element)sheetingPart, starToEndDirection, _frameV.Normal,
-                                                                                       _frameV.BottomToTop, ref partStartPoint, ref partEndPoint,
-                                                                                       ref partTopStartPoint,
-                                                                                       ref partTopEndPoint);
+                                                                                       _frameV.BottomToTop, out partStartPoint, out partEndPoint,
+                                                                                       out partTopStartPoint,
+                                                                                       out partTopEndPoint);
             partJoinInfo.PartStartPoint = partStartPoint;
             partJoinInfo.PartEndPoint = partEndPoint;
             partJoinInfo.PartTopEndPoint = partTopEndPoint;

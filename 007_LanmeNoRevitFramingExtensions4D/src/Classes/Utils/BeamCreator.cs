@@ -560,7 +560,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
 
         public static void SetFmEndNumber(FamilyInstance beam, TotalFrame frame, ProfileSegment segment) => SetInt(beam, PARAM_FM_END_NUMBER, segment?.Number ?? 0);
 
-        public static void SetBuildInPlace(Element element, bool buildInPlace) => SetBool(element, GLOBAL_PARAMETERS.BUILD_IN_PLACE, buildInPlace);
+        public static void SetBuildInPlace(this Element element, bool buildInPlace) => SetBool(element, GLOBAL_PARAMETERS.BUILD_IN_PLACE, buildInPlace);
 
         public static bool IsBuildInPlace(Element element) => element != null && element.GetParameterValueAsBooleanNotNullable(GLOBAL_PARAMETERS.BUILD_IN_PLACE);
 

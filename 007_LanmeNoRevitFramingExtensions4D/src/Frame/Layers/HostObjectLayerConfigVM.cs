@@ -49,6 +49,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Frame.Layers
         public bool? AllowToSplitParts { get; set; } = false;
         public bool? HidePartsOfThisLayer { get; set; } = false;
 
+        /// <summary>Whether the sheathing of the other layers is split where this layer's parts are split.</summary>
+        public bool? SplitSheathingByThisLayer { get; set; } = false;
+
+        /// <summary>The layer's number in the type's structure, from 1, as the layer rows show it.</summary>
+        public int Number { get; set; }
+
         /// <summary>
         /// Layers without width (membranes) have nothing to frame, so their rows can't be edited.
         /// </summary>
@@ -87,6 +93,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Frame.Layers
             }
             IsExteriorFromCore = layer.IsExteriorFromCore;
             IsInCoreBoundary = layer.IsInCoreBoundary;
+            Number = layer.LayerIndexByLayer + 1;
             if (layer.Layer != null)
             {
                 Function = layer.Layer.Function.ToString();

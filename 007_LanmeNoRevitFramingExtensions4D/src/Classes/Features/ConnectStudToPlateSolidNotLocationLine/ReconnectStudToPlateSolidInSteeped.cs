@@ -159,7 +159,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Features.ConnectStudToPlateS
 				if (studConnectedElement?.Element != null)
 				{
 					// The curve follows the connected element's solid, not its location line.
-					var connectedElementCurve = ElementGeometryBoundaryUtils.GetLocationLineBySolid(studConnectedElement.Element);
+					Curve connectedElementCurve = ElementGeometryBoundaryUtils.GetLocationLineBySolid(studConnectedElement.Element);
 					connectedElementCurve = _frameManager.DatumPlane.PushCurveOnPlane(connectedElementCurve);
 					solidLengthenedSegments.Add(new SegmentCustomBlockAndConnectedElement(bottomPlateSegment, studConnectedElement, connectedElementCurve));
 				}

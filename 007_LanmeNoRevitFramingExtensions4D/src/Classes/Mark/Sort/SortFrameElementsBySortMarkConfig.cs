@@ -13,6 +13,7 @@ using LanmeNo.ElementUtils;
 using LanmeNo.Repository.Common;
 using LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses;
 using LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
+using LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses.MultiConfig;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark.Numbering;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number;

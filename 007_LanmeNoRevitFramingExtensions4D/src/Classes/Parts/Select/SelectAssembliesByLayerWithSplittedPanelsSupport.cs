@@ -5,6 +5,7 @@ using LanmeNo.CompoundStructureExtensions.Classes;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.PartUtilities;
 using LanmeNo.Geometry;
+using LanmeNo.SplitExtentions.Persistance.Schemas;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Parts;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.Filters.Assembly;
 

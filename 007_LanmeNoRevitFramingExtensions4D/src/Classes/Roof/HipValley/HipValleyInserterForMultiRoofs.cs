@@ -15,6 +15,7 @@ using LanmeNo.ElementUtils;
 using static LanmeNo.ElementUtils.SelectionFilter;
 using LanmeNo.GeometryAnalyzer.Models;
 using LanmeNo.SplitExtentions.Utilities;
+using LanmeNo.SplitExtentions.Models;
 using LanmeNo.Utilities;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Roof.HipValley

@@ -100,6 +100,17 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model
             _horizontalDivisionSymbol = HorizontalDivisionProfile?.UpdateTypeInfo(doc);
         }
 
+        /// <summary>
+        /// A copy of the layout for splitting parts again after they were split and merged: the copy does not merge
+        /// the pieces a second time.
+        /// </summary>
+        public SheathingLayout GetModifiedSheathingLayoutForMerger()
+        {
+            var copy = (SheathingLayout)MemberwiseClone();
+            copy.PartMergeType = PartMergeType.None;
+            return copy;
+        }
+
         /// <summary>The division profile type of vertical splits; null for none.</summary>
         public FamilySymbol GetVerticalDivisionSymbol()
         {

@@ -18,7 +18,12 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses.MultiConfig
         private readonly string _parameterName;
         private readonly bool _fromConfigParam;
 
-        public SMConfigRepository(string directory, Category category, string parameterName, bool fromConfigParam) : base(false)
+        /// <summary>A repository over no folder, for reading single configuration files.</summary>
+        public SMConfigRepository() : base(false)
+        {
+        }
+
+        public SMConfigRepository(string directory, Category category, string parameterName = null, bool fromConfigParam = false) : base(false)
         {
             _directory = directory;
             _categoryId = category.Id.Value;
@@ -28,6 +33,12 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses.MultiConfig
         }
 
         public override string GetPath() => _directory;
+
+        /// <summary>The configuration stored in the file; null when the file can't be read as one.</summary>
+        public SMConfig DeserializeSingleSmConfigurationFromPath(string fullPath)
+        {
+            return SerializedTypeProvider.GetObjectAndFileInfoFromFullPath<SMConfig>(fullPath)?.Item;
+        }
 
         protected override IEnumerable<DeserializedObjectFromFile<SMConfig>> OnAllConfigurationsWasReadFromRepository(IEnumerable<DeserializedObjectFromFile<SMConfig>> configs)
         {

@@ -9,6 +9,7 @@
 using LanmeNo.Utilities;
 using System.Windows;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Configuration;
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.Repository.Common;
 using LanmeNo.Repository.Configuration;
 using LanmeNo.Revit.Extentions.Utilities;

@@ -20,6 +20,7 @@ using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins;
+using JoinTypes = LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using LanmeNo.Revit.UnitUtilities;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies;

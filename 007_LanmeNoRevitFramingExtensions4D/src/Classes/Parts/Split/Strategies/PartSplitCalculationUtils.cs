@@ -15,7 +15,7 @@ using System.Linq;
 public static class PartSplitCalculationUtils
 {
     public static List<SplittingCurve> GenerateHorizontalSplitLines(
-        Autodesk.Revit.DB.Part part,
+        this Autodesk.Revit.DB.Part part,
         LanmeNo.WorkshopDrawings.Model.TwoBoundingPlanes bp,
         FrameVectorBase frameVectors,
         SheetDimensions dimensions,
