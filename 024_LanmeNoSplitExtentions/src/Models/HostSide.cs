@@ -4,6 +4,7 @@
  */
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using LanmeNo.SplitExtentions.Enums;
 
@@ -16,6 +17,10 @@ namespace LanmeNo.SplitExtentions.Models
         public SplitType SplitType { get; set; }
 
         public List<SidePanel> SidePanels { get; set; } = new List<SidePanel>();
+
+        /// <summary>The unique ids of the elements created for the side panels.</summary>
+        [XmlIgnore]
+        public IEnumerable<string> AllCreatedPanelsGuids => SidePanels.Where(sp => !string.IsNullOrEmpty(sp.CreatedElementGUID)).Select(sp => sp.CreatedElementGUID);
 
         /// <summary>True when an element created for one of the side panels is still in the document.</summary>
         public bool ContainsAnyCreatedPanel(Document doc)

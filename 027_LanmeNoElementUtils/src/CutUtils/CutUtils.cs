@@ -17,7 +17,7 @@ namespace LanmeNo.ElementUtils.CutUtils
         /// <param name="elementToCut">Element to cut with another element</param> 
         /// <param name="elementToCutWith">Element to cut with</param>
         /// <returns>Returns true when cut is created</returns>
-        public static bool CutWithVoid(Element elementToCut, Element elementToCutWith, Predicate<Element> allowBeamInBoxToCut = null)
+        public static bool CutWithVoid(this Element elementToCut, Element elementToCutWith, Predicate<Element> allowBeamInBoxToCut = null)
         {
 
             if (BeamUtils.CantCutVoids(elementToCut, elementToCutWith))

@@ -729,5 +729,18 @@ namespace LanmeNo.Geometry.Extensions
             if (!start.IsAlmostEqualTo(end)) result.Add(Line.CreateBound(end, start));
             return result;
         }
+
+        /// <summary>How the two curves meet; disjoint when Revit can't tell.</summary>
+        public static SetComparisonResult GetCurvesIntersectionSetComparisonResult(this Curve curve, Curve other)
+        {
+            try
+            {
+                return curve.Intersect(other);
+            }
+            catch
+            {
+                return SetComparisonResult.Disjoint;
+            }
+        }
     }
 }

@@ -1,3 +1,4 @@
+using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.GeometryUtils;
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer;
