@@ -35,7 +35,9 @@ public enum RoofBeamType
     Sleeper = 64,
     Cripple = 128,
     Outrigger = 256,
-    V = 512
+    V = 512,
+    HipJack = 1024,
+    RidgeJoist = 2048
 }
 
 public struct ShiftDimensionLineItem

@@ -920,7 +920,7 @@ namespace LanmeNo.Geometry
         }
 
 
-        public static CurveArray ConvertToArray(List<Curve> curvesList)
+        public static CurveArray ConvertToArray(this List<Curve> curvesList)
         {
             CurveArray result = new CurveArray();
             try

@@ -420,7 +420,7 @@ namespace LanmeNo.Geometry
         /// <summary>
         /// The points where the curve crosses the face.
         /// </summary>
-        public static List<XYZ> GetIntersections(Curve curve, Face face)
+        public static List<XYZ> GetIntersections(this Curve curve, Face face)
         {
             List<XYZ> result = new List<XYZ>();
             try

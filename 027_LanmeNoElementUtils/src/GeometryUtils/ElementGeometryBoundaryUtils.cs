@@ -127,7 +127,8 @@ namespace LanmeNo.ElementUtils.GeometryUtils
 		/// <param name="thirdVector">The third direction vector.</param>
 		/// <param name="firstPoint">The most distant point of the specified primary direction.</param>
 		/// <param name="lastPoint">The most distant point of the specified primary direction's reverse.</param>
-		public static void GetMostDistantPointsOfElement(this Element element, XYZ mainVector, XYZ secondaryVector, XYZ thirdVector,
+		/// <returns>Whether both points were found.</returns>
+		public static bool GetMostDistantPointsOfElement(this Element element, XYZ mainVector, XYZ secondaryVector, XYZ thirdVector,
 			out XYZ firstPoint, out XYZ lastPoint)
 		{
 			firstPoint = null;
@@ -150,6 +151,7 @@ namespace LanmeNo.ElementUtils.GeometryUtils
 				lastPoint = points.First();
 			}
 			catch { }
+			return firstPoint != null && lastPoint != null;
 		}
 
 

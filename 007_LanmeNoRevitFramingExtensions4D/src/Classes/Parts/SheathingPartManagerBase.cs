@@ -42,7 +42,6 @@ using LanmeNo.Utilities;
 using Type = System.Type;
 using Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes;
 using LanmeNo.Geometry.Extensions;
-using NamedValuePair = LanmeNo.CompoundStructureExtensions.Classes.NamedValuePair;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts
 {

@@ -412,7 +412,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
                   // The vector from the left candidate's midpoint to the right one's decides the
                   // roles: if it points to the leftDir side they are kept, otherwise swapped. An
                   // index of -1 throws here and ends in the outer catch.
-                  if(PointUtils.GetVector(CurveUtils.GetMiddlePointOfCurve(allCurves[indexOfLeftSideByDir]),CurveUtils.GetMiddlePointOfCurve(allCurves[indexOfRightSideByDir])).IsVectorPointingToSide(leftDir,tolerance:0)) 
+                  if(VectorUtils.GetVector(CurveUtils.GetMiddlePointOfCurve(allCurves[indexOfLeftSideByDir]),CurveUtils.GetMiddlePointOfCurve(allCurves[indexOfRightSideByDir])).IsVectorPointingToSide(leftDir,tolerance:0)) 
                     {
                         curveModel.LeftSideCurves.Add(allCurves[indexOfLeftSideByDir]);
                         curveModel.RightSideCurves.Add(allCurves[indexOfRightSideByDir]);

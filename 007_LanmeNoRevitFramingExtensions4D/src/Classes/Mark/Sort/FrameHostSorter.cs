@@ -84,7 +84,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Mark.Sort
                              x => x.IsSelected))
                 {
                     var sMconfig = repo.Configurations.FirstOrDefault(x =>
-                        x.Item.ConfigurationGUID == activeConfiguration.Item.Id);
+                        x.Item.GUID == activeConfiguration.Item.Id);
                     if (sMconfig == null)
                     {
                         sMconfig = repo.Configurations.FirstOrDefault(x =>

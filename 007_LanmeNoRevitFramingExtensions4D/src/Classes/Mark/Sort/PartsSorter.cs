@@ -156,7 +156,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Mark.Sort
                         // entry whose id differs but whose name matches is still used; if neither
                         // matches, SortMark gets null and that selection is skipped.
                         var configDef =
-                            repository.Configurations.FirstOrDefault(x => x.Item.ConfigurationGUID == activeConfiguration.Item.Id) ??
+                            repository.Configurations.FirstOrDefault(x => x.Item.GUID == activeConfiguration.Item.Id) ??
                             repository.Configurations.FirstOrDefault(x => x.Item.ConfigurationName == activeConfiguration.Item.Name);
 
                         SortMark(hosts, configDef?.Item);

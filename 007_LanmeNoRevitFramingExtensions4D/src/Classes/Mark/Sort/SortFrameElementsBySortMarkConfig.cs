@@ -225,7 +225,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Mark.Sort
                 {
                     var configDef =
                         repository.Configurations.FirstOrDefault(x =>
-                            x.Item.ConfigurationGUID == activeConfiguration.Item.Id) ??
+                            x.Item.GUID == activeConfiguration.Item.Id) ??
                         repository.Configurations.FirstOrDefault(x =>
                             x.Item.ConfigurationName == activeConfiguration.Item.Name);
 

@@ -13,6 +13,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LanmeNo.ElementUtils;
 using static LanmeNo.ElementUtils.SelectionFilter;
+using ElementCategoryFilter = LanmeNo.ElementUtils.SelectionFilter.ElementCategoryFilter;
 using LanmeNo.GeometryAnalyzer.Models;
 using LanmeNo.SplitExtentions.Utilities;
 using LanmeNo.SplitExtentions.Models;

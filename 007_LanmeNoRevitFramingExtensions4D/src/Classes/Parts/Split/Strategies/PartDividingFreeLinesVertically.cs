@@ -20,6 +20,7 @@ using LanmeNo.Wpf.Extensions;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.GeometryUtils;
+using GeometryUtils = LanmeNo.ElementUtils.GeometryUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Config;
 using System;
 using System.Collections.Generic;

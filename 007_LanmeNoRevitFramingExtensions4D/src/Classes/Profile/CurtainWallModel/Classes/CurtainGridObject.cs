@@ -620,7 +620,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile.CurtainWallModel.Cla
                 }
                 List<Autodesk.Revit.DB.Curve> countorCurves = new List<Autodesk.Revit.DB.Curve>();
 
-                var startingCurve = LineUtils.NewLineBound(startingEdge.locStartXML.GetXYZ(), startingEdge.locEndXML.GetXYZ());
+                Autodesk.Revit.DB.Curve startingCurve = LineUtils.NewLineBound(startingEdge.locStartXML.GetXYZ(), startingEdge.locEndXML.GetXYZ());
 
                 //get remaining curves
                 List<Autodesk.Revit.DB.Curve> remainingCurves = new List<Autodesk.Revit.DB.Curve>();
