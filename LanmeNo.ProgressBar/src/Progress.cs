@@ -53,6 +53,12 @@ namespace LanmeNo.ProgressBar
             IsShown = false;
         }
 
+        /// <summary>Shows again a progress that was hidden (for a dialog), with the caption, status and count it had.</summary>
+        public static void Reveal()
+        {
+            IsShown = true;
+        }
+
         /// <summary>
         /// Switches from marquee to a counted progress of count steps.
         /// </summary>

@@ -79,7 +79,7 @@ public class FrameVectors : FrameVectorBase
     /// <returns></returns>
     public Transform GetTransformTo(FrameVectors to, XYZ origin)
     {
-        if (GLOBAL_STATE.FRAME_HOST_TYPE == FRAME_HOST_TYPE.WALL)
+        if (GLOBAL_STATE.IsWall())
         {
             return TransformUtils.GetTransformToXYZPlane(LeftToRight, Normal, BottomToTop, to.LeftToRight, to.Normal, to.BottomToTop, origin);
         }

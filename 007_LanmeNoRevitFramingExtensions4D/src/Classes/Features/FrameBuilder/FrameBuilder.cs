@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
 using LanmeNo.ElementUtils;
+using CreateElementUtils = LanmeNo.ElementUtils.CreateElementUtils;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Geometry.Comparers;
 

@@ -18,6 +18,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Features.FrameBuilder
             _fs = fs;
         }
 
+        public FamilySymbol GetSymbol()
+        {
+            return _fs;
+        }
+
         public Level GetLevel(Document doc)
         {
             return LevelUtils.GetAllLevels(doc).FirstOrDefault();

@@ -180,5 +180,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
             }
             return result;
         }
+
+        /// <summary>Gives the parts the framing marks of the host's frame (UpdateAssembly.SetPartsMarkParameters).</summary>
+        public void SetPartsMarkParameters(List<Part> parts, string wallMark, LanmeNo.Revit.FramingExtensions4D.Classes.Mark.StudMarkParameters markParameters,
+            LanmeNo.Revit.FramingExtensions4D.Classes.Mark.MarkConfig markConf)
+        {
+            LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.UpdateAssembly.SetPartsMarkParameters(this, parts, wallMark, markParameters, markConf);
+        }
     }
 }
