@@ -35,5 +35,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Mark
             string words = Regex.Replace(name, "(?<=[a-z0-9])(?=[A-Z])", " ");
             return Localization.GetString("enumStudType" + name, words) + suffix;
         }
+        /// <summary>A top cover or a bottom pad: a plate laid on a top or bottom plate.</summary>
+        public static bool IsTopCoverOrBottomPad(this StudType studType) => studType == StudType.TopCover || studType == StudType.BottomPad;
+
+        /// <summary>The plate a top cover (the top plate) or a bottom pad (the bottom plate) lies on; any other type stays itself.</summary>
+        public static StudType GetTopBottomPlateFromPadCover(this StudType studType) =>
+            studType == StudType.TopCover ? StudType.TopStud : studType == StudType.BottomPad ? StudType.BottomStud : studType;
     }
 }

@@ -5,7 +5,8 @@ using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.ProgressBar;
 using LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
-using LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers.SMNumbering;
+using LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers;
+using LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses.MultiConfig;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark.Numbering;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
@@ -83,7 +84,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Mark.Sort
                              x => x.IsSelected))
                 {
                     var sMconfig = repo.Configurations.FirstOrDefault(x =>
-                        x.Item.ConfigurationGUID == activeConfiguration.Item.Id);
+                        x.Item.GUID == activeConfiguration.Item.Id);
                     if (sMconfig == null)
                     {
                         sMconfig = repo.Configurations.FirstOrDefault(x =>

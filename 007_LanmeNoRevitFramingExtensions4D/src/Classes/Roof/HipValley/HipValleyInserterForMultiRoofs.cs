@@ -13,8 +13,10 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LanmeNo.ElementUtils;
 using static LanmeNo.ElementUtils.SelectionFilter;
+using ElementCategoryFilter = LanmeNo.ElementUtils.SelectionFilter.ElementCategoryFilter;
 using LanmeNo.GeometryAnalyzer.Models;
 using LanmeNo.SplitExtentions.Utilities;
+using LanmeNo.SplitExtentions.Models;
 using LanmeNo.Utilities;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Roof.HipValley
