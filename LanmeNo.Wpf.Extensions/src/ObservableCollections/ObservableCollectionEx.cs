@@ -49,7 +49,6 @@ namespace LanmeNo.Wpf.Extensions.ObservableCollections
         }
 
         /// <summary>Adds the items at the end, one after another.</summary>
-        /// <summary>Adds the items one after another, each telling the view as it comes.</summary>
         public void AddRange(IEnumerable<T> items)
         {
             if (items == null)

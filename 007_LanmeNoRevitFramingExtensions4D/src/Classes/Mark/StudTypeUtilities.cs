@@ -21,8 +21,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Mark
         public static bool IsTopOrBottomPlate(StudType studType) =>
             studType == StudType.TopStud || studType == StudType.BottomStud || studType == StudType.BottomPlate;
 
-        public static bool IsTopCoverOrBottomPad(StudType studType) => studType == StudType.TopCover || studType == StudType.BottomPad;
-
         /// <summary>
         /// The member role's display name (localized by "enumStudType" and the member's name, or else
         /// the member's name in words), followed by suffix. The configuration type and material are
@@ -35,6 +33,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Mark
             string words = Regex.Replace(name, "(?<=[a-z0-9])(?=[A-Z])", " ");
             return Localization.GetString("enumStudType" + name, words) + suffix;
         }
+
         /// <summary>A top cover or a bottom pad: a plate laid on a top or bottom plate.</summary>
         public static bool IsTopCoverOrBottomPad(this StudType studType) => studType == StudType.TopCover || studType == StudType.BottomPad;
 

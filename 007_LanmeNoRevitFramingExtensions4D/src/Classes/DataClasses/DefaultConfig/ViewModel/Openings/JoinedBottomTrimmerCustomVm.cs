@@ -41,16 +41,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
         private bool _isJoinedBottomTrimmerWindowWindow;
 
         /// <summary>The custom join of the bottom trimmers between two joined openings (their double position join).</summary>
-        /// <summary>
-        /// Edits the block of the joined openings' bottom trimmers, drawn to the right as a T connection.
-        /// </summary>
         public JoinedBottomTrimmerCustomVm(JoinedBottomTrimmer joinedBottomTrimmer, bool extendEndsEnabled, StudType studType,
             bool isInstanceConfiguration, TypesFilter typesFilter, Document doc, Prism.Events.IEventAggregator eventAggregator,
             bool isJoinedBottomTrimmerWindowWindow)
             : base(joinedBottomTrimmer.DoublePositionJoin.Block, extendEndsEnabled, studType, isInstanceConfiguration, typesFilter, doc,
                 false, eventAggregator, KingSimpleAndCustomVm.GetOpeningElementBelongs(),
                 isJoinedBottomTrimmerWindowWindow: isJoinedBottomTrimmerWindowWindow)
-                false, eventAggregator, null, FrameOpeningType.StandardOpening, WallJoinType.T, isJoinedBottomTrimmerWindowWindow)
         {
             _joinedBottomTrimmer = joinedBottomTrimmer;
             _isJoinedBottomTrimmerWindowWindow = isJoinedBottomTrimmerWindowWindow;
