@@ -9,7 +9,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 
 namespace LanmeNo.Revit.FramingExtensions4D
 {
-    public static class GLOBAL_SETTINGS
+    public static partial class GLOBAL_SETTINGS
     {
         public static bool OPEN_ALL_TREE;
         public static bool UseShortUpdateWerePossible;
@@ -94,5 +94,8 @@ namespace LanmeNo.Revit.FramingExtensions4D
 
         /// <summary>The stud type headers are created and joined as.</summary>
         public static StudType StandartHeaderStudType = StudType.HeaderStud;
+
+        /// <summary>Below this distance (feet) a nogging edge and an element end are taken as not overlapping.</summary>
+        public const double NOGGING_BOTTOM_TOP_OVERLAP_DELTA = 0.001;
     }
 }

@@ -621,6 +621,12 @@ namespace LanmeNo.ElementUtils
         /// <param name="elements"></param>
         /// <param name="doc"></param>
         /// <returns>Returns list of deleted Ids</returns>
+        /// <summary>Deletes the elements from the document; the document-first form of the same call.</summary>
+        public static ICollection<ElementId> DeleteElements<T>(this Autodesk.Revit.DB.Document doc, IList<T> elements) where T : Autodesk.Revit.DB.Element
+        {
+            return DeleteElements(elements, doc);
+        }
+
         public static ICollection<ElementId> DeleteElements<T>(this IList<T> elements, Autodesk.Revit.DB.Document doc) where T : Autodesk.Revit.DB.Element
         {
             List<ElementId> ids = new List<ElementId>();

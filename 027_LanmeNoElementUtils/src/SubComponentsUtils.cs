@@ -96,7 +96,7 @@ namespace LanmeNo.ElementUtils
         /// </summary>
         /// <param name="superComponent">Super component</param>
         /// <param name="result">List in which all subcomponents are written</param>
-        public static void GetAllSubcomonents(FamilyInstance superComponent, ref List<Element> result)
+        public static void GetAllSubcomonents(this FamilyInstance superComponent, ref List<Element> result)
         {
             try
             {

@@ -1335,7 +1335,7 @@ namespace LanmeNo.Geometry
             return result;
         }
 
-        public static double GetLength(Curve insertCurve)
+        public static double GetLength(this Curve insertCurve)
         {
             try
             {
@@ -1827,7 +1827,7 @@ namespace LanmeNo.Geometry
         }
 
 
-        public static Curve MoveArcOnPlaneWithOrigin(Arc arc, XYZ point)
+        public static Curve MoveArcOnPlaneWithOrigin(this Arc arc, XYZ point)
         {
             try
             {
@@ -2651,7 +2651,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static XYZ GetMostDistantPoint(Curve curve, XYZ direction)
+        public static XYZ GetMostDistantPoint(this Curve curve, XYZ direction)
         {
             try
             {

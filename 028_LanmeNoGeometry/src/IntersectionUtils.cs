@@ -629,7 +629,7 @@ namespace LanmeNo.Geometry
         }
 
         /// <summary>The points where the curve crosses the face (GetIntersections under the name some callers use).</summary>
-        public static List<XYZ> FindIntersectionMethod(Curve curve, Face face) => GetIntersections(curve, face);
+        public static List<XYZ> FindIntersectionMethod(this Curve curve, Face face) => GetIntersections(curve, face);
 
         /// <summary>Whether c lies along with: both its end points on with.</summary>
         public static bool IsCurvesSubsetOrEqual(this Curve c, Curve with) =>

@@ -900,7 +900,7 @@ public static class LineUtils
         return list;
     }
 
-    public static Line GetLineOfMinimalLength(Document document, XYZ startPoint, XYZ direction)
+    public static Line GetLineOfMinimalLength(this Document document, XYZ startPoint, XYZ direction)
     {
         try
         {
@@ -1090,7 +1090,7 @@ public static class LineUtils
         return result;
     }
 
-    public static Line TrimLineToPlane(Line line, Plane plane, bool useRealIntersectionNotProjection)
+    public static Line TrimLineToPlane(this Line line, Plane plane, bool useRealIntersectionNotProjection)
     {
         try
         {

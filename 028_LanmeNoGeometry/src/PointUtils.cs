@@ -250,7 +250,7 @@ namespace LanmeNo.Geometry
             return GetXYZWithZ(p, z);
         }
 
-        public static bool IsPointInBoundLimits(XYZ point, Line boundLine)
+        public static bool IsPointInBoundLimits(this XYZ point, Line boundLine)
         {
             if (!boundLine.IsBound) return false;
             
@@ -309,7 +309,7 @@ namespace LanmeNo.Geometry
             return defaultValue;
         }
 
-        public static double GetDistanceWithSign(XYZ p1, XYZ p2, XYZ positiveVec)
+        public static double GetDistanceWithSign(this XYZ p1, XYZ p2, XYZ positiveVec)
         {
             try
             {
@@ -387,20 +387,20 @@ namespace LanmeNo.Geometry
             return defaultValue;
         }
 
-        public static double ConvertDistanceInSrcVectorToDistanceInDestVector(double distance, XYZ srcVector, XYZ destVector)
+        public static double ConvertDistanceInSrcVectorToDistanceInDestVector(this double distance, XYZ srcVector, XYZ destVector)
         {
             double angle = AngleUtils.GetMinAngle(srcVector, destVector);
             return distance / angle.SafeCos();
         }
 
-        public static double ConvertDistanceInSrcVectorToDistanceInDestVectorDestIsSmaller(double distance,
+        public static double ConvertDistanceInSrcVectorToDistanceInDestVectorDestIsSmaller(this double distance,
             XYZ srcVector, XYZ destVector)
         {
             double angle = AngleUtils.GetMinAngle(srcVector, destVector);
             return distance * angle.SafeCos();
         }
 
-        public static double ConvertDistanceInSrcVectorToDistanceInDestVectorWhenBothArePerpendicular(double distance,
+        public static double ConvertDistanceInSrcVectorToDistanceInDestVectorWhenBothArePerpendicular(this double distance,
             XYZ srcVector, XYZ slopeBetween)
         {
             double angle = AngleUtils.GetMinAngle(srcVector, slopeBetween);

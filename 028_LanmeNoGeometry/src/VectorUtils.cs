@@ -1251,7 +1251,7 @@ namespace LanmeNo.Geometry
         /// <param name="vector"></param>
         /// <param name="horizontalVector"></param>
         /// <returns></returns>
-        public static bool IsSloped(XYZ vector, XYZ horizontalVector)
+        public static bool IsSloped(this XYZ vector, XYZ horizontalVector)
         {
             return VectorUtils.IsVectorsEqualAnySide(vector, horizontalVector) == false;
         }

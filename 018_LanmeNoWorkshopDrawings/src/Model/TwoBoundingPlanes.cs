@@ -3,12 +3,18 @@
  */
 using System;
 using Autodesk.Revit.DB;
+using LanmeNo.Geometry;
 using LanmeNo.Utilities;
 
 namespace LanmeNo.WorkshopDrawings.Model
 {
     public class TwoBoundingPlanes
     {
+        /// <summary>Planes set afterwards.</summary>
+        public TwoBoundingPlanes()
+        {
+        }
+
         public TwoBoundingPlanes(Plane plane1, Plane plane2)
         {
             Plane1 = plane1;
@@ -32,6 +38,60 @@ namespace LanmeNo.WorkshopDrawings.Model
             return pointOnBoundPlaneShouldBeConsideredAsInsideBounds
                 ? toPoint.IsBetween(min, max)
                 : toPoint.IsMoreAndNotEqual(min) && toPoint.IsLessAndNotEqual(max);
+        }
+
+        /// <summary>
+        /// As IsPointBetweenBounds, with the bounds moved out by the tolerance on both sides (in, when it is
+        /// negative).
+        /// </summary>
+        public bool IsPointBetweenBoundsWithTolerance(XYZ point, double tolerance, bool pointOnBoundPlaneShouldBeConsideredAsInsideBounds = true)
+        {
+            XYZ axis = Plane1.Normal.Normalize();
+            double toPoint = axis.DotProduct(point - Plane1.Origin);
+            double toPlane2 = axis.DotProduct(Plane2.Origin - Plane1.Origin);
+            double min = Math.Min(0, toPlane2) - tolerance;
+            double max = Math.Max(0, toPlane2) + tolerance;
+            return pointOnBoundPlaneShouldBeConsideredAsInsideBounds
+                ? toPoint.IsBetween(min, max)
+                : toPoint.IsMoreAndNotEqual(min) && toPoint.IsLessAndNotEqual(max);
+        }
+
+        /// <summary>
+        /// Orders the planes so that Plane1 comes first along the direction; true when they were swapped.
+        /// </summary>
+        public virtual bool ReSortPlanes(XYZ byDirection)
+        {
+            if (byDirection.DotProduct(Plane2.Origin - Plane1.Origin) < 0)
+            {
+                (Plane1, Plane2) = (Plane2, Plane1);
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// The curve's line cut off at the two planes (from where it meets Plane1 to where it meets Plane2);
+        /// the curve's own ends when it runs along them.
+        /// </summary>
+        public Line TrimLineToPlanes(Curve curve)
+        {
+            Line line = curve as Line ?? Line.CreateBound(curve.GetEndPoint(0), curve.GetEndPoint(1));
+            XYZ start = IntersectionUtils.LinePlaneIntersection(Plane1, line);
+            XYZ end = IntersectionUtils.LinePlaneIntersection(Plane2, line);
+            if (start == null || end == null || start.IsAlmostEqualTo(end))
+            {
+                return line;
+            }
+            return Line.CreateBound(start, end);
+        }
+
+        /// <summary>The line through the point from Plane1 to Plane2, across them (along Plane1's normal).</summary>
+        public Line GetLineBetweenBounds(XYZ point)
+        {
+            XYZ axis = Plane1.Normal.Normalize();
+            XYZ start = point - axis * axis.DotProduct(point - Plane1.Origin);
+            XYZ end = point - axis * axis.DotProduct(point - Plane2.Origin);
+            return Line.CreateBound(start, end);
         }
     }
 }

@@ -5,5 +5,8 @@ namespace Autodesk.Revit.DB
     {
         /// <summary>Stand-in only: the number of the object within its element's geometry, as set.</summary>
         public int Id { get; set; }
+
+        /// <summary>Stand-in only: the graphics style (line style, subcategory) the object is drawn with, as set.</summary>
+        public ElementId GraphicsStyleId { get; set; } = ElementId.InvalidElementId;
     }
 }

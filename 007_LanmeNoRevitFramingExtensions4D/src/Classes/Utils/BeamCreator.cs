@@ -130,7 +130,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
         /// <summary>
         /// A member the user pinned is left as it is by every update.
         /// </summary>
-        public static bool IsBeamLocked(Element beam) => beam != null && beam.IsValidObject && beam.Pinned;
+        public static bool IsBeamLocked(this Element beam) => beam != null && beam.IsValidObject && beam.Pinned;
 
         public static void DisallowJoins(FamilyInstance beam)
         {
@@ -216,9 +216,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
 
         public static void SetEndFlange(FamilyInstance beam, double flange, bool keepIfLocked = true) => SetDouble(beam, GLOBAL_PARAMETERS.END_FLANGE, flange);
 
-        public static void SetTopFlange(Element beam, double flange) => SetDouble(beam, PARAM_TOP_FLANGE, flange);
+        public static void SetTopFlange(this Element beam, double flange) => SetDouble(beam, PARAM_TOP_FLANGE, flange);
 
-        public static void SetBottomFlange(Element beam, double flange) => SetDouble(beam, PARAM_BOTTOM_FLANGE, flange);
+        public static void SetBottomFlange(this Element beam, double flange) => SetDouble(beam, PARAM_BOTTOM_FLANGE, flange);
 
         /// <summary>
         /// How far a member reaches past its axis towards the direction: half its width when its width runs that
@@ -234,7 +234,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
         /// <summary>
         /// The reach of a member of the symbol in front of its insertion line: half its width.
         /// </summary>
-        public static double GetFaceOffset(FamilySymbol symbol) => symbol == null ? 0 : symbol.GetB() / 2;
+        public static double GetFaceOffset(this FamilySymbol symbol) => symbol == null ? 0 : symbol.GetB() / 2;
 
         public static void SetExtended(FamilyInstance beam, bool extended)
         {
@@ -268,9 +268,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
 
         public static void SetStartOffset(FamilyInstance beam, double offset) => SetDouble(beam, PARAM_START_OFFSET, offset);
 
-        public static void SetBeamStartIsSplited(FamilyInstance beam) => SetBool(beam, PARAM_START_SPLIT, true);
+        public static void SetBeamStartIsSplited(this Element beam) => SetBool(beam, PARAM_START_SPLIT, true);
 
-        public static void SetBeamEndIsSplited(FamilyInstance beam) => SetBool(beam, PARAM_END_SPLIT, true);
+        public static void SetBeamEndIsSplited(this Element beam) => SetBool(beam, PARAM_END_SPLIT, true);
 
         public static void NullifyInsertLeftRightParameters(Element beam)
         {
@@ -326,7 +326,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
             return angle > Math.PI ? angle - 2 * Math.PI : angle;
         }
 
-        public static double GetSlope(FamilyInstance beam, FrameVectorBase fv, bool rotateBySlope = false) =>
+        public static double GetSlope(this FamilyInstance beam, FrameVectorBase fv, bool rotateBySlope = false) =>
             GetSlope(beam?.GetLocationCurve()?.Curve?.GetVectorOfCurve(), fv, rotateBySlope);
 
         /// <summary>
@@ -471,7 +471,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
         /// <summary>
         /// The roof slope a member of a sloped host carries (the host's slope), and its ends' extension.
         /// </summary>
-        public static void SetRoofSlope(Element beam, VerticalFrameSegment segment, TotalFrame frame, ExtendEndsData extendEnds, bool setSlopeFromBottom = true,
+        public static void SetRoofSlope(this Element beam, VerticalFrameSegment segment, TotalFrame frame, ExtendEndsData extendEnds, bool setSlopeFromBottom = true,
             bool setSlopeFromTop = true, Curve bottomCurve = null, Curve topCurve = null, bool rotate = false, bool finalUpdate = false, bool reverseAxesIfSlope = false,
             bool includeRoundingRoofSlopes = false)
         {
@@ -505,6 +505,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
 
         #region Marks and flags
 
+        /// <summary>Flips the member's facing, where its family lets it.</summary>
+        public static void FlipFacing(this FamilyInstance beam)
+        {
+            if (beam != null && beam.CanFlipFacing) beam.flipFacing();
+        }
+
         public static void SetIsRotated180(FamilyInstance beam, bool rotated) => SetBool(beam, PARAM_ROTATED_180, rotated);
 
         /// <summary>
@@ -527,7 +533,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
             if (SetRotate180ParameterFromCustomJoins) SetIsRotated180(fi, item?.Item?.JoinItemDefinition?.Rotate90 == true);
         }
 
-        public static void SetRowNumber(Element beam, int rowNumber) => SetInt(beam, PARAM_ROW_NUMBER, rowNumber);
+        public static void SetRowNumber(this Element beam, int rowNumber) => SetInt(beam, PARAM_ROW_NUMBER, rowNumber);
 
         public static void SetGroupNumber(Element beam, int groupNumber) => SetInt(beam, PARAM_GROUP_NUMBER, groupNumber);
 
@@ -560,7 +566,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
 
         public static void SetFmEndNumber(FamilyInstance beam, TotalFrame frame, ProfileSegment segment) => SetInt(beam, PARAM_FM_END_NUMBER, segment?.Number ?? 0);
 
-        public static void SetBuildInPlace(Element element, bool buildInPlace) => SetBool(element, GLOBAL_PARAMETERS.BUILD_IN_PLACE, buildInPlace);
+        public static void SetBuildInPlace(this Element element, bool buildInPlace) => SetBool(element, GLOBAL_PARAMETERS.BUILD_IN_PLACE, buildInPlace);
 
         public static bool IsBuildInPlace(Element element) => element != null && element.GetParameterValueAsBooleanNotNullable(GLOBAL_PARAMETERS.BUILD_IN_PLACE);
 

@@ -12,7 +12,7 @@ using LanmeNo.ElementUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 {
-    public class CommonTypeInfoBase
+    public partial class CommonTypeInfoBase
     {
         public CommonTypeInfoBase()
         {

@@ -1439,7 +1439,7 @@ public class DetailsUpdaterBase
                     VerticalHoleInstance vInstance = new VerticalHoleInstance();
                     vInstance.CreatedSegment = new FrameSegment(null);
                     vInstance.CreatedSegment.ProfileCurve.FramingBeamsMngr.FramingBeams = new List<FramingBeam>();
-                    FramingBeamsMngr framingBeamsMngr = vInstance.CreatedSegment.ProfileCurve.FramingBeamsMngr;
+                    FramingBeamsManager framingBeamsMngr = vInstance.CreatedSegment.ProfileCurve.FramingBeamsMngr;
                     framingBeamsMngr.FramingBeams = new List<FramingBeam>();
                     vInstance.CreatedSegment.ProfileCurve.FramingBeamsMngr.AddFramingBeam(new FramingBeam(newBeam));
                     vInstance.HostedOn = VerticalHoleHostType.Top;

@@ -30,5 +30,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
         TopAndFrontEdge = 8,
         ExternalFlangeFace,
         InternalFlangeFace,
+        IfOpenFacePointsToClosedFace,
     }
 }

@@ -160,7 +160,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
             return "-Transaltion missing-";
         }
 
-        public static bool IsLocationOnEdge(InsertLocation insertLocation)
+        public static bool IsLocationOnEdge(this InsertLocation insertLocation)
         {
             return IsLocationOnRearEdge(insertLocation) || IsLocationOnFrontEdge(insertLocation);
         }
@@ -170,27 +170,27 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
             return insertLocation == InsertLocation.BottomAndRearEdge || insertLocation == InsertLocation.TopAndRearEdge;
         }
 
-        public static bool IsLocationOnFrontEdge(InsertLocation insertLocation)
+        public static bool IsLocationOnFrontEdge(this InsertLocation insertLocation)
         {
             return insertLocation == InsertLocation.TopAndFrontEdge || insertLocation == InsertLocation.BottomAndFrontEdge;
         }
 
-        public static bool IsLocationOnSideFaces(InsertLocation insertLocation)
+        public static bool IsLocationOnSideFaces(this InsertLocation insertLocation)
         {
             return insertLocation == InsertLocation.ExternalFlangeFace || insertLocation == InsertLocation.InternalFlangeFace;
         }
 
-        public static bool IsLocationClosedOpenFace(InsertLocation enu)
+        public static bool IsLocationClosedOpenFace(this InsertLocation enu)
         {
             return enu == InsertLocation.OpenFace || enu == InsertLocation.ClosedFace;
         }
 
-        public static bool IsLocationBottom(InsertLocation enu)
+        public static bool IsLocationBottom(this InsertLocation enu)
         {
             return enu == InsertLocation.Bottom || enu == InsertLocation.BottomAndFrontEdge || enu == InsertLocation.BottomAndRearEdge;
         }
 
-        public static bool IsLocationTop(InsertLocation enu)
+        public static bool IsLocationTop(this InsertLocation enu)
         {
             return enu == InsertLocation.Top || enu == InsertLocation.TopAndFrontEdge || enu == InsertLocation.TopAndRearEdge;
         }

@@ -25,10 +25,11 @@ using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.StorageClasses;
 using LanmeNo.Revit.FramingExtensions4D;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Profile;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Base;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Bounding;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins;
 using Autodesk.Revit.DB;
+using FaceClosedLoopsAnalyzer = LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Profile.FaceClosedLoopsAnalyzer;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.SideCutOutOpening
 {

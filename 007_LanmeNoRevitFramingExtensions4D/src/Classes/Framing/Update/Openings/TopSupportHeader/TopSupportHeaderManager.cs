@@ -5,6 +5,7 @@
  * plane and fitted to the standard header's span. It is then dropped by the header height. The
  * result becomes the header's top segment curve.
  */
+using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
