@@ -1543,6 +1543,22 @@ namespace LanmeNo.ElementUtils
     /// </summary>
     /// <param name="beam"></param>
     /// <returns></returns>
+    /// <summary>Sets how far the member reaches past the start of its location line (Revit's start extension).</summary>
+    public static void SetStartExtension(this FamilyInstance beam, double extension)
+    {
+        Parameter p = beam?.get_Parameter(BuiltInParameter.START_EXTENSION);
+        if (p != null && !p.IsReadOnly)
+            p.Set(extension);
+    }
+
+    /// <summary>Sets how far the member reaches past the end of its location line (Revit's end extension).</summary>
+    public static void SetEndExtension(this FamilyInstance beam, double extension)
+    {
+        Parameter p = beam?.get_Parameter(BuiltInParameter.END_EXTENSION);
+        if (p != null && !p.IsReadOnly)
+            p.Set(extension);
+    }
+
     public static double GetB(this Element beam)
     {
       if (beam != null)

@@ -70,6 +70,22 @@ namespace LanmeNo.ElementUtils.CutUtils
         /// <param name="MainBeam">Beam element</param>
         /// <param name="intersectingElements">Intersecting elements (Elements that intersect the beam)</param>
         /// <returns></returns>
+        /// <summary>
+        /// Whether the two elements' bounding boxes meet (touching counts), the quick test before a cut between
+        /// them is tried.
+        /// </summary>
+        public static bool PassesBoundingFilter(this Element element, Element other)
+        {
+            BoundingBoxXYZ a = element?.get_BoundingBox(null);
+            BoundingBoxXYZ b = other?.get_BoundingBox(null);
+            if (a == null || b == null)
+                return false;
+            const double tolerance = 1e-6;
+            return a.Min.X <= b.Max.X + tolerance && b.Min.X <= a.Max.X + tolerance
+                && a.Min.Y <= b.Max.Y + tolerance && b.Min.Y <= a.Max.Y + tolerance
+                && a.Min.Z <= b.Max.Z + tolerance && b.Min.Z <= a.Max.Z + tolerance;
+        }
+
         public static bool UnCutBeamsWithEachOther<T, Y>(Y beam, IEnumerable<T> intersectingElements)
             where T : Element
             where Y : Element
@@ -110,7 +126,7 @@ namespace LanmeNo.ElementUtils.CutUtils
         /// <param name="MainBeam">Beam element</param>
         /// <param name="intersectingElements">Intersecting elements (Elements that intersect the beam)</param>
         /// <returns></returns>
-        public static bool UnCutBeamsWithEachOtherList<T, Y>(IEnumerable<Y> beams, IEnumerable<T> intersectingElements)
+        public static bool UnCutBeamsWithEachOtherList<T, Y>(this IEnumerable<Y> beams, IEnumerable<T> intersectingElements)
             where T : Element
             where Y : Element
         {

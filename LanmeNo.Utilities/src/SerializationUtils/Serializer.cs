@@ -59,6 +59,18 @@ namespace LanmeNo.Utilities.SerializationUtils
             serializer.Serialize(writer, oSerializationObject);
         }
 
+        /// <summary>A copy of the object made by writing it to XML and reading it back (its serialized state only).</summary>
+        public static T CloneObjectByXmlSerialization<T>(T source)
+        {
+            if (source == null)
+                return default;
+            XmlSerializer serializer = new XmlSerializer(typeof(T));
+            using StringWriter writer = new StringWriter();
+            serializer.Serialize(writer, source);
+            using StringReader reader = new StringReader(writer.ToString());
+            return (T)serializer.Deserialize(reader);
+        }
+
         /// <summary>The object as XML text, written with the given serializer.</summary>
         public static string SerializeXmlToString(object oSerializationObject, XmlSerializer serializer)
         {

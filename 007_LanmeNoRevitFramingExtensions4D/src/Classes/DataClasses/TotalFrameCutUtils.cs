@@ -24,7 +24,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
                 RemoveCuts(b);
         }
 
-        public static void RemoveCuts(Element beam)
+        public static void RemoveCuts(this Element beam)
         {
             try
             {

@@ -65,7 +65,7 @@ public static class ExtractFrameRelatedDataFromElement
         return new List<FramingHost>();
     }
 
-    public static FramingHost GetFramedHostObjectFromStud(Element stud)
+    public static FramingHost GetFramedHostObjectFromStud(this Element stud)
     {
         FramingHost host = null;
         try

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.JoinedOpening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Joins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening

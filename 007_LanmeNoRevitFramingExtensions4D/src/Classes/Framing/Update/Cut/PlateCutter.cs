@@ -184,7 +184,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
 				{
 					foreach (var elToCut in openingElementsToCut)
 					{
-						CutUtils.CutUtils.CutWithVoid(plate, elToCut);
+						CutUtils.CutWithVoid(plate, elToCut);
 						// A plate is added once for each opening element it is cut with, so the
 						// list can repeat plates; for example, three bottom plates and two opening
 						// elements give six entries.

@@ -762,7 +762,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
         {
             if (base.ReSortPlanes(byDirection))
             {
-                GenericUtils.SwapUtills.Swap(ref Left, ref Right);
+                SwapUtills.Swap(ref Left, ref Right);
                 return true;
             }
             return false;

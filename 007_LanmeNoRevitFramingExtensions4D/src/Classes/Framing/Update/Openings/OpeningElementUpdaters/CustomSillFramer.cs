@@ -9,6 +9,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using System;
 using System.Linq;
 using LanmeNo.Geometry.Extensions;
+using JetBrains.Annotations;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningElementUpdaters {
 
