@@ -339,7 +339,7 @@ namespace LanmeNo.ElementUtils
         /// </summary>
         /// <param name="element"></param>
         /// <returns></returns>
-        public static ICollection<ElementId> DeleteElement(Element element)
+        public static ICollection<ElementId> DeleteElement(this Element element)
         {
             try
             {

@@ -2887,7 +2887,7 @@ namespace LanmeNo.ElementUtils
             }
         }
 
-        public static void CopyParameterValues(Element from, Element to, List<Tuple<string, string>> parameterNames, Action<Element, string, object> onCopyParameter = null)
+        public static void CopyParameterValues(this Element from, Element to, List<Tuple<string, string>> parameterNames, Action<Element, string, object> onCopyParameter = null)
         {
             try
             {

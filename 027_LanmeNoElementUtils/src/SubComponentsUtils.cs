@@ -211,7 +211,7 @@ namespace LanmeNo.ElementUtils
         /// Method which handle situations in which super components are placed.
         /// </summary>
         /// <param name="elements">List of elements</param>
-        public static List<Element> GetSuperComponents<T>(List<T> elements)
+        public static List<Element> GetSuperComponents<T>(this List<T> elements)
             where T : Element
         {
             List<Element> array = new List<Element>();

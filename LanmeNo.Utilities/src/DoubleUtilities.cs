@@ -87,6 +87,10 @@ namespace LanmeNo.Utilities
         /// <summary>A coordinate rounded to four decimals, as the wall-splitting polygons take it.</summary>
         public static double RoundTruncateSplitWall(double d) => Math.Round(d, 4);
 
+        /// <summary>An angle of plus or minus 90 degrees (in radians, within the tolerance).</summary>
+        public static bool Is90OrMinus90Angle(double angle) =>
+            IsDoublesEqual(angle, Math.PI / 2) || IsDoublesEqual(angle, -Math.PI / 2);
+
         /// <summary>An angle of plus or minus 90 or 270 degrees (in radians, within the tolerance).</summary>
         public static bool Is90Or270AnglePlusOrMinus(double angle) =>
             IsDoublesEqual(Math.Abs(angle), Math.PI / 2) || IsDoublesEqual(Math.Abs(angle), 3 * Math.PI / 2);

@@ -13,6 +13,9 @@ namespace LanmeNo.Utilities
         /// </summary>
         public static string GetTimeStamp() => DateTime.Now.ToString("yyyy-MM-dd");
 
+        /// <summary>True for null, empty, or only white space.</summary>
+        public static bool IsNullOrEmptyOrWhiteSpace(this string text) => string.IsNullOrWhiteSpace(text);
+
         /// <summary>The text with its {0}, {1}, ... placeholders filled from args.</summary>
         public static string FormatText(string text, params object[] args) => string.Format(text, args);
 

@@ -32,6 +32,9 @@ namespace LanmeNo.Geometry.Extensions
         
         public static XYZ EndPoint(this Curve curve, int index) => CurveUtils.GetEndPoint(curve, index);
 
+        /// <summary>The curve's end (its second end point).</summary>
+        public static XYZ EndPoint(this Curve curve) => CurveUtils.GetEndPoint(curve, 1);
+
         public static XYZ OppositeEndPoint(this Curve curve, XYZ p)
         {
             try

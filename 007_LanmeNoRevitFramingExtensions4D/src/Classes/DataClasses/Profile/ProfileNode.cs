@@ -19,5 +19,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
         public Ridge Ridge { get; set; }
 
         public bool IsHighestRidge { get; set; }
+
+        /// <summary>
+        /// A copy of this node that keeps the UID of the node it replaces (as the frame segments' CloneWithUID do),
+        /// so the members recorded under that UID stay with it.
+        /// </summary>
+        public T CloneWithUID<T>(T additionalData) where T : ProfileNode
+        {
+            var retVal = (T)MemberwiseClone();
+            retVal.UID = additionalData.UID;
+            return retVal;
+        }
     }
 }

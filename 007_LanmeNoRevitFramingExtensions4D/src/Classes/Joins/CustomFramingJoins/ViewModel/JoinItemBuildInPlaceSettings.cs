@@ -4,7 +4,7 @@
  */
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel
 {
-    public class JoinItemBuildInPlaceSettings
+    public partial class JoinItemBuildInPlaceSettings
     {
         public bool BuildInPlace { get; set; }
 

@@ -38,15 +38,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement.FetchSettings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
-using LanmeNo.Revit.FramingExtensions4D.Operations.Entry.Frame;
-using LanmeNo.Revit.FramingExtensions4D.Operations.HorizontalDetail.Frame;
-using LanmeNo.Revit.FramingExtensions4D.Operations.ManualEntry.Data;
-using LanmeNo.Revit.FramingExtensions4D.Operations.ManualEntry.Operations.AdditionalElement.Data.Type;
-using LanmeNo.Revit.FramingExtensions4D.Operations.ManualEntry.Operations.Opening;
-using LanmeNo.Revit.FramingExtensions4D.Operations.ManualEntry.Operations.Opening.Data;
-using LanmeNo.Revit.FramingExtensions4D.Standard.DoubleMembers.Views.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Standard.Types.View.Chbanges.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Standard.Types.View.CopyAndFill.Utils;
 using LanmeNo.Revit.MenuBuilder;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Utilities;
@@ -323,7 +314,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Exte
 
             XYZ rightToLeftDirectionUnit = _frame.CommonWallFrameInfo.StartToEndDirection.GetXYZ().Negate();
 
-            BooleanMember extendOpeningsAboveWall =
+            bool? extendOpeningsAboveWall =
                 _frame.CommonWallFrameInfo.ToolsSettings.DissallowJoins;
 
             foreach (var opening in openingsToExtend)

@@ -10,7 +10,6 @@ using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Openings.Preview3D;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
-using static LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Joins
 {

@@ -34,7 +34,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Header;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
-using static LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using static LanmeNo.Revit.FramingExtensions4D.Classes.Enums.HeaderDirectionExtStrategy;
 using System.Linq.Expressions;
 using CsvHelper;

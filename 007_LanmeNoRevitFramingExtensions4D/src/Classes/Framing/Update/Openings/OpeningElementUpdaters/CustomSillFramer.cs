@@ -8,6 +8,7 @@ using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using System;
 using System.Linq;
+using LanmeNo.Geometry;
 using LanmeNo.Geometry.Extensions;
 using JetBrains.Annotations;
 
