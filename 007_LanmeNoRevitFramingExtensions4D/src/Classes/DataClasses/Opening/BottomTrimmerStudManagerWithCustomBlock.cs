@@ -20,5 +20,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
         {
             CustomTrimmerType = customTrimmerType;
         }
+
+        /// <summary>How wide the trimmers of the block stand along the frame.</summary>
+        public double GetWidth(TotalFrame frame, Autodesk.Revit.DB.Document doc)
+        {
+            return CustomTrimmerType?.GetWidth(frame, doc) ?? 0;
+        }
     }
 }

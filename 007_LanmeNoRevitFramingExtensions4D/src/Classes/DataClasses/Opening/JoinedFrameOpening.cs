@@ -9,6 +9,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Configurations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.JoinedOpening;
@@ -85,15 +86,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
             return FindBiggestOpening(header.SharedSegment.SharedBetween)?.OpeningSettings ?? GetMostLeftOpening()?.OpeningSettings;
         }
 
-        /// <summary>The outer kings take the settings of the outermost opening on their side.</summary>
-        public DefaultOpeningFrameInfoBase GetKingSettings(FrameSide side, TotalFrame frame, FramingHost frameHost)
+        /// <summary>The outer kings take the king join of the outermost opening on their side.</summary>
+        public CustomKingType GetKingSettings(FrameSide side, TotalFrame frame, FramingHost frameHost)
         {
-            return GetOutermostOpening(side)?.OpeningSettings;
+            return GetOutermostOpening(side)?.OpeningSettings?.CustomKingType;
         }
 
-        public DefaultOpeningFrameInfoBase GetTrimmerSettings(FrameSide side, TotalFrame frame, FramingHost frameHost)
+        /// <summary>The outer trimmers take the trimmer join of the outermost opening on their side.</summary>
+        public CustomTrimmerType GetTrimmerSettings(FrameSide side, TotalFrame frame, FramingHost frameHost)
         {
-            return GetOutermostOpening(side)?.OpeningSettings;
+            return GetOutermostOpening(side)?.OpeningSettings?.CustomTrimmerType;
         }
 
         private FrameOpening GetOutermostOpening(FrameSide side)

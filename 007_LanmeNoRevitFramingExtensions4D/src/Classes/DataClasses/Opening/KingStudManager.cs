@@ -42,6 +42,49 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
         }
 
         /// <summary>
+        /// The places the side's kings take along the wall, from the opening outwards: the size of each (its
+        /// type's width, or depth when turned by 90°, when all members of a turned item share one place) and the
+        /// spacing before it (none before the first), as the join lays them out.
+        /// </summary>
+        private System.Collections.Generic.List<(double Spacing, double Size)> GetPlacesAlongWall(FrameSide side)
+        {
+            var places = new System.Collections.Generic.List<(double Spacing, double Size)>();
+            var items = CustomKingType?.GetCustomConnection(side == FrameSide.Right)?.Definition?.Items;
+            if (items == null)
+            {
+                return places;
+            }
+            foreach (var item in items.Where(x => x?.JoinItemDefinition?.Count > 0 && x.TypeDefinition != null))
+            {
+                var definition = item.JoinItemDefinition;
+                double size = definition.Rotate90 ? item.TypeDefinition.Depth : item.TypeDefinition.Width;
+                int count = definition.Rotate90 ? 1 : definition.Count;
+                for (int i = 0; i < count; i++)
+                {
+                    places.Add((places.Count == 0 ? 0 : definition.Spacing ?? 0, size));
+                }
+            }
+            return places;
+        }
+
+        /// <summary>How wide the side's kings stand along the wall, leaving out the first king (next to the opening).</summary>
+        public double GetWidthWithoutFirstElement(FrameSide side)
+        {
+            return GetPlacesAlongWall(side).Skip(1).Sum(x => x.Spacing + x.Size);
+        }
+
+        /// <summary>How far the centre of the side's last king stands from the opening side of its first king.</summary>
+        public double GetDistanceToLastKingCenter(FrameSide side)
+        {
+            var places = GetPlacesAlongWall(side);
+            if (places.Count == 0)
+            {
+                return 0;
+            }
+            return places.Sum(x => x.Spacing + x.Size) - places[places.Count - 1].Size / 2;
+        }
+
+        /// <summary>
         /// The size along the wall of the side's first king: its type's width, or depth when the
         /// join turns it by 90°.
         /// </summary>

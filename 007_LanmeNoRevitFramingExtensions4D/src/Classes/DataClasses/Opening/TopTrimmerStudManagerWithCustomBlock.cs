@@ -20,5 +20,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
         {
             CustomTopTrimmerType = customTopTrimmerType;
         }
+
+        /// <summary>How wide the trimmers of the side's block stand along the frame.</summary>
+        public double GetWidth(TotalFrame frame, Autodesk.Revit.DB.Document doc, LanmeNo.Revit.FramingExtensions4D.Frame.FrameSide side)
+        {
+            return CustomTopTrimmerType?.GetCustomConnection(side == LanmeNo.Revit.FramingExtensions4D.Frame.FrameSide.Right)?.GetWidth(frame, doc) ?? 0;
+        }
     }
 }

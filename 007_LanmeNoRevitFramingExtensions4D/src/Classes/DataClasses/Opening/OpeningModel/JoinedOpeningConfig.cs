@@ -15,6 +15,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Layere
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.JoinedOpening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Configurations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Utilities.AppDomainUtils;
 
@@ -49,9 +50,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningM
 
         /// <summary>
         /// The join for an outermost side of a joined opening: the given join with trimmers
-        /// taken from that opening's own trimmer configuration.
+        /// taken from that opening's own trimmer join.
         /// </summary>
-        public static JoinedOpeningConfig ConvertFrom(DefaultOpeningFrameInfoBase openingSettings, JoinedOpeningConfig config, bool isLeft)
+        public static JoinedOpeningConfig ConvertFrom(CustomTrimmerType trimmerType, JoinedOpeningConfig config, bool isLeft)
         {
             JoinedOpeningConfig result = new JoinedOpeningConfig
             {
@@ -68,15 +69,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningM
                 }
             };
 
-            if (openingSettings?.CustomTrimmerType != null)
+            if (trimmerType != null)
             {
                 if (isLeft)
                 {
-                    result.Trimmer.LeftCustom = openingSettings.CustomTrimmerType;
+                    result.Trimmer.LeftCustom = trimmerType;
                 }
                 else
                 {
-                    result.Trimmer.RightCustom = openingSettings.CustomTrimmerType;
+                    result.Trimmer.RightCustom = trimmerType;
                 }
             }
 

@@ -59,6 +59,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer
             return _analyzer?.GetWidth(side) ?? 0;
         }
 
+        /// <summary>The width the trimmers of the left side take along the wall.</summary>
+        public double GetWidthLeft()
+        {
+            return GetOffsetWidth(FrameSide.Left);
+        }
+
         public double GetFirstItemDimension(FrameSide side)
         {
             return _analyzer?.GetFirstItemDimension(side) ?? 0;
@@ -92,6 +98,18 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer
             var passes = _analyzer == null || _analyzer.GetPassThroughDistanceBottom(doc, out distance, out _, out index, side);
             stoppingElement = GetBeamAt(doc, side, index);
             return passes;
+        }
+
+        /// <summary>
+        /// Whether a header (passedElementsAreOnTopOfOpening) or a sill passes over all trimmers of the side;
+        /// firstIntersectingElement is the trimmer beam where it stops, or the outermost one when it passes.
+        /// </summary>
+        public bool PassThroughGetFirstIntersectingElement(Document doc, out FamilyInstance firstIntersectingElement,
+            bool passedElementsAreOnTopOfOpening, StudType headerStudType, FrameSide side)
+        {
+            return passedElementsAreOnTopOfOpening
+                ? GetPassThroughDistanceTop(doc, out _, out firstIntersectingElement, headerStudType, side)
+                : GetPassThroughDistanceBottom(doc, out _, out firstIntersectingElement, side);
         }
 
         public bool TopCanPassThrough(Document doc, StudType headerStudType, FrameSide side)

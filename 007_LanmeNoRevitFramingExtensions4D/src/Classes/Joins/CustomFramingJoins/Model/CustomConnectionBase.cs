@@ -98,6 +98,22 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Mod
         }
 
         /// <summary>
+        /// How wide the join's members are laid out along the frame (the extent of GetBox along the frame's
+        /// left-to-right direction); 0 when it places none.
+        /// </summary>
+        public double GetWidth(TotalFrame frame, Document doc)
+        {
+            var box = GetBox(frame, doc, XYZ.Zero);
+            if (box == null)
+            {
+                return 0;
+            }
+            XYZ x = frame.CommonWallFrameInfo.FrameV.LeftToRight.Normalize();
+            var along = box.GetCorners().Select(p => p.DotProduct(x)).ToList();
+            return along.Max() - along.Min();
+        }
+
+        /// <summary>
         /// Leaves the join in place but lets it place no member.
         /// </summary>
         public void NullifyBeamCount()

@@ -40,6 +40,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Join
 
         public bool IsFromRightReversable { get { return !IsMostLeftInBetweenInJoinedOpening && InsertFromRight == true; } }
 
+        /// <summary>The width of the gap between the two joined openings this in-between stands in.</summary>
+        public double GapBetweenJoinedOpenings()
+        {
+            return InBetween?.GapWidth ?? 0;
+        }
+
         public bool Equals(InBetweenVerticalOpeningJoin other)
         {
             try
