@@ -151,6 +151,78 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
             UID = Guid.NewGuid().ToString();
         }
 
+        /// <summary>
+        /// Takes over the calculated data of the needed segment while keeping this segment's identity (UID) and
+        /// the members placed on it; the nodes it lies between are taken over only when canChangeProfileNodes.
+        /// </summary>
+        public void UpdateInfo(ProfileSegment needed, bool canChangeProfileNodes)
+        {
+            if (needed == null || ReferenceEquals(needed, this))
+            {
+                return;
+            }
+
+            if (canChangeProfileNodes)
+            {
+                LeftNodeUID = needed.LeftNodeUID;
+                RightNodeUID = needed.RightNodeUID;
+            }
+
+            Number = needed.Number;
+            Side = needed.Side;
+            if (ProfileCurve == null)
+            {
+                ProfileCurve = needed.ProfileCurve;
+            }
+            else
+            {
+                ProfileCurve.SetCurve(needed.ProfileCurve?.GetCurve());
+            }
+
+            if (UnCutSegment != null && needed.UnCutSegment != null)
+            {
+                UnCutSegment.UpdateInfo(needed.UnCutSegment, canChangeProfileNodes);
+            }
+            else
+            {
+                UnCutSegment = needed.UnCutSegment;
+            }
+
+            PlaceUncutSegment = needed.PlaceUncutSegment;
+            Pitch = needed.Pitch;
+            PitchOnZPlane = needed.PitchOnZPlane;
+            RoofSlope = needed.RoofSlope;
+            Length = needed.Length;
+            Splits = needed.Splits;
+            VJoinData = needed.VJoinData;
+            SideCutOpeningConnection = needed.SideCutOpeningConnection;
+            LeftLengthen = needed.LeftLengthen;
+            RightLengthen = needed.RightLengthen;
+            CurveFacePlane = needed.CurveFacePlane;
+            IsEndLeft = needed.IsEndLeft;
+            IsEndRight = needed.IsEndRight;
+            IsTConnectionStart = needed.IsTConnectionStart;
+            IsTConnectionEnd = needed.IsTConnectionEnd;
+            StartFlange = needed.StartFlange;
+            EndFlange = needed.EndFlange;
+            StartFlangeType = needed.StartFlangeType;
+            EndFlangeType = needed.EndFlangeType;
+            StartIsCuttedByOpening = needed.StartIsCuttedByOpening;
+            EndIsCuttedByOpening = needed.EndIsCuttedByOpening;
+            StartIsCuttedFlange = needed.StartIsCuttedFlange;
+            EndIsCuttedByFlange = needed.EndIsCuttedByFlange;
+            SlopeP0 = needed.SlopeP0;
+            SlopeP1 = needed.SlopeP1;
+            SlopeP0onZPlane = needed.SlopeP0onZPlane;
+            SlopeP1onZPlane = needed.SlopeP1onZPlane;
+            StartEndAngle = needed.StartEndAngle;
+            LengthenAnalyticalLines0 = needed.LengthenAnalyticalLines0;
+            LengthenAnalyticalLines1 = needed.LengthenAnalyticalLines1;
+            JoinsToOnStart = needed.JoinsToOnStart;
+            JoinsToOnEnd = needed.JoinsToOnEnd;
+            Settings = needed.Settings;
+        }
+
         public List<FamilyInstance> GetAllBeams(Document doc)
         {
             if (ProfileCurve != null)
