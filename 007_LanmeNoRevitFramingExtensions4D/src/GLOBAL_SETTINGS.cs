@@ -13,7 +13,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 
 namespace LanmeNo.Revit.FramingExtensions4D
 {
-    public static class GLOBAL_SETTINGS
+    public static partial class GLOBAL_SETTINGS
     {
         public static bool OPEN_ALL_TREE;
         public static bool UseShortUpdateWerePossible;
@@ -123,5 +123,7 @@ namespace LanmeNo.Revit.FramingExtensions4D
         /// <summary>The configuration types a frame configuration can be made of (all but NONE).</summary>
         public static List<ConfigurationType> GetAvailableConfigurationTypes() =>
             Enum.GetValues(typeof(ConfigurationType)).Cast<ConfigurationType>().Where(x => x != ConfigurationType.NONE).ToList();
+        /// <summary>Below this distance (feet) a nogging edge and an element end are taken as not overlapping.</summary>
+        public const double NOGGING_BOTTOM_TOP_OVERLAP_DELTA = 0.001;
     }
 }

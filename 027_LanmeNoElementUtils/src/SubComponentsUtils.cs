@@ -96,7 +96,7 @@ namespace LanmeNo.ElementUtils
         /// </summary>
         /// <param name="superComponent">Super component</param>
         /// <param name="result">List in which all subcomponents are written</param>
-        public static void GetAllSubcomonents(FamilyInstance superComponent, ref List<Element> result)
+        public static void GetAllSubcomonents(this FamilyInstance superComponent, ref List<Element> result)
         {
             try
             {
@@ -211,7 +211,7 @@ namespace LanmeNo.ElementUtils
         /// Method which handle situations in which super components are placed.
         /// </summary>
         /// <param name="elements">List of elements</param>
-        public static List<Element> GetSuperComponents<T>(List<T> elements)
+        public static List<Element> GetSuperComponents<T>(this List<T> elements)
             where T : Element
         {
             List<Element> array = new List<Element>();

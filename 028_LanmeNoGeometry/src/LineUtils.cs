@@ -900,7 +900,7 @@ public static class LineUtils
         return list;
     }
 
-    public static Line GetLineOfMinimalLength(Document document, XYZ startPoint, XYZ direction)
+    public static Line GetLineOfMinimalLength(this Document document, XYZ startPoint, XYZ direction)
     {
         try
         {
@@ -1091,6 +1091,7 @@ public static class LineUtils
     }
 
     public static Line TrimLineToPlane(this Line line, Plane plane, bool useRealIntersectionNotProjection = false)
+    public static Line TrimLineToPlane(this Line line, Plane plane, bool useRealIntersectionNotProjection)
     {
         try
         {

@@ -40,7 +40,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects
                 return !IsOpenClosedFace(enu);
             }
         }
-        public static bool IsOpenClosedFace(OffsetFromType enu) {
+        public static bool IsOpenClosedFace(this OffsetFromType enu) {
             return enu == OffsetFromType.FromOpenFace || enu == OffsetFromType.FromClosedFace;
         }
         public static void FixOpenClosed(VerticalHolesInfo settings) {
