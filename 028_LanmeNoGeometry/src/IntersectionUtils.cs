@@ -249,6 +249,9 @@ namespace LanmeNo.Geometry
             return null;
         }
 
+        /// <summary>The points the two curves (bound or unbound) meet at.</summary>
+        public static List<XYZ> GetIntersectPoints(this Curve curve1, Curve curve2) => GetIntersectPointsReal(curve1, curve2);
+
         /// <summary>
         /// All points the two curves share (for curves lying along each other, the ends of the
         /// shared piece).

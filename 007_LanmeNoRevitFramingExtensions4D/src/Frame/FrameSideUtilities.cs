@@ -59,7 +59,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Frame
         /// <summary>
         ///  Verifie si un sens d'ouverture required est respecté pour une frame data donnée
         /// </summary>
-        public static bool IsOpeningSideAllowed(FrameSide requiredOpeningSide, FrameSide openingSide)
+        public static bool IsOpeningSideAllowed(this FrameSide requiredOpeningSide, FrameSide openingSide)
         {
             return (requiredOpeningSide == openingSide || (requiredOpeningSide == FrameSide.LeftAndRight && IsValidOpeningSide(openingSide)));
         }

@@ -22,7 +22,8 @@ public enum CNCElementType
     BeamCut,
     Host,
     Holder,
-    Mesh
+    Mesh,
+    All
 }
 
 public interface ISerializableCurve

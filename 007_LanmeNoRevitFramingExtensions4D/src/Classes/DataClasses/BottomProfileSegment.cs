@@ -10,6 +10,8 @@ using LanmeNo.Revit.FramingExtensions4D.Frame;
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 {
     [Serializable]
+    [System.Xml.Serialization.XmlInclude(typeof(BottomLeftProfileSegment))]
+    [System.Xml.Serialization.XmlInclude(typeof(BottomRightProfileSegment))]
     public class BottomProfileSegment : ProfileSegment
     {
         public BottomProfileSegment()

@@ -23,7 +23,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 		public BraceAddPossiton BracingPossition {
 			get 
             {
-				if(_bracingPossition == BraceAddPossiton.Default)
+				if(_bracingPossition == BraceAddPossiton.NONE)
 				{
                     if(BracingToExternalSide)
                     {

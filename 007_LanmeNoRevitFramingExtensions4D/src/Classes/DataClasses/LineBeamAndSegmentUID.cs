@@ -56,7 +56,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
             set;
         }
 
-        public LineBeamAndSegmentUID(Line segmentLine, VerticalFrameSegment verticalSegment, FamilyInstance segmentBeam, StudType typeOStud = StudType.INVALID) : this(segmentLine, verticalSegment?.UID, segmentBeam, typeOStud)
+        public LineBeamAndSegmentUID(Line segmentLine, VerticalFrameSegment verticalSegment, FamilyInstance segmentBeam, StudType type = StudType.INVALID) : this(segmentLine, verticalSegment?.UID, segmentBeam, type)
         {
             VerticalSegment = verticalSegment;
         }
@@ -64,15 +64,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         [System.Xml.Serialization.XmlIgnore]
         public StudType TypeOfStud = StudType.INVALID;
 
-        public LineBeamAndSegmentUID(Line segmentLine, string segmentUid, FamilyInstance segmentBeam, StudType typeOStud = StudType.INVALID)
+        public LineBeamAndSegmentUID(Line segmentLine, string segmentUid, FamilyInstance beam, StudType type = StudType.INVALID)
         {
-            TypeOfStud = typeOStud;
+            TypeOfStud = type;
             SegmentLine = segmentLine;
             SegmentUID = segmentUid;
-            SegmentBeam = segmentBeam;
+            SegmentBeam = beam;
             try
             {
-                SegmentBeamUID = segmentBeam?.UniqueId;
+                SegmentBeamUID = beam?.UniqueId;
             }
             catch { }
         }

@@ -8,7 +8,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
     {
         public static bool AllowRidge(this RidgeType current, RidgeType allowed)
         {
-            return allowed == RidgeType.None || current == allowed ||
+            return allowed == RidgeType.Any || current == allowed ||
                    allowed == RidgeType.NonSteeped && current.IsNonSteeped();
         }
 

@@ -10,6 +10,8 @@ using LanmeNo.Revit.FramingExtensions4D.Frame;
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 {
     [Serializable]
+    [System.Xml.Serialization.XmlInclude(typeof(Plate.Segments.LeftTopProfileSegment))]
+    [System.Xml.Serialization.XmlInclude(typeof(Plate.Segments.RightTopProfileSegment))]
     public class TopProfileSegment : ProfileSegment
     {
         public TopProfileSegment()

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
+using LanmeNo.ElementUtils.ExtensionMethods;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.Revit.Extentions.Calculate.Intersections;

@@ -137,7 +137,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
 		private static List<HostObject> GetFramedHostsInLevel(UIDocument uiDoc, Level level)
 		{
 			List<HostObject> res = new List<HostObject>();
-			FramedHostObejctSelectionFilter sminHosts = new FramedHostObejctSelectionFilter(false);
+			FramedHostObjectSelectionFilter sminHosts = new FramedHostObjectSelectionFilter(false);
 			sminHosts.CheckParts = true;
 			var elementMultiCategoryFilter = new ElementMulticategoryFilter(HostObjectUtilities.GetBuiltInCategoriesFromHostObjectType(ValidFrameHostTypes.GetValidFrameHostTypes()));
 			var stud1 = new ElementLevelFilter(level.Id);

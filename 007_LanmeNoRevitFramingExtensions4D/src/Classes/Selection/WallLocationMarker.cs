@@ -1,9 +1,11 @@
 using Ac.Mui;
 using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using LanmeNo.ElementUtils;
+using LanmeNo.ElementUtils.ExtensionMethods;
 using LanmeNo.ElementUtils.StorageClasses;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.Extentions.Common;
+using LanmeNo.Revit.Extentions.Common.EventHandlers;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
@@ -139,7 +141,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
 
                                     if (logs != null && logs.Count > 0)
                                     {
-                                        var cnclogs = CncElementUtils.ExtractLocationCurvesForTrussMembers(logs, CNCElementType.Log, null);
+                                        var cnclogs = CncElementUtils.ExtractLocationCurvesForTrussMembers(logs, CNCElementType.log, null);
                                         if (cnclogs != null && cnclogs.Count > 0)
                                         {
                                             cnclogs.ForEach(x => x.CollectLengheningData());

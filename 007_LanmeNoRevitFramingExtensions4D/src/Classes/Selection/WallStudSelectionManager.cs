@@ -428,7 +428,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
                 
                 FrameHostStudSelectionFilter studFilter = new FrameHostStudSelectionFilter();
                 ISelectionFilter openingFilter = new OpeningSelectionFilter(true, false);
-                var wallFilter = new FramedHostObejctSelectionFilter(skipFramedWallChecking);
+                var wallFilter = new FramedHostObjectSelectionFilter(skipFramedWallChecking);
 
 
 

@@ -13,7 +13,6 @@ using Services.Search;
 
 using Services;
 
-using static DataClasses.Plate.Segments.SegmentHelper;
 
 public static class VerticalFrameSegmentUtils
 {

@@ -27,6 +27,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes
         /// <summary>The host whose end meets another host's side at a T join.</summary>
         public static bool IsTButt(this WallJoinType joinType) => joinType == WallJoinType.FTI;
 
+        /// <summary>A T join: another host's end meets this host's side.</summary>
+        public static bool IsTJoin(this WallJoinType joinType) => joinType == WallJoinType.T;
+
         /// <summary>The inner side of an L corner, making it or butting against it.</summary>
         public static bool IsInternalLJoins(this WallJoinType joinType) => joinType == WallJoinType.LI || joinType == WallJoinType.FLI;
 

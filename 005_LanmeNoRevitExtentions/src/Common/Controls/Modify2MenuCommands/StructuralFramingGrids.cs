@@ -17,7 +17,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
         {
             StartLocationMark,
             LocationMark,
-            EndLocationMark
+            EndLocationMark,
+            /// <summary>For members stacked along Z (logs): the mark at the member's middle, as LocationMark.</summary>
+            ALongZ
         }
 
         private readonly Document _document;
@@ -30,9 +32,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
         /// <summary>
         /// Writes into the text parameter of each element the mark at its start, middle or end; an
         /// element without a location curve, or a model without two crossing grids, gets none.
+        /// Gives back the elements marked.
         /// </summary>
-        public void SetLocationMarks(List<Element> elements, string parameterName, LocationMarkType locationMarkType, bool showProgress)
+        public List<Element> SetLocationMarks(List<Element> elements, string parameterName, LocationMarkType locationMarkType, bool showProgress = false)
         {
+            List<Element> marked = new List<Element>();
             List<Grid> grids = new FilteredElementCollector(_document).OfClass(typeof(Grid)).Cast<Grid>().Where(g => g.Curve != null).ToList();
             if (showProgress)
             {
@@ -56,8 +60,10 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
                 if (mark != null)
                 {
                     ParameterUtilsAc.SetParameterValue(element, parameterName, mark);
+                    marked.Add(element);
                 }
             }
+            return marked;
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
                     {
                         Plane lPlaneS = LanmeNo.Geometry.PlaneUtils.NewPlane(startToEndDirection, start);
                         var segments = neededModel.LeftSegmentGroup;
-                        var segment = Classes.Utils.ProfileSegmentUtils.GetSegmentClosestToPlane<Classes.DataClasses.Plate.Segments.TopProfileSegment>(lPlaneS, segments.Segments, neededModel.RightSegmentGroup.Segments) as Classes.DataClasses.Plate.Segments.TopProfileSegment;
+                        var segment = Classes.Utils.ProfileSegmentUtils.GetSegmentClosestToPlane<Classes.DataClasses.TopProfileSegment>(lPlaneS, segments.Segments, neededModel.RightSegmentGroup.Segments) as Classes.DataClasses.TopProfileSegment;
                         if (segment != null)
                         {
                             if (!Framing.Update.Openings.SideCutOutOpening.CornerCutOutOpeningManager.IsMostLeftTopBottomProfileCutByCornerOpening(segment))
@@ -68,7 +68,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
                     {
                         Plane rPlaneS = LanmeNo.Geometry.PlaneUtils.NewPlane(startToEndDirection.Negate(), end);
                         var segments = neededModel.LeftSegmentGroup;
-                        var segment = Classes.Utils.ProfileSegmentUtils.GetSegmentClosestToPlane<Classes.DataClasses.Plate.Segments.TopProfileSegment>(rPlaneS, segments.Segments, neededModel.RightSegmentGroup.Segments) as Classes.DataClasses.Plate.Segments.TopProfileSegment;
+                        var segment = Classes.Utils.ProfileSegmentUtils.GetSegmentClosestToPlane<Classes.DataClasses.TopProfileSegment>(rPlaneS, segments.Segments, neededModel.RightSegmentGroup.Segments) as Classes.DataClasses.TopProfileSegment;
                         if (segment != null)
                         {
                             if (!Framing.Update.Openings.SideCutOutOpening.CornerCutOutOpeningManager.IsMostRightTopBottomProfileCutByCornerOpening(segment))
@@ -94,7 +94,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
                     {
                         Plane leftPlaneL = LanmeNo.Geometry.PlaneUtils.NewPlane(startToEndDirection, frameManager.WallConnectionInfoValidForLenthenAnalytical.CoreStart);
                         var segments = neededModel.LeftSegmentGroup;
-                        var segment = Classes.Utils.ProfileSegmentUtils.GetSegmentClosestToPlane<Classes.DataClasses.Plate.Segments.TopProfileSegment>(leftPlaneL, segments.Segments, neededModel.RightSegmentGroup.Segments) as Classes.DataClasses.Plate.Segments.TopProfileSegment;
+                        var segment = Classes.Utils.ProfileSegmentUtils.GetSegmentClosestToPlane<Classes.DataClasses.TopProfileSegment>(leftPlaneL, segments.Segments, neededModel.RightSegmentGroup.Segments) as Classes.DataClasses.TopProfileSegment;
                         if (segment != null)
                         {
                             if (FramingJoins.JoinTypes.WallJoinTypeUtils.IsVJoin(frameManager.WallConnectionInfoValidForLenthenAnalytical.CoreStartInfo.Wall0JoinType))
@@ -129,7 +129,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
                     {
                         Plane rightPlaneL = LanmeNo.Geometry.PlaneUtils.NewPlane(startToEndDirection.Negate(), frameManager.WallConnectionInfoValidForLenthenAnalytical.CoreEnd);
                         var segmentss = neededModel.LeftSegmentGroup;
-                        var segment = Classes.Utils.ProfileSegmentUtils.GetSegmentClosestToPlane<Classes.DataClasses.Plate.Segments.TopProfileSegment>(rightPlaneL, segmentss.Segments, neededModel.RightSegmentGroup.Segments) as Classes.DataClasses.Plate.Segments.TopProfileSegment;
+                        var segment = Classes.Utils.ProfileSegmentUtils.GetSegmentClosestToPlane<Classes.DataClasses.TopProfileSegment>(rightPlaneL, segmentss.Segments, neededModel.RightSegmentGroup.Segments) as Classes.DataClasses.TopProfileSegment;
                         if (segment != null)
                         {
                             if (FramingJoins.JoinTypes.WallJoinTypeUtils.IsVJoin(frameManager.WallConnectionInfoValidForLenthenAnalytical.CoreEndInfo.Wall0JoinType))

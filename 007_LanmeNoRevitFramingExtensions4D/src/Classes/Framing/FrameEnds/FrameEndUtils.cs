@@ -45,10 +45,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
         }
         static void FindSideSegmentsJoinsTo(System.Collections.Generic.List<EndFrameSegment> sideSegments,
             ConnectsToTopBottomProfileHelper helper,
-            LeftProfileSegmentGroup<Classes.DataClasses.Plate.Segments.TopProfileSegment> topLeftSegmentGroup,
-            RightProfileSegmentGroup<Classes.DataClasses.Plate.Segments.TopProfileSegment> topRightSegmentGroup,
-            LeftProfileSegmentGroup<Classes.DataClasses.Plate.Segments.BottomProfileSegment> bottomLeftSegmentGroup,
-            RightProfileSegmentGroup<Classes.DataClasses.Plate.Segments.BottomProfileSegment> bottomRightSegmentGroup)
+            LeftProfileSegmentGroup<Classes.DataClasses.TopProfileSegment> topLeftSegmentGroup,
+            RightProfileSegmentGroup<Classes.DataClasses.TopProfileSegment> topRightSegmentGroup,
+            LeftProfileSegmentGroup<Classes.DataClasses.BottomProfileSegment> bottomLeftSegmentGroup,
+            RightProfileSegmentGroup<Classes.DataClasses.BottomProfileSegment> bottomRightSegmentGroup)
         {
             foreach (var segment in sideSegments)
             {

@@ -4,6 +4,7 @@
  * element it is measured from, its cut, side and row. AdditionalVerticalBlockSettingsUtils.Migrate
  * turns them into a block and lock settings; AdditionalElementManager keeps the last used ones.
  */
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.AdditionalVerticalBlock;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Common;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
@@ -52,5 +53,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
         public BridgingCutType CutType { get; set; }
 
         public BraceAddPossiton AddToSide { get; set; } = BraceAddPossiton.ToCenter;
+
+        private AdditionalVerticalBlockSettings _settings;
+
+        /// <summary>
+        ///     The element's block and lock settings; settings saved before blocks are made from the fields above.
+        /// </summary>
+        public AdditionalVerticalBlockSettings Settings
+        {
+            get => _settings ??= AdditionalVerticalBlockSettingsUtils.Migrate(this);
+            set => _settings = value;
+        }
     }
 }

@@ -31,7 +31,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.GroupU
 			Group g = FrameGroupUtils.PromtToSelctGroup(_uiDoc);
 			if(g!=null)
 			{
-				FramedHostObejctSelectionFilter hostFilter = new FramedHostObejctSelectionFilter(false);
+				FramedHostObjectSelectionFilter hostFilter = new FramedHostObjectSelectionFilter(false);
 				List<WallAndFrames> walleAndFrames = GroupUtils.GetAllGroupElements(g).Where(x=>hostFilter.AllowElement(x)).Cast<HostObject>().ToList().Select(x=>WallAndFrames.Get(x)).ToList();
 				if(walleAndFrames.Any())
 				{
