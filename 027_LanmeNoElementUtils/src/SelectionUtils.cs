@@ -74,7 +74,7 @@ namespace LanmeNo.ElementUtils
             return null;
         }
 
-        public static List<Element> GetElementsFromSelection(UIDocument activeUiDocument)
+        public static List<Element> GetElementsFromSelection(this UIDocument activeUiDocument)
         {
             List<Element> elements = new List<Element>();
             try
@@ -85,7 +85,7 @@ namespace LanmeNo.ElementUtils
             return elements;
         }
 
-        public static List<Element> GetElementsFromSelection(UIDocument activeUiDocument, ICollection<long> catIds, ISelectionFilter additionalFilter = null)
+        public static List<Element> GetElementsFromSelection(this UIDocument activeUiDocument, ICollection<long> catIds, ISelectionFilter additionalFilter = null)
         {
             List<Element> elements = GetElementsFromSelection(activeUiDocument, additionalFilter);
             if (!elements.IsNullOrEmptyIList())
@@ -100,7 +100,7 @@ namespace LanmeNo.ElementUtils
             return elements;
         }
 
-        public static List<Element> GetElementsFromSelection(UIDocument activeUiDocument, ISelectionFilter filter)
+        public static List<Element> GetElementsFromSelection(this UIDocument activeUiDocument, ISelectionFilter filter)
         {
             List<Element> elements = GetSelectionElements(activeUiDocument);
             try
@@ -764,7 +764,7 @@ namespace LanmeNo.ElementUtils
             return false;
         }
 
-        public static Element PromptUserToSelectInModel(UIDocument uiDoc, ObjectType objectType, string statusPrompt)
+        public static Element PromptUserToSelectInModel(this UIDocument uiDoc, ObjectType objectType, string statusPrompt)
         {
             try
             {
@@ -783,12 +783,12 @@ namespace LanmeNo.ElementUtils
         }
 
         /// <summary>Lets the user pick only elements that pass the element filter.</summary>
-        public static Element PromptUserToSelectInModel(UIDocument uiDoc, ObjectType objectType,
+        public static Element PromptUserToSelectInModel(this UIDocument uiDoc, ObjectType objectType,
             ElementFilter elementFilter, string statusPrompt, bool clearBeforeSelection = true) =>
             PromptUserToSelectInModel(uiDoc, objectType,
                 new SelectionFilter.PredicateSelectionFilter(elementFilter.PassesFilter), statusPrompt, clearBeforeSelection);
 
-        public static Element PromptUserToSelectInModel(UIDocument uiDoc, ObjectType objectType,
+        public static Element PromptUserToSelectInModel(this UIDocument uiDoc, ObjectType objectType,
             ISelectionFilter selectionFilter, string statusPrompt, bool clearBeforeSelection = true)
         {
             try
@@ -1052,7 +1052,7 @@ namespace LanmeNo.ElementUtils
             return (null);
         }
 
-        public static Element PromptUserToSelectInModel(UIDocument uiDoc, ObjectType objectType,
+        public static Element PromptUserToSelectInModel(this UIDocument uiDoc, ObjectType objectType,
             ISelectionFilter selectionFilter, string statusPrompt, out XYZ pickedPoint, bool clearBeforeSelection = true)
         {
             pickedPoint = null;
@@ -1228,11 +1228,11 @@ namespace LanmeNo.ElementUtils
             return familyInstances;
         }
 
-        public static List<Element> GetSelectedElementsOrPrompt(UIDocument uiDoc, ISelectionFilter filter, string message)
+        public static List<Element> GetSelectedElementsOrPrompt(this UIDocument uiDoc, ISelectionFilter filter, string message)
         {
             return GetSelectedElementsOrPrompt(uiDoc, filter, message, ObjectType.Element);
         }
-        public static List<Element> GetSelectedElementsOrPrompt(UIDocument uiDoc, ISelectionFilter filter, string message, ObjectType objectType)
+        public static List<Element> GetSelectedElementsOrPrompt(this UIDocument uiDoc, ISelectionFilter filter, string message, ObjectType objectType)
         {
             List<Element> elements = GetElementsFromSelection(uiDoc, filter);
             int elementsCount = elements.Count;

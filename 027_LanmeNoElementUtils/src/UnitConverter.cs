@@ -12,7 +12,8 @@ public enum LayerType
     Side,
     Eave,
     SecondLayer,
-    None
+    None,
+    Framing
 }
 
 public enum RebarOrientation

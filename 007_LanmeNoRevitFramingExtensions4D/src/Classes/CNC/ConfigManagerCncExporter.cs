@@ -1,6 +1,7 @@
 using Ac.Mui;
 using LanmeNo.CommonControls.UI.GetValueViews;
 using LanmeNo.Utilities;
+using LanmeNo.CommonControls.UI.TreeConfiguration;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Configuration;
 using LanmeNo.Repository.Common;
 using LanmeNo.Repository.Configuration;

@@ -165,6 +165,37 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         }
 
 
+        /// <summary>
+        /// The frames stored on the host, one for each framed layer, read as GetTotalFrameFromElementSingular reads one.
+        /// </summary>
+        public static List<TotalFrame> GetTotalFramesFromElement(this FramingHost host)
+        {
+            var result = new List<TotalFrame>();
+            try
+            {
+                if (host != null)
+                {
+                    Entity entity = GetEntity(host);
+                    if (entity != null && entity.IsValid())
+                    {
+                        var dic = entity.Get<IDictionary<string, string>>(WallFrameDataPerisistance.FieldName);
+                        var layerFrames = GetLayerFramesInfo(dic);
+                        layerFrames.RefreshLayers(host.ParentHost.GetHostObjectType());
+                        foreach (var layer in layerFrames.FramedLayers)
+                        {
+                            TotalFrame tfr = new TotalFrame();
+                            ReadLayerFrame(tfr, dic, layer);
+                            tfr.LayerInfo = layer;
+                            RefreshInfo(tfr, host);
+                            result.Add(tfr);
+                        }
+                    }
+                }
+            }
+            catch { }
+            return result;
+        }
+
         public static XYZ GetTIntersectionPoint(FramingHost framingHost, Wall connectingWall, Classes.Utils.WallAndInteger wai, XYZ intersectionPoint, Curve thisLc, double thisCoreWidth)
         {
             try
@@ -1395,7 +1426,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 
 
 
-        public static TotalFrame GetMainFrame(FramingHost frameHost)
+        public static TotalFrame GetMainFrame(this FramingHost frameHost)
         {
             TotalFrame result = null;
 
@@ -1460,7 +1491,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
             return result;
         }
 
-        public static TotalFrame GetFrame(FramingHost frameHost, DefaultConfig.Config.ConfigurationType configurationType)
+        public static TotalFrame GetFrame(this FramingHost frameHost, DefaultConfig.Config.ConfigurationType configurationType)
         {
             TotalFrame result = null;
 
@@ -1488,7 +1519,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         }
 
 
-        public static TotalFrame GetWoodLogFrame(FramingHost frameHost)
+        public static TotalFrame GetWoodLogFrame(this FramingHost frameHost)
         {
             TotalFrame result = null;
 
@@ -1529,7 +1560,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
             return new List<TotalFrame>();
         }
 
-        public static List<TotalFrame> GetAllTotalFramesFromElement(HostObject frameHost)
+        public static List<TotalFrame> GetAllTotalFramesFromElement(this HostObject frameHost)
         {
 
 

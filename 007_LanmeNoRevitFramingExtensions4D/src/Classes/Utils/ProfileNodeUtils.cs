@@ -5,7 +5,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
 {
     public static class ProfileNodeUtils
     {
-        public static List<BottomProfileNode> SortFromLeftToRight(List<BottomProfileNode> topProfileNodes)
+        public static List<BottomProfileNode> SortFromLeftToRight(this List<BottomProfileNode> topProfileNodes)
         {
             var sorted = new List<BottomProfileNode?>();
             topProfileNodes.FindAll(x => x is BottomLeftProfileNode).ForEach(y => { sorted.Add(y); });
@@ -16,7 +16,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
             return sorted;
         }
 
-        public static List<TopProfileNode> SortFromLeftToRight(List<TopProfileNode> topProfileNodes)
+        public static List<TopProfileNode> SortFromLeftToRight(this List<TopProfileNode> topProfileNodes)
         {
             var sorted = new List<TopProfileNode?>();
             topProfileNodes.FindAll(x => x is TopLeftProfileNode).ForEach(y => { sorted.Add(y); });

@@ -1,5 +1,6 @@
 using LanmeNo.CollectionExtensions;
 using GongSolutions.Wpf.DragDrop;
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using System;
 using System.Windows.Controls;
 

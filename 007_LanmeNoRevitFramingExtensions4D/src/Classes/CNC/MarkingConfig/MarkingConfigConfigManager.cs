@@ -1,6 +1,7 @@
 using LanmeNo.BimCore.Models.Parameters;
 using LanmeNo.Utilities;
 using LanmeNo.Common.Filtering.Model;
+using LanmeNo.CommonControls.UI.TreeConfiguration;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Configuration;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules;

@@ -1,3 +1,4 @@
+using LanmeNo.CommonControls.UI.TreeConfiguration;
 using LanmeNo.Repository.Configuration;
 using Autodesk.Revit.DB;
 using LanmeNo.Repository.Repositories;

@@ -11,6 +11,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs.Cnc;
 
+using LanmeNo.CommonControls.UI.TreeConfiguration.Classes;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Classes.Interfaces;
 using LanmeNo.CommonControls.UI.ItemsSelection;
 

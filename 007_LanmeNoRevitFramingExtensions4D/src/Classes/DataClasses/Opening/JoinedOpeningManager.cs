@@ -6,6 +6,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
     using LanmeNo.CompoundStructureExtensions.Utilities;
     using LanmeNo.ElementExtentions;
     using LanmeNo.ElementUtils;
+    using static LanmeNo.ElementUtils.SelectionFilter;
     using LanmeNo.Geometry;
     using LanmeNo.Geometry.Comparers;
     using LanmeNo.Revit.Extentions.Utilities;

@@ -1,7 +1,8 @@
 /*
  * A node of a frame's top or bottom profile: the point where two profile segments meet, kept with
  * the frame by its id and number, with its distance from the frame's side (DLR) and the ridge
- * standing on it.
+ * standing on it, the segments meeting at it, and what the calculators found about the vertical
+ * stud and perpendicular segments there.
  */
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
 {
@@ -19,5 +20,18 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
         public Ridge Ridge { get; set; }
 
         public bool IsHighestRidge { get; set; }
+
+        /// <summary>The profile segment ending at the node from the left, and the one starting from it to the right.</summary>
+        public string LeftSegmentUID { get; set; }
+
+        public string RightSegmentUID { get; set; }
+
+        /// <summary>Half the pitch a vertical member standing on the node is cut to.</summary>
+        public double HalfPitchForVertical { get; set; }
+
+        public bool NeedsVerticalStud { get; set; }
+
+        /// <summary>Set when a segment meeting at the node is perpendicular to the frame's horizontal.</summary>
+        public PerpendicularSegmentsProfileNodeData PerpendicularInfo { get; set; }
     }
 }
