@@ -1,5 +1,5 @@
 /*
- * Null-tolerant checks on collections.
+ * Null-tolerant checks on collections, and the items lists share.
  */
 using System.Collections.Generic;
 
@@ -23,5 +23,17 @@ namespace LanmeNo.Utilities
 
         /// <summary>True for a null sequence and for a sequence without items.</summary>
         public static bool IsNullOrEmptyList<T>(this IEnumerable<T> source) => source == null || !System.Linq.Enumerable.Any(source);
+
+        /// <summary>The items every one of the lists holds (a null list holds none); empty for no lists.</summary>
+        public static List<T> GetCommonList<T>(List<List<T>> lists)
+        {
+            var common = new List<T>();
+            if (lists == null || lists.Count == 0)
+                return common;
+            common.AddRange(lists[0] ?? new List<T>());
+            foreach (var list in lists)
+                common = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Intersect(common, list ?? new List<T>()));
+            return common;
+        }
     }
 }

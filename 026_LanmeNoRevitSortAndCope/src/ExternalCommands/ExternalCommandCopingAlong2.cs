@@ -65,5 +65,43 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
             }
             return Result.Succeeded;
         }
+
+        /// <summary>
+        /// Copes the given beams along the main beam (a brace, as a rule): without reverse the main beam
+        /// cuts the beams, with reverse the beams cut the main beam. Steel members and useCut make a
+        /// solid cut; otherwise a cope is added and given the coping distance. With onlyIntersecting only
+        /// beams whose solids meet the main beam's are taken. Needs an open transaction.
+        /// </summary>
+        public static void MakeCoping2EPP3(Document doc, FamilyInstance mainBeam, List<FamilyInstance> beams, bool isSteel,
+            double copingDistance, bool reverse, bool useCut, bool onlyIntersecting = false)
+        {
+            if (doc == null || mainBeam == null || beams == null)
+                return;
+            var intersectsMain = new ElementIntersectsElementFilter(mainBeam);
+            foreach (FamilyInstance beam in beams)
+            {
+                try
+                {
+                    if (beam == null || beam.Id == mainBeam.Id)
+                        continue;
+                    if (onlyIntersecting && !intersectsMain.PassesFilter(beam))
+                        continue;
+                    FamilyInstance cutting = reverse ? beam : mainBeam;
+                    FamilyInstance cut = reverse ? mainBeam : beam;
+                    if (isSteel || useCut)
+                    {
+                        if (SolidSolidCutUtils.CanElementCutElement(cutting, cut, out CutFailureReason _))
+                            SolidSolidCutUtils.AddCutBetweenSolids(doc, cut, cutting);
+                    }
+                    else if (cut.AddCoping(cutting))
+                    {
+                        ParameterUtilsAc.GetParameter(cut, (BuiltInParameter)(-1001559L))?.Set(copingDistance);
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
+        }
     }
 }

@@ -53,7 +53,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         {
             try
             {
-                if (topSegment != null && TopPlateUpdater.PlateShouldRotateBySegmentsFace(topSegment, frame))
+                if (topSegment != null && BottomPlateUpdater.PlateShouldRotateBySegmentsFace(topSegment, frame))
                     return !topSegment.CurveFacePlane.Plane.Normal.Z.IsZero();
             }
             catch

@@ -165,37 +165,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         }
 
 
-        /// <summary>
-        /// The frames stored on the host, one for each framed layer, read as GetTotalFrameFromElementSingular reads one.
-        /// </summary>
-        public static List<TotalFrame> GetTotalFramesFromElement(this FramingHost host)
-        {
-            var result = new List<TotalFrame>();
-            try
-            {
-                if (host != null)
-                {
-                    Entity entity = GetEntity(host);
-                    if (entity != null && entity.IsValid())
-                    {
-                        var dic = entity.Get<IDictionary<string, string>>(WallFrameDataPerisistance.FieldName);
-                        var layerFrames = GetLayerFramesInfo(dic);
-                        layerFrames.RefreshLayers(host.ParentHost.GetHostObjectType());
-                        foreach (var layer in layerFrames.FramedLayers)
-                        {
-                            TotalFrame tfr = new TotalFrame();
-                            ReadLayerFrame(tfr, dic, layer);
-                            tfr.LayerInfo = layer;
-                            RefreshInfo(tfr, host);
-                            result.Add(tfr);
-                        }
-                    }
-                }
-            }
-            catch { }
-            return result;
-        }
-
         public static XYZ GetTIntersectionPoint(FramingHost framingHost, Wall connectingWall, Classes.Utils.WallAndInteger wai, XYZ intersectionPoint, Curve thisLc, double thisCoreWidth)
         {
             try
@@ -1548,7 +1517,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 
         #region  GetTotalFrames
 
-        public static List<TotalFrame> GetTotalFramesFromElement(HostObject frameHost)
+        public static List<TotalFrame> GetTotalFramesFromElement(this HostObject frameHost)
         {
 
 
@@ -1635,7 +1604,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         /// </summary>
         /// <param name="element"></param>
         /// <returns></returns>
-        public static List<TotalFrame> GetTotalFramesFromElement(FramingHost element)
+        public static List<TotalFrame> GetTotalFramesFromElement(this FramingHost element)
         {
             List<TotalFrame> result = new List<TotalFrame>();
             try

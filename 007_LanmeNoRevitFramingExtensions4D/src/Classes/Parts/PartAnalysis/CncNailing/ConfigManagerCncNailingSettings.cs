@@ -8,6 +8,7 @@
  */
 using LanmeNo.Utilities;
 using System.Windows;
+using LanmeNo.CommonControls.UI.TreeConfiguration;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Configuration;
 using LanmeNo.Repository.Common;
 using LanmeNo.Repository.Configuration;
