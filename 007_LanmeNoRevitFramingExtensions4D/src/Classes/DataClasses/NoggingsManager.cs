@@ -31,7 +31,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
             get
             {
                 if (_settings == null)
-                    _settings = new NoggingSettings(NoggingSettings, null);
+                    _settings = new NoggingSettings(NoggingSettings, (TotalFrame)null);
                 return _settings;
             }
             set
@@ -53,6 +53,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         }
 
         public FrameSplits Splits { get; set; } = new FrameSplits();
+
+        public bool HasNoggings() => Noggings != null && Noggings.Count > 0;
+
+        public bool HasNoggings2() => Noggings2 != null && Noggings2.Count > 0;
 
         public NoggingsManager() : base()
         {

@@ -113,7 +113,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
                 if (defaultSettings != null)
                 {
                     if (nm == null)
-                        return new NoggingsManager(new NoggingSettings(defaultSettings, null));
+                        return new NoggingsManager(new NoggingSettings(defaultSettings, (TotalFrame)null));
                     else if (nm.Settings.Settings == null || overrideSettings)
                         nm.Settings.Settings = defaultSettings;
                 }

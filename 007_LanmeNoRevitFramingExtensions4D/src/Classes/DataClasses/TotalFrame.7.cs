@@ -375,7 +375,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         {
             if (CommonWallFrameInfo.IsFirstStudSpacingFromSidesCenter())
             {
-                return FrameEndUtils.GetSideFamilySymbolOffset(FrameSide.Left, this, doc);
+                return FrameEndUtils.GetSideFamilySymbolOffset(FrameSide.Left, this, doc, 0);
             }
 
             return 0.0;
@@ -384,7 +384,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         {
             if (CommonWallFrameInfo.IsFirstStudSpacingFromSidesCenter())
             {
-                return FrameEndUtils.GetSideFamilySymbolOffset(FrameSide.Right, this, doc);
+                return FrameEndUtils.GetSideFamilySymbolOffset(FrameSide.Right, this, doc, 0);
             }
 
             return 0.0;

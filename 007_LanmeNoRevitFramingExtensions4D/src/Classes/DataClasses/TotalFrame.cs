@@ -403,7 +403,7 @@ public partial class TotalFrame
         {
             try
             {
-                ExternalCommandCopingAlong.UnCope(doc, beam);
+                ExternalCommandCopingAlong.UnCope(doc, beam, 0);
             }
             catch
             {

@@ -66,7 +66,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
             return pushDir;
         }
 
-        public static TJoinInfo CreateTJoinInfo(Classes.Utils.WallAndInteger wai, Document doc, FramingHost frameHost, Wall connectingWall, HostObjectProfileInLayer currentWallProfile)
+        public static TJoinInfo CreateTJoinInfo(WallAndInteger wai, Document doc, FramingHost frameHost, Wall connectingWall, HostObjectProfileInLayer currentWallProfile)
         {
 
             Line centerLine = GetCenterLine(wai, doc, frameHost, connectingWall, currentWallProfile);
@@ -78,7 +78,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
             };
         }
 
-        public static Line GetCenterLine(Classes.Utils.WallAndInteger wai, Document doc, FramingHost frameHost, Wall connectingWall, HostObjectProfileInLayer currentWallProfile)
+        public static Line GetCenterLine(WallAndInteger wai, Document doc, FramingHost frameHost, Wall connectingWall, HostObjectProfileInLayer currentWallProfile)
         {
             Curve lcConnecting = HostObjectProfileUtilities.GetCoreLayerCurve(connectingWall);
             double thisCoreWidth;
@@ -103,7 +103,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         }
 
 
-        public static XYZ GetTIntersectionPoint(Classes.Utils.WallAndInteger wai, FramingHost frameHost, Wall connectingWall, Curve connectingCoreLine, Curve currentCoreCurve, FrameDatumPlane currentFrameDatumPlane, double currentLayerWidth)
+        public static XYZ GetTIntersectionPoint(WallAndInteger wai, FramingHost frameHost, Wall connectingWall, Curve connectingCoreLine, Curve currentCoreCurve, FrameDatumPlane currentFrameDatumPlane, double currentLayerWidth)
         {
             XYZ point;
             point = currentFrameDatumPlane.CurvePlaneIntersection(connectingCoreLine, true);
@@ -165,7 +165,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         }
 
 
-        public static XYZ GetTIntersectionPoint(FramingHost framingHost, Wall connectingWall, Classes.Utils.WallAndInteger wai, XYZ intersectionPoint, Curve thisLc, double thisCoreWidth)
+        public static XYZ GetTIntersectionPoint(FramingHost framingHost, Wall connectingWall, WallAndInteger wai, XYZ intersectionPoint, Curve thisLc, double thisCoreWidth)
         {
             try
             {

@@ -84,6 +84,9 @@ public class VerticalFrameSegment : IProfileCurve
         ProfileCurve = profileCurve?.ProfileCurve;
         UID = uid;
     }
+    public VerticalFrameSegment(Curve curve) : this(curve, 0, FrameSide.Undefined)
+    {
+    }
     public VerticalFrameSegment(Curve curve, int number, FrameSide side)
     {
         ProfileCurve = new LanmeNo.Revit.FramingExtensions4D.Classes.Profile.ProfileCurve(curve);

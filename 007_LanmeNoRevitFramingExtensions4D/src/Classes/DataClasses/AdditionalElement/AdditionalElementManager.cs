@@ -67,7 +67,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
                 // Built on first read from AdditionalHorElementSettings, which may be null, and
                 // cached after that; assigning null makes the next read build it again.
                 _additionalHorizontalElementSettings ??=
-                    new NoggingSettings(AdditionalHorElementSettings, null);
+                    new NoggingSettings(AdditionalHorElementSettings, (TotalFrame)null);
                 return _additionalHorizontalElementSettings;
             }
             set => _additionalHorizontalElementSettings = value;
