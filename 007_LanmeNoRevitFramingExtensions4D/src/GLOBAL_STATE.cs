@@ -55,6 +55,26 @@ namespace LanmeNo.Revit.FramingExtensions4D
 
         public static bool IsWoodWall() => IsWall() && IsWoodTool();
 
+        /// <summary>
+        /// The categories of the hosts the tool frames (walls, floors or roofs; all three for CLT), with parts when asked.
+        /// </summary>
+        public static List<BuiltInCategory> GetBuiltinCategoriesOfTool(bool includeParts)
+        {
+            var categories = FRAME_HOST_TYPE switch
+            {
+                FrameHostType.WallFrame => new List<BuiltInCategory> { BuiltInCategory.OST_Walls },
+                FrameHostType.FloorFrame => new List<BuiltInCategory> { BuiltInCategory.OST_Floors },
+                FrameHostType.RoofFrame or FrameHostType.RafterFrame => new List<BuiltInCategory> { BuiltInCategory.OST_Roofs },
+                _ => new List<BuiltInCategory> { BuiltInCategory.OST_Walls, BuiltInCategory.OST_Floors, BuiltInCategory.OST_Roofs }
+            };
+            if (includeParts)
+                categories.Add(BuiltInCategory.OST_Parts);
+            return categories;
+        }
+
+        public static List<long> GetBuiltinCategoriesOfToolInt(bool includeParts) =>
+            GetBuiltinCategoriesOfTool(includeParts).Select(x => (long)x).ToList();
+
         public static bool IsFloorConcrete() => IsFloor() && IsConcreteTool();
 
         /// <summary>

@@ -159,6 +159,11 @@ namespace LanmeNo.ElementUtils {
                 .Where(e => e.Id != element.Id).ToList() ?? new List<Element>();
         }
 
+        /// <summary>The other family instances whose bounding boxes meet this element's.</summary>
+        public static List<FamilyInstance> GetFamilyInstancesByBoundingBoxXYZ(this Element element) {
+            return element.GetElementsByBoundingBoxXYZ(true).OfType<FamilyInstance>().ToList();
+        }
+
 
         /// <summary>
         /// Builds a cube centred on the point with half-size distance in internal units. For

@@ -735,7 +735,7 @@ namespace LanmeNo.ElementUtils
         #endregion
 
         #region Get BuiltIn Category From Host Object Type
-        public static ICollection<BuiltInCategory> GetBuiltInCategoriesFromHostObjectType(List<Type> frameHostTypes)
+        public static ICollection<BuiltInCategory> GetBuiltInCategoriesFromHostObjectType(this List<Type> frameHostTypes)
         {
             var result = new List<BuiltInCategory>();
 

@@ -899,7 +899,7 @@ namespace LanmeNo.Geometry
         }
 
 
-        public static bool IsPointOnMiddleOfCurveNotOnEnds(Curve curve, XYZ point)
+        public static bool IsPointOnMiddleOfCurveNotOnEnds(this Curve curve, XYZ point)
         {
             try
             {
@@ -1252,7 +1252,7 @@ namespace LanmeNo.Geometry
         ///     from curve1 end point 0 to projection of curve1 end point 0 on curve2.
         /// </summary>
         /// <returns></returns>
-        public static XYZ GetTranslateVectorBetweenParallelLines(Curve curve1, Curve curve2)
+        public static XYZ GetTranslateVectorBetweenParallelLines(this Curve curve1, Curve curve2)
         {
             try
             {
@@ -2387,7 +2387,7 @@ namespace LanmeNo.Geometry
             return curvePoints;
         }
 
-        public static List<EndPoint> GetEndPointsWithIndex(IEnumerable<Curve> curves)
+        public static List<EndPoint> GetEndPointsWithIndex(this IEnumerable<Curve> curves)
         {
             var curvePoints = new List<EndPoint>();
             if (curves != null)

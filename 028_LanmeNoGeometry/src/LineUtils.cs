@@ -751,7 +751,7 @@ public static class LineUtils
         return null;
     }
 
-    public static Line GetCommonLine2(Line left, Line right, XYZ linesLiesOnPlaneNormal, XYZ resultLiesOnPlaneNormal, XYZ leftVector, bool getCommonLineOnLeftOneNotInMiddle = false)
+    public static Line GetCommonLine2(this Line left, Line right, XYZ linesLiesOnPlaneNormal, XYZ resultLiesOnPlaneNormal, XYZ leftVector, bool getCommonLineOnLeftOneNotInMiddle = false)
     {
         try
         {

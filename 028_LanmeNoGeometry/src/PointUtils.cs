@@ -348,7 +348,7 @@ namespace LanmeNo.Geometry
             return DoubleUtilities.IsZero(PointUtils.GetDistance(point, point2, vector));
         }
 
-        public static double GetDistanceToPlaneWithSign(Plane plane, XYZ point)
+        public static double GetDistanceToPlaneWithSign(this Plane plane, XYZ point)
         {
             try
             {

@@ -17,7 +17,7 @@ namespace LanmeNo.CompoundStructureExtensions.Utilities {
 
         //***************************- CORE LAYER -********************************
 
-        public static CompoundStructureLayerInfo GetCoreLayer(HostObject host, bool takeFirstIfMany = false, bool takeAnyIfNoneFound = false) {
+        public static CompoundStructureLayerInfo GetCoreLayer(this HostObject host, bool takeFirstIfMany = false, bool takeAnyIfNoneFound = false) {
             try {
                 List<CompoundStructureLayerInfo> coreLayers = GetCoreLayers(host);
                 if (coreLayers != null && coreLayers.Count > 0) {

@@ -638,7 +638,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
 
         public static ISelectionFilter GetHostObjectSelectionFilter( bool includeParts=false, ISelectionFilter additionalFilter = null)
         {
-            ISelectionFilter wallSelectionFilter = new ElementCategoryFilter(GLOBAL_STATE.GetBuiltinCategoriesOfTool(includeParts).ToArray(), false);
+            ISelectionFilter wallSelectionFilter = new SelectionFilter.ElementCategoryFilter(GLOBAL_STATE.GetBuiltinCategoriesOfTool(includeParts).ToArray(), false);
 
             if (additionalFilter != null)
             {
@@ -883,7 +883,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
 
             try
             {
-                ISelectionFilter filter = new FramingAssemblySelectionFilter();
+                ISelectionFilter filter = new FramingAssemblySelectionFilter(false);
                 ISelectionFilter fullFilter = filter;
 
                 if (additionalOrFilter != null)

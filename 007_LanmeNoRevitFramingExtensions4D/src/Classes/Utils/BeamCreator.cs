@@ -84,7 +84,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
         /// <summary>
         /// The beam's Z justification (centre unless the frame says otherwise) and its facing from left to right.
         /// </summary>
-        public static void SetCenterAndOtherCommonParameters(Element beam, TotalFrame.CreateBeamSettings settings, bool moveToWallTopDist = false, bool? rotate180 = null)
+        public static void SetCenterAndOtherCommonParameters(this Element beam, TotalFrame.CreateBeamSettings settings, bool moveToWallTopDist = false, bool? rotate180 = null)
         {
             if (beam == null || settings == null) return;
             beam.get_Parameter(BuiltInParameter.Z_JUSTIFICATION)?.Set((int)settings.ZJusztification);
@@ -132,7 +132,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
         /// </summary>
         public static bool IsBeamLocked(Element beam) => beam != null && beam.IsValidObject && beam.Pinned;
 
-        public static void DisallowJoins(FamilyInstance beam)
+        public static void DisallowJoins(this FamilyInstance beam)
         {
             DisallowJoin(beam, 0);
             DisallowJoin(beam, 1);
@@ -213,6 +213,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
         }
 
         public static void SetStartFlange(FamilyInstance beam, double flange, bool keepIfLocked = true) => SetDouble(beam, GLOBAL_PARAMETERS.START_FLANGE, flange);
+
+        public static double GetStartFlange(this FamilyInstance beam) => beam?.GetParameterValueAsDoubleNotNullable(GLOBAL_PARAMETERS.START_FLANGE) ?? 0;
+
+        public static double GetEndFlange(this FamilyInstance beam) => beam?.GetParameterValueAsDoubleNotNullable(GLOBAL_PARAMETERS.END_FLANGE) ?? 0;
 
         public static void SetEndFlange(FamilyInstance beam, double flange, bool keepIfLocked = true) => SetDouble(beam, GLOBAL_PARAMETERS.END_FLANGE, flange);
 
@@ -453,9 +457,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
             SetDouble(beam, GLOBAL_PARAMETERS.SLOPE_ANGLE_START_ON_Z_Plane, segment.Angles.StartAngleOnZPlane);
         }
 
-        public static bool IsStartRotateBySlope(FamilyInstance beam) => beam != null && beam.GetParameterValueAsBooleanNotNullable(PARAM_START_ROTATE_BY_SLOPE);
+        public static bool IsStartRotateBySlope(this FamilyInstance beam) => beam != null && beam.GetParameterValueAsBooleanNotNullable(PARAM_START_ROTATE_BY_SLOPE);
 
-        public static bool IsEndRotateBySlope(FamilyInstance beam) => beam != null && beam.GetParameterValueAsBooleanNotNullable(PARAM_END_ROTATE_BY_SLOPE);
+        public static bool IsEndRotateBySlope(this FamilyInstance beam) => beam != null && beam.GetParameterValueAsBooleanNotNullable(PARAM_END_ROTATE_BY_SLOPE);
 
         /// <summary>
         /// A distance across a sloped segment measured vertically when the member is not rotated by the slope:

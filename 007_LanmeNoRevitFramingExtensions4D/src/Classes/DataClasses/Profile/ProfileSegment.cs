@@ -152,6 +152,69 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
             UID = Guid.NewGuid().ToString();
         }
 
+        /// <summary>
+        ///     Takes the needed segment's geometry and calculated data (as the profile calculators found them) while
+        ///     keeping this segment's identity, beams, splits and settings; the nodes it runs between are taken only
+        ///     when they may change.
+        /// </summary>
+        public void UpdateInfo(ProfileSegment needed, bool canChangeProfileNodes)
+        {
+            if (needed == null || ReferenceEquals(needed, this))
+            {
+                return;
+            }
+
+            if (ProfileCurve == null)
+            {
+                ProfileCurve = new ProfileCurve(needed.ProfileCurve?.GetCurve());
+            }
+            else
+            {
+                ProfileCurve.SetCurve(needed.ProfileCurve?.GetCurve());
+            }
+
+            if (canChangeProfileNodes)
+            {
+                LeftNodeUID = needed.LeftNodeUID;
+                RightNodeUID = needed.RightNodeUID;
+            }
+
+            Number = needed.Number;
+            Side = needed.Side;
+            UnCutSegment = needed.UnCutSegment;
+            PlaceUncutSegment = needed.PlaceUncutSegment;
+            Pitch = needed.Pitch;
+            PitchOnZPlane = needed.PitchOnZPlane;
+            RoofSlope = needed.RoofSlope;
+            Length = needed.Length;
+            VJoinData = needed.VJoinData;
+            SideCutOpeningConnection = needed.SideCutOpeningConnection;
+            LeftLengthen = needed.LeftLengthen;
+            RightLengthen = needed.RightLengthen;
+            CurveFacePlane = needed.CurveFacePlane;
+            IsEndLeft = needed.IsEndLeft;
+            IsEndRight = needed.IsEndRight;
+            IsTConnectionStart = needed.IsTConnectionStart;
+            IsTConnectionEnd = needed.IsTConnectionEnd;
+            StartFlange = needed.StartFlange;
+            EndFlange = needed.EndFlange;
+            StartFlangeType = needed.StartFlangeType;
+            EndFlangeType = needed.EndFlangeType;
+            StartIsCuttedByOpening = needed.StartIsCuttedByOpening;
+            EndIsCuttedByOpening = needed.EndIsCuttedByOpening;
+            StartIsCuttedFlange = needed.StartIsCuttedFlange;
+            EndIsCuttedByFlange = needed.EndIsCuttedByFlange;
+            SlopeP0 = needed.SlopeP0;
+            SlopeP1 = needed.SlopeP1;
+            SlopeP0onZPlane = needed.SlopeP0onZPlane;
+            SlopeP1onZPlane = needed.SlopeP1onZPlane;
+            StartEndAngle = needed.StartEndAngle;
+            LengthenAnalyticalLines0 = needed.LengthenAnalyticalLines0;
+            LengthenAnalyticalLines1 = needed.LengthenAnalyticalLines1;
+            JoinsToOnStart = needed.JoinsToOnStart;
+            JoinsToOnEnd = needed.JoinsToOnEnd;
+        }
+
         public List<FamilyInstance> GetAllBeams(Document doc)
         {
             if (ProfileCurve != null)

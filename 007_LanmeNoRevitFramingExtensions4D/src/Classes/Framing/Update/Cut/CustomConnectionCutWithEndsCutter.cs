@@ -13,6 +13,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut.Cutters;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.ElementUtils;
+using LanmeNo.Revit.SortAndCope.Utilities;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
 {

@@ -8,6 +8,7 @@
  */
 using System.Linq;
 using LanmeNo.Geometry;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Common;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;

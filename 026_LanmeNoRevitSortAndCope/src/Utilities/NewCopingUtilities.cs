@@ -10,9 +10,8 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut;
 
-namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
+namespace LanmeNo.Revit.SortAndCope.Utilities
 {
     public static class NewCopingUtilities
     {
@@ -39,17 +38,21 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
             return GetBeamsIntersectingBemsEnds(doc, beam, GetStructuralFraming(doc), distance, beam.GetH());
         }
 
-        /// <summary>The given members met by the beam at one of its ends (within twice b, over half of h).</summary>
+        /// <summary>
+        /// The given members met by the beam at one of its ends: those meeting a cylinder of radius twice b and
+        /// height half of h (at least 0.05) around either end of its location curve.
+        /// </summary>
         public static List<FamilyInstance> GetBeamsIntersectingBemsEnds(Document doc, FamilyInstance beam, List<FamilyInstance> allBeams, double b, double h)
         {
-            if (beam == null || allBeams == null)
+            if (beam == null || allBeams == null || !(beam.Location is LocationCurve { Curve: Curve curve }))
             {
                 return new List<FamilyInstance>();
             }
 
-            return CustomConnectionCutWithEndsCutter
-                .GetBeamsIntersectingBeamsEnds(doc, beam, allBeams.Where(x => x != null && x.Id != beam.Id), b, h)
-                .ToList();
+            var height = Math.Max(h, 0.1) / 2;
+            var atStart = new ElementIntersectsSolidFilter(GetProximityCylinder(doc, curve.GetEndPoint(0), height, b * 2));
+            var atEnd = new ElementIntersectsSolidFilter(GetProximityCylinder(doc, curve.GetEndPoint(1), height, b * 2));
+            return allBeams.Where(x => x != null && x.Id != beam.Id && (atStart.PassesFilter(x) || atEnd.PassesFilter(x))).ToList();
         }
 
         /// <summary>The structural framing members of the member's document met at the point (within the member's width).</summary>
@@ -72,7 +75,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
         /// the beam's width over the tangent. With inverse the members are the ones cut.
         /// </summary>
         public static void MakeCoping4SelectedAutomatic(Document doc, FamilyInstance beam, bool isSteel, double copingDistance,
-            ref List<FamilyInstance> beams, bool useCut, bool copeAlongBeam, bool useBAlways, bool inverse)
+            ref List<FamilyInstance> beams, bool useCut, bool copeAlongBeam, bool useBAlways, bool inverse = false)
         {
             if (doc == null || beam == null || beams == null || !(beam.Location is LocationCurve { Curve: Line line }))
             {
