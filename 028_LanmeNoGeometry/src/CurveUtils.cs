@@ -674,7 +674,7 @@ namespace LanmeNo.Geometry
             return false;
         }
 
-        public static bool IsCurvesEqual(Curve c, List<Curve> curves)
+        public static bool IsCurvesEqual(this Curve c, List<Curve> curves)
         {
             try
             {

@@ -210,6 +210,14 @@ namespace LanmeNo.GeometryAnalyzer.Analyzers
             {
                 this.Curve = curve;
             }
+
+            /// <summary>The angle of the sloped face the profile curve joins, kept under this member's name; 0 when none.</summary>
+            public double ThisProfileCurveJoinsToSlopedFaceAtAngle =>
+                GetSetting(nameof(ThisProfileCurveJoinsToSlopedFaceAtAngle), out double angle) ? angle : 0;
+
+            /// <summary>The normal of the sloped face the profile curve joins, kept under this member's name; null when none.</summary>
+            public SerializableXYZ ThisProfileCurveJoinsToSlopedFaceWithNormal =>
+                GetSetting(nameof(ThisProfileCurveJoinsToSlopedFaceWithNormal), out SerializableXYZ normal) ? normal : null;
             /// <summary>
             /// Succeeds only when the stored object is a T: an angle stored as double reads with
             /// GetSetting&lt;double&gt;, but GetSetting&lt;float&gt; returns false and default,

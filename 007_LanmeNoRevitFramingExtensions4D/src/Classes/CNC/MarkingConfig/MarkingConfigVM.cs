@@ -1,9 +1,10 @@
 /*
  * A CNC marking configuration: the marking rules of frames, plates, studs, sheathing, sidings,
- * wooden details and CLT panels, saved as one XML file in the marking configurations folder of an
- * export configuration. Rule sets missing from a file read back are filled with the defaults.
+ * wooden details and CLT panels, and the filters of the members marked, saved as one XML file in
+ * the marking configurations folder of an export configuration. Rule sets missing from a file read back are filled with the defaults.
  */
 using System.IO;
+using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.Repository.Configuration;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Wpf.Extensions.Base;
@@ -33,6 +34,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
         public CNCMarkingRule WoodenDetailsMarkingRules { get; set; }
 
         public CNCMarkingRule CltPanelsMarkingRules { get; set; }
+
+        /// <summary>The filters of the members marked: structural framing, parts, wooden details and CLT panels.</summary>
+        public FilteringRules FilterRules { get; set; }
+
+        public FilteringRules FilterPartsRules { get; set; }
+
+        public FilteringRules FilterDetailsRules { get; set; }
+
+        public FilteringRules FilterCltPanelsRules { get; set; }
 
         /// <summary>The folder of the marking configurations of the export configuration in parentConfigDirectory.</summary>
         public static string GetPath(string parentConfigDirectory) => Path.Combine(parentConfigDirectory, FolderName);

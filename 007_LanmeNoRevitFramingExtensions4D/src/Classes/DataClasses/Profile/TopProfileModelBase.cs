@@ -12,7 +12,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
 
         public RightProfileSegmentGroup<TopProfileSegment> RightSegmentGroup { get; set; } = new RightProfileSegmentGroup<TopProfileSegment>();
 
-        public ProfileSegmentGroup<TopProfileSegment> UnCutSegmentGroup { get; set; } = new ProfileSegmentGroup<TopProfileSegment> { Segments = new List<TopProfileSegment>() };
+        public LeftProfileSegmentGroup<TopProfileSegment> UnCutSegmentGroup { get; set; } = new LeftProfileSegmentGroup<TopProfileSegment>();
 
         public List<TopProfileNode> ProfileNodes { get; set; } = new List<TopProfileNode>();
     }

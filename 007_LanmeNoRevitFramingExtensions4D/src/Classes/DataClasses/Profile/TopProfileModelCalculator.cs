@@ -61,7 +61,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
             {
                 if (topProfileSegment != null)
                 {
-                    topProfileSegment.ProfileCurve.SetCurve(DatumPlane.PushCurveOnPlane(topProfileSegment.ProfileCurve.GetCurve(), pushBackward: false));
+                    topProfileSegment.ProfileCurve.SetCurve(DatumPlane.PushCurveOnPlane(topProfileSegment.ProfileCurve.GetCurve()));
 
                     if (topProfileSegment.Side == FrameSide.Left)
                     {
