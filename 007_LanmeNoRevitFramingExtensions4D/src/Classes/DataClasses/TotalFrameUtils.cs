@@ -2180,7 +2180,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
             {
             }
         }
-        public static void DeleteLayerFromStringMap(IDictionary<String, String> stringMap, NamesInDictionary dicNames)
+        public static void DeleteLayerFromStringMap(IDictionary<String, String> stringMap, HostObjectLayerDictionaryNames dicNames)
         {
             try
             {

@@ -157,7 +157,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Details.Addition
 
                                             inserteds.Add(newDetail);
                                             if (frameHost != null)
-                                                StudInfo.PersistOn(newDetail, frameHost.UniqueId);
+                                                StudInfo.PersistOn(newDetail, frameHost.UniqueId, null);
 
                                             if (newDetail.CanFlipWorkPlane && _configuration.FlipWorkPlane)
                                                 newDetail.IsWorkPlaneFlipped = true;

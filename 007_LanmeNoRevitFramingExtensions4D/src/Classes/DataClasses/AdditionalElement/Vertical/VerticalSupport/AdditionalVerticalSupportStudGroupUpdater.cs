@@ -28,6 +28,7 @@ using LanmeNo.Revit.MenuBuilder;
 using LanmeNo.Revit.UnitUtilities;
 using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils;
+using LanmeNo.ElementUtils.ExtensionMethods;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical.VerticalSupport;
 
