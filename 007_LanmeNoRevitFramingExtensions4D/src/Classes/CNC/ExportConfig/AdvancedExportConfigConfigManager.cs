@@ -8,7 +8,6 @@ using LanmeNo.CommonControls.UI.GetValueViews;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Configuration;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Controls.ViewModels.TreeConfig;
 using LanmeNo.Repository.Configuration;
-using RepoGUIDNShared = LanmeNo.Repository.Configuration.GUIDNameSharedFile;
 using LanmeNo.Common.Filtering.Model;
 using Autodesk.Revit.DB;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;

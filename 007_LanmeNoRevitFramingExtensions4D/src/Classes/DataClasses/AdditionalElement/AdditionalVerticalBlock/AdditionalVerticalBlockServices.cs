@@ -19,7 +19,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms;
 
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
-using LanmeNo.Wpf.Styles.Window;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;

@@ -13,7 +13,6 @@ using Autodesk.Revit.UI;
 using Curve = Autodesk.Revit.DB.Curve;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs;
-using PlacementMethod = LanmeNo.Repository.Enums.PlacementMethod;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal.AddExternalAsAdditonal;
 using System.Windows;
 
