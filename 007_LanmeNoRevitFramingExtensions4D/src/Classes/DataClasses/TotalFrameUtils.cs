@@ -66,7 +66,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
             return pushDir;
         }
 
-        public static TJoinInfo CreateTJoinInfo(Classes.Utils.WallAndInteger wai, Document doc, FramingHost frameHost, Wall connectingWall, HostObjectProfileInLayer currentWallProfile)
+        public static TJoinInfo CreateTJoinInfo(WallAndInteger wai, Document doc, FramingHost frameHost, Wall connectingWall, HostObjectProfileInLayer currentWallProfile)
         {
 
             Line centerLine = GetCenterLine(wai, doc, frameHost, connectingWall, currentWallProfile);
@@ -78,7 +78,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
             };
         }
 
-        public static Line GetCenterLine(Classes.Utils.WallAndInteger wai, Document doc, FramingHost frameHost, Wall connectingWall, HostObjectProfileInLayer currentWallProfile)
+        public static Line GetCenterLine(WallAndInteger wai, Document doc, FramingHost frameHost, Wall connectingWall, HostObjectProfileInLayer currentWallProfile)
         {
             Curve lcConnecting = HostObjectProfileUtilities.GetCoreLayerCurve(connectingWall);
             double thisCoreWidth;
@@ -103,7 +103,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         }
 
 
-        public static XYZ GetTIntersectionPoint(Classes.Utils.WallAndInteger wai, FramingHost frameHost, Wall connectingWall, Curve connectingCoreLine, Curve currentCoreCurve, FrameDatumPlane currentFrameDatumPlane, double currentLayerWidth)
+        public static XYZ GetTIntersectionPoint(WallAndInteger wai, FramingHost frameHost, Wall connectingWall, Curve connectingCoreLine, Curve currentCoreCurve, FrameDatumPlane currentFrameDatumPlane, double currentLayerWidth)
         {
             XYZ point;
             point = currentFrameDatumPlane.CurvePlaneIntersection(connectingCoreLine, true);
@@ -165,7 +165,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         }
 
 
-        public static XYZ GetTIntersectionPoint(FramingHost framingHost, Wall connectingWall, Classes.Utils.WallAndInteger wai, XYZ intersectionPoint, Curve thisLc, double thisCoreWidth)
+        public static XYZ GetTIntersectionPoint(FramingHost framingHost, Wall connectingWall, WallAndInteger wai, XYZ intersectionPoint, Curve thisLc, double thisCoreWidth)
         {
             try
             {
@@ -1395,7 +1395,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 
 
 
-        public static TotalFrame GetMainFrame(FramingHost frameHost)
+        public static TotalFrame GetMainFrame(this FramingHost frameHost)
         {
             TotalFrame result = null;
 
@@ -1460,7 +1460,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
             return result;
         }
 
-        public static TotalFrame GetFrame(FramingHost frameHost, DefaultConfig.Config.ConfigurationType configurationType)
+        public static TotalFrame GetFrame(this FramingHost frameHost, DefaultConfig.Config.ConfigurationType configurationType)
         {
             TotalFrame result = null;
 
@@ -1488,7 +1488,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         }
 
 
-        public static TotalFrame GetWoodLogFrame(FramingHost frameHost)
+        public static TotalFrame GetWoodLogFrame(this FramingHost frameHost)
         {
             TotalFrame result = null;
 
@@ -1517,7 +1517,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 
         #region  GetTotalFrames
 
-        public static List<TotalFrame> GetTotalFramesFromElement(HostObject frameHost)
+        public static List<TotalFrame> GetTotalFramesFromElement(this HostObject frameHost)
         {
 
 
@@ -1604,7 +1604,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         /// </summary>
         /// <param name="element"></param>
         /// <returns></returns>
-        public static List<TotalFrame> GetTotalFramesFromElement(FramingHost element)
+        public static List<TotalFrame> GetTotalFramesFromElement(this FramingHost element)
         {
             List<TotalFrame> result = new List<TotalFrame>();
             try
@@ -2180,7 +2180,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
             {
             }
         }
-        public static void DeleteLayerFromStringMap(IDictionary<String, String> stringMap, NamesInDictionary dicNames)
+        public static void DeleteLayerFromStringMap(IDictionary<String, String> stringMap, HostObjectLayerDictionaryNames dicNames)
         {
             try
             {

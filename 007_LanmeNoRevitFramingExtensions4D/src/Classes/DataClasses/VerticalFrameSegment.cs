@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
+using LanmeNo.ElementUtils.ExtensionMethods;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.Revit.Extentions.Calculate.Intersections;
@@ -82,6 +83,9 @@ public class VerticalFrameSegment : IProfileCurve
     {
         ProfileCurve = profileCurve?.ProfileCurve;
         UID = uid;
+    }
+    public VerticalFrameSegment(Curve curve) : this(curve, 0, FrameSide.Undefined)
+    {
     }
     public VerticalFrameSegment(Curve curve, int number, FrameSide side)
     {

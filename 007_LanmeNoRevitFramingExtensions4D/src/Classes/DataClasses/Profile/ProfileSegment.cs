@@ -12,6 +12,7 @@ using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.SideCutOutOpening;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.Services.Miter;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split;
@@ -154,12 +155,24 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
         /// <summary>
         /// Takes over the calculated data of the needed segment while keeping this segment's identity (UID) and
         /// the members placed on it; the nodes it lies between are taken over only when canChangeProfileNodes.
+        ///     Takes the needed segment's geometry and calculated data (as the profile calculators found them) while
+        ///     keeping this segment's identity, beams, splits and settings; the nodes it runs between are taken only
+        ///     when they may change.
         /// </summary>
         public void UpdateInfo(ProfileSegment needed, bool canChangeProfileNodes)
         {
             if (needed == null || ReferenceEquals(needed, this))
             {
                 return;
+            }
+
+            if (ProfileCurve == null)
+            {
+                ProfileCurve = new ProfileCurve(needed.ProfileCurve?.GetCurve());
+            }
+            else
+            {
+                ProfileCurve.SetCurve(needed.ProfileCurve?.GetCurve());
             }
 
             if (canChangeProfileNodes)
@@ -188,6 +201,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
                 UnCutSegment = needed.UnCutSegment;
             }
 
+            UnCutSegment = needed.UnCutSegment;
             PlaceUncutSegment = needed.PlaceUncutSegment;
             Pitch = needed.Pitch;
             PitchOnZPlane = needed.PitchOnZPlane;
