@@ -1091,7 +1091,6 @@ public static class LineUtils
     }
 
     public static Line TrimLineToPlane(this Line line, Plane plane, bool useRealIntersectionNotProjection = false)
-    public static Line TrimLineToPlane(this Line line, Plane plane, bool useRealIntersectionNotProjection)
     {
         try
         {

@@ -116,14 +116,5 @@ namespace LanmeNo.WorkshopDrawings.Model
             }
             return Line.CreateBound(start, end);
         }
-
-        /// <summary>The line through the point from Plane1 to Plane2, across them (along Plane1's normal).</summary>
-        public Line GetLineBetweenBounds(XYZ point)
-        {
-            XYZ axis = Plane1.Normal.Normalize();
-            XYZ start = point - axis * axis.DotProduct(point - Plane1.Origin);
-            XYZ end = point - axis * axis.DotProduct(point - Plane2.Origin);
-            return Line.CreateBound(start, end);
-        }
     }
 }

@@ -64,7 +64,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         [System.Xml.Serialization.XmlIgnore]
         public StudType TypeOfStud = StudType.INVALID;
 
-        public LineBeamAndSegmentUID(Line segmentLine, string segmentUid, FamilyInstance segmentBeam = null, StudType typeOStud = StudType.INVALID)
         public LineBeamAndSegmentUID(Line segmentLine, string segmentUid, FamilyInstance beam = null, StudType type = StudType.INVALID)
         {
             TypeOfStud = type;

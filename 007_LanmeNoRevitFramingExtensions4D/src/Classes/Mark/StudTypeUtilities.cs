@@ -14,13 +14,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Mark
         /// <summary>A single vertical nogging: one placed by the nogging rows, not a free one.</summary>
         public static bool IsVerticalNoggingSingle(this StudType studType) => studType == StudType.VerticalNoggingStud;
 
-        /// <summary>A horizontal nogging (of the first or second nogging rows).</summary>
-        public static bool IsHorizontalNogging(this StudType studType) => studType == StudType.NoggingStud || studType == StudType.NoggingStud2;
-
-        /// <summary>A top or bottom plate (the top and bottom "studs" of the frame are its plates).</summary>
-        public static bool IsTopOrBottomPlate(StudType studType) =>
-            studType == StudType.TopStud || studType == StudType.BottomStud || studType == StudType.BottomPlate;
-
         /// <summary>
         /// The member role's display name (localized by "enumStudType" and the member's name, or else
         /// the member's name in words), followed by suffix. The configuration type and material are
@@ -40,6 +33,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Mark
         /// <summary>The plate a top cover (the top plate) or a bottom pad (the bottom plate) lies on; any other type stays itself.</summary>
         public static StudType GetTopBottomPlateFromPadCover(this StudType studType) =>
             studType == StudType.TopCover ? StudType.TopStud : studType == StudType.BottomPad ? StudType.BottomStud : studType;
+
         /// <summary>A vertical nogging, placed by the nogging rows or free.</summary>
         public static bool IsVerticalNogging(this StudType studType) =>
             studType == StudType.VerticalNoggingStud || studType == StudType.VerticalFreeNoggingStud;

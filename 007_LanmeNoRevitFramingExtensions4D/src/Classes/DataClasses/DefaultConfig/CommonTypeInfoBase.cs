@@ -12,8 +12,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Openin
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 {
-    public class CommonTypeInfoBase : SerializedType
-    public partial class CommonTypeInfoBase
+    public partial class CommonTypeInfoBase : SerializedType
     {
         public CommonTypeInfoBase()
         {
