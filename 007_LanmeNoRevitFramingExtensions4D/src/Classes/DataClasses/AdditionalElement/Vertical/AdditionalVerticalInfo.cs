@@ -4,7 +4,6 @@
  * element it is measured from, its cut, side and row. AdditionalVerticalBlockSettingsUtils.Migrate
  * turns them into a block and lock settings; AdditionalElementManager keeps the last used ones.
  */
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.AdditionalVerticalBlock;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Common;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
@@ -12,7 +11,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical
 {
-    public class AdditionalVerticalInfo : CommonTypeInfoBase, IVerticalElementLockToElementSettings
+    public partial class AdditionalVerticalInfo : CommonTypeInfoBase, IVerticalElementLockToElementSettings
     {
         public AdditionalVerticalInfo()
         {
@@ -61,15 +60,5 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
 
         /// <summary>The element's number in its group, from 1.</summary>
         public int NumberInGroup { get; set; }
-        private AdditionalVerticalBlockSettings _settings;
-
-        /// <summary>
-        ///     The element's block and lock settings; settings saved before blocks are made from the fields above.
-        /// </summary>
-        public AdditionalVerticalBlockSettings Settings
-        {
-            get => _settings ??= AdditionalVerticalBlockSettingsUtils.Migrate(this);
-            set => _settings = value;
-        }
     }
 }
