@@ -20,6 +20,7 @@ using LanmeNo.Revit.FramingExtensions4D.Frame;
 using LanmeNo.Utilities;
 using Autodesk.Revit.DB;
 using Line = Autodesk.Revit.DB.Line;
+using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 

@@ -21,6 +21,7 @@ using System.IO;
 using System.Linq;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Cache;
 using Autodesk.Revit.DB;
+using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations
 {

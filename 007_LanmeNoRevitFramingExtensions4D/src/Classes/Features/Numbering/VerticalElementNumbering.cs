@@ -23,6 +23,7 @@ using LanmeNo.Revit.UnitUtilities;
 using System;
 using System.Collections.Generic;
 using Autodesk.Revit.UI;
+using DefaultConfig = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Features.Numbering
 {

@@ -13,6 +13,7 @@ using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using System.Collections.Generic;
 using System.Linq;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Intersect;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
 {

@@ -10,6 +10,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using System.Collections.Generic;
 using System.Linq;
+using DefaultConfig = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
 {

@@ -26,6 +26,8 @@ using static LanmeNo.Geometry.LocationUtils;
 using static LanmeNo.Geometry.PointUtils;
 using static LanmeNo.Revit.FramingDimensioning.CommonConstants;
 using static LanmeNo.Revit.FramingDimensioning.Fields;
+using DefaultConfig = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
+using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds;
 

@@ -15,6 +15,7 @@ using FrameConfigType = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.De
 using FrameConfigurationInfo = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.FrameConfigurationInfo;
 using BeamTypesCahce = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util.BeamTypesCahce;
 using GraphicsStyle = Autodesk.Revit.DB.GraphicsStyle;
+using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
 {

@@ -77,6 +77,7 @@ using Ac.Mui;
 using LanmeNo.ElementUtils.Wall;
 using Rectangle = System.Windows.Shapes.Rectangle;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
+using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
 {

@@ -14,6 +14,7 @@ using LanmeNo.Geometry.Extensions;
 using LanmeNo.Geometry;
 using LanmeNo.CompoundStructureExtensions.Utilities;
 using LanmeNo.ElementUtils;
+using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.ProfileComparison
 {

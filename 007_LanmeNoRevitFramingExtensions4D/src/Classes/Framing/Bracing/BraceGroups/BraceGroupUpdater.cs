@@ -31,6 +31,7 @@ using LanmeNo.ElementUtils;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.Utilities;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups
 {

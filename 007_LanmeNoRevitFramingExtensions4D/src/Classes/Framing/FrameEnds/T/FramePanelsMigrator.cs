@@ -12,6 +12,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;
 

@@ -15,6 +15,7 @@ using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;
 public class TJoinPanelSplitterBase

@@ -13,6 +13,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using System.Linq;
+using DefaultConfig = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
 {

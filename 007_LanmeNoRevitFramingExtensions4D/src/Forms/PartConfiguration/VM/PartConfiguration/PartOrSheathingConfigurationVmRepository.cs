@@ -22,6 +22,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.PartConfi
     using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
     using Ac.Mui;
     using LanmeNo.Revit.FramingExtensions4D;
+    using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 
     /// <summary>
     /// T must be creatable with new() so a default can be built, and persistable so it can be

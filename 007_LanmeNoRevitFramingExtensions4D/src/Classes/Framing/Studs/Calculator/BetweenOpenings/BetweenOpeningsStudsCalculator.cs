@@ -15,6 +15,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator.Bounds;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using Autodesk.Revit.DB;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Intersect;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator.BetweenOpenings;
 
