@@ -6,6 +6,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
+using LanmeNo.ElementUtils;
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups
 {
     public static class FrameGroupUtils
@@ -102,7 +103,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups
             return selectedFrames;
         }
 
-        public static bool IsFramingGroup(Group? group)
+        public static bool IsFramingGroup(this Group? group)
         {
             if (group == null) { return false; }
 

@@ -14,6 +14,7 @@ using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using System.Linq;
 using DefaultConfig = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
+using OpeningModel = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
 {

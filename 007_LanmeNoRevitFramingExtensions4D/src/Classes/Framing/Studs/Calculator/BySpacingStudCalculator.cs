@@ -31,6 +31,7 @@ public class BySpacingStudCalculator : IStudsCalculator {
     /// all read through it.
     /// </summary>
     protected readonly WallFramingManager dus;
+    protected WallFramingManager FrameManager => dus;
     /// <summary>
     /// Built once with no lengthening. AddSegments resets its tolerance on every call, so later
     /// lookups, including those in Reconnect, use the last tolerance set.
