@@ -6,11 +6,30 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 
 namespace LanmeNo.Revit.FramingExtensions4D
 {
     public static class GLOBAL_SETTINGS
     {
+        /// <summary>How the framing questions (host already framed, link data missing) are answered; set from the tool settings.</summary>
+        public static ResolveFramingQuestionsOptions ResolveFramingQuestions = new ResolveFramingQuestionsOptions();
+
+        /// <summary>
+        /// The configuration types the running tool doesn't offer: never NONE, and the other material's
+        /// main frames (steel in a wood tool, the wood frames in a steel tool).
+        /// </summary>
+        public static List<ConfigurationType> GetDisabledFrameTypesForTool()
+        {
+            var disabled = new List<ConfigurationType> { ConfigurationType.NONE };
+            if (GLOBAL_STATE.IsWoodTool())
+                disabled.Add(ConfigurationType.Steel);
+            else if (GLOBAL_STATE.IsSteelTool())
+                disabled.AddRange(new[] { ConfigurationType.Wood, ConfigurationType.WoodLog, ConfigurationType.WoodNailer });
+            return disabled;
+        }
+
         public static bool OPEN_ALL_TREE;
         public static bool UseShortUpdateWerePossible;
         public static bool ROTATE180_READONLY_WOOD;

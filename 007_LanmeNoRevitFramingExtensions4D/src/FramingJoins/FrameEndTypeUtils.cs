@@ -13,6 +13,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.FramingJoins
     {
         public static bool IsCustomJoin(this FrameEndType endType) => endType == FrameEndType._CustomJoin;
 
+        /// <summary>A T join framed by a custom join configuration.</summary>
+        public static bool IsCustomJoin(this TJoinType joinType) => joinType == TJoinType._CustomJoin;
+
         /// <summary>No stud at the end: the first beam is virtual and the end is extended by the offset.</summary>
         public static bool IsFirstVirtualBeam(FrameEndType endType) => endType == FrameEndType._0Y0X || endType == FrameEndType._0Y0XMetal;
 

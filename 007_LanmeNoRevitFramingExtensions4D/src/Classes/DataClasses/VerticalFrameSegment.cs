@@ -465,6 +465,8 @@ public class VerticalFrameSegment : IProfileCurve
         }
     }
 
+    public bool HasFramingBeams() => HasFramingBeams(this);
+
     public static bool HasFramingBeams(VerticalFrameSegment x)
     {
         return x.ProfileCurve != null && x.ProfileCurve.HasFramingBeams();

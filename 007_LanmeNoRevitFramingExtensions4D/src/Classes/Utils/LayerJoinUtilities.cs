@@ -17,7 +17,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
     {
         public static bool IsTJoinAllowedWithoutSplits(ConfigurationType ct)
         {
-            return ct == ConfigurationType.Frame || 
+            return ct == ConfigurationType.Wood || 
                 ct == ConfigurationType.WoodLog;
         }
 

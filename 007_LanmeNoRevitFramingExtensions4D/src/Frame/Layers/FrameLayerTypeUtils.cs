@@ -22,6 +22,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Frame.Layers
             return layerType.IsSheathing() || layerType.IsPaneling();
         }
 
+        /// <summary>A horizontal or vertical siding layer.</summary>
+        public static bool IsSiding(this FrameLayerType layerType)
+        {
+            return layerType == FrameLayerType.Siding || layerType == FrameLayerType.VerticalSiding;
+        }
+
         public static bool IsSecondaryFrame(this FrameLayerType layerType)
         {
             return layerType == FrameLayerType.SecondaryFrame || layerType == FrameLayerType.Nailer ||

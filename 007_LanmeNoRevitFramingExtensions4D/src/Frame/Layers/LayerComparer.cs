@@ -6,6 +6,7 @@
 using Autodesk.Revit.DB;
 using LanmeNo.CompoundStructureExtensions.Classes;
 using LanmeNo.Utilities;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Frame.Layers
 {
@@ -27,6 +28,49 @@ namespace LanmeNo.Revit.FramingExtensions4D.Frame.Layers
         public static bool IsEqual(Document doc, CompoundStructureLayerInfo layer, HostObjectLayerConfigVM row)
         {
             return IsEqual(doc, row, layer);
+        }
+
+        /// <summary>
+        /// A frame's layer record against a layer: its layer when found again, else its stored function and width.
+        /// </summary>
+        public static bool IsEqual(Document doc, HostObjectLayerForConfig layerInfo, CompoundStructureLayerInfo layer)
+        {
+            if (layerInfo == null || layer == null || layer.Layer == null)
+            {
+                return false;
+            }
+            if (layerInfo.MainLayer != null)
+            {
+                return IsEqual(doc, layerInfo.MainLayer, layer);
+            }
+            return layerInfo.Function == layer.Layer.Function.ToString() && layerInfo.Width.IsDoublesEqual(layer.Layer.Width);
+        }
+
+        public static bool IsEqual(Document doc, CompoundStructureLayerInfo layer, HostObjectLayerForConfig layerInfo)
+        {
+            return IsEqual(doc, layerInfo, layer);
+        }
+
+        public static bool IsEqual(Document doc, HostObjectLayerForConfig first, HostObjectLayerForConfig second)
+        {
+            if (first == null || second == null)
+            {
+                return false;
+            }
+            if (second.MainLayer != null)
+            {
+                return IsEqual(doc, first, second.MainLayer);
+            }
+            if (first.MainLayer != null)
+            {
+                return IsEqual(doc, second, first.MainLayer);
+            }
+            return first.LayerIndex == second.LayerIndex && first.Function == second.Function && first.Width.IsDoublesEqual(second.Width);
+        }
+
+        public static bool IsEqual(HostObjectLayerForConfig first, HostObjectLayerForConfig second)
+        {
+            return IsEqual(null, first, second);
         }
 
         public static bool IsEqual(Document doc, CompoundStructureLayerInfo first, CompoundStructureLayerInfo second)

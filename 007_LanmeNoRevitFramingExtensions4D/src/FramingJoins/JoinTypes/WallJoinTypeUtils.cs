@@ -70,6 +70,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes
             }
         }
 
+        /// <summary>The split end at the other side of the split: a split start for a split end and the other way round.</summary>
+        public static WallJoinType GetOppositeFSplittedJoin(this WallJoinType joinType) => IsFSplittedJoin(joinType) ? Mirror(joinType) : joinType;
+
         /// <summary>Every end the host frames as its own free end, whatever it meets.</summary>
         public static bool IsAnyKindOfFreeJoin(this WallJoinType joinType) =>
             IsFJoin(joinType) || IsFSplittedJoin(joinType) || joinType == WallJoinType.VFE || joinType == WallJoinType.VFI;

@@ -9,7 +9,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
 {
     public static class FrameEndUtils
     {
-        public static double GetSideFamilySymbolOffset(FrameSide frameSide, TotalFrame frame, Document doc, double fallbackValue)
+        public static double GetSideFamilySymbolOffset(FrameSide frameSide, TotalFrame frame, Document doc, double fallbackValue = 0)
         {
             try
             {

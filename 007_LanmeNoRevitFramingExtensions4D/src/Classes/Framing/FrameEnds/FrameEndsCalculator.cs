@@ -14,6 +14,7 @@ using LanmeNo.Revit.FramingExtensions4D.Frame;
 using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Intersect;
+using LanmeNo.Geometry.Extensions;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
 {
@@ -72,7 +73,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
 
                 var distLeft = GetSideFamilySymbolOffset(FrameSide.Left);
 
-                var pOrg = _frameManager.DatumPlane.OffsetPointOnLayerSurface(p0, orthoDirLeft, distLeft, undoPushOnPlane: false);
+                var pOrg = _frameManager.DatumPlane.OffsetPointOnLayerSurface(p0, orthoDirLeft, distLeft, pushOnPlane: true);
                 var lFirst = LineUtils.NewLineUnbound(pOrg, XYZ.BasisZ);
 
                 //Without an offset the line will intersect exactly the end of the wall profile. Because of Troubles with Rounding and Positions it will be close but not exact, opposite to expectations.
@@ -87,13 +88,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
                     p1 = TotalFrameUtils.GetEndPoint(_frameManager.FrameHost.ParentHost as Wall, _frameManager.DatumPlane);
                     p0 = intPro.GetClosestPoint(p0, true);
                     p1 = intPro.GetClosestPoint(p1, true);
-                    pOrg = _frameManager.DatumPlane.OffsetPointOnLayerSurface(p0, orthoDirLeft, distLeft, undoPushOnPlane: false);
+                    pOrg = _frameManager.DatumPlane.OffsetPointOnLayerSurface(p0, orthoDirLeft, distLeft, pushOnPlane: true);
                     lFirst = LineUtils.NewLineUnbound(pOrg, XYZ.BasisZ);
                     intL = GetIntersections(intManager, lFirst, sortDirection, doc, lengtheningDist);
                 }
                 var distRight = GetSideFamilySymbolOffset(FrameSide.Right);
 
-                var pSecond = _frameManager.DatumPlane.OffsetPointOnLayerSurface(p1, orthoDirRight, distRight, undoPushOnPlane: false);
+                var pSecond = _frameManager.DatumPlane.OffsetPointOnLayerSurface(p1, orthoDirRight, distRight, pushOnPlane: true);
                 var rSecond = LineUtils.NewLineUnbound(pSecond, XYZ.BasisZ);
                 var intR = GetIntersections(intManager, rSecond, sortDirection, doc, lengtheningDist);
                 if (intR.Count < 2)
@@ -102,7 +103,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
                     p0 = TotalFrameUtils.GetStartPoint(_frameManager.FrameHost.ParentHost as Wall, _frameManager.DatumPlane);
                     p1 = TotalFrameUtils.GetEndPoint(_frameManager.FrameHost.ParentHost as Wall, _frameManager.DatumPlane);
                     p1 = intPro.GetClosestPoint(p1, true);
-                    rSecond = LineUtils.NewLineUnbound(_frameManager.DatumPlane.OffsetPointOnLayerSurface(p1, orthoDirRight, distRight, undoPushOnPlane: false), XYZ.BasisZ);
+                    rSecond = LineUtils.NewLineUnbound(_frameManager.DatumPlane.OffsetPointOnLayerSurface(p1, orthoDirRight, distRight, pushOnPlane: true), XYZ.BasisZ);
                     intR = GetIntersections(intManager, rSecond, sortDirection, doc, lengtheningDist);
                 }
 
@@ -127,8 +128,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
                     lastLine = LineUtils.GetLineOfMinimalLength(doc, coreConnectionInfo.CoreEnd, _frameManager.Frame.CommonWallFrameInfo.FrameV.BottomToTop);
                 }
 
-                firstLine = _frameManager.DatumPlane.PushCurveOnPlane(firstLine, doRedo: false) as Line;
-                lastLine = _frameManager.DatumPlane.PushCurveOnPlane(lastLine, doRedo: false) as Line;
+                firstLine = _frameManager.DatumPlane.PushCurveOnPlane(firstLine) as Line;
+                lastLine = _frameManager.DatumPlane.PushCurveOnPlane(lastLine) as Line;
                 leftSegment = new EndFrameSegment(firstLine, 0, FrameSide.Left, defaultFrameInfo.GetFrameEndType(coreConnectionInfo.CoreStartInfo.Wall0JoinType), coreConnectionInfo.CoreStartInfo.Wall0JoinType, coreConnectionInfo.CoreStartInfo.GetVJoinData());
                 rightSegment = new EndFrameSegment(lastLine, 0, FrameSide.Right, defaultFrameInfo.GetFrameEndType(coreConnectionInfo.CoreEndInfo.Wall0JoinType), coreConnectionInfo.CoreEndInfo.Wall0JoinType, coreConnectionInfo.CoreEndInfo.GetVJoinData());
                 leftSegment.TopUID = helper.GetConnectedTopSegmentUid(intL.Last());

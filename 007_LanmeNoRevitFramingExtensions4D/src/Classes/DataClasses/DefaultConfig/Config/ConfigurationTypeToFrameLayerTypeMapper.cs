@@ -103,6 +103,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Co
             }
         }
 
+        /// <summary>A main frame (frame or wood log), not one of the secondary frames built on it.</summary>
+        public static bool IsMainFrame(this ConfigurationType enu)
+        {
+            var layerType = MapTo(enu);
+            return layerType == Frame.Layers.FrameLayerType.Frame || layerType == Frame.Layers.FrameLayerType.WoodLog;
+        }
+
         public static Frame.Layers.FrameLayerType MapTo(this ConfigurationType enu)
         {
             switch (enu)

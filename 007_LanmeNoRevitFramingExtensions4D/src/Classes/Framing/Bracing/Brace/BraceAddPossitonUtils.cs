@@ -40,9 +40,9 @@ public static class BraceAddPossitonUtils {
     /// Checks whether it is valid for user interface
     /// </summary>
     public static bool IsValidForUserInterface(BraceAddPossiton enu, StudType studType) {
-        var b = enu != BraceAddPossiton.INVALID;
+        var b = enu != BraceAddPossiton.NONE;
         if (studType == StudType.BracingStud) {
-            b = enu != BraceAddPossiton.INVALID && enu != BraceAddPossiton.ToCenterSided;
+            b = enu != BraceAddPossiton.NONE && enu != BraceAddPossiton.ToCenterSided;
         }
         return b;
     }

@@ -576,9 +576,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups
                         join2 = joinableElementLine.CreateTransformed(Transform.CreateTranslation(vec.Negate() * w / 2)) as Line;
                     }
 
-                    var line1Un = line1.MakeUnbound();
-                    var join1Un = join1.MakeUnbound();
-                    var join2Un = join2.MakeUnbound();
+                    var line1Un = line1.MakeLineUnbound();
+                    var join1Un = join1.MakeLineUnbound();
+                    var join2Un = join2.MakeLineUnbound();
 
                     var newEndPoint1 = line1Un.GetCurvesIntersectionPoint(join1Un);
                     var newEndPoint2 = line1Un.GetCurvesIntersectionPoint(join2Un);
@@ -768,7 +768,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups
                     .FilterOutBeamsToExclude(s, beamsToExcludeGraceGroupBeams).FindAll(x =>
                         _frame.FindVerticalSegmentByBeamUid(x.UniqueId) != null);
 
-                if (cutStudsType == BridgingCutType.DoNotCut)
+                if (cutStudsType == BridgingCutType.None)
                 {
                     s2.Clear();
                 }

@@ -16,6 +16,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
+using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.Update;
 
 public static class VJoinUpdaterUtils

@@ -94,7 +94,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
                     // both ends.
                     if((side == FrameSide.Left && lBayPossition == DataClasses.DefaultConfig.ViewModel.Noggings.BaysPossitionType.StartSide)
                         || (side == FrameSide.Right && lBayPossition == DataClasses.DefaultConfig.ViewModel.Noggings.BaysPossitionType.EndSide)
-                        || lBayPossition == DataClasses.DefaultConfig.ViewModel.Noggings.BaysPossitionType.Unknown)
+                        || lBayPossition == DataClasses.DefaultConfig.ViewModel.Noggings.BaysPossitionType.BothSides)
                     {
                         fis.AddRange(nm.GetAllBeams(doc));
                     }

@@ -474,7 +474,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator
 
             HorizontalOpeningBoundsByTopCrippleZoneProvider crippleBoundsProvider = new HorizontalOpeningBoundsByTopCrippleZoneProvider(dus.Frame, dus.FrameHost.Document);
             HorizontalOpeningBoundsProvider sideBoundsProvider = new HorizontalOpeningBoundsProvider(dus.Frame, dus.FrameHost.Document, new StudsBetweenOpeningOptions() 
-                                    { AlignmentType = BetweenOpeningsStudAlignmentType.AlignWithOpeningSides });
+                                    { AlignmentType = BetweenOpeningsStudAlignmentType.AlignWithOpeningKingSides });
             foreach(var  opening in dus.Frame.FrameOpenings)
             {
                 res.Add(new OpeningSideBounds(sideBoundsProvider.GetOpeningBound(opening), crippleBoundsProvider.GetOpeningBound(opening), opening));
