@@ -830,7 +830,7 @@ public static class CategoryUtils
     /// </summary>
     /// <param name="element"></param>
     /// <returns></returns>
-    public static bool IsValidElement(Element element)
+    public static bool IsValidElement(this Element element)
     {
         try
         {

@@ -121,6 +121,28 @@ namespace LanmeNo.ElementUtils
         public static Element GetElementSingleOfCategory(Document document, Category category) =>
             category == null ? null : new FilteredElementCollector(document).OfCategoryId(category.Id).WhereElementIsNotElementType().FirstElement();
 
+        /// <summary>
+        /// The elements whose bounding box meets the element's own and that pass the filter (any when
+        /// null): without the element itself when excludeItself, without element types unless includeElementTypes.
+        /// </summary>
+        public static List<Element> GetByBoundingBoxXYZ(this Element element, bool excludeItself, ElementFilter filter, bool includeElementTypes)
+        {
+            var collector = element?.GetFilteredElementCollectorByBoundingBoxXYZ(!includeElementTypes);
+            if (collector == null)
+                return new List<Element>();
+            if (filter != null)
+                collector = collector.WherePasses(filter);
+            return collector.ToElements().Where(x => !excludeItself || x.Id != element.Id).ToList();
+        }
+
+        /// <summary>The elements (not element types) whose bounding box meets the box.</summary>
+        public static List<Element> GetElementsByBoundingBoxXYZ(Document document, BoundingBoxXYZ box)
+        {
+            if (document == null || box == null)
+                return new List<Element>();
+            return FilteredElementCollectorUtils.GetFilteredElementCollectorByBoundingBoxXYZ(document, box.Min, box.Max, true)?.ToElements().ToList() ?? new List<Element>();
+        }
+
         public static List<Element> GetElementsOfCategory(Document document, BuiltInCategory category) =>
             new FilteredElementCollector(document).OfCategory(category).WhereElementIsNotElementType().ToList();
 

@@ -34,7 +34,11 @@ namespace LanmeNo.ElementUtils
         public static void GetWidthAndHeight(this FamilyInstance familyInstance, ref double width, ref double height) =>
             SystemOpeningUtilities.GetWidthAndHeight(familyInstance, ref width, ref height);
 
-        public static string GetFamilyAndTypeName(this Element element, bool skipSpace) => ElementInfoUtils.GetFamilyAndTypeName(element, skipSpace);
+        public static List<Element> GetElementsOfCategory(this Document document, BuiltInCategory category) => CollectorUtils.GetElementsOfCategory(document, category);
+
+        public static List<Element> GetElementsOfCategory(this Document document, Category category) => CollectorUtils.GetElementsOfCategory(document, category);
+
+        public static string GetFamilyAndTypeName(this Element element, bool skipSpace = false) => ElementInfoUtils.GetFamilyAndTypeName(element, skipSpace);
 
         public static void GetWidthAndHeight(this Opening opening, ref double width, ref double height) =>
             SystemOpeningUtilities.GetWidthAndHeight(opening, ref width, ref height);

@@ -168,7 +168,7 @@ namespace LanmeNo.ElementUtils
             return elements;
         }
 
-        public static List<Element> GetAllGroupElements(Group groupElement)
+        public static List<Element> GetAllGroupElements(this Group groupElement)
         {
             List<Element> outputList = null;
 
@@ -195,7 +195,7 @@ namespace LanmeNo.ElementUtils
             return outputList;
         }
 
-        public static List<Group> GetGroupTypeGroups(Group group, bool excludeCurrentGroup = false)
+        public static List<Group> GetGroupTypeGroups(this Group group, bool excludeCurrentGroup = false)
         {
             var groups = new List<Group>();
 

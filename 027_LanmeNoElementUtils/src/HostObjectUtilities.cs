@@ -702,7 +702,7 @@ namespace LanmeNo.ElementUtils
             return false;
         }
 
-        public static bool IsCurtainWall(HostObjAttributes hostObjectType)
+        public static bool IsCurtainWall(this HostObjAttributes hostObjectType)
         {
             if (hostObjectType is WallType && (hostObjectType as WallType).Kind == WallKind.Curtain)
             {

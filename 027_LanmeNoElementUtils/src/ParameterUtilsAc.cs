@@ -1531,6 +1531,15 @@ namespace LanmeNo.ElementUtils
         }
 
         /// <summary>
+        ///     Sets a yes/no parameter by parameter name identifier.
+        /// </summary>
+        public static bool SetParameterValue(this Element element, string parameterName, bool value)
+        {
+            Parameter p = GetParameter(element, parameterName);
+            return p != null && ParameterUtilsAc.SetParameterValue(p, value ? 1 : 0);
+        }
+
+        /// <summary>
         ///     Sets parameter value by parameter name identifier.
         /// </summary>
         public static bool SetParameterValue(Element element, string parameterName, object value)

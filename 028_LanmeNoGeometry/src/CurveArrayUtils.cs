@@ -520,7 +520,7 @@ namespace LanmeNo.Geometry
             return edgeArrayMax;
         }
 
-        public static List<EdgeArray> GetInnerEdgeLoops(EdgeArrayArray edgeArrayArray)
+        public static List<EdgeArray> GetInnerEdgeLoops(this EdgeArrayArray edgeArrayArray)
         {
             List<EdgeArray> result = new List<EdgeArray>();
             List<Tuple<double, EdgeArray>> tuples = new List<Tuple<double, EdgeArray>>();
@@ -657,6 +657,31 @@ namespace LanmeNo.Geometry
             }
 
             return false;
+        }
+
+        /// <summary>
+        /// The point of the curves nearest to the given one: on the curves as they are when bounded,
+        /// else lines on their unbound extensions. Null for an empty array.
+        /// </summary>
+        public static XYZ GetClosestPoint(this CurveArray curveArray, XYZ point, bool bounded)
+        {
+            XYZ closest = null;
+            double distance = double.MaxValue;
+            if (curveArray == null || point == null)
+                return null;
+            foreach (Curve curve in curveArray)
+            {
+                if (curve == null)
+                    continue;
+                Curve projected = !bounded && curve is Line line && line.IsBound ? Line.CreateUnbound(line.Origin, line.Direction) : curve;
+                IntersectionResult result = projected.Project(point);
+                if (result != null && result.Distance < distance)
+                {
+                    distance = result.Distance;
+                    closest = result.XYZPoint;
+                }
+            }
+            return closest;
         }
 
         public static bool IsRectangular(this CurveArray curveArray)
@@ -920,7 +945,7 @@ namespace LanmeNo.Geometry
         }
 
 
-        public static CurveArray ConvertToArray(List<Curve> curvesList)
+        public static CurveArray ConvertToArray(this List<Curve> curvesList)
         {
             CurveArray result = new CurveArray();
             try
@@ -1705,7 +1730,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static CurveLoop GetLongestCurveLoop(CurveArrArray profile)
+        public static CurveLoop GetLongestCurveLoop(this CurveArrArray profile)
         {
             List<CurveLoop> loops = GetCurveLoops(profile);
             if (loops.Any())

@@ -93,7 +93,7 @@ namespace LanmeNo.Geometry
         /// <summary>
         /// get all edges in array
         /// </summary>
-        public static List<Curve> GetEdgesAsCurves(EdgeArray edges)
+        public static List<Curve> GetEdgesAsCurves(this EdgeArray edges)
         {
             List<Curve> retVal = new List<Curve>(); try
             {

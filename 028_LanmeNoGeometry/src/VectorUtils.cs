@@ -707,7 +707,7 @@ namespace LanmeNo.Geometry
         #endregion
 
         #region Get 2D Vector
-        public static XYZ Get2DVector(XYZ p0, XYZ p1)
+        public static XYZ Get2DVector(this XYZ p0, XYZ p1)
         {
             try
             {

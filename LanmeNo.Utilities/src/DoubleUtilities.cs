@@ -100,6 +100,15 @@ namespace LanmeNo.Utilities
         /// <summary>The value rounded to the given number of decimals.</summary>
         public static double RoundOff(double d, int decimals) => Math.Round(d, decimals);
 
+        /// <summary>The largest of the values.</summary>
+        public static double GetMax(this double[] values) => System.Linq.Enumerable.Max(values);
+
+        /// <summary>Above zero by more than the tolerance and not above max (within the tolerance).</summary>
+        public static bool IsMoreThenZeroAndLessOrEqual(double d, double max) => IsMoreThenZero(d) && IsLessOrEqual(d, max);
+
+        /// <summary>Above zero and below max, both by more than the tolerance.</summary>
+        public static bool IsMoreThenZeroAndLessThen(double d, double max) => IsMoreThenZero(d) && IsLessAndNotEqual(d, max);
+
         /// <summary>Whether the two values lie within the given tolerance of each other.</summary>
         public static bool IsDoublesEqualWithTolerance(double d1, double d2, double tolerance) => IsDoublesEqual(d1, d2, tolerance);
     }

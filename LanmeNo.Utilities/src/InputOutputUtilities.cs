@@ -101,7 +101,25 @@ namespace LanmeNo.Utilities
         }
 
 
+        /// <summary>
+        /// Copies the files matching the pattern from the folder and its subfolders into the target folder,
+        /// keeping the subfolders; a file already at the target is replaced only when overwrite is set.
+        /// </summary>
+        public static void CopyDirectoryAndSubDirectories(string sourcePath, string targetPath, bool overwrite, string searchPattern)
+        {
+            if (!DirectoryExists(sourcePath))
+                return;
+            Directory.CreateDirectory(targetPath);
+            foreach (var file in Directory.GetFiles(sourcePath, searchPattern, SearchOption.AllDirectories))
+            {
+                var target = Path.Combine(targetPath, Path.GetRelativePath(sourcePath, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                if (overwrite || !File.Exists(target))
+                    File.Copy(file, target, true);
+            }
+        }
+
         /// <summary>Makes the folder (and the folders above it) when it is not there yet.</summary>
-        public static void CreateDirectory(string path) => System.IO.Directory.CreateDirectory(path);
+        public static void CreateDirectory(this string path) => System.IO.Directory.CreateDirectory(path);
     }
 }

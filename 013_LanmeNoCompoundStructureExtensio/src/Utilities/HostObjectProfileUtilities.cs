@@ -237,16 +237,16 @@ namespace LanmeNo.CompoundStructureExtensions.Utilities {
             }
         }
 
-        public static bool IsAdditionalVirtualLayersNeeded(HostObjAttributes hostType) {
+        public static bool IsAdditionalVirtualLayersNeeded(this HostObjAttributes hostType) {
             return IsAdditionalVirtualExternalLayerNeeded(hostType) || IsAdditionalVirtualInternalLayerNeeded(hostType);
         }
 
-        public static bool IsAdditionalVirtualExternalLayerNeeded(HostObjAttributes hostType) {
+        public static bool IsAdditionalVirtualExternalLayerNeeded(this HostObjAttributes hostType) {
             return (hostType.IsExteriorWallType() && AddVirtualExternalLayerToExternalWalls) ||
                 (hostType.IsInteriorWallType() && AddBothVirtualLayersForInternalWalls);
         }
 
-        public static bool IsAdditionalVirtualInternalLayerNeeded(HostObjAttributes hostType) {
+        public static bool IsAdditionalVirtualInternalLayerNeeded(this HostObjAttributes hostType) {
             return (hostType.IsInteriorWallType() && AddBothVirtualLayersForInternalWalls);
         }
 

@@ -42,6 +42,15 @@ namespace Autodesk.Revit.DB
             return assembly;
         }
 
+        /// <summary>Frees the members and removes the assembly from the document; returns the former members.</summary>
+        public ICollection<ElementId> Disassemble()
+        {
+            List<ElementId> members = GetMemberIds().ToList();
+            RemoveMemberIds(members);
+            Document?.Delete(Id);
+            return members;
+        }
+
         private Transform _transform;
 
         public Transform GetTransform() => _transform ?? Transform.Identity;

@@ -77,6 +77,9 @@ namespace Autodesk.Revit.DB
 
         public virtual ElementId GetTypeId() => TypeId;
 
+        /// <summary>Stand-in only: there is no geometry kernel to tell which elements cut or joined a face, so the element itself is given as its generator.</summary>
+        public ICollection<ElementId> GetGeneratingElementIds(GeometryObject geometryObject) => new List<ElementId> { Id };
+
         public virtual ElementId ChangeTypeId(ElementId typeId)
         {
             TypeId = typeId ?? ElementId.InvalidElementId;

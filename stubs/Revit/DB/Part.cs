@@ -13,6 +13,9 @@ namespace Autodesk.Revit.DB
 
         public ICollection<LinkElementId> GetSourceElementIds() => _sources.ToList();
 
+        /// <summary>The part maker that made this part: the one made from the same source element.</summary>
+        public PartMaker PartMaker => _sources.Select(s => PartUtils.GetAssociatedPartMaker(Document, s.HostElementId)).FirstOrDefault(m => m != null);
+
         /// <summary>The stand-in keeps no shape edits of parts: nothing to reset.</summary>
         public void ResetPartShape() { }
     }

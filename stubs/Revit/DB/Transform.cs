@@ -43,6 +43,14 @@ namespace Autodesk.Revit.DB
             return rotation;
         }
 
+        /// <summary>Mirror in the plane: a point goes to its image on the plane's other side.</summary>
+        public static Transform CreateReflection(Plane plane)
+        {
+            XYZ n = plane.Normal.Normalize();
+            XYZ Reflect(XYZ v) => v - n * (2 * n.DotProduct(v));
+            return new Transform(n * (2 * n.DotProduct(plane.Origin)), Reflect(XYZ.BasisX), Reflect(XYZ.BasisY), Reflect(XYZ.BasisZ));
+        }
+
         public XYZ Origin { get; set; }
         public XYZ BasisX { get; set; }
         public XYZ BasisY { get; set; }

@@ -1604,7 +1604,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         /// </summary>
         /// <param name="element"></param>
         /// <returns></returns>
-        public static List<TotalFrame> GetTotalFramesFromElement(FramingHost element)
+        public static List<TotalFrame> GetTotalFramesFromElement(this FramingHost element)
         {
             List<TotalFrame> result = new List<TotalFrame>();
             try

@@ -18,7 +18,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         {
         }
 
-        public VerticalFrameSegmentGroup(FrameSide side, int number)
+        public VerticalFrameSegmentGroup(FrameSide side, int number = 0)
         {
             _side = side;
             _number = number;

@@ -29,6 +29,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
 
         public FramingBeamsManager FramingBeamsMngr { get; set; } = new FramingBeamsManager(true);
 
+        /// <summary>
+        /// Set once a frame copy has moved the curve to the copied host, so that a curve reached
+        /// twice is moved once; not saved.
+        /// </summary>
+        [XmlIgnore]
+        public bool CopyFrameFixedThis { get; set; }
+
         #region curve
 
         public void SetCurve(Curve curve) => Curve = curve == null ? null : new SerializableCurve(curve);

@@ -520,7 +520,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
                     AdditionalHorizontalElementType.AddedAsExternalElement)
                     segment.DeleteAllBeams(doc);
                 else
-                    segment.CreatedSegment.ProfileCurve.GetAllBeams(doc).ForEach(x => x.Remove());
+                    segment.CreatedSegment.ProfileCurve.GetAllBeams(doc).ForEach(x => DocumentUtils.DeleteElement(x));
             }
         }
 

@@ -17,6 +17,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Allign;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.Filters;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Align;
+using AdditionalElement = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices

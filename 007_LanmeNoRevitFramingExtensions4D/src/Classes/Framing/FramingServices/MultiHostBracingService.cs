@@ -33,6 +33,7 @@ using static LanmeNo.ElementUtils.SelectionFilter;
 using LanmeNo.ProgressBar;
 using LanmeNo.Utilities.Extensions;
 using Ac.Mui;
+using AdditionalElement = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
 {

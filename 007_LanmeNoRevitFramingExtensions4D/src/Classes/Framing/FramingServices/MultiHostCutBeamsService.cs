@@ -464,7 +464,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
             var start = curve.GetEndPoint(0);
             var end = curve.GetEndPoint(1);
 
-            var beamsIntersectingBeamsEnds = uiDoc.Document.GetBeamsIntersectingBeamsEnds(selectedBeam, beams,
+            var beamsIntersectingBeamsEnds = CustomConnectionCutWithEndsCutter.GetBeamsIntersectingBeamsEnds(uiDoc.Document, selectedBeam, beams,
                 selectedBeam.GetB(), selectedBeam.GetH());
 
             beams = beams

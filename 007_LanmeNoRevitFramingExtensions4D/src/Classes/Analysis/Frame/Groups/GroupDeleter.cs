@@ -1,4 +1,5 @@
 using LanmeNo.Revit.Extentions.InsertElements.Grouping;
+using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.IdenticalHosts;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.ProgressBar;

@@ -11,6 +11,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Split.PlateSplitFromFrameEnds;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 
@@ -115,7 +116,7 @@ public class FramePanelsMigrator {
 
             // The setting goes on the first split entry whether or not the block was reshaped.
             platesSplitInfo.PlateSplitData.FirstOrDefault().LengthenShortenByConnectedLayer =
-                lengthenShortenByConnectedLayer;
+                lengthenShortenByConnectedLayer == LengthenShortenByConnectedLayerWidth.Lengthen ? Shorthen1OrLengthen2.Lengthen : Shorthen1OrLengthen2.Shorthen;
         }
     }
 

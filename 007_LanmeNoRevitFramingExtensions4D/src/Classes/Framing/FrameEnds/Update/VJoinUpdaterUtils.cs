@@ -133,7 +133,7 @@ public static class VJoinUpdaterUtils
         Curve locationCurveCurve = sideBeam.GetLocationCurveCurve();
         XYZ? sidePlaneCenter = CurveUtils.GetEndPoint(locationCurveCurve, 0);
         sidePlaneCenter ??= sideSegment.ProfileCurve.GetStartPoint();
-        return sidePlaneNormal.NewPlane(sidePlaneCenter);
+        return PlaneUtils.NewPlane(sidePlaneNormal, sidePlaneCenter);
     }
 
     /// <summary>

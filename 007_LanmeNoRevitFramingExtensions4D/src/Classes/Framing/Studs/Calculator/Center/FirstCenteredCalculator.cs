@@ -6,7 +6,6 @@
  * stud to the left group or moves the first one, with the end-beam offset taken from the shared
  * base class.
  */
-using Ac.Framing.DataClasses.Updates;
 using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;

@@ -8,6 +8,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.SideCutO
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using System.Linq;
+using LanmeNo.ElementUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator.Center;
 

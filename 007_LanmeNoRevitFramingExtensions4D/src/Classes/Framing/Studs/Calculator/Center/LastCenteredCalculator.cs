@@ -5,7 +5,6 @@
  * and compared with the common spacing. Depending on those distances, it either adds a new stud to
  * the right group or moves the last one, using the end-beam offset from the shared base class.
  */
-using Ac.Framing.DataClasses.Updates;
 using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;

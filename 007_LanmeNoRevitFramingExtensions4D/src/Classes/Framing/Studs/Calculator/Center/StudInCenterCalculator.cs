@@ -5,14 +5,12 @@
  * groups from those spacings. Derived classes change the centre point and the spacing type through
  * two virtual hooks.
  */
-using Ac.Framing.DataClasses.Updates;
 using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Allign;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
-using LanmeNo.Revit.FramingExtensions4D.Manager.Framing;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator.Center;
 
