@@ -35,6 +35,16 @@ public static class UnitTypeEnumerator
         return ParameterUtils.GetAllBuiltInGroups().FirstOrDefault(g => string.Equals(g.TypeId.Split(':').Last().Split('-')[0], key, StringComparison.OrdinalIgnoreCase));
     }
 
+    /// <summary>The parameter group whose label is the given text (case ignored); null for none.</summary>
+    public static ForgeTypeId GetParameterGroupByLabel(string label)
+    {
+        if (string.IsNullOrWhiteSpace(label))
+        {
+            return null;
+        }
+        return ParameterUtils.GetAllBuiltInGroups().FirstOrDefault(g => string.Equals(LabelUtils.GetLabelForGroup(g), label, StringComparison.OrdinalIgnoreCase));
+    }
+
     /// <summary>The labels of the parameter groups (the unnamed "other" group first), each by itself.</summary>
     public static Dictionary<string, string> StandartGroupeNames()
     {

@@ -38,6 +38,16 @@ namespace LanmeNo.ElementUtils
 
         public static List<Element> GetElementsOfCategory(this Document document, Category category) => CollectorUtils.GetElementsOfCategory(document, category);
 
+        public static void SelectElements<T>(this Autodesk.Revit.UI.UIDocument uiDocument, List<T> elements, bool clearSelection = true) where T : Element =>
+            SelectionUtils.SelectElements(uiDocument, elements?.Cast<Element>().ToList() ?? new List<Element>(), clearSelection);
+
+        public static bool SetParameterValueInstanceOrType(this Element element, string parameterName, object value) =>
+            ParameterUtilsAc.SetParameterValueInstanceOrType(element, parameterName, value);
+
+        /// <summary>Deletes the elements from the document.</summary>
+        public static ICollection<ElementId> Delete<T>(this IEnumerable<T> elements, Document document) where T : Element =>
+            DocumentUtils.DeleteElement(document, elements?.Where(x => x != null).Select(x => x.Id).ToList() ?? new List<ElementId>());
+
         public static string GetFamilyAndTypeName(this Element element, bool skipSpace = false) => ElementInfoUtils.GetFamilyAndTypeName(element, skipSpace);
 
         public static void GetWidthAndHeight(this Opening opening, ref double width, ref double height) =>

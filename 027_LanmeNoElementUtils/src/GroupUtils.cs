@@ -79,7 +79,7 @@ namespace LanmeNo.ElementUtils
             return grp;
         }
 
-        public static List<Element> GetGroupsElements(GroupSet groupSet)
+        public static List<Element> GetGroupsElements(this GroupSet groupSet)
         {
             List<Element> elements = new List<Element>();
 

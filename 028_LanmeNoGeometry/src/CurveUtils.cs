@@ -1859,7 +1859,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static XYZ GetArcTangetVectorAtPoint(Arc hostArc, XYZ pointOnArc)
+        public static XYZ GetArcTangetVectorAtPoint(this Arc hostArc, XYZ pointOnArc)
         {
             try
             {

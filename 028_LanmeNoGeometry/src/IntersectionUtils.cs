@@ -253,7 +253,7 @@ namespace LanmeNo.Geometry
         /// All points the two curves share (for curves lying along each other, the ends of the
         /// shared piece).
         /// </summary>
-        public static List<XYZ> GetIntersectPointsReal(Curve curve1, Curve curve2)
+        public static List<XYZ> GetIntersectPointsReal(this Curve curve1, Curve curve2)
         {
             List<XYZ> result = new List<XYZ>();
             try

@@ -820,7 +820,7 @@ public static class LineUtils
         return null;
     }
 
-    public static Line GetPerpendicularLine(Line line1, Line line2, XYZ point, XYZ perpendicularVector)
+    public static Line GetPerpendicularLine(this Line line1, Line line2, XYZ point, XYZ perpendicularVector)
     {
         try
         {

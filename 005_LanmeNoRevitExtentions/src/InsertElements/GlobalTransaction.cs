@@ -25,6 +25,9 @@ namespace LanmeNo.Revit.Extentions.InsertElements
                 Transaction.Commit();
         }
 
+        /// <summary>Commits the shared transaction and leaves it closed, so that a transaction group can be opened next.</summary>
+        public static void CommitOnlyTransaction() => CommitTransaction();
+
         /// <summary>
         /// Commits what the command has done so far and starts the shared transaction again, so the
         /// changes are in the model (for a group, a dialog or a refreshed view) and the command goes on

@@ -17,7 +17,7 @@ namespace LanmeNo.CompoundStructureExtensions.Utilities {
 
         //***************************- CORE LAYER -********************************
 
-        public static CompoundStructureLayerInfo GetCoreLayer(HostObject host, bool takeFirstIfMany = false, bool takeAnyIfNoneFound = false) {
+        public static CompoundStructureLayerInfo GetCoreLayer(this HostObject host, bool takeFirstIfMany = false, bool takeAnyIfNoneFound = false) {
             try {
                 List<CompoundStructureLayerInfo> coreLayers = GetCoreLayers(host);
                 if (coreLayers != null && coreLayers.Count > 0) {
@@ -537,14 +537,14 @@ namespace LanmeNo.CompoundStructureExtensions.Utilities {
             return ret;
         }
 
-        public static Curve GetCoreLayerCurve(HostObject host) {
+        public static Curve GetCoreLayerCurve(this HostObject host) {
             return GetCoreLayerCurve(host, out _);
         }
-        public static Curve GetCoreLayerCurve(HostObject host, out double width) {
+        public static Curve GetCoreLayerCurve(this HostObject host, out double width) {
             width = 0.0;
             return GetCoreLayerCurve(host, out width, out bool _, true);
         }
-        public static Curve GetCoreLayerCurve(HostObject host, out double width, out bool isCoreStructure, bool takeAnyIfNoneFound = true) {
+        public static Curve GetCoreLayerCurve(this HostObject host, out double width, out bool isCoreStructure, bool takeAnyIfNoneFound = true) {
             isCoreStructure = false;
             width = 0.0;
 

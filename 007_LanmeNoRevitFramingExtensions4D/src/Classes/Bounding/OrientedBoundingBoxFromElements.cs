@@ -45,6 +45,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Bounding
             this.Tag = tag;
         }
 
+        /// <summary>
+        /// A box facing along the frame's normal, wide along its left-to-right and high along its bottom-to-top.
+        /// </summary>
+        public OrientedBoundingBoxFromElements(FrameVectorBase frameVectors, string tag = null)
+            : this(frameVectors.Normal, frameVectors.LeftToRight, frameVectors.BottomToTop, tag)
+        {
+        }
+
         public void Add(List<FamilyInstance> beams, bool useEndAlso = false)
         {
             if (beams != null)

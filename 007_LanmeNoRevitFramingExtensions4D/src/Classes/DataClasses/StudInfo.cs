@@ -55,7 +55,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
             set { _studUid = value; }
         }
 
-        public static void PersistOn(Element element, string wallUID, string openingUID)
+        public static void PersistOn(Element element, string wallUID, string openingUID = "")
         {
             // init new stud info
 

@@ -114,7 +114,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
             return point;
         }
 
-        internal static bool HasFrameInLayer(FramingHost host, CompoundStructureLayerInfo layer)
+        internal static bool HasFrameInLayer(this FramingHost host, CompoundStructureLayerInfo layer)
         {
 
             try
@@ -136,7 +136,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
             return false;
         }
 
-        internal static TotalFrame GetTotalFrameFromElementSingular(FramingHost host, CompoundStructureLayerInfo layer)
+        internal static TotalFrame GetTotalFrameFromElementSingular(this FramingHost host, CompoundStructureLayerInfo layer)
         {
             try
             {
@@ -1338,7 +1338,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         /// <param name="element"></param>
         /// <param name="layer"></param>
         /// <returns></returns>
-        public static TotalFrame GetTotalFrameFromElement(FramingHost element, CompoundStructureLayerInfo layer)
+        public static TotalFrame GetTotalFrameFromElement(this FramingHost element, CompoundStructureLayerInfo layer)
         {
 
             try
@@ -3063,7 +3063,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 
 
 
-        internal static void CopyFrameExtendedDataIfNull(FramingHost copiedFrameHost, FramingHost mainFrameHost)
+        internal static void CopyFrameExtendedDataIfNull(this FramingHost copiedFrameHost, FramingHost mainFrameHost)
         {
             try
             {
@@ -3121,7 +3121,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
             return GetVerticalLinesAndBeams(frame, doc, null, fetchSettings);
         }
 
-        public static List<TotalFrame> GetFramesInLayer(CompoundStructureLayerInfo layer, FramingHost frameHost)
+        public static List<TotalFrame> GetFramesInLayer(this CompoundStructureLayerInfo layer, FramingHost frameHost)
         {
             List<TotalFrame> frames = new List<TotalFrame>();
             try

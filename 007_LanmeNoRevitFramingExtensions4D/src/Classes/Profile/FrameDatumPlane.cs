@@ -18,6 +18,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
         public CylindricalFace FrameFaceUnbound { get; private set; }
         public Arc CurrentArc { get; private set; }
         public XYZ ArcVector { get; private set; }
+        /// <summary>A datum plane of the host whose frame plane is set afterwards.</summary>
+        public FrameDatumPlane(FramingHost frameHost) : base(frameHost)
+        {
+            FrameHost = frameHost;
+        }
         public FrameDatumPlane(FramingHost frameHost, Plane framePlane) : base(frameHost)
         {
             FrameHost = frameHost;

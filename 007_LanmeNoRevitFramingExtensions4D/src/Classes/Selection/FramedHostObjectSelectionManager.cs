@@ -590,7 +590,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
             return tmpHost;
         }
 
-        public static List<HostObject> PromptToSelectHostObjects(UIDocument uiDoc, ISelectionFilter additionalFilter=null, string message=null)
+        public static List<HostObject> PromptToSelectHostObjects(this UIDocument uiDoc, ISelectionFilter additionalFilter=null, string message=null)
         {
             HostObject tmpHost = null;
             List<HostObject> tmpHosts = new List<HostObject>();

@@ -84,7 +84,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
         /// <summary>
         /// The beam's Z justification (centre unless the frame says otherwise) and its facing from left to right.
         /// </summary>
-        public static void SetCenterAndOtherCommonParameters(Element beam, TotalFrame.CreateBeamSettings settings, bool moveToWallTopDist = false, bool? rotate180 = null)
+        public static void SetCenterAndOtherCommonParameters(this Element beam, TotalFrame.CreateBeamSettings settings, bool moveToWallTopDist = false, bool? rotate180 = null)
         {
             if (beam == null || settings == null) return;
             beam.get_Parameter(BuiltInParameter.Z_JUSTIFICATION)?.Set((int)settings.ZJusztification);
@@ -101,6 +101,20 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
         public static void SetSectionRotationParameter(Element beam, double angle, TotalFrame.CreateBeamSettings settings)
         {
             beam?.get_Parameter(BuiltInParameter.STRUCTURAL_BEND_DIR_ANGLE)?.Set(angle);
+        }
+
+        /// <summary>The member's section stands unturned: its section rotation is set to 0.</summary>
+        public static void Set0DegreeRotationForBeam(this Element beam, TotalFrame.CreateBeamSettings settings)
+        {
+            SetSectionRotationParameter(beam, 0, settings);
+        }
+
+        /// <summary>The brace is inserted at neither side: both its insert parameters are cleared (set again by the side logic).</summary>
+        public static void ResetBraceInsertLeftRightParameter(this FamilyInstance brace)
+        {
+            if (brace == null) return;
+            brace.SetParameterValue(GLOBAL_PARAMETERS.BRACE_INSERT_LEFT, false);
+            brace.SetParameterValue(GLOBAL_PARAMETERS.BRACE_INSERT_RIGHT, false);
         }
 
         public static double GetSectionRotation(FamilyInstance beam) =>
@@ -520,7 +534,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
         /// <summary>
         /// A custom-join member is turned by 180 degrees when its item says so and the tools settings copy it.
         /// </summary>
-        public static void SetRotatedParametersSpecialCase180(Element beam, CustomJoinItemAnalyzed item)
+        public static void SetRotatedParametersSpecialCase180(this Element beam, CustomJoinItemAnalyzed item)
         {
             if (beam is not FamilyInstance fi) return;
             SetRotatedParameters(item, fi);

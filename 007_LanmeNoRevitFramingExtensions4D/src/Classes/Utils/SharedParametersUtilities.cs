@@ -155,7 +155,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
                     if (definition != null && parameterFilter(defGroup, definition))
                     {
                       parametersFromFile[defGroup.Name][definition.Name] =
-                        new Definition(definition.Name, definition.GetDataType(), elementsCategories, parameterGroup, userModifiable: true, isType: isTypeParameter);
+                        new Definition(definition.Name, definition.GetDataType(), elementsCategories, parameterGroup, Visible: true, TypeBinded: isTypeParameter);
 
                     }
                   }

@@ -338,7 +338,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
             return returned;
         }
 
-        public bool UpdateStudAlignmentByTwoExternalStuds(Document doc, TotalFrame allignFrame, WallAndFrames allignWithFrame, WallFramingManager alignFrameManager, Curve studCurve, Curve studCurve2, bool externalStudsAreFromOtherFramesInSameFrameHostAsSelectedframe, string stud1UniqueId)
+        public bool UpdateStudAlignmentByTwoExternalStuds(Document doc, TotalFrame allignFrame, WallAndFrames allignWithFrame, WallFramingManager alignFrameManager, Curve studCurve, Curve studCurve2, bool externalStudsAreFromOtherFramesInSameFrameHostAsSelectedframe = false, string stud1UniqueId = null)
         {
             return FrameAllignUtils.UpdateStudAllignement(this, doc, allignFrame, allignWithFrame, stud1UniqueId, alignFrameManager, _wallsProfile.ProfilePlane, studCurve, studCurve2, SpacingType.Both, externalStudsAreFromOtherFramesInSameFrameHostAsSelectedframe);
         }

@@ -12,7 +12,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups
     public static class FrameGroupUtils
     {
         public static bool AddDetails;
-        public static List<FamilyInstance> GetElementsFromFrame(WallAndFrames hostAndFrames, Document doc)
+        public static List<FamilyInstance> GetElementsFromFrame(this WallAndFrames hostAndFrames, Document doc)
         {
             return (from x in hostAndFrames.Frames
                                  from elem in GetElementsFromFrame(x, doc)

@@ -15,7 +15,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.IdenticalHost
 {
     public static class UniqueFrameFilter
     {
-        public static bool IsUniqueFrame(FramingHost frameHost)
+        public static bool IsUniqueFrame(this FramingHost frameHost)
         {
             return FramingParameterUtils.GetParameterValueAsBooleanNotNullable(frameHost.DirectFrameHost, GLOBAL_PARAMETERS.IsUniqueFrame);
         }

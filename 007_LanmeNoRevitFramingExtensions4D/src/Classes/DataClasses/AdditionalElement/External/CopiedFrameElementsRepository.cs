@@ -55,6 +55,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
             CopiedFrameElements.ForEach(x => frameMarker.SetFramingMark<FamilyInstance>(x.FrameElement, x.StudsType));            
         }
 
+        /// <summary>Deletes the copied members (and their split pieces) from the document; the entries stay.</summary>
+        public void Delete(Document doc)
+        {
+            var ids = GetAllBeams(doc).Where(x => x != null).Select(x => x.Id).ToList();
+            if (ids.Any())
+                doc.Delete(ids);
+        }
+
         public void Remove(Element singleSelected)
         {
             CopiedFrameElements.RemoveAll(x => x.FrameElement.IsBeamPresent(singleSelected.UniqueId));

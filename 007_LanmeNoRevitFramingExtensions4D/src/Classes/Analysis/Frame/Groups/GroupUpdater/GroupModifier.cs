@@ -44,7 +44,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.GroupU
                     var elements = newElements.Select(x => (ElementId)x.Id).Concat(_groupState.OriginalElementsInGroup)
                         .Distinct().ToList();
 
-                    var newGroup = GroupUtils.NewGroup(_doc, elements);
+                    var newGroup = LanmeNo.ElementUtils.GroupUtils.NewGroup(_doc, elements);
                     GlobalTransaction.CommitTransactionWallPlus();
                     _groupState.Location.RecalculateDelta(newGroup);
                     FrameGroupInfo frameGroupInfo = null;

@@ -16,6 +16,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.
     using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
     using LanmeNo.Revit.FramingExtensions4D.Frame;
+    using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.BimCore.Enums;
 
     /// <summary>
