@@ -95,6 +95,9 @@ namespace LanmeNo.ElementUtils
         public static List<Family> GetFamiliesByNameStart(Document document, string nameStart) =>
             new FilteredElementCollector(document).OfClass(typeof(Family)).Cast<Family>().Where(f => f.Name != null && f.Name.StartsWith(nameStart, StringComparison.Ordinal)).ToList();
 
+        public static List<T> GetElementTypesOfClass<T>(Document document) where T : Element =>
+            GetElementTypesOfClass(document, typeof(T)).OfType<T>().ToList();
+
         public static List<Element> GetElementTypesOfClass(Document document, Type type) =>
             new FilteredElementCollector(document).OfClass(type).WhereElementIsElementType().ToList();
 

@@ -48,6 +48,10 @@ namespace LanmeNo.ElementUtils
         public static ICollection<ElementId> Delete<T>(this IEnumerable<T> elements, Document document) where T : Element =>
             DocumentUtils.DeleteElement(document, elements?.Where(x => x != null).Select(x => x.Id).ToList() ?? new List<ElementId>());
 
+        public static ICollection<ElementId> DeleteElement(this Element element) => DocumentUtils.DeleteElement(element);
+
+        public static ICollection<ElementId> DeleteElement(this Document document, string uniqueId) => DocumentUtils.DeleteElement(document, uniqueId);
+
         public static string GetFamilyAndTypeName(this Element element, bool skipSpace = false) => ElementInfoUtils.GetFamilyAndTypeName(element, skipSpace);
 
         public static void GetWidthAndHeight(this Opening opening, ref double width, ref double height) =>

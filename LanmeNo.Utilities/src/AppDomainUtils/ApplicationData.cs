@@ -10,10 +10,13 @@ namespace LanmeNo.Utilities.AppDomainUtils
     {
         public static string GetApplicationDataFolder()
         {
-            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LanmeNo");
+            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), GetToolNameFolderName());
             Directory.CreateDirectory(folder);
             return folder;
         }
+
+        /// <summary>The name of the add-in's folder under the user's application data.</summary>
+        public static string GetToolNameFolderName() => "LanmeNo";
 
         public static string GetFileName(string fileName) => Path.Combine(GetApplicationDataFolder(), fileName);
 

@@ -190,7 +190,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         /// Wraps the chosen default configuration in a new RotatableConnectionBase; null is
         /// returned only if that construction throws.
         /// </summary>
-        public static RotatableConnectionBase PickConnectionConfig(DefaultWallFrameInfo defaultWallFrameInfo, WallJoinType joinType, Wall connectedWall)
+        public static RotatableConnectionBase PickConnectionConfig(DefaultWallFrameInfo defaultWallFrameInfo, WallJoinType joinType, Wall connectedWall = null)
         {
 	        RotatableConnectionBase ret = null;
 	        try

@@ -184,7 +184,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
                 }
                 else
                 {
-                    leftLine = LineUtils.NewLineUnbound(sourceProfile.GetPointsOfCurves(allowClose: false).OrderBy(x => x, new XYZ_ByDirectionComparer(_frameManager.Frame.CommonWallFrameInfo.FrameV.LeftToRight)).FirstOrDefault(), _frameManager.Frame.CommonWallFrameInfo.FrameV.BottomToTop);
+                    leftLine = LineUtils.NewLineUnbound(sourceProfile.GetPointsOfCurves().OrderBy(x => x, new XYZ_ByDirectionComparer(_frameManager.Frame.CommonWallFrameInfo.FrameV.LeftToRight)).FirstOrDefault(), _frameManager.Frame.CommonWallFrameInfo.FrameV.BottomToTop);
                 }
 
                 orthoDirLeft = (_frameManager.FramesVectors).LeftToRight.Negate();
@@ -205,7 +205,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
                 }
                 else
                 {
-                    rightLine = LineUtils.NewLineUnbound(sourceProfile.GetPointsOfCurves(allowClose: false).OrderBy(x => x, new XYZ_ByDirectionComparer(_frameManager.Frame.CommonWallFrameInfo.FrameV.LeftToRight.Negate())).FirstOrDefault(), _frameManager.Frame.CommonWallFrameInfo.FrameV.BottomToTop);
+                    rightLine = LineUtils.NewLineUnbound(sourceProfile.GetPointsOfCurves().OrderBy(x => x, new XYZ_ByDirectionComparer(_frameManager.Frame.CommonWallFrameInfo.FrameV.LeftToRight.Negate())).FirstOrDefault(), _frameManager.Frame.CommonWallFrameInfo.FrameV.BottomToTop);
                 }
 
                 leftLine.MakeUnbound();

@@ -28,7 +28,7 @@ public class AddFreeExternalFrameElementService
         var selectionFilter = new LogicalOrSelectionFilter(
             new Selection.NonFrameLineBasedBeamSelectionFilter(),
             new Selection.Filters.CopiedFrameElementFilter(),
-            new ElementCategoryFilter(new[]
+            new LanmeNo.ElementUtils.SelectionFilter.ElementCategoryFilter(new[]
             {
                 BuiltInCategory.OST_StructuralColumns,
                 BuiltInCategory.OST_Columns
