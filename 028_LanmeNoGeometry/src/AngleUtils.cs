@@ -721,7 +721,7 @@ public static class AngleUtils
         return DoubleUtilities.IsDoublesEqual(angle, Math.PI);
     }
 
-    public static bool Is0Or360(double angle)
+    public static bool Is0Or360(this double angle)
     {
         return DoubleUtilities.IsDoublesEqual(angle, 0)
                || DoubleUtilities.IsDoublesEqual(angle, Math.PI * 2);

@@ -11,7 +11,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Utilities.Extensions;
 using Autodesk.Revit.DB;
-using LanmeNo.CommonControls.UserControls;
+using MessageBoxEx = LanmeNo.CommonControls.UI.MessageBoxEx;
 using Mui = Ac.Mui.Localization;
 using LanmeNo.CommonControls.UI;
 using Brite.Controls;

@@ -360,7 +360,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         /// <param name="totalWallFrame"></param>
         /// <param name="fetchSettings"></param>
         /// <returns></returns>
-        public static List<LineBeamAndSegmentUID> GetOpeningBeamsVerticalLinesAndBeams(TotalFrame totalWallFrame, Document doc, FetchOpeningVerticalLinesAndBeamsSettings fetchSettings, SheathigNearOpeningsSettings openingSheathingSettings)
+        public static List<LineBeamAndSegmentUID> GetOpeningBeamsVerticalLinesAndBeams(TotalFrame totalWallFrame, Document doc, FetchOpeningVerticalLinesAndBeamsSettings fetchSettings, SheathigNearOpeningsSettings openingSheathingSettings = null)
         {
             List<LineBeamAndSegmentUID> result = new List<LineBeamAndSegmentUID>();
 

@@ -5,7 +5,8 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using Ac.Mui;
 using Autodesk.Revit.DB;
-using LanmeNo.CommonControls.UserControls;
+using Brite.Controls;
+using MessageBoxEx = LanmeNo.CommonControls.UI.MessageBoxEx;
 using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils.ConfigAppDomain;
 using ElementIdExtensions = LanmeNo.Utilities.Extensions.ElementIdExtensions;
 

@@ -102,7 +102,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging
                                 elementsToSplitLines.AddRange(studsInLine);
 
                                 var actualStudInLine = activeStuds.FindAll(x =>
-                                    IntersectionUtils.IsCurvesIntersectingInAnyWayOnPlane(LocationUtils.GetLocationCurveCurve(x), insertLine,
+                                    CurveUtils.IsCurvesIntersectingInAnyWayOnPlane(LocationUtils.GetLocationCurveCurve(x), insertLine,
                                         _framePlane));
                                 foreach (FamilyInstance studBeam in actualStudInLine)
                                 {

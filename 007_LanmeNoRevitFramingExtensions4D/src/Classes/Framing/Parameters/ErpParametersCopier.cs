@@ -31,7 +31,7 @@ public class ErpParametersCopier
             _elementsToCopyFrom =
                 new List<Element>() {frameHost.ParentHost}; ;
 
-            var ht = ElementUtils.GetElementType(frameHost.ParentHost);
+            var ht = ElementUtils.ElementInfoUtils.GetElementType(frameHost.ParentHost);
             if (ht != null)
             {
                 _elementsToCopyFrom.Add(ht);

@@ -15,5 +15,8 @@ namespace LanmeNo.CommonControls.Filtering.Implementations.Persistance
             PersitedFilterWithBooleanOperationManager<Element, Parameter>.GetNone(),
             PersitedFilterWithBooleanOperationManager<Element, Parameter>.GetNone(),
         };
+
+        /// <summary>Whether any of the rules filters by something.</summary>
+        public bool HasFilters() => Filters?.Exists(f => f != null && !f.IsEmpty()) ?? false;
     }
 }

@@ -236,7 +236,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups
 
                                 // Only for floor and roof hosts: horizontal items also get a
                                 // section rotation that follows the host slope.
-                                if (braceGroupItem.IsHorizontal && GLOBAL_STATE.FRAME_HOST_TYPE != HOST_TYPE.WALL)
+                                if (braceGroupItem.IsHorizontal && GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame)
                                 {
                                     CommonTypeInfoBase.RotateBeamByCustomSectionRotationAngleHorizontalElementFloor(
                                         beam,
@@ -246,7 +246,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups
 
                                 // перпендикулярность
 
-                                if (!braceGroupItem.IsHorizontal && GLOBAL_STATE.FRAME_HOST_TYPE != HOST_TYPE.WALL)
+                                if (!braceGroupItem.IsHorizontal && GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame)
                                 {
                                     // Diagonals on non-wall hosts without Rotate90 get a section
                                     // angle that keeps them perpendicular to the ground. The sign
