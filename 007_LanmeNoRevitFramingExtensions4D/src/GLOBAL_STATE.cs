@@ -7,13 +7,10 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
-using LanmeNo.Revit.FramingExtensions4D.Classes;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
-using Autodesk.Revit.UI;
 
 namespace LanmeNo.Revit.FramingExtensions4D
 {
-    public static class GLOBAL_STATE
+    public static partial class GLOBAL_STATE
     {
         public static FrameHostType FRAME_HOST_TYPE = FrameHostType.WallFrame;
 
@@ -27,32 +24,6 @@ namespace LanmeNo.Revit.FramingExtensions4D
         public static string CommonSettingFolderName = "Common Settings";
 
         public static StructuralMaterialType GetCurrentStructuralMaterialType() => TOOL_MATERIAL_TYPE;
-
-        /// <summary>Set at start-up by the assembly part: makes the framing assemblies of the given frames.</summary>
-        public static Func<List<WallAndFrames>, Result> CreateAssemblyCalback;
-
-        /// <summary>The command works on frames of this frame's host kind from now on.</summary>
-        public static void SetFrameHostType(TotalFrame frame)
-        {
-            if (frame?.CommonWallFrameInfo != null)
-                FRAME_HOST_TYPE = frame.CommonWallFrameInfo.FrameHostType;
-        }
-
-        public static void SetFrameHostType(WallAndFrames wallAndFrames)
-        {
-            SetFrameHostType(wallAndFrames?.Frames?.FirstOrDefault());
-        }
-
-        /// <summary>
-        /// The host objects (walls, floors, ceilings, roofs) among the elements, in their order; with
-        /// onlyFramed only those that hold a frame.
-        /// </summary>
-        public static List<Element> GetFrameHostFromElements(this IEnumerable<Element> elements, bool onlyFramed = true)
-        {
-            var filter = new FramedHostObjectSelectionFilter(!onlyFramed);
-            return elements?.Where(x => x != null && filter.AllowElement(x)).ToList() ?? new List<Element>();
-        }
-
 
         public static bool IsWoodTool() => TOOL_MATERIAL_TYPE == StructuralMaterialType.Wood;
 

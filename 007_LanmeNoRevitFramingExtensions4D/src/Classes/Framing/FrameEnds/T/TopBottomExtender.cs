@@ -1,7 +1,8 @@
 /*
- * Extends a frame's plates over the frame it meets at a T join: the frame joining the side of
- * another wall lengthens its top row of top plates (and of bottom plates) at that end by the other
- * frame's plate depth across its wall, measured along this wall. Plates can be extended only where
+ * Extends a frame's plates over the frame it meets at a T join: where the frame of the other wall
+ * split its plates for this wall (the T-join splits made for it), the frame joining its side
+ * lengthens its top row of top plates (and of bottom plates) at that end by the other frame's plate
+ * depth across its wall, measured along this wall. Plates can be extended only where
  * the frame has enough plate rows, and only over a frame whose plates have the same height. Written
  * from TJoinPanelSplitter(Base), TJoinPanelSplitterObsoleteFramePanels and FramingUpdater.
  */
@@ -16,6 +17,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate.Common;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Split;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
@@ -65,12 +67,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T
                     return;
 
                 var relativeAngle = AngleUtils.GetMinAngle(joinInfo.Wall0.GetLocationCurveCurve().GetVectorOfCurve(), HostObjectUtilities.GetHostObjectNormal(joinInfo.Wall1));
-                if (ValidateForExtendingTop(_frame, 1) && ValidateForExtendingTop(connectingFrame, 1) && ValidateForExtendingTop(_frame, connectingFrame))
+                if (HasSplitForJoiner(connectingFrame, joinInfo.Wall0.UniqueId, SettingsConstants.SplitTop) && ValidateForExtendingTop(_frame, connectingFrame))
                 {
                     var beams = GetBeamsForExtendingTop(_frame, doc, out var lengthenEnd, coreEndPoint).FirstOrDefault()?.Item2;
                     SetLengthen(beams, lengthenEnd, PlateFrameExtensionUtils.GetTop_Plate_h(connectingFrame) / Math.Cos(relativeAngle));
                 }
-                if (ValidateForExtendingBottom(_frame, 2) && ValidateForExtendingBottom(connectingFrame, 2) && ValidateForExtendingBottom(_frame, connectingFrame))
+                if (HasSplitForJoiner(connectingFrame, joinInfo.Wall0.UniqueId, SettingsConstants.SplitBottom) && ValidateForExtendingBottom(_frame, connectingFrame))
                 {
                     var beams = GetBeamsForExtendingBottom(_frame, doc, out var lengthenEnd, coreEndPoint).FirstOrDefault()?.Item2;
                     SetLengthen(beams, lengthenEnd, PlateFrameExtensionUtils.GetBottom_Plate_h(connectingFrame) / Math.Cos(relativeAngle));
@@ -79,6 +81,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T
             catch
             {
             }
+        }
+
+        /// <summary>
+        /// Whether the frame holds a split of its top (or bottom) plates made for the joining wall.
+        /// </summary>
+        private static bool HasSplitForJoiner(TotalFrame frame, string joinerUid, string sideKey)
+        {
+            return frame?.SplitsOfFrame?.Splits?.Any(x => x != null && x.GetSetting(SettingsConstants.TJoinnerUID) == joinerUid && x.GetSetting<bool>(sideKey)) == true;
         }
 
         private static void SetLengthen(List<FamilyInstance> beams, string lengthenEnd, double distance)

@@ -1,0 +1,15 @@
+/*
+ * What the settings of one kind of plate (top, bottom, top cover) have in common: the custom join
+ * block that lays the plate rows, one member to each row, in the block's item order. Written from
+ * TJoinPanelSplitter, which maps a frame's plate rows (of either kind) to their split settings; the
+ * top and bottom plate settings of a frame configuration are this.
+ */
+using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
+
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.Model
+{
+    public class PlateSettings
+    {
+        public CustomConnectionBase Block { get; set; } = new CustomConnectionBase();
+    }
+}
