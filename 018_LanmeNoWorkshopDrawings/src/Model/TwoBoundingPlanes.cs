@@ -20,6 +20,20 @@ namespace LanmeNo.WorkshopDrawings.Model
         public Plane Plane2 { get; set; }
 
         /// <summary>
+        /// The distance from the point to the nearer of the two planes, and the direction from that
+        /// plane towards the point (its normal, turned to the point's side).
+        /// </summary>
+        public Tuple<double, XYZ> GetDistanceAndDirectionFromClosestPlane(XYZ point)
+        {
+            double d1 = Plane1.Normal.DotProduct(point - Plane1.Origin);
+            double d2 = Plane2.Normal.DotProduct(point - Plane2.Origin);
+            bool firstIsCloser = Math.Abs(d1) <= Math.Abs(d2);
+            double d = firstIsCloser ? d1 : d2;
+            XYZ normal = firstIsCloser ? Plane1.Normal : Plane2.Normal;
+            return Tuple.Create(Math.Abs(d), d >= 0 ? normal : normal.Negate());
+        }
+
+        /// <summary>
         /// Whether the point lies between the two planes, measured along the first plane's normal.
         /// A point on either plane counts as inside unless the caller says otherwise.
         /// </summary>
