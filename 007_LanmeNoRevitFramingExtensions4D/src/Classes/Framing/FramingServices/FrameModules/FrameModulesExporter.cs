@@ -206,7 +206,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Fram
             try
             {
                 result.Add(GetFmModule(customKingType.CustomKingTypeLeft, kingsManager.GetLeftBeams(doc), fmModuleMarkLeft, FrameModuleSide.Left));
-                result.Add(GetFmModule(customKingType.CustomKingTypeLeft, kingsManager.GetRightBeams(doc), fmModuleMarkRight, FrameModuleSide.Right));
+                result.Add(GetFmModule(customKingType.CustomKingTypeRight, kingsManager.GetRightBeams(doc), fmModuleMarkRight, FrameModuleSide.Right));
             }
             catch
             {
