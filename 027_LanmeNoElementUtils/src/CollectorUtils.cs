@@ -104,6 +104,9 @@ namespace LanmeNo.ElementUtils
         public static List<Family> GetFamiliesByNameStart(Document document, string nameStart) =>
             new FilteredElementCollector(document).OfClass(typeof(Family)).Cast<Family>().Where(f => f.Name != null && f.Name.StartsWith(nameStart, StringComparison.Ordinal)).ToList();
 
+        public static List<T> GetElementTypesOfClass<T>(Document document) where T : Element =>
+            GetElementTypesOfClass(document, typeof(T)).OfType<T>().ToList();
+
         public static List<Element> GetElementTypesOfClass(Document document, Type type) =>
             new FilteredElementCollector(document).OfClass(type).WhereElementIsElementType().ToList();
 
@@ -129,6 +132,28 @@ namespace LanmeNo.ElementUtils
         /// <summary>An element (not a type) of the category, or null where the document holds none.</summary>
         public static Element GetElementSingleOfCategory(Document document, Category category) =>
             category == null ? null : new FilteredElementCollector(document).OfCategoryId(category.Id).WhereElementIsNotElementType().FirstElement();
+
+        /// <summary>
+        /// The elements whose bounding box meets the element's own and that pass the filter (any when
+        /// null): without the element itself when excludeItself, without element types unless includeElementTypes.
+        /// </summary>
+        public static List<Element> GetByBoundingBoxXYZ(this Element element, bool excludeItself, ElementFilter filter, bool includeElementTypes)
+        {
+            var collector = element?.GetFilteredElementCollectorByBoundingBoxXYZ(!includeElementTypes);
+            if (collector == null)
+                return new List<Element>();
+            if (filter != null)
+                collector = collector.WherePasses(filter);
+            return collector.ToElements().Where(x => !excludeItself || x.Id != element.Id).ToList();
+        }
+
+        /// <summary>The elements (not element types) whose bounding box meets the box.</summary>
+        public static List<Element> GetElementsByBoundingBoxXYZ(Document document, BoundingBoxXYZ box)
+        {
+            if (document == null || box == null)
+                return new List<Element>();
+            return FilteredElementCollectorUtils.GetFilteredElementCollectorByBoundingBoxXYZ(document, box.Min, box.Max, true)?.ToElements().ToList() ?? new List<Element>();
+        }
 
         public static List<Element> GetElementsOfCategory(Document document, BuiltInCategory category) =>
             new FilteredElementCollector(document).OfCategory(category).WhereElementIsNotElementType().ToList();

@@ -34,7 +34,25 @@ namespace LanmeNo.ElementUtils
         public static void GetWidthAndHeight(this FamilyInstance familyInstance, ref double width, ref double height) =>
             SystemOpeningUtilities.GetWidthAndHeight(familyInstance, ref width, ref height);
 
-        public static string GetFamilyAndTypeName(this Element element, bool skipSpace) => ElementInfoUtils.GetFamilyAndTypeName(element, skipSpace);
+        public static List<Element> GetElementsOfCategory(this Document document, BuiltInCategory category) => CollectorUtils.GetElementsOfCategory(document, category);
+
+        public static List<Element> GetElementsOfCategory(this Document document, Category category) => CollectorUtils.GetElementsOfCategory(document, category);
+
+        public static void SelectElements<T>(this Autodesk.Revit.UI.UIDocument uiDocument, List<T> elements, bool clearSelection = true) where T : Element =>
+            SelectionUtils.SelectElements(uiDocument, elements?.Cast<Element>().ToList() ?? new List<Element>(), clearSelection);
+
+        public static bool SetParameterValueInstanceOrType(this Element element, string parameterName, object value) =>
+            ParameterUtilsAc.SetParameterValueInstanceOrType(element, parameterName, value);
+
+        /// <summary>Deletes the elements from the document.</summary>
+        public static ICollection<ElementId> Delete<T>(this IEnumerable<T> elements, Document document) where T : Element =>
+            DocumentUtils.DeleteElement(document, elements?.Where(x => x != null).Select(x => x.Id).ToList() ?? new List<ElementId>());
+
+        public static ICollection<ElementId> DeleteElement(this Element element) => DocumentUtils.DeleteElement(element);
+
+        public static ICollection<ElementId> DeleteElement(this Document document, string uniqueId) => DocumentUtils.DeleteElement(document, uniqueId);
+
+        public static string GetFamilyAndTypeName(this Element element, bool skipSpace = false) => ElementInfoUtils.GetFamilyAndTypeName(element, skipSpace);
 
         public static void GetWidthAndHeight(this Opening opening, ref double width, ref double height) =>
             SystemOpeningUtilities.GetWidthAndHeight(opening, ref width, ref height);

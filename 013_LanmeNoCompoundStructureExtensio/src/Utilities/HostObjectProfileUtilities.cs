@@ -237,16 +237,16 @@ namespace LanmeNo.CompoundStructureExtensions.Utilities {
             }
         }
 
-        public static bool IsAdditionalVirtualLayersNeeded(HostObjAttributes hostType) {
+        public static bool IsAdditionalVirtualLayersNeeded(this HostObjAttributes hostType) {
             return IsAdditionalVirtualExternalLayerNeeded(hostType) || IsAdditionalVirtualInternalLayerNeeded(hostType);
         }
 
-        public static bool IsAdditionalVirtualExternalLayerNeeded(HostObjAttributes hostType) {
+        public static bool IsAdditionalVirtualExternalLayerNeeded(this HostObjAttributes hostType) {
             return (hostType.IsExteriorWallType() && AddVirtualExternalLayerToExternalWalls) ||
                 (hostType.IsInteriorWallType() && AddBothVirtualLayersForInternalWalls);
         }
 
-        public static bool IsAdditionalVirtualInternalLayerNeeded(HostObjAttributes hostType) {
+        public static bool IsAdditionalVirtualInternalLayerNeeded(this HostObjAttributes hostType) {
             return (hostType.IsInteriorWallType() && AddBothVirtualLayersForInternalWalls);
         }
 
@@ -537,14 +537,14 @@ namespace LanmeNo.CompoundStructureExtensions.Utilities {
             return ret;
         }
 
-        public static Curve GetCoreLayerCurve(HostObject host) {
+        public static Curve GetCoreLayerCurve(this HostObject host) {
             return GetCoreLayerCurve(host, out _);
         }
-        public static Curve GetCoreLayerCurve(HostObject host, out double width) {
+        public static Curve GetCoreLayerCurve(this HostObject host, out double width) {
             width = 0.0;
             return GetCoreLayerCurve(host, out width, out bool _, true);
         }
-        public static Curve GetCoreLayerCurve(HostObject host, out double width, out bool isCoreStructure, bool takeAnyIfNoneFound = true) {
+        public static Curve GetCoreLayerCurve(this HostObject host, out double width, out bool isCoreStructure, bool takeAnyIfNoneFound = true) {
             isCoreStructure = false;
             width = 0.0;
 

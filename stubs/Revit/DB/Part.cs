@@ -20,6 +20,8 @@ namespace Autodesk.Revit.DB
 
         /// <summary>Keeps the offset given to the face.</summary>
         public void SetFaceOffset(Face face, double offset) => _faceOffsets[face] = offset;
+        /// <summary>The part maker that made this part: the one made from the same source element.</summary>
+        public PartMaker PartMaker => _sources.Select(s => PartUtils.GetAssociatedPartMaker(Document, s.HostElementId)).FirstOrDefault(m => m != null);
 
         /// <summary>The stand-in keeps no shape edits of parts: nothing to reset.</summary>
         public void ResetPartShape() { }

@@ -21,6 +21,7 @@ using LanmeNo.Revit.FramingExtensions4D.Frame;
 using LanmeNo.Utilities;
 using Autodesk.Revit.DB;
 using Line = Autodesk.Revit.DB.Line;
+using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 
@@ -467,6 +468,8 @@ public class VerticalFrameSegment : IProfileCurve
             // ignore
         }
     }
+
+    public bool HasFramingBeams() => HasFramingBeams(this);
 
     public static bool HasFramingBeams(VerticalFrameSegment x)
     {

@@ -26,6 +26,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows.Forms;
+    using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 
     /// <summary>
     /// Class for managing the joining process of openings

@@ -6,12 +6,13 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
+using LanmeNo.ElementUtils;
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups
 {
     public static class FrameGroupUtils
     {
         public static bool AddDetails;
-        public static List<FamilyInstance> GetElementsFromFrame(WallAndFrames hostAndFrames, Document doc)
+        public static List<FamilyInstance> GetElementsFromFrame(this WallAndFrames hostAndFrames, Document doc)
         {
             return (from x in hostAndFrames.Frames
                                  from elem in GetElementsFromFrame(x, doc)
@@ -102,7 +103,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups
             return selectedFrames;
         }
 
-        public static bool IsFramingGroup(Group? group)
+        public static bool IsFramingGroup(this Group? group)
         {
             if (group == null) { return false; }
 

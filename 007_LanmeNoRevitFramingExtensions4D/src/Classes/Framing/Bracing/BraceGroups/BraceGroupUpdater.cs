@@ -31,6 +31,7 @@ using LanmeNo.ElementUtils;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.Utilities;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups
 {
@@ -235,7 +236,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups
 
                                 // Only for floor and roof hosts: horizontal items also get a
                                 // section rotation that follows the host slope.
-                                if (braceGroupItem.IsHorizontal && GLOBAL_STATE.FRAME_HOST_TYPE != HOST_TYPE.WALL)
+                                if (braceGroupItem.IsHorizontal && GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame)
                                 {
                                     CommonTypeInfoBase.RotateBeamByCustomSectionRotationAngleHorizontalElementFloor(
                                         beam,
@@ -245,7 +246,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups
 
                                 // перпендикулярность
 
-                                if (!braceGroupItem.IsHorizontal && GLOBAL_STATE.FRAME_HOST_TYPE != HOST_TYPE.WALL)
+                                if (!braceGroupItem.IsHorizontal && GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame)
                                 {
                                     // Diagonals on non-wall hosts without Rotate90 get a section
                                     // angle that keeps them perpendicular to the ground. The sign
@@ -575,9 +576,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups
                         join2 = joinableElementLine.CreateTransformed(Transform.CreateTranslation(vec.Negate() * w / 2)) as Line;
                     }
 
-                    var line1Un = line1.MakeUnbound();
-                    var join1Un = join1.MakeUnbound();
-                    var join2Un = join2.MakeUnbound();
+                    var line1Un = line1.MakeLineUnbound();
+                    var join1Un = join1.MakeLineUnbound();
+                    var join2Un = join2.MakeLineUnbound();
 
                     var newEndPoint1 = line1Un.GetCurvesIntersectionPoint(join1Un);
                     var newEndPoint2 = line1Un.GetCurvesIntersectionPoint(join2Un);
@@ -767,7 +768,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups
                     .FilterOutBeamsToExclude(s, beamsToExcludeGraceGroupBeams).FindAll(x =>
                         _frame.FindVerticalSegmentByBeamUid(x.UniqueId) != null);
 
-                if (cutStudsType == BridgingCutType.DoNotCut)
+                if (cutStudsType == BridgingCutType.None)
                 {
                     s2.Clear();
                 }

@@ -3,6 +3,13 @@
  * configuration: the block (custom connection) whose items are the plates laid side by side, and how
  * they are placed and cut (PlateBlockSettings).
  */
+ * What the settings of one kind of plate (top, bottom, top cover) have in common: the custom join
+ * block that lays the plate rows, one member to each row, in the block's item order, and the plate
+ * options (cut type, turning by the slope, plates left uncut through openings). Written from PlateBlockVm,
+ * PlateCutter and TJoinPanelSplitter, which maps a frame's plate rows (of either kind) to their split settings; the
+ * top and bottom plate settings of a frame configuration are this.
+ */
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.Model
@@ -12,5 +19,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlat
         public CustomConnectionBase Block { get; set; } = new CustomConnectionBase();
 
         public PlateBlockSettings Settings { get; set; } = new PlateBlockSettings();
+        public BottomPlateFrameInfoSingle Settings { get; set; } = new BottomPlateFrameInfoSingle();
     }
 }
