@@ -160,11 +160,10 @@ namespace LanmeNo.Utilities
         }
 
         /// <summary>Makes the folder (and the folders above it) when it is not there yet.</summary>
-        public static void CreateDirectory(string path) => System.IO.Directory.CreateDirectory(path);
+        public static void CreateDirectory(this string path) => System.IO.Directory.CreateDirectory(path);
 
         /// <summary>Whether the folder holds no file and no folder; a missing folder counts as empty.</summary>
         public static bool IsDirectoryEmpty(string path) =>
             !DirectoryExists(path) || !Directory.EnumerateFileSystemEntries(path).GetEnumerator().MoveNext();
-        public static void CreateDirectory(this string path) => System.IO.Directory.CreateDirectory(path);
     }
 }

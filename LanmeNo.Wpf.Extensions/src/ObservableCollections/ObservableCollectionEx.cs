@@ -42,15 +42,6 @@ namespace LanmeNo.Wpf.Extensions.ObservableCollections
             }
         }
 
-        /// <summary>Adds the items at the end, in their order (each raises its own change).</summary>
-        public void AddRange(IEnumerable<T> items)
-        {
-            if (items == null)
-                return;
-            foreach (var item in items)
-                Add(item);
-        }
-
         /// <summary>Adds a listener to the item changes, as the view models set theirs (possibly a weak one).</summary>
         public void SetPropertyChangedEventHandler(PropertyChangedEventHandler handler)
         {

@@ -14,7 +14,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
 {
     public static class UtilsWallPlus
     {
-        public static void AssignLocationCurve(this Element element, Curve curve, FamilySymbol fs, FramingBeamsManager fBeamMngr, bool disallowJoins)
         public static void AssignLocationCurve(this Element element, Curve curve, FamilySymbol fs, FramingBeamsManager fBeamMngr = null, bool disallowJoins = false)
         {
             try

@@ -13,7 +13,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Openin
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 {
     public partial class CommonTypeInfoBase : SerializedType
-    public partial class CommonTypeInfoBase
     {
         public CommonTypeInfoBase()
         {

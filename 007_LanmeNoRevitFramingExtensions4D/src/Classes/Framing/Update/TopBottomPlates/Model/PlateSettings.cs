@@ -1,8 +1,4 @@
 /*
- * The settings of one kind of top or bottom plate (plates, covers, pads; sloped or not) in a frame
- * configuration: the block (custom connection) whose items are the plates laid side by side, and how
- * they are placed and cut (PlateBlockSettings).
- */
  * What the settings of one kind of plate (top, bottom, top cover) have in common: the custom join
  * block that lays the plate rows, one member to each row, in the block's item order, and the plate
  * options (cut type, turning by the slope, plates left uncut through openings). Written from PlateBlockVm,
@@ -18,7 +14,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlat
     {
         public CustomConnectionBase Block { get; set; } = new CustomConnectionBase();
 
-        public PlateBlockSettings Settings { get; set; } = new PlateBlockSettings();
         public BottomPlateFrameInfoSingle Settings { get; set; } = new BottomPlateFrameInfoSingle();
     }
 }
