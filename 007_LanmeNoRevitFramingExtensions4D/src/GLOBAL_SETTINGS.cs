@@ -94,5 +94,18 @@ namespace LanmeNo.Revit.FramingExtensions4D
 
         /// <summary>The stud type headers are created and joined as.</summary>
         public static StudType StandartHeaderStudType = StudType.HeaderStud;
+
+        /// <summary>The share of a part's volume another layer's part must overlap to go into the part's assembly.</summary>
+        public static double PartAssemblyIncludePartFromOtherLayerIfOverlapByPercentage = 0.7;
+
+        /// <summary>The parameter an assembly's workshop (shop drawing) configuration name is written to.</summary>
+        public static string SDC = "Shop Drawing Configuration";
+
+        /// <summary>The parameter an assembly's creation date is written to.</summary>
+        public static string ASSEMBLY_CREATED = "Assembly Created";
+
+        /// <summary>Picks the main one of assemblies of the same type: the first created (lowest id).</summary>
+        public static Func<List<AssemblyInstance>, AssemblyInstance> FramingMainAssemblyCallback =
+            assemblies => assemblies?.Where(x => x != null).OrderBy(x => x.Id.Value).FirstOrDefault();
     }
 }

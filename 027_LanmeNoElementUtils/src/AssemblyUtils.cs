@@ -214,7 +214,7 @@ public static class AssemblyUtils
         return result;
     }
 
-    public static AssemblyInstance GetAssemblyFromElement(Element e)
+    public static AssemblyInstance GetAssemblyFromElement(this Element e)
     {
         try
         {
@@ -421,7 +421,7 @@ public static class AssemblyUtils
         }
     }
     
-    public static List<Element> GetAllAssemblyElements(AssemblyInstance assemblyInstance)
+    public static List<Element> GetAllAssemblyElements(this AssemblyInstance assemblyInstance)
     {
         HashSet<Element> allassemboElements =
             new HashSet<Element>(new ElementEqualityComparerByUniqueId<Element>());
@@ -558,12 +558,12 @@ public static class AssemblyUtils
         return assembliesForViews;
     }
 
-    public static Element GetMainElementOfAssembly(AssemblyInstance assemblyInstance)
+    public static Element GetMainElementOfAssembly(this AssemblyInstance assemblyInstance)
     {
         return GetMainElementOfAssembly(assemblyInstance, out _);
     }
     
-    public static Element GetMainElementOfAssembly(AssemblyInstance assemblyInstance, out List<Element> members)
+    public static Element GetMainElementOfAssembly(this AssemblyInstance assemblyInstance, out List<Element> members)
     {
         members = new List<Element>();
         Element result = null;
@@ -588,12 +588,12 @@ public static class AssemblyUtils
         return result;
     }
 
-    public static List<Element> GetMainElementsOfAssembly(AssemblyInstance assemblyInstance)
+    public static List<Element> GetMainElementsOfAssembly(this AssemblyInstance assemblyInstance)
     {
         return GetMainElementsOfAssembly(assemblyInstance, out _);
     }
 
-    public static List<Element> GetMainElementsOfAssembly(AssemblyInstance assemblyInstance, out List<Element> members, bool searchTopNestOrHostedLevel = false, Func<Element, Element> getHostElementCS = null)
+    public static List<Element> GetMainElementsOfAssembly(this AssemblyInstance assemblyInstance, out List<Element> members, bool searchTopNestOrHostedLevel = false, Func<Element, Element> getHostElementCS = null)
     {
         members = new List<Element>();
         List<Element> mainElements = new List<Element>();
@@ -674,7 +674,7 @@ public static class AssemblyUtils
         return mainElements;
     }
 
-    public static void AddValidMembers(AssemblyInstance assembly, List<ElementId> memberToAdd)
+    public static void AddValidMembers(this AssemblyInstance assembly, List<ElementId> memberToAdd)
     {
         try
         {
@@ -699,7 +699,7 @@ public static class AssemblyUtils
     {
         return CollectorUtils.GetElementTypes<AssemblyType>(doc);
     }
-    public static bool IsAssemblyTypeNameUnocuppied(Document doc, string name)
+    public static bool IsAssemblyTypeNameUnocuppied(this Document doc, string name)
     {
         if (doc is not null && !string.IsNullOrWhiteSpace(name))
         {
@@ -714,7 +714,7 @@ public static class AssemblyUtils
     {
         return CollectorUtils.GetElements<AssemblyInstance>(doc);
     }
-    public static bool HasMoreThanOneAssemblyInstance(AssemblyInstance assemblie)
+    public static bool HasMoreThanOneAssemblyInstance(this AssemblyInstance assemblie)
     {
         if (assemblie is not null)
         {

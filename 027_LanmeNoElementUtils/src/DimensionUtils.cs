@@ -143,7 +143,7 @@ namespace LanmeNo.ElementUtils
             return dimension.Curve.Evaluate(0, false);
         }
 
-        public static List<DimensionType> GetLinearDimensionTypesInProject(Document doc)
+        public static List<DimensionType> GetLinearDimensionTypesInProject(this Document doc)
         {
             List<Element> elems = CollectorUtils.GetElementTypesOfClass(doc, typeof(DimensionType));
             List<DimensionType> dimensiontypes = new List<DimensionType>() { };

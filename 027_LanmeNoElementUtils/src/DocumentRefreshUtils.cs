@@ -99,7 +99,7 @@ namespace LanmeNo.ElementUtils
         /// Refreshes active view.
         /// </summary>
         /// <param name="document"></param>
-        public static void RefreshActiveView(Document document)
+        public static void RefreshActiveView(this Document document)
         {
             try
             {

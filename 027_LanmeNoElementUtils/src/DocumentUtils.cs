@@ -58,7 +58,7 @@ namespace LanmeNo.ElementUtils
         /// </summary>
         /// <param name="doc">The active document</param>
         /// <returns></returns>
-        public static DisplayUnit GetDocumentDisplayUnits(Document doc)
+        public static DisplayUnit GetDocumentDisplayUnits(this Document doc)
         {
             return doc?.DisplayUnitSystem ?? default(DisplayUnit);
         }

@@ -62,7 +62,7 @@ namespace LanmeNo.ElementUtils
             return "Unknown type";
         }
 
-        public static string GetFamilyAndTypeNameFromParameter(Element element)
+        public static string GetFamilyAndTypeNameFromParameter(this Element element)
         {
             try
             {

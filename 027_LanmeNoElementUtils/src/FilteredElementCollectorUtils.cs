@@ -165,7 +165,7 @@ namespace LanmeNo.ElementUtils {
         /// example, point (5,5,5) with distance 2 spans (3,3,3) to (7,7,7). Element types are not
         /// excluded.
         /// </summary>
-        public static FilteredElementCollector GetFilteredElementCollectorByPointCubic(Document document, XYZ point, double distance = 2) {
+        public static FilteredElementCollector GetFilteredElementCollectorByPointCubic(this Document document, XYZ point, double distance = 2) {
         
                 try {
                     XYZ minPoint = new XYZ(point.X - distance, point.Y - distance, point.Z - distance);

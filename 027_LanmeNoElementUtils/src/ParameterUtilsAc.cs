@@ -1581,7 +1581,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         ///     Copies value from one parameter to another.
         /// </summary>
-        public static bool CopyParameterValue(Element from, Element to, BuiltInParameter bic)
+        public static bool CopyParameterValue(this Element from, Element to, BuiltInParameter bic)
         {
             try
             {
@@ -1600,7 +1600,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         ///     Copies value from one parameter to another.
         /// </summary>
-        public static bool CopyParameterValue(Element from, Element to, string parameterName)
+        public static bool CopyParameterValue(this Element from, Element to, string parameterName)
         {
             try
             {
@@ -2119,7 +2119,7 @@ namespace LanmeNo.ElementUtils
             return "";
         }
 
-        public static string GetTypeParameterValueString(Element element, string parameterName)
+        public static string GetTypeParameterValueString(this Element element, string parameterName)
         {
             try
             {
@@ -3096,7 +3096,7 @@ namespace LanmeNo.ElementUtils
             return ParameterUtilsAc.GetParameterValueString(element, BuiltInParameter.ALL_MODEL_MARK);
         }
 
-        public static void SetMark(Element element, string mark)
+        public static void SetMark(this Element element, string mark)
         {
             ParameterUtilsAc.SetParameterValue(element, BuiltInParameter.ALL_MODEL_MARK, mark);
         }

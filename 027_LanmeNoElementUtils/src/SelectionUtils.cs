@@ -1228,11 +1228,11 @@ namespace LanmeNo.ElementUtils
             return familyInstances;
         }
 
-        public static List<Element> GetSelectedElementsOrPrompt(UIDocument uiDoc, ISelectionFilter filter, string message)
+        public static List<Element> GetSelectedElementsOrPrompt(this UIDocument uiDoc, ISelectionFilter filter, string message)
         {
             return GetSelectedElementsOrPrompt(uiDoc, filter, message, ObjectType.Element);
         }
-        public static List<Element> GetSelectedElementsOrPrompt(UIDocument uiDoc, ISelectionFilter filter, string message, ObjectType objectType)
+        public static List<Element> GetSelectedElementsOrPrompt(this UIDocument uiDoc, ISelectionFilter filter, string message, ObjectType objectType)
         {
             List<Element> elements = GetElementsFromSelection(uiDoc, filter);
             int elementsCount = elements.Count;

@@ -43,6 +43,13 @@ namespace LanmeNo.ElementUtils
             }
         }
 
+        /// <summary>Commits the running transaction and starts it again with the same failure handling options.</summary>
+        public static void CommitAndStartAgain(this Transaction transaction)
+        {
+            FailureHandlingOptions options = Commit(transaction);
+            Start(transaction, options);
+        }
+
         public static void RollBack(Transaction transaction)
         {
             if (GetStatus(transaction) == TransactionStatus.Started)

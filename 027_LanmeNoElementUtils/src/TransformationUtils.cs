@@ -108,7 +108,7 @@ namespace LanmeNo.ElementUtils
             return false;
         }
 
-        public static void MoveElementToRefresh(Element element)
+        public static void MoveElementToRefresh(this Element element)
         {
             try
             {

@@ -58,7 +58,7 @@ namespace LanmeNo.ElementUtils
             }
         }
 
-        public static void ShowAndSelectElements(List<Element> elements)
+        public static void ShowAndSelectElements(this List<Element> elements)
         {
             try
             {
@@ -85,7 +85,7 @@ namespace LanmeNo.ElementUtils
 
         }
 
-        public static void ShowAndSelectElement(Element element)
+        public static void ShowAndSelectElement(this Element element)
         {
             try
             {
@@ -233,7 +233,7 @@ namespace LanmeNo.ElementUtils
             UnHideElements(view, new List<Element> {elementForUnHide});
         }
 
-        public static void UnHideElements(View view, List<Element> elementsForUnHide)
+        public static void UnHideElements(this View view, List<Element> elementsForUnHide)
         {
             if (elementsForUnHide == null || view == null)
                 return;
@@ -252,7 +252,7 @@ namespace LanmeNo.ElementUtils
             }
         }
 
-        public static void UnHideElements(View view, ICollection<ElementId> elementsForUnHideIds)
+        public static void UnHideElements(this View view, ICollection<ElementId> elementsForUnHideIds)
         {
             if (elementsForUnHideIds == null || view == null)
                 return;
@@ -777,7 +777,7 @@ namespace LanmeNo.ElementUtils
             return result;
         }
 
-        public static List<Element> GetViewPortTypes(Document doc)
+        public static List<Element> GetViewPortTypes(this Document doc)
         {
             var res = new List<ElementId>();
             try

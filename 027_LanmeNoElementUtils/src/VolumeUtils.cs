@@ -21,7 +21,7 @@ public static class VolumeUtils
         return !volume.IsDoublesEqual(0, threshold);
     }
 
-    public static double GetElementVolume(Element el)
+    public static double GetElementVolume(this Element el)
     {
         double volumeSum = 0;
 

@@ -908,7 +908,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static double GetDimensionInVector(List<XYZ> allGeometryPoints, XYZ measureVector)
+        public static double GetDimensionInVector(this List<XYZ> allGeometryPoints, XYZ measureVector)
         {
             try
             {

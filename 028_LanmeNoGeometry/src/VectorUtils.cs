@@ -397,7 +397,7 @@ namespace LanmeNo.Geometry
         /// <param slave="rotateVectorAroundAxis">should be normalized</param>
         /// <param slave="angleRad"></param>
         /// <returns></returns>
-        public static XYZ RotateVector(XYZ v, XYZ rotateVectorAroundAxis, double angleRad)
+        public static XYZ RotateVector(this XYZ v, XYZ rotateVectorAroundAxis, double angleRad)
         {
             double rotateVecX, rotateVecY, rotateVecZ;
             double rotationAngleRad = angleRad;
@@ -520,7 +520,7 @@ namespace LanmeNo.Geometry
             return PointUtils.IsTwoPointsEqual(vector1, vector2);
         }
 
-        public static bool IsVectorsEqualOrZero(XYZ vector1, XYZ vector2)
+        public static bool IsVectorsEqualOrZero(this XYZ vector1, XYZ vector2)
         {
             try
             {
@@ -1202,7 +1202,7 @@ namespace LanmeNo.Geometry
             }
             return false;
         }
-        public static bool IsSlopedButNotVertical(XYZ hostLengthVector)
+        public static bool IsSlopedButNotVertical(this XYZ hostLengthVector)
         {
             return VectorUtils.IsVertical(hostLengthVector) == false &&
                 VectorUtils.IsHorizontal(hostLengthVector) == false;

@@ -226,7 +226,7 @@ namespace LanmeNo.ElementUtils.PartUtilities
             return host;
         }
 
-        public static bool IsPartSplit(Part part)
+        public static bool IsPartSplit(this Part part)
         {
             try
             {

@@ -66,5 +66,11 @@ namespace LanmeNo.Utilities.SerializationUtils
             serializer.Serialize(writer, oSerializationObject);
             return writer.ToString();
         }
+
+        /// <summary>A deep copy of the object, made by writing it to XML and reading it back.</summary>
+        public static T CloneObjectByXml<T>(T source)
+        {
+            return (T)DeserializeXml(SerializeXml(source), source.GetType(), true);
+        }
     }
 }

@@ -11,7 +11,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
 {
     public static class SortUtilities
     {
-        public static List<WallAndFrames> SortByLevelAndId(List<WallAndFrames> selectedFrameHosts)
+        public static List<WallAndFrames> SortByLevelAndId(this List<WallAndFrames> selectedFrameHosts)
         {
             try
             {
@@ -48,7 +48,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
 
             return selectedFrameHosts;
         }
-        public static List<T> SortByLevelAndId<T>(List<T> elements) where T : Element
+        public static List<T> SortByLevelAndId<T>(this List<T> elements) where T : Element
         {
             try
             {
@@ -64,7 +64,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
 
             return elements;
         }
-        public static List<FramingHost> SortByLevelAndId(List<FramingHost> elements)
+        public static List<FramingHost> SortByLevelAndId(this List<FramingHost> elements)
         {
             try
             {

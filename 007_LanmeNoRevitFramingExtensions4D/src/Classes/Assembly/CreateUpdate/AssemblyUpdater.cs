@@ -12,7 +12,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
     using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
     using LanmeNo.ElementUtils;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-    using LanmeNo.Revit.FramingExtensions4D.Forms.AssemblyErrorReport;
+    using Tallenex.Revit.Extensions.Forms.GravityPointErrorReport;
     using LanmeNo.ProgressBar;
 
     /// <summary>

@@ -15,6 +15,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
 using LanmeNo.Geometry.Extensions;
+using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.AssemblyPartialUpdate;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.CustomViews;
 using Tallenex.Revit.Extensions.Forms.GravityPointErrorReport;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;

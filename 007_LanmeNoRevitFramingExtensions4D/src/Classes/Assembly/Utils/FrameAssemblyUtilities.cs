@@ -47,7 +47,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Utils
             return GetAllFrameElementsAsInFramingAssembly(selection, removeElementsAlreadyInAssembly);
         }
 
-        public static List<Element> GetAllFrameElementsAsInFramingAssembly(WallAndFrames hostAndFrames, bool removeElementsAlreadyInAssembly = true)
+        public static List<Element> GetAllFrameElementsAsInFramingAssembly(this WallAndFrames hostAndFrames, bool removeElementsAlreadyInAssembly = true)
         {
             List<Element> totalframeElements = new List<Element>();
             try

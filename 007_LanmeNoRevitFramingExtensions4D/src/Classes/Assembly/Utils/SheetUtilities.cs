@@ -12,7 +12,7 @@ public static class SheetUtilities
         var viewsOnSheet = sheet.GetViewsOnSheet(viewType, viewTypesToSkip);
         return viewsOnSheet;
     }
-    public static Viewport GetViewport(View view, ViewSheet sheet)
+    public static Viewport GetViewport(this View view, ViewSheet sheet)
     {
         if (view != null && sheet != null)
         {
@@ -52,7 +52,7 @@ public static class SheetUtilities
             (box.Max.Y - box.Min.Y) / 2 + box.Min.Y);
     }
 
-    public static List<ScheduleSheetInstance> GetScheduleViewsOnSheet(ViewSheet viewSheet)
+    public static List<ScheduleSheetInstance> GetScheduleViewsOnSheet(this ViewSheet viewSheet)
     {
         var scheduleSheetInstancesList = new List<ScheduleSheetInstance>();
         try
@@ -109,7 +109,7 @@ public static class SheetUtilities
         return GetTitleBlockInstance(sheet)?.Symbol;
     }
 
-    public static FamilyInstance GetTitleBlockInstance(ViewSheet sheet)
+    public static FamilyInstance GetTitleBlockInstance(this ViewSheet sheet)
     {
         try
         {

@@ -11,6 +11,7 @@ using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Providers;
 using LanmeNo.Revit.FramingDimensioning.Common.Factories;
 using LanmeNo.Revit.FramingDimensioning.DataAccess.DimensionRepositories;
 using LanmeNo.Utilities;
+using SerializationUtils = LanmeNo.Utilities.SerializationUtils;
 using LanmeNo.ElementExtentions.StorageClasses;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags

@@ -18,7 +18,7 @@ public class SheetViewAlignmentUtils
         return new UV(p.X, p.Y);
     }
 
-    public static UV GetBoundingBoxTopLeft(BoundingBoxXYZ bBox)
+    public static UV GetBoundingBoxTopLeft(this BoundingBoxXYZ bBox)
     {
         return new UV(bBox.Min.X, bBox.Max.Y);
     }

@@ -1,4 +1,5 @@
 using LanmeNo.ElementUtils;
+using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Migrate2014;
 using Autodesk.Revit.DB;

@@ -39,7 +39,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Manager.TypeChange
                 if (_assemblyFreeViews != null)
                     foreach (var view in _assemblyFreeViews)
                     {
-                        new Views.MakeshiftAssembly.MakeshiftAssemblyIdentity(assembly.UniqueId).PersistOn(view);
+                        new MakeshiftAssemblyIdentity(assembly.UniqueId).PersistOn(view);
                     }
             }
             catch

@@ -2,6 +2,7 @@ using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.Utilities;
+using SerializationUtils = LanmeNo.Utilities.SerializationUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;

@@ -1,0 +1,8 @@
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
+{
+    /// <summary>A workshop (shop drawing) configuration, known by its name.</summary>
+    public interface IWorkShopmanager
+    {
+        string ConfigurationName { get; set; }
+    }
+}
