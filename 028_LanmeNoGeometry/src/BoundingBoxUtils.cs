@@ -70,7 +70,7 @@ namespace LanmeNo.Geometry
             }
             return null;
         }
-        public static XYZ GetBoundingBoxMidPoint(BoundingBoxXYZ oBoundingBoxXYZ)
+        public static XYZ GetBoundingBoxMidPoint(this BoundingBoxXYZ oBoundingBoxXYZ)
         {
             try
             {

@@ -70,6 +70,20 @@ namespace LanmeNo.Revit.Extentions.GravityPoint
             return _symbol != null;
         }
 
+        /// <summary>Whether the element is a gravity point: an instance of a generic model type named for gravity points.</summary>
+        public static bool IsElementPelreLiaGravityPoint(Element element)
+        {
+            return element is FamilyInstance instance && instance.Symbol != null &&
+                   instance.Category?.Id.Value == (long)BuiltInCategory.OST_GenericModel &&
+                   (instance.Symbol.FamilyName + instance.Symbol.Name).IndexOf("Gravity", StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        /// <summary>The gravity points among the elements.</summary>
+        public static List<Element> FindGravityPoints(List<Element> elements)
+        {
+            return (elements ?? new List<Element>()).Where(IsElementPelreLiaGravityPoint).ToList();
+        }
+
         private FamilySymbol FindSymbol()
         {
             List<FamilySymbol> symbols = new FilteredElementCollector(_document).OfCategory(BuiltInCategory.OST_GenericModel).WhereElementIsElementType()

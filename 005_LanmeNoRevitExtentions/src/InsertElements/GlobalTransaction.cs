@@ -11,6 +11,9 @@ namespace LanmeNo.Revit.Extentions.InsertElements
     {
         public static Transaction Transaction;
 
+        /// <summary>The failure handling options the shared transaction was given.</summary>
+        public static FailureHandlingOptions FailOpt;
+
         /// <summary>Starts the shared transaction again unless it is running.</summary>
         public static void StartTransaction()
         {

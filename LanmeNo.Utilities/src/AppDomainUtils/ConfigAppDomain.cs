@@ -41,6 +41,12 @@ namespace LanmeNo.Utilities.AppDomainUtils
 
         public static string GetHelpUrl() => _helpUrl;
 
+        /// <summary>The folder of the running component's library (set with the "ComponentLibaryPath" value), or "".</summary>
+        public static string GetComponentLibaryPath() => GetValue("ComponentLibaryPath", string.Empty);
+
+        /// <summary>Whether the running component is Wood Framing CLT (by its component name).</summary>
+        public static bool IsWoodFramingClt() => _componentName == "Wood Framing CLT";
+
         /// <summary>Opens the help address given at start-up; does nothing when there is none.</summary>
         public static void ShowHelp()
         {

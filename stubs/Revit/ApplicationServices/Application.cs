@@ -15,6 +15,12 @@ namespace Autodesk.Revit.ApplicationServices
         /// <summary>Stand-in: transactions do not report their changes here, so nothing raises this event.</summary>
         public event System.EventHandler<Autodesk.Revit.DB.Events.DocumentChangedEventArgs> DocumentChanged;
 
+        /// <summary>Stand-in: documents are not closed through the application here, so nothing raises this event.</summary>
+        public event System.EventHandler<Autodesk.Revit.DB.Events.DocumentClosingEventArgs> DocumentClosing;
+
+        /// <summary>Stand-in: documents are not closed through the application here, so nothing raises this event.</summary>
+        public event System.EventHandler<Autodesk.Revit.DB.Events.DocumentClosedEventArgs> DocumentClosed;
+
         /// <summary>Stand-in: there is no journal; the comments are kept in JournalComments.</summary>
         public void WriteJournalComment(string comment, bool timeStamp) => JournalComments.Add(comment);
 
@@ -31,6 +37,10 @@ namespace Autodesk.Revit.ApplicationServices
         public Document OpenDocumentFile(string fileName) =>
             Documents.FirstOrDefault(d => d.PathName == fileName)
             ?? throw new Autodesk.Revit.Exceptions.ArgumentException("No document at " + fileName + ".");
+
+        /// <summary>The open document kept at the model path (cloud models are open documents here too).</summary>
+        public Document OpenDocumentFile(Autodesk.Revit.DB.ModelPath modelPath, Autodesk.Revit.DB.OpenOptions openOptions) =>
+            OpenDocumentFile(modelPath?.Path);
 
         /// <summary>A new, empty project document, opened; the stand-in reads nothing from the template.</summary>
         public Document NewProjectDocument(string templateFileName)

@@ -27,6 +27,12 @@ namespace Autodesk.Revit.DB
 
         public bool IsWorkshared { get; set; }
 
+        /// <summary>Whether the model is kept in the cloud (set by whoever opens it so).</summary>
+        public bool IsModelInCloud { get; set; }
+
+        /// <summary>The model's path; the stand-in keeps cloud models under their path name.</summary>
+        public ModelPath GetCloudModelPath() => new ModelPath(PathName);
+
         /// <summary>Whether the document is open as a link in another one (set by whoever loads it so).</summary>
         public bool IsLinked { get; set; }
 
@@ -46,6 +52,16 @@ namespace Autodesk.Revit.DB
         private Settings _settings;
 
         public Settings Settings => _settings ??= new Settings(this);
+
+        /// <summary>The failures posted to the document and not yet handled.</summary>
+        public List<FailureMessageAccessor> PostedFailures { get; } = new List<FailureMessageAccessor>();
+
+        /// <summary>Posts the failure; the stand-in keeps it (with its registered severity) for whoever ends the transaction.</summary>
+        public FailureMessageKey PostFailure(FailureMessage message)
+        {
+            PostedFailures.Add(new FailureMessageAccessor(message.FailureDefinitionId, FailureDefinition.GetSeverity(message.FailureDefinitionId)));
+            return new FailureMessageKey(PostedFailures.Count);
+        }
 
         /// <summary>Stand-in only: puts the element into the document, giving it an id and a unique id.</summary>
         public T AddElement<T>(T element) where T : Element

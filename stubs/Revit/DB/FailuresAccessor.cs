@@ -33,5 +33,14 @@ namespace Autodesk.Revit.DB
             types.Add(FailureResolutionType.Default);
             _messages.Remove(failure);
         }
+
+        private FailureHandlingOptions _failureHandlingOptions = new FailureHandlingOptions();
+
+        public FailureHandlingOptions GetFailureHandlingOptions() => _failureHandlingOptions;
+
+        public void SetFailureHandlingOptions(FailureHandlingOptions options) => _failureHandlingOptions = options;
+
+        /// <summary>Stand-in: the transaction keeps no undo record, but its failures may always end it by rolling back.</summary>
+        public bool CanRollBackPendingTransaction() => true;
     }
 }

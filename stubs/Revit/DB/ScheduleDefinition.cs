@@ -81,5 +81,17 @@ namespace Autodesk.Revit.DB
             _filters.Clear();
             _filters.AddRange(filters);
         }
+
+        public bool IsItemized { get; set; } = true;
+
+        public bool ShowGrandTotal { get; set; }
+
+        public bool ShowGrandTotalCount { get; set; }
+
+        public bool ShowGrandTotalTitle { get; set; }
+
+        public bool IncludeLinkedFiles { get; set; }
+
+        public void ClearFields() => _fields.Clear();
     }
 }

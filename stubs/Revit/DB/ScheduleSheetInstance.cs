@@ -3,5 +3,9 @@ namespace Autodesk.Revit.DB
 {
     public class ScheduleSheetInstance : Element
     {
+        public ElementId ScheduleId { get; set; } = ElementId.InvalidElementId;
+
+        /// <summary>Where the schedule's top left corner sits on the sheet.</summary>
+        public XYZ Point { get; set; } = XYZ.Zero;
     }
 }

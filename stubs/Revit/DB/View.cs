@@ -23,6 +23,9 @@ namespace Autodesk.Revit.DB
 
         public bool CropBoxVisible { get; set; }
 
+        /// <summary>Stand-in only: the view's extent on paper as set; nothing is laid out.</summary>
+        public BoundingBoxUV Outline { get; set; } = new BoundingBoxUV();
+
         public bool CropBoxActive { get; set; }
 
         /// <summary>The crop region, in the box's own coordinates (see its Transform).</summary>

@@ -18,5 +18,16 @@ namespace Autodesk.Revit.DB
         }
 
         public bool IsTitleblockRevisionSchedule { get; set; }
+
+        public ElementId BodyTextTypeId { get; set; } = ElementId.InvalidElementId;
+
+        public ElementId HeaderTextTypeId { get; set; } = ElementId.InvalidElementId;
+
+        public ElementId TitleTextTypeId { get; set; } = ElementId.InvalidElementId;
+
+        /// <summary>Stand-in only: the schedule's rows are not kept, so there is nothing to refresh.</summary>
+        public void RefreshData()
+        {
+        }
     }
 }

@@ -31,5 +31,8 @@ namespace Autodesk.Revit.DB
         public void SetBoxCenter(XYZ point) => Center = point;
 
         public Outline GetBoxOutline() => BoxOutline ?? new Outline(Center ?? XYZ.Zero, Center ?? XYZ.Zero);
+
+        /// <summary>How the view is turned on the sheet.</summary>
+        public ViewportRotation Rotation { get; set; } = ViewportRotation.None;
     }
 }

@@ -9,6 +9,9 @@ namespace Autodesk.Revit.UI
         /// <summary>Stand-in: views are not switched here, so nothing raises this event.</summary>
         public event System.EventHandler<Autodesk.Revit.UI.Events.ViewActivatedEventArgs> ViewActivated;
 
+        /// <summary>Stand-in: views are not switched here, so nothing raises this event.</summary>
+        public event System.EventHandler<Autodesk.Revit.UI.Events.ViewActivatingEventArgs> ViewActivating;
+
         /// <summary>Stand-in: there is no user selecting here, so nothing raises this event.</summary>
         public event System.EventHandler<Autodesk.Revit.UI.Events.SelectionChangedEventArgs> SelectionChanged;
 
@@ -44,5 +47,17 @@ namespace Autodesk.Revit.UI
         /// <summary>Makes the open document at the path (see Application.OpenDocumentFile) the active one.</summary>
         public UIDocument OpenAndActivateDocument(string fileName) =>
             ActiveUIDocument = new UIDocument(Application.OpenDocumentFile(fileName));
+
+        /// <summary>The commands posted, in order; the stand-in has no command loop to run them.</summary>
+        public System.Collections.Generic.List<RevitCommandId> PostedCommands { get; } = new System.Collections.Generic.List<RevitCommandId>();
+
+        /// <summary>Stand-in: a command can be posted while no other is waiting.</summary>
+        public bool CanPostCommand(RevitCommandId commandId) => commandId != null && PostedCommands.Count == 0;
+
+        public void PostCommand(RevitCommandId commandId) => PostedCommands.Add(commandId);
+
+        /// <summary>Makes the open document at the model path the active one.</summary>
+        public UIDocument OpenAndActivateDocument(Autodesk.Revit.DB.ModelPath modelPath, Autodesk.Revit.DB.OpenOptions openOptions, bool detachAndPrompt) =>
+            ActiveUIDocument = new UIDocument(Application.OpenDocumentFile(modelPath, openOptions));
     }
 }

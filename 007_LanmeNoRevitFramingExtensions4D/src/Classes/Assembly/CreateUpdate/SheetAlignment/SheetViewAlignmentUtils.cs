@@ -6,7 +6,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Utils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.SheetAlignment;
 
-public class SheetViewAlignmentUtils
+public static class SheetViewAlignmentUtils
 {
     public static void SetCenter(Viewport viewportOnNewSheet, UV topLeftsAlignedCenter)
     {
