@@ -38,6 +38,9 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasure
 
         public Dimensioner Dimensioner { get; private set; }
 
+        /// <summary>The view the measurer dimensions in, as given.</summary>
+        public IProvider<View> ViewProvider => _viewProvider;
+
         public IList<Dimension> MeasureElement(Element element, ElementMeasureRule rule, View view)
         {
             view ??= _viewProvider?.Provide() ?? _uiDoc.ActiveView;
