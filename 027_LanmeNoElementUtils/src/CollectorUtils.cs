@@ -131,6 +131,19 @@ namespace LanmeNo.ElementUtils
         public static List<Element> GetElementsOfCategory(Document document, Category category, ICollection<ElementId> excludedIds) =>
             category == null ? new List<Element>() : new FilteredElementCollector(document).OfCategoryId(category.Id).WhereElementIsNotElementType().Excluding(excludedIds).ToList();
 
+        /// <summary>The element types of the categories, each once.</summary>
+        public static List<Element> GetElementsOfCategoriesWhereIsElementType(Document document, IEnumerable<Category> categories) =>
+            (categories ?? Enumerable.Empty<Category>()).Where(c => c != null)
+                .SelectMany(c => new FilteredElementCollector(document).OfCategoryId(c.Id).WhereElementIsElementType().ToList())
+                .GroupBy(e => e.Id.Value).Select(g => g.First()).ToList();
+
+        public static List<Element> GetElementsOfCategoriesWhereIsElementType(Document document, BuiltInCategory category) =>
+            new FilteredElementCollector(document).OfCategory(category).WhereElementIsElementType().ToList();
+
+        /// <summary>The view-specific elements the view owns (annotations, detail items and the like).</summary>
+        public static List<Element> GetElementsOfViewViewSpecific(View view) =>
+            view == null ? new List<Element>() : new FilteredElementCollector(view.Document, view.Id).ToList().Where(e => e.OwnerViewId == view.Id).ToList();
+
         public static List<FamilySymbol> GetTitleBlocksFamilySymbols(Document document) =>
             new FilteredElementCollector(document).OfCategory(BuiltInCategory.OST_TitleBlocks).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>().ToList();
 

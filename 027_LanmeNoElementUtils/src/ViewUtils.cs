@@ -1050,5 +1050,13 @@ namespace LanmeNo.ElementUtils
         {
             return new FilteredElementCollector(document, viewId).Where(w => elements.Select(s => s.Id).Contains(w.Id)).ToList();
         }
+
+        /// <summary>Sets the view's "Hide at scales coarser than" to the scale (1:scale).</summary>
+        public static void SetHideAtScalesCoarserThatParameter(this View view, int scale)
+        {
+            Parameter parameter = view?.LookupParameter("Hide at scales coarser than");
+            if (parameter != null && !parameter.IsReadOnly)
+                parameter.Set(scale);
+        }
     }
 }

@@ -4,6 +4,7 @@ using LanmeNo.ProgressBar;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using Ac.Mui;
+using Brite.Controls;
 using Autodesk.Revit.DB;
 using LanmeNo.CommonControls.UserControls;
 using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils.ConfigAppDomain;

@@ -12,5 +12,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumeration
         Diagonal,
         ParallelSection,
         NearestElement,
+        East_Elevation,
+        West_Elevation,
     }
 }

@@ -1,4 +1,5 @@
 using LanmeNo.ElementUtils;
+using LanmeNo.Revit.Extentions.Migrate2013.Schedules;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
 using Autodesk.Revit.DB;
