@@ -211,7 +211,7 @@ namespace LanmeNo.ElementUtils
         /// Method which handle situations in which super components are placed.
         /// </summary>
         /// <param name="elements">List of elements</param>
-        public static List<Element> GetSuperComponents<T>(List<T> elements)
+        public static List<Element> GetSuperComponents<T>(this List<T> elements)
             where T : Element
         {
             List<Element> array = new List<Element>();
@@ -407,7 +407,7 @@ namespace LanmeNo.ElementUtils
         /// </summary>
         /// <param name="superComponents">Elements</param>
         /// <param name="skipCategories">Must contain OST Doors and OST Windows to remove those elements from return</param>
-        public static List<Element> GetAllLowestLevelSubcomonents(List<Element> superComponents, BuiltInCategory[] skipCategories = null)
+        public static List<Element> GetAllLowestLevelSubcomonents(this List<Element> superComponents, BuiltInCategory[] skipCategories = null)
         {
             List<Element> list = new List<Element>();
             try

@@ -1001,7 +1001,7 @@ namespace LanmeNo.ElementUtils
             return "";
         }
 
-        public static View SetActiveView(UIDocument uiDoc, View viewToActivate)
+        public static View SetActiveView(this UIDocument uiDoc, View viewToActivate)
         {
             try
             {
@@ -1022,7 +1022,7 @@ namespace LanmeNo.ElementUtils
             return null;
         }
 
-        public static void CloseView(UIDocument uiDoc, View viewToClose)
+        public static void CloseView(this UIDocument uiDoc, View viewToClose)
         {
             try
             {

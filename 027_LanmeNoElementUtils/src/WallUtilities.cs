@@ -636,6 +636,13 @@ public static class WallUtilities
         return LineUtils.NewLineBound(mp.GetXYZWithZ(bottomZ), mp.GetXYZWithZ(topZ));
     }
 
+    /// <summary>The wall's height: from its bottom to its top at the middle of its location line.</summary>
+    public static double GetWallHeight(this Wall wall)
+    {
+        var lc = wall.GetLocationCurveCurve();
+        return GetWallTopZ(wall, lc) - GetWallBottomZ(wall, lc);
+    }
+
     public static double GetWallTopZ(Wall wall, Curve lc)
     {
         var z = CurveUtils.GetEndPoint(lc, 0).Z;

@@ -25,6 +25,16 @@ namespace Autodesk.Revit.DB
             elementsToCopy.Select(id => (sourceDocument.GetElement(id) ?? throw new Autodesk.Revit.Exceptions.ArgumentException("The element is not in the document."))
                 .CopyTo(destinationDocument, transform?.Origin ?? XYZ.Zero).Id).ToList();
 
+        /// <summary>Adds a copy of each view-specific element of the source view to the destination view (moved by the transform's origin).</summary>
+        public static ICollection<ElementId> CopyElements(View sourceView, ICollection<ElementId> elementsToCopy, View destinationView, Transform additionalTransform, CopyPasteOptions options) =>
+            elementsToCopy.Select(id =>
+            {
+                Element copy = (sourceView.Document.GetElement(id) ?? throw new Autodesk.Revit.Exceptions.ArgumentException("The element is not in the document."))
+                    .CopyTo(destinationView.Document, additionalTransform?.Origin ?? XYZ.Zero);
+                copy.OwnerViewId = destinationView.Id;
+                return copy.Id;
+            }).ToList();
+
         public static void MoveElements(Document document, ICollection<ElementId> elementsToMove, XYZ translation)
         {
             foreach (ElementId id in elementsToMove) MoveElement(document, id, translation);

@@ -11,5 +11,8 @@ namespace Autodesk.Revit.DB
         public XYZ Coord { get; }
 
         public static Point Create(XYZ coord) => new Point(coord);
+
+        /// <summary>The reference to the point, when geometry was computed with references (set by whoever computes it).</summary>
+        public Reference Reference { get; set; }
     }
 }

@@ -27,5 +27,8 @@ namespace Autodesk.Revit.DB
         public BoundingBoxXYZ GetSectionBox() => _sectionBox;
 
         public void SetSectionBox(BoundingBoxXYZ boundingBoxXYZ) => _sectionBox = boundingBoxXYZ;
+
+        /// <summary>Whether the section box cuts the view.</summary>
+        public bool IsSectionBoxActive { get; set; }
     }
 }

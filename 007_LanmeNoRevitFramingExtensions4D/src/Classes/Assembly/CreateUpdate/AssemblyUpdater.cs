@@ -13,6 +13,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
     using LanmeNo.ElementUtils;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
     using Tallenex.Revit.Extensions.Forms.GravityPointErrorReport;
+    using LanmeNo.Revit.FramingExtensions4D.Classes.StartUp;
     using LanmeNo.ProgressBar;
 
     /// <summary>

@@ -209,7 +209,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Views.Annotations
                     componentLibraryPath = System.IO.Path.Combine(FramingStartupUtils.GetWorkshopGridAndGravityPointMainLibraryFilesLocation(),
                         annotationSymbolName);
                 }
-                var loadFamilyResult = LoadFamilyResult.FamilyLoaded;
+                var loadFamilyResult = LoadFamilyResult.Loaded;
                 var symbol =
                     FamilyLoaderUtilities.LoadFamilySymbol(doc, componentLibraryPath, "Grid", true, out loadFamilyResult,
                         AppDomainUtils.ConfigAppDomain.GetComponentDisplayName());
