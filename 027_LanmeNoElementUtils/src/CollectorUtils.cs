@@ -131,6 +131,9 @@ namespace LanmeNo.ElementUtils
         public static List<Element> GetElementsOfCategory(Document document, Category category, ICollection<ElementId> excludedIds) =>
             category == null ? new List<Element>() : new FilteredElementCollector(document).OfCategoryId(category.Id).WhereElementIsNotElementType().Excluding(excludedIds).ToList();
 
+        /// <summary>The views made for the assembly (see AssemblyUtils.GetAllAssemblyViews).</summary>
+        public static List<View> GetAllAssemblyViews(AssemblyInstance assembly) => AssemblyUtils.GetAllAssemblyViews(assembly);
+
         /// <summary>The element types of the categories, each once.</summary>
         public static List<Element> GetElementsOfCategoriesWhereIsElementType(Document document, IEnumerable<Category> categories) =>
             (categories ?? Enumerable.Empty<Category>()).Where(c => c != null)

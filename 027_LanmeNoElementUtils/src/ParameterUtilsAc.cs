@@ -1533,7 +1533,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         ///     Sets parameter value by parameter name identifier.
         /// </summary>
-        public static bool SetParameterValue(Element element, string parameterName, object value)
+        public static bool SetParameterValue(this Element element, string parameterName, object value)
         {
             Parameter p = GetParameter(element, parameterName);
             return p != null && ParameterUtilsAc.SetParameterValue(p, value);

@@ -17,6 +17,14 @@ namespace LanmeNo.ElementUtils
             return transaction;
         }
 
+        /// <summary>Starts a named transaction and lets the caller set it up (failure handling and the like).</summary>
+        public static Transaction Start(Document document, string name, System.Action<Transaction> initialize)
+        {
+            Transaction transaction = Start(document, name);
+            initialize?.Invoke(transaction);
+            return transaction;
+        }
+
         public static TransactionStatus GetStatus(Transaction transaction) =>
             transaction == null ? TransactionStatus.Uninitialized : transaction.GetStatus();
 

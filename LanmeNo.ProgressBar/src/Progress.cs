@@ -91,7 +91,7 @@ namespace LanmeNo.ProgressBar
         public static bool IsVisible => IsShown;
 
         /// <summary>Set when the user cancels from the window; with no window here nobody can, so it stays false.</summary>
-        public static bool WasTerminatedByUser { get; private set; }
+        public static bool WasTerminatedByUser { get; set; }
 
         /// <summary>The percentage as text, when a caller gives it that way.</summary>
         public static string PercentageText { get; private set; }

@@ -41,6 +41,9 @@ namespace LanmeNo.Utilities.AppDomainUtils
 
         public static string GetHelpUrl() => _helpUrl;
 
+        /// <summary>The help address of a topic: the start-up help address with the topic appended ("" for the address itself).</summary>
+        public static string GetHelpUrl(string topic) => _helpUrl + (topic ?? string.Empty);
+
         /// <summary>The folder of the running component's library (set with the "ComponentLibaryPath" value), or "".</summary>
         public static string GetComponentLibaryPath() => GetValue("ComponentLibaryPath", string.Empty);
 

@@ -12,6 +12,14 @@ namespace Autodesk.Revit.DB
 
         public static ViewSchedule CreatePartList(Document document, ElementId assemblyInstanceId) => Add(document, new ViewSchedule(), assemblyInstanceId);
 
+        /// <summary>A schedule of the assembly's members of the category.</summary>
+        public static ViewSchedule CreateSingleCategorySchedule(Document document, ElementId assemblyInstanceId, ElementId scheduleCategoryId)
+        {
+            ViewSchedule schedule = Add(document, new ViewSchedule(), assemblyInstanceId);
+            schedule.Definition.CategoryId = scheduleCategoryId ?? ElementId.InvalidElementId;
+            return schedule;
+        }
+
         public static ViewSheet CreateSheet(Document document, ElementId assemblyInstanceId, ElementId titleBlockId) => Add(document, new ViewSheet(), assemblyInstanceId);
 
         private static T Add<T>(Document document, T view, ElementId assemblyInstanceId) where T : View

@@ -34,7 +34,5 @@ namespace Autodesk.Revit.DB
 
         /// <summary>How the view is turned on the sheet.</summary>
         public ViewportRotation Rotation { get; set; } = ViewportRotation.None;
-
-        public void SetCenter(XYZ point) => Center = point;
     }
 }

@@ -2,13 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasurers;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.DTOs;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using LanmeNo.Revit.FramingDimensioning.DataAccess.DimensionRepositories;
 
 namespace LanmeNo.Revit.FramingDimensioning.DataAccess.Repositories
 {
-    /// <summary>Records the tags placed with a dimension group, under the group's id, in the view's tag repository.</summary>
+    /// <summary>Records the tags placed with a dimension group (the tags of the dimensions and tags made), under the group's id, in the view's tag repository.</summary>
     public class TagsPersister
     {
         private readonly MeasureConfiguration _configuration;
@@ -20,9 +21,9 @@ namespace LanmeNo.Revit.FramingDimensioning.DataAccess.Repositories
             _repository = repository;
         }
 
-        public void Save(IEnumerable<Element> tags, Guid parentId)
+        public void Save(IEnumerable<DimensionAndTag> tags, Guid parentId)
         {
-            List<long> ids = (tags ?? Enumerable.Empty<Element>()).Where(x => x != null).Select(x => x.Id.Value).ToList();
+            List<long> ids = (tags ?? Enumerable.Empty<DimensionAndTag>()).Where(x => x?.Tag != null).Select(x => x.Tag.Id.Value).ToList();
             if (!ids.Any())
                 return;
             _repository.Save(new DimensionGroup(parentId)

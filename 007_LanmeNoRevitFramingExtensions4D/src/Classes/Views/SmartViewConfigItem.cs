@@ -34,8 +34,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views
         {
             if (view == null)
                 return;
-            SetViewByConfig(view, (AssemblyViewConfig)null, assemblyData, false, true);
-            AssemblyViewInfoFor(view);
+            SetViewByConfig(view, (AssemblyViewConfig)null, assemblyData, false, true, "", true, false);
             try
             {
                 view.CropBoxActive = (itemConfig ?? this).CropViewEnabled;
@@ -44,15 +43,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views
             catch
             {
             }
-        }
-
-        private static void AssemblyViewInfoFor(View view)
-        {
-            var info = WorkShop.SmartViews.AssemblyViewInfo.GetPersisted(view);
-            if (info == null)
-                return;
-            info.IsMakeshiftAssemblyView = true;
-            info.Persist(view);
         }
     }
 }

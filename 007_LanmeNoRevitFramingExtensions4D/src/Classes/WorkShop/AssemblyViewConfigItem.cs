@@ -104,8 +104,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop
         }
 
         /// <summary>Marks the view as made by this item, names it and applies the view template.</summary>
-        public virtual void SetViewByConfig(View view, AssemblyViewConfig assemblyConfig, AssemblyData assemblyData,
-            bool isUpdate = false, bool applyViewTemplate = true)
+        public virtual void SetViewByConfig(View view, AssemblyViewConfig assemblyConfig, AssemblyData assemblyData = null,
+            bool isUpdate = false, bool applyViewTemplate = true, string viewNamePrefix = "", bool isFreeSectionView = false,
+            bool setViewName = true)
         {
             if (view == null)
                 return;
@@ -118,7 +119,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop
                 LayerType = LayerType,
                 LayerNumber = LayerNumber,
                 ViewTemplateId = ViewTemplate?.ViewTemplateID,
-                IsMakeshiftAssemblyView = false
+                IsMakeshiftAssemblyView = isFreeSectionView
             }.Persist(view);
 
             if (applyViewTemplate && template != null && template.IsTemplate)
@@ -132,11 +133,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop
                 }
             }
 
-            if (!string.IsNullOrWhiteSpace(ViewName))
+            if (setViewName && !string.IsNullOrWhiteSpace(ViewName))
             {
                 try
                 {
-                    view.Name = string.IsNullOrWhiteSpace(assemblyData?.AssemblyName) ? ViewName : assemblyData.AssemblyName + " - " + ViewName;
+                    view.Name = (viewNamePrefix ?? "") +
+                                (string.IsNullOrWhiteSpace(assemblyData?.AssemblyName) ? ViewName : assemblyData.AssemblyName + " - " + ViewName);
                 }
                 catch
                 {

@@ -390,7 +390,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Utils
         /// <summary>
         /// Filters out elements marked to be excluded from assembly.
         /// </summary>
-        public static List<T> FilterOutElementsFromAssembly<T>(List<T> elements, bool filterOutLinkedElements) where T : Element
+        public static List<T> FilterOutElementsFromAssembly<T>(this List<T> elements, bool filterOutLinkedElements = true) where T : Element
         {
             //Filering out elements marked to be excluded from assembly
             elements.RemoveAll(element => element.GetParameterValueAsBooleanNotNullableInstanceOrType(GLOBAL_PARAMETERS.EXCLUDE_FROM_ASSEMBLY_IF_PARAMETER_TRUE));

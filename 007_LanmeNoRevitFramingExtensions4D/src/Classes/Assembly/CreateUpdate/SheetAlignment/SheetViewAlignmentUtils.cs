@@ -8,7 +8,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.SheetA
 
 public static class SheetViewAlignmentUtils
 {
-    public static void SetCenter(Viewport viewportOnNewSheet, UV topLeftsAlignedCenter)
+    public static void SetCenter(this Viewport viewportOnNewSheet, UV topLeftsAlignedCenter)
     {
         viewportOnNewSheet.SetBoxCenter(new XYZ(topLeftsAlignedCenter.U, topLeftsAlignedCenter.V, 0));
     }
@@ -23,7 +23,7 @@ public static class SheetViewAlignmentUtils
         return new UV(bBox.Min.X, bBox.Max.Y);
     }
 
-    public static UV GetBoundingBoxCenter(BoundingBoxXYZ uvBox)
+    public static UV GetBoundingBoxCenter(this BoundingBoxXYZ uvBox)
     {
         return new UV(
             (uvBox.Max.X - uvBox.Min.X) / 2 + uvBox.Min.X,
@@ -49,7 +49,7 @@ public static class SheetViewAlignmentUtils
     }
 
     public static void ChangeViewPortTypeAndCopyViewPortParameters(
-        Element newViewPort,
+        this Element newViewPort,
         Element templateViewPort,
         Element viewPortView)
     {
