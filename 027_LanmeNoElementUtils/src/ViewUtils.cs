@@ -142,6 +142,13 @@ namespace LanmeNo.ElementUtils
             }
         }
 
+        /// <summary>Hides the elements in the view.</summary>
+        public static void HideElements(this View view, List<Element> elementsForHide)
+        {
+            if (elementsForHide != null)
+                HideElements(view, (ICollection<ElementId>)elementsForHide.Where(x => x != null).Select(x => x.Id).Distinct().ToList());
+        }
+
         public static void HideElements(View view, ICollection<ElementId> elementsForHideIds)
         {
             if (elementsForHideIds == null || view == null)

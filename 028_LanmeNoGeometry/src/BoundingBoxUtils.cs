@@ -45,7 +45,7 @@ namespace LanmeNo.Geometry
         {
             return GetOutline(GetBoundingBox(element));
         }
-        public static Outline GetOutline(Element element, View view)
+        public static Outline GetOutline(this Element element, View view)
         {
             return GetOutline(GetBoundingBox(element, view));
         }
