@@ -42,6 +42,8 @@ namespace Autodesk.Revit.UI
 
         public void ShowElements(ElementId elementId) { }
 
+        public void ShowElements(Element element) { }
+
         /// <summary>No user places anything in the stand-in: the request is dropped.</summary>
         public void PostRequestForElementTypePlacement(ElementType elementType) { }
     }
