@@ -144,5 +144,17 @@ namespace LanmeNo.Revit.FramingExtensions4D
             Enum.GetValues(typeof(ConfigurationType)).Cast<ConfigurationType>().Where(x => x != ConfigurationType.NONE).ToList();
         /// <summary>Below this distance (feet) a nogging edge and an element end are taken as not overlapping.</summary>
         public const double NOGGING_BOTTOM_TOP_OVERLAP_DELTA = 0.001;
+        /// <summary>The share of a part's volume another layer's part must overlap to go into the part's assembly.</summary>
+        public static double PartAssemblyIncludePartFromOtherLayerIfOverlapByPercentage = 0.7;
+
+        /// <summary>The parameter an assembly's workshop (shop drawing) configuration name is written to.</summary>
+        public static string SDC = "Shop Drawing Configuration";
+
+        /// <summary>The parameter an assembly's creation date is written to.</summary>
+        public static string ASSEMBLY_CREATED = "Assembly Created";
+
+        /// <summary>Picks the main one of assemblies of the same type: the first created (lowest id).</summary>
+        public static Func<List<AssemblyInstance>, AssemblyInstance> FramingMainAssemblyCallback =
+            assemblies => assemblies?.Where(x => x != null).OrderBy(x => x.Id.Value).FirstOrDefault();
     }
 }

@@ -1542,7 +1542,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         ///     Sets parameter value by parameter name identifier.
         /// </summary>
-        public static bool SetParameterValue(Element element, string parameterName, object value)
+        public static bool SetParameterValue(this Element element, string parameterName, object value)
         {
             Parameter p = GetParameter(element, parameterName);
             return p != null && ParameterUtilsAc.SetParameterValue(p, value);
@@ -1590,7 +1590,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         ///     Copies value from one parameter to another.
         /// </summary>
-        public static bool CopyParameterValue(Element from, Element to, BuiltInParameter bic)
+        public static bool CopyParameterValue(this Element from, Element to, BuiltInParameter bic)
         {
             try
             {
@@ -1609,7 +1609,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         ///     Copies value from one parameter to another.
         /// </summary>
-        public static bool CopyParameterValue(Element from, Element to, string parameterName)
+        public static bool CopyParameterValue(this Element from, Element to, string parameterName)
         {
             try
             {
@@ -2128,7 +2128,7 @@ namespace LanmeNo.ElementUtils
             return "";
         }
 
-        public static string GetTypeParameterValueString(Element element, string parameterName)
+        public static string GetTypeParameterValueString(this Element element, string parameterName)
         {
             try
             {
@@ -3105,7 +3105,7 @@ namespace LanmeNo.ElementUtils
             return ParameterUtilsAc.GetParameterValueString(element, BuiltInParameter.ALL_MODEL_MARK);
         }
 
-        public static void SetMark(Element element, string mark)
+        public static void SetMark(this Element element, string mark)
         {
             ParameterUtilsAc.SetParameterValue(element, BuiltInParameter.ALL_MODEL_MARK, mark);
         }

@@ -58,7 +58,7 @@ namespace LanmeNo.ElementUtils
             }
         }
 
-        public static void ShowAndSelectElements(List<Element> elements)
+        public static void ShowAndSelectElements(this List<Element> elements)
         {
             try
             {
@@ -85,7 +85,7 @@ namespace LanmeNo.ElementUtils
 
         }
 
-        public static void ShowAndSelectElement(Element element)
+        public static void ShowAndSelectElement(this Element element)
         {
             try
             {
@@ -140,6 +140,13 @@ namespace LanmeNo.ElementUtils
             catch
             {
             }
+        }
+
+        /// <summary>Hides the elements in the view.</summary>
+        public static void HideElements(this View view, List<Element> elementsForHide)
+        {
+            if (elementsForHide != null)
+                HideElements(view, (ICollection<ElementId>)elementsForHide.Where(x => x != null).Select(x => x.Id).Distinct().ToList());
         }
 
         public static void HideElements(View view, ICollection<ElementId> elementsForHideIds)
@@ -233,7 +240,7 @@ namespace LanmeNo.ElementUtils
             UnHideElements(view, new List<Element> {elementForUnHide});
         }
 
-        public static void UnHideElements(View view, List<Element> elementsForUnHide)
+        public static void UnHideElements(this View view, List<Element> elementsForUnHide)
         {
             if (elementsForUnHide == null || view == null)
                 return;
@@ -252,7 +259,7 @@ namespace LanmeNo.ElementUtils
             }
         }
 
-        public static void UnHideElements(View view, ICollection<ElementId> elementsForUnHideIds)
+        public static void UnHideElements(this View view, ICollection<ElementId> elementsForUnHideIds)
         {
             if (elementsForUnHideIds == null || view == null)
                 return;
@@ -777,7 +784,7 @@ namespace LanmeNo.ElementUtils
             return result;
         }
 
-        public static List<Element> GetViewPortTypes(Document doc)
+        public static List<Element> GetViewPortTypes(this Document doc)
         {
             var res = new List<ElementId>();
             try
@@ -1001,7 +1008,7 @@ namespace LanmeNo.ElementUtils
             return "";
         }
 
-        public static View SetActiveView(UIDocument uiDoc, View viewToActivate)
+        public static View SetActiveView(this UIDocument uiDoc, View viewToActivate)
         {
             try
             {
@@ -1022,7 +1029,7 @@ namespace LanmeNo.ElementUtils
             return null;
         }
 
-        public static void CloseView(UIDocument uiDoc, View viewToClose)
+        public static void CloseView(this UIDocument uiDoc, View viewToClose)
         {
             try
             {
@@ -1049,6 +1056,14 @@ namespace LanmeNo.ElementUtils
         public static List<Element> GetElementsVisibleInView(Document document, ElementId viewId, IList<Element> elements)
         {
             return new FilteredElementCollector(document, viewId).Where(w => elements.Select(s => s.Id).Contains(w.Id)).ToList();
+        }
+
+        /// <summary>Sets the view's "Hide at scales coarser than" to the scale (1:scale).</summary>
+        public static void SetHideAtScalesCoarserThatParameter(this View view, int scale)
+        {
+            Parameter parameter = view?.LookupParameter("Hide at scales coarser than");
+            if (parameter != null && !parameter.IsReadOnly)
+                parameter.Set(scale);
         }
     }
 }

@@ -53,6 +53,14 @@ namespace LanmeNo.Utilities.AppDomainUtils
                 return page;
             return _helpUrl.TrimEnd('/') + "/" + page.TrimStart('/');
         }
+        /// <summary>The help address of a topic: the start-up help address with the topic appended ("" for the address itself).</summary>
+        public static string GetHelpUrl(string topic) => _helpUrl + (topic ?? string.Empty);
+
+        /// <summary>The folder of the running component's library (set with the "ComponentLibaryPath" value), or "".</summary>
+        public static string GetComponentLibaryPath() => GetValue("ComponentLibaryPath", string.Empty);
+
+        /// <summary>Whether the running component is Wood Framing CLT (by its component name).</summary>
+        public static bool IsWoodFramingClt() => _componentName == "Wood Framing CLT";
 
         /// <summary>Opens the help address given at start-up; does nothing when there is none.</summary>
         public static void ShowHelp()

@@ -47,7 +47,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Utils
             return GetAllFrameElementsAsInFramingAssembly(selection, removeElementsAlreadyInAssembly);
         }
 
-        public static List<Element> GetAllFrameElementsAsInFramingAssembly(WallAndFrames hostAndFrames, bool removeElementsAlreadyInAssembly = true)
+        public static List<Element> GetAllFrameElementsAsInFramingAssembly(this WallAndFrames hostAndFrames, bool removeElementsAlreadyInAssembly = true)
         {
             List<Element> totalframeElements = new List<Element>();
             try
@@ -391,6 +391,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Utils
         /// Filters out elements marked to be excluded from assembly.
         /// </summary>
         public static List<T> FilterOutElementsFromAssembly<T>(this List<T> elements, bool filterOutLinkedElements) where T : Element
+        public static List<T> FilterOutElementsFromAssembly<T>(this List<T> elements, bool filterOutLinkedElements = true) where T : Element
         {
             //Filering out elements marked to be excluded from assembly
             elements.RemoveAll(element => element.GetParameterValueAsBooleanNotNullableInstanceOrType(GLOBAL_PARAMETERS.EXCLUDE_FROM_ASSEMBLY_IF_PARAMETER_TRUE));

@@ -4,6 +4,7 @@ using LanmeNo.ProgressBar;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using Ac.Mui;
+using Brite.Controls;
 using Autodesk.Revit.DB;
 using Brite.Controls;
 using MessageBoxEx = LanmeNo.CommonControls.UI.MessageBoxEx;

@@ -6,9 +6,9 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Utils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.SheetAlignment;
 
-public class SheetViewAlignmentUtils
+public static class SheetViewAlignmentUtils
 {
-    public static void SetCenter(Viewport viewportOnNewSheet, UV topLeftsAlignedCenter)
+    public static void SetCenter(this Viewport viewportOnNewSheet, UV topLeftsAlignedCenter)
     {
         viewportOnNewSheet.SetBoxCenter(new XYZ(topLeftsAlignedCenter.U, topLeftsAlignedCenter.V, 0));
     }
@@ -18,12 +18,12 @@ public class SheetViewAlignmentUtils
         return new UV(p.X, p.Y);
     }
 
-    public static UV GetBoundingBoxTopLeft(BoundingBoxXYZ bBox)
+    public static UV GetBoundingBoxTopLeft(this BoundingBoxXYZ bBox)
     {
         return new UV(bBox.Min.X, bBox.Max.Y);
     }
 
-    public static UV GetBoundingBoxCenter(BoundingBoxXYZ uvBox)
+    public static UV GetBoundingBoxCenter(this BoundingBoxXYZ uvBox)
     {
         return new UV(
             (uvBox.Max.X - uvBox.Min.X) / 2 + uvBox.Min.X,
@@ -49,7 +49,7 @@ public class SheetViewAlignmentUtils
     }
 
     public static void ChangeViewPortTypeAndCopyViewPortParameters(
-        Element newViewPort,
+        this Element newViewPort,
         Element templateViewPort,
         Element viewPortView)
     {
