@@ -48,8 +48,6 @@ namespace LanmeNo.ElementUtils
         public static ICollection<ElementId> Delete<T>(this IEnumerable<T> elements, Document document) where T : Element =>
             DocumentUtils.DeleteElement(document, elements?.Where(x => x != null).Select(x => x.Id).ToList() ?? new List<ElementId>());
 
-        public static ICollection<ElementId> DeleteElement(this Element element) => DocumentUtils.DeleteElement(element);
-
         public static ICollection<ElementId> DeleteElement(this Document document, string uniqueId) => DocumentUtils.DeleteElement(document, uniqueId);
 
         public static string GetFamilyAndTypeName(this Element element, bool skipSpace = false) => ElementInfoUtils.GetFamilyAndTypeName(element, skipSpace);

@@ -53,8 +53,6 @@ namespace LanmeNo.Utilities.AppDomainUtils
                 return page;
             return _helpUrl.TrimEnd('/') + "/" + page.TrimStart('/');
         }
-        /// <summary>The help address of a topic: the start-up help address with the topic appended ("" for the address itself).</summary>
-        public static string GetHelpUrl(string topic) => _helpUrl + (topic ?? string.Empty);
 
         /// <summary>The folder of the running component's library (set with the "ComponentLibaryPath" value), or "".</summary>
         public static string GetComponentLibaryPath() => GetValue("ComponentLibaryPath", string.Empty);

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
-using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
 
 namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories
 {
@@ -50,21 +49,6 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories
                 default:
                     return (long)BuiltInCategory.OST_StructuralFraming;
             }
-        }
-
-        /// <summary>The views a rebar rule measures in: along the view, across it, cut by it, and from the west.</summary>
-        public static IEnumerable<ElementViewType> GetRebarAvailableViews()
-        {
-            return new[] { ElementViewType.Horizontal, ElementViewType.Vertical, ElementViewType.Section, ElementViewType.West_Elevation };
-        }
-
-        /// <summary>A rule that measures rebar in the given views.</summary>
-        public static RebarMeasureRule GetRebarRule(IEnumerable<ElementViewType> availableViews)
-        {
-            return new RebarMeasureRule(availableViews)
-            {
-                Category = (long)BuiltInCategory.OST_Rebar
-            };
         }
     }
 }

@@ -390,7 +390,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Utils
         /// <summary>
         /// Filters out elements marked to be excluded from assembly.
         /// </summary>
-        public static List<T> FilterOutElementsFromAssembly<T>(this List<T> elements, bool filterOutLinkedElements) where T : Element
         public static List<T> FilterOutElementsFromAssembly<T>(this List<T> elements, bool filterOutLinkedElements = true) where T : Element
         {
             //Filering out elements marked to be excluded from assembly

@@ -12,7 +12,5 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumeration
         Diagonal,
         ParallelSection,
         NearestElement,
-        East_Elevation,
-        West_Elevation,
     }
 }
