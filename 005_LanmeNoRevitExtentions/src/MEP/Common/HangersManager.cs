@@ -39,6 +39,9 @@ namespace LanmeNo.Revit.Extentions.MEP.Common
         /// <summary>The hanger's length parameter up to the deck (vertical connection).</summary>
         public const string DistanceToDeck_ParameterName = "Distance To Deck";
 
+        /// <summary>The hanger's parameter holding its distance to the element it is attached to.</summary>
+        public const string DistanceTo_ParameterName = "Distance To";
+
         /// <summary>The hanger's length parameter up to the wall (horizontal connection).</summary>
         public const string DistanceToWall_ParameterName = "Distance To Wall";
 
@@ -65,6 +68,14 @@ namespace LanmeNo.Revit.Extentions.MEP.Common
         {
             InsertedElementInfo info = InsertedElementInfo.GetPersistedOrNew(hanger, null);
             info.NewAttachment(hanger, nearestPoint?.Element, connectionType);
+            info.PersistOn(hanger);
+        }
+
+        /// <summary>Records on the hanger the element it was attached to.</summary>
+        public static void AddNewAttachment(FamilyInstance hanger, Element connectTo, string connectionType)
+        {
+            InsertedElementInfo info = InsertedElementInfo.GetPersistedOrNew(hanger, null);
+            info.NewAttachment(hanger, connectTo, connectionType);
             info.PersistOn(hanger);
         }
 

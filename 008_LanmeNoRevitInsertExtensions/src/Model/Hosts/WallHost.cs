@@ -8,6 +8,7 @@
 using LanmeNo.Revit.InsertExtensions.Common;
 using LanmeNo.Revit.InsertExtensions.Insertion.Validators;
 using LanmeNo.Revit.InsertExtensions.Intersections.Validators;
+using LanmeNo.Revit.InsertExtensions.Model.Base;
 using LanmeNo.ElementUtils;
 using Autodesk.Revit.DB;
 using LanmeNo.Geometry;

@@ -13,6 +13,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
         LI,
         LBI,
         LO,
-        LBO
+        LBO,
+        InteriorConnection,
+        ExteriorConnection
     }
 }
