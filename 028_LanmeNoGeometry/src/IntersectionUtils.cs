@@ -331,6 +331,17 @@ namespace LanmeNo.Geometry
         }
 
         /// <summary>
+        /// Where the two lines, both projected on the plane, cross there; null when either projects
+        /// to a point or they run parallel.
+        /// </summary>
+        public static XYZ GetLinesIntersectionPointOnPlane(this Plane plane, Line line1, Line line2)
+        {
+            var projected1 = ProjectionUtils.LineProjectationOnPlane(plane, line1);
+            var projected2 = ProjectionUtils.LineProjectationOnPlane(plane, line2);
+            return projected1 == null || projected2 == null ? null : projected1.GetLinesIntersectionPoint(projected2);
+        }
+
+        /// <summary>
         /// Where two lines that don't cross meet end to end (collinear or bent members): the
         /// middle of their nearest end points, when those lie within 0.001 of each other; else null.
         /// </summary>

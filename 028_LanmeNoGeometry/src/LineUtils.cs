@@ -799,7 +799,7 @@ public static class LineUtils
         return false;
     }
 
-    public static Line MakeLineToPositiveDirection(Line curve)
+    public static Line MakeLineToPositiveDirection(this Line curve)
     {
         try
         {

@@ -230,7 +230,7 @@ public static class ProjectionUtils
     /// <param name="plane"> plane we want to project on</param>
     /// <param name="line">Line to project</param>
     /// <returns></returns>
-    public static Line LineProjectationOnPlane(Plane plane, Line line)
+    public static Line LineProjectationOnPlane(this Plane plane, Line line)
     {
         try
         {
@@ -451,6 +451,9 @@ public static class ProjectionUtils
 
         return projected;
     }
+
+    /// <summary>The line projected on the plane (the plane-first form, called on the line).</summary>
+    public static Line LineProjectationOnPlane(this Line line, Plane plane) => LineProjectationOnPlane(plane, line);
 
     /// <summary>
     /// Project line on plane along a given direction

@@ -1202,7 +1202,7 @@ namespace LanmeNo.Geometry
             }
             return false;
         }
-        public static bool IsSlopedButNotVertical(XYZ hostLengthVector)
+        public static bool IsSlopedButNotVertical(this XYZ hostLengthVector)
         {
             return VectorUtils.IsVertical(hostLengthVector) == false &&
                 VectorUtils.IsHorizontal(hostLengthVector) == false;

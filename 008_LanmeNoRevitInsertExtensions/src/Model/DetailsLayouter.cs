@@ -42,6 +42,7 @@ using Line=Autodesk.Revit.DB.Line;
 using LanmeNo.Revit.CompoundStructureExtensions;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.Extensions.Revit;
+using LanmeNo.Revit.InsertExtensions.Common.ExtensionMethods;
 
 namespace LanmeNo.Revit.InsertExtensions.Model
 {

@@ -33,6 +33,14 @@ namespace Autodesk.Revit.DB
             && point.Z >= MinimumPoint.Z - tolerance && point.Z <= MaximumPoint.Z + tolerance;
 
         /// <summary>The boxes overlap on every axis (a negative tolerance asks for more than touching).</summary>
+        /// <summary>Scales the outline about its centre by the factor.</summary>
+        public void Scale(double scale)
+        {
+            XYZ center = (MinimumPoint + MaximumPoint) / 2;
+            MinimumPoint = center + (MinimumPoint - center) * scale;
+            MaximumPoint = center + (MaximumPoint - center) * scale;
+        }
+
         public bool Intersects(Outline outline, double tolerance) =>
             MinimumPoint.X <= outline.MaximumPoint.X + tolerance && outline.MinimumPoint.X <= MaximumPoint.X + tolerance
             && MinimumPoint.Y <= outline.MaximumPoint.Y + tolerance && outline.MinimumPoint.Y <= MaximumPoint.Y + tolerance

@@ -11,6 +11,7 @@ using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using LanmeNo.Revit.InsertExtensions.Model.Base;
 using LanmeNo.Revit.InsertExtensions.Model.DataObjects;
 using Autodesk.Revit.DB;
+using LanmeNo.Revit.InsertExtensions.Common.ExtensionMethods;
 
 namespace LanmeNo.Revit.InsertExtensions.Intersections.Factories;
 

@@ -17,6 +17,7 @@ using LanmeNo.Revit.InsertExtensions.Model.DataObjects;
 using LanmeNo.Revit.InsertExtensions.Model.Base;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
+using LanmeNo.Revit.InsertExtensions.Common.ExtensionMethods;
 
 namespace LanmeNo.Revit.InsertExtensions.Intersections.Factories
 {

@@ -2,6 +2,7 @@ using LanmeNo.ElementUtils.GeometryUtils;
 using LanmeNo.Geometry;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
+using LanmeNo.Revit.InsertExtensions.Common.ExtensionMethods;
 
 namespace LanmeNo.Revit.InsertExtensions.Model.Hosts
 {
