@@ -30,6 +30,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using FilterExtentions = LanmeNo.Revit.InsertExtensions.Common.ExtensionMethods.FilterExtensions;
 using Location = LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
+using LanmeNo.Geometry.Comparers;
 
 namespace LanmeNo.Revit.InsertExtensions.Model;
 

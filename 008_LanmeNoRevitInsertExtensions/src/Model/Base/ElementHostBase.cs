@@ -10,6 +10,7 @@ using LanmeNo.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using Location = LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
+using LanmeNo.Geometry.Comparers;
 
 namespace LanmeNo.Revit.InsertExtensions.Model.Base
 {

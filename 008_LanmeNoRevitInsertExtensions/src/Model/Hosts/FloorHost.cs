@@ -6,7 +6,6 @@ using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using LanmeNo.Revit.InsertExtensions.Common.ExtensionMethods;
-using LanmeNo.Revit.InsertExtensions.Insertion.Inserters;
 using LanmeNo.Revit.InsertExtensions.Insertion.Validators;
 using LanmeNo.Revit.InsertExtensions.Model.Base;
 using LanmeNo.Revit.InsertExtensions.Model.Interfaces;

@@ -9,6 +9,7 @@ using Autodesk.Revit.DB.Electrical;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Location = LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
 
 namespace LanmeNo.Revit.InsertExtensions.Model.Hosts
 {

@@ -10,6 +10,7 @@ using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Location = LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
 
 namespace LanmeNo.Revit.InsertExtensions.Model.Hosts
 {

@@ -3,6 +3,7 @@ using LanmeNo.Geometry;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using LanmeNo.Revit.InsertExtensions.Common.ExtensionMethods;
+using Location = LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
 
 namespace LanmeNo.Revit.InsertExtensions.Model.Hosts
 {

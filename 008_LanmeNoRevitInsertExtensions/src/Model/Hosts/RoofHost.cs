@@ -9,7 +9,6 @@ using Autodesk.Revit.DB;
 using System.Linq;
 using LanmeNo.ElementUtils;
 using Autodesk.Revit.DB.Structure;
-using LanmeNo.Revit.InsertExtensions.Insertion.Inserters;
 using LanmeNo.Revit.InsertExtensions.Insertion.Validators;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using LanmeNo.Geometry;
