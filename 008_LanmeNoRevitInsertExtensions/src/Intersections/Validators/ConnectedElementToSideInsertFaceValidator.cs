@@ -35,7 +35,7 @@ namespace LanmeNo.Revit.InsertExtensions.Intersections.Validators
         /// RightConnection direction, leaves every side allowed.
         /// </summary>
         public ConnectedElementToSideInsertFaceValidator(XYZ connectedElementFoundOnHostSide, SDRule rule,
-            XYZ closestElementFaceNormal)
+            XYZ closestElementFaceNormal = null)
         {
             _closestElementFaceNormal = closestElementFaceNormal;
 

@@ -17,7 +17,7 @@ namespace LanmeNo.Revit.InsertExtensions.Model.Hosts {
     public class FabricationMepHost : ElementHost {
         private readonly FabricationPart _fabricationPart;
 
-        public override XYZ FacingToLeft { get => -_facingToLeft; }
+        public override XYZ FacingToLeft { get => -gd; }
 
         public FabricationMepHost(FabricationPart mepCurve, Document currrentProjectDocument) : base(mepCurve, currrentProjectDocument, false, false, false) => _fabricationPart = mepCurve;
 

@@ -11,7 +11,7 @@ namespace LanmeNo.Revit.InsertExtensions.Model.Hosts {
 
         public FamilyInstanceHost(FamilyInstance element, Document currentProjectDocument, bool topByProject = false, bool calcByLocationLine = false) : base(element, currentProjectDocument, topByProject, false, calcByLocationLine) { }
 
-        public override XYZ FacingToLeft { get => -_facingToLeft; }
+        public override XYZ FacingToLeft { get => -gd; }
 
         public override bool IsFacingFlipped() => FacingUtils.IsFacingFliped(_element.Instance);
 
