@@ -1,5 +1,5 @@
 /*
- * A vector together with the point it starts from.
+ * A direction together with the point it starts from.
  */
 using Autodesk.Revit.DB;
 
@@ -7,14 +7,14 @@ namespace LanmeNo.Revit.InsertExtensions.Common.Models
 {
     public class VectorWithStart
     {
-        public VectorWithStart(XYZ start, XYZ vector)
+        public VectorWithStart(XYZ start, XYZ direction)
         {
             Start = start;
-            Vector = vector;
+            Direction = direction;
         }
 
         public XYZ Start { get; }
 
-        public XYZ Vector { get; }
+        public XYZ Direction { get; }
     }
 }

@@ -6,6 +6,7 @@
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using LanmeNo.Revit.InsertExtensions.Model.Base;
 using LanmeNo.Revit.InsertExtensions.Model.Hosts;
+using LanmeNo.Revit.InsertExtensions.Common.Models;
 
 namespace LanmeNo.Revit.InsertExtensions.Intersections.Factories;
 
