@@ -8,6 +8,7 @@
 using LanmeNo.Revit.InsertExtensions.Common;
 using LanmeNo.Revit.InsertExtensions.Insertion.Validators;
 using LanmeNo.Revit.InsertExtensions.Intersections.Validators;
+using LanmeNo.Revit.InsertExtensions.Model.Base;
 using LanmeNo.ElementUtils;
 using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
@@ -15,6 +16,7 @@ using LanmeNo.ElementUtils.GeometryUtils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using Location = LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
+using LanmeNo.Revit.InsertExtensions.Common.ExtensionMethods;
 
 namespace LanmeNo.Revit.InsertExtensions.Model.Hosts;
 
