@@ -10,7 +10,7 @@ using LanmeNo.Wpf.Extensions.Base;
 
 namespace LanmeNo.CncWood.ExporterConfiguration
 {
-    public class ExportConfiguration : BindableBase
+    public partial class ExportConfiguration : BindableBase
     {
         public string ConfigurationName { get; set; } = "";
 

@@ -10,7 +10,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig;
 
 namespace LanmeNo.CncWood.ExporterConfiguration
 {
-    public class FrameAnalyzerConfiguration
+    public partial class FrameAnalyzerConfiguration
     {
         public ExportConfiguration ExportConfig { get; set; }
 
@@ -23,6 +23,12 @@ namespace LanmeNo.CncWood.ExporterConfiguration
         public IFilter<Element> FramePartFiltering { get; set; }
 
         public IFilter<Element> FrameDetailsFiltering { get; set; }
+
+        /// <summary>The sidings marked on nailers.</summary>
+        public IFilter<Element> SidingMarkingOnNailerSidingsFilter { get; set; }
+
+        /// <summary>The nailers sidings are marked on.</summary>
+        public IFilter<Element> SidingMarkingOnNailerNailersFilter { get; set; }
 
         /// <summary>One filter of nailers for each siding nailing setting, in the settings' order.</summary>
         public List<IFilter<Element>> NailingElementsFiltering { get; set; }
