@@ -39,6 +39,9 @@ namespace LanmeNo.Utilities
         /// <summary>The value rounded to a whole number and written without decimals: 1234.6 gives "1235".</summary>
         public static string ToStringWithZeroDecimals(this double d) => d.ToString("0", System.Globalization.CultureInfo.InvariantCulture);
 
+        /// <summary>The value rounded to a whole number, halves away from zero: 1234.5 gives 1235.</summary>
+        public static double ZeroDecimals(double d) => Math.Round(d, 0, MidpointRounding.AwayFromZero);
+
         private static double AwayFromZero(double value) => Math.Abs(value) >= Tolerance ? value : value < 0 ? -Tolerance : Tolerance;
 
         public static bool IsNegative(this double d) => d < 0;

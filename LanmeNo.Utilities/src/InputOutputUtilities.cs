@@ -103,5 +103,68 @@ namespace LanmeNo.Utilities
 
         /// <summary>Makes the folder (and the folders above it) when it is not there yet.</summary>
         public static void CreateDirectory(string path) => System.IO.Directory.CreateDirectory(path);
+
+        /// <summary>
+        /// Makes the folder; when one of that name is there already, the first free name with
+        /// "_1", "_2", ... added is made instead and handed back in path. False when it can't be made.
+        /// </summary>
+        public static bool CreateDirectoryWithNumber(ref string path)
+        {
+            try
+            {
+                var candidate = path;
+                for (var i = 1; Directory.Exists(candidate); i++)
+                    candidate = path + "_" + i;
+                Directory.CreateDirectory(candidate);
+                path = candidate;
+                return true;
+            }
+            catch (System.Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>Whether a file can be written in the folder: one is written there and deleted again.</summary>
+        public static bool CheckWritePermissionsInApplicationDataFolder(string folder)
+        {
+            if (!DirectoryExists(folder))
+                return false;
+            try
+            {
+                var testFile = Path.Combine(folder, Path.GetRandomFileName());
+                File.WriteAllText(testFile, "");
+                File.Delete(testFile);
+                return true;
+            }
+            catch (System.Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>Deletes the folder with all it holds; false when it can't be deleted.</summary>
+        public static bool DeleteDirectory(string path)
+        {
+            try
+            {
+                if (DirectoryExists(path))
+                    Directory.Delete(path, true);
+                return true;
+            }
+            catch (System.Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>Whether the path is short enough (under 260 characters) to be written; with showMessage, a too long path is told.</summary>
+        public static bool CheckFilePathLength(string path, bool showMessage)
+        {
+            var ok = !string.IsNullOrEmpty(path) && path.Length < 260;
+            if (!ok && showMessage)
+                System.Windows.Forms.MessageBox.Show("The path is too long: " + path, "", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+            return ok;
+        }
     }
 }

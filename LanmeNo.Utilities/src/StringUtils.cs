@@ -13,6 +13,9 @@ namespace LanmeNo.Utilities
         /// </summary>
         public static string GetTimeStamp() => DateTime.Now.ToString("yyyy-MM-dd");
 
+        /// <summary>The minute as "yyyy-MM-dd_HH-mm", used to name one export folder a minute.</summary>
+        public static string GetTimeStampWithMinutes() => DateTime.Now.ToString("yyyy-MM-dd_HH-mm");
+
         /// <summary>The text with its {0}, {1}, ... placeholders filled from args.</summary>
         public static string FormatText(string text, params object[] args) => string.Format(text, args);
 
