@@ -1,6 +1,5 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using LanmeNo.CommonControls.ClassExtensions;
 using LanmeNo.CncUtils;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.GeometryAnalyzer;

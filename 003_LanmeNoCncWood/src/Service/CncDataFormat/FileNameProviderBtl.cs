@@ -1,5 +1,4 @@
 using LanmeNo.CncUtils.Model.FileNamimg;
-using LanmeNo.CncWood.Model;
 
 namespace LanmeNo.CncWood.Service.CncDataFormat
 {

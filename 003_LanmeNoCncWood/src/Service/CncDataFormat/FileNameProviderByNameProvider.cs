@@ -4,12 +4,10 @@ using System.Linq;
 
 using Autodesk.Revit.DB;
 
-using LanmeNo.BimCore.Repository.ElementRepositories;
 
 using LanmeNo.CncWood.Service.Frame.LayeredFrame;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
 
-using LanmeNo.CncUtils.Model.FileNamimg.Namers;
 using LanmeNo.CncUtils.Model.FileNamimg.Providers;
 
 

@@ -6,10 +6,8 @@
  */
 using System.IO;
 using System.Windows.Forms;
-using LanmeNo.CncUtils.Extentions.Service;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Library;
 using LanmeNo.Utilities;
 
 namespace LanmeNo.CncWood.Service.CncDataFormat;

@@ -18,13 +18,11 @@ using LanmeNo.Revit.Extentions;
 using LanmeNo.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly;
 using Autodesk.Revit.DB;
-using LanmeNo.Utilities.Extensions.IEnumerable;
 using LanmeNo.CollectionExtensions;
 using static LanmeNo.Utilities.Extensions.ElementIdExtensions;
 using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.Common.Filtering.Interfaces;
 using LanmeNo.BimCore.Models.BimElement;
-using LanmeNo.Revit.Extentions.Elements;
 using LanmeNo.Repository.Data.Factory.Interfaces;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 

@@ -6,20 +6,12 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using LanmeNo.BimCore.Models.Part;
 using LanmeNo.CncWood.ExporterConfiguration;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame;
 using LanmeNo.Common.ValueProviders.Interfaces;
-using LanmeNo.Common.Extensions.Objects;
 using LanmeNo.ElementExtentions;
-using LanmeNo.ElementUtils.Collector;
-using LanmeNo.ElementUtils.Packages.ElementsGraphPackages;
-using LanmeNo.ElementUtils.Packages.ElementsGraphPackages.Constructors;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.GeometryAnalyzer.Utils;
-using LanmeNo.Revit.Extentions.Elements;
-using LanmeNo.Revit.Extentions.Elements.Parts;
-using LanmeNo.Revit.Extentions.FilterCollectors.Filters.QuickFilters;
 using LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;

@@ -3,8 +3,6 @@
  * otherwise prompts for them one at a time until the user stops, and then clears the selection.
  */
 using System.Collections.Generic;
-using LanmeNo.Common.Helper;
-using LanmeNo.Core.Interfaces.Loggers;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Utilities;

@@ -3,8 +3,6 @@
  * SortUtilities.SortByLevelAndId, and clears the selection afterwards.
  */
 using System.Collections.Generic;
-using LanmeNo.Common.Helper;
-using LanmeNo.Core.Interfaces.Loggers;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Utilities;

@@ -11,7 +11,6 @@ using LanmeNo.CncWood.ExporterConfiguration;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
-using LanmeNo.Revit.FramingExtensions4D.Frame.Types.Clt.CltTransformation;
 
 using LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
 

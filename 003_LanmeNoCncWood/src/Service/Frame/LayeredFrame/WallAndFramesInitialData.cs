@@ -7,8 +7,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes;
 using LanmeNo.CompoundStructureExtensions.Classes;
 using System.Collections.Generic;
-using LanmeNo.CncWood.Service.DTOs.Tracking;
-using LanmeNo.CncWood.Service.DTOs;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.CncWood.Service.Frame.LayeredFrame

@@ -5,12 +5,8 @@
  */
 namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.BoundaryPointsCalculators
 {
-    using Ac.Interfaces;
     using LanmeNo.ElementExtentions;
     using LanmeNo.Common.ValueProviders.Interfaces;
-    using LanmeNo.ElementUtils.ElementUtilsAc;
-    using LanmeNo.BimCore.DbCompositeElement.Persistence.Common.Data.ExtensibleStorage;
-    using LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.BtlxExport;
     using LanmeNo.CncWood.ExporterConfiguration;
     using LanmeNo.Geometry.Models;
 

@@ -4,11 +4,8 @@
  */
 namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.BoundaryPointsCalculators
 {
-    using Ac.Interfaces;
     using LanmeNo.ElementExtentions;
     using LanmeNo.Common.ValueProviders.Interfaces;
-    using LanmeNo.ElementUtils.ElementUtilsAc;
-    using LanmeNo.BimCore.DbCompositeElement.Persistence.Common.Data.ExtensibleStorage;
     using LanmeNo.Geometry.Models;
 
     using Autodesk.Revit.DB;
