@@ -15,6 +15,8 @@ namespace LanmeNo.Utilities
 
         /// <summary>True for null, empty, or only white space.</summary>
         public static bool IsNullOrEmptyOrWhiteSpace(this string text) => string.IsNullOrWhiteSpace(text);
+        /// <summary>The minute as "yyyy-MM-dd_HH-mm", used to name one export folder a minute.</summary>
+        public static string GetTimeStampWithMinutes() => DateTime.Now.ToString("yyyy-MM-dd_HH-mm");
 
         /// <summary>The text with its {0}, {1}, ... placeholders filled from args.</summary>
         public static string FormatText(string text, params object[] args) => string.Format(text, args);
