@@ -333,16 +333,9 @@ namespace LanmeNo.Geometry
             return new XYZ(Math.Round(p1.X, decimals), Math.Round(p1.Y, decimals), Math.Round(p1.Z, decimals));
         }
 
-        /// <summary>
-        /// Where the two lines, both projected on the plane, cross there; null when either projects
-        /// to a point or they run parallel.
-        /// </summary>
-        public static XYZ GetLinesIntersectionPointOnPlane(this Plane plane, Line line1, Line line2)
-        {
-            var projected1 = ProjectionUtils.LineProjectationOnPlane(plane, line1);
-            var projected2 = ProjectionUtils.LineProjectationOnPlane(plane, line2);
-            return projected1 == null || projected2 == null ? null : projected1.GetLinesIntersectionPoint(projected2);
-        }
+        /// <summary>Where the two lines, both projected on the plane, cross there (PlaneUtils' answer).</summary>
+        public static XYZ GetLinesIntersectionPointOnPlane(Plane plane, Line line1, Line line2) =>
+            PlaneUtils.GetLinesIntersectionPointOnPlane(plane, line1, line2);
 
         /// <summary>
         /// Where two lines that don't cross meet end to end (collinear or bent members): the

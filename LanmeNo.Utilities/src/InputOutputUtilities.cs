@@ -165,7 +165,6 @@ namespace LanmeNo.Utilities
         /// <summary>Whether the folder holds no file and no folder; a missing folder counts as empty.</summary>
         public static bool IsDirectoryEmpty(string path) =>
             !DirectoryExists(path) || !Directory.EnumerateFileSystemEntries(path).GetEnumerator().MoveNext();
-        public static void CreateDirectory(string path) => System.IO.Directory.CreateDirectory(path);
 
         /// <summary>
         /// Makes the folder; when one of that name is there already, the first free name with
@@ -198,21 +197,6 @@ namespace LanmeNo.Utilities
                 var testFile = Path.Combine(folder, Path.GetRandomFileName());
                 File.WriteAllText(testFile, "");
                 File.Delete(testFile);
-                return true;
-            }
-            catch (System.Exception)
-            {
-                return false;
-            }
-        }
-
-        /// <summary>Deletes the folder with all it holds; false when it can't be deleted.</summary>
-        public static bool DeleteDirectory(string path)
-        {
-            try
-            {
-                if (DirectoryExists(path))
-                    Directory.Delete(path, true);
                 return true;
             }
             catch (System.Exception)

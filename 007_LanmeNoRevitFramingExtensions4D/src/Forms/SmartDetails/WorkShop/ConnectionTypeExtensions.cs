@@ -40,6 +40,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
                 or ConnectionType.VerticalOwnNestedConnections or ConnectionType.VerticalConnections
                 or ConnectionType.VerticalParallelElementBelowAbove;
 
+        public static bool IsHorizontal(this ConnectionType connectionType)
+            => connectionType is ConnectionType.Horizontal or ConnectionType.HorizontalNoIntersection
+                or ConnectionType.HorizontalOwnNestedConnections or ConnectionType.HorizontalConnections
+                or ConnectionType.HorizontalRealIntersection or ConnectionType.HorizontalGapIntersection
+                or ConnectionType.HorizontalParallelElement;
+
         /// <summary>
         /// Connections that search the connected element from the intersection point of a point
         /// based detail: the virtual and real intersections and the T &amp; B, L &amp; R and

@@ -1,12 +1,9 @@
 /*
  * How a smart detail rule lays its details out along an axis: centred (None, also read as
  * Center), from the start, from the end, from both ends, at the host's gravity point, at the real
- * intersection found, or at the connected end or centre of a connection. None, at 0, is what an
- * unset value reads as.
- * Where along its layout line a smart-detail rule sets out its details: from the start, the end or
- * both, from the gravity point, a real intersection, the connection, a middle, given points, or
- * the older set-out names (According_Start/End, Direction, Side_Point, Axis, Bottom, Right).
- * None, at 0, is what an unset value reads as.
+ * intersection found, or at the connected end or centre of a connection; after them the middles,
+ * given points and the older set-out names that 008's layouter reads. None, at 0, is what an unset
+ * value reads as.
  */
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
 {
@@ -20,10 +17,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
         ByGravityPoint,
         RealIntersection,
         ConnectedEnd,
-        ConnectionCenter
         ConnectionCenter,
-        ConnectedEnd,
-        Center,
         Middle,
         DirectionMiddle,
         LineMiddle,

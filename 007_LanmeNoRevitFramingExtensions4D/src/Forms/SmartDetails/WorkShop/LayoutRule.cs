@@ -1,9 +1,8 @@
 /*
  * How many details a smart detail rule places along an axis and how far apart: a fixed number at
  * a fixed spacing (the default, at 0), a fixed number only, as many as a maximal spacing allows,
- * at a fixed spacing, or a fixed number placed relative to the host's length.
- * How a smart-detail rule spaces its details: a fixed number, a fixed maximal distance, both, a
- * fixed spacing, a number relative to the length, the integer-equal spacings, or one detail only.
+ * at a fixed spacing, or a fixed number placed relative to the host's length; after them the
+ * integer-equal spacings and a single detail, which 008's layouter reads.
  */
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
 {
@@ -12,11 +11,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
         fixednumberAndfixeddistance,
         fixednumber,
         fixedmaxdistance,
-        FixedSpacing,
-        FixedNumberAndRelativeToLength
-        fixednumber,
-        fixedmaxdistance,
-        fixednumberAndfixeddistance,
         FixedSpacing,
         FixedNumberAndRelativeToLength,
         FixedSpacingMaxIntegerEqual,
