@@ -16,5 +16,17 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Co
         {
             return spacingType == SpacingType.End || spacingType == SpacingType.LastCentered;
         }
+
+        /// <summary>Whether the first stud spacing from the start (DGL1) applies: spacing from the start, or from both ends.</summary>
+        public static bool IsSpacingFromStartValidForFirstStudSpacing(this SpacingType spacingType)
+        {
+            return spacingType.IsFromStart() || spacingType == SpacingType.Both || spacingType == SpacingType.FreeBoth;
+        }
+
+        /// <summary>Whether the first stud spacing from the end (DGR1) applies: spacing from the end, or from both ends.</summary>
+        public static bool IsSpacingFromEndValidForFirstStudSpacing(this SpacingType spacingType)
+        {
+            return spacingType.IsFromEnd() || spacingType == SpacingType.Both || spacingType == SpacingType.FreeBoth;
+        }
     }
 }
