@@ -47,6 +47,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 
         public string FrameOpenings => _prefix + nameof(FrameOpenings);
 
+        public string FrameOpeningsManager => _prefix + nameof(FrameOpeningsManager);
+
         public string MiddleStudManager => _prefix + nameof(MiddleStudManager);
 
         public string NoggingManager => _prefix + nameof(NoggingManager);

@@ -11,7 +11,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.FramingDimensioning.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Details.AdditionalDetails;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
@@ -23,7 +22,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges.MiddleStudRidge;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 using System.Diagnostics.CodeAnalysis;
-using LanmeNo.Revit.FramingExtensions4D.Common.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;

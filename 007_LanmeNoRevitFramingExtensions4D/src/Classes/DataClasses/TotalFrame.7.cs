@@ -11,7 +11,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Ex
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Details;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FramingManager;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
@@ -22,7 +21,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.Services.Miter;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Operation.Split;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;

@@ -5,6 +5,7 @@
  * managers of the opening's members derive from it; deleting, searching and cutting read them
  * through it.
  */
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -77,6 +78,22 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
         public List<FamilyInstance> GetRightBeams(Document doc)
         {
             return RightStuds?.GetAllBeams(doc) ?? new List<FamilyInstance>();
+        }
+
+        /// <summary>
+        /// The left beams when the filter lets this manager through, else none.
+        /// </summary>
+        public List<FamilyInstance> GetLeftBeams(Document doc, Predicate<TrimmerStudManager> filter)
+        {
+            return filter == null || filter(this) ? GetLeftBeams(doc) : new List<FamilyInstance>();
+        }
+
+        /// <summary>
+        /// The right beams when the filter lets this manager through, else none.
+        /// </summary>
+        public List<FamilyInstance> GetRightBeams(Document doc, Predicate<TrimmerStudManager> filter)
+        {
+            return filter == null || filter(this) ? GetRightBeams(doc) : new List<FamilyInstance>();
         }
 
         public List<FamilyInstance> GetAllBeams(Document doc)
