@@ -5,6 +5,8 @@
  * type, gives the default. Values of other types than the plain ones are kept as their XML text
  * (the serialized settings).
  */
+using System.Collections.Generic;
+using System.Xml.Serialization;
 using LanmeNo.Utilities.SerializationUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
@@ -27,6 +29,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         }
 
         public SerializableDictionary<string, object> Settings { get; set; }
+
+        /// <summary>Settings kept with the piece while the frame is updated only; not stored with it.</summary>
+        [XmlIgnore]
+        public Dictionary<string, object> AdditionalSettings { get; set; }
 
         public bool HasSetting(string key) => Settings != null && key != null && Settings.ContainsKey(key);
 

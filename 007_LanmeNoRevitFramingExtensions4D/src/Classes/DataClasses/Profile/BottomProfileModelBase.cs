@@ -15,5 +15,17 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
         public ProfileSegmentGroup<BottomProfileSegment> UnCutSegmentGroup { get; set; } = new ProfileSegmentGroup<BottomProfileSegment> { Segments = new List<BottomProfileSegment>() };
 
         public List<BottomProfileNode> ProfileNodes { get; set; } = new List<BottomProfileNode>();
+
+        /// <summary>
+        /// The uncut segments to place, of the left and then the right group's segments, as the frame gives
+        /// its own (TotalFrame.GetBottomPlateUnCutSegments).
+        /// </summary>
+        public List<ProfileSegment> GetBottomPlateUnCutSegments()
+        {
+            List<ProfileSegment> unCutSegments = new List<ProfileSegment>();
+            LeftSegmentGroup?.Segments?.FindAll(x => x.UnCutSegment != null && x.PlaceUncutSegment).ForEach(y => unCutSegments.Add(y.UnCutSegment));
+            RightSegmentGroup?.Segments?.FindAll(x => x.UnCutSegment != null && x.PlaceUncutSegment).ForEach(y => unCutSegments.Add(y.UnCutSegment));
+            return unCutSegments;
+        }
     }
 }

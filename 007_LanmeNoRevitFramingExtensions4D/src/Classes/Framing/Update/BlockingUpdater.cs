@@ -567,7 +567,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
 
             try
             {
-                bool isWoodTruss = noggingInfo.DiagonalSettings.PlacementType != DiagonalPlacementType.Default;
+                bool isWoodTruss = noggingInfo.DiagonalSettings.PlacementType != DiagonalNoggingPlacementType.None;
                 if (isWoodTruss && bouningRangeOfValidShorthenToStud != null && noggingInfo.IsShortBays())
                 {
                     bool iis1 = !bouningRangeOfValidShorthenToStud.IsPointBetweenBounds(current.Point, true);

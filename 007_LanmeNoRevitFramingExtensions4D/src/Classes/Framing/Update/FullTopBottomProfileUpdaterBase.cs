@@ -70,7 +70,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
                 // startToEndDirection, is the curve reversed. For example, a dot product of -0.8
                 // reverses it, while a value equal to zero within tolerance (a perpendicular
                 // curve) leaves it unchanged.
-                if (ddp < 0 && !DoubleUtilities.IsDoublesEqual(ddp, 0) && GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.RoofRafter)
+                if (ddp < 0 && !DoubleUtilities.IsDoublesEqual(ddp, 0) && GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.RafterFrame)
                 {
                     insertCurve = insertCurve.ReverseCurve();
                     // Negating the reversed curve's vector restores the pre-reversal direction,

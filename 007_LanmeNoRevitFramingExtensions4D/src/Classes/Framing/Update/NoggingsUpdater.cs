@@ -99,7 +99,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
             {
                 if (BlockingUpdater.DIAGONAL_NOGGINGS)
                 {
-                    return nm.Settings.Settings.DiagonalSettings.PlacementType != DiagonalNoggingBracePlacementType.NotPresent
+                    return nm.Settings.Settings.DiagonalSettings.PlacementType != DiagonalNoggingPlacementType.None
                         || nm.Settings.Settings.Array1.AttachToTopBottomPlateSide
                         || nm.Settings.Settings.Array2.AttachToTopBottomPlateSide;
                 }

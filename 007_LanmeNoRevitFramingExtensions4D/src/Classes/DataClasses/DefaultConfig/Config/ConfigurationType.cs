@@ -28,6 +28,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Co
         [LocalizationKey("enumFrameLayerTypeSecondaryFrame","Secondary Frame")]
         SecondaryFrame,
         [LocalizationKey("enumFrameLayerTypeVerticalSiding", "Vertical Siding")]
-        VerticalSiding
+        VerticalSiding,
+        [LocalizationKey("enumFrameLayerTypeFreestanding", "Freestanding")]
+        Freestanding
     }
 }

@@ -515,7 +515,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
                 // Side flags are written only when diagonal placement is enabled. Each flag is
                 // true when the element joined at that end is found among the frame's wall end
                 // studs, and false when nothing is joined there.
-                if (_noggingInfo.DiagonalSettings.PlacementType != CaseSides.NONE)
+                if (_noggingInfo.DiagonalSettings.PlacementType != DiagonalNoggingPlacementType.None)
                 {
                     bool isLeftSideHasSoleWallEndStud = segment.JoinsToOnStart != null
                         && _frame.SearchWallEndStudByBeamUid(segment.JoinsToOnStart.UniqueId) != null;

@@ -9,6 +9,7 @@
  */
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB;
