@@ -3,7 +3,8 @@
  * isn't asked for when skipFramedWallChecking is set; the ids in excludeIds can't be picked. With
  * checkCategoriesOfTool only the tool's categories can be picked (those set by
  * SetBuiltinCategoriesOfToolInt, else walls, floors, ceilings and roofs). A predicate set by
- * SetFrameTypePredicate must accept the host as well. Written from its callers.
+ * SetFrameTypePredicate must accept the host as well. With CheckParts a host whose parts hold a
+ * frame passes too. Written from its callers.
  */
 using System;
 using System.Collections.Generic;
@@ -39,6 +40,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes
             _builtinCategoriesOfTool = builtinCategoriesOfTool?.ToList();
         }
 
+        /// <summary>Also lets through a host whose frame is held by its parts.</summary>
+        public bool CheckParts { get; set; }
+
         public FramedHostObjectSelectionFilter SetFrameTypePredicate(Predicate<Element> frameTypePredicate)
         {
             _frameTypePredicate = frameTypePredicate;
@@ -63,7 +67,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes
                     return false;
                 if (_frameTypePredicate != null && !_frameTypePredicate(elem))
                     return false;
-                return _skipFramedWallChecking || TotalFrameUtils.HasFrameInfo(elem);
+                return _skipFramedWallChecking || TotalFrameUtils.HasFrameInfo(elem) ||
+                       (CheckParts && TotalFrameUtils.GetFramesFromParts((HostObject)elem).Count > 0);
             }
             catch
             {

@@ -116,6 +116,28 @@ namespace LanmeNo.WorkshopDrawings.Model
         }
 
         /// <summary>
+        /// Whether the span between the other's planes overlaps this span (both measured along this
+        /// Plane1's normal) by more than the tolerance, or has the same bounds. Spans that only touch
+        /// don't count.
+        /// </summary>
+        public bool IsBoundsIntersectingOrEqual(TwoBoundingPlanes other)
+        {
+            XYZ axis = Plane1.Normal.Normalize();
+            double toPlane2 = axis.DotProduct(Plane2.Origin - Plane1.Origin);
+            double min = Math.Min(0, toPlane2);
+            double max = Math.Max(0, toPlane2);
+            double other1 = axis.DotProduct(other.Plane1.Origin - Plane1.Origin);
+            double other2 = axis.DotProduct(other.Plane2.Origin - Plane1.Origin);
+            double otherMin = Math.Min(other1, other2);
+            double otherMax = Math.Max(other1, other2);
+            if (DoubleUtilities.IsDoublesEqual(min, otherMin) && DoubleUtilities.IsDoublesEqual(max, otherMax))
+            {
+                return true;
+            }
+            return (Math.Min(max, otherMax) - Math.Max(min, otherMin)).IsMoreAndNotEqual(0);
+        }
+
+        /// <summary>
         /// The curve's line cut off at the two planes (from where it meets Plane1 to where it meets Plane2);
         /// the curve's own ends when it runs along them.
         /// </summary>

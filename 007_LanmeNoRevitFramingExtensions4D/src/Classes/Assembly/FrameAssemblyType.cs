@@ -7,6 +7,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly
     {
         Frame,
         FramedPart,
-        NonFramedPart
+        NonFramedPart,
+        Old
     }
 }

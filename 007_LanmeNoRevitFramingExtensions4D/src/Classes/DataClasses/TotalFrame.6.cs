@@ -500,7 +500,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 
         #region Offsets
 
-        public double GetBottomOffset(bool getCalculatedOffset = true)
+        public double GetBottomOffset(bool withMargin = true)
         {
             return GetBottomOffsetBase();
         }

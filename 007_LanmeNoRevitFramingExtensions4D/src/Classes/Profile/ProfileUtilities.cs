@@ -1,6 +1,7 @@
 /*
  * Finds the profile curve endpoint nearest a given point, first dropping the point to the
- * profile's lowest Z unless told not to.
+ * profile's lowest Z unless told not to; with useBestEdgePoint, the nearest point anywhere on the
+ * profile's curves.
  */
 using LanmeNo.Geometry;
 using Autodesk.Revit.DB;
@@ -9,7 +10,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
 {
     public class ProfileUtilities
     {
-        public static XYZ GetClosestPoint(CurveArray profile, XYZ point, bool recalulateZByProfile = true)
+        public static XYZ GetClosestPoint(CurveArray profile, XYZ point, bool recalulateZByProfile = true, bool useBestEdgePoint = false)
         {
             if (recalulateZByProfile)
             {
@@ -28,6 +29,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
                 // that throws is skipped from that point on.
                 try
                 {
+                    if (useBestEdgePoint)
+                    {
+                        XYZ onEdge = c.Project(point)?.XYZPoint;
+                        if (onEdge != null && onEdge.DistanceTo(point) < distTo)
+                        {
+                            distTo = onEdge.DistanceTo(point);
+                            closestPoint = onEdge;
+                        }
+                        continue;
+                    }
                     tempDist = CurveUtils.GetEndPoint(c, 0).DistanceTo(point);
                     if (tempDist < distTo)
                     {

@@ -284,5 +284,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
 
             return null;
         }
+
+        public Dictionary<FrameLayerType, List<TotalFrame>> GetLayerTypeToFramesBinding(bool addSheetingAsFrame = true) =>
+            LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.UpdateAssembly.GetLayerTypeToFramesBinding(this, addSheetingAsFrame);
     }
 }

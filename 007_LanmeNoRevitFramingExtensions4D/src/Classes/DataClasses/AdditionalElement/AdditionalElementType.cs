@@ -10,7 +10,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
         Horizontal,
         Diagonal,
         SupportStudVertical,
-        VerticalBlock
+        VerticalBlock,
+        V_Straight
     }
 
     public enum AdditionalHorizontalElementType

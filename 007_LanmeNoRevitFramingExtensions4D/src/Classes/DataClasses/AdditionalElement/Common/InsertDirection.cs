@@ -11,6 +11,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
         [Localized("columnNameLeft", "Left")]
         Left,
         [Localized("columnNameRight", "Right")]
-        Right
+        Right,
+        FromTopToBottom,
+        OutsideToInside
     }
 }

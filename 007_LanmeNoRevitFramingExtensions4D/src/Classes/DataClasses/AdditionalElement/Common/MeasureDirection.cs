@@ -20,6 +20,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
         /// </summary>
         FromInsertedPoint,
         [Localized("globalCaptionFromSelectedExternalStud", "From Selected Main Frame Stud")]
-        FromSelectedExternal
+        FromSelectedExternal,
+        FromSelectedFromThisFrame
     }
 }

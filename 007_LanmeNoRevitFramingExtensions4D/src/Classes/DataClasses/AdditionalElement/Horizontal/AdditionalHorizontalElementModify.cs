@@ -23,7 +23,7 @@ using LanmeNo.Revit.FramingExtensions4D.Forms;
 using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using static GLOBAL_SETTINGS;
+using static LanmeNo.Revit.FramingExtensions4D.GLOBAL_SETTINGS;
 using Vertical = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Vertical;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal

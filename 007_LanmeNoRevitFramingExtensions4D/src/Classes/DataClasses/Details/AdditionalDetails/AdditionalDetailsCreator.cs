@@ -244,7 +244,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Details.Addition
                                 // this wall.
                                 StudInfo.PersistOn(familyInstance, frameHost.UniqueId, "");
 
-                                if (!_configuration.RotateAngle.Is0Or360Angle())
+                                if (!_configuration.RotateAngle.Is0Or360())
                                 {
                                     // Regenerating first makes the location point reflect the
                                     // placement and flips just made before the rotation axis is

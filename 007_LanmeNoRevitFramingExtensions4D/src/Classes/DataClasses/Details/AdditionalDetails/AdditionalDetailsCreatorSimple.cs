@@ -164,7 +164,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Details.Addition
 
                                             OnDetailCreated(wallFrame, newDetail);
 
-                                            if (_configuration.RotateAngle.Is0Or360Angle() == false)
+                                            if (_configuration.RotateAngle.Is0Or360() == false)
                                             {
                                                 _doc.RegenerateDocument();
 

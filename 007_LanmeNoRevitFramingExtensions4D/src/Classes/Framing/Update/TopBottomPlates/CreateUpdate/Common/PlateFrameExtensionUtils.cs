@@ -44,7 +44,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlat
         /// The height (b) of the last plate of the segment a member can end on: its top row. Without a
         /// placed member, the frame's top plate height when fallbackToFrameSettings, else 0.
         /// </summary>
-        public static double GetLastConnectableElementFlangeTopPlate(TotalFrame frame, ProfileSegment segment, Document doc, bool fallbackToFrameSettings)
+        public static double GetLastConnectableElementFlangeTopPlate(this TotalFrame frame, ProfileSegment segment, Document doc, bool fallbackToFrameSettings)
         {
             try
             {
