@@ -182,7 +182,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                             }
                             if (rowCount == 3 && rowVisibility && type == TrimmerType.BottomFrameToTopFrame)
                             {
-                                TrimmerVM.FillSecondRowTrimmePossitionValidOptions(rp2, TrimmerType.BottomFrameToSill, twoRowsWithSillHeaderRule:true, header:true);
+                                TrimmerVM.FillSecondRowTrimmePossitionValidOptions(rp2, TrimmerType.BottomFrameToSill, excludeBottomFrameToHeader:true, excludeBottomFrameToTopFrame:true);
                             }
                             else
                             {

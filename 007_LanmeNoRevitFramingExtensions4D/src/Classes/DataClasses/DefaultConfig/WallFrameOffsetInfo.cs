@@ -106,7 +106,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 
                 // Each apply-horizontally check box is visible only when the framed host is not a
                 // base wall; its value is the stored bool written as text.
-                RuleParameterExtended rpBottomOffsetIsHorizontal = new RuleParameterExtended() { IsVisible = GLOBAL_STATE.FRAME_HOST_TYPE != STUD_FRAME_HOST_TYPE.BASE_WALL, Group = GroupName, Name = "ruleDoBottomOffsetIsHorizontal", Caption = groupIdent + Ac.Mui.Localization.GetString("globalCaptionApplyHorizontally"), ValueString = Offsets.BottomOffsetIsNotOnFramePlane.ToString() };
+                RuleParameterExtended rpBottomOffsetIsHorizontal = new RuleParameterExtended() { IsVisible = GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame, Group = GroupName, Name = "ruleDoBottomOffsetIsHorizontal", Caption = groupIdent + Ac.Mui.Localization.GetString("globalCaptionApplyHorizontally"), ValueString = Offsets.BottomOffsetIsNotOnFramePlane.ToString() };
                 rpBottomOffsetIsHorizontal.SetDataType(typeof(bool));
                 _ruleParameters.Add(rpBottomOffsetIsHorizontal);
                 RuleParameterExtended rpBottomOffset = RuleParameterExtended.CreateLength(doc, "BottomOffset", groupIdent + Ac.Mui.Localization.GetString("globalCaptionBottomOffset"), Offsets.BottomOffset, lengthFormat, true, false, "");
@@ -114,11 +114,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 
                 // Created here but added near the end, so it sits next to the top-sloped length
                 // row in the row order.
-                RuleParameterExtended rpTopSlopedOffsetIsHorizontal = new RuleParameterExtended() { IsVisible = GLOBAL_STATE.FRAME_HOST_TYPE != STUD_FRAME_HOST_TYPE.BASE_WALL, Group = GroupName, Name = "ruleTopSlopedOffsetIsHorizontal", Caption = groupIdent + Ac.Mui.Localization.GetString("globalCaptionApplyHorizontally"), ValueString = Offsets.TopSlopedOffsetIsNotOnFramePlane.ToString() };
+                RuleParameterExtended rpTopSlopedOffsetIsHorizontal = new RuleParameterExtended() { IsVisible = GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame, Group = GroupName, Name = "ruleTopSlopedOffsetIsHorizontal", Caption = groupIdent + Ac.Mui.Localization.GetString("globalCaptionApplyHorizontally"), ValueString = Offsets.TopSlopedOffsetIsNotOnFramePlane.ToString() };
                 rpTopSlopedOffsetIsHorizontal.SetDataType(typeof(bool));
 
                 RuleParameterExtended rpTopSlopedOffset = RuleParameterExtended.CreateLength(doc, "TopSlopedOffset", groupIdent + Ac.Mui.Localization.GetString("globalCaptionTopSlopedOffset"), -Offsets.TopSlopedOffset, lengthFormat, true, false, "");
-                RuleParameterExtended ruleBottomSlopedOffsetIsHorizontal = new RuleParameterExtended() { IsVisible = GLOBAL_STATE.FRAME_HOST_TYPE != STUD_FRAME_HOST_TYPE.BASE_WALL, Group = GroupName, Name = "ruleBottomSlopedOffsetIsHorizontal", Caption = groupIdent + Ac.Mui.Localization.GetString("globalCaptionApplyHorizontally"), ValueString = Offsets.BottomSlopedOffsetIsNotOnFramePlane.ToString() };
+                RuleParameterExtended ruleBottomSlopedOffsetIsHorizontal = new RuleParameterExtended() { IsVisible = GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame, Group = GroupName, Name = "ruleBottomSlopedOffsetIsHorizontal", Caption = groupIdent + Ac.Mui.Localization.GetString("globalCaptionApplyHorizontally"), ValueString = Offsets.BottomSlopedOffsetIsNotOnFramePlane.ToString() };
                 ruleBottomSlopedOffsetIsHorizontal.SetDataType(typeof(bool));
                 _ruleParameters.Add(ruleBottomSlopedOffsetIsHorizontal);
                 RuleParameterExtended rpBottomSlopedOffset = RuleParameterExtended.CreateLength(doc, "BottomSlopedOffset", groupIdent + Ac.Mui.Localization.GetString("globalCaptionBottomSlopedOffset"), Offsets.BottomSlopedOffset, lengthFormat, true, false, "");
@@ -127,11 +127,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                 // visibility set at creation.
                 rpTopSlopedOffset.IsVisible = toolSettings.EnableTopSlopedOffset;
                 rpBottomSlopedOffset.IsVisible = toolSettings.EnableTopSlopedOffset;
-                rpTopSlopedOffsetIsHorizontal.IsVisible = (rpTopSlopedOffset.IsVisible && GLOBAL_STATE.FRAME_HOST_TYPE != STUD_FRAME_HOST_TYPE.BASE_WALL);
-                ruleBottomSlopedOffsetIsHorizontal.IsVisible = (rpBottomSlopedOffset.IsVisible && GLOBAL_STATE.FRAME_HOST_TYPE != STUD_FRAME_HOST_TYPE.BASE_WALL);
+                rpTopSlopedOffsetIsHorizontal.IsVisible = (rpTopSlopedOffset.IsVisible && GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame);
+                ruleBottomSlopedOffsetIsHorizontal.IsVisible = (rpBottomSlopedOffset.IsVisible && GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame);
 
                 _ruleParameters.Add(rpBottomSlopedOffset);
-                RuleParameterExtended rpTopOffsetIsHorizontal = new RuleParameterExtended() { IsVisible = GLOBAL_STATE.FRAME_HOST_TYPE != STUD_FRAME_HOST_TYPE.BASE_WALL, Group = GroupName, Name = "ruleTopOffsetIsHorizontal", Caption = groupIdent + Ac.Mui.Localization.GetString("globalCaptionApplyHorizontally"), ValueString = Offsets.TopOffsetIsNotOnFramePlane.ToString() };
+                RuleParameterExtended rpTopOffsetIsHorizontal = new RuleParameterExtended() { IsVisible = GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame, Group = GroupName, Name = "ruleTopOffsetIsHorizontal", Caption = groupIdent + Ac.Mui.Localization.GetString("globalCaptionApplyHorizontally"), ValueString = Offsets.TopOffsetIsNotOnFramePlane.ToString() };
                 rpTopOffsetIsHorizontal.SetDataType(typeof(bool));
                 _ruleParameters.Add(rpTopOffsetIsHorizontal);
 

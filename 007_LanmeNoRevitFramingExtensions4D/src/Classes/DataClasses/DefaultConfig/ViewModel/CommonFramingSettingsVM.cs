@@ -82,7 +82,7 @@ public class CommonFramingSettingsVM : CommonTypeInfoBaseVM, IRuleParameterExten
 
     /// <summary>
     /// Replaces the whole collection, so handlers attached to an earlier collection no longer see
-    /// edits. The final order is: icon (unless RFEM_GEOM), configuration type, stud switch,
+    /// edits. The final order is: icon (unless NONE), configuration type, stud switch,
     /// vertical type entries, plate switch, horizontal type entries, vertical depth-by-core, siding
     /// switch, then whatever CreateTypePreviewRuleParameter adds.
     /// </summary>
@@ -213,11 +213,11 @@ public class CommonFramingSettingsVM : CommonTypeInfoBaseVM, IRuleParameterExten
         _ruleParameters.Add(rp);
 
         // Reads back the value just stored from _base.ConfigType, not the ct argument. For
-        // RFEM_GEOM no icon is added; for any other type an icon named after the type plus
+        // NONE no icon is added; for any other type an icon named after the type plus
         // _CommonSettings is inserted at index 0, shifting every other entry down by one.
         var crp = _ruleParameters.FirstOrDefault(x => x.Name == "ruleConfigurationType");
         ConfigurationType ctt = (ConfigurationType)Enum.Parse(typeof(ConfigurationType), crp.GetValueString());
-        if (ctt != ConfigurationType.RFEM_GEOM)
+        if (ctt != ConfigurationType.NONE)
         {
             RuleParameterExtended rpIcon = new RuleParameterExtended();
             rpIcon.Name = "FramingIcon";

@@ -175,7 +175,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
         }
       }
       catch { }
-      _ruleParameters.Add(RuleParameterExtended.CreateBooleanParameter("rotateBySlope", Ac.Mui.Localization.GetString("globalCaptionRotateBySlope"), _noggingSettings.RotateBySlope, GLOBAL_STATE.FRAME_HOST_TYPE != HostType.Room || GLOBAL_SETTINGS.OPEN_ALL_TREE, null, false));
+      _ruleParameters.Add(RuleParameterExtended.CreateBooleanParameter("rotateBySlope", Ac.Mui.Localization.GetString("globalCaptionRotateBySlope"), _noggingSettings.RotateBySlope, GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame || GLOBAL_SETTINGS.OPEN_ALL_TREE, null, false));
       var endareement = RuleParameterExtended.CreateBooleanParameter("ruleUseShortNoggings", Ac.Mui.Localization.GetString("globalCaptionUseShortNoggings"), _noggingSettings.UseShortNoggings, false, null, false);
       _ruleParameters.Add(endareement);
       _ruleParameters.Add(NoggingInfoVM.CreateUseShortNoggings(

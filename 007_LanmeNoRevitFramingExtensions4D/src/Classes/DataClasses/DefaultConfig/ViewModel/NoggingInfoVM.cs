@@ -17,7 +17,6 @@ using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
 using LanmeNo.Wpf.Extensions;
 using LanmeNo.Wpf.Extensions.ObservableCollections;
 using LanmeNo.Wpf.Extensions.EventsHandlers;
-using LanmeNo.Revit.FramingExtensions4D.Api.Utils;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Bounding;
@@ -437,7 +436,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
       rp.Caption = Ac.Mui.Localization.GetString("globalCaptionrameHostJoinTypeFilter");
       rp.ValueString = Enum.GetName(typeof(WallJoinType), this._base.FrameHostJoinTypeFilter);
       rp.IsVisible = StudTypeUtilities.IsVerticalNoggingSingle(StudsType);
-      rp.ReadOnly = GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallSoletopplate;
+      rp.ReadOnly = GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame;
       rp.SetDataType(typeof(string));
 
       foreach (WallJoinType wallJoinType in Enum.GetValues(typeof(WallJoinType)))
@@ -845,7 +844,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
       // The && binds before the ||, so this means horizontal and not a sole/top plate host, or
       // every option forced visible. A vertical nogging with the open-all-tree flag on is
       // therefore still shown.
-      rpRotateBySlope.IsVisible = StudTypeUtilities.IsHorizontalNogging(StudsType) && GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallSoletopplate || GLOBAL_SETTINGS.OPEN_ALL_TREE;
+      rpRotateBySlope.IsVisible = StudTypeUtilities.IsHorizontalNogging(StudsType) && GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame || GLOBAL_SETTINGS.OPEN_ALL_TREE;
       rpRotateBySlope.SetDataType(typeof(bool));
 
       var rpAllignWithGrid = RuleParameterExtended.CreateBooleanParameter("alignWithProjectBasePoint", FramingLocalizationUtils.GetString("globalCaptionAllignWithGrid"), _base.AlignWithProjectBasePoint, true);
@@ -2106,7 +2105,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
         this.RuleParameters.SetReadOnlyForParameter("verticalNoggingIntersectsStudResolveType", readOnly);
 
         // The host join filter is unlocked only for the host type that allowed it at creation.
-        if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallSoletopplate)
+        if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame)
         {
           this.RuleParameters.SetReadOnlyForParameter("ruleFrameHostJoinTypeFilter", readOnly);
         }

@@ -787,7 +787,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                 };
                 if (_studsType == StudType.DetailsOnStud)
                 {
-                    if (GLOBAL_STATE.FRAME_HOST_TYPE == HostType.Wood)
+                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame)
                     {
                         p.Caption = $"{Ac.Mui.Localization.GetString("globalCaptionStudIsCrossingHost")}";
                     }
@@ -798,7 +798,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                 }
                 else
                 {
-                    if (GLOBAL_STATE.FRAME_HOST_TYPE == HostType.Wood)
+                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame)
                     {
                         p.Caption = $"{Ac.Mui.Localization.GetString("globalCaptionHostIsCrossingStud")}";
                     }
@@ -817,7 +817,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                 p.Name = "ruleUseOnlyThenJoistIsCrossingHost";
                 if (_studsType == StudType.DetailsOnStud)
                 {
-                    if (GLOBAL_STATE.FRAME_HOST_TYPE == HostType.Wood)
+                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame)
                     {
                         p.Caption = $"{Ac.Mui.Localization.GetString("globalCaptionHostIsCrossingStud")}";
                     }
@@ -828,7 +828,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                 }
                 else
                 {
-                    if (GLOBAL_STATE.FRAME_HOST_TYPE == HostType.Wood)
+                    if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame)
                     {
                         p.Caption = $"{Ac.Mui.Localization.GetString("globalCaptionStudIsCrossingHost")}";
                     }

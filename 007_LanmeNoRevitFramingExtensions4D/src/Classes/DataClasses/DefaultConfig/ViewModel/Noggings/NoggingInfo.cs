@@ -291,9 +291,9 @@ public class NoggingInfo : CommonTypeInfoBase, IRuleParameterExtendedProvider, I
     {
         get
         {
-            // Unless the global host type is Element, the getter overwrites the stored filter with
+            // Unless the global host type is a wall frame, the getter overwrites the stored filter with
             // ALL, so a value set earlier is lost.
-            if (GLOBAL_STATE.FRAME_HOST_TYPE != EntityTypes.Element)
+            if (GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame)
                 _frameHostJoinTypeFilter = WallJoinType.ALL;
             return _frameHostJoinTypeFilter;
         }

@@ -94,11 +94,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
         /// </summary>
         private static JoinItemRotatedPositionType GetRotatedPosition(NoggingInfo oldSettings)
         {
-            if (oldSettings.Array1.ArrayDirection != ArrayDirection.None)
+            if (oldSettings.Array1.ArrayDirection != ArrayFromTopBottom.None)
             {
                 return GetRotatedPosition(oldSettings.Array1.AddToSide);
             }
-            if (oldSettings.Array2.ArrayDirection != ArrayDirection.None)
+            if (oldSettings.Array2.ArrayDirection != ArrayFromTopBottom.None)
             {
                 return GetRotatedPosition(oldSettings.Array2.AddToSide);
             }

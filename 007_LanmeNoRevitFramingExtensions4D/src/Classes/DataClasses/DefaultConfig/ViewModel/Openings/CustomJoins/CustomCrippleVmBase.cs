@@ -129,14 +129,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
             CrippleSpacingType spacingType = ruleParameters.UpdateEnum<CrippleSpacingType>("CrippleSpacingType_Rule",
               CrippleSpacingType.Centered);
             // The seven listed types take this path; any other value changes nothing here.
-            if (spacingType == CrippleSpacingType.BetweenStuds || spacingType == CrippleSpacingType.Centered ||
-              spacingType == CrippleSpacingType.Diagonal || spacingType == CrippleSpacingType.FromEnd
-              || spacingType == CrippleSpacingType.FromStart || spacingType == CrippleSpacingType.FromMiddle ||
-              spacingType == CrippleSpacingType.FromMiddleAndEnd)
+            if (spacingType == CrippleSpacingType.MaxSpacing || spacingType == CrippleSpacingType.Centered ||
+              spacingType == CrippleSpacingType.OffsetFromStart || spacingType == CrippleSpacingType.FromEnd
+              || spacingType == CrippleSpacingType.FromStart || spacingType == CrippleSpacingType.CenteredCripple ||
+              spacingType == CrippleSpacingType.CenteredMaxSpacing)
             {
               // Reapplies the distribute-by-spacing split by recursing with that parameter as
               // sender, then shows the offset only for FromStart or FromEnd; e.g. switching to
-              // FromMiddle hides it.
+              // CenteredCripple hides it.
               TopCripplePropertyChanges(ruleParameters, ruleParameters.FindParameter("TopCrippleDistributeBySpacing_Rule"));
               if(ruleParameters!=null)
                 ruleParameters.SetVisibilityForParameter("StartOffset", IsStartOffsetVisible(spacingType));
