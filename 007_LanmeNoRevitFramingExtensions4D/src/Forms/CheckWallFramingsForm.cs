@@ -33,7 +33,6 @@ using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.UI;
 using LanmeNo.Revit.Extentions.Common.Controls.Modify2;
 using Application = Autodesk.Revit.ApplicationServices.Application;
-using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms
 {

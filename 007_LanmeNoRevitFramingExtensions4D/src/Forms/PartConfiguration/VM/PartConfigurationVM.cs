@@ -8,6 +8,7 @@ using LanmeNo.Repository.Configuration;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.PartConfiguration;
+using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.SheetingDimensions;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Wpf.Extensions.Base;
 
@@ -39,6 +40,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
         /// </summary>
         public PanelingAdditionalOpeningOffset OpeningsSettings { get; set; } = new PanelingAdditionalOpeningOffset();
 
+        /// <summary>How the panels are laid out and split.</summary>
+        public SheathingLayout SheatingLayoutSettings { get; set; } = new SheathingLayout();
+
+        public SheathingMarks SheatingMarkSettings { get; set; } = new SheathingMarks();
+
+        public SheathingDimensions SheetingDimensions { get; set; } = new SheathingDimensions();
+
+        public SheathingSplitSettings SplitSettings { get; set; } = new SheathingSplitSettings();
+
         [System.Xml.Serialization.XmlIgnore]
         public VisibilitySettings Visibility { get; set; }
 
@@ -59,6 +69,27 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
             {
                 return false;
             }
+        }
+
+        /// <summary>
+        /// Prepares the configuration for modifying the split of one layer around its openings: the
+        /// window shows the settings of the layer the openings' part belongs to.
+        /// </summary>
+        public void UpdateForOpeningModification(ModifyOpeningPartLayerMetadata partLayerMetadata)
+        {
+            Visibility = new VisibilitySettings(partLayerMetadata);
+        }
+
+        /// <summary>
+        /// A configuration saved before the opening offsets were kept by kind of opening reads without
+        /// them: each missing kind gets empty settings.
+        /// </summary>
+        public void MigrateObsoleteOpeningOffsetsSettings()
+        {
+            OpeningsSettings ??= new PanelingAdditionalOpeningOffset();
+            OpeningsSettings.Window ??= new SheathingOpeningLayerSettings();
+            OpeningsSettings.Door ??= new SheathingOpeningLayerSettings();
+            OpeningsSettings.Opening ??= new SheathingOpeningLayerSettings();
         }
 
         /// <summary>

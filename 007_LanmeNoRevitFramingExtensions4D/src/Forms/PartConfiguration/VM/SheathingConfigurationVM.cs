@@ -6,6 +6,8 @@
 using System.IO;
 using LanmeNo.Repository.Configuration;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify;
+using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
+using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.SheetingDimensions;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.PartConfiguration;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Wpf.Extensions.Base;
@@ -33,6 +35,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
             set => SetProperty(ref _hideUnusedTabs, value);
         }
 
+        /// <summary>How the sheets of each layer on each side of the wall are laid out.</summary>
+        public SheathingSidesSettings<SheathingLayout> SheatingLayoutSettings { get; set; } = new SheathingSidesSettings<SheathingLayout>();
+
+        /// <summary>How the sheets of each layer on each side are split around windows, doors and other openings.</summary>
+        public SheathingAdditionalOpeningOffset AdditionalOpeningOffsets { get; set; } = new SheathingAdditionalOpeningOffset();
+
+        public SheathingDimensions SheetingDimensions { get; set; } = new SheathingDimensions();
+
+        public SheathingSplitSettings SplitSettings { get; set; } = new SheathingSplitSettings();
+
         [System.Xml.Serialization.XmlIgnore]
         public VisibilitySettings Visibility { get; set; }
 
@@ -53,6 +65,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
             {
                 return false;
             }
+        }
+
+        /// <summary>
+        /// Prepares the configuration for modifying the split of one layer around its openings: the
+        /// window shows the settings of the layer the openings' part belongs to.
+        /// </summary>
+        public void UpdateForOpeningModification(ModifyOpeningPartLayerMetadata partLayerMetadata)
+        {
+            Visibility = new VisibilitySettings(partLayerMetadata);
         }
 
         /// <summary>

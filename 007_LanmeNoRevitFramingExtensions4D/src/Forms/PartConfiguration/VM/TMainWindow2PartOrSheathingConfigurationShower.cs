@@ -34,7 +34,6 @@ using LanmeNo.Wpf.Extensions.Converters;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Binding = System.Windows.Data.Binding;
-using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
 {

@@ -28,7 +28,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using MeasureConfigurationWrapper = LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers.MeasureConfigurationWrapper;
-using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels.TreeViewModels
 {
