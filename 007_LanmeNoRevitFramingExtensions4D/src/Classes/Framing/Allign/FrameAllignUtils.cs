@@ -39,7 +39,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Allign
                 {
 
                     var optF = wf.Frames[0];
-                    if (optF.GetConfigurationType() == Config.ConfigurationType.Main)
+                    if (optF.GetConfigurationType() == Config.ConfigurationType.Wood)
                     {
                         MessageBoxUtilities.ShowMessage1(Localization.GetString("globalMessageSelectedFrameIsMainAllign"),
                         MessageBoxIcon.Warning);
@@ -333,7 +333,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Allign
                     else
                     {
                         //Take the center of selected frame for centering in the same frame host
-                        if (frameToAllign.GetConfigurationType() != Config.ConfigurationType.Main)
+                        if (frameToAllign.GetConfigurationType() != Config.ConfigurationType.Wood)
                         {
                             var mainFrame = TotalFrameUtils.GetTotalFramesFromElement(toAlignFrameManager.FrameHost).Find(x => x.GetConfigurationType() == Config.ConfigurationType.Wood);
                             if (mainFrame != null)

@@ -32,7 +32,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
         {
             try
             {
-                if (_ct != DefaultConfig.Config.ConfigurationType.Wall && GLOBAL_SETTINGS.IsFrameEndSplitsEnabled(_ct, _doc))
+                if (_ct != DefaultConfig.Config.ConfigurationType.Wood && GLOBAL_SETTINGS.IsFrameEndSplitsEnabled(_ct, _doc))
                 {
                     if (frameEnds.Any(x => x.ConnectionConfig.RecalculateFrameEndOffsetByMainFrame))
                     {

@@ -471,7 +471,7 @@ public class RecalculateLCorners
                 var framingType = frame.GetConfigurationType();
 
                 return frame.CommonWallFrameInfo.ToolsSettings.RecalculateFirstLastStudSpacing is true &&
-                       (framingType == DefaultConfig.Config.ConfigurationType.Timber ||
+                       (framingType == DefaultConfig.Config.ConfigurationType.Wood ||
                         framingType == DefaultConfig.Config.ConfigurationType.SecondaryFrame);
             }
         }

@@ -59,7 +59,7 @@ public class VerticalSidingAllignerBetweenTwoFrames
 
         // Stays zero when the direction is vertical but neither from-bottom nor from-top.
         var negotivity = XYZ.Zero;
-        if (array.ArrayDirection != ArrayDirection.Horizontal)
+        if (array.ArrayDirection != ArrayFromTopBottom.None)
         {
             if(ArrayFromTopBottomUtils.IsFromBottom(array.ArrayDirection))
                 negotivity = _allignFrame.CommonWallFrameInfo.FrameV.LeftToRight.Negate();
