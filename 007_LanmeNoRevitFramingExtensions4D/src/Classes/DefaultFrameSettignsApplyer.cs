@@ -11,7 +11,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using static LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util.DefaultSettingsUtilities;
-using static LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FrameOperationManager;
 using static Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes.HostObjectAttrbutesAndLayerInfo;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes

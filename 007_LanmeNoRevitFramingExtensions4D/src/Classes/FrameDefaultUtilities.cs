@@ -20,7 +20,6 @@ using Ac.Mui;
 using Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes;
 using System.Collections.Generic;
 using System.Linq;
-using static Tallenex.Revit.Framing4D.UserSettings.OperationUtils.AutoJoinsVariables;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes
 {
