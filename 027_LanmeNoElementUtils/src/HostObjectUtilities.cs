@@ -802,6 +802,21 @@ namespace LanmeNo.ElementUtils
         #endregion
 
 
+        /// <summary>
+        /// Every element that depends on the host (its sketch, openings, sweeps and the like), the host itself left out.
+        /// </summary>
+        public static List<Element> GetAllDependantElements(this HostObject host)
+        {
+            if (host == null)
+                return new List<Element>();
+
+            return host.GetDependentElements(null)
+                .Where(id => id != host.Id)
+                .Select(id => host.Document.GetElement(id))
+                .Where(e => e != null)
+                .ToList();
+        }
+
         #region Get Host Openings
         public static List<Element> GetHostOpenings(this HostObject host)
         {
