@@ -89,7 +89,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T
                             var layer = wai.Wall0.GetCoreLayer(false, false);
                             var leftWallEnd = totalWallFrame.GetLeftEndFrameSegment().ProfileCurve.GetStartPoint();
                             var rightWallEnd = totalWallFrame.GetRightEndFrameSegment().ProfileCurve.GetStartPoint();
-                            var wallPlane = wai.Wall0.GetHostObjectNormal().NewPlane(layer.CenterCurve.GetEndPoint(0));
+                            var wallPlane = PlaneUtils.NewPlane(wai.Wall0.GetHostObjectNormal(), layer.CenterCurve.GetEndPoint(0));
                             var wallEndPrrojectionLeft = wallPlane.PointProjectionOnPlane(leftWallEnd);
                             var wallEndPrrojectionRight = wallPlane.PointProjectionOnPlane(rightWallEnd);
                             var planeToleftVector = leftWallEnd.GetVector(wallEndPrrojectionLeft);
@@ -128,7 +128,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T
                 else if (frame.AllowTJoin(layGaps, wai, framingManager))
                 {
                     var coreLayer = connectingWall.GetCoreLayer(false, false);
-                    wallPlane = connectingWall.GetHostObjectNormal().NewPlane(coreLayer.CenterCurve.GetEndPoint(0));
+                    wallPlane = PlaneUtils.NewPlane(connectingWall.GetHostObjectNormal(), coreLayer.CenterCurve.GetEndPoint(0));
                 }
                 if (wallPlane != null)
                 {
