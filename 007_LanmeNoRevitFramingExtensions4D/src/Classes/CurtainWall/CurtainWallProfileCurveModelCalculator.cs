@@ -552,7 +552,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CurtainWall
                                 bool flag = false;
                                 if (reversed.Contains(hcur.UID) || sameRev.Contains(hcur.UID))
                                 {
-                                    cpi = IntersectionUtils.GetCurvesIntersectionPoint(v.SegmentLine, pc.MakeUnbound());
+                                    cpi = IntersectionUtils.GetCurvesIntersectionPoint(v.SegmentLine, CurveUtils.MakeUnbound(pc));
                                     flag = true;
                                 }
                                 else

@@ -34,9 +34,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
                     Curve bottomCurve = profileModel.BottomCurves[0];
 
 
-                    Curve unboundLeftCurve = profileModel.LeftSideCurves[i].MakeUnbound();
-                    Curve unboundTopCurve = topCurve.MakeUnbound();
-                    Curve unboundBottomCurve = bottomCurve.MakeUnbound();
+                    Curve unboundLeftCurve = CurveUtils.MakeUnbound(profileModel.LeftSideCurves[i]);
+                    Curve unboundTopCurve = CurveUtils.MakeUnbound(topCurve);
+                    Curve unboundBottomCurve = CurveUtils.MakeUnbound(bottomCurve);
 
                     XYZ leftTopIntersection = IntersectionUtils.GetCurvesIntersectionPoint(unboundLeftCurve, unboundTopCurve, null);
 
@@ -57,7 +57,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
 
                 if (profileModel.LeftSideCurves.Count == 0)
                 {
-                    XYZ leftTopIntersection = IntersectionUtils.GetCurvesIntersectionPoint(profileModel.TopCurves[0].MakeUnbound(), profileModel.BottomCurves[0].MakeUnbound(), null);
+                    XYZ leftTopIntersection = IntersectionUtils.GetCurvesIntersectionPoint(CurveUtils.MakeUnbound(profileModel.TopCurves[0]), CurveUtils.MakeUnbound(profileModel.BottomCurves[0]), null);
                     if (leftTopIntersection != null)
                     {
 
@@ -80,9 +80,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
                     Curve bottomCurve = profileModel.BottomCurves[profileModel.BottomCurves.Count - 1];
 
 
-                    Curve unboundRightCurve = profileModel.RightSideCurves[j].MakeUnbound();
-                    Curve unboundTopCurve = topCurve.MakeUnbound();
-                    Curve unboundBottomCurve = bottomCurve.MakeUnbound();
+                    Curve unboundRightCurve = CurveUtils.MakeUnbound(profileModel.RightSideCurves[j]);
+                    Curve unboundTopCurve = CurveUtils.MakeUnbound(topCurve);
+                    Curve unboundBottomCurve = CurveUtils.MakeUnbound(bottomCurve);
 
                     XYZ rightTopIntersection = IntersectionUtils.GetCurvesIntersectionPoint(unboundRightCurve, unboundTopCurve, null);
 
@@ -103,8 +103,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
 
                 if (profileModel.RightSideCurves.Count == 0)
                 {
-                    XYZ rightTopIntersection = IntersectionUtils.GetCurvesIntersectionPoint(profileModel.TopCurves[profileModel.TopCurves.Count - 1].MakeUnbound(),
-                        profileModel.BottomCurves[profileModel.BottomCurves.Count - 1].MakeUnbound(), null);
+                    XYZ rightTopIntersection = IntersectionUtils.GetCurvesIntersectionPoint(CurveUtils.MakeUnbound(profileModel.TopCurves[profileModel.TopCurves.Count - 1]),
+                        CurveUtils.MakeUnbound(profileModel.BottomCurves[profileModel.BottomCurves.Count - 1]), null);
 
                     if (rightTopIntersection != null)
                     {

@@ -5,6 +5,7 @@
  * FramePanelsMigrator, PlateSplitFromFrameEnds and the plate split settings view.
  */
 using System.Collections.Generic;
+using System.Linq;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split.PlateSplitFromFrameEnds;
 
@@ -13,6 +14,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split
     public class PlateSplitShortenSettings
     {
         public List<FrameJoinSplitData> PlateSplitData { get; set; } = new List<FrameJoinSplitData>();
+
+        /// <summary>Whether any plate of the block is split at a stud from the end.</summary>
+        public bool HasActiveSplits()
+        {
+            return PlateSplitData != null && PlateSplitData.Any(x => x.HasSplitAndValidStudNumber());
+        }
 
         /// <summary>
         /// One entry for each item of the block: the entries of existing items are kept by position,

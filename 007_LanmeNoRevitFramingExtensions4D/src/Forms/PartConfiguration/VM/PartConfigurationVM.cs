@@ -39,6 +39,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
         /// </summary>
         public PanelingAdditionalOpeningOffset OpeningsSettings { get; set; } = new PanelingAdditionalOpeningOffset();
 
+        /// <summary>What the panels do at L, V, T and free wall ends.</summary>
+        public PanelingCornerConnectionSettings LConnectionSettings { get; set; } = new PanelingCornerConnectionSettings();
+
+        public PanelingCornerConnectionSettings VConnectionSettings { get; set; } = new PanelingCornerConnectionSettings();
+
+        public SheathingLayersConnectionSettings TConnectionSettings { get; set; } = new SheathingLayersConnectionSettings();
+
+        public PanelingFreeEndConnectionSettings FreeEndConnectionSettings { get; set; } = new PanelingFreeEndConnectionSettings();
+
         [System.Xml.Serialization.XmlIgnore]
         public VisibilitySettings Visibility { get; set; }
 

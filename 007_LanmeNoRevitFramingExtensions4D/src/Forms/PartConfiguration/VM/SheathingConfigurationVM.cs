@@ -5,7 +5,9 @@
  */
 using System.IO;
 using LanmeNo.Repository.Configuration;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify;
+using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.PartConfiguration;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Wpf.Extensions.Base;
@@ -32,6 +34,19 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
             get => _hideUnusedTabs;
             set => SetProperty(ref _hideUnusedTabs, value);
         }
+
+        /// <summary>What the sheathing does at L, V, T and free wall ends.</summary>
+        public SheathingCornerConnectionSettings LConnectionSettings { get; set; } = new SheathingCornerConnectionSettings();
+
+        public SheathingCornerConnectionSettings VConnectionSettings { get; set; } = new SheathingCornerConnectionSettings();
+
+        public SheathingTConnectionSettings TConnectionSettings { get; set; } = new SheathingTConnectionSettings();
+
+        public SheathingFreeEndConnectionSettings FreeEndConnectionSettings { get; set; } = new SheathingFreeEndConnectionSettings();
+
+        public SheathingMarkSettings SheatingMarkSettings { get; set; } = new SheathingMarkSettings();
+
+        public CncNailingConfiguration CncNailingSettings { get; set; } = CncNailingConfiguration.InitNew();
 
         [System.Xml.Serialization.XmlIgnore]
         public VisibilitySettings Visibility { get; set; }
