@@ -345,7 +345,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CurtainWall
                                 support.Settings.Block = ObjectCopier.CloneXML(mainWallMan.Settings.Block.Block);
                                 support.CutType = mainWallMan.Settings.Settings.CutType;
                             }
-                            support.CreatedSegment = new FrameSegment(_datumPlane.PushCurveOnPlane(vertMullion.LocationCurveCurve));
+                            support.CreatedSegment = new VerticalFrameSegment(_datumPlane.PushCurveOnPlane(vertMullion.LocationCurveCurve));
                             support.CreatedSegment.UID = vertMullion.Id.ToString();
                             support.Settings.LockToElementSettings.LockDirectionForm = MeasureDirection.FromInsertedPoint;
                             support.AdditionalElementTag = "SupportStudFromCurtainWall";
@@ -409,7 +409,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CurtainWall
                                             sps.Settings.Block = ObjectCopier.CloneXML(mainWallMan.Settings.Block.Block);
                                         }
 
-                                        sps.CreatedSegment = new FrameSegment(l1);
+                                        sps.CreatedSegment = new VerticalFrameSegment(l1);
                                         sps.CreatedSegment.UID = supp.CreatedSegment.UID;
                                         sps.Settings.LockToElementSettings.LockDirectionForm = MeasureDirection.FromInsertedPoint;
                                         sps.AdditionalElementTag = "SupportStudFromCurtainWall";
@@ -433,7 +433,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CurtainWall
                                             sps.Settings.Block = ObjectCopier.CloneXML(mainWallMan.Settings.Block.Block);
                                         }
 
-                                        sps.CreatedSegment = new FrameSegment(l2);
+                                        sps.CreatedSegment = new VerticalFrameSegment(l2);
                                         sps.CreatedSegment.UID = supp.CreatedSegment.UID;
                                         sps.Settings.LockToElementSettings.LockDirectionForm = MeasureDirection.FromInsertedPoint;
                                         sps.AdditionalElementTag = "SupportStudFromCurtainWall";

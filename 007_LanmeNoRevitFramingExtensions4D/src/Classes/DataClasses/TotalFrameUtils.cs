@@ -1080,7 +1080,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
             return GetFrameWidth(doc, totalWallFrame.SideSegments, null, totalWallFrame);
         }
 
-        public static double GetFrameWidth(Document doc, List<EndFrameSegment> sideSegments, HostObjectProfileInLayer hostProfile, TotalFrame frame)
+        public static double GetFrameWidth(this Document doc, List<EndFrameSegment> sideSegments, HostObjectProfileInLayer hostProfile, TotalFrame frame)
         {
             return GetFrameWidth(doc, sideSegments, hostProfile, frame, out _, out _);
         }

@@ -341,7 +341,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
         }
 
         public static List<FrameHostAndStudsWithFrame> GetSelectedStudsWithFramePairs(UIDocument uiDoc, ISelectionFilter studFilter = null, string promptCaption = ""
-            , Func<TotalFrame, Element, bool> belongsToFramePredicate = null, bool allowArcFrameHosts = false, bool allowPreselectedElements = true)
+            , Func<TotalFrame, Element, bool> belongsToFramePredicate = null, bool allowArcFrameHosts = false, bool allowPreselectedElements = true, bool throwExceptionIfNothingSelected = false)
         {
             List<FrameHostAndStudsWithFrame> frameHostAndStudsWithFrame = new List<FrameHostAndStudsWithFrame>();
             try
@@ -402,6 +402,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
             }
             catch (Exception)
             {
+            }
+            if (throwExceptionIfNothingSelected && !frameHostAndStudsWithFrame.Any())
+            {
+                throw new OperationCanceledException();
             }
             return frameHostAndStudsWithFrame;
 

@@ -23,6 +23,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
             return ParameterUtilsAc.SetParameterValue(element, parameterName, value);
         }
 
+        // Sets a built-in parameter by the type its value has; false when the element has no such parameter.
+        public static bool SetParameterValue(Element element, BuiltInParameter builtInParameter, object value)
+        {
+            var p = element?.get_Parameter(builtInParameter);
+            return p != null && ParameterUtilsAc.SetParameterValue(p, value);
+        }
+
         // Like SetParameterValue, but the parameter looked up for an element and name is kept for the next call.
         public static bool SetCachedParameterValue(Element element, string parameterName, object value)
         {

@@ -145,7 +145,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.PlateSplitFromFrameEnd
             {
                 result.SplitPlateType = SplitPlateTypes.OneWithNumber;
                 result.SplitReason = SplitReasons.TopBottomPlateSplit;
-                result.SplitPlane = new FrameDatumPlane(_frameManager.FrameHost, _frameManager.DatumPlane.LeftToRight.NewPlane(studSplittingLine.GetEndPoint(0)));
+                result.SplitPlane = new FrameDatumPlane(_frameManager.FrameHost, PlaneUtils.NewPlane(_frameManager.DatumPlane.LeftToRight, studSplittingLine.GetEndPoint(0)));
 
                 result.Settings.Add(SettingsConstants.SplitingStudUID, studSplittingUid);
                 result.Settings.Add(SettingsConstants.PlateNumber, plateNumber);

@@ -48,7 +48,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Features.SlopedRoof.DeltaZ
                     foreach (var vert in verticals)
                     {
                         if (bottomCurvesConsCurve.Any(vertBottom =>
-                       vertBottom.IsCurvesIntersectingInAnyWay(vert.SegmentLine.MakeUnbound())))
+                       vertBottom.IsCurvesIntersectingInAnyWay(CurveUtils.MakeUnbound(vert.SegmentLine))))
                         {
                             verticalsBottomIntersect.Add(vert);
                         }

@@ -33,6 +33,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.SpliSingl
             return _window != null && _window.IsVisible;
         }
 
+        public void Close()
+        {
+            _window?.Close();
+        }
+
         /// <summary>Shows the window (modeless); false when it could not be shown.</summary>
         public bool ShowSpliPartForm()
         {
