@@ -5,6 +5,7 @@
  */
 using System.IO;
 using LanmeNo.Repository.Configuration;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.SheetingDimensions;
@@ -44,6 +45,18 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
         public SheathingDimensions SheetingDimensions { get; set; } = new SheathingDimensions();
 
         public SheathingSplitSettings SplitSettings { get; set; } = new SheathingSplitSettings();
+        /// <summary>What the sheathing does at L, V, T and free wall ends.</summary>
+        public SheathingCornerConnectionSettings LConnectionSettings { get; set; } = new SheathingCornerConnectionSettings();
+
+        public SheathingCornerConnectionSettings VConnectionSettings { get; set; } = new SheathingCornerConnectionSettings();
+
+        public SheathingTConnectionSettings TConnectionSettings { get; set; } = new SheathingTConnectionSettings();
+
+        public SheathingFreeEndConnectionSettings FreeEndConnectionSettings { get; set; } = new SheathingFreeEndConnectionSettings();
+
+        public SheathingMarkSettings SheatingMarkSettings { get; set; } = new SheathingMarkSettings();
+
+        public CncNailingConfiguration CncNailingSettings { get; set; } = CncNailingConfiguration.InitNew();
 
         [System.Xml.Serialization.XmlIgnore]
         public VisibilitySettings Visibility { get; set; }
