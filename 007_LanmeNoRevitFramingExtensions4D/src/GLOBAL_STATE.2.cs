@@ -37,5 +37,12 @@ namespace LanmeNo.Revit.FramingExtensions4D
             var filter = new FramedHostObjectSelectionFilter(!onlyFramed);
             return elements?.Where(x => x != null && filter.AllowElement(x)).ToList() ?? new List<Element>();
         }
+
+        /// <summary>The one framed host among the elements (an assembly's members); null when there is none or more than one.</summary>
+        public static Element GetSingleFrameHostFromElements(IEnumerable<Element> elements)
+        {
+            var hosts = GetFrameHostFromElements(elements);
+            return hosts.Count == 1 ? hosts[0] : null;
+        }
     }
 }

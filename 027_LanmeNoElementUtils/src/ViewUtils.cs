@@ -188,7 +188,7 @@ namespace LanmeNo.ElementUtils
                 UnHideElement(view, element);
         }
 
-        public static void HideElement(View view, Element elementForHide)
+        public static void HideElement(this View view, Element elementForHide)
         {
             if (elementForHide == null || view == null)
                 return;
@@ -232,7 +232,7 @@ namespace LanmeNo.ElementUtils
             }
         }
 
-        public static void UnHideElement(View view, Element elementForUnHide)
+        public static void UnHideElement(this View view, Element elementForUnHide)
         {
             if (elementForUnHide == null || view == null)
                 return;

@@ -74,6 +74,10 @@ namespace LanmeNo.Utilities.AppDomainUtils
         /// </summary>
         public static string GetComponentLibraryUnitType() => GetValue("ComponentLibraryUnitType", "Metric");
 
+        /// <summary>The folder of the library's unit system in use: the library folder joined with "Metric" or "Imperial".</summary>
+        public static string GetComponentLibaryPathToMetricOrImperial() =>
+            System.IO.Path.Combine(GetComponentLibaryPath(), GetComponentLibraryUnitType());
+
         public static string GetValue(string key, string defaultValue) =>
             Values.TryGetValue(key, out string value) ? value : defaultValue;
 

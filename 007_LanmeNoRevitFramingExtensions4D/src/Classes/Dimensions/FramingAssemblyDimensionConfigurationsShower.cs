@@ -8,6 +8,7 @@ using LanmeNo.Common.UI;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Providers;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels.TreeViewModels;
 using LanmeNo.Revit.FramingExtensions4D.Translation;
+using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Providers;
 using LanmeNo.Utilities.AppDomainUtils;
 using System;
 

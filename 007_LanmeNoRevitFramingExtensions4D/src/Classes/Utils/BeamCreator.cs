@@ -586,7 +586,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
 
         public static void SetBuildInPlace(this Element element, bool buildInPlace) => SetBool(element, GLOBAL_PARAMETERS.BUILD_IN_PLACE, buildInPlace);
 
-        public static bool IsBuildInPlace(Element element) => element != null && element.GetParameterValueAsBooleanNotNullable(GLOBAL_PARAMETERS.BUILD_IN_PLACE);
+        public static bool IsBuildInPlace(this Element element) => element != null && element.GetParameterValueAsBooleanNotNullable(GLOBAL_PARAMETERS.BUILD_IN_PLACE);
 
         public static void SetLinkToConnectedWall(FamilyInstance beam, bool link) => SetBool(beam, PARAM_LINK_TO_CONNECTED_WALL, link);
 

@@ -7,7 +7,7 @@ using Ac.Mui;
 using Brite.Controls;
 using Autodesk.Revit.DB;
 using Brite.Controls;
-using MessageBoxEx = LanmeNo.CommonControls.UI.MessageBoxEx;
+using MessageBoxEx = LanmeNo.CommonControls.UI.MessageBoxEx.MessageBoxExWPF;
 using AppDomainUtils = LanmeNo.Utilities.AppDomainUtils.ConfigAppDomain;
 using ElementIdExtensions = LanmeNo.Utilities.Extensions.ElementIdExtensions;
 

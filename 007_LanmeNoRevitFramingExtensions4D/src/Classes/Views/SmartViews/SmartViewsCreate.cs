@@ -280,7 +280,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views.SmartViews
                     // for free section views are processed, in configuration order.
                     foreach (SmartViewConfigItem c in viewConfig.AssemblyViewConfigItems.Where(x =>
                                  x.IsCreateViewOrCreateFreeView(WorkshopViewType.FreeSectionView))
-                                 .Where(x => FrameAssemblyUtilities.IsCreateView(x, fltFrames, Classes.WorkShop.CustomViews.WorkshopViewType.FreeSectionView, true)))
+                                 .Where(x => FrameAssemblyUtilities.IsCreateView(x, fltFrames, WorkshopViewType.FreeSectionView, true)))
                     {
                         // Each item runs in its own try, so a failure in one item skips only that
                         // item; the cancel check after the catch still runs.

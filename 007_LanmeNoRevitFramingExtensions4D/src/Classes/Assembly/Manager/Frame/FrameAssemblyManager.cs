@@ -1,4 +1,4 @@
-using Ac;
+using Mui = Ac.Mui;
 using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils;
 using LanmeNo.ProgressBar;

@@ -28,8 +28,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Services.AssemblyDi
         private List<Curve> GetProfile(FramingUpdater updater)
         {
             updater.CalculateTopBottomLinesWithOffsetV2(out List<Curve> topCurves, out List<Curve> bottomCurves);
-            XYZ mostLeftPoint = TotalFrameUtils.GetLeftRightOrigin(updater._frameManager, Frame.FrameSide.Left);
-            XYZ mostRightPoint = TotalFrameUtils.GetLeftRightOrigin(updater._frameManager, Frame.FrameSide.Right);
+            XYZ mostLeftPoint = TotalFrameUtils.GetLeftRightOrigin(updater._frameManager, FramingExtensions4D.Frame.FrameSide.Left);
+            XYZ mostRightPoint = TotalFrameUtils.GetLeftRightOrigin(updater._frameManager, FramingExtensions4D.Frame.FrameSide.Right);
             return GetCurvesInContinuousLoop(topCurves, bottomCurves, updater._frameManager.DatumPlane, mostLeftPoint, mostRightPoint);
         }
 
