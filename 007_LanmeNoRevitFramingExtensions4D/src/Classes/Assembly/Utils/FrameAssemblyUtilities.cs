@@ -5,8 +5,6 @@ using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.PartUtilities;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Items.AssemblyView;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Items.Frame;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Parts;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;

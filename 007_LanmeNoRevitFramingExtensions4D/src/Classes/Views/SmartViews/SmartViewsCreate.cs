@@ -31,7 +31,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.CustomViews;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement.Rotate;
 using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
-using LanmeNo.Revit.FramingExtensions4D.Settings.View;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views.SmartViews
 {
