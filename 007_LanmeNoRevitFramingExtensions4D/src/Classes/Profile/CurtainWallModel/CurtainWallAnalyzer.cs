@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using LanmeNo.ElementUtils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile.CurtainWallModel.Classes;
 
@@ -23,7 +24,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile.CurtainWallModel
 
         public static bool IsCurtainWall(Element element)
         {
-            return element is Wall wall && (wall.CurtainGrid != null || wall.WallType?.Kind == WallKind.Curtain);
+            return element is Wall wall && (wall.CurtainGrid != null || HostObjectUtilities.IsCurtainWall(wall));
         }
 
         public static bool IsCurtainWall(FramingHost framingHost)
