@@ -21,7 +21,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Wall;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using Color = System.Windows.Media.Color;
 using SpacingType = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.SpacingType;

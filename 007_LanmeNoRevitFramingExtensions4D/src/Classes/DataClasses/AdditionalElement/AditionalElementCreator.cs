@@ -1086,7 +1086,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
                     ISelectionFilter vertLocSelFilter = new VerticalLocationLineSelectionFilter();
                     var prompt2 = FramingLocalizationUtils.GetString("messageSelectVerticalStud");
                     // Hosts other than a standard wall use a filter that also accepts joists.
-                    if (GLOBAL_STATE.FRAME_HOST_TYPE != FramingSystemFamilyType.StandartWall)
+                    if (GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame)
                     {
                         vertLocSelFilter = new VerticalJoistOrStudLineSelectionFilter(_doc);
                     }

@@ -62,7 +62,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
             singleItem.JoinItemDefinition.DepthByLayer = oldSettings.UseCoreData;
             singleItem.TypeDefinition = new SerializedTypeByDepth(oldSettings);
             singleItem.JoinItemDefinition.BuildInPlaceSettings.BuildInPlace = oldSettings.BuildInPlace;
-            singleItem.JoinItemDefinition.CutSettings = new CustomCutSettings(oldSettings.CutType, oldSettings.CutType);
+            singleItem.JoinItemDefinition.CutSettings = new JoinItemCutSettings(oldSettings.CutType, oldSettings.CutType);
             singleItem.JoinItemDefinition.RotatedPosition = ObsoleteNoggingSettingsMigrator.GetRotatedPosition(oldSettings.AddToSide);
             partToAdd.Definition.Items.Add(singleItem);
             return partToAdd;

@@ -132,7 +132,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
                                 Line insertLine = AdditionalHorizontalLongNoggingsCreator.GetHorizontalAdditionalInsertLine(mainGroupSegment, currentSegment, frameManager);
                                 if (insertLine != null)
                                 {
-                                    bool intersectsOpening = openingBoxes != null && openingBoxes.Count > 0 && openingBoxes.Any(x => ((XYZBox)x).IsIntersecting(insertLine, false));
+                                    bool intersectsOpening = openingBoxes != null && openingBoxes.Count > 0 && openingBoxes.Any(x => x.IsIntersecting(insertLine, false));
                                     if (intersectsOpening)
                                     {
                                         createAdditionalAsSimpleNogging = true;

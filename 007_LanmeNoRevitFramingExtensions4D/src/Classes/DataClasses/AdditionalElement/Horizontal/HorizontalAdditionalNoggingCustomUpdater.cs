@@ -186,8 +186,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
         }
 
         public static void InitAdditionalIfEmpty(AdditionalElementCreateData createData, Line additionalElementMainCurve, TotalFrame frame,
-            bool addToAdditionalManagerIfNotContains = true)
+            bool addToAdditionalManagerIfNotContains = true, bool forceUpdate = false)
         {
+            // forceUpdate: a segment already made takes the new main curve too.
+            if (forceUpdate && createData.CreatedSegment != null)
+            {
+                createData.CreatedSegment.ProfileCurve.SetCurve(additionalElementMainCurve);
+            }
+
             if (createData.CreatedSegment == null)
             {
                 if (addToAdditionalManagerIfNotContains)

@@ -234,7 +234,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Details.Addition
             if (IsNestedElementsAllowed(stud, isElementStud) || allowAlways)
             {
                 var nestedElements = new List<Element>();
-                _=stud.GetAllSubcomonents(ref nestedElements);
+                stud.GetAllSubcomonents(ref nestedElements);
 
                 if (nestedElements.Any())
                 {
@@ -295,7 +295,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Details.Addition
 
             if (isPlate)
             {
-                if (GLOBAL_STATE.FRAME_HOST_TYPE == CommonResidentialFramingType.Wall)
+                if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.WallFrame)
                 {
                     searchDirection = facingHost;
                     if (facingHost.IsVectorPointingToSide(frameVectors.BottomToTop, 0))

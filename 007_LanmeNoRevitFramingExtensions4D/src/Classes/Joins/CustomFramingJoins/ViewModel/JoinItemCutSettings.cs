@@ -8,6 +8,19 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Vie
 {
     public class JoinItemCutSettings
     {
+        public JoinItemCutSettings()
+        {
+        }
+
+        /// <summary>Cuts along the length by cutType, at both ends (start and end) by cutEndsType.</summary>
+        public JoinItemCutSettings(BridgingCutType cutType, BridgingCutType cutEndsType)
+        {
+            CutType = cutType;
+            CutEndsType = cutEndsType;
+            CutStartType = cutEndsType;
+            CutEndType = cutEndsType;
+        }
+
         public BridgingCutType CutType { get; set; }
 
         public BridgingCutType CutEndsType { get; set; }
