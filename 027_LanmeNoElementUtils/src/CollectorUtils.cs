@@ -113,6 +113,10 @@ namespace LanmeNo.ElementUtils
         public static List<T> GetElements<T>(this Document document) where T : Element =>
             new FilteredElementCollector(document).OfClass(typeof(T)).WhereElementIsNotElementType().Cast<T>().ToList();
 
+        /// <summary>The first reference plane of the document with that name, or null.</summary>
+        public static ReferencePlane GetRefPlaneByName(string name, Document document) =>
+            GetElements<ReferencePlane>(document).FirstOrDefault(p => p.Name == name);
+
         public static List<T> GetElementTypes<T>(Document document) where T : ElementType =>
             new FilteredElementCollector(document).OfClass(typeof(T)).WhereElementIsElementType().Cast<T>().ToList();
 

@@ -46,9 +46,10 @@ namespace LanmeNo.ProgressBar
         public static void ShowCancelButton() => IsCancelable = true;
 
         /// <summary>
-        /// force also hides a progress that was opened as not cancelable; here both end the same way.
+        /// force also hides a progress that was opened as not cancelable; showConfirmation lets the user
+        /// see the finished progress before it closes. Here there is no window: all end the same way.
         /// </summary>
-        public static void Hide(bool force = false)
+        public static void Hide(bool force = false, bool showConfirmation = false)
         {
             IsShown = false;
         }

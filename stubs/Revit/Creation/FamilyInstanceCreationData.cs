@@ -13,7 +13,19 @@ namespace Autodesk.Revit.Creation
             StructuralType = structuralType;
         }
 
+        public FamilyInstanceCreationData(Curve curve, FamilySymbol symbol, Level level, StructuralType structuralType)
+        {
+            Curve = curve;
+            Symbol = symbol;
+            Level = level;
+            StructuralType = structuralType;
+        }
+
         internal XYZ Location { get; }
+
+        internal Curve Curve { get; }
+
+        internal Level Level { get; }
 
         internal FamilySymbol Symbol { get; }
 

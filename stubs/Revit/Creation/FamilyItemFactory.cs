@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
 
 namespace Autodesk.Revit.Creation
 {
@@ -14,10 +15,20 @@ namespace Autodesk.Revit.Creation
         public ICollection<ElementId> NewFamilyInstances2(List<FamilyInstanceCreationData> dataList) =>
             dataList.Select(data =>
             {
-                FamilyInstance instance = new FamilyInstance { Location = new LocationPoint(data.Location), StructuralType = data.StructuralType, Category = data.Symbol?.Category };
+                FamilyInstance instance = new FamilyInstance { Location = data.Curve != null ? new LocationCurve(data.Curve) : new LocationPoint(data.Location), StructuralType = data.StructuralType, Category = data.Symbol?.Category };
+                if (data.Level != null) instance.LevelId = data.Level.Id;
                 instance.ChangeTypeId(data.Symbol?.Id);
                 return _document.AddElement(instance).Id;
             }).ToList();
+
+        /// <summary>A line-based instance on the line, hosted by the referenced element (a reference plane).</summary>
+        public FamilyInstance NewFamilyInstance(Reference reference, Line line, FamilySymbol symbol)
+        {
+            FamilyInstance instance = new Document(_document).NewFamilyInstance(line, symbol, null, StructuralType.NonStructural);
+            instance.HostFace = reference;
+            instance.Host = _document.GetElement(reference.ElementId);
+            return instance;
+        }
 
         /// <summary>A model curve (a ModelLine for a line) drawn on the sketch plane of the family, as Document.Create makes it.</summary>
         public ModelCurve NewModelCurve(Curve geometryCurve, SketchPlane sketchPlane) => new Document(_document).NewModelCurve(geometryCurve, sketchPlane);

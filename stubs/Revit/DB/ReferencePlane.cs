@@ -6,6 +6,9 @@ namespace Autodesk.Revit.DB
         /// <summary>The plane through the bubble end, free end and normal (as set).</summary>
         public Plane GetPlane() => Plane.CreateByNormalAndOrigin(Normal, BubbleEnd);
 
+        /// <summary>A reference to the plane itself.</summary>
+        public Reference GetReference() => new Reference(this);
+
         public XYZ BubbleEnd { get; set; } = XYZ.Zero;
 
         public XYZ FreeEnd { get; set; } = XYZ.BasisX;

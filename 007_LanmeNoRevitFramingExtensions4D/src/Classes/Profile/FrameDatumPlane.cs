@@ -277,7 +277,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
                 }
                 if (FramePlane != null)
                 {
-                    return curveToProj.CurvePlaneIntersection(FramePlane, curve);
+                    return curveToProj.CurvePlaneIntersection(FramePlane, projectionIsIntended);
                 }
                 else if (FrameFace != null)
                 {

@@ -91,7 +91,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFr
                     return solid;
                 }
                 solid = SolidUtilities.GetInflatedSolid((from x in GetOutterAndInnerModels()
-                                                         select x.GetAllCurves()).ToList(), extrusionDirection, extrusionDepth, planarToSolid: true);
+                                                         select x.GetAllCurves()).ToList(), extrusionDirection, extrusionDepth, true);
                 if (solid != null)
                 {
                     return solid;
