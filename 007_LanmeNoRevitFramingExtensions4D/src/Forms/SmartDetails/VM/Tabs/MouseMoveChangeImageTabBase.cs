@@ -15,6 +15,7 @@ using LanmeNo.Common.UI;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.CommonControls.Filtering.Implementations.RecursiveFilter.Model;
 using LanmeNo.CommonControls.Filtering.Implementations.RecursiveFilter.ViewModel;
+using FiltersViewModel = LanmeNo.CommonControls.Filtering.Implementations.RecursiveFilter.ViewModel.FilterSetViewModel<Autodesk.Revit.DB.Element, Autodesk.Revit.DB.Parameter, object>;
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.Extentions.Forms;
 using LanmeNo.Revit.Extentions.Forms.Moddles;
