@@ -193,7 +193,7 @@ public static class HostUtils
     }
 
     public static List<Element> GetHostedElements<T>(
-        List<T> hostElements,
+        this List<T> hostElements,
         Func<Element, Element> getHostElementCS,
         bool skipParts,
         bool skipWindowsDoors,
@@ -381,7 +381,7 @@ public static class HostUtils
         return rebars;
     }
 
-    public static List<Element> GetHostedElements(Element hostElement, Func<Element, Element> getHostElementCS,
+    public static List<Element> GetHostedElements(this Element hostElement, Func<Element, Element> getHostElementCS,
         bool skipParts = false)
     {
         return GetHostedElements(hostElement, getHostElementCS, skipParts, true);

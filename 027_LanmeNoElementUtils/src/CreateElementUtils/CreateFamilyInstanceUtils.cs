@@ -64,5 +64,11 @@ namespace LanmeNo.ElementUtils.CreateElementUtils
             ActivateSymbolIfNeeded(symbol);
             return document.Create.NewFamilyInstance(origin, symbol, view);
         }
+
+        public static FamilyInstance NewFamilyInstance(Document document, Line line, FamilySymbol symbol, View view)
+        {
+            ActivateSymbolIfNeeded(symbol);
+            return document.Create.NewFamilyInstance(line, symbol, view);
+        }
     }
 }

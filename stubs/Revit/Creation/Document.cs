@@ -159,6 +159,10 @@ namespace Autodesk.Revit.Creation
         public FamilyInstance NewFamilyInstance(XYZ origin, FamilySymbol symbol, View specView) =>
             NewInstance(symbol, new LocationPoint(origin), null, StructuralType.NonStructural, specView);
 
+        /// <summary>A line-based detail instance along the line, owned by the view.</summary>
+        public FamilyInstance NewFamilyInstance(Line line, FamilySymbol symbol, View specView) =>
+            NewInstance(symbol, new LocationCurve(line), null, StructuralType.NonStructural, specView);
+
         private FamilyInstance NewInstance(FamilySymbol symbol, Location location, Level level, StructuralType structuralType, View view)
         {
             if (symbol == null) throw new Autodesk.Revit.Exceptions.ArgumentNullException(nameof(symbol));

@@ -7,5 +7,9 @@ namespace Autodesk.Revit.DB
 
         /// <summary>Where the schedule's top left corner sits on the sheet.</summary>
         public XYZ Point { get; set; } = XYZ.Zero;
+
+        /// <summary>Places the schedule on the sheet with its top left corner at the origin.</summary>
+        public static ScheduleSheetInstance Create(Document document, ElementId viewSheetId, ElementId scheduleId, XYZ origin) =>
+            document.AddElement(new ScheduleSheetInstance { OwnerViewId = viewSheetId, ScheduleId = scheduleId, Point = origin });
     }
 }

@@ -36,7 +36,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement.Visibili
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.CommonControls.UI.MessageBoxEx;
-using Localization = Ac.Mui.Localization;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly
 {

@@ -95,7 +95,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Dimensions
 
 				// The group lists every kept element, including elements whose point was null or
 				// whose tag failed.
-				currentViewsPersistedTags.SaveTagInstancesGroup(new TaggingConfiguration(), elementsOnCurView.Select(x => new ElementInDocument(x.Id.IntOrLong())).ToList(), tagInstances);
+				currentViewsPersistedTags.SaveTagInstancesGroup(new TaggingConfiguration(), elementsOnCurView.Select(x => new ElementInDocument(x.Id.IntOrLong(), null)).ToList(), tagInstances);
 			}
 			catch (Exception) { }
 

@@ -48,7 +48,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Manager.TypeChange
 
                 var replaceItem = _assembliesForDeleteAndReplace[assemblie.Id];
 
-                DeleteElement(assemblie);
+                assemblie.DeleteElement();
                 _tr.CommitAndStartAgain();
 
                 var delta =
@@ -58,7 +58,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Manager.TypeChange
                 var copiedFromId = ElementTransformUtils.CopyElements(doc,
                     new List<ElementId>() { _mainAssemblie.Id }, doc,
                     Transform.CreateTranslation(delta), null);
-                RegenerateDocument(doc);
+                doc.RegenerateDocument();
                 var copiedElements = new List<Element>();
                 foreach (var elid in copiedFromId)
                 {
@@ -68,7 +68,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Manager.TypeChange
 
                 var assNew = copiedElements.FirstOrDefault(x => x is AssemblyInstance) as AssemblyInstance;
 
-                RegenerateDocument(doc);
+                doc.RegenerateDocument();
 
                 assNew.GetMainElementOfAssembly().SetMark(mark);
 

@@ -36,7 +36,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Services.Parameters
                 }
 
                 // dims
-                List<XYZ> allPointsInAssembly = assemblyValidMembers.GetAllPointsInGeometry();
+                List<XYZ> allPointsInAssembly = assemblyValidMembers.SelectMany(x => x.GetAllPointsInGeometry()).ToList();
 
                 FrameVectorBase orientationVectors = FrameVectorBase.FromTransform(assemblyInstance.GetTransform(), false);
                 double depth = allPointsInAssembly.GetDimensionInVector(orientationVectors.Normal);

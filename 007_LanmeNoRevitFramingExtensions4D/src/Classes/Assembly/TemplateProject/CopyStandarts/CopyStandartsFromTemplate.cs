@@ -627,7 +627,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.TemplateProject.Cop
                 _alreadyCopied.AddRange(list);
                 if (list != null && list.Count > 0)
                 {
-                    ids = TransfferBetweenProjects.DuplicateElementsAcrossDocuments(_templateDocument, list, _projectDoc, true);
+                    var copied = TransfferBetweenProjects.DuplicateElementsAcrossDocuments(_templateDocument, list, _projectDoc, true);
+                    ids = list.Zip(copied).ToDictionary(x => x.First, x => x.Second);
                 }
             }
             catch

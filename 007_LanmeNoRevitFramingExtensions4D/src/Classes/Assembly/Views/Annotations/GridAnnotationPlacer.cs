@@ -212,7 +212,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Views.Annotations
                 }
                 var loadFamilyResult = LoadFamilyResult.Loaded;
                 var symbol =
-                    FamilyLoaderUtilities.LoadFamilySymbol(doc, componentLibraryPath, "Grid", true, out loadFamilyResult,
+                    FamilyLoaderUtilities.LoadFamilySymbol(doc, componentLibraryPath, "Grid", true, ref loadFamilyResult,
                         AppDomainUtils.ConfigAppDomain.GetComponentDisplayName());
                 return symbol;
             }

@@ -42,7 +42,7 @@ public class MultiHostAssemblyInstanceInfo : AssemblyAndFramesInAssembly
         var wallAndFrams = FrameAssemblyUtils.GetFrameHostFromAssemblyMembers(assemblie);
         return new MultiHostAssemblyInstanceInfo(
             assemblie,
-            wallAndFrams.Select(WallAndFrames.Get).ToList()
+            wallAndFrams.Select(x => WallAndFrames.Get(new FramingHost(x))).ToList()
         );
     }
 
