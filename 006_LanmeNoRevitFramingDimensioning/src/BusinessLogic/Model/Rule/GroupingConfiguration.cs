@@ -12,6 +12,9 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
     {
         public List<SelectionDisplayModel> DimensionGroups { get; set; } = new List<SelectionDisplayModel>();
 
+        /// <summary>Whether the grouping section stands open in the window, as the sections of CommonMeasureDetails do.</summary>
+        public bool IsExpandedUI { get; set; } = true;
+
         [XmlIgnore]
         public string ImagePath { get; set; }
     }

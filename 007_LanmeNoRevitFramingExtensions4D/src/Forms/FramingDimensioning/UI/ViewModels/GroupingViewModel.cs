@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LanmeNo.Common.ConstantsTaggingMeasure.DefaultValues;
 using LanmeNo.Common.Model;
 using LanmeNo.Repository.Repositories.Interfaces;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Base;

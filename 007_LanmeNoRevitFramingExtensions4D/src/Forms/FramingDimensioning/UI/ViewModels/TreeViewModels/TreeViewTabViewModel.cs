@@ -4,7 +4,6 @@ using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Base;
 using LanmeNo.Wpf.Extensions.Base;
 using LanmeNo.Wpf.Extensions.EventsHandlers.WeakAction;
 using System.Windows.Input;
-using static LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Factories.TreeViewFactories.TreeViewTabProviderFactory;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels.TreeViewModels
 {
