@@ -1734,7 +1734,7 @@ namespace BTLxXml
         public BtlMarkingTextYesNo TextYesNo { get; set; } = BtlMarkingTextYesNo.Yes;
 
         [XmlIgnore]
-        public BtlMarkingVerticalPosition VerticalPosition { get; set; } = BtlMarkingVerticalPosition.Middle;
+        public BtlMarkingVerticalPosition VerticalPosition { get; set; } = BtlMarkingVerticalPosition.Center;
         
         [XmlIgnore]
         public BtlMarkingHorizontalPosition HorizontalPosition { get; set; } = BtlMarkingHorizontalPosition.Center;

@@ -438,7 +438,7 @@ namespace BTLxXml {
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(PartType))]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public class ComponentType {
+    public partial class ComponentType {
         private ComponentTypeTransformations transformationsField;
         
         private ComponentTypeOutlines outlinesField;
@@ -992,12 +992,6 @@ namespace BTLxXml {
             parsedElement ??= ParsedSheat;
             return parsedElement;
         }
-
-        [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed.IParsedHost? ParsedHost { get; set; }
-
-        [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed.IParsedLayer? ParsedLayer { get; set; }
 
         [System.Xml.Serialization.XmlIgnoreAttribute()]
         public LanmeNo.GeometryAnalyzer.GeometryParsers.BrickParsers.IParsedBrick? ParsedBrick { get; set; }

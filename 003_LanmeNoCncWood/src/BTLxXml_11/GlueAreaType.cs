@@ -1,4 +1,4 @@
-namespace BTLxXml_11 {
+namespace BTLxXml {
     using System.CodeDom.Compiler;
     using System.ComponentModel;
     using System.Diagnostics;

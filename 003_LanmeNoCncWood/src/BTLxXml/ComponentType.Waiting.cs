@@ -1,0 +1,11 @@
+namespace BTLxXml {
+    // The frame and layer a component was parsed from, kept apart from ComponentType in BTLxXml.cs so the schema builds:
+    // they name IParsedHost and IParsedLayer (src/Service/Frame/LayeredFrame/Parsed, left out)
+    public partial class ComponentType {
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed.IParsedHost? ParsedHost { get; set; }
+
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed.IParsedLayer? ParsedLayer { get; set; }
+    }
+}

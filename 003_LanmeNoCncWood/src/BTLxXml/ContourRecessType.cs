@@ -1,0 +1,6 @@
+namespace BTLxXml {
+    
+    [System.SerializableAttribute()]
+    public enum ContourRecessType {
+    }
+}

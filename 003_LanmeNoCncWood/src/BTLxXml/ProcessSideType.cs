@@ -1,0 +1,7 @@
+namespace BTLxXml {
+    
+    [System.SerializableAttribute()]
+    public enum ProcessSideType {
+        both,
+    }
+}
