@@ -1,4 +1,5 @@
 using Ac.Mui;
+using LanmeNo.CommonControls.UI.RepositoriesUI.RepositoryPath.View;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.AppDomainUtils;
 using System;

@@ -204,7 +204,7 @@ public class DeleteStudService
         }
         if (result is null & acceptVerticalSupportStuds)
         {
-            VerticalFrameSegment? addSegment = selectedFrame.SearchAdditionalVerticalSupportStud(selectedStud.UniqueId, searchNotRotated: true);
+            VerticalFrameSegment? addSegment = selectedFrame.SearchAdditionalVerticalSupportStud(selectedStud.UniqueId, returnCreatedSegment: true);
             if (addSegment is not null)
             {
                 result = VerticalFrameSegment.Convert(selectedStud, addSegment);
