@@ -27,6 +27,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Bounding
         /// <summary>The intersection can't be resolved by moving: the element is reported, not inserted.</summary>
         ErrorMoveThis,
         /// <summary>The intersection is left as it is.</summary>
-        Ignore
+        Ignore,
+        /// <summary>Intersections are measured as intersection over union; opening side cripple zones then lengthen in the special case.</summary>
+        IntersectionOverUnion
     }
 }

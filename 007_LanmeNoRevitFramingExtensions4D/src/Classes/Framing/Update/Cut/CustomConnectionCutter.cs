@@ -13,6 +13,7 @@ using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.CutUtils;
 using LanmeNo.Geometry;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins;
@@ -60,7 +61,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
                 {
                     var itemOfJoin = pair.Value;
                     bool changedSomething;
-                    if (itemOfJoin.CutsOtherElements)
+                    if (itemOfJoin.CutSettings.CutType == BridgingCutType.BridgingElementCutsOtherElements)
                     {
                         changedSomething = _cut(_customConnectionBeams[pair.Key], GetBeamsToCut(_beamsToCut, _customConnectionBeams[pair.Key]));
                     }

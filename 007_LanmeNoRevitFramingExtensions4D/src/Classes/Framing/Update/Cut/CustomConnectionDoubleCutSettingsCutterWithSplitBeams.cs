@@ -22,7 +22,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut.Cutters;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Update.EDIT.Cncinverse;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut

@@ -8,7 +8,6 @@ using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Studs.Vertical;
 using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;

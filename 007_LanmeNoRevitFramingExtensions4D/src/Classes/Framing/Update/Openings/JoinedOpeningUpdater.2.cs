@@ -2,7 +2,6 @@
 
 using System.Collections.Generic;
 using System.Linq;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.InBetween;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Joins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.JoinedOpening;

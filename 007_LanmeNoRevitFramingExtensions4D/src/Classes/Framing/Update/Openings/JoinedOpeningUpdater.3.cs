@@ -15,7 +15,6 @@ using LanmeNo.ProgressBar;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using BimAreaFrame = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Wall.ExtensionsArea.BimAreaFrame;
 using DefaultConfig = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings;

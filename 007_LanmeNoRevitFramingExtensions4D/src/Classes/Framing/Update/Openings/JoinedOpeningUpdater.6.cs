@@ -6,7 +6,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Cripple;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Header;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.JoinedOpening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.MatchVerticalOpenings.JoinedExternal.Data;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 using LanmeNo.Revit.MenuBuilder;

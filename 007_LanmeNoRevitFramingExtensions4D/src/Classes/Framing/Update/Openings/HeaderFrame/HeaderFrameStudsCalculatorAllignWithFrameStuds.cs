@@ -7,6 +7,7 @@ using LanmeNo.Revit.FramingExtensions4D.Frame;
 using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.DataClasses;
+using LanmeNo.Geometry.Extensions;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.HeaderFrame
 {

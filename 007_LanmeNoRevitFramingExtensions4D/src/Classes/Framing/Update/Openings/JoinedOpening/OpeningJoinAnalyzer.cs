@@ -37,8 +37,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Join
                     Line right;
                     if (!IsZeroGap(pairedOpening, frameVectors, out left, out right))
                     {
-                        right = pairedOpening.Item1.OpeningInfo.GetRightCurveWithOpeningOffset(frameVectors, pairedOpening.Item1, jUpdater.GetConfig(pairedOpening.Item1, pairedOpening.Item2, jOpening, isTrimmer: false).Trimmer.IncludeOpeningSideOffsets, true);
-                        left = pairedOpening.Item2.OpeningInfo.GetLeftCurveWithOpeningOffset(frameVectors, pairedOpening.Item2, jUpdater.GetConfig(pairedOpening.Item1, pairedOpening.Item2, jOpening, isTrimmer: false).Trimmer.IncludeOpeningSideOffsets, true);
+                        right = pairedOpening.Item1.OpeningInfo.GetRightCurveWithOpeningOffset(frameVectors, pairedOpening.Item1, jUpdater.GetConfig(pairedOpening.Item1, pairedOpening.Item2, jOpening, takeConfigsFromOpenings: false).Trimmer.IncludeOpeningSideOffsets, true);
+                        left = pairedOpening.Item2.OpeningInfo.GetLeftCurveWithOpeningOffset(frameVectors, pairedOpening.Item2, jUpdater.GetConfig(pairedOpening.Item1, pairedOpening.Item2, jOpening, takeConfigsFromOpenings: false).Trimmer.IncludeOpeningSideOffsets, true);
                     }
 
                     var common = LineUtils.GetCommonLine(right, left, frameVectors.Normal, frameVectors.LeftToRight, false);
@@ -83,7 +83,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Join
                             pairedOpening.Item1.OpeningInfo.OpeningTopIsSloped(frameVectors) &&
                             pairedOpening.Item2.OpeningInfo.OpeningTopIsSloped(frameVectors);
                         if (join.LeftAndRightOpeningsAreSlopedAndNotOneHeaderJoinHeadersInCenter &&
-                            OpeningOpeningJoinController.CanPassThroughTop(jUpdater.GetConfig(pairedOpening.Item1, pairedOpening.Item2, jOpening, isTrimmer: false).Trimmer, StudType.HeaderStud) == false)
+                            OpeningOpeningJoinController.CanPassThroughTop(jUpdater.GetConfig(pairedOpening.Item1, pairedOpening.Item2, jOpening, takeConfigsFromOpenings: false).Trimmer, StudType.HeaderStud) == false)
                         {
                             //It is not need to split if casing cannot split 
                             join.LeftAndRightOpeningsAreSlopedAndNotOneHeaderJoinHeadersInCenter = false;

@@ -8,6 +8,7 @@
  */
 using System.Linq;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Bounding;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.TypesOverride;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Cripple;
@@ -189,7 +190,7 @@ public class LengthenCrippleZoneSpecialCase
             {
                 if (GLOBAL_STATE.IsFloor() || GLOBAL_STATE.IsWall())
                 {
-                    if (frame.CommonWallFrameInfo.ToolsSettings.ElementIntersectsBboxResolveType == ElementIntersectsBboxResolveType.IntersectionOverUnion)
+                    if (frame.CommonWallFrameInfo.ToolsSettings.ElementIntersectsBboxResolveType == ElementIntersectsBoundingBoxResolveType.IntersectionOverUnion)
                     {
                         if (IsSpecialCaseStartStatic(fOpening) || IsSpecialCaseEndStatic(fOpening))
                         {
@@ -293,7 +294,7 @@ public class LengthenCrippleZoneSpecialCaseJoinedOpening: LengthenCrippleZoneSpe
             {
                 if (GLOBAL_STATE.IsFloor() || GLOBAL_STATE.IsWall())
                 {
-                    if (frame.CommonWallFrameInfo.ToolsSettings.ElementIntersectsBboxResolveType == ElementIntersectsBboxResolveType.IntersectionOverUnion)
+                    if (frame.CommonWallFrameInfo.ToolsSettings.ElementIntersectsBboxResolveType == ElementIntersectsBoundingBoxResolveType.IntersectionOverUnion)
                     {
                         if (IsSpecialCaseStart(fOpening) || IsSpecialCaseEnd(fOpening))
                         {
