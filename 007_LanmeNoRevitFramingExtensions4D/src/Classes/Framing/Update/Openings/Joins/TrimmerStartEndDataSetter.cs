@@ -184,7 +184,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Join
 			connectsToBottomPlate = false;
 			bool isTopTrimmerDefaultConnectingToTopFrame = TrimmerTypeUtils.IsTrimmerByDefaultConnectingToTopFrame(trimmerType);
 
-			if (openingData.CalculationMode == OpeningCalculationMode.NormalCalculation)
+			if (openingData.CalculationMode == LinesCalculationMode.Normal)
 			{
 				TrimmerConnectionWithTopBottomPlate trimmerConnectionWithTopBottomPlate = new TrimmerConnectionAnalyzer().CheckConnectionWithTopPlates(frame, segment, doc, openingData.Header, intersectManager, start, end, isTopTrimmerDefaultConnectingToTopFrame);
 
@@ -223,7 +223,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Join
 				}
 			}
 
-			if (openingData.CalculationMode == OpeningCalculationMode.NormalCalculation)
+			if (openingData.CalculationMode == LinesCalculationMode.Normal)
 			{
 				TrimmerConnectionWithTopBottomPlate trimmerConnectionWithTopBottomPlate = new TrimmerConnectionAnalyzer().CheckConnectionWithBottomPlates(frame, segment, doc, openingData.Header, intersectManager, start, TrimmerTypeUtils.IsTrimmerByDefaultConnectingToBottomFrame(trimmerType), openingUid);
 
@@ -273,7 +273,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Join
 		/// <param name="startLengthened"></param>
 		/// <param name="endLengthened"></param>
 		/// <param name="totalCounter"></param>
-		public static void GetInitialPointsForTrimmer(TrimmerType trimmerType, VerticalFrameSegment segment, OpeningTrimmerCalculationData openingData, Document doc, out XYZ startLengthened, out XYZ endLengthened, int totalCounter)
+		public static void GetInitialPointsForTrimmer(TrimmerType trimmerType, VerticalFrameSegment segment, OpeningTrimmerCalculationData openingData, Document doc, out XYZ startLengthened, out XYZ endLengthened, int totalCounter = -1)
 		{
 			double dummy = 0;
 			PointAndElement connectsToStart;
