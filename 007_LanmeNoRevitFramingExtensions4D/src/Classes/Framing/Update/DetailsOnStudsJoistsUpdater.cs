@@ -37,7 +37,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
         }
 
 
-        public void CreateUpdateHoles(Document doc, HostObjectProfileInLayer wallsProfile, FramingUpdater framingUpdater, List<OrientedXYZBox> openingBoxes, List<OrientedXYZBox> openingBoxesRealHeight)
+        public void CreateUpdateHoles(Document doc, HostObjectProfileInLayer wallsProfile, FramingUpdater framingUpdater, List<OrientedXYZBox> openingBoxes = null, List<OrientedXYZBox> openingBoxesRealHeight = null)
         {
             try
             {

@@ -9,7 +9,6 @@ using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Comparers;
 using LanmeNo.ProgressBar;
-using LanmeNo.Repository.Framing;
 using LanmeNo.Revit.Extentions.BID.WallJoins.Enums;
 using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using LanmeNo.Revit.Extentions.InsertElements;
@@ -74,7 +73,6 @@ using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.DB.Structure.StructuralSections;
 using Autodesk.Revit.UI;
 using Ac.Mui;
-using LanmeNo.ElementUtils.Wall;
 using Rectangle = System.Windows.Shapes.Rectangle;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
@@ -721,7 +719,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
             }
 
             MainLayer = layer;
-            _wallsProfile = frameHost.GetFrameHostsProfileInLayer(layer, useCurrentLayerAsProfileface, frame?.GetOffsetInfo());
+            _wallsProfile = HostObjectProfileInLayerUtils.GetFrameHostsProfileInLayer(frameHost, layer, useCurrentLayerAsProfileface, frame?.GetOffsetInfo());
         }
 
         public FramingUpdater(Document doc, FramingHost frameHost, ConfigurationType ct, HostObjectProfileInLayer wallsProfile) : this(doc, frameHost, ct)
@@ -1007,7 +1005,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
                     var noggingsMixupMng = new UpdateNoggingsProcessMixupManager(this);
                     if (noggingsMixupMng.UpdateAllNoggings(realOpeningBoxes, openingHeightBoxes, openingBoxesNoggings)) return true;
 
-                    if (CurtainWallModel.CurtainWallAnalyzer.IsCurtainWall(FrameHost))
+                    if (Classes.Profile.CurtainWallModel.CurtainWallAnalyzer.IsCurtainWall(FrameHost))
                     {
                         new AdditionalVerticalSupportStudGroupUpdater(this).UpdateSupportStuds(openingRealHeightBoxes, _openingBoxesFromElements);
                     }
@@ -1798,7 +1796,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
                                         {
                                             SplitPlateType = SplitPlateTypes.OneWithNumber,
                                             SplitPlane = intersectingProfile.ProfilePlane,
-                                            SplitOffset = connectingFrame.GetTop_Plate_h()
+                                            SplitOffset = PlateFrameExtensionUtils.GetTop_Plate_h(connectingFrame)
                                         };
 
                                         info.Settings.Add(SettingsConstants.PlateRowNumber, 0);

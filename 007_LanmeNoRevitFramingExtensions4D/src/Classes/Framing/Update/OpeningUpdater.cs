@@ -94,15 +94,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
         {
             var factory = TopCrippleUpdaterFactory.Create(
                 frameManager: frameManager,
-                opening: fOpening,
+                fOpening: fOpening,
                 intersectManager: intersectManager,
                 topCrippleSymbol: topCrippleSymbol,
-                topOpeningParamsProvider: new SharedSegmentAndHeader(fOpening, doc, frame),
-                crippleStudsManager: fOpening.TopCrippleStudsManager,
+                openingHeader: new SharedSegmentAndHeader(fOpening, doc, frame),
+                topCrippleStudsManager: fOpening.TopCrippleStudsManager,
                 openingUid: fOpening.OpeningInfo.OpeningUID,
                 topOffset: fOpening.GetTopOffset(true),
-                autoAllignCrippleWithStuds: frame.CommonWallFrameInfo.ToolsSettings.AutoAllignCripplesWithStuds.Value,
-                verticalStudsForCrippleAllign: _verticalSegmenstForCripples
+                useVerticalSegments: frame.CommonWallFrameInfo.ToolsSettings.AutoAllignCripplesWithStuds.Value,
+                verticalSegments: _verticalSegmenstForCripples
                 );
 
              factory.CreateUpdateTopCripples(headerFrameExists);
@@ -113,15 +113,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
             {
                 BottomCrippleUpdaterFactory.Create(
                         frameManager: frameManager,
-                        opening: fOpening,
+                        fOpening: fOpening,
                         intersectManager: intersectManager,
-                        openingParamsProvider: new SharedSegmentAndSill(fOpening, doc, frame),
-                        crippleStudsManager: fOpening?.BottomCrippleStudsManager,
+                        openingSill: new SharedSegmentAndSill(fOpening, doc, frame),
+                        bottomCrippleStudsManager: fOpening?.BottomCrippleStudsManager,
                         openingUid: fOpening.OpeningInfo.OpeningUID,
-                        bottomOffset: fOpening.GetBottomOffset(true),
-                        autoAllignCrippleWithStuds: frame.CommonWallFrameInfo.ToolsSettings.AutoAllignCripplesWithStuds.Value,
-                        verticalStudsForCrippleAllign: _verticalSegmenstForCripples,
-                        customConnection: fOpening.OpeningSettings.BottomCrippleBlock.CustomConnection
+                        openingBottomOffset: fOpening.GetBottomOffset(true),
+                        useVerticalSegments: frame.CommonWallFrameInfo.ToolsSettings.AutoAllignCripplesWithStuds.Value,
+                        verticalSegments: _verticalSegmenstForCripples,
+                        block: fOpening.OpeningSettings.BottomCrippleBlock.CustomConnection
                         ).CreateUpdateBottomCrippleStuds(headerFrameExists);
             }
             else
@@ -341,7 +341,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
                                      !DoubleUtilities.IsDoublesEqual(fOpening.OpeningInfo.Width, 0) &&
                                      !DoubleUtilities.IsDoublesEqual(fOpening.OpeningInfo.Height, 0) &&
                                      !fOpening.IsStandartRevitOpening(doc) &&
-                                     frame.GetConfigurationType() == ConfigurationType.Wall;
+                                     frame.GetConfigurationType() == ConfigurationType.Wood;
 
 
                         if (hasToDeleteHeaderAndSillInOpeningAndDeleteOnlyCripplesToMakeTotalFrameMoreClean)

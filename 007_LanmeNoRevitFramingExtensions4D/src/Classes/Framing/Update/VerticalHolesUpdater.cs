@@ -21,7 +21,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
         {
         }
 
-        public void CreateUpdateHoles(Document doc, HostObjectProfileInLayer wallsProfile, FramingUpdater framingUpdater, List<LanmeNo.Revit.Extentions.Calculate.Intersections.OrientedXYZBox> openingBoxes, List<LanmeNo.Revit.Extentions.Calculate.Intersections.OrientedXYZBox> openingBoxesRealHeight)
+        public void CreateUpdateHoles(Document doc, HostObjectProfileInLayer wallsProfile, FramingUpdater framingUpdater, List<LanmeNo.Revit.Extentions.Calculate.Intersections.OrientedXYZBox> openingBoxes = null, List<LanmeNo.Revit.Extentions.Calculate.Intersections.OrientedXYZBox> openingBoxesRealHeight = null)
         {
             try
             {

@@ -12,6 +12,7 @@ using LanmeNo.Global;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
 {
@@ -39,6 +40,18 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
         public static FrameMarker GetFrameMarker(TotalFrame frame, FramingHost frameHost)
         {
             return new FrameMarker(frame.GetConfigurationType(), frameHost, ParameterUtilsAc.GetMark(frameHost.DirectFrameHost));
+        }
+
+        /// <summary>
+        /// Every member of the frame, each with the marks of the stud type its segment in the frame has.
+        /// </summary>
+        public void SetFramingMark(TotalFrame frame)
+        {
+            if (frame == null || _frameHost == null) return;
+            foreach (var beam in frame.GetAllFrameBeams(_frameHost.Document))
+            {
+                SetFramingMark(beam, frame.GetStudTypeOfElement(beam));
+            }
         }
 
         public void SetFramingMark(Element element, StudType studType)
