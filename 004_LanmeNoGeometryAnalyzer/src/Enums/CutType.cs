@@ -76,5 +76,26 @@ namespace LanmeNo.GeometryAnalyzer.Enums;
         /// </summary>
         Parametrized = 58,
         /// <summary>A mortise for a rectangular tenon placed by detail.</summary>
-        RectangularTenonMortise = 59
+        RectangularTenonMortise = 59,
+        // Kinds the 003 writers and cut builders name that no other value covers.
+        DoveTripleDecreasingStoppedHole = 60,
+        DovetailWith45Rotation = 61,
+        Window = 62,
+        Door = 63,
+        Corner2 = 64,
+        Corner3 = 65,
+        Ventilation = 66,
+        Ink = 67,
+        RemovableInk = 68,
+        DrillCut0Opening = 69,
+        DrillCut90Opening = 70,
+        PIERCE_CUT_T = 71,
+        FromMarkingCurves = 72,
+        Manual = 73,
+        Tenon = 74,
+        Dovetail = 75,
+        Half_joint = 76,
+        EndHalfLapped = 77,
+        Other = 78,
+        TriangleCut = 79
     }

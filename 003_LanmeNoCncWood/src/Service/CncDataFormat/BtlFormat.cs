@@ -666,7 +666,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                         continue;
                                     }
                                 }
-                                if (item.ProcessedCut.Type == CutType.BlockHouseHalfLapBTLDetail)
+                                if (item.ProcessedCut.Type == CutType.BlockHouseHalfLapBTLByDetail)
                                 {
 
                                     if (item is LogHouseJointType logHouseJointType)
@@ -676,7 +676,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                     }
                                 }
 
-                                if (item.ProcessedCut.Type == CutType.RoundArch)
+                                if (item.ProcessedCut.Type == CutType.ArcCut)
                                 {
                                     if (item is RoundArchType roundArch)
                                     {
@@ -684,7 +684,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                         continue;
                                     }
                                 }
-                                if (item.ProcessedCut.Type == CutType.ProfileFront)
+                                if (item.ProcessedCut.Type == CutType.ProfileCotour)
                                 {
                                     if (item is ProfileFrontType profileFrontType)
                                     {
@@ -695,7 +695,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
 
                                 //Saw Processings
-                                if (item.ProcessedCut.Type == CutType.Length)
+                                if (item.ProcessedCut.Type == CutType.Cut)
                                 {
                                     if (item is JackRafterCutType sawCutType)
                                     {
@@ -703,7 +703,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                         continue;
                                     }
                                 }
-                                if (item.ProcessedCut.Type == CutType.SingleCut)
+                                if (item.ProcessedCut.Type == CutType.BirdsMouth)
                                 {
                                     if (item is BirdsMouthType singleCutType)
                                     {
@@ -711,9 +711,9 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                         continue;
                                     }
                                 }
-                                if (item.ProcessedCut.Type == CutType.CenterHole ||
-                                    item.ProcessedCut.Type == CutType.SideHole ||
-                                    item.ProcessedCut.Type == CutType.DrillWithOutline)
+                                if (item.ProcessedCut.Type == CutType.RoundHole ||
+                                    item.ProcessedCut.Type == CutType.RoundOpening ||
+                                    item.ProcessedCut.Type == CutType.DrillByDetail)
                                 {
                                     if (item is DrillingType drill)
                                     {
@@ -721,8 +721,8 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                         continue;
                                     }
                                 }
-                                if (item.ProcessedCut.Type == CutType.ValueLapLongFront ||
-                                    item.ProcessedCut.Type == CutType.ValueLapStraightForward)
+                                if (item.ProcessedCut.Type == CutType.SeatCut ||
+                                    item.ProcessedCut.Type == CutType.LapByDetail)
                                 {
                                     if (item is LapType seatCut)
                                     {
@@ -745,7 +745,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                 }
                                 if (item.ProcessedCut.Type == CutType.Housing ||
                                     item.ProcessedCut.Type == CutType.Mortise ||
-                                    item.ProcessedCut.Type == CutType.MortiseWithOutline)
+                                    item.ProcessedCut.Type == CutType.MortiseRadius)
                                 {
                                     if (item is MortiseType housing)
                                     {
@@ -754,7 +754,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                     }
                                 }
 
-                                if (item.ProcessedCut.Type == CutType.Pocket)
+                                if (item.ProcessedCut.Type == CutType.PocketBTL)
                                 {
                                     if (item is PocketType pocket)
                                     {
@@ -762,7 +762,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                         continue;
                                     }
                                 }
-                                if (item.ProcessedCut.Type == CutType.FrontSlot)
+                                if (item.ProcessedCut.Type == CutType.EndSlotCutout)
                                 {
                                     if (item is SlotType frontSlot)
                                     {
@@ -770,9 +770,9 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                         continue;
                                     }
                                 }
-                                if (item.ProcessedCut.Type == CutType.VerticalCenteredSlot ||
-                                    item.ProcessedCut.Type == CutType.VerticalToleranceSlot ||
-                                    item.ProcessedCut.Type == CutType.VerticalSlot)
+                                if (item.ProcessedCut.Type == CutType.SlotCut ||
+                                    item.ProcessedCut.Type == CutType.SlotByDetail ||
+                                    item.ProcessedCut.Type == CutType.SlotByStructuralFramingDetail)
                                 {
                                     if (item is SlotType slot)
                                     {
@@ -780,7 +780,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                         continue;
                                     }
                                 }
-                                if (item.ProcessedCut.Type == CutType.MortiseTypeMillingCutFemale)
+                                if (item.ProcessedCut.Type == CutType.RoundedTenonMortise)
                                 {
                                     if (item is MortiseType mortise)
                                     {
@@ -788,7 +788,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                         continue;
                                     }
                                 }
-                                if (item.ProcessedCut.Type == CutType.Tenon)
+                                if (item.ProcessedCut.Type == CutType.RoundedTenonByTenonMortise)
                                 {
                                     if (item is TenonType tenon)
                                     {
@@ -796,7 +796,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                         continue;
                                     }
                                 }
-                                if (item.ProcessedCut.Type == CutType.RidgeValley)
+                                if (item.ProcessedCut.Type == CutType.RidgeOrValleyCut)
                                 {
                                     if (item is RidgeValleyCutType ridgeValleyCut)
                                     {
@@ -809,7 +809,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                         continue;
                                     }
                                 }
-                                if (item.ProcessedCut.Type == CutType.AlongsideCut)
+                                if (item.ProcessedCut.Type == CutType.AlongSideCut)
                                 {
                                     if (item is LongitudinalCutType alongsideCut)
                                     {
@@ -825,7 +825,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                         continue;
                                     }
                                 }
-                                if (item.ProcessedCut.Type == CutType.HipValleyBirdsMouth)
+                                if (item.ProcessedCut.Type == CutType.ValleyRafterBirdsmouth)
                                 {
                                     if (item is HipValleyRafterNotchType hipValleyRafterNotchType)
                                     {
@@ -833,7 +833,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                         continue;
                                     }
                                 }
-                                if (item.ProcessedCut.Type == CutType.SlopingBirdsmouth)
+                                if (item.ProcessedCut.Type == CutType.HipRafterBirdsmouth)
                                 {
                                     if (item is HipValleyRafterNotchType hipValleyRafterNotchType)
                                     {
@@ -844,8 +844,8 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
 
 
-                                if (item.ProcessedCut.Type == CutType.ArrowHead ||
-                                    item.ProcessedCut.Type == CutType.ArrowHeadFemale)
+                                if (item.ProcessedCut.Type == CutType.DovetailMortiseAlongSideByDetail ||
+                                    item.ProcessedCut.Type == CutType.DovetailMortiseFrontAlongSideByDetail)
                                 {
                                     if (item is DovetailMortiseType dovetailMortise)
                                     {
@@ -853,7 +853,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                         continue;
                                     }
                                 }
-                                if (item.ProcessedCut.Type == CutType.DovetailWorkshopMortiseDetail)
+                                if (item.ProcessedCut.Type == CutType.DovetailMortise)
                                 {
                                     if (item is DovetailMortiseType dovetailMortise)
                                     {
@@ -861,7 +861,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                         continue;
                                     }
                                 }
-                                if (item.ProcessedCut.Type == CutType.Dovetail)
+                                if (item.ProcessedCut.Type == CutType.DovetailTenon)
                                 {
                                     if (item is DovetailTenonType dovetailTenonMortise)
                                     {
@@ -871,8 +871,8 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                     }
                                 }
 
-                                if (item.ProcessedCut.Type == CutType.FreeContour
-                                    || item.ProcessedCut.Type == CutType.FreeContourSimple
+                                if (item.ProcessedCut.Type == CutType.FreeContourCut
+                                    || item.ProcessedCut.Type == CutType.DovetailMortiseOnSideByDetail
                                     )
                                 {
                                     FreeContourType freeContourType = item as FreeContourType;
@@ -912,8 +912,8 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
             {
                 if (processingBaseType?.ProcessedCut != null)
                 {
-                    return processingBaseType.ProcessedCut.Type == CutType.ValueLapLongFront ||
-                        processingBaseType.ProcessedCut.Type == CutType.ValueLapStraightForward;
+                    return processingBaseType.ProcessedCut.Type == CutType.SeatCut ||
+                        processingBaseType.ProcessedCut.Type == CutType.LapByDetail;
                 }
             }
             catch (Exception) { }
@@ -926,7 +926,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
             {
                 if (sawCut?.ProcessedCut != null)
                 {
-                    return sawCut.ProcessedCut.Type == CutType.Length &&
+                    return sawCut.ProcessedCut.Type == CutType.Cut &&
                            (sawCut as JackRafterCutType).Orientation == orientation &&
                            (sawCut as JackRafterCutType).Inclination.IsDoubleEqual(90) && (sawCut as JackRafterCutType).Angle.IsDoubleEqual(90);
                 }
@@ -1553,14 +1553,14 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
             try
             {
                 int jsonIndexChooser = 4;
-                if (dovetailMortise.ProcessedCut.Type == CutType.ArrowHead)
+                if (dovetailMortise.ProcessedCut.Type == CutType.DovetailMortiseAlongSideByDetail)
                 {
                     DovetailMortise arrowHeadCut = dovetailMortise.ProcessedCut as DovetailMortise;
                     if (arrowHeadCut != null)
                         jsonIndexChooser = arrowHeadCut.Orientation == VectorDirection.Right ? 4 : 3;
                 }
 
-                string cutkey = $"{jsonIndexChooser}-{(dovetailMortise.ProcessedCut.Type == CutType.ArrowHeadFemale ? "055" : "056")}";
+                string cutkey = $"{jsonIndexChooser}-{(dovetailMortise.ProcessedCut.Type == CutType.DovetailMortiseFrontAlongSideByDetail ? "055" : "056")}";
                 var name = _cutNameProviderFactory.Construct(btlxJob.ConfigApplied).Provide(cutkey);
                 wr.WriteLine($"PROCESSKEY: {cutkey}-{dovetailMortise.ReferencePlaneID} {name}");
                 wr.WriteLine($"PROCESSPARAMETERS: " +

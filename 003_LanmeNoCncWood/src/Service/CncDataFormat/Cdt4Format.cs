@@ -504,12 +504,12 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
             {
                 switch (cut.Type)
                 {
-                    case CutType.DRILLEDHOLE:
-                    case CutType.RECTANGULARSMARTNOTCH:
-                    case CutType.ROUNDSMARTNOTCH:
+                    case CutType.RoundHole:
+                    case CutType.DrillByDetail:
+                    case CutType.RoundOpening:
                         WriteDrillCut(wr, member, cut as DrillCut, xOffset);
                         break;
-                    case CutType.NAILINGLINE:
+                    case CutType.NailingLine:
                         WriteNailingLineAsSeparateNails(wr, member, cut as NailingLineCut, xOffset);
                         break;
                 }

@@ -839,7 +839,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
                 if (!LanmeNo.Utilities.CollectionUtils.IsNullOrEmptyIList(analyzedBeam.Cuts))
                 {
-                    if (analyzedBeam.Cuts.Any(x => x.Type == LanmeNo.GeometryAnalyzer.Enums.CutType.FlatSlantSide90))
+                    if (analyzedBeam.Cuts.Any(x => x.Type == LanmeNo.GeometryAnalyzer.Enums.CutType.AlongSideCut))
                     {
                         AlongSideCutParser.GroupAlongSideCuts(analyzedBeam);
                     }
@@ -914,7 +914,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                 }
 
                                 break;
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.FlatLongitudinalCut:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.SeatCut:
                             {
                                 var flatCut =
                                     cI as LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes.SeatCut;
@@ -946,7 +946,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                 }
                                 break;
                             }
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.FlatLongitudinalTenonCut:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.LapByDetail:
                                 HundeggerScValueObject.SeatCutType
                                     seatCutOperationBirdsMouthCut =
                                         CreateSeatCut(analyzedBeam.ParsedBeam,
@@ -1043,7 +1043,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                 }
 
                                 break;
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.HipRidgeCut:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.RidgeOrValleyCut:
                             {
                                 var hipRidgeCutOperation = CreateHipRidgeCut(analyzedBeam.ParsedBeam, cI as LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes.MachineOperation);
                                 if (hipRidgeCutOperation != null)
@@ -1054,7 +1054,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
                                 break;
                             }
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.HipRidgeFlatCutAlongSide:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.LongitudinalRipCut:
                             {
                                 var hipRidgeAlongSide =
                                     cI as LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes.RipCut;
@@ -1124,7 +1124,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                 }
 
                                 break;
-                            case LanmeNo.GeometryAnalyzer.Enums.CutType.TenonFromDovetailMortiseDetail:
+                            case LanmeNo.GeometryAnalyzer.Enums.CutType.DovetailMortiseTenon:
                                 var dovetailMortiseTenon = CreateDovetailMortiseTenonTypeCut(analyzedBeam.ParsedBeam,
                                     cI as LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes.TenonFromDovetailMortiseDetail);
                                 if (dovetailMortiseTenon != null)

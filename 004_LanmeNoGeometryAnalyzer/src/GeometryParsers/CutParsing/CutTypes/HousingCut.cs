@@ -9,16 +9,12 @@ using LanmeNo.GeometryAnalyzer.ValueObjects;
 
 namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 
-public class HousingCut : MachineOperation
+public class HousingCut : SeatCut
 {
     public HousingCut(CutInfo cut) : base(cut)
     {
     }
 
-    /// <summary>Turn of the housing about its side normal.</summary>
-    public double RotationAngle { get; set; }
-    public XYZ AngleDir { get; set; }
-    public FaceInfo CenterFace { get; set; }
     /// <summary>The housing outline on the cut position plane, as set by SetHousingContourOnCutPositionPlane.</summary>
     public List<Curve> HousingContour { get; private set; }
 

@@ -257,7 +257,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
 
                         parsedSheat.BP.FindLeftRightSidePlanesForCutPossition(onSPlane, out var left, out var right);
                         var drill = new DrillCut();
-                        drill.Type = CutType.Drill;
+                        drill.Type = CutType.DrillByDetail;
 
                         drill.Diameter = representingArc.Radius * 2;
                         drill.CutPositionPlane = onSPlane;

@@ -334,9 +334,9 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
                         ICut cut = parsedSheat.Cuts[i];
                         switch (cut.Type)
                         {
-                            case CutType.Round:
-                            case CutType.Complex:
-                            case CutType.Drilling4_1Line:
+                            case CutType.RoundHole:
+                            case CutType.RoundOpening:
+                            case CutType.DrillByDetail:
                                 {
                                     try
                                     {

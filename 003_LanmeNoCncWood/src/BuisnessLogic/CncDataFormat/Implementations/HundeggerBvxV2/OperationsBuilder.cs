@@ -66,46 +66,46 @@ public class OperationsBuilder
             {
                 switch (cut.Type)
                 {
-                    case CutType.CutLap:
+                    case CutType.Cut:
                         {
                             var cutLapOp = SawCut212.CreateOperation(_docH.Doc, cut as MachineOperation);
                             if (cutLapOp != null)
                                 operationObjs.Add(cutLapOp);
                             break;
                         }
-                    case CutType.ArchTemplate:
+                    case CutType.ArcCut:
                         {
                             var archTemplateOp = ArchCut.CreateOperation(_docH.Doc, parsedElement, cut as ArcCut);
                             if (archTemplateOp != null)
                                 operationObjs.Add(archTemplateOp);
                             break;
                         }
-                    case CutType.Seat:
-                    case CutType.PerpendicularSeat:
+                    case CutType.SeatCut:
+                    case CutType.LapByDetail:
                         {
                             var slotOp = Slot.CreateOperation(_docH.Doc, parsedElement, cut as SeatCut);
                             if (slotOp != null)
                                 operationObjs.Add(slotOp);
                             break;
                         }
-                    case CutType.BirdMouthSimple:
+                    case CutType.BirdsMouth:
                         {
                             var birdMouthOp = BirdsMouth.CreateOperation(_docH.Doc, parsedElement, cut as BirdMouthSimple);
                             if (birdMouthOp != null)
                                 operationObjs.Add(birdMouthOp);
                             break;
                         }
-                    case CutType.Drill:
-                    case CutType.VerticalDrill:
-                    case CutType.AngleDrill:
+                    case CutType.DrillByDetail:
+                    case CutType.RoundHole:
+                    case CutType.RoundOpening:
                         {
                             var drillingOp = Drilling.CreateOperation(_docH.Doc, parsedElement, cut as DrillCut, frameAnalyzerConfig.ExportConfig.FrameElementsConfig.MakeInfiniteCuts);
                             if (drillingOp != null)
                                 operationObjs.Add(drillingOp);
                             break;
                         }
-                    case CutType.RectangleHole:
-                    case CutType.InclinedJack:
+                    case CutType.Housing:
+                    case CutType.HousingByDetail:
                         {
 
                             if (cut is HousingCut)
@@ -116,14 +116,14 @@ public class OperationsBuilder
                             }
                             break;
                         }
-                    case CutType.StoppedRectangleHole:
+                    case CutType.RectangularHole:
                         {
                             var pocketOp = Pocket.CreateOperation(_docH.Doc, parsedElement, cut as RectHoleCut);
                             if (pocketOp != null)
                                 operationObjs.Add(pocketOp);
                             break;
                         }
-                    case CutType.DoveStoppedHole:
+                    case CutType.DovetailRectangleMortise:
                     case CutType.DoveTripleDecreasingStoppedHole:
                         {
                             if (cut is RectHoleCut)
@@ -135,50 +135,50 @@ public class OperationsBuilder
 
                             break;
                         }
-                    case CutType.MortiseHole:
+                    case CutType.Mortise:
                         {
                             var mortiseOp = MortiseBvx.CreateOperation(_docH.Doc, parsedElement, cut as MortiseCut, frameAnalyzerConfig.ExportConfig.FrameElementsConfig.MakeInfiniteCuts);
                             if (mortiseOp != null)
                                 operationObjs.Add(mortiseOp);
                             break;
                         }
-                    case CutType.StoppedRoundedHole:
+                    case CutType.MortiseRadius:
                         {
                             var mortiseOp = RoundedPocket.CreateOperation(_docH.Doc, parsedElement, cut as MortiseCut, frameAnalyzerConfig.ExportConfig.FrameElementsConfig.MakeInfiniteCuts);
                             if (mortiseOp != null)
                                 operationObjs.Add(mortiseOp);
                             break;
                         }
-                    case CutType.DoveTail:
-                    case CutType.DoveTailForSecondLapCut:
+                    case CutType.DovetailMortiseAlongSideByDetail:
+                    case CutType.DovetailMortiseFrontAlongSideByDetail:
                         {
                             var dovetailMortiseOp = DovetailMortiseBvx.CreateOperationAlongSideByDetail(_docH.Doc, parsedElement, cut as DovetailMortise);
                             if (dovetailMortiseOp != null)
                                 operationObjs.Add(dovetailMortiseOp);
                             break;
                         }
-                    case CutType.Tenon:
+                    case CutType.RoundedTenon:
                         {
                             var tenonOp = TenonBvx.CreateOperation(_docH.Doc, parsedElement, cut as Tenon);
                             if (tenonOp != null)
                                 operationObjs.Add(tenonOp);
                             break;
                         }
-                    case CutType.OutlineSimple:
+                    case CutType.ProfileCotour:
                         {
                             var contourOperation = Contour.CreateOperation(_docH.Doc, parsedElement, cut as ProfileContourCut);
                             if (contourOperation != null)
                                 operationObjs.Add(contourOperation);
                             break;
                         }
-                    case CutType.OutlineFreeform:
+                    case CutType.FreeContourCut:
                         {
                             var freeFormOperation = Freeform.CreateOperationByDetail(_docH.Doc, parsedElement, cut as FreeContourCut, frameAnalyzerConfig.ExportConfig.FrameElementsConfig.MakeInfiniteCuts);
                             if (freeFormOperation != null)
                                 operationObjs.Add(freeFormOperation);
                             break;
                         }
-                    case CutType.Hip:
+                    case CutType.LongitudinalRipCut:
                         {
                             if (cut is not RipCut ripCut)
                                 break;

@@ -194,25 +194,25 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Spida
                         {
                             switch (processing.ProcessedCut.Type)
                             {
-                                case CutType.Drilling:
-                                case CutType.CounterDrilling:
-                                case CutType.EventCircle:
+                                case CutType.DrillByDetail:
+                                case CutType.RoundHole:
+                                case CutType.RoundOpening:
                                     if (processing is DrillingType drillingType)
                                     {
                                         WriteDrillCut(wr, btlxJob, part, drillingType);
                                     }
                                     break;
-                                case CutType.LinkingHousing:
+                                case CutType.HousingByDetail:
                                 case CutType.Housing:
-                                case CutType.DrivingHousing:
-                                case CutType.MillingAlongRotationAxis:
+                                case CutType.PocketBTL:
+                                case CutType.MortiseShoulder:
                                     if (processing is MortiseType mortiseType)
                                     {
                                         WriteHousing(wr, btlxJob, part, mortiseType);
                                     }
                                     break;
-                                case CutType.Event3:
-                                case CutType.Lap:
+                                case CutType.SeatCut:
+                                case CutType.LapByDetail:
                                     if (processing is LapType lapType)
                                     {
                                         WriteSeathingTypeCut(wr, btlxJob, part, lapType);

@@ -344,12 +344,12 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
             {
                 var endCutsAngled = new List<MachineOperation>();
                 var endCutsBeveled = new List<MachineOperation>();
-                var endCutsStart = parsedBeam.Cuts.FindAll(x => x.Type == CutType.MachineOperation && (x as MachineOperation).Position == CutPosition.Start);
+                var endCutsStart = parsedBeam.Cuts.FindAll(x => x.Type == CutType.Cut && (x as MachineOperation).Position == CutPosition.Start);
                 if (!endCutsStart.IsNullOrEmptyIList())
                 {
                     endCutsAngled = endCutsStart.Cast<MachineOperation>().ToList();
                 }
-                var endCutsEnd = parsedBeam.Cuts.FindAll(x => x.Type == CutType.MachineOperation && (x as MachineOperation).Position == CutPosition.End);
+                var endCutsEnd = parsedBeam.Cuts.FindAll(x => x.Type == CutType.Cut && (x as MachineOperation).Position == CutPosition.End);
                 if (!endCutsEnd.IsNullOrEmptyIList())
                 {
                     endCutsBeveled = endCutsEnd.Cast<MachineOperation>().ToList();

@@ -71,7 +71,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                 {
                     switch (cut.Type)
                     {
-                        case CutType.NailingLineCut:
+                        case CutType.NailingLine:
                             {
                                 var nailingOperations = CreateNailingLineBySingleNailsOperations(bP, cncFrame.Frame.GetFrameVectors(), parsedItem, cut as NailingLineCut);
                                 if (nailingOperations.IsNotEmpty())
@@ -81,7 +81,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                                 break;
                             }
 
-                        case CutType.PadNailingLineCut:
+                        case CutType.PadsNailingLine:
                             var padNailing = CreatePadNailingOperation(bP, cncFrame.Frame.GetFrameVectors(), parsedItem, cut as NailingLineCut, frameAnalyzerConfig?.AdvancedConfig?.MainFrameConfig?.PadsNailingSettings);
                             if (padNailing != null)
                             {
@@ -89,7 +89,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                             }
                             break;
 
-                        case CutType.MachineOp:
+                        case CutType.Cut:
                             {
                                 MachineOperation machineOperation = cut as MachineOperation;
                                 if (machineOperation != null && (
@@ -148,8 +148,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                             }
                             break;
 
-                        case CutType.DrillingCut:
-                        case CutType.VerticalDrillingCut:
+                        case CutType.RoundHole:
+                        case CutType.RoundOpening:
                             {
                                 var drilC = cut as DrillCut;
                                 if (drilC != null)
@@ -178,8 +178,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 
                                 break;
                             }
-                        case CutType.RectagularOpeningCut:
-                        case CutType.NoVerticalRectagularOpeningLine:
+                        case CutType.RectangularOpening:
+                        case CutType.RectangularHole:
                             if (co.TypeOfComponent != ComponentType.VerticalNailer
                             && co.TypeOfComponent != ComponentType.VerticalSiding
                             && co.TypeOfComponent != ComponentType.HorizontalSiding
@@ -194,7 +194,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                             }
                             break;
 
-                        case CutType.HousingCut:
+                        case CutType.Housing:
                             {
                                 var housingOperations = CreateHousingAsPAF(cncFrame, co, parsedItem, cut as HousingCut);
                                 if (!housingOperations.IsNullOrEmptyIList())
@@ -204,7 +204,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                                 break;
                             }
 
-                        case CutType.ProfileContourCut:
+                        case CutType.ProfileCotour:
                             {
                                 var profileOperations = CreateProfileAsPAF(cncFrame, co, parsedItem, cut as ProfileContourCut);
                                 if (!profileOperations.IsNullOrEmptyIList())
@@ -214,7 +214,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                                 break;
                             }
 
-                        case CutType.BirdsMouthCut:
+                        case CutType.BirdsMouth:
                             if (co.TypeOfComponent != ComponentType.VerticalNailer
                             && co.TypeOfComponent != ComponentType.VerticalSiding
                             && co.TypeOfComponent != ComponentType.HorizontalSiding
@@ -229,7 +229,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                             }
                             break;
 
-                        case CutType.VCutOperation:
+                        case CutType.VCut:
                             if (co.TypeOfComponent != ComponentType.VerticalNailer
                             && co.TypeOfComponent != ComponentType.VerticalSiding
                             && co.TypeOfComponent != ComponentType.HorizontalSiding
@@ -244,7 +244,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                             }
                             break;
 
-                        case CutType.CutoutWithCircle:
+                        case CutType.EndRectCutout:
                             if (co.TypeOfComponent != ComponentType.VerticalNailer
                             && co.TypeOfComponent != ComponentType.VerticalSiding
                             && co.TypeOfComponent != ComponentType.HorizontalSiding
@@ -258,7 +258,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                                 }
                             }
                             break;
-                        case CutType.CutoutWithSlotOnEnd:
+                        case CutType.EndSlotCutout:
                             if (co.TypeOfComponent != ComponentType.VerticalNailer
                             && co.TypeOfComponent != ComponentType.VerticalSiding
                             && co.TypeOfComponent != ComponentType.HorizontalSiding
@@ -272,7 +272,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                             }
                             break;
 
-                        case CutType.LayoutPositionMarkingLine:
+                        case CutType.PositionLayoutMark:
                             {
                                 var markLines = CreateLayoutPositionMarks(frameAnalyzerConfig, bP, cncFrame.Frame.GetFrameVectors(), parsedItem, cut as LayoutPositionMarkCut);
                                 if (!markLines.IsNullOrEmptyIList())

@@ -649,7 +649,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                         {
                             if (layersTrimCurves[i].ContourCurves[TrimCategoryEnum.RoundLoop].Any(loop => !loop.IsNullOrEmptyIList()))
                             {
-                                if (layersTrimCurves[i].Layer.HostedCuts.Any(x => x.Type == CutType.DrillCut))
+                                if (layersTrimCurves[i].Layer.HostedCuts.Any(x => x.Type == CutType.RoundOpening))
                                 {
                                     combined.RoundLoopsCurves = CombineCurvesByTrimCategoryBetweenLayersByHostedDrillCuts(roundLoopConfig, TrimCategoryEnum.RoundLoop, layersTrimCurves, i);
                                 }
@@ -679,7 +679,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
             List<List<CurveAndLayers>> resultList = new List<List<CurveAndLayers>>();
             try
             {
-                List<DrillCut> drillCuts = layersTrimCurves[startFromLayerIndex].Layer.HostedCuts.FindAll(x => x.Type == CutType.DrillCut).Cast<DrillCut>().ToList();
+                List<DrillCut> drillCuts = layersTrimCurves[startFromLayerIndex].Layer.HostedCuts.FindAll(x => x.Type == CutType.RoundOpening).Cast<DrillCut>().ToList();
                 foreach (List<Curve> trimCurveSet in layersTrimCurves[startFromLayerIndex].ContourCurves[trimCurvesCat])
                 {
                     if (!trimCurveSet.IsEmpty())

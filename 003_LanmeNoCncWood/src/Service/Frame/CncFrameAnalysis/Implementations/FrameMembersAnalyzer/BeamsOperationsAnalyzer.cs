@@ -404,13 +404,13 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameMe
 
         private List<CutInfo> FilterOutNails(List<CutInfo> parsedBeamInitialCutouts)
         {
-            List<CutInfo> cutsNails = parsedBeamInitialCutouts.FindAll(c => c.Type == CutType.D);
+            List<CutInfo> cutsNails = parsedBeamInitialCutouts.FindAll(c => c.Type == CutType.NailingLine);
             if (cutsNails.IsEmpty())
             {
                 return parsedBeamInitialCutouts;
             }
 
-            parsedBeamInitialCutouts.RemoveAll(c => c.Type == CutType.D);
+            parsedBeamInitialCutouts.RemoveAll(c => c.Type == CutType.NailingLine);
             foreach (var cut in cutsNails)
             {
                 cut.GeneratingElements?.RemoveAll(x => !_frameAnalyzerConfig.FrameDetailsFiltering.Belongs(x));

@@ -79,7 +79,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations.F
                                 // -0.05.
                                 padCurve = padCurve.LenthenCurve(0.0 - _padsNailingConfig.StartOffset, 0.0 - _padsNailingConfig.EndOffset);
                                 NailingLineCut padNailingCut = new NailingLineCut();
-                                padNailingCut.Type = CutType.PadNailingCut;
+                                padNailingCut.Type = CutType.PadsNailingLine;
                                 padNailingCut.Position = cutPositionBPlane;
                                 padNailingCut.CutPositionPlane = cutPositionPlane;
                                 padNailingCut.NailingCurve = padCurve;

@@ -111,7 +111,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
                 if (ci.Shape != TenonShape.Undefined)
                     mortiseBvx.Shape = ConvertToTenonShape(ci.Shape);
                 else
-                    mortiseBvx.Shape = ci.Type == LanmeNo.GeometryAnalyzer.Enums.CutType.Pocket
+                    mortiseBvx.Shape = ci.Type == LanmeNo.GeometryAnalyzer.Enums.CutType.MortiseRadius
                         ? MortiseShape.Radius
                         : MortiseShape.Square;
                 // The returned object is the RoundedPocket or Pocket result, not mortiseBvx, which
