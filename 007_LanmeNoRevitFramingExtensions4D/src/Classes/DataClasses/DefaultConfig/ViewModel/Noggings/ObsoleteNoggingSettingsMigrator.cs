@@ -34,7 +34,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                     DepthByLayer = oldSettings.UseCoreData,
                     ExtendEnds = GetExtendEnds(oldSettings),
                     RotatedPosition = GetRotatedPosition(oldSettings),
-                    CutSettings = new CustomCutSettings(oldSettings.CutType, oldSettings.CutEndsType)
+                    CutSettings = new JoinItemCutSettings(oldSettings.CutType, oldSettings.CutEndsType)
                 },
                 TypeDefinition = new SerializedTypeByDepth((CommonTypeInfoBase)oldSettings)
             };
