@@ -4,6 +4,9 @@
  * the marking configurations folder of an export configuration. Rule sets missing from a file read back are filled with the defaults.
  */
 using System.IO;
+using System.Xml.Serialization;
+using Autodesk.Revit.DB;
+using LanmeNo.Common.Filtering.Model;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.Repository.Configuration;
 using LanmeNo.Utilities.AppDomainUtils;
@@ -43,6 +46,19 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
         public FilteringRules FilterDetailsRules { get; set; }
 
         public FilteringRules FilterCltPanelsRules { get; set; }
+
+        /// <summary>The filters above as their tabs edit them; read back into the rules when the configuration is saved.</summary>
+        [XmlIgnore]
+        public FilteringBy3ViewModel<Element, Parameter, object> FilteringVM { get; set; }
+
+        [XmlIgnore]
+        public FilteringBy3ViewModel<Element, Parameter, object> FilteringPartsVM { get; set; }
+
+        [XmlIgnore]
+        public FilteringBy3ViewModel<Element, Parameter, object> FilteringDetailsVM { get; set; }
+
+        [XmlIgnore]
+        public FilteringBy3ViewModel<Element, Parameter, object> FilteringCltPanelsVm { get; set; }
 
         /// <summary>The folder of the marking configurations of the export configuration in parentConfigDirectory.</summary>
         public static string GetPath(string parentConfigDirectory) => Path.Combine(parentConfigDirectory, FolderName);

@@ -354,7 +354,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
 						SmartDetailsConfiguration selectedConfiguration = GetSelectedConfiguration(param);
 						if (selectedConfiguration != null)
 						{
-							HashSet<BuiltInCategory> builtinCategories = Enumerable.Where(DetailCategoriesConverter.AllowCategory(selectedConfiguration.ElementCategory, selectedRule.IsSplitRule), (SelectCategory x) => x != SelectCategory.None)
+							HashSet<BuiltInCategory> builtinCategories = Enumerable.Where(DetailCategoriesConverter.AllowCategory(selectedConfiguration.ElementCategory, selectedRule.IsSplitRule), (SelectCategory x) => x != SelectCategory.allcategories)
 								.SelectMany(x => SelectCategoryExtensions.ToBuiltinCategories(x))
 								.ToHashSetExt();
 							

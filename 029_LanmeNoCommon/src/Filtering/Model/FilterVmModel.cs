@@ -7,10 +7,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using LanmeNo.Common.Filtering.Interfaces;
-using LanmeNo.Common.Filtering.Model;
 using LanmeNo.Wpf.Extensions.Base;
 
-namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.FilterTypes;
+namespace LanmeNo.Common.Filtering.Model;
 
 public class FilterVmModel<T, TSource, TValue> : BindableBase
 {
