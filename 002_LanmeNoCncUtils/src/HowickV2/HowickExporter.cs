@@ -12,7 +12,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using LanmeNo.CuttingStock.ItemList;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
@@ -77,7 +76,7 @@ namespace LanmeNo.CncUtils.HowickV2
             _isInverseCommands = isInverseCommands;
             // The custom dimple code is null when the collection or its dimple entry is missing.
             // The replacer and the start/end offsetter share the same code.
-            string customDimpleCommand = cncElementCollection?.GetCncCommandInfo(CncCommand.DIMPLE)?.CommandCode;
+            string customDimpleCommand = cncElementCollection?.GetCncCommandInfo(CncCommand.Dimple)?.CommandCode;
             _dimpleToCustomCommandReplacer = new HowickDimpleToCustomCommandReplacer(customDimpleCommand);
             _startEndDimpleOffseter = new HowickAdditionalStartEndDimpleOffset(customDimpleCommand);
             SetSeparatorAndDefaultProfile();
