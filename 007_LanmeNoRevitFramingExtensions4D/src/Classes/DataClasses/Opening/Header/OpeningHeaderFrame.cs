@@ -87,17 +87,17 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Header
             return VerticalSegmentGroups?.SelectMany(x => x.GetAllBeams(doc)).ToList() ?? new List<FamilyInstance>();
         }
 
-        /// <summary>Every beam of this frame and its child frames: plates, studs and cripple ridges.</summary>
-        public List<FamilyInstance> GetAllBeams(Document doc)
+        /// <summary>Every beam of this frame and, when deep, of its child frames: plates, studs and cripple ridges.</summary>
+        public List<FamilyInstance> GetAllBeams(Document doc, bool deep = true)
         {
             List<FamilyInstance> beams = new List<FamilyInstance>();
-            foreach (OpeningHeaderFrame frame in GetSingleHeaderFrames())
+            foreach (OpeningHeaderFrame frame in deep ? GetSingleHeaderFrames() : new List<OpeningHeaderFrame> { this })
             {
                 frame.Segments?.Segments?.ForEach(x => beams.AddRange(x.GetAllBeams(doc)));
                 frame.VerticalSegmentGroups?.ForEach(x => beams.AddRange(x.GetAllBeams(doc)));
+                frame.TopCripleRidges?.CrippleRidges?.ForEach(r => beams.AddRange(r.GetAllBeams(doc)));
             }
 
-            beams.AddRange(GetTopCrippleRidgeBeams(doc));
             return beams;
         }
 

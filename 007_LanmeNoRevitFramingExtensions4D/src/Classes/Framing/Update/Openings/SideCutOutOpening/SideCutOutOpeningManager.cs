@@ -388,14 +388,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Side
                 Curve upperCurve;
                 if (lastOrDefault != null)
                 {
-                    upperCurve = lastOrDefault.GetLocationCurveCurve().MakeUnbound();
+                    upperCurve = CurveUtils.MakeUnbound(lastOrDefault.GetLocationCurveCurve());
                     crippleAdjusted = FixEndPointsToIntersection(upperCurve, headerSillBeams, out endIndex);
                 }
 
                 var lastBottomCripple = fOpening.GetBottomCrippleBeams(_doc).LastOrDefault();
                 if (lastBottomCripple != null)
                 {
-                    Curve sillCurve = lastBottomCripple.GetLocationCurveCurve().MakeUnbound();
+                    Curve sillCurve = CurveUtils.MakeUnbound(lastBottomCripple.GetLocationCurveCurve());
                     crippleAdjusted = FixEndPointsToIntersection(sillCurve, headerSillBeams, out endIndex);
                     
                 }
