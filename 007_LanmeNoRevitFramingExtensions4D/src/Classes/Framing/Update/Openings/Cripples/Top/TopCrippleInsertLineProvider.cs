@@ -11,7 +11,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Openings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Common;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate.Common;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Intersect;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;

@@ -13,8 +13,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Cripple;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Openings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Common;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Custom;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Joins;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningElementUpdaters;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
