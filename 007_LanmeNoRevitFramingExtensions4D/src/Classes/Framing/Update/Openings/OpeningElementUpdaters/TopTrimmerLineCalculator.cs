@@ -18,7 +18,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator;
 using System.Collections.Generic;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using LanmeNo.Revit.FramingExtensions4D.Frame.FrameElements.Opening;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningElementUpdaters
@@ -59,36 +58,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Open
         /// segment or its curve is null; on an exception the lines made so far are returned.
         /// </summary>
         public List<AnalyzedCustomJoinItemWithLine> CalculatePlacement(VerticalFrameSegment segment, CustomConnectionBase customConnection, XYZ pushVector, double offset, OpeningTrimmerCalculationData openingData)
-        {
-            var output = new List<AnalyzedCustomJoinItemWithLine>();
-            try
-            {
-                if (segment?.ProfileCurve != null)
-                {
-                    TrimmerStartEndDataSetter.GetInitialPointsForTrimmer(TrimmerType.HeaderToTopFrame, segment, openingData, _doc, out XYZ start, out XYZ end);
-                    start -= pushVector * offset;
-                    var analyzer = new CustomJoinAnalyzer(customConnection, openingData.CurrentLayerWidth, _doc);
-                    analyzer.FamilySymbolAndDimensionProvider = openingData.Header.FamilySymbolAndDimensionProvider;
-                    int i = 0;
-                    foreach (var joinItem in analyzer.AnalyzeEnd(start, pushVector, openingData.Fv.Normal))
-                    {
-                        TrimmerStartEndDataSetter.GetInitialPointsForTrimmer(TrimmerType.HeaderToTopFrame, segment, openingData, _doc, out start, out end, i);
-                        var startReal = start.Add(pushVector.Negate() * offset).Add(joinItem.TranslationFromZeroXAxis);
-                        var endReal = end.Add(pushVector.Negate() * offset).Add(joinItem.TranslationFromZeroXAxis);
-                        TrimmerStartEndDataSetter.GetStartEndPointsForTrimmer(TrimmerType.HeaderToTopFrame, _doc, segment, _frame, openingData.Fv.BottomToTop, _intersectManager, ref startReal, ref endReal, out _, out _, out var startFlange, out var endFlange, openingData.OpeningUid, i, openingData);
-                        startReal = startReal.Add(joinItem.TranslationFromXAxisToYAxis);
-                        endReal = endReal.Add(joinItem.TranslationFromXAxisToYAxis);
-                        i++;
-                        output.Add(new AnalyzedCustomJoinItemWithLine(joinItem, LineUtils.NewLineBound(startReal, endReal) as Line, startFlange, endFlange));
-                    }
-                }
-            }
-            catch
-            {
-                // ignored
-            }
-
-            return output;
-        }
+            => CustomJoinItemLinesCalculator.Calculate(TrimmerType.HeaderToTopFrame, -offset, _doc, _frame, _intersectManager, segment, customConnection, pushVector, openingData);
     }
 }
