@@ -31,6 +31,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
         public const string PARAM_ROW_NUMBER = "Row Number";
         public const string PARAM_GROUP_NUMBER = "Group Number";
         public const string PARAM_START_OFFSET = "Start Offset";
+        public const string PARAM_END_OFFSET = "End Offset";
+        public const string PARAM_START_CUT_OFFSET = "Start Cut Offset";
+        public const string PARAM_END_CUT_OFFSET = "End Cut Offset";
         public const string PARAM_LINK_TO_CONNECTED_WALL = "Link to Connected Wall";
         public const string PARAM_USAGE = "Usage";
         public const string PARAM_LAYER_WIDTH = "Layer Width";
@@ -239,6 +242,27 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
         public static void SetBottomFlange(this Element beam, double flange) => SetDouble(beam, PARAM_BOTTOM_FLANGE, flange);
 
         /// <summary>
+        /// The end (start) of a trimmer against the member on it, or cleared without one: its flange is that member's
+        /// reach towards it, its offset the reach of that member's type, its cut offset that member's cut offset, and
+        /// its extension pulls it back by the cut offset to that member's face.
+        /// </summary>
+        public static void SetEndTF(this Element beam, FamilyInstance onEnd) => SetDouble(beam, GLOBAL_PARAMETERS.END_FLANGE, GetFlange(onEnd, beam.GetLocationCurveLine()?.Direction ?? XYZ.BasisZ));
+
+        public static void SetStartTF(this Element beam, FamilyInstance onStart) => SetDouble(beam, GLOBAL_PARAMETERS.START_FLANGE, GetFlange(onStart, beam.GetLocationCurveLine()?.Direction ?? XYZ.BasisZ));
+
+        public static void SetEndOffset(this Element beam, FamilyInstance onEnd) => SetDouble(beam, PARAM_END_OFFSET, onEnd?.Symbol.GetFaceOffset() ?? 0);
+
+        public static void SetStartOffset(this Element beam, FamilyInstance onStart) => SetDouble(beam, PARAM_START_OFFSET, onStart?.Symbol.GetFaceOffset() ?? 0);
+
+        public static void SetEndCutOffset(this Element beam, FamilyInstance onEnd) => SetDouble(beam, PARAM_END_CUT_OFFSET, onEnd?.GetCutOffset() ?? 0);
+
+        public static void SetStartCutOffset(this Element beam, FamilyInstance onStart) => SetDouble(beam, PARAM_START_CUT_OFFSET, onStart?.GetCutOffset() ?? 0);
+
+        public static void SetEndExtension(this Element beam, FamilyInstance onEnd) => (beam as FamilyInstance)?.SetEndExtension(-(onEnd?.GetCutOffset() ?? 0));
+
+        public static void SetStartExtension(this Element beam, FamilyInstance onStart) => (beam as FamilyInstance)?.SetStartExtension(-(onStart?.GetCutOffset() ?? 0));
+
+        /// <summary>
         /// How far a member reaches past its axis towards the direction: half its width when its width runs that
         /// way, else half its height.
         /// </summary>
@@ -410,6 +434,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
         public static void SetBottomSlope(Element beam, double slope) => SetDouble(beam, GLOBAL_PARAMETERS.SLOPE_START, slope);
 
         public static void SetTopSlope(Element beam, double slope) => SetDouble(beam, GLOBAL_PARAMETERS.SLOPE_END, slope);
+
+        /// <summary>
+        /// Squares the top (bottom) end of a member with nothing to take a slope from. setTCA is not read: every caller passes false.
+        /// </summary>
+        public static void SetTopSlope(this Element beam, bool setTCA) => SetTopSlope(beam, 0.0);
+
+        public static void SetBottomSlope(this Element beam, bool setTCA) => SetBottomSlope(beam, 0.0);
 
         /// <summary>
         /// The slope at the bottom (top) from the profile curve the end stands on.

@@ -9,10 +9,8 @@ using LanmeNo.ProgressBar;
 using LanmeNo.Repository;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.Revit.Extentions.Calculate.Intersections;
-using LanmeNo.Revit.FramingDimensioning.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Frame;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
@@ -31,7 +29,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Number;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningElementUpdaters;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.OpeningElementUpdaters.PostUpdate;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.SideCutOutOpening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Sill;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.TopSupportHeader;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Trimmer;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges;
@@ -49,7 +46,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.FrameElements.Limits;
 using LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Sill.Delete;
 using Autodesk.Revit.Exceptions;
 using Autodesk.Revit.ApplicationServices;
 using System.Windows.Forms;
@@ -60,13 +56,11 @@ using System.Windows;
 using LanmeNo.GeometryAnalyzer;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.ElementUtils;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Header;
 using LanmeNo.Utilities;
 
 using LanmeNo.Revit.FramingExtensions4D.Classes;
 
 
-using LanmeNo.Revit.FramingExtensions4D.Classes.Intersect.Opening;
 using Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes;
 
 

@@ -35,6 +35,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils.FrameElements.Limits
         }
 
         /// <summary>
+        /// The studs a top cripple ridge member may not stand beside: regular studs and top cripples, and the
+        /// ridge cripples themselves (a member's own box is skipped by the caller).
+        /// </summary>
+        public static List<OrientedBoundingBoxFromElements> GetProtectionBoxesCantAddCripples(TotalFrame frame, FramingHost frameHost)
+        {
+            return GetBoxes(frame, frameHost.Document, new List<StudType> { StudType.RegularStud, StudType.TopCrippleStud, StudType.TopCrippleRidgeStud });
+        }
+
+        /// <summary>
         /// The secondary vertical members (cripples, kings, trimmers, wall ends, additional and
         /// ridge studs, or the kinds given) that a nogging row splitting studs must respect; the
         /// row's own members are left out.
