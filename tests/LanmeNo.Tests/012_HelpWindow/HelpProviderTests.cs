@@ -53,7 +53,7 @@ namespace LanmeNo.Tests.HelpWindow
 
             debouncer.Debounce(() => ran.Add("first"));
             debouncer.Debounce(() => ran.Add("second"));
-            Thread.Sleep(2500);
+            SpinWait.SpinUntil(() => ran.Count > 0, 10000);
             debouncer.Debounce(() => ran.Add("third"));
             debouncer.Cancel();
             Thread.Sleep(1500);
