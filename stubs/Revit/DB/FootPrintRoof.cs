@@ -18,5 +18,9 @@ namespace Autodesk.Revit.DB
 
         /// <summary>Keeps the slope of the footprint curve, as rise over run.</summary>
         public void set_SlopeAngle(ModelCurve profileCurve, double value) => _slopeAngle[profileCurve] = value;
+
+        public bool get_DefinesSlope(ModelCurve profileCurve) => _definesSlope.TryGetValue(profileCurve, out var value) && value;
+
+        public double get_SlopeAngle(ModelCurve profileCurve) => _slopeAngle.TryGetValue(profileCurve, out var value) ? value : 0;
     }
 }

@@ -48,7 +48,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis.Layer
                     if (l.IsInCoreBoundary) break;
 
 
-                    return LayerByPriorityJoinerSimpleImplementation.GetConnectedLayer(currentWallsLayer, currentWall, connectingWall, currentWallVectorToConnection, connectedWallVectorToConnection, currentWallIsLNotButt);
+                    return LayersByPriorityJoiner.GetConnectedLayer(currentWallsLayer, currentWall, connectingWall, currentWallVectorToConnection, connectedWallVectorToConnection);
                 }
 
             }

@@ -59,7 +59,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
                 var doc = _framingManager.FrameHost.Document;
                 var _fv = _framingManager.DatumPlane;
                 var bottomCurves = fOpening.OpeningInfo.ProfileOfOpening.BottomCurves;
-                bottomCurves = bottomCurves.Select(c => _framingManager.FrameHostProfile.ProfilePlane.PushCurveOnPlane(c, revertBack: false)).ToList();
+                bottomCurves = bottomCurves.Select(c => _framingManager.FrameHostProfile.ProfilePlane.PushCurveOnPlane(c, false)).ToList();
                 var leftSideLine = fOpening.OpeningInfo.GetLeftLine(_fv);
                 var rightSideLine = fOpening.OpeningInfo.GetRightLine(_fv);
                 var topCurve = fOpening.OpeningSill.BottomSegment.ProfileCurve.GetCurve();
@@ -145,9 +145,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
                     // end is walked along LeftToRight, the right end along its negation.
                     var triangleUpdater = new HeaderFrameTopBottomTriangleManager(_framingManager);
                     if (sillProfiles[i].StartIsInTriangle)
-                        triangleUpdater.FixTopBottomPlatesPositionsForTriangle(oHeaderFrame.GetMostLeftSegment(), fOpening.OpeningHeader.TopSegment, _fv.LeftToRight, isLeftToRight: true, doNotConsiderHeaderFramingBoard: false, considerOnlyMinimalBoard: true);
+                        triangleUpdater.FixTopBottomPlatesPositionsForTriangle(oHeaderFrame.GetMostLeftSegment(), fOpening.OpeningHeader.TopSegment, _fv.LeftToRight, true, false, true);
                     if (sillProfiles[i].EndIsInTriangle)
-                        triangleUpdater.FixTopBottomPlatesPositionsForTriangle(oHeaderFrame.GetMostRightSegment(), fOpening.OpeningHeader.TopSegment, _fv.LeftToRight.Negate(), isLeftToRight: false, doNotConsiderHeaderFramingBoard: false, considerOnlyMinimalBoard: true);
+                        triangleUpdater.FixTopBottomPlatesPositionsForTriangle(oHeaderFrame.GetMostRightSegment(), fOpening.OpeningHeader.TopSegment, _fv.LeftToRight.Negate(), false, false, true);
 
                     // Studs use a makeshift profile rebuilt from the updated frame, whose
                     // FindJoinsToOnEnd tells the stud updater what stud ends join; any exception
