@@ -782,19 +782,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils {
             return false;
         }
 
-        internal void SetV() {
-            Wall0JoinType = ConvertLToV(Wall0JoinType);
-            Wall1JoinType = ConvertLToV(Wall1JoinType);
-        }
-
-        private WallJoinType ConvertLToV(WallJoinType joinType) => joinType switch {
-            WallJoinType.L or WallJoinType.V => WallJoinType.V,
-            WallJoinType.LI or WallJoinType.VI => WallJoinType.VI,
-            WallJoinType.FLI or WallJoinType.VFI => WallJoinType.VFI,
-            WallJoinType.FLE or WallJoinType.VFE => WallJoinType.VFE,
-            _ => WallJoinType.V,
-        };
-
         public bool IsVJoinAndIsMittered() {
             if (WallJoinTypeUtils.IsVJoin(Wall0JoinType) &&
                ConnectionType == WallConnectionType.Standard) {
@@ -824,13 +811,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils {
 
             // other joins does not support this view
             return null;
-        }
-
-        public class TouchingWallsConnectionInfo {
-            public double InternalCornerConnectedWallTouchingWallsWidth;
-            public double ExternalCornerConnectedWallTouchingWallsWidth;
-            public double DistanceToConnectingWallExterior;
-            public double ConnectingLayerWidth;
         }
     }
 }

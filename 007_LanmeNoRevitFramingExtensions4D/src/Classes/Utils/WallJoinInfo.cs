@@ -210,5 +210,25 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils {
                 }
             }
         }
+
+        internal void SetV() {
+            Wall0JoinType = ConvertLToV(Wall0JoinType);
+            Wall1JoinType = ConvertLToV(Wall1JoinType);
+        }
+
+        private WallJoinType ConvertLToV(WallJoinType joinType) => joinType switch {
+            WallJoinType.L or WallJoinType.V => WallJoinType.V,
+            WallJoinType.LI or WallJoinType.VI => WallJoinType.VI,
+            WallJoinType.FLI or WallJoinType.VFI => WallJoinType.VFI,
+            WallJoinType.FLE or WallJoinType.VFE => WallJoinType.VFE,
+            _ => WallJoinType.V,
+        };
+
+        public class TouchingWallsConnectionInfo {
+            public double InternalCornerConnectedWallTouchingWallsWidth;
+            public double ExternalCornerConnectedWallTouchingWallsWidth;
+            public double DistanceToConnectingWallExterior;
+            public double ConnectingLayerWidth;
+        }
     }
 }
