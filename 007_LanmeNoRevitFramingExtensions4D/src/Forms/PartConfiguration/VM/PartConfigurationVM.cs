@@ -5,7 +5,6 @@
  */
 using System.IO;
 using LanmeNo.Repository.Configuration;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.PartConfiguration;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.SheetingDimensions;
@@ -14,7 +13,7 @@ using LanmeNo.Wpf.Extensions.Base;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
 {
-    public class PartConfigurationVM : BindableBase, IXmlConfiguration, IXmlConfigurationWithPersistance<PartConfigurationVM>
+    public partial class PartConfigurationVM : BindableBase, IXmlConfiguration, IXmlConfigurationWithPersistance<PartConfigurationVM>
     {
         private string _configurationName;
         private bool _hideUnusedTabs;
@@ -57,9 +56,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
 
         public PanelingFreeEndConnectionSettings FreeEndConnectionSettings { get; set; } = new PanelingFreeEndConnectionSettings();
 
-        [System.Xml.Serialization.XmlIgnore]
-        public VisibilitySettings Visibility { get; set; }
-
         public bool Persist(string name = "")
         {
             if (!string.IsNullOrWhiteSpace(name))
@@ -80,15 +76,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
         }
 
         /// <summary>
-        /// Prepares the configuration for modifying the split of one layer around its openings: the
-        /// window shows the settings of the layer the openings' part belongs to.
-        /// </summary>
-        public void UpdateForOpeningModification(ModifyOpeningPartLayerMetadata partLayerMetadata)
-        {
-            Visibility = new VisibilitySettings(partLayerMetadata);
-        }
-
-        /// <summary>
         /// A configuration saved before the opening offsets were kept by kind of opening reads without
         /// them: each missing kind gets empty settings.
         /// </summary>
@@ -98,20 +85,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
             OpeningsSettings.Window ??= new SheathingOpeningLayerSettings();
             OpeningsSettings.Door ??= new SheathingOpeningLayerSettings();
             OpeningsSettings.Opening ??= new SheathingOpeningLayerSettings();
-        }
-
-        /// <summary>
-        /// The layer a modified part belongs to: which side of the wall it is on, whether it is the first
-        /// layer and how the wall is joined at its ends.
-        /// </summary>
-        public class VisibilitySettings
-        {
-            public VisibilitySettings(PartLayerMetadata partLayerMetadata)
-            {
-                PartLayerMetadata = partLayerMetadata;
-            }
-
-            public PartLayerMetadata PartLayerMetadata { get; }
         }
     }
 }

@@ -6,7 +6,6 @@
 using System.IO;
 using LanmeNo.Repository.Configuration;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailing;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.SheetingDimensions;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.PartConfiguration;
@@ -15,7 +14,7 @@ using LanmeNo.Wpf.Extensions.Base;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
 {
-    public class SheathingConfigurationVM : BindableBase, IXmlConfiguration, IXmlConfigurationWithPersistance<SheathingConfigurationVM>
+    public partial class SheathingConfigurationVM : BindableBase, IXmlConfiguration, IXmlConfigurationWithPersistance<SheathingConfigurationVM>
     {
         private string _configurationName;
         private bool _hideUnusedTabs;
@@ -58,9 +57,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
 
         public CncNailingConfiguration CncNailingSettings { get; set; } = CncNailingConfiguration.InitNew();
 
-        [System.Xml.Serialization.XmlIgnore]
-        public VisibilitySettings Visibility { get; set; }
-
         public bool Persist(string name = "")
         {
             if (!string.IsNullOrWhiteSpace(name))
@@ -78,29 +74,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
             {
                 return false;
             }
-        }
-
-        /// <summary>
-        /// Prepares the configuration for modifying the split of one layer around its openings: the
-        /// window shows the settings of the layer the openings' part belongs to.
-        /// </summary>
-        public void UpdateForOpeningModification(ModifyOpeningPartLayerMetadata partLayerMetadata)
-        {
-            Visibility = new VisibilitySettings(partLayerMetadata);
-        }
-
-        /// <summary>
-        /// The layer a modified part belongs to: which side of the wall it is on, whether it is the first
-        /// layer and how the wall is joined at its ends.
-        /// </summary>
-        public class VisibilitySettings
-        {
-            public VisibilitySettings(PartLayerMetadata partLayerMetadata)
-            {
-                PartLayerMetadata = partLayerMetadata;
-            }
-
-            public PartLayerMetadata PartLayerMetadata { get; }
         }
     }
 }
