@@ -44,7 +44,6 @@ using LanmeNo.Wpf.Extensions;
 using LanmeNo.Wpf.Preload;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.Assemblies;
 using Autodesk.Revit.UI;
 
 using LanmeNo.Revit.Extentions.Utilities;
@@ -53,7 +52,7 @@ using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
 using Autodesk.Revit.DB.Structure;
 
 using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
-using LanmeNo.ElementExtentions.StorageClasses.CNC.PluginConfig;
+using LanmeNo.Revit.Extentions.Exceptions;
 
 #endregion
 #endregion

@@ -57,6 +57,8 @@ namespace LanmeNo.Utilities.AppDomainUtils
         /// <summary>The folder of the running component's library (set with the "ComponentLibaryPath" value), or "".</summary>
         public static string GetComponentLibaryPath() => GetValue("ComponentLibaryPath", string.Empty);
 
+        public static void SetComponentLibaryPath(string path) => SetValue("ComponentLibaryPath", path);
+
         /// <summary>Whether the running component is Wood Framing CLT (by its component name).</summary>
         public static bool IsWoodFramingClt() => _componentName == "Wood Framing CLT";
 
