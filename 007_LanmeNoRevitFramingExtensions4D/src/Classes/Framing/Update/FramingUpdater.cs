@@ -1695,7 +1695,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
             return new List<SegmentSplitInfo>();
         }
 
-        public static void StartProgress(bool startProgress, string title = "", bool showCancelButton = true)
+        public static void StartProgress(bool startProgress = true, string title = "", bool showCancelButton = true)
         {
             try
             {

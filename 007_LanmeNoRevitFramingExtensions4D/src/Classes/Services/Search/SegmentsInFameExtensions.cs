@@ -13,7 +13,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using LanmeNo.Revit.FramingExtensions4D.Classes.FrameUtils.Opening;
 using System.Collections.Generic;
 using System.Linq;
 using System;

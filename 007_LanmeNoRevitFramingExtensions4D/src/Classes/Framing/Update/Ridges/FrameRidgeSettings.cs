@@ -8,6 +8,7 @@
  */
 using System.Collections.Generic;
 using System.Linq;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges.MiddleStudRidge;
@@ -48,6 +49,19 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges
             if (MiddleStudRidge?.Block != null)
                 blocks.Add(MiddleStudRidge.Block);
             return blocks;
+        }
+
+        /// <summary>The block set at a ridge of the type: a stepped ridge takes the stepped block of its side, another
+        /// ridge the simple block of its side (the top one where the side isn't known).</summary>
+        public CustomConnectionBase Pick(RidgeType? ridgeType)
+        {
+            switch (ridgeType)
+            {
+                case RidgeType.SteepedTopRidge: return SteppedTopPlateRidge?.Block;
+                case RidgeType.SteepedBottomRidge: return SteppedBottomPlateRidge?.Block;
+                case RidgeType.NonSteepedBottom: return SimpleBottomPlateRidge?.Block;
+                default: return SimpleTopPlateRidge?.Block;
+            }
         }
 
         /// <summary>Whether any ridge has members.</summary>
