@@ -211,8 +211,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
             try
             {
                 ISelectionFilter filter = new StudInAdditionalSelectionFilter(
-                    new StudSelectionFilter(), false, AdditionalElementType.Horizontal,
-                    includeMultiLayerFoundations: true);
+                    new StudSelectionFilter(), false, AdditionalElementType.Horizontal);
 
                 var studs = SelectionUtils.GetSelectedFamilyInstancesOrPrompt(uiDoc, filter,
                     Localization.GetString("messageSelectStudInAdditional"));

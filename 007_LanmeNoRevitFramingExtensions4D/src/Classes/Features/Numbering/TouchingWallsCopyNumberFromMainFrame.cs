@@ -29,8 +29,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Features.Numbering
                 {
                     GlobalTransaction.CommitTransactionWallPlus(); // otherwise parameters from other frame may have not been set yet
                     FetchVerticalLinesAndBeamsSettings fetchSettings = VerticalElementNumbering.GetFetchSettings();
-                    var h = TotalFrameUtils.GetVerticalLinesAndBeams(frame, doc, null, fetchSettings, forceLeftToRightFm: true);
-                    var m = TotalFrameUtils.GetVerticalLinesAndBeams(mainFrame, doc, null, fetchSettings, forceLeftToRightFm: true);
+                    var h = TotalFrameUtils.GetVerticalLinesAndBeams(frame, doc, null, fetchSettings);
+                    var m = TotalFrameUtils.GetVerticalLinesAndBeams(mainFrame, doc, null, fetchSettings);
                     foreach (var copyFrom in m)
                     {
                         if (copyFrom.SegmentBeam != null && copyFrom.SegmentLine != null)

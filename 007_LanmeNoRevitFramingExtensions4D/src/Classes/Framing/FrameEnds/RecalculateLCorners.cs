@@ -9,8 +9,6 @@
  */
 using LanmeNo.CompoundStructureExtensions.Classes;
 using LanmeNo.CompoundStructureExtensions.Utilities;
-using LanmeNo.Revit.Extentions.BID.WallFraming;
-using LanmeNo.Revit.Extentions.BID.WallFramingElements.Configuration;
 using LanmeNo.Revit.Extentions.BID.WallJoins.Enums;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
@@ -24,8 +22,6 @@ using LanmeNo.Geometry;
 using static LanmeNo.Geometry.CurveUtils;
 using static LanmeNo.Geometry.LocationUtils;
 using static LanmeNo.Geometry.PointUtils;
-using static LanmeNo.Revit.FramingDimensioning.CommonConstants;
-using static LanmeNo.Revit.FramingDimensioning.Fields;
 using DefaultConfig = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 

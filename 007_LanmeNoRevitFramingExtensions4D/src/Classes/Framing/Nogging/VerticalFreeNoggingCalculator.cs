@@ -11,7 +11,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement;
 using LanmeNo.Revit.UnitUtilities;
-using LanmeNo.WorkshopDrawings.Nogging;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
 using HelixToolkit.Wpf;
