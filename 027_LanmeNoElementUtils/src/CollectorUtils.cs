@@ -52,6 +52,10 @@ namespace LanmeNo.ElementUtils
             return document.GetElement(uniqueId);
         }
 
+        /// <summary>The elements with these unique ids, in the ids' order; an id that names no element is left out.</summary>
+        public static List<Element> GetElements(Document document, IEnumerable<string> uniqueIds) =>
+            uniqueIds?.Select(id => GetElement(document, id)).Where(e => e != null).ToList() ?? new List<Element>();
+
         /// <summary>The element with this unique id in the document, else in the first of its linked documents that holds one; null when none does.</summary>
         public static Element GetElementFromDocumentOrLinkedDocuments(this Document document, string uniqueId) =>
             GetElement(document, uniqueId)

@@ -10,7 +10,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging
 {
-    public class TwoArrayNoggingsManager
+    public partial class TwoArrayNoggingsManager
     {
         /// <summary>
         /// Half the block's size across the array. Measured to the face the array comes from (the

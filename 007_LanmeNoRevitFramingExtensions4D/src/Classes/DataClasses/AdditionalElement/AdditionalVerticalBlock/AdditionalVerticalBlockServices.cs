@@ -320,7 +320,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
 
                     ISelectionFilter studSelectionFilter = new VerticalLocationLineSelectionFilter();
                     string htmlString = FramingLocalizationUtils.GetString("messageSelectVerticalStud");
-                    if (GLOBAL_STATE.FRAME_HOST_TYPE != Frame.ValueObjects.FrameHostType.Wall)
+                    if (GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame)
                     {
                         studSelectionFilter = new VerticalJoistOrStudLineSelectionFilter(_doc);
                     }

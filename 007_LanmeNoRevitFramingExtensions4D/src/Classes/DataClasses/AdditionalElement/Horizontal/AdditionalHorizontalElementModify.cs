@@ -32,7 +32,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
     public static class AdditionalHorizontalElementModify
     {
 
-        public static Result PromptToAdditionalElement(WallAndFrames selectedFrame, Element selectedStud, ModifyAdditionalCaptions captions, BeamTypesCahce beamCache, FrameHostType frameHostType)
+        public static Result PromptToAdditionalElement(WallAndFrames selectedFrame, Element selectedStud, MultiHostMiscServices.ModifyAdditionalCaptions captions, BeamTypesCahce beamCache, FrameHostType frameHostType)
         {
             try
             {

@@ -112,7 +112,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
                 {
                     additionalElement.DisallowJoins();
                 }
-                additionalElement.SetCenterAndOtherCommonParameters(frame.GetCreateBeamData(), roomCalculation: false);
+                additionalElement.SetCenterAndOtherCommonParameters(frame.GetCreateBeamData(), moveToWallTopDist: false);
                 Rotate(additionalElement, item, frame);
                 NoggingParametersUpdater.SetExtendedEnds(additionalElement, item.Item.JoinItemDefinition.ExtendEnds);
                 if (GLOBAL_STATE.IsFloorRoof())
@@ -171,7 +171,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
         static void SetRotatedParameter(FamilyInstance additionalElement, CustomJoinItemAnalyzed item)
         {
             BeamCreator.SetIsRotatedWhenByDefaultElementIsRotated90(additionalElement, ObsoleteNoggingSettingsMigrator.GetRotate90InObsoleteSystem(item.Item.JoinItemDefinition.Rotate90));
-            if (GLOBAL_STATE.FRAME_HOST_TYPE != FRAME_HOST_TYPE.Wall && !item.Item.JoinItemDefinition.Rotate90)
+            if (GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame && !item.Item.JoinItemDefinition.Rotate90)
             {
                 BeamCreator.SetIsRotated180(additionalElement, !item.Item.JoinItemDefinition.Rotate180);
             }

@@ -13,5 +13,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
         public AdditionalVerticalAdditionalStudCreateData(AdditionalVerticalInfo settings) : base(settings)
         {
         }
+
+        /// <summary>
+        /// A support stud runs between the beam below and the beam above it that it supports, so it is
+        /// placed where its line crosses an opening; other vertical members are not.
+        /// </summary>
+        public static bool IsAllowedToCrossOpenings(bool isSupportStud)
+        {
+            return isSupportStud;
+        }
     }
 }

@@ -12,11 +12,12 @@ using LanmeNo.Global;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Services;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
 {
-    public class FrameMarker
+    public partial class FrameMarker
     {
         private readonly FramingHost _frameHost;
         private readonly string _hostMark;
@@ -68,6 +69,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
             {
                 SetFramingMark(element, studType);
             }
+        }
+
+        /// <summary>The beams the provider holds, each with the marks of the stud type.</summary>
+        public void SetFramingMark<T>(IBeamProvider<T> beamProvider, StudType studType) where T : Element
+        {
+            if (beamProvider == null || _frameHost == null) return;
+            SetFramingMark(beamProvider.GetAllBeams(_frameHost.Document), studType);
         }
 
         public void SetFramingMark(Element element, StudMarkParameters markParameters, string hostMark)

@@ -23,7 +23,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile.CurtainWallModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
-using LanmeNo.Revit.FramingExtensions4D.UserControls.Wizards.Framing;
 using LanmeNo.Revit.MenuBuilder;
 using LanmeNo.Revit.UnitUtilities;
 using Autodesk.Revit.DB;

@@ -27,7 +27,7 @@ public class VerticalSupportStudInsertLineCalculator
             startPoint = ModifyStartPointForCheckingWithFramePolygon(frameManager, startPoint);
             var pointIsInFramePolygon = IsPointInFramePolygon(startPoint, frameManager, framePolygon);
             if (pointIsInFramePolygon)
-                vfs = frameManager.GetAdditionalVerticalSupportStudFrameSegment(currentSegment, additionalStudInsertLine);
+                vfs = frameManager.GetAdditionalVerticalSupportStudFrameSegment(currentSegment.CreatedSegment, additionalStudInsertLine);
         }
         catch { }
         return additionalStudInsertLine;

@@ -29,6 +29,47 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
       _frame        = frameManager.Frame;
       _frameHost    = frameManager.FrameHost;
     }
+    /// <summary>
+    /// The line of an additional stud standing on the point: from where a vertical through the point
+    /// enters the frame's profile (raised by the frame's bottom offset) up to where it next leaves it
+    /// (lowered by the top offset). The stud's segment is given only where its start lies inside the
+    /// frame polygon; null line when the vertical misses the profile.
+    /// </summary>
+    public static Line GetInsertLine(XYZ point, WallFramingManager wallFramingMngr, FamilySymbol symbol,
+      out VerticalFrameSegment verticalSegment, Bounding.FramePolygon framePolygon)
+    {
+      verticalSegment = null;
+      try
+      {
+        var bottomToTop = wallFramingMngr.Frame.CommonWallFrameInfo.FrameV.BottomToTop;
+        var startPoint  = GetStartPointRecalculatedSuchThatItIsInsideFrameProfile(point, wallFramingMngr);
+        var crossings   = new IntersectManager(wallFramingMngr.FrameHostProfile.Profile, wallFramingMngr.DatumPlane)
+          .Intersect(LineUtils.NewLineUnbound(startPoint, bottomToTop));
+        var topPoint = crossings?.FirstOrDefault(x => (x - startPoint).DotProduct(bottomToTop) > 0.001);
+        if (topPoint == null)
+        {
+          return null;
+        }
+        topPoint -= bottomToTop * wallFramingMngr.Frame.GetTopOffset();
+        if ((topPoint - startPoint).DotProduct(bottomToTop) <= 0.001)
+        {
+          return null;
+        }
+
+        var insertLine = wallFramingMngr.DatumPlane.PushCurveOnPlane(LineUtils.NewLineBound(startPoint, topPoint)) as Line
+                         ?? LineUtils.NewLineBound(startPoint, topPoint);
+        if (VerticalSupportStudInsertLineCalculator.IsPointInFramePolygon(startPoint, wallFramingMngr, framePolygon))
+        {
+          verticalSegment = new VerticalFrameSegment(insertLine);
+        }
+        return insertLine;
+      }
+      catch
+      {
+        return null;
+      }
+    }
+
     private static XYZ GetStartPointRecalculatedSuchThatItIsInsideFrameProfile(XYZ startPoint, WallFramingManager wallFramingMngr)
     {
       try
@@ -95,15 +136,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
         
         if(lockDirectionForm == MeasureDirection.FromStart)
         {
-          retPoint = wallFramingMngr.DatumPlane.OffsetPointOnLayerSurface(startP, wallFramingMngr.Frame.CommonWallFrameInfo.StartToEndDirection.GetXYZ(), offset, withMargin: false, isBasedOnEnv: true);
+          retPoint = wallFramingMngr.DatumPlane.OffsetPointOnLayerSurface(startP, wallFramingMngr.Frame.CommonWallFrameInfo.StartToEndDirection.GetXYZ(), offset, isVertical: false, pushOnPlane: true);
         }
         else if(lockDirectionForm == MeasureDirection.FromEnd)
         {
-          retPoint = wallFramingMngr.DatumPlane.OffsetPointOnLayerSurface(endP,   wallFramingMngr.Frame.CommonWallFrameInfo.EndToStartDirection.GetXYZ(),   offset, withMargin: false, isBasedOnEnv: true);
+          retPoint = wallFramingMngr.DatumPlane.OffsetPointOnLayerSurface(endP,   wallFramingMngr.Frame.CommonWallFrameInfo.EndToStartDirection.GetXYZ(),   offset, isVertical: false, pushOnPlane: true);
         }
         else
         {
-          retPoint = wallFramingMngr.DatumPlane.OffsetPointOnLayerSurface(startP, wallFramingMngr.Frame.CommonWallFrameInfo.StartToEndDirection.GetXYZ(), offset, withMargin: false, isBasedOnEnv: true);
+          retPoint = wallFramingMngr.DatumPlane.OffsetPointOnLayerSurface(startP, wallFramingMngr.Frame.CommonWallFrameInfo.StartToEndDirection.GetXYZ(), offset, isVertical: false, pushOnPlane: true);
         }
       }
       catch { }
