@@ -68,6 +68,12 @@ namespace LanmeNo.Geometry.Extensions
             return curves;
         }
         
+        /// <summary>The points where the curve meets the edges of the face.</summary>
+        public static List<XYZ> GetIntersectionsWtihFaceEdges(this Face face, Curve curve)
+        {
+            return face.GetEdgesAsCurves().GetIntersectionsWithCurves(curve);
+        }
+
         public static Plane GetPlane(this Face face)
         {
             XYZ? normal = FaceUtils.GetNormal(face);

@@ -51,7 +51,7 @@ public class AddDetailsInFrame
                 AssignDetailsConfiguration(frame, ObjectCopier.CloneXML(_detailsConfiguration));
                 var framer = FramingUpdater.GetUpdaterForFrame(wallsAndFramesIn.FrameHost, frame);
                 FramingUpdater.DeleteAllDetails(frame, _doc);
-                if (framer.UpdateDetails())
+                if (framer.UpdateDetails(true))
                     return Autodesk.Revit.UI.Result.Cancelled;
 
                 framer.GetFrameMarker().WriteFramingMarkForDetails(framer._frameManager.Frame);

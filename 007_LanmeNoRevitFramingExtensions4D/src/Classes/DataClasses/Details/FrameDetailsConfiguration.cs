@@ -27,6 +27,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Details
         [XmlIgnore]
         public bool IsValid { get; set; } = true;
 
+        /// <summary>Whether the configuration was taken from one framed wall to be modified there; not saved.</summary>
+        [XmlIgnore]
+        public bool IsModifyInstanceConfiguration { get; set; }
+
         public bool UpdateDetailsWithFrameUpdate { get; set; }
 
         public VerticalHolesInfo DetailsOnPlates { get; set; } = new VerticalHolesInfo();

@@ -66,7 +66,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Details
                 typesChecker.FindAndSetType(configuration.DetailsOnPlates, beamCache, materialType);
                 typesChecker.FindAndSetType(configuration.DetailsOnStud, beamCache, materialType);
                 typesChecker.FindAndSetType(configuration.HolesOnPlates, beamCache, materialType);
-                typesChecker.FindAndSetType(configuration.AdditionalDetails, beamCache, materialType);
+                configuration.AdditionalDetails?.AdditionalTabs?.ForEach(t => typesChecker.FindAndSetType(t.TypeInfo, beamCache, materialType));
             }
         }
 

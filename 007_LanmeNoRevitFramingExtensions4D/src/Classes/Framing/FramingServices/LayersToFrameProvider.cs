@@ -10,7 +10,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Types.
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Host;
 using LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
-using LanmeNo.Revit.FramingExtensions4D.Forms.Common;
+using LanmeNo.Revit.FramingExtensions4D.Forms;
 using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using Autodesk.Revit.DB;
 using Ac.Mui;

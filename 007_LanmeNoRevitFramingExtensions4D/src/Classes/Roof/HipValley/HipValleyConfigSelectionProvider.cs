@@ -3,7 +3,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Roof.HipValley {
     using LanmeNo.Common.ValueProviders.Interfaces;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Roof.ConfigsSelection;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Roof.HipValley.Mark;
-    using LanmeNo.Revit.FramingExtensions4D.Forms.Common;
+    using LanmeNo.Revit.FramingExtensions4D.Forms;
     using System.Linq;
 
     /// <summary>

@@ -291,10 +291,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
             }
             {
                 // Starts read-only only when ROTATE180_READONLY_WOOD is set and the configuration
-                // is not STUD, so stud configurations begin editable.
+                // is not Wood (the stud frame), so stud configurations begin editable.
                 var p = new RuleParameterExtended()
                 {
-                    ReadOnly = GLOBAL_SETTINGS.ROTATE180_READONLY_WOOD && ct != ConfigurationType.STUD,
+                    ReadOnly = GLOBAL_SETTINGS.ROTATE180_READONLY_WOOD && ct != ConfigurationType.Wood,
                     Name = "ruleRotate90",
                     Caption = $"{Ac.Mui.Localization.GetString("globalCaptionRotate90")}",
                     ValueString = Convert.ToString(_base.Rotate90)

@@ -20,7 +20,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
 using LanmeNo.Revit.FramingExtensions4D.Forms;
-using LanmeNo.Revit.FramingExtensions4D.Forms.Common;
 using LanmeNo.Revit.FramingExtensions4D.Forms.MarkupExtensions;
 using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using LanmeNo.Utilities;

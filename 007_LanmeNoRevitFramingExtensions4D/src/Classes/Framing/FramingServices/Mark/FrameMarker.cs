@@ -84,6 +84,24 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
         }
 
         /// <summary>
+        /// Every detail of the frame (details on horizontal members, on studs and joists, holes, and the
+        /// additional details on vertical faces), each with the marks of its group's stud type.
+        /// </summary>
+        public void WriteFramingMarkForDetails(TotalFrame frame)
+        {
+            if (frame == null || _frameHost == null) return;
+            var doc = _frameHost.Document;
+            foreach (var holesManager in new[] { frame.DetailsOnHorizontalManager, frame.DetailsOnStudsJoistsManager, frame.VerticalHoleManager })
+            {
+                if (holesManager?.VertHoleSettings != null)
+                    SetFramingMark(holesManager.GetAllBeams(doc), holesManager.VertHoleSettings.StudsType);
+            }
+
+            if (frame.AdditionalDetailsManager != null)
+                SetFramingMark(frame.AdditionalDetailsManager.GetAllBeams(doc), StudType.DetailsOnVerticalFace);
+        }
+
+        /// <summary>
         /// Where equal frames are not to share one assembly, writes the mark to the element's "FM HostSortMark",
         /// so that members of otherwise equal frames differ.
         /// </summary>
