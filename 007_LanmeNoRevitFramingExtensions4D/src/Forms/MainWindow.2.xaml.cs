@@ -39,7 +39,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model.Database;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split.StudSplit;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Split.StudSplit.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
@@ -48,7 +47,6 @@ using Ac.Gui.Controls;
 using Ac.Mui;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Views;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms;
 
@@ -591,26 +589,6 @@ public partial class MainWindow :
         this.WPF = new DefaultFrameInfoWPF(additionalElementInfo, totalWallFrame, doc, mode,
             this, beamCache, this._ft,
             formShowReason);
-        this.DataContext = (object) this.WPF.TreeTabs;
-        this.HideTreeViewAndSetFirstSelected();
-    }
-
-    /// <summary>
-    /// Stud-split entry point. It takes no beam cache and loads no mark config. splitStudSettingsVm
-    /// is whatever the DefaultFrameInfoWPF constructor returns through its own out parameter.
-    /// </summary>
-    public void Init(
-        StudSplitSettings splitSettings,
-        TotalFrame frame,
-        Document doc,
-        int mode,
-        FormShowReason formShowReason,
-        string tabCaption,
-        out SplitStudSettingsVm splitStudSettingsVm)
-    {
-        this.ProjectDocument = doc;
-        this.WPF = new DefaultFrameInfoWPF(splitSettings, frame, doc, mode, this,
-            this._ft, formShowReason, tabCaption, out splitStudSettingsVm);
         this.DataContext = (object) this.WPF.TreeTabs;
         this.HideTreeViewAndSetFirstSelected();
     }

@@ -17,7 +17,6 @@ using System.Windows.Media;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.BimCore.Services;
-using static LanmeNo.Revit.FramingExtensions4D.Enums.Enums;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
@@ -35,7 +34,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Openin
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Details;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.FramingDimensionConfig;
 using Tallenex.Revit.Framing4D.UI.ViewModels;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal.Service;
@@ -499,9 +497,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
         {
             if (e.Source is TextBox t)
             {
+                bool isValid = false;
                 var textValue = MyUnit.ConvertFromApiToVisibleStringValue(
                     MyUnit.ConvertLengthToApiFromVisibleStringValue(
-                        t.Text, ProjectDocument),
+                        t.Text, ProjectDocument, ref isValid),
                     ProjectDocument, SpecTypeId.Length);
                 t.Text = textValue;
                 t.GetBindingExpression(TextBox.TextProperty)?.UpdateSource();

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Connections.TConnection;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.Wpf.Styles.CustomTemplates.TabControls;
 using LanmeNo.ElementUtils;
