@@ -51,7 +51,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.SideCutO
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges.DeleteRidge;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges.MiddleStudRidge;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges.RidgeStud;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate.Common;
@@ -64,8 +63,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split.PlateSplitFromFrameEnds;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Wall;
-using LanmeNo.Revit.FramingExtensions4D.Utils;
 using LanmeNo.Revit.UnitUtilities.Enums;
 using LanmeNo.Utilities;
 using Autodesk.Revit.DB;

@@ -630,7 +630,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
             // Acts only in the DELETE_OTHER_NOT_DELETE_THIS mode. Every protection box that the
             // beam intersects has all its member elements deleted by uid; the boxes themselves
             // remain in the list.
-            if (_noggingInfo.DeleteOtherIntersectedElementsOptions.DeleteOtherElementsThenNoggingIntersectsThemResolveType == DeleteOtherElementsThenNoggingIntersectsThemResolveType.DELETE_OTHER_NOT_DELETE_THIS)
+            if (_noggingInfo.DeleteOtherIntersectedElementsOptions.DeleteOtherElementsThenNoggingIntersectsThemResolveType == ElementIntersectsBoundingBoxResolveType.Delete)
             {
                 // if the element that is intersected useally is the old one that was alredy intesected in plase wher should be a new element
                 // so it is better to delete it
@@ -662,20 +662,20 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
             }
             else
             {
-                return _noggingInfo.DeleteOtherIntersectedElementsOptions.DeleteOtherElementsThenNoggingIntersectsThemResolveType == DeleteOtherElementsThenNoggingIntersectsThemResolveType.DELETE_OTHER_NOT_DELETE_THIS
+                return _noggingInfo.DeleteOtherIntersectedElementsOptions.DeleteOtherElementsThenNoggingIntersectsThemResolveType == ElementIntersectsBoundingBoxResolveType.Delete
                 && frameHostSideBoxes.Any(sideBox => sideBox.IsIntersecting(beam, false));
             }
         }
 
         /// <summary>
-        /// Null settings leave both ends unchanged; each end is marked extended only when its state
-        /// is INCLUDED, and is cleared otherwise.
+        /// Null settings leave both ends unchanged; each end is marked extended only when its type
+        /// is other than NoExtend, and is cleared otherwise.
         /// </summary>
         public static void SetExtendedEnds(Element element, ExtendEndsData? settings)
         {
             if (settings == null) return;
-            BeamEndExtendService.SetStartExtended(element, settings.ExtendStart == ExtendState.INCLUDED);
-            BeamEndExtendService.SetEndExtended(element, settings.ExtendEnd == ExtendState.INCLUDED);
+            BeamEndExtendService.SetStartExtended(element, settings.ExtendStart != ExtendEndType.NoExtend);
+            BeamEndExtendService.SetEndExtended(element, settings.ExtendEnd != ExtendEndType.NoExtend);
         }
     }
 
