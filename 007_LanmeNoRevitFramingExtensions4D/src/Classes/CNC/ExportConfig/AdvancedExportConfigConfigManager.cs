@@ -6,7 +6,6 @@ using LanmeNo.Repository.Common;
 using LanmeNo.Utilities;
 using LanmeNo.CommonControls.UI.GetValueViews;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Configuration;
-using LanmeNo.CommonControls.UI.TreeConfiguration.Controls.ViewModels.TreeConfig;
 using LanmeNo.Repository.Configuration;
 using LanmeNo.Common.Filtering.Model;
 using Autodesk.Revit.DB;

@@ -6,6 +6,7 @@ using LanmeNo.CollectionExtensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Cache;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Library;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
