@@ -3,17 +3,17 @@
  * identification and user attribute settings the export applies to frames, sheathing and sidings,
  * saved as one XML file in the advanced configurations folder of the CNC configurations.
  * Settings missing from a file read back are filled with the defaults.
- * This piece holds the configuration's identity, its files and the settings whose types are built;
- * the other settings stand in AdvancedConfigVM.Settings.cs.
  */
+using System.Collections.Generic;
 using System.IO;
+using System.Xml.Serialization;
 using LanmeNo.Repository.Configuration;
 using LanmeNo.Utilities.AppDomainUtils;
 using LanmeNo.Wpf.Extensions.Base;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
 {
-    public partial class AdvancedConfigVM : BindableBase, IXmlConfiguration
+    public class AdvancedConfigVM : BindableBase, IXmlConfiguration
     {
         private const string FolderName = "Advanced Configurations";
 
@@ -25,6 +25,18 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
 
         /// <summary>The user attributes written for the panels, the structural framing and the sheathing.</summary>
         public UserAttributesByText UserAttributesByText { get; set; }
+
+        public List<SidingNailingConfig> SidingNailingSettings { get; set; }
+
+        public MainFrameConfiguration MainFrameConfig { get; set; }
+
+        public SecondaryFramingConfiguration SecondaryFramingConfig { get; set; }
+
+        public SheathingNestingConfig SheathingNestingConfigSettings { get; set; }
+
+        /// <summary>SheathingNestingConfigSettings as its tab edits them; read back into the settings when the configuration is saved.</summary>
+        [XmlIgnore]
+        public SheathingNestingConfigViewModel SheathingNestingConfigVm { get; set; }
 
         /// <summary>The folder of the advanced configurations in the CNC configurations folder parentConfigDirectory.</summary>
         public static string GetPath(string parentConfigDirectory) => Path.Combine(parentConfigDirectory, FolderName);
@@ -44,10 +56,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
         public void AddMissingConfigItems()
         {
             UserAttributesByText ??= new UserAttributesByText();
-            AddMissingSettings();
+            if (SidingNailingSettings == null || SidingNailingSettings.Count == 0)
+            {
+                SidingNailingSettings = new List<SidingNailingConfig> { SidingNailingConfig.InitNew() };
+            }
+            MainFrameConfig ??= new MainFrameConfiguration();
+            SecondaryFramingConfig ??= SecondaryFramingConfiguration.InitNew();
+            SheathingNestingConfigSettings ??= new SheathingNestingConfig();
         }
-
-        /// <summary>Fills the settings of AdvancedConfigVM.Settings.cs missing from a file read back.</summary>
-        partial void AddMissingSettings();
     }
 }

@@ -7,6 +7,7 @@ using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using LanmeNo.Common.Filtering.Implementations;
 using LanmeNo.Common.Filtering.Interfaces;
+using LanmeNo.Common.Filtering.Model;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
@@ -14,6 +15,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
     public class MembersFilter
     {
         public FilteringRules FilterRules { get; set; }
+
+        /// <summary>FilterRules as its tab edits them; read back into the rules when the configuration is saved.</summary>
+        [XmlIgnore]
+        public FilteringBy3ViewModel<Element, Parameter, object> FilterRulesVm { get; set; }
 
         [XmlIgnore]
         public IFilter<Element> Filter { get; set; } = new EmptyFilter<Element>();
