@@ -1,9 +1,11 @@
 /*
  * The filters of the main frame's nailing in an advanced configuration: which rotated plates are
  * nailed, and to which studs.
+ * The filters the export builds from the rules are not stored; while none is built, every member passes.
  */
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
+using LanmeNo.Common.Filtering.Interfaces;
 using LanmeNo.Common.Filtering.Model;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 
@@ -21,5 +23,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
 
         [XmlIgnore]
         public FilteringBy3ViewModel<Element, Parameter, object> RotatedPlatesStudsNailingFiltersVm { get; set; }
+
+        [XmlIgnore]
+        public IFilter<Element> RotatedPlatesNailingFilter { get; set; }
+
+        [XmlIgnore]
+        public IFilter<Element> RotatedPlatesStudsNailingFilter { get; set; }
     }
 }
