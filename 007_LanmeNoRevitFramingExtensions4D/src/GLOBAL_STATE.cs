@@ -18,6 +18,9 @@ namespace LanmeNo.Revit.FramingExtensions4D
 
         public static bool SMART_WALLS;
 
+        /// <summary>The kind of construction the running tool frames; the CNC export sets Export.</summary>
+        public static WallPlusType WPT = WallPlusType.Wood;
+
         public static bool IsRockwoolTool;
 
         /// <summary>Whether the framing configuration shown in the settings window is a predefined (locked) one.</summary>

@@ -14,6 +14,10 @@ namespace LanmeNo.Revit.FramingExtensions4D
         /// </summary>
         Steel = 1,
         WoodAndSteel = 2,
-        Concrete = 3
+        Concrete = 3,
+        /// <summary>
+        /// Set by the CNC export while it runs
+        /// </summary>
+        Export = 4
     }
 }

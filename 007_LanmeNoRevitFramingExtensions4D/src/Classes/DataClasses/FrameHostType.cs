@@ -11,6 +11,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         TrussFrame,
         RafterFrame,
         CltFrame,
-        Invalid
+        Invalid,
+        /// <summary>
+        /// The CNC export's: it works on hosts of every kind, and each export then sets the kind
+        /// of its own hosts.
+        /// </summary>
+        HostType
     }
 }

@@ -18,6 +18,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Symbols
         public static Element CurrentFrameHost { get; set; }
 
         /// <summary>
+        /// Whether the notice that a type could not be made has been shown already; set while an
+        /// export runs, so the notice is not shown for it.
+        /// </summary>
+        public static bool ErrorMessageShownDisabledTypeCreation { get; set; }
+
+        /// <summary>
         /// width and depth of 0 or less keep the type's own. With swapWidthAndDepth the two are
         /// asked for the other way round; with onlyFind no type is made. depthDefinedByLayer (the
         /// depth is the layer's the member stands in, not the type's) changes nothing in the search.

@@ -54,6 +54,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailin
             }
         }
 
+        /// <summary>
+        /// The stored default set; the first saved set when none is the default, a new set when
+        /// none is saved.
+        /// </summary>
+        public static CncNailingConfigurationVM GetConfig()
+        {
+            return CncNailingSettingsConfigurationRepository.GetConfigurationsRepository().GetDefaultConfiggg();
+        }
+
         public void AddMissingConfigItems()
         {
             if (CncNailingSettings == null)
