@@ -16,6 +16,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         /// The CNC export's: it works on hosts of every kind, and each export then sets the kind
         /// of its own hosts.
         /// </summary>
-        HostType
+        HostType,
+        /// <summary>A brace wall: its details face the other way (DetailsUpdaterBase).</summary>
+        BRACE_WALL
     }
 }

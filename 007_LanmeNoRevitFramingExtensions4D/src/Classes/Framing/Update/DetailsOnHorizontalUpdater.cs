@@ -155,7 +155,7 @@ public class DetailsOnHorizontalUpdater : DetailsUpdaterBase
                         //  project vector
                         Curve projVectorOnBeam = vBeam.LocationCurve.CurveProjectionOnPlane(onBeamPlane);
                         //  line intersection point
-                        XYZ? intersectionPoint = onBeam.GetCurvesIntersectionPoint(projVectorOnBeam.MakeUnbound());
+                        XYZ? intersectionPoint = onBeam.GetCurvesIntersectionPoint(CurveUtils.MakeUnbound(projVectorOnBeam));
                         if (intersectionPoint != null)
                         {
                             if (top == true)
@@ -278,7 +278,7 @@ public class DetailsOnHorizontalUpdater : DetailsUpdaterBase
                                         //  project vector
                                         Curve projVectorOnBeam = vBeam.LocationCurve.CurveProjectionOnPlane(onBeamPlane);
                                         //  line intersection point
-                                        XYZ? intersectionPoint = onBeam.GetCurvesIntersectionPoint(projVectorOnBeam.MakeUnbound());
+                                        XYZ? intersectionPoint = onBeam.GetCurvesIntersectionPoint(CurveUtils.MakeUnbound(projVectorOnBeam));
                                         if (intersectionPoint != null)
                                         {
                                             if (intersectionPoint.DistanceTo(vBeam.LocationCurve.GetEndPoint(0))

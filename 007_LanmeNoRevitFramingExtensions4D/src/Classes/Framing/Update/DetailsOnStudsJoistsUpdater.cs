@@ -41,11 +41,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
         {
             try
             {
-#if REVIT2026_OR_GREATER
                 frameBottomToTopDirection = framingUpdater._frameManager.DatumPlane.BottomToTop;
-#else
-                frameBottomToTopDirection = framingUpdater._frameManager.DatumPlane.BottomToTop.GetXYZ();
-#endif
                 frame.DetailsOnStudsJoistsManager.VertHoleSettings.InitAdditionalTabs(true, true);
                 foreach (var vertHole in new[] { frame.DetailsOnStudsJoistsManager.VertHoleSettings }.Concat(frame.DetailsOnStudsJoistsManager.VertHoleSettings.AdditionalTabs))
                 {

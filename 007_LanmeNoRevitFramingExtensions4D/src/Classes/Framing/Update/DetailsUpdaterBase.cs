@@ -97,7 +97,7 @@ public class DetailsUpdaterBase
         FacingOfDetailsMustPointTo = datumPlane.Normal;
         FrameBottomToTopDirection = datumPlane.BottomToTop;
         FrameStartToEndDirection = frame.CommonWallFrameInfo.StartToEndDirection.GetXYZ();
-        if (GLOBAL_STATE.FRAME_HOST_TYPE == FRAME_HOST_TYPE.BRACE_WALL)
+        if (GLOBAL_STATE.FRAME_HOST_TYPE == FrameHostType.BRACE_WALL)
         {
             FacingOfDetailsMustPointTo = FacingOfDetailsMustPointTo.Negate();
         }
@@ -161,7 +161,7 @@ public class DetailsUpdaterBase
             bool firstLeft = false;
             if (VertHoleSettings.IsAnythingToCut(_isRunningFromSeparateAddDetailsCommand))
             {
-                FamilySymbol framingSymbol = VertHoleSettings.GetFramingSymbol(doc, wallsProfile);
+                FamilySymbol framingSymbol = VertHoleSettings.GetFramingSymbol(doc, wallsProfile.GetCurrentLayerWidth());
                 if (Progress.IsShown && Progress.WasTerminatedByUser)
                 {
                     return;
@@ -307,7 +307,7 @@ public class DetailsUpdaterBase
                             }
 
                             List<Line> axLines;
-                            if (!facesByFacing.Any() && !facesByFacingNegated.Any() && (axLines = supportBeam.Beam.GetLinesAll(filterByVisibility: true).Where((Line l) => l.GraphicsStyleId != ElementId.InvalidElementId).Where((Line x) => doc.GetElement(x.GraphicsStyleId)?.Name.Contains("Axis") ?? false)
+                            if (!facesByFacing.Any() && !facesByFacingNegated.Any() && (axLines = LineUtils.GetLinesAll(supportBeam.Beam, includeNotVisible: false).Where((Line l) => l.GraphicsStyleId != ElementId.InvalidElementId).Where((Line x) => doc.GetElement(x.GraphicsStyleId)?.Name.Contains("Axis") ?? false)
                                 .ToList()).Any())
                             {
                                 connectedToTheEndOfAnotherAxis = true;
@@ -556,8 +556,8 @@ public class DetailsUpdaterBase
                 List<Face> faces = hostBeam.GetFacesAll(out var comp);
                 XYZ sdr = faceSearchDirection;
                 List<PlanarFace> facingsdr = FindPlannarFacesByDirection(doc, ref sdr, comp, faces, useNegatedVector: false);
-                List<Tuple<Face, XYZ>> intersectingFaces = LineUtils.NewLineUnbound(insertPoint + pushToEdgeVec.Negate() * 0.001, sdr)
-                    .GetIntersectingFaces(facingsdr.Cast<Face>().ToList());
+                List<Tuple<Face, XYZ>> intersectingFaces = IntersectionUtils.GetIntersectingFaces(LineUtils.NewLineUnbound(insertPoint + pushToEdgeVec.Negate() * 0.001, sdr),
+                    facingsdr.Cast<Face>().ToList());
                 Tuple<Face, XYZ> biggestFace = intersectingFaces.OrderBy((Tuple<Face, XYZ> x) => x.Item1.Area).LastOrDefault();
                 if (biggestFace != null)
                 {
@@ -1401,7 +1401,7 @@ public class DetailsUpdaterBase
     {
         Plane pln = PlaneUtils.NewPlane(normalOfFace, originOfFace);
         Curve lcHostBeam = hostBeam.GetLocationCurveCurveAsCopy();
-        return lcHostBeam.CurvePlaneIntersection(pln, originOfFace);
+        return IntersectionUtils.CurvePlaneIntersections(lcHostBeam, pln, true).OrderBy(p => p.DistanceTo(originOfFace)).FirstOrDefault();
     }
 
     public static XYZ GetIntersectionPointOnFaceByLine(FamilyInstance hostBeam, XYZ normalOfFace, XYZ originOfFace)
@@ -1413,7 +1413,7 @@ public class DetailsUpdaterBase
     private static XYZ GetIntersectionPointOnFaceByLine(XYZ normalOfFace, XYZ originOfFace, Curve lcLine)
     {
         Plane pln = PlaneUtils.NewPlane(normalOfFace, originOfFace);
-        return lcLine.CurvePlaneIntersection(pln, originOfFace);
+        return IntersectionUtils.CurvePlaneIntersections(lcLine, pln, true).OrderBy(p => p.DistanceTo(originOfFace)).FirstOrDefault();
     }
 
     protected Element InsertHole(Document doc, TotalFrame totalWallFrame, FamilySymbol framingSymbol, string hostSegmentUID, FamilyInstance topBeam, FaceAndTransfom faceForInsert, Tuple<XYZ, CurveAndVerticalSegment> intersect, XYZ insertPoint, XYZ _frameStartToEndDir, OffsetFromType offsetTypeLeftRightOrCenter, VirtualBeam supportBeam, bool isDetailFromStud = true, InsertLocation insertLocation = InsertLocation.None)
@@ -1553,7 +1553,7 @@ public class DetailsUpdaterBase
             XYZ upSegment = detail.HandOrientation.CrossProduct(detailFacing);
             bool dirToNegate = false;
             double rotationAngleStudDetail = BeamCreator.GetSectionRotation(hostBeam);
-            if (GLOBAL_STATE.FRAME_HOST_TYPE != FRAME_HOST_TYPE.BRACE_WALL)
+            if (GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.BRACE_WALL)
             {
                 if (DoubleUtilities.IsDoublesEqual(rotationAngleStudDetail, 0.0))
                 {
@@ -1799,7 +1799,7 @@ public class DetailsUpdaterBase
                 if (lcToPlane is Arc)
                 {
                     lc = (lcToPlane as Arc).MoveArcOnPlaneWithOrigin(insertPoint);
-                    lc = lc.MakeUnbound();
+                    lc = CurveUtils.MakeUnbound(lc);
                 }
                 else
                 {
@@ -1807,7 +1807,7 @@ public class DetailsUpdaterBase
                     lc = LineUtils.NewLineBound(insertPoint + dirU.Negate() * 10.0, insertPoint + dirU * 10.0);
                 }
 
-                ip = lc.CurvePlaneIntersection(PlaneUtils.NewPlane(nm, org), insertPoint, false);
+                ip = IntersectionUtils.CurvePlaneIntersections(lc, PlaneUtils.NewPlane(nm, org)).OrderBy(p => p.DistanceTo(insertPoint)).FirstOrDefault();
                 if (ip == null && insertLocation.IsLocationOnSideFaces())
                 {
                     ip = ProjectionUtils.PointProjectionOnPlane(PlaneUtils.NewPlane(nm, org), insertPoint);
