@@ -141,8 +141,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
             return result;
         }
 
-        /// <summary>Where the line meets the outline (and, with includeOpenings, the openings' headers and
-        /// sills); null when it meets nothing. Given a direction, each curve met is turned to run along
+        /// <summary>Where the line meets the vertical members and the outline (and, with includeOpenings,
+        /// the openings' headers and sills), in order along the line; null when it meets nothing. Given a direction, each curve met is turned to run along
         /// it; given a datum plane, the line is taken in the plane's normal as the frame's.</summary>
         public List<CurveAndSegmentInfo> GetIntersections(Curve line, bool includeOpenings, XYZ neededCurveDirection = null, FrameDatumPlane datumPlane = null)
         {
@@ -157,7 +157,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
             }
 
             var result = new List<CurveAndSegmentInfo>();
-            IEnumerable<CurveAndSegmentInfo> outline = includeOpenings ? Outline.Concat(OpeningOutline) : Outline;
+            IEnumerable<CurveAndSegmentInfo> verticals = VerticalAndOpenings.Where(v => v?.C != null).Select(v =>
+                new CurveAndSegmentInfo(v, new SegmentInfo(v.Seg), null, v.ElementUsedToGenerateCurve, v.OpeningUid, v.JoinedOpeningUid));
+            IEnumerable<CurveAndSegmentInfo> outline = verticals.Concat(includeOpenings ? Outline.Concat(OpeningOutline) : Outline);
             foreach (CurveAndSegmentInfo item in outline)
             {
                 XYZ p = item.C == null ? null : item.C.GetCurvesIntersectionPoint(Flatten(line, item.C));
@@ -173,7 +175,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
                 }
             }
 
-            return result.Any() ? result : null;
+            XYZ origin = (line as Line)?.Origin ?? line.GetEndPoint(0);
+            XYZ along = (line as Line)?.Direction ?? line.GetVectorOfCurve();
+            return result.Any() ? result.OrderBy(x => (x.Point - origin).DotProduct(along)).ToList() : null;
         }
 
         private static IEnumerable<FrameOpening> GetOpenings(TotalFrame frame) =>
