@@ -185,7 +185,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile
 
         /// <summary>The vertical members that meet the curve, with the meeting point on it, from the
         /// frame's start to its end.</summary>
-        public List<Tuple<XYZ, CurveAndVerticalSegment>> GetVerticalIntersections(Curve horizontal)
+        private List<Tuple<XYZ, CurveAndVerticalSegment>> GetVerticalIntersections(Curve horizontal)
         {
             var result = new List<Tuple<XYZ, CurveAndVerticalSegment>>();
             if (horizontal == null)
