@@ -15,7 +15,7 @@ using LanmeNo.Utilities;
 
 namespace LanmeNo.WorkshopDrawings.Dimensioning.Text
 {
-    public class PointsAndTransform
+    public partial class PointsAndTransform
     {
         public List<XYZ> Points { get; set; }
 

@@ -3,7 +3,8 @@
  * across the frame) gets one nogging for each bay it crosses: from the centre line of one vertical
  * member of the frame (stud, frame end, opening stud, as TotalFrameUtils.GetVerticalLinesAndBeams gives
  * them) to the next one along the row, joined to both. Bays too short for a nogging (the members
- * touch), outside the frame polygon or crossing an opening are skipped. Written from its callers
+ * touch), outside the frame polygon or crossing an opening are skipped (those crossing an opening are kept
+ * when the manager is set to create the omitted horizontals). Written from its callers
  * (AdditionalHorizontalShortNoggingsCreator, NoggingsUpdater).
  */
 using System;
@@ -25,12 +26,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging
 {
     public partial class TwoArrayNoggingsManager
     {
-        private const double Tolerance = 0.001;
+        protected const double Tolerance = 0.001;
 
-        private readonly NoggingsManager _noggingsManager;
-        private readonly FramingHost _frameHost;
+        protected readonly NoggingsManager _noggingsManager;
+        protected readonly FramingHost _frameHost;
         private readonly FramePolygon _framePolygon;
-        private readonly TotalFrame _frame;
+        protected readonly TotalFrame _frame;
         private readonly ConfigurationType _configurationType;
 
         private HostObjectProfileInLayer _profile;
@@ -51,13 +52,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging
         }
 
         public void InitData(HostObjectProfileInLayer profile, List<OrientedXYZBox> openingBoxes, List<OrientedXYZBox> openingBoxesRealHeight,
-            WallFramingManager frameManager, FramingUpdater framingUpdater)
+            WallFramingManager frameManager, FramingUpdater framingUpdater, bool createOmittedHorizontals = false)
         {
             _profile = profile;
             _openingBoxes = openingBoxes ?? new List<OrientedXYZBox>();
             _openingBoxesRealHeight = openingBoxesRealHeight ?? new List<OrientedXYZBox>();
             _frameManager = frameManager;
             _framingUpdater = framingUpdater;
+            _createOmittedHorizontals = createOmittedHorizontals;
         }
 
         /// <summary>
@@ -97,7 +99,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging
                 var middle = (start.Item2 + end.Item2) / 2;
                 if (_framePolygon != null && !_framePolygon.IsPointInFrame(middle, true))
                     continue;
-                if (OrientedXyzBoxUtils.IsLineIntersectingBoxes(line, _openingBoxes, false))
+                if (!_createOmittedHorizontals && OrientedXyzBoxUtils.IsLineIntersectingBoxes(line, _openingBoxes, false))
                     continue;
 
                 result.Add(new HorizontalFrameSegment(line, result.Count, FrameSide.Undefined)

@@ -78,14 +78,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging
                                    horizontalData.CreatedSegment, horizontalBeam);
                                if (settings!=null)
                                {
-                                   if (settings.ExtendEnds.ExtendStart==ExtendStart.ToFace ||
-                                       settings.ExtendEnds.ExtendEnd==ExtendEnd.ToFace)
+                                   if (settings.ExtendEnds.ExtendStart==ExtendEndType.ToFace ||
+                                       settings.ExtendEnds.ExtendEnd==ExtendEndType.ToFace)
                                    {
                                        var tolerance = -0.0001;
 
                                        insertLine = insertLine.LengthenLine(
-                                           settings.ExtendEnds.ExtendStart == ExtendStart.ToFace ? (tolerance) : 0,
-                                            settings.ExtendEnds.ExtendEnd == ExtendEnd.ToFace ? (tolerance) : 0);
+                                           settings.ExtendEnds.ExtendStart == ExtendEndType.ToFace ? (tolerance) : 0,
+                                            settings.ExtendEnds.ExtendEnd == ExtendEndType.ToFace ? (tolerance) : 0);
                                    }
 
 

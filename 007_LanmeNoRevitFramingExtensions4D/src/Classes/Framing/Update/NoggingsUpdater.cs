@@ -26,7 +26,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using static LanmeNo.Revit.FramingExtensions4D.Classes.GlobalSettings;
+    using static LanmeNo.Revit.FramingExtensions4D.GLOBAL_SETTINGS;
 
     /// <summary>
     /// Noggings updater.

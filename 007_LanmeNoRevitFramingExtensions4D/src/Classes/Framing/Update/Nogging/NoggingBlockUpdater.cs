@@ -446,7 +446,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
                 {
                     FamilyInstance fis = splittedBeam.GetBeam(_doc) as FamilyInstance;
 
-                    if(DeleteStudService.DeleteStudIfHasDeleteSetting(splittedBeam, _doc, segment.ProfileCurve, intersected: true) == false)
+                    if(DeleteStudService.DeleteStudIfHasDeleteSetting(splittedBeam, _doc, segment.ProfileCurve, onlyFramingBeam: true) == false)
                     {
                         segment.ProfileCurve.SetCurve(splittedBeam.LocationCurve.GetLine());
 

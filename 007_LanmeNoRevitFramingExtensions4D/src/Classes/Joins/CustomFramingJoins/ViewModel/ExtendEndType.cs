@@ -1,5 +1,6 @@
 /*
- * When a member's end is marked extended: never, at an L connection, at a T connection, or at any connection.
+ * When a member's end is marked extended: never, at an L connection, at a T connection, or at any connection;
+ * ToFace: extended to the face of the member it meets (VerticalFreeNoggingsFromHorSplitter).
  */
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel
 {
@@ -8,6 +9,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Vie
         NoExtend,
         ExtendWhenLConnection,
         ExtendWhenTConnection,
-        ExtendWhenAnyConnection
+        ExtendWhenAnyConnection,
+        ToFace
     }
 }
