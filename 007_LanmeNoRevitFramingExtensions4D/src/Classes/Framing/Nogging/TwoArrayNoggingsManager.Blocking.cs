@@ -3,12 +3,15 @@
  * noggings are checked against, and the split studs of a vertical free nogging frame. Each stud the
  * splitter names is cut where the virtual lines of the profile (the horizontals and splits that cross
  * it) meet it; every piece longer than the gap becomes one segment, the gap left open at each cut.
- * Written from its callers (NoggingsUpdater); waits on FrameAsCurveModel and CalculatedOuterProfile.
+ * The frame as curves is made on first use when no one set it. Written from its callers
+ * (NoggingsUpdater); waits on FrameAsCurveModel and CalculatedOuterProfile (Framing.Nogging.Profile).
  */
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging
@@ -20,8 +23,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging
         public List<HorizontalFrameSegment> CalculateNeededNoggings(VerticalFreeNoggingsFromHorSplitter splitter)
         {
             var result = new List<HorizontalFrameSegment>();
-            if (splitter == null || BlockingProffile == null)
+            if (splitter == null || _frame == null || _frameHost == null)
                 return result;
+            var settings = _noggingsManager?.Settings?.Settings;
+            BlockingProffile ??= new FrameAsCurveModel(settings, _frameHost.Document, _frame, _profile?.ProfilePlane, _frameManager, _framingUpdater,
+                settings?.IsLongBays() == true ? NoggingBridgingMode.Long : NoggingBridgingMode.Short, cutOpenings: true, addAllHor: false,
+                isNoggingBasedInsertion: true, isHoles: false, addSegmentedByHostStuds: false, _openingBoxes, null, null, null);
 
             var calculated = BlockingProffile.GetCalculated(false, isHoles: false);
             foreach (var stud in splitter.GetSplitedStudsLines(ref calculated))
