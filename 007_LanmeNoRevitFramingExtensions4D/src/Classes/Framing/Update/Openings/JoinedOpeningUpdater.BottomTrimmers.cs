@@ -18,7 +18,6 @@ using Document = Autodesk.Revit.DB.Document;
 using CurveElement = Autodesk.Revit.DB.CurveElement;
 using ElementId = Autodesk.Revit.DB.ElementId;
 using View = Autodesk.Revit.DB.View;
-using JustificationType = Autodesk.Revit.DB.JustificationType;
 using FamilyInstance = Autodesk.Revit.DB.FamilyInstance;
 using FrameSide = LanmeNo.Revit.FramingExtensions4D.Frame.FrameSide;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins;

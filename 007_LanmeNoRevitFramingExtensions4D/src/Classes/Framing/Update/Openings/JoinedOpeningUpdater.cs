@@ -119,7 +119,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings
                             lastInBetweenIsMostRight,
                             jOpening.LeftTrimmerManager.CustomTrimmerType,
                             jOpening.RightTrimmerManager.CustomTrimmerType)
-                            .LengthenSillCrippleZone(sillLine);
+                            .LengthenSillCrippleZone(sillLine, null);
                     }
                     catch
                     {
@@ -140,7 +140,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings
                             
                             if (forBottomCrippleTrimmer.UseFirstTrimerTypeForBottomCripple)
                             {
-                                var firstConnection = forBottomCrippleTrimmer.GetFirstSymbol(_doc, _coreLayerWidth, connection);
+                                var firstConnection = forBottomCrippleTrimmer.GetFirstSymbol(_doc, _coreLayerWidth, connection, true);
                                 if (firstConnection != null)
                                 {
                                     connection = firstConnection;

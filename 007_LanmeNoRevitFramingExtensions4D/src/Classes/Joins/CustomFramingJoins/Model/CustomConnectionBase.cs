@@ -23,7 +23,7 @@ using Prism.Events;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model
 {
-    public class CustomConnectionBase
+    public partial class CustomConnectionBase
     {
         /// <summary>
         /// The name of a join that no configuration of the database stands behind.

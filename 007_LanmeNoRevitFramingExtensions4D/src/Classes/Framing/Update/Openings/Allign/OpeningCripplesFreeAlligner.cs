@@ -40,7 +40,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Alli
                     var rightToLeft = _frame.CommonWallFrameInfo.EndToStartDirection.GetXYZ();
                     var topCrippleStartPoint = crippleManager.GetCrippleStartPoint(_frame, _doc, false, fOpening);
                     var studOnWall = _frame
-                        .GetStudAndAdditionalStudSegmentsSortedFromStart(_doc).ToList();
+                        .GetStudAndAdditionalStudSegmentsSortedFromStart(_doc, null).ToList();
                     if (studOnWall.Count > 1)
                     {
                         // Distances are signed, so studs behind the start point come out negative

@@ -149,11 +149,12 @@ public class ComplexHeaderSillBase : BottomPlateUpdater
     }
     private BottomProfileModel GetHeaderProfileModel(ProfileCurveModel openingInfoProfileOfOpening, Action<BottomProfileModel> addSideOffset, RidgeBlock crippleRidgeBlock)
     {
-        BottomProfileModelCalculator calculator = new BottomProfileModelCalculator(DatumPlane, null, null, Frame, DatumPlane.FrameHost);
+        BottomProfileModelCalculator calculator = new BottomProfileModelCalculator(DatumPlane, null, null, Frame, DatumPlane.FrameHost,
+            _frameManager.FrameHostProfile.GetCurrentLayerWidth(), _frameManager.ProfileCurvesWithJoinedSlopedFaceInfo);
         calculator.UseCenterAnSplitToLeftRightSegmnetGroups = false;
         BottomProfileModel model = calculator
-            .GetBottomProfileModel(openingInfoProfileOfOpening, null, isSill: !_isHeader, _rotateBySlope, crippleRidgeBlock: crippleRidgeBlock,
-                isTop: true, bypassShortCut: !_isHeader);
+            .GetBottomProfileModel(openingInfoProfileOfOpening, null, fromTop: true, rotateBySlopeExternal: _rotateBySlope, externalRidgeBlock: crippleRidgeBlock,
+                isOpeningProfile: true, isSillFrame: !_isHeader);
         if (addSideOffset is not null)
         {
             addSideOffset(model);

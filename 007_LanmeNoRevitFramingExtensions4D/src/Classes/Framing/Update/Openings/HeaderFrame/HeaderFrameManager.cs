@@ -59,7 +59,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
         // Only the bottom offset is zeroed, so the opening's top curves stay in place while the
         // sides and top take the recalculated offsets.
         offset.BottomOffset = 0;
-        profile.OffsetProfileCurveModel(offset, datumPlane);
+        ProfileCurveModelOffseter.OffsetProfileCurveModel(profile, offset, datumPlane);
         // The split reads the unoffset opening curves and header segment; only the side lines it
         // copies come from the offset profile.
         List<ProfileCurveModelWithTriangleData> profiles = SplitInTriangles(fOpening, doc, topProfileCurves, datumPlane, topSegmentCurve, profile);

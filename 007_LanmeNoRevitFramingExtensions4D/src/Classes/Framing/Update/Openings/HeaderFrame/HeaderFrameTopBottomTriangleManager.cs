@@ -81,7 +81,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
                 var bottomLines = beams.Select(x => new bi<FamilyInstance, Line, List<XYZ>>(x, x.GetLocationCurveLineAsCopy(), new List<XYZ>())).ToList();
                 var topLines = topBeams.Select(x => new bi<FamilyInstance, Line, List<XYZ>>(x, x.GetLocationCurveLineAsCopy(), new List<XYZ>())).ToList();
 
-                if (GLOBAL_STATE.FRAME_HOST_TYPE != Frame.FrameTypeEnum.Wall)
+                if (GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame)
                 {
                     // For non-wall hosts, a side with no beams is given a line with no beam, taken
                     // from the bottom segment or the top profile, so the other side can still find

@@ -23,8 +23,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.SideCutOutOpening;
 
-using static LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.FormulaList.Formula;
-using static LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.FormulaList;
 using static LanmeNo.Revit.FramingExtensions4D.Frame.FrameSide;
 using Autodesk.Revit.UI.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
@@ -34,7 +32,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Header;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
-using static LanmeNo.Revit.FramingExtensions4D.Classes.Enums.HeaderDirectionExtStrategy;
 using System.Linq.Expressions;
 using CsvHelper;
 

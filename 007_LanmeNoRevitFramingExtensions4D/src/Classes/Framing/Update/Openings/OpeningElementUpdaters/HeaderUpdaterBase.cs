@@ -19,7 +19,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Joins;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Geometry;
-using static LanmeNo.Revit.FramingExtensions4D.Classes.Utils.BeamSizeCalculator;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Services;

@@ -12,7 +12,6 @@ using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.StorageClasses;
 using LanmeNo.Geometry;
-using LanmeNo.GeometryAnalyzer.Extensions.Intersect;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer;

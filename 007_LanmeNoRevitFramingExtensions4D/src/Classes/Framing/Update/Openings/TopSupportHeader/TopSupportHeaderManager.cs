@@ -133,7 +133,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.TopS
                         // projection.
                         var innerTopCurve = lineLocation;
 
-                        lineLocation = lineLocation.MakeUnbound() as Line;
+                        lineLocation = CurveUtils.MakeUnbound(lineLocation) as Line;
                         
                         if (hasLineDirectionSlope)
                         {

@@ -14,7 +14,6 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Joins.Sides.SidePushAlign.Studs;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Openings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Services;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Cripples.Lengthen;

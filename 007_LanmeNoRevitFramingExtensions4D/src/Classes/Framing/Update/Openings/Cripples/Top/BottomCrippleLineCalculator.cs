@@ -181,7 +181,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Crip
             var calculatedEndPoint = startPointOnOpeningProfile + this._frame.CommonWallFrameInfo.FrameV.BottomToTop.Negate() * this._openingSill.GetTopOffsetForBottomTrimmer(this._openingData.Offsets.BottomOffset, out topOffset);
         
             var line = LineUtils.NewLineBound(startPoint, calculatedEndPoint);
-            return new CrippleInsertLineData(line, 0, topOffset);
+            return new CrippleInsertLineData(line, 0, topOffset, null, null);
         }
     }
 }

@@ -58,7 +58,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
 
                     if (ridges.Count <= index)
                     {
-                        ridges.Add(new VerticalFrameSegment(segments[index].ProfileCurve.GetCurve(), index + 1, frameSide: FrameSide.Left));
+                        ridges.Add(new VerticalFrameSegment(segments[index].ProfileCurve.GetCurve(), index + 1, side: FrameSide.Left));
                     }
                     else
                     {
@@ -171,7 +171,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
                                 
                                 new StartEndDataSetter(_framingManager.Frame).SetFromJoins(profileCurveRidge, _framingManager.FrameHost.Document, createBeamJoins, false);
 
-                                _overlayManagerSingleton.Add(beam, StudType.TopCrippleStud, uid: _fOpening.OpeningInfo.OpeningUID);
+                                _overlayManagerSingleton.Add(beam, StudType.TopCrippleStud, openingUid: _fOpening.OpeningInfo.OpeningUID);
                             }
                         }
                     }

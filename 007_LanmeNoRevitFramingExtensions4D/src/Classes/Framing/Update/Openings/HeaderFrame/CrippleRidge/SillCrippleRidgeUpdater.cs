@@ -58,7 +58,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
 
                     if (ridges.Count <= index)
                     {
-                        ridges.Add(new VerticalFrameSegment(segments[index].ProfileCurve.GetCurve(), index + 1, frameSide: FrameSide.Left));
+                        ridges.Add(new VerticalFrameSegment(segments[index].ProfileCurve.GetCurve(), index + 1, side: FrameSide.Left));
                     }
                     else
                     {
@@ -161,9 +161,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
                                 BeamCreator.SetRoofSlope(beam, _framingManager.Frame, ExtendEndsData.GetDefault(), true, bottomProfileUid, true, "", null, null, false, false, true);
                                 OpeningUpdater.SetTopSlopeAndFlangeForBottomOpening(new SharedSegmentAndSill(_fOpening, _framingManager.FrameHost.Document, _framingManager.Frame), beam, profileCurveRidge.FramingBeamsMngr.FramingBeams[i], _framingManager.Frame);
 
-                                new StartEndDataSetter(_framingManager.Frame).SetFromJoins(profileCurveRidge, _framingManager.FrameHost.Document,false,createEnds:true);
+                                new StartEndDataSetter(_framingManager.Frame).SetFromJoins(profileCurveRidge, _framingManager.FrameHost.Document,false,setMinusEndFlange:true);
 
-                                _overlayManagerSingelton.Add(beam, StudType.BottomCripleStud, uid: _fOpening.OpeningInfo.OpeningUID);
+                                _overlayManagerSingelton.Add(beam, StudType.BottomCripleStud, openingUid: _fOpening.OpeningInfo.OpeningUID);
                             }
                         }
                     }
