@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Bounding
 {
     // bounding box of an opening's members (kings, trimmers, cripples, headers, sills), with the opening and stud type they belong to.
-    public class OrientedBoundingBoxFromElementsWithOpeningInfo : OrientedBoundingBoxFromElements
+    public partial class OrientedBoundingBoxFromElementsWithOpeningInfo : OrientedBoundingBoxFromElements
     {
         public string OpeningUid;
 

@@ -407,7 +407,7 @@ public class OpeningOverlayManager
                         {
                             // The location line is passed by ref, so when a move is found it comes
                             // back shifted. A non-null transform signals that a move was made.
-                            var resultIntersecting = !_frame.Get180().IsIntersectingAndCantFix(ref locationCurve,
+                            var resultIntersecting = !OrientedBoundingBoxFromElements.IsIntersectingAndCantFix(_frame.Get180(), ref locationCurve,
                                 check,
                                 beam.Symbol, ElementIntersectsBoundingBoxResolveType.Move, out var resultTransform);
                             if (resultTransform != null)
