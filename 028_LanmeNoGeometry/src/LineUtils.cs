@@ -94,6 +94,11 @@ public static class LineUtils
         pEnd = pEnd2;
     }
 
+    public static Line LengthenLine(this Line sourceLine, double lengthen)
+    {
+        return LengthenLine(sourceLine, lengthen, lengthen);
+    }
+
     public static Line LengthenLine(this Line sourceLine, double lengthenStart, double lengthenEnd)
     {
         XYZ pStart = GetEndPoint(sourceLine, 0);

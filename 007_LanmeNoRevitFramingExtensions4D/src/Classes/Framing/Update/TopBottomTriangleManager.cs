@@ -8,7 +8,6 @@ using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static LanmeNo.Revit.Extentions.Extraction.Instances.WallSideFace;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
 {

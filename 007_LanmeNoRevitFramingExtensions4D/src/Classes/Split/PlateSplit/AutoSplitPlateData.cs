@@ -5,7 +5,7 @@
  */
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.PlateSplit
 {
-    public class AutoSplitPlateData
+    public partial class AutoSplitPlateData
     {
         public LengthenEndType LengthenEnds { get; set; }
 

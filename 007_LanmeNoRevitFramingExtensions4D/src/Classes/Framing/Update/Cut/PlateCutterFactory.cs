@@ -144,7 +144,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
 						{
 							studCut
 						},
-						beam.GetB(), beam.GetH());
+						beam.GetB(), beam.GetH(), 0);
 					var startCe = fi.Any(); 
 					
 					fi = CustomConnectionCutWithEndsCutter.GetBeamsIntersectingBeamsOnEnd(

@@ -210,7 +210,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlat
                     if (_studType == StudType.BottomStud)
                     {
                         // Sloped bottom plates always get the sloped T image, whatever the count.
-                        if (Plate.Definition.Identity.ViewTag == "Sloped")
+                        if (_plateSettings.Block.Definition.Identity.ViewTag == "Sloped")
                         {
                             var customConnection = customJoinRp.ValueObject as CustomConnectionBase;
                             customConnection.PreviewImageVm = new LanmeNo.Revit.FramingExtensions4D.Classes.Joins.ImagePreview.PreviewImageVm($"Wood_BottomStud_Sloped_T_");
