@@ -197,7 +197,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
                 FramingBeam splitFramingBeam,
                 ProfileSegment unCutSegment,
                 double slope,
-                Func<bool, ProfileSegment, double> setMostLeftAndRightFlangeCallback)
+                Func<bool, ProfileSegment, double> setMostLeftAndRightFlangeCallback = null)
         {
             ProfileSegment segment = new ProfileSegment();
             try

@@ -1,10 +1,10 @@
 /*
- * Applies an automatic split's lengthening to the split piece: its location line is lengthened at the
- * end(s) LengthenEnds names. Written from its caller, FullTopBottomProfileUpdaterBase, which calls it
- * on a piece whose line was just set from its segment.
+ * Writes an automatic split's lengthening to the split piece: the beam's lengthen parameter of the end
+ * LengthenEnds names (as PlateShortenFromFrameEnds writes a frame end's). Written from its caller,
+ * FullTopBottomProfileUpdaterBase.
  */
 using Autodesk.Revit.DB;
-using LanmeNo.Geometry;
+using LanmeNo.ElementUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.PlateSplit
 {
@@ -12,14 +12,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.PlateSplit
     {
         public void SetToElement(Element beam)
         {
-            if (LengthenEnds == LengthenEndType.None || !(beam?.Location is LocationCurve locationCurve) || !(locationCurve.Curve is Line line))
+            if (beam == null) return;
+            if (LengthenEnds == LengthenEndType.Start)
             {
-                return;
+                beam.SetParameterValue(GLOBAL_PARAMETERS.GetBeamLenghthenStartParameterName(), LengthenStart);
             }
-
-            var lengthenStart = LengthenEnds == LengthenEndType.Start ? LengthenStart : 0;
-            var lengthenEnd = LengthenEnds == LengthenEndType.End ? LengthenEnd : 0;
-            locationCurve.Curve = line.LengthenLine(lengthenStart, lengthenEnd);
+            else if (LengthenEnds == LengthenEndType.End)
+            {
+                beam.SetParameterValue(GLOBAL_PARAMETERS.GetBeamLenghthenEndParameterName(), LengthenEnd);
+            }
         }
     }
 }
