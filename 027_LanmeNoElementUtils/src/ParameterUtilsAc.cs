@@ -395,7 +395,7 @@ namespace LanmeNo.ElementUtils
         /// <param name="element"></param>
         /// <param name="parameterNames"></param>
         /// <returns></returns>
-        public static Parameter GetParameter_InstanceOrType(Element element, List<string> parameterNames)
+        public static Parameter GetParameter_InstanceOrType(this Element element, List<string> parameterNames)
         {
             try
             {

@@ -1,10 +1,7 @@
-using LanmeNo.CncUtils.FrameAnalyzer;
 using LanmeNo.CncWood.ExporterConfiguration;
 using LanmeNo.CncWood.ExporterConfiguration.ConfigSelection.View;
 using LanmeNo.CncWood.ExporterConfiguration.ConfigSelection.ViewModel;
 using LanmeNo.CncWood.ExporterConfiguration.ExportConfigMapping;
-using LanmeNo.CncWood.LayerManagement;
-using LanmeNo.CncWood.LayerManagement.ExportSource;
 using LanmeNo.CncWood.Service.Frame;
 using LanmeNo.CncWood.Service.Frame.CncFrameCreator;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame;
@@ -16,7 +13,6 @@ using LanmeNo.Repository;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Parts;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Utilities;
-using LanmeNo.Utilities.Localization;
 using LanmeNo.Wpf.Extensions.Base;
 using LanmeNo.CollectionExtensions;
 
@@ -107,7 +103,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
             List<WallAndFramesWithConfig> framesWithConfigs = new List<WallAndFramesWithConfig>();
             try
             {
-                if (configSelectionResult == ViewModelResult.RunWithBiuConfig)
+                if (configSelectionResult == ViewModelResult.ByConfigParameter)
                 {
                     var elementsWithoutConfig = new List<WallAndFrames>();
                     foreach (var item in frames)

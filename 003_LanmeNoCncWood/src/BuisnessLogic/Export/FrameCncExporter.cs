@@ -11,11 +11,9 @@ using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels;
 using LanmeNo.CncWood.BuisnessLogic.Frame;
 using LanmeNo.CncWood.BuisnessLogic.Providers;
-using LanmeNo.CncWood.Common;
 using LanmeNo.CncWood.ExporterConfiguration;
 using LanmeNo.CncWood.ExporterConfiguration.ConfigSelection.View;
 using LanmeNo.CncWood.ExporterConfiguration.ConfigSelection.ViewModel;
-using LanmeNo.CncWood.ExporterConfiguration.ExportConfigurationCreator.View;
 using LanmeNo.CncWood.ExporterConfiguration.OrderFramesBy;
 using LanmeNo.CncWood.Service.Frame;
 using LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Interfaces;
@@ -71,7 +69,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
                 }
 
                 ViewModelResult scanResult = SelectConfiguration(_docH, _hostType);
-                if (scanResult == ViewModelResult.Back)
+                if (scanResult == ViewModelResult.NoResult)
                 {
                     return result;
                 }

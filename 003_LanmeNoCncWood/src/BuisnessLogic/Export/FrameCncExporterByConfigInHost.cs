@@ -11,7 +11,6 @@ using LanmeNo.CncWood.Service.Frame;
 using LanmeNo.CncWood.Service.Frame.CncFrameAnalysis;
 using LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Interfaces;
 using LanmeNo.CncWood.Service.Frame.CncFrameCreator;
-using LanmeNo.CncWood.Service.Frame.FrameFilter.Interfaces;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
 using LanmeNo.CncWood.Service.ProgressMessages;
@@ -20,7 +19,6 @@ using LanmeNo.Common.Ordering;
 using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
-using LanmeNo.Geometry.Primitives;
 using LanmeNo.Revit.Extentions.Common;
 using LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
 using LanmeNo.Revit.Extentions.Utilities;
@@ -78,7 +76,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
                 }
 
                 ViewModelResult selectExportConfigurationsResult = _exportConfigurationSelector.Select(wallAndFrameDescriptions);
-                if (selectExportConfigurationsResult == ViewModelResult.Cancelled)
+                if (selectExportConfigurationsResult == ViewModelResult.NoResult)
                 {
                     return Result.Cancelled;
                 }
@@ -89,7 +87,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
                     return Result.Cancelled;
                 }
                 
-                ProgressUtilities.Show(Core.CommandName, allowCancel: true);
+                ProgressUtilities.Show(Core.CommandName, true);
 
                 var membersCollector = LayersMembersCollector.Create(_docH)
                     .SetMaterial(Core.Material);
@@ -127,7 +125,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
 
                 if (!CollectionUtils.IsNullOrEmptyIList(framesForExport))
                 {
-                    ProgressUtilities.Show(Core.CommandName, allowCancel: true);
+                    ProgressUtilities.Show(Core.CommandName, true);
                     
                     if (_checkForConfigInParts)
                     {
@@ -186,7 +184,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
                 
                 if (!CollectionUtils.IsNullOrEmptyIList(FrameCncExportLogger.LogItems))
                 {
-                    ProgressUtilities.Hide(raiseItemClosedEvent: false);
+                    ProgressUtilities.Hide();
                 
                     FrameCncExportLogger.ShowReport(elementsCount, exportedComponents, notExportedComponents);
                 
@@ -237,7 +235,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
             var result = new List<IParsedHost>();
             try
             {
-                var hostAnalyzer = FrameAnalyzerFactoryUtils.CreateHostFrameAnalyzer(Core.SawType, docH, hostType, frameForExport.FrameAnalyzerConfig);
+                var hostAnalyzer = FrameAnalyzerFactoryUtils.CreateHostFrameAnalyzer(Core.SawType, docH, hostType, frameForExport.FrameAnalyzerConfig, false);
                 hostAnalyzer.FrameAnalyzerConfig = frameForExport.FrameAnalyzerConfig;
                 hostAnalyzer.RotationCalculatorProvider = RotationCalculatorFactory.Construct();
                 hostAnalyzer.HostBoundingPlanesProvider = FrameAnalyzerFactoryUtils.CreateHostBoundingPlanesProvider(docH, Core.SawType, hostType, frameForExport.FrameAnalyzerConfig);

@@ -106,7 +106,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
                 ProgressUtilities.Hide();
                 var configSelectionResult = SelectConfiguration(frames);
 
-                if (configSelectionResult == ViewModelResult.Closed)
+                if (configSelectionResult == ViewModelResult.NoResult)
                 {
                     return result;
                 }
@@ -214,7 +214,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
             try
             {
 
-                if (configSelectionResult == ViewModelResult.HostOrAllFamilyParamConfigurations)
+                if (configSelectionResult == ViewModelResult.ByConfigParameter)
                 {
                     foreach (var frame in frames)
                     {

@@ -8,6 +8,7 @@ using LanmeNo.ElementExtentions;
 using LanmeNo.CncWood.Service.Frame.CncFrameDataProvider;
 using LanmeNo.CncWood.Service.Frame.CncFrameDataProvider.Implementations;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils.ElementFiltering;
+using LanmeNo.Revit.FramingDimensioning.DataAccess.Repositories;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.CncWood.BuisnessLogic.Providers

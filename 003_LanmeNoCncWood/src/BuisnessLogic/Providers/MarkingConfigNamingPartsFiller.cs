@@ -8,7 +8,6 @@
  * value is a Material, and sorts them. Each public step catches its own exceptions, so a failure
  * leaves the configuration or the map partly filled instead of propagating.
  */
-using LanmeNo.CncWood.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules;
 using System;
@@ -18,7 +17,6 @@ using LanmeNo.BimCore.Models.Parameters;
 using LanmeNo.BimCore.Services.ElementFilterProviders;
 using LanmeNo.BimCore.Services.ElementIdProviders;
 using LanmeNo.BimCore.Services.Parameters;
-using LanmeNo.BimCore.Services.Parameters.Abstract.CompoundProviders;
 using Autodesk.Revit.DB;
 using LanmeNo.BimCore.Services.Parameters.ParameterValues.String;
 using LanmeNo.ElementExtentions;

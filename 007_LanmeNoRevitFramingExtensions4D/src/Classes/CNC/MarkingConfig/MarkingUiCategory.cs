@@ -11,6 +11,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
         Parts,
         CltPanels,
         Nailers,
-        Sheathing
+        Sheathing,
+        None,
+        FramesInfo,
+        MaterialsInfo,
+        CncFrameExport,
+        CncFramingManufacturingParts,
+        CncPartsManufacturingParts,
+        CncCltManufacturingParts,
+        CncSheathingManufacturingParts,
+        CncWoodenDetailsManufacturingParts
     }
 }

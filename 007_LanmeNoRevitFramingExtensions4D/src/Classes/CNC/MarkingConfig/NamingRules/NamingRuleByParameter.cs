@@ -150,9 +150,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRule
             NamingRuleByParameter rule,
             List<IParamInfo> paramInfos,
             List<string> defaultPartsIds,
-            List<string> defaultNameOrContains,
+            List<string> defaultNameOrContains = null,
 
-            bool lookForMaterialParam
+            bool lookForMaterialParam = false
             )
         {
             try

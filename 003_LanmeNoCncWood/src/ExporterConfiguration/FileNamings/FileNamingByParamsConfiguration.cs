@@ -1,0 +1,23 @@
+/*
+ * How an export configuration names its files and folders by parameters, and the parameter whose
+ * values split the export into several files. The parameter is saved by its identifier; the
+ * parameter info found for it in the document is set when the configuration is used.
+ */
+using System.Xml.Serialization;
+using LanmeNo.BimCore.Models.Parameters;
+using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules;
+
+namespace LanmeNo.CncWood.ExporterConfiguration.FileNamings
+{
+    public class FileNamingByParamsConfiguration
+    {
+        public NamingRuleByParameter FileNamingByParams { get; set; } = new NamingRuleByParameter();
+
+        public NamingRuleByParameter FolderNamingByParams { get; set; } = new NamingRuleByParameter();
+
+        public string SplitByParameterGuid { get; set; } = "";
+
+        [XmlIgnore]
+        public IParamInfo SplitByParamInfo { get; set; }
+    }
+}
