@@ -43,7 +43,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms {
                             tc.ItemsSource = new ObservableCollection<IRuleParameterExtendedProvider>(col);
                             
                             col.ForEachExt(el => {
-                                el.prefix = "Nogging " + (++ index);
+                                el.DisplayName = "Nogging " + (++ index);
                             });
                             
                             WPF.TreeInfo.SetTabNames(WPF.TreeTabs, GLOBAL_STATE.GetCurrentStructuralMaterialType());
@@ -77,7 +77,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms {
                             tc.ItemsSource = new ObservableCollection<IRuleParameterExtendedProvider>(col);
                             
                             col.ForEachExt(el => {
-                                el.prefix = "Vertical Nogging " + (++index);
+                                el.DisplayName = "Vertical Nogging " + (++index);
                             });
                             
                             WPF.TreeInfo.SetTabNames(WPF.TreeTabs, GLOBAL_STATE.GetCurrentStructuralMaterialType());

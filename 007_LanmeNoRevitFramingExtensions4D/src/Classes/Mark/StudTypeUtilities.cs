@@ -9,7 +9,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Mark
 {
-    public static class StudTypeUtilities
+    public static partial class StudTypeUtilities
     {
         /// <summary>The cripples above and below an opening.</summary>
         public static bool IsTopBottomCripples(this StudType studType) =>

@@ -13,7 +13,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects
 {
-    public class VerticalHolesInfo : CommonTypeInfoBase
+    public partial class VerticalHolesInfo : CommonTypeInfoBase
     {
         /// <summary>The kind of details the settings are for (on studs, on horizontal members, ...).</summary>
         [XmlIgnore]

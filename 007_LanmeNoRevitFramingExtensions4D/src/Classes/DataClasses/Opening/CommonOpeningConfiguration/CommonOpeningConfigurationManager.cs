@@ -8,7 +8,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.CommonOpeningConfiguration
 {
-    public static class CommonOpeningConfigurationManager
+    public partial class CommonOpeningConfigurationManager
     {
         public static bool EnableCommonOpeningConfigurations { get; set; }
 
