@@ -4,7 +4,7 @@
  */
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split
 {
-    public class FrameSplits : SegmentSplits
+    public partial class FrameSplits : SegmentSplits
     {
     }
 }

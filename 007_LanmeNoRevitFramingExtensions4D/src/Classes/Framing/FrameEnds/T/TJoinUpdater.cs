@@ -62,7 +62,7 @@ public static partial class TJoinUpdater
             {
                 for (var j = intersectingBeams.Count - 1; j > i; j--)
                 {
-                    DeleteElementsIfIntersects(intersectingBeams[i], intersectingBeams[j]);
+                    DeleteElementsIfIntersects(doc, intersectingBeams[i], intersectingBeams[j]);
                 }
             }
         }
@@ -72,7 +72,7 @@ public static partial class TJoinUpdater
         }
     }
 
-    private static void DeleteElementsIfIntersects(List<ElementIntersectsElementFilter> first,
+    private static void DeleteElementsIfIntersects(Document doc, List<ElementIntersectsElementFilter> first,
         List<ElementIntersectsElementFilter> second)
     {
         try
@@ -81,7 +81,7 @@ public static partial class TJoinUpdater
             {
                 for (var j = second.Count - 1; j >= 0; --j)
                 {
-                    var elTmp = second[j].GetElement();
+                    var elTmp = doc.GetElement(second[j].GetElement());
                     if (!first[i].PassesFilter(elTmp))
                     {
                         continue;

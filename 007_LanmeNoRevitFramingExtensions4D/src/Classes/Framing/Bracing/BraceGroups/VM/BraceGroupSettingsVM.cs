@@ -191,13 +191,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups.
             groupHorizontals.Add(_horizontalTypeVm.CreateRotate90Parameter(ct));
             groupHorizontals.Add(_horizontalTypeVm.CreateExtendEndsParameter(this._base.HorizontalType.GroupName, _extendEndsEnabled));
             groupHorizontals.Add(_horizontalTypeVm.CreateRotate180Parameter());
-            // Hidden when the frame host type is ElementHost, unless OPEN_ALL_TREE is set.
+            // Hidden for wall frames (written ElementHost, a kind FrameHostType lacks), unless OPEN_ALL_TREE is set.
             RuleParameterExtended rotParameter = new RuleParameterExtended()
             {
                 Name = "rotateBySlope",
                 Caption = Localization.GetString("globalCaptionRotateBySlope"),
                 ValueString = Convert.ToString(_base.RotateBySlope),
-                IsVisible = (GLOBAL_STATE.FRAME_HOST_TYPE != GLOBAL_STATE.FrameHostType.ElementHost) || GLOBAL_SETTINGS.OPEN_ALL_TREE
+                IsVisible = !GLOBAL_STATE.IsWall() || GLOBAL_SETTINGS.OPEN_ALL_TREE
             };
             // The value is kept as the text from Convert.ToString; UpdateFromRuleParameters reads
             // it back with UpdateBoolean.
