@@ -1,5 +1,5 @@
 /*
- * Kind of host a frame belongs to; Invalid is last, so the enum's default value is WallFrame.
+ * Kind of host a frame belongs to; WallFrame is first, so it is the enum's default value.
  */
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 {
@@ -18,6 +18,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         /// </summary>
         HostType,
         /// <summary>A brace wall: its details face the other way (DetailsUpdaterBase).</summary>
-        BRACE_WALL
+        BRACE_WALL,
+        /// <summary>A curtain wall: its plates are not rotated by slope (PlateBlockVm).</summary>
+        Curtain_Wall
     }
 }

@@ -67,7 +67,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlat
             // The setting is shown negated as "rotate by slope", so a stored DoNotRotateBySlope of
             // false appears as true; the trailing flag is false for top covers, bottom pads and
             // curtain-wall hosts.
-            RuleParameters.Add(RuleParameterExtended.CreateBooleanParameter("DoNotRotateBySlope", Localization.GetString("globalCaptionRotateBySlope"), !_plateSettings.Settings.DoNotRotateBySlope, !StudTypeUtilities.IsTopCoverOrBottomPad(_studType) && GLOBAL_STATE.FRAME_HOST_TYPE != FRAME_HOST_TYPE.Curtain_Wall));
+            RuleParameters.Add(RuleParameterExtended.CreateBooleanParameter("DoNotRotateBySlope", Localization.GetString("globalCaptionRotateBySlope"), !_plateSettings.Settings.DoNotRotateBySlope, !StudTypeUtilities.IsTopCoverOrBottomPad(_studType) && GLOBAL_STATE.FRAME_HOST_TYPE != DataClasses.FrameHostType.Curtain_Wall));
 
             RuleParameters.Add(CreateCutTypeRule());
             if (platePlateCutTypeParameter != null) {
