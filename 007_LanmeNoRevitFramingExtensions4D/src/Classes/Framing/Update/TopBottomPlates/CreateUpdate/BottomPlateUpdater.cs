@@ -32,7 +32,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlat
         protected readonly Predicate<ProfileSegment> _isSegmentValidToCreate;
         protected Func<FramingBeam, Curve, bool> _isSegmentAllowedToCreate;
         protected UncutPlatesThroughOpeningSettings _uncutPlatesThroughOpeningSettings;
-        private bool _isFinalRoundOfUpdate;
+        protected bool _isFinalRoundOfUpdate;
 
         private readonly StudType _studType;
         private bool _isSill;
@@ -52,9 +52,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlat
             _uncutPlatesThroughOpeningSettings = new UncutPlatesThroughOpeningSettings(_frame, studType);
         }
 
-        public static BottomPlateUpdater GetUpdater(WallFramingManager frameManager, StudType studType)
+        public static BottomPlateUpdater GetUpdater(WallFramingManager frameManager, StudType studType, bool isFinalRoundOfUpdate = false)
         {
-            return new BottomPlateUpdater(frameManager, studType);
+            return new BottomPlateUpdater(frameManager, studType) { _isFinalRoundOfUpdate = isFinalRoundOfUpdate };
         }
 
         public void Update(ProfileSegment segment)
@@ -112,7 +112,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlat
             double thicknessOfPlate = GetOffset(segment);
             double actualYTranslation = WallFramingManager.GetBottomPlateAppliedOffset(segment, thicknessOfPlate, _frame.IsBottomRotateBySlope(segment));
 
-            if (_studType == StudType.BottomPad)
+            if (_studType is StudType.BottomPad or StudType.TopStud or StudType.TopCover)
                 yAxis = yAxis.Negate();
 
             if (segment.IsParallel(_fv.BottomToTop))
