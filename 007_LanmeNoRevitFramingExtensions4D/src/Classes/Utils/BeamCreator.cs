@@ -22,7 +22,7 @@ using LanmeNo.Utilities;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
 {
-    public static class BeamCreator
+    public static partial class BeamCreator
     {
         public const string PARAM_HOST_UID = "Frame Host";
         public const string PARAM_OPENING_UID = "Opening";

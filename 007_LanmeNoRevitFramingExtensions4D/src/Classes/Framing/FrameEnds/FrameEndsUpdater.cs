@@ -16,7 +16,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
 {
     public class FrameEndsUpdater
     {
-        static void CreateBeamOrSetCommonParameters(FramingHost frameHost, Document doc, EndFrameSegment segment, FamilySymbol fs, Level l, TotalFrame frame, Line insertLine, ref Element beam, int totalCounter, ProtectionZones protectionBounds, bool isYRotated, bool disallowJoins)
+        internal static void CreateBeamOrSetCommonParameters(FramingHost frameHost, Document doc, EndFrameSegment segment, FamilySymbol fs, Level l, TotalFrame frame, Line insertLine, ref Element beam, int totalCounter, ProtectionZones protectionBounds, bool isYRotated, bool disallowJoins)
         {
             var intersects = protectionBounds.IntersectsOpeningElements(insertLine, fs, frame.CommonWallFrameInfo.StartToEndDirection.GetXYZ(), out string uid, isYRotated);
             //теперь надо не только проверить пересечение, но и залочена ли бема. В этом случае не трогаем её. 
