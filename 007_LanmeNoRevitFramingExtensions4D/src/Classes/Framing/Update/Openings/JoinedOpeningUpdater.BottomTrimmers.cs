@@ -119,10 +119,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings
                             else
                             {
                                 if (LeftSideOfInBetweenIsDoor(lInBetween.InBetween, jOpening))
-                                    _bottomTrimerCustomLeft = lInBetween.Config.BottomTrimmer.Pick(left: true, iteration: i);
+                                    _bottomTrimerCustomLeft = lInBetween.Config.BottomTrimmer.Pick(pickedSideIsDoors: true, pickCount: i);
                                 else
                                     _bottomTrimerCustomLeft =
-                                        lInBetween.Config.BottomTrimmer.Pick(left: false, iteration: i);
+                                        lInBetween.Config.BottomTrimmer.Pick(pickedSideIsDoors: false, pickCount: i);
                             }
 
                             if (!createLeft)
@@ -196,10 +196,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings
                             {
                                 if (RightSideOfInBetweenIsDoor(rInBetween.InBetween, jOpening))
                                     _bottomTrimerCustomRight =
-                                        rInBetween.Config.BottomTrimmer.Pick(left: true, iteration: i);
+                                        rInBetween.Config.BottomTrimmer.Pick(pickedSideIsDoors: true, pickCount: i);
                                 else
                                     _bottomTrimerCustomRight =
-                                        rInBetween.Config.BottomTrimmer.Pick(left: false, iteration: i);
+                                        rInBetween.Config.BottomTrimmer.Pick(pickedSideIsDoors: false, pickCount: i);
                             }
 
                             if (!createRight)

@@ -24,6 +24,7 @@ using LanmeNo.Revit.FramingExtensions4D.Frame;
 using LanmeNo.ProgressBar;
 using LanmeNo.GeometryAnalyzer;
 using LanmeNo.Geometry;
+using LanmeNo.Utilities;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings
 {
@@ -362,7 +363,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings
             try
             {
                 var joinsGapsIsZero = _jOpening.InBetweens.InBetweens
-                    .Where(x => x.GapBetweenJoinedOpenings().IsAlmostEqual(x.InBetween?.OverlappedProfileRigth?.Width??0, 0.00001)
+                    .Where(x => x.GapBetweenJoinedOpenings().IsDoublesEqual(x.InBetween?.OverlappedProfileRigth?.Width??0, 0.00001)
                     || Math.Abs(x.GapBetweenJoinedOpenings()) <= tolerance);
                 foreach (var join in joinsGapsIsZero)
                 {

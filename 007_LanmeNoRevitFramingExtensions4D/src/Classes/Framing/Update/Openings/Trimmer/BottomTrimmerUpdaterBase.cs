@@ -26,7 +26,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewMod
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Trimmer
 {
-	public class BottomTrimmerUpdaterBase
+	public partial class BottomTrimmerUpdaterBase
 	{
 		protected readonly WallFramingManager _frameManager;
 		protected readonly FramingHost _frameHost;
