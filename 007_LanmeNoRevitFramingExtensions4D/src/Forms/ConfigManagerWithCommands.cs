@@ -18,7 +18,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms
 {
-    public class ConfigManagerWithCommands
+    public partial class ConfigManagerWithCommands
     {
         private readonly Document _doc;
         private readonly bool _isInstanceConfiguration;

@@ -12,7 +12,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.Brace
 {
-    public static class BraceUtils
+    public static partial class BraceUtils
     {
         public static bool RotateBracesInFloorRoofSimmilarLogicAsWall() => GLOBAL_STATE.IsFloorRoof();
 
