@@ -10,10 +10,13 @@ using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
+using LanmeNo.Revit.Extentions.Calculate.Intersections;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Bounding;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 
