@@ -25,7 +25,7 @@ using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 
-public class VerticalFrameSegment : IProfileCurve
+public partial class VerticalFrameSegment : IProfileCurve
 {
     [XmlIgnore]
     public EndLengthen CurveFacePlane;

@@ -8,6 +8,7 @@
  */
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Constructor;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs
 {
@@ -15,9 +16,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs
     {
         public WallFramingManager FrameManager { get; }
         public FrameBoxes FrameBoxes { get; }
-        public StudBoxDbBlock StudBoxDbBlock { get; }
+        public CustomConnectionBase StudBoxDbBlock { get; }
 
-        public StudsUpdaterCustom(WallFramingManager frameManager, FrameBoxes frameBoxes, StudBoxDbBlock studBoxDbBlock)
+        public StudsUpdaterCustom(WallFramingManager frameManager, FrameBoxes frameBoxes, CustomConnectionBase studBoxDbBlock)
         {
             FrameManager = frameManager;
             FrameBoxes = frameBoxes;
