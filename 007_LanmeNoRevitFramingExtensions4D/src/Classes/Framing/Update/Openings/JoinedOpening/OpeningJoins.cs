@@ -18,6 +18,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Join
 
         public double GapWidth { get; set; } = 0;
 
+        /// <summary>The member type on the right that overlaps the gap, when one does.</summary>
+        public DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes.SerializedType OverlappedProfileRigth { get; set; }
+
         private XYZ GetLinesVector()
         {
             XYZ linesVector = null;

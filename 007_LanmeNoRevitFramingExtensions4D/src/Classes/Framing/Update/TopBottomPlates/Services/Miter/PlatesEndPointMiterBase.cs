@@ -64,7 +64,7 @@ public class PlatesEndPointMiterBase
     /// The point where the two segments meet, the unit direction arriving at it along the first
     /// and leaving it along the second, and which end (0 start, 1 end) of each meets there.
     /// </summary>
-    protected static bool TryGetJoint(ProfileSegment first, ProfileSegment second, out XYZ point, out XYZ incoming, out XYZ outgoing, out int firstEnd, out int secondEnd)
+    public static bool TryGetJoint(ProfileSegment first, ProfileSegment second, out XYZ point, out XYZ incoming, out XYZ outgoing, out int firstEnd, out int secondEnd)
     {
         point = incoming = outgoing = null;
         firstEnd = secondEnd = 0;
@@ -90,7 +90,7 @@ public class PlatesEndPointMiterBase
         return false;
     }
 
-    protected static bool IsPerpendicularJoint(XYZ incoming, XYZ outgoing, XYZ bottomToTop)
+    public static bool IsPerpendicularJoint(XYZ incoming, XYZ outgoing, XYZ bottomToTop)
     {
         return incoming.IsVectorsEqualAnySide(bottomToTop) || outgoing.IsVectorsEqualAnySide(bottomToTop);
     }
@@ -99,7 +99,7 @@ public class PlatesEndPointMiterBase
     /// The normal of the mitre plane, facing along the first segment out of the joint; null for a
     /// segment turning back on itself.
     /// </summary>
-    protected static XYZ GetMiterNormal(XYZ incoming, XYZ outgoing, bool rotateBySlope, XYZ leftToRight)
+    public static XYZ GetMiterNormal(XYZ incoming, XYZ outgoing, bool rotateBySlope, XYZ leftToRight)
     {
         if (!rotateBySlope)
             return incoming.DotProduct(leftToRight) >= 0 ? leftToRight : leftToRight.Negate();
@@ -114,7 +114,7 @@ public class PlatesEndPointMiterBase
     /// The segment's start (end 0) or end (end 1) is lengthened to the plane, which other elements
     /// give it; its other settings stay.
     /// </summary>
-    protected static void SetEndPlane(ProfileSegment segment, int end, Plane plane)
+    public static void SetEndPlane(ProfileSegment segment, int end, Plane plane)
     {
         // A lengthen plane faces out of the member: at the start against the curve, at the end along it.
         var lengthen = end == 0 ? segment.LeftLengthen : segment.RightLengthen;
