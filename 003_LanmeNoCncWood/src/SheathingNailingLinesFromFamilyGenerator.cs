@@ -83,7 +83,7 @@ namespace LanmeNo.CncWood
                 var frames = CollectFrames();
                 if (frames.IsEmpty()) return result;
                 var viewModelResult = _exportConfigurationSelector.Select(frames);
-                if (viewModelResult == ViewModelResult.Cancel) return result;
+                if (viewModelResult == ViewModelResult.NoResult) return result;
 
                 var framesWithConfig = _exportConfigurationSelector.CollectConfigsForFrames(viewModelResult, frames);
                 if (framesWithConfig.IsEmpty()) return result;
@@ -122,7 +122,7 @@ namespace LanmeNo.CncWood
                     _messageDialogService.ShowOkDialog(Localization.GetString("cGenerateSheathingNailingLines"), string.Format(Localization.GetString("messageNailingLineFamilyFileNotFound"), nailingLibraryPath), MessageDialogResult.Error);
                     return null;
                 }
-                LoadFamilyResult result = LoadFamilyResult.Success;
+                LoadFamilyResult result = LoadFamilyResult.Loaded;
                 family = _docH.Doc.LoadFamily(nailingLibraryPath, false, out result, ConfigAppDomain.GetComponentDisplayName(), true);
             }
             if (family != null)

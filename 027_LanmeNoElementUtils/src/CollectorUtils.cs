@@ -12,7 +12,7 @@ using Autodesk.Revit.UI;
 
 namespace LanmeNo.ElementUtils
 {
-    public static class CollectorUtils
+    public static partial class CollectorUtils
     {
         public static Element GetElement(Document document, ElementId id)
         {

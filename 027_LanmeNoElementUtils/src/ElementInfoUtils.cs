@@ -1006,7 +1006,7 @@ namespace LanmeNo.ElementUtils
         /// Return the family symbol (type) with the given name from family parameter
         /// </summary>
         /// <returns></returns>
-        public static FamilySymbol GetSymbol(Family family, string symbolName)
+        public static FamilySymbol GetSymbol(this Family family, string symbolName)
         {
             List<FamilySymbol> symbols = Symbols(family);            
             if (!symbols.IsNullOrEmptyIList())

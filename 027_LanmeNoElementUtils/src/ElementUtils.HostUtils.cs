@@ -538,7 +538,7 @@ public static class HostUtils
         }
     }
 
-    public static List<Element> FindElementsHostetByElement(Element element, Document doc)
+    public static List<Element> FindElementsHostetByElement(this Element element, Document doc)
     {
         var list = new List<Element>();
         try

@@ -1926,7 +1926,7 @@ namespace LanmeNo.ElementUtils
             return result;
         }
 
-        public static int GetParameterValueInstaceOrTypeIntegerNotNulable(Element _element, string ParameterName)
+        public static int GetParameterValueInstaceOrTypeIntegerNotNulable(this Element _element, string ParameterName)
         {
             int result = 0;
             try

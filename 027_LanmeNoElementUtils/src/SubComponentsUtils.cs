@@ -39,7 +39,7 @@ namespace LanmeNo.ElementUtils
         /// </summary>
         /// <param name="component"></param>
         /// <returns></returns>
-        public static bool IsSubcomponent(Element component)
+        public static bool IsSubcomponent(this Element component)
         {
             return IsSubcomponent(component as FamilyInstance);
         }

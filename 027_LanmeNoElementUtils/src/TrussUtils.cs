@@ -8,7 +8,7 @@ using LanmeNo.Utilities;
 
 namespace LanmeNo.ElementUtils
 {
-    public class TrussUtils
+    public static class TrussUtils
     {
         public static void GetAllTrussMembers(Truss superComponent, ref List<Element> subComponents)
         {
@@ -47,7 +47,7 @@ namespace LanmeNo.ElementUtils
             }
         }
 
-        public static List<FamilyInstance> GetAllNonEmptyTrussMembers(Truss truss)
+        public static List<FamilyInstance> GetAllNonEmptyTrussMembers(this Truss truss)
         {
             List<FamilyInstance> allMembers = new List<FamilyInstance>();
             List<FamilyInstance> justchords = new List<FamilyInstance>();

@@ -13,7 +13,13 @@ public enum LayerType
     Eave,
     SecondLayer,
     None,
-    Framing
+    Framing,
+    Underlay,
+    Floor,
+    ExteriorFromCore,
+    InteriorFromCore,
+    ExteriorSurface,
+    InteriorSurface
 }
 
 public enum RebarOrientation

@@ -305,7 +305,7 @@ public static class AngleUtils
         return null;
     }
 
-    public static double GetAngle(XYZ vector1, XYZ vector2, double defaultValue)
+    public static double GetAngle(this XYZ vector1, XYZ vector2, double defaultValue)
     {
         try
         {

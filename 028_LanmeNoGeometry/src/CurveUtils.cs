@@ -314,7 +314,7 @@ namespace LanmeNo.Geometry
         {
             return Math.Asin(offset / 2d / arc.Radius) * 2;
         }
-        public static double GetArcAngle(Arc arc)
+        public static double GetArcAngle(this Arc arc)
         {
             return arc.ApproximateLength / arc.Radius;
         }
@@ -1816,7 +1816,7 @@ namespace LanmeNo.Geometry
         /// </summary>
         /// <param name="arc"></param>
         /// <returns></returns>
-        public static Plane GetArcPlane(Arc arc)
+        public static Plane GetArcPlane(this Arc arc)
         {
             if (arc != null)
             {

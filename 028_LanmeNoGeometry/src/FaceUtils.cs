@@ -55,7 +55,7 @@ namespace LanmeNo.Geometry
       return false;
     }
 
-    public static bool IsTopFace(Autodesk.Revit.DB.Face f)
+    public static bool IsTopFace(this Autodesk.Revit.DB.Face f)
     {
       var bbuv = f.GetBoundingBox();
       var diff = bbuv.Min;
@@ -64,7 +64,7 @@ namespace LanmeNo.Geometry
       return PointsUpwards(f.ComputeNormal(mid));
     }
 
-    public static bool IsBottomFace(Autodesk.Revit.DB.Face f)
+    public static bool IsBottomFace(this Autodesk.Revit.DB.Face f)
     {
       var bbuv = f.GetBoundingBox();
       var diff = bbuv.Min;
@@ -1737,9 +1737,9 @@ namespace LanmeNo.Geometry
     }
 
     public static bool IsOnFaceByNumberOfPoints(
-    Autodesk.Revit.DB.Face mainFace,
+    this Autodesk.Revit.DB.Face mainFace,
     Autodesk.Revit.DB.Curve c,
-    int numberOfPoints)
+    int numberOfPoints = 10)
     {
       try
       {

@@ -263,7 +263,7 @@ namespace LanmeNo.Geometry
             }
             return oLineRet;
         }
-        public static List<GeometryObject> GetAllGeometryObjects(Element oElement, Options opt = null)
+        public static List<GeometryObject> GetAllGeometryObjects(this Element oElement, Options opt = null)
         {
             List<GeometryObject> oRet = new List<GeometryObject>();
             if (opt is null)

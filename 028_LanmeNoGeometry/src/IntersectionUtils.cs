@@ -15,7 +15,7 @@ using LanmeNo.Utilities;
 
 namespace LanmeNo.Geometry
 {
-    public static class IntersectionUtils
+    public static partial class IntersectionUtils
     {
         /// <summary>
         /// The point where the line through linePoint1 and linePoint2 meets the plane through

@@ -84,7 +84,7 @@ namespace LanmeNo.Geometry
             }
             return false;
         }
-        public static bool IsCurveParallelToPlane(Plane plane, Curve curve)
+        public static bool IsCurveParallelToPlane(this Plane plane, Curve curve)
         {
             if (plane == null || curve == null)
             {
@@ -573,7 +573,7 @@ namespace LanmeNo.Geometry
             }
         }
 
-        public static double DistanceToLine(Plane plane, Line line)
+        public static double DistanceToLine(this Plane plane, Line line)
         {
             Line projectedLine = ProjectionUtils.LineProjectationOnPlane(plane, line);
             double d = LineUtils.Distance3D(projectedLine, line);
@@ -584,7 +584,7 @@ namespace LanmeNo.Geometry
             return d;
         }
 
-        public static double DistanceToPlane(Plane plane, XYZ point)
+        public static double DistanceToPlane(this Plane plane, XYZ point)
         {
             return ProjectionUtils.PointProjectionOnPlane(plane, point).DistanceTo(point);
         }

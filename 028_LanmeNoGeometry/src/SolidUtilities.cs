@@ -13,7 +13,7 @@ using Plane = Autodesk.Revit.DB.Plane;
 
 namespace LanmeNo.Geometry
 {
-	public static class SolidUtilities
+	public static partial class SolidUtilities
 	{
 		public static XYZ ComputeCentroid(Element element, bool includeNotVisible = false)
 		{
@@ -173,7 +173,7 @@ namespace LanmeNo.Geometry
 		/// </summary>
 		/// <param name="oElement"></param>
 		/// <param name="t"></param>
-		public static List<Solid> GetVisibleNotEmptySolids(Element oElement, Transform t)
+		public static List<Solid> GetVisibleNotEmptySolids(this Element oElement, Transform t)
 		{
 			var result = GetVisibleSolids(oElement, t);
 			if (result.IsNotEmpty())

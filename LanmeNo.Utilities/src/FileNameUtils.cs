@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace LanmeNo.Utilities
 {
-    public static class FileNameUtils
+    public static partial class FileNameUtils
     {
         /// <summary>
         /// True when the name is not blank and holds no character a file name may not hold; with

@@ -165,7 +165,7 @@ namespace LanmeNo.CncWood.Utils
 			return ComponentType.Invalid;
 		}
 
-		internal static ComponentType DefineFinalComponentType(IParsedElement beamModel,
+		internal static ComponentType DefineFinalComponentType(this IParsedElement beamModel,
 			ComponentType initial,
 			ConfigurationType configType,
 			FrameVectors frameVectors,
@@ -387,7 +387,7 @@ namespace LanmeNo.CncWood.Utils
 						}
 					case ElementIdNameType.Mark:
 						{
-							return (e.GetFM_SortMark(includeCncPartNumber: true));
+							return (e.GetFM_SortMark(true));
 						}
 					case ElementIdNameType.MarkOrId:
 						{
@@ -401,14 +401,14 @@ namespace LanmeNo.CncWood.Utils
 
 		internal static CNCElementType DefineCncElementType(this Element e, CncWood.Service.Frame.LayeredFrame.Parsed.IParsedLayer layer = null)
 		{
-			CNCElementType cncElementType = CNCElementType.None;
+			CNCElementType cncElementType = CNCElementType.none;
 
 			if (e is Part)
 			{
 				if (layer != null
 					&& layer.GetLayers().All(x => x.LayerDesignation == LayerDesignationType.Sheathing))
 				{
-					cncElementType = CNCElementType.Sheathing;
+					cncElementType = CNCElementType.sheathing;
 				}
 				else
 				{
@@ -419,26 +419,26 @@ namespace LanmeNo.CncWood.Utils
 			if (e.IsPlateByContains() ||
 			   e.IsLog())
 			{
-				cncElementType = CNCElementType.Plate;
+				cncElementType = CNCElementType.plate;
 			}
 			else if (e.IsStudByContainsOrEmptyUsage() &&
 				!e.IsDetail())
 			{
-				cncElementType = CNCElementType.Stud;
+				cncElementType = CNCElementType.stud;
 			}
 			else if (e.IsDetail())
 			{ 
-				cncElementType = CNCElementType.Detail;
+				cncElementType = CNCElementType.detail;
 			}
 
-			if (cncElementType == CNCElementType.None)
+			if (cncElementType == CNCElementType.none)
 			{
 				if (e.Category?.Id != null)
 				{
 					if (e.Category.Id.IntOrLong() == (int)BuiltInCategory.OST_StructuralFraming ||
 						e.Category.Id.IntOrLong() == (int)BuiltInCategory.OST_StructuralColumns)
 					{
-						cncElementType = CNCElementType.Stud;
+						cncElementType = CNCElementType.stud;
 					}
 				}
 			}

@@ -12,7 +12,7 @@ using LanmeNo.CollectionExtensions;
 
 namespace LanmeNo.CncWood.Utils
 {
-    internal class ModelParsingUtils
+    internal static class ModelParsingUtils
     {
         internal static BoundingPlanes DefineBoundingPlanesByMainFrame(List<Element> elements, Plane pI, Plane pE, FrameVectors frameVectors, bool correctFrontAndBackDirections = true, bool defineBottomPlaneByPointsOnBackPlane = false)
         {
@@ -88,7 +88,7 @@ namespace LanmeNo.CncWood.Utils
             bp.Top = p1;
         }
 
-        public static XYZ RecalculatePointByPlanes(XYZ point, Plane leftSidePlane, Plane bottomPlane, Plane layerPlane, bool checkPointOnPlane = false)
+        public static XYZ RecalculatePointByPlanes(this XYZ point, Plane leftSidePlane, Plane bottomPlane, Plane layerPlane, bool checkPointOnPlane = false)
         {
             int signInFrontX = 1;
             int signInFrontY = 1;

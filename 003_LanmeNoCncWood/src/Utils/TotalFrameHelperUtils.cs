@@ -132,12 +132,12 @@ namespace LanmeNo.CncWood.Utils
             return mainLayerId;
         }
 
-        public static bool IsDetail(Element element)
+        public static bool IsDetail(this Element element)
         {
             return element?.Category?.Id.IntOrLong() == -2009030;
         }
 
-        public static bool IsPlateByContains(Element element)
+        public static bool IsPlateByContains(this Element element)
         {
             if (element is FamilyInstance fi)
             {
@@ -148,7 +148,7 @@ namespace LanmeNo.CncWood.Utils
             return BeamAutoParameterFiller.IsPlateByContains(element);
         }
 
-        public static bool IsStudByContainsOrEmptyUsage(Element element)
+        public static bool IsStudByContainsOrEmptyUsage(this Element element)
         {
             return BeamAutoParameterFiller.IsStudByContainsOrEmptyUsage(element);
 

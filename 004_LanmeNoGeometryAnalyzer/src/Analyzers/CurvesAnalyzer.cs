@@ -9,14 +9,14 @@ using LanmeNo.Geometry;
 
 namespace LanmeNo.GeometryAnalyzer.Analyzers
 {
-    public static class CurvesAnalyzer
+    public static partial class CurvesAnalyzer
     {
         /// <summary>
         /// The chain that starts with startCurve and goes on, from the free end of the last curve,
         /// through the curves that begin or end there (each reversed as needed to run on). It stops
         /// when no unused curve joins, or when it comes back to the start. The document is not read.
         /// </summary>
-        public static List<Curve> FindContourLoop(Curve startCurve, List<Curve> curves, double tolerance = 0.0001, Document doc = null)
+        public static List<Curve> FindContourLoop(this Curve startCurve, List<Curve> curves, double tolerance = 0.0001, Document doc = null)
         {
             List<Curve> loop = new List<Curve>();
             if (startCurve == null || curves == null) return loop;

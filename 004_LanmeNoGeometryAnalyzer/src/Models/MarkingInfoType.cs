@@ -6,5 +6,8 @@ namespace LanmeNo.GeometryAnalyzer.Models;
 public enum MarkingInfoType
 {
     Beam = 0,
-    Dummy = 1
+    Dummy = 1,
+    Stud = 2,
+    StudTopCutThrused = 3,
+    PrintMemberPositions = 4
 }

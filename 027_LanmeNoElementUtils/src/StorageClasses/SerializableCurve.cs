@@ -23,7 +23,11 @@ public enum CNCElementType
     Host,
     Holder,
     Mesh,
-    All
+    All,
+    Part,
+    Unknown,
+    NotImplemented,
+    OSB
 }
 
 public interface ISerializableCurve

@@ -7,7 +7,7 @@ using Autodesk.Revit.DB;
 
 namespace LanmeNo.Geometry.Extensions
 {
-    public static class VectorExtentions
+    public static partial class VectorExtentions
     {
         public static bool AreEqual(this XYZ v, XYZ other, double tolerance = 0.0001)
         {
@@ -29,7 +29,7 @@ namespace LanmeNo.Geometry.Extensions
         public static bool AreEqualInAnyDirection(this XYZ v, Plane plane, double tolerance = 0.0001) => plane != null && AreEqualInAnyDirection(v, plane.Normal, tolerance);
 
         /// <summary>Whether other lies to the left of vector, seen from the side the plane's normal points to.</summary>
-        public static bool IsOnLeft(XYZ vector, XYZ other, Plane plane) => vector.CrossProduct(other).DotProduct(plane.Normal) > 0;
+        public static bool IsOnLeft(this XYZ vector, XYZ other, Plane plane) => vector.CrossProduct(other).DotProduct(plane.Normal) > 0;
 
         /// <summary>The vector from p0 to p1.</summary>
         public static XYZ GetVector(XYZ p0, XYZ p1) => VectorUtils.GetVector(p0, p1);

@@ -4,7 +4,7 @@
  */
 namespace LanmeNo.Wpf.Extensions.Base
 {
-    public class ViewModelBase : BindableBase
+    public partial class ViewModelBase : BindableBase
     {
         /// <summary>Raised by CloseView for the view to close itself, with the dialog result.</summary>
         public event System.Action<bool> Close;

@@ -28,6 +28,14 @@ namespace Autodesk.Revit.ApplicationServices
 
         public string SharedParametersFilename { get; set; } = string.Empty;
 
+        /// <summary>Stand-in: the Revit release the host reports; 2025 unless set.</summary>
+        public string VersionName { get; set; } = "Autodesk Revit 2025";
+
+        public string VersionNumber { get; set; } = "2025";
+
+        /// <summary>The user signed in to Revit; the stand-in takes the machine's user name.</summary>
+        public string Username { get; set; } = System.Environment.UserName;
+
         /// <summary>The add-in whose code runs; the host sets it.</summary>
         public Autodesk.Revit.DB.AddInId ActiveAddInId { get; set; }
 

@@ -35,7 +35,7 @@ public class FolderCreatorBtlx : FolderCreatorGeneral
     public override string Create()
     {
         if (FrameAnalyzerConfig?.ExportConfig?.ExportPersistanceLocation?.ExportDirectoryType ==
-            CncExportDirectoryLocation.SelectedPath)
+            CncExportDirectoryLocation.CustomDirectory)
         {
             // Returned unchanged, without creation or a permission check; relies on at least one
             // stored item.

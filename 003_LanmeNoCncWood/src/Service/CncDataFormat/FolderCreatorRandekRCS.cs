@@ -27,7 +27,7 @@ public class FolderCreatorRandekRCS : FolderCreatorGeneral
     public override string Create()
     {
         if (FrameAnalyzerConfig?.ExportConfig?.ExportPersistanceLocation?.ExportDirectoryType ==
-            CncExportDirectoryLocation.SelectedPath)
+            CncExportDirectoryLocation.CustomDirectory)
         {
             return FrameAnalyzerConfig.ExportConfig.ExportPersistanceLocation.Items[0].Item;
         }

@@ -33,7 +33,7 @@ public class FolderCreatorWup : FolderCreatorGeneral
         // as-is, without being created or checked for write access, and relies on Items holding at
         // least one entry.
         if (FrameAnalyzerConfig?.ExportConfig?.ExportPersistanceLocation?.ExportDirectoryType ==
-            CncExportDirectoryLocation.SelectedPath)
+            CncExportDirectoryLocation.CustomDirectory)
         {
             return FrameAnalyzerConfig.ExportConfig.ExportPersistanceLocation.Items[0].Item;
         }

@@ -582,8 +582,8 @@ public class LayerM
                         continue;
                     }
                     Autodesk.Revit.DB.Line line = ProjectionUtils.LineProjectationOnPlane(plane, member.ParsedBeam.ParsedBeam.LC_by_Solids as Autodesk.Revit.DB.Line);
-                    BeamEndType beamEndType = BeamEndType.NotCatted;
-                    BeamEndType beamEndType2 = BeamEndType.NotCatted;
+                    BeamEndType beamEndType = BeamEndType.FreeEnd;
+                    BeamEndType beamEndType2 = BeamEndType.FreeEnd;
                     Autodesk.Revit.DB.Curve curve = line.Clone();
                     curve.MakeUnbound();
                     List<IParsedBeam> list2 = projectedSidingLines.FindAll((IParsedBeam x) => !((IParsedElement)x).E.UniqueId.Equals(((IParsedElement)member.ParsedBeam.ParsedBeam).E.UniqueId) && plane.Project(((IParsedElement)x).LC_by_Solids).IsOnCurve(curve, 0.001));
@@ -592,11 +592,11 @@ public class LayerM
                         List<ConnectedParsedBeamInfo> list3 = connectedParsedBeamsCollectorByAnyBoundingPlaneIntersectionUncutedLines.CollectConnectedBeams(member.ParsedBeam.ParsedBeam, list2);
                         if (list3 != null && list3.Any((ConnectedParsedBeamInfo x) => x.Position == CutPosition.Right))
                         {
-                            beamEndType = BeamEndType.FreeEnd;
+                            beamEndType = BeamEndType.ConnectedEnd;
                         }
                         if (list3 != null && list3.Any((ConnectedParsedBeamInfo x) => x.Position == CutPosition.Left))
                         {
-                            beamEndType2 = BeamEndType.FreeEnd;
+                            beamEndType2 = BeamEndType.ConnectedEnd;
                         }
                     }
                     foreach (Tuple<Autodesk.Revit.DB.Line, IParsedBeam> item3 in projectedNailerLines)
@@ -658,7 +658,7 @@ public class LayerM
                                 pointOnPlane2 = plane6.Intersect(other, true);
                                 line2 = pointOnPlane5.NewLine(pointOnPlane2, true) as Autodesk.Revit.DB.Line;
                             }
-                            CutPosition cutPosition = CutPosition.NotCutted;
+                            CutPosition cutPosition = CutPosition.None;
                             if (line2.IsOnCurve(line.EndPoint(0), 0.001) || line3.IsOnCurve(line.EndPoint(0), 0.001))
                             {
                                 cutPosition = CutPosition.Right;
@@ -686,11 +686,11 @@ public class LayerM
                                         {
                                             y2 = member.ParsedBeam.ParsedBeam.BP.Left.Normal;
                                         }
-                                        if (cutPosition == CutPosition.Right && beamEndType == BeamEndType.FreeEnd)
+                                        if (cutPosition == CutPosition.Right && beamEndType == BeamEndType.ConnectedEnd)
                                         {
                                             num = splitEndOffset;
                                         }
-                                        else if (cutPosition == CutPosition.Left && beamEndType2 == BeamEndType.FreeEnd)
+                                        else if (cutPosition == CutPosition.Left && beamEndType2 == BeamEndType.ConnectedEnd)
                                         {
                                             num = splitEndOffset;
                                         }

@@ -60,6 +60,7 @@ using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.Posit
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces.CuttingDetailFacesParsers;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.CleanCuts.CleanCutsLogic;
 using System.Linq;
+using LanmeNo.ElementUtils.PartUtilities;
 
 namespace LanmeNo.CncWood.Service.Frame
 {

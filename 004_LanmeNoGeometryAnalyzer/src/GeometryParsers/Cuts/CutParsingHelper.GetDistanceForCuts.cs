@@ -680,7 +680,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts {
 		/// <param name="bottomToTopDir"></param>
 		/// <param name="layerPlane"></param>
 		/// <returns></returns>
-		public static XYZ FindCorner(IParsedElement beamModel, XYZ leftToRightDir, XYZ bottomToTopDir, Plane layerPlane)
+		public static XYZ FindCorner(this IParsedElement beamModel, XYZ leftToRightDir, XYZ bottomToTopDir, Plane layerPlane)
 		{
 			// Picks the corner from the endpoints of the beam's boundary side lines, using the two
 			// given directions and the layer plane normal as the third axis.

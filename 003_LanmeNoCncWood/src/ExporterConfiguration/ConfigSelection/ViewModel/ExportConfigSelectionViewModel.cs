@@ -129,7 +129,7 @@ public class ExportConfigSelectionViewModel : ViewModelBaseWithUIValidation, ICo
 
     private void ExecuteOkCommand(object obj)
     {
-        VmResult = ViewModelResult.OK;
+        VmResult = ViewModelResult.Ok;
         try
         {
             _repository.DefaultConfigInfo.ConfigurationName = CurrentConfig.ConfigurationName;

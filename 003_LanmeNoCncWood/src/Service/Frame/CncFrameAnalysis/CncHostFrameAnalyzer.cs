@@ -20,6 +20,7 @@ using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig;
 using LanmeNo.Utilities;
+using LanmeNo.Utilities.Extensions;
 
 namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
 {

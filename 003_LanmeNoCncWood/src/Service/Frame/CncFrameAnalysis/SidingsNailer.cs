@@ -116,8 +116,8 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
                                     var nailerLineProjected = LanmeNo.Geometry.ProjectionUtils.LineProjectationOnPlane(nailingPlane,
                                         siding.ParsedBeam.LC_by_Solids as Line);
 
-                                    var leftCutPosType = BeamEndType.NoCut;
-                                    var rightCutPosType = BeamEndType.NoCut;
+                                    var leftCutPosType = BeamEndType.FreeEnd;
+                                    var rightCutPosType = BeamEndType.FreeEnd;
 
                                     var cOnPlaneUnbound = nailerLineProjected.Clone() as Line;
                                     cOnPlaneUnbound.MakeUnbound();
@@ -131,11 +131,11 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
                                         var connectedBeams = connectedCollector.CollectConnectedBeams(siding.ParsedBeam,
                                             projectedBeamsOnCurve.Select(x => x.ParsedBeam).ToList());
 
-                                        if (connectedBeams?.Any(x => x.Position == CutPosition.CUT_L) == true)
-                                            leftCutPosType = BeamEndType.CUT;
+                                        if (connectedBeams?.Any(x => x.Position == CutPosition.Left) == true)
+                                            leftCutPosType = BeamEndType.ConnectedEnd;
 
-                                        if (connectedBeams?.Any(x => x.Position == CutPosition.CUT_R) == true)
-                                            rightCutPosType = BeamEndType.CUT;
+                                        if (connectedBeams?.Any(x => x.Position == CutPosition.Right) == true)
+                                            rightCutPosType = BeamEndType.ConnectedEnd;
                                     }
 
                                     foreach (var parsedNailer in projectedNailerLines)
@@ -202,7 +202,7 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
 
                                             // Determine location of the line is it at top/bottom or free ends
                                             // We have to set offset by the from the inner layer a bit less or more depending on this locaiton
-                                            var cutPosition = CutPosition.NONE;
+                                            var cutPosition = CutPosition.None;
 
                                             if (nailerLineFinalProjected.IsOnCurve(nailerLineProjected.EndPoint(0), 0.001) ||
                                                 nailerLineFinalProjected.IsOnCurve(nailerLineProjected.EndPoint(1), 0.001))
@@ -221,10 +221,10 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
 
                                             if (nailFinalLine.IsOnCurve(nailerLineProjected.EndPoint(0), 0.001) ||
                                                 nailerLineFinalProjected.IsOnCurve(nailerLineProjected.EndPoint(0), 0.001))
-                                                cutPosition = CutPosition.CUT_L;
+                                                cutPosition = CutPosition.Left;
                                             else if (nailFinalLine.IsOnCurve(nailerLineProjected.EndPoint(1), 0.001) ||
                                                      nailerLineFinalProjected.IsOnCurve(nailerLineProjected.EndPoint(1), 0.001))
-                                                cutPosition = CutPosition.CUT_R;
+                                                cutPosition = CutPosition.Right;
 
                                             var detailsLayouter = new DetailsLayouter(null, rule, _docH.Doc, null, null);
                                             var detailLayoutsFromScratch = detailsLayouter.GetDetailLayouts(nailFinalLine);
@@ -236,18 +236,18 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
                                             {
                                                 var currentOffsetFromElementSide = anyOffsetFromElementSide;
 
-                                                if (cutPosition == CutPosition.CUT_L || cutPosition == CutPosition.CUT_R)
+                                                if (cutPosition == CutPosition.Left || cutPosition == CutPosition.Right)
                                                 {
-                                                    if (cutPosition == CutPosition.CUT_L)
+                                                    if (cutPosition == CutPosition.Left)
                                                         direction = siding.ParsedBeam.BP.Right.Normal;
                                                     else
                                                         direction = siding.ParsedBeam.BP.Left.Normal;
 
-                                                    if (cutPosition == CutPosition.CUT_L && leftCutPosType == BeamEndType.CUT)
+                                                    if (cutPosition == CutPosition.Left && leftCutPosType == BeamEndType.ConnectedEnd)
                                                         currentOffsetFromElementSide = splitEndOffset;
-                                                    else if (cutPosition == CutPosition.CUT_R && rightCutPosType == BeamEndType.CUT)
+                                                    else if (cutPosition == CutPosition.Right && rightCutPosType == BeamEndType.ConnectedEnd)
                                                         currentOffsetFromElementSide = splitEndOffset;
-                                                    else if (cutPosition == CutPosition.CUT_L || cutPosition == CutPosition.CUT_R)
+                                                    else if (cutPosition == CutPosition.Left || cutPosition == CutPosition.Right)
                                                         currentOffsetFromElementSide = freeEndOffset;
                                                 }
 

@@ -10,7 +10,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations;
 /// <summary>
 /// Parameterized Beam
 /// </summary>
-public class ParsedBeam : IParsedBeam
+public partial class ParsedBeam : IParsedBeam
 {
     public bool IsDetail { get; set; }
     public string ElementUID { get; set; }

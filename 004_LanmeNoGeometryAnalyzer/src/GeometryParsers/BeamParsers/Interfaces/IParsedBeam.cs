@@ -17,6 +17,8 @@ public interface IParsedBeam : IParsedElement
     List<ConnectedParsedBeamInfo> ConnectedBeams { get; set; }
     List<ConnectedParsedBeamInfo> IntersectingBeams { get; set; }
     List<ConnectedParsedBeamInfo> AdjacentBeams { get; set; }
+    /// <summary>The details (structural connections) hosted by the beam; the CNC exporter (003) fills it.</summary>
+    List<IParsedBeamWithCuts> HostedDetails { get; set; }
     Curve CenterLOnFence { get; }
     Curve CenterLOnFenceOp { get; }
     Curve CenterLOnTable { get; }

@@ -25,4 +25,5 @@ public class BirdMouthHipValley : MachineOperation
     public bool OneSided { get; set; }
     /// <summary>Which way the one-sided cut's main face leans: Left when it leans towards the cut side by less than a right angle.</summary>
     public VectorDirection Orientation { get; set; }
+    public double BMPlumbDepth { get; set; }
 }

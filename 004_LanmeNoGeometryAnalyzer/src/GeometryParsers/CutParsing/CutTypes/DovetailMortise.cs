@@ -22,6 +22,7 @@ public class DovetailMortise : MachineOperation
     public VectorDirection Orientation { get; set; }
     public double CrossMeas { get; set; }
     public double Rotation { get; set; }
+    public double FlankAngle { get; set; }
     public double Depth { get; set; }
     public double Length { get; set; }
     public double Width { get; set; }

@@ -7,7 +7,7 @@ using LanmeNo.GeometryAnalyzer.Models;
 
 namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 
-public class DrillCut : MachineOperation
+public partial class DrillCut : MachineOperation
 {
     public DrillCut()
     {

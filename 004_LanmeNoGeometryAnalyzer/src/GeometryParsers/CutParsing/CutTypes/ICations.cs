@@ -14,6 +14,11 @@ public enum TenonShape
     Rounded = 2,
     CornerRadius = 3,
     Square = 4,
+    Rectangle = 5,
+    Oval = 6,
+    None = 7,
+    Concave = 8,
+    Convex = 9
 }
 
 

@@ -13,7 +13,7 @@ using LanmeNo.GeometryAnalyzer.Models;
 
 namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 
-public class MachineOperation : ICut
+public partial class MachineOperation : ICut
 {
     public MachineOperation()
     {

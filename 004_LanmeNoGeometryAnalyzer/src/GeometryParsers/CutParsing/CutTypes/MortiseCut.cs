@@ -18,5 +18,6 @@ public class MortiseCut : MachineOperation
     public Curve LengthCurve { get; set; }
     public Curve WidthCurve { get; set; }
     public TenonShape Shape { get; set; }
+    public XYZ AngleDir { get; set; }
     public double CornerRadius { get; set; }
 }

@@ -9,7 +9,7 @@ using LanmeNo.GeometryAnalyzer.ValueObjects;
 
 namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 
-public class NailingLineCut : MachineOperation
+public partial class NailingLineCut : MachineOperation
 {
     public XYZ StartP { get; set; }
     public XYZ EndP { get; set; }

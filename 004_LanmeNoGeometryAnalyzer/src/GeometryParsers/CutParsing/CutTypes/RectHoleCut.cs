@@ -17,6 +17,7 @@ public class RectHoleCut : MachineOperation
 
     /// <summary>Along the hole's length, on the cut position plane.</summary>
     public XYZ AngleDir { get; set; }
+    public double Rotation { get; set; }
     /// <summary>The hole's outline where it opens on the cut position plane.</summary>
     public List<Curve> OpeningLoopOnPositionPlane { get; set; }
     /// <summary>For a cutout on a beam end: which end (Left or Right).</summary>

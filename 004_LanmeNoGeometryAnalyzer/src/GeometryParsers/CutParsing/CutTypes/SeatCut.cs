@@ -9,7 +9,7 @@ using LanmeNo.GeometryAnalyzer.ValueObjects;
 
 namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 
-public class SeatCut : MachineOperation
+public partial class SeatCut : MachineOperation
 {
     public SeatCut()
     {

@@ -20,6 +20,7 @@ public class Tenon : MachineOperation, IDovetailTenonBaseCut
     }
 
     public double Depth { get; set; }
+    public double EndDepth { get; set; }
     public double Length { get; set; }
     public double Width { get; set; }
     public double CrossMeas { get; set; }

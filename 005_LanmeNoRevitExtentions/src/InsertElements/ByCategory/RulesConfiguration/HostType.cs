@@ -68,6 +68,13 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration
         SelectedBeam,
         SelectedBeams,
         SelectedCLT,
-        SelectedParts
+        SelectedParts,
+        Beam,
+        FourD,
+        BeamSchedule,
+        PartSchedule,
+        HSBIWTemplateSchedule,
+        HSBTWIWTemplateSchedule,
+        ElementsList
     }
 }

@@ -25,6 +25,7 @@ using LanmeNo.CollectionExtensions;
 using LanmeNo.CncWood.Utils;
 using LanmeNo.Utilities;
 using LanmeNo.Revit.UnitUtilities;
+using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers;
 
 namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2
 

@@ -401,11 +401,11 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
                     && ci.Position != CutPosition.BackFace)
                 {
                     //получим нормаль и плоскости  
-                    var Plane = parsedSheat.E.BP.GetBoundingPlaneByPosition(ci.Position);//плоскость сверления
+                    var Plane = parsedSheat.BP.GetBoundingPlaneByPosition(ci.Position);//плоскость сверления
 
                     // The opposite plane is found through the negated normal of the drilling
                     // plane, and their distance is the material thickness along the drill.
-                    var AnotherPlane = parsedSheat.E.BP.FindPlaneByNormal(Plane.Normal.Negate(), false);//противолежащая плоскость
+                    var AnotherPlane = parsedSheat.BP.FindPlaneByNormal(Plane.Normal.Negate(), false);//противолежащая плоскость
 
                     //получим расстояние до противолежащей плоскости
                     var distanceToAnotherPlane = Plane.DistanceTo(AnotherPlane);

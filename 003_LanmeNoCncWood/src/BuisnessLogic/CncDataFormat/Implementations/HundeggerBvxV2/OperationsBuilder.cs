@@ -32,6 +32,8 @@ using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using LanmeNo.ElementUtils.Filters;
 using LanmeNo.Revit.InsertExtensions;
 using LanmeNo.Wpf.Extensions.Visual2D;
+using LanmeNo.ElementUtils.ExtensionMethods;
+using LanmeNo.Geometry.Extensions;
 
 
 namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2;

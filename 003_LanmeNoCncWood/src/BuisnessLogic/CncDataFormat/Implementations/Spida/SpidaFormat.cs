@@ -223,7 +223,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Spida
                     }
                 }
 
-                if (cncType == ElementUtils.StorageClasses.CNCElementType.Sheathing)
+                if (cncType == ElementUtils.StorageClasses.CNCElementType.sheathing)
                 {
                     WriteMemberElevationViewPointsSheathing(wr, btlxJob, part);
                 }

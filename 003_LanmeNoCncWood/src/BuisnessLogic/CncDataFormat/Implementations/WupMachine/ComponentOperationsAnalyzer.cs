@@ -573,7 +573,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
             {
                 List<FaceInfo> horizontalNailerSideMarkingFaces =
                     hnlComponent.ParsedBeamI.ParsedBeam.Faces.
-                    Where(f => f.F.GetNormal().IsPerpendicular(hnlComponent.ParsedBeamI.ParsedBeam.E.GetLocationCurve().Curve.Direction())).ToList();
+                    Where(f => f.F.GetNormal().IsVectorsPerpendicular(hnlComponent.ParsedBeamI.ParsedBeam.E.GetLocationCurve().Curve.Direction())).ToList();
 
                 foreach (var vslComponent in vSL.Components.Where(comp => comp.ParsedBeamI.ParsedBeam.E.GetLocationCurve().Curve.Direction().IsVertical() && frameAnalyzerConfig.SidingMarkingOnNailerSidingsFilter.Belongs(comp.ParsedBeamI.ParsedBeam.E)))
                 {
@@ -1818,7 +1818,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                     profileOperationsCurves = profileOperationsCurves.RevereseCurves();
                 }
 
-                var points = CreatePathPoints(parsedItem.Doc, profileOperationsCurves, xplane, yplane, cI.PositionPlane);
+                var points = CreatePathPoints(parsedItem.Doc, profileOperationsCurves, xplane, yplane, cI.CutPositionPlane);
 
                 if (points.IsEmpty())
                 {

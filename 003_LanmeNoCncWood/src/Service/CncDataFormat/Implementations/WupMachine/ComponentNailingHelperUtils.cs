@@ -228,8 +228,8 @@ public class ComponentNailingHelperUtils
                     continue;
 
                 var projLine = pP.LineProjectationOnPlane(c.ParsedBeamI.ParsedBeam.LC_by_Solids as Line);
-                var connectedBeamsP1 = BeamEndType.Standart;
-                var connectedBeamsP2 = BeamEndType.Standart;
+                var connectedBeamsP1 = BeamEndType.FreeEnd;
+                var connectedBeamsP2 = BeamEndType.FreeEnd;
 
                 var cOnPlaneUnbound = (Curve)projLine.Clone();
                 cOnPlaneUnbound.MakeUnbound();
@@ -240,13 +240,13 @@ public class ComponentNailingHelperUtils
                 if (pBeams != null && pBeams.Count > 0)
                 {
                     var connectedBeams = connectedParsedBeamsCollector.CollectConnectedBeams(c.ParsedBeamI.ParsedBeam, pBeams);
-                    if (connectedBeams?.Any(x => x.Position == CutPosition.LeftCut) == true)
+                    if (connectedBeams?.Any(x => x.Position == CutPosition.Left) == true)
                     {
-                        connectedBeamsP1 = BeamEndType.Connected;
+                        connectedBeamsP1 = BeamEndType.ConnectedEnd;
                     }
-                    if (connectedBeams?.Any(x => x.Position == CutPosition.RightCut) == true)
+                    if (connectedBeams?.Any(x => x.Position == CutPosition.Right) == true)
                     {
-                        connectedBeamsP2 = BeamEndType.Connected;
+                        connectedBeamsP2 = BeamEndType.ConnectedEnd;
                     }
                 }
 
@@ -326,11 +326,11 @@ public class ComponentNailingHelperUtils
 
                         if (sP.IsOnCurve(projLine.EndPoint(0)) || nP.IsOnCurve(projLine.EndPoint(0)))
                         {
-                            hasSplit = CutPosition.LeftCut;
+                            hasSplit = CutPosition.Left;
                         }
                         else if (sP.IsOnCurve(projLine.EndPoint(1)) || nP.IsOnCurve(projLine.EndPoint(1)))
                         {
-                            hasSplit = CutPosition.RightCut;
+                            hasSplit = CutPosition.Right;
                         }
 
                         var detailsLayouts = new DetailsLayouter(null, rule, c.Doc, null, null).GetDetailLayouts(nP);
@@ -345,10 +345,10 @@ public class ComponentNailingHelperUtils
 
                                 var distToUse = dist;
                                 var nailDir = dir;
-                                if (hasSplit == CutPosition.LeftCut ||
-                                    hasSplit == CutPosition.RightCut)
+                                if (hasSplit == CutPosition.Left ||
+                                    hasSplit == CutPosition.Right)
                                 {
-                                    if (hasSplit == CutPosition.LeftCut)
+                                    if (hasSplit == CutPosition.Left)
                                     {
                                         nailDir = c.ParsedBeamI.ParsedBeam.BP.Right.Normal;
                                     }
@@ -357,15 +357,15 @@ public class ComponentNailingHelperUtils
                                         nailDir = c.ParsedBeamI.ParsedBeam.BP.Left.Normal;
                                     }
 
-                                    if (hasSplit == CutPosition.LeftCut && connectedBeamsP1 == BeamEndType.Connected)
+                                    if (hasSplit == CutPosition.Left && connectedBeamsP1 == BeamEndType.ConnectedEnd)
                                     {
                                         distToUse = splitEndOffset;
                                     }
-                                    else if (hasSplit == CutPosition.RightCut && connectedBeamsP2 == BeamEndType.Connected)
+                                    else if (hasSplit == CutPosition.Right && connectedBeamsP2 == BeamEndType.ConnectedEnd)
                                     {
                                         distToUse = splitEndOffset;
                                     }
-                                    else if (hasSplit == CutPosition.LeftCut || hasSplit == CutPosition.RightCut)
+                                    else if (hasSplit == CutPosition.Left || hasSplit == CutPosition.Right)
                                     {
                                         distToUse = freeEndOffset;
                                     }

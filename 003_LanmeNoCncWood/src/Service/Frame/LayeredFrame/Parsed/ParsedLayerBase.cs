@@ -229,7 +229,7 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed
         public LayerType GetLayerType()
         {
             // An exterior majority gives External; anything else gives Internal.
-            return !IsExteriorFromCore() ? LayerType.Internal : LayerType.External;
+            return !IsExteriorFromCore() ? LayerType.Interior : LayerType.Exterior;
         }
 
         public List<Part> LayerParts()

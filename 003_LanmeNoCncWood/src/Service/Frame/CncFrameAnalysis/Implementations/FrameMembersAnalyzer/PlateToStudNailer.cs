@@ -13,6 +13,7 @@ using LanmeNo.Revit.InsertExtensions.Model.Base;
 using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;
+using LanmeNo.Geometry;
 
 namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameMembersAnalyzer
 {

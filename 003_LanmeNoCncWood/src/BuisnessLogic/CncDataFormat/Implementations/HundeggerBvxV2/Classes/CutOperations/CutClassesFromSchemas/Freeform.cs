@@ -8,6 +8,7 @@
  */
 namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.CutOperations.CutClassesFromSchemas
 {
+    using LanmeNo.Geometry;
     using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
     using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
     using LanmeNo.Revit.UnitUtilities;

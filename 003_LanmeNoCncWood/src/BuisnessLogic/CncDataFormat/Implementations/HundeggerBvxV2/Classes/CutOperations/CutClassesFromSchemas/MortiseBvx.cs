@@ -108,7 +108,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
                 // When the shape is undefined, a Pocket cut maps to Radius and any other type maps
                 // to Square. This branch therefore always ends in one of the two early returns
                 // below.
-                if (ci.Shape != TenonShape.Undefined)
+                if (ci.Shape != TenonShape.Undifiend)
                     mortiseBvx.Shape = ConvertToTenonShape(ci.Shape);
                 else
                     mortiseBvx.Shape = ci.Type == LanmeNo.GeometryAnalyzer.Enums.CutType.MortiseRadius
