@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
-using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.LayerDesignation;
 using Autodesk.Revit.DB;
 using ConfigurationType = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType;
 
@@ -26,7 +25,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame
         /// </summary>
         public static ICncFrame FilterOutLayers(this ICncFrame frame, ExporteLayersType layerTypes)
         {
-            if (layerTypes != ExporteLayersType.AllLayers)
+            if (layerTypes != ExporteLayersType.All)
             {
                 var layers = frame.GetLayers();
 
@@ -163,7 +162,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame
         /// </summary>
         private static bool ValidForNailingByDesignation(this FrameLayerM layer)
         {
-            return layer.LayerDesignation != LayerDesignationType.None
+            return layer.LayerDesignation != LayerDesignationType.Invalid
                 && layer.LayerDesignation != LayerDesignationType.Insulation
                 && layer.LayerDesignation != LayerDesignationType.Membrane
                 && layer.LayerDesignation != LayerDesignationType.NailersMarking

@@ -1,5 +1,4 @@
 using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Small.Members;
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations;
@@ -36,9 +35,7 @@ using LanmeNo.Utilities;
 using System;
 using LanmeNo.CncWood.BuisnessLogic.Frame;
 using LanmeNo.CncWood.ExporterConfiguration;
-using LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.OpeningMarkInfoProvider;
 using LanmeNo.Revit.Extentions;
-using LanmeNo.Revit.Extentions.InsertElements.Configuration;
 using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.HelperClasses;
@@ -50,15 +47,9 @@ using LanmeNo.BimCore.Services.ElementProviders;
 using LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations.LayerBoundary;
 using LanmeNo.CncWood.BuisnessLogic.Frame.MembersCollection;
 using LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.BoundaryPointsCalculators;
-using LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.CutsParserFmProvider;
 using LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Interfaces;
-using LanmeNo.CncWood.Service.Frame.CncFrameAnalyzer;
 using LanmeNo.Geometry.Models;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.ParsedBeamCutsProviders;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators.PositionVectorsByFrameCorrection.SheathindgPositionVectoCalculators;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators.SplitFrameVectorsProviders;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces.CuttingDetailFacesParsers;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.CleanCuts.CleanCutsLogic;
 using System.Linq;
 
 namespace LanmeNo.CncWood.Service.Frame

@@ -10,7 +10,6 @@ using LanmeNo.CncWood.Service.Frame.LayeredFrame;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
 using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.ElementExtentions;
-using LanmeNo.Repository.ReadOnlySetRepository.Interfaces;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations;
-using LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations.FrameBoudaryPlanesProviders;
+using LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameBoudaryPlanesProviders;
 using LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations.LayerBoundary;
 using LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Interfaces;
 using LanmeNo.CncWood.ExporterConfiguration;
@@ -20,6 +20,7 @@ using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig;
 using LanmeNo.Utilities;
+using LanmeNo.Utilities.Extensions;
 
 namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
 {
@@ -138,7 +139,7 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
                         //If element has stiderzonefree, add stegreifte elements as storno relief (Hole)
                         if (!layerM.LayerNailingFreeZoneElements.IsNullOrEmptyIList())
                         {
-                            var stegreifteLayer = FramingLayerAnalyzer.Provide(new BeamsLayerAnalyzerArgs(parsedFrame, layerM, forSheathingNailingZoneForFreeSections: true));
+                            var stegreifteLayer = FramingLayerAnalyzer.Provide(new BeamsLayerAnalyzerArgs(parsedFrame, layerM, nailingFreeZoneElements: true));
                             if (stegreifteLayer is ParsedFaramingLayer parsedFaramingLayer)
                             {
                                 layer.LayerFreeNailingZoneElements = parsedFaramingLayer.ParsedBeams?.Select(x => x.ParsedBeam).Cast<IParsedElement>().ToList<IParsedElement>();

@@ -4,7 +4,6 @@
  * beam layers, a sheathing-layer analyzer for panel layers, a parsed-host provider, a bounding
  * planes provider and a rotation calculator provider.
  */
-using LanmeNo.CncWood.BuisnessLogic.Frame.TwoD;
 using LanmeNo.CncWood.ExporterConfiguration;
 using LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameBoudaryPlanesProviders;
 using LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Interfaces;

@@ -5,10 +5,7 @@ using LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameMember
 using LanmeNo.CncWood.Service.Frame.LayeredFrame;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
 using LanmeNo.Common.Infrastructure;
-using LanmeNo.CompoundStructureExtensions.ModelCompoundCutter.Interfaces;
 using LanmeNo.CollectionExtensions;
-using LanmeNo.Common.Unit;
-using LanmeNo.CommonModel.Beam;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.PartUtilities;
@@ -16,23 +13,16 @@ using LanmeNo.Geometry;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.Geometry.Models;
 using LanmeNo.GeometryAnalyzer.Analyzers;
-using LanmeNo.GeometryAnalyzer.GeometryBuilders;
-using LanmeNo.GeometryAnalyzer.GeometryBuilders.Beams;
-using LanmeNo.GeometryAnalyzer.GeometryBuilders.Beams.BeamBlankBuilders;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RoundHoleCuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.PartParsers;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.PartParsers.Interfaces;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.ProfileVectors;
-using LanmeNo.GeometryAnalyzer.IElementAnalyzers.Beams;
 using LanmeNo.GeometryAnalyzer.Utils;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Revit.FramingExtensions4D.Classes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
-using LanmeNo.Service.RBO.FramePanelDecomposer;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;
 using Autodesk.Revit.DB;
@@ -88,7 +78,7 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
                 try
                 {
                     PlanarFace sheathingPartFrontFace = PartUtilities.GetPartFrontFace(
-                        sheathingPart.GetFacesAll(ref trans, true, false), trans,
+                        sheathingPart.GetFacesAll(out trans, true, false), trans,
                         parsedLayer.ExternalFromCoreP.Normal);
 
                     if (sheathingPartFrontFace == null)

@@ -20,6 +20,7 @@ using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.ElementExtentions;
+using Config = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 
 namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
 {

@@ -9,7 +9,6 @@
 using LanmeNo.CncWood.ExporterConfiguration;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame;
 using LanmeNo.CncWood.Service.ProgressMessages;
-using LanmeNo.CollectionExtensions.Extensions;
 using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;

@@ -13,7 +13,6 @@ using LanmeNo.ElementUtils;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Extraction;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Utilities;

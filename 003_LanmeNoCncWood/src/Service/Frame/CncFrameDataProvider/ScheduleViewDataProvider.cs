@@ -19,12 +19,12 @@ using System.Windows.Forms;
 using LanmeNo.BimCore.Models.BimElement;
 using LanmeNo.BimCore.Filtering.SelectionFilters;
 using System.Data.Common;
-using Ac.Products.ProductContext;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using LanmeNo.ElementUtils;
 using LanmeNo.BimCore.Filtering.ElementFilters;
 using LanmeNo.Common.Filtering.Implementations;
 using Ac.Mui;
+using View = Autodesk.Revit.DB.View;
 
 namespace LanmeNo.CncWood.Service.Frame.CncFrameDataProvider;
 

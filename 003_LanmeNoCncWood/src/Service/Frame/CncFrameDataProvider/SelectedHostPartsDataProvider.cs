@@ -17,22 +17,20 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.Filters;
 using LanmeNo.Utilities;
 using Autodesk.Revit.UI.Selection;
-using LanmeNo.ElementUtils.SelectionFilter;
+using static LanmeNo.ElementUtils.SelectionFilter;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using Wup;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.PartUtilities;
 using LanmeNo.Common.Filtering.Interfaces;
 using LanmeNo.BimCore.Filtering.SelectionFilters;
 using LanmeNo.BimCore.Filtering.ElementFilters;
 using LanmeNo.Common.Filtering.Implementations;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Selection.FramedElementsSelector.Implementations.FramedPart.Implementations;
+using LanmeNo.Revit.FramingExtensions4D.Classes;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection.FrameHost;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Parts;
 using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts;
 using Ac;
-using LanmeNo.Common.Helper;
 namespace LanmeNo.CncWood.Service.Frame.CncFrameDataProvider
 {
     public class SelectedHostPartsDataProvider : ICncFrameDataProvider<WallAndFrames>

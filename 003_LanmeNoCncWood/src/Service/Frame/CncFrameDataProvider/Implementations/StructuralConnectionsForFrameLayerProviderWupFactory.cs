@@ -19,7 +19,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Filters;
-using LanmeNo.BimCore.Filtering.MultiCompositeFilters;
 using LanmeNo.BimCore.Services.ElementProvider.StructuralConnectionsProviders;
 using LanmeNo.Utilities.Extensions;
 using System;

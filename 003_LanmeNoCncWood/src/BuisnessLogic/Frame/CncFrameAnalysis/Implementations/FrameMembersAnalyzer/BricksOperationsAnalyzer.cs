@@ -14,6 +14,7 @@ using LanmeNo.CncWood.Service.ProgressMessages;
 using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.ElementExtentions;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers;
+using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BrickParsers;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Utilities.Extensions;

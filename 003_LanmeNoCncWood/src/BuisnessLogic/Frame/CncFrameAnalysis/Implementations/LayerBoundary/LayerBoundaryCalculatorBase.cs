@@ -27,7 +27,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations.L
         /// gets the actual-extent calculator when actualLayer is true, and otherwise the one built
         /// from the frame's own bounding planes.
         /// </summary>
-        public static LayerBoundaryCalculatorBase GetLayerBoundaryCalculator(HostType hostType, bool actualLayer)
+        public static LayerBoundaryCalculatorBase GetLayerBoundaryCalculator(HostType hostType, bool actualLayer = false)
         {
             if (hostType == HostType.BTLxFrame || hostType == HostType.DstvFrame ||
                 hostType == HostType.HsbFrame || hostType == HostType.Part)

@@ -11,7 +11,6 @@ using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.ElementExtentions;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
-using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ConfigurationData.PointsToParamSetups;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
@@ -25,7 +24,7 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameBo
         private FrameAnalyzerConfiguration _frameAnalyzerConfig;
         private bool _removeBuiltInPlaceElements;
 
-        public CncFrameBoundaryFliperBvxCltPanels(DocumentContainer docH, FrameAnalyzerConfiguration frameAnalyzerConfig, HostType hostType, bool removeBuiltInPlaceElements)
+        public CncFrameBoundaryFliperBvxCltPanels(DocumentContainer docH, FrameAnalyzerConfiguration frameAnalyzerConfig, HostType hostType, bool removeBuiltInPlaceElements = false)
         {
             _docH = docH;
             _frameAnalyzerConfig = frameAnalyzerConfig;

@@ -11,7 +11,6 @@ using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.ElementExtentions;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
-using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ConfigurationData.PointsToParamSetups;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;

@@ -13,7 +13,6 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameBo
     using System.Linq;
     using System.Windows.Controls;
 
-    using Ac.Interfaces;
     using LanmeNo.ElementExtentions;
     using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
     using LanmeNo.CncWood.ExporterConfiguration;
@@ -25,7 +24,6 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameBo
     using Autodesk.Revit.DB.Structure;
 
     using LanmeNo.ElementUtils;
-    using LanmeNo.ElementUtils.DocumenUtils;
     using LanmeNo.Geometry;
     using LanmeNo.GeometryAnalyzer;
     using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers;
@@ -33,31 +31,20 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameBo
     using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations;
     using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.PositionVectorsCalculators;
     using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
-    using LanmeNo.GeometryAnalyzer.GeometryParsers.LinesParser.Interface;
-    using LanmeNo.GeometryAnalyzer.GeometryProviders.Interfaces;
-    using LanmeNo.GeometryAnalyzer.ValueConverters.Interface;
     using LanmeNo.GeometryAnalyzer.ValueObjects;
-    using LanmeNo.GeometryAnalyzer.BoundingBoxParsers;
     using LanmeNo.GeometryAnalyzer.Utils;
 
     using LanmeNo.Common;
     using LanmeNo.CollectionExtensions;
-    using LanmeNo.Revit.Extentions.InsertElements.ByRules;
     using LanmeNo.Utilities;
     using LanmeNo.Revit.FramingExtensions4D;
     using LanmeNo.CncWood.Service.Frame.LayeredFrame;
     using LanmeNo.CncWood.Utils;
-    using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Providers;
-    using LanmeNo.Revit.FramingExtensions4D.Classes.SillExtension;
     using LanmeNo.Revit.FramingExtensions4D.Classes.CurtainWall;
     using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
-    using LanmeNo.Revit.FramingExtensions4D.Classes.SillExtension.Interfaces;
-    using LanmeNo.Revit.FramingExtensions4D.Classes.Connection;
-    using LanmeNo.Revit.FramingExtensions4D.Classes.RoofTrussExtension;
     using LanmeNo.Geometry.Extensions;
     using LanmeNo.Geometry.Models;
     using LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
-    using LanmeNo.Revit.FramingExtensions4D.Classes.Material;
 
     public class ParsedFrameBoundingPlanesProvider : IParsedFrameBoundingPlanesProvider
     {

@@ -46,7 +46,7 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameMe
                     Plane? plane1 = null;
                     Plane? plane2 = null;
                     
-                    plate.ParsedBeam.BP.FindLeftRightSidePlanesForCutPossition(plane_orign, out plane1, out plane2);
+                    plate.ParsedBeam.BP.FindLeftRightSidePlanesForCutPossition(plane_orign, ref plane1, ref plane2);
                     var plane_orign_CenterL_intersect = plane_orign.Intersect(connectedStudInfo.Beam.BP.CenterL);
 
                     var directionAxis = connectedStudInfo.Beam.PV.FenceSideOp;

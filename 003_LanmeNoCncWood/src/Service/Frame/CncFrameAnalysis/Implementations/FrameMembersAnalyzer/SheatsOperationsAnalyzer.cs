@@ -9,13 +9,11 @@
  * output.
  */
 using LanmeNo.CncWood.ExporterConfiguration;
-using LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameElementsAnalyzer;
 using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.PartUtilities;
 using LanmeNo.GeometryAnalyzer;
-using LanmeNo.GeometryAnalyzer.Angles;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.PartParsers;
