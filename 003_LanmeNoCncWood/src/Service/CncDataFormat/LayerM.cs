@@ -1,13 +1,10 @@
-using LanmeNo.BimCore.VM;
 using LanmeNo.CncUtils;
 using LanmeNo.Common.Filtering.Implementations;
 using LanmeNo.Common.Filtering.Interfaces;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
 using LanmeNo.CncWood.Utils;
-using LanmeNo.CncWood.VM.CncTotalFrame;
 using LanmeNo.CollectionExtensions;
-using LanmeNo.CompoundStructureExtensions.Extensions;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
@@ -17,12 +14,9 @@ using LanmeNo.GeometryAnalyzer.Enums;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.ParsersConfiguration;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.FrameParsers;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.PartParsers;
 using LanmeNo.GeometryAnalyzer.Models;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
-using LanmeNo.Revit.FramingExtensions4D.Actions.SmartDetail.RuleLayout;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
@@ -34,9 +28,7 @@ using LanmeNo.Revit.InsertExtensions.Intersections;
 using LanmeNo.Revit.InsertExtensions.Model;
 using LanmeNo.Revit.InsertExtensions.Model.Base;
 using LanmeNo.Utilities;
-using LanmeNo.Utilities.Accessor;
 using LanmeNo.Utilities.Extensions;
-using LanmeNo.Utilities.LinearAlgebra;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -98,7 +90,7 @@ public class LayerM
             {
                 if (x.IsMain)
                 {
-                    IList layerElements = x.LayerElements;
+                    IList<Element> layerElements = x.LayerElements;
                     return !CollectionUtils.IsNullOrEmptyIList(layerElements);
                 }
                 return false;
@@ -820,13 +812,13 @@ public class LayerM
                     {
                         BP = boundingPlanes,
                         BLP = cornerPointsOfPlanesIntersectingPlane[0],
-                        BLPbyFrameBP = ModelParsingUtils.RecalculatePointByPlanes(cornerPointsOfPlanesIntersectingPlane[0], ParentBP.Left, ParentBP.Bottom, ParentBP.Back, optimized: false),
+                        BLPbyFrameBP = ModelParsingUtils.RecalculatePointByPlanes(cornerPointsOfPlanesIntersectingPlane[0], ParentBP.Left, ParentBP.Bottom, ParentBP.Back),
                         TLP = cornerPointsOfPlanesIntersectingPlane[1],
-                        TLPbyFrameBP = ModelParsingUtils.RecalculatePointByPlanes(cornerPointsOfPlanesIntersectingPlane[1], ParentBP.Left, ParentBP.Bottom, ParentBP.Back, optimized: false),
+                        TLPbyFrameBP = ModelParsingUtils.RecalculatePointByPlanes(cornerPointsOfPlanesIntersectingPlane[1], ParentBP.Left, ParentBP.Bottom, ParentBP.Back),
                         TRP = cornerPointsOfPlanesIntersectingPlane[2],
-                        TRPbyFrameBP = ModelParsingUtils.RecalculatePointByPlanes(cornerPointsOfPlanesIntersectingPlane[2], ParentBP.Left, ParentBP.Bottom, ParentBP.Back, optimized: false),
+                        TRPbyFrameBP = ModelParsingUtils.RecalculatePointByPlanes(cornerPointsOfPlanesIntersectingPlane[2], ParentBP.Left, ParentBP.Bottom, ParentBP.Back),
                         BRP = cornerPointsOfPlanesIntersectingPlane[3],
-                        BRPbyFrameBP = ModelParsingUtils.RecalculatePointByPlanes(cornerPointsOfPlanesIntersectingPlane[3], ParentBP.Left, ParentBP.Bottom, ParentBP.Back, optimized: false),
+                        BRPbyFrameBP = ModelParsingUtils.RecalculatePointByPlanes(cornerPointsOfPlanesIntersectingPlane[3], ParentBP.Left, ParentBP.Bottom, ParentBP.Back),
                         SubFrame = fo,
                         Members = Members.FindAll((MemberM x) => fo.Members.Any((Element f) => f.UniqueId == x.ParsedBeam?.ParsedBeam?.E.UniqueId)),
                     };

@@ -6,7 +6,6 @@ using LanmeNo.CollectionExtensions;
 using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.CompoundStructureExtensions.Classes;
 using LanmeNo.ElementExtentions;
-using LanmeNo.ElementExtentions.GetUtils;
 using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
 using LanmeNo.ElementUtils;
 using LanmeNo.GeometryAnalyzer.ExtensionMethods;

@@ -11,7 +11,7 @@ using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 
 namespace LanmeNo.CncWood.Service.Frame.LayeredFrame
 {
-    public class FrameLayerM
+    public partial class FrameLayerM
     {
         private Material _layerMaterial;
         private MaterialFunctionAssignment _layerFunction = MaterialFunctionAssignment.None;
@@ -25,15 +25,13 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame
 
         public ConfigurationType FramesConfigType { get; private set; }
 
-        public FrameLayerType LayerTypeFromConfig { get; private set; }
+        public FrameLayerType LayerTypeFromConfig { get; set; }
 
         public bool IsVirtualByCompoundLayerStructureInfo { get; private set; }
 
         public bool WasSplitAdditionallySplitToParts { get; private set; }
 
-        public List<Element> LayerElements { get; set; } = new List<Element>();
-
-        public List<Element> LayerParts { get; set; } = new List<Element>();
+        public List<Part> LayerParts { get; set; } = new List<Part>();
 
         public FrameLayerM SetIsVirtualByCompoundLayerStructureInfo(bool isVirtual)
         {
@@ -72,6 +70,7 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame
         public FrameLayerM SetLayerDesignationType(LayerDesignationType designation)
         {
             LayerDesignation = designation;
+            InitialLayerDesignation = designation;
             return this;
         }
 

@@ -20,7 +20,6 @@ using LanmeNo.Geometry;
 using Autodesk.Revit.DB;
 using LanmeNo.Geometry.Comparers;
 using LanmeNo.Geometry.Extensions;
-using LanmeNo.Geometry.Models.FrameVectors;
 
 namespace LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed
 {

@@ -10,16 +10,13 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame;
 using LanmeNo.CollectionExtensions ;
-using LanmeNo.GeometryAnalyzer.Analyzers.Beams.CutsAnalyzers;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Utilities;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
-using LanmeNo.Revit.FramingExtensions4D.Classes.BeamSurface;
 using LanmeNo.GeometryAnalyzer.Utils;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.PlaneParsers.Interfaces;
 namespace LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed
 {
     public class ParsedFaramingLayer : ParsedLayerBase, IParsedFramingLayer

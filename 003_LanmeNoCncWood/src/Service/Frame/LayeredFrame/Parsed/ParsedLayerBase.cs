@@ -14,7 +14,6 @@ using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
-using LanmeNo.GeometryAnalyzer.Interfaces.OutlineProvider;
 using LanmeNo.GeometryAnalyzer.Models;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BrickParsers;

@@ -10,9 +10,6 @@
 using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Extensions;
-using LanmeNo.Geometry.ExtrusionFace;
-using LanmeNo.Geometry.OutlinedRectangle;
-using LanmeNo.Geometry.VectorCoordinatesSystem;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.PartParsers;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using System;
