@@ -40,6 +40,12 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame
             _exportedHostType = exportedHostType;
             return new CncFrameFactory(docH, cncFrameLayersMembersCollector);
         }
+
+        // Keeps the host type the running export last set (the field is shared by all factories).
+        public static CncFrameFactory Create(DocumentContainer docH, LayersMembersCollector cncFrameLayersMembersCollector)
+        {
+            return new CncFrameFactory(docH, cncFrameLayersMembersCollector);
+        }
  
         public ICncFrame CreateCncFrame(FrameAnalyzerConfiguration frameAnalyzerConfig, WallAndFrames framedHost)
         {

@@ -3,8 +3,7 @@
  * planes (PI/PE from the compound-structure layer) and the planes facing toward and away from the
  * core that CncFrameExtensions derives from them, its neighbours toward and away from the core, its
  * numbers counted from the core, and what kind of layer it is (main, sheathing, siding, bricks).
- * Init starts a layer of a frame's compound structure; CreateLayer makes the single main layer of a
- * frame built from chosen elements.
+ * Init starts a layer of a frame's compound structure.
  */
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
