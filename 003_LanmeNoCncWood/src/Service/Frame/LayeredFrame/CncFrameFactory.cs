@@ -9,14 +9,12 @@ using LanmeNo.CncWood.Utils;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;
-using LanmeNo.Wpf.Extensions.Services;
 using LanmeNo.CompoundStructureExtensions.Classes;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Extensions;
-using LanmeNo.Metrics;
 using LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
@@ -40,6 +38,12 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame
         public static CncFrameFactory Create(DocumentContainer docH, LayersMembersCollector cncFrameLayersMembersCollector, HostType exportedHostType)
         {
             _exportedHostType = exportedHostType;
+            return new CncFrameFactory(docH, cncFrameLayersMembersCollector);
+        }
+
+        // Keeps the host type the running export last set (the field is shared by all factories).
+        public static CncFrameFactory Create(DocumentContainer docH, LayersMembersCollector cncFrameLayersMembersCollector)
+        {
             return new CncFrameFactory(docH, cncFrameLayersMembersCollector);
         }
  
