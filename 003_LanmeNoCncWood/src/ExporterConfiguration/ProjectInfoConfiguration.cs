@@ -9,7 +9,7 @@ using Autodesk.Revit.DB;
 
 namespace LanmeNo.CncWood.ExporterConfiguration
 {
-    public class ProjectInfoConfiguration
+    public partial class ProjectInfoConfiguration
     {
         /// <summary>Revit's own project information parameters, taken when a configuration names none.</summary>
         public const string DefaultProjectNameParameter = "Project Name";

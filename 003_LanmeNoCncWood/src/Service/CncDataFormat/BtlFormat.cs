@@ -1,15 +1,11 @@
-using LanmeNo.CncWood.Service.CncDataFormat.ConfigParameters;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.CompoundStructureExtensions;
-using LanmeNo.Configs;
-using LanmeNo.Constants;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
 using LanmeNo.GeometryAnalyzer.Enums;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutFactories.CutParsers.Finishing;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;
 using LanmeNo.Geometry;
@@ -21,15 +17,17 @@ using LanmeNo.Revit.Extentions;
 using LanmeNo.Revit.Extentions.Common;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.UnitUtilities;
-using LanmeNo.Revit.Extentions.Attributes;
 using LanmeNo.ElementUtils;
 
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations;
+using LanmeNo.CncWood.Service.CncDataFormat.Implementations;
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Btl;
 using Autodesk.Revit.DB.Structure;
 using BTLxXml;
+using PartType = BTLxXml.PartType;
 using Autodesk.Revit.DB;
 using System;
+using Ac.ExtensionsApp;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -160,10 +158,10 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                 
                                 if (btlxJob.Project.Rawparts != null && !btlxJob.Project.Rawparts.Rawpart.IsNullOrEmptyList())
                                 {
-                                    List<ComponentType> parts = new List<ComponentType>();
+                                    List<BTLxXml.ComponentType> parts = new List<BTLxXml.ComponentType>();
                                     parts.AddRange(btlxJob.Project.Parts.Part.Where(p => !IsNotValidPartForExport(p)));
                                     parts.AddRange(btlxJob.Project.Rawparts.Rawpart);
-                                    foreach (ComponentType member in parts.OrderBy(x => x.SingleMemberNumber).ToList())
+                                    foreach (BTLxXml.ComponentType member in parts.OrderBy(x => x.SingleMemberNumber).ToList())
                                     {
                                         if (member is PartType)
                                         {
@@ -200,7 +198,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                 else if (!string.IsNullOrWhiteSpace(currentCustomExportFolder) && !Directory.Exists(currentCustomExportFolder))
                 {
                     ProgressUtilities.Hide();
-                    System.Windows.Forms.MessageBox.Show(string.Format("messageCustomFolderNotFoundRunConfig".GetString(), currentCustomExportFolder), "commandExportToCnc".GetString(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+                    System.Windows.Forms.MessageBox.Show(string.Format(Ac.Mui.Localization.GetString("messageCustomFolderNotFoundRunConfig"), currentCustomExportFolder), Ac.Mui.Localization.GetString("commandExportToCnc"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                 }
             }
 
@@ -1289,7 +1287,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                     {
                         return 46;
                     }
-                    else if (seatCut.CutData.CutFaces.IsNotNullOrEmptyList() && seatCut.CutData.CutFaces.Count == 3)
+                    else if (!seatCut.CutData.CutFaces.IsNullOrEmptyList() && seatCut.CutData.CutFaces.Count == 3)
                     {
                         return 44;
                     }

@@ -1,5 +1,5 @@
 using BTLxXml;
-using Prism.Mef.Modularity;
+using PartType = BTLxXml.PartType;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,9 +20,6 @@ using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;
 using Ac.Mui;
 using System.IO;
-using LanmeNo.ElementExtentions.Serializer;
-using LanmeNo.Revit.BaseClasses.Interfaces;
-using LanmeNo.ElementExtentions.StorageClasses.Framing;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BrickParsers;
 using LanmeNo.CncWood.Service.CncDataFormat.Implementations.Btlx;
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations;

@@ -16,6 +16,7 @@ using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Utilities;
 using Autodesk.Revit.DB;
 using System;
+using Ac.ExtensionsApp;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -342,7 +343,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
             var headerBooleanVal =
                 analyzedFrame.FramedHost.Frame.FrameAnalyzerConfig.ExportConfig.ProjectInfo.HeaderBooleanValue ==
-                AssemblyHeaderBooleanValue.Numeric
+                HeaderBooleanValuesType.Numeric
                     ? "0"
                     : "false";
 

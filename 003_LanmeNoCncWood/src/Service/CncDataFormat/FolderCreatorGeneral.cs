@@ -1,18 +1,13 @@
 using System;
 using System.Windows.Forms;
-using LanmeNo.BimCore.Repository.ElementRepositories;
 using LanmeNo.CncWood.ExporterConfiguration;
 using LanmeNo.ElementExtentions;
-using LanmeNo.Repository.BimApiLatest.Assessability;
-using LanmeNo.Repository.BimApiStatic.Creation;
 using LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
 using LanmeNo.Revit.Extentions.Utilities;
-using LanmeNo.Revit.FramingExtensions.Classes.CNC;
 using LanmeNo.Utilities;
 using Ac.Mui;
 using Autodesk.Revit.DB;
 using System.IO;
-using LanmeNo.CncUtils.Model.FileNamimg.Generators;
 
 
 namespace LanmeNo.CncWood.Service.CncDataFormat

@@ -8,7 +8,6 @@
 using System.IO;
 using System.Windows.Forms;
 using LanmeNo.CncUtils.ExportDestination.Model;
-using LanmeNo.CncWood.Converter;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Library;

@@ -9,11 +9,8 @@
 using System.IO;
 using System.Windows.Forms;
 using LanmeNo.CncUtils.ExportDestination.Model;
-using LanmeNo.CncUtils.Extentions.Service;
-using LanmeNo.CncUtils.Properties;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
-using LanmeNo.Revit.Extentions.InsertElements.QuickInsert;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Library;
 using LanmeNo.Utilities;
 

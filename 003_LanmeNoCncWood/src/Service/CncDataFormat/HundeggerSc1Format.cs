@@ -7,16 +7,15 @@ using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Models;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.Revit.Extentions.Common;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.BimCore.Ordering;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
 using LanmeNo.CncWood.ExporterConfiguration;
-using LanmeNo.CncWood.ExporterConfiguration.ContourConfig;
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations;
 using LanmeNo.CncWood.BuisnessLogic.Providers;
-using LanmeNo.CncWood.Resources.Entities.Configuration.Enums.ContourConfig;
 using LanmeNo.CncWood.Utils;
 using LanmeNo.GeometryAnalyzer.Enums;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
@@ -30,12 +29,14 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Utilities;
 using HundeggerScValueObject;
+using PartType = HundeggerScValueObject.PartType;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Ac.Products;
+using Ac.ExtensionsApp;
 
 namespace LanmeNo.CncWood.Service.CncDataFormat
 {
@@ -309,7 +310,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                             LanmeNo.CncWood.Utils.TotalFrameHelperUtils.IsDetail(((LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces.IParsedElement)x.ParsedBeam.ParsedBeam).E));
                                         string key = frame.Frame.FrameAnalyzerConfig.ExportConfig
                                             .DetailsExportSetup.DetailsFileNameSuffix;
-                                        groupedJobParts.Add(new LanmeNo.Common.Grouping.Grouping<string, PartType>(key, woodDetailParts));
+                                        groupedJobParts.Add(new LanmeNo.Revit.FramingExtensions4D.Classes.Utils.MyGrouping<string, PartType>(key, woodDetailParts));
                                     }
                                 }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using LanmeNo.Common.Registries;
 using LanmeNo.ElementExtentions;
 using LanmeNo.CncWood.Service.Frame.CncFrameAnalysis;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame;
@@ -12,7 +11,6 @@ using LanmeNo.CollectionExtensions;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.Geometry.Models;
-using LanmeNo.Geometry.Twoish.Extensions;
 using LanmeNo.GeometryAnalyzer;
 using LanmeNo.GeometryAnalyzer.Analyzers;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
@@ -265,7 +263,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
         private List<LaserCode> CreateLaserLine(List<Curve> originalCurves, IParsedHost frame)
         {
             var laserCodes = new List<LaserCode>();
-            var groupedCurves = originalCurves.MakeContinuousCurveGroups(new List<List<Curve>>());
+            var groupedCurves = LanmeNo.Geometry.CurveUtils.MakeContinuousCurveGroups(originalCurves, new List<List<Curve>>());
             foreach (var curveList in groupedCurves)
             {
                 if (curveList.IsRoundHole())

@@ -1,21 +1,17 @@
-using LanmeNo.Common.Logging;
-using LanmeNo.CncUtils.Codes;
-using LanmeNo.CncUtils.ValueObjects;
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using LanmeNo.ElementUtils;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
-using LanmeNo.Geometry.Vectors;
 using LanmeNo.Revit.Extentions.Common;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Utilities;
-using LanmeNo.Utilities.WhiteRabbit;
 using Ac.Mui;
 using System;
+using Ac.ExtensionsApp;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -23,7 +19,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
-using static LanmeNo.CncWood.ExporterConfiguration.FrameConfigurationElements;
 
 namespace LanmeNo.CncWood.Service.CncDataFormat
 {
@@ -253,7 +248,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                 if (separateFilesParameter != null)
                 {
                     foreach (var group in analyzedWalls.GroupBy(
-                                 x => ParameterInfoBase.GetParameter(x.ParsedHost.Frame.GetHostElement(), separateFilesParameter).GetParameterValueString()))
+                                 x => LanmeNo.ElementUtils.ParameterUtilsAc.GetParameterValueString(ParameterInfoBase.GetParameter(x.ParsedHost.Frame.GetHostElement(), separateFilesParameter))))
                     {
                         jobs.Add((group.Key, group.ToList()));
                     }
@@ -275,13 +270,13 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
             {
                 foreach (var hostLayer in wup.FrameLayers)
                 {
-                    var hasOperationForParam = hostLayer.Components?.Any(component => ParameterInfoBase.GetParameter(component.ComponentElement, wup.ParsedHost.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.SeparateFilesParameter).GetParameterValueString() == key) ?? false;
+                    var hasOperationForParam = hostLayer.Components?.Any(component => LanmeNo.ElementUtils.ParameterUtilsAc.GetParameterValueString(ParameterInfoBase.GetParameter(component.ComponentElement, wup.ParsedHost.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.SeparateFilesParameter)) == key) ?? false;
                     if (hasOperationForParam)
                     {
                         var collectedHostLayer =
                             hostLayer
                                 .DublicateMainInfo();
-                        collectedHostLayer.Components = hostLayer.Components.FindAll(component => ParameterInfoBase.GetParameter(component.ComponentElement, wup.ParsedHost.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.SeparateFilesParameter).GetParameterValueString() == key);
+                        collectedHostLayer.Components = hostLayer.Components.FindAll(component => LanmeNo.ElementUtils.ParameterUtilsAc.GetParameterValueString(ParameterInfoBase.GetParameter(component.ComponentElement, wup.ParsedHost.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.SeparateFilesParameter)) == key);
                         result.Add(collectedHostLayer);
                     }
                 }
@@ -304,7 +299,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                     {
                         if (component.ComponentElement != null)
                         {
-                            var key = ParameterInfoBase.GetParameter(component.ComponentElement, wup.ParsedHost.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.SeparateFilesParameter).GetParameterValueString();
+                            var key = LanmeNo.ElementUtils.ParameterUtilsAc.GetParameterValueString(ParameterInfoBase.GetParameter(component.ComponentElement, wup.ParsedHost.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.SeparateFilesParameter));
                             if (!result.Any(k => k == key))
                                 result.Add(key);
                         }
@@ -339,7 +334,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                 {
                                     wr.WriteLine(cncFile.Item2.Version);
                                     wr.WriteLine(string.Format(cncFile.Item2.OrderNumber, "UK")); //;Order-Number:;UK
-                                    if (!(cncFile.Item2.ParsedHost.Frame.GetHostElement() is View) &&
+                                    if (!(cncFile.Item2.ParsedHost.Frame.GetHostElement() is Autodesk.Revit.DB.View) &&
                                         !(cncFile.Item2.ParsedHost.Frame.GetHostElement() is FamilyInstance))
                                     {
                                         wr.WriteLine(cncFile.Item2.ElementDesignation); //;Element-Designation;LAS 
@@ -368,7 +363,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                     wr.WriteLine("TXT Project Name: " + cncFile.Item2.FrameAnalyzerConfig.ExportConfig.ProjectNameValue + ";");
                                     wr.WriteLine("TXT Object Number: " + cncFile.Item2.FrameAnalyzerConfig.ExportConfig.ObjectNumberValue + ";");
                                     wr.WriteLine(cncFile.Item2.ProjectName);
-                                    if (cncFile.Item2.ParsedHost.Frame.GetHostElement() is View)
+                                    if (cncFile.Item2.ParsedHost.Frame.GetHostElement() is Autodesk.Revit.DB.View)
                                     {
                                         wr.WriteLine("TXT Panel Type: " + cncFile.Item2.ParsedHost.Frame.GetHostElement().Name + ";");
                                     }

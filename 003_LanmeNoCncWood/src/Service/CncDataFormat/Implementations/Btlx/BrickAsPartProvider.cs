@@ -6,8 +6,6 @@
  */
 using System;
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat;
-using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Models;
-using LanmeNo.CncWood.Service.CncDataFormat.Implementations.Btlx.Providers;
 using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
 using LanmeNo.ElementExtentions;

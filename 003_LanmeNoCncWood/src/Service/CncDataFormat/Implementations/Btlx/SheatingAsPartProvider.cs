@@ -11,10 +11,10 @@ using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Utilities;
 using Autodesk.Revit.DB;
 using BTLxXml;
+using PartType = BTLxXml.PartType;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static LanmeNo.CncWood.Constants.BTLx.BtlxConstants;
 
 namespace LanmeNo.CncWood.Service.CncDataFormat.Implementations.Btlx
 {

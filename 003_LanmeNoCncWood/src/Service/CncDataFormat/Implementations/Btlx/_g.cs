@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat;
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Btlx.DTOs;
-using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Models;
-using LanmeNo.CncWood.Service.CncDataFormat.Implementations.Btlx.Providers;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
 using LanmeNo.CncWood.Utils;
 using LanmeNo.CollectionExtensions;

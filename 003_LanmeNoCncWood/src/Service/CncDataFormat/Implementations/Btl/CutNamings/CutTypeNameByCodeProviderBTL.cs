@@ -4,7 +4,6 @@
  */
 using LanmeNo.CncWood.ExporterConfiguration.CutsNaming;
 using LanmeNo.Common.ValueProviders.Interfaces;
-using LanmeNo.Revit.FramingExtensions4D.Entities;
 using System.Collections.Generic;
 
 namespace LanmeNo.CncWood.Service.CncDataFormat.Implementations.Btl.CutNamings

@@ -1,0 +1,44 @@
+namespace HundeggerScValueObject {
+    using System.Xml.Serialization;
+
+    /// <summary>A housing or rectangular opening.</summary>
+    [System.SerializableAttribute()]
+    public class HousingType {
+
+        [XmlAttribute()]
+        public int ReferenceSide { get; set; }
+
+        [XmlAttribute()]
+        public double LengthMeas { get; set; }
+
+        [XmlAttribute()]
+        public double Length { get; set; }
+
+        [XmlAttribute()]
+        public LeftCenterRightEnumerationType LengthOrientation { get; set; }
+
+        [XmlAttribute()]
+        public double Width { get; set; }
+
+        [XmlAttribute()]
+        public LeftCenterRightEnumerationType WidthOrientation { get; set; }
+
+        [XmlAttribute()]
+        public double CrossMeas1 { get; set; }
+
+        [XmlAttribute()]
+        public double CrossMeas2 { get; set; }
+
+        [XmlAttribute()]
+        public double Angle { get; set; }
+
+        [XmlAttribute()]
+        public double Bevel { get; set; }
+
+        [XmlAttribute()]
+        public double Rotation { get; set; }
+
+        [XmlAttribute()]
+        public HHBooleanType SplinterFree { get; set; }
+    }
+}

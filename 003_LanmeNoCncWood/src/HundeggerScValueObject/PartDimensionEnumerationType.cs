@@ -1,0 +1,11 @@
+namespace HundeggerScValueObject {
+
+    /// <summary>Cross-section of a part.</summary>
+    [System.SerializableAttribute()]
+    public enum PartDimensionEnumerationType {
+
+        Rectangular,
+
+        IBeam,
+    }
+}
