@@ -10,5 +10,10 @@ namespace BTLxXml {
                 || MemberRole == LanmeNo.CncWood.ComponentType.TrimmingPlane
                 || MemberRole == LanmeNo.CncWood.ComponentType.Mob2OptimizationPlane;
         }
+
+        // A processing plane carries its own outline, so it is never merged with a like part into one part with a count.
+        public bool IsInvalidForAggregation() {
+            return IsProcessingPlane();
+        }
     }
 }

@@ -11,6 +11,7 @@ using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.PartParsers;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.Extentions.Common;
+using LanmeNo.Revit.Extentions.Exceptions;
 using LanmeNo.Utilities;
 using LanmeNo.CollectionExtensions;
 using Autodesk.Revit.DB;
@@ -944,7 +945,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
                     var savedPath = Path.Combine(folderPath, fileName);
 
-                    if (savedPath.CheckFilePathLength(true))
+                    if (InputOutputUtilities.CheckFilePathLength(savedPath, true))
                     {
                         foreach (PartType part in job.Project.Parts.Part)
                         {
@@ -972,7 +973,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
                         SerializeXmlWithoutXSD(job, savedPath);
 
-                        if (savedPath.FileExists())
+                        if (InputOutputUtilities.FileExists(savedPath))
                         {
                             saved = true;
 
