@@ -1,5 +1,5 @@
 using BTLxXml;
-using Prism.Mef.Modularity;
+using PartType = BTLxXml.PartType;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,6 +11,7 @@ using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.PartParsers;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.Extentions.Common;
+using LanmeNo.Revit.Extentions.Exceptions;
 using LanmeNo.Utilities;
 using LanmeNo.CollectionExtensions;
 using Autodesk.Revit.DB;
@@ -20,9 +21,6 @@ using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;
 using Ac.Mui;
 using System.IO;
-using LanmeNo.ElementExtentions.Serializer;
-using LanmeNo.Revit.BaseClasses.Interfaces;
-using LanmeNo.ElementExtentions.StorageClasses.Framing;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BrickParsers;
 using LanmeNo.CncWood.Service.CncDataFormat.Implementations.Btlx;
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations;
@@ -947,7 +945,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
                     var savedPath = Path.Combine(folderPath, fileName);
 
-                    if (savedPath.CheckFilePathLength(true))
+                    if (InputOutputUtilities.CheckFilePathLength(savedPath, true))
                     {
                         foreach (PartType part in job.Project.Parts.Part)
                         {
@@ -975,7 +973,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
                         SerializeXmlWithoutXSD(job, savedPath);
 
-                        if (savedPath.FileExists())
+                        if (InputOutputUtilities.FileExists(savedPath))
                         {
                             saved = true;
 
