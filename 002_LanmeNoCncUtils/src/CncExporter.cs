@@ -10,7 +10,6 @@ using Autodesk.Revit.UI;
 using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using LanmeNo.ElementUtils.StorageClasses;
 using LanmeNo.Revit.FramingExtensions4D.Forms.CncExporter.DataClasses;
-using LanmeNo.Revit.FramingExtensions4D.Forms.CncExporter.Forms;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;
@@ -87,7 +86,7 @@ namespace LanmeNo.CncUtils
             _exportFileNameProvider = exportFileNameProvider;
             _exportFolderNameProvider = exportFolderNameProvider;
             _pinnacleLabelDistance = pinnacleLabelDistance;
-            DocHolder = new DocumentContainer(uiApp, drawingMode: false, allowWarnings: true);
+            DocHolder = new DocumentContainer(uiApp, false, true);
             ElementIdentityFormatter = elementIdentityFormater;
             FileNameFormatter = fileNameFormater;
             _customExportPath = customExportPath;
@@ -279,7 +278,7 @@ namespace LanmeNo.CncUtils
 
                         if (cncType.IsHowick())
                         {
-                            if (wallFrame.GetConfigurationType() == Config.ConfigurationType.Section)
+                            if (wallFrame.GetConfigurationType() == Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType.SecondaryFrame)
                             {
                                 fileNameWithoutExtension += "-Sec";
                             }
@@ -807,7 +806,7 @@ namespace LanmeNo.CncUtils
                     #region Log walls processing
                     if (wall is not null)
                     {
-                        foreach (var frame in wall.Frames.FindAll(x => x.DefaultFrameInfo.DefaultCommonFramingSettings.ConfigType == Config.ConfigurationType.Logs))
+                        foreach (var frame in wall.Frames.FindAll(x => x.DefaultFrameInfo.DefaultCommonFramingSettings.ConfigType == Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType.WoodLog))
                         {
                             var cncWall = new CNCWallFrame(wall.FrameHost.DirectFrameHost, new List<TotalFrame> { frame }, ElementIdentityFormatter, FileNameFormatter, cncConfig.OverrideHostedDetailCncCommand, AnalyzeCuts);
                             cncWall.exportFileFormat = cncConfig.ExportFileFormat;

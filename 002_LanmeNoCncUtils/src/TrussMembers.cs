@@ -9,6 +9,7 @@ using LanmeNo.Utilities.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LanmeNo.Revit.FramingExtensions4D.Forms.CncExporter.DataClasses;
 using CNCElementType = LanmeNo.ElementUtils.StorageClasses.CNCElementType;
 
 namespace LanmeNo.CncUtils
@@ -20,6 +21,26 @@ namespace LanmeNo.CncUtils
         public List<TrussMember> Webs;
 
         private List<long> chordsIds;
+
+        /// <summary>
+        /// A truss's members, set up from the exporter and configuration the way
+        /// CncExporter.InitAndCollectCncFrame sets up a wall frame.
+        /// </summary>
+        public TrussMembers(Autodesk.Revit.DB.Structure.Truss truss, CncExporter cncExporter, CncConfig cncExportConfiguration)
+            : base(truss, cncExporter.ElementIdentityFormatter, cncExporter.FileNameFormatter,
+                cncExportConfiguration.OverrideHostedDetailCncCommand, cncExporter.AnalyzeCuts)
+        {
+            this.truss = truss;
+            Chords = new List<TrussMember>();
+            Webs = new List<TrussMember>();
+            exportFileFormat = cncExportConfiguration.ExportFileFormat;
+            GetCncCommandInfo = cncExportConfiguration.GetCncCommandInfo;
+            ScrewCountCoeficient = cncExportConfiguration.NumberOfScrewsCoeficient;
+            IncludeEndToEndOnSameLineConnection = cncExportConfiguration.IsEndToEndOnSameLineConnetionEnabled;
+            CncExportType = cncExportConfiguration.CNC_Type;
+            CncExportDestination = cncExporter.ExportDestination;
+            DocHolder = cncExporter.DocHolder;
+        }
 
         public List<TrussMember> AllTrussMembers
         {
@@ -59,7 +80,7 @@ namespace LanmeNo.CncUtils
                 List<Autodesk.Revit.DB.FamilyInstance> webs = new List<Autodesk.Revit.DB.FamilyInstance>();
 
                 TrussUtils.GetTrussMembers(truss, out memebers, out bottomChords, out rightAndLeftChords, out chordsIds, out webs);
-                var memebersLocationCurvesAll = CncElementUtils.ExtractLocationCurvesForTrussMembers(bottomChords);
+                var memebersLocationCurvesAll = CncElementUtils.ExtractLocationCurvesForTrussMembers(bottomChords, CNCElementType.BottomChord);
                 List<CNCElement> memebersLocationCurvesChords = CncElementUtils.ExtractLocationCurvesForTrussMembers(rightAndLeftChords, CNCElementType.BottomChord);
                 List<CNCElement> memebersLocationCurvesWebs = CncElementUtils.ExtractLocationCurvesForTrussMembers(webs, CNCElementType.Web);
 

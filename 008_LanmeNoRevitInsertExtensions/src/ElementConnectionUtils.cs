@@ -200,7 +200,7 @@ namespace LanmeNo.Revit.InsertExtensions
             {
                 Curve testLine = GetTestLine(mainElement, wallEnd0, lc0);
                 System.Collections.Generic.List<Face> interFaces = new System.Collections.Generic.List<Face>();
-                Geometry.IntersectionUtils.FindIntersectionsMethod(testLine, connectedTo, ref interFaces);
+                Geometry.IntersectionUtils.FindIntersectionsMethod(testLine, connectedTo, ref interFaces, connectedTo.Document.Application);
                 if (interFaces != null && interFaces.Count > 0)
                 {
                     return false;
@@ -250,7 +250,7 @@ namespace LanmeNo.Revit.InsertExtensions
                 Plane plane = Geometry.PlaneUtils.NewPlane(GetElementNormal(mainElement), Geometry.CurveUtils.GetEndPoint(locationCurveCurve2, 0));
                 if (!Geometry.CurveUtils.IsCollinearCurves(locationCurveCurve, locationCurveCurve2))
                 {
-                    XYZ xYZ = Geometry.IntersectionUtils.LinePlaneIntersection(plane, Geometry.CurveUtils.GetEndPoint(locationCurveCurve, 0), Geometry.CurveUtils.GetEndPoint(locationCurveCurve, 1));
+                    XYZ xYZ = Geometry.IntersectionUtils.LinePlaneIntersection(plane.Normal, plane.Origin, Geometry.CurveUtils.GetEndPoint(locationCurveCurve, 0), Geometry.CurveUtils.GetEndPoint(locationCurveCurve, 1));
                     if (xYZ != null)
                     {
                         Geometry.CurveUtils.IsPointOnCurve(locationCurveCurve, xYZ);

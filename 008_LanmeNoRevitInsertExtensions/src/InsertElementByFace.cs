@@ -102,8 +102,8 @@ namespace LanmeNo.Revit.InsertExtensions
                     {
                         PlanarFace pface = null;
 
-                        if (oElementGeometryType == ElementGeometryType.Solids
-                            || oElementGeometryType == ElementGeometryType.SolidsSpeciallyHandled)
+                        if (oElementGeometryType == ElementGeometryType.Solid
+                            || oElementGeometryType == ElementGeometryType.SolidsUnion)
                         {
                             pface = faces[i];
                         }

@@ -14,7 +14,7 @@ using LanmeNo.Utilities.Extensions;
 
 namespace LanmeNo.ElementUtils
 {
-  public static class BeamUtils
+  public static partial class BeamUtils
   {
     public static List<string> beamHParameters = new(new string[] 
     { "h", "d", "H", "D"

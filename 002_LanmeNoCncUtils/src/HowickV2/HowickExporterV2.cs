@@ -57,8 +57,8 @@ namespace LanmeNo.CncUtils.HowickV2
             try
             {
                 var webHeightAsString = ToOutupUnitsRoundedAsString(member.InstanceElement.GetH());
-                var flangeWidthAsString = ToOutupUnitsRoundedAsString(member.InstanceElement.GetBeamBf());
-                var tfAsString = ToOutupUnitsRoundedAsString(member.InstanceElement.GetTF());
+                var flangeWidthAsString = ToOutupUnitsRoundedAsString(BeamUtils.GetBeamBf(member.InstanceElement));
+                var tfAsString = ToOutupUnitsRoundedAsString(BeamUtils.GetTF(member.InstanceElement));
                 var grade = (new HowickV2GradeProvider()).GetGrade(member);
                 writer.Write(Separator + "C" + Separator + webHeightAsString + Separator + flangeWidthAsString + Separator + tfAsString + Separator + grade);
 
@@ -105,7 +105,7 @@ namespace LanmeNo.CncUtils.HowickV2
         /// </summary>
         private double GetCoord(double coord2d)
         {
-            var doubleUnitCovertor = MyUnit.ConvertFromInternalUnits(coord2d, _dutForExport);
+            var doubleUnitCovertor = MyUnit.CovertFromAPI(_dutForExport, coord2d);
             return Math.Round(doubleUnitCovertor, _numberOfDigitsAfterSeparator);
         }
         #endregion

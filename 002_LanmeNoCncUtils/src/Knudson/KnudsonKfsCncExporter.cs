@@ -17,7 +17,6 @@ using LanmeNo.ElementUtils.StorageClasses;
 using CsvHelper;
 using CsvHelper.TypeConversion;
 using System;
-using LanmeNo.Revit.Extentions.CNC;
 using System.Windows.Media.Animation;
 using LanmeNo.ElementExtentions;
 using LanmeNo.Revit.FramingExtensions4D.Forms.CncExporter.DataClasses;

@@ -369,7 +369,7 @@ namespace LanmeNo.CncUtils.Pinnacle
                     .Min(x => x.Item1);
                 var firstCommands =
                     member.RawCommandsAndDistances.FindAll(x =>
-                        x.Item1.IsDoublesEqualWithTolerance(firstCommandDist,
+                        DoubleUtilities.IsDoublesEqualWithTolerance(x.Item1, firstCommandDist,
                             _detectCleanCutTolerance) && validCommands(x.Item2));
                 if (isFirstPlateCommand)
                 {
@@ -383,7 +383,7 @@ namespace LanmeNo.CncUtils.Pinnacle
                     var lastCommandDist = previousMember.RawCommandsAndDistances.Where(x => validCommands(x.Item2))
                         .Max(x => x.Item1);
                     var lastCommands = previousMember.RawCommandsAndDistances.FindAll(x =>
-                        x.Item1.IsDoublesEqualWithTolerance(lastCommandDist,
+                        DoubleUtilities.IsDoublesEqualWithTolerance(x.Item1, lastCommandDist,
                             _detectCleanCutTolerance) && validCommands(x.Item2));
                     if (firstCommands.Any() && lastCommands.Any())
                     {
@@ -411,7 +411,7 @@ namespace LanmeNo.CncUtils.Pinnacle
 
         private string GetTf<T>(T member) where T : CNCElement
         {
-            return ToOutupUnitsRoundedAsString(member.InstanceElement.GetTF());
+            return ToOutupUnitsRoundedAsString(BeamUtils.GetTF(member.InstanceElement));
         }
 
         protected double ToOutupUnitsRounded(double apiLength)

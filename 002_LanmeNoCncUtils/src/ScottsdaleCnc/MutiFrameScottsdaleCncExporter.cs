@@ -4,7 +4,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Forms.CncExporter.DataClasses;
-using LanmeNo.Utilities.Extensions.ElementIdExtensions;
+using LanmeNo.Utilities.Extensions;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.ProgressBar;
@@ -14,12 +14,9 @@ using System.IO;
 using System.Linq;
 using CsvHelper;
 using Autodesk.Revit.DB.Mechanical;
-using LanmeNo.ElementUtils.Geometry.Face;
 using Autodesk.Revit.DB.Architecture;
 using LanmeNo.Geometry;
-using LanmeNo.ElementUtils.Selections;
 using Autodesk.Revit.UI.Selection;
-using LanmeNo.ElementUtils.Creation;
 
 namespace LanmeNo.CncUtils.ScottsdaleCnc
 {
@@ -67,7 +64,7 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
                                                      itemWF.FrameHost.DirectFrameHost.Id.IntOrLong()
                                                      ));
                     var frames = itemWF.Frames.FindAll(x => x.DefaultFrameInfo.DefaultCommonFramingSettings.ConfigType ==
-                              Config.ConfigurationType.Wall);
+                              Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType.Wood);
 
                     foreach (var frame in frames)
                     {

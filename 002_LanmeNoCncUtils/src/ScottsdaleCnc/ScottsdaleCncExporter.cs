@@ -323,7 +323,7 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
                         connectedMembers
                           .Select(x => ScottsdaleCncBeamModelFactory.GetFaceLine(x.InstanceElement)).ToList();
 
-                    var limitedTrimmedLine = faceLineOfElement.TrimmLineToCurvesV2(otherMembers
+                    var limitedTrimmedLine = LineUtils.TrimmLineToCurvesV2(faceLineOfElement, otherMembers
                         , normal);
 
                     var beamModel = ScottsdaleCncBeamModelFactory.FromFaceLineToBeamModel(trussMember.InstanceElement, limitedTrimmedLine);
@@ -386,7 +386,7 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
                             connectedMembers
                               .Select(x => ScottsdaleCncBeamModelFactory.GetFaceLine(x.InstanceElement)).ToList();
 
-                        var unlimitedTrimmedLine = faceLineOfElement.TrimmLineToCurvesV2(otherMembers
+                        var unlimitedTrimmedLine = LineUtils.TrimmLineToCurvesV2(faceLineOfElement, otherMembers
                             , normal);
 
                         var beamModel = ScottsdaleCncBeamModelFactory.FromFaceLineToBeamModel(modelLine.InstanceElement, unlimitedTrimmedLine);
@@ -425,7 +425,8 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
 
                         if (modelLine.ConnectedElements != null)
                         {
-                            var centerline = (faceLineOfElement.MakeUnbound() as Line);
+                            var centerline = faceLineOfElement.Clone() as Line;
+                            centerline.MakeUnbound();
                             var distanceAlongTheBeam =
                                 new List<Tuple<double, Tuple<XYZ, string>>>();
 
@@ -544,7 +545,7 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
         /// <returns></returns>
         private static double GetCoord(double coord2d)
         {
-            return Math.Round(coord2d.ConvertFromInternalUnitsToMillimeters(), 3);
+            return Math.Round(MyUnit.ConvertFromInternalUnitsToMillimeters(coord2d), 3);
         }
     }
 }

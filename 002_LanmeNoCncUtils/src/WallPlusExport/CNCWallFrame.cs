@@ -321,7 +321,7 @@ namespace LanmeNo.CncUtils.WallPlusExport
                 CollectedConnectedMembersForFramingElements(hosted, membersLocationCurvesAll, notNotched);
             }
         }
-        public XYZ GetFirstPointByDirection(XYZ dir) => AllFrameMembers.Select(x => x.InstanceElement).ToList().GetFirstPointByDirection(dir);
+        public XYZ GetFirstPointByDirection(XYZ dir) => ElementGeometryBoundaryUtils.GetFirstPointByDirection(AllFrameMembers.Select(x => x.InstanceElement).ToList(), dir);
 
         public void FilterOutBuildInPlaceElements()
         {

@@ -3,12 +3,11 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
 using LanmeNo.ElementUtils;
-using LanmeNo.ElementUtils.Geometry.Face;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FramingElements;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 

@@ -60,7 +60,8 @@ namespace LanmeNo.Revit.InsertExtensions.Spliting
                     var spliteadPoint = point + (normal * offset);
 
                     _doc.RegenerateDocument();
-                    var sTransaction = SubTransactionUtilities.Start(_doc);
+                    var sTransaction = new SubTransaction(_doc);
+                    sTransaction.Start();
                     try
                     {
                         var splitedElement = splittingElement.SplitElement(spliteadPoint);
@@ -79,7 +80,7 @@ namespace LanmeNo.Revit.InsertExtensions.Spliting
 
                         if (connectors is { Count: 2 } && connectors[0].CheckConnectors(connectors[1]))
                         {
-                            var unionFitting = _doc.NewUnionFitting(connectors[0], connectors[1], direction);
+                            var unionFitting = FittingUtils.NewUnionFitting(_doc, connectors[0], connectors[1], direction);
 
                             _doc.RegenerateDocument();
 
@@ -137,8 +138,8 @@ namespace LanmeNo.Revit.InsertExtensions.Spliting
                     }
                 }
 
-                _doc.ConnectAtPoint(startPoint);
-                _doc.ConnectAtPoint(endPoint);
+                ConnectorUtils.ConnectAtPoint(_doc, startPoint);
+                ConnectorUtils.ConnectAtPoint(_doc, endPoint);
 
                 if (!reconnectElements.IsNullOrEmptyIList() && !connectedSideElements.IsNullOrEmptyIList())
                     ConnectorConnectedToElementConnector.Reconnect(connectedSideElements, reconnectElements);

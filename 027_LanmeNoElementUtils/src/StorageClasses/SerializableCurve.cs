@@ -23,7 +23,21 @@ public enum CNCElementType
     Host,
     Holder,
     Mesh,
-    All
+    All,
+    // The kinds 002's exporters name, appended so that the values above keep their numbers
+    Full,
+    Member,
+    WALL,
+    AllMembers,
+    // Other spellings 002 uses for kinds above: the same values, so a member typed under one name
+    // matches checks under the other
+    Plate = plate,
+    Stud = stud,
+    Web = web,
+    Log = log,
+    LOG = log,
+    BottomChord = chord,
+    Framing = FramingMember
 }
 
 public interface ISerializableCurve

@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Ac.Mui;
+using Localization = Ac.Mui.Localization;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Library;
 using LanmeNo.Utilities.AppDomainUtils;
 using System.Xml.Serialization;
@@ -92,7 +93,7 @@ public class CncExportDestinationConfiguration : IXmlConfiguration, IXmlConfigur
     {
         // Null tells the caller to use the default CNC directory. Otherwise First() needs Items to
         // be non-empty, which Get ensures.
-        if (ExportDirectoryType == CncExportDirectoryLocation.DefaultCncDir)
+        if (ExportDirectoryType == CncExportDirectoryLocation.ProjectDirectory)
         {
             return null;
         }

@@ -107,7 +107,7 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc.Model
 
         XYZ GetOrigin()
         {
-            return TotalFrameUtils.GetLeftRightOrigin(_wallFramingManager, FrameSide.Exterior);
+            return TotalFrameUtils.GetLeftRightOrigin(_wallFramingManager, FrameSide.Left);
         }
 
         Transform GetTransformToXY()
@@ -124,7 +124,7 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc.Model
         public string GetWebChord(Element beam)
         {
             StudType studType = default;
-            if (_frame.FindAnySegmentByBeamUid(beam.UniqueId, ref studType) != null && (studType == StudType.King || studType == StudType.CornerKing || studType == StudType.Straight))
+            if (_frame.FindAnySegmentByBeamUid(beam.UniqueId, out studType) != null && (studType == StudType.KingStud || studType == StudType.WallEndStud || studType == StudType.RegularStud))
             {
                 return "Chord";
             }
@@ -176,12 +176,12 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc.Controller
 
         double CalculateLengthenStart(FamilyInstance beam)
         {
-            return Math.Abs(FramingParameterUtils.GetParameterValueAsDoubleNotNullable(beam, GLOBAL_PARAMETERS.B_START)) + FramingParameterUtils.GetParameterValueAsDoubleNotNullable(beam, "Sh_Start") + FramingParameterUtils.GetParameterValueAsDoubleNotNullable(beam, "Start tf");
+            return Math.Abs(ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(beam, GLOBAL_PARAMETERS.B_START)) + ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(beam, "Sh_Start") + ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(beam, "Start tf");
         }
 
         double CalculateLengthenEnd(FamilyInstance beam)
         {
-            return Math.Abs(FramingParameterUtils.GetParameterValueAsDoubleNotNullable(beam, GLOBAL_PARAMETERS.B_END)) + FramingParameterUtils.GetParameterValueAsDoubleNotNullable(beam, "Sh_End") + FramingParameterUtils.GetParameterValueAsDoubleNotNullable(beam, "End tf");
+            return Math.Abs(ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(beam, GLOBAL_PARAMETERS.B_END)) + ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(beam, "Sh_End") + ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(beam, "End tf");
         }
 
         public static Line GetFaceLine(FamilyInstance beam)
@@ -272,7 +272,7 @@ namespace LanmeNo.CncUtils.Royal_AMS_XL206
 			_cncExporter = cncExporter;
 			_exportHostType = exportHostType;
 			_doc = cncExporter.DocHolder.CurrentProjectDocument;
-			_exportDirectoryCreated = _cncExporter.CreateDirectoryForExporting(exportHostType, "", exportIfEmpty: true, cncExportConfiguration.CNC_Type, frameHost);
+			_exportDirectoryCreated = _cncExporter.CreateDirectoryForExporting(exportHostType, "", true, cncExportConfiguration.CNC_Type, frameHost);
 			_exportFileNameProvider = exportFileNameProvider;
 			_units = new LengthToStringCncConverter(_doc);
 		}

@@ -79,7 +79,7 @@ namespace LanmeNo.Revit.InsertExtensions.Model.Hosts {
             var testPlane = Plane.CreateByNormalAndOrigin(FamilyPlacementDatumModel.GetVerticalMepHand(), testP);
             var result = anyFaceOfConnectedElement.GetFaceEdges().Select(edge => testPlane.PointProjectionOnPlane(edge.CreateTransformed(linkedFileTransform).GetPointProjected(testP)))
                                                                           .OrderBy(projected => projected.DistanceTo(testP)).FirstOrDefault();
-            return testP.GetVectorOnPlane(result, testPlane);
+            return VectorUtils.GetVectorOnPlane(testP, result, testPlane);
         }
     }
 }

@@ -99,8 +99,10 @@ namespace LanmeNo.Revit.InsertExtensions.Model.Hosts
             if (minPoint == null || maxPoint == null) return partHostLocLine;
             minPoint = ToModelCoordinates(minPoint);
             maxPoint = ToModelCoordinates(maxPoint);
-            minPoint = ProjectionUtils.GetPointProjected(partHostLocLine.MakeUnbound(), minPoint);
-            maxPoint = ProjectionUtils.GetPointProjected(partHostLocLine.MakeUnbound(), maxPoint);
+            var unboundLocLine = partHostLocLine.Clone();
+            unboundLocLine.MakeUnbound();
+            minPoint = ProjectionUtils.GetPointProjected(unboundLocLine, minPoint);
+            maxPoint = ProjectionUtils.GetPointProjected(unboundLocLine, maxPoint);
 
             return LineUtils.NewLineBound(minPoint, maxPoint);
         }

@@ -16,6 +16,6 @@ public class WallFoundationHost : FloorHost
 
     public override XYZ GetLocationLineDirection()
     {
-        return ToModelCoordinates(Element.Instance.GetAnalyticalElement().GetCurve().GetVectorOfCurve());
+        return ToModelCoordinates(AnalyticalModelUtilities.GetAnalyticalElement(Element.Instance).GetCurve().GetVectorOfCurve());
     }
 }

@@ -1,15 +1,10 @@
 using LanmeNo.Geometry;
-using LanmeNo.Geometry.RevitAPI.GeometryBuilder.Builders;
-using LanmeNo.Geometry.RevitAPI.GeometryBuilder.Builders.ToGeometryObjectConverters;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.DirectContext3D;
 using LanmeNo.Revit.Extentions;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using LanmeNo.Revit.InsertExtensions.Model;
 using LanmeNo.Revit.InsertExtensions.Model.Base;
-using LanmeNo.Revit.InsertExtensions.Searching.Browsers;
-using LanmeNo.Revit.InsertExtensions.Views.Forms;
 using Document = Autodesk.Revit.DB.Document;
 
 namespace LanmeNo.Revit.InsertExtensions.Searching.ElementSearchers

@@ -212,7 +212,7 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
     /// Wall-framing member: a CNCElement with a Wall parent, bevel and cut angles, and end points
     /// derived from its solids.
     /// </summary>
-    public class WallFrameElement : CNCElement
+    public partial class WallFrameElement : CNCElement
     {
         public bool Analyzed { get; set; }
 

@@ -19,6 +19,8 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
         Parts_List,
         Parts_List_Ansi,
         All,
-        ProgramDefault
+        ProgramDefault,
+        // The Pinnacle letter format (002 PinnacleExporter appends to it like the ANSI parts list)
+        Letter
     }
 }

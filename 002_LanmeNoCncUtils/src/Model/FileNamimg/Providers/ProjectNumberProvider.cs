@@ -4,8 +4,6 @@
  * and Provide reads that parameter from the element's project information.
  */
 using LanmeNo.BimCore.Services.Parameters.ParameterValues.String;
-using LanmeNo.CommonControls.UI.TreeViews.ElementsParameters.ValuesProviders;
-using LanmeNo.Revit.FramingExtensions4D.FileNaming;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 

@@ -203,5 +203,17 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses
         hundegger,
         iN4HornetSaw,
         weinmann,
+        // The machines 002's exporters and screw calculation name, appended likewise
+        Howick_LormeNix,
+        COLTECK,
+        EuroMechaNailex,
+        IGH,
+        // Other spellings 002 uses for types above (the exporter each one picks shows which): the same values
+        Nothing = None,
+        Scottsdale_Cnc = ScotSim,
+        Scottsdale = ScotSim,
+        Knudson_Chop_System = KnudsonKfsT1420,
+        Hunek_Arkitech = Arkitech,
+        HOWICK_USE_V2 = HowickV2,
     }
 }

@@ -39,6 +39,8 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses.Connections
         EEPP,
         PE_PE,
         LOG_CTS,
-        LOG_CTE
+        LOG_CTE,
+        // A stud standing on a bottom cap (002 ScottsdaleCncExporter), appended likewise
+        StudToBottomCap
     }
 }
