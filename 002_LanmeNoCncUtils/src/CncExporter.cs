@@ -108,7 +108,7 @@ namespace LanmeNo.CncUtils
 
         #region Export one object methods
 
-        public bool CreateDirectoryForExporting(ExportType exportType, string projectName = "", bool addType = true, CncType cncType = CncType.Nothing, Element cncHost = null)
+        public bool CreateDirectoryForExporting(ExportType exportType, string projectName = "", bool addType = true, CncType cncType = CncType.None, Element cncHost = null)
         {
             if (!_folderCreated)
             {
@@ -221,7 +221,7 @@ namespace LanmeNo.CncUtils
             return _customExportPath ?? DocHolder.CurrentProjectDirectory;
         }
 
-        public bool ExportWall(Element hostElement, TotalFrame wallFrame, CncConfig cncExportConfiguration, CncType cncType = CncType.Nothing, List<LanmeNo.CommonControls.UI.ReportViews.SimpleReportItemViewModel> finishMessages = null, ExportType exportType = ExportType.Wall)
+        public bool ExportWall(Element hostElement, TotalFrame wallFrame, CncConfig cncExportConfiguration, CncType cncType = CncType.None, List<LanmeNo.CommonControls.UI.ReportViews.SimpleReportItemViewModel> finishMessages = null, ExportType exportType = ExportType.Wall)
         {
             try
             {
@@ -232,13 +232,13 @@ namespace LanmeNo.CncUtils
 
                 switch (cncType)
                 {
-                    case CncType.Scottsdale_Cnc:
+                    case CncType.ScotSim:
                         var scottsDaleCNCExporter = new ScottsdaleCnc.ScottsdaleCncExporter(hostElement, wallFrame, cncExportConfiguration, this, exportType);
                         return scottsDaleCNCExporter.ExportWall(String.Empty, finishMessages);
-                    case CncType.Knudson_Chop_System:
+                    case CncType.KnudsonKfsT1420:
                         var knudsonKfsCncExporter = new Knudson.KnudsonKfsCncExporter(this, hostElement, wallFrame, cncExportConfiguration, exportType, _exportFileNameProvider);
                         return knudsonKfsCncExporter.Export(finishMessages);
-                    case CncType.Hunek_Arkitech:
+                    case CncType.Arkitech:
                         var arkitechExporter = new Royal_AMS_XL206.ArkitechExporter(hostElement, wallFrame, cncExportConfiguration, this, exportType, _exportFileNameProvider);
                         return arkitechExporter.Export(finishMessages);
                     default:
@@ -461,7 +461,7 @@ namespace LanmeNo.CncUtils
         {
             try
             {
-                var wall = InitAndCollectCncFrame(element, wallFrame, cncExportConfiguration, CNCElementType.LOG);
+                var wall = InitAndCollectCncFrame(element, wallFrame, cncExportConfiguration, CNCElementType.log);
 
                 #region Logs Processing
                 if (wall is not null)
@@ -508,7 +508,7 @@ namespace LanmeNo.CncUtils
 
                                     string fileName = $"{fileNameWithoutExtension}_{Localization.GetString("globalConstantLogs")}.txt";
                                     logsFilePath = Path.Combine(DirectoryPath, fileName);
-                                    wall.CollectTrussFramingElementCommands(wall.Logs, CNCElementType.LOG);
+                                    wall.CollectTrussFramingElementCommands(wall.Logs, CNCElementType.log);
 
                                     if (!string.IsNullOrWhiteSpace(cncExportConfiguration.AdditionalCutParameter))
                                     {
@@ -518,7 +518,7 @@ namespace LanmeNo.CncUtils
                                         }
                                     }
 
-                                    wall.ExportData(wall.Logs, ref logsFilePath, exportFolder, CncType.Scottsdale);
+                                    wall.ExportData(wall.Logs, ref logsFilePath, exportFolder, CncType.ScotSim);
 
                                     if (ExportDestination == TypeOfCncExport.File)
                                     {
@@ -564,7 +564,7 @@ namespace LanmeNo.CncUtils
         }
 
         public CNCWallFrame InitAndCollectCncFrame(Element hostElement, TotalFrame wallFrame,
-            CncConfig cncExportConfiguration, CNCElementType cncElementType = CNCElementType.Framing)
+            CncConfig cncExportConfiguration, CNCElementType cncElementType = CNCElementType.FramingMember)
         {
             var frame = new CNCWallFrame(
                 hostElement,
@@ -579,7 +579,7 @@ namespace LanmeNo.CncUtils
             frame.CncExportType = cncExportConfiguration.CNC_Type;
             frame.DocHolder = this.DocHolder;
 
-            if (cncElementType == CNCElementType.LOG)
+            if (cncElementType == CNCElementType.log)
             {
                 frame.CollectLogFrameMembers();
             }
@@ -597,12 +597,12 @@ namespace LanmeNo.CncUtils
 
         #region Truss methods
 
-        public bool ExportTruss(Element element, CncConfig cncExportConfiguration, CncType cncType = CncType.Nothing)
+        public bool ExportTruss(Element element, CncConfig cncExportConfiguration, CncType cncType = CncType.None)
         {
             try
             {
                 #region Case initialization
-                if (cncType == CncType.Scottsdale_Cnc)
+                if (cncType == CncType.ScotSim)
                 {
                     var scottsDaleCNCExporter = new ScottsdaleCnc.ScottsdaleCncExporter(element as Truss, cncExportConfiguration, this);
                     return scottsDaleCNCExporter.ExportTruss(String.Empty);
@@ -843,7 +843,7 @@ namespace LanmeNo.CncUtils
 
                                         if (cncWall.Logs is not null && cncWall.Logs.Count > 0)
                                         {
-                                            cncWall.CollectTrussFramingElementCommands(cncWall.Logs, CNCElementType.LOG, exportSettings.ChamferEnds);
+                                            cncWall.CollectTrussFramingElementCommands(cncWall.Logs, CNCElementType.log, exportSettings.ChamferEnds);
 
                                             if (!string.IsNullOrWhiteSpace(cncConfig.AdditionalCutParameter))
                                             {

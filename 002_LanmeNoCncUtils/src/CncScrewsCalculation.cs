@@ -29,7 +29,7 @@ namespace LanmeNo.CncUtils
             {
                 // Get Default Config for given CNC
                 CncConfig cncConfig = CncConfigRepositoryDummy.GetDefaultMetrollConfig();
-                GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.Floor;
+                GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.FloorFrame;
 
                 List<WallAndFrames> framesAndHosts = FramedHostObjectSelectionManager.GetHostsAndFramesFromStudOrHost(uiApp.ActiveUIDocument.Document,
                     uiApp.ActiveUIDocument);
@@ -85,7 +85,7 @@ namespace LanmeNo.CncUtils
             {
                 // Get Default Config for given CNC
                 CncConfig cncConfig = CncConfigRepositoryDummy.GetDefaultMetrollConfig();
-                GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.Roof;
+                GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.RoofFrame;
 
                 List<WallAndFrames> framesAndHosts = FramedHostObjectSelectionManager.GetHostsAndFramesFromStudOrHost(uiApp.ActiveUIDocument.Document,
                     uiApp.ActiveUIDocument);
@@ -141,7 +141,7 @@ namespace LanmeNo.CncUtils
             {
                 // Get Default Config for given CNC
                 CncConfig cncConfig = CncConfigRepositoryDummy.GetDefaultMetrollConfig();
-                GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.Wall;
+                GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.WallFrame;
 
                 List<WallAndFrames> framesAndHosts = WallStudSelectionManager.GetWallsAndFramesFromStudOrWall(uiApp.ActiveUIDocument.Document,
                     uiApp.ActiveUIDocument);

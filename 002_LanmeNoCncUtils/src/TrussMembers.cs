@@ -80,9 +80,9 @@ namespace LanmeNo.CncUtils
                 List<Autodesk.Revit.DB.FamilyInstance> webs = new List<Autodesk.Revit.DB.FamilyInstance>();
 
                 TrussUtils.GetTrussMembers(truss, out memebers, out bottomChords, out rightAndLeftChords, out chordsIds, out webs);
-                var memebersLocationCurvesAll = CncElementUtils.ExtractLocationCurvesForTrussMembers(bottomChords, CNCElementType.BottomChord);
-                List<CNCElement> memebersLocationCurvesChords = CncElementUtils.ExtractLocationCurvesForTrussMembers(rightAndLeftChords, CNCElementType.BottomChord);
-                List<CNCElement> memebersLocationCurvesWebs = CncElementUtils.ExtractLocationCurvesForTrussMembers(webs, CNCElementType.Web);
+                var memebersLocationCurvesAll = CncElementUtils.ExtractLocationCurvesForTrussMembers(bottomChords, CNCElementType.chord);
+                List<CNCElement> memebersLocationCurvesChords = CncElementUtils.ExtractLocationCurvesForTrussMembers(rightAndLeftChords, CNCElementType.chord);
+                List<CNCElement> memebersLocationCurvesWebs = CncElementUtils.ExtractLocationCurvesForTrussMembers(webs, CNCElementType.web);
 
                 Predicate<CNCElement> isChord = x => memebersLocationCurvesChords.Any(y => y.InstanceElement.Id == x.InstanceElement.Id);
                 Predicate<CNCElement> isWeb = x => memebersLocationCurvesWebs.Any(y => y.InstanceElement.Id == x.InstanceElement.Id);
@@ -90,19 +90,19 @@ namespace LanmeNo.CncUtils
                 memebersLocationCurvesAll.ForEach(x =>
                 {
                     if (isChord(x))
-                        x.MemberType = CNCElementType.BottomChord;
-                    else if (isWeb(x)) x.MemberType = CNCElementType.Web;
+                        x.MemberType = CNCElementType.chord;
+                    else if (isWeb(x)) x.MemberType = CNCElementType.web;
                 });
 
                 List<FamilyInstance> hostedElements = GetHostetFaceBasedElements(memebersLocationCurvesAll);
 
                 if (memebersLocationCurvesChords != null && memebersLocationCurvesChords.Count > 0)
                 {
-                    base.CollectedConnectedMembersForFramingElements(hostedElements, memebersLocationCurvesAll, memebersLocationCurvesChords, CNCElementType.BottomChord);
+                    base.CollectedConnectedMembersForFramingElements(hostedElements, memebersLocationCurvesAll, memebersLocationCurvesChords, CNCElementType.chord);
                 }
                 if (memebersLocationCurvesWebs != null && memebersLocationCurvesWebs.Count > 0)
                 {
-                    base.CollectedConnectedMembersForFramingElements(hostedElements, memebersLocationCurvesAll, memebersLocationCurvesWebs, CNCElementType.Web);
+                    base.CollectedConnectedMembersForFramingElements(hostedElements, memebersLocationCurvesAll, memebersLocationCurvesWebs, CNCElementType.web);
                 }
             }
         }
@@ -110,22 +110,22 @@ namespace LanmeNo.CncUtils
         public override CNCElementType GetCNCElementType(CNCElement intersectingMember)
         {
 
-            CNCElementType trussMemberCncElementType = CNCElementType.Web;
+            CNCElementType trussMemberCncElementType = CNCElementType.web;
 
             if (chordsIds.Contains(intersectingMember.InstanceElement.Id.IntOrLong()))
             {
-                trussMemberCncElementType = CNCElementType.BottomChord;
+                trussMemberCncElementType = CNCElementType.chord;
             }
             return trussMemberCncElementType;
         }
 
         public override void AddCalculatedMember(CNCElementType trussMemberType, CNCElement member)
         {
-            if (trussMemberType == CNCElementType.BottomChord)
+            if (trussMemberType == CNCElementType.chord)
             {
                 Chords.Add(new TrussMember(member));
             }
-            else if (trussMemberType == CNCElementType.Web)
+            else if (trussMemberType == CNCElementType.web)
             {
                 Webs.Add(new TrussMember(member));
             }

@@ -22,7 +22,7 @@ namespace LanmeNo.CncUtils.HowickV2
         {
             // The V2 exporter builds its coordinate frame in its constructor, so an exception
             // thrown there reaches the caller of Create.
-            if (cncType == CncType.HOWICK_USE_V2)
+            if (cncType == CncType.HowickV2)
             {
                 return new HowickExporterV2(cncFrame, doc, frame, isInverseLabels, isInverseCommands, exportFileNameProvider, deleteFileIfExists);
             }
@@ -36,7 +36,7 @@ namespace LanmeNo.CncUtils.HowickV2
         {
             // A truss supplies its own document to the V2 exporter, so this overload needs no
             // document argument.
-            if (cncType == CncType.HOWICK_USE_V2)
+            if (cncType == CncType.HowickV2)
             {
                 return new HowickExporterV2(cncFrame, truss, isInverseLabels, isInverseCommands, exportFileNameProvider, deleteFileIfExists);
             }

@@ -59,7 +59,7 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
         {
             _frameHost = frameHost;
             _frame = wallFrame;
-            _cncFrame = cncExporter.InitAndCollectCncFrame(frameHost, wallFrame, cncExportConfiguration, CNCElementType.Plate);
+            _cncFrame = cncExporter.InitAndCollectCncFrame(frameHost, wallFrame, cncExportConfiguration, CNCElementType.plate);
         }
 
         public ScottsdaleCncExporter(
@@ -99,7 +99,7 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
                     return false;
                 }
 
-                var _cncFrame = this._cncExporter.InitAndCollectCncFrame(this._frameHost, this._frame, this._cncExportConfiguration, CNCElementType.Plate);
+                var _cncFrame = this._cncExporter.InitAndCollectCncFrame(this._frameHost, this._frame, this._cncExportConfiguration, CNCElementType.plate);
 
                 if (string.IsNullOrWhiteSpace(exportFile))
                 {
@@ -141,13 +141,13 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
 
                 if (wallPlates != null && wallPlates.Count > 0)
                 {
-                    _cncFrame.CollectTrussFramingElementCommands(wallPlates, CNCElementType.Plate, false);
+                    _cncFrame.CollectTrussFramingElementCommands(wallPlates, CNCElementType.plate, false);
                     data.AddRange(wallPlates);
                 }
 
                 if (trussWebs != null && trussWebs.Count > 0)
                 {
-                    _cncFrame.CollectTrussFramingElementCommands(trussWebs, CNCElementType.Plate, false);
+                    _cncFrame.CollectTrussFramingElementCommands(trussWebs, CNCElementType.plate, false);
                     data.AddRange(trussWebs);
                 }
 
@@ -233,12 +233,12 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
 
                 if (_cncFrame.Chords != null && _cncFrame.Chords.Count > 0)
                 {
-                    _cncFrame.CollectTrussFramingElementCommands(_cncFrame.Chords, CNCElementType.Plate, false);
+                    _cncFrame.CollectTrussFramingElementCommands(_cncFrame.Chords, CNCElementType.plate, false);
                 }
 
                 if (_cncFrame.Webs != null && _cncFrame.Webs.Count > 0)
                 {
-                    _cncFrame.CollectTrussFramingElementCommands(_cncFrame.Webs, CNCElementType.Plate, false);
+                    _cncFrame.CollectTrussFramingElementCommands(_cncFrame.Webs, CNCElementType.plate, false);
                 }
 
                 var trussMembers = new List<TrussMember>();

@@ -88,15 +88,15 @@ namespace LanmeNo.CncUtils.WallPlusExport
                 plates = elements.FindAll(BeamCreator.IsPlateForFormulas);
                  //   collect all boundaries independent and then filter based on category.
                 List<CNCElement> membersLocationCurvesAll = CncElementUtils.ExtractLocationCurvesForTrussMembers(elements, CNCElementType.Full, _projectRotatedNotCenteredElementsOnFramePlane);
-                List<CNCElement> membersLocationCurvesStuds = CncElementUtils.ExtractLocationCurvesForTrussMembers(studs, CNCElementType.Stud, _projectRotatedNotCenteredElementsOnFramePlane);
-                List<CNCElement> membersLocationCurvesPlates = CncElementUtils.ExtractLocationCurvesForTrussMembers(plates, CNCElementType.Plate, _projectRotatedNotCenteredElementsOnFramePlane);
+                List<CNCElement> membersLocationCurvesStuds = CncElementUtils.ExtractLocationCurvesForTrussMembers(studs, CNCElementType.stud, _projectRotatedNotCenteredElementsOnFramePlane);
+                List<CNCElement> membersLocationCurvesPlates = CncElementUtils.ExtractLocationCurvesForTrussMembers(plates, CNCElementType.plate, _projectRotatedNotCenteredElementsOnFramePlane);
                             Predicate<CNCElement> isStud = (x) => { return membersLocationCurvesStuds.Any(y => y.InstanceElement.Id == x.InstanceElement.Id); };
                 Predicate<CNCElement> isPlate = (x) => { return membersLocationCurvesPlates.Any(y => y.InstanceElement.Id == x.InstanceElement.Id); };
                 membersLocationCurvesAll.ForEach(x => { 
                     if(isStud(x))
-                        x.MemberType = CNCElementType.Stud;
+                        x.MemberType = CNCElementType.stud;
                     else if(isPlate(x))
-                        x.MemberType = CNCElementType.Plate;
+                        x.MemberType = CNCElementType.plate;
                     }
                 );
 
@@ -104,9 +104,9 @@ namespace LanmeNo.CncUtils.WallPlusExport
 
                 var hosted = GetHostetFaceBasedElements(membersLocationCurvesAll);
                 if (membersLocationCurvesStuds != null && membersLocationCurvesStuds.Count > 0)
-                    CollectedConnectedMembersForFramingElements(hosted, membersLocationCurvesAll, membersLocationCurvesStuds, CNCElementType.Stud);
+                    CollectedConnectedMembersForFramingElements(hosted, membersLocationCurvesAll, membersLocationCurvesStuds, CNCElementType.stud);
                 if (membersLocationCurvesPlates != null && membersLocationCurvesPlates.Count > 0)
-                    CollectedConnectedMembersForFramingElements(hosted, membersLocationCurvesAll, membersLocationCurvesPlates , CNCElementType.Plate);
+                    CollectedConnectedMembersForFramingElements(hosted, membersLocationCurvesAll, membersLocationCurvesPlates , CNCElementType.plate);
             }
         }
 
@@ -133,12 +133,12 @@ namespace LanmeNo.CncUtils.WallPlusExport
                         if(logElements != null && logElements.Count > 0)
                         {
                             List<CNCElement> membersLogs = CncElementUtils.ExtractLocationCurvesForTrussMembers(logElements, CNCElementType.Full, null);
-                            membersLogs.ForEach(x => { x.MemberType = CNCElementType.Log; });
+                            membersLogs.ForEach(x => { x.MemberType = CNCElementType.log; });
                             membersLogs.RemoveAll(x => { return x.MemberType == CNCElementType.Full && x.InstanceElement.Symbol.GetParameterValueString(CNC_Constanst.Parameter_CNC_Type) != GetCncExportTypeAsString(); });
                             if(membersLogs != null && membersLogs.Count > 0)
                             {
                                 membersLogs.ForEach(x => x.CollectLengheningData(false, true));
-                                CollectedConnectedMembersForFramingElements(membersLogs, CNCElementType.Log);
+                                CollectedConnectedMembersForFramingElements(membersLogs, CNCElementType.log);
                                 RecheckCollectedConnected();
                             }
                         }
@@ -224,11 +224,11 @@ namespace LanmeNo.CncUtils.WallPlusExport
         }
         public override void AddCalculatedMember(CNCElementType trussMemberType, CNCElement member)
         {
-            if (trussMemberType == CNCElementType.Plate)
+            if (trussMemberType == CNCElementType.plate)
                 Plates.Add(new WallFrameElement(member));
-            else if (trussMemberType == CNCElementType.Stud)
+            else if (trussMemberType == CNCElementType.stud)
                 Studs.Add(new WallFrameElement(member));
-            else if (trussMemberType == CNCElementType.Log)
+            else if (trussMemberType == CNCElementType.log)
                 Logs.Add(new WallFrameElement(member));
             else if (trussMemberType == CNCElementType.AllMembers)
                 _allFrameMembers.Add(new WallFrameElement(member));

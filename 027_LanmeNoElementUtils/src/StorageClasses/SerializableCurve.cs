@@ -28,16 +28,7 @@ public enum CNCElementType
     Full,
     Member,
     WALL,
-    AllMembers,
-    // Other spellings 002 uses for kinds above: the same values, so a member typed under one name
-    // matches checks under the other
-    Plate = plate,
-    Stud = stud,
-    Web = web,
-    Log = log,
-    LOG = log,
-    BottomChord = chord,
-    Framing = FramingMember
+    AllMembers
 }
 
 public interface ISerializableCurve

@@ -20,10 +20,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         /// <summary>A brace wall: its details face the other way (DetailsUpdaterBase).</summary>
         BRACE_WALL,
         /// <summary>A curtain wall: its plates are not rotated by slope (PlateBlockVm).</summary>
-        Curtain_Wall,
-        // Short spellings 002's screw calculation uses: the same values
-        Wall = WallFrame,
-        Floor = FloorFrame,
-        Roof = RoofFrame
+        Curtain_Wall
     }
 }

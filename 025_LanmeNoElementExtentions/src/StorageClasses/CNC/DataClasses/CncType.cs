@@ -208,12 +208,5 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses
         COLTECK,
         EuroMechaNailex,
         IGH,
-        // Other spellings 002 uses for types above (the exporter each one picks shows which): the same values
-        Nothing = None,
-        Scottsdale_Cnc = ScotSim,
-        Scottsdale = ScotSim,
-        Knudson_Chop_System = KnudsonKfsT1420,
-        Hunek_Arkitech = Arkitech,
-        HOWICK_USE_V2 = HowickV2,
     }
 }
