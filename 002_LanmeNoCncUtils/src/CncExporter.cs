@@ -10,7 +10,6 @@ using Autodesk.Revit.UI;
 using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using LanmeNo.ElementUtils.StorageClasses;
 using LanmeNo.Revit.FramingExtensions4D.Forms.CncExporter.DataClasses;
-using LanmeNo.Revit.FramingExtensions4D.Forms.CncExporter.Forms;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;
@@ -87,7 +86,7 @@ namespace LanmeNo.CncUtils
             _exportFileNameProvider = exportFileNameProvider;
             _exportFolderNameProvider = exportFolderNameProvider;
             _pinnacleLabelDistance = pinnacleLabelDistance;
-            DocHolder = new DocumentContainer(uiApp, drawingMode: false, allowWarnings: true);
+            DocHolder = new DocumentContainer(uiApp, false, true);
             ElementIdentityFormatter = elementIdentityFormater;
             FileNameFormatter = fileNameFormater;
             _customExportPath = customExportPath;
@@ -109,7 +108,7 @@ namespace LanmeNo.CncUtils
 
         #region Export one object methods
 
-        public bool CreateDirectoryForExporting(ExportType exportType, string projectName = "", bool addType = true, CncType cncType = CncType.Nothing, Element cncHost = null)
+        public bool CreateDirectoryForExporting(ExportType exportType, string projectName = "", bool addType = true, CncType cncType = CncType.None, Element cncHost = null)
         {
             if (!_folderCreated)
             {
@@ -222,7 +221,7 @@ namespace LanmeNo.CncUtils
             return _customExportPath ?? DocHolder.CurrentProjectDirectory;
         }
 
-        public bool ExportWall(Element hostElement, TotalFrame wallFrame, CncConfig cncExportConfiguration, CncType cncType = CncType.Nothing, List<LanmeNo.CommonControls.UI.ReportViews.SimpleReportItemViewModel> finishMessages = null, ExportType exportType = ExportType.Wall)
+        public bool ExportWall(Element hostElement, TotalFrame wallFrame, CncConfig cncExportConfiguration, CncType cncType = CncType.None, List<LanmeNo.CommonControls.UI.ReportViews.SimpleReportItemViewModel> finishMessages = null, ExportType exportType = ExportType.Wall)
         {
             try
             {
@@ -233,13 +232,13 @@ namespace LanmeNo.CncUtils
 
                 switch (cncType)
                 {
-                    case CncType.Scottsdale_Cnc:
+                    case CncType.ScotSim:
                         var scottsDaleCNCExporter = new ScottsdaleCnc.ScottsdaleCncExporter(hostElement, wallFrame, cncExportConfiguration, this, exportType);
                         return scottsDaleCNCExporter.ExportWall(String.Empty, finishMessages);
-                    case CncType.Knudson_Chop_System:
+                    case CncType.KnudsonKfsT1420:
                         var knudsonKfsCncExporter = new Knudson.KnudsonKfsCncExporter(this, hostElement, wallFrame, cncExportConfiguration, exportType, _exportFileNameProvider);
                         return knudsonKfsCncExporter.Export(finishMessages);
-                    case CncType.Hunek_Arkitech:
+                    case CncType.Arkitech:
                         var arkitechExporter = new Royal_AMS_XL206.ArkitechExporter(hostElement, wallFrame, cncExportConfiguration, this, exportType, _exportFileNameProvider);
                         return arkitechExporter.Export(finishMessages);
                     default:
@@ -279,7 +278,7 @@ namespace LanmeNo.CncUtils
 
                         if (cncType.IsHowick())
                         {
-                            if (wallFrame.GetConfigurationType() == Config.ConfigurationType.Section)
+                            if (wallFrame.GetConfigurationType() == Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType.SecondaryFrame)
                             {
                                 fileNameWithoutExtension += "-Sec";
                             }
@@ -462,7 +461,7 @@ namespace LanmeNo.CncUtils
         {
             try
             {
-                var wall = InitAndCollectCncFrame(element, wallFrame, cncExportConfiguration, CNCElementType.LOG);
+                var wall = InitAndCollectCncFrame(element, wallFrame, cncExportConfiguration, CNCElementType.log);
 
                 #region Logs Processing
                 if (wall is not null)
@@ -509,7 +508,7 @@ namespace LanmeNo.CncUtils
 
                                     string fileName = $"{fileNameWithoutExtension}_{Localization.GetString("globalConstantLogs")}.txt";
                                     logsFilePath = Path.Combine(DirectoryPath, fileName);
-                                    wall.CollectTrussFramingElementCommands(wall.Logs, CNCElementType.LOG);
+                                    wall.CollectTrussFramingElementCommands(wall.Logs, CNCElementType.log);
 
                                     if (!string.IsNullOrWhiteSpace(cncExportConfiguration.AdditionalCutParameter))
                                     {
@@ -519,7 +518,7 @@ namespace LanmeNo.CncUtils
                                         }
                                     }
 
-                                    wall.ExportData(wall.Logs, ref logsFilePath, exportFolder, CncType.Scottsdale);
+                                    wall.ExportData(wall.Logs, ref logsFilePath, exportFolder, CncType.ScotSim);
 
                                     if (ExportDestination == TypeOfCncExport.File)
                                     {
@@ -565,7 +564,7 @@ namespace LanmeNo.CncUtils
         }
 
         public CNCWallFrame InitAndCollectCncFrame(Element hostElement, TotalFrame wallFrame,
-            CncConfig cncExportConfiguration, CNCElementType cncElementType = CNCElementType.Framing)
+            CncConfig cncExportConfiguration, CNCElementType cncElementType = CNCElementType.FramingMember)
         {
             var frame = new CNCWallFrame(
                 hostElement,
@@ -580,7 +579,7 @@ namespace LanmeNo.CncUtils
             frame.CncExportType = cncExportConfiguration.CNC_Type;
             frame.DocHolder = this.DocHolder;
 
-            if (cncElementType == CNCElementType.LOG)
+            if (cncElementType == CNCElementType.log)
             {
                 frame.CollectLogFrameMembers();
             }
@@ -598,12 +597,12 @@ namespace LanmeNo.CncUtils
 
         #region Truss methods
 
-        public bool ExportTruss(Element element, CncConfig cncExportConfiguration, CncType cncType = CncType.Nothing)
+        public bool ExportTruss(Element element, CncConfig cncExportConfiguration, CncType cncType = CncType.None)
         {
             try
             {
                 #region Case initialization
-                if (cncType == CncType.Scottsdale_Cnc)
+                if (cncType == CncType.ScotSim)
                 {
                     var scottsDaleCNCExporter = new ScottsdaleCnc.ScottsdaleCncExporter(element as Truss, cncExportConfiguration, this);
                     return scottsDaleCNCExporter.ExportTruss(String.Empty);
@@ -807,7 +806,7 @@ namespace LanmeNo.CncUtils
                     #region Log walls processing
                     if (wall is not null)
                     {
-                        foreach (var frame in wall.Frames.FindAll(x => x.DefaultFrameInfo.DefaultCommonFramingSettings.ConfigType == Config.ConfigurationType.Logs))
+                        foreach (var frame in wall.Frames.FindAll(x => x.DefaultFrameInfo.DefaultCommonFramingSettings.ConfigType == Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType.WoodLog))
                         {
                             var cncWall = new CNCWallFrame(wall.FrameHost.DirectFrameHost, new List<TotalFrame> { frame }, ElementIdentityFormatter, FileNameFormatter, cncConfig.OverrideHostedDetailCncCommand, AnalyzeCuts);
                             cncWall.exportFileFormat = cncConfig.ExportFileFormat;
@@ -844,7 +843,7 @@ namespace LanmeNo.CncUtils
 
                                         if (cncWall.Logs is not null && cncWall.Logs.Count > 0)
                                         {
-                                            cncWall.CollectTrussFramingElementCommands(cncWall.Logs, CNCElementType.LOG, exportSettings.ChamferEnds);
+                                            cncWall.CollectTrussFramingElementCommands(cncWall.Logs, CNCElementType.log, exportSettings.ChamferEnds);
 
                                             if (!string.IsNullOrWhiteSpace(cncConfig.AdditionalCutParameter))
                                             {

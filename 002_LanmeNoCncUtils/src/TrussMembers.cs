@@ -9,6 +9,7 @@ using LanmeNo.Utilities.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LanmeNo.Revit.FramingExtensions4D.Forms.CncExporter.DataClasses;
 using CNCElementType = LanmeNo.ElementUtils.StorageClasses.CNCElementType;
 
 namespace LanmeNo.CncUtils
@@ -20,6 +21,26 @@ namespace LanmeNo.CncUtils
         public List<TrussMember> Webs;
 
         private List<long> chordsIds;
+
+        /// <summary>
+        /// A truss's members, set up from the exporter and configuration the way
+        /// CncExporter.InitAndCollectCncFrame sets up a wall frame.
+        /// </summary>
+        public TrussMembers(Autodesk.Revit.DB.Structure.Truss truss, CncExporter cncExporter, CncConfig cncExportConfiguration)
+            : base(truss, cncExporter.ElementIdentityFormatter, cncExporter.FileNameFormatter,
+                cncExportConfiguration.OverrideHostedDetailCncCommand, cncExporter.AnalyzeCuts)
+        {
+            this.truss = truss;
+            Chords = new List<TrussMember>();
+            Webs = new List<TrussMember>();
+            exportFileFormat = cncExportConfiguration.ExportFileFormat;
+            GetCncCommandInfo = cncExportConfiguration.GetCncCommandInfo;
+            ScrewCountCoeficient = cncExportConfiguration.NumberOfScrewsCoeficient;
+            IncludeEndToEndOnSameLineConnection = cncExportConfiguration.IsEndToEndOnSameLineConnetionEnabled;
+            CncExportType = cncExportConfiguration.CNC_Type;
+            CncExportDestination = cncExporter.ExportDestination;
+            DocHolder = cncExporter.DocHolder;
+        }
 
         public List<TrussMember> AllTrussMembers
         {
@@ -59,9 +80,9 @@ namespace LanmeNo.CncUtils
                 List<Autodesk.Revit.DB.FamilyInstance> webs = new List<Autodesk.Revit.DB.FamilyInstance>();
 
                 TrussUtils.GetTrussMembers(truss, out memebers, out bottomChords, out rightAndLeftChords, out chordsIds, out webs);
-                var memebersLocationCurvesAll = CncElementUtils.ExtractLocationCurvesForTrussMembers(bottomChords);
-                List<CNCElement> memebersLocationCurvesChords = CncElementUtils.ExtractLocationCurvesForTrussMembers(rightAndLeftChords, CNCElementType.BottomChord);
-                List<CNCElement> memebersLocationCurvesWebs = CncElementUtils.ExtractLocationCurvesForTrussMembers(webs, CNCElementType.Web);
+                var memebersLocationCurvesAll = CncElementUtils.ExtractLocationCurvesForTrussMembers(bottomChords, CNCElementType.chord);
+                List<CNCElement> memebersLocationCurvesChords = CncElementUtils.ExtractLocationCurvesForTrussMembers(rightAndLeftChords, CNCElementType.chord);
+                List<CNCElement> memebersLocationCurvesWebs = CncElementUtils.ExtractLocationCurvesForTrussMembers(webs, CNCElementType.web);
 
                 Predicate<CNCElement> isChord = x => memebersLocationCurvesChords.Any(y => y.InstanceElement.Id == x.InstanceElement.Id);
                 Predicate<CNCElement> isWeb = x => memebersLocationCurvesWebs.Any(y => y.InstanceElement.Id == x.InstanceElement.Id);
@@ -69,19 +90,19 @@ namespace LanmeNo.CncUtils
                 memebersLocationCurvesAll.ForEach(x =>
                 {
                     if (isChord(x))
-                        x.MemberType = CNCElementType.BottomChord;
-                    else if (isWeb(x)) x.MemberType = CNCElementType.Web;
+                        x.MemberType = CNCElementType.chord;
+                    else if (isWeb(x)) x.MemberType = CNCElementType.web;
                 });
 
                 List<FamilyInstance> hostedElements = GetHostetFaceBasedElements(memebersLocationCurvesAll);
 
                 if (memebersLocationCurvesChords != null && memebersLocationCurvesChords.Count > 0)
                 {
-                    base.CollectedConnectedMembersForFramingElements(hostedElements, memebersLocationCurvesAll, memebersLocationCurvesChords, CNCElementType.BottomChord);
+                    base.CollectedConnectedMembersForFramingElements(hostedElements, memebersLocationCurvesAll, memebersLocationCurvesChords, CNCElementType.chord);
                 }
                 if (memebersLocationCurvesWebs != null && memebersLocationCurvesWebs.Count > 0)
                 {
-                    base.CollectedConnectedMembersForFramingElements(hostedElements, memebersLocationCurvesAll, memebersLocationCurvesWebs, CNCElementType.Web);
+                    base.CollectedConnectedMembersForFramingElements(hostedElements, memebersLocationCurvesAll, memebersLocationCurvesWebs, CNCElementType.web);
                 }
             }
         }
@@ -89,22 +110,22 @@ namespace LanmeNo.CncUtils
         public override CNCElementType GetCNCElementType(CNCElement intersectingMember)
         {
 
-            CNCElementType trussMemberCncElementType = CNCElementType.Web;
+            CNCElementType trussMemberCncElementType = CNCElementType.web;
 
             if (chordsIds.Contains(intersectingMember.InstanceElement.Id.IntOrLong()))
             {
-                trussMemberCncElementType = CNCElementType.BottomChord;
+                trussMemberCncElementType = CNCElementType.chord;
             }
             return trussMemberCncElementType;
         }
 
         public override void AddCalculatedMember(CNCElementType trussMemberType, CNCElement member)
         {
-            if (trussMemberType == CNCElementType.BottomChord)
+            if (trussMemberType == CNCElementType.chord)
             {
                 Chords.Add(new TrussMember(member));
             }
-            else if (trussMemberType == CNCElementType.Web)
+            else if (trussMemberType == CNCElementType.web)
             {
                 Webs.Add(new TrussMember(member));
             }

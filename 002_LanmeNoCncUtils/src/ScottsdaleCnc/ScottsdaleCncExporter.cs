@@ -59,7 +59,7 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
         {
             _frameHost = frameHost;
             _frame = wallFrame;
-            _cncFrame = cncExporter.InitAndCollectCncFrame(frameHost, wallFrame, cncExportConfiguration, CNCElementType.Plate);
+            _cncFrame = cncExporter.InitAndCollectCncFrame(frameHost, wallFrame, cncExportConfiguration, CNCElementType.plate);
         }
 
         public ScottsdaleCncExporter(
@@ -99,7 +99,7 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
                     return false;
                 }
 
-                var _cncFrame = this._cncExporter.InitAndCollectCncFrame(this._frameHost, this._frame, this._cncExportConfiguration, CNCElementType.Plate);
+                var _cncFrame = this._cncExporter.InitAndCollectCncFrame(this._frameHost, this._frame, this._cncExportConfiguration, CNCElementType.plate);
 
                 if (string.IsNullOrWhiteSpace(exportFile))
                 {
@@ -141,13 +141,13 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
 
                 if (wallPlates != null && wallPlates.Count > 0)
                 {
-                    _cncFrame.CollectTrussFramingElementCommands(wallPlates, CNCElementType.Plate, false);
+                    _cncFrame.CollectTrussFramingElementCommands(wallPlates, CNCElementType.plate, false);
                     data.AddRange(wallPlates);
                 }
 
                 if (trussWebs != null && trussWebs.Count > 0)
                 {
-                    _cncFrame.CollectTrussFramingElementCommands(trussWebs, CNCElementType.Plate, false);
+                    _cncFrame.CollectTrussFramingElementCommands(trussWebs, CNCElementType.plate, false);
                     data.AddRange(trussWebs);
                 }
 
@@ -233,12 +233,12 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
 
                 if (_cncFrame.Chords != null && _cncFrame.Chords.Count > 0)
                 {
-                    _cncFrame.CollectTrussFramingElementCommands(_cncFrame.Chords, CNCElementType.Plate, false);
+                    _cncFrame.CollectTrussFramingElementCommands(_cncFrame.Chords, CNCElementType.plate, false);
                 }
 
                 if (_cncFrame.Webs != null && _cncFrame.Webs.Count > 0)
                 {
-                    _cncFrame.CollectTrussFramingElementCommands(_cncFrame.Webs, CNCElementType.Plate, false);
+                    _cncFrame.CollectTrussFramingElementCommands(_cncFrame.Webs, CNCElementType.plate, false);
                 }
 
                 var trussMembers = new List<TrussMember>();
@@ -323,7 +323,7 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
                         connectedMembers
                           .Select(x => ScottsdaleCncBeamModelFactory.GetFaceLine(x.InstanceElement)).ToList();
 
-                    var limitedTrimmedLine = faceLineOfElement.TrimmLineToCurvesV2(otherMembers
+                    var limitedTrimmedLine = LineUtils.TrimmLineToCurvesV2(faceLineOfElement, otherMembers
                         , normal);
 
                     var beamModel = ScottsdaleCncBeamModelFactory.FromFaceLineToBeamModel(trussMember.InstanceElement, limitedTrimmedLine);
@@ -386,7 +386,7 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
                             connectedMembers
                               .Select(x => ScottsdaleCncBeamModelFactory.GetFaceLine(x.InstanceElement)).ToList();
 
-                        var unlimitedTrimmedLine = faceLineOfElement.TrimmLineToCurvesV2(otherMembers
+                        var unlimitedTrimmedLine = LineUtils.TrimmLineToCurvesV2(faceLineOfElement, otherMembers
                             , normal);
 
                         var beamModel = ScottsdaleCncBeamModelFactory.FromFaceLineToBeamModel(modelLine.InstanceElement, unlimitedTrimmedLine);
@@ -425,7 +425,8 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
 
                         if (modelLine.ConnectedElements != null)
                         {
-                            var centerline = (faceLineOfElement.MakeUnbound() as Line);
+                            var centerline = faceLineOfElement.Clone() as Line;
+                            centerline.MakeUnbound();
                             var distanceAlongTheBeam =
                                 new List<Tuple<double, Tuple<XYZ, string>>>();
 
@@ -544,7 +545,7 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
         /// <returns></returns>
         private static double GetCoord(double coord2d)
         {
-            return Math.Round(coord2d.ConvertFromInternalUnitsToMillimeters(), 3);
+            return Math.Round(MyUnit.ConvertFromInternalUnitsToMillimeters(coord2d), 3);
         }
     }
 }

@@ -28,6 +28,11 @@ public enum CNCElementType
     Unknown,
     NotImplemented,
     OSB
+    // The kinds 002's exporters name, appended so that the values above keep their numbers
+    Full,
+    Member,
+    WALL,
+    AllMembers
 }
 
 public interface ISerializableCurve

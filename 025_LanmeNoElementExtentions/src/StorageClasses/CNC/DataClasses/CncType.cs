@@ -203,5 +203,10 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses
         hundegger,
         iN4HornetSaw,
         weinmann,
+        // The machines 002's exporters and screw calculation name, appended likewise
+        Howick_LormeNix,
+        COLTECK,
+        EuroMechaNailex,
+        IGH,
     }
 }
