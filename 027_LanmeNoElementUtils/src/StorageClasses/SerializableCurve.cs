@@ -27,7 +27,7 @@ public enum CNCElementType
     Part,
     Unknown,
     NotImplemented,
-    OSB
+    OSB,
     // The kinds 002's exporters name, appended so that the values above keep their numbers
     Full,
     Member,
