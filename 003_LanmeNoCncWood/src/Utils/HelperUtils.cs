@@ -70,7 +70,7 @@ namespace LanmeNo.CncWood.Utils
 			List<TotalFrame> layerTotalFrames,
 			bool rotated90Clockwise)
 		{
-			if (layer.FramesConfigType == ConfigurationType.horizontalSiding)
+			if (layer.FramesConfigType == ConfigurationType.Siding)
 			{
 				if (rotated90Clockwise)
 				{
@@ -79,7 +79,7 @@ namespace LanmeNo.CncWood.Utils
 
 				return ComponentType.HorizontalNailer;
 			}
-			else if (layer.FramesConfigType == ConfigurationType.horizontalStud)
+			else if (layer.FramesConfigType == ConfigurationType.HorizontalNailer)
 			{
 				if (rotated90Clockwise)
 				{
@@ -88,7 +88,7 @@ namespace LanmeNo.CncWood.Utils
 
 				return ComponentType.VerticalNailer;
 			}
-			else if (layer.FramesConfigType == ConfigurationType.verticalSiding)
+			else if (layer.FramesConfigType == ConfigurationType.VerticalSiding)
 			{
 				if (rotated90Clockwise)
 				{
@@ -97,7 +97,7 @@ namespace LanmeNo.CncWood.Utils
 
 				return ComponentType.HorizontalSiding;
 			}
-			else if (layer.FramesConfigType == ConfigurationType.verticalStud)
+			else if (layer.FramesConfigType == ConfigurationType.WoodNailer)
 			{
 				if (rotated90Clockwise)
 				{
@@ -106,26 +106,26 @@ namespace LanmeNo.CncWood.Utils
 
 				return ComponentType.VerticalSiding;
 			}
-			else if (layer.FramesConfigType == ConfigurationType.nailer)
+			else if (layer.FramesConfigType == ConfigurationType.WoodNailer)
 			{
 				return ComponentType.Nailer;
 			}
 
-			StudType foundBeamStudType = StudType.NO_STUD;
+			StudType foundBeamStudType = StudType.INVALID;
 
 			if (layerTotalFrames.IsNotEmpty())
 			{
 				foreach (var totalFrame in layerTotalFrames)
 				{
 					foundBeamStudType = totalFrame.DefineBeamStudType(e as FamilyInstance, rotated90Clockwise);
-					if (foundBeamStudType != StudType.NO_STUD)
+					if (foundBeamStudType != StudType.INVALID)
 					{
 						break;
 					}
 				}
 			}
 
-			if (foundBeamStudType == StudType.NO_STUD)
+			if (foundBeamStudType == StudType.INVALID)
 			{
 				if (layer.ParentFrame.GetHostElement() is View
 					|| layer.ParentFrame.GetHostElement() is FamilyInstance
@@ -139,17 +139,17 @@ namespace LanmeNo.CncWood.Utils
 						{
 							case "top plate":
 								{
-									foundBeamStudType = StudType.TOP_PLATE;
+									foundBeamStudType = StudType.TopStud;
 									break;
 								}
 							case "bottom plate":
 								{
-									foundBeamStudType = StudType.BOTTOM_PLATE;
+									foundBeamStudType = StudType.BottomStud;
 									break;
 								}
 							default:
 								{
-									foundBeamStudType = StudType.SILL;
+									foundBeamStudType = StudType.SillStud;
 									break;
 								}
 						}
@@ -157,7 +157,7 @@ namespace LanmeNo.CncWood.Utils
 				}
 			}
 
-			if (foundBeamStudType != StudType.NO_STUD)
+			if (foundBeamStudType != StudType.INVALID)
 			{
 				return GetComponentType(foundBeamStudType);
 			}
@@ -171,7 +171,7 @@ namespace LanmeNo.CncWood.Utils
 			FrameVectors frameVectors,
 			bool rotated90Clocwise)
 		{
-			if (configType == ConfigurationType.nailer
+			if (configType == ConfigurationType.WoodNailer
 				&& initial == ComponentType.Nailer)
 			{
 				if (beamModel.LoctionLineDirection().AreEqualInAnyDirection(frameVectors.BottomToTop))
@@ -183,7 +183,7 @@ namespace LanmeNo.CncWood.Utils
 					return ComponentType.HorizontalNailer;
 				}
 			}
-			else if (configType == ConfigurationType.horizontalSiding)
+			else if (configType == ConfigurationType.Siding)
 			{
 				if (rotated90Clocwise)
 				{
@@ -191,7 +191,7 @@ namespace LanmeNo.CncWood.Utils
 				}
 				return ComponentType.HorizontalNailer;
 			}
-			else if (configType == ConfigurationType.horizontalStud)
+			else if (configType == ConfigurationType.HorizontalNailer)
 			{
 				if (rotated90Clocwise)
 				{
@@ -199,7 +199,7 @@ namespace LanmeNo.CncWood.Utils
 				}
 				return ComponentType.VerticalNailer;
 			}
-			else if (configType == ConfigurationType.verticalSiding)
+			else if (configType == ConfigurationType.VerticalSiding)
 			{
 				if (rotated90Clocwise)
 				{
@@ -207,7 +207,7 @@ namespace LanmeNo.CncWood.Utils
 				}
 				return ComponentType.HorizontalSiding;
 			}
-			else if (configType == ConfigurationType.verticalStud)
+			else if (configType == ConfigurationType.WoodNailer)
 			{
 				if (rotated90Clocwise)
 				{
@@ -237,19 +237,19 @@ namespace LanmeNo.CncWood.Utils
 		{
 			switch (studType)
 			{
-				case StudType.BOTTOM_PLATE:
+				case StudType.BottomStud:
 					{
 						return ComponentType.BottomPlate;
 					}
-				case StudType.TOP_PLATE:
+				case StudType.TopStud:
 					{
 						return ComponentType.TopPlate;
 					}
-				case StudType.REGULAR_STUD:
+				case StudType.RegularStud:
 					{
 						return ComponentType.VerticalStud;
 					}
-				case StudType.SILL:
+				case StudType.SillStud:
 					{
 						return ComponentType.HorizontalStud;
 					}
@@ -385,7 +385,7 @@ namespace LanmeNo.CncWood.Utils
 						{
 							return (e.Name);
 						}
-					case ElementIdNameType.Mark:
+					case ElementIdNameType.FMSortMark:
 						{
 							return (e.GetFM_SortMark(includeCncPartNumber: true));
 						}

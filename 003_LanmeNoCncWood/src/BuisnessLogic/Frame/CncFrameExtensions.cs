@@ -35,7 +35,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame
                     case ExporteLayersType.MainFrame:
                         // Keeps main-frame layers plus any layer whose configuration is an
                         // external layer, whichever side of the core it lies on.
-                        layers.RemoveAll(x => x.LayerDesignation != LayerDesignationType.MainFrame && x.FramesConfigType != ConfigurationType.ExternalLayer);
+                        layers.RemoveAll(x => x.LayerDesignation != LayerDesignationType.MainFrame && x.FramesConfigType != ConfigurationType.Freestanding);
                         break;
                     case ExporteLayersType.CLTPanel:
                         layers.RemoveAll(x => x.LayerDesignation != LayerDesignationType.MainFrame);

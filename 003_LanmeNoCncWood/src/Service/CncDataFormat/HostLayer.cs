@@ -23,10 +23,10 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
         public FrameLayerType LayerTypeFromConfig;
 
-        public bool IsMain => FramesConfigType == ConfigurationType.MainFrame;
+        public bool IsMain => FramesConfigType == ConfigurationType.Wood;
 
         public IParsedLayer ParsedLayer { get; set; }
-        public ConfigurationType FramesConfigType = ConfigurationType.FramesConfig;
+        public ConfigurationType FramesConfigType = ConfigurationType.NONE;
         public List<Component> Components { get; set; }
         private List<ComponentOperation> _operations = new List<ComponentOperation>();
         public List<ComponentOperation> Operations
@@ -153,16 +153,16 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                         case ConfigurationType.SecondaryFrame:
                             comment = Localization.GetString("globalCaptionSecondaryFrame", "Secondary Frame");
                             break;
-                        case ConfigurationType.MainFrame:
+                        case ConfigurationType.Wood:
                             comment = Localization.GetString("globalCaptionMainFrame", "Main Frame");
                             break;
-                        case ConfigurationType.HorizontalNailers:
+                        case ConfigurationType.HorizontalNailer:
                             comment = Localization.GetString("globalCaptionHorizontalNailers", "Horizontal Nailers");
                             break;
-                        case ConfigurationType.VerticalNailers:
+                        case ConfigurationType.WoodNailer:
                             comment = Localization.GetString("globalCaptionVerticalNailers", "Vertical Nailers");
                             break;
-                        case ConfigurationType.HorizontalSiding:
+                        case ConfigurationType.Siding:
                             comment = Localization.GetString("globalCaptionHorizontalSidings", "Horizontal Sidings");
                             break;
                         case ConfigurationType.VerticalSiding:
@@ -241,16 +241,16 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                     case ConfigurationType.SecondaryFrame:
                         return LayerDesignationType.SecondaryFrame;
 
-                    case ConfigurationType.MainFrame:
+                    case ConfigurationType.Wood:
                         return LayerDesignationType.MainFrame;
 
-                    case ConfigurationType.HorizontalNailers:
+                    case ConfigurationType.HorizontalNailer:
                         return LayerDesignationType.HorizontalNailer;
 
-                    case ConfigurationType.VerticalNailers:
+                    case ConfigurationType.WoodNailer:
                         return LayerDesignationType.VerticalNailer;
 
-                    case ConfigurationType.HorizontalSiding:
+                    case ConfigurationType.Siding:
                         return LayerDesignationType.HorizontalSiding;
 
                     case ConfigurationType.VerticalSiding:

@@ -180,17 +180,17 @@ public class LayerM
         {
             switch (ParsedHostLayer.GetFramesConfigType())
             {
-                case ConfigurationType.SUBFRAME:
+                case ConfigurationType.SecondaryFrame:
                     return LayerDesignationType.SecondaryFrame;
-                case ConfigurationType.MAINFRAME:
+                case ConfigurationType.Wood:
                     return LayerDesignationType.MainFrame;
-                case ConfigurationType.NAILINGHORIZONTALSTUD:
+                case ConfigurationType.HorizontalNailer:
                     return LayerDesignationType.HorizontalNailer;
-                case ConfigurationType.NAILINGVERTICALSTUD:
+                case ConfigurationType.WoodNailer:
                     return LayerDesignationType.VerticalNailer;
-                case ConfigurationType.HORIZONTALSIDING:
+                case ConfigurationType.Siding:
                     return LayerDesignationType.HorizontalSiding;
-                case ConfigurationType.VERTICALSIDING:
+                case ConfigurationType.VerticalSiding:
                     return LayerDesignationType.VerticalSiding;
             }
         }

@@ -280,7 +280,7 @@ public class Wup
                         }
 
                         var exportNestedFramings = FrameAnalyzerConfig?.ExportConfig?.FrameElementsConfig?.ExportModules;
-                        if (exportNestedFramings==true && beamLayer.GetFramesConfigType() == LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType.WallB)
+                        if (exportNestedFramings==true && beamLayer.GetFramesConfigType() == LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config.ConfigurationType.SecondaryFrame)
                         {
                             AnylyzeSubFrames(wL, frame, beamLayer);
                         }

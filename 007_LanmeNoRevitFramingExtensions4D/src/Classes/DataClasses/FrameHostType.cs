@@ -20,6 +20,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         /// <summary>A brace wall: its details face the other way (DetailsUpdaterBase).</summary>
         BRACE_WALL,
         /// <summary>A curtain wall: its plates are not rotated by slope (PlateBlockVm).</summary>
-        Curtain_Wall
+        Curtain_Wall,
+        // Names the CNC export uses for the same kinds; each selection mode collects the
+        // category of its kind (RoofSelection the floors, CeilingSelection the roofs).
+        Wall = WallFrame, WallSelection = WallFrame,
+        Floor = FloorFrame, RoofSelection = FloorFrame,
+        Roof = RoofFrame, CeilingSelection = RoofFrame,
+        RafterSelection = RafterFrame
     }
 }

@@ -1500,7 +1500,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
             return result;
         }
 
-        public static List<TotalFrame> GetAllMainFrames(FramingHost frameHost)
+        public static List<TotalFrame> GetAllMainFrames(this FramingHost frameHost)
         {
             List<TotalFrame> frames = null;
 

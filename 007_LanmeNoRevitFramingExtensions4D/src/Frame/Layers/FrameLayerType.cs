@@ -2,7 +2,9 @@
  * The role a layer of a wall, floor or roof type plays in framing: the frame itself, nailers,
  * sidings, battens, wood logs, sheathing and paneling. INVALID marks a layer with no role; the
  * other names the parts use for it (None, Null, Undefined, Unknown, Unidentified) stand for the
- * same value, as all and All do.
+ * same value, as all and All do. The CNC export names the roles in its own words (MainFrame,
+ * Sheathing, HorizontalSidings, ...), which stand for the same values; HorizontalNailer is the
+ * nailer layer running across the frame, which the export keeps apart from the vertical one.
  */
 using LanmeNo.Wpf.Extensions.Attributes;
 
@@ -38,6 +40,19 @@ namespace LanmeNo.Revit.FramingExtensions4D.Frame.Layers
         Undefined = INVALID,
         Unknown = INVALID,
         Unidentified = INVALID,
-        all = All
+        all = All,
+        [LocalizationKey("enumFrameLayerTypeHorizontalNailer", "Horizontal Nailer")]
+        HorizontalNailer,
+        MainFrame = Frame, Framing = Frame, FrameLayer = Frame,
+        Stud = Frame, Header = Frame, HeaderJack = Frame, RimJoist = Frame,
+        DownFrame = SecondaryFrame, SubFrameLayer = SecondaryFrame,
+        VerticalNailers = Nailer, VerticalNailing = Nailer, VerticalBlock = Nailer, VerticalNailerLayer = Nailer,
+        HorizontalNailers = HorizontalNailer, Nailing = HorizontalNailer, HorizontalBlock = HorizontalNailer, HorizontalNailerLayer = HorizontalNailer,
+        HorizontalSiding = Siding, HorizontalSidings = Siding, HorizontalSidingLayer = Siding,
+        VerticalSidings = VerticalSiding, VerticalSidingLayer = VerticalSiding,
+        Sheathing = Sheeting, Sheating = Sheeting,
+        MainSheathing = Sheeting2, LongSheathing = Sheeting2, CorrugatedSheathing = Sheeting2,
+        Panel = Paneling, PanelLayer = Paneling,
+        NotSpecified = INVALID, Uknown = INVALID, Machining = INVALID
     }
 }

@@ -82,8 +82,8 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
                                         {
                                             XAxis = new XAxisSettings
                                             {
-                                                LayoutDirection = LayoutDirection.Given,
-                                                LayoutRule = LayoutRule.DistributeFixedMinNumber,
+                                                LayoutDirection = LayoutDirection.StartEnd,
+                                                LayoutRule = LayoutRule.MaximalSpacingIntegerEqual,
                                                 StartOffset = config.FramingNailSettings.StartOffset,
                                                 EndOffset = config.FramingNailSettings.EndOffset,
                                                 SideOffset = 0.0,

@@ -168,7 +168,7 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame
                 cncAssemblyFrame.FrameAnalyzerConfig = frameAnalyzerConfig;
                 foreach (var orderedLayerList in orderedLayerLists)
                 {
-                    var configType = orderedLayerList.GroupBy(x => x.FramesConfigType).OrderByDescending(x => x.Count()).FirstOrDefault()?.FirstOrDefault()?.FramesConfigType ?? ConfigurationType.Horizontal;
+                    var configType = orderedLayerList.GroupBy(x => x.FramesConfigType).OrderByDescending(x => x.Count()).FirstOrDefault()?.FirstOrDefault()?.FramesConfigType ?? ConfigurationType.Wood;
                     var layType = orderedLayerList.GroupBy(x => x.LayerTypeFromConfig).OrderByDescending(x => x.Count()).FirstOrDefault()?.FirstOrDefault()?.LayerTypeFromConfig ?? FrameLayerType.NotSpecified;
                     var designType = orderedLayerList.GroupBy(x => x.LayerDesignation).OrderByDescending(x => x.Count()).FirstOrDefault()?.FirstOrDefault()?.LayerDesignation ?? LayerDesignationType.Skip;
                     var thickness = orderedLayerList.GroupBy(x => x.Thickness).OrderByDescending(x => x.Count()).FirstOrDefault()?.FirstOrDefault()?.Thickness ?? 0;
@@ -336,7 +336,7 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame
  
             List<TotalFrame> totalFramesFromElement = TotalFrameUtils.GetTotalFramesFromElement(framedHost.FrameHost, compoundStructureLayer);
  
-            var framesConfigType = totalFramesFromElement.IsNotEmpty() ? totalFramesFromElement[0].GetConfigurationType() : ConfigurationType.Horizontal;
+            var framesConfigType = totalFramesFromElement.IsNotEmpty() ? totalFramesFromElement[0].GetConfigurationType() : ConfigurationType.Wood;
  
             FrameLayerType layerTypeFromConfig = frameHostConfig?.FindInConfig(_docH.Doc, compoundStructureLayer)?.FramingLayerType ?? FrameLayerType.NotSpecified;
  
@@ -409,18 +409,18 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame
                 default:
                     switch (framesConfigType)
                     {
-                        case ConfigurationType.Vertical:
+                        case ConfigurationType.SecondaryFrame:
                             return LayerDesignationType.SecondaryFrame;
-                        case ConfigurationType.Layered:
-                        case ConfigurationType.Horizontal:
+                        case ConfigurationType.WoodLog:
+                        case ConfigurationType.Wood:
                             return LayerDesignationType.MainFrame;
                         case ConfigurationType.HorizontalNailer:
                             return LayerDesignationType.HorizontalNailer;
-                        case ConfigurationType.VerticalNailer:
+                        case ConfigurationType.WoodNailer:
                             return LayerDesignationType.VerticalNailer;
-                        case ConfigurationType.HorizontalBlocking:
+                        case ConfigurationType.Siding:
                             return LayerDesignationType.HorizontalSiding;
-                        case ConfigurationType.VerticalBlocking:
+                        case ConfigurationType.VerticalSiding:
                             return LayerDesignationType.VerticalSiding;
                         default:
                             return LayerDesignationType.Invalid;

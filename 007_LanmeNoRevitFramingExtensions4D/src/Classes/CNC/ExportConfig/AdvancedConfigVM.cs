@@ -13,7 +13,7 @@ using LanmeNo.Wpf.Extensions.Base;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
 {
-    public class AdvancedConfigVM : BindableBase, IXmlConfiguration
+    public partial class AdvancedConfigVM : BindableBase, IXmlConfiguration
     {
         private const string FolderName = "Advanced Configurations";
 
@@ -63,6 +63,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
             MainFrameConfig ??= new MainFrameConfiguration();
             SecondaryFramingConfig ??= SecondaryFramingConfiguration.InitNew();
             SheathingNestingConfigSettings ??= new SheathingNestingConfig();
+            AddMissingExportConfigItems();
         }
     }
 }

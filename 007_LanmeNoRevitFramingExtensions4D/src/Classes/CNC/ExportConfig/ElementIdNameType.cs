@@ -9,6 +9,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
         CNCMark,
         MaterialName,
         FMSortMark,
-        Mark
+        Mark,
+        // Names the CNC export uses for the same choices.
+        Id = None,
+        HostName = CNCMark, CNCPartNumber = CNCMark,
+        LayerMaterialName = MaterialName, Composite = MaterialName,
+        PanelMark = FMSortMark,
+        MarkOrId = Mark
     }
 }

@@ -17,6 +17,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
         Sheeting,
         Membrane,
         NailersMarking,
-        Panel
+        Panel,
+        // Names the CNC export uses for the same values.
+        LayerMainFrame = MainFrame, SecondaryFrameing = SecondaryFrame, LayerSecondaryFrame = SecondaryFrame,
+        LayerVerticalNailer = VerticalNailer, LayerHorizontalNailer = HorizontalNailer,
+        LayerSiding = Siding, LayerMembrane = Membrane, LayerPanels = Panel
     }
 }

@@ -4,7 +4,7 @@
  */
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
 {
-    public class MainFrameConfiguration
+    public partial class MainFrameConfiguration
     {
         public MainFrameFilters Filters { get; set; } = new MainFrameFilters();
 

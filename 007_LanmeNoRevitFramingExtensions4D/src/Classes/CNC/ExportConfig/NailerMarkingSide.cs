@@ -18,6 +18,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
         [Localized("globalCaptionBottom", "Bottom")]
         Bottom,
         [Localized("globalCaptionTop", "Top")]
-        Top
+        Top,
+        // Names the CNC export uses for the same values.
+        Front = Bottom, Back = Top
     }
 }

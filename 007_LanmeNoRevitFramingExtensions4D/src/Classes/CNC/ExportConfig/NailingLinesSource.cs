@@ -10,6 +10,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
         [LocalizationKey("globalCaptionConfiguration", "Configuration")]
         Configuration,
         [LocalizationKey("globalCaptionModel", "Model")]
-        Model
+        Model,
+        // Names the CNC export uses for the same values.
+        None = Configuration, Family = Model, FromPartInfo = Model
     }
 }

@@ -4,7 +4,7 @@
  */
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
 {
-    public class NailingSettingsXAxis
+    public partial class NailingSettingsXAxis
     {
     }
 }

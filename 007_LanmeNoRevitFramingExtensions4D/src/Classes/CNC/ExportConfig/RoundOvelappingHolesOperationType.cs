@@ -13,6 +13,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
         [LocalizationKey("globalCaptionMP", "MP")]
         MP,
         [LocalizationKey("globalCaptionBoZ", "BOZ")]
-        BOZ
+        BOZ,
+        // Names the CNC export uses for the same values.
+        OnlyMostInner = KB, OnlyMostOuter = MP
     }
 }

@@ -13,6 +13,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
         [LocalizationKey("globalCaptionToNearestLargestNumber", "To Nearest Largest Number")]
         ToNearestLargest,
         [LocalizationKey("globalCaptionToNearestSmallestNumber", "To Nearest Smallest Number")]
-        ToNearestSmallest
+        ToNearestSmallest,
+        // Names the CNC export uses for the same values.
+        Up = ToNearestLargest, Down = ToNearestSmallest
     }
 }

@@ -4,7 +4,7 @@
  */
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
 {
-    public class SecondaryFrameConfiguration
+    public partial class SecondaryFrameConfiguration
     {
         public string Guid { get; set; } = System.Guid.NewGuid().ToString();
 

@@ -13,6 +13,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
         [LocalizationKey("globalCaptionAddEndNail", "Add Nail on End")]
         AddEndNail,
         [LocalizationKey("globalCaptionMaximalSpacing", "Maximal Spacing")]
-        KeepMaximumSpacing
+        KeepMaximumSpacing,
+        // Names the CNC export uses for the same values.
+        FixedSpacing = Default, RandomAndMiddle = AddEndNail, AutoSpacing = KeepMaximumSpacing, ShiftedByin600mmWithashift = KeepMaximumSpacing
     }
 }

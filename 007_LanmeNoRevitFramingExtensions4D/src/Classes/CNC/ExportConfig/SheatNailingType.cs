@@ -13,6 +13,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
         [LocalizationKey("globalCaptionComlete", "Complete")]
         Complete,
         [LocalizationKey("globalCaptionContour", "Contour")]
-        SheatContour
+        SheatContour,
+        // Names the CNC export uses for the same values.
+        To4LayersBeams = Complete, WallSheat25mm = Complete, To5LayersBeams = SheatContour, StudsToFrameLayer = SheatContour
     }
 }

@@ -16,6 +16,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig {
         SheetingHoles_Nr4 = 8,
         SheetingHoles_Nr5 = 16,
         InternalSheatingEdges_Nr6 = 32,
+        // Names the CNC export uses for the same edges: the openings (Nr1), the sheet ends (Nr2)
+        // and sides (Nr3), the round holes (Nr4), the side openings (Nr5) and the internal edges (Nr6).
+        InerLoop = OpeningEdges_Nr1, Standard = OpeningEdges_Nr1, DoorAndWindow = OpeningEdges_Nr1,
+        RightSide = SheetingEnds_Nr2, Outer = SheetingEnds_Nr2, Extra = SheetingEnds_Nr2,
+        LeftSide = SheetingSides_Nr3, TopSide = SheetingSides_Nr3, BottomSide = SheetingSides_Nr3, Left = SheetingSides_Nr3,
+        RoundLoop = SheetingHoles_Nr4, Round = SheetingHoles_Nr4, Right = SheetingHoles_Nr4,
+        TrimInternalDrill = SheetingHoles_Nr5, Internal = SheetingHoles_Nr5,
+        InternalCurve = InternalSheatingEdges_Nr6, ExtraCollector = InternalSheatingEdges_Nr6,
     }
     public static class SheetingTrimmingTypeUtils {
         /// <summary>

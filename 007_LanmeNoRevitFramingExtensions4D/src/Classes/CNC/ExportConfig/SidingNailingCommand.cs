@@ -14,6 +14,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
         [Localized("globalCaptionFST", "FST")]
         FST,
         [Localized("globalCaptionNPA", "NPA")]
-        NPA
+        NPA,
+        // Names the CNC export uses for the same values: NPA the nail points, FST the nailing features.
+        NailsAndNailingFeatures = Both, NailPoints = NPA, NailingFeatures = FST
     }
 }

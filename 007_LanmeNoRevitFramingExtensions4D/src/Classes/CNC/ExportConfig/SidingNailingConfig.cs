@@ -10,7 +10,7 @@ using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
 {
-    public class SidingNailingConfig
+    public partial class SidingNailingConfig
     {
         public string Guid { get; set; } = System.Guid.NewGuid().ToString();
 

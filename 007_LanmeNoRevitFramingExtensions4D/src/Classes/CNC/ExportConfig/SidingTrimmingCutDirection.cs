@@ -12,6 +12,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
         [LocalizationKey("globalCaptionBottomToTop", "Bottom to Top")]
         BottomToTop,
         [LocalizationKey("globalCaptionTopToBottom", "Top to Bottom")]
-        TopToBottom
+        TopToBottom,
+        // Names the CNC export uses for the same values.
+        Up = BottomToTop, Bottom = TopToBottom
     }
 }

@@ -18,6 +18,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig {
         VerticalPanelBottomEnd_Nr5 = 32,
         HorizontalPanelLeftEnd = 64,
         HorizontalPanelRightEnd = 128,
+        // Names the CNC export uses for the same edges: the opening edges and the panel ends.
+        OpeningTop = OpeningTopEdge_Nr1, PanelOpeningTop = OpeningTopEdge_Nr1, Outer = OpeningTopEdge_Nr1,
+        OpeningBottom = OpeningBottomEdge_Nr3, PanelOpeningBottom = OpeningBottomEdge_Nr3,
+        OpeningLeft = OpeningSideEdgesLeft_Nr2, PanelOpeningLeft = OpeningSideEdgesLeft_Nr2,
+        OpeningRight = OpeningSideEdgesRight_Nr2, PanelOpeningRight = OpeningSideEdgesRight_Nr2,
+        Top = VerticalPanelTopEnd_Nr4, ExteriorTop = VerticalPanelTopEnd_Nr4, PanelEdgeTop = VerticalPanelTopEnd_Nr4,
+        Bottom = VerticalPanelBottomEnd_Nr5, ExteriorBottom = VerticalPanelBottomEnd_Nr5, PanelEdgeBottom = VerticalPanelBottomEnd_Nr5,
+        Left = HorizontalPanelLeftEnd, ExteriorLeft = HorizontalPanelLeftEnd, PanelEdgeLeft = HorizontalPanelLeftEnd,
+        Right = HorizontalPanelRightEnd, ExteriorRight = HorizontalPanelRightEnd, PanelEdgeRight = HorizontalPanelRightEnd,
     }
     public static class SidingTrimmingTypeUtils {
         /// <summary>

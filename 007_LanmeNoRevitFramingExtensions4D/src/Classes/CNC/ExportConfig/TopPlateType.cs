@@ -10,6 +10,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
         [LocalizationKey("globalCaptionOG", "OG")]
         OG,
         [LocalizationKey("globalCaptionLS", "LS")]
-        LS
+        LS,
+        // Names the CNC export uses for the same values.
+        HorizontalStud = LS
     }
 }

@@ -9,6 +9,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
     public enum TrimmingOperationType
     {
         [Localized("globalCaptionPSG", "PSG")] PSG,
-        [Localized("globalCaptionPAF", "PAF")] PAF     
+        [Localized("globalCaptionPAF", "PAF")] PAF,
+        // Names the CNC export uses for the same values.
+        PSGref = PSG, PAFref = PAF
     }
 }

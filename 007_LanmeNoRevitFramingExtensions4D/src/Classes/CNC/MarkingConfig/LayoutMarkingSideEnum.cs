@@ -24,6 +24,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
         [Localized("globalCaptionByConnectedMember", "Connected")]
         ByConnectedMember,
         [Localized("globalCaptionFromStudsSide", "Studs")]
-        FromStudsSide
+        FromStudsSide,
+        // Names the CNC export reads the same sides under; each keeps the reference side (BTL 1-4)
+        // the export gives it: Right 2, Left 4, Inner 1, Outer 3, the last two from the cut side.
+        RightSide = Right, SideOne = Right, BottomOfMemberDoesntApplyInLayout = Right,
+        LeftSide = Left, SideTwo = Left, TopOfMemberDoesntApplyInLayout = Left,
+        Top = Inner, BottomSide = Inner, DatumCenterlineDoesntApplyInLayout = Inner,
+        TopSide = Outer, ElementCenterlineDoesntApplyInLayout = Outer,
+        ElementCenterlineToCutSideCenterline = ByConnectedMember, DatumCenterlineToCutSideCenterline = FromStudsSide
     }
 }

@@ -10,7 +10,7 @@ using System.Linq;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
 {
-    public class MarkingConfigUISettings
+    public partial class MarkingConfigUISettings
     {
         /// <summary>Adjusts a configuration to the saw before it is shown or saved.</summary>
         public Func<MarkingConfigVM, MarkingConfigVM> ManageConfigBySaw { get; set; }

@@ -14,7 +14,7 @@ using LanmeNo.Wpf.Extensions.Base;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
 {
-    public class MarkingConfigVM : BindableBase, IXmlConfiguration
+    public partial class MarkingConfigVM : BindableBase, IXmlConfiguration
     {
         private const string FolderName = "Marking Configurations";
 

@@ -20,6 +20,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
         CncPartsManufacturingParts,
         CncCltManufacturingParts,
         CncSheathingManufacturingParts,
-        CncWoodenDetailsManufacturingParts
+        CncWoodenDetailsManufacturingParts,
+        // Names the CNC export's marking settings use for the same groups.
+        Assemblies = HostFrame, Assembly = HostFrame,
+        Members = StructuralFraming, FrameElement = StructuralFraming, LumberComponents = StructuralFraming,
+        Details = StructuralFramingDetails, FrameDetail = StructuralFramingDetails,
+        Panel = CltPanels, Part = Parts
     }
 }

@@ -8,7 +8,7 @@ using LanmeNo.Common.Filtering.Model;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
 {
-    public class SidingMarkingOnNailerConfig
+    public partial class SidingMarkingOnNailerConfig
     {
         public bool DoMarking { get; set; }
 

@@ -25,7 +25,7 @@ using LanmeNo.Utilities;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
 {
-    public class FrameOpening
+    public partial class FrameOpening
     {
         public FrameOpeningInfo OpeningInfo { get; set; }
 

@@ -127,9 +127,9 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed
                     .GroupBy(x => x.FramesConfigType)
                     .OrderByDescending(x => x.Count())
                     .FirstOrDefault();
-                return layer?.FirstOrDefault()?.FramesConfigType ?? ConfigurationType.Empty;
+                return layer?.FirstOrDefault()?.FramesConfigType ?? ConfigurationType.NONE;
             }
-            return ConfigurationType.Empty;
+            return ConfigurationType.NONE;
         }
 
         /// <summary>
@@ -294,16 +294,16 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed
                         case ConfigurationType.SecondaryFrame:
                             layerName = "Secondary Frame";
                             break;
-                        case ConfigurationType.MainFrame:
+                        case ConfigurationType.Wood:
                             layerName = "Main Frame";
                             break;
-                        case ConfigurationType.HorizontalNailers:
+                        case ConfigurationType.HorizontalNailer:
                             layerName = "Horizontal Nailers";
                             break;
-                        case ConfigurationType.VerticalNailers:
+                        case ConfigurationType.WoodNailer:
                             layerName = "Vertical Nailers";
                             break;
-                        case ConfigurationType.HorizontalSiding:
+                        case ConfigurationType.Siding:
                             layerName = "Horizontal Sidings";
                             break;
                         case ConfigurationType.VerticalSiding:
@@ -317,7 +317,7 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed
                     switch (GetLayerTypeFromConfig())
                     {
                         case FrameLayerType.Sheathing:
-                        case FrameLayerType.Panel:
+                        case FrameLayerType.Sheeting2:
                             layerName = "Sheathing";
                             break;
                         case FrameLayerType.Paneling:

@@ -4,7 +4,7 @@
  */
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules
 {
-    public class NamingRuleCommon : NamingRule
+    public partial class NamingRuleCommon : NamingRule
     {
         public LayoutMarkingSideEnum MarkingSide { get; set; }
 

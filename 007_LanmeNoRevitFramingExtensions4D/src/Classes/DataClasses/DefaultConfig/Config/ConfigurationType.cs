@@ -30,6 +30,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Co
         [LocalizationKey("enumFrameLayerTypeVerticalSiding", "Vertical Siding")]
         VerticalSiding,
         [LocalizationKey("enumFrameLayerTypeFreestanding", "Freestanding")]
-        Freestanding
+        Freestanding,
+        /// <summary>The nailer layer running across the frame, which the CNC export keeps apart from the vertical one.</summary>
+        [LocalizationKey("enumFrameLayerTypeHorizontalNailer", "Horizontal Nailer")]
+        HorizontalNailer
     }
 }

@@ -80,6 +80,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Co
                 case Frame.Layers.FrameLayerType.Nailer:
                     return ConfigurationType.WoodNailer;
 
+                case Frame.Layers.FrameLayerType.HorizontalNailer:
+                    return ConfigurationType.HorizontalNailer;
+
                 case Frame.Layers.FrameLayerType.Siding:
                     return ConfigurationType.Siding;
 
@@ -122,6 +125,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Co
 
                 case ConfigurationType.WoodNailer:
                     return Frame.Layers.FrameLayerType.Nailer;
+
+                case ConfigurationType.HorizontalNailer:
+                    return Frame.Layers.FrameLayerType.HorizontalNailer;
 
                 case ConfigurationType.Siding:
                     return Frame.Layers.FrameLayerType.Siding;

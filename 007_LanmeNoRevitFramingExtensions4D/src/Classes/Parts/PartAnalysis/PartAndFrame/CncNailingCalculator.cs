@@ -202,7 +202,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFr
                     {
                         try
                         {
-                            var topPlateNailingInfo = PartNailingSource.Create(topPlate, layerPart.DirectionFromFrameToSheathing, layerPart.PartInfo, withWasteProtrusion: false)
+                            var topPlateNailingInfo = PartNailingSource.Create(topPlate, layerPart.DirectionFromFrameToSheathing, layerPart.PartInfo, includeLocationPoints: false)
                                 ?.GenerateInflatedBeamSolid(layerPart.ExtrusionDir, layerPart.ExtrusionDepth);
 
                             if (topPlateNailingInfo != null)
