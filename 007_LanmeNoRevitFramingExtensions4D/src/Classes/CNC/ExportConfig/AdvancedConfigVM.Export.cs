@@ -1,6 +1,6 @@
 /*
- * The siding trimming and blocked area, element naming and nailer marking settings of an advanced
- * configuration, as the CNC export reads them; saved with the configuration.
+ * The siding and sheathing trimming and blocked area, element naming and nailer marking settings of
+ * an advanced configuration, as the CNC export reads them; saved with the configuration.
  */
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
 {
@@ -14,6 +14,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
 
         public NailersMarkingConfig NailersMarkingSettings { get; set; }
 
+        public SheathingTrimmingConfiguration SheathingTrimmingSettings { get; set; }
+
+        public SheetingBlockedAreaConfig SheethingBlockedArea { get; set; }
+
         /// <summary>Fills the settings above that a configuration read back lacks.</summary>
         private void AddMissingExportConfigItems()
         {
@@ -23,6 +27,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
             ElementIdNameSettings.AddMissingConfigItems();
             NailersMarkingSettings ??= new NailersMarkingConfig();
             NailersMarkingSettings.AddMissingConfigItems();
+            SheathingTrimmingSettings ??= new SheathingTrimmingConfiguration();
+            SheathingTrimmingSettings.AddMissingConfigItems();
+            SheethingBlockedArea ??= new SheetingBlockedAreaConfig();
+            SheethingBlockedArea.AddMissingConfigItems();
         }
     }
 }

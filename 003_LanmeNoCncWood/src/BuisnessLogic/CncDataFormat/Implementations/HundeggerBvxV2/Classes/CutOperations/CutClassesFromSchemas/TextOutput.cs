@@ -109,7 +109,7 @@ public class TextOutput : OperationBaseBvx
             var text = markingRule.GenerateMarkLabelName(parsedElement.E, "", docH);
             if (string.IsNullOrWhiteSpace(text)) return listResult;
 
-            var referenceSide = markingRule.CommonNamingRule.MarkingSide.GetTextReferenceSide();
+            var referenceSide = OperationsBuilder.GetTextReferenceSide(markingRule.CommonNamingRule.MarkingSide);
             var cutPos = referenceSide.GetCutPosition();
             var boundingPlane = parsedElement.BP.GetBoundingPlaneByPosition(cutPos);
 
