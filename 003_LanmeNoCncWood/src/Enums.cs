@@ -113,7 +113,9 @@ namespace LanmeNo.CncWood
         MPL,
         MP,
         KB,
-        NRYA
+        NRYA,
+        // the hole of the innermost of overlapping round holes (SheetingLayersTrimmer)
+        MPF
     }
 
     /// <summary>
@@ -154,7 +156,9 @@ namespace LanmeNo.CncWood
         NailingPlane,
         TrimmingPlane,
         Mob2OptimizationPlane,
-        ZN
+        ZN,
+        // a short member between studs (a component with fewer than three end cut groups that is no horizontal stud)
+        Block
     }
 
     /// <summary>

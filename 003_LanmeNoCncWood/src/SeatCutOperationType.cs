@@ -10,5 +10,8 @@ public enum SeatCutOperationType
 	FRx,
 
 	[LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.Localized("globalCaptionPAFPP", "PAF/PP")]
-	PAF
+	PAF,
+
+	// the seat cut command that writes a PSG operation where PAF gives none (ComponentOperationsAnalyzer)
+	PSG
 }

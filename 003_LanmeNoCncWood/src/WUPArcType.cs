@@ -10,5 +10,8 @@ public enum WUPArcType
 	Acw,
 	Acc,
 	ACW,
-	ACC
+	ACC,
+	// the types ComponentOperationsAnalyzer gives an arc that has none, by its angle
+	CW,
+	CCW
 }

@@ -673,7 +673,7 @@ namespace LanmeNo.ElementUtils
         /// <summary>
         /// This function will fetch value from element parameter and return value as integer.
         /// </summary>
-        public static int GetParameterValueAsInteger(Element element, string parameterName, int defaultValue)
+        public static int GetParameterValueAsInteger(this Element element, string parameterName, int defaultValue = 0)
         {
             try
             {

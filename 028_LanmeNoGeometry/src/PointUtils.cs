@@ -689,7 +689,7 @@ namespace LanmeNo.Geometry
             return points;
         }
 
-        public static List<XYZ> OrderPointsByCentroid(List<XYZ> points, XYZ normal, XYZ dir)
+        public static List<XYZ> OrderPointsByCentroid(this List<XYZ> points, XYZ normal, XYZ dir)
         {
             var centroid = PointUtils.GetMeanPoint(points);
             Dictionary<double, XYZ> dd = new Dictionary<double, XYZ>();

@@ -8,7 +8,7 @@ namespace LanmeNo.Utilities
     public static class InputOutputUtilities
     {
         /// <summary>False for a blank path as well as for a missing file.</summary>
-        public static bool FileExists(string path) => !string.IsNullOrWhiteSpace(path) && File.Exists(path);
+        public static bool FileExists(this string path) => !string.IsNullOrWhiteSpace(path) && File.Exists(path);
 
         public static bool DirectoryExists(string path) => !string.IsNullOrWhiteSpace(path) && Directory.Exists(path);
 
@@ -206,7 +206,7 @@ namespace LanmeNo.Utilities
         }
 
         /// <summary>Whether the path is short enough (under 260 characters) to be written; with showMessage, a too long path is told.</summary>
-        public static bool CheckFilePathLength(string path, bool showMessage)
+        public static bool CheckFilePathLength(this string path, bool showMessage)
         {
             var ok = !string.IsNullOrEmpty(path) && path.Length < 260;
             if (!ok && showMessage)

@@ -2,7 +2,7 @@ namespace BTLxXml {
     
     [System.SerializableAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public class CoordinateType {
+    public partial class CoordinateType {
         
         private double xField;
         

@@ -46,7 +46,7 @@ namespace LanmeNo.Utilities.SerializationUtils
         }
 
         /// <summary>Writes the object as XML, for its runtime type, to the file, replacing it.</summary>
-        public static void SerializeXml(object oSerializationObject, string fileName)
+        public static void SerializeXml(this object oSerializationObject, string fileName)
         {
             XmlSerializer serializer = new XmlSerializer(oSerializationObject.GetType());
             using StreamWriter writer = new StreamWriter(fileName, false);
@@ -60,7 +60,7 @@ namespace LanmeNo.Utilities.SerializationUtils
         }
 
         /// <summary>A copy of the object made by writing it to XML and reading it back (its serialized state only).</summary>
-        public static T CloneObjectByXmlSerialization<T>(T source)
+        public static T CloneObjectByXmlSerialization<T>(this T source)
         {
             if (source == null)
                 return default;

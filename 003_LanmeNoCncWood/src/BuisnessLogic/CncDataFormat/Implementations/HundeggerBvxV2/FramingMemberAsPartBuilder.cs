@@ -5,11 +5,9 @@ using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.CutOperations.CutClassesFromSchemas;
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.Outline;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
-using LanmeNo.Collection;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using LanmeNo.ElementUtils;
-using LanmeNo.Extentions;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.Comparers;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
@@ -25,6 +23,7 @@ using LanmeNo.CollectionExtensions;
 using LanmeNo.CncWood.Utils;
 using LanmeNo.Utilities;
 using LanmeNo.Revit.UnitUtilities;
+using LanmeNo.GeometryAnalyzer.ValueObjects;
 
 namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2
 
@@ -199,7 +198,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
                     var arcDirectionVector = arc.Direction();
                     ContourArcDirection arcDirection =
                         arc.Center.GetVector(arc.MiddlePoint()).IsOnLeft(arcDirectionVector, parsedElementBp.TopSide)
-                            ? ContourArcDirection.CounterClockwise : ContourArcDirection.Clockwise;
+                            ? ContourArcDirection.CCW : ContourArcDirection.CW;
                     var arcLength = 2 * Math.PI * arc.Radius;
                     if (arc.ApproximateLength > arcLength / 2)
                     {
@@ -255,7 +254,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
                     if (onSPlane != null)
                     {
 
-                        parsedSheat.BP.FindLeftRightSidePlanesForCutPossition(onSPlane, out var left, out var right);
+                        Plane left = null, right = null;
+                        parsedSheat.BP.FindLeftRightSidePlanesForCutPossition(onSPlane, ref left, ref right);
                         var drill = new DrillCut();
                         drill.Type = CutType.DrillByDetail;
 

@@ -8,11 +8,9 @@
  * list. The part builder is reconfigured for each frame and each layer before parts are created
  * from it.
  */
-using LanmeNo.CncWood.BuisnessLogic.ExportCoordination.GenerationFile.Implementation.FileNames;
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2;
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
-using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed.RoughnessLayer;
 using LanmeNo.CncWood.Utils;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.CompoundStructureExtensions;
@@ -29,8 +27,6 @@ using LanmeNo.Revit.Extentions.Common;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.FileUtils;
 using LanmeNo.Utilities.SerializationUtils;
-using LanmeNo.CncWood.BuisnessLogic.ExportCoordination.Factories.FileNames;
-using LanmeNo.CncWood.ExporterConfiguration.MarkingConfigurations;
 using LanmeNo.CncWood.ExporterConfiguration;
 using LanmeNo.CncWood.Service.CncDataFormat;
 using Autodesk.Revit.DB;
@@ -40,8 +36,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.ConstrainedExecution;
-using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.CncOperations;
-using LanmeNo.CncWood.Service.Frame.CompoundStructures;
 
 namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2
 {
@@ -428,7 +422,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
 
                         // Only when the chosen command is None is the hole turned into a contour;
                         // any other command leaves it as a drilling.
-                        if (diameterForContour == CltExecutionCommands.None)
+                        if (diameterForContour == DrillingOperationTypeBvxClt.Contour)
                         {
                             // Two half circles, 0 to π and π to 2π, centred on the insertion point
                             // in the contour's Right/Top plane with radius diameter/2, together

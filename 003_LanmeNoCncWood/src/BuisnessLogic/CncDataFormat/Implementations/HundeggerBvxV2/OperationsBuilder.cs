@@ -2,21 +2,13 @@ using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.CutOperations.CutClassesFromSchemas;
 using LanmeNo.CncWood.ExporterConfiguration;
 using LanmeNo.CncWood.Utils;
-using LanmeNo.Common.Physical;
-using LanmeNo.CommonControls.Exceptions;
-using LanmeNo.CrossPlatform.Graphics.Visual2D.ExtentionMethods;
 using LanmeNo.Geometry;
-using LanmeNo.Geometry.Models.Cuts;
-using LanmeNo.Geometry.ValueObjects.Curves.Models;
 using LanmeNo.GeometryAnalyzer.Enums;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
-using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.RectBeamParsers.RectBeamCncWood;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;
-using LanmeNo.GeometryAnalyzer.Interfaces;
 using LanmeNo.GeometryAnalyzer.Models;
-using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.FrameAnalyzers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig;
 using LanmeNo.Utilities;
 using Autodesk.Revit.DB;
@@ -29,9 +21,11 @@ using LanmeNo.CncWood.Service.Frame.LayeredFrame;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementExtentions.StorageClasses.CNC;
-using LanmeNo.ElementUtils.Filters;
 using LanmeNo.Revit.InsertExtensions;
-using LanmeNo.Wpf.Extensions.Visual2D;
+using LanmeNo.GeometryAnalyzer.ValueObjects;
+using LanmeNo.CollectionExtensions;
+using LanmeNo.Geometry.Extensions;
+using LanmeNo.Revit.UnitUtilities;
 
 
 namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2;

@@ -70,7 +70,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 					if (sheat.Cuts.IsNotEmpty())
 					{
 						CollectValidCutsAndChangePositionIfPossible(wup, panels, sheat);
-						List<ComponentOperation> list = _operationsAnalyzer.Analyze(component, sheat, sheat.Cuts, wup.ParsedHost, panels, isReverce: false, frameAnalyzerConfig);
+						List<ComponentOperation> list = _operationsAnalyzer.Analyze(component, sheat, sheat.Cuts, wup.ParsedHost, panels, dimmensionsWereSwaped: false, frameAnalyzerConfig);
 						if (list.IsNotEmpty())
 						{
 							component.Operations = list;

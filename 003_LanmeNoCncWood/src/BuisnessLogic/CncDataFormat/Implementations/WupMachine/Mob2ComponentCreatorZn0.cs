@@ -65,7 +65,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 					component2.ParentLayer = hostLayer2;
 					if (sheat.Cuts.IsNotEmpty())
 					{
-						var list = _operationsAnalyzer.Analyze(component2, sheat, sheat.Cuts, wup.ParsedHost, panels, isReverce: false, frameAnalyzerConfig);
+						var list = _operationsAnalyzer.Analyze(component2, sheat, sheat.Cuts, wup.ParsedHost, panels, dimmensionsWereSwaped: false, frameAnalyzerConfig);
 						if (list.IsNotEmpty())
 						{
 							component2.Operations = list;

@@ -15,6 +15,7 @@ using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Geometry;
+using LanmeNo.CncWood.Service.CncDataFormat.Implementations.WupMachine;
 
 namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 {

@@ -17,6 +17,7 @@ using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Utilities;
+using LanmeNo.Utilities.SerializationUtils;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.iN4HornetSaw

@@ -109,7 +109,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Btlx.Layer
 					// With Plane, length and width come from the whole frame's bounding box; with
 					// Elements, they come from the layer's own box, but only when composite layers
 					// are exported. In any other case Length and Width keep their defaults.
-					if (frameProcessing.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.CalculateLayerDimensionsBy == CalculateDimensionsBy.Plane)//27.06.2024  fix 
+					if (frameProcessing.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.CalculateLayerDimensionsBy == CalculateDimensionsBy.Host)//27.06.2024  fix 
 					{
 						layer.Length = HelperUtils.ConvertToMillimetersWithRounding(frameProcessing.BoundingL, frameProcessing.GetRoundingPrecision());
 						layer.Width = HelperUtils.ConvertToMillimetersWithRounding(frameProcessing.BoundingH, frameProcessing.GetRoundingPrecision());
@@ -250,7 +250,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Btlx.Layer
 					layer.UserReferencePlanes = new BTLxXml.ComponentTypeUserReferencePlanes();
 					// Only one user reference plane is written. Processings is replaced rather
 					// than merged, which is why this runs before AddGlueLines.
-					layer.UserReferencePlanes.UserReferencePlane = new List<BTLxXml.UserReferencePlaneType>() { referencePlane }.ToArray();
+					layer.UserReferencePlanes.UserReferencePlane = new List<BTLxXml.UserReferencePlaneType>() { referencePlane };
 					layer.Processings = new BTLxXml.ComponentTypeProcessings();
 					layer.Processings.Items = nailingContourses;
 				}

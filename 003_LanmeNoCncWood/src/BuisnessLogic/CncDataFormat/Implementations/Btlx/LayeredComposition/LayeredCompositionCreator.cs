@@ -10,19 +10,16 @@
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using System.Linq;
-using LanmeNo.Revit.Extentions.GeometryUtils;
 using BTLxXml;
 using static LanmeNo.CncWood.Utils.HelperUtils;
+using LanmeNo.CncWood.Utils;
+using PartType = BTLxXml.PartType;
 
-using LanmeNo.Revit.Extentions.ElementLocale;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.CncWood.ExporterConfiguration;
 using LanmeNo.ElementExtentions;
-using LanmeNo.Utilities.Extentions;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
-using LanmeNo.CncWood.Service.PointProvider;
 using LanmeNo.CncWood.Service.CncDataFormat.Implementations.Btlx;
-using LanmeNo.CncWood.Service.FrameComposition;
 using LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.BoundaryPointsCalculators;
 
 namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Btlx.LayeredComposition
@@ -155,9 +152,9 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Btlx.Layer
                     // creates it. The elements and layers of all frames in the job are written as
                     // flat arrays, which replace any earlier content.
                     item.Project.Composites.Elements = new ProjectTypeCompositesElements();
-                    item.Project.Composites.Elements.Element = elements.ToArray();
+                    item.Project.Composites.Elements.Element = elements.ToList();
                     item.Project.Composites.Layers = new ProjectTypeCompositesLayers();
-                    item.Project.Composites.Layers.Layer = layers.ToArray();
+                    item.Project.Composites.Layers.Layer = layers.ToList();
                 }
 
 
@@ -227,8 +224,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Btlx.Layer
                         }
                     }
                 }
-                var bw = ConvertToMillimetersWithRounding(jobs[i].ParsedFrame.BoundingH, config.GetRoundingPrecision());
-                var bthi = ConvertToMillimetersWithRounding(jobs[i].ParsedFrame.GetAllLayersThickness(false), config.GetRoundingPrecision());
+                var bw = HelperUtils.ConvertToMillimetersWithRounding(jobs[i].ParsedFrame.BoundingH, config.GetRoundingPrecision());
+                var bthi = HelperUtils.ConvertToMillimetersWithRounding(jobs[i].ParsedFrame.GetAllLayersThickness(false), config.GetRoundingPrecision());
 
                 if (bw > join.Width)
                 {
@@ -238,7 +235,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Btlx.Layer
                 {
                     join.Height = bthi;
                 }
-                join.Lenght += ConvertToMillimetersWithRounding(jobs[i].ParsedFrame.BoundingL, config.GetRoundingPrecision());
+                join.Lenght += HelperUtils.ConvertToMillimetersWithRounding(jobs[i].ParsedFrame.BoundingL, config.GetRoundingPrecision());
                 // No spacing is added after the last frame, so the total length has no trailing
                 // gap.
                 if (i < jobs.Count - 1)

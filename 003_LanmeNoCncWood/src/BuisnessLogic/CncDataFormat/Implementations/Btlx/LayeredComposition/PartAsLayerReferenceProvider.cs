@@ -9,16 +9,13 @@
 using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;
-using ElementDesignTypeBase = LanmeNo.Revit.Extentions.ElementDesign.CustomModel.ElementDesignTypeBase;
-using CornerPointsType = LanmeNo.GeometryAnalyzer.Models.BoundaryPointsType;
-using LanmeNo.Revit.Extentions.ElementLocale;
-using LanmeNo.Utilities.Extentions;
 using LanmeNo.ElementExtentions;
 using BTLxXml;
 using LanmeNo.GeometryAnalyzer;
-using LanmeNo.Revit.Extentions.GeometryUtils;
 using LanmeNo.GeometryAnalyzer.Models;
 using static LanmeNo.CncWood.Utils.HelperUtils;
+using LanmeNo.CncWood.Utils;
+using PartType = BTLxXml.PartType;
 
 using LanmeNo.CncWood.ExporterConfiguration;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
@@ -88,9 +85,9 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Btlx.Layer
                         ((BoundaryPoints)part.CornerPoints).BLP));
                 // All three coordinates use the parsed frame's rounding precision, which matches
                 // the millimetre values used elsewhere in the file.
-                lr.Position.ReferencePoint.X = ConvertToMillimetersWithRounding(pt.X, frame.ParsedFrame.GetRoundingPrecision());
-                lr.Position.ReferencePoint.Y = ConvertToMillimetersWithRounding(pt.Y, frame.ParsedFrame.GetRoundingPrecision());
-                lr.Position.ReferencePoint.Z = ConvertToMillimetersWithRounding(pt.Z, frame.ParsedFrame.GetRoundingPrecision());
+                lr.Position.ReferencePoint.X = HelperUtils.ConvertToMillimetersWithRounding(pt.X, frame.ParsedFrame.GetRoundingPrecision());
+                lr.Position.ReferencePoint.Y = HelperUtils.ConvertToMillimetersWithRounding(pt.Y, frame.ParsedFrame.GetRoundingPrecision());
+                lr.Position.ReferencePoint.Z = HelperUtils.ConvertToMillimetersWithRounding(pt.Z, frame.ParsedFrame.GetRoundingPrecision());
 
                 // The axis directions come from the part's first transformation, the same one that
                 // supplied the GUID.

@@ -8,7 +8,6 @@
 using System;
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
-using LanmeNo.GeometryAnalyzer.ValueObjects.Cut;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 using LanmeNo.Revit.UnitUtilities;

@@ -10,8 +10,6 @@ using System;
 using System.Linq;
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
-using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.ClassExtentions;
-using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.CutOperations.CutClassesRealisations;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.Geometry.Models;

@@ -1,20 +1,15 @@
-using LanmeNo.BimCore.Geometry.Interfaces;
-using LanmeNo.BimCore.Geometry.Models;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;
-using LanmeNo.Revit.Extentions.Geometry;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 using Autodesk.Revit.DB;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing;
-using LanmeNo.Utilities.Units;
 using LanmeNo.Geometry;
 
 using System;
-using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.CutOperations.ViewModel;
 using System.Xml.Serialization;
 
 namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.CutOperations.CutClassesFromSchemas

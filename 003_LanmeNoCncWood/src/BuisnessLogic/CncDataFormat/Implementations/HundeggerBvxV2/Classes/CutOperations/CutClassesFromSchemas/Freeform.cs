@@ -102,7 +102,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
                 // Same rule as for drilling: && binds before ||. The contour is Infinite when
                 // makeInfinite is set and CutDepth reaches the thickness between the chosen face
                 // and its opposite, or whenever CutDepth is zero.
-                spot.DepthUsing = makeInfinite && DoubleUtilities.IsMoreOrEqual(cI.CutDepth, distance) || DoubleUtilities.IsDoublesEqual(cI.CutDepth, 0) ? FreeformDepthUsing.Infinite : FreeformDepthUsing.FreeformDepth;
+                spot.DepthUsing = makeInfinite && DoubleUtilities.IsMoreOrEqual(cI.CutDepth, distance) || DoubleUtilities.IsDoublesEqual(cI.CutDepth, 0) ? FreeformDepthUsing.Infinite : FreeformDepthUsing.Value;
 
                 var center = cI.ProfileContour.ContourLoop.GetCenter();
                 OperationsBuilder.RecalculatePointByMemberBoundings(doc, parsedSheat.BP, center);
@@ -162,8 +162,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
                     // true gives Clockwise. Both items emitted for this arc share that direction.
                     ContourArcDirection direction =
                         arc.Center.GetVector(arc.MiddlePoint()).IsOnLeft(arcDir, parsedElementBp.TopSide)
-                            ? ContourArcDirection.Clockwise
-                            : ContourArcDirection.Counterclockwise;
+                            ? ContourArcDirection.CW
+                            : ContourArcDirection.CCW;
                     // An arc is written as two ContourArc entries, one through its middle point
                     // and one at its end. Both carry the radius in rounded millimetres.
                     XYZ recalcMiddlePoint =

@@ -9,4 +9,9 @@ public enum Position
     Start,
 
     End,
+
+    // the side a birds mouth is cut from (BirdsMouth.CreateOperation)
+    Right,
+
+    Left,
 }
