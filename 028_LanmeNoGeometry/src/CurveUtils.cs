@@ -1539,7 +1539,7 @@ namespace LanmeNo.Geometry
             return null;
         }
 
-        public static bool IsRectangular(List<Curve> curves)
+        public static bool IsRectangular(this List<Curve> curves)
         {
             try
             {

@@ -4,5 +4,15 @@ namespace BTLxXml {
     public partial class PartType {
         [System.Xml.Serialization.XmlIgnoreAttribute()]
         public LanmeNo.CncWood.ComponentType MemberRole { get; set; }
+
+        /// <summary>
+        /// True for a part that only carries processings for a plane of the frame (a nailing, trimming or
+        /// optimization plane) rather than a member.
+        /// </summary>
+        public bool IsProcessingPlane() {
+            return MemberRole == LanmeNo.CncWood.ComponentType.NailingPlane
+                || MemberRole == LanmeNo.CncWood.ComponentType.TrimmingPlane
+                || MemberRole == LanmeNo.CncWood.ComponentType.Mob2OptimizationPlane;
+        }
     }
 }

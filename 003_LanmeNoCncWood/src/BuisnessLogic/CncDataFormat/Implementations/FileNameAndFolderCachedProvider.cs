@@ -16,7 +16,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations {
     public class FileNameAndFolderCachedProvider {
         IFolderCreator _folderCreator = null;
         DocumentContainer _docH;
-        HostType _hostType = null;
+        HostType _hostType;
         public HostType ExportedHostType {
             get { return this._hostType; }
         }

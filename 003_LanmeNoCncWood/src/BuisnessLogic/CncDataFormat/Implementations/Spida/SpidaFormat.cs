@@ -20,6 +20,7 @@ using LanmeNo.Utilities;
 using System.IO;
 using System;
 using LanmeNo.CncWood.Utils;
+using LanmeNo.GeometryAnalyzer.Models;
 
 namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Spida
 {
@@ -244,7 +245,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Spida
             try
             {
                 var parsedElement = part.GetParsedElement();
-                var fenceVerticies = parsedElement.Faces.CollectAllCutFacesPoints().GetDistinctPoints().ToList()
+                var fenceVerticies = FaceInfo.CollectAllCutFacesPoints(parsedElement.Faces).GetDistinctPoints().ToList()
                     .FindAll(p => parsedElement.BP.FenceSide.IsOnPlane(p, 0.0001));
                 fenceVerticies = parsedElement.BP.TableSide.Project(fenceVerticies).GetMostDistantTwoPoints();
                 return ConvertFromApiLength(fenceVerticies[0].DistanceTo(fenceVerticies[1]), btlxJob.ConfigApplied.GetRoundingPrecision(), btlxJob.ConfigApplied.GetExportUnits());

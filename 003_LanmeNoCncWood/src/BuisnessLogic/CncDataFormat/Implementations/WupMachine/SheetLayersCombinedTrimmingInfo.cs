@@ -162,7 +162,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
             {
                 foreach (IParsedLayer panelingLayer in this.PanelingLayers)
                 {
-                    if (panelingLayer is ParsedLayerPaneling parsedLayerPaneling && !CollectionUtils.IsNullOrEmptyIList((IList)parsedLayerPaneling.Sheets))
+                    if (panelingLayer is ParsedLayerPaneling parsedLayerPaneling && !CollectionUtils.IsNullOrEmptyIList(parsedLayerPaneling.Sheets))
                         source.AddRange((IEnumerable<IParsedSheat>)parsedLayerPaneling.Sheets);
                 }
             }

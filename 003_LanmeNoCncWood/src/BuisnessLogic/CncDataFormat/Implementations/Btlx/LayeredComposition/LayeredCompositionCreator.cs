@@ -14,6 +14,7 @@ using BTLxXml;
 using static LanmeNo.CncWood.Utils.HelperUtils;
 using LanmeNo.CncWood.Utils;
 using PartType = BTLxXml.PartType;
+using LanmeNo.CollectionExtensions;
 
 using LanmeNo.Revit.UnitUtilities;
 using LanmeNo.CncWood.ExporterConfiguration;
