@@ -38,7 +38,8 @@ namespace LanmeNo.CncWood
         [LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.Localized("globalTableSide", "Table Side")]
         TableSide,
         [LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.Localized("globalFenceOppositeSide", "Fence Opposite Side")]
-        FenceOppsiteSide
+        FenceOppsiteSide,
+        Default
     }
 
     /// <summary>

@@ -12,7 +12,7 @@ using LanmeNo.CncWood.Service.Frame.CncFrameCreator;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
 using LanmeNo.CommonControls.UI.DialogService;
-using LanmeNo.CompoundStructureExtensions.Extensions;
+using LanmeNo.CollectionExtensions;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.ElementUtils.CreateElementUtils;
@@ -30,9 +30,9 @@ using LanmeNo.Utilities.Extensions;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Ac.Mui;
-using LanmeNo.Utilities.Extensions.ElementTypeExtensions;
 using LanmeNo.Wpf.Extensions.Base;
-using Core = LanmeNo.BimCore.Core;
+using Core = LanmeNo.CncWood.Core;
+using Localization = Ac.Mui.Localization;
 using Document = Autodesk.Revit.DB.Document;
 
 namespace LanmeNo.CncWood
@@ -149,7 +149,7 @@ namespace LanmeNo.CncWood
         private List<IParsedHost> AnalyzeFrames(List<WallAndFramesWithConfig> framesWithConfigsByParameter)
         {
             var parsedHostsResult = new List<IParsedHost>();
-            var memberCollection = LayersMembersCollector.Create(_docH).SetMaterial(BimCore.Core.Material);
+            var memberCollection = LayersMembersCollector.Create(_docH).SetMaterial(Core.Material);
             var byCategory = framesWithConfigsByParameter.GroupBy(x => (BuiltInCategory)x.HostFrame.FrameHost.ParentHost.Category.Id.IntOrLong());
             var cncFramesToExport = new List<ICncFrame>();
             foreach (var hostFrameGroup in byCategory)
@@ -179,7 +179,7 @@ namespace LanmeNo.CncWood
                 cncFrame.FrameAnalyzerConfig.AdvancedConfig.SheatingExteriorNailingSettings.DrawNailingLines = false;
                 cncFrame.FrameAnalyzerConfig.AdvancedConfig.SheatingInteriorNailingSettings.Source = NailingLinesSource.None;
                 cncFrame.FrameAnalyzerConfig.AdvancedConfig.SheatingExteriorNailingSettings.Source = NailingLinesSource.None;
-                var analyzer = FrameAnalyzerFactoryUtils.CreateGenericLayeredFrameAnalyzerWithoutCuts(_docH, cncFrame.GetExportedHostType(), cncFrame.FrameAnalyzerConfig, insertTriBlocksFormPurlins: false);
+                var analyzer = FrameAnalyzerFactoryUtils.CreateGenericLayeredFrameAnalyzerWithoutCuts(_docH, cncFrame.GetExportedHostType(), cncFrame.FrameAnalyzerConfig, setFramesCountStatus: false);
                 var parsedHost = analyzer.AnalyzeFrame(cncFrame);
 
                 if (parsedHost != null)

@@ -305,7 +305,7 @@ namespace LanmeNo.CncWood.Utils
 						return GetNameByElementIdNameType(mainConfig, itemConfig.NameType, frameMember);
 
 					case LayerDesignationType.SecondaryFrame:
-						itemConfig = elementIdNameSettings.ConfigItems.Find(x => x.HostLayerType == HostNamingLayerType.SecondaryFrameing);
+						itemConfig = elementIdNameSettings.ConfigItems.Find(x => x.HostLayerType == HostNamingLayerType.SecondaryFrame);
 						return GetNameByElementIdNameType(mainConfig, itemConfig.NameType, frameMember);
 
 					case LayerDesignationType.VerticalNailer:

@@ -107,7 +107,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
                                 frame.GetHostElement().Id.IntOrLong(),
                                 frame.GetHostElement().GetMark()
                             }));
-                    var hostAnalyzer = FrameAnalyzerFactoryUtils.CreateHostFrameAnalyzer(Core.SawType, _docH, _hostType, frame.FrameAnalyzerConfig);
+                    var hostAnalyzer = FrameAnalyzerFactoryUtils.CreateHostFrameAnalyzer(Core.SawType, _docH, _hostType, frame.FrameAnalyzerConfig, false);
                     if (hostAnalyzer != null)
                     {
                         hostAnalyzer.FrameAnalyzerConfig = frame.FrameAnalyzerConfig;

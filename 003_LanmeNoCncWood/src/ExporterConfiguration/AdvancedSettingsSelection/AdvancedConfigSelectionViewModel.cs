@@ -2,8 +2,6 @@ using LanmeNo.ElementExtentions;
 using LanmeNo.Licensing;
 using LanmeNo.Repository.Common;
 using LanmeNo.Repository.Configuration;
-using LanmeNo.Revit.Extentions.ExternalEvents.Extensions;
-using LanmeNo.Revit.Extentions.Licencing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig;
 using System;
 using LanmeNo.Wpf.Extensions.Base;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Ac.Mui;
+using Ac.ExtensionsApp;
 using LanmeNo.BimCore.Models.Parameters;
 using LanmeNo.Common.Filtering.Interfaces;
 using LanmeNo.CncWood.BuisnessLogic.Providers;

@@ -95,8 +95,8 @@ namespace LanmeNo.CncWood.ExporterConfiguration.ElementMarking
                                                                Core.SawType == CncType.Combilift;
         settings.FrameMarkingTabs.ComponentPanelNamingTabCaption = Core.SawType == CncType.BSC ||
                                                                    Core.SawType == CncType.Combilift
-          ? Tallenex.Mui.Localization.GetString("labelComponentName", "Component Name")
-          : Tallenex.Mui.Localization.GetString("labelPanelName", "Panel Name");
+          ? Ac.Mui.Localization.GetString("labelComponentName", "Component Name")
+          : Ac.Mui.Localization.GetString("labelPanelName", "Panel Name");
       }
 
       return settings;
@@ -171,33 +171,33 @@ namespace LanmeNo.CncWood.ExporterConfiguration.ElementMarking
       switch (Core.SawType)
       {
         case CncType.WeinmannWTC:
-          return Tallenex.Mui.Localization.GetString("labelLabel", "Label");
+          return Ac.Mui.Localization.GetString("labelLabel", "Label");
         case CncType.Combilift:
-          return Tallenex.Mui.Localization.GetString("labelPartId", "Part ID");
+          return Ac.Mui.Localization.GetString("labelPartId", "Part ID");
         default:
-          return Tallenex.Mui.Localization.GetString("labelMark", "Mark");
+          return Ac.Mui.Localization.GetString("labelMark", "Mark");
       }
     }
 
     private static string GetMaterialTabCaption()
     {
       return Core.SawType == CncType.Combilift
-        ? Tallenex.Mui.Localization.GetString("labelMaterialName", "Material Name")
-        : Tallenex.Mui.Localization.GetString("labelMaterial", "Material");
+        ? Ac.Mui.Localization.GetString("labelMaterialName", "Material Name")
+        : Ac.Mui.Localization.GetString("labelMaterial", "Material");
     }
 
     private static string GetMemberTypeNameTabCaption()
     {
       return Core.SawType == CncType.Combilift
-        ? Tallenex.Mui.Localization.GetString("labelPartTypeName", "Part Type Name")
-        : Tallenex.Mui.Localization.GetString("labelTypeName", "Type Name");
+        ? Ac.Mui.Localization.GetString("labelPartTypeName", "Part Type Name")
+        : Ac.Mui.Localization.GetString("labelTypeName", "Type Name");
     }
 
     private static string GetMemberTypeIdNameTabCaption()
     {
       return Core.SawType == CncType.Combilift
-        ? Tallenex.Mui.Localization.GetString("labelFamilyTypeId", "FamilyTypeID")
-        : Tallenex.Mui.Localization.GetString("labelTypeId", "Type ID");
+        ? Ac.Mui.Localization.GetString("labelFamilyTypeId", "FamilyTypeID")
+        : Ac.Mui.Localization.GetString("labelTypeId", "Type ID");
     }
 
     private static MarkingTabUISettings CreateFrameTabsUi()

@@ -1,5 +1,5 @@
 using System.Xml.Serialization;
-using LanmeNo.CncWood.Forms.Converters;
+using LanmeNo.CncUtils.View.Converters;
 using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
 using LanmeNo.Wpf.Extensions.Base;
 

@@ -3,17 +3,13 @@ using System.Linq;
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using LanmeNo.CncWood.ExporterConfiguration.ElementPosition;
-using LanmeNo.CncWood.ExporterConfiguration.ModuleLiner;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
 using LanmeNo.ElementUtils;
-using LanmeNo.Geometry.Math;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Comparers;
 using LanmeNo.Utilities.Extensions;
-using LanmeNo.Utilities.Non_Json;
-using LanmeNo.Utilities.Non_Json.Extensions;
 using LanmeNo.Wpf.Extensions.Base;
 
 namespace LanmeNo.CncWood.ExporterConfiguration.ExportedFrameSetup;

@@ -4,7 +4,9 @@
  * parameter info found for it in the document is set when the configuration is used.
  */
 using System.Xml.Serialization;
+using LanmeNo.BimCore.Models.NamingPartInfo;
 using LanmeNo.BimCore.Models.Parameters;
+using LanmeNo.CommonControls.UI.ItemsSelection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules;
 
 namespace LanmeNo.CncWood.ExporterConfiguration.FileNamings
@@ -19,5 +21,13 @@ namespace LanmeNo.CncWood.ExporterConfiguration.FileNamings
 
         [XmlIgnore]
         public IParamInfo SplitByParamInfo { get; set; }
+
+        /// <summary>The file naming rule's selection while the configuration is edited; not saved.</summary>
+        [XmlIgnore]
+        public ListViewItemSelectionViewModel<NamingPartParamInfo> FileNamingByParamsVM { get; set; }
+
+        /// <summary>The folder naming rule's selection while the configuration is edited; not saved.</summary>
+        [XmlIgnore]
+        public ListViewItemSelectionViewModel<NamingPartParamInfo> FolderNamingByParamsVM { get; set; }
     }
 }
