@@ -184,7 +184,7 @@ namespace LanmeNo.Revit.UnitUtilities
         public static double DUT_LITERS_PER_SECOND_To_Parameter_Dut(this double value, Parameter parameter) =>
             UnitsToApiConversionExtensionMethods.DUT_LITERS_PER_SECOND_ToApi(value).To_Parameter_Dut(parameter);
 
-        public static double ConvertFromInternalUnitsToMillimeters(double value) => UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Millimeters);
+        public static double ConvertFromInternalUnitsToMillimeters(this double value) => UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Millimeters);
 
         public static double ConvertFromInternalUnitsToSQUAREMILLIMETERS(double value) => UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.SquareMillimeters);
 

@@ -8,7 +8,7 @@ namespace LanmeNo.Utilities
     public static class InputOutputUtilities
     {
         /// <summary>False for a blank path as well as for a missing file.</summary>
-        public static bool FileExists(string path) => !string.IsNullOrWhiteSpace(path) && File.Exists(path);
+        public static bool FileExists(this string path) => !string.IsNullOrWhiteSpace(path) && File.Exists(path);
 
         public static bool DirectoryExists(string path) => !string.IsNullOrWhiteSpace(path) && Directory.Exists(path);
 
@@ -17,11 +17,11 @@ namespace LanmeNo.Utilities
             System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(path) { UseShellExecute = true });
 
         /// <summary>The folder part of a file path.</summary>
-        public static string GetFileDirectoryPath(string path) => Path.GetDirectoryName(path);
+        public static string GetFileDirectoryPath(this string path) => Path.GetDirectoryName(path);
 
         public static string GetFileName(string path) => Path.GetFileName(path);
 
-        public static string GetFileNameWithoutExtension(string path) => Path.GetFileNameWithoutExtension(path);
+        public static string GetFileNameWithoutExtension(this string path) => Path.GetFileNameWithoutExtension(path);
 
         /// <summary>The user's temporary folder, ending in a separator so that a file name can be appended.</summary>
         public static string GetTempPath() => Path.GetTempPath();
