@@ -17,11 +17,11 @@ namespace LanmeNo.Utilities
             System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(path) { UseShellExecute = true });
 
         /// <summary>The folder part of a file path.</summary>
-        public static string GetFileDirectoryPath(string path) => Path.GetDirectoryName(path);
+        public static string GetFileDirectoryPath(this string path) => Path.GetDirectoryName(path);
 
         public static string GetFileName(string path) => Path.GetFileName(path);
 
-        public static string GetFileNameWithoutExtension(string path) => Path.GetFileNameWithoutExtension(path);
+        public static string GetFileNameWithoutExtension(this string path) => Path.GetFileNameWithoutExtension(path);
 
         /// <summary>The user's temporary folder, ending in a separator so that a file name can be appended.</summary>
         public static string GetTempPath() => Path.GetTempPath();
