@@ -4,9 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
- * How the exported elements are named, one entry for each kind of host layer.
- */
-using System.Collections.Generic;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
 {

@@ -1,7 +1,6 @@
 /*
  * Which value names the elements of one kind of host layer (HostNamingLayerType) in the CNC
  * export; by default their CNC part name and number (HostName).
- * The value that names the exported elements of one kind of host layer.
  */
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
 {
@@ -10,6 +9,5 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
         public HostNamingLayerType HostLayerType { get; set; }
 
         public ElementIdNameType NameType { get; set; } = ElementIdNameType.HostName;
-        public ElementIdNameType NameType { get; set; }
     }
 }
