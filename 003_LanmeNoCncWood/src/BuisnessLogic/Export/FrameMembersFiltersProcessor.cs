@@ -66,7 +66,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
                 return false;
             }
 
-            var kept = new Dictionary<FrameLayerM, (List<Element> Elements, List<Element> Parts)>();
+            var kept = new Dictionary<FrameLayerM, (List<Element> Elements, List<Part> Parts)>();
             bool anyFilteredOut = false;
             foreach (ICncFrame frame in framesForExport)
             {
