@@ -86,11 +86,11 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
                         part.BuildingComponentDepth = Math.Round(Revit.UnitUtilities.MyUnit.ConvertToDecimalInchesFromApiWithRoundingSpecified(part.BuildingComponentDepth, _docH.CurrentProjectDocument, 3), 2);
 
                         Parameter p = null;
-                        double d_true = element.GetParameterValueInstaceOrTypeDoubleNotNulable("#d_true", ref p);
+                        double d_true = ParameterUtilsAc.GetParameterValueInstaceOrTypeDoubleNotNulable(element, "#d_true", out p);
                         if (p == null)
                         {
                             p = null;
-                            d_true = element.GetParameterValueInstaceOrTypeDoubleNotNulable("d_true", ref p);
+                            d_true = ParameterUtilsAc.GetParameterValueInstaceOrTypeDoubleNotNulable(element, "d_true", out p);
 
                         }
                         if (p != null)
@@ -106,6 +106,15 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
             {
             }
 
+            return null;
+        }
+
+        /// <summary>
+        /// The EasyFrame saw takes framing members only: EasyFrameFormat skips siding and paneling
+        /// layers, so there is no trimming outline part to give.
+        /// </summary>
+        public EasyFramePartWrapper CreateSidingTrimmingOutlinePart(IParsedHost frame, IParsedSidingLayer sidingLayer)
+        {
             return null;
         }
 

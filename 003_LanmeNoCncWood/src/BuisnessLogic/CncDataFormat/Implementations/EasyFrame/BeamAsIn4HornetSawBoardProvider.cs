@@ -188,6 +188,15 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
         }
 
         /// <summary>
+        /// The saw takes framing members only: LormeNixEHXSawFrameFormat skips siding and paneling
+        /// layers, so there is no trimming outline board to give.
+        /// </summary>
+        public In4HornetSawFramePartWrapper CreateSidingTrimmingOutlinePart(IParsedHost frame, IParsedSidingLayer sidingLayer)
+        {
+            return null;
+        }
+
+        /// <summary>
         /// Substring tests run before normalization, so any name containing "king" returns 10 and
         /// any name containing "block" returns 19 whatever else it says. Other names must match a
         /// case exactly once normalized. A name that matches no case gives 0, and a null name

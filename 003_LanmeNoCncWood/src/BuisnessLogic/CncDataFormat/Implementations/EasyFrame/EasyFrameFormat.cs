@@ -1,6 +1,4 @@
-using LanmeNo.Caching.AdvancedCache;
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrameEzx;
-using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.iN4HornetSaw.Utills;
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Interfaces;
 using LanmeNo.CncWood.Service.CncDataFormat;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
@@ -15,7 +13,6 @@ using LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts;
 using LanmeNo.Revit.Extentions.Common;
 using LanmeNo.Revit.Extentions.Utilities;
 using LanmeNo.Utilities;
-using LanmeNo.Wpf.Progressbar.Utilities;
 using EasyFrameEzf.EasyFrameEzf;
 using System;
 using System.Collections.Generic;
@@ -267,7 +264,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
 
                     var removedEdgesDocking = false;
                     var removedEdgesCrossLap = false;
-                    CutParsingHelperUtils.RemoveCleanCutsWhitchInterferenceWithTenons(pb, out removedEdgesDocking, out removedEdgesCrossLap);
+                    CutParsingHelperUtils.RemoveCleanCutsWhitchInterferenceWithTenons(pb, ref removedEdgesDocking, ref removedEdgesCrossLap);
 
                     var beamAsPartWrapped = _beamAsPartProvider.Provide(
                         new BeamAsPartProviderArgs(frame, layer, pb));
@@ -444,7 +441,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
                 {
                     var fileName = FileNameUtils.FixFileNameValid(v.Item1);
                     var filepath = System.IO.Path.Combine(folderpath, fileName);
-                    if (InputOutputUtilities.CheckFilePathLength(filepath))
+                    if (InputOutputUtilities.CheckFilePathLength(filepath, true))
                     {
                         if (_sawType == CncType.EasyFrameCutter)
                         {

@@ -5,7 +5,7 @@
  * display name and version as the source application. The nested classes define the shape of that
  * result.
  */
-using LanmeNo.Core.VersionManager;
+using Ac.ExtensionsApp;
 using EasyFrameEzf;
 using System.Collections.Generic;
 using System.Linq;
