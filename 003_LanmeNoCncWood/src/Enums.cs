@@ -281,7 +281,9 @@ namespace LanmeNo.CncWood
         Panel,
         Insulation,
         RotatedPlatesNailing,
-        Mob2Optimization
+        Mob2Optimization,
+        /// <summary>A layer left out of the frame.</summary>
+        Skip
     }
 
     /// <summary>

@@ -4,7 +4,8 @@
  * checkCategoriesOfTool only the tool's categories can be picked (those set by
  * SetBuiltinCategoriesOfToolInt, else walls, floors, ceilings and roofs). A predicate set by
  * SetFrameTypePredicate must accept the host as well. With CheckParts a host whose parts hold a
- * frame passes too. Written from its callers.
+ * frame passes too. Without includeInvalidAutomatedFrames a frame whose info names another host
+ * (copied with its host) doesn't count. Written from its callers.
  */
 using System;
 using System.Collections.Generic;
@@ -30,10 +31,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes
         private readonly bool _checkCategoriesOfTool;
         private List<long> _builtinCategoriesOfTool;
         private Predicate<Element> _frameTypePredicate;
+        private readonly bool _includeInvalidAutomatedFrames;
 
         public FramedHostObjectSelectionFilter(bool skipFramedWallChecking = false, IEnumerable<ElementId> excludeIds = null,
-            bool checkCategoriesOfTool = false, IEnumerable<long> builtinCategoriesOfTool = null)
+            bool checkCategoriesOfTool = false, IEnumerable<long> builtinCategoriesOfTool = null, bool includeInvalidAutomatedFrames = true)
         {
+            _includeInvalidAutomatedFrames = includeInvalidAutomatedFrames;
             _skipFramedWallChecking = skipFramedWallChecking;
             _excludeIds = excludeIds?.ToList() ?? new List<ElementId>();
             _checkCategoriesOfTool = checkCategoriesOfTool;
@@ -67,7 +70,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes
                     return false;
                 if (_frameTypePredicate != null && !_frameTypePredicate(elem))
                     return false;
-                return _skipFramedWallChecking || TotalFrameUtils.HasFrameInfo(elem) ||
+                return _skipFramedWallChecking || HasFrameInfo(elem) ||
                        (CheckParts && TotalFrameUtils.GetFramesFromParts((HostObject)elem).Count > 0);
             }
             catch
@@ -75,6 +78,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes
                 return false;
             }
         }
+
+        /// <summary>A frame whose info names another host (one copied with its host) is invalid; it counts only when invalid frames are included.</summary>
+        private bool HasFrameInfo(Element elem) =>
+            TotalFrameUtils.HasFrameInfo(elem, out string wallUid) && (_includeInvalidAutomatedFrames || elem.UniqueId == wallUid);
 
         public bool AllowReference(Reference reference, XYZ position)
         {

@@ -410,7 +410,7 @@ namespace LanmeNo.CncWood.Service.Frame
             hostFrameAnalyzer.CltAnalyzer = new CltLayerAnalyzer(docH, analyzer,
                                         new SheatsOperationsAnalyzer(docH, frameAnalyzerConfig,
                                                     new PartParserProvider(docH, BoundingPlanes.SetStartPlaneAsLeft, new CutsPrecollector(docH,false),
-                                                    BTLXCutsParserNew.CreateBTLXCutsParserForSheats(docH, Core.SawType))
+                                                    BTLXCutsParserNew.CreateBTLXCutsParserForSheats(docH, Core.SawType), null)
                                                     , parsedBoundaryPointsCalculatorFrame));
             return hostFrameAnalyzer;
         }
@@ -452,7 +452,7 @@ namespace LanmeNo.CncWood.Service.Frame
             hostFrameAnalyzer.CltAnalyzer = new CltLayerAnalyzer(docH, analyzer,
                                         new SheatsOperationsAnalyzer(docH, frameAnalyzerConfig,
                                                     new PartParserProvider(docH, BoundingPlanes.SetStartPlaneAsLeft, new CutsPrecollector(docH,false),
-                                                   BTLXCutsParserNew.CreateBTLXCutsParserForSheats(docH, Core.SawType)), parsedBoundaryPointsCalculatorFrame));
+                                                   BTLXCutsParserNew.CreateBTLXCutsParserForSheats(docH, Core.SawType), null), parsedBoundaryPointsCalculatorFrame));
             return hostFrameAnalyzer;
         }
 
@@ -490,7 +490,7 @@ namespace LanmeNo.CncWood.Service.Frame
 
             var sheetPartParser = new PartParserProvider(docH, BoundingPlanes.SetStartPlaneAsLeft,
                                                          new CutsPrecollector(docH, true) { IncludeLinesOnPossibleDrillsExtraction = true },
-                                                         WupCutsParserNew.CreateWupCutsParser(WupCutsParserNew.GetMob2OptimizationPanelCutParsers(docH)));
+                                                         WupCutsParserNew.CreateWupCutsParser(WupCutsParserNew.GetMob2OptimizationPanelCutParsers(docH)), null);
 
             sheetPartParser.SetPositionVectorsAdjuster(PartPositionVectorsAdjusterWUP.Create());
             hostFrameAnalyzer.PanelsForCutsInsideLayerAnalyzer = new CltLayerAnalyzer(docH, null,
@@ -658,7 +658,7 @@ namespace LanmeNo.CncWood.Service.Frame
             int nr = 0;
             try
             {
-                var lvlName = frameHostElement.GetLevelName();
+                var lvlName = LevelUtils.GetLevelName(frameHostElement);
 
                 if (!string.IsNullOrWhiteSpace(lvlName))
                 {

@@ -143,7 +143,7 @@ public class CncFrameCreatorByHostWithConfig : ICncFrameStructureFactory<WallAnd
         var compoundStructureLayerInfos = selectedFrame.HostFrame.GetFrameCompoundStructureLayerInfos();
         if (selectedFrame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.CollectFramesBy == CollectMemberBy.Assembly)
         {
-            multiHostAssembly = MultiHostAssemblyInstanceInfo.GetFromWallAndFrame(selectedFrame.HostFrame);
+            multiHostAssembly = MultiHostAssemblyInstanceInfo.GetFromWallAndFrame(selectedFrame.HostFrame, FrameAssemblyType.Frame);
 
             if (!CollectionUtils.IsNullOrEmptyIList(multiHostAssembly?.FrameHostAndFrames))
             {

@@ -12,6 +12,7 @@ using LanmeNo.CncWood.Service.ProgressMessages;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils.PartUtilities;
 using LanmeNo.Geometry;
+using LanmeNo.Geometry.Extensions;
 using LanmeNo.Repository.Data.Factory.Interfaces;
 using LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
 using LanmeNo.Revit.Extentions.Utilities;

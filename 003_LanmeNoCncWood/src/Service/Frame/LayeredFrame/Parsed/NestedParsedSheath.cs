@@ -51,7 +51,7 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed
         /// <summary>
         /// Recomputed on every read by grouping the stored curves into chains of touching curves.
         /// </summary>
-        public List<List<Curve>> SawCutCurves => _sawCutCurves.ConnectTouchingCurves();
+        public List<List<Curve>> SawCutCurves => CurveArrayUtils.ConnectTouchingCurves(_sawCutCurves);
 
         public ProfileByVectors ExtendedProfile
         {

@@ -14,7 +14,7 @@ using LanmeNo.GeometryAnalyzer.Models;
 
 namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.TenonCuts
 {
-    public class TenonByMortiseDetailCutParser : ICutParser
+    public partial class TenonByMortiseDetailCutParser : ICutParser
     {
         ICutParser _drillByDetailParser;
 

@@ -62,7 +62,7 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameBo
                     {
                         // Top-layer trimming is requested only for roof hosts whose export config
                         // puts the origin on bottom-plane points; a null config gives false.
-                        trimmTopLayer = frame.GetHostElement() is RoofBase ? (frame.FrameAnalyzerConfig?.ExportConfig?.IsOriginPointByPointsOnBottomPlane() ?? false) : false;
+                        trimmTopLayer = frame.GetHostElement() is RoofBase ? (frame.FrameAnalyzerConfig?.ExportConfig?.IsOriginPointByPointsOnBottomPlane ?? false) : false;
                         elements = ParsedFrameBoundingPlanesProvider.GetElementsForFrameBoundingPlanes(frameLayer, _removeBuiltInPlaceElements);
                         break;
                     }

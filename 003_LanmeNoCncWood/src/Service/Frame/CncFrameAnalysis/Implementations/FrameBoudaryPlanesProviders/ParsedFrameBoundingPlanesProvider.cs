@@ -219,7 +219,7 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameBo
                             // A roof is treated as a roof below only when its export config places
                             // the origin by points on the bottom plane; a missing config counts as
                             // false.
-                            bool isRoof = frame.GetHostElement() is RoofBase && (frame.FrameAnalyzerConfig?.ExportConfig?.IsOriginPointByPointsOnBottomPlane() ?? false);
+                            bool isRoof = frame.GetHostElement() is RoofBase && (frame.FrameAnalyzerConfig?.ExportConfig?.IsOriginPointByPointsOnBottomPlane ?? false);
 
                             // The selected elements, the layer's PI and PE and the current,
                             // possibly flipped, frame vectors go in; the two flags are passed
