@@ -5,7 +5,7 @@ namespace LanmeNo.Geometry.Extensions
 {
     using System;
 
-    public static class ElementExtensions
+    public static partial class ElementExtensions
     {
         public static bool SetLocationPoint(this Element element, XYZ lp)
         {

@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace LanmeNo.Geometry.Extensions
 {
-    public static class SolidExtensions
+    public static partial class SolidExtensions
     {
         public static List<Face> GetFaces(this Solid solid)
         {

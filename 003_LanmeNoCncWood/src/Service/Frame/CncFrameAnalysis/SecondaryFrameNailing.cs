@@ -42,7 +42,7 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
         {
             var secondaryFramingLayers = parsedFrame.ParsedLayers.FindAll(delegate(IParsedLayer layer)
             {
-                return !layer.IsVirtualByCompoundLayerStructureInfo && layer.GetFramesConfigType() == Config.ConfigurationType.Stickboard;
+                return !layer.IsVirtualByCompoundLayerStructureInfo && layer.GetFramesConfigType() == Config.ConfigurationType.SecondaryFrame;
             });
             if (secondaryFramingLayers.IsNotEmpty())
             {
@@ -106,7 +106,7 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
                                                 foreach (PointDetailInsertion inserter in layout.LayoutPoints())
                                                 {
                                                     var grundLocation = inserter.LayoutLocation + layer.ExternalFromCoreP.Normal.Negate() * 100.0;
-                                                    if (variable.ParsedBeam.BP.IsPointInsideSidePlanes(inserter.LayoutLocation, true, 0.017) && mainSolid.ClipBySolid(inserter.LayoutLocation.NewLine(grundLocation, true)).IsNotEmpty())
+                                                    if (variable.ParsedBeam.BP.IsPointInsideSidePlanes(inserter.LayoutLocation, true, 0.017) && SolidUtilities.ClipBySolid(mainSolid, inserter.LayoutLocation.NewLine(grundLocation, true)).IsNotEmpty())
                                                     {
                                                         resultingLocations.Add(inserter.LayoutLocation);
                                                     }

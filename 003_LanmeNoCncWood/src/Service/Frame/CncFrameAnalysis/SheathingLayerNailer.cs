@@ -96,7 +96,7 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
                     {
                         foreach (var curveRes in trimmedCurves)
                         {
-                            result.Add(new NailingCurve(curveRes, nailingCurve.NailingSpacingType, nailingCurve.PartInfo));
+                            result.Add(new NailingCurve(curveRes, nailingCurve.NailingSpacingType, nailingCurve.PartInfo, nailingCurve.NailingSource));
                         }
                     }
                 }

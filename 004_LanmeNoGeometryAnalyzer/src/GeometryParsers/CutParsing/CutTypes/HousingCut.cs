@@ -9,7 +9,7 @@ using LanmeNo.GeometryAnalyzer.ValueObjects;
 
 namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 
-public class HousingCut : SeatCut
+public partial class HousingCut : SeatCut
 {
     public HousingCut(CutInfo cut) : base(cut)
     {

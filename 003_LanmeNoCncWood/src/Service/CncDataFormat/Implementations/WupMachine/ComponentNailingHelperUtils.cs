@@ -55,8 +55,8 @@ public class ComponentNailingHelperUtils
             try
             {
                 LayerDesignationType searchType = sL.LayerType == LayerDesignationType.VerticalSiding
-                    ? LayerDesignationType.Sheating
-                    : LayerDesignationType.Nailers;
+                    ? LayerDesignationType.HorizontalNailer
+                    : LayerDesignationType.VerticalNailer;
 
                 if (sL.Components.IsNullOrEmptyIList())
                     continue;

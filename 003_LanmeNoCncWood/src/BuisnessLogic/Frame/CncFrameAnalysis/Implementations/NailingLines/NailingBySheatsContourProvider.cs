@@ -125,7 +125,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations.N
                                             Curve edgeOnBack = partEdge.EdgeCurve.CurveProjectionOnPlane(nailingData.NailToPlane);
                                             if (edgeOnBack != null)
                                             {
-                                                List<Curve> lineOnSheathing = resultPartSolids.TrimCurveBySolid(edgeOnBack).ConnectConnectedParallelCurves()?.ToList();
+                                                List<Curve> lineOnSheathing = resultPartSolids.TrimCurveBySolid(edgeOnBack, SolidCurveIntersectionMode.CurveSegmentsInside).ConnectConnectedParallelCurves()?.ToList();
 
                                                 if (!lineOnSheathing.IsNullOrEmptyIList())
                                                 {
@@ -265,7 +265,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations.N
         {
             List<PartNailingSource> resultItems = new List<PartNailingSource>();
 
-            List<Curve> connectedCurvesAtL = partsJoinedSolid.TrimCurveBySolid(centerCurve).ConnectConnectedParallelCurves()?.ToList();
+            List<Curve> connectedCurvesAtL = partsJoinedSolid.TrimCurveBySolid(centerCurve, SolidCurveIntersectionMode.CurveSegmentsInside).ConnectConnectedParallelCurves()?.ToList();
             if (connectedCurvesAtL.IsEmpty())
             {
                 return resultItems;

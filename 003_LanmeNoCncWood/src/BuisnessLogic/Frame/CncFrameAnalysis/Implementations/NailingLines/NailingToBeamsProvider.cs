@@ -231,7 +231,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations.N
                         try
                         {
                             var beamSource = PartNailingSource.Create(beam, normal, partInfo)
-                                ?.GenerateInflatedBeamSolid(normal);
+                                ?.GenerateInflatedBeamSolid(normal, 1.0);
 
                             if (beamSource is not null)
                             {
@@ -288,7 +288,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations.N
                             // Requiring exactly one merged piece skips an edge that lies over no
                             // beam or spans a gap. For example, an edge crossing two studs with a
                             // space between them trims into two pieces and gets no line.
-                            var attachedCurves = unionSolid.TrimCurveBySolid(edgeOnBack)
+                            var attachedCurves = unionSolid.TrimCurveBySolid(edgeOnBack, SolidCurveIntersectionMode.CurveSegmentsInside)
                                 .ConnectConnectedParallelCurves()?.ToList();
 
                             if (attachedCurves.IsNullOrEmptyIList() || attachedCurves.Count != 1)
