@@ -123,7 +123,7 @@ namespace LanmeNo.CncWood
                     return null;
                 }
                 LoadFamilyResult result = LoadFamilyResult.Loaded;
-                family = _docH.Doc.LoadFamily(nailingLibraryPath, false, out result, ConfigAppDomain.GetComponentDisplayName(), true);
+                family = FamilyLoaderUtilities.LoadFamily(_docH.Doc, nailingLibraryPath, false, ref result, ConfigAppDomain.GetComponentDisplayName(), true);
             }
             if (family != null)
             {

@@ -41,6 +41,12 @@ namespace LanmeNo.ElementUtils.CreateElementUtils
             return document.Create.NewFamilyInstance(reference, location, referenceDirection, symbol);
         }
 
+        public static FamilyInstance NewFamilyInstance(Document document, Reference reference, Line line, FamilySymbol symbol)
+        {
+            ActivateSymbolIfNeeded(symbol);
+            return document.Create.NewFamilyInstance(reference, line, symbol);
+        }
+
         public static FamilyInstance NewFamilyInstance(Document document, Face face, XYZ location, XYZ referenceDirection, FamilySymbol symbol)
         {
             ActivateSymbolIfNeeded(symbol);

@@ -155,6 +155,15 @@ namespace Autodesk.Revit.Creation
         public FamilyInstance NewFamilyInstance(Curve curve, FamilySymbol symbol, Level level, StructuralType structuralType) =>
             NewInstance(symbol, new LocationCurve(curve), level, structuralType, null);
 
+        /// <summary>A line-based instance along the line on the referenced face, hosted by its element.</summary>
+        public FamilyInstance NewFamilyInstance(Reference reference, Line position, FamilySymbol symbol)
+        {
+            FamilyInstance instance = NewInstance(symbol, new LocationCurve(position), null, StructuralType.NonStructural, null);
+            instance.HostFace = reference;
+            instance.Host = _document.GetElement(reference.ElementId);
+            return instance;
+        }
+
         /// <summary>A view-based instance (an annotation symbol of an annotation symbol type) owned by the view.</summary>
         public FamilyInstance NewFamilyInstance(XYZ origin, FamilySymbol symbol, View specView) =>
             NewInstance(symbol, new LocationPoint(origin), null, StructuralType.NonStructural, specView);

@@ -11,7 +11,7 @@ using LanmeNo.Utilities;
 using LanmeNo.Utilities.Comparers;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.Wpf.Extensions.Base;
-using LanmeNo.Common.Extensions.Core;
+using LanmeNo.Wpf.Extensions.ComiBoBoxes;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.CncWood.ExporterConfiguration.AssemblyStation

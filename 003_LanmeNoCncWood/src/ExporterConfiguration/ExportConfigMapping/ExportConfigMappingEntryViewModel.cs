@@ -48,7 +48,7 @@ namespace LanmeNo.CncWood.ExporterConfiguration.ExportConfigMapping
         }
 
         private ParamInfo _cncConfigParam;
-        public object AssignedCncConfigByParam => _cncConfigParam[E as Element];
+        public object AssignedCncConfigByParam => _cncConfigParam[E as Element, false, false, false];
 
         public object MarkValue => (E as Element).GetFM_SortMark();
 

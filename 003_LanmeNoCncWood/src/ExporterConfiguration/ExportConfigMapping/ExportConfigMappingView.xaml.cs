@@ -84,7 +84,7 @@ namespace LanmeNo.CncWood.ExporterConfiguration.ExportConfigMapping
 
         public override void ViewLoaded()
         {
-            _configurationParameter = new LanmeNo.BimCore.Models.Parameters.ParamInfo(new LanmeNo.BimCore.Services.Parameters.ParameterValues.String.StringByParamValueProvider(new LanmeNo.BimCore.Services.Parameters.ParameterInstanceOrTypeByParameterNameProviderAndSharedOrNot(_cncExportConfigurationParameterName)));
+            _configurationParameter = new LanmeNo.BimCore.Models.Parameters.ParamInfo(new LanmeNo.BimCore.Services.Parameters.ParameterValues.String.StringByParamValueProvider(new LanmeNo.BimCore.Services.Parameters.ParameterInstanceOrTypeByParameterNameProvider(_cncExportConfigurationParameterName)));
 
             var configRep = new ExportConfigRepository(Core.GetActiveConfigurationsLocation());
             var configurations = configRep.GetConfigBaseInfo();

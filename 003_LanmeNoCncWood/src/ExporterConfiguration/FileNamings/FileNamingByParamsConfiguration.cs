@@ -8,6 +8,7 @@ using LanmeNo.BimCore.Models.NamingPartInfo;
 using LanmeNo.BimCore.Models.Parameters;
 using LanmeNo.CommonControls.UI.ItemsSelection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules;
+using LanmeNo.Wpf.Extensions.ComiBoBoxes;
 
 namespace LanmeNo.CncWood.ExporterConfiguration.FileNamings
 {
@@ -21,6 +22,10 @@ namespace LanmeNo.CncWood.ExporterConfiguration.FileNamings
 
         [XmlIgnore]
         public IParamInfo SplitByParamInfo { get; set; }
+
+        /// <summary>The choice of the split parameter while the configuration is edited; not saved.</summary>
+        [XmlIgnore]
+        public ComboBoxViewModel<IParamInfo> SplitByParameterVM { get; set; }
 
         /// <summary>The file naming rule's selection while the configuration is edited; not saved.</summary>
         [XmlIgnore]

@@ -29,7 +29,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules;
 using Ac.Mui;
 using Localization = Ac.Mui.Localization;
 using LanmeNo.CncWood.BuisnessLogic.Providers.Names;
-using LanmeNo.BimCore.UI.Providers;
 using LanmeNo.BimCore.Shared.Providers.Parameters;
 
 
@@ -153,7 +152,7 @@ public class MainExportConfigManager : ConfigManagerBase, IConfigManagerVM<MainE
                 if (true == newName.ShowDialog())
                 {
                     folderName = newName.tbValue.Text;
-                    if (FileNameUtils.IsFileNameValid(folderName)
+                    if (FileNameUtils.IsFileNameValid(folderName, true)
                         && folderName != "-- Select Configuration --" && folderName != "Default Configuration" && folderName != "DefaultConfiguration")
                     {
                         curentConfig.Persist(folderName);
@@ -215,7 +214,7 @@ public class MainExportConfigManager : ConfigManagerBase, IConfigManagerVM<MainE
             {
                 folderName = newName.tbValue.Text;
 
-                if (FileNameUtils.IsFileNameValid(folderName))
+                if (FileNameUtils.IsFileNameValid(folderName, true))
                 {
                     try
                     {
