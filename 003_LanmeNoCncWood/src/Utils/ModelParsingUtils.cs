@@ -12,7 +12,7 @@ using LanmeNo.CollectionExtensions;
 
 namespace LanmeNo.CncWood.Utils
 {
-    internal static class ModelParsingUtils
+    internal static partial class ModelParsingUtils
     {
         internal static BoundingPlanes DefineBoundingPlanesByMainFrame(List<Element> elements, Plane pI, Plane pE, FrameVectors frameVectors, bool correctFrontAndBackDirections = true, bool defineBottomPlaneByPointsOnBackPlane = false)
         {

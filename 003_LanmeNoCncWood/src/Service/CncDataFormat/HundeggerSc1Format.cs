@@ -2632,7 +2632,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                 {
                     var fileNameFixed = FileNameUtils.FixFileNameValid(job.Item1);
                     var fPath = System.IO.Path.Combine(folderPath, fileNameFixed);
-                    if (LanmeNo.Utilities.InputOutputUtilities.CheckFilePathLength(fPath))
+                    if (LanmeNo.Utilities.InputOutputUtilities.CheckFilePathLength(fPath, true))
                     {
                         LanmeNo.Revit.Extentions.Utilities.Serializer.SerializeXml(job.Item3, fPath);
                         if (LanmeNo.Utilities.InputOutputUtilities.FileExists(fPath))

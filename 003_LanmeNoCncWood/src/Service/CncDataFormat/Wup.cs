@@ -1187,7 +1187,7 @@ public class Wup
                     });
                 }
                 last.Length += first.Length + spacingMM;
-                var addLenght = first.Length.ConvertToInternalUnitsMillimeters();
+                var addLenght = first.Length.DUT_MILLIMETERS_ToApi();
                 last.CornerPoints.BottomRight = new XYZ(
                     last.CornerPoints.BottomRight.X + addLenght + spacingBetweenFrames,
                     last.CornerPoints.BottomRight.Y, last.CornerPoints.BottomRight.Z);
@@ -1296,7 +1296,7 @@ public class Wup
                             });
                         }
                         plate.Length += otherPlate.Length + spacingMM;
-                        var addLenght = otherPlate.Length.ConvertToInternalUnitsMillimeters();
+                        var addLenght = otherPlate.Length.DUT_MILLIMETERS_ToApi();
                         plate.CornerPoints.BottomRight = new XYZ(
                             plate.CornerPoints.BottomRight.X + addLenght + spacingBetweenFrames,
                             plate.CornerPoints.BottomRight.Y, plate.CornerPoints.BottomRight.Z);

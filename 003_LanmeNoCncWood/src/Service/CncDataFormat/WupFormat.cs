@@ -180,9 +180,9 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                 }
 
                 {//GB-1855 1313 add new option for Frame in Config rotate 90 split for 2 files
-                    if (JobsForPersistance.Any() && parsedFrames.Any(x => x.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.FrameTranslation != FrameTranslationType.Isground))
+                    if (JobsForPersistance.Any() && parsedFrames.Any(x => x.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.FrameTranslation != FrameTranslationType.NoTranslation))
                     {
-                        FrameTranslationType frameTranslation = parsedFrames.Find(x => x.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.FrameTranslation != FrameTranslationType.Isground)
+                        FrameTranslationType frameTranslation = parsedFrames.Find(x => x.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.FrameTranslation != FrameTranslationType.NoTranslation)
                                                                               .Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.FrameTranslation;
                         var newJobsForPersisting = new List<List<(string wallFileName, Wup wup)>>();
 
@@ -316,7 +316,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
         public bool PersistData()
         {
             bool result = false;
-            LoggerByDataTable.Init(logIntoDataTable: false, showLogMessageBoxAfterAllDone: false, beginCounter: false);
+            LoggerByDataTable.Init(false, false, false);
             foreach (var cncFiles in JobsForPersistance)
             {
                 foreach (var cncFile in cncFiles)

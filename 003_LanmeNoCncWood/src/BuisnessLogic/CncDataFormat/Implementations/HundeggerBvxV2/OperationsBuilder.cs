@@ -22,7 +22,6 @@ using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using LanmeNo.Revit.InsertExtensions;
-using LanmeNo.Wpf.Extensions.Visual2D;
 using LanmeNo.ElementUtils.ExtensionMethods;
 using LanmeNo.Geometry.Extensions;
 using LanmeNo.GeometryAnalyzer.ValueObjects;

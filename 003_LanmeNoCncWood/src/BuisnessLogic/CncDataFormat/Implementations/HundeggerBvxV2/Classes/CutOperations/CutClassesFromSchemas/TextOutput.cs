@@ -110,7 +110,7 @@ public class TextOutput : OperationBaseBvx
             if (string.IsNullOrWhiteSpace(text)) return listResult;
 
             var referenceSide = OperationsBuilder.GetTextReferenceSide(markingRule.CommonNamingRule.MarkingSide);
-            var cutPos = referenceSide.GetCutPosition();
+            var cutPos = OperationsBvx.GetCutPosition(referenceSide);
             var boundingPlane = parsedElement.BP.GetBoundingPlaneByPosition(cutPos);
 
 
