@@ -10,7 +10,7 @@ namespace BTLxXml {
     [DebuggerStepThrough()]
     [DesignerCategory("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.design2machine.com")]
-    public class NailContourType : ProcessingType {
+    public partial class NailContourType : ProcessingType {
         
         private SimpleContourType _contour;
         private uint _toolID;

@@ -120,7 +120,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
                     try
                     {
-                        if (InputOutputUtilities.CheckFilePathLength(filePath, doShowMessage: true))
+                        if (InputOutputUtilities.CheckFilePathLength(filePath, showMessage: true))
                         {
                             string processingQuality = "AUTOMATIC";
                             switch (btlxJob.Project.ProcessingQuality)

@@ -524,7 +524,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat.Implementations.Btlx
         /// </summary>
         public Autodesk.Revit.DB.XYZ RecalculatePointByXY(Autodesk.Revit.DB.XYZ p, Plane x, Plane y, int rounding)
         {
-            Autodesk.Revit.DB.XYZ recalc_p = ModelParsingUtils.RecalculatePointByPlanesXY(p, x, y); 
+            Autodesk.Revit.DB.XYZ recalc_p = ModelParsingUtils.RecalculatePointByPlanesXY(p, x, y, -1, -1); 
 
             return new XYZ(recalc_p.X.ConvertToMillimetersWithRounding(rounding),
                          recalc_p.Y.ConvertToMillimetersWithRounding(rounding),
