@@ -56,8 +56,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFr
 				var partFrontFace = PartUtilities.GetPartFrontFace(_normal, item);
 				if (partFrontFace == null) continue;
 				// The profile is split using the frame vectors taken at the face centre; gaps up
-				// to 0.0001 are passed as fillTheGapsTol.
-				var pbvFrontFace = ProfileByVectorsAnalyzer.GetProfileByVectors(partFrontFace, _fv.GetPV(partFrontFace.GetFaceCenter()), connectInlineProfileCurves, fillTheGapsTol: 0.0001);
+				// to 0.0001 are passed as curvesTolerance.
+				var pbvFrontFace = ProfileByVectorsAnalyzer.GetProfileByVectors(partFrontFace, _fv.GetPV(partFrontFace.GetFaceCenter()), connectInlineProfileCurves, curvesTolerance: 0.0001);
 				if (pbvFrontFace is null) continue;
 
 				var partInfo = new PartAnalysisInfo(item, pbvFrontFace.Profile, partFrontFace, _fv);

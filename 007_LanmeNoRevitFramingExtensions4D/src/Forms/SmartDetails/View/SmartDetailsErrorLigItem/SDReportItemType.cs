@@ -1,5 +1,5 @@
 /*
- * Report entry kinds: some details not inserted, success, or a mass calculation error.
+ * Report entry kinds: some details not inserted, success, a mass calculation error, or another error.
  */
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.View.SmartDetailsErrorLigItem
 {
@@ -7,6 +7,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.View.SmartDetails
     {
         SomeDetailsNotInserted,
         SuccessfulyInserted,
-        MassCalculatingError
+        MassCalculatingError,
+        Error
     }
 }
