@@ -1,7 +1,5 @@
 using LanmeNo.Common;
-using LanmeNo.Common.Geometry;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Elements;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using LanmeNo.Revit.Extentions.InsertElements;

@@ -6,6 +6,7 @@ using LanmeNo.ElementUtils.PartUtilities;
 using LanmeNo.ElementUtils.StorageClasses;
 using LanmeNo.Geometry;
 using LanmeNo.Revit.Extentions.InsertElements;
+using InsertElements = LanmeNo.Revit.Extentions.InsertElements.InsertElements;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using LanmeNo.Revit.InsertExtensions.Model.Base;

@@ -17,7 +17,7 @@ namespace LanmeNo.MepUtils
     using Autodesk.Revit.DB.Plumbing;
 
 
-    public static class ConnectorUtils
+    public static partial class ConnectorUtils
     {
         #region --------------------------- Static Methods --------------------------------
         public static List<Connector> GetConnectorsAtOriginPoint(Connector connector)

@@ -389,7 +389,7 @@ public static class CategoryUtils
         return false;
     }
 
-    public static BuiltInCategory GetBuiltinCategoryOfElement(Element element)
+    public static BuiltInCategory GetBuiltinCategoryOfElement(this Element element)
     {
         if (element?.IsValidObject == true && element.Category != null)
         {

@@ -209,7 +209,7 @@ namespace LanmeNo.ElementUtils
         /// </summary>
         /// <param name="document"></param>
         /// <returns></returns>
-        public static List<Autodesk.Revit.DB.Element> GetLinkedDocumentsInstances(Autodesk.Revit.DB.Document document)
+        public static List<Autodesk.Revit.DB.Element> GetLinkedDocumentsInstances(this Autodesk.Revit.DB.Document document)
         {
             var elementCollector = new FilteredElementCollector(document)
                 .OfCategory(BuiltInCategory.OST_RvtLinks)

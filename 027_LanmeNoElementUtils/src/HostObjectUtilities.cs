@@ -334,7 +334,7 @@ namespace LanmeNo.ElementUtils
         }
 
 
-        public static XYZ GetHostObjectStartToEndDirection(HostObject frameHost)
+        public static XYZ GetHostObjectStartToEndDirection(this HostObject frameHost)
         {
             try
             {

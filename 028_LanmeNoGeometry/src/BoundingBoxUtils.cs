@@ -315,7 +315,7 @@ namespace LanmeNo.Geometry
             }
             return null;
         }
-        public static Outline GetOutline(XYZ point0, XYZ point1)
+        public static Outline GetOutline(this XYZ point0, XYZ point1)
         {
             try
             {

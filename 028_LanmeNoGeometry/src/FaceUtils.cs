@@ -879,7 +879,7 @@ namespace LanmeNo.Geometry
     /// <param name="toleratedDistanceToProjectedPoint"></param>
     /// <returns></returns>
     public static List<FaceAndTransfom> GetFacesOnPoint(
-      List<FaceAndTransfom> faces
+      this List<FaceAndTransfom> faces
       , XYZ point
       , double toleratedDistanceToProjectedPoint = 0.001)
     {
@@ -1811,7 +1811,7 @@ namespace LanmeNo.Geometry
       return v;
     }
 
-    public static bool HasFaces(Autodesk.Revit.DB.Element element)
+    public static bool HasFaces(this Autodesk.Revit.DB.Element element)
     {
       return HasFaces(element.GetGeometryElement());
     }

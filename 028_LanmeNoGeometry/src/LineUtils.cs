@@ -193,7 +193,7 @@ public static class LineUtils
         return TriState.UseDefault;
     }
 
-    public static bool IsVertical(Line line)
+    public static bool IsVertical(this Line line)
     {
         try
         {
@@ -941,7 +941,7 @@ public static class LineUtils
         return (endPoint + endPoint2) / 2.0;
     }
 
-    public static XYZ GetLowestPoint(Line line)
+    public static XYZ GetLowestPoint(this Line line)
     {
         XYZ endPoint = line.GetEndPoint(0);
         XYZ endPoint2 = line.GetEndPoint(1);
@@ -952,7 +952,7 @@ public static class LineUtils
         return endPoint;
     }
 
-    public static XYZ GetHighestPoint(Line line)
+    public static XYZ GetHighestPoint(this Line line)
     {
         XYZ endPoint = line.GetEndPoint(0);
         XYZ endPoint2 = line.GetEndPoint(1);
@@ -963,7 +963,7 @@ public static class LineUtils
         return endPoint;
     }
 
-    public static Line GetFarestLine(Line mainLine, IEnumerable<Line> otherLines)
+    public static Line GetFarestLine(this Line mainLine, IEnumerable<Line> otherLines)
     {
         double num = -1.0;
         Line line = mainLine;

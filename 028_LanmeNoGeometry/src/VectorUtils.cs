@@ -1109,7 +1109,7 @@ namespace LanmeNo.Geometry
         /// <param name="baseVector">vector to be picked</param>
         /// <param name="pickBaseByVector">vector used for checking</param>
         /// <returns></returns>
-        public static XYZ PickVector(XYZ baseVector, XYZ pickBaseByVector)
+        public static XYZ PickVector(this XYZ baseVector, XYZ pickBaseByVector)
         {
             try
             {

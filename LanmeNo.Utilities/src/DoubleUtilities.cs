@@ -124,7 +124,7 @@ namespace LanmeNo.Utilities
         public static bool IsMoreThenZeroAndLessOrEqual(double d, double max) => IsMoreThenZero(d) && IsLessOrEqual(d, max);
 
         /// <summary>Above zero and below max, both by more than the tolerance.</summary>
-        public static bool IsMoreThenZeroAndLessThen(double d, double max) => IsMoreThenZero(d) && IsLessAndNotEqual(d, max);
+        public static bool IsMoreThenZeroAndLessThen(this double d, double max) => IsMoreThenZero(d) && IsLessAndNotEqual(d, max);
 
         /// <summary>Whether the two values lie within the given tolerance of each other.</summary>
         public static bool IsDoublesEqualWithTolerance(double d1, double d2, double tolerance) => IsDoublesEqual(d1, d2, tolerance);

@@ -14,8 +14,6 @@ namespace LanmeNo.Revit.InsertExtensions.Intersections
     {
         IEnumerable<Tuple<Element, Line, XYZ, Line, Transform>> FindParallelBelowOrAbove();
 
-        Tuple<Element, Transform, IPlaceOnHostSideValidator> FindConnection();
-
         Tuple<Element, Transform, IPlaceOnHostSideValidator> FindConnection(XYZ fromInsertPoint);
 
         IEnumerable<Tuple<XYZ, Element, Transform, IPlaceOnHostSideValidator, double, Line>> FindIntersectionsOnPlane();

@@ -28,7 +28,6 @@ using LanmeNo.Utilities.Extensions;
 using LanmeNo.WorkshopDrawings.Model;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using FilterExtentions = LanmeNo.Revit.InsertExtensions.Common.ExtensionMethods.FilterExtensions;
 using Location = LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
 using LanmeNo.Geometry.Comparers;
 
@@ -995,7 +994,7 @@ public class IntersectionsFinder : IIntersectionsFinder
         return moveVectorOfSearchPlane;
     }
 
-    private double GetDistance(Line mainLine, Line line)
+    private double GetDistance(Curve mainLine, Line line)
     {
         var firstPointOnLineProjectionToMainLineLine =
             ProjectionUtils.GetPointProjected(mainLine, line.GetEndPoint(0));

@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.ElementUtils.Elements;
 using LanmeNo.Revit.InsertExtensions.Model.DataObjects;
 using LanmeNo.Revit.InsertExtensions.Model.Base;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;

@@ -124,12 +124,12 @@ namespace LanmeNo.Revit.InsertExtensions.Model.Connection
                         {
                             distanceParameter.SetParameterValue(distance);
                         }
-                        if (distanceToWallParameter != null && connectionType.IsLeftRigt())
+                        if (distanceToWallParameter != null && connectionType.IsHorizontal())
                         {
                             distanceToWallParameter.SetParameterValue(distance);
                         }
 
-                        if (distanceToDeckParameter != null && connectionType.IsTopBottom())
+                        if (distanceToDeckParameter != null && connectionType.IsVertical())
                         {
                             distanceToDeckParameter.SetParameterValue(distance);
                         }

@@ -1,4 +1,3 @@
-using LanmeNo.CommonControls.Extensions;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils;
 using LanmeNo.Geometry;
@@ -20,12 +19,12 @@ namespace LanmeNo.Revit.InsertExtensions.Model.Hosts
     public class FloorHost : ElementHost, IPerimeterMeasurable
     {
         public FloorHost(Floor element, Document currentProjectDocument) : base(element, currentProjectDocument,
-            foundation: false)
+            topByProject: false)
         {
         }
 
         public FloorHost(Element element, Document currentProjectDocument, bool foundation) : base(element,
-            currentProjectDocument, foundation: false)
+            currentProjectDocument, topByProject: false)
         {
         }
 

@@ -7,7 +7,7 @@ namespace Autodesk.Revit.DB.Structure
 
         public bool IsSingleCurve() => _curve != null;
 
-        public Curve GetCurve() => _curve;
+        public override Curve GetCurve() => _curve;
 
         public void SetCurve(Curve curve) => _curve = curve;
     }

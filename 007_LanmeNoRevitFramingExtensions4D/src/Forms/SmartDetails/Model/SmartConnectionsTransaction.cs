@@ -4,7 +4,7 @@
  */
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model
 {
-    public class SmartConnectionsTransaction
+    public partial class SmartConnectionsTransaction
     {
     }
 }
