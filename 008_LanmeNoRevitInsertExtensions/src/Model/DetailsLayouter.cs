@@ -1,5 +1,4 @@
 using LanmeNo.Geometry;
-using LanmeNo.Revit.FramingExtensions4D.Forms.Insert.Controls;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
@@ -24,7 +23,6 @@ using PointDetailInsertion=LanmeNo.Revit.InsertExtensions.Insertion.PointDetailI
 using DetailsHostEndPointConnectionData=LanmeNo.Revit.InsertExtensions.Insertion.DetailsHostEndPointConnectionData;
 using LanmeNo.Revit.InsertExtensions.Model.Base;
 using LanmeNo.Revit.InsertExtensions.Model.DTOs;
-using LanmeNo.Revit.FramingExtensions4D.Forms.Common;
 using LanmeNo.Revit.InsertExtensions.Controllers;
 using LanmeNo.Revit.Extentions.VB;
 using CollectionUtils=LanmeNo.Utilities.CollectionUtils;

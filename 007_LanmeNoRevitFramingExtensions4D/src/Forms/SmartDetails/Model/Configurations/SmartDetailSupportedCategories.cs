@@ -131,7 +131,7 @@ public static class SmartDetailSupportedCategories {
                         : StandartSmartDetailsSupportedCategories;
     }
 
-    public static bool IfFabricationParts(BuiltInCategory bic) {
+    public static bool IfFabricationParts(this BuiltInCategory bic) {
         return bic == BuiltInCategory.OST_FabricationDuctwork ||
         bic == BuiltInCategory.OST_FabricationPipework ||
         bic == BuiltInCategory.OST_FabricationContainment;
