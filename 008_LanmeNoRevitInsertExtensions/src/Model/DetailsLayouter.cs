@@ -1,21 +1,13 @@
-using LanmeNo.Common.Geom;
-using LanmeNo.Draw.Revit;
-using LanmeNo.ElementUtils.Tools;
 using LanmeNo.Geometry;
-using LanmeNo.Revit.ExternalEventies;
-using LanmeNo.Revit.ExternalEventies.ApiHanders;
-using LanmeNo.Revit.FramingExtensions4D.Forms.Insert.Controls;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
-using LanmeNo.Revit.InsertExtensions.ApiRequests;
 using LanmeNo.Revit.InsertExtensions.Common;
 using LanmeNo.Revit.InsertExtensions.Model.Connection;
 using LanmeNo.Revit.InsertExtensions.Model.DataObjects;
 using LanmeNo.Revit.InsertExtensions.Model.Interfaces;
 using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;
-using LanmeNo.Utilities.System;
 using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;
@@ -23,9 +15,7 @@ using System.Linq;
 using System.Windows.Interop;
 using Category=Autodesk.Revit.DB.Category;
 using Location=LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
-using CommonUtils=LanmeNo.Draw.Revit.CommonUtils;
 using Element=Autodesk.Revit.DB.Element;
-using Part=LanmeNo.ElementUtils.Tools.Part;
 using Wall=Autodesk.Revit.DB.Wall;
 using LanmeNo.Revit.InsertExtensions.Intersections.Validators;
 using LanmeNo.Revit.InsertExtensions.Intersections;
@@ -33,15 +23,11 @@ using PointDetailInsertion=LanmeNo.Revit.InsertExtensions.Insertion.PointDetailI
 using DetailsHostEndPointConnectionData=LanmeNo.Revit.InsertExtensions.Insertion.DetailsHostEndPointConnectionData;
 using LanmeNo.Revit.InsertExtensions.Model.Base;
 using LanmeNo.Revit.InsertExtensions.Model.DTOs;
-using LanmeNo.Revit.FramingExtensions4D.Forms.Common;
 using LanmeNo.Revit.InsertExtensions.Controllers;
-using LanmeNo.Drawing.Revit;
 using LanmeNo.Revit.Extentions.VB;
 using CollectionUtils=LanmeNo.Utilities.CollectionUtils;
 using Line=Autodesk.Revit.DB.Line;
-using LanmeNo.Revit.CompoundStructureExtensions;
 using LanmeNo.CollectionExtensions;
-using LanmeNo.Extensions.Revit;
 using LanmeNo.Revit.InsertExtensions.Common.ExtensionMethods;
 
 namespace LanmeNo.Revit.InsertExtensions.Model
