@@ -239,7 +239,9 @@ namespace LanmeNo.CncWood
         [LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.Localized("globalHipRidgeCut", "Hip Ridge Cut")]
         HipRidgeCut,
         [LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.Localized("globalSawCut", "Saw Cut")]
-        SawCut
+        SawCut,
+        [LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationForm.Localized("globalSeatCut", "Seat Cut")]
+        SeatCut
     }
 
     /// <summary>

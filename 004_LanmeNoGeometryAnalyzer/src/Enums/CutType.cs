@@ -97,5 +97,6 @@ namespace LanmeNo.GeometryAnalyzer.Enums;
         Half_joint = 76,
         EndHalfLapped = 77,
         Other = 78,
-        TriangleCut = 79
+        TriangleCut = 79,
+        Line = 80
     }

@@ -261,7 +261,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Spida
         {
             try
             {
-                int fenceOrPly = sawCut.Orientation == EnumSide.Left ? 1 : 2;
+                int fenceOrPly = sawCut.Orientation == OrientationType.start ? 1 : 2;
                 wr.WriteLine("         ECT," + ConvertToDegrees(sawCut.Angle) + ","+ ConvertToDegrees(sawCut.Inclination) +",0,"+ fenceOrPly);
             }
             catch (Exception)

@@ -430,7 +430,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
             // The part analysis info built here supplies, per sheet, the edges grouped by side and
             // marked as inner or outer by profile.
             var infoBuilderForSheath = LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFrame.PartsAnalysisInfoBuilder.Create(frame.FrameVectors).SetAnalysisNormal(normal);
-            var partInfoQ = infoBuilderForSheath.Build(layer.LayerParts());
+            var partInfoQ = infoBuilderForSheath.Build(layer.LayerParts(), true);
 
             List<Curve> curvesFound = new List<Curve>();
             // All overlap tests below compare curves after projection onto the front bounding

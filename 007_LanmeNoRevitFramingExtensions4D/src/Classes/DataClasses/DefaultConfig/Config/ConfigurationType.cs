@@ -33,6 +33,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Co
         Freestanding,
         /// <summary>The nailer layer running across the frame, which the CNC export keeps apart from the vertical one.</summary>
         [LocalizationKey("enumFrameLayerTypeHorizontalNailer", "Horizontal Nailer")]
-        HorizontalNailer
+        HorizontalNailer,
+        // The build modes 002's screw calculation filters frames by.
+        BUILD_INFILLS_WITHOUT_PLACEHOLDERS_FOR_MAIN_FRAMING_ELEMENTS,
+        PLACE_HOLDER_CONSIDER_BUILD_IN_PLACE
     }
 }
