@@ -194,8 +194,18 @@ namespace LanmeNo.Revit.Extentions.GravityPoint
         /// </summary>
         public static Tuple<XYZ, double> GetCenterOfMass(Element element, out GravityPointMissinCommponent? missing)
         {
+            return GetCenterOfMass(element, SolidUtilities.GetSolids(element), out missing, out _);
+        }
+
+        /// <summary>
+        /// As above, from the given solids of the element; materialName names the material that
+        /// lacked a unit weight.
+        /// </summary>
+        private static Tuple<XYZ, double> GetCenterOfMass(Element element, List<Solid> elementSolids, out GravityPointMissinCommponent? missing, out string materialName)
+        {
             missing = null;
-            List<Solid> solids = SolidUtilities.GetSolids(element)?.Where(s => s != null && s.Volume > 0).ToList();
+            materialName = string.Empty;
+            List<Solid> solids = elementSolids?.Where(s => s != null && s.Volume > 0).ToList();
             if (solids == null || solids.Count == 0)
             {
                 missing = GravityPointMissinCommponent.Solid;
@@ -216,6 +226,7 @@ namespace LanmeNo.Revit.Extentions.GravityPoint
                 if (unitWeight == null || !unitWeight.HasValue || unitWeight.AsDouble() <= 0)
                 {
                     missing = GravityPointMissinCommponent.UnitWeight;
+                    materialName = material.Name;
                     return null;
                 }
                 double mass = solid.Volume * unitWeight.AsDouble();

@@ -1,12 +1,14 @@
 /*
  * The Revit transaction behind SmartConnectionsTransaction: the MEP splitter (008) commits what it
- * has done so far and starts the transaction again to go on.
+ * has done so far and starts the transaction again to go on; the gravity point calculation (005)
+ * does the same through ITransaction.
  */
 using Autodesk.Revit.DB;
+using LanmeNo.Common.Infrastructure.Common;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model
 {
-    public partial class SmartConnectionsTransaction
+    public partial class SmartConnectionsTransaction : ITransaction
     {
         private readonly Transaction _transaction;
 
@@ -15,8 +17,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model
             _transaction = transaction;
         }
 
-        public TransactionStatus Start() => _transaction.Start();
+        public void Start() => _transaction.Start();
 
-        public TransactionStatus Commit() => _transaction.Commit();
+        public void Commit() => _transaction.Commit();
     }
 }

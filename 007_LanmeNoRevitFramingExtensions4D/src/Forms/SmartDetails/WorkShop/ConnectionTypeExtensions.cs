@@ -8,7 +8,7 @@ using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
 {
-    public static class ConnectionTypeExtensions
+    public static partial class ConnectionTypeExtensions
     {
         public static bool IsValidConnection(this ConnectionType connectionType)
             => connectionType != ConnectionType.none;
