@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations;
 
-public class ParsedBeamWithCuts : IParsedBeamWithCuts
+public partial class ParsedBeamWithCuts : IParsedBeamWithCuts
 {
     public List<IParsedBeamWithCuts> HostedDetails { get; set; } = new List<IParsedBeamWithCuts>();
     public IParsedBeam ParsedBeam { get; set; }

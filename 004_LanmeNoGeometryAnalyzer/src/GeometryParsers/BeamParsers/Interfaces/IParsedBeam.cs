@@ -8,7 +8,7 @@ using LanmeNo.GeometryAnalyzer.Models;
 
 namespace LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 
-public interface IParsedBeam : IParsedElement
+public partial interface IParsedBeam : IParsedElement
 {
     bool IsDetail { get; set; }
     /// <summary>

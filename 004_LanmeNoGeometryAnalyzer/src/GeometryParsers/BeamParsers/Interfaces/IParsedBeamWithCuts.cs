@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 
-public interface IParsedBeamWithCuts
+public partial interface IParsedBeamWithCuts
 {
     IParsedBeam ParsedBeam { get; set; }
     List<ICut> Cuts { get; set; }

@@ -21,6 +21,7 @@ using System.Windows.Documents;
 using LanmeNo.BimCore.Models.Parameters;
 using LanmeNo.GeometryAnalyzer.GeometryContainer.Elements;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 
 namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
 {
@@ -136,11 +137,11 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
                     {
                         try
                         {
-                            if (pb.Exceptions.Contains(CutParsingException.ExceedsLength.Description()))
+                            if (pb.Exceptions.Contains(CutParsingException.ExceedsLength.GetDescription()))
                             {
-                                var els = pb.ParsedBeam1.Beam as Element3D;
+                                var els = pb.ParsedBeam.Beam as Element3D;
                                 if (pb.OriginalBeam.Cuts.IsNullOrEmptyIList() && els != null && els.SoidInfo.BodyParams.Length.HasValue &&              
-                                    Math.Abs(els.SoidInfo.BodyParams.Length.Value - pb.ParsedBeam1.Beam.GetLength().PilotNumber) < GlobalParams.Epsilon)
+                                    Math.Abs(els.SoidInfo.BodyParams.Length.Value - pb.ParsedBeam.Beam.GetLength().PilotNumber) < DoubleUtilities.Tolerance)
                                 {
                                     var points = new List<PointByPlotting>();
 
@@ -153,7 +154,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
 
                                     points.Add(new PointByPlotting(topPoint, new Vector(0, 0, 1))
                                     {
-                                        OperationType = DrillingType.Plotting.Description()
+                                        OperationType = DrillingType.Plotting.GetDescription()
                                     });
 
                                     Point tp = new Point(els.CenterLineSequence.StartPoint)
@@ -164,7 +165,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
                                     };
                                     points.Add(new PointByPlotting(tp, new Vector(0, 0, 1))
                                     {
-                                        OperationType = DrillingType.Plotting.Description()
+                                        OperationType = DrillingType.Plotting.GetDescription()
                                     });
 
                                     Point bp = new Point(els.CenterLineSequence.EndPoint)
@@ -175,33 +176,33 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
                                     };
                                     points.Add(new PointByPlotting(bp, new Vector(0, 0, 1))
                                     {
-                                        OperationType = DrillingType.Plotting.Description()
+                                        OperationType = DrillingType.Plotting.GetDescription()
                                     });
 
-                                    points.Add(new PointByPlotting(pb.ParsedBeam1.Beam.CenterLineSequence.StartPoint.Point,
-                                               pb.ParsedBeam1.Beam.CenterLineSequence.StartPoint.Direction)
+                                    points.Add(new PointByPlotting(pb.ParsedBeam.Beam.CenterLineSequence.StartPoint.Point,
+                                               pb.ParsedBeam.Beam.CenterLineSequence.StartPoint.Direction)
                                     {
-                                        OperationType = DrillingType.Plotting.Description()
+                                        OperationType = DrillingType.Plotting.GetDescription()
                                     });
 
-                                    pb.ParsedBeam1.Beam.Pluses.StartPlusInfos.ForEach(z =>
+                                    pb.ParsedBeam.Beam.Pluses.StartPlusInfos.ForEach(z =>
                                     {
                                         if (z.PlusObject is IBeam b)
                                         {
-                                            var ip = b.GetCenterLine().EvaluateIntersections(pb.ParsedBeam1.Beam.CenterLineSequence, false).ToList();
+                                            var ip = b.GetCenterLine().EvaluateIntersections(pb.ParsedBeam.Beam.CenterLineSequence, false).ToList();
                                             ip.ForEach(w =>
                                             {
 
                                                 points.Add(new PointByPlotting(w.Point, new Vector(b.CenterLineSequence.StartPoint.Direction.GetAsNormalized()))
                                                 {
-                                                    OperationType = DrillingType.Plotting.Description()
+                                                    OperationType = DrillingType.Plotting.GetDescription()
                                                 });
 
                                                 if (w.ExtendetPoint != null && !w.ExtendetPoint.Point.EvaluateEquals(w.Point))
                                                 {
                                                     points.Add(new PointByPlotting(w.ExtendetPoint.Point, new Vector(b.CenterLineSequence.StartPoint.Direction.GetAsNormalized()))
                                                     {
-                                                        OperationType = DrillingType.Plotting.Description()
+                                                        OperationType = DrillingType.Plotting.GetDescription()
                                                     });
                                                 }
                                             });
@@ -210,27 +211,27 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
                                     });
 
 
-                                    points.Add(new PointByPlotting(pb.ParsedBeam1.Beam.CenterLineSequence.EndPoint.Point,
-                                               pb.ParsedBeam1.Beam.CenterLineSequence.EndPoint.Direction.GetAsInverce())
+                                    points.Add(new PointByPlotting(pb.ParsedBeam.Beam.CenterLineSequence.EndPoint.Point,
+                                               pb.ParsedBeam.Beam.CenterLineSequence.EndPoint.Direction.GetAsInverce())
                                     {
-                                        OperationType = DrillingType.Plotting.Description()
+                                        OperationType = DrillingType.Plotting.GetDescription()
                                     });
 
-                                    pb.ParsedBeam1.Beam.Pluses.EndPlusInfo.ForEach(z =>
+                                    pb.ParsedBeam.Beam.Pluses.EndPlusInfo.ForEach(z =>
                                     {
                                         if (z.PlusObject is IBeam b)
                                         {
-                                            var ip = b.GetCenterLine().EvaluateIntersections(pb.ParsedBeam1.Beam.CenterLineSequence, false).ToList();
+                                            var ip = b.GetCenterLine().EvaluateIntersections(pb.ParsedBeam.Beam.CenterLineSequence, false).ToList();
                                             ip.ForEach(w =>
                                             {
 
                                                 points.Add(new PointByPlotting(w.Point, new Vector(b.CenterLineSequence.StartPoint.Direction.GetAsNormalized()))
                                                 {
-                                                    OperationType = DrillingType.Plotting.Description()
+                                                    OperationType = DrillingType.Plotting.GetDescription()
                                                 });
-                                                points.Add(new PointByPlotting(w.Point, new Vector(pb.ParsedBeam1.Beam.CenterLineSequence.StartPoint.Direction.GetAsNormalized()))
+                                                points.Add(new PointByPlotting(w.Point, new Vector(pb.ParsedBeam.Beam.CenterLineSequence.StartPoint.Direction.GetAsNormalized()))
                                                 {
-                                                    OperationType = DrillingType.Plotting.Description()
+                                                    OperationType = DrillingType.Plotting.GetDescription()
                                                 });
 
 
@@ -238,11 +239,11 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
                                                 {
                                                     points.Add(new PointByPlotting(w.ExtendetPoint.Point, new Vector(b.CenterLineSequence.StartPoint.Direction.GetAsNormalized()))
                                                     {
-                                                        OperationType = DrillingType.Plotting.Description()
+                                                        OperationType = DrillingType.Plotting.GetDescription()
                                                     });
-                                                    points.Add(new PointByPlotting(w.ExtendetPoint.Point, new Vector(pb.ParsedBeam1.Beam.CenterLineSequence.StartPoint.Direction.GetAsNormalized()))
+                                                    points.Add(new PointByPlotting(w.ExtendetPoint.Point, new Vector(pb.ParsedBeam.Beam.CenterLineSequence.StartPoint.Direction.GetAsNormalized()))
                                                     {
-                                                        OperationType = DrillingType.Plotting.Description()
+                                                        OperationType = DrillingType.Plotting.GetDescription()
                                                     });
                                                 }
                                             });
