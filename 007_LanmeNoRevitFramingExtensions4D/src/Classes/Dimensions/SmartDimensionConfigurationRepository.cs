@@ -228,7 +228,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Dimensions
                     conf.Rules.FindAll(r => r.GroupId == (int)ChainingPointsType.Face).ForEachExt(r =>
                     {
                         r.CommonDetails.FilterElementsConfig.FaceOrHostBasedFilter =
-                            PointFaceOrHostBasedFilter.FaceAndHostPoints;
+                            PointFaceOrHostBasedFilter.AllPoints;
                     });
 
                     conf.Rules.RemoveAll(r => r.IsHostedPointBaseDetails());
@@ -238,7 +238,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Dimensions
                     hostPointBasedRules.ForEachExt(r =>
                     {
                         r.CommonDetails.FilterElementsConfig.FaceOrHostBasedFilter =
-                            PointFaceOrHostBasedFilter.HostBasedPoints;
+                            PointFaceOrHostBasedFilter.OnlyHosted;
                     });
 
                     hostPointBasedRules.RemoveAll(x => !x.HasAnyMeasure());

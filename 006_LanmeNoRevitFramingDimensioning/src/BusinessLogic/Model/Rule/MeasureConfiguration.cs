@@ -8,7 +8,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
     /// A named dimensioning configuration: its rules, applied in their order, and the settings
     /// shared by them.
     /// </summary>
-    public class MeasureConfiguration : IConfiguration
+    public partial class MeasureConfiguration : IConfiguration
     {
         public MeasureConfiguration()
         {

@@ -1,5 +1,6 @@
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
 using LanmeNo.CommonControls.Filtering.Implementations.RecursiveFilter.Model;
+using LanmeNo.CommonControls.Filtering.Implementations.RecursiveFilter.ViewModel;
 using LanmeNo.Wpf.Extensions;
 using LanmeNo.Common.Model;
 using LanmeNo.CommonControls.UI;

@@ -111,12 +111,12 @@ public class MeasureRuleViewModel : ViewModelBaseForDetails
 
                 CommonDetailsViewModel.TextNoteSettingsViewModel.ConfigurationChanged(rule.GeneralTextNoteSettings);
 
-                ChangeMeasureDetails(rule, ElementViewType.Horizont, md => HorizontalViewModel.ChangeMeasureDetails(rule, md, groupRepository));
+                ChangeMeasureDetails(rule, ElementViewType.Horizontal, md => HorizontalViewModel.ChangeMeasureDetails(rule, md, groupRepository));
                 ChangeMeasureDetails(rule, ElementViewType.Vertical, md => VerticalViewModel.ChangeMeasureDetails(rule, md, groupRepository));
                 ChangeMeasureDetails(rule, ElementViewType.Section, md => SectionViewModel.ChangeMeasureDetails(rule, md, groupRepository));
                 ChangeMeasureDetails(rule, ElementViewType.Diagonal, md => DiagonalViewModel.ChangeMeasureDetails(rule, md, groupRepository));
                 ChangeMeasureDetails(rule, ElementViewType.ParallelSection, md => ParallelSectionViewModel.ChangeMeasureDetails(rule, md, groupRepository));
-                ChangeMeasureDetails(rule, ElementViewType.Nearest, (MeasureNearDetailsWrapper md) => NearestViewModel.ChangeMeasureDetails(rule, md, groupRepository));
+                ChangeMeasureDetails(rule, ElementViewType.NearestElement, (MeasureNearDetailsWrapper md) => NearestViewModel.ChangeMeasureDetails(rule, md, groupRepository));
             }
         }
         catch (System.Exception)
