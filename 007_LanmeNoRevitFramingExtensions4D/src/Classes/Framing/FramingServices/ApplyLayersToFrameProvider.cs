@@ -11,7 +11,6 @@ using LanmeNo.Utilities;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using System.Linq;
-using FrameConfigType = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.FrameConfigType;
 using FrameConfigurationInfo = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.FrameConfigurationInfo;
 using BeamTypesCahce = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util.BeamTypesCahce;
 using GraphicsStyle = Autodesk.Revit.DB.GraphicsStyle;

@@ -412,7 +412,7 @@ membersToDelete.AddRange(assemblyMembers.FindAll(element => element.GetParameter
                      i >= 0;
                      i--)
                 {
-                    if (!membersToDelete[i].HasStudInfo()) membersToDelete.RemoveAt(i);
+                    if (!StudInfo.HasStudInfo(membersToDelete[i])) membersToDelete.RemoveAt(i);
                 }
             }
             catch

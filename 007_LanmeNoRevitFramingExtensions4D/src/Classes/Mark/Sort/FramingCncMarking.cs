@@ -143,7 +143,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Mark.Sort
                         var frames = wallFrame.Frames.FindAll(x =>
                             x.DefaultFrameInfo.DefaultCommonFramingSettings.GetStrMaterialType() ==
                             StructuralMaterialType.Wood);
-                        frames.RemoveAll(x => x.GetConfigurationType() != ConfigurationType.NonEmpty);
+                        frames.RemoveAll(x => x.GetConfigurationType() != ConfigurationType.Wood);
 
                         if (!frames.IsNullOrEmptyIList())
                         {

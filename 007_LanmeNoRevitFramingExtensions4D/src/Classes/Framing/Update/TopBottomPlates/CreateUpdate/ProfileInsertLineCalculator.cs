@@ -9,7 +9,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate
 {
-    public static class ProfileInsertLineCalculator
+    public static partial class ProfileInsertLineCalculator
     {
         /// <summary>
         /// The moved line cut (or lengthened) to the planes across the segment through start and
