@@ -53,6 +53,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
                 }
                 return _fv;
             }
+            set => _fv = value;
         }
 
         public bool IsPart()

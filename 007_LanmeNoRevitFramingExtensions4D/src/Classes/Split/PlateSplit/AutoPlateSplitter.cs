@@ -19,7 +19,6 @@ using MessageBoxWpfTemplates = LanmeNo.Revit.FramingExtensions4D.Forms.SmartAsse
 using LanmeNo.Utilities;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using Pribedex.Controls;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,7 +4,6 @@ using LanmeNo.Utilities;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Extend;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement.FetchSettings;
-using LanmeNo.Revit.FramingExtensions4D.Classes.Services.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.OtherElements;
@@ -28,7 +27,7 @@ public class NearestStudFinder : INearestStudFinder
     public NearestStudFinder(TotalFrame frame, Document doc)
     {
         _doc = doc;
-        _studSegments = frame.GetStudAndAdditionalStudSegmentsSortedFromStart(_doc);
+        _studSegments = frame.GetStudAndAdditionalStudSegmentsSortedFromStart(_doc, null);
     }
 
     public Line FindNearest(XYZ point, XYZ side)
