@@ -4,6 +4,8 @@
  * angles to the stud) through the cut, as wide as the stud (the gap is left open where the pieces are cut), which the frame's profile then treats
  * like a horizontal crossing it. The cut lies the settings' offset up from the stud's bottom end (down
  * from its top end for splits measured from the top).
+ * A split set by the user replaces the stud's earlier splits; its offset is measured from the stud's
+ * bottom end (top end) (GetMeasureBasePoint).
  * Written from its callers (VerticalFreeNoggingsFromHorSplitter, StudSplitUiService).
  */
 using System.Collections.Generic;
@@ -12,6 +14,7 @@ using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
+using LanmeNo.Utilities.SerializationUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.StudSplit
 {
@@ -27,6 +30,46 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.StudSplit
         }
 
         public static string GetStudSegmentUid(VerticalFrameSegment segment) => segment?.UID;
+
+        /// <summary>
+        /// Sets a split on the stud (its segment and the number of the beam in it, which the caller put in
+        /// the segment's TMP_TAG2), in place of the splits it had; the split keeps its own copy of the settings.
+        /// </summary>
+        public void AddStudToSplitStuds(VerticalFrameSegment segment, StudSplitSettings settings, FamilyInstance stud)
+        {
+            var studSplits = _frame?.SplitsOfFrame?.StudSplits;
+            if (segment == null || studSplits == null)
+                return;
+
+            string beamNumber = string.IsNullOrWhiteSpace(segment.TMP_TAG2) ? "0" : segment.TMP_TAG2;
+            studSplits.RemoveAllSplitsForOriginalStud(GetStudSegmentUid(segment), beamNumber);
+            studSplits.Splits.Add(new StudSplitInfo
+            {
+                StudSegmentUid = GetStudSegmentUid(segment),
+                BeamNumberInSegment = beamNumber,
+                SplitSettings = settings == null ? new StudSplitSettings() : Serializer.CloneObjectByXmlSerialization(settings)
+            });
+        }
+
+        /// <summary>
+        /// The point a split's offset is measured from: the stud's bottom end (its top end for splits measured
+        /// from the top), with the direction the offset runs in from there along the stud.
+        /// </summary>
+        public static XYZ GetMeasureBasePoint(FamilyInstance stud, TotalFrame frame, out XYZ measureDirection, ArrayFromTopBottom arrayDirection)
+        {
+            measureDirection = null;
+            Curve curve = (stud?.Location as LocationCurve)?.Curve;
+            XYZ up = frame?.CommonWallFrameInfo?.FrameV?.BottomToTop;
+            if (curve == null || up == null)
+                return null;
+
+            XYZ start = curve.GetEndPoint(0), end = curve.GetEndPoint(1);
+            bool fromTop = arrayDirection.IsFromTop();
+            if ((end - start).DotProduct(up) < 0 != fromTop)
+                (start, end) = (end, start);
+            measureDirection = (end - start).Normalize();
+            return start;
+        }
 
         public List<CurveAndVerticalSegment> GenerateVirtualPerpendicularLinesToSplitStud(VerticalFrameSegment segment,
             StudSplitSettings settings, Plane plane, StudSplitInfo split)
