@@ -293,13 +293,15 @@ namespace LanmeNo.Revit.InsertExtensions.Intersections
 
         /// <summary>
         /// Host end on the other's side: T butt. Other's end on the host's side: T. Ends together: L,
-        /// an L butt where the host stops short of the other's far face. Neither end: X.
+        /// an L butt where the host stops short of the other's far face (s is where the lines cross
+        /// along the host, so the host runs s past the crossing at its start, length - s at its end).
+        /// Neither end: X.
         /// </summary>
         private static ConnectionDirection GetKind(int hostEnd, int otherEnd, double s, double hostLength, double otherHalfWidth)
         {
             if (hostEnd >= 0 && otherEnd >= 0)
             {
-                var hostPastCrossing = hostEnd == 0 ? -s : s - hostLength;
+                var hostPastCrossing = hostEnd == 0 ? s : hostLength - s;
                 return hostPastCrossing >= otherHalfWidth - 1e-6
                     ? ConnectionDirection.LConnection
                     : ConnectionDirection.LButtConnection;

@@ -163,7 +163,7 @@ namespace LanmeNo.Revit.InsertExtensions.Model
 
         }
 
-        public DetailsLayouter(ElementHostBase elementHostBase, SDRule rule, Document doc, IIntersectionsFinder intersectionsFinder, IConnectionFinder connectionFinder)
+        public DetailsLayouter(ElementHostBase elementHostBase, SDRule rule, Document doc, IIntersectionsFinder intersectionsFinder, IConnectionFinder connectionFinder = null)
         {
             _elementHostBase = elementHostBase;
             _rule = rule;
