@@ -352,6 +352,14 @@ namespace LanmeNo.Revit.InsertExtensions.Intersections
                 case ConnectionDirection.EndConnection:
                 case ConnectionDirection.XConnection:
                     return join.Kind == direction;
+                case ConnectionDirection.StartOfJoinedWall180Degree:
+                    return join.Kind == ConnectionDirection.EndConnection && join.HostEnd == 0;
+                case ConnectionDirection.EndOfJoinedWall180Degree:
+                    return join.Kind == ConnectionDirection.EndConnection && join.HostEnd == 1;
+                case ConnectionDirection.InStartEndTouchejointConnection:
+                    return join.Kind == ConnectionDirection.EndConnection;
+                case ConnectionDirection.InAngleOfJoinedEndings:
+                    return join.Kind is ConnectionDirection.LConnection or ConnectionDirection.LButtConnection;
                 case ConnectionDirection.Start:
                     return join.HostEnd == 0;
                 case ConnectionDirection.End:
