@@ -16,8 +16,8 @@ namespace LanmeNo.Tests.CncWood
             var doc = new Document("Frame");
             var chosen = doc.AddElement(new FamilyInstance());
             var other = doc.AddElement(new FamilyInstance());
-            var frameConfig = new FrameAnalyzerConfiguration { ExportConfig = new ExportConfiguration { ConfigurationName = "Walls" } };
-            var partConfig = new FrameAnalyzerConfiguration { ExportConfig = new ExportConfiguration { ConfigurationName = "Sheathing" } };
+            var frameConfig = new FrameAnalyzerConfiguration(null, false) { ExportConfig = new ExportConfiguration { ConfigurationName = "Walls" } };
+            var partConfig = new FrameAnalyzerConfiguration(null, false) { ExportConfig = new ExportConfiguration { ConfigurationName = "Sheathing" } };
             frameConfig.SeparatePartsConfig.Add(chosen.UniqueId, partConfig);
 
             Assert.Equal("Sheathing", frameConfig.GetConfigForPart(chosen).ExportConfig.ConfigurationName);
