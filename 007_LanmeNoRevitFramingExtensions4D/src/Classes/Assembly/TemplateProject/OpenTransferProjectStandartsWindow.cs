@@ -14,7 +14,7 @@ using TestStack.White;
 using TestStack.White.UIItems;
 using TestStack.White.UIItems.Finders;
 using TestStack.White.UIItems.ListBoxItems;
-using System.Windows;
+using TestStack.White.UIItems.WindowItems;
 using Ac.Mui;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.TemplateProject

@@ -1,0 +1,7 @@
+// Stands in for TestStack.White.UIItems.Button: a push button element.
+namespace TestStack.White.UIItems
+{
+    public class Button : UIItem
+    {
+    }
+}
