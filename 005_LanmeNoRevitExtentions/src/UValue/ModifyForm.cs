@@ -81,9 +81,10 @@ namespace LanmeNo.Revit.Extentions.UValue {
     /// Hides Form.ShowDialog. If the browser's Init returns false, the form is never shown and
     /// Cancel is returned, so callers treat a failed fill as a cancel.
     /// </summary>
-    public new DialogResult ShowDialog(UIApplication uiApp, List<Document> allDocuments, List<ElementInfoCS> elements, HashSet<ElementInfoCS> selectedElements, UValueElementInfoControler valueElementInfoControler, BuiltInCategory predefinedCategoty = BuiltInCategory.INVALID, bool sortTreeView = false) {
+    public new DialogResult ShowDialog(UIApplication uiApp, List<Document> allDocuments, List<ElementInfoCS> elements, HashSet<ElementInfoCS> selectedElements, UValueElementInfoControler valueElementInfoControler, BuiltInCategory predefinedCategoty = BuiltInCategory.INVALID, bool sortTreeView = false, bool enabledElements = false) {
       var command = new SelectCategoryInh(uiApp, null);
-      if (!elementBrowser2.Init(uiApp, allDocuments, elements, selectedElements, command, valueElementInfoControler, false, true, sortTreeView))
+      // enabledElements gives the browser its element panel (select/show the rows' elements in the model).
+      if (!elementBrowser2.Init(uiApp, allDocuments, elements, selectedElements, command, valueElementInfoControler, enabledElements, true, sortTreeView))
         return DialogResult.Cancel;
 
       return base.ShowDialog();
