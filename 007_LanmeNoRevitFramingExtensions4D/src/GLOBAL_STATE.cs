@@ -52,9 +52,13 @@ namespace LanmeNo.Revit.FramingExtensions4D
             {
                 case LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Floor:
                 case LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Ceiling:
+                case LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.FloorHost:
+                case LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.ScheduleSingleFloor:
                     FRAME_HOST_TYPE = FrameHostType.FloorFrame;
                     break;
                 case LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Roof:
+                case LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.RoofHost:
+                case LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.ScheduleSingleRoof:
                     FRAME_HOST_TYPE = FrameHostType.RoofFrame;
                     break;
                 default:

@@ -67,10 +67,12 @@ namespace LanmeNo.CncWood.Service.Frame
 
             switch (hostType)
             {
+                case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.StructuralFraming:
                 case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Beam:
                     frameDataProvider = new SelectedBeamDataProvider(Core.Material) as ICncFrameDataProvider<T>;
                     break;
 
+                case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.StructuralPanel:
                 case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Part:
                     frameDataProvider = new SelectedPartDataProvider() as ICncFrameDataProvider<T>;
                     break;
@@ -83,17 +85,21 @@ namespace LanmeNo.CncWood.Service.Frame
                     frameDataProvider = allFrames ? new AllTrussDataProvider() as ICncFrameDataProvider<T> : new TrussDataProvider() as ICncFrameDataProvider<T>;
                     break;
 
+                case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Schedule:
                 case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.BeamSchedule:
                     frameDataProvider = new ScheduleViewDataProvider(new BeamSelectionFilter(new List<BuiltInCategory>() { BuiltInCategory.OST_StructuralFraming, BuiltInCategory.OST_SpecialityEquipment },
                         Core.Material, x => x.IsNonZeroVolume())) as ICncFrameDataProvider<T>;
                     break;
 
+                case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.SchedulePanel:
                 case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.PartSchedule:
                     frameDataProvider = new ScheduleViewDataProvider(
                         new SelectionFilterWithIFilter(SelectedPartDataProvider.ConstructSelectionFilter(docH, false))) as ICncFrameDataProvider<T>;
                     break;
 
-                case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Schedule:
+                case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.ScheduleSingleWall:
+                case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.ScheduleSingleFloor:
+                case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.ScheduleSingleRoof:
                     frameDataProvider = new FramesFromScheduleDataProvider() as ICncFrameDataProvider<T>;
                     break;
 
@@ -127,6 +133,7 @@ namespace LanmeNo.CncWood.Service.Frame
 
             switch (hostType)
             {
+                case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.StructuralFraming:
                 case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Beam:
                     {
                         if (Core.SawType == CncType.WeinmannFmlReader)
@@ -142,6 +149,7 @@ namespace LanmeNo.CncWood.Service.Frame
 
                         break;
                     }
+                case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.StructuralPanel:
                 case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Part:
 
                     cncFrameFactory = new SelectedPartFrameProvider(docH, hostType) as ICncFrameStructureFactory<T>;
@@ -151,6 +159,7 @@ namespace LanmeNo.CncWood.Service.Frame
                     cncFrameFactory = new TrussCncFrameProvider(docH, connectorsValueProviderFactory, hostType) as ICncFrameStructureFactory<T>;
                     break;
 
+                case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Schedule:
                 case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.BeamSchedule:
                     {
                         ICompositionFilter<Element> curveBasedFilter = new CompositeElementAndFilter<Element>();
@@ -160,6 +169,7 @@ namespace LanmeNo.CncWood.Service.Frame
                         cncFrameFactory = new ScheduleViewCncFrameProvider(docH, new ScheduleElementsProvider(docH), curveBasedFilter, connectorsValueProviderFactory, hostType) as ICncFrameStructureFactory<T>;
                         break;
                     }
+                case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.SchedulePanel:
                 case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.PartSchedule:
                     cncFrameFactory = new ScheduleViewCncFrameProvider(docH, new ScheduleElementsProvider(docH), SelectedPartDataProvider.ConstructSelectionFilter(docH, false),
                                                                         connectorsValueProviderFactory, hostType) as ICncFrameStructureFactory<T>;
@@ -503,7 +513,10 @@ namespace LanmeNo.CncWood.Service.Frame
         {
             if (hostType == Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.BeamSchedule
                 || hostType == Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.PartSchedule
-                || hostType == Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Beam)
+                || hostType == Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Beam
+                || hostType == Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.StructuralFraming
+                || hostType == Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Schedule
+                || hostType == Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.SchedulePanel)
             {
                 return new BeamBoundaryPointsCalculatorForSchedule();
             }

@@ -17,6 +17,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split
             Settings = new SerializableDictionary<string, object>();
         }
 
+        [System.Xml.Serialization.XmlIgnore]
         public FrameDatumPlane SplitPlane { get; set; }
 
         /// <summary>Width of the gap the split leaves; 0 for a plain cut.</summary>
