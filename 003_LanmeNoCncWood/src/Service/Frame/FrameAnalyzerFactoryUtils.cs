@@ -136,7 +136,7 @@ namespace LanmeNo.CncWood.Service.Frame
                 case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.StructuralFraming:
                 case Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Beam:
                     {
-                        if (Core.SawType == CncType.WeinmannFmlReader)
+                        if (Core.SawType == CncType.WeinmannFmlReader || Core.SawType == CncType.WupSaw)
                         {
                             cncFrameFactory = new SelectedBeamsFrameProvider(docH,
                             new FrameVectorsProviderForSelectedBeamByXYZBase(), hostType) as ICncFrameStructureFactory<T>;
@@ -208,11 +208,14 @@ namespace LanmeNo.CncWood.Service.Frame
 
             if (Core.SawType == CncType.HundeggerMpr || Core.SawType == CncType.HOMAG || Core.SawType == CncType.BiesseBtl ||
                 Core.SawType == CncType.LignaCeec || Core.SawType == CncType.SoftPlanIdf || Core.SawType == CncType.EasyFrameSofistikDxf ||
-                Core.SawType == CncType.HOMAG || Core.SawType == CncType.EasyFrameCsvReader)
+                Core.SawType == CncType.HOMAG || Core.SawType == CncType.EasyFrameCsvReader ||
+                Core.SawType == CncType.HundeggerSC1 || Core.SawType == CncType.HundeggerBvx || Core.SawType == CncType.HundeggerBvx2 ||
+                Core.SawType == CncType.Btlx || Core.SawType == CncType.HundeggerBTL || Core.SawType == CncType.HundeggerBTL2 ||
+                Core.SawType == CncType.Spida || Core.SawType == CncType.EasyFrame || Core.SawType == CncType.EasyFrameFullMachineData)
             {
                 connectorsValueProviderFactory = new StructuralConnectionsForFrameLayerProviderFactory();
             }
-            else if (Core.SawType == CncType.WeinmannFmlReader)
+            else if (Core.SawType == CncType.WeinmannFmlReader || Core.SawType == CncType.WupSaw)
             {
                 connectorsValueProviderFactory = new StructuralConnectionsForFrameLayerProviderWupFactory();
             }
@@ -233,29 +236,41 @@ namespace LanmeNo.CncWood.Service.Frame
             switch (sawType)
             {
                 case CncType.HundeggerMpr:
+                case CncType.HundeggerSC1:
                     return CreateHundeggerLayeredFrameAnalyzer(docH, hostType, frameAnalyzerConfig, setFramesCountStatus);
 
                 case CncType.HOMAG:
                 case CncType.CNCBVX:
+                case CncType.HundeggerBvx:
+                case CncType.HundeggerBvx2:
                     return CreateBvx2LayeredFrameAnalyzer(docH, hostType, frameAnalyzerConfig, setFramesCountStatus, sawType);
 
                 case CncType.BiesseBtl:
                 case CncType.LignaCeec:
                 case CncType.LignaCeec2018:
+                case CncType.Btlx:
+                case CncType.HundeggerBTL:
+                case CncType.HundeggerBTL2:
+                case CncType.Spida:
                     return CreateBTLXLayeredFrameAnalyzer(docH, hostType, frameAnalyzerConfig, setFramesCountStatus);
 
                 case CncType.RandekMpr:
+                case CncType.RandekRCS03:
                     return CreateRandekFrameAnalyzer(docH, hostType, frameAnalyzerConfig, setFramesCountStatus);
 
                 case CncType.WeinmannFmlReader:
+                case CncType.WupSaw:
                     return CreateWupLayeredFrameAnalyzer(docH, hostType, frameAnalyzerConfig, setFramesCountStatus);
 
                 case CncType.YawaWoodVision:
+                case CncType.Cdt4:
                     return CreateCdt4LayeredFrameAnalyzer(docH, hostType, frameAnalyzerConfig, setFramesCountStatus);
 
                 case CncType.SoftPlanIdf:
                 case CncType.EasyFrameSofistikDxf:
                 case CncType.EasyFrameCsvReader:
+                case CncType.EasyFrame:
+                case CncType.EasyFrameFullMachineData:
                     return CreateEasyFrameLayeredFrameAnalyzer(docH, hostType, frameAnalyzerConfig, setFramesCountStatus);
 
                 case CncType.BVirtual:
@@ -604,29 +619,40 @@ namespace LanmeNo.CncWood.Service.Frame
             switch (sawType)
             {
                 case CncType.RandekMpr:
+                case CncType.RandekRCS03:
                     return new ParsedFrameBoundingPlanesProvider(docH, frameAnalyzerConfig, null, false, true, hostType);
 
                 case CncType.WeinmannFmlReader:
+                case CncType.WupSaw:
                     return new ParsedFrameBoundingPlanesProvider(docH, frameAnalyzerConfig, new CncFrameBoundaryFliperWup(docH, frameAnalyzerConfig, true),
                         false, false, hostType);
 
                 case CncType.YawaWoodVision:
+                case CncType.Cdt4:
                     return new ParsedFrameBoundingPlanesProvider(docH, frameAnalyzerConfig, new CncFrameBoundaryFliperWup(docH, frameAnalyzerConfig, true),
                         false, false, hostType);
 
                 case CncType.HOMAG:
                 case CncType.CNCBVX:
+                case CncType.HundeggerBvx:
+                case CncType.HundeggerBvx2:
                     return new ParsedFrameBoundingPlanesProvider(docH, frameAnalyzerConfig,
                         new CncFrameBoundaryFliperBvxCltPanels(docH, frameAnalyzerConfig, hostType), false, false, hostType);
 
                 case CncType.SoftPlanIdf:
                 case CncType.EasyFrameSofistikDxf:
                 case CncType.EasyFrameCsvReader:
+                case CncType.EasyFrame:
+                case CncType.EasyFrameFullMachineData:
                     return new ParsedFrameBoundingPlanesProvider(docH, frameAnalyzerConfig, null,
                         hostType != Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Part, true, hostType);
 
                 case CncType.BiesseBtl:
                 case CncType.LignaCeec:
+                case CncType.Btlx:
+                case CncType.HundeggerBTL:
+                case CncType.HundeggerBTL2:
+                case CncType.Spida:
                     return new ParsedFrameBoundingPlanesProvider(docH, frameAnalyzerConfig, null, false, true, hostType);
 
                 case CncType.LignaCeec2018:
