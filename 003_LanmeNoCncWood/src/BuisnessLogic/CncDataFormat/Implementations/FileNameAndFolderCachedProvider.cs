@@ -43,6 +43,9 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations {
                         case CncType.Onorato3x:
                         case CncType.OnoratoOL:
                         case CncType.LIG:
+                        case CncType.HundeggerSC1:
+                        case CncType.HundeggerBvx:
+                        case CncType.HundeggerBvx2:
                             if (fileNameProvider == null) {
                                 fileNameProvider = FileNameProviderHundeger.Create(new FileNameProvider(fileNameConfig));
                             }
@@ -51,6 +54,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations {
                             }
                             break;
                         case CncType.WUP:
+                        case CncType.Btlx:
                             if (fileNameProvider == null) {
                                 fileNameProvider = FileNameProviderBtlx.Create(_docH, frameAnalyzerConfig.ExportConfig.FileNamingConfigByParams.FileNamingByParams);
                             }
@@ -60,6 +64,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations {
                             break;
                         case CncType.BTL:
                         case CncType.BTLx:
+                        case CncType.HundeggerBTL:
+                        case CncType.HundeggerBTL2:
                             if (fileNameProvider == null) {
                                 fileNameProvider = FileNameProviderBtl.Create(new FileNameProvider(fileNameConfig));
                             }
@@ -68,6 +74,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations {
                             }
                             break;
                         case CncType.CNC500B:
+                        case CncType.RandekRCS03:
                             if (fileNameProvider == null) {
                                 fileNameProvider = FileNameProviderRandekRCS.Create(new FileNameProvider(fileNameConfig));
                             }
@@ -76,6 +83,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations {
                             }
                             break;
                         case CncType.Goodwood9:
+                        case CncType.WupSaw:
                             if (fileNameProvider == null) {
                                 fileNameProvider = FileNameProviderWup.Create(new FileNameProvider(fileNameConfig));
                             }
@@ -84,6 +92,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations {
                             }
                             break;
                         case CncType.CDT4:
+                        case CncType.Cdt4:
                             if (fileNameProvider == null) {
                                 fileNameProvider = FileNameProviderCdt4.Create(new FileNameProvider(fileNameConfig));
                             }
@@ -92,6 +101,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations {
                             }
                             break;
                         case CncType.EasyFrameEzf:
+                        case CncType.EasyFrame:
+                        case CncType.EasyFrameFullMachineData:
                             if (fileNameProvider == null) {
                                 fileNameProvider = FileNameProviderEasyFrame.Create(_docH, frameAnalyzerConfig.ExportConfig.FileNamingConfigByParams.FileNamingByParams);
                             }
@@ -100,6 +111,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations {
                             }
                             break;
                         case CncType.iN4HornetSaw:
+                        case CncType.LormeNixEHXSaw:
                             if (fileNameProvider == null) {
                                 fileNameProvider = FileNameProvideriN4HornetSaw.Create(_docH, frameAnalyzerConfig.ExportConfig.FileNamingConfigByParams.FileNamingByParams);
                             }

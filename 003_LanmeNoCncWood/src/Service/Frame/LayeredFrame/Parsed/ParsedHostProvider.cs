@@ -40,6 +40,9 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed
                 case CncType.BearingWallCurtain:
                     return new ParsedHost { DocH = docH };
                 case CncType.Stairs:
+                // the saws CncFormatUtils writes for (Core.SawType holds one of them)
+                case CncType.HundeggerSC1: case CncType.HundeggerBvx: case CncType.HundeggerBvx2: case CncType.Btlx: case CncType.HundeggerBTL: case CncType.HundeggerBTL2:
+                case CncType.RandekRCS03: case CncType.WupSaw: case CncType.Cdt4: case CncType.EasyFrame: case CncType.LormeNixEHXSaw: case CncType.EasyFrameFullMachineData: case CncType.Spida:
                     return new ParsedHost { DocH = docH };
                 // Any CncType value not listed throws NotImplementedException, so each saw type
                 // needs its own case here.
