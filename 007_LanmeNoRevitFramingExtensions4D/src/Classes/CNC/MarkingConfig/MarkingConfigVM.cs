@@ -18,6 +18,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
     {
         private const string FolderName = "Marking Configurations";
 
+        /// <summary>A new configuration holds the default rule sets (callers save it as the "Default Configuration" and the exporters read its rules).</summary>
+        public MarkingConfigVM() => AddMissingConfigItems();
+
         public string ConfigurationName { get; set; } = "";
 
         public string GUID { get; set; } = System.Guid.NewGuid().ToString();
