@@ -33,9 +33,22 @@ namespace LanmeNo.Tests.CncWood
             return doc;
         }
 
-        /// <summary>The saw the add-in is built for (Core.SawType, which nothing in the add-in sets).</summary>
-        internal static void SawType(CncType sawType) =>
-            typeof(LanmeNo.CncWood.BuisnessLogic.Export.FrameCncExporterByConfigInHost).Assembly.GetType("LanmeNo.CncWood.Core").GetField("SawType").SetValue(null, sawType);
+        /// <summary>
+        /// The saw the add-in is built for (Core.SawType, which nothing in the add-in sets), set until the
+        /// returned scope is disposed.
+        /// </summary>
+        internal static System.IDisposable Saw(CncType sawType)
+        {
+            var field = typeof(LanmeNo.CncWood.BuisnessLogic.Export.FrameCncExporterByConfigInHost).Assembly.GetType("LanmeNo.CncWood.Core").GetField("SawType");
+            var before = field.GetValue(null);
+            field.SetValue(null, sawType);
+            return new Restore(() => field.SetValue(null, before));
+        }
+
+        private sealed class Restore(System.Action undo) : System.IDisposable
+        {
+            public void Dispose() => undo();
+        }
 
         internal static DocumentContainer Container(Document doc) =>
             new DocumentContainer(new UIApplication { ActiveUIDocument = new UIDocument(doc) });
@@ -75,7 +88,10 @@ namespace LanmeNo.Tests.CncWood
                 Geometry = model,
                 OriginalGeometry = model.GetTransformed(placement.Inverse),
                 StructuralType = StructuralType.Beam,
+                BoundingBox = Bounds(section.Concat(section.Select(p => p + end - start))),
             });
+            // The volume Revit computes for a member (its solid's)
+            member.AddParameter(new Parameter(new InternalDefinition("Volume", SpecTypeId.Volume, BuiltInParameter.HOST_VOLUME_COMPUTED), StorageType.Double)).Set(width * depth * start.DistanceTo(end));
             member.ChangeTypeId(symbol.Id);
             member.Category = Category.GetCategory(doc, BuiltInCategory.OST_StructuralFraming);
             return member;
@@ -94,6 +110,8 @@ namespace LanmeNo.Tests.CncWood
                 new CompoundStructureLayer(StudDepth, MaterialFunctionAssignment.Structure, wood.Id),
             }));
             var wall = Wall.Create(doc, Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0)), wallType.Id, ElementId.InvalidElementId, 8, 0, false, true);
+            wall.Geometry = Box(new XYZ(0, -StudDepth / 2, 0), new XYZ(10, StudDepth / 2, 8));
+            wall.BoundingBox = Bounds(new[] { new XYZ(0, -StudDepth / 2, 0), new XYZ(10, StudDepth / 2, 8) });
 
             var timber = Timber(doc, "45x145");
             double h = StudWidth / 2;
@@ -110,9 +128,9 @@ namespace LanmeNo.Tests.CncWood
             // that info's getters (and TotalFrameUtils.SaveLayerFramesToStringMap) go through 005's Serializer,
             // which names WinForms and so can't run here;
             // read back without it, the frame is a wood frame (ConfigurationType's first value).
-            var bottom = new LeftProfileSegmentGroup<BottomProfileSegment>();
+            var bottom = new BottomLeftProfileSegmentGroup();
             bottom.Segments.Add(Segment(new BottomProfileSegment(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0)), 0, FrameSide.Left), plates[0]));
-            var top = new LeftProfileSegmentGroup<TopProfileSegment>();
+            var top = new TopLeftProfileSegmentGroup();
             top.Segments.Add(Segment(new TopProfileSegment(Line.CreateBound(new XYZ(0, 0, 8), new XYZ(10, 0, 8)), 0, FrameSide.Left), plates[1]));
             var group = new VerticalFrameSegmentGroup(FrameSide.Left);
             foreach (var stud in studs)
@@ -138,6 +156,21 @@ namespace LanmeNo.Tests.CncWood
             wall.SetEntity(entity);
             return (wall, plates, studs);
         }
+
+        /// <summary>The solid of an axis-aligned box between two corners, as Revit gives a host's geometry.</summary>
+        internal static GeometryElement Box(XYZ min, XYZ max)
+        {
+            var section = new List<XYZ> { min, new XYZ(max.X, min.Y, min.Z), new XYZ(max.X, max.Y, min.Z), new XYZ(min.X, max.Y, min.Z) };
+            var loop = CurveLoop.Create(section.Select((p, i) => (Curve)Line.CreateBound(p, section[(i + 1) % section.Count])).ToList());
+            return new GeometryElement(new GeometryObject[] { GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { loop }, XYZ.BasisZ, max.Z - min.Z) });
+        }
+
+        /// <summary>The box Revit gives an element around its points.</summary>
+        internal static BoundingBoxXYZ Bounds(IEnumerable<XYZ> points) => new BoundingBoxXYZ
+        {
+            Min = new XYZ(points.Min(p => p.X), points.Min(p => p.Y), points.Min(p => p.Z)),
+            Max = new XYZ(points.Max(p => p.X), points.Max(p => p.Y), points.Max(p => p.Z)),
+        };
 
         private static T Segment<T>(T segment, FamilyInstance member) where T : ProfileSegment
         {

@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using BTLxXml;
+using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2;
+using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes;
+using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.CutOperations.CutClassesFromSchemas;
 using LanmeNo.CncUtils.ExportDestination.Model;
 using LanmeNo.CncWood;
 using LanmeNo.CncWood.BuisnessLogic.Export;
@@ -20,6 +23,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig.NamingRules;
 using Xunit;
 
 namespace LanmeNo.Tests.CncWood
@@ -30,8 +34,9 @@ namespace LanmeNo.Tests.CncWood
     /// what that window hands on (the default configuration, as Core.CheckConfigsForProjectInformation
     /// leaves it) and follows the exporter's steps from there on a framed wall of the stand-in. The file
     /// itself is written by PersistData through a folder creator whose warnings name WinForms, so the test
-    /// reads the BTLx job that PersistData would write.
+    /// reads the job that PersistData would write.
     /// </summary>
+    [Collection("Export model")]
     public class WallExportTests
     {
         internal static List<IParsedHost> Analyzed(DocumentContainer docH, HostType hostType, HostObject host)
@@ -45,6 +50,9 @@ namespace LanmeNo.Tests.CncWood
             var config = new FrameAnalyzerConfiguration(docH, true);
             ExportConfiguration.AssignDefaultProjectInfoForConfigIfEmpty(config.ExportConfig);
             Assert.True(config.ExportConfig.CheckIfProjectInformationAvailableAndParametersAreSetAndExist());
+            // The members' mark label rules as the marking configuration window saves them (MarkingConfigTreeWindowVM)
+            config.MarkingConfig.PlatesMarkingRules.MarkLabelNamingRule = new NamingRuleByParameter();
+            config.MarkingConfig.StudsMarkingRules.MarkLabelNamingRule = new NamingRuleByParameter();
 
             var collector = LayersMembersCollector.Create(docH).SetMaterial(StructuralMaterialType.Wood);
             List<ICncFrame> frames = new CncFrameCreatorByHostWithConfig(docH, CncFrameFactory.Create(docH, collector, hostType))
@@ -56,10 +64,35 @@ namespace LanmeNo.Tests.CncWood
             return frames.SelectMany(f => FrameCncExporterByConfigInHost.AnalyzeFrame(f, docH, hostType)).ToList();
         }
 
-        [Fact(Skip = "Stops at FrameCncExporterByConfigInHost.AnalyzeFrame: the wall's layered frame is built, but the host analyzer hands back no parsed frame (an exception it swallows; not yet followed)")]
+        /// <summary>The Hundegger BVX2 parts written for the host: its members as the saw cuts them.</summary>
+        internal static List<RectangularPart> Bvx2Parts(DocumentContainer docH, HostType hostType, HostObject host)
+        {
+            var parsed = Analyzed(docH, hostType, host);
+            Assert.NotEmpty(parsed);
+            var format = Assert.IsType<HundeggerBvx2Format>(CncFormatUtils.CreateMachineCncDataFormat(CncType.HundeggerBvx2, hostType, docH));
+            Assert.True(format.FormatDataForPersistance(parsed));
+            return Assert.Single(format.JobsForPersistance).Item2.Parts.Items.Cast<RectangularPart>().ToList();
+        }
+
+        [Fact]
+        public void A_framed_wall_is_written_for_the_hundegger_bvx2_as_its_plates_and_studs_cut_to_length()
+        {
+            using var saw = ExportModel.Saw(CncType.HundeggerBvx2);
+            var doc = ExportModel.Project();
+            var wall = ExportModel.FramedWall(doc).Wall;
+
+            var parts = Bvx2Parts(ExportModel.Container(doc), HostType.WallHost, wall);
+
+            // plates 10 ft, studs 8 ft less the two plates (2362.2 mm), all 45x145 laid as 0.5 x 0.125 ft
+            Assert.Equal(new[] { 2362.2, 2362.2, 2362.2, 3048, 3048 }, parts.Select(p => p.DimensionX).OrderBy(x => x));
+            Assert.All(parts, p => Assert.Equal((152.4, 38.1), (p.DimensionY, p.DimensionZ)));
+            Assert.All(parts, p => Assert.Equal(2, p.Operations.Items.OfType<SawCut212>().Count()));
+        }
+
+        [Fact(Skip = "Stops at CncHostFrameAnalyzer.AnalyzeFrame's first step: the BTLx analyzer's layer sorter (LayerSorterPliPlaBTL.SortLayers) names WinForms' MessageBoxIcon, which can't load here")]
         public void A_framed_wall_is_written_to_btlx_with_its_plates_and_studs_at_their_lengths()
         {
-            ExportModel.SawType(CncType.Btlx);
+            using var saw = ExportModel.Saw(CncType.Btlx);
             var doc = ExportModel.Project();
             var wall = ExportModel.FramedWall(doc).Wall;
             var docH = ExportModel.Container(doc);
