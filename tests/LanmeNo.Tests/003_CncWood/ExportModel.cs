@@ -124,14 +124,24 @@ namespace LanmeNo.Tests.CncWood
                 .Select(x => Member(doc, timber, new XYZ(x, 0, StudWidth), new XYZ(x, 0, 8 - StudWidth), XYZ.BasisY, StudWidth, StudDepth))
                 .ToList();
 
+            Store(wall, plates, studs, Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0)), Line.CreateBound(new XYZ(0, 0, 8), new XYZ(10, 0, 8)));
+            return (wall, plates, studs);
+        }
+
+        /// <summary>
+        /// The host's frame on its core layer: the plates on the bottom and top profile curves, the studs
+        /// (or joists) between them.
+        /// </summary>
+        private static void Store(HostObject host, List<FamilyInstance> plates, List<FamilyInstance> studs, Curve bottomCurve, Curve topCurve)
+        {
             // Stored as FramesToLayersAndPanelsPersistance stores a frame, less its default frame info:
             // that info's getters (and TotalFrameUtils.SaveLayerFramesToStringMap) go through 005's Serializer,
             // which names WinForms and so can't run here;
             // read back without it, the frame is a wood frame (ConfigurationType's first value).
             var bottom = new BottomLeftProfileSegmentGroup();
-            bottom.Segments.Add(Segment(new BottomProfileSegment(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0)), 0, FrameSide.Left), plates[0]));
+            bottom.Segments.Add(Segment(new BottomProfileSegment(bottomCurve, 0, FrameSide.Left), plates[0]));
             var top = new TopLeftProfileSegmentGroup();
-            top.Segments.Add(Segment(new TopProfileSegment(Line.CreateBound(new XYZ(0, 0, 8), new XYZ(10, 0, 8)), 0, FrameSide.Left), plates[1]));
+            top.Segments.Add(Segment(new TopProfileSegment(topCurve, 0, FrameSide.Left), plates[1]));
             var group = new VerticalFrameSegmentGroup(FrameSide.Left);
             foreach (var stud in studs)
             {
@@ -140,7 +150,7 @@ namespace LanmeNo.Tests.CncWood
                 group.Segments.Add(segment);
             }
 
-            var layer = new HostObjectLayerForConfig(doc, wall.GetCoreLayer(true, true));
+            var layer = new HostObjectLayerForConfig(host.Document, HostObjectProfileUtilities.GetAllLayers(host).First(l => l.IsInCoreBoundary));
             var map = new Dictionary<string, string>
             {
                 [layer.DicNames.BottomLeftProfileSegmentGroup] = Serializer.SerializeXml(bottom),
@@ -153,8 +163,78 @@ namespace LanmeNo.Tests.CncWood
             var schema = WallFrameDataPerisistance.GetOrCreateSchema();
             var entity = new Entity(schema);
             entity.Set<IDictionary<string, string>>(schema.GetField(WallFrameDataPerisistance.FieldName), map);
-            wall.SetEntity(entity);
-            return (wall, plates, studs);
+            host.SetEntity(entity);
+        }
+
+        /// <summary>
+        /// A floor 10 ft by 8 ft, its top at 0, one wood structure layer 0.5 ft thick, framed by rim
+        /// joists along its 10 ft edges and joists across at both ends and in the middle.
+        /// </summary>
+        internal static (Floor Floor, List<FamilyInstance> Rims, List<FamilyInstance> Joists) FramedFloor(Document doc)
+        {
+            var floorType = doc.AddElement(new FloorType { Name = "Timber joists" });
+            floorType.SetCompoundStructure(WoodLayer(doc));
+            var corners = new List<XYZ> { XYZ.Zero, new XYZ(10, 0, 0), new XYZ(10, 8, 0), new XYZ(0, 8, 0) };
+            var outline = CurveLoop.Create(corners.Select((p, i) => (Curve)Line.CreateBound(p, corners[(i + 1) % corners.Count])).ToList());
+            var floor = Floor.Create(doc, new List<CurveLoop> { outline }, floorType.Id, ElementId.InvalidElementId);
+            var (rims, joists) = FrameSlab(doc, floor, XYZ.Zero, XYZ.BasisY, XYZ.BasisZ);
+            return (floor, rims, joists);
+        }
+
+        /// <summary>
+        /// A roof 10 ft wide rising 8 ft along its slope of 30 degrees from its eave at 8 ft, one wood
+        /// structure layer 0.5 ft thick, framed by an eave and a ridge member and rafters up the slope at
+        /// both ends and in the middle.
+        /// </summary>
+        internal static (RoofBase Roof, List<FamilyInstance> EaveAndRidge, List<FamilyInstance> Rafters) FramedRoof(Document doc)
+        {
+            var roofType = doc.AddElement(new RoofType { Name = "Timber rafters" });
+            roofType.SetCompoundStructure(WoodLayer(doc));
+            var footprint = new CurveArray();
+            var roof = doc.Create.NewFootPrintRoof(footprint, null, roofType, out _);
+            double angle = System.Math.PI / 6;
+            var up = new XYZ(0, System.Math.Cos(angle), System.Math.Sin(angle));
+            var (eaveAndRidge, rafters) = FrameSlab(doc, roof, new XYZ(0, 0, 8), up, XYZ.BasisX.CrossProduct(up));
+            return (roof, eaveAndRidge, rafters);
+        }
+
+        private static CompoundStructure WoodLayer(Document doc) => CompoundStructure.CreateSimpleCompoundStructure(new List<CompoundStructureLayer>
+        {
+            new CompoundStructureLayer(StudDepth, MaterialFunctionAssignment.Structure, doc.AddElement(new Material { Name = "Timber" }).Id),
+        });
+
+        /// <summary>
+        /// The solid of a slab 10 ft along X and 8 ft along <paramref name="v"/> from <paramref name="origin"/>,
+        /// its top there and its wood layer below it against <paramref name="n"/>, framed by members along X at
+        /// both edges and across them at both ends and in the middle.
+        /// </summary>
+        private static (List<FamilyInstance> Edges, List<FamilyInstance> Across) FrameSlab(Document doc, HostObject host, XYZ origin, XYZ v, XYZ n)
+        {
+            XYZ u = XYZ.BasisX;
+            var corners = new List<XYZ> { origin, origin + u * 10, origin + u * 10 + v * 8, origin + v * 8 };
+            var below = corners.Select(p => p - n * StudDepth).ToList();
+            var loop = CurveLoop.Create(below.Select((p, i) => (Curve)Line.CreateBound(p, below[(i + 1) % below.Count])).ToList());
+            var solid = GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { loop }, n, StudDepth);
+            host.Geometry = new GeometryElement(new GeometryObject[] { solid });
+            // the faces Revit answers for the host's top and bottom
+            foreach (var (side, normal) in new[] { ("Top", n), ("Bottom", n.Negate()) })
+                HostObjectUtils.SetFaces(host, side, solid.Faces.Cast<Face>().OfType<PlanarFace>().Where(f => f.FaceNormal.IsAlmostEqualTo(normal))
+                    .Select(f => new Reference(host) { GeometryObject = f }).ToList<Reference>());
+            host.BoundingBox = Bounds(corners.Concat(corners.Select(p => p - n * StudDepth)));
+
+            var timber = Timber(doc, "45x145");
+            double h = StudWidth / 2;
+            XYZ mid = origin - n * (StudDepth / 2);
+            var edges = new List<FamilyInstance>
+            {
+                Member(doc, timber, mid + v * h, mid + v * h + u * 10, n, StudWidth, StudDepth),
+                Member(doc, timber, mid + v * (8 - h), mid + v * (8 - h) + u * 10, n, StudWidth, StudDepth),
+            };
+            var across = new[] { h, 5.0, 10 - h }
+                .Select(x => Member(doc, timber, mid + u * x + v * StudWidth, mid + u * x + v * (8 - StudWidth), n, StudWidth, StudDepth))
+                .ToList();
+            Store(host, edges, across, Line.CreateBound(origin, origin + u * 10), Line.CreateBound(origin + v * 8, origin + v * 8 + u * 10));
+            return (edges, across);
         }
 
         /// <summary>The solid of an axis-aligned box between two corners, as Revit gives a host's geometry.</summary>
