@@ -30,7 +30,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations.L
         public static LayerBoundaryCalculatorBase GetLayerBoundaryCalculator(HostType hostType, bool actualLayer = false)
         {
             if (hostType == HostType.BTLxFrame || hostType == HostType.DstvFrame ||
-                hostType == HostType.HsbFrame || hostType == HostType.Part)
+                hostType == HostType.HsbFrame || hostType == HostType.Part ||
+                hostType == HostType.StructuralPanel || hostType == HostType.StructuralFraming || hostType == HostType.Beam)
             {
                 return LayerBoundaryCalculatorDummy.Create();
             }
