@@ -85,6 +85,8 @@ namespace LanmeNo.Tests.CncWood
             {
                 Location = new LocationCurve(Line.CreateBound(start, end)),
                 Transform = placement,
+                FacingOrientation = placement.BasisY,
+                HandOrientation = placement.BasisX,
                 Geometry = model,
                 OriginalGeometry = model.GetTransformed(placement.Inverse),
                 StructuralType = StructuralType.Beam,

@@ -39,6 +39,18 @@ namespace LanmeNo.Tests.CncWood
     [Collection("Export model")]
     public class WallExportTests
     {
+        /// <summary>The default configuration as Core.CheckConfigsForProjectInformation leaves it.</summary>
+        internal static FrameAnalyzerConfiguration Config(DocumentContainer docH)
+        {
+            var config = new FrameAnalyzerConfiguration(docH, true);
+            ExportConfiguration.AssignDefaultProjectInfoForConfigIfEmpty(config.ExportConfig);
+            Assert.True(config.ExportConfig.CheckIfProjectInformationAvailableAndParametersAreSetAndExist());
+            // The members' mark label rules as the marking configuration window saves them (MarkingConfigTreeWindowVM)
+            config.MarkingConfig.PlatesMarkingRules.MarkLabelNamingRule = new NamingRuleByParameter();
+            config.MarkingConfig.StudsMarkingRules.MarkLabelNamingRule = new NamingRuleByParameter();
+            return config;
+        }
+
         internal static List<IParsedHost> Analyzed(DocumentContainer docH, HostType hostType, HostObject host)
         {
             GLOBAL_STATE.WPT = WallPlusType.Export;
@@ -47,13 +59,7 @@ namespace LanmeNo.Tests.CncWood
             var hosts = new List<WallAndFrames> { WallAndFrames.GetMainFrame(new FramingHost(host)) };
             Assert.NotNull(hosts[0]);
 
-            var config = new FrameAnalyzerConfiguration(docH, true);
-            ExportConfiguration.AssignDefaultProjectInfoForConfigIfEmpty(config.ExportConfig);
-            Assert.True(config.ExportConfig.CheckIfProjectInformationAvailableAndParametersAreSetAndExist());
-            // The members' mark label rules as the marking configuration window saves them (MarkingConfigTreeWindowVM)
-            config.MarkingConfig.PlatesMarkingRules.MarkLabelNamingRule = new NamingRuleByParameter();
-            config.MarkingConfig.StudsMarkingRules.MarkLabelNamingRule = new NamingRuleByParameter();
-
+            var config = Config(docH);
             var collector = LayersMembersCollector.Create(docH).SetMaterial(StructuralMaterialType.Wood);
             List<ICncFrame> frames = new CncFrameCreatorByHostWithConfig(docH, CncFrameFactory.Create(docH, collector, hostType))
                 .CreateLayeredFrame(hosts.Select(h => new WallAndFramesWithConfig(h, config)).ToList());
@@ -65,9 +71,12 @@ namespace LanmeNo.Tests.CncWood
         }
 
         /// <summary>The Hundegger BVX2 parts written for the host: its members as the saw cuts them.</summary>
-        internal static List<RectangularPart> Bvx2Parts(DocumentContainer docH, HostType hostType, HostObject host)
+        internal static List<RectangularPart> Bvx2Parts(DocumentContainer docH, HostType hostType, HostObject host) =>
+            Bvx2Parts(docH, hostType, Analyzed(docH, hostType, host));
+
+        /// <summary>The Hundegger BVX2 parts written for the analyzed frames.</summary>
+        internal static List<RectangularPart> Bvx2Parts(DocumentContainer docH, HostType hostType, List<IParsedHost> parsed)
         {
-            var parsed = Analyzed(docH, hostType, host);
             Assert.NotEmpty(parsed);
             var format = Assert.IsType<HundeggerBvx2Format>(CncFormatUtils.CreateMachineCncDataFormat(CncType.HundeggerBvx2, hostType, docH));
             Assert.True(format.FormatDataForPersistance(parsed));
