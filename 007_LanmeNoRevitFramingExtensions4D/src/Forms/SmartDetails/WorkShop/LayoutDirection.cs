@@ -3,7 +3,8 @@
  * Center), from the start, from the end, from both ends, at the host's gravity point, at the real
  * intersection found, or at the connected end or centre of a connection; after them the middles,
  * given points and the older set-out names that 008's layouter reads. None, at 0, is what an unset
- * value reads as.
+ * value reads as. The layouter's StartPoint, EndPoint, StartEndPoint and Middle are the rule's
+ * Start, End, StartEnd and ByGravityPoint under the names it reads.
  */
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
 {
@@ -18,12 +19,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
         RealIntersection,
         ConnectedEnd,
         ConnectionCenter,
-        Middle,
         DirectionMiddle,
         LineMiddle,
-        StartPoint,
-        EndPoint,
-        StartEndPoint,
         MUL,
         According_Start,
         According_End,
@@ -31,6 +28,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
         Side_Point,
         Axis,
         Bottom,
-        Right
+        Right,
+        StartPoint = Start,
+        EndPoint = End,
+        StartEndPoint = StartEnd,
+        Middle = ByGravityPoint
     }
 }
