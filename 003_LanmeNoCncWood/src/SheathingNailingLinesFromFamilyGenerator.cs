@@ -61,7 +61,7 @@ namespace LanmeNo.CncWood
         public static SheathingNailingLinesFromFamilyGenerator Create(DocumentContainer docH)
         {
             var result =new SheathingNailingLinesFromFamilyGenerator(docH);
-            result.SetSymbolName(docH.DisplayUnitSystem == DisplayUnit.IMPERIAL ? "M_Nail_Line" : "I_Nail_Line");
+            result.SetSymbolName(docH.DisplayUnitSystem == DisplayUnit.METRIC ? "M_Nail_Line" : "I_Nail_Line");
             return result;
         }
         private void SetSymbolName(string symbolName)
@@ -221,7 +221,7 @@ namespace LanmeNo.CncWood
                     {
                         var panelLayer = layer as IParsedPanelingLayer;
                         CurrentCncNailingConfiguration sheathingAppliedNailingConfig = panelLayer.SheathingNailing.AppliedCncNailingConfiguration;
-                        int nailingIndex = Convert.ToInt32(sheathingAppliedNailingConfig.NailingConfiguration.ConfigItems.Find(x => x.NailingOffsetType == NailingLineOffsetType.OutSide).GetValueForLayer(sheathingAppliedNailingConfig.SheathingLayerNumber));
+                        int nailingIndex = Convert.ToInt32(sheathingAppliedNailingConfig.NailingConfiguration.ConfigItems.Find(x => x.NailingOffsetType == NailingLineOffsetType.ToolIndex).GetValueForLayer(sheathingAppliedNailingConfig.SheathingLayerNumber));
 
                         foreach (var nail in panelLayer.SheathingNailing.NailCurves)
                         {

@@ -183,6 +183,7 @@ namespace Autodesk.Revit.Creation
             instance.StructuralType = structuralType;
             instance.Category = symbol.Category ?? symbol.Family?.FamilyCategory;
             instance.ChangeTypeId(symbol.Id);
+            foreach (Parameter parameter in symbol.Family?.InstanceParameters ?? new List<Parameter>()) instance.AddParameter(parameter.Copy());
             return _document.AddElement(instance);
         }
 

@@ -17,6 +17,9 @@ namespace Autodesk.Revit.DB
 
         public bool IsInPlace { get; set; }
 
+        /// <summary>Stand-in: the instance parameters the family file defines; each new instance gets its own copy of them.</summary>
+        public List<Parameter> InstanceParameters { get; } = new List<Parameter>();
+
         public ISet<ElementId> GetFamilySymbolIds() =>
             new HashSet<ElementId>(Document?.Elements.OfType<FamilySymbol>().Where(s => s.Family == this).Select(s => s.Id) ?? Enumerable.Empty<ElementId>());
     }
