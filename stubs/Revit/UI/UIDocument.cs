@@ -14,7 +14,10 @@ namespace Autodesk.Revit.UI
 
         public Document Document { get; }
 
-        public Autodesk.Revit.UI.Selection.Selection Selection { get; } = new Autodesk.Revit.UI.Selection.Selection();
+        // One selection a document, as in Revit, whichever UIDocument is made for it.
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Document, Autodesk.Revit.UI.Selection.Selection> _selections = new();
+
+        public Autodesk.Revit.UI.Selection.Selection Selection => _selections.GetValue(Document, _ => new Autodesk.Revit.UI.Selection.Selection());
 
         public View ActiveView
         {

@@ -203,7 +203,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
 
                             if (tmpWallObj != null)
                             {
-                                if (TotalFrameUtils.HasFrameInfo(tmpWall) && !tmpHostWalls.Any(x => x!=null && x.Id==tmpWallObj.Id))
+                                if (TotalFrameUtils.HasFrameInfo(tmpWallObj) && !tmpHostWalls.Any(x => x!=null && x.Id==tmpWallObj.Id))
                                 {
                                     tmpHostWalls.Add(tmpWallObj);
                                 }
