@@ -18,7 +18,7 @@ namespace LanmeNo.Tests.CncWood
     /// the test takes its steps from the selected beam on: the factory's frame of the beam with the default
     /// configuration, the saw's analyzer as AnalyzeFrames makes it, and the job PersistData writes.
     /// </summary>
-    [Collection("Export model")]
+    [Collection("Core saw type")]
     public class BeamExportTests
     {
         [Fact]

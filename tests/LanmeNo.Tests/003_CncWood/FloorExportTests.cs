@@ -11,7 +11,7 @@ namespace LanmeNo.Tests.CncWood
     /// FrameCncExporterByConfigInHost as the walls, with the floor host kind; the test follows its
     /// steps from the default configuration on a framed floor of the stand-in to the job PersistData writes.
     /// </summary>
-    [Collection("Export model")]
+    [Collection("Core saw type")]
     public class FloorExportTests
     {
         [Fact]

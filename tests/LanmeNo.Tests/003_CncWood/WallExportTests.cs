@@ -36,7 +36,7 @@ namespace LanmeNo.Tests.CncWood
     /// itself is written by PersistData through a folder creator whose warnings name WinForms, so the test
     /// reads the job that PersistData would write.
     /// </summary>
-    [Collection("Export model")]
+    [Collection("Core saw type")]
     public class WallExportTests
     {
         /// <summary>The default configuration as Core.CheckConfigsForProjectInformation leaves it.</summary>
@@ -96,24 +96,6 @@ namespace LanmeNo.Tests.CncWood
             Assert.Equal(new[] { 2362.2, 2362.2, 2362.2, 3048, 3048 }, parts.Select(p => p.DimensionX).OrderBy(x => x));
             Assert.All(parts, p => Assert.Equal((152.4, 38.1), (p.DimensionY, p.DimensionZ)));
             Assert.All(parts, p => Assert.Equal(2, p.Operations.Items.OfType<SawCut212>().Count()));
-        }
-
-        [Fact(Skip = "Stops at CncHostFrameAnalyzer.AnalyzeFrame's first step: the BTLx analyzer's layer sorter (LayerSorterPliPlaBTL.SortLayers) names WinForms' MessageBoxIcon, which can't load here")]
-        public void A_framed_wall_is_written_to_btlx_with_its_plates_and_studs_at_their_lengths()
-        {
-            using var saw = ExportModel.Saw(CncType.Btlx);
-            var doc = ExportModel.Project();
-            var wall = ExportModel.FramedWall(doc).Wall;
-            var docH = ExportModel.Container(doc);
-
-            var parsed = Analyzed(docH, HostType.WallHost, wall);
-            Assert.NotEmpty(parsed);
-            var format = Assert.IsType<BtlxFormat>(CncFormatUtils.CreateMachineCncDataFormat(CncType.Btlx, HostType.WallHost, docH));
-            Assert.True(format.FormatDataForPersistance(parsed));
-
-            var job = Assert.Single(format.JobsForPersistance);
-            var lengths = job.Project.Parts.Part.Select(p => System.Math.Round(p.Length)).OrderBy(l => l).ToList();
-            Assert.Equal(new double[] { 2362, 2362, 2362, 3048, 3048 }, lengths);
         }
     }
 }
