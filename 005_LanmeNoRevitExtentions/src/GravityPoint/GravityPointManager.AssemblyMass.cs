@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using LanmeNo.Geometry;
 
 namespace LanmeNo.Revit.Extentions.GravityPoint
 {
@@ -40,15 +41,10 @@ namespace LanmeNo.Revit.Extentions.GravityPoint
             double total = 0;
             foreach (Element element in counted)
             {
-                Tuple<XYZ, double> mass = GetCenterOfMass(element, out GravityPointMissinCommponent? missing);
+                Tuple<XYZ, double> mass = GetCenterOfMass(element, SolidUtilities.GetSolids(element), out GravityPointMissinCommponent? missing, out string materialName);
                 if (mass == null)
                 {
-                    var text = new GravityPointErroLogItemTextData();
-                    if (missing == GravityPointMissinCommponent.UnitWeight)
-                    {
-                        text.MaterialName = document.GetElement(element.GetMaterialIds(false).FirstOrDefault() ?? ElementId.InvalidElementId)?.Name ?? string.Empty;
-                    }
-                    failed.Item2.Add(Tuple.Create(element.Id, element, missing.Value, text));
+                    failed.Item2.Add(Tuple.Create(element.Id, element, missing.Value, new GravityPointErroLogItemTextData { MaterialName = materialName }));
                     continue;
                 }
                 if (setMembersMass)
