@@ -5,6 +5,6 @@ namespace LanmeNo.WorkshopDrawings.TextNote
 {
     public class MainTextNoteSettings
     {
-        public TextNoteGeneralSettingsBase TextNoteSettings { get; set; } = new TextNoteGeneralSettingsBase();
+        public TextNoteGeneralSettings TextNoteSettings { get; set; } = new TextNoteGeneralSettings();
     }
 }

@@ -15,7 +15,6 @@ using Prism.Events;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using static LanmeNo.CommonControls.UI.TreeConfiguration.TreeModalConfig;
 using static LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Factories.TreeViewFactories.TreeViewTabProviderFactory;
 using MeasureConfigurationWrapper = LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers.MeasureConfigurationWrapper;
 
