@@ -12,6 +12,7 @@ using LanmeNo.ProgressBar;
 using LanmeNo.Revit.Extentions.InsertElements;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Geometry.Extensions;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Dimensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Merge;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Sheathing;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify;

@@ -435,7 +435,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies
                     initialSettings.IncludeTRotatedElement = true;
                     frameVerticals.AddRange(splitByFrame.Frame.GetVerticalLinesAndBeams(
                         this.dld, initialSettings,
-                        fetchBeamSettings, addRemovedFromOpenings: true));
+                        fetchBeamSettings, includeMiddleStuds: true));
                 }
 
                 var resultBeams = frameVerticals.FindAll(x => x.SegmentBeam != null

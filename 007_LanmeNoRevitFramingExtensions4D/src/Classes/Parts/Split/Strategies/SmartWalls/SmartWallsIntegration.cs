@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
 
-public class SmartWallsIntegration
+public partial class SmartWallsIntegration
 {
     private readonly Document _doc;
     private readonly Func<SheathingOpeningType, Dictionary<SheathingOpeningType, SheathingOpeningLayerSettings>, double, string, OpeningWidthSettings>
