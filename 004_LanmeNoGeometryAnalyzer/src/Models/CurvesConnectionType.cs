@@ -8,5 +8,6 @@ public enum CurvesConnectionType
     None =0,
     AreEqual = 1,
     Common = 2,
-    Colinear = 3
+    Colinear = 3,
+    Main = 4
 }

@@ -423,7 +423,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Roof.HipValley
 
         public Result PromptToConfigureHipValley()
         {
-            TMainWindow2ipValleyVmShower.ShowForm(_uiApp);
+            TMainWindow2HipValleyVmShower.ShowForm(_uiApp);
 
             return Result.Succeeded;
         }
