@@ -57,6 +57,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Roof.HipValley
 
         private static HipValleyConfigVm GetDefaultConfig(FrameLayerType frameLayerFilter)
         {
+            // the repository of every layer gets a default for the frame layer
+            if (frameLayerFilter == FrameLayerType.All)
+            {
+                frameLayerFilter = FrameLayerType.Frame;
+            }
+
             return new HipValleyConfigVm
             {
                 ConfigurationName = "Default Configuration " + frameLayerFilter,

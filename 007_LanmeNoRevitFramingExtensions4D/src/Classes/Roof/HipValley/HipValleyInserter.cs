@@ -128,7 +128,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Roof.HipValley
                 inserted.Add(new RoofBeamMInserted(beam, instance));
             }
 
-            insertedData.Persist(_doc, stored?.StorageAndEntity.DataStorage);
+            if (stored != null || insertedData.InsertedHipValleyBeams.Any())
+            {
+                insertedData.Persist(_doc, stored?.StorageAndEntity.DataStorage);
+            }
 
             if (regenerate)
             {
