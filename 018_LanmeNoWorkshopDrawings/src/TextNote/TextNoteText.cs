@@ -4,7 +4,7 @@
  */
 namespace LanmeNo.WorkshopDrawings.TextNote
 {
-    public class TextNoteText
+    public partial class TextNoteText
     {
     }
 }

@@ -55,7 +55,7 @@ namespace LanmeNo.Tests.FramingDimensioning
         {
             var rule = new MeasureRule();
 
-            Assert.Equal(Enum.GetValues(typeof(ElementViewType)).Cast<ElementViewType>(), rule.MeasureDetails.Select(d => d.ViewType));
+            Assert.Equal(Enum.GetValues(typeof(ElementViewType)).Cast<ElementViewType>().Where(v => v <= ElementViewType.NearestElement), rule.MeasureDetails.Select(d => d.ViewType));
             Assert.Equal(ElementViewType.NearestElement, rule.MeasureNearDetails.ViewType);
             var diagonal = rule.MeasureDetails.Single(d => d.ViewType == ElementViewType.Diagonal);
             Assert.Equal(MeasureSide.Left | MeasureSide.Right, diagonal.DiagonalAcrossDetails.MeasurementsSide);

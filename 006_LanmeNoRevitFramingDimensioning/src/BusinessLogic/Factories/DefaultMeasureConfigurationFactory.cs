@@ -9,7 +9,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories
     /// the category whose parameters a rule's filters offer when the rule has no category of its
     /// own.
     /// </summary>
-    public static class DefaultMeasureConfigurationFactory
+    public static partial class DefaultMeasureConfigurationFactory
     {
         public static readonly IReadOnlyList<BuiltInCategory> SmartDimensionsFamilyInstaceCategories = new[]
         {
@@ -30,7 +30,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories
         /// columns (4), generic models for face based (1, 11), hosted (3) and point based (2)
         /// details, and structural framing otherwise.
         /// </summary>
-        public static long GetCategoryForParametersWhenCategoryInvalid(MeasureRule rule)
+        public static long GetCategoryForParametersWhenCategoryInvalid(IRuleTaggingMeasure rule)
         {
             if (rule.Category != -1L)
             {

@@ -29,5 +29,14 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations
         WallCoreExterior = 65536,
         WallCoreInterior = 131072,
         WallCoreCenterline = 262144,
+        Closest = 524288,
+        Top = 1048576,
+        Desired_Preview = 2097152,
+        Desired_Full = 4194304,
+        Top_Preview = 8388608,
+        Bottom_Preview = 16777216,
+        Top_Full = 33554432,
+        Location_LineOfElement = 67108864,
+        Reference_Planes = 134217728,
     }
 }

@@ -12,5 +12,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations
         ByMeasure,
         BottomByMeasure,
         TopByMeasure,
+        Up,
+        Down,
     }
 }

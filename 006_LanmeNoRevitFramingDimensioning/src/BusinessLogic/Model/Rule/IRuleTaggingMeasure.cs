@@ -3,7 +3,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
     /// <summary>
     /// A rule shown as a tab: its displayed name and the category or group it is for.
     /// </summary>
-    public interface IRuleTaggingMeasure
+    public partial interface IRuleTaggingMeasure
     {
         string DisplayName { get; set; }
 

@@ -60,12 +60,13 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
         #region Constructors
 
         /// <summary>
-        /// Builds a rule with one MeasureDetails per ElementViewType value. XmlSerializer also
+        /// Builds a rule with one MeasureDetails per element position in the view (Horizontal to
+        /// NearestElement; the plan, 3D and elevation view types after them get no tab). XmlSerializer also
         /// needs this parameterless constructor, and a saved MeasureDetails array replaces the
         /// generated one on load.
         /// </summary>
         public MeasureRule()
-            : this(System.Enum.GetValues(typeof(ElementViewType)).Cast<ElementViewType>()) { }
+            : this(System.Enum.GetValues(typeof(ElementViewType)).Cast<ElementViewType>().Where(v => v <= ElementViewType.NearestElement)) { }
 
         private string _displayName = "";
         /// <summary>

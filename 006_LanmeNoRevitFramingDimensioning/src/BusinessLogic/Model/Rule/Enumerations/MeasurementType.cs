@@ -10,5 +10,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumeration
         Vertical,
         Diagonal,
         DiagonalAcross,
+        Face,
+        CoverOfSection,
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LanmeNo.Common.ConstantsTaggingMeasure.DefaultValues;
 using LanmeNo.Common.Model;
 using LanmeNo.Common.ValueProviders.Interfaces;
 using LanmeNo.Repository.Repositories.Interfaces;
@@ -7,7 +6,6 @@ using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
-using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.Model;
 using LanmeNo.Revit.FramingDimensioning.UI.ModelWrappers;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers;
 using LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Base;
