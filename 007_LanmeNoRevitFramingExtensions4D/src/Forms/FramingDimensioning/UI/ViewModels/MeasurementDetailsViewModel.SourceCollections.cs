@@ -53,7 +53,7 @@ public partial class MeasurementDetailsViewModel
         var provider = new MeasureSidesProviderNoModelLinesForNotFamilyInstanceByRule(
             new Dictionary<long, MeasureSide[]>
             {
-                { (long)BuiltInCategory.OST_Rebar, new[] { MeasureSide.RebarCenter, MeasureSide.Left, MeasureSide.Right, MeasureSide.Location_LineOfElement } },
+                { (long)BuiltInCategory.OST_Rebar, new[] { MeasureSide.RebarCenter, MeasureSide.Left, MeasureSide.Right } },
             },
             MeasureSide.Left,
             MeasureSide.Right,
