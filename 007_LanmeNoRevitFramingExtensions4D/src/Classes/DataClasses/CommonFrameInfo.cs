@@ -27,7 +27,7 @@ using SpacingType = LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Defaul
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 
-public class CommonFrameInfo
+public partial class CommonFrameInfo
 {
 
       #region Properties

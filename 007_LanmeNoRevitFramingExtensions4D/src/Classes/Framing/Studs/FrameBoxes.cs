@@ -18,7 +18,7 @@ using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs
 {
-    public class FrameBoxes
+    public partial class FrameBoxes
     {
         /// <summary>
         /// Every list starts empty, so a consumer of a partly built instance sees empty lists

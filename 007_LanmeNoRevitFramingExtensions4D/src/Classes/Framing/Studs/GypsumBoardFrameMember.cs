@@ -4,7 +4,7 @@
  */
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs
 {
-    public class GypsumBoardFrameMember
+    public partial class GypsumBoardFrameMember
     {
         public bool IsBlockingTjoinBox { get; set; }
         public bool IsOpeningBlock { get; set; }

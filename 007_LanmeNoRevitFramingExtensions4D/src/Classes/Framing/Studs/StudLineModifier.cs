@@ -23,6 +23,8 @@ using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs
 {
+    using Utilities = LanmeNo.Revit.FramingDimensioning.Utils.Utilities;
+
     public static class StudLineModifier
     {
          /// <summary>

@@ -18,7 +18,7 @@ using System.Linq;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T
 {
-    public class TJoinManager
+    public partial class TJoinManager
     {
         #region Private Fields
 

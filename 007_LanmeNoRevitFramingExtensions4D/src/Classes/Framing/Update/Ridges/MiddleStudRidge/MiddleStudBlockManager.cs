@@ -5,6 +5,6 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges.MiddleStudRidge;
 
-public class MiddleStudBlockManager {
+public partial class MiddleStudBlockManager {
 	public		VerticalFrameSegment	Segment		{ get; set; }
 }
