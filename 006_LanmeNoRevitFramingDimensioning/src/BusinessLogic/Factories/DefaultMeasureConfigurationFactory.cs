@@ -9,7 +9,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories
     /// the category whose parameters a rule's filters offer when the rule has no category of its
     /// own.
     /// </summary>
-    public static class DefaultMeasureConfigurationFactory
+    public static partial class DefaultMeasureConfigurationFactory
     {
         public static readonly IReadOnlyList<BuiltInCategory> SmartDimensionsFamilyInstaceCategories = new[]
         {

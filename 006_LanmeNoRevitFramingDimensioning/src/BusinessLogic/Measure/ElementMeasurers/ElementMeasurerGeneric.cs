@@ -19,7 +19,7 @@ using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 
 namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasurers
 {
-    public class ElementMeasurerGeneric
+    public partial class ElementMeasurerGeneric
     {
         private readonly UIDocument _uiDoc;
         private readonly IProvider<View> _viewProvider;
