@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
 {
-    public class SheetingTrimmingConfig
+    public partial class SheetingTrimmingConfig
     {
         public List<SheetingTrimmingConfigItem> ConfigItems { get; set; } = new List<SheetingTrimmingConfigItem>();
 

@@ -135,8 +135,7 @@ public class StudSplitUiService
                 }
 
                 if (FramingUpdater.GetUpdaterForFrame(allSelectedStudsWithFramePairs.FirstOrDefault().FrameHost, _frame)
-                    .UpdateFrame(_frame,
-                        performPlateSplit: true)) return Result.Cancelled;
+                    .UpdateFrame(_frame, true)) return Result.Cancelled;
 
                 return Result.Succeeded;
             }
@@ -184,9 +183,7 @@ public class StudSplitUiService
 
                 if (actuallyModifyingSplits)
                     if (FramingUpdater.GetUpdaterForFrame(selectedSplitedStudWithFramePair.FrameHost, _frame)
-                        .UpdateFrame(_frame,
-                            performPlateSplit: true)
-                       )
+                        .UpdateFrame(_frame, true))
                         return Result.Cancelled;
             }
         }

@@ -139,7 +139,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs.Cnc
 
                 // A fresh Uid keeps the copy distinct from its source item.
                 clone.Uid = Guid.NewGuid().ToString();
-                clone.ValidForLayers.InverseUtilizedLayers();
+                clone.ValidForLayers.InverseUtilization();
 
                 // The item joins the configuration before its tab is made, so both lists gain
                 // their entry at the end.
