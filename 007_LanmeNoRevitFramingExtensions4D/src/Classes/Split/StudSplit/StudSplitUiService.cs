@@ -154,7 +154,7 @@ public class StudSplitUiService
     {
         var alSelectedSplittedStudInUi =
             WallStudSelectionManager.GetSelectedStudsWithFramePairs(_uiDoc,
-                selectionFilter:
+                studFilter:
                 new SplitedStudSelectionFilter(new StudSelectionFilter()),
                 FramingLocalizationUtils.GetString("messageSelectStud"), throwExceptionIfNothingSelected: false);
 
