@@ -1,4 +1,4 @@
-// Stands in for Revit's Autodesk.Revit.DB.BuiltInCategory: the names the parts use; the numbers are the stand-in's own (negative, as built-in ids are), but for those the parts compare as numbers (framing, columns, connections, center lines, project information, doors, windows).
+// Stands in for Revit's Autodesk.Revit.DB.BuiltInCategory: the names the parts use; the numbers are the stand-in's own (negative, as built-in ids are), but for those the parts compare as numbers (framing, columns, connections, center lines, project information, doors, windows, trusses).
 namespace Autodesk.Revit.DB
 {
     public enum BuiltInCategory
@@ -129,7 +129,7 @@ namespace Autodesk.Revit.DB
         OST_TitleBlocks = -2000123,
         OST_Topography = -2000124,
         OST_Toposolid = -2000125,
-        OST_Truss = -2000126,
+        OST_Truss = -2009600,
         OST_Viewers = -2000127,
         OST_Viewports = -2000128,
         OST_Views = -2000129,

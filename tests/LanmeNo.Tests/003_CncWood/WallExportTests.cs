@@ -51,7 +51,8 @@ namespace LanmeNo.Tests.CncWood
             return config;
         }
 
-        internal static List<IParsedHost> Analyzed(DocumentContainer docH, HostType hostType, HostObject host)
+        /// <param name="choose">what the configuration window's user chose (the layers to export ...), if anything</param>
+        internal static List<IParsedHost> Analyzed(DocumentContainer docH, HostType hostType, HostObject host, System.Action<FrameAnalyzerConfiguration> choose = null)
         {
             GLOBAL_STATE.WPT = WallPlusType.Export;
             GLOBAL_STATE.InitFrameHostType(hostType);
@@ -60,6 +61,7 @@ namespace LanmeNo.Tests.CncWood
             Assert.NotNull(hosts[0]);
 
             var config = Config(docH);
+            choose?.Invoke(config);
             var collector = LayersMembersCollector.Create(docH).SetMaterial(StructuralMaterialType.Wood);
             List<ICncFrame> frames = new CncFrameCreatorByHostWithConfig(docH, CncFrameFactory.Create(docH, collector, hostType))
                 .CreateLayeredFrame(hosts.Select(h => new WallAndFramesWithConfig(h, config)).ToList());

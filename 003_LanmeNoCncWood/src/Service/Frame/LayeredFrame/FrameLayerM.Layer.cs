@@ -33,9 +33,12 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame
 
         public Plane PE { get; set; }
 
-        public Plane InternalFromCoreP { get; set; }
+        private Plane _internalFromCoreP, _externalFromCoreP;
 
-        public Plane ExternalFromCoreP { get; set; }
+        // A host's layers get these ordered from PI and PE (DefineInnerOuterPlanes); an element frame's layer (a truss's) has PI and PE alone
+        public Plane InternalFromCoreP { get => _internalFromCoreP ?? PI; set => _internalFromCoreP = value; }
+
+        public Plane ExternalFromCoreP { get => _externalFromCoreP ?? PE; set => _externalFromCoreP = value; }
 
         public Plane CurvesParsingPlane { get; set; }
 

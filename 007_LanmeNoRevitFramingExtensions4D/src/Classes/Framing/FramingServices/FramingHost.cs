@@ -49,7 +49,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
             {
                 if (_fv == null)
                 {
-                    _fv = new FrameVectors(ParentHost);
+                    // A truss is no host object: its frame stands in its plane, left to right along its location line, bottom to top up
+                    _fv = DirectFrameHost is Autodesk.Revit.DB.Structure.Truss
+                        ? FrameVectors.Create(VectorUtils.CalculateFacingOrientation(DirectFrameHost), DirectFrameHost.GetVectorOfElementLocationLine(), XYZ.BasisZ)
+                        : new FrameVectors(ParentHost);
                 }
                 return _fv;
             }

@@ -1,6 +1,6 @@
 /*
  * Picks the bounding-faces parser for an element by its category's numeric id; an element of
- * another category gets none.
+ * another category gets the structural framing one's.
  */
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
@@ -21,7 +21,8 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.B
         public IBoundingFacesParser Provide(Element item)
         {
             long? categoryId = item?.Category?.Id?.Value;
-            return categoryId.HasValue && _parsersByCategoryId.TryGetValue(categoryId.Value, out IBoundingFacesParser parser) ? parser : null;
+            // PartParser parses a part's faces with what it gets here: an element of another category (a part) gets the framing one's
+            return categoryId.HasValue && _parsersByCategoryId.TryGetValue(categoryId.Value, out IBoundingFacesParser parser) ? parser : _parsersByCategoryId.GetValueOrDefault(-2001320);
         }
     }
 }
