@@ -294,7 +294,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Parts
             catch { }
         }
 
-        public static List<LayerWithLayerLinkInfoAndParts> GetSheathingPartsWithLinkInfo(FramingHost frameHost, bool takeNonSheathingLayersIfHasSheathingConfig = false)
+        public static List<LayerWithLayerLinkInfoAndParts> GetSheathingPartsWithLinkInfo(FramingHost frameHost, bool takeNonSheathingLayersIfHasSheathingConfig = false, bool checkIfPartsAreSplitted = false)
         {
             List<LayerWithLayerLinkInfoAndParts> layersWithParts = new List<LayerWithLayerLinkInfoAndParts>();
             try
@@ -303,7 +303,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Parts
                 List<LayerAndLayersLinkInfo> sheathingLayers = FrameAssemblyUtilities.GetSheetingLayersTogetherWithLinkInfo(frameHost, null, takeNonSheathingLayersIfHasSheathingConfig);
                 List<Tuple<CompoundStructureLayerInfo, List<Part>>> layersAndParts = GetLayersWithPartsBinding(frameHost);
                 layersWithParts = AssignPartsToLayersWithConfig(sheathingLayers, layersAndParts);
-
+                if (checkIfPartsAreSplitted)
+                    layersWithParts.RemoveAll(x => !x.Parts.Any(p => p.GetPartsMostParentPart().IsPartSplit()));
             }
             catch { }
 

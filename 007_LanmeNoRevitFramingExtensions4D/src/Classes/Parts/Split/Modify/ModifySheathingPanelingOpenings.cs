@@ -7,7 +7,7 @@ using System.Linq;
 #region Autodesk
 
 using LanmeNo.ProgressBar;
-using LanmeNo.Revit.FramingDimensioning.Dimensions.PartsSplit.Modify;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.AdditionalOpeningUpdaters;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
