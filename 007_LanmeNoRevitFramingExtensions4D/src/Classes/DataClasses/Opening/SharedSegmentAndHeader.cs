@@ -3,6 +3,7 @@
  * joined opening) with its top support header, and the offsets from the opening's top at which
  * trimmers meet it: under it, or above it where they pass through it.
  */
+using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
@@ -38,6 +39,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
 
         public OpeningHeaderSettings TopSupportHeaderSettings { get; set; }
 
+        [XmlIgnore]
         public IFamilySymbolAndDimensionDataProvider FamilySymbolAndDimensionProvider { get; set; }
 
         /// <summary>Takes the header and top support header settings of an opening configuration.</summary>

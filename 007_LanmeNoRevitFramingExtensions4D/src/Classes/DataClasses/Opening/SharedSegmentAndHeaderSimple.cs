@@ -6,6 +6,7 @@
  */
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
@@ -38,8 +39,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
 
         public OpeningHeaderSettings HeaderSettings { get; set; }
 
+        [XmlIgnore]
         public Document Doc { get; set; }
 
+        [XmlIgnore]
         public FrameVectorBase Fv { get; set; }
 
         public double CurrentLayerWidth { get; set; }

@@ -5,6 +5,7 @@
  */
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using LanmeNo.GeometryAnalyzer.ValueObjects;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
@@ -51,12 +52,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
 
         public OpeningSillSettings SillSettings { get; set; }
 
+        [XmlIgnore]
         public Document Doc { get; set; }
 
+        [XmlIgnore]
         public FrameVectorBase Fv { get; set; }
 
         public double CurrentLayerWidth { get; set; }
 
+        [XmlIgnore]
         public IFamilySymbolAndDimensionDataProvider FamilySymbolAndDimensionProvider { get; set; }
 
         public void SetSillSettings(DefaultOpeningFrameInfoBase settings)

@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
+using LanmeNo.CncWood.BuisnessLogic.Frame.MembersCollection;
+using LanmeNo.CncWood.Service.Frame;
+using LanmeNo.CncWood.Service.Frame.CncFrameCreator;
+using LanmeNo.CncWood.Service.Frame.LayeredFrame;
+using LanmeNo.CompoundStructureExtensions.Utilities;
+using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
+using LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
+using LanmeNo.Revit.FramingExtensions4D;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
+using LanmeNo.Revit.FramingExtensions4D.Frame;
+using LanmeNo.Tests.CncWood;
+using LanmeNo.Utilities.SerializationUtils;
+using Xunit;
+
+namespace LanmeNo.Tests.FramingExtensions4D
+{
+    /// <summary>
+    /// J2: a wall's stored frame read into 007's frame model as the wall export collects its layer
+    /// (LayersMembersCollector over the TotalFrame): which members are its bottom and top plates, and the
+    /// members of a framed opening, whose header is nailed with the sheathing.
+    /// </summary>
+    [Collection("Core saw type")]
+    public class WallFrameModelTests
+    {
+        /// <summary>An opening from x = 3 to 7 ft framed by a king stud on each side and a header at 6 ft, stored with the wall's frame.</summary>
+        private static (List<FamilyInstance> Kings, FamilyInstance Header) FrameOpening(Document doc, Wall wall)
+        {
+            var timber = ExportModel.Timber(doc, "45x145");
+            double w = ExportModel.StudWidth, d = ExportModel.StudDepth;
+            FamilyInstance Member(XYZ start, XYZ end) => ExportModel.Member(doc, timber, start, end, XYZ.BasisY, w, d);
+            VerticalFrameSegment Segment(FamilyInstance beam)
+            {
+                var segment = new VerticalFrameSegment { ProfileCurve = new ProfileCurve((beam.Location as LocationCurve).Curve) };
+                segment.ProfileCurve.FramingBeamsMngr.FramingBeams.Add(new FramingBeam(beam));
+                return segment;
+            }
+
+            var kings = new List<FamilyInstance> { Member(new XYZ(3, 0, w), new XYZ(3, 0, 8 - w)), Member(new XYZ(7, 0, w), new XYZ(7, 0, 8 - w)) };
+            var header = Member(new XYZ(3, 0, 6), new XYZ(7, 0, 6));
+            var opening = new FrameOpening
+            {
+                OpeningInfo = new FrameOpeningInfo { OpeningUID = "window-1" },
+                KingStudsManager = new KingStudManager(),
+                OpeningHeader = new OpeningHeader((Line)(header.Location as LocationCurve).Curve),
+            };
+            opening.KingStudsManager.LeftStuds.Segments.Add(Segment(kings[0]));
+            opening.KingStudsManager.RightStuds.Segments.Add(Segment(kings[1]));
+            opening.OpeningHeader.TopSegment.ProfileCurve.FramingBeamsMngr.FramingBeams.Add(new FramingBeam(header));
+
+            var layer = new HostObjectLayerForConfig(doc, HostObjectProfileUtilities.GetAllLayers(wall).First(l => l.IsInCoreBoundary));
+            var schema = WallFrameDataPerisistance.GetOrCreateSchema();
+            var entity = wall.GetEntity(schema);
+            var map = new Dictionary<string, string>(entity.Get<IDictionary<string, string>>(schema.GetField(WallFrameDataPerisistance.FieldName)))
+            {
+                [layer.DicNames.FrameOpenings] = Serializer.SerializeXml(new List<FrameOpening> { opening }),
+            };
+            entity.Set<IDictionary<string, string>>(schema.GetField(WallFrameDataPerisistance.FieldName), map);
+            wall.SetEntity(entity);
+            return (kings, header);
+        }
+
+        [Fact]
+        public void The_wall_export_takes_the_plates_from_the_frame_profile_and_an_opening_as_one_module_with_its_header()
+        {
+            var doc = ExportModel.Project();
+            var (wall, plates, studs) = ExportModel.FramedWall(doc);
+            var (kings, header) = FrameOpening(doc, wall);
+            var docH = ExportModel.Container(doc);
+            GLOBAL_STATE.WPT = WallPlusType.Export;
+            GLOBAL_STATE.InitFrameHostType(HostType.WallHost);
+
+            var host = WallAndFrames.GetMainFrame(new FramingHost(wall));
+            var collector = LayersMembersCollector.Create(docH).SetMaterial(StructuralMaterialType.Wood);
+            var frame = Assert.Single(new CncFrameCreatorByHostWithConfig(docH, CncFrameFactory.Create(docH, collector, HostType.WallHost))
+                .CreateLayeredFrame(new List<WallAndFramesWithConfig> { new WallAndFramesWithConfig(host, WallExportTests.Config(docH)) }));
+            FrameLayerM layer = frame.GetLayers().Single(l => l.LayerElements.Any(e => e.Id == plates[0].Id));
+
+            Assert.True(layer.IsBottomPlate(plates[0]));
+            Assert.True(layer.IsTopPlate(plates[1]));
+            Assert.All(studs.Concat(kings).Append(header), m => Assert.False(layer.IsTopPlate(m) || layer.IsBottomPlate(m)));
+            Assert.Equal(new[] { plates[1].Id }, layer.TopPlates.Select(p => p.Id));
+
+            var module = Assert.Single(layer.GetLayerFrameOpeningModules());
+            Assert.Equal("window-1", module.UID);
+            Assert.Equal(kings.Append(header).Select(m => m.Id).OrderBy(id => id.Value), module.Members.Select(m => m.Id).OrderBy(id => id.Value));
+            Assert.Equal(new[] { header.Id }, layer.OpeningHeadersForNailing.Select(h => h.Id));
+        }
+    }
+}
