@@ -55,16 +55,38 @@ namespace LanmeNo.Tests.FramingExtensions4D
             opening.KingStudsManager.RightStuds.Segments.Add(Segment(kings[1]));
             opening.OpeningHeader.TopSegment.ProfileCurve.FramingBeamsMngr.FramingBeams.Add(new FramingBeam(header));
 
+            Store(doc, wall, names => names.FrameOpenings, new List<FrameOpening> { opening });
+            return (kings, header);
+        }
+
+        /// <summary>Adds a piece to the frame stored on the wall, under the key the layer's names give it.</summary>
+        private static void Store<T>(Document doc, Wall wall, System.Func<HostObjectLayerDictionaryNames, string> key, T piece)
+        {
             var layer = new HostObjectLayerForConfig(doc, HostObjectProfileUtilities.GetAllLayers(wall).First(l => l.IsInCoreBoundary));
             var schema = WallFrameDataPerisistance.GetOrCreateSchema();
             var entity = wall.GetEntity(schema);
             var map = new Dictionary<string, string>(entity.Get<IDictionary<string, string>>(schema.GetField(WallFrameDataPerisistance.FieldName)))
             {
-                [layer.DicNames.FrameOpenings] = Serializer.SerializeXml(new List<FrameOpening> { opening }),
+                [key(layer.DicNames)] = Serializer.SerializeXml(piece),
             };
             entity.Set<IDictionary<string, string>>(schema.GetField(WallFrameDataPerisistance.FieldName), map);
             wall.SetEntity(entity);
-            return (kings, header);
+        }
+
+        /// <summary>The wall's layer as the wall export collects it, turned 90 degrees clockwise or not.</summary>
+        private static FrameLayerM ExportedLayer(Document doc, Wall wall, FamilyInstance member, bool rotated90Clockwise)
+        {
+            var docH = ExportModel.Container(doc);
+            GLOBAL_STATE.WPT = WallPlusType.Export;
+            GLOBAL_STATE.InitFrameHostType(HostType.WallHost);
+            var config = WallExportTests.Config(docH);
+            config.ExportConfig.FrameElementsConfig.ExportRotated90Clocwise = rotated90Clockwise;
+
+            var host = WallAndFrames.GetMainFrame(new FramingHost(wall));
+            var collector = LayersMembersCollector.Create(docH).SetMaterial(StructuralMaterialType.Wood);
+            var frame = Assert.Single(new CncFrameCreatorByHostWithConfig(docH, CncFrameFactory.Create(docH, collector, HostType.WallHost))
+                .CreateLayeredFrame(new List<WallAndFramesWithConfig> { new WallAndFramesWithConfig(host, config) }));
+            return frame.GetLayers().Single(l => l.LayerElements.Any(e => e.Id == member.Id));
         }
 
         [Fact]
@@ -73,15 +95,7 @@ namespace LanmeNo.Tests.FramingExtensions4D
             var doc = ExportModel.Project();
             var (wall, plates, studs) = ExportModel.FramedWall(doc);
             var (kings, header) = FrameOpening(doc, wall);
-            var docH = ExportModel.Container(doc);
-            GLOBAL_STATE.WPT = WallPlusType.Export;
-            GLOBAL_STATE.InitFrameHostType(HostType.WallHost);
-
-            var host = WallAndFrames.GetMainFrame(new FramingHost(wall));
-            var collector = LayersMembersCollector.Create(docH).SetMaterial(StructuralMaterialType.Wood);
-            var frame = Assert.Single(new CncFrameCreatorByHostWithConfig(docH, CncFrameFactory.Create(docH, collector, HostType.WallHost))
-                .CreateLayeredFrame(new List<WallAndFramesWithConfig> { new WallAndFramesWithConfig(host, WallExportTests.Config(docH)) }));
-            FrameLayerM layer = frame.GetLayers().Single(l => l.LayerElements.Any(e => e.Id == plates[0].Id));
+            FrameLayerM layer = ExportedLayer(doc, wall, plates[0], false);
 
             Assert.True(layer.IsBottomPlate(plates[0]));
             Assert.True(layer.IsTopPlate(plates[1]));
@@ -92,6 +106,30 @@ namespace LanmeNo.Tests.FramingExtensions4D
             Assert.Equal("window-1", module.UID);
             Assert.Equal(kings.Append(header).Select(m => m.Id).OrderBy(id => id.Value), module.Members.Select(m => m.Id).OrderBy(id => id.Value));
             Assert.Equal(new[] { header.Id }, layer.OpeningHeadersForNailing.Select(h => h.Id));
+        }
+
+        /// <summary>
+        /// A frame exported turned 90 degrees clockwise (the export setting) lies on its side: its right end's
+        /// members are the bottom plates and its left end's the top ones.
+        /// </summary>
+        [Fact]
+        public void A_frame_exported_turned_90_degrees_takes_its_plates_from_its_end_segments()
+        {
+            var doc = ExportModel.Project();
+            var (wall, plates, studs) = ExportModel.FramedWall(doc);
+            EndFrameSegment End(FamilyInstance stud, FrameSide side)
+            {
+                var end = new EndFrameSegment((stud.Location as LocationCurve).Curve, 0, side);
+                end.ProfileCurve.FramingBeamsMngr.FramingBeams.Add(new FramingBeam(stud));
+                return end;
+            }
+            Store(doc, wall, names => names.SideSegments, new List<EndFrameSegment> { End(studs[0], FrameSide.Left), End(studs[2], FrameSide.Right) });
+
+            FrameLayerM layer = ExportedLayer(doc, wall, studs[0], true);
+
+            Assert.True(layer.IsBottomPlate(studs[2]));
+            Assert.True(layer.IsTopPlate(studs[0]));
+            Assert.All(plates.Append(studs[1]), m => Assert.False(layer.IsTopPlate(m) || layer.IsBottomPlate(m)));
         }
     }
 }

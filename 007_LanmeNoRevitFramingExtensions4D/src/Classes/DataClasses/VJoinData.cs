@@ -19,9 +19,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 
         public FrameJoinMiterType MiterType { get; set; }
 
-        public VJoinsData Start { get; private set; } = new VJoinsData();
+        public VJoinsData Start { get; set; } = new VJoinsData();
 
-        public VJoinsData End { get; private set; } = new VJoinsData();
+        public VJoinsData End { get; set; } = new VJoinsData();
 
         public void SetStart(VJoinsData start) => Start = start ?? new VJoinsData();
 

@@ -4,6 +4,7 @@
  * closer and the farther one), and how far the end's members are lengthened along the host (and
  * their solids) to reach the join.
  */
+using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.VJoin
@@ -12,12 +13,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.VJoin
     {
         public bool IsFreeEnd { get; set; }
 
+        [XmlIgnore]
         public XYZ MiterNormal { get; set; }
 
+        [XmlIgnore]
         public Plane MiterPlane { get; set; }
 
+        [XmlIgnore]
         public Plane OppositeJoinClosestOuterPlane { get; set; }
 
+        [XmlIgnore]
         public Plane OppositeJoinFartherOuterPlane { get; set; }
 
         /// <summary>How far the end's members are lengthened to the join, in internal units.</summary>
