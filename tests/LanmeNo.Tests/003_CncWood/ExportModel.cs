@@ -39,10 +39,9 @@ namespace LanmeNo.Tests.CncWood
         /// </summary>
         internal static System.IDisposable Saw(CncType sawType)
         {
-            var field = typeof(LanmeNo.CncWood.BuisnessLogic.Export.FrameCncExporterByConfigInHost).Assembly.GetType("LanmeNo.CncWood.Core").GetField("SawType");
-            var before = field.GetValue(null);
-            field.SetValue(null, sawType);
-            return new Restore(() => field.SetValue(null, before));
+            CncType before = LanmeNo.CncWood.Core.SawType;
+            LanmeNo.CncWood.Core.SawType = sawType;
+            return new Restore(() => LanmeNo.CncWood.Core.SawType = before);
         }
 
         private sealed class Restore(System.Action undo) : System.IDisposable

@@ -1,4 +1,3 @@
-using LanmeNo.CncWood;
 using LanmeNo.CncWood.Commands;
 using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
 using Xunit;
@@ -17,18 +16,14 @@ namespace LanmeNo.Tests.CncWood
         [Fact]
         public void The_CoFrame_saw_has_its_own_help_page_and_the_other_saws_the_exporters()
         {
-            CncType saw = Core.SawType;
-            try
+            using (ExportModel.Saw(CncType.CoFrameSAW3D1D))
             {
-                Core.SawType = CncType.CoFrameSAW3D1D;
                 Assert.Equal("http://www.vendor.example/products/cnc-saw/e-help", cEHelp.GetHelpURL());
-
-                Core.SawType = CncType.CncThermwood;
-                Assert.Equal("http://www.vendor.example/CNC-Export-E-Help-001", cEHelp.GetHelpURL());
             }
-            finally
+
+            using (ExportModel.Saw(CncType.CncThermwood))
             {
-                Core.SawType = saw;
+                Assert.Equal("http://www.vendor.example/CNC-Export-E-Help-001", cEHelp.GetHelpURL());
             }
         }
     }

@@ -2,7 +2,6 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LanmeNo.CncUtils.BuisnessLogic.Providers;
-using LanmeNo.CncWood;
 using LanmeNo.CncWood.ExporterConfiguration;
 using LanmeNo.CncWood.UI.Configuration.MainExportConfiguration.Models;
 using LanmeNo.ElementExtentions;
@@ -26,13 +25,10 @@ namespace LanmeNo.Tests.CncWood
         [Fact]
         public void A_saw_naming_its_files_by_parameters_is_shown_the_naming_tabs_and_a_configuration_fitted_to_it()
         {
-            CncType saw = Core.SawType;
             var docH = new DocumentContainer(new UIApplication { ActiveUIDocument = new UIDocument(new Document("Project")) });
             var config = new ExportConfiguration { DocH = docH, IsPredefinedConfig = true, ConfigurationName = "Default Configuration", IsOriginPointByPointsOnBottomPlane = true };
-            try
+            using (ExportModel.Saw(CncType.FanucShopFab))
             {
-                Core.SawType = CncType.FanucShopFab;
-
                 var vm = new MainExportConfigTreeWindowVM(ExportConfiguration.ManageConfigBySaw(config), new FileNamingPartsFiller(docH));
 
                 var node = Assert.Single(vm.TreeNodes);
@@ -40,10 +36,6 @@ namespace LanmeNo.Tests.CncWood
                 Assert.Equal(new[] { "CommonSettingsTab", "ExportSettingsTab", "CutsNamingTab", "FileNamingTab", "FolderNamingTab", "AdvancedSetupConfigurationTab" },
                     node.TabsProvider.Select(x => x.TAG).ToArray());
                 Assert.False(vm.ExportConfig.IsOriginPointByPointsOnBottomPlane);
-            }
-            finally
-            {
-                Core.SawType = saw;
             }
         }
 
