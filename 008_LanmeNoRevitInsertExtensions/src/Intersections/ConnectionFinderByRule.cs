@@ -75,7 +75,7 @@ namespace LanmeNo.Revit.InsertExtensions.Intersections
                     ConnectedEndIndex = hostEnd,
                     ConnectedEndIndexForWritingStartEnd = hostEnd,
                     OtherConnectedElementEndIndex = join.OtherEnd,
-                    ConnectedElementDirectionFromConnection = join.OtherDirectionFromJoin,
+                    ConnectedElementDirectionFromConnection = join.TowardOther,
                     DirectionFromIntersectionToConnectedElementByMainElementVectors = GetDirectionByHostVectors(join.TowardOther),
                     ConnectionDirection = GetPlacingLocation(mainLine, join),
                     ConnectionType = join.Kind,
@@ -231,7 +231,6 @@ namespace LanmeNo.Revit.InsertExtensions.Intersections
                 OtherEnd = otherEnd.Value,
                 Kind = kind,
                 TowardOther = towardOther,
-                OtherDirectionFromJoin = towardOther,
                 Gap = otherEnd.Value >= 0 ? hostLine.GetEndPoint(Math.Max(0, hostEnd.Value)).DistanceTo(otherLine.GetEndPoint(otherEnd.Value)) : 0,
                 Positions = GetSidePositions(hostEnd.Value, kind, u, towardOther),
             };
@@ -268,7 +267,6 @@ namespace LanmeNo.Revit.InsertExtensions.Intersections
                     OtherEnd = otherEnd,
                     Kind = ConnectionDirection.EndConnection,
                     TowardOther = towardOther,
-                    OtherDirectionFromJoin = towardOther,
                     Gap = hostPoint.DistanceTo(otherPoint),
                     Positions = new List<ConnectionDirection> { position },
                 };
@@ -440,7 +438,6 @@ namespace LanmeNo.Revit.InsertExtensions.Intersections
             public int OtherEnd;
             public ConnectionDirection Kind;
             public XYZ TowardOther;
-            public XYZ OtherDirectionFromJoin;
             public double Gap;
             public List<ConnectionDirection> Positions;
         }

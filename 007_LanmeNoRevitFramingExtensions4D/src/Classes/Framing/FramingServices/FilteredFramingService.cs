@@ -97,11 +97,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
             {
                 return _wallAndFrames.Frames.FirstOrDefault(x => LayerComparer.IsEqual(_doc, x.LayerInfo, layerData.Layer));
             }
-            return host.GetTotalFrameFromElement(layerData.Layer) ?? new TotalFrame
-            {
-                LayerInfo = new HostObjectLayerForConfig(_doc, layerData.Layer),
-                CommonWallFrameInfo = new CommonFrameInfo { WallUID = host.UniqueId, FrameV = new FrameVectors(host) }
-            };
+            return MultiHostFramingService.FrameOnLayerOrNew(_doc, host, layerData);
         }
     }
 }

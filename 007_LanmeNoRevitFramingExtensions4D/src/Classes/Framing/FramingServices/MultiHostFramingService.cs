@@ -92,17 +92,23 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
             return result;
         }
 
+        /// <summary>The host's frame on the layer, or a new frame of the layer on the host.</summary>
+        internal static TotalFrame FrameOnLayerOrNew(Document doc, FramingHost host, FrameLayerData layerData)
+        {
+            return host.GetTotalFrameFromElement(layerData.Layer) ?? new TotalFrame
+            {
+                LayerInfo = new HostObjectLayerForConfig(doc, layerData.Layer),
+                CommonWallFrameInfo = new CommonFrameInfo { WallUID = host.UniqueId, FrameV = new FrameVectors(host) }
+            };
+        }
+
         /// <summary>
         /// Builds one layer's frame; false when the user cancelled (this frame's group is rolled back).
         /// </summary>
         private bool FrameLayer(FrameLayerData layerData)
         {
             var host = layerData.FrameHost;
-            var frame = host.GetTotalFrameFromElement(layerData.Layer) ?? new TotalFrame
-            {
-                LayerInfo = new HostObjectLayerForConfig(_doc, layerData.Layer),
-                CommonWallFrameInfo = new CommonFrameInfo { WallUID = host.UniqueId, FrameV = new FrameVectors(host) }
-            };
+            var frame = FrameOnLayerOrNew(_doc, host, layerData);
             // The layer's configuration replaces the frame's defaults as they are (not merged with
             // the stud distances the frame had).
             frame.SetDefault(layerData.FramingConfiguration, true, true, true);

@@ -23,8 +23,7 @@ public static class TConnectedWallsPartCreator
             {
                 var tWall = connection.Wall;
                 if (tWall != null
-                    && PartUtils.GetAssociatedPartMaker(tWall.Document, tWall.Id) == null
-                    && LanmeNo.ElementUtils.PartUtilities.PartUtilities.IsElementValidForPartCreation(tWall))
+                    && PartUtils.GetAssociatedPartMaker(tWall.Document, tWall.Id) == null)
                 {
                     LanmeNo.ElementUtils.PartUtilities.PartUtilities.CreateParts(tWall);
                 }

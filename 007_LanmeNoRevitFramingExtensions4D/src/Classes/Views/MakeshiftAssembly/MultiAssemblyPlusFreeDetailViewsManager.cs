@@ -54,12 +54,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
             if (assemblyConfig == null || hostsAndFrames == null)
                 return;
 
+            // Every host stands in the assembly's document: its detail view type is looked up once
+            ElementId typeId = DetailViewMakeshiftAssemblyUtils.GetDetailViewTypeId(UiDoc.Document);
             foreach (WallAndFrames hostAndFrames in hostsAndFrames)
             {
                 FramingHost framingHost = hostAndFrames.FrameHost;
                 Dictionary<FrameLayerType, List<TotalFrame>> fltFrames = UpdateAssembly.GetLayerTypeToFramesBinding(hostAndFrames, true);
                 List<ViewSection> createdViews = new List<ViewSection>();
-                ElementId typeId = DetailViewMakeshiftAssemblyUtils.GetDetailViewTypeId(framingHost.Document);
                 foreach (AssemblyViewConfigItem c in assemblyConfig.AssemblyViewConfigItems
                              .Where(x => x.IsCreateViewOrCreateFreeView(WorkshopViewType.FreeSectionView))
                              .Where(x => AssemblyViewTypeUtiltes.IsSectionView(x.AssemblieViewType))
@@ -99,7 +100,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
                 return;
 
             DetailViewMakeshiftAssemblyUpdater updater = new DetailViewMakeshiftAssemblyUpdater(UiDoc);
-            updater.SetMainElementForLinkBetweenViewAndElement(ElementForPersistance);
             foreach (WallAndFrames hostAndFrames in hostsAndFrames)
             {
                 FramingHost framingHost = hostAndFrames.FrameHost;

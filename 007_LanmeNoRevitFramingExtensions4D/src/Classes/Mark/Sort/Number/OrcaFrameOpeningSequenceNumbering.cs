@@ -35,9 +35,12 @@ public class OrcaFrameOpeningSequenceNumbering
     /// <summary>The horizontals outside the opening joining its rightmost vertical; set by NumberOpening.</summary>
     public List<LineBeamAndSegmentUID> JoinedHorizontalsToOpeningRight { get; private set; } = new List<LineBeamAndSegmentUID>();
 
+    /// <summary>The opening's members, read once: the frame's walk asks for each of its verticals.</summary>
+    private HashSet<ElementId> _beamIds;
+
     public bool IsOpeningElement(Element element)
     {
-        return element != null && _opening.GetAllBeams(_doc).Any(x => x.Id == element.Id);
+        return element != null && (_beamIds ??= new HashSet<ElementId>(_opening.GetAllBeams(_doc).Select(x => x.Id))).Contains(element.Id);
     }
 
     public List<ElementAndNumber> NumberOpening(ref int currentNumber)
@@ -46,8 +49,7 @@ public class OrcaFrameOpeningSequenceNumbering
         var verticalIds = _opening.GetKingBeams(_doc).Concat(_opening.GetTrimerBeams(_doc)).Select(x => x.Id).ToList();
         var verticals = all.Where(x => verticalIds.Contains(x.Id)).ToList();
         double Along(Element e, XYZ direction) => ((LocationCurve)e.Location).Curve.GetMiddlePointOfCurve().DotProduct(direction);
-        var placed = verticals.Count > 0 ? verticals : all;
-        double middle = placed.Count == 0 ? 0 : (placed.Min(x => Along(x, _frameV.LeftToRight)) + placed.Max(x => Along(x, _frameV.LeftToRight))) / 2;
+        double middle = verticals.Count == 0 ? 0 : (verticals.Min(x => Along(x, _frameV.LeftToRight)) + verticals.Max(x => Along(x, _frameV.LeftToRight))) / 2;
 
         var left = verticals.Where(x => Along(x, _frameV.LeftToRight) < middle).OrderBy(x => Along(x, _frameV.LeftToRight));
         var right = verticals.Where(x => Along(x, _frameV.LeftToRight) >= middle).OrderBy(x => Along(x, _frameV.LeftToRight)).ToList();

@@ -72,9 +72,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify
             if (_host == null || configuration == null || !configuration.HasConfig())
                 return false;
             _openingGuids = openingGuids ?? new HashSet<string>();
-            _keptOpenings = new PartSplitInfoProvider().Provide(_part.GetPartsMostParentPart())?.Openings;
+            var mostParentPart = _part.GetPartsMostParentPart();
+            _keptOpenings = new PartSplitInfoProvider().Provide(mostParentPart)?.Openings;
 
-            var resetPart = ResetPartsManager.ResetSinglePart(_part.GetPartsMostParentPart());
+            var resetPart = ResetPartsManager.ResetSinglePart(mostParentPart);
             if (resetPart == null || ResetPartsManager.IsCanceled() || ResetPartsManager.IsSkip())
                 return false;
             GlobalTransaction.CommitTransactionWallPlus();

@@ -40,6 +40,12 @@ public class PartDivisionProfilesOnSides
         try
         {
             var doc = _part.Document;
+            var maker = PartUtils.GetAssociatedPartMaker(doc, _part.Id);
+            if (maker == null)
+            {
+                return;
+            }
+
             var studs = new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
                 .Where(x => x.Location is LocationCurve).ToList();
 
@@ -49,8 +55,7 @@ public class PartDivisionProfilesOnSides
                 .Select(x => (Curves: x.Select(y => y.Curve).ToList(), Data: x.First().Data))
                 .ToList();
 
-            var maker = PartUtils.GetAssociatedPartMaker(doc, _part.Id);
-            if (maker == null || groups.Count == 0)
+            if (groups.Count == 0)
             {
                 return;
             }
