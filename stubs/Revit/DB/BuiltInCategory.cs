@@ -101,6 +101,7 @@ namespace Autodesk.Revit.DB
         OST_Rooms = -2000095,
         OST_RvtLinks = -2000096,
         OST_SWallRectOpening = -2000097,
+        OST_Schedules = -2000134,
         OST_SectionHeads = -2000098,
         OST_SecurityDevices = -2000099,
         OST_ShaftOpening = -2000100,

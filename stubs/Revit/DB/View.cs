@@ -11,6 +11,13 @@ namespace Autodesk.Revit.DB
 
         public virtual ViewType ViewType { get; set; } = ViewType.Undefined;
 
+        /// <summary>The category Revit gives a view, unless set: Schedules for a schedule, Views for any other.</summary>
+        public override Category Category
+        {
+            get => base.Category ?? (Document == null ? null : Category.GetCategory(Document, ViewType == ViewType.Schedule ? BuiltInCategory.OST_Schedules : BuiltInCategory.OST_Views));
+            set => base.Category = value;
+        }
+
         public int Scale { get; set; } = 100;
 
         public bool IsTemplate { get; set; }

@@ -238,6 +238,24 @@ namespace LanmeNo.Tests.CncWood
             return (edges, across);
         }
 
+        /// <summary>
+        /// Revit's Create Parts on the framed wall: its core layer, 10 ft by 8 ft and 0.5 ft thick, as a part
+        /// with its solid and the layer's material.
+        /// </summary>
+        internal static (Wall Wall, Part Panel) CltPart(Document doc)
+        {
+            var wall = FramedWall(doc).Wall;
+            PartUtils.CreateParts(doc, new List<ElementId> { wall.Id });
+            var panel = (Part)doc.GetElement(PartUtils.GetAssociatedParts(doc, wall.Id, false, false).Single());
+            var min = new XYZ(0, -StudDepth / 2, 0);
+            var max = new XYZ(10, StudDepth / 2, 8);
+            panel.Geometry = Box(min, max);
+            panel.BoundingBox = Bounds(new[] { min, max });
+            var layerMaterial = ((WallType)doc.GetElement(wall.GetTypeId())).GetCompoundStructure().GetLayers()[0].MaterialId;
+            panel.AddParameter(new Parameter(new InternalDefinition("Material", SpecTypeId.Reference.Material, BuiltInParameter.MATERIAL_ID_PARAM), StorageType.ElementId)).Set(layerMaterial);
+            return (wall, panel);
+        }
+
         /// <summary>The solid of an axis-aligned box between two corners, as Revit gives a host's geometry.</summary>
         internal static GeometryElement Box(XYZ min, XYZ max)
         {

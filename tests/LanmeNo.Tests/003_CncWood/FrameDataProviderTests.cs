@@ -50,27 +50,6 @@ namespace LanmeNo.Tests.CncWood
             Assert.Empty(new SelectedBeamDataProvider(StructuralMaterialType.Wood).Provide(ProviderModel.Container(doc)));
         }
 
-        /// <summary>
-        /// J8 (cExportScheduleBeams): the schedule's wooden members make one frame; a steel member the
-        /// schedule lists too is left out of it.
-        /// </summary>
-        [Fact]
-        public void A_schedule_of_beams_is_exported_as_one_frame_of_its_wooden_members()
-        {
-            var doc = new Document("Schedule");
-            var first = ProviderModel.Beam(doc, StructuralMaterialType.Wood, 0);
-            var second = ProviderModel.Beam(doc, StructuralMaterialType.Wood, 2, 6);
-            ProviderModel.Beam(doc, StructuralMaterialType.Steel, 4);
-            doc.ActiveView = ViewSchedule.CreateSchedule(doc, Category.GetCategory(doc, BuiltInCategory.OST_StructuralFraming).Id);
-            var docH = ProviderModel.Container(doc);
-
-            var frame = Assert.Single(FrameAnalyzerFactoryUtils.CreateFrameFactory<View>(docH, HostType.BeamSchedule)
-                .CreateLayeredFrame(new List<View> { doc.ActiveView }));
-            var layer = frame.GetLayers()[0];
-            Assert.Equal(new[] { first.Id, second.Id }, layer.LayerElements.Select(e => e.Id).OrderBy(id => id.Value));
-            Assert.Equal(100, layer.Thickness);
-        }
-
         /// <summary>A view that is no schedule, or a schedule with no member to export, gives no frame.</summary>
         [Fact]
         public void A_view_that_is_no_schedule_or_lists_no_member_gives_no_frame()

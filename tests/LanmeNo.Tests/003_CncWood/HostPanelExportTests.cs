@@ -25,17 +25,7 @@ namespace LanmeNo.Tests.CncWood
         {
             using var saw = ExportModel.Saw(CncType.HundeggerBvx2);
             var doc = ExportModel.Project();
-            var wall = ExportModel.FramedWall(doc).Wall;
-            // Revit's Create Parts on the wall: its core layer, 10 ft by 8 ft and 0.5 ft thick, as a part
-            PartUtils.CreateParts(doc, new List<ElementId> { wall.Id });
-            var panel = (Part)doc.GetElement(PartUtils.GetAssociatedParts(doc, wall.Id, false, false).Single());
-            var min = new XYZ(0, -ExportModel.StudDepth / 2, 0);
-            var max = new XYZ(10, ExportModel.StudDepth / 2, 8);
-            panel.Geometry = ExportModel.Box(min, max);
-            panel.BoundingBox = ExportModel.Bounds(new[] { min, max });
-            // its material, the layer's, as Revit gives a part
-            var layerMaterial = ((WallType)doc.GetElement(wall.GetTypeId())).GetCompoundStructure().GetLayers()[0].MaterialId;
-            panel.AddParameter(new Parameter(new InternalDefinition("Material", SpecTypeId.Reference.Material, BuiltInParameter.MATERIAL_ID_PARAM), StorageType.ElementId)).Set(layerMaterial);
+            var wall = ExportModel.CltPart(doc).Wall;
             var docH = ExportModel.Container(doc);
 
             var parsed = WallExportTests.Analyzed(docH, HostType.WallHostSingle, wall,

@@ -1,10 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using HundeggerScValueObject;
 using LanmeNo.CncWood.ExporterConfiguration;
 using LanmeNo.CncWood.Service.CncDataFormat;
 using LanmeNo.ElementExtentions;
+using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
+using LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.BeamParsers;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using LanmeNo.Tests.GeometryAnalyzer;
@@ -19,8 +26,35 @@ namespace LanmeNo.Tests.CncWood
     /// its size in whole millimetres, then a saw cut at each end (the start one oriented right, the end one
     /// left) and the notch as a lap measured from its middle, in millimetres and degrees.
     /// </summary>
+    [Collection("Core saw type")]
     public class HundeggerScPartTests
     {
+        /// <summary>
+        /// The job of a framed wall for the Hundegger SC serializes as PersistData writes it (005's Serializer,
+        /// whose error message names WinForms, serializes the job's type) and reads back with its parts.
+        /// </summary>
+        [Fact]
+        public void A_framed_walls_job_serializes_and_reads_back_with_its_parts()
+        {
+            using var saw = ExportModel.Saw(CncType.HundeggerSC1);
+            var doc = ExportModel.Project();
+            var wall = ExportModel.FramedWall(doc).Wall;
+            var docH = ExportModel.Container(doc);
+            var format = CncFormatUtils.CreateMachineCncDataFormat(CncType.HundeggerSC1, HostType.WallHost, docH);
+            Assert.True(format.FormatDataForPersistance(WallExportTests.Analyzed(docH, HostType.WallHost, wall)));
+            var jobs = (List<Tuple<string, FrameAnalyzerConfiguration, JobType>>)typeof(HundeggerSc1Format)
+                .GetProperty("JobsForPersistance", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(format);
+
+            var serializer = new XmlSerializer(typeof(JobType));
+            using var written = new StringWriter();
+            serializer.Serialize(written, Assert.Single(jobs).Item3);
+            var read = (JobType)serializer.Deserialize(new StringReader(written.ToString()));
+
+            // plates 10 ft, studs 8 ft less the two plates, in whole millimetres
+            Assert.Equal(new[] { 2362d, 2362d, 2362d, 3048d, 3048d }, read.Parts.Select(p => p.Length).OrderBy(x => x));
+        }
+
+
         [Fact]
         public void A_notched_beam_becomes_a_part_of_its_size_with_saw_cuts_and_a_lap()
         {

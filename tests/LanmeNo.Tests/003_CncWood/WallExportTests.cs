@@ -1,17 +1,20 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using BTLxXml;
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2;
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes;
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.CutOperations.CutClassesFromSchemas;
 using LanmeNo.CncUtils.ExportDestination.Model;
 using LanmeNo.CncWood;
+using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Spida;
 using LanmeNo.CncWood.BuisnessLogic.Export;
 using LanmeNo.CncWood.BuisnessLogic.Frame.MembersCollection;
 using LanmeNo.CncWood.ExporterConfiguration;
 using LanmeNo.CncWood.Service.CncDataFormat;
 using LanmeNo.CncWood.Service.Frame;
+using LanmeNo.CncWood.Service.Frame.CncFrameAnalysis;
 using LanmeNo.CncWood.Service.Frame.CncFrameCreator;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame;
 using LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed;
@@ -54,22 +57,27 @@ namespace LanmeNo.Tests.CncWood
         /// <param name="choose">what the configuration window's user chose (the layers to export ...), if anything</param>
         internal static List<IParsedHost> Analyzed(DocumentContainer docH, HostType hostType, HostObject host, System.Action<FrameAnalyzerConfiguration> choose = null)
         {
+            var config = Config(docH);
+            choose?.Invoke(config);
+            // FrameMembersFiltersProcessor's marking check and configuration filter name WinForms (their messages):
+            // with nothing filtered out they hand the frames on as they are.
+            return Frames(docH, hostType, host, config).SelectMany(f => FrameCncExporterByConfigInHost.AnalyzeFrame(f, docH, hostType)).ToList();
+        }
+
+        /// <summary>The export frames of the host with the configuration.</summary>
+        internal static List<ICncFrame> Frames(DocumentContainer docH, HostType hostType, HostObject host, FrameAnalyzerConfiguration config)
+        {
             GLOBAL_STATE.WPT = WallPlusType.Export;
             GLOBAL_STATE.InitFrameHostType(hostType);
             // AllFrameDataProvider names WinForms (its "nothing to export" message): what it hands on for a framed host.
             var hosts = new List<WallAndFrames> { WallAndFrames.GetMainFrame(new FramingHost(host)) };
             Assert.NotNull(hosts[0]);
 
-            var config = Config(docH);
-            choose?.Invoke(config);
             var collector = LayersMembersCollector.Create(docH).SetMaterial(StructuralMaterialType.Wood);
             List<ICncFrame> frames = new CncFrameCreatorByHostWithConfig(docH, CncFrameFactory.Create(docH, collector, hostType))
                 .CreateLayeredFrame(hosts.Select(h => new WallAndFramesWithConfig(h, config)).ToList());
             Assert.NotEmpty(frames);
-            // FrameMembersFiltersProcessor's marking check and configuration filter name WinForms (their messages):
-            // with nothing filtered out they hand the frames on as they are.
-
-            return frames.SelectMany(f => FrameCncExporterByConfigInHost.AnalyzeFrame(f, docH, hostType)).ToList();
+            return frames;
         }
 
         /// <summary>The Hundegger BVX2 parts written for the host: its members as the saw cuts them.</summary>
@@ -98,6 +106,26 @@ namespace LanmeNo.Tests.CncWood
             Assert.Equal(new[] { 2362.2, 2362.2, 2362.2, 3048, 3048 }, parts.Select(p => p.DimensionX).OrderBy(x => x));
             Assert.All(parts, p => Assert.Equal((152.4, 38.1), (p.DimensionY, p.DimensionZ)));
             Assert.All(parts, p => Assert.Equal(2, p.Operations.Items.OfType<SawCut212>().Count()));
+        }
+
+        /// <summary>
+        /// The Spida writer makes its job from the BTLx engine's job for the same members (the BTLx analyzer's
+        /// layer sorter names WinForms: a wall of one layer needs no sorting).
+        /// </summary>
+        [Fact]
+        public void A_framed_wall_is_formatted_for_spida_from_the_btlx_job()
+        {
+            using var saw = ExportModel.Saw(CncType.Spida);
+            var doc = ExportModel.Project();
+            var wall = ExportModel.FramedWall(doc).Wall;
+            var docH = ExportModel.Container(doc);
+            var config = Config(docH);
+            var parsed = BeamExportTests.Analyzed(docH, HostType.WallHost, Frames(docH, HostType.WallHost, wall, config), config, new LayerSorterVoid { DocH = docH });
+
+            var format = Assert.IsType<SpidaFormat>(CncFormatUtils.CreateMachineCncDataFormat(CncType.Spida, HostType.WallHost, docH));
+            Assert.True(format.FormatDataForPersistance(parsed));
+            var job = Assert.Single((List<BTLx>)typeof(SpidaFormat).GetProperty("JobsForPersistance", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(format));
+            Assert.Equal(new[] { 2362.2, 2362.2, 2362.2, 3048, 3048 }, job.Project.Parts.Part.Select(p => p.Length).OrderBy(x => x));
         }
     }
 }

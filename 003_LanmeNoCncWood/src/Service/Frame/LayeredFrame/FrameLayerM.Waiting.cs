@@ -29,6 +29,7 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame
             var layer = Init(parentFrame, 0).SetLayerDesignationType(LayerDesignationType.MainFrame);
             layer.LayerElements = frameElements ?? new List<Element>();
             layer.LayerParts = frameParts ?? new List<Part>();
+            layer.LayerPartsWithExcluded = new List<Part>(layer.LayerParts);
             bool rotated90Clockwise = parentFrame?.FrameAnalyzerConfig?.ExportConfig?.FrameElementsConfig?.ExportRotated90Clocwise ?? false;
             foreach (var element in layer.LayerElements)
             {

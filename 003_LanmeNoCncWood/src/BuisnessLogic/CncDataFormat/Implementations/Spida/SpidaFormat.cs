@@ -50,7 +50,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Spida
         {
             try
             {
-                ICncFormat engine = CncFormatUtils.CreateMachineCncDataFormat(CncType.Spida, _fileNameAndFolderCachedProvider.ExportedHostType, DocH);
+                ICncFormat engine = CncFormatUtils.CreateMachineCncDataFormat(CncType.Btlx, _fileNameAndFolderCachedProvider.ExportedHostType, DocH);
                 engine.FormatDataForPersistance(parsedFrames);
                 foreach (var job in (engine as BtlxFormat).JobsForPersistance)
                 {
