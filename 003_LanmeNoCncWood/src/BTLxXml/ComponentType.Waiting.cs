@@ -1,6 +1,6 @@
 namespace BTLxXml {
-    // The frame and layer a component was parsed from, kept apart from ComponentType in BTLxXml.cs so the schema builds:
-    // they name IParsedHost and IParsedLayer (src/Service/Frame/LayeredFrame/Parsed, left out)
+    // The frame and layer a component was parsed from, kept apart from the schema's ComponentType in BTLxXml.cs:
+    // they name IParsedHost and IParsedLayer (src/Service/Frame/LayeredFrame/Parsed)
     public partial class ComponentType {
         [System.Xml.Serialization.XmlIgnoreAttribute()]
         public LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed.IParsedHost? ParsedHost { get; set; }

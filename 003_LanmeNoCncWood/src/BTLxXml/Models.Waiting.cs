@@ -4,7 +4,7 @@ using System.Text;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.ElementExtentions.StorageClasses.CNC;
 
-// The custom members of BTLx, kept apart from the schema part in Models.cs: they name 003's Service (IParsedHost, LayerAndParts), which does not build yet
+// The custom members of BTLx, kept apart from the schema part in Models.cs: they name 003's Service (IParsedHost, LayerAndParts)
 namespace BTLxXml
 {
     #region CUSTOM CODE

@@ -1,5 +1,5 @@
 /*
- * The configuration window's stud-split entry point, a piece of its own: it waits on the stud split
+ * The configuration window's stud-split entry point, a piece of its own: it names the stud split
  * (StudSplitSettings, SplitStudSettingsVm and DefaultFrameInfoWPF's stud-split constructor).
  */
 using Autodesk.Revit.DB;

@@ -5,8 +5,7 @@ using System.Windows.Forms;
 
 namespace LanmeNo.Revit.Extentions.Common.Controls
 {
-    // The grid helpers of BidBrowserModify2 that BidBrowser also calls; kept apart so that they build
-    // while the rest of the Modify2 browser is left out.
+    // The grid helpers of BidBrowserModify2 that BidBrowser also calls.
     public partial class BidBrowserModify2
     {
         /// <summary>

@@ -1,5 +1,5 @@
 /*
- * The FrameLayerM members that need HelperUtils (not built yet): the component type of an element
+ * The FrameLayerM members that need HelperUtils: the component type of an element
  * by the layer's frame configuration, and CreateLayer, which makes the single main layer of a
  * frame built from chosen elements and types each element.
  */

@@ -4,7 +4,7 @@
  * splitter names is cut where the virtual lines of the profile (the horizontals and splits that cross
  * it) meet it; every piece longer than the gap becomes one segment, the gap left open at each cut.
  * The frame as curves is made on first use when no one set it. Written from its callers
- * (NoggingsUpdater); waits on FrameAsCurveModel and CalculatedOuterProfile (Framing.Nogging.Profile).
+ * (NoggingsUpdater); it uses FrameAsCurveModel and CalculatedOuterProfile (Framing.Nogging.Profile).
  */
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,6 @@
 /*
  * The part of PartConfigurationVM that names the modified part's layer (PartLayerMetadata): the window's
- * Visibility and how it is set for an opening modification. Kept apart so the configuration builds
- * while PartLayerMetadata waits.
+ * Visibility and how it is set for an opening modification.
  */
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Modify;
 

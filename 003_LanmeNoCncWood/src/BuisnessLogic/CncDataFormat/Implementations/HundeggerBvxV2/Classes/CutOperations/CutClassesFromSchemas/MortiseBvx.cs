@@ -105,7 +105,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
             try
             {
                 MortiseBvx mortiseBvx = new MortiseBvx();
-                // When the shape is undefined, a Pocket cut maps to Radius and any other type maps
+                // When the shape is undefined, a MortiseRadius cut maps to Radius and any other type maps
                 // to Square. This branch therefore always ends in one of the two early returns
                 // below.
                 if (ci.Shape != TenonShape.Undifiend)

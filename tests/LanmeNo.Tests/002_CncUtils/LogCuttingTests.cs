@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using LanmeNo.CncUtils;
+using LanmeNo.ElementExtentions.StorageClasses.CNC;
+using LanmeNo.Revit.FramingExtensions4D.Forms.CncExporter.DataClasses;
+using Xunit;
+
+namespace LanmeNo.Tests.CncUtils
+{
+    /// <summary>
+    /// The log export with "optimise and group" (CncExporter.ExportDataByWall / ExportDataByPack): the logs of a group
+    /// are cut from stock logs of the set length, the saw kerf added to each, and the stocks go to the logs file; when
+    /// no stock holds a log, the group is not exported. Both public methods first make the export folder
+    /// (CreateDirectoryForExporting names WinForms' MessageBox, so on Linux it fails when first called), and the file
+    /// writer after the packing checks its path with InputOutputUtilities.CheckFilePathLength, which names it too and
+    /// whose failure the writer swallows: the packing step both call is private and reached by reflection, and its answer
+    /// is whether the logs were laid onto stocks. Logs of 3000, 4000, 1500 and 2500 mm on 6000 mm stocks (5 mm kerf).
+    /// </summary>
+    public class LogCuttingTests
+    {
+        [Fact]
+        public void Logs_are_laid_onto_stock_lengths_and_a_log_longer_than_the_stock_stops_the_export()
+        {
+            var dir = Directory.CreateTempSubdirectory("logs").FullName;
+            var doc = new Document("Logs") { DisplayUnitSystem = DisplayUnit.METRIC };
+            var exporter = new CncExporter(new UIApplication { ActiveUIDocument = new UIDocument(doc) }, customExportPath: dir);
+            var settings = new CNCExportSettings { LogLenght = 6000 / 304.8, SawBladeWidth = 5 / 304.8, OptimiseAndGroup = true, SingleFile = true, SortByPack = true };
+            bool Export(params double[] millimetres) => (bool)typeof(CncExporter)
+                .GetMethod("GroupLogsForCuttingAndExportToFile", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(exporter, new object[] { settings, millimetres.Select(mm => new WallFrameElement { memberLenght = mm / 304.8 }).ToList(),
+                    Path.Combine(dir, "P_Logs.txt"), Path.Combine(dir, "P_Barcode.txt") });
+
+            try
+            {
+                Assert.True(Export(3000, 4000, 1500, 2500));
+                Assert.False(Export(3000, 7000, 1500));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
