@@ -54,7 +54,6 @@ namespace LanmeNo.Tests.CncWood
             Assert.Equal(new[] { 2362d, 2362d, 2362d, 3048d, 3048d }, read.Parts.Select(p => p.Length).OrderBy(x => x));
         }
 
-
         [Fact]
         public void A_notched_beam_becomes_a_part_of_its_size_with_saw_cuts_and_a_lap()
         {
