@@ -209,6 +209,7 @@ namespace LanmeNo.BimTreeCore.Converters
                 catch (Exception ex)
                 {
                     // Value can't be converted!
+                    Logger.WriteLine("Value conversion for " + ParamVm.Name + " failed", ex);
                 }
            
                 if(pi.IsFamilyCommonParameter())
