@@ -267,7 +267,7 @@ namespace LanmeNo.BimTreeCore.Models
         {
             if (_currentConfiguration == null)
             {
-                new DefaultBimTreeSettingsFactory(CurrentCategories);
+                _currentConfiguration = new DefaultBimTreeSettingsFactory(CurrentCategories).Construct().First();
             }
 
             try
