@@ -40,7 +40,7 @@ namespace LanmeNo.BimTreeCore.Persistance
                 repoLocation,
                 currentRepositoryProvider, availableConfigsProvider,
                 new GenericEmptyConfigsChecker<BimTreeSettings>(),
-                defaultConfigurations: new DefaultBimTreeSettingsFactory(bics.ToList()),
+                defaultConfigurations: new DefaultBimTreeSettingsFactory(bics?.ToList()),
                 repository,
                 xmlRepositoryFactory,
                 _eventAggregator,
