@@ -8,6 +8,6 @@ namespace LanmeNo.BimTreeCore.Resources
     public static class TranslationUtils
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string GetString(string key, string defaultValue = "") => Localization.GetString(key);
+        public static string GetString(string key, string defaultValue = "") => Localization.GetString(key, defaultValue);
     }
 }
