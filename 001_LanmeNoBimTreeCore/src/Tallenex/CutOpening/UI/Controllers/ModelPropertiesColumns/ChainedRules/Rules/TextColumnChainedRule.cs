@@ -106,7 +106,7 @@ namespace Tallenex.CutOpening.UI.Controllers.ModelPropertiesColumns.ChainedRules
 
         public bool Predicate(IParamInfo pI)
         {
-            return pI?.P != null || pI.ValueType == ParameterValueType.IntegerTypeUnitLessValue || pI.ValueType == ParameterValueType.StringTypeUnitLessValue;
+            return pI?.P != null || pI?.ValueType == ParameterValueType.IntegerTypeUnitLessValue || pI?.ValueType == ParameterValueType.StringTypeUnitLessValue;
         }
     }
 }
