@@ -26,6 +26,7 @@ namespace LanmeNo.BimTreeCore.UI.Categories
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
