@@ -293,8 +293,11 @@ public class QuickHideTreeWindow
         // A null result from FromSelectionWithGrouping leaves the old model on the pane.
         if (args == null)
         {
-            QuickHideMainView.SetModel(viewQuickHideRepresenterModel);
-            viewQuickHideRepresenterModel.ParentView = QuickHideMainView;
+            if (viewQuickHideRepresenterModel != null)
+            {
+                QuickHideMainView.SetModel(viewQuickHideRepresenterModel);
+                viewQuickHideRepresenterModel.ParentView = QuickHideMainView;
+            }
             return this;
         }
 
