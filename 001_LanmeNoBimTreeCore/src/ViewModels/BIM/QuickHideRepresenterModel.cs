@@ -443,6 +443,9 @@ namespace LanmeNo.BimTreeCore.ViewModels.BIM
                 {
                     _taskExecutor.Execute(() =>
                     {
+                        if (_docH.ActiveUiDocument == null)
+                            return;
+
                         var checkedNodes = _navigationTreeVM.GetCheckedTreeNodes(true).ToList();
                         var elementsInThatWillBeHidden = new List<Element>();
                         foreach (var node in checkedNodes)
