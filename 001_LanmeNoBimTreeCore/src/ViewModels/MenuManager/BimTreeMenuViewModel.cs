@@ -567,9 +567,9 @@ namespace LanmeNo.BimTreeCore.ViewModels.MenuManager
                 if (!CollectionUtils.IsNullOrEmptyIList(cats))
                 {
                     //Clear all selections
-                    foreach (var menuItem in _menuItems)
+                    foreach (var menuItem in _sideMenuItems)
                     {
-                        menuItem.Value.Visibility = System.Windows.Visibility.Visible;
+                        menuItem.Visibility = System.Windows.Visibility.Visible;
                     }
 
                     SetVisibleCommand(GlobalConstants.menuItemSetZone,
