@@ -160,14 +160,14 @@ public class ChangeValueCommand : IUiCommand, IUiMenuItem
                     _taskExecutor.ExecuteWithExternalEvent(() =>
                 {
                     //Update Progress
-                    int count = items.Count;
+                    int count = modelsHavingParam.Count;
                     int progress = 0;
                     _progressReportService?.Show("", "");
 
 
                     bool isInTransaction = _docH.StartTransaction(Id.Name);
 
-                    foreach (var bimElementDisplayModel in items)
+                    foreach (var bimElementDisplayModel in modelsHavingParam)
                     {
                         try
                         {
