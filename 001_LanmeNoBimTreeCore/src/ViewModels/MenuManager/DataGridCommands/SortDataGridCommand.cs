@@ -76,7 +76,7 @@ public class SortDataGridCommand : IUiCommand
                     var sortDataGridParam = paramInfoViewModels.Find(x => x.Value.Pi.Uid == paramViewModel.Pi.Uid)
                                             ?? paramInfoViewModels.FirstOrDefault();
 
-                    paramInfoViewModels.RemoveAll(x => x.Value.Pi.Uid == paramViewModel.Pi.Uid);
+                    paramInfoViewModels.RemoveAll(x => x.Value.Pi.Uid == sortDataGridParam.Value.Pi.Uid);
 
                     sortDataGridParam.IsSelected = true;
                     paramInfoViewModels.Insert(0, sortDataGridParam);
