@@ -114,19 +114,18 @@ namespace LanmeNo.BimTreeCore.ViewModels.ModelPropertiesViewModels
             try
             {
                 Elements = new ObservableCollectionWithItemChangeEvent<BimElementDisplayModel>();
+                Elements.ItemPropertyChanged += ElementsItemPropertyChanged;
                 if (elements != null && elements.Any())
                 {
                     foreach (var item in elements)
                     {
                         Elements.Add(new BimElementDisplayModel(item.UID.ToString(), item.E.Name, item));
                     }
-
-                    Elements.ItemPropertyChanged += ElementsItemPropertyChanged;
                 }
             }
             catch (Exception ex)
             {
-
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
 
