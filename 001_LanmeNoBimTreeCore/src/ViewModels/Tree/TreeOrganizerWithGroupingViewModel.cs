@@ -118,6 +118,7 @@ namespace LanmeNo.BimTreeCore.ViewModels.Tree
 
             if (_initialArgs.SelectedGroupingParameters.IsNullOrEmptyIList() == false)
             {
+                var insertIndex = 0;
                 for (var indx = 0; indx < _initialArgs.SelectedGroupingParameters.Count; indx++)
                 {
                     var gp = _initialArgs.SelectedGroupingParameters[indx];
@@ -130,9 +131,13 @@ namespace LanmeNo.BimTreeCore.ViewModels.Tree
                         }
                     }
                     var s = selectedParameters.Find(x => x.Value.Equals(gp));
+                    if (s == null)
+                    {
+                        continue;
+                    }
                     s.IsSelected = true;
                     selectedParameters.Remove(s);
-                    selectedParameters.Insert(indx, s);
+                    selectedParameters.Insert(insertIndex++, s);
                 }
             }
 
