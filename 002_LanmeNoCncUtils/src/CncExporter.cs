@@ -58,6 +58,7 @@ namespace LanmeNo.CncUtils
         private readonly Lazy<Func<Element, DocumentContainer, string, string>> _exportFolderNameProvider;
         private readonly IComparer<string> _comparer = new Utilities.Comparers.AlphanumComparatorIvariantCultureInfo<string>();
         private bool _pinnacleRecalculateOrigin;
+        private bool _binsExportFailed;
 
         /// <summary>
         /// Represents if cuts are analyzed
@@ -312,7 +313,7 @@ namespace LanmeNo.CncUtils
                                 platesFilePath = Path.Combine(DirectoryPath, $"{fileNameWithoutExtension}.csv");
                             }
 
-                            InputOutputUtilities.DeleteFile(fileName);
+                            InputOutputUtilities.DeleteFile(platesFilePath);
 
                             var createEmptyFile = true;
                             if (frame.CncExportDestination == TypeOfCncExport.File && cncType.IsHowickNoLog())
@@ -451,6 +452,7 @@ namespace LanmeNo.CncUtils
             }
             catch
             {
+                return false;
             }
 
 
@@ -557,6 +559,7 @@ namespace LanmeNo.CncUtils
             }
             catch
             {
+                return false;
             }
 
 
@@ -677,7 +680,7 @@ namespace LanmeNo.CncUtils
                             }
 
                             //Delete previous Chord file. We want to merge chord and Web file into one
-                            InputOutputUtilities.DeleteFile(fileName);
+                            InputOutputUtilities.DeleteFile(chordFilePath);
 
                             truss.CollectTrussFramingElementCommands(truss.Chords);
 
@@ -1420,7 +1423,7 @@ namespace LanmeNo.CncUtils
                     if (groupedCutting != null && groupedCutting.Count > 0)
                     {
                         ExportBinsToFile(groupedCutting, filePath, DoubleUtilities.ZeroDecimals(MyUnit.CovertFromApiWithRoundingLengthOnly(exportSettings.SawBladeWidth, DocHolder.CurrentProjectDocument)), barcodeFilePath);
-                        return true;
+                        return !_binsExportFailed;
                     }
                 }
             }
@@ -1434,9 +1437,9 @@ namespace LanmeNo.CncUtils
             {
                 if (bin.ItemsAssigned.Any(x => x.CNCELEMENT.EndAorV()))
                 {
-                    var endCutElement = bin.ItemsAssigned.Find(x => x.CNCELEMENT.EndAorV());
+                    var endCutElements = bin.ItemsAssigned.FindAll(x => x.CNCELEMENT.EndAorV());
                     bin.ItemsAssigned.RemoveAll(x => x.CNCELEMENT.EndAorV());
-                    bin.ItemsAssigned.Add(endCutElement);
+                    bin.ItemsAssigned.AddRange(endCutElements);
                 }
             }
             #endregion
@@ -1446,9 +1449,9 @@ namespace LanmeNo.CncUtils
             {
                 if (bin.ItemsAssigned.Any(x => x.CNCELEMENT.StartAorV()))
                 {
-                    var startCutElement = bin.ItemsAssigned.Find(x => x.CNCELEMENT.StartAorV());
+                    var startCutElements = bin.ItemsAssigned.FindAll(x => x.CNCELEMENT.StartAorV());
                     bin.ItemsAssigned.RemoveAll(x => x.CNCELEMENT.StartAorV());
-                    bin.ItemsAssigned.Insert(0, startCutElement);
+                    bin.ItemsAssigned.InsertRange(0, startCutElements);
                 }
             }
             #endregion
@@ -1458,6 +1461,7 @@ namespace LanmeNo.CncUtils
 
         private void ExportBinsToFile(List<CuttingStock.BinPackingCuttingStock.Bin> groupedCutting, string logsFilePath, double sawBladeWidth, string barcodeFilePath)
         {
+            _binsExportFailed = false;
             try
             {
                 if (groupedCutting != null && groupedCutting.Count > 0)
@@ -1511,6 +1515,7 @@ namespace LanmeNo.CncUtils
             }
             catch
             {
+                _binsExportFailed = true;
             }
         }
 
