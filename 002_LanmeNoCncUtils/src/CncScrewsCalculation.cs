@@ -68,8 +68,12 @@ namespace LanmeNo.CncUtils
                     Localization.GetString("cCalulateCNCSrews"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                result = Autodesk.Revit.UI.Result.Failed;
+                System.Windows.Forms.MessageBox.Show(ex.Message,
+                    Localization.GetString("cCalulateCNCSrews"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             finally
             {
                 if (Progress.IsShown) Progress.Hide(true);
@@ -124,8 +128,12 @@ namespace LanmeNo.CncUtils
                     Localization.GetString("cCalulateCNCSrews"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                result = Autodesk.Revit.UI.Result.Failed;
+                System.Windows.Forms.MessageBox.Show(ex.Message,
+                    Localization.GetString("cCalulateCNCSrews"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             finally
             {
                 if (Progress.IsShown) Progress.Hide(true);
@@ -180,8 +188,12 @@ namespace LanmeNo.CncUtils
                     Localization.GetString("cCalulateCNCSrews"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                result = Autodesk.Revit.UI.Result.Failed;
+                System.Windows.Forms.MessageBox.Show(ex.Message,
+                    Localization.GetString("cCalulateCNCSrews"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             finally
             {
                 if (Progress.IsShown) Progress.Hide(true);
@@ -226,8 +238,12 @@ namespace LanmeNo.CncUtils
                     Localization.GetString("cCalulateCNCSrews"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                result = Autodesk.Revit.UI.Result.Failed;
+                System.Windows.Forms.MessageBox.Show(ex.Message,
+                    Localization.GetString("cCalulateCNCSrews"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             finally
             {
                 if (Progress.IsShown) Progress.Hide(true);
