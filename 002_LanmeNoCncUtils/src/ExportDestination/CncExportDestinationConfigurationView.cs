@@ -84,6 +84,7 @@ namespace LanmeNo.CncUtils.ExportDestination
                 // Clears WasAlreadyOpened and falls through to return null, which sets a failure
                 // apart from a closed dialog's true or false.
                 formShower.WasAlreadyOpened = false;
+                System.Windows.MessageBox.Show(ex.Message, caption, MessageBoxButton.OK, MessageBoxImage.Error);
             }
 
             return null;
