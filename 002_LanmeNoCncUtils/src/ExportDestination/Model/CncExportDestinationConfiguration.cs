@@ -124,7 +124,7 @@ public class CncExportDestinationConfiguration : IXmlConfiguration, IXmlConfigur
         }
         catch
         {
-
+            return false;
         }
 
         return true;
