@@ -3,13 +3,14 @@
  * line per member. Members are split into groups by the TF grouper, and each group goes to its own
  * file named after the group's text. For each file, the format gets a default, the path is forced
  * to .csv for CSV formats, units follow the document's display units, and the header is written
- * only for a file that did not exist yet. Each member's command list is changed in place: cut
+ * unless an existing file is appended to. Each member's command list is changed in place: cut
  * commands are added, the list is sorted and deduplicated, none entries are removed, dimple
  * offsets and replacements are applied, and the list is mirrored if needed. Subclasses add output
  * through two virtual hooks, one after the UNIT line and one after each COMPONENT line.
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using LanmeNo.ElementExtentions;
@@ -49,7 +50,7 @@ namespace LanmeNo.CncUtils.HowickV2
         protected string DefaultProfile = "DEFAULT_PROFILE";
         private string _unitCode;
         /// <summary>
-        /// True when the target file existed just before it was opened. WriteHeader then writes
+        /// True when the target file existed just before it was opened for appending. WriteHeader then writes
         /// nothing, so appended panels share the first header.
         /// </summary>
         private bool _appendToExistingFile;
@@ -153,7 +154,7 @@ namespace LanmeNo.CncUtils.HowickV2
                 InitUnits();
 
                 // If this is true, only COMPONENT lines are added and no second header is written.
-                _appendToExistingFile = File.Exists(filePath);
+                _appendToExistingFile = File.Exists(filePath) && GetFileMode() == FileMode.Append;
 
                 // Create empties the file and Append writes at its end; GetFileMode makes the
                 // choice.
@@ -214,10 +215,10 @@ namespace LanmeNo.CncUtils.HowickV2
                             .Distinct(comparer).ToList();
                         try
                         {
-                            // Entries whose code is none, in any case, are dropped. A null code
-                            // makes ToLower throw inside the predicate, and that exception is
-                            // caught here instead of ending the file.
-                            member.RawCommandsAndDistances.RemoveAll(x => x.Item2.ToLower() == "none");
+                            // Entries whose code is none, in any case, are dropped. Entries with
+                            // a null code are kept, and any other exception is caught here
+                            // instead of ending the file.
+                            member.RawCommandsAndDistances.RemoveAll(x => x.Item2?.ToLower() == "none");
                         }
                         catch
                         {
@@ -298,21 +299,21 @@ namespace LanmeNo.CncUtils.HowickV2
         /// <summary>
         /// Pads to match the rounding: 1 gives one place, 2 gives two, and any other value gives
         /// three. So 12.5 prints as 12.50 in metric and 12.500 in imperial. The format uses the
-        /// current culture's decimal mark.
+        /// invariant culture's decimal mark.
         /// </summary>
         protected string To3DigitsDecimalPlace(double coord)
         {
            if (_numberOfDigitsAfterSeparator == 1)
             {
-                return $"{coord:0.0}";
+                return coord.ToString("0.0", CultureInfo.InvariantCulture);
             }
             
             if (_numberOfDigitsAfterSeparator == 2)
             {
-                return $"{coord:0.00}";
+                return coord.ToString("0.00", CultureInfo.InvariantCulture);
             }
             
-            return $"{coord:0.000}";
+            return coord.ToString("0.000", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -327,8 +328,8 @@ namespace LanmeNo.CncUtils.HowickV2
         #region private
         /// <summary>
         /// Writes UNIT, the post-units hook, PROFILE, and FRAMESET with the collection's sort mark
-        /// and the project number. All of this is written only for a file that did not exist
-        /// before.
+        /// and the project number. All of this is skipped only when appending to a file that
+        /// existed before.
         /// </summary>
         private void WriteHeader(TextWriter writer )
         {
