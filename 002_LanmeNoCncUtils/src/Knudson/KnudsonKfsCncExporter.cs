@@ -97,7 +97,7 @@ namespace LanmeNo.CncUtils.Knudson
                         var type = member.InstanceElement.Symbol;
                         // An invalid id makes GetElement return null, which sends the name to the
                         // 'Material' fallback.
-                        var materialId = type.get_Parameter(BuiltInParameter.STRUCTURAL_MATERIAL_PARAM).AsElementId() ?? ElementId.InvalidElementId;
+                        var materialId = type.get_Parameter(BuiltInParameter.STRUCTURAL_MATERIAL_PARAM)?.AsElementId() ?? ElementId.InvalidElementId;
                         var material = _document.GetElement(materialId) as Material;
                         return new { SymbolName = type.Name, MaterialName = material?.Name ?? "Material" };
                     });
