@@ -41,15 +41,22 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
 
         public TrussMember(CNCElement member)
         {
-            Type currentType = member.GetType();
-            System.Reflection.FieldInfo[] fields = currentType.GetFields
-                (System.Reflection.BindingFlags.Public | 
-                System.Reflection.BindingFlags.NonPublic | 
-                System.Reflection.BindingFlags.Instance);
-
-            foreach ( System.Reflection.FieldInfo field in fields)
+            for (Type currentType = member.GetType(); currentType != null; currentType = currentType.BaseType)
             {
-                field.SetValue(this, field.GetValue(member));
+                if (!currentType.IsInstanceOfType(this))
+                {
+                    continue;
+                }
+                System.Reflection.FieldInfo[] fields = currentType.GetFields
+                    (System.Reflection.BindingFlags.Public | 
+                    System.Reflection.BindingFlags.NonPublic | 
+                    System.Reflection.BindingFlags.Instance |
+                    System.Reflection.BindingFlags.DeclaredOnly);
+
+                foreach ( System.Reflection.FieldInfo field in fields)
+                {
+                    field.SetValue(this, field.GetValue(member));
+                }
             }
         }
     }
