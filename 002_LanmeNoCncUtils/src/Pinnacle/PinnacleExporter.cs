@@ -10,6 +10,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using LanmeNo.CncUtils.HowickV2;
@@ -151,8 +152,8 @@ namespace LanmeNo.CncUtils.Pinnacle
                     InputOutputUtilities.DeleteFile(filePath);
                 }
 
-                // The header is written only when the file did not exist before this call.
-                _appendToExistingFile = File.Exists(filePath);
+                // The header is skipped only when an existing file is opened for appending.
+                _appendToExistingFile = File.Exists(filePath) && GetFileMode() == FileMode.Append;
                 var data = new PinnacleData(_cncElementCollection.ParentElement.Document);
                 using (var fs = new FileStream(filePath, GetFileMode()))
                 using (TextWriter writer = new StreamWriter(fs))
@@ -428,19 +429,19 @@ namespace LanmeNo.CncUtils.Pinnacle
 
         /// <summary>
         /// One or two decimals are used as configured, and any other count gives three. Formatting
-        /// follows the current culture's decimal mark.
+        /// always uses a dot as the decimal mark.
         /// </summary>
         protected string To3DigitsDecimalPlace(double coord)
         {
             if (_numberOfDigitsAfterSeparator == 1)
             {
-                return $"{coord:0.0}";
+                return coord.ToString("0.0", CultureInfo.InvariantCulture);
             }
             if (_numberOfDigitsAfterSeparator == 2)
             {
-                return $"{coord:0.00}";
+                return coord.ToString("0.00", CultureInfo.InvariantCulture);
             }
-            return $"{coord:0.000}";
+            return coord.ToString("0.000", CultureInfo.InvariantCulture);
         }
 
         private void WriteHeader(TextWriter writer, string profile, string tf)
