@@ -345,6 +345,7 @@ namespace LanmeNo.CncUtils.Royal_AMS_XL206
 			}
 			catch
 			{
+				return false;
 			}
 
 			return true;
