@@ -82,7 +82,7 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
                     }
                 }
             }
-            catch { }
+            catch { return false; }
             return true;
         }
 
@@ -118,7 +118,7 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
                         return false;
                 }
             }
-            catch { }
+            catch { return false; }
             return true;
 
         }
