@@ -22,6 +22,7 @@ using LanmeNo.Revit.FramingExtensions4D.Forms.CncExporter.DataClasses;
 using LanmeNo.Revit.UnitUtilities;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -164,6 +165,7 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
             }
             catch
             {
+                return false;
             }
 
             return true;
@@ -480,6 +482,7 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
             }
             catch
             {
+                throw;
             }
         }
 
@@ -535,7 +538,7 @@ namespace LanmeNo.CncUtils.ScottsdaleCnc
         /// <returns></returns>
         private static string To3DigitsDecimalPlace(double coord)
         {
-            return string.Format("{0:0.000}", coord);
+            return string.Format(CultureInfo.InvariantCulture, "{0:0.000}", coord);
         }
 
         /// <summary>
