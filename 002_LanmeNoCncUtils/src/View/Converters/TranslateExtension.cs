@@ -47,6 +47,10 @@ namespace LanmeNo.CncUtils.View.Converters
 
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
+            if (value == null)
+                return null;
+            if (parameter == null)
+                return Localization.GetString(value.ToString());
             return Localization.GetString(value.ToString(), parameter.ToString());
         }
 
