@@ -325,11 +325,19 @@ namespace LanmeNo.CncUtils.WallPlusExport
 
         public void FilterOutBuildInPlaceElements()
         {
-            AllFrameMembers.RemoveAll((element) => element.InstanceElement.GetParameterValueAsBooleanNotNullableInstanceOrType(GLOBAL_PARAMETERS.EXCLUDE_FROM_ASSEMBLY_IF_PARAMETER_TRUE));
+            Predicate<WallFrameElement> excluded = (element) => element.InstanceElement.GetParameterValueAsBooleanNotNullableInstanceOrType(GLOBAL_PARAMETERS.EXCLUDE_FROM_ASSEMBLY_IF_PARAMETER_TRUE);
+            _allFrameMembers?.RemoveAll(excluded);
+            Studs?.RemoveAll(excluded);
+            Plates?.RemoveAll(excluded);
+            Logs?.RemoveAll(excluded);
         }
         public void FilterOutLinkToConnectElements()
         {
-            AllFrameMembers.RemoveAll((element) => element.InstanceElement.GetParameterValueAsBooleanNotNullableInstanceOrType(GLOBAL_PARAMETERS.EXCLUDE_FROM_ASSEMBLY_IF_PARAMETER_TRUE2));
+            Predicate<WallFrameElement> excluded = (element) => element.InstanceElement.GetParameterValueAsBooleanNotNullableInstanceOrType(GLOBAL_PARAMETERS.EXCLUDE_FROM_ASSEMBLY_IF_PARAMETER_TRUE2);
+            _allFrameMembers?.RemoveAll(excluded);
+            Studs?.RemoveAll(excluded);
+            Plates?.RemoveAll(excluded);
+            Logs?.RemoveAll(excluded);
         }
     }
 }
