@@ -51,7 +51,7 @@ namespace LanmeNo.CncUtils.WallPlusExport
                     });
                 }
             }
-            catch { }
+            catch { throw; }
             return elements;
         }
 
@@ -63,7 +63,7 @@ namespace LanmeNo.CncUtils.WallPlusExport
                 return allElements.Where(x => x.InstanceElement.GetFacingOrientation().IsVectorsEqualAnySide(frameNormal) && 
                                               !x?.InstanceElement.GetParameterValueAsBooleanNotNullableInstanceOrType("CNC Connected Only") == true).ToList();
             }
-            catch { }
+            catch { throw; }
             return new List<CNCElement>();
         }
     }
