@@ -190,7 +190,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Btlx.Layer
 				}
 			}
             catch (System.Exception ex)
-			{}
+			{ layer = null; }
             return layer;
         }
 
