@@ -105,7 +105,9 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Btlx.Layer
                 }
                 
             }catch(System.Exception ex)
-			{}
+			{
+				result = null;
+			}
             return result;
         }
 
