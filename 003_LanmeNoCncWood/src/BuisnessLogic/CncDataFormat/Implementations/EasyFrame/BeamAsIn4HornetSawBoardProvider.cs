@@ -197,8 +197,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
         }
 
         /// <summary>
-        /// Substring tests run before normalization, so any name containing "king" returns 10 and
-        /// any name containing "block" returns 19 whatever else it says. Other names must match a
+        /// Substring tests run before normalization, so any name containing "block" returns 19 and
+        /// any other name containing "king" returns 10 whatever else it says. Other names must match a
         /// case exactly once normalized. A name that matches no case gives 0, and a null name
         /// throws inside the try and also gives 0.
         /// </summary>
@@ -207,7 +207,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
             int result = 0;
             try
             {
-                if (memeberTypeName.ToLower().Contains("king"))
+                if (memeberTypeName.ToLower().Contains("king") && !memeberTypeName.ToLower().Contains("block"))
                 {
                     return 10;
                 }
