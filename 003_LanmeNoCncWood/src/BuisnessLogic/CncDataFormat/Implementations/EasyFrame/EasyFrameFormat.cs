@@ -149,7 +149,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
                                     {
                                         X = els.CenterLineSequence.StartPoint.X,
                                         Y = els.CenterLineSequence.StartPoint.Y,
-                                        Z = els.CenterLineSequence.StartPoint.Z - els.SoidInfo.BodyParams.Height.Value / 2
+                                        Z = els.CenterLineSequence.StartPoint.Z + els.SoidInfo.BodyParams.Height.Value / 2
                                     };
 
                                     points.Add(new PointByPlotting(topPoint, new Vector(0, 0, 1))
@@ -287,12 +287,15 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
 
         private void ShiftPlanviewToYZero(List<Part> parts)
         {
+            if (parts.Count == 0)
+                return;
             var minY = parts.Min(p => p.PlanviewPoints.Min(pvp => pvp.Y));
             parts.ForEach(p => p.PlanviewPoints.ForEach(pvp => pvp.Y -= minY));
         }
         
         private void SplitAndJoinFrames(List<IParsedHost> parsedFrames)
         {
+            var jobsBackup = JobsForPersistance.ToList();
             try
             {
                 
@@ -346,11 +349,13 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
             }
             catch (Exception)
             {
+                JobsForPersistance = jobsBackup;
             }
         }
 
         private void JoinFrames(List<IParsedHost> parsedFrames)
         {
+            var jobsBackup = JobsForPersistance.ToList();
             try
             {
                 var batchesWithOneJob = JobsForPersistance.Select(x => x.Item2).ToList();
@@ -387,6 +392,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
             }
             catch (Exception)
             {
+                JobsForPersistance = jobsBackup;
             }
         }
 
