@@ -32,6 +32,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations {
                 if (_cachedData.ContainsKey(frameAnalyzerConfig.ExportConfig.GUID)) {
                     return _cachedData[frameAnalyzerConfig.ExportConfig.GUID];
                 }
+                _folderCreator = null;
                 IFileNameProvider fileNameProvider = null;
                 var fileNameConfig = frameAnalyzerConfig.ExportConfig.FileNamingConfig;
                 if (_cachedFilenNamingData.ContainsKey(fileNameConfig.ToString())) {
