@@ -106,9 +106,9 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
                     return o;
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                throw new InvalidOperationException("Failed to create pocket operation from housing cut.", ex);
             }
             return null;
         }
@@ -185,9 +185,9 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
                     return o;
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                throw new InvalidOperationException("Failed to create pocket operation from mortise cut.", ex);
             }
             return null;
         }
