@@ -78,7 +78,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
         public string AutomaticOffcut { get; set; }
 
         /// <summary>
-        /// Returns null when cI is null, or when a step throws before the object is created. Z and
+        /// Returns null when cI is null, or when any step throws. Z and
         /// RotationZ are never assigned and stay 0. cI.Angle goes to RotationX and cI.Bevel goes to
         /// RotationY.
         /// </summary>
@@ -120,6 +120,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
             }
             catch (Exception)
             {
+                drill = null;
             }
             return drill;
         }
