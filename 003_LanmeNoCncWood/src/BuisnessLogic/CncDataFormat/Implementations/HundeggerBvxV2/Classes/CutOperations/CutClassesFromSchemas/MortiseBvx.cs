@@ -67,8 +67,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
 
         /// <summary>
         /// The Specified flags follow the XmlSerializer convention: while a flag is false,
-        /// ChamferDepth, ChamferOffset, Shape or CornerRadius is omitted from the output. None of
-        /// these flags is set here, so those attributes stay out unless a caller sets them.
+        /// ChamferDepth, ChamferOffset, Shape or CornerRadius is omitted from the output. Only
+        /// ShapeSpecified is set here; the other attributes stay out unless a caller sets them.
         /// </summary>
         [XmlIgnore]
         public bool ChamferDepthSpecified { get; set; }
@@ -147,6 +147,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
                 mortiseBvx.DepthInfinite = makeInfinite && DoubleUtilities.IsMoreOrEqual(ci.CutDepth, distance) ||
                                            DoubleUtilities.IsDoublesEqual(ci.CutDepth, 0);
                 mortiseBvx.AlignWidth = AlignmentType.Center;
+                mortiseBvx.ShapeSpecified = true;
                 // The angle of the cut's AngleDir, measured on CutPositionPlane from the normal of
                 // the member's right bounding plane, converted to degrees for RotationZ.
                 var rot = ci.AngleDir.GetAngleOnPlane(parsedElement.BP.Right.Normal, ci.CutPositionPlane);
