@@ -134,9 +134,9 @@ public class TextOutput : OperationBaseBvx
             );
             listResult.Add(runTextOutput);
         }
-        catch
+        catch (Exception ex)
         {
-            // ignored
+            System.Diagnostics.Trace.TraceError($"TextOutput.CreateMarkOperation: {ex}");
         }
 
         return listResult;
