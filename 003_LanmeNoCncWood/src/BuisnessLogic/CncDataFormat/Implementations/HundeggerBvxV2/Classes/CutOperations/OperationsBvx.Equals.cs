@@ -90,8 +90,15 @@ public partial class OperationsBvx : IEquatable<OperationsBvx>
         }
 
         var ignorePropertiesForOperations = new List<string>() { "OperationNumber", "CreatedFromCut", "Key" };
-        // Each operation only needs some match in other, and matches are not paired off, so with
-        // equal counts [A, A, B] still equals [A, B, B].
-        return Items.All(curve => other.Items.Any(otherCurve => curve.CompareObjectsByProperties(otherCurve, ignorePropertyNames: ignorePropertiesForOperations.ToArray())));
+        // Each operation must match a distinct operation in other; matched operations are paired off.
+        var unmatched = other.Items.ToList();
+        foreach (var curve in Items) {
+            var index = unmatched.FindIndex(otherCurve => curve.CompareObjectsByProperties(otherCurve, ignorePropertyNames: ignorePropertiesForOperations.ToArray()));
+            if (index < 0) {
+                return false;
+            }
+            unmatched.RemoveAt(index);
+        }
+        return true;
     }
 }
