@@ -68,9 +68,19 @@ public class OutlineBvx : IEquatable<OutlineBvx>
         {
             return false;
         }
-        // Order is ignored: every item must find some matching item in other, so [Line, Arc]
+        // Order is ignored: every item must find its own matching item in other, so [Line, Arc]
         // equals [Arc, Line]. The name of Key is passed so that per-item keys, which differ on
         // every new instance, stay out of the match.
-        return Items.All(curve => other.Items.Any(otherCurve => curve.CompareObjectsByProperties(otherCurve, true, false, [nameof(Key)])));
+        var unmatched = new List<object>(other.Items);
+        return Items.All(curve =>
+        {
+            var index = unmatched.FindIndex(otherCurve => curve.CompareObjectsByProperties(otherCurve, true, false, [nameof(Key)]));
+            if (index < 0)
+            {
+                return false;
+            }
+            unmatched.RemoveAt(index);
+            return true;
+        });
     }
 }
