@@ -132,7 +132,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
                             if (drillType == DrillingOperationTypeBvxClt.Command)
                             {
                                 var drillCommands = AddDrillCommandToSheatCutsByInnerContour(_parsedHost, _layer, parsedSheat, innerClosedLoop);
-                                if (drillCommands != null)
+                                if (drillCommands != null && drillCommands.Count > 0)
                                 {
                                     if (parsedSheat.Cuts == null) parsedSheat.Cuts = new List<ICut>();
                                     foreach (var item in drillCommands)
@@ -171,6 +171,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
             }
             catch
             {
+                part = null;
             }
             return part;
 
@@ -353,6 +354,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
             }
             catch
             {
+                part = null;
             }
             return part;
 
