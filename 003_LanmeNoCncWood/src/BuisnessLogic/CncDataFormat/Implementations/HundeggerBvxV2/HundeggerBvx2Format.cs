@@ -530,12 +530,17 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
 
                             //Проверяем существует ли уже другой файл для сохранения, если да то добавляем индекс
                             var measureCount = JobsForPersistance.FindAll(x => x.Item1 == jobFileName).Count;
-                            // Counts entries with this name already added in this pass; with two
-                            // earlier entries named Wall.bvx, this one becomes Wall(2).bvx.
-                            if (measureCount > 1)
+                            // Counts entries with this name already added in this pass; with one
+                            // earlier entry named Wall.bvx, this one becomes Wall(1).bvx, or the next free index.
+                            if (measureCount > 0)
                             {
-                                jobFileName = $"{System.IO.Path.GetFileNameWithoutExtension(jobFileName)}({measureCount})";
-                                jobFileName = jobFileName + ext;
+                                var baseFileName = System.IO.Path.GetFileNameWithoutExtension(jobFileName);
+                                var index = measureCount;
+                                do
+                                {
+                                    jobFileName = $"{baseFileName}({index++})";
+                                    jobFileName = jobFileName + ext;
+                                } while (JobsForPersistance.Any(x => x.Item1 == jobFileName));
                             }
 
                             JobsForPersistance.Add(Tuple.Create(jobFileName, newCombineJob));
