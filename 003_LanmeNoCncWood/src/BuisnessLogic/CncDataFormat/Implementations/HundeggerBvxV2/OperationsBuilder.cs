@@ -188,7 +188,7 @@ public class OperationsBuilder
         }
         catch
         {
-            return operationObjs;
+            throw;
         }
 
         return operationObjs;
@@ -260,7 +260,8 @@ public class OperationsBuilder
                     }
                     else
                     {
-                        if (!frameAnalyzerConfig.MarkingConfig.PlatesMarkingRules.CommonNamingRule.PrintMembersPositions)
+                        if (!(TotalFrameHelperUtils.IsStudByContainsOrEmptyUsage(mi.Beam?.E) || mi.MarkType == MarkingInfoType.StudTopCutThrused)
+                            && !frameAnalyzerConfig.MarkingConfig.PlatesMarkingRules.CommonNamingRule.PrintMembersPositions)
                             ltrOp = null;
                     }
 
@@ -282,7 +283,7 @@ public class OperationsBuilder
         }
         catch (Exception)
         {
-
+            throw;
         }
         return resOpcs;
     }
