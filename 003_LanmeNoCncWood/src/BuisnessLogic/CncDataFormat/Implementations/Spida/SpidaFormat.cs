@@ -19,6 +19,7 @@ using LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.BoundaryPoi
 using LanmeNo.Utilities;
 using System.IO;
 using System;
+using System.Globalization;
 using LanmeNo.CncWood.Utils;
 using LanmeNo.GeometryAnalyzer.Models;
 
@@ -59,8 +60,9 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Spida
                     JobsForPersistance.Add(job);
                 }
             }
-            catch
+            catch (Exception)
             {
+                throw;
             }
             return JobsForPersistance.Any();
         }
@@ -87,8 +89,10 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Spida
                 {
                     string fileName = FileNameUtils.FixFileNameValid(job.Path);
                     string path = System.IO.Path.Combine(folderPath, fileName);
+                    var previousCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
                     try
                     {
+                        System.Threading.Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
                         if (InputOutputUtilities.CheckFilePathLength(path, true))
                         {
                             using (StreamWriter writer = new StreamWriter(path, false))
@@ -96,9 +100,9 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Spida
                                 int currentNestNumber = 1;
 
                                 writer.WriteLine($"APP,\"{DocH.UiApp.Application.VersionName} {DocH.UiApp.Application.VersionNumber}\"");
-                                writer.WriteLine("DTE," + DateTime.Now.ToString("MM/dd/yyyy") +
+                                writer.WriteLine("DTE," + DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture) +
                                                  "," +
-                                                 DateTime.Now.ToString("HH:mm"));
+                                                 DateTime.Now.ToString("HH:mm", CultureInfo.InvariantCulture));
                                 writer.WriteLine("COM,Spida Saw Format file");
                                 writer.WriteLine("COM,PROJECTNUMBER: \"" + job.ConfigApplied.ExportConfig.ObjectNumberValue + "\"");
                                 writer.WriteLine("COM,PROJECTNAME: \"" + job.ConfigApplied.ExportConfig.ProjectNameValue + "\"");
@@ -133,8 +137,13 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.Spida
                             }
                         }
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        MessageBoxUtilities.ShowMessage1(ex.ToString(), MessageBoxIcon.Error, true, true);
+                    }
+                    finally
+                    {
+                        System.Threading.Thread.CurrentThread.CurrentCulture = previousCulture;
                     }
                 }
                 else if (!string.IsNullOrWhiteSpace(folderPath) && !Directory.Exists(folderPath))
