@@ -344,7 +344,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                 var fp = parsedBeam.ParsedBeam.BP.FindPlaneByNormal(planesNormal, ref alignedPosition);
                 if (fp == null)
                 {
-                    fp = parsedBeam.ParsedBeam.BP.FindPlaneByNormal(planesNormal, ref alignedPosition);
+                    fp = parsedBeam.ParsedBeam.BF.FindPlaneByNormal(planesNormal, ref alignedPosition);
                     if (fp != null)
                     {
                         fp = parsedBeam.ParsedBeam.BP.GetBoundingPlaneByPosition(alignedPosition);
@@ -513,6 +513,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                         if (((mi.Beam?.E).IsStudByContainsOrEmptyUsage() ||
                             mi.MarkType == MarkingInfoType.PrintMemberPositions) &&
                             markingConfig.StudsMarkingRules.CommonNamingRule.PrintMembersPositions ||
+                            !((mi.Beam?.E).IsStudByContainsOrEmptyUsage() || mi.MarkType == MarkingInfoType.PrintMemberPositions) &&
                             markingConfig.PlatesMarkingRules.CommonNamingRule.PrintMembersPositions)
                         {
                             var fa = parsedBeamBF.GetFacesByPosition(mi.Position);
@@ -594,6 +595,10 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 
         private void ConstructBeamAsPLxWithContourPoints(FrameAnalyzerConfiguration frameAnalyzerConfig, Component co, IParsedFramingLayer layer, BoundingPlanes bp, FrameVectors frameVectors)
         {
+            var originalCornerPoints = co.CornerPoints;
+            var originalLength = co.Length;
+            var originalWidth = co.Width;
+            var originalOperations = co.Operations?.ToList();
             try
             {
                 var parsedBeam = co.ParsedBeamI;
@@ -725,7 +730,10 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
             }
             catch
             {
-
+                co.CornerPoints = originalCornerPoints;
+                co.Length = originalLength;
+                co.Width = originalWidth;
+                co.Operations = originalOperations;
             }
         }
 
