@@ -42,6 +42,10 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 			try
 			{
 				int num = wup.FrameLayers.FindIndex((Service.CncDataFormat.HostLayer x) => x.LayerType == LayerDesignationType.MainFrame);
+				if (num < 0)
+				{
+					return;
+				}
 				Service.CncDataFormat.HostLayer hostLayer = wup.FrameLayers[num];
 				if (!(hostLayer.ParsedLayer is ParsedLayerCombined parsedLayerCombined) || parsedLayerCombined.Panels == null || parsedLayerCombined.Panels.Sheets.IsEmpty())
 				{
@@ -86,6 +90,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 			}
 			catch
 			{
+				throw;
 			}
 		}
 	}
