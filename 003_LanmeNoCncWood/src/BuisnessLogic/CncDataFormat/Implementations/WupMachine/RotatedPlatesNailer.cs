@@ -157,7 +157,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
             }
             catch (Exception e)
             {
-
+                System.Diagnostics.Trace.TraceError(e.ToString());
             }
         }
 
@@ -195,7 +195,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
             }
             catch (Exception e)
             {
-
+                System.Diagnostics.Trace.TraceError(e.ToString());
             }
             return wup;
         }
@@ -254,7 +254,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
             }
             else
             {
-                for (int i = mainFrameLayerIndex - 1; i == 0; i--)
+                for (int i = mainFrameLayerIndex - 1; i >= 0; i--)
                 {
                     wup.FrameLayers[i].RecalculatedLayerIndex++;
                 }
@@ -292,7 +292,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
             }
             catch (Exception e)
             {
-
+                System.Diagnostics.Trace.TraceError(e.ToString());
             }
 
         }
