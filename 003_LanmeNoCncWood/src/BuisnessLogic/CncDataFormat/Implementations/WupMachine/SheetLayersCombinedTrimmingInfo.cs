@@ -109,6 +109,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
             }
             catch (Exception)
             {
+                throw;
             }
             return list;
         }
