@@ -202,6 +202,10 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                                                     mpOperation.ly = recalculatedCenter.Y.ConvertToMillimetersFromApiWithRounding(_docH.Doc);
                                                     mpOperation.lz = recalculatedCenter.Z.ConvertToMillimetersFromApiWithRounding(_docH.Doc);
                                                     int zInverseDirection = combined.LayerType == LayerType.Underlay ? -1 : 1;
+                                                    if (frame.ExportFlipped)
+                                                    {
+                                                        zInverseDirection *= -1;
+                                                    }
                                                     mpOperation.ControlIndex = roundLoopConfig.ControlCode;
                                                     mpOperation.tz = (zInverseDirection * group[0].Depth).ConvertToMillimetersFromApiWithRounding(_docH.Doc);
 
@@ -294,7 +298,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                                 if (!combined.BottomSideCurves.IsNullOrEmptyIList() && leftSideConfig.Perform)
                                 {
                                     List<CurveAndLayers> curvesToTrim = combined.BottomSideCurves[0];
-                                    if (internalDrillConfig.ControlCode < 300)
+                                    if (leftSideConfig.ControlCode < 300)
                                     {
                                         curvesToTrim = CorrectCurvesByControlCodeRouterBitPosition(combined.LayerType, frame.ExportFlipped,
                                     frame.FrameVectors, curvesToTrim, leftSideConfig.ControlCode, BoundingPlanePosition.Bottom);
@@ -315,7 +319,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                                 if (!combined.TopSideCurves.IsNullOrEmptyIList() && leftSideConfig.Perform)
                                 {
                                     List<CurveAndLayers> curvesToTrim = combined.TopSideCurves[0];
-                                    if (internalDrillConfig.ControlCode < 300)
+                                    if (leftSideConfig.ControlCode < 300)
                                     {
                                         curvesToTrim = CorrectCurvesByControlCodeRouterBitPosition(combined.LayerType, frame.ExportFlipped,
                                     frame.FrameVectors, curvesToTrim, leftSideConfig.ControlCode, BoundingPlanePosition.Top);
@@ -345,7 +349,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 
                                     if (curvesToTrim.IsNotEmpty())
                                     {
-                                        if (internalDrillConfig.ControlCode < 300)
+                                        if (rightSideConfig.ControlCode < 300)
                                         {
                                             curvesToTrim = CorrectCurvesByControlCodeRouterBitPosition(combined.LayerType, frame.ExportFlipped,
                                         frame.FrameVectors, curvesToTrim, rightSideConfig.ControlCode, BoundingPlanePosition.Left);
@@ -380,7 +384,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 
                                     if (curvesToTrim.IsNotEmpty())
                                     {
-                                        if (internalDrillConfig.ControlCode < 300)
+                                        if (rightSideConfig.ControlCode < 300)
                                         {
                                             curvesToTrim = CorrectCurvesByControlCodeRouterBitPosition(combined.LayerType, frame.ExportFlipped,
                                         frame.FrameVectors, curvesToTrim, rightSideConfig.ControlCode, BoundingPlanePosition.Right);
@@ -417,11 +421,11 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                                 {
                                     foreach (CurveAndLayers curveAndLayers in combined.InternalCurves[0])
                                     {
-                                        List<ComponentOperation> trimOperationsList = TrimByCurves(combined.Configuration, frame.BP, combined, new List<CurveAndLayers> { curveAndLayers }, rightSideConfig.ControlCode,
-                                                                                     rightSideConfig.CommandCode, rightSideConfig.TiltAngle);
+                                        List<ComponentOperation> trimOperationsList = TrimByCurves(combined.Configuration, frame.BP, combined, new List<CurveAndLayers> { curveAndLayers }, internalCurveConfig.ControlCode,
+                                                                                     internalCurveConfig.CommandCode, internalCurveConfig.TiltAngle);
                                         if (!trimOperationsList.IsNullOrEmptyIList())
                                         {
-                                            combined.Layer.Operations.Add(_operationsAnalyzer.CreateStartOperationRef(rightSideConfig.CommandCode, 2));
+                                            combined.Layer.Operations.Add(_operationsAnalyzer.CreateStartOperationRef(internalCurveConfig.CommandCode, 2));
                                             combined.Layer.Operations.AddRange(trimOperationsList);
                                         }
                                     }
@@ -597,6 +601,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
             {
                 for (int i = 0; i < layersTrimCurves.Count; i++)
                 {
+                    try
+                    {
                     if (!layersTrimCurves[i].IsEmpty)
                     {
                         SheetingTrimmingConfig config = frameAnalyzerConfig.AdvancedConfig.SheathingTrimmingSettings.GetConfigurationByLayerIndex(layersTrimCurves[i].LayerType, layersTrimCurves[i].PanelingLayer.FirstLayer().SheathinIndexFromCore);
@@ -666,6 +672,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                         }
                         result.Add(combined);
                     }
+                    }
+                    catch { }
                 }
 
             }
@@ -699,11 +707,11 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                                 {
                                     for (int layerIndex = startFromLayerIndex + 1; layerIndex < layersTrimCurves.Count; layerIndex++)
                                     {
-                                        foreach (List<Curve> nextLayerCurveSet in layersTrimCurves[startFromLayerIndex + 1].ContourCurves[trimCurvesCat])
+                                        foreach (List<Curve> nextLayerCurveSet in layersTrimCurves[layerIndex].ContourCurves[trimCurvesCat])
                                         {
                                             if (!nextLayerCurveSet.IsEmpty())
                                             {
-                                                SheetingTrimmingConfigItem nextLayerConfigItem = layersTrimCurves[startFromLayerIndex + 1].LayerConfiguration.AdvancedConfig.SheathingTrimmingSettings.GetConfigurationByLayerIndex(layersTrimCurves[startFromLayerIndex + 1].LayerType, layersTrimCurves[startFromLayerIndex + 1].PanelingLayer.FirstLayer().SheathinIndexFromCore).GetSheathingTrimmingConfigItem(trimCurvesCat);
+                                                SheetingTrimmingConfigItem nextLayerConfigItem = layersTrimCurves[layerIndex].LayerConfiguration.AdvancedConfig.SheathingTrimmingSettings.GetConfigurationByLayerIndex(layersTrimCurves[layerIndex].LayerType, layersTrimCurves[layerIndex].PanelingLayer.FirstLayer().SheathinIndexFromCore).GetSheathingTrimmingConfigItem(trimCurvesCat);
                                                 if (!nextLayerConfigItem.CombineTrimmingBetweenLayers && !sheetingTrimmingConfigItem.AreConfigItemEqual(nextLayerConfigItem))
                                                 {
                                                     break;
@@ -712,14 +720,14 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                                                 {
                                                     if (drillCut.Axis.IsOnCurve((sameLayerTrimCurve as Arc).Center, 0.001))
                                                     {
-                                                        cal.Layers.Add(layersTrimCurves[startFromLayerIndex + 1].Layer);
-                                                        cal.PanelingLayers.Add((IParsedLayer)layersTrimCurves[startFromLayerIndex + 1].PanelingLayer);
+                                                        cal.Layers.Add(layersTrimCurves[layerIndex].Layer);
+                                                        cal.PanelingLayers.Add((IParsedLayer)layersTrimCurves[layerIndex].PanelingLayer);
                                                         cal.CombinedCurves.Add(sameLayerTrimCurve);
                                                     }
                                                 }
                                                 if (!cal.CombinedCurves.IsNullOrEmptyIList())
                                                 {
-                                                    layersTrimCurves[startFromLayerIndex + 1].ContourCurves[trimCurvesCat].ForEach(set => { set.RemoveAll(x => cal.CombinedCurves.Any(c => c.AreEqualInAnyDirection(x, 0.0001))); });
+                                                    layersTrimCurves[layerIndex].ContourCurves[trimCurvesCat].ForEach(set => { set.RemoveAll(x => cal.CombinedCurves.Any(c => c.AreEqualInAnyDirection(x, 0.0001))); });
                                                 }
                                             }
                                         }
@@ -789,11 +797,11 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                     {
                         for (int layerIndex = startFromLayerIndex + 1; layerIndex < layersTrimCurves.Count; layerIndex++)
                         {
-                            foreach (List<Curve> sameTrimCurveSet in layersTrimCurves[startFromLayerIndex + 1].ContourCurves[trimCurvesCat])
+                            foreach (List<Curve> sameTrimCurveSet in layersTrimCurves[layerIndex].ContourCurves[trimCurvesCat])
                             {
                                 if (!sameTrimCurveSet.IsEmpty())
                                 {
-                                    SheetingTrimmingConfigItem nextLayerConfigItem = layersTrimCurves[startFromLayerIndex + 1].LayerConfiguration.AdvancedConfig.SheathingTrimmingSettings.GetConfigurationByLayerIndex(layersTrimCurves[startFromLayerIndex + 1].LayerType, layersTrimCurves[startFromLayerIndex + 1].PanelingLayer.FirstLayer().SheathinIndexFromCore).GetSheathingTrimmingConfigItem(trimCurvesCat);
+                                    SheetingTrimmingConfigItem nextLayerConfigItem = layersTrimCurves[layerIndex].LayerConfiguration.AdvancedConfig.SheathingTrimmingSettings.GetConfigurationByLayerIndex(layersTrimCurves[layerIndex].LayerType, layersTrimCurves[layerIndex].PanelingLayer.FirstLayer().SheathinIndexFromCore).GetSheathingTrimmingConfigItem(trimCurvesCat);
                                     if (!nextLayerConfigItem.CombineTrimmingBetweenLayers && !sheetingTrimmingConfigItem.AreConfigItemEqual(nextLayerConfigItem))
                                     {
                                         break;
@@ -803,14 +811,14 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 
                                         if (trimCurvePointAngles.AreEqualInAnyDirection(currentLayerPlane.Project(sameLayerTrimCurve.Clone()), 0.0001))
                                         {
-                                            cal.Layers.Add(layersTrimCurves[startFromLayerIndex + 1].Layer);
-                                            cal.PanelingLayers.Add((IParsedLayer)layersTrimCurves[startFromLayerIndex + 1].PanelingLayer);
+                                            cal.Layers.Add(layersTrimCurves[layerIndex].Layer);
+                                            cal.PanelingLayers.Add((IParsedLayer)layersTrimCurves[layerIndex].PanelingLayer);
                                             cal.CombinedCurves.Add(sameLayerTrimCurve);
                                         }
                                     }
                                     if (!cal.CombinedCurves.IsNullOrEmptyIList())
                                     {
-                                        layersTrimCurves[startFromLayerIndex + 1].ContourCurves[trimCurvesCat].ForEach(set => { set.RemoveAll(x => cal.CombinedCurves.Any(c => c.AreEqualInAnyDirection(x, 0.0001))); });
+                                        layersTrimCurves[layerIndex].ContourCurves[trimCurvesCat].ForEach(set => { set.RemoveAll(x => cal.CombinedCurves.Any(c => c.AreEqualInAnyDirection(x, 0.0001))); });
                                     }
                                 }
                             }
