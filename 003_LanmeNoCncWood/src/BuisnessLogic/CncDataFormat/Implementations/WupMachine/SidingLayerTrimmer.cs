@@ -691,6 +691,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 
                 if (!isClosed)
                 {
+                    curves = new List<Curve>(curves);
                     curves[0] = curves[0].LenthenCurve(startOffset, 0);
                     curves[curves.Count - 1] = curves[curves.Count - 1].LenthenCurve(0, endOffset);
                 }
@@ -759,7 +760,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
             }
             catch
             {
-
+                cut.Clear();
             }
             return cut;
         }
@@ -817,6 +818,14 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                                     spacingBetweenFramesMm);
                             }
                         }
+                        else if (!currentFrameSidingLayer.SidingsTrimOperations.Bottom?.Operations.IsNullOrEmptyIList() == true)
+                        {
+                            var nextBottomOperations = currentFrameSidingLayer.SidingsTrimOperations.Bottom.Operations.Select(x => x).ToList();
+                            OffsetTrimmingOperations(nextBottomOperations, spacingBetweenFramesMm);
+                            joinedSidingLayerTrimmingInfo.Bottom = new TrimOperationsWithConfig(
+                                currentFrameSidingLayer.SidingsTrimOperations.Bottom.Config,
+                                nextBottomOperations);
+                        }
 
                         if (!joinedSidingLayerTrimmingInfo.Top?.Operations.IsNullOrEmptyIList() == true)
                         {
@@ -827,6 +836,14 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                                     currentFrameSidingLayer.SidingsTrimOperations.Top.Operations,
                                     spacingBetweenFramesMm);
                             }
+                        }
+                        else if (!currentFrameSidingLayer.SidingsTrimOperations.Top?.Operations.IsNullOrEmptyIList() == true)
+                        {
+                            var nextTopOperations = currentFrameSidingLayer.SidingsTrimOperations.Top.Operations.Select(x => x).ToList();
+                            OffsetTrimmingOperations(nextTopOperations, spacingBetweenFramesMm);
+                            joinedSidingLayerTrimmingInfo.Top = new TrimOperationsWithConfig(
+                                currentFrameSidingLayer.SidingsTrimOperations.Top.Config,
+                                nextTopOperations);
                         }
 
                         joinedTrimming[index] = joinedSidingLayerTrimmingInfo;
@@ -974,7 +991,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
         {
             foreach (var frame in analyzedFrames)
             {
-                if (!sidingLayersIndexes.All(i => frame.FrameLayers[i].IsSidingLayer()))
+                if (!sidingLayersIndexes.All(i => i < frame.FrameLayers.Count && frame.FrameLayers[i].IsSidingLayer()))
                 {
                     return false;
                 }
