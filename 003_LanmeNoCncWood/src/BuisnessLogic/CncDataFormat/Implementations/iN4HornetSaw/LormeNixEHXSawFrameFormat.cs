@@ -128,8 +128,9 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.iN4HornetS
 
                             panels.Add(panel);
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            ShowExportError(ex);
                         }
                     }
 
@@ -170,8 +171,9 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.iN4HornetS
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ShowExportError(ex);
             }
 
             return JobsForPersistance.Any();
@@ -293,9 +295,20 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.iN4HornetS
                     JobsForPersistance.Add(new Tuple<string, LORMENIX_SHOPNET_MARKUP_LANGUAGE_FILE, IParsedHost>(fileName, data, joinedFrame));
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ShowExportError(ex);
             }
+        }
+
+        private static void ShowExportError(Exception ex)
+        {
+            ProgressUtilities.Hide(false);
+            System.Windows.Forms.MessageBox.Show(
+                ex.Message,
+                Ac.Mui.Localization.GetString("commandExportToCnc"),
+                System.Windows.Forms.MessageBoxButtons.OK,
+                System.Windows.Forms.MessageBoxIcon.Warning);
         }
 
 
