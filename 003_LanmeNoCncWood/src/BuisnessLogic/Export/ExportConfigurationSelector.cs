@@ -77,8 +77,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
                     foreach (var frame in frames)
                     {
                         var partsOfHost = AssemblyPartsByConfigUtilities.GetAllParts(frame.FrameHost.ParentHost);
-                        hasConfigForHosts = partsOfHost.Any(part => part.GetParameter_InstanceOrType(_configurarionParameterNames) != null);
-                        hasConfigValueForAtleastOneHost = partsOfHost.Any(part => !string.IsNullOrWhiteSpace(part
+                        hasConfigForHosts |= partsOfHost.Any(part => part.GetParameter_InstanceOrType(_configurarionParameterNames) != null);
+                        hasConfigValueForAtleastOneHost |= partsOfHost.Any(part => !string.IsNullOrWhiteSpace(part
                                 .GetParameter_InstanceOrType(_configurarionParameterNames)
                                 .GetParameterValueAsStringNotNullable(""))
                             );
