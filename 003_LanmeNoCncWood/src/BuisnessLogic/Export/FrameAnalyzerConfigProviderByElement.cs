@@ -386,21 +386,21 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
                             {
                                 fAC.AdvancedConfig.SheatingExteriorNailingSettings.AvailableNailersFilters = _availableFilters.Select(x => x).ToList();
                             }
-                            // Both the interior and exterior nailing settings are dereferenced
-                            // directly here. The part filter list is collected only if at least
+                            // A missing interior or exterior nailing settings object is skipped
+                            // here. The part filter list is collected only if at least
                             // one of them has part rules.
-                            if (fAC.AdvancedConfig.SheatingInteriorNailingSettings.PartsFilterRules != null || fAC.AdvancedConfig.SheatingExteriorNailingSettings.PartsFilterRules != null)
+                            if (fAC.AdvancedConfig.SheatingInteriorNailingSettings?.PartsFilterRules != null || fAC.AdvancedConfig.SheatingExteriorNailingSettings?.PartsFilterRules != null)
                             {
                                 if (_availablepartsFilters == null)
                                 {
                                     _availablepartsFilters = FiltersProvider.CollectFramePartAvailableFilters(_docH);
                                 }
-                                if (fAC.AdvancedConfig.SheatingInteriorNailingSettings.PartsFilterRules != null)
+                                if (fAC.AdvancedConfig.SheatingInteriorNailingSettings?.PartsFilterRules != null)
                                 {
                                     fAC.AdvancedConfig.SheatingInteriorNailingSettings.NailingPartsFiltering = FilteringRulesConverterToFilter<Element, Parameter>.ConstructFilter(fAC.AdvancedConfig.SheatingInteriorNailingSettings.PartsFilterRules, _availablepartsFilters.Select(x => x).ToList());
 
                                 }
-                                if (fAC.AdvancedConfig.SheatingExteriorNailingSettings.PartsFilterRules != null)
+                                if (fAC.AdvancedConfig.SheatingExteriorNailingSettings?.PartsFilterRules != null)
                                 {
                                     fAC.AdvancedConfig.SheatingExteriorNailingSettings.NailingPartsFiltering = FilteringRulesConverterToFilter<Element, Parameter>.ConstructFilter(fAC.AdvancedConfig.SheatingExteriorNailingSettings.PartsFilterRules, _availablepartsFilters.Select(x => x).ToList());
                                 }
