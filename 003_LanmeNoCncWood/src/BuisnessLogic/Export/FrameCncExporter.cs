@@ -128,9 +128,15 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
                     LoggerByDataTable.Dispose();
                     result = Result.Succeeded;
                 }
+                else
+                {
+                    result = Result.Failed;
+                }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                result = Result.Failed;
+                MessageBoxUtilities.ShowMessageWithTitle(ex.Message, Core.CommandName, MessageBoxIcon.Error, true, false);
             }
             return result;
         }
@@ -147,14 +153,13 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
                             "AnalyzingFrame", new List<object>(){ ++i, framesForExport.Count, frame.GetHostElement().Id.IntOrLong(), frame.GetHostElement().GetMark()}));
                    
                     var analyzer = FrameAnalyzerFactoryUtils.CreateHostFrameAnalyzer(Core.SawType, _docH, _hostType, frame.FrameAnalyzerConfig, false);
-                    analyzer.FrameAnalyzerConfig = frame.FrameAnalyzerConfig;
-                    analyzer.RotationCalculatorProvider = RotationCalculatorFactory.Construct();
-                    analyzer.HostBoundingPlanesProvider = FrameAnalyzerFactoryUtils.CreateHostBoundingPlanesProvider(_docH, Core.SawType, _hostType, frame.FrameAnalyzerConfig);
-                    
                     if (analyzer == null)
                     {
                         continue;
                     }
+                    analyzer.FrameAnalyzerConfig = frame.FrameAnalyzerConfig;
+                    analyzer.RotationCalculatorProvider = RotationCalculatorFactory.Construct();
+                    analyzer.HostBoundingPlanesProvider = FrameAnalyzerFactoryUtils.CreateHostBoundingPlanesProvider(_docH, Core.SawType, _hostType, frame.FrameAnalyzerConfig);
                     
                     List<IParsedHost> parsedFrame = analyzer.Analyze(new List<ICncFrame> { frame });
                     if (parsedFrame.IsNullOrEmptyIList())
@@ -168,6 +173,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
 
             catch (Exception)
             {
+                throw;
             }
 
             return analyzedFrames;
