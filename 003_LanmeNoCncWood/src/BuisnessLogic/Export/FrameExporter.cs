@@ -84,6 +84,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
             }
             catch (Exception e)
             {
+                TaskDialog.Show("CNC Export", e.Message);
                 
             }
             return result;
@@ -122,7 +123,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
                     }
                 }
             }
-            catch (Exception e) { }
+            catch (Exception) { throw; }
             return result;
         }
     }
