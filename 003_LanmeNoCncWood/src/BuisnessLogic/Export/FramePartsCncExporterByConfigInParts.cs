@@ -100,6 +100,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
 
                 if (CollectionUtils.IsNullOrEmptyIList(frames))
                 {
+                    ProgressUtilities.Hide();
                     return result;
                 }
 
@@ -175,6 +176,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
 
                 ProgressUtilities.Show(Core.CommandName, true);
                 var parsedHosts = AnalyzeFrames(framesForExport);
+                ProgressUtilities.Hide();
 
                 if (!CollectionUtils.IsNullOrEmptyIList(parsedHosts) && CncFormat.FormatDataForPersistance(parsedHosts))
                 {
@@ -186,9 +188,10 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                ProgressUtilities.Hide();
+                MessageBoxUtilities.ShowMessage1(ex.Message, System.Windows.Forms.MessageBoxIcon.Error, true, false);
             }
             return result;
         }
@@ -333,6 +336,10 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
                     {
                         frameWithPartConfigs.Frame.FrameAnalyzerConfig = frameWithPartConfigs.PartsWithConfigs.FirstOrDefault().Value;
                     }
+                    if (frameWithPartConfigs.Frame.FrameAnalyzerConfig == null)
+                    {
+                        continue;
+                    }
                     frameWithPartConfigs.Frame.FrameAnalyzerConfig.SeparatePartsConfig = frameWithPartConfigs.PartsWithConfigs;
                     framesForExport.Add(frameWithPartConfigs.Frame);
                 }
@@ -378,7 +385,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
             }
             catch (Exception)
             {
-
+                throw;
             }
             return cncExportData;
         }
@@ -424,7 +431,10 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
                 }
 
                 var newItem = item.FilterOutLayers(exporteLayersType);
-                newItem = newItem.FilterOutLayers(item.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.MinimalLayerThickness);
+                if (item.FrameAnalyzerConfig?.ExportConfig?.FrameElementsConfig != null)
+                {
+                    newItem = newItem.FilterOutLayers(item.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.MinimalLayerThickness);
+                }
                 if (!CollectionUtils.IsNullOrEmptyIList(newItem.GetLayers()))
                 {
                     newFrames.Add(newItem);
