@@ -43,7 +43,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations.N
                     }
 
                     //IsContour
-                    if (item.Config.GetLayerValue(NailingLineOffsetType.IsContour, layerIndex).IsDoublesEqual(1.0))
+                    if (!item.Config.GetLayerValue(NailingLineOffsetType.IsContour, layerIndex).IsDoublesEqual(1.0))
                     {
                         switch (item.Config.SheatNailing)
                         {
