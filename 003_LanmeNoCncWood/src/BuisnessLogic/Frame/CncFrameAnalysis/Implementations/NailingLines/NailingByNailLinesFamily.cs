@@ -4,8 +4,8 @@
  * against the nail-to-plane normal. For each analysed part, FindNailingLinesForPart collects that
  * part's nailing-line sources, projected onto the nailing plane. CncNailingCalculator turns the
  * parts that have sources into curves. Each curve then takes its spacing, end-nail flag and tool
- * index from its source element. Any empty stage or exception gives null rather than an empty
- * result.
+ * index from its source element. Any empty stage gives null rather than an empty result; an
+ * exception is passed on to the caller.
  */
 using System;
 using System.Collections.Generic;
@@ -30,8 +30,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations.N
 
         public NailingLinesProviderResult Provide(NailingLinesProviderArgs item)
         {
-            // Every exception in the pipeline is swallowed and ends in the same null as a missing
-            // host, layer or config, so callers cannot tell a failure from having nothing to nail.
+            // Every exception in the pipeline is passed on to the caller, so a failure is not
+            // confused with the null of a missing host, layer or config.
             try
             {
                 if (item?.Host != null)
@@ -122,6 +122,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations.N
             }
             catch
             {
+                throw;
             }
 
             return null;
