@@ -98,6 +98,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations.N
 
                 foreach (PartAnalysisInfo partInfo in partAnalysisItems)
                 {
+                    try
+                    {
                     List<Solid> partSolids = partInfo.Part.GetVisibleNotEmptySolids(Transform.Identity);
                     if (!partSolids.IsNullOrEmptyIList())
                     {
@@ -135,7 +137,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations.N
                                                         {
                                                             Curve initCurve = CalculateInitialLine(nailingData.Configuration,
                                                                                                    partEdge,
-                                                                                                   edgeOnBack,
+                                                                                                   lineOnSheathing.Count == 1 ? edgeOnBack : itemLineOnSheathing,
                                                                                                    partInfo,
                                                                                                    profileModel,
                                                                                                    fv,
@@ -191,6 +193,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations.N
                             }
                         }
                     }
+                    }
+                    catch { }
                 }
 
                 if (!listNailingInfo.IsNullOrEmptyIList())
@@ -264,6 +268,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations.N
                                                              Curve centerCurve)
         {
             List<PartNailingSource> resultItems = new List<PartNailingSource>();
+            try
+            {
 
             List<Curve> connectedCurvesAtL = partsJoinedSolid.TrimCurveBySolid(centerCurve, SolidCurveIntersectionMode.CurveSegmentsInside).ConnectConnectedParallelCurves()?.ToList();
             if (connectedCurvesAtL.IsEmpty())
@@ -291,6 +297,9 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations.N
                     }
                 }
             }
+
+            }
+            catch { }
 
             return resultItems;
         }
