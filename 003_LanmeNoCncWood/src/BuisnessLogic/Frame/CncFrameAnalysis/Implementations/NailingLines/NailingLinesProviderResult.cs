@@ -43,7 +43,7 @@ public class NailingLinesProviderResult
 
             return result;
         }
-        catch ( Exception ) { }
+        catch ( Exception ) { throw; }
 
         return result;
     }
