@@ -209,11 +209,11 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations.N
                         .FindUnderPartBeams(nailingData.Beams)
                         .ToList();
 
-                    // Returns at once, so a single part with no beams beneath it discards the
-                    // results already gathered for earlier parts and skips the later ones.
+                    // A part with no beams beneath it is skipped, and the other parts are still
+                    // nailed.
                     if (beams.IsNullOrEmptyIList())
                     {
-                        return new List<PartNailingInfo>();
+                        continue;
                     }
 
                     // beamSources lets CalculateInitialLine match an edge to a parallel beam, and
