@@ -43,6 +43,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations
                 {
                     foreach (var opening in args.Layer.LayerOpeningSills)
                     {
+                        try
+                        {
                         var ochistThickness = ParameterUtilsAc.GetParameter_InstanceOrType(opening, "b").GetParameterValueAsDoubleNotNullable();
                         var ochistH = ParameterUtilsAc.GetParameter_InstanceOrType(opening, "d").GetParameterValueAsDoubleNotNullable();
                         // A sill with zero width or zero height is skipped before parsing; for
@@ -59,8 +61,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations
                         if (parsedOpeningSillBeam == null) continue;
 
                         // The sizes are cached under WisThickness and WisH. Add needs both keys to
-                        // be absent; a duplicate throws, and the catch then returns only the sills
-                        // parsed before it.
+                        // be absent; a duplicate throws, and the catch then drops only that sill.
                         parsedOpeningSillBeam.AdditionalCachedProperties ??= new Dictionary<string, object>();
                         parsedOpeningSillBeam.AdditionalCachedProperties.Add("WisThickness", ochistThickness);
                         parsedOpeningSillBeam.AdditionalCachedProperties.Add("WisH", ochistH);
@@ -69,6 +70,10 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame.CncFrameAnalysis.Implementations
                         // finished parsed beam together with the frame.
                         parsedOpeningSillBeam.CornerPoints = _beamBoundaryPointsCalculatorByFrame.Calculate(args.ParsedFrame, parsedOpeningSillBeam);
                         result.Add(parsedOpeningSillBeam);
+                        }
+                        catch (Exception)
+                        {
+                        }
                     }
                 }
             }
