@@ -169,7 +169,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.Frame.MembersCollection
             {
                 layer.TopBeamsInRows.AddRange(tf.GetTopProfileBeamsInRows(_docH.Doc));
                 layer.BotomBeamsInRows.AddRange(tf.GetBottomProfileBeamsInRows(_docH.Doc));
-                layer.TopPlates = tf.GetAllTopPlateBeams(_docH.Doc);
+                var tfTopPlates = tf.GetAllTopPlateBeams(_docH.Doc);
+                layer.TopPlates = layer.TopPlates == null || tfTopPlates == null ? (tfTopPlates ?? layer.TopPlates) : layer.TopPlates.Concat(tfTopPlates).ToList();
             }
         }
 
