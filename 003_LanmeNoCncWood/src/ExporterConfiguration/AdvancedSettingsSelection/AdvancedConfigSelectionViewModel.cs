@@ -151,7 +151,9 @@ namespace LanmeNo.CncWood.ExporterConfiguration.AdvancedSettingsSelection
                 Reload(true);
             }
             catch (Exception e)
-            { }
+            {
+                System.Windows.MessageBox.Show(e.Message);
+            }
         }
         #endregion
     }
