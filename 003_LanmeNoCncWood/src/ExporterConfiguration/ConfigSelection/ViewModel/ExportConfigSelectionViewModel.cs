@@ -99,7 +99,7 @@ public class ExportConfigSelectionViewModel : ViewModelBaseWithUIValidation, ICo
 
     public override void ViewLoaded()
     {
-        LoadConfigurations();
+        LoadConfigurations().GetAwaiter().GetResult();
     }
 
     public async Task LoadConfigurations()
