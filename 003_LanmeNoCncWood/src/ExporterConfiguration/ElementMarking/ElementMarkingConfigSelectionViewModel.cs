@@ -122,7 +122,7 @@ namespace LanmeNo.CncWood.ExporterConfiguration.ElementMarking
                 if (settings.AddNailersNode)
                 {
                     nailersElementFilters = FiltersProvider.CollectFrameElementAvailableFilters(_docH, true);
-                    nailersDetailsFilters = FiltersProvider.CollectFrameElementAvailableFilters(_docH, true);
+                    nailersDetailsFilters = FiltersProvider.CollectFrameDetailsAvailableFilters(_docH);
                 }
 
                 //naming rule
