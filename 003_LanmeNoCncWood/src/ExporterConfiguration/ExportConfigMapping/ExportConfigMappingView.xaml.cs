@@ -127,8 +127,9 @@ namespace LanmeNo.CncWood.ExporterConfiguration.ExportConfigMapping
                 LanmeNo.ElementUtils.ViewUtils.ShowAndSelectElements(Items.Where(x => x.IsSelected).Select(x => x.E).ToList());
                 _docH.RegenerateWithRefreshActiveView();
             }
-            catch
+            catch (System.Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
