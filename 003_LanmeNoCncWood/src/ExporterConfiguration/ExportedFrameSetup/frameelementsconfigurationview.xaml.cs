@@ -20,7 +20,8 @@ namespace LanmeNo.CncWood.ExporterConfiguration.ExportedFrameSetup
             }
             catch (Exception e)
             {
-
+                System.Diagnostics.Trace.TraceError(e.ToString());
+                throw;
             }
         }
 
