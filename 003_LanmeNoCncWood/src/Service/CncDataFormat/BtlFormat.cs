@@ -29,6 +29,7 @@ using Autodesk.Revit.DB;
 using System;
 using Ac.ExtensionsApp;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using LanmeNo.CncWood.Utils;
@@ -97,7 +98,11 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                     JobsForPersistance.Add(job);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBoxUtilities.ShowMessage1(ex.ToString(), icon: System.Windows.Forms.MessageBoxIcon.Error, doClipboardCopy: true);
+                return false;
+            }
 
             return JobsForPersistance.Any();
         }
@@ -193,7 +198,11 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                         }
 
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        ProgressUtilities.Hide();
+                        MessageBoxUtilities.ShowMessage1(ex.ToString(), icon: System.Windows.Forms.MessageBoxIcon.Error, doClipboardCopy: true);
+                    }
                 }
                 else if (!string.IsNullOrWhiteSpace(currentCustomExportFolder) && !Directory.Exists(currentCustomExportFolder))
                 {
@@ -1225,11 +1234,12 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                 var name = _cutNameProviderFactory.Construct(btlxJob.ConfigApplied).Provide(cutkey);
 
 
+                var limitFaces = DefineLimitFaces(btlxJob.ParsedFrame, part.ParsedBeam.ParsedBeam, seatCut.ProcessedCut as SeatCut);
                 wr.WriteLine($"PROCESSKEY: {cutkey}-{seatCut.ReferencePlaneID} {name}");
                 wr.WriteLine($"PROCESSPARAMETERS: P01:{FormatValue(seatCut.StartX)} " +
                     $"P02:{FormatValue(seatCut.StartY)} " +
                     $"P03:{FormatValue(0)} " +
-                    $"P04:{FormatValue(DefineLimitFaces(btlxJob.ParsedFrame, part.ParsedBeam.ParsedBeam, seatCut.ProcessedCut as SeatCut))} " +
+                    $"P04:{FormatValue(limitFaces)} " +
                     $"P06:{FormatValue(seatCut.Angle)} " +
                     $"P07:{FormatValue(seatCut.Inclination)} " +
                     $"P08:{FormatValue(seatCut.Slope)} " +
@@ -1927,7 +1937,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
         }
         private string FormatValue(double d)
         {
-            return Math.Round(d, 3).ToString("0.00").Replace(".", "").PadLeft(8, '0');
+            return Math.Round(d, 3).ToString("0.00", CultureInfo.InvariantCulture).Replace(".", "").PadLeft(8, '0');
         }
 
         private string FormatIntValue(int d)
