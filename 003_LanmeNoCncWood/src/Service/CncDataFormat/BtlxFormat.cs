@@ -147,7 +147,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
                                 if (rawParts.IsNotEmpty())
                                 {
-                                    rawParts.ForEach(rawPart => { rawPart.Rawpart.UID = uidIndex; uidIndex++; rawPart.Parts.ForEach(p => { p.UID = uidIndex; uidIndex++; }); });
+                                    rawParts.ForEach(rawPart => { if (rawPart.Rawpart != null) { rawPart.Rawpart.UID = uidIndex; uidIndex++; } rawPart.Parts.ForEach(p => { p.UID = uidIndex; uidIndex++; }); });
                                 }
 
                                 layerAndParts.Add(new LayerAndParts(layer, layerParts, rawParts));
@@ -234,11 +234,11 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
             var layerOutlinePart = _partProcessingHelper.CreateLayerOutlinePartForProccessing(frame, parsedLayer);
 
-            layerOutlinePart.Processings = null;
-            layerOutlinePart.Designation = "Layer outline for " + parsedLayer.GetLayerName(false);
-
             if (layerOutlinePart != null)
             {
+                layerOutlinePart.Processings = null;
+                layerOutlinePart.Designation = "Layer outline for " + parsedLayer.GetLayerName(false);
+
                 layerParts.Add(layerOutlinePart);
             }
 
