@@ -18,6 +18,7 @@ using Autodesk.Revit.DB;
 using System;
 using Ac.ExtensionsApp;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using LanmeNo.GeometryAnalyzer.Enums;
@@ -129,6 +130,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
             }
             catch
             {
+                JobsForPersistance.Clear();
             }
 
             return JobsForPersistance.Any();
@@ -235,6 +237,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                     }
                     catch (Exception ex)
                     {
+                        continue;
                     }
 
                     if (InputOutputUtilities.FileExists(fileLocation))
@@ -355,7 +358,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
             var elementNumber = new StringBuilder();
             elementNumber.Append(
                 analyzedFrame.FramedHost.Frame.GetHostElement().GetCNCPartNumberOrId());
-            wr.WriteLine($"DNO:{elementSortMark};");
+            wr.WriteLine($"DNO:{elementNumber};");
 
             if (analyzedFrame.FramedHost.Frame.GetHostElement() is Autodesk.Revit.DB.Wall)
             {
@@ -858,7 +861,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                         layer.ParentBP.Back);
 
                                     wr.WriteLine($"STP:" +
-                                                 $"{FormatValue(analyzedFrame.FramedHost.Frame.FrameAnalyzerConfig, MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(intersectionStudMarking.X, DocH.CurrentProjectDocument, 2))}" +
+                                                 $"{FormatValue(analyzedFrame.FramedHost.Frame.FrameAnalyzerConfig, MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(intersectionStudMarking.X + layer.ParsedHostLayer.XOffsetForJoining, DocH.CurrentProjectDocument, 2))}" +
                                                  $":{studMarkPoint.MarkedMember.Name};");
                                 }
                             }
@@ -1128,7 +1131,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                     if (sortedcurves.Count == curves.Count)
                                     {
                                         var trimAnnotation = TrimByCurves(framedmember, panelLayer, sortedcurves, 1,
-                                            trimOuterConfig.TiltAngle);
+                                            trimDoorsAndWindowsConfig.TiltAngle);
                                         if (!trimAnnotation.IsNullOrEmptyIList())
                                         {
                                             trimAnnotation.ForEach(o => wr.WriteLine(o));
@@ -1145,9 +1148,9 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
                     try
                     {
-                        if (trimTopSideConfig.Perform)
+                        if (trimTopSideConfig.Perform || trimBottomSideConfig.Perform)
                         {
-                            if (!sideLines.BottomSideWithoutInnerContourLoops.IsNullOrEmptyIList())
+                            if (trimBottomSideConfig.Perform && !sideLines.BottomSideWithoutInnerContourLoops.IsNullOrEmptyIList())
                             {
                                 var originalBottomSide =
                                     sideLines.BottomSideWithoutInnerContourLoops.ConnectecConnectedParallelCurves();
@@ -1161,14 +1164,14 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                     CurvesAnalyzer.FindContourLoop(orderedcurves.First(), orderedcurves);
 
                                 var trimAnnotation = TrimByCurves(framedmember, panelLayer, orderedcurves, 1,
-                                    trimTopSideConfig.TiltAngle);
+                                    trimBottomSideConfig.TiltAngle);
                                 if (!trimAnnotation.IsNullOrEmptyIList())
                                 {
                                     trimAnnotation.ForEach(o => wr.WriteLine(o));
                                 }
                             }
 
-                            if (!sideLines.TopSideWithoutInnerContourLoops.IsNullOrEmptyIList())
+                            if (trimTopSideConfig.Perform && !sideLines.TopSideWithoutInnerContourLoops.IsNullOrEmptyIList())
                             {
                                 var originalBottomSide =
                                     sideLines.TopSideWithoutInnerContourLoops.ConnectecConnectedParallelCurves();
@@ -1229,11 +1232,13 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                     }
                     catch
                     {
+                        throw;
                     }
                 }
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
@@ -1546,10 +1551,10 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
         {
             if (frameAnalyzerConfig?.ExportConfig?.AssemblyStationConfig?.KeepTrailingZeros == true)
             {
-                return value.ToString("0.00");
+                return value.ToString("0.00", CultureInfo.InvariantCulture);
             }
 
-            return $"{value}";
+            return value.ToString(CultureInfo.InvariantCulture);
         }
     }
 }
