@@ -69,19 +69,19 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
             {
                 case ComponentOperationType.SZ:
                     {
-                        return $"SZ {lx},{Lenght};";
+                        return FormattableString.Invariant($"SZ {lx},{Lenght};");
                     }
                 case ComponentOperationType.KN:
                     {
-                        return $"KN {lx},{ReferenceSide},{Txt},{ly},{lz},{Index};";
+                        return FormattableString.Invariant($"KN {lx},{ReferenceSide},{Txt},{ly},{lz},{Index};");
                     }
                 case ComponentOperationType.PP:
                     {
-                        return $"PP {lx},{ly},{t},{ControlIndex},{TiltAngle},{lz};";
+                        return FormattableString.Invariant($"PP {lx},{ly},{t},{ControlIndex},{TiltAngle},{lz};");
                     }
                 case ComponentOperationType.PPXYDepth:
                     {
-                        return $"PP {lx},{ly},{t};";
+                        return FormattableString.Invariant($"PP {lx},{ly},{t};");
                     }
                 case ComponentOperationType.PSF:
                     {
@@ -109,59 +109,59 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                     }
                 case ComponentOperationType.NR:
                     {
-                        return $"NR {lx},{ly},{lx1},{ly1},{Interval},{NailingToolIndex};";
+                        return FormattableString.Invariant($"NR {lx},{ly},{lx1},{ly1},{Interval},{NailingToolIndex};");
                     }
                 case ComponentOperationType.NRYA:
                     {
-                        return $"NRYA {lx},{ly},{lx1},{ly1},{Interval},{NailingToolIndex},{lz},{t};";
+                        return FormattableString.Invariant($"NRYA {lx},{ly},{lx1},{ly1},{Interval},{NailingToolIndex},{lz},{t};");
                     }
                 case ComponentOperationType.NRSingle:
                     {
-                        return $"NR {lx},{ly},{lx},{ly},0,{NailingToolIndex};";
+                        return FormattableString.Invariant($"NR {lx},{ly},{lx},{ly},0,{NailingToolIndex};");
                     }
                 case ComponentOperationType.FRY:
                     {
-                        return $"FRY {lx},{xb},{ty},{tz};";
+                        return FormattableString.Invariant($"FRY {lx},{xb},{ty},{tz};");
                     }
                 case ComponentOperationType.FRZ:
                     {
-                        return $"FRZ {lx},{xb},{ty},{tz};";
+                        return FormattableString.Invariant($"FRZ {lx},{xb},{ty},{tz};");
                     }
                 case ComponentOperationType.BOX:
                 case ComponentOperationType.BOXMin:
                     {
-                        return $"BOX {lx},{ly},{D},{tz};";
+                        return FormattableString.Invariant($"BOX {lx},{ly},{D},{tz};");
                     }
                 case ComponentOperationType.BOY:
                 case ComponentOperationType.BOYMin:
                     {
-                        return $"BOY {lx},{ly},{D},{tz};";
+                        return FormattableString.Invariant($"BOY {lx},{ly},{D},{tz};");
                     }
                 case ComponentOperationType.BOZ:
                 case ComponentOperationType.BOZMin:
                     {
-                        return $"BOZ {lx},{ly},{D},{tz};";
+                        return FormattableString.Invariant($"BOZ {lx},{ly},{D},{tz};");
                     }
                 case ComponentOperationType.SG:
                     {
-                        return $"SG {lx},{ly},{lz},{AlphaAngle},{TiltAngle},{tz},{ReferenceSide},{Index},{RotationAngle},{S};";
+                        return FormattableString.Invariant($"SG {lx},{ly},{lz},{AlphaAngle},{TiltAngle},{tz},{ReferenceSide},{Index},{RotationAngle},{S};");
                     }
 
                 case ComponentOperationType.MPL:
                     {
-                        return $"MPL {lx},{ly},{lx1},{ly1},{ControlIndex},{ReferenceSide};";
+                        return FormattableString.Invariant($"MPL {lx},{ly},{lx1},{ly1},{ControlIndex},{ReferenceSide};");
                     }
 
 
                 case ComponentOperationType.MP:
                     {
-                        return $"MP {lx},{ly},{R},{tz},{ControlIndex},{lz};";
+                        return FormattableString.Invariant($"MP {lx},{ly},{R},{tz},{ControlIndex},{lz};");
                     }
 
 
                 case ComponentOperationType.KB:
                     {
-                        return $"KB {lx},{ly},{R},{ArcType.ToString()},{tz},{ControlIndex},{TiltAngle},{lz};";
+                        return FormattableString.Invariant($"KB {lx},{ly},{R},{ArcType.ToString()},{tz},{ControlIndex},{TiltAngle},{lz};");
                     }
 
 
