@@ -44,6 +44,7 @@ public class FolderCreatorRandekRCS : FolderCreatorGeneral
                     DocH.CurrentProjectDirectory), Ac.Mui.Localization.GetString("commandExportToCnc"),
                 MessageBoxButtons.OK, MessageBoxIcon.Warning);
             folder = "";
+            return folder;
         }
 
         // The second level is combined onto the path actually created above, which the ref call
