@@ -205,7 +205,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                     }
                 }
 
-                if (string.IsNullOrWhiteSpace(comment) && ParsedLayer.GetLayerFunction() != MaterialFunctionAssignment.None)
+                if (string.IsNullOrWhiteSpace(comment) && ParsedLayer != null && ParsedLayer.GetLayerFunction() != MaterialFunctionAssignment.None)
                 {
                     comment = ParsedLayer.GetLayerFunction() + "";
                 }
