@@ -389,6 +389,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
             }
             catch
             {
+                return false;
             }
 
             return JobsForPersistance.Any();
@@ -1570,8 +1571,8 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                 if (frameAnalyzerConfig?.MarkingConfig is not null)
                     referenceSide = LanmeNo.CncWood.Utils.TotalFrameHelperUtils.IsStudByContainsOrEmptyUsage(((LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces.IParsedElement)mi.Beam)?.E) ||
                                     mi.MarkType == LanmeNo.GeometryAnalyzer.Models.MarkingInfoType.Stud
-                        ? GetMarkReferenceSide(frameAnalyzerConfig.MarkingConfig.PlatesMarkingRules.CommonNamingRule.MarkPositionSide)
-                        : GetMarkReferenceSide(frameAnalyzerConfig.MarkingConfig.StudsMarkingRules.CommonNamingRule.MarkPositionSide);
+                        ? GetMarkReferenceSide(frameAnalyzerConfig.MarkingConfig.StudsMarkingRules.CommonNamingRule.MarkPositionSide)
+                        : GetMarkReferenceSide(frameAnalyzerConfig.MarkingConfig.PlatesMarkingRules.CommonNamingRule.MarkPositionSide);
 
                 var middlePoint = faceCurves.FirstOrDefault().GetMiddlePointOfCurve();
                 double dist = CutParsingHelperUtils.DistanceFromStart(middlePoint,
