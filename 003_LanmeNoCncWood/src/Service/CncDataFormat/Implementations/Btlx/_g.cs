@@ -202,7 +202,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat.Implementations.Btlx
                     });
                 }
 
-                if (parsedHost.Frame.FrameAnalyzerConfig.MarkingConfig.WoodenDetailsMarkingRules.CommonNamingRule.PrintDetailPositionLines)
+                if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.WoodenDetailsMarkingRules?.CommonNamingRule.PrintDetailPositionLines == true)
                 {
                     if (!analyzedBeam.HostedDetails.IsNullOrEmptyIList())
                     {
