@@ -105,10 +105,12 @@ public class ComponentNailingHelperUtils
             catch
             {
             }
-
-            if (layoutSettingIndex < layoutSettings.Count - 1)
+            finally
             {
-                layoutSettingIndex++;
+                if (layoutSettingIndex < layoutSettings.Count - 1)
+                {
+                    layoutSettingIndex++;
+                }
             }
         }
     }
@@ -252,7 +254,7 @@ public class ComponentNailingHelperUtils
 
                     if (psn.IsNullOrEmptyIList())
                     {
-                        var fpp = lP.Intersect(projLine, false);
+                        var fpp = lP?.Intersect(projLine, false);
                         if (fpp != null)
                         {
                             splitPotentialIntersections = true;
@@ -261,7 +263,7 @@ public class ComponentNailingHelperUtils
 
                         if (fpp == null)
                         {
-                            var spp = rP.Intersect(projLine, false);
+                            var spp = rP?.Intersect(projLine, false);
                             if (spp != null)
                             {
                                 splitPotentialIntersections = true;
@@ -396,6 +398,8 @@ public class ComponentNailingHelperUtils
             {
             }
         }
+
+        layoutSettings.LayoutSetting.SideOffset = dist;
     }
 
     public static ComponentOperation CreateSingleNailOperation(Document doc, BoundingPlanes bP,
