@@ -93,7 +93,7 @@ public class JobsByPartsSplitter
                         if (!detailsPartAndCaseTypeSet.IsNullOrEmptyIList())
                         {
                             //this part should go to same file so go throught all details and find one which is hosted and add
-                            var detailsForHost = detailsPartAndCaseTypeSet.FindAll(detail => groupParts.Any(part => part.IsDetailHosted(detail.ParsedBeam.ParsedBeam)));
+                            var detailsForHost = detailsPartAndCaseTypeSet.FindAll(detail => !allParts.Contains(detail) && groupParts.Any(part => part.IsDetailHosted(detail.ParsedBeam.ParsedBeam)));
                             if (!detailsForHost.IsNullOrEmptyIList())
                                 groupParts.AddRange(detailsForHost);
                         }
@@ -103,6 +103,10 @@ public class JobsByPartsSplitter
                         btlxJobsPartsByKeyValues.Add(newBtlxJobFrom);
                     }
 
+                }
+                else
+                {
+                    btlxJobsPartsByKeyValues.Add(jobForPersistance);
                 }
             }
             // If no job was produced, the input list is returned unchanged.
