@@ -58,8 +58,8 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                         .Where(p => p.Normal.AngleTo(-frame.FrameVectors.Normal).IsZero())
                         .FirstOrDefault();
 
-                    if (layerExteriorPlane == null) break;
-                    if (layerInteriorPlane == null) return;
+                    if (layerExteriorPlane == null) continue;
+                    if (layerInteriorPlane == null) continue;
 
                     leftOutlines.MemberPositionOutlines = memberPosition.MemberPositionOutlines
                         .Where(m => ParsedElementSticksToPlane(layerExteriorPlane, layerInteriorPlane,
@@ -431,7 +431,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                 {
                                     foreach(var pos in laserCode.ArcMidPointsAt)
                                     {
-                                        list[ (pos ) *2 ] = "AT " + list[ pos * 2 ];
+                                        list[ (pos ) *2 ] = list[ pos * 2 ].StartsWith("PD ") ? "PD AT " + list[ pos * 2 ].Substring(3) : "AT " + list[ pos * 2 ];
                                         if( (pos + 2) * 2 < list.Count )
                                         {
                                             list[ (pos + 1) * 2 + 1] = list[ (pos + 1) * 2 + 1] + ";";
