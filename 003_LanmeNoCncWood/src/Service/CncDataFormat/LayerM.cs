@@ -231,18 +231,24 @@ public class LayerM
         {
             foreach (IParsedElement sill in ParsedHostLayer.Sills)
             {
-                MemberM item = new MemberM
+                try
                 {
-                    DocHolder = DocH,
-                    ParsedElement = sill,
-                    ParentLayer = this,
-                    MemberType = ComponentType.WIS,
-                    Length = sill.L_by_Solids,
-                    Width = (double)sill.AdditionalCachedProperties["WisH"],
-                    Height = sill.H_by_Solids,
-                    CornerPoints = sill.CornerPoints
-                };
-                Sills.Add(item);
+                    MemberM item = new MemberM
+                    {
+                        DocHolder = DocH,
+                        ParsedElement = sill,
+                        ParentLayer = this,
+                        MemberType = ComponentType.WIS,
+                        Length = sill.L_by_Solids,
+                        Width = (double)sill.AdditionalCachedProperties["WisH"],
+                        Height = sill.H_by_Solids,
+                        CornerPoints = sill.CornerPoints
+                    };
+                    Sills.Add(item);
+                }
+                catch (Exception)
+                {
+                }
             }
         }
         catch (Exception)
@@ -371,7 +377,6 @@ public class LayerM
                 else
                 {
                     List<MemberM> list = layerMembers.FindAll((MemberM x) => x.MemberType == studType);
-                    layerMembers.RemoveAll((MemberM x) => x.MemberType == studType);
                     list = ((studType == ComponentType.TopPlate) ? list.OrderBy((MemberM z) => z.CornerPoints.BLPbyFrameBP.Z).ThenBy(delegate (MemberM x)
                     {
                         XYZ bLPbyFrameBP = x.CornerPoints.BLPbyFrameBP;
@@ -389,6 +394,7 @@ public class LayerM
                         XYZ bLPbyFrameBP = x.CornerPoints.BLPbyFrameBP;
                         return bLPbyFrameBP.Y;
                     }).ToList());
+                    layerMembers.RemoveAll((MemberM x) => x.MemberType == studType);
                     double y = list[0].CornerPoints.BLPbyFrameBP.Y;
                     layerMembers.Add(list[0]);
                     for (int i = 1; i < list.Count; i++)
@@ -428,30 +434,36 @@ public class LayerM
                  select x).ToList();
                 foreach (IParsedSheat sheet in iParsedPanelingLayer.Sheets)
                 {
-                    ParsedSheat parsedSheat = sheet as ParsedSheat;
-                    MemberM item = new MemberM
+                    try
                     {
-                        DocHolder = DocH,
-                        PartE = parsedSheat.E,
-                        ParentLayer = this,
-                        MemberType = HelperUtils.DefineComponentType(iParsedPanelingLayer.FirstLayer().LayerDesignation),
-                        ParserLayer = iParsedPanelingLayer,
-                        ParsedSheat = sheet,
-                        CornerPoints = parsedSheat.CornerPoints
-                    };
-                    if (ParsedHostLayer is ParsedLayerCombined)
-                    {
-                        item.MemberType = ComponentType.Insulation;
+                        ParsedSheat parsedSheat = sheet as ParsedSheat;
+                        MemberM item = new MemberM
+                        {
+                            DocHolder = DocH,
+                            PartE = parsedSheat.E,
+                            ParentLayer = this,
+                            MemberType = HelperUtils.DefineComponentType(iParsedPanelingLayer.FirstLayer().LayerDesignation),
+                            ParserLayer = iParsedPanelingLayer,
+                            ParsedSheat = sheet,
+                            CornerPoints = parsedSheat.CornerPoints
+                        };
+                        if (ParsedHostLayer is ParsedLayerCombined)
+                        {
+                            item.MemberType = ComponentType.Insulation;
+                        }
+                        item.Length = parsedSheat.CornerPoints.BLP.DistanceTo(parsedSheat.CornerPoints.BRP);
+                        item.Width = parsedSheat.CornerPoints.BLP.DistanceTo(parsedSheat.CornerPoints.TLP);
+                        item.Height = ParsedHostLayer.GetThickness();
+                        Parameter parameter = ParameterUtilsAc.GetParameter(ParsedHostLayer.GetLayerMaterial(), "Material Index");
+                        if (parameter != null)
+                        {
+                            item.MaterialIndex = parameter.AsInteger();
+                        }
+                        parts.Add(item);
                     }
-                    item.Length = parsedSheat.CornerPoints.BLP.DistanceTo(parsedSheat.CornerPoints.BRP);
-                    item.Width = parsedSheat.CornerPoints.BLP.DistanceTo(parsedSheat.CornerPoints.TLP);
-                    item.Height = ParsedHostLayer.GetThickness();
-                    Parameter parameter = ParameterUtilsAc.GetParameter(ParsedHostLayer.GetLayerMaterial(), "Material Index");
-                    if (parameter != null)
+                    catch
                     {
-                        item.MaterialIndex = parameter.AsInteger();
                     }
-                    parts.Add(item);
                 }
                 if (!CollectionUtils.IsNullOrEmptyIList(parts))
                 {
@@ -668,15 +680,16 @@ public class LayerM
                                         continue;
                                     }
                                     double num = sideOffset;
+                                    XYZ offsetDirection = y2;
                                     if (cutPosition == CutPosition.Right || cutPosition == CutPosition.Left)
                                     {
                                         if (cutPosition == CutPosition.Right)
                                         {
-                                            y2 = member.ParsedBeam.ParsedBeam.BP.Right.Normal;
+                                            offsetDirection = member.ParsedBeam.ParsedBeam.BP.Right.Normal;
                                         }
                                         else
                                         {
-                                            y2 = member.ParsedBeam.ParsedBeam.BP.Left.Normal;
+                                            offsetDirection = member.ParsedBeam.ParsedBeam.BP.Left.Normal;
                                         }
                                         if (cutPosition == CutPosition.Right && beamEndType == BeamEndType.ConnectedEnd)
                                         {
@@ -691,7 +704,7 @@ public class LayerM
                                             num = freeEndOffset;
                                         }
                                     }
-                                    XYZ xYZ3 = layoutP.LayoutLocation + y2 * num;
+                                    XYZ xYZ3 = layoutP.LayoutLocation + offsetDirection * num;
                                     try
                                     {
                                         Autodesk.Revit.DB.Plane plane7 = item3.Item2.BP.FindPlaneByNormal(plane.Normal, false);
