@@ -118,8 +118,10 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                return false;
             }
 
             return JobsForPersistance.Any();
@@ -267,7 +269,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                     {
                         foreach (var model in item.Item3)
                         {
-                            var fp = Path.Combine(fullPath, model.FileName);
+                            var fp = Path.Combine(fullPath, model.FileName.FixFileNameValid());
                             if (InputOutputUtilities.CheckFilePathLength(fp, true))
                             {
 
