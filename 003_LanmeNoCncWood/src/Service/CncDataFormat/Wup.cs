@@ -916,15 +916,15 @@ public class Wup
                                                  ComponentType
                                                      .BT6)
                                                 || operation.OperationType == ComponentOperationType.FRY
-                                                && operation.OperationType == ComponentOperationType.FRZ
-                                                && operation.OperationType == ComponentOperationType.BOX
-                                                && operation.OperationType == ComponentOperationType.BOY
-                                                && operation.OperationType == ComponentOperationType.BOZ
-                                                && operation.OperationType == ComponentOperationType.BOXMin
-                                                && operation.OperationType == ComponentOperationType.BOYMin
-                                                && operation.OperationType == ComponentOperationType.BOZMin
-                                                && operation.OperationType == ComponentOperationType.SG
-                                                && operation.OperationType == ComponentOperationType.MPL)
+                                                || operation.OperationType == ComponentOperationType.FRZ
+                                                || operation.OperationType == ComponentOperationType.BOX
+                                                || operation.OperationType == ComponentOperationType.BOY
+                                                || operation.OperationType == ComponentOperationType.BOZ
+                                                || operation.OperationType == ComponentOperationType.BOXMin
+                                                || operation.OperationType == ComponentOperationType.BOYMin
+                                                || operation.OperationType == ComponentOperationType.BOZMin
+                                                || operation.OperationType == ComponentOperationType.SG
+                                                || operation.OperationType == ComponentOperationType.MPL)
                                             {
                                                 operation.lx += doubleL;
                                                 operation.lx1 += doubleL;
@@ -1017,7 +1017,7 @@ public class Wup
                             var bottomPlatesNext =
                                 CollectBoundaryPlates(nestedLayer.Components,
                                     ComponentType.BottomPlate);
-                            if (!bottomPlatesNext.IsNullOrEmptyIList())
+                            if (!bottomPlatesNext.IsNullOrEmptyIList() && !bottomPlates.IsNullOrEmptyIList())
                             {
                                 nestedLayer.Components.RemoveAll(x => bottomPlatesNext.Any(p =>
                                     p.ParsedBeamI.ParsedBeam.E.UniqueId == x.ParsedBeamI?.ParsedBeam?.E?.UniqueId));
@@ -1028,7 +1028,7 @@ public class Wup
                             var topPlatesNext =
                                 CollectBoundaryPlates(nestedLayer.Components,
                                     ComponentType.TopPlate);
-                            if (!topPlatesNext.IsNullOrEmptyIList())
+                            if (!topPlatesNext.IsNullOrEmptyIList() && !topPlates.IsNullOrEmptyIList())
                             {
                                 nestedLayer.Components.RemoveAll(x => topPlatesNext.Any(p =>
                                     p.ParsedBeamI.ParsedBeam.E.UniqueId == x.ParsedBeamI?.ParsedBeam?.E?.UniqueId));
@@ -1598,15 +1598,15 @@ public class Wup
                                      component.TypeOfComponentByFrame != ComponentType.BT4 &&
                                      component.TypeOfComponentByFrame != ComponentType.BT6)
                                     || operation.OperationType == ComponentOperationType.FRY
-                                    && operation.OperationType == ComponentOperationType.FRZ
-                                    && operation.OperationType == ComponentOperationType.BOX
-                                    && operation.OperationType == ComponentOperationType.BOY
-                                    && operation.OperationType == ComponentOperationType.BOZ
-                                    && operation.OperationType == ComponentOperationType.BOXMin
-                                    && operation.OperationType == ComponentOperationType.BOYMin
-                                    && operation.OperationType == ComponentOperationType.BOZMin
-                                    && operation.OperationType == ComponentOperationType.SG
-                                    && operation.OperationType == ComponentOperationType.MPL)
+                                    || operation.OperationType == ComponentOperationType.FRZ
+                                    || operation.OperationType == ComponentOperationType.BOX
+                                    || operation.OperationType == ComponentOperationType.BOY
+                                    || operation.OperationType == ComponentOperationType.BOZ
+                                    || operation.OperationType == ComponentOperationType.BOXMin
+                                    || operation.OperationType == ComponentOperationType.BOYMin
+                                    || operation.OperationType == ComponentOperationType.BOZMin
+                                    || operation.OperationType == ComponentOperationType.SG
+                                    || operation.OperationType == ComponentOperationType.MPL)
                                 {
                                     if (operation.OperationType == ComponentOperationType.NR ||
                                         operation.OperationType == ComponentOperationType.NRSingle)
