@@ -1,5 +1,5 @@
 /*
- * Supplies one BeamParser, built on the first call and reused for every later call. It uses a
+ * Supplies a BeamParser, built on the first call and reused while the host's planes stay the same. It uses a
  * PositionVectorsAdjusterEmpty adjuster and the shared factories for position vectors, solids,
  * faces and boundary planes.
  */
@@ -26,10 +26,11 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.BeamPar
     public class BeamParserProviderByMember : IBeamParserProvider
     {
         /// <summary>
-        /// Null until the first Provide call; from then on every caller of this provider shares the
+        /// Null until the first Provide call; from then on callers for the same host share the
         /// same instance.
         /// </summary>
         private IBeamParserBase _beamParser;
+        private object _frameBP;
         private DocumentContainer _docH;
 
         public BeamParserProviderByMember(DocumentContainer docH)
@@ -39,10 +40,10 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.BeamPar
 
         public IBeamParserBase Provide(BeamParserProviderArgs args)
         {
-            // Because of this check, FrameBP comes only from the first call's ParsedHost; later
-            // calls for another host still get the parser that holds the first host's planes.
-            if (_beamParser == null)
+            // The parser is rebuilt whenever the host's bounding planes differ from the cached ones.
+            if (_beamParser == null || !Equals(_frameBP, args.ParsedHost.BP))
             {
+                _frameBP = args.ParsedHost.BP;
                 IPositionVectorsByFrameAdjuster emptyAdjuster = new PositionVectorsAdjusterEmpty();
 
                 // FrameVectors is set to null, while FrameBP carries the host's bounding planes.
