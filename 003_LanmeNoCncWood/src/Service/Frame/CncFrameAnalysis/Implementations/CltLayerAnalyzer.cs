@@ -48,6 +48,7 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations
             }
             catch (Exception e)
             {
+                System.Diagnostics.Trace.TraceError(e.ToString());
                 return default;
             }
         }
