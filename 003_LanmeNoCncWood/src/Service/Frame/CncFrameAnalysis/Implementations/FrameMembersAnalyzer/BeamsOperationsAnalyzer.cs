@@ -183,6 +183,7 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameMe
             }
             catch (Exception ex)
             {
+                throw;
             }
 
             return parsedMembers;
@@ -467,22 +468,28 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameMe
                         && curve.Direction().AreEqualInAnyDirection(parsedBeam.BP.Left.Normal, 0.0001))
                     {
                         _docH.StartSubTransaction();
-                        cut.CuttingElement.DeleteElement();
-                        _docH.RegenerateDocument();
-
-                        var newBeam = _parsedBeamProviderProvider
-                            .Provide(new BeamParserProviderArgs(parsedFrame, parsedBeam.E))
-                            .Parse(
-                                parsedBeam.E, parsedFrame.Frame.GetFrameVectors().AppliedTransform);
-                        if (newBeam?.BP != null)
+                        try
                         {
-                            parsedBeam.BPInitial = parsedBeam.BP;
-                            parsedBeam.BPOriginal = newBeam.BP;
-                            _setStartPlaneFunc(parsedBeam.BPInitial);
-                            _setStartPlaneFunc(parsedBeam.BPOriginal);
+                            cut.CuttingElement.DeleteElement();
+                            _docH.RegenerateDocument();
+
+                            var newBeam = _parsedBeamProviderProvider
+                                .Provide(new BeamParserProviderArgs(parsedFrame, parsedBeam.E))
+                                .Parse(
+                                    parsedBeam.E, parsedFrame.Frame.GetFrameVectors().AppliedTransform);
+                            if (newBeam?.BP != null)
+                            {
+                                parsedBeam.BPInitial = parsedBeam.BP;
+                                parsedBeam.BPOriginal = newBeam.BP;
+                                _setStartPlaneFunc(parsedBeam.BPInitial);
+                                _setStartPlaneFunc(parsedBeam.BPOriginal);
+                            }
+                        }
+                        finally
+                        {
+                            _docH.CommitSubTransaction();
                         }
 
-                        _docH.CommitSubTransaction();
                         _docH.RegenerateDocument();
                     }
                 }
