@@ -99,7 +99,10 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameMe
                     return parsedBeam;
                 }
             }
-            catch { }
+            catch
+            {
+                throw;
+            }
 
             return null;
         }
