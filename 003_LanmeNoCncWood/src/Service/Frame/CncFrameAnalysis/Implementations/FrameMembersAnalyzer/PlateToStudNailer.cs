@@ -42,6 +42,8 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameMe
 
                 foreach (var connectedStudInfo in studsToNail)
                 {
+                    try
+                    {
                     var plane_orign = plate.ParsedBeam.BP.FindPlaneByNormal(plate.ParsedBeam.BP.GetBoundingPlaneByPosition(connectedStudInfo.Position).Normal.Negate());
                     
                     Plane? plane1 = null;
@@ -69,6 +71,10 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameMe
                         {
                             directionAxis = planeSide1_planes_intersect.GetVector(planeSide2_planes_intersect);
                         }
+                    }
+                    if (planeSide1_planes_intersect == null || planeSide2_planes_intersect == null)
+                    {
+                        continue;
                     }
                     var newLine = planeSide1_planes_intersect.NewLine(planeSide2_planes_intersect);
                     newLine = connectedStudInfo.Beam.BP.TrimCurve(newLine, connectedStudInfo.Beam.BP.FenceSide, connectedStudInfo.Beam.BP.FenceSideOp);
@@ -107,6 +113,8 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameMe
                         }
 
                     }                   
+                    }
+                    catch (Exception) { }
                 }
             }
             catch (Exception) { }
