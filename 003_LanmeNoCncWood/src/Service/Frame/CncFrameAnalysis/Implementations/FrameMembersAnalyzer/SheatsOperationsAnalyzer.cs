@@ -121,9 +121,8 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis.Implementations.FrameMe
                 }
             }
             catch (Exception)
-            { }
-            // If any step throws, the exception is caught and the sheets gathered before it are
-            // returned without sorting.
+            { throw; }
+            // If any step throws, the exception is passed on to the caller.
             return sheats;
         }
     }
