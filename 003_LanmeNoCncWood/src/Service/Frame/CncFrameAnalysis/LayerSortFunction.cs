@@ -176,7 +176,10 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
             int nrExterior = 1;
             int nrInterior = -1;
 
-            layers[indexMainLayer].LayerIndex = 0;
+            if (indexMainLayer >= 0)
+            {
+                layers[indexMainLayer].LayerIndex = 0;
+            }
 
             if (indexMainLayer > 0)
             {
