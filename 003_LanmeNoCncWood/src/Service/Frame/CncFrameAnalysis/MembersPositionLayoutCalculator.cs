@@ -41,9 +41,9 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
 
         private void CalculateLayoutPositions(IParsedHost parsedFrame, IParsedFramingLayer layer)
         {
-            try
+            foreach (var layerParsedBeam in layer.ParsedBeams)
             {
-                foreach (var layerParsedBeam in layer.ParsedBeams)
+                try
                 {
                     var planes = layerParsedBeam.ParsedBeam.BP.CalculateBoundaryCurvesOnSide(layerParsedBeam.ParsedBeam.BP.FindPlaneByNormal(layer.CurvesParsingPlane.Normal, false));
                     var boundaryCurves = planes?.ToList();
@@ -53,9 +53,11 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
                         layer.AddMemberPositionOutline(MemberPositionOutline.CreateByCurves(layerParsedBeam.ParsedBeam, boundaryCurves));
                     }
                 }
+                catch (System.Exception e)
+                {
+                    System.Diagnostics.Debug.WriteLine(e);
+                }
             }
-            catch (System.Exception e)
-            { }
         }
         
         private void CalculateLayoutPositions(IParsedHost parsedFrame, IParsedPanelingLayer layer)
