@@ -49,10 +49,10 @@ public class PanelBoundaryPointsCalculatorByFrameBTL : IParsedElementBoundaryPoi
             bp.BRP = bp.BRP.GetOnPlane(p);
         }
 
-        // The middle points use sheat.BP's own corners, not the bp corners that may have been
+        // The middle points use the bp corners, which may have been
         // projected just above.
-        bp.BCP = PointUtils.GetMiddlePoint(sheat.BP.BLP, sheat.BP.BRP);
-        bp.TCP = PointUtils.GetMiddlePoint(sheat.BP.TLP, sheat.BP.TRP);
+        bp.BCP = PointUtils.GetMiddlePoint(bp.BLP, bp.BRP);
+        bp.TCP = PointUtils.GetMiddlePoint(bp.TLP, bp.TRP);
         // Every call gets the same frame and frame.BP, so the provider alone decides how each
         // point is expressed.
         bp.BLPbyFrameBP = _pointByFrameBoundigPlanesProvider.Provide(new PointByFrameBoundigPlanesProviderArgs(frame, frame.BP, bp.BLP));
