@@ -188,7 +188,9 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
                 }
             }
             catch (Exception e)
-            {}
+            {
+                System.Diagnostics.Trace.TraceError("Collecting hosted cuts failed: " + e);
+            }
         }
     }
 }
