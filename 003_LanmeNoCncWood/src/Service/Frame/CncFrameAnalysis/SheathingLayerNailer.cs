@@ -104,6 +104,7 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
             }
             catch (Exception)
             {
+                throw;
             }
             return nailingResult;
         }
