@@ -64,8 +64,8 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
         private void TrimSidings(IParsedHost parsedFrame, IParsedSidingLayer sidingsLayer)
         {
             // Sides are computed first and the openings are attached to that result, so the layer
-            // receives SidingTrimming only when both steps succeed. On any exception the layer
-            // keeps its previous value.
+            // receives SidingTrimming only when both steps succeed. Any exception is passed on to the
+            // caller.
             try
             {
                 SidingTrimmingConfig sidingTrimmingConfig = parsedFrame.Frame.FrameAnalyzerConfig.AdvancedConfig.SidingTrimmingSettings;
@@ -78,6 +78,7 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
             }
             catch (Exception e)
             {
+                throw;
             }
         }
 
@@ -186,8 +187,8 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
         private SidingTrimmingCurves Trim(List<Curve> curves, IParsedSidingLayer sidingsLayer, SidingTrimmingConfigItem trimConfig)
         {
             Plane externalPlane = sidingsLayer.ExternalFromCoreP;
-            // The result starts with an empty curve list. A side that is disabled, has no curves,
-            // or throws still yields its config, plane and depth.
+            // The result starts with an empty curve list. A side that is disabled or has no curves
+            // still yields its config, plane and depth.
             var sidingTrimming = new SidingTrimmingCurves(trimConfig, new List<Curve>(), externalPlane, sidingsLayer.GetThickness());
 
             try
@@ -204,6 +205,7 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
             }
             catch (Exception e)
             {
+                throw;
             }
 
             return sidingTrimming;
