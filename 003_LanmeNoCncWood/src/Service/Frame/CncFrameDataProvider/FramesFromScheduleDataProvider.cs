@@ -217,8 +217,8 @@ public class FramesFromScheduleDataProvider : ICncFrameDataProvider<
                         continue;
                     }
                 }
-                ProgressUtilities.Hide();
             }
+            ProgressUtilities.Hide();
 
             if (CollectionUtils.IsNullOrEmptyIList(
                     data))
@@ -248,6 +248,10 @@ public class FramesFromScheduleDataProvider : ICncFrameDataProvider<
         }
         catch (Exception ex)
         {
+        }
+        finally
+        {
+            ProgressUtilities.Hide();
         }
 
         return data;
@@ -311,8 +315,11 @@ public class FramesFromScheduleDataProvider : ICncFrameDataProvider<
                 }
                 // Every visited element is recorded after its check, whether it was allowed or
                 // not, so the filters built for later elements see it.
-                alreadyCollected.
-                    Add(viewElements[i].E.Id);
+                if (viewElements[i].E != null)
+                {
+                    alreadyCollected.
+                        Add(viewElements[i].E.Id);
+                }
             }
         }
         catch (Exception ex)
