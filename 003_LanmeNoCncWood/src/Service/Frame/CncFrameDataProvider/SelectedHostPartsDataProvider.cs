@@ -101,8 +101,8 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameDataProvider
         }
 
         /// <summary>
-        /// Builds one entry per host in input order; if any construction throws, the entries built
-        /// so far are returned.
+        /// Builds one entry per host in input order; if any construction throws, the exception
+        /// propagates to the caller.
         /// </summary>
         List<WallAndFrames> ExtractFramesFromHostObjects(List<HostObject> hosts)
         {
@@ -117,13 +117,14 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameDataProvider
             }
             catch (Exception e)
             {
+                throw;
             }
             return selectedFrames;
         }
 
         /// <summary>
         /// Groups parts by parent UniqueId, so parts A1 and A2 of wall A and part B1 of wall B give
-        /// two entries, built from A and B. An exception returns what was built until then.
+        /// two entries, built from A and B. An exception propagates to the caller.
         /// </summary>
         public List<WallAndFrames> ExtractFramesFromParts(List<Part> parts)
         {
@@ -137,6 +138,7 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameDataProvider
             }
             catch (Exception e)
             {
+                throw;
             }
             return selectedFrames;
         }
