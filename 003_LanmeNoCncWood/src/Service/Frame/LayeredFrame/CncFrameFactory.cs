@@ -28,20 +28,22 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame
     {
         private readonly DocumentContainer _docH;
         private readonly LayersMembersCollector _cncFrameLayersMembersCollector;
-        private static HostType _exportedHostType;
+        private static HostType _lastExportedHostType;
+        private HostType _exportedHostType;
  
         private CncFrameFactory(DocumentContainer docH, LayersMembersCollector cncFrameLayersMembersCollector)
         {
             _docH = docH;
             _cncFrameLayersMembersCollector = cncFrameLayersMembersCollector;
+            _exportedHostType = _lastExportedHostType;
         }
         public static CncFrameFactory Create(DocumentContainer docH, LayersMembersCollector cncFrameLayersMembersCollector, HostType exportedHostType)
         {
-            _exportedHostType = exportedHostType;
+            _lastExportedHostType = exportedHostType;
             return new CncFrameFactory(docH, cncFrameLayersMembersCollector);
         }
 
-        // Keeps the host type the running export last set (the field is shared by all factories).
+        // Takes the host type the running export last set (that value is shared by all factories).
         public static CncFrameFactory Create(DocumentContainer docH, LayersMembersCollector cncFrameLayersMembersCollector)
         {
             return new CncFrameFactory(docH, cncFrameLayersMembersCollector);
@@ -63,9 +65,9 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame
                 cncFrame.GetLayers().DefineInnerOuterPlanes(cncFrame);
                 return cncFrame;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                //ignore;
+                System.Diagnostics.Trace.WriteLine(ex);
             }
             return null;
         }
@@ -208,9 +210,9 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame
                 cncAssemblyFrame.GetLayers().DefineInnerOuterPlanes(cncAssemblyFrame);
                 return cncAssemblyFrame;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                //ignored
+                System.Diagnostics.Trace.WriteLine(ex);
             }
             return null;
         }
@@ -291,7 +293,7 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame
                 }
                 if (mainLayerIndex > 0)
                 {
-                    var leftlayerCounter = 0;
+                    var leftlayerCounter = mainLayerIndex - 1;
                     for (int i = 0; i < mainLayerIndex; i++)
                     {
                         if (!leftFrameLayerList.ContainsKey(leftlayerCounter))
@@ -299,14 +301,14 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame
                             leftFrameLayerList.Add(leftlayerCounter, new List<FrameLayerM>());
                         }
                         leftFrameLayerList[leftlayerCounter].Add(layers[i]);
-                        leftlayerCounter++;
+                        leftlayerCounter--;
                     }
                 }
             }
             var orderedLayerLists = new List<List<FrameLayerM>>();
             if (leftFrameLayerList.IsNotEmpty())
             {
-                orderedLayerLists.AddRange(leftFrameLayerList.Values.ToList());
+                orderedLayerLists.AddRange(leftFrameLayerList.OrderByDescending(x => x.Key).Select(x => x.Value));
             }
             if (mainLayerList.IsNotEmpty())
             {
