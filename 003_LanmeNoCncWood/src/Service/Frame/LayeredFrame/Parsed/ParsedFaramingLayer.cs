@@ -65,8 +65,7 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed
         public List<Element> GetAllSeparatelyPlacedTopStuds(Document doc)
         {
             var res = new List<Element>();
-            // Any exception from a layer silently ends the loop and returns only the studs
-            // gathered from the layers before it.
+            // Any exception from a layer is passed on to the caller.
             try
             {
                 foreach (var layer in _layers)
@@ -78,7 +77,7 @@ namespace LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed
             }
             catch
             {
-
+                throw;
             }
             return res;
         }
