@@ -40,6 +40,7 @@ public class MainExportConfigManager : ConfigManagerBase, IConfigManagerVM<MainE
     private readonly FileNamingPartsFiller _fileNamingPartsFiller;
     private ExportConfigRepository _repository;
     private bool _refresh = true;
+    private bool _saveFailed;
 
     public MainExportConfigManager(TreeConfigMainWindow form, DocumentContainer docH) : base(docH.Doc, form)
     {
@@ -166,7 +167,10 @@ public class MainExportConfigManager : ConfigManagerBase, IConfigManagerVM<MainE
                                 var copyTo = Path.Combine(PathToConfigs, folderName.Replace(" ", ""));
                                 InputOutputUtilities.CopyDirectoryAndSubDirectories(copyFrom, copyTo, true, "*.*");
                             }
-                            catch { }
+                            catch (Exception ex)
+                            {
+                                MessageBoxUtilities.ShowMessage1(ex.Message, System.Windows.Forms.MessageBoxIcon.Error);
+                            }
                             fromConfiguration.ConfigurationName = folderName;
                             fromConfiguration.GUID = Guid.NewGuid().ToString();
                             fromConfiguration.IsPredefinedConfig = false;
@@ -222,7 +226,11 @@ public class MainExportConfigManager : ConfigManagerBase, IConfigManagerVM<MainE
                         var copyTo = Path.Combine(PathToConfigs, folderName.Replace(" ", ""));
                         InputOutputUtilities.CopyDirectoryAndSubDirectories(copyFrom, copyTo, true, "*.*");
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        MessageBoxUtilities.ShowMessage1(ex.Message, System.Windows.Forms.MessageBoxIcon.Error);
+                        return;
+                    }
 
                     DeleteFile(selectedConfigurationInfo.ConfigurationName);
 
@@ -255,7 +263,7 @@ public class MainExportConfigManager : ConfigManagerBase, IConfigManagerVM<MainE
                 }
             }
         }
-        catch { }
+        catch { _saveFailed = true; }
     }
 
     public void Reload(bool refreshForm = true)
@@ -421,14 +429,15 @@ public class MainExportConfigManager : ConfigManagerBase, IConfigManagerVM<MainE
 
     public bool SaveAndSetDefaultConfig()
     {
+        _saveFailed = false;
         try
         {
             btSave_Click(null, null);
             PersistDefault();
         }
-        catch { }
+        catch { return false; }
 
-        return true;
+        return !_saveFailed;
     }
 
     private ExportConfiguration GetSelectedConfigAndSetFilters()
