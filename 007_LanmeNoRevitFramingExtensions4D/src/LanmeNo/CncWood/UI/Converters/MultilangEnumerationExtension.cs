@@ -71,7 +71,7 @@ namespace LanmeNo.CncWood.UI.Converters
 
         public override object ProvideValue(IServiceProvider serviceProvider)
         {
-            var enumValues = Enum.GetValues(EnumType);
+            var enumValues = Enum.GetValues(Nullable.GetUnderlyingType(EnumType) ?? EnumType);
             var items = new List<EnumerationMember>();
 
             foreach (var enumValue in enumValues)
