@@ -396,7 +396,7 @@ namespace LanmeNo.CncWood.Utils
 				}
 			}
 
-			return e.Name;
+			return e?.Name;
 		}
 
 		internal static CNCElementType DefineCncElementType(this Element e, CncWood.Service.Frame.LayeredFrame.Parsed.IParsedLayer layer = null)
