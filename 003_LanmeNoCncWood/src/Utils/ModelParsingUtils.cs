@@ -55,8 +55,9 @@ namespace LanmeNo.CncWood.Utils
                 bp = new BoundingPlanes(LeftSidePlane, RightSidePlane, TopPlane, BottomPlane,
                     externalPlane, internalPlane);
             }
-            catch
+            catch (System.Exception ex)
             {
+                System.Diagnostics.Trace.TraceError("DefineBoundingPlanesByMainFrame failed: " + ex);
             }
 
             return bp;
