@@ -673,14 +673,15 @@ namespace LanmeNo.GeometryAnalyzer.Analyzers
 									if (xyz != null)
 									{
 										var xyz_trans = t.Inverse.OfPoint(xyz);
-										if (xyz_trans.Z > maxZ)
+										double z = DoubleUtilities.RoundOff(xyz_trans.Z, 5);
+										if (DoubleUtilities.IsDoublesEqual(z, maxZ))
 										{
-											maxZ = xyz_trans.Z;
-											xyzsByZ.Add(xyz_trans.Z, new List<XYZ>() { xyz_trans });
+											xyzsByZ[maxZ].Add(xyz_trans);
 										}
-										else if (xyz_trans.Z == maxZ)
+										else if (z > maxZ)
 										{
-											xyzsByZ[xyz_trans.Z].Add(xyz_trans);
+											maxZ = z;
+											xyzsByZ.Add(z, new List<XYZ>() { xyz_trans });
 										}
 									}
 								}
