@@ -58,6 +58,7 @@ namespace LanmeNo.GeometryAnalyzer.Analyzers
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }
