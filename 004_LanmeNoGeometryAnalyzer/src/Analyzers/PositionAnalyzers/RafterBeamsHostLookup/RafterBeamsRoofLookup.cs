@@ -53,12 +53,13 @@ public class RafterBeamsRoofLookup : IRafterBeamsRoofLookup
     #region IRafterBeamsRoofLookup
 
     /// <summary>
-    /// Returns true when at least one beam received a roof mark. Every exception is swallowed, and
-    /// the method then returns false or whatever value result had reached.
+    /// Returns true when at least one beam received a roof mark. An exception raised before the host
+    /// marks are cleared is swallowed and the method returns false; a later one propagates.
     /// </summary>
     public bool SearchAndWriteHostId()
     {
         var result = false;
+        var cleared = false;
         try
         {
             var allBeams = BeamsProvider.Provide(Doc);
@@ -81,6 +82,7 @@ public class RafterBeamsRoofLookup : IRafterBeamsRoofLookup
                                 // Every parsed beam is cleared first, so a beam that ends up with
                                 // zero or several matching roofs keeps an empty host mark and not
                                 // a stale one.
+                                cleared = true;
                                 pbs.ForEach(b => BeamRoofHostMarkParameterProvider.SetValue(b.E, ""));
                                 pbs.ForEach(b =>
                                 {
@@ -112,7 +114,7 @@ public class RafterBeamsRoofLookup : IRafterBeamsRoofLookup
                 }
             }
         }
-        catch
+        catch when (!cleared)
         {
         }
         return result;
