@@ -255,6 +255,7 @@ public static class ProfileByVectorsAnalyzer
 
     public static void AddAnyInsideOpeningLoops(ProfileByVectors profile, List<HostOpening> openings)
     {
+        profile.InnerLoops ??= new List<List<Curve>>();
         profile.InnerLoops.Clear();
         var filteredOpenings = FindInnerOpenings(profile, openings);
         if (filteredOpenings.IsNotEmpty())
@@ -371,6 +372,7 @@ public static class ProfileByVectorsAnalyzer
                     if (intersectionTypeAndCurveTuples.IsNotEmpty())
                     {
                         filteredOpenings.Add(item);
+                        break;
                     }
                 }
             }
@@ -433,10 +435,9 @@ public static class ProfileByVectorsAnalyzer
             pbv.RightSide = ReplaceCurvesByContiguousCurves(pbv.RightSide, contiguosCurves);
             pbv.BottomSide = ReplaceCurvesByContiguousCurves(pbv.BottomSide, contiguosCurves);
             pbv.TopSide = ReplaceCurvesByContiguousCurves(pbv.TopSide, contiguosCurves);
-            return true;
         }
 
-        if(pbv.InnerLoops.IsNotEmpty())
+        if(includeInnerClosedLoop && pbv.InnerLoops.IsNotEmpty())
         {
             for (int i = 0; i < pbv.InnerLoops.Count; i++)
             {
@@ -450,7 +451,7 @@ public static class ProfileByVectorsAnalyzer
                 }
             }
         }
-        return false;
+        return contiguosCurves.IsNotEmpty();
     }
 
     private static List<Curve> ReplaceCurvesByContiguousCurves(List<Curve> sideCurves, List<Curve> contiguousCurves)
