@@ -58,9 +58,9 @@ namespace LanmeNo.GeometryAnalyzer.Analyzers
             }
             catch
             {
+                throw;
             }
-            // Any exception above ends the search quietly, and the loops gathered up to that point
-            // are returned.
+            // Any exception above is passed on to the caller, so no partial list is returned.
             return result;
         }
 
@@ -105,6 +105,7 @@ namespace LanmeNo.GeometryAnalyzer.Analyzers
             }
             catch
             {
+                throw;
             }
             return result;
         }
