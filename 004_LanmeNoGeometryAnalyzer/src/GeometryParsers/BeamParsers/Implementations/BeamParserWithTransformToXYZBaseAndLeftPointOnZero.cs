@@ -47,7 +47,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations
             {
                 var xT = TransformUtils.GetTransformToXPlane(pos.Right, null);
                 pos.GetTransformTo(xT);
-                memberT *= xT;
+                memberT = xT * memberT;
                 pos.AppliedTransform = memberT;
             }
             
