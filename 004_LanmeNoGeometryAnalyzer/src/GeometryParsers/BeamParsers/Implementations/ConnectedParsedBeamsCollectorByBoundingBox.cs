@@ -44,7 +44,7 @@ public class ConnectedParsedBeamsCollectorByBoundingBox : IConnectedParsedBeamsC
 
 
             var collector_by_p2 = beamM.E.Document.GetFilteredElementCollectorByPointContains(p2_of_od, 0.01, s)
-                .OfCategory(BuiltInCategory.OST_StructConnections)
+                .OfCategory(BuiltInCategory.OST_StructuralFraming)
                 .Cast<FamilyInstance>()
                 .ToList();
 
