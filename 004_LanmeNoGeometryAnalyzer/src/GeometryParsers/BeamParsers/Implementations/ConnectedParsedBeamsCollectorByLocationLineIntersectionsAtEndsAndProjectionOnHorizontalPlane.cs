@@ -23,10 +23,10 @@ public class ConnectedParsedBeamsCollectorByLocationLineIntersectionsAtEndsAndPr
 
             if (xy_LineOfBeamM.AreParallel(xy_LineOfBeamOther) || lineOfBeamM.AreParallel(lineOfBeamOther)) continue;
 
-            var xy_StartPointOfBeamOther = lineOfBeamOther.GetEndPoint(0);
-            var xy_EndPointOfBeamOther = lineOfBeamOther.GetEndPoint(1);
+            var xy_StartPointOfBeamOther = xy_LineOfBeamOther.GetEndPoint(0);
+            var xy_EndPointOfBeamOther = xy_LineOfBeamOther.GetEndPoint(1);
 
-            if (lineOfBeamM.IsOnCurve(xy_StartPointOfBeamOther) || lineOfBeamM.IsOnCurve(xy_EndPointOfBeamOther)) {
+            if (xy_LineOfBeamM.IsOnCurve(xy_StartPointOfBeamOther) || xy_LineOfBeamM.IsOnCurve(xy_EndPointOfBeamOther)) {
                 result.Add(new ConnectedParsedBeamInfo(beamOther));
             } 
         }
