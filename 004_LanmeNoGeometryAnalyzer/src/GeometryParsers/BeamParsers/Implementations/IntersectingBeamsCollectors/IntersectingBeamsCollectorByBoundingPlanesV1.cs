@@ -47,7 +47,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.I
             }
             catch
             {
-
+                throw;
             }
             return intersectingBeams;
         }
@@ -76,7 +76,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.I
             }
             catch
             {
-
+                throw;
             }
             return null;
         }
