@@ -25,7 +25,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.I
     {
         /// <summary>
         /// Compares beamM with every beam in otherBeams and joins the matches into one list; an
-        /// exception anywhere ends the scan, and the matches gathered so far are returned.
+        /// exception while testing one beam skips that beam, and the scan goes on with the rest.
         /// </summary>
         public List<ConnectedParsedBeamInfo> CollectConnectedBeams(IParsedBeam beamM, List<IParsedBeam> otherBeams)
         {
@@ -37,6 +37,8 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.I
                 Curve lcp = lc.CurveProjectionOnPlane(p);
                 foreach( IParsedBeam other in otherBeams)
                 {
+                    try
+                    {
                     if (other.E.UniqueId != beamM.E.UniqueId)
                     {
                         Curve lcOther = other.LC_by_Solids;
@@ -61,6 +63,11 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.I
                             }
                         }
                     }  
+                    }
+                    catch
+                    {
+
+                    }
                 }
             }
             catch
@@ -167,6 +174,8 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.I
                 double tolerance = beamM.E.Document.Application.ShortCurveTolerance;
                 foreach (Plane plane in beamM.BP.SidePlanes)
                 {
+                    try
+                    {
                     Line lFense = beamM.BP.TrimCurveBySidePlanes(other.BP.FenceSide.PlanePlaneIntersection(plane), plane, tolerance);
                     Line lFenseOp = beamM.BP.TrimCurveBySidePlanes(other.BP.FenceSideOp.PlanePlaneIntersection(plane), plane, tolerance);
                   
@@ -206,6 +215,11 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.I
                             CutPosition cutPosition = beamM.BP.FindPositionByNormal(plane.Normal);
                             result.Add(new ConnectedParsedBeamInfo(other, cutPosition, l));
                         }
+                    }
+                    }
+                    catch
+                    {
+
                     }
                 }
             }
