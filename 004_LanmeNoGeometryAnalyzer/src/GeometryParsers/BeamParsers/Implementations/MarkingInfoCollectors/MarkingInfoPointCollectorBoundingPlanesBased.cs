@@ -34,6 +34,8 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.M
                 {
                     foreach (var connected in parsedBeam.ConnectedBeams)
                     {
+                        try
+                        {
                         var planesIntersecting = parsedBeam.BP.SidePlanes
                             .FindAll((x) => connected.Beam.LC_by_Solids.CurvePlaneIntersection(x, false) != null);
 
@@ -63,6 +65,10 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.M
                                     Position = position
                                 });
                             }
+                        }
+                        }
+                        catch
+                        {
                         }
                     }
                 }
@@ -103,7 +109,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.M
                                 if (leftPoint != null)
                                 {
                                     // Take as a point LC point projecton on through side plane
-                                    markingPoint = PointUtils.GetMiddlePoint(leftPoint, rightPoint);
+                                    markingPoint = rightPoint != null ? PointUtils.GetMiddlePoint(leftPoint, rightPoint) : leftPoint;
                                 }
                             }
 
