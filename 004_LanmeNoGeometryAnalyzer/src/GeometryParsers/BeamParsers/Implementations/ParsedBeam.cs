@@ -171,7 +171,7 @@ public partial class ParsedBeam : IParsedBeam
                     return LineUtils.NewLine(leftInt, rightInt, true);
                 }
             }
-            else if (BP != null)
+            else if (lc == null && BP != null)
             {
                 lc= BP.CenterL;
             }
