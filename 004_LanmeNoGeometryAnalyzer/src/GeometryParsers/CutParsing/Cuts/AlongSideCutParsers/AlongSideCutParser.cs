@@ -116,7 +116,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.AlongSideCutP
                                             return new List<ICut>() { result };
                                         }
                                     }
-                                    else if (cuttingPositionPlane.Normal.AreEqual(cuttingPositionPlane.Normal) &&
+                                    else if (cuttingPositionPlane.Normal.AreEqual(mainPlane.Normal) &&
                                         lspFPlaneIntersection != null && lspFPlaneIntersection.Direction.IsVectorsEqualAnySide(beamDir)
                                         && rspFPlaneIntersection != null && rspFPlaneIntersection.Direction.IsVectorsEqualAnySide(beamDir))
                                     {
