@@ -150,6 +150,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.BirdMouths.Hi
                                                 out XYZ vonFL, out XYZ vonFR))
                                         { // если перепутано место векторов на основное ребро и стороны, то меняем их местами
                                             PointUtils.SwapPoints(ref firstConnectionVector, ref secondConnectionVector);
+                                            PointUtils.SwapPoints(ref v1, ref v2);
                                         }
                                         if (v1.AngleOnPlaneTo(v2, anglePlane.Normal).IsDoublesEqual(Math.PI / 2))
                                         {
