@@ -111,7 +111,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.CleanCuts
             }
             catch (Exception e)
             {
-
+                System.Diagnostics.Trace.TraceError("CleanCutParserBvx2.Calculate failed: " + e);
             }
 
             return new List<ICut>();
