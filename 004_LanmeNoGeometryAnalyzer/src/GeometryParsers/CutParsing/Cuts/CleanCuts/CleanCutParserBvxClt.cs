@@ -86,6 +86,7 @@ public class CleanCutParserBvxClt : ICutParser
         }
         catch (Exception)
         {
+            return null;
         }
 
         return new List<ICut>();
