@@ -40,7 +40,7 @@ public class CleanCutParserRCS : ICutParser
                     var intLine2 = intLineUpperPlane.PlanePlaneIntersection(fencePlane).Direction.Normalize();
                     var intLine2Point = cutCenter + intLine2 * 1000000;
                     var intLine1Point = cutCenter + intLine1 * 1000000;
-                    if (!intLine1Point.IsPointInFrontOfPlaneByNormal(beamM.BP.Front, false))
+                    if (cut.Position != Enums.CutPosition.Right && !intLine1Point.IsPointInFrontOfPlaneByNormal(beamM.BP.Front, false))
                     {
                         intLine1 = intLine1.Negate();
                     }
