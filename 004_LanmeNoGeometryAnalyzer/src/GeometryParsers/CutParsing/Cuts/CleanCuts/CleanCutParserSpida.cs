@@ -105,6 +105,7 @@ public class CleanCutParserSpida : ICutParser
         }
         catch (Exception e)
         {
+            System.Diagnostics.Trace.TraceError(e.ToString());
         }
 
         return [];
@@ -227,6 +228,7 @@ public class CleanCutParserSpida : ICutParser
         }
         catch (Exception e)
         {
+            System.Diagnostics.Trace.TraceError(e.ToString());
         }
 
         return [];
