@@ -128,7 +128,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.DovtailCuts
                                         XYZ detailNormalPriority = CutsByDetailsHelperUtils.GetDetailNormalByPriority(fI);
                                         
                                         XYZ pointAtDepthOfChChutLeftChildren = cromNEWBasePLPlaneDir + detailNormalPriority * (depth / 2);
-                                        XYZ pointAtDepthOfChChutRightChildren = crossOpositePRPlaneDir + detailNormalPriority * (depth / 2);
+                                        XYZ pointAtDepthOfChChutRightChildren = cromNEWBasePRPlaneDir + detailNormalPriority * (depth / 2);
 
 
 
