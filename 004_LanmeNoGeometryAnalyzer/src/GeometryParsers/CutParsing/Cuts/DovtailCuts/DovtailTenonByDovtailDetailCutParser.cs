@@ -78,6 +78,9 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.DovtailCuts
                                     //Line
                                     Line lineWithDir = LineUtils.NewLineBound(locationPoint, pointOfIntersection);
                                     XYZ crossPointWithSelectedRFace = lineWithDir.CurvePlaneIntersection(sPlane);
+                                    double dirDotNormal = sPlane.Normal.DotProduct(longDir);
+                                    if (crossPointWithSelectedRFace is null && !DoubleUtilities.IsDoublesEqual(0, dirDotNormal))
+                                        crossPointWithSelectedRFace = locationPoint + longDir * (sPlane.Normal.DotProduct(sPlane.Origin - locationPoint) / dirDotNormal);
 
                                     dovetailTenon.Offset = pointOfIntersection.DistanceTo(crossPointWithSelectedRFace);
 
