@@ -138,6 +138,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.FrontSlotCuts
             }
             catch (Exception ex)
             {
+                System.Diagnostics.Trace.TraceError($"End slot cut calculation failed for element {cut?.CuttingElement?.Id}: {ex}");
             }
 
             return new List<ICut>();
