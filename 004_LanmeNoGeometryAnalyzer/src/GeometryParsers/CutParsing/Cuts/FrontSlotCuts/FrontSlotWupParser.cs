@@ -126,6 +126,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.FrontSlotCuts
             }
             catch (Exception e)
             {
+                System.Diagnostics.Trace.TraceError(e.ToString());
             }
             return new List<ICut>();
         }
