@@ -84,8 +84,8 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.FrontSlotCuts
                                                 CutDirToEndSidePlane = centerLine.Direction(),
                                                 CutDirToCutPositionPlane = centerFaceProfile.Left.Direction(),
                                                 CutDirToRightSidePlane = centerFaceProfile.Top.Direction(),
-                                                StartBoundingLines = centerFaceProfileOnEnd,
-                                                EndBoundingLines = centerFaceProfile,
+                                                StartBoundingLines = centerFaceProfile,
+                                                EndBoundingLines = centerFaceProfileOnEnd,
                                                 TopLeft = LineUtils.NewLineBound(centerFaceProfile.Top.EndPoint(0), centerFaceProfileOnEnd.Top.EndPoint(0)),
                                                 TopRight = LineUtils.NewLineBound(centerFaceProfile.Top.EndPoint(1), centerFaceProfileOnEnd.Top.EndPoint(1)),
                                                 BottomLeft = LineUtils.NewLineBound(centerFaceProfile.Bottom.EndPoint(0), centerFaceProfileOnEnd.Bottom.EndPoint(0)),
@@ -108,6 +108,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.FrontSlotCuts
             }
             catch(Exception e)
             {
+                System.Diagnostics.Trace.WriteLine(e);
             }
             return slotBoundingInfo;
         }
@@ -158,8 +159,8 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.FrontSlotCuts
                     OcplspOnEnd = pointOSPLSPEOS,
                     OcplepOnEnd = pointOSPLEPEOS,
                     LfcplToEnd = cplspEose,
-                    LfocplToEnd = cplepEose,
-                    RfcplToEnd = ocplspEose,
+                    LfocplToEnd = ocplspEose,
+                    RfcplToEnd = cplepEose,
                     RfocplToEnd = ocplepEose,
                 };
             }
