@@ -46,8 +46,9 @@ public class HousingCutByOneFaceParserBTL : ICutParser
 
             return cuts;
         }
-        catch
+        catch (System.Exception ex)
         {
+            System.Diagnostics.Trace.TraceError(ex.ToString());
         }
 
         return new List<ICut>();
