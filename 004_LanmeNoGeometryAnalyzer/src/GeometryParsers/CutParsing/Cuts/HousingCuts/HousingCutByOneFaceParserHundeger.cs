@@ -16,9 +16,9 @@ public class HousingCutByOneFaceParserHundeger : ICutParser
 
     public List<ICut> Calculate(IParsedElement beam, CutInfo cut)
     {
+        List<ICut> cuts = new List<ICut>();
         try
         {
-            List<ICut> cuts = new List<ICut>();
             cut.CutFaces = cut.CutFaces.OrderBy(x => x.F.Area).ToList();
 
             foreach (var cutFace in cut.CutFaces)
@@ -43,6 +43,6 @@ public class HousingCutByOneFaceParserHundeger : ICutParser
         }
         catch { }
 
-        return new List<ICut>();
+        return cuts;
     }
 }
