@@ -147,7 +147,7 @@ public class HousingCutParserBTL : ICutParser
                     h.Angle = beamM.BP.Right.Normal.GetAngleOnPlane(lineDir, normal, false, false, false);
 
                     if (h.Angle > ConstUtils.PI)
-                        h.Angle = ConstUtils.PI - h.Angle;
+                        h.Angle = h.Angle - ConstUtils.PI;
 
                     result.Add(h);
                 }
