@@ -93,7 +93,12 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.MortiseCuts.C
 										planeA = element.BP.FindPlaneByNormal(vector);
 										planeB = element.BP.FindPlaneByNormal(vector.Negate());
 
-										if (planeA != null && planeB != null && planeB.DistanceTo(insertionPoint) < planeA.DistanceTo(insertionPoint))
+										if (planeA == null)
+										{
+											return new List<ICut>();
+										}
+
+										if (planeB != null && planeB.DistanceTo(insertionPoint) < planeA.DistanceTo(insertionPoint))
 										{
 											SwapUtills.Swap(ref planeA, ref planeB);
 										}
