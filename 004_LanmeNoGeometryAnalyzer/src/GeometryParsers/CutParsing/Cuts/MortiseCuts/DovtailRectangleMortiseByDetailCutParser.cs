@@ -127,8 +127,8 @@ public class DovtailRectangleMortiseByDetailCutParser : ICutParser
                                                 DepthPoint = insertionPointA, InsertionPoint = discantPoint
                                             };
 
-                                            rh1.DistanceFromStart1 = insertionPointA.DistanceTo(beamM.BP.StartPlaneForDistance);
-                                            rh1.DistanceFromReferenceSide = insertionPointA.DistanceTo(rightCPlane);
+                                            rh1.DistanceFromStart1 = discantPoint.DistanceTo(beamM.BP.StartPlaneForDistance);
+                                            rh1.DistanceFromReferenceSide = discantPoint.DistanceTo(rightCPlane);
 
                                                 reults.Add(rh1);
 
