@@ -130,7 +130,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.MortiseShould
             housingCut2.DistanceFromStart1 = intersection1.DistanceTo(element.BP.StartPlaneForDistance, true, 1, -1);
             housingCut2.DistanceFromReferenceSide = intersection1.DistanceTo(rightPlane, true, 1, -1) ;
             housingCut2.Angle = housingCut.Angle ;
-            housingCut.Bevel = 0 ;
+            housingCut2.Bevel = 0 ;
             double rotAngle3 = proj.GetAngleOnPlane(cutPositionPlane.Normal, rightPlane.Normal, false, true, true);
             if (rotAngle3 > Math.PI / 2)
                 rotAngle3 -= 2 * Math.PI;
