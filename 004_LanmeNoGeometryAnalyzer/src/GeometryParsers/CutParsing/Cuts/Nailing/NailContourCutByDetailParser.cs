@@ -61,7 +61,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.Nailing
                     return result;
                 }
             }
-            catch { }
+            catch (Exception ex) { System.Diagnostics.Trace.TraceError(ex.ToString()); }
             return new List<ICut>();
         }
 
