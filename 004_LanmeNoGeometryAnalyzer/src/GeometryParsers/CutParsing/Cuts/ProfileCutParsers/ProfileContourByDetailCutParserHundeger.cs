@@ -102,8 +102,9 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.ProfileCutPar
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                System.Diagnostics.Trace.TraceError("Profile contour by detail could not be created: " + ex);
             }
             return null;
         }
