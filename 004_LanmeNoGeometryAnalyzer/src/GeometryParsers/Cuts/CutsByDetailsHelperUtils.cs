@@ -226,7 +226,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts
 			xvec = xvec.Normalize();
 			yvec = yvec.Normalize();
 
-			var lp = GetLocationPointByConnector(GetDetailsLocationConnector(element));
+			var lp = GetLocationPointByConnector(GetDetailsLocationConnector(element)) ?? GetLocationPointByConnector(element);
 			var xOffset = element.GetParameter_InstanceOrType("CNC xOffset").GetParameterValueAsDoubleNotNullable();
 			var yOffset = element.GetParameter_InstanceOrType("CNC yOffset").GetParameterValueAsDoubleNotNullable();
 			var offsetPoint = lp + xvec * xOffset + yvec * yOffset;
