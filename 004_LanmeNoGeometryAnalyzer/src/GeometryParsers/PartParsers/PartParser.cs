@@ -236,7 +236,7 @@ public class PartParser : IPartParser {
         var tlC = CutParsingHelperUtils.FindCorner(bp, pv.Left, pv.Top, datumPlane);
         var blC = CutParsingHelperUtils.FindCorner(bp, pv.Left, pv.Bottom, datumPlane);
             
-        return new List<XYZ>() { trC, brC, blC, tlC};
+        return new List<XYZ>() { blC, tlC, trC, brC};
     }
 
     private BoundingFaces CollectPartBoundingFaces(
@@ -562,7 +562,7 @@ public class PartParser : IPartParser {
                                 isToSunison = !CutParsingHelperUtils.IsIntersectingFaces(
                                     LineUtils.NewLineBound(faceInfo.C, faceToCoin.C),
                                     parsedSheat.Faces.FindAll(x =>
-                                        x.GUID != faceInfo.GUID && x.GUID == faceToCoin.GUID));
+                                        x.GUID != faceInfo.GUID && x.GUID != faceToCoin.GUID));
                             }
                             else {
                                 isToSunison = false;
