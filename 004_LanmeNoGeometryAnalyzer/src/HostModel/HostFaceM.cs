@@ -191,7 +191,7 @@ namespace LanmeNo.GeometryAnalyzer.HostModel
 					var l = c as Line;
 
 					var pln = PlaneUtils.NewPlane(l.Direction, pProj);
-					foreach (Line l2 in _hostFaceProfileByVectors.ContourLoop)
+					foreach (Line l2 in _hostFaceProfileByVectors.ContourLoop.OfType<Line>())
 					{
 						if (!l2.AreLinesEqual(l))
 						{
@@ -216,6 +216,11 @@ namespace LanmeNo.GeometryAnalyzer.HostModel
 
 				if (xv != null && yv != null)
 				{
+					if (_faceI.TLinked != null && _faceI.TLinked != Transform.Identity)
+					{
+						xv = _faceI.TLinked.Inverse.OfVector(xv);
+						yv = _faceI.TLinked.Inverse.OfVector(yv);
+					}
 					_faceVectors = FrameVectorBase.Create(_faceI.N, xv, yv);
 					InitFaceProfile();
 				}
