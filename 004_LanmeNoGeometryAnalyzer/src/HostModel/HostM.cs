@@ -199,8 +199,8 @@ namespace LanmeNo.GeometryAnalyzer.HostModel
 						try
 						{
 							// The nearest-edge frame replaces the slope frame only when the flag
-							// is false, a picked point exists and the face normal is vertical.
-							if (!initSelectedFaceVectorsByNearestEdgeIfHorizontal && pf.R != null && pf.R.GlobalPoint != null && res.SelectedFace.FaceVectors.Normal.IsVertical())
+							// is true, a picked point exists and the face normal is vertical.
+							if (initSelectedFaceVectorsByNearestEdgeIfHorizontal && pf.R != null && pf.R.GlobalPoint != null && res.SelectedFace.FaceVectors.Normal.IsVertical())
 							{
 								res.SelectedFace.InitFaceVectorsByNearestProfileCurveToPoint(pf.R.GlobalPoint);
 							}
