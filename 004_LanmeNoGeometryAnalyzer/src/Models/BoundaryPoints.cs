@@ -64,6 +64,7 @@ namespace LanmeNo.GeometryAnalyzer.Models
             var bp = new BoundaryPoints();
             bp.W = W;
             bp.H = H;
+            bp.Depth = Depth;
 
             if (BLP != null)
                 bp.BLP = tr.OfPoint(BLP);
@@ -125,6 +126,7 @@ namespace LanmeNo.GeometryAnalyzer.Models
             var bp = new BoundaryPoints();
             bp.W = W;
             bp.H = H;
+            bp.Depth = Depth;
 
             if (BLP != null)
                 bp.BLP = tr.OfPoint(BLP);
