@@ -82,6 +82,7 @@ namespace LanmeNo.GeometryAnalyzer.Utils
             }
             catch
             {
+                boundingFaces = new List<FaceInfo>();
             }
 
             return boundingFaces;
