@@ -23,7 +23,7 @@ namespace LanmeNo.GeometryAnalyzer.Utils
             {
                 PositionVectors pv = new PositionVectorsCalculatorProviderFactory().Provide().Provide(fi).Calculate(fi,
                     tr ?? Transform.Identity);
-                return CreateBoundingPlanes(fi, pv.FrameVectorsBase, includeLocationPoints);
+                return CreateBoundingPlanes(fi, pv.FrameVectorsBase, includeLocationPoints, tr);
             }
             catch
             {
