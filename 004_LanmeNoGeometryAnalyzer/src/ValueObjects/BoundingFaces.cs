@@ -495,7 +495,8 @@ namespace LanmeNo.GeometryAnalyzer.ValueObjects
                 RightFaces = RightFaces?.FindAll(x => x != null),
                 BackFaces = BackFaces?.FindAll(x => x != null),
                 FrontFaces = FrontFaces?.FindAll(x => x != null),
-                UndefinedSideBoundingFaces = UndefinedSideBoundingFaces?.FindAll(x => x != null)
+                UndefinedSideBoundingFaces = UndefinedSideBoundingFaces?.FindAll(x => x != null),
+                CornerFaces = CornerFaces?.FindAll(x => x != null)
             };
         }
 
