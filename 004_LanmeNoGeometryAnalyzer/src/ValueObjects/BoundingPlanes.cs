@@ -859,6 +859,22 @@ public class BoundingPlanes : BoundingPlanesBase
         {
             Back = TransformUtils.GetPlaneTransformed(Back, linkedTransfom);
         }
+        ClearCachedLines();
+    }
+
+    private void ClearCachedLines()
+    {
+        _tableFenceL = null;
+        _tableFenceOpositeL = null;
+        _boardTopFenceL = null;
+        _boardTopOpositeFenceL = null;
+        _centerL = null;
+        _centerH = null;
+        _centerW = null;
+        _centerLOnFence = null;
+        _centerLOnFenceOp = null;
+        _centerLOnTable = null;
+        _centerLOnTop = null;
     }
 
     public XYZ FindPointInsideBoundary(List<XYZ> points)
@@ -1073,10 +1089,11 @@ public class BoundingPlanes : BoundingPlanesBase
                 }
                 if (excludePositions.All(pos => pos != CutPosition.TableSide) && Back != null && DoubleUtilities.IsLessOrEqual(Back.Normal.GetAngleOnPlane(v, Right.Normal, getMinAngle), minAngle))
                 {
+                    minAngle = Back.Normal.GetAngleOnPlane(v, Right.Normal, getMinAngle);
                     foundPlane = Back;
                     position = CutPosition.TableSide;
                 }
-                if (excludePositions.All(pos => pos != CutPosition.Left) && Left != null)
+                if (excludePositions.All(pos => pos != CutPosition.Left) && Left != null && DoubleUtilities.IsLessOrEqual(Left.Normal.GetAngleOnPlane(v, Right.Normal, getMinAngle), minAngle))
                 {
                     minAngle = Left.Normal.GetAngleOnPlane(v, Right.Normal, getMinAngle);
                     foundPlane = Left;
@@ -1217,7 +1234,7 @@ public class BoundingPlanes : BoundingPlanesBase
             }
                 
         }
-        return FindPositionByNormal(p.Normal);
+        return FindPositionByNormal(p?.Normal);
 
     }
 
@@ -1401,6 +1418,7 @@ public class BoundingPlanes : BoundingPlanesBase
         {
             Back = PlaneUtils.NewPlane(Back.Normal, Back.Origin + Back.Normal * offset);
         }
+        ClearCachedLines();
     }
     public Plane FindSideCutPositionByPlaneOnRight(Plane pOnRight)
     {
