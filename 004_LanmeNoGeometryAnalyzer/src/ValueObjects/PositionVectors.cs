@@ -92,12 +92,12 @@ public class PositionVectors
     {
         return new PositionVectors 
         {
-            Top = new XYZ(Top.X, Top.Y, Top.Z),
-            Bottom = new XYZ(Bottom.X, Bottom.Y, Bottom.Z),
-            Left = new XYZ(Left.X, Left.Y, Left.Z),
-            Right = new XYZ(Right.X, Right.Y, Right.Z),
-            Front = new XYZ(Front.X, Front.Y, Front.Z),
-            Back = new XYZ(Back.X, Back.Y, Back.Z),
+            Top = Top == null ? null : new XYZ(Top.X, Top.Y, Top.Z),
+            Bottom = Bottom == null ? null : new XYZ(Bottom.X, Bottom.Y, Bottom.Z),
+            Left = Left == null ? null : new XYZ(Left.X, Left.Y, Left.Z),
+            Right = Right == null ? null : new XYZ(Right.X, Right.Y, Right.Z),
+            Front = Front == null ? null : new XYZ(Front.X, Front.Y, Front.Z),
+            Back = Back == null ? null : new XYZ(Back.X, Back.Y, Back.Z),
             AppliedTransform = new Transform(AppliedTransform),
         };
     }
