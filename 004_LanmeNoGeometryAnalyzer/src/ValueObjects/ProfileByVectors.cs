@@ -83,7 +83,7 @@ namespace LanmeNo.GeometryAnalyzer.ValueObjects
         }
         public List<List<Curve>> InnerLoops
         {
-            set => _innerLoops = value;
+            set { _innerLoops = value; _closedLoopsOfFace = null; }
             get 
             {
                 if (_innerLoops == null)
@@ -366,6 +366,10 @@ namespace LanmeNo.GeometryAnalyzer.ValueObjects
             }
 
             BP?.ApplyTransform(linkedTransform);
+
+            _leftToRightLine = _leftToRightLine?.CreateTransformed(linkedTransform) as Line;
+            _bottomToTopLine = _bottomToTopLine?.CreateTransformed(linkedTransform) as Line;
+            _closedLoopsOfFace = null;
 
             if(P != null)
                 P = PlaneUtils.NewPlane(
