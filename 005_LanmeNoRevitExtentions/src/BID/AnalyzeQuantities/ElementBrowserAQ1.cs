@@ -315,7 +315,7 @@ namespace LanmeNo.Revit.Extentions.BID.AnalyzeQuantities
                         rowGroup[field]);
                 }
 
-                rowFilter = rowFilter.Substring(5);
+                rowFilter = rowFilter.Length > 0 ? rowFilter.Substring(5) : rowFilter;
                 dv = new DataView(dtAllElements, rowFilter, "", DataViewRowState.CurrentRows);
                 rowGroup["res_Quantity"] = dv.Count;
                 foreach (ParameterInfo par in selectedParameterInfos)
