@@ -261,6 +261,10 @@ namespace LanmeNo.Revit.Extentions.BID.AnalyzeQuantities
 			if (!elementBrowser.Init(_uiApp, allDocuments, elements, selectedElements))
 			{
 				// If Init returns false, the dialog is never shown.
+				if (Progress.IsShown)
+				{
+					Progress.Hide();
+				}
 				return DialogResult.Cancel;
 			}
 
