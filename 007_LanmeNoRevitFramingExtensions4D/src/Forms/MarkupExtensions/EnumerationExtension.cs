@@ -40,7 +40,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.MarkupExtensions
 
         public override object ProvideValue(IServiceProvider serviceProvider)
         {
-            var enumValues = Enum.GetValues(this.EnumType);
+            var enumValues = Enum.GetValues(Nullable.GetUnderlyingType(this.EnumType) ?? this.EnumType);
 
             // Sorting uses the default string comparison of the descriptions, so the list follows
             // the displayed text rather than the underlying values. GetDescription runs twice per
@@ -60,7 +60,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.MarkupExtensions
         /// </summary>
         private string GetDescription(object enumValue)
         {
-            var descriptionAttribute = this.EnumType.GetField(enumValue.ToString())
+            var descriptionAttribute = enumValue.GetType().GetField(enumValue.ToString())
                 .GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false)
                       .FirstOrDefault() as System.ComponentModel.DescriptionAttribute;
 
