@@ -52,7 +52,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.MarkupExtensions
         /// </summary>
         public override object ProvideValue(IServiceProvider serviceProvider)
         {
-            var enumValues = Enum.GetValues(this.EnumType);
+            var enumValues = Enum.GetValues(Nullable.GetUnderlyingType(this.EnumType) ?? this.EnumType);
 
             return (
               from object enumValue in enumValues
@@ -70,7 +70,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.MarkupExtensions
         {
             // Looks up the public field named after the value and uses only the first
             // DescriptionAttribute declared on it.
-            var descriptionAttribute = this.EnumType.GetField(enumValue.ToString())
+            var descriptionAttribute = enumValue.GetType().GetField(enumValue.ToString())
                 .GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false)
                       .FirstOrDefault() as System.ComponentModel.DescriptionAttribute;
 
