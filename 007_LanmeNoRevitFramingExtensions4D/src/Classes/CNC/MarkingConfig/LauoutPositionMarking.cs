@@ -16,7 +16,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
 
         /// <inheritdoc cref="MultilangEnumerationExtension"/>
         public override object ProvideValue(IServiceProvider serviceProvider) =>
-            Enum.GetValues(EnumType).Cast<object>().Select(enumValue => new EnumerationMember
+            Enum.GetValues(Nullable.GetUnderlyingType(EnumType) ?? EnumType).Cast<object>().Select(enumValue => new EnumerationMember
             {
                 Value = enumValue,
                 Description = GetMultilanguageString(enumValue)
