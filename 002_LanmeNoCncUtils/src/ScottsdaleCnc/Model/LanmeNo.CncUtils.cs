@@ -223,6 +223,7 @@ namespace LanmeNo.CncUtils.Royal_AMS_XL206
 {
 	using System;
 	using System.Collections.Generic;
+	using System.Globalization;
 	using System.IO;
 	using System.Linq;
 	using LanmeNo.ElementExtentions;
@@ -454,15 +455,15 @@ namespace LanmeNo.CncUtils.Royal_AMS_XL206
 		{
 			if (_numberOfDigitsAfterSeparator == 1)
 			{
-				return $"{coordinate:0.0}";
+				return coordinate.ToString("0.0", CultureInfo.InvariantCulture);
 			}
 
 			if (_numberOfDigitsAfterSeparator == 2)
 			{
-				return $"{coordinate:0.00}";
+				return coordinate.ToString("0.00", CultureInfo.InvariantCulture);
 			}
 
-			return $"{coordinate:0.000}";
+			return coordinate.ToString("0.000", CultureInfo.InvariantCulture);
 		}
 
 		public double GetCoord(double coord2d)
