@@ -340,18 +340,27 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
         public WallFrameElement() { }
 
         /// <summary>
-        /// Copies every instance field, public or not, that reflection finds on member's runtime
-        /// type, which includes auto-property backing fields. When member is a plain CNCElement,
-        /// the fields only WallFrameElement declares keep their initial values, such as π/2.
+        /// Copies every instance field, public or not, that member's runtime type and its base
+        /// types declare, as far as this object has them too, which includes auto-property backing
+        /// fields. When member is a plain CNCElement, the fields only WallFrameElement declares keep
+        /// their initial values, such as π/2.
         /// </summary>
         public WallFrameElement(CNCElement member)
         {
-            foreach (var field in member.GetType().GetFields(
-                BindingFlags.NonPublic |
-                BindingFlags.Instance |
-                BindingFlags.Public))
+            for (var type = member.GetType(); type != null; type = type.BaseType)
             {
-                field.SetValue(this, field.GetValue(member));
+                if (!type.IsInstanceOfType(this))
+                {
+                    continue;
+                }
+                foreach (var field in type.GetFields(
+                    BindingFlags.NonPublic |
+                    BindingFlags.Instance |
+                    BindingFlags.Public |
+                    BindingFlags.DeclaredOnly))
+                {
+                    field.SetValue(this, field.GetValue(member));
+                }
             }
         }
 
