@@ -16,9 +16,11 @@ namespace LanmeNo.Tests.CncUtils
     /// are cut from stock logs of the set length, the saw kerf added to each, and the stocks go to the logs file; when
     /// no stock holds a log, the group is not exported. Both public methods first make the export folder
     /// (CreateDirectoryForExporting names WinForms' MessageBox, so on Linux it fails when first called), and the file
-    /// writer after the packing checks its path with InputOutputUtilities.CheckFilePathLength, which names it too and
-    /// whose failure the writer swallows: the packing step both call is private and reached by reflection, and its answer
-    /// is whether the logs were laid onto stocks. Logs of 3000, 4000, 1500 and 2500 mm on 6000 mm stocks (5 mm kerf).
+    /// writer after the packing checks its path with InputOutputUtilities.CheckFilePathLength, which names it too: the
+    /// packing step both call is private and reached by reflection, and its answer is whether the logs were laid onto
+    /// stocks and written, so here, where the writer fails, it is false either way; the exporter's failed-write flag tells
+    /// the logs that reached the writer from those that stopped before it. Logs of 3000, 4000, 1500 and 2500 mm
+    /// on 6000 mm stocks (5 mm kerf).
     /// </summary>
     public class LogCuttingTests
     {
@@ -33,11 +35,14 @@ namespace LanmeNo.Tests.CncUtils
                 .GetMethod("GroupLogsForCuttingAndExportToFile", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(exporter, new object[] { settings, millimetres.Select(mm => new WallFrameElement { memberLenght = mm / 304.8 }).ToList(),
                     Path.Combine(dir, "P_Logs.txt"), Path.Combine(dir, "P_Barcode.txt") });
+            bool WentToTheWriter() => (bool)typeof(CncExporter).GetField("_binsExportFailed", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(exporter);
 
             try
             {
-                Assert.True(Export(3000, 4000, 1500, 2500));
                 Assert.False(Export(3000, 7000, 1500));
+                Assert.False(WentToTheWriter());
+                Assert.False(Export(3000, 4000, 1500, 2500));
+                Assert.True(WentToTheWriter());
             }
             finally
             {
