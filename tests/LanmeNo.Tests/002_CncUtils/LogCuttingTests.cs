@@ -5,6 +5,7 @@ using System.Reflection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LanmeNo.CncUtils;
+using LanmeNo.CuttingStock.BinPackingCuttingStock;
 using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using LanmeNo.Revit.FramingExtensions4D.Forms.CncExporter.DataClasses;
 using Xunit;
@@ -20,7 +21,7 @@ namespace LanmeNo.Tests.CncUtils
     /// packing step both call is private and reached by reflection, and its answer is whether the logs were laid onto
     /// stocks and written, so here, where the writer fails, it is false either way; the exporter's failed-write flag tells
     /// the logs that reached the writer from those that stopped before it. Logs of 3000, 4000, 1500 and 2500 mm
-    /// on 6000 mm stocks (5 mm kerf).
+    /// on 6000 mm stocks (5 mm kerf). A stock bar's logs with an angled end all go last in it.
     /// </summary>
     public class LogCuttingTests
     {
@@ -48,6 +49,20 @@ namespace LanmeNo.Tests.CncUtils
             {
                 Directory.Delete(dir, true);
             }
+        }
+
+        [Fact]
+        public void Every_log_with_an_angled_end_stays_in_its_stock_bar_and_goes_last()
+        {
+            var square = new WallFrameElement();
+            var first = new WallFrameElement { Cut_Angle_End = 1 };
+            var second = new WallFrameElement { Cut_Angle_End = 1 };
+            var bin = new Bin(new Stock(6005));
+            bin.ItemsAssigned.AddRange(new[] { new Item(0, first, 1505), new Item(1, square, 1505), new Item(2, second, 1505) });
+
+            typeof(CncExporter).GetMethod("OrderBinByCuts", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { bin });
+
+            Assert.Equal(new[] { square, first, second }, bin.ItemsAssigned.Select(x => x.CNCELEMENT));
         }
     }
 }

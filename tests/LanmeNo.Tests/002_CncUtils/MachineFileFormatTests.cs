@@ -102,6 +102,15 @@ namespace LanmeNo.Tests.CncUtils
         }
 
         [Fact]
+        public void Howick_exported_again_over_its_old_file_still_starts_with_its_header()
+        {
+            _frame.exportFileFormat = CncExportFileFormat.CSV_SINGLE;
+            var first = Export(new HowickExporter(_frame, false, false, null, false), "W1.csv");
+
+            Assert.Equal(first, Export(new HowickExporter(_frame, false, false, null, false), "W1.csv"));
+        }
+
+        [Fact]
         public void HowickV2_adds_its_version_and_each_members_profile_and_truss_coordinates()
         {
             var lines = Export(new HowickExporterV2(_frame, _truss, false, false, null, true), "W1.csv");
