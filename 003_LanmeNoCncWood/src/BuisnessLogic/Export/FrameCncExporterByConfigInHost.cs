@@ -145,7 +145,10 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
                 }
                 
             }
-            catch (Exception e) {}
+            catch (Exception e)
+            {
+                MessageBoxUtilities.ShowMessage1(e.Message, System.Windows.Forms.MessageBoxIcon.Error, true, false);
+            }
 
             return result;
         }
@@ -224,7 +227,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
             }
             catch (Exception e)
             {
-                
+                throw;
             }
 
             return result;
@@ -236,12 +239,12 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
             try
             {
                 var hostAnalyzer = FrameAnalyzerFactoryUtils.CreateHostFrameAnalyzer(Core.SawType, docH, hostType, frameForExport.FrameAnalyzerConfig, false);
-                hostAnalyzer.FrameAnalyzerConfig = frameForExport.FrameAnalyzerConfig;
-                hostAnalyzer.RotationCalculatorProvider = RotationCalculatorFactory.Construct();
-                hostAnalyzer.HostBoundingPlanesProvider = FrameAnalyzerFactoryUtils.CreateHostBoundingPlanesProvider(docH, Core.SawType, hostType, frameForExport.FrameAnalyzerConfig);
 
                 if (hostAnalyzer != null)
                 {
+                    hostAnalyzer.FrameAnalyzerConfig = frameForExport.FrameAnalyzerConfig;
+                    hostAnalyzer.RotationCalculatorProvider = RotationCalculatorFactory.Construct();
+                    hostAnalyzer.HostBoundingPlanesProvider = FrameAnalyzerFactoryUtils.CreateHostBoundingPlanesProvider(docH, Core.SawType, hostType, frameForExport.FrameAnalyzerConfig);
                     var framesWithConfigItem = hostAnalyzer.Analyze(new List<ICncFrame> { frameForExport });
 
                     if (!CollectionUtils.IsNullOrEmptyIList(framesWithConfigItem))
@@ -253,7 +256,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
             }
             catch (Exception e)
             { 
-                
+                throw;
             }
 
             return result;
