@@ -101,5 +101,23 @@ namespace LanmeNo.Tests.CncWood
             Assert.Equal(0.4, SheathingNailingLinesFromFamilyGenerator.GetSpacing(alongStud), 9);
             Assert.Equal(0.25, SheathingNailingLinesFromFamilyGenerator.GetSpacing(alongPlate), 9);
         }
+
+        /// <summary>
+        /// The export's SheathingLayerNailer asks NailerProvider for each sheathing layer's nailing: the first layer is
+        /// set to contour nailing (IsContour 1), the second not, both nailed completely to the beams.
+        /// </summary>
+        [Fact]
+        public void A_layer_set_to_contour_nailing_is_nailed_along_its_sheets_and_the_other_to_the_beams()
+        {
+            var settings = new SheatingNailingConfig
+            {
+                SheatNailing = SheatNailingType.Complete,
+                ConfigItems = { new CncNailingConfigItem { NailingOffsetType = NailingLineOffsetType.IsContour, LayerValues = { 1, 0 } } },
+            };
+            var nailer = new NailerProvider(new DocumentContainer(new UIApplication { ActiveUIDocument = new UIDocument(new Document("Sheathed wall")) }));
+
+            Assert.IsType<NailingBySheatsContourProvider>(nailer.Provide(new NailerProviderArgs(1, settings)));
+            Assert.IsType<NailingToBeamsProvider>(nailer.Provide(new NailerProviderArgs(2, settings)));
+        }
     }
 }
