@@ -112,7 +112,10 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
                 int nrExterior = this.StartingNrExterior;
                 int nrInterior = this.StartingNrInterior;
 
-                layers[indexMainLayer].LayerIndex = 0;
+                if (indexMainLayer >= 0)
+                {
+                    layers[indexMainLayer].LayerIndex = 0;
+                }
 
                 if (indexMainLayer > 0)
                 {
