@@ -127,5 +127,24 @@ namespace LanmeNo.Tests.CncWood
             var job = Assert.Single((List<BTLx>)typeof(SpidaFormat).GetProperty("JobsForPersistance", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(format));
             Assert.Equal(new[] { 2362.2, 2362.2, 2362.2, 3048, 3048 }, job.Project.Parts.Part.Select(p => p.Length).OrderBy(x => x));
         }
+
+        /// <summary>Frames made by a factory keep its host type when another export's factory is made meanwhile.</summary>
+        [Fact]
+        public void A_frame_factory_keeps_its_host_type_when_another_factory_is_made()
+        {
+            using var saw = ExportModel.Saw(CncType.HundeggerBvx2);
+            var doc = ExportModel.Project();
+            var wall = ExportModel.FramedWall(doc).Wall;
+            var docH = ExportModel.Container(doc);
+            GLOBAL_STATE.WPT = WallPlusType.Export;
+            GLOBAL_STATE.InitFrameHostType(HostType.WallHost);
+            var collector = LayersMembersCollector.Create(docH).SetMaterial(StructuralMaterialType.Wood);
+
+            var wallFactory = CncFrameFactory.Create(docH, collector, HostType.WallHost);
+            CncFrameFactory.Create(docH, collector, HostType.Clt);
+            var frame = wallFactory.CreateCncFrame(Config(docH), WallAndFrames.GetMainFrame(new FramingHost(wall)));
+
+            Assert.Equal(HostType.WallHost, frame.GetExportedHostType());
+        }
     }
 }
