@@ -74,6 +74,7 @@ namespace LanmeNo.GeometryAnalyzer.Models
 
             fbp.W = bp.W;
             fbp.H = bp.H;
+            fbp.Depth = bp.Depth;
             fbp.BLP = bp.BLP;
             fbp.BCP = bp.BCP;
             fbp.BRP = bp.BRP;
