@@ -222,5 +222,20 @@ namespace LanmeNo.Tests.GeometryAnalyzer
             // For BTL the dovetail runs square to the beam's length.
             Assert.Equal(Math.PI / 2, Assert.IsType<DovetailMortise>(Assert.Single(new DovtailMortiseByDetailCutParserBTL(null).Calculate(beam, cut))).Angle, 6);
         }
+
+        [Fact]
+        public void A_dovetail_rectangle_mortise_detail_measures_its_first_hole_from_that_hole_s_insertion_point()
+        {
+            var doc = new Document("Details");
+            var beam = ParsedBeam(doc);
+            // Its length runs across the beam (facing Y, hand X: normal up); its drop point lies on the top at (5, 0, 0.5).
+            var detail = Detail(doc, "dovetail rectangle mortise", new XYZ(5, 0, 0.3), XYZ.BasisY, XYZ.BasisX, null,
+                ("CNC Offset", 0.05), ("CNC Depth", 0.2), ("CNC Width", 0.1), ("CNC Length", 0.2), ("CNC Cone", 0.1));
+
+            var hole = Assert.IsType<RectHoleCut>(new DovtailRectangleMortiseByDetailCutParser().Calculate(beam, new CutInfo { CuttingElement = detail })[0]);
+            Assert.True(hole.InsertionPoint.IsAlmostEqualTo(new XYZ(5, 0, 0.5)));
+            Assert.Equal(5, hole.DistanceFromStart1, 6);
+            Assert.Equal(0.25, hole.DistanceFromReferenceSide, 6);
+        }
     }
 }
