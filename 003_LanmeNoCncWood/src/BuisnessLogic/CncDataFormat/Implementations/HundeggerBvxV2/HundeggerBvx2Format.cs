@@ -91,8 +91,6 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
         /// </summary>
         public bool FormatDataForPersistance(List<IParsedHost> parsedFrames)
         {
-            // Any exception from the steps below is swallowed: the remaining steps are skipped,
-            // and the result depends only on the jobs already in the list.
             try
             {
                 // Each frame appends at most one job, and a frame that yields no parts adds none.
@@ -122,8 +120,9 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerB
             }
             catch
             {
+                throw;
             }
-            // True when at least one job was prepared, even if a later step threw.
+            // True when at least one job was prepared.
             return JobsForPersistance.Any();
         }
 
