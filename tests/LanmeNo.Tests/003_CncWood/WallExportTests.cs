@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using BTLxXml;
+using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations;
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2;
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes;
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes.CutOperations.CutClassesFromSchemas;
@@ -106,6 +107,24 @@ namespace LanmeNo.Tests.CncWood
             Assert.Equal(new[] { 2362.2, 2362.2, 2362.2, 3048, 3048 }, parts.Select(p => p.DimensionX).OrderBy(x => x));
             Assert.All(parts, p => Assert.Equal((152.4, 38.1), (p.DimensionY, p.DimensionZ)));
             Assert.All(parts, p => Assert.Equal(2, p.Operations.Items.OfType<SawCut212>().Count()));
+        }
+
+        /// <summary>
+        /// Hosts exported under two configurations: the second one's files go to the folder its own
+        /// configuration names, not to the one made for the first.
+        /// </summary>
+        [Fact]
+        public void Each_export_configuration_gets_a_folder_creator_of_its_own()
+        {
+            using var saw = ExportModel.Saw(CncType.HundeggerBvx2);
+            var docH = ExportModel.Container(ExportModel.Project());
+            var first = Config(docH);
+            var second = Config(docH);
+            second.ExportConfig.GUID = System.Guid.NewGuid().ToString();
+            var cached = new FileNameAndFolderCachedProvider(docH, HostType.WallHost);
+
+            cached.Provide(first);
+            Assert.Same(second, ((FolderCreatorGeneral)cached.Provide(second).FolderCreator).FrameAnalyzerConfig);
         }
 
         /// <summary>
