@@ -620,14 +620,14 @@ namespace LanmeNo.GeometryAnalyzer.Analyzers
 										{
 											double z = xyz.Z;
 											z = DoubleUtilities.RoundOff(z, 5);
-											if (z > maxZ)
+											if (z > maxZ && !DoubleUtilities.IsDoublesEqual(z, maxZ))
 											{
 												maxZ = z;
 												xyzsByZ.Add(z, new List<XYZ>() { xyz });
 											}
 											else if (DoubleUtilities.IsDoublesEqual(z, maxZ))
 											{
-												xyzsByZ[z].Add(xyz);
+												xyzsByZ[maxZ].Add(xyz);
 											}
 										}
 										catch
