@@ -157,7 +157,7 @@ public class FaceClosedLoopsAnalyzer
                 }
                 catch
                 {
-                    //ignored
+                    throw;
                 }
 
                 foreach (var closedLoopCurves in ProfileCurveUtils
@@ -176,7 +176,7 @@ public class FaceClosedLoopsAnalyzer
         }
         catch
         {
-            // ignored
+            throw;
         }
     }
 
