@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LanmeNo.CncWood.Service.CncDataFormat.Implementations.RCS;
 using LanmeNo.ElementExtentions;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.BeamParsers;
 using LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
+using LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.MachineCutsParsers;
 using LanmeNo.Tests.GeometryAnalyzer;
 using Xunit;
 
@@ -37,6 +39,21 @@ namespace LanmeNo.Tests.CncWood
                 "fdtLeftMillLength := 1371.6", "fdtMillLength := 304.8", "fdtRightMillLength := 1371.6", "fdtMillDepth := 76.2",
                 "fdtMillAngle := 90", "fdtMillCenterline := 1524",
             }, model.Commands);
+        }
+
+        [Fact]
+        public void Bevelled_ends_that_mirror_each_other_are_written_with_the_same_bevel()
+        {
+            var doc = new Document("Beams");
+            var docH = new DocumentContainer(new UIApplication { ActiveUIDocument = new UIDocument(doc) });
+            var parser = (BeamParserForCuts)new BeamParserForCutsHundegerProvider(docH).Provide();
+            parser.CutsParser = RCSCutsParserNew.CreateRCSCutsParser(docH);
+            var model = new RCSModel(parser.Parse(TestBeams.Beam(doc, GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { TestBeams.Loop(new[] { new XYZ(0, -0.25, -0.5), new XYZ(10, -0.25, -0.5), new XYZ(9.5, 0.25, -0.5), new XYZ(0.5, 0.25, -0.5) }) }, XYZ.BasisZ, 1)), Transform.Identity), docH);
+
+            model.FillCommands("W1-S4", null);
+
+            var left = Assert.Single(model.Commands, c => c.StartsWith("fdtLeftCutBevel"));
+            Assert.Equal(left.Replace("Left", "Right"), Assert.Single(model.Commands, c => c.StartsWith("fdtRightCutBevel")));
         }
     }
 }
