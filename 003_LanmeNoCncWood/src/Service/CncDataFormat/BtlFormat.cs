@@ -1933,7 +1933,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
         /// <returns></returns>
         private string FormatValue1(double d)
         {
-            return Math.Round(d, 1).ToString("0.0").Replace(".", "").PadLeft(8, '0');
+            return Math.Round(d, 1).ToString("0.0", CultureInfo.InvariantCulture).Replace(".", "").PadLeft(8, '0');
         }
         private string FormatValue(double d)
         {
@@ -1948,18 +1948,18 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
         private string FormatVectorValue(double d)
         {
             double vectorValue = Math.Round(d, 5);
-            string val = vectorValue.ToString("000.00000").Replace(".", "");
+            string val = vectorValue.ToString("000.00000", CultureInfo.InvariantCulture).Replace(".", "");
             // Negative values are written with the sign inside the digits
             if (vectorValue < 0)
             {
                 vectorValue *= -1;
                 if (vectorValue.IsMoreOrEqual(1))
                 {
-                    val = vectorValue.ToString("0-0.00000").Replace(".", "");
+                    val = vectorValue.ToString("0-0.00000", CultureInfo.InvariantCulture).Replace(".", "");
                 }
                 else
                 {
-                    val = vectorValue.ToString("00-.00000").Replace(".", "");
+                    val = vectorValue.ToString("00-.00000", CultureInfo.InvariantCulture).Replace(".", "");
                 }
             }
             return val;
