@@ -1262,11 +1262,12 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
             {
                 string cutkey = $"{((seatCut.Orientation == OrientationType.start) ? 2 : 1)}-030";
                 var name = _cutNameProviderFactory.Construct(btlxJob.ConfigApplied).Provide(cutkey);
+                var limitFaces = DefineLimitFaces(btlxJob.ParsedFrame, part.ParsedBeam.ParsedBeam, seatCut.ProcessedCut as SeatCut);
                 wr.WriteLine($"PROCESSKEY: {cutkey}-{seatCut.ReferencePlaneID} {name}");
                 wr.WriteLine($"PROCESSPARAMETERS: P01:{FormatValue(seatCut.StartX)} " +
                     $"P02:{FormatValue(seatCut.StartY)} " +
                     $"P03:{FormatValue(0)} " +
-                    $"P04:{FormatValue(DefineLimitFaces(btlxJob.ParsedFrame, part.ParsedBeam.ParsedBeam, seatCut.ProcessedCut as SeatCut))} " +
+                    $"P04:{FormatValue(limitFaces)} " +
                     $"P06:{FormatValue(seatCut.Angle)} " +
                     $"P07:{FormatValue(seatCut.Inclination)} " +
                     $"P08:{FormatValue(seatCut.Slope)} " +
