@@ -405,16 +405,16 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                         wr.WriteLine($"{laserOutlineCode.SpNumber};");
                         wr.WriteLine($"PU;");
                         wr.WriteLine(
-                            $"ZH {MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(laserOutlineCode.Z, _docH.CurrentProjectDocument, 3)};");
+                            FormattableString.Invariant($"ZH {MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(laserOutlineCode.Z, _docH.CurrentProjectDocument, 3)};"));
                         foreach (var laserCode in laserOutlineCode.Outlines)
                         {
                             wr.WriteLine(
-                                $"PA {MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(laserCode.Sp.X, _docH.CurrentProjectDocument, 3)}, {MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(laserCode.Sp.Y, _docH.CurrentProjectDocument, 3)};");
+                                FormattableString.Invariant($"PA {MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(laserCode.Sp.X, _docH.CurrentProjectDocument, 3)}, {MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(laserCode.Sp.Y, _docH.CurrentProjectDocument, 3)};"));
                             if (laserCode.FollowingPoints.IsEmpty())
                             {
                                 wr.WriteLine("PD;");
                                 wr.WriteLine(
-                                    $"CI {MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(laserCode.Radius, _docH.CurrentProjectDocument, 3)};");
+                                    FormattableString.Invariant($"CI {MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(laserCode.Radius, _docH.CurrentProjectDocument, 3)};"));
                                 wr.WriteLine("PU;");
                             }
                             else
@@ -423,8 +423,8 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                                 var index = 0;
                                 foreach (var point in laserCode.FollowingPoints)
                                 {
-                                    list.Add($"{MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(point.X, _docH.CurrentProjectDocument, 3)}");
-                                    list.Add($"{MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(point.Y, _docH.CurrentProjectDocument, 3)}");
+                                    list.Add(FormattableString.Invariant($"{MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(point.X, _docH.CurrentProjectDocument, 3)}"));
+                                    list.Add(FormattableString.Invariant($"{MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(point.Y, _docH.CurrentProjectDocument, 3)}"));
                                     index++;
                                 }
                                 if (laserCode.ArcMidPointsAt.IsNotEmpty())
