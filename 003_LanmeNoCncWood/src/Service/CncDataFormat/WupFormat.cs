@@ -13,6 +13,7 @@ using Ac.Mui;
 using System;
 using Ac.ExtensionsApp;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -326,8 +327,10 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                     {
                         string formattedFileName = cncFile.Item1.FixFileNameValid();
                         var wallFile = Path.Combine(dirToSave, formattedFileName);
+                        var culture = CultureInfo.CurrentCulture;
                         try
                         {
+                            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
                             if (InputOutputUtilities.CheckFilePathLength(wallFile, true))
                             {
                                 using (var wr = new StreamWriter(wallFile, false))
@@ -406,6 +409,10 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                         }
                         catch (Exception)
                         {
+                        }
+                        finally
+                        {
+                            CultureInfo.CurrentCulture = culture;
                         }
 
                         if (InputOutputUtilities.FileExists(wallFile))
