@@ -744,6 +744,7 @@ public class LayerM
                 {
                 }
             }
+            layoutSettings.SideOffset = sideOffset;
         }
     }
 
