@@ -235,13 +235,14 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
                                             foreach (var insertion in layout.LayoutPoints())
                                             {
                                                 var currentOffsetFromElementSide = anyOffsetFromElementSide;
+                                                var offsetDirection = direction;
 
                                                 if (cutPosition == CutPosition.Left || cutPosition == CutPosition.Right)
                                                 {
                                                     if (cutPosition == CutPosition.Left)
-                                                        direction = siding.ParsedBeam.BP.Right.Normal;
+                                                        offsetDirection = siding.ParsedBeam.BP.Right.Normal;
                                                     else
-                                                        direction = siding.ParsedBeam.BP.Left.Normal;
+                                                        offsetDirection = siding.ParsedBeam.BP.Left.Normal;
 
                                                     if (cutPosition == CutPosition.Left && leftCutPosType == BeamEndType.ConnectedEnd)
                                                         currentOffsetFromElementSide = splitEndOffset;
@@ -251,7 +252,7 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
                                                         currentOffsetFromElementSide = freeEndOffset;
                                                 }
 
-                                                var point = insertion.LayoutLocation + direction * currentOffsetFromElementSide;
+                                                var point = insertion.LayoutLocation + offsetDirection * currentOffsetFromElementSide;
 
                                                 try
                                                 {
