@@ -54,6 +54,7 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
 
             for (var i = 0; i < currentParsedSidingLayers.Count; i++)
             {
+                if (i > 0 && settingsIndex < layoutSettings.Count - 1) settingsIndex++;
                 if (currentParsedSidingLayers[i] is not ParsedFaramingLayer currentParsedSidingLayer) continue;
                 if (!currentParsedSidingLayer.ParsedBeams.IsNotEmpty()) continue;
 
@@ -294,11 +295,10 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
                                 {
                                 }
                             }
+                            layoutSettings[settingsIndex].LayoutSetting.SideOffset = anyOffsetFromElementSide;
                         }
                     }
                 }
-
-                if (settingsIndex < layoutSettings.Count - 1) settingsIndex++;
             }
 
             return parsedFrame;
