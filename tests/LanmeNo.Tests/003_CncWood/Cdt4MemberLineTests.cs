@@ -32,5 +32,27 @@ namespace LanmeNo.Tests.CncWood
             config.ExportConfig.AssemblyStationConfig.KeepTrailingZeros = true;
             Assert.Equal("INS:3048.00:609.60:152.40:457.20:0.00:76.20:Wool;", cdt4.MemberToString(config, member, 0.5));
         }
+
+        [Fact]
+        public void A_member_line_keeps_decimal_points_where_the_culture_writes_decimal_commas()
+        {
+            var docH = new DocumentContainer(new UIApplication { ActiveUIDocument = new UIDocument(new Document("Frame")) });
+            var member = new MemberM
+            {
+                MemberType = ComponentType.Insulation, Name = "Wool", Length = 10, Width = 2, Height = 0.5,
+                CornerPoints = new BoundaryPointsByFrame { BLPbyFrameBP = new XYZ(1, 0, 0.25) },
+            };
+            var config = new FrameAnalyzerConfiguration(null, false) { ExportConfig = new ExportConfiguration() };
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal("INS:3048:609.6:152.4:457.2:0:76.2:Wool;", new Cdt4Format(docH, null).MemberToString(config, member, 0.5));
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+        }
     }
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using LanmeNo.CncWood;
 using LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine;
 using LanmeNo.CncWood.Service.CncDataFormat;
 using LanmeNo.ElementExtentions;
@@ -35,6 +36,21 @@ namespace LanmeNo.Tests.CncWood
         {
             Assert.Equal("MPL 1219,0,1219,305,12,1;", Marked(-XYZ.BasisZ));
             Assert.Equal("MPL 1219,0,1219,305,12,3;", Marked(XYZ.BasisZ));
+        }
+
+        [Fact]
+        public void An_operation_line_keeps_decimal_points_where_the_culture_writes_decimal_commas()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal("SZ 12.5,300;", new ComponentOperation { OperationType = ComponentOperationType.SZ, lx = 12.5, Lenght = 300 }.ToString());
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }
