@@ -340,28 +340,12 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
         public WallFrameElement() { }
 
         /// <summary>
-        /// Copies every instance field, public or not, that member's runtime type and its base
-        /// types declare, as far as this object has them too, which includes auto-property backing
-        /// fields. When member is a plain CNCElement, the fields only WallFrameElement declares keep
-        /// their initial values, such as π/2.
+        /// Copies member's fields (CopyFieldsFrom). When member is a plain CNCElement, the fields
+        /// only WallFrameElement declares keep their initial values, such as π/2.
         /// </summary>
         public WallFrameElement(CNCElement member)
         {
-            for (var type = member.GetType(); type != null; type = type.BaseType)
-            {
-                if (!type.IsInstanceOfType(this))
-                {
-                    continue;
-                }
-                foreach (var field in type.GetFields(
-                    BindingFlags.NonPublic |
-                    BindingFlags.Instance |
-                    BindingFlags.Public |
-                    BindingFlags.DeclaredOnly))
-                {
-                    field.SetValue(this, field.GetValue(member));
-                }
-            }
+            CopyFieldsFrom(member);
         }
 
         /// <summary>

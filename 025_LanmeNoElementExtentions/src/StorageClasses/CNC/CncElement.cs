@@ -1670,5 +1670,29 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
 
             return result;
         }
+
+        /// <summary>
+        /// Copies every instance field, public or not, that member's runtime type and its base
+        /// types declare, as far as this object has them too, which includes auto-property backing
+        /// fields.
+        /// </summary>
+        protected void CopyFieldsFrom(CNCElement member)
+        {
+            for (var type = member.GetType(); type != null; type = type.BaseType)
+            {
+                if (!type.IsInstanceOfType(this))
+                {
+                    continue;
+                }
+                foreach (var field in type.GetFields(
+                    System.Reflection.BindingFlags.NonPublic |
+                    System.Reflection.BindingFlags.Instance |
+                    System.Reflection.BindingFlags.Public |
+                    System.Reflection.BindingFlags.DeclaredOnly))
+                {
+                    field.SetValue(this, field.GetValue(member));
+                }
+            }
+        }
     }
 }

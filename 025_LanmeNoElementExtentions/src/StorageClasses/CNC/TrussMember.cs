@@ -41,23 +41,7 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
 
         public TrussMember(CNCElement member)
         {
-            for (Type currentType = member.GetType(); currentType != null; currentType = currentType.BaseType)
-            {
-                if (!currentType.IsInstanceOfType(this))
-                {
-                    continue;
-                }
-                System.Reflection.FieldInfo[] fields = currentType.GetFields
-                    (System.Reflection.BindingFlags.Public | 
-                    System.Reflection.BindingFlags.NonPublic | 
-                    System.Reflection.BindingFlags.Instance |
-                    System.Reflection.BindingFlags.DeclaredOnly);
-
-                foreach ( System.Reflection.FieldInfo field in fields)
-                {
-                    field.SetValue(this, field.GetValue(member));
-                }
-            }
+            CopyFieldsFrom(member);
         }
     }
 }
