@@ -48,10 +48,12 @@ namespace LanmeNo.Revit.Extentions.BID.Controllers
             long doorCategoryId = -2000051;
             bool areAllElementsWindows = true;
             bool areAllDoors = true;
+            bool hasElements = false;
             menuItemDefineConnections.Visible = false;
 
             foreach (Element elem in _elementBrowser.GetSelectedElements())
             {
+                hasElements = true;
                 if (elem == null || elem.Category == null)
                 {
                     areAllElementsWindows = false;
@@ -69,8 +71,8 @@ namespace LanmeNo.Revit.Extentions.BID.Controllers
                     }
                 }
             }
-            menuItemDefineConnections.Visible = areAllElementsWindows;
-            menuItemDrawAreaBoundaries.Visible = areAllDoors;
+            menuItemDefineConnections.Visible = hasElements && areAllElementsWindows;
+            menuItemDrawAreaBoundaries.Visible = hasElements && areAllDoors;
         }
 
         private void InitalizeMenu()
@@ -120,6 +122,7 @@ namespace LanmeNo.Revit.Extentions.BID.Controllers
             }
             catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
             transaction.RollBack();
         }
@@ -141,6 +144,7 @@ namespace LanmeNo.Revit.Extentions.BID.Controllers
                     parentForm.Close();
                 }
             }
+            transferForm.Dispose();
         }
         #endregion
     }
