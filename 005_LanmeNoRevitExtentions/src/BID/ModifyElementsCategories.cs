@@ -156,7 +156,10 @@ namespace LanmeNo.Revit.Extentions.BID
 			//  dice que se han seleccionado las mismas categorías 
 			if (PreselectedCategories.IsNotEmpty() && SelectedCategories.IsNotEmpty() && SelectedCategories.Count == PreselectedCategories.Count)
 			{
-				return PreselectedCategories.All(pc => SelectedCategories.Any(sc => sc.Id.IntOrLong() == pc.Id.IntOrLong()));
+				if (PreselectedCategories.All(pc => SelectedCategories.Any(sc => sc.Id.IntOrLong() == pc.Id.IntOrLong())))
+				{
+					return true;
+				}
 			}
 
 			if (SelectedCategories.IsNotEmpty())
