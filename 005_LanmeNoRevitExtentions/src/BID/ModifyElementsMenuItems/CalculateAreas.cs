@@ -81,6 +81,7 @@ namespace LanmeNo.Revit.Extentions.BID.ModifyElementsMenuItems
             }
             catch (Exception e)
             {
+                throw;
             }
             finally
             {
@@ -140,6 +141,7 @@ namespace LanmeNo.Revit.Extentions.BID.ModifyElementsMenuItems
             }
             catch (Exception e)
             {
+                throw;
             }
             finally
             {
