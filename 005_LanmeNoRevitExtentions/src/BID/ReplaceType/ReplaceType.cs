@@ -81,7 +81,7 @@ namespace LanmeNo.Revit.Extentions.BID.ReplaceType
             Progress.Show(ConfigAppDomain.GetComponentDisplayName(), true, false);
             Progress.SetComment(Localization.GetString("globalCaptionProceedingData"));
 
-            CategoryBrowserForm catBrowserForm = new CategoryBrowserForm(null);
+            using CategoryBrowserForm catBrowserForm = new CategoryBrowserForm(null);
             bool catBrowserIslet = InitalizeReplaceElementForm(
                 famInstances,
                 uiApp,
@@ -102,14 +102,17 @@ namespace LanmeNo.Revit.Extentions.BID.ReplaceType
                         if (!(catBrowserIslet))
                         {
                             Progress.Show(Localization.GetString("globalCaptionProceedingData"), true, false);
+                            bool allValid = famInstances.TrueForAll(f => f.IsValidType(catBrowserForm.SelectedElementId));
                             foreach (FamilyInstance fInstance in famInstances)
                             {
-                                if (fInstance.IsValidType(catBrowserForm.SelectedElementId))
+                                if (allValid)
                                 {
                                     fInstance.ChangeTypeId(catBrowserForm.SelectedElementId);
                                 }
                                 else
                                 {
+                                    if (Progress.IsShown)
+                                        Progress.Hide();
                                     MessageBoxUtilities.ShowMessage(
                                         "messageFamilyInstanceCantHaveTypeAssigned",
                                         MessageBoxIcon.Warning
@@ -122,7 +125,12 @@ namespace LanmeNo.Revit.Extentions.BID.ReplaceType
                         }
                     }
                 }
-                catch { }
+                catch
+                {
+                    if (Progress.IsShown)
+                        Progress.Hide();
+                    return Result.Failed;
+                }
                 return Result.Succeeded;
             }
             return Result.Cancelled;
