@@ -122,9 +122,13 @@ namespace LanmeNo.Revit.Extentions.BID.WallJoins
                     if(wall != null)
                     {
                         WallEnds info = WallJoinsPersistance.GetWallJoinInformation(wall);
-                        if(info != null)
+                        if(info != null && info.wallEnds != null && info.wallEnds.ContainsKey(item.EndType))
                         {
-                            info.wallEnds[item.EndType].RestoreOriginal(info.Id, uiApp, item.EndType);
+                            try
+                            {
+                                info.wallEnds[item.EndType].RestoreOriginal(info.Id, uiApp, item.EndType);
+                            }
+                            catch { }
                         }
                     }
                 }
@@ -241,7 +245,7 @@ namespace LanmeNo.Revit.Extentions.BID.WallJoins
                 {
                     Wall wall = this.Id.GetWall(uiApp.ActiveUIDocument.Document);
 
-                    oldGapDistance = RecalculateGapDistance(wall, endType, uiApp);
+                    oldGapDistance = wall != null ? RecalculateGapDistance(wall, endType, uiApp) : -1;
                     if (oldGapDistance != -1)
                     {
                         difference = newGapDistance - oldGapDistance;
@@ -308,13 +312,18 @@ namespace LanmeNo.Revit.Extentions.BID.WallJoins
                 foreach (var joinEnd in this.wallEnds[endType].JoinsTo)
                 {
                     Wall wall1 = joinEnd.GetWall(uiApp.ActiveUIDocument.Document);
+                    if (wall1 == null)
+                    {
+                        continue;
+                    }
                     LocationCurve lc1 = wall1.GetLocationCurve();
                     XYZ intersectionPoint = ProjectionUtils.GetPointProjected(WallUtilities.LengthenCurve(lc1.Curve, uiApp.ActiveUIDocument.Document), endPoint);
                     if (intersectionPoint != null)
                     {
                         XYZ vectorFromEndPoimntToProjection = endPoint.GetVector(intersectionPoint);
-                        if (vectorFromEndPoimntToProjection.IsAlmostEqualTo((lc.Curve as Line).Direction) ||
-                            vectorFromEndPoimntToProjection.IsAlmostEqualTo((lc.Curve as Line).Direction.Negate()))
+                        if ((lc.Curve as Line) != null &&
+                            (vectorFromEndPoimntToProjection.IsAlmostEqualTo((lc.Curve as Line).Direction) ||
+                            vectorFromEndPoimntToProjection.IsAlmostEqualTo((lc.Curve as Line).Direction.Negate())))
                         {
                             return GetGapDistanceBetweenWalls(wall, wall1, endType, joinEnd.EndType, uiApp);
                         }
@@ -342,7 +351,7 @@ namespace LanmeNo.Revit.Extentions.BID.WallJoins
                         }
                         catch { }
 
-                        return -1;
+                        continue;
                     }
                 }
             }
