@@ -52,7 +52,7 @@ namespace LanmeNo.Revit.Extentions.BID.WallSplits
 					wall.DeleteEntity(schema);
 				}
 			}
-			catch { }
+			catch { throw; }
 		}
 
 		public static void SetSchemaEntity(Wall wall, WallSplitPersitInformation information)
