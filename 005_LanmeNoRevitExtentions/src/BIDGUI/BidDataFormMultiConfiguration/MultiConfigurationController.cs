@@ -1034,6 +1034,16 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
                 {
                     string sourceFile = null;
                     string text2 = null;
+                    this.GetFiles(text, out sourceFile, out text2);
+                    if (!string.Equals(text, oldValue, StringComparison.OrdinalIgnoreCase) && File.Exists(sourceFile))
+                    {
+                        object[] args = new string[]
+                        {
+                            text
+                        };
+                        MessageBoxUtilities.ShowText(Localization.GetString("messageConfiguration001", args), MessageBoxIcon.Warning);
+                        return;
+                    }
                     this.GetFiles(oldValue, out sourceFile, out text2);
                     InputOutputUtilities.DeleteFile(sourceFile);
                     InputOutputUtilities.DeleteFile(text2);
