@@ -105,7 +105,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
 
         /// <summary>
         /// Overwrites the selected layout with the working files, or falls back to Save As when
-        /// there is nothing to overwrite. Every exception is swallowed, so a failed save shows no
+        /// there is nothing to overwrite. An exception during the save is shown as an error
         /// message.
         /// </summary>
         public override void SaveClick()
@@ -137,11 +137,11 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
                     GetFiles(filename, out selectedParametersFileName_New, out groupingFileName_New);
                     // The existing pair is deleted first and then refilled from the working files,
                     // so the named files end up as copies of the working files.
-                    InputOutputUtilities.DeleteFile(selectedParametersFileName_New);
-                    InputOutputUtilities.DeleteFile(groupingFileName_New);
-
                     string selectedParametersFileName = ApplicationData.GetFileName(_selectedParametersFileName, ApplicationData.FileExistsAction.Exception);
                     string groupingFileName = ApplicationData.GetFileName(_groupingFileName, ApplicationData.FileExistsAction.Exception);
+
+                    InputOutputUtilities.DeleteFile(selectedParametersFileName_New);
+                    InputOutputUtilities.DeleteFile(groupingFileName_New);
 
                     // The working grouping file is stamped with the selected name before it is
                     // copied, just as in Save As.
@@ -153,8 +153,9 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
                     SerializeSortFilterController(_comboBoxSavedConfiguration.SelectedValue.ToString());
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBoxUtilities.ShowText(ex.Message, MessageBoxIcon.Error);
             }
 
         }
@@ -197,15 +198,25 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
                 // written.
                 if (FileNameUtils.IsFileNameValid(filenameNew, true))
                 {
+                    string selectedParametersFileName_New;
+                    string groupingFileName_New;
+                    GetFiles(filenameNew, out selectedParametersFileName_New, out groupingFileName_New);
+
+                    if (!string.Equals(filename, filenameNew, StringComparison.OrdinalIgnoreCase) && System.IO.File.Exists(selectedParametersFileName_New))
+                    {
+                        MessageBoxUtilities.ShowText(Localization.GetString("messageConfiguration001", new object[] { filenameNew }), MessageBoxIcon.Warning);
+                        return;
+                    }
+
                     string selectedParametersFileName;
                     string groupingFileName;
                     GetFiles(filename, out selectedParametersFileName, out groupingFileName);
 
-                    InputOutputUtilities.DeleteFile(selectedParametersFileName);
-                    InputOutputUtilities.DeleteFile(groupingFileName);
-
                     string selectedParametersFileName_Default = ApplicationData.GetFileName(_selectedParametersFileName, ApplicationData.FileExistsAction.Exception);
                     string groupingFileName_Default = ApplicationData.GetFileName(_groupingFileName, ApplicationData.FileExistsAction.Exception);
+
+                    InputOutputUtilities.DeleteFile(selectedParametersFileName);
+                    InputOutputUtilities.DeleteFile(groupingFileName);
 
                     ElementFilterSelected.SetConfigurationName(groupingFileName_Default, filenameNew);
 
@@ -232,8 +243,9 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
                     _comboBoxSavedConfiguration.SelectedIndexChanged += comboBoxSavedConfiguration_SelectedIndexChanged;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBoxUtilities.ShowText(ex.Message, MessageBoxIcon.Error);
             }
         }
 
