@@ -628,7 +628,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
 
                             // Tall unions keep their raw bottom and have their top lowered by 0.5;
                             // spans from 3 up to 4 are kept unchanged.
-                            if (Math.Abs(min.Z - max.Z) >= 4)
+                            else if (Math.Abs(min.Z - max.Z) >= 4)
                             {
                                 min = new XYZ(elemsOutline.MinimumPoint.X, elemsOutline.MinimumPoint.Y, elemsOutline.MinimumPoint.Z);
                                 max = new XYZ(elemsOutline.MaximumPoint.X, elemsOutline.MaximumPoint.Y, elemsOutline.MaximumPoint.Z - 0.5);
@@ -704,6 +704,8 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
             }
             finally
             {
+                _docHolder.CommitSubTransaction(true);
+
                 if (FormDialogType == FormDialogType.Modal)
                 {
                     _docHolder.CommitTransaction(true);
@@ -825,6 +827,8 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
             }
             finally
             {
+                _docHolder.CommitSubTransaction(true);
+
                 if (FormDialogType == FormDialogType.Modal)
                 {
                     _docHolder.CommitTransaction(true);
@@ -921,6 +925,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
                             // Setting Checked to false raises CheckedChanged again, which runs the
                             // unchecked branch and queues a reset.
                             _checkBoxDynamicSectionBox.Checked = false;
+                            return;
                         }
 
                         _dynamicSectionBoxStatus = true;
