@@ -600,9 +600,8 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
                             var hp = outLine.MaximumPoint;
 
                             // Height rules traced on the outline's Z span. A span of 1 is padded
-                            // by 1 at each end to 3 and kept. A span of 2.5 is padded to 4.5,
-                            // which meets the second test, so the raw outline returns with its top
-                            // lowered by 0.5, giving 2.0. A span of 3.5 passes both tests
+                            // by 1 at each end to 3 and kept. A span of 2.5 is padded to 4.5
+                            // and kept. A span of 3.5 passes both tests
                             // unchanged. A span of 10 keeps its bottom and loses 0.5 at the top.
                             if (Math.Abs(lp.Z - hp.Z) < 3)
                             {
@@ -610,7 +609,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
                                 hp = new XYZ(outLine.MaximumPoint.X, outLine.MaximumPoint.Y, outLine.MaximumPoint.Z + 1);
                             }
 
-                            if (Math.Abs(lp.Z - hp.Z) >= 4)
+                            else if (Math.Abs(lp.Z - hp.Z) >= 4)
                             {
                                 lp = new XYZ(outLine.MinimumPoint.X, outLine.MinimumPoint.Y, outLine.MinimumPoint.Z);
                                 hp = new XYZ(outLine.MaximumPoint.X, outLine.MaximumPoint.Y, outLine.MaximumPoint.Z - 0.5);
@@ -875,6 +874,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
                         if (cantCreate)
                         {
                             _checkBoxDynamicSectionBox.Checked = false;
+                            return;
                         }
                         this._dynamicSectionBoxStatus = true;
                         try
