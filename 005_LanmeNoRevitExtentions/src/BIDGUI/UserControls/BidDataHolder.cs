@@ -637,6 +637,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                 }
                 catch
                 {
+                    throw;
                 }
             }
 
@@ -683,6 +684,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
             }
             catch
             {
+                throw;
             }
 
 
