@@ -34,8 +34,8 @@ using Ac.Mui;
 public partial class UcBidData : UserControl
 {
     /// <summary>
-    /// Does nothing unless the shared table has rows and a ParameterInfoList column; any exception
-    /// is swallowed, so a failure leaves the grid as it was.
+    /// Does nothing unless the shared table has rows and a ParameterInfoList column; an exception
+    /// hides the progress window and is shown to the user.
     /// </summary>
     public void RecalculateAllFormulas()
     {
@@ -83,9 +83,10 @@ public partial class UcBidData : UserControl
                 }
             }
         }
-        catch
+        catch (Exception ex)
         {
-
+            ProgressUtilities.Hide();
+            MessageBox.Show(ex.Message);
         }
     }
 
@@ -236,7 +237,8 @@ public partial class UcBidData : UserControl
             {
                 // Clone copies only the column schema, so the import works with the grid's
                 // columns.
-                var tbl = ((DataTable)dataGridView.DataSource).Clone();
+                var sourceTable = dataGridView.DataSource as DataTable ?? (dataGridView.DataSource as DataView)?.Table;
+                var tbl = sourceTable.Clone();
                 tbl.Columns.Add("Id", typeof(int));
                 // The Visible flag in ExtendedProperties marks Id as a hidden column for the
                 // import.
@@ -255,7 +257,7 @@ public partial class UcBidData : UserControl
             }
             catch (Exception ex)
             {
-                
+                MessageBox.Show(ex.Message);
             }
         }
     }
