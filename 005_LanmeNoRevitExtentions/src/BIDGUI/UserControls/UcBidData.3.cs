@@ -202,6 +202,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
         {
             if (this.dataGridView.SelectedRows.Count > 0)
             {
+                bool afterDeleteRaised = false;
                 try
                 {
                     this.StartTransaction(sender.ToString());
@@ -230,7 +231,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
 
                     for (int i = 0; i < rowsToDelete.Count; i++)
                     {
-                        Progress.SetComment(string.Format(Ac.Mui.Localization.GetString("messageDeletingElement"), count.ToString(), all));
+                        Progress.SetComment(string.Format(Ac.Mui.Localization.GetString("messageDeletingElement"), (i + 1).ToString(), all));
                         DataRow oldRow = this._newOldRows[rowsToDelete[i]];
                         this._newOldRows.Remove(rowsToDelete[i]);
                         oldRow.Delete();
@@ -242,6 +243,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                                 if (this.AfterDelete != null)
                                 {
                                     this.AfterDelete.Invoke(sender, e);
+                                    afterDeleteRaised = true;
                                 }
                             }
                         }
@@ -265,13 +267,15 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                     UpdateTree();
                     this.EndTransaction(false, false);
                 }
-                catch
+                catch (System.Exception ex)
                 {
+                    ProgressUtilities.Hide();
+                    System.Windows.Forms.MessageBox.Show(ex.Message, sender.ToString(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 }
                 finally
                 {
                     this.EndTransaction(true, false);
-                    if (this.AfterDelete != null)
+                    if (!afterDeleteRaised && this.AfterDelete != null)
                     {
                         this.AfterDelete.Invoke(sender, e);
                     }
@@ -335,6 +339,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
             }
             catch
             {
+                throw;
             }
         }
         #endregion
@@ -416,6 +421,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                 this.FilterAndSortControl.RowFilterGrid = this.FilterAndSortControl.GetDictionary(cells); 
                 this.FilterAndSortControl.FilterByCells(cells);
             }
+            form.Dispose();
         }
 
         #endregion
@@ -622,8 +628,9 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                     }
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
+                System.Windows.Forms.MessageBox.Show(ex.Message, sender.ToString(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
             finally
             {
@@ -740,8 +747,9 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                     }
                 }
             }            
-            catch
+            catch (System.Exception ex)
             {
+                System.Windows.Forms.MessageBox.Show(ex.Message, Ac.Mui.Localization.GetString("menuItemCopyValue"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
             finally
             {
@@ -863,11 +871,8 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                                     );
                                 }
                             }
-                            else
-                            {
-                                System.Windows.Forms.MessageBox.Show(Ac.Mui.Localization.GetString("messageNoSelectedElementsInTable"), sender.ToString(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
-                            }
                         }
+                        formSelecintToTransfer.Dispose();
                     }
                 }
                 if (null == elements || (null != elements && elements.Count == 0))
@@ -875,8 +880,9 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                     System.Windows.Forms.MessageBox.Show(Ac.Mui.Localization.GetString("messageNoSelectedElementsInTable"), sender.ToString(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
+                System.Windows.Forms.MessageBox.Show(ex.Message, sender.ToString(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
             finally
             {
