@@ -99,7 +99,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                     List<string> columnNames = DgvUtils.GetSelectedColumnsNames(this.dataGridView);
                     if (ElementInfoUtils.CheckIfChangeTypeIsAvailable(selectedElements))
                     {
-                        CategoryBrowserForm formCategoryBrowser = new CategoryBrowserForm(null);
+                        using CategoryBrowserForm formCategoryBrowser = new CategoryBrowserForm(null);
                         formCategoryBrowser.ShowKeepOldDimensionsCheckBox(false);
                         formCategoryBrowser.buttonEditFamilySetVisible(false);
                         formCategoryBrowser.buttonCloseVisible(true);
@@ -149,6 +149,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
             }
             catch (Exception exc)
             {
+                MessageBoxUtilities.ShowMessage1(exc.Message, MessageBoxIcon.Error);
             }
             finally
             {
@@ -267,6 +268,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
             }
             catch (Exception exc)
             {
+                MessageBoxUtilities.ShowMessage1(exc.Message, MessageBoxIcon.Error);
             }
             finally
             {
@@ -407,7 +409,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                     }
                     else
                     {
-                        MessageBoxUtilities.ShowMessage1("messageNoCommonParametersInSelectedElements", MessageBoxIcon.Information);
+                        MessageBoxUtilities.ShowMessage1(Ac.Mui.Localization.GetString("messageNoCommonParametersInSelectedElements"), MessageBoxIcon.Information);
                     }
                 }
             }
@@ -524,17 +526,24 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
         public void menuItemReplaceNestedType_Click_Task(object sender, System.EventArgs e)
         {
             ExecuteUpdater = false;
-            StartTransaction(sender.ToString().ToLower().Contains("datagrid") == false ? sender.ToString() : Ac.Mui.Localization.GetString("menuItemReplaceNestedType"));
-            if ( ReplaceNestedTypeCommand.ReplaceNestedType(DocumentHolder.UiApp, dataGridView) == true)
+            try
             {
-                EndTransaction(false);
-                RefreshAllDataByUpdatingInfoAndSavedParameters();
+                StartTransaction(sender.ToString().ToLower().Contains("datagrid") == false ? sender.ToString() : Ac.Mui.Localization.GetString("menuItemReplaceNestedType"));
+                if ( ReplaceNestedTypeCommand.ReplaceNestedType(DocumentHolder.UiApp, dataGridView) == true)
+                {
+                    EndTransaction(false);
+                    RefreshAllDataByUpdatingInfoAndSavedParameters();
+                }
+                else
+                {
+                    EndTransaction(true);
+                }
             }
-            else
+            finally
             {
-                EndTransaction(true);
+                EndTransaction();
+                ExecuteUpdater = true;
             }
-            ExecuteUpdater = true;
         }
         public void menuItemCalculateOrientationConf_Click(object sender, System.EventArgs e)
         {
