@@ -330,8 +330,9 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                 {
                     LanmeNo.Revit.ExcelReader.ExcelExportImport.Export.ExportToExcel(BidDataUtils.GetDataForExcel(dataGridView));
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message);
                 }
             }
         }
@@ -778,7 +779,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
 
         protected virtual void dataGridView_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
-            if (!dataGridView.SelectedCells[0].OwningColumn.ReadOnly
+            if (dataGridView.SelectedCells.Count > 0 && !dataGridView.SelectedCells[0].OwningColumn.ReadOnly
                 && CommandsController != null && CommandsController._commandManager.Commands.ContainsKey(LanmeNo.BimTreeCore.GlobalConstants.menuItemChangeValue))
             {
 
@@ -928,8 +929,9 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
             finally
             {
