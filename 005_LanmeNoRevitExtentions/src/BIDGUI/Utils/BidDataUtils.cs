@@ -274,7 +274,11 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.Utils
             {
                 if (originalData.Columns.Contains("ZALTEZAElementHid"))
                 {
-                    dataRow["Id"] = (dataRow["ZALTEZAElementHid"] as ElementInfoCS).Id;                    
+                    ElementInfoCS rowElementInfo = GetElementInfoFromDataGridRow(dataRow, null, false);
+                    if (rowElementInfo != null)
+                    {
+                        dataRow["Id"] = rowElementInfo.Id;
+                    }
                 }
             }
 
