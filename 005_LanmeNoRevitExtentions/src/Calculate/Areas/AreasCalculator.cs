@@ -96,6 +96,7 @@ namespace LanmeNo.Revit.Extentions.Calculate.Areas
             }
             catch (Exception ex)
             {
+                MessageBoxUtilities.ShowMessage1(ex.Message, MessageBoxIcon.Error);
             }
             return Result.Cancelled;
         }
@@ -182,6 +183,7 @@ namespace LanmeNo.Revit.Extentions.Calculate.Areas
                     form.ShowDialog();
                     if (form.ExitCode == FormExitCodes.ConfigurationChanged)
                     {
+                        form.Dispose();
                         position = _formRuleParameterSetSet.Location;
                         _formRuleParameterSetSet = null;
                         continue;
@@ -189,7 +191,9 @@ namespace LanmeNo.Revit.Extentions.Calculate.Areas
                     break;
                 }
 
-                if (form.DialogResult == DialogResult.OK)
+                var dialogResult = form.DialogResult;
+                form.Dispose();
+                if (dialogResult == DialogResult.OK)
                 {
                     ruleParameterSet.Serialize(_serializationName);
                     return Result.Succeeded;
@@ -323,7 +327,7 @@ namespace LanmeNo.Revit.Extentions.Calculate.Areas
                     }
                 }
 
-                var formSel = new LanmeNo.Revit.Extentions.Common.Controls.SelectForm(ref ruleParameter.DataSource.DataSet, ruleParameter.DataSource.DataTableName, RuleParameterSet.Selected_TableName);
+                using var formSel = new LanmeNo.Revit.Extentions.Common.Controls.SelectForm(ref ruleParameter.DataSource.DataSet, ruleParameter.DataSource.DataTableName, RuleParameterSet.Selected_TableName);
                 var col4Caption = "Material";
                 if (ruleParameter.DataSource.DataTableName == RoomsNameExcluded_RuleParameterName)
                 {
@@ -611,6 +615,8 @@ namespace LanmeNo.Revit.Extentions.Calculate.Areas
             }
             catch (Exception ex)
             {
+                MessageBoxUtilities.ShowMessage1(ex.Message, MessageBoxIcon.Error);
+                canceled = true;
             }
             return Result.Cancelled;
         }
