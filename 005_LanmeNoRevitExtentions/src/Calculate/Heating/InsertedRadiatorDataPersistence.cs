@@ -194,7 +194,7 @@ public class InsertedRadiatorDataPersistence : ProjectInfoPersistence
             {
                 var fi = ifo.Element as FamilyInstance;
                 if (fi != null)
-                    wall = (fi.SuperComponent as FamilyInstance).Host as Wall;
+                    wall = (fi.SuperComponent as FamilyInstance)?.Host as Wall;
             }
 
             spatialElement = ElementInfoCS.GetSpatialElement(ifo, false);
