@@ -109,6 +109,7 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
             try
             {
                 List<string> deletedUids = new List<string>();
+                InitExtendetData();
                 foreach (DataRow dr in _extendetData.Rows)
                 {
                     CorrectRadiatorsPositions(dr, ref deletedUids);
@@ -156,7 +157,7 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
                 dr[SpatialElementNumber_FieldName] = spatialElement.Number;
 
                 var rss = dr[_rss_Object_FieldName] as RuleParameterSet;
-                var offsetDut = rss.GetValueDouble("Offset", 0);
+                var offsetDut = rss != null ? rss.GetValueDouble("Offset", 0) : 0;
                 if (Math.Abs(offsetDut) > 0.001)
                 {
                     var offset = offsetDut.Document_Length_DUT_ToApi(_document);
