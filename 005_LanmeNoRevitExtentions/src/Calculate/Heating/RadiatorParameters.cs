@@ -135,12 +135,12 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
             if (radiatorElement != null)
             {
                 powerCalculatedP = radiatorElement.GetParameter(PowerCalculated_ParameterName);
-                if (radiatorInstance != null && radiatorInstance.Symbol != null)
+                if (powerCalculatedP == null && radiatorInstance != null && radiatorInstance.Symbol != null)
                 {
                     powerCalculatedP = radiatorInstance.Symbol.GetParameter(PowerCalculated_ParameterName);
                 }
                 flowP = radiatorElement.GetParameter(Flow_ParameterName);
-                if (radiatorInstance != null && radiatorInstance.Symbol != null)
+                if (flowP == null && radiatorInstance != null && radiatorInstance.Symbol != null)
                 {
                     flowP = radiatorInstance.Symbol.GetParameter(Flow_ParameterName);
                 }
@@ -871,7 +871,7 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
                                     }
                                     count = items.Count();
                                 }
-                                foreach (var item in toRemove.OrderByDescending(item => item))
+                                foreach (var item in toRemove.Distinct().OrderByDescending(item => item))
                                 {
                                     items.RemoveAt(item);
                                 }
@@ -1043,6 +1043,7 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
                             List<ElementInfoCS> widnowsInRoom = null;
                             double factorTC_Summary = 0;
                             FoundRadiatorsData addtitionalRadiators = GetAdditionalHeatingElements(room, ref widnowsInRoom, true);
+                            if (addtitionalRadiators == null) { continue; }
 
                             DocumentRefreshUtils.RegenerateDocument(_document);
 
@@ -1107,7 +1108,7 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
                                         }
                                     }
 
-                                    foreach (var itemToRemove in toRemove.OrderByDescending(item => item))
+                                    foreach (var itemToRemove in toRemove.Distinct().OrderByDescending(item => item))
                                     {
                                         widnowsInRoom.RemoveAt(itemToRemove);
                                     }
@@ -1185,7 +1186,12 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
                                         { continue; }
                                         recalculatedPowerNew -= factorTC_Summary;
                                         if (!includeOtherElements) { power = recalculatedPowerNew / count; }
-                                        else { power = (double)recalculatedPowerNew * widthDtatas[windowCount].WidthFactor; }
+                                        else
+                                        {
+                                            int widthIndex = fix ? widnowsInRoom.FindIndex(windowInRoom => windowInRoom.Element.UniqueId == item3.WindowsUid) : windowCount;
+                                            if (widthIndex < 0 || widthIndex >= widthDtatas.Count) { continue; }
+                                            power = (double)recalculatedPowerNew * widthDtatas[widthIndex].WidthFactor;
+                                        }
 
                                         if (!power.HasValue)
                                         { continue; }
@@ -1628,7 +1634,7 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
 
                 if (kkk > 0 && !(kv > 0))
                 {
-                    powerPascals = System.Math.Pow(flow, 2) * kkk / 2 * 0.98 / ((3.14 * System.Math.Pow(npd_d, 2)) / 4) * 1;
+                    powerPascals = System.Math.Pow(flow / 1000.0, 2) * kkk / 2 * 0.98 / System.Math.Pow((3.14 * System.Math.Pow(npd_d, 2)) / 4, 2) * 1000.0;
                 }
                 else
                 {
@@ -1976,6 +1982,7 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
             }
             catch (Exception e)
             {
+                throw;
             }
         }
 
