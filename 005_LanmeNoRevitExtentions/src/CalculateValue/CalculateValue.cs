@@ -28,8 +28,8 @@ public partial class CalculateValue : Form
     private IEnumerable<KeyValuePair<string, object>> _items;
     List<string> MathItems = new List<string>();
     /// <summary>
-    /// Results appended during calculation and exposed through SelectedCalculatedValues; nothing in
-    /// this class clears the list.
+    /// Results appended during calculation and exposed through SelectedCalculatedValues; each
+    /// calculation run clears the list first.
     /// </summary>
     List<object> _calculatedResults = new List<object>();
     /// <summary>
@@ -114,7 +114,7 @@ public partial class CalculateValue : Form
 
         if (itemStrings != null && itemStrings.Count > 0)
         {
-            SelectParameterListForm selectParameterForm = new SelectParameterListForm(itemStrings);
+            using SelectParameterListForm selectParameterForm = new SelectParameterListForm(itemStrings);
 
             selectParameterForm.Text = Ac.Mui.Localization.GetString("SelectParameterForm");
 
@@ -123,9 +123,9 @@ public partial class CalculateValue : Form
                 // Maps the sorted pick back to the original item through the dictionary, then
                 // appends that item's key to the formula and stores its value and key for
                 // SelectedId and SelectedText.
-                TextBoxParametersCalculateFormula.Text += _items.ElementAt(_parameterNameIndexInItemDictionary[itemStrings[selectParameterForm.SelectedId]]).Key.ToString();
-                _lvItem = _items.ElementAt(_parameterNameIndexInItemDictionary[itemStrings[selectParameterForm.SelectedId]]).Value;
-                _lvItemText = _items.ElementAt(_parameterNameIndexInItemDictionary[itemStrings[selectParameterForm.SelectedId]]).Key.ToString();
+                TextBoxParametersCalculateFormula.Text += _items.Where(item => item.Key != null).ElementAt(_parameterNameIndexInItemDictionary[itemStrings[selectParameterForm.SelectedId]]).Key.ToString();
+                _lvItem = _items.Where(item => item.Key != null).ElementAt(_parameterNameIndexInItemDictionary[itemStrings[selectParameterForm.SelectedId]]).Value;
+                _lvItemText = _items.Where(item => item.Key != null).ElementAt(_parameterNameIndexInItemDictionary[itemStrings[selectParameterForm.SelectedId]]).Key.ToString();
 
                 TextBoxParametersCalculateFormula.Focus();
                 TextBoxParametersCalculateFormula.Select(TextBoxParametersCalculateFormula.Text.Length, 0);
@@ -182,6 +182,7 @@ public partial class CalculateValue : Form
         List<string> parsedCalculationFormulas = new List<string>();
         string parsedCalculationFormula = string.Empty;
         double calculatedValue = 0;
+        _calculatedResults.Clear();
 
         if (showProgress)
         {
@@ -189,11 +190,11 @@ public partial class CalculateValue : Form
             LanmeNo.ProgressBar.Progress.SetStatus(Ac.Mui.Localization.GetString("globalCaptionProceedingData"));
         }
 
-        // A plain number is used unchanged as the formula for every element; for example "2.5"
-        // with three elements yields three copies of "2.5".
+        // A plain number, with the culture's decimal separator turned into a dot, is used as the
+        // formula for every element; for example "2.5" with three elements yields three copies of "2.5".
         if (double.TryParse(txtFormula, out calculatedValue))
             for (int i = 0; i < _parametersValues[0].Count; i++)
-                parsedCalculationFormulas.Add(txtFormula);
+                parsedCalculationFormulas.Add(txtFormula.Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, "."));
         else
         {
             if (!string.IsNullOrEmpty(txtFormula))
@@ -268,8 +269,8 @@ public partial class CalculateValue : Form
                     else
                     {
                         // With no backslash, the whole trimmed formula must be exactly one
-                        // parameter name; its raw value text is used without decimal conversion or
-                        // quoting.
+                        // parameter name; a numeric value has its decimal separator turned into a
+                        // dot, and any other value is quoted.
                         string text1 = txtFormula.Trim();
                         string text2 = string.Empty;
 
@@ -288,6 +289,14 @@ public partial class CalculateValue : Form
                         if (parameterFound)
                         {
                             text2 = _parametersValues[num][i].ToString();
+
+                            double value = 0;
+                            // As above, a String target keeps numeric text as a quoted literal.
+                            if (double.TryParse(text2, out value) && _storageType != StorageType.String)
+                                text2 = text2.Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, ".");
+                            else
+                                text2 = "\"" + text2 + "\"";
+
                             parsedCalculationFormulas.Add(text2);
                         }
                         else
@@ -394,7 +403,7 @@ public partial class CalculateValue : Form
         MathItems = CommonForCalculateValue.GetAvailableMathFunctionNamesByStorageType(_storageType);
 
 
-        SelectParameterListForm selectParameterForm = new SelectParameterListForm(MathItems);
+        using SelectParameterListForm selectParameterForm = new SelectParameterListForm(MathItems);
 
         selectParameterForm.Text = Ac.Mui.Localization.GetString("SelectFunctionForm");
 
