@@ -528,9 +528,9 @@ namespace LanmeNo.Revit.Extentions.CalculateValue
                                     //if parameter found - get its value
                                     if (valueForParameterWithNameInFormulaPart != null)
                                     {
-                                        // The value string is wrapped in double quotes; for
+                                        // The value string, with backslashes and double quotes escaped, is wrapped in double quotes; for
                                         // example, a value 12 is inserted as "12" with the quotes.
-                                        formulaPartsWithValues[i] = @"""" + LanmeNo.ElementUtils.ParameterUtilsAc.GetParameterValueString(valueForParameterWithNameInFormulaPart, false) + @"""";
+                                        formulaPartsWithValues[i] = @"""" + (LanmeNo.ElementUtils.ParameterUtilsAc.GetParameterValueString(valueForParameterWithNameInFormulaPart, false) ?? string.Empty).Replace("\\", "\\\\").Replace("\"", "\\\"") + @"""";
                                     }
                                     else//else add notification
                                     {
@@ -710,7 +710,7 @@ namespace LanmeNo.Revit.Extentions.CalculateValue
             // The text already parsed with this same call in CalculateSimpleDoubleFormula, so the
             // return value is not checked.
             double.TryParse(trimedTxt, out sd);
-            double apiVal = sd.To_Parameter_Dut(_selectedParameter.P);
+            double apiVal = sd.Parameter_DUT_ToApi(_selectedParameter.P);
             _formulasForParameter.AddFormulaDouble(_selectedParameter, trimedTxt, sd, apiVal);
         }
 
