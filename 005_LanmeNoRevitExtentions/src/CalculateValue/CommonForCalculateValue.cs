@@ -82,7 +82,9 @@ namespace LanmeNo.Revit.Extentions.CalculateValue
 
         public static void ReplaceRepeatedSignsInFormula(ref string evaluatedFormula)
         {
-            if (!string.IsNullOrWhiteSpace(evaluatedFormula))
+            while (!string.IsNullOrWhiteSpace(evaluatedFormula) &&
+                   (evaluatedFormula.Contains("--") || evaluatedFormula.Contains("++") ||
+                    evaluatedFormula.Contains("**") || evaluatedFormula.Contains("//")))
             {
                 if (evaluatedFormula.Contains("--"))
                 {

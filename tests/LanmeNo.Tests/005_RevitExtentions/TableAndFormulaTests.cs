@@ -48,7 +48,7 @@ namespace LanmeNo.Tests.RevitExtentions
         }
 
         [Fact]
-        public void Formula_signs_are_escaped_and_only_the_first_kind_of_doubled_sign_is_collapsed()
+        public void Formula_signs_are_escaped_and_every_kind_of_doubled_sign_is_collapsed()
         {
             string escaped = null;
             CommonForCalculateValue.AddDoubleSlashesForMathSignsNew("(a+b)", ref escaped);
@@ -56,7 +56,7 @@ namespace LanmeNo.Tests.RevitExtentions
             CommonForCalculateValue.ReplaceRepeatedSignsInFormula(ref formula);
 
             Assert.Equal(@"\(\a\+\b\)\", escaped);
-            Assert.Equal("a+b++c", formula);
+            Assert.Equal("a+b+c", formula);
             Assert.Equal(new List<string> { "+" }, CommonForCalculateValue.GetAvailableMathFunctionNamesByStorageType(StorageType.String));
             Assert.Contains("sqrt", CommonForCalculateValue.GetAvailableMathFunctionNamesByStorageType(StorageType.Integer));
         }
