@@ -198,7 +198,7 @@ namespace LanmeNo.Revit.Extentions.CalculateValue
             if (AllFormulas != null && AllFormulas.Count > 0)
             {
                 int notFound = AllFormulas.RemoveAll(f => f.formulaTXT == formulaTxt);
-                if (notFound != -1)
+                if (notFound > 0)
                 {
                     ret = true;
                 }
@@ -303,8 +303,7 @@ namespace LanmeNo.Revit.Extentions.CalculateValue
                                 }
                                 else
                                 {
-                                    ret = false;
-                                    break;
+                                    return false;
                                 }
                             }
                         }
@@ -317,6 +316,7 @@ namespace LanmeNo.Revit.Extentions.CalculateValue
                         }
 
                         LanmeNo.ElementUtils.ParameterUtilsAc.SetParameterValue(parameter, value);
+                        ret = true;
                     }
                 }
 
