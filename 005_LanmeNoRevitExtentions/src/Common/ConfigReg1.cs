@@ -18,7 +18,10 @@ namespace LanmeNo.Revit.Extentions.Common
                 {
                     key = Registry.CurrentUser.CreateSubKey(registryPath);
                 }
-                return key.GetValue(name) as string ?? defaultValue;
+                using (key)
+                {
+                    return key.GetValue(name) as string ?? defaultValue;
+                }
             }
             catch 
             {
@@ -36,7 +39,10 @@ namespace LanmeNo.Revit.Extentions.Common
                 {
                     key = Registry.CurrentUser.CreateSubKey(registryPath);
                 }
-                key.SetValue(name, value, RegistryValueKind.String);
+                using (key)
+                {
+                    key.SetValue(name, value, RegistryValueKind.String);
+                }
             }
             catch (Exception)
             {
