@@ -193,8 +193,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
         /// <summary>
         /// Keys are rows of the table currently bound to the grid; values are the rows in
-        /// _dataTable they were copied from. After the default branch of SortDataGridView, each key
-        /// maps to itself.
+        /// _dataTable they were copied from. The default branch of SortDataGridView carries these
+        /// links over to the sorted copies.
         /// </summary>
         private Dictionary<DataRow, DataRow> _newOldRows;   //Здесь храним новые данные и указатели на старые. Сделано для того, чтобы не изменялось "наполнение ячеек"    
                                                             //при их вычислении по формуле в момент отображения на форме. При перестроении новой таблицы обязательно чистить!
@@ -620,6 +620,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     // SetData returns at once while this flag is true, so it is cleared first.
                     DataSettingsStarted = false;
                     SetData();
+                    // The path is reselected, so later selections update RowFilter again.
+                    DataSettingsStarted = false;
                 }
                 try
                 {
@@ -1551,15 +1553,16 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 // discipline parameter.
                 if (dataGridView.Columns.Contains("ZALTEZAElementHid") && dataGridView.SelectedCells[0].OwningColumn.Name == this.GetDisciplineParameterName())
                 {
-                    var currentDisciplineRevitEnumAsString = dataGridView.SelectedCells[0].Value.ToString();
+                    var currentDisciplineRevitEnumAsString = Convert.ToString(dataGridView.SelectedCells[0].Value);
                     Autodesk.Revit.DB.ViewDiscipline initialDiscipline = Autodesk.Revit.DB.ViewDiscipline.Architectural;
-                    // The cell must hold a ViewDiscipline name; the parsed value preselects the
-                    // picker.
-                    if (Enum.TryParse(currentDisciplineRevitEnumAsString, out initialDiscipline))
+                    // A cell holding a ViewDiscipline name preselects that value in the picker;
+                    // otherwise the picker opens with Architectural.
+                    if (!Enum.TryParse(currentDisciplineRevitEnumAsString, out initialDiscipline))
                     {
-                        InvokeChangeValueForDiscipline(initialDiscipline);
-                        return;
+                        initialDiscipline = Autodesk.Revit.DB.ViewDiscipline.Architectural;
                     }
+                    InvokeChangeValueForDiscipline(initialDiscipline);
+                    return;
                 } 
                 #endregion
                 else
@@ -1715,7 +1718,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     int elementsNumberDeleting = rows.Count;
                     for (int i = 0; i < rows.Count; i++)
                     {
-                        Progress.SetComment(string.Format(Ac.Mui.Localization.GetString("messageDeletingElement"), elementsNumberDeleted.ToString(), elementsNumberDeleting));
+                        Progress.SetComment(string.Format(Ac.Mui.Localization.GetString("messageDeletingElement"), (i + 1).ToString(), elementsNumberDeleting));
                         // The source row is found through the map, and the link is removed before
                         // both rows are deleted.
                         DataRow rowOriginal = _newOldRows[rows[i]];                // получаем оригинальную строку исходной таблицы
@@ -1749,12 +1752,14 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 catch (Exception exc)
                 {
                     // On failure, the progress window is closed and AfterDelete is raised, so
-                    // hosts still get their end signal.
+                    // hosts still get their end signal; then the tree is rebuilt and the error shown.
                     Progress.Hide();
                     if (AfterDelete != null)
                     {
                         AfterDelete(sender, e);
                     }
+                    UpdateTree();
+                    System.Windows.Forms.MessageBox.Show(exc.Message, Ac.Mui.Localization.GetString("messageBoxCaptionMessage"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
         }
@@ -1874,6 +1879,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             try
             {
                 DataTable temp = dataGridView.DataSource as DataTable;
+                Dictionary<DataRow, DataRow> sourceRows = new Dictionary<DataRow, DataRow>(_newOldRows);
                 // Cleared before either branch, so the handler or the copy loop rebuilds it for
                 // the new table.
                 _newOldRows.Clear();
@@ -1906,9 +1912,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                                 }
                             }
                             t.Rows.Add(row);
-                            // Each copied row is linked to itself, so later edits and deletions
-                            // act on the sorted table's rows.
-                            _newOldRows.Add(row, row);
+                            // Each copied row is linked to the source row behind the bound row,
+                            // so later edits and deletions reach the source table.
+                            _newOldRows.Add(row, sourceRows.ContainsKey(rowView.Row) ? sourceRows[rowView.Row] : rowView.Row);
                         }
                         ShowTmpTable(t);
                     }
@@ -2168,14 +2174,14 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                         return;
                     }
                     TreeNode selectedNode = treeView.SelectedNode;
-                    // CloneWithValues copies by position, so grid column i goes into source column
-                    // i; the two column orders must correspond.
+                    // CloneWithValues copies each grid cell into the source column of the same
+                    // name.
                     DataRow newRow = _dataTable.NewRow();
                     newRow = CloneWithValues(selectedRow, newRow);
                     if (dataGridView.Rows.Count == _dataTable.Rows.Count)
                     {
                         //если количество строк в гриде совпадает с ко-вом строк в таблице, то новый элемент будет добавлен за выбранную строку
-                        _dataTable.Rows.InsertAt(newRow, selectedRow.Index + 1);
+                        _dataTable.Rows.InsertAt(newRow, GetSourceInsertIndex(selectedRow));
                     }
                     else
                     {   //Поиск индекса строки элемента, за которым в будет добавлен новый элемент
@@ -2197,11 +2203,17 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                             _dataTable.Rows.InsertAt(newRow, index);
                         }
                     }
-                    // UpdateTree reselects only among first-level nodes, matched by text.
+                    // The selected node is found again in the rebuilt tree by its caption path.
                     if (selectedNode.Parent != null)
                     {
                         //если в таблице вложено несколько групп, то заново строим дерево с сохранением выбранного узла
-                        UpdateTree(selectedNode);
+                        List<string> path = new List<string>();
+                        for (TreeNode node = selectedNode; node.Parent != null; node = node.Parent)
+                        {
+                            path.Insert(0, node.Text);
+                        }
+                        UpdateTree();
+                        SelectNodeByPath(path);
                     }
                     else
                     {
@@ -2209,13 +2221,14 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     }
                 }
             }
-            catch
+            catch (Exception exc)
             {
+                System.Windows.Forms.MessageBox.Show(exc.Message, Ac.Mui.Localization.GetString("messageBoxCaptionMessage"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
         /// <summary>
-        /// Copies cell values by position into the new source row. A column named guid, in any
+        /// Copies cell values by column name into the new source row. A column named guid, in any
         /// letter case, gets a new Guid string instead. Example: cells Name=Wall and GUID=abc give
         /// Name=Wall and a freshly generated guid.
         /// </summary>
@@ -2225,14 +2238,58 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             {
                 if (rowFrom.Cells[i].OwningColumn.Name.ToLower().Equals("guid"))
                 {
-                    rowTo[i] = Guid.NewGuid().ToString();
+                    rowTo[rowFrom.Cells[i].OwningColumn.Name] = Guid.NewGuid().ToString();
                 }
                 else
                 {
-                    rowTo[i] = rowFrom.Cells[i].Value;
+                    rowTo[rowFrom.Cells[i].OwningColumn.Name] = rowFrom.Cells[i].Value;
                 }
             }
             return rowTo;
+        }
+
+        /// <summary>
+        /// Position in _dataTable just after the source row behind the given grid row.
+        /// </summary>
+        private int GetSourceInsertIndex(DataGridViewRow selectedRow)
+        {
+            DataRowView view = selectedRow.DataBoundItem as DataRowView;
+            DataRow sourceRow;
+            if (view != null && _newOldRows.TryGetValue(view.Row, out sourceRow))
+            {
+                int sourceIndex = _dataTable.Rows.IndexOf(sourceRow);
+                if (sourceIndex >= 0)
+                {
+                    return sourceIndex + 1;
+                }
+            }
+            return selectedRow.Index + 1;
+        }
+
+        /// <summary>
+        /// Selects the deepest node reached by following the captions from the root.
+        /// </summary>
+        private void SelectNodeByPath(List<string> path)
+        {
+            TreeNode node = treeView.Nodes[0];
+            foreach (string text in path)
+            {
+                TreeNode next = null;
+                foreach (TreeNode child in node.Nodes)
+                {
+                    if (child.Text == text)
+                    {
+                        next = child;
+                        break;
+                    }
+                }
+                if (next == null)
+                {
+                    break;
+                }
+                node = next;
+            }
+            treeView.SelectedNode = node;
         }
 
         private void menuItemInsertNewDataRow_Click(object sender, EventArgs e)
