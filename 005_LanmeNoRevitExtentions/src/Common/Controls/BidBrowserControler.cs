@@ -53,7 +53,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 {
                     sortString += $", [{filterSelectedField}]";
                 }
-                sortString = sortString.Substring(2);
+                if (sortString.Length > 0)
+                    sortString = sortString.Substring(2);
                 return filterSelected.Fields.ToArray();
             }
             catch { }
