@@ -101,7 +101,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     }
                 }
 
-                allLevels.OrderBy(level => level.ProjectElevation);
+                allLevels = allLevels.OrderBy(level => level.ProjectElevation).ToList();
 
                 var levelsOfElements = new List<Level>();
                 foreach (DataGridViewRow item in dataGridView.Rows)
@@ -211,7 +211,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     }
                 }
 
-                allLevels.OrderBy(level => level.ProjectElevation);
+                allLevels = allLevels.OrderBy(level => level.ProjectElevation).ToList();
 
                 var levelsOfElements = new List<Level>();
 
