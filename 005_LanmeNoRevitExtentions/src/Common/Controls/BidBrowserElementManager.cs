@@ -297,7 +297,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                         {
                             _checkBoxDynamicSectionBox.Checked = false;
                         }
-                        _dynamicSectionBoxStatus = true;
+                        _dynamicSectionBoxStatus = !_dynamicSectionBox.cantCreate;
                     }
                     else
                     {
