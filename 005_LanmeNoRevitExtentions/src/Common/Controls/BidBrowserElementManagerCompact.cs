@@ -287,12 +287,12 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 if (_checkBoxDynamicSectionBox.Checked)
                 {
                     _dynamicSectionBox = new BidBrowserDynamicSectionBoxCreator(_uidoc);
+                    _dynamicSectionBoxStatus = true;
 
                     if (_dynamicSectionBox.cantCreate)
                     {
                         _checkBoxDynamicSectionBox.Checked = false;
                     }
-                    _dynamicSectionBoxStatus = true;
                 }
                 else
                 {
@@ -339,7 +339,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
         private void miIsolateSelectedElementsInActiveView_Click(object sender, EventArgs e)
         {
-            _selectedElements.Clear();
+            _selectedElements?.Clear();
             RetrieveSelectedRows();
             List<Element> elementsToIsolate = new List<Element>();
             foreach (Element element in _selectedElements)
