@@ -34,6 +34,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
         protected UIDocument _uidoc;
         protected List<Element> _selectedElements;
         protected List<Element> _hiddenElements;
+        private View _hiddenElementsView;
         public bool _modellesForm;
         protected Form _form;
         protected bool _dynamicSectionBoxStatus;
@@ -355,7 +356,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             try
             {
                 SelectionUtils.ClearSelection(_uidoc);
-                if (!enableMenu)
+                if (enableMenu)
                 {
                     this.EnableMenuItems();
                 }
@@ -529,6 +530,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                         if (_dynamicSectionBox.cantCreate)
                         {
                             _checkBoxDynamicSectionBox.Checked = false;
+                            return;
                         }
                         _dynamicSectionBoxStatus = true;
                         #region If the datagridview do not get populated do not create section box
@@ -773,6 +775,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     UnhideHiddenElements(_hiddenElements);
                 }
 
+                _hiddenElementsView = view;
                 transactionIsolate = new SubTransaction(_document);
                 TransactionStatus ts = transactionIsolate.Start();
 
@@ -814,6 +817,13 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 if (transactionIsolate.GetStatus() == TransactionStatus.Started)
                 {
                     transactionIsolate.RollBack();
+                }
+            }
+            finally
+            {
+                if (transactionIsolate != null)
+                {
+                    transactionIsolate.Dispose();
                 }
             }
         }
@@ -877,13 +887,14 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     if (ts == TransactionStatus.Started)
                     {
                         //Unhides the elements
+                        View hiddenView = (elements == _hiddenElements && _hiddenElementsView != null) ? _hiddenElementsView : _document.ActiveView;
                         foreach (Element hiddenElement in elements)
                         {
                             if (hiddenElement != null)
                             {
-                                if (hiddenElement.IsHidden(_document.ActiveView))
+                                if (hiddenElement.IsHidden(hiddenView))
                                 {
-                                    ViewUtils.UnHideElement(_document.ActiveView, hiddenElement);
+                                    ViewUtils.UnHideElement(hiddenView, hiddenElement);
                                 }
                             }
                         }
@@ -899,6 +910,13 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 if (transactionUnhide.GetStatus() == TransactionStatus.Started)
                 {
                     transactionUnhide.RollBack();
+                }
+            }
+            finally
+            {
+                if (transactionUnhide != null)
+                {
+                    transactionUnhide.Dispose();
                 }
             }
         }
