@@ -529,6 +529,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
                     foreach (var dd in ds.Value)
                     {
+                        bool categoryHasElements = false;
                         // The category id key is cast back to BuiltInCategory to look the category
                         // up in the document settings.
                         var cat = categories[(BuiltInCategory)dd.Key];
@@ -548,6 +549,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                                     // qualifies. A space where no element qualifies is never
                                     // attached to the root.
                                     atLeastOneCategory = true;
+                                    categoryHasElements = true;
                                     var row = GetDataRowByElementId(dsds.Key.Id.IntOrLong());
                                     if (row != null)
                                     {
@@ -599,7 +601,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                                 }
                             }
                         }
-                        if (atLeastOneCategory)
+                        if (categoryHasElements)
                         {
                             spaceNode.Nodes.Add(treeNode);
                         }
