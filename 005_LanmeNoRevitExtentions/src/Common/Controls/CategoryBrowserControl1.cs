@@ -810,6 +810,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                         }
                         else if (ele is FamilySymbol)
                         {
+                            // A root already built from family ids for this category is kept.
+                            if (catNode != null)
+                            {
+                                familyTree.Nodes.Add(catNode);
+                            }
                             // On the first type id, every type in the set is laid out across all
                             // categories at once and both loops stop, so the remaining ids and
                             // categories are not visited.
@@ -1656,7 +1661,28 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             _dataTable.AcceptChanges();
             // Rebuilds the tree for _catId, the category stored by the single-category Init
             // overloads.
-            fillTreeView(_catId);
+            if (_catId != null)
+            {
+                fillTreeView(_catId);
+            }
+            else
+            {
+                // Without a single category, the family's nodes are removed from the shown tree.
+                foreach (TreeNode catNode in familyTree.Nodes)
+                {
+                    foreach (TreeNode node in catNode.Nodes.Cast<TreeNode>().ToList())
+                    {
+                        TreeNodeTagInfo info = node.Tag as TreeNodeTagInfo;
+                        if (info != null && info.TypeId == fam.Id)
+                        {
+                            node.Remove();
+                        }
+                    }
+                }
+                ListViewImages.Clear();
+                familyTree.SelectedNode = null;
+                SelectFirstNode();
+            }
         }
         private List<Family> getSkylightFamilies()
         {
@@ -1922,8 +1948,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     }
                     ListViewItem item = new ListViewItem();
                     // The image key and the item's ImageKey are both the type id's numeric text,
-                    // which links the item to its picture.
-                    ImageListImagesLarge.Images.Add(info.TypeId.IntOrLong().ToString(), info.PreviewImage);
+                    // which links the item to its picture; a key already present keeps its image.
+                    if (!ImageListImagesLarge.Images.ContainsKey(info.TypeId.IntOrLong().ToString()))
+                    {
+                        ImageListImagesLarge.Images.Add(info.TypeId.IntOrLong().ToString(), info.PreviewImage);
+                    }
 
                     var ele = ElementUtils.CollectorUtils.GetElement(_uiApp.ActiveUIDocument.Document, info.TypeId);
                     FamilySymbol fs = ele as FamilySymbol;
@@ -2000,7 +2029,10 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     info.PreviewImage = new Bitmap(128, 128);
                 }
                 ListViewItem item = new ListViewItem();
-                ImageListImagesLarge.Images.Add(info.TypeId.IntOrLong().ToString(), info.PreviewImage);
+                if (!ImageListImagesLarge.Images.ContainsKey(info.TypeId.IntOrLong().ToString()))
+                {
+                    ImageListImagesLarge.Images.Add(info.TypeId.IntOrLong().ToString(), info.PreviewImage);
+                }
                 var ele = ElementUtils.CollectorUtils.GetElement(_uiApp.ActiveUIDocument.Document, info.TypeId);
                 FamilySymbol fs = ele as FamilySymbol;
                 item.Text = (string)ElementUtils.ParameterUtilsAc.GetParameterValue(fs, BuiltInParameter.ALL_MODEL_FAMILY_NAME);
@@ -2105,7 +2137,10 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 {
                     bm = new Bitmap(128, 128);
                 }
-                ImageListImagesLarge.Images.Add(fs.Id.IntOrLong().ToString(), bm);
+                if (!ImageListImagesLarge.Images.ContainsKey(fs.Id.IntOrLong().ToString()))
+                {
+                    ImageListImagesLarge.Images.Add(fs.Id.IntOrLong().ToString(), bm);
+                }
             }
 
             ListViewItem item = new ListViewItem();
@@ -2338,7 +2373,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             var param2 = ElementUtils.ParameterUtilsAc.GetParameter(elementFs, BuiltInParameter.DOOR_HEIGHT).AsDouble();
             string sizeX = ElementUtils.ParameterUtilsAc.GetParameter(elementFs, BuiltInParameter.DOOR_WIDTH).AsValueString();
             string sizeY = ElementUtils.ParameterUtilsAc.GetParameter(elementFs, BuiltInParameter.DOOR_HEIGHT).AsValueString();
-            // Trims the display strings at their decimal separator, e.g. "1200.0" becomes "1200".
+            // Drops zero-only decimals from the display strings, e.g. "1200.0" becomes "1200".
             getWithoutEmptyDecimals(param1, param2, ref sizeX, ref sizeY);
             // Takes from the type name the text between the first number and the separator, the
             // separator itself and the text after the second number.
@@ -2404,19 +2439,24 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             index3 = stringNumber1.LastIndexOf(".");
             index4 = stringNumber2.LastIndexOf(".");
             // Both strings with a comma are cut at their last comma, else both with a dot at their
-            // last dot, else both stay as they are. E.g. "1200,0"/"1500,0" become "1200"/"1500",
+            // last dot, else both stay as they are; a string is cut only when its digits after the
+            // separator are all zeros. E.g. "1200,0"/"1500,0" become "1200"/"1500",
             // while "1200.5"/"1500" stay unchanged since only one has a dot.
             if (index1 != -1 && index2 != -1)
             {
-                stringNumber1 = stringNumber1.Substring(0, index1);
-                stringNumber2 = stringNumber2.Substring(0, index2);
+                if (stringNumber1.Substring(index1 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+                    stringNumber1 = stringNumber1.Substring(0, index1);
+                if (stringNumber2.Substring(index2 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+                    stringNumber2 = stringNumber2.Substring(0, index2);
             }
             else
             {
                 if (index3 == -1 || index4 == -1)
                     return;
-                stringNumber1 = stringNumber1.Substring(0, index3);
-                stringNumber2 = stringNumber2.Substring(0, index4);
+                if (stringNumber1.Substring(index3 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+                    stringNumber1 = stringNumber1.Substring(0, index3);
+                if (stringNumber2.Substring(index4 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+                    stringNumber2 = stringNumber2.Substring(0, index4);
             }
         }
 
