@@ -98,8 +98,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
         {
             forCalc = false;
 
-            // A hidden box is treated as valid.
-            if (!ctrl.Visible)
+            // A hidden box, or one made read-only by the all-distances box, is treated as valid.
+            if (!ctrl.Visible || ctrl.ReadOnly)
                 return true;
 
             TriState triState = TriState.UseDefault;
@@ -135,8 +135,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
         private void RefreshTextBoxes()
         {
-            // Ticking all distances makes only the From box read-only; the To box stays editable.
+            // Ticking all distances makes both the From and the To box read-only.
             MyGUI.ReadOnlyField(ref TextBoxCopingDistanceFrom, checkBoxAll.Checked);
+            MyGUI.ReadOnlyField(ref TextBoxCopingDistanceTo, checkBoxAll.Checked);
         }
 
         private void Cancel_Button_Click(object sender, EventArgs e)
