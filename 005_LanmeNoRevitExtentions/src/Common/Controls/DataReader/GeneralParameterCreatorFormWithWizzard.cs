@@ -426,6 +426,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.DataReader
         {
             this.DisableButtons = disableButtons;
             this.InsertOnlyYellowFieldsToConfigure = InsertOnlyYellowFieldsToConfigure;
+            this.dataReader.InsertOnlyYellowFieldsToConfigure = InsertOnlyYellowFieldsToConfigure;
         }
 
         /// <summary>
@@ -481,7 +482,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.DataReader
                 // "D:\lists\survey.Rooms.xlsx" splits into "D:\lists\survey", "Rooms" and "xlsx",
                 // so "Rooms" is passed to GetCategoryId.
                 var names = _fileName.Split('.');                    
-                if (names.Length > 0)
+                if (names.Length > 1)
                 {
                     // A null result means the key names no known category; the message below is
                     // shown and the create button is disabled.
@@ -776,27 +777,12 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.DataReader
         }
 
         /// <summary>
-        /// Runs one wizard step: marks the current file as done, checks the elements' category,
+        /// Runs one wizard step: checks the elements' category, marks the current file as done,
         /// resolves the row, stores its values, creates queued parameters and writes the values. In
         /// hidden-button mode the caller must set selectedRow first.
         /// </summary>
         private void CreateSelectedParametersFromGrid()
         {
-            if (this.dataGridViewFileList != null)
-            {
-                if (dataGridViewFileList.DataSource != null)
-                {
-                    if (dataGridViewFileList.Rows.Count > 0)
-                    {
-                        if (dataGridViewFileList.SelectedRows.Count > 0)
-                        {
-                            // The WizzardStep cell of the current file gets the fixed highlight
-                            // color, marking the step as done before any writing happens.
-                            dataGridViewFileList.SelectedRows[0].Cells["WizzardStep"].Style.BackColor = System.Drawing.Color.FromArgb(255, 220, 231, 163);
-                        }
-                    }
-                }
-            }
             bool success = true;
 
             //in both case when you create the project parameters for active document with elementsCollection and without
@@ -818,9 +804,26 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.DataReader
                                 if (roomOrSpace.Category.Id.IntOrLong() != (int)_builtInCategory)
                                 {
                                     MessageBox.Show(String.Format(Localization.GetString("messageWrogFileCategory"), roomOrSpace.Category.Name), Localization.GetString("messageBoxCaptionMessage"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                                    selectedRow = null;
                                     return;
                                 }
                             }
+                        }
+                    }
+                }
+            }
+
+            if (this.dataGridViewFileList != null)
+            {
+                if (dataGridViewFileList.DataSource != null)
+                {
+                    if (dataGridViewFileList.Rows.Count > 0)
+                    {
+                        if (dataGridViewFileList.SelectedRows.Count > 0)
+                        {
+                            // The WizzardStep cell of the current file gets the fixed highlight
+                            // color, marking the step as done before any writing happens.
+                            dataGridViewFileList.SelectedRows[0].Cells["WizzardStep"].Style.BackColor = System.Drawing.Color.FromArgb(255, 220, 231, 163);
                         }
                     }
                 }
@@ -1363,6 +1366,10 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.DataReader
                     else
                     {
                         CreateSelectedParametersFromGrid();
+                        if (selectedRow == null)
+                        {
+                            return;
+                        }
                     }
                 }
             }
