@@ -188,7 +188,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             {
                 if (!Directory.Exists(initialDirectory))
                 {
-                    initialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+                    initialDirectory = !string.IsNullOrEmpty(InitialDirectoryPath) && Directory.Exists(InitialDirectoryPath) ? InitialDirectoryPath : Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
                     if (!Directory.Exists(initialDirectory))
                     {
                         return;
@@ -286,7 +286,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                             DataTable _dt = fd.ToDataTable(UiApp.ActiveUIDocument.Document);
                             this.columnsToolTipsDictionary = fd.ColumnsToolTipsDictionary;
 
-                            bool sametype = true;
+                            bool sametype = _dt.Columns.Count == dataTable.Columns.Count;
                             foreach (DataColumn dc in _dt.Columns)
                             {
                                 if (!dataTable.Columns.Contains(dc.ColumnName))
@@ -474,6 +474,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             //Due to control usage in both IPN and Parallel Standards. We need this check..
             if (!string.IsNullOrEmpty(MustContainWord))
             {
+                PN_NumberInt = 0;
+                PN_NumberString = null;
                 for (int i = 0; i < FileNames.Count; i++)
                 {
                     string[] splitFileName = FileNames[i].Split('.');
@@ -553,9 +555,10 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
                 for (int i = 1; i < FileNames.Count; i++)
                 {
-                    fd = new DataReaderData(FileNames[i]);
+                    fd = UseProjectInfoFilter ? new DataReaderData(UiApp.ActiveUIDocument.Document, FileNames[i]) : new DataReaderData(FileNames[i]);
+                    if (!fd.GoodFormat) continue;
                     DataTable _dt = fd.ToDataTable(UiApp.ActiveUIDocument.Document);
-                    bool sametype = true;
+                    bool sametype = _dt.Columns.Count == dataTable.Columns.Count;
                     foreach (DataColumn dc in _dt.Columns)
                     {
                         if (!dataTable.Columns.Contains(dc.ColumnName))
@@ -615,6 +618,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 this.selectedParameters = new List<string>(selectElementsForm.SelectedParameters.Select(x => x.Name));
                 DataGridView_DataSourceChanged(bidBrowser.DataGridView, e);
             }
+            selectElementsForm.Dispose();
         }
 
         private void bidBrowser_AfterConfigure(object sender, EventArgs e)
@@ -853,6 +857,10 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 if (_openFiles == null || (_openFiles != null && _openFiles.Count > 1))
                 {
                     menuItemSaveOpendFile.Enabled = false;
+                }
+                else if (!ExcelMode)
+                {
+                    menuItemSaveOpendFile.Enabled = true;
                 }
             }
             catch
