@@ -535,7 +535,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
             // The counter panel is created before bidBrowser.Init, so its DataBindingComplete
             // handler is attached in time to see the first binding.
-            if (includeCounter)
+            if (includeCounter && tableLayoutPanelCount == null)
             {
                 CreateLabelForRowCount();
             }
@@ -688,7 +688,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             {
                 try
                 {
-                    var info = _selectedParametersInfoList.Where(pInfo => pInfo.mlCode.Equals("globalCaptionUValue")).FirstOrDefault();
+                    var info = _selectedParametersInfoList.Where(pInfo => "globalCaptionUValue".Equals(pInfo.mlCode)).FirstOrDefault();
                     if (info != null)
                     {
                         var nameExist = false;
@@ -1656,7 +1656,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                             {
                                 if (param != null)
                                 {
-                                    if (param.StorageType == StorageType.Integer)
+                                    if (selectedParameterOriginal.StorageType == StorageType.Integer)
                                     {
                                         try
                                         {
@@ -1686,7 +1686,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                                             cells[i].Value = result[i];
                                         }
                                     }
-                                    else if (param.StorageType == StorageType.Double)
+                                    else if (selectedParameterOriginal.StorageType == StorageType.Double)
                                     {
                                         try
                                         {
