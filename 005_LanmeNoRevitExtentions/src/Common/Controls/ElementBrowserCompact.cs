@@ -349,6 +349,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
          if (bidBrowser.DataGridView.SelectedCells.Count == 1 && cells != null)
          {
             DataGridViewCell destCell = bidBrowser.DataGridView.SelectedCells[0];
+            Dictionary<DataGridViewCell, object> copiedValues = cells.ToDictionary(c => c, c => c.Value);
             foreach (DataGridViewCell cell in cells)
             {
                // Each copied cell keeps its offset from the copied top-left corner. Example:
@@ -364,9 +365,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                   DataGridViewCell destCellDiagram = bidBrowser.DataGridView.Rows[newRowIndex].Cells[newColIndex];
                   if (!destCellDiagram.ReadOnly)
                   {
-                     // The value is read from the copied cell as it is now, not as it was at Copy
-                     // time, because Copy stored only cell references.
-                     destCellDiagram.Value = cell.Value;
+                     // The value is read from the copied cell as it was when the paste began, not
+                     // as it was at Copy time, because Copy stored only cell references.
+                     destCellDiagram.Value = copiedValues[cell];
                   }
                }
             }
