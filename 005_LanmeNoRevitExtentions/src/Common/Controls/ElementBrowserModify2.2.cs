@@ -266,7 +266,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
                 string columnName = Localization.GetString("SelectCategoryForm");
 
-                var frm = new FormShowData(dataTable.DefaultView, caption, DataGridViewSelectionMode.FullRowSelect, new bool[] { false, true }, new int[] { 10, 300 }, new string[] { "CategoryElement", columnName });
+                using (var frm = new FormShowData(dataTable.DefaultView, caption, DataGridViewSelectionMode.FullRowSelect, new bool[] { false, true }, new int[] { 10, 300 }, new string[] { "CategoryElement", columnName }))
+                {
 
                 frm.EnableDoubleClick();
 
@@ -317,6 +318,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                             }
                         }
                     }
+                }
                 }
             }
 
@@ -509,7 +511,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             {
                 try
                 {
-                    SaveSelectedParameters(defaultParametersList);
+                    try { SaveSelectedParameters(defaultParametersList); } catch { }
 
                     _selectedParametersInfoList = defaultParametersList;
 
