@@ -26,13 +26,18 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
         /// Вставка скопированных ячеек, начиная с выделенной ячейки.
         /// Ячейки только для чтения не изменяются.
         /// </summary>
+        private List<object> copiedValues;
+
         private void miPaste_Click(object sender, EventArgs e)
         {
             if (this.bidBrowser.DataGridView.SelectedCells.Count == 1 && this.cells != null)
             {
                 DataGridViewCell dataGridViewCell = this.bidBrowser.DataGridView.SelectedCells[0];
+                int index = 0;
                 foreach (DataGridViewCell item in this.cells)
                 {
+                    object value = (this.copiedValues != null && index < this.copiedValues.Count) ? this.copiedValues[index] : item.Value;
+                    index++;
                     int columnIndex = dataGridViewCell.ColumnIndex + item.ColumnIndex - this.minColumnIndex;
                     int num = dataGridViewCell.RowIndex + item.RowIndex - this.minRowIndex;
                     if (columnIndex < 0 || columnIndex >= this.bidBrowser.DataGridView.ColumnCount || num >= this.bidBrowser.DataGridView.RowCount || num < 0)
@@ -42,7 +47,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     DataGridViewCell dataGridViewCell2 = this.bidBrowser.DataGridView.Rows[num].Cells[columnIndex];
                     if (!dataGridViewCell2.ReadOnly)
                     {
-                        dataGridViewCell2.Value = item.Value;
+                        dataGridViewCell2.Value = value;
                     }
                 }
             }
@@ -54,6 +59,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
         private void miCopy_Click(object sender, EventArgs e)
         {
             cells = new List<DataGridViewCell>();
+            copiedValues = new List<object>();
             minRowIndex = int.MaxValue;
             minColumnIndex = int.MaxValue;
             foreach (DataGridViewCell selectedCell in bidBrowser.DataGridView.SelectedCells)
@@ -67,6 +73,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     minRowIndex = selectedCell.RowIndex;
                 }
                 cells.Add(selectedCell);
+                copiedValues.Add(selectedCell.Value);
             }
         }
 
@@ -174,6 +181,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     AfterSelectParameters(null, null);
                 }
             }
+            form.Dispose();
         }
 
         /// <summary>
@@ -373,7 +381,12 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                         catch { }
                     }
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    bidBrowser.dataGridView.ResumeLayout();
+                    bidBrowser.treeView.ResumeLayout();
+                    System.Windows.Forms.MessageBox.Show(ex.Message, Localization.GetString("commandInterferenceCheck"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
             else
             {
@@ -721,9 +734,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    System.Windows.Forms.MessageBox.Show(ex.Message, paramName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
         }
