@@ -208,16 +208,16 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 							foreach (DataGridViewRow row in selectedRows)
 							{
 								var SelectedElementRow = (GetBoundRow(row)["ZALTEZAElementHid"] as ElementInfoCS).Element;
-								parameter = ParameterUtilsAc.GetParameter(SelectedElementRow, parameters1[i].Key);
-								if (parameter == null)
-									parameter = ParameterUtilsAc.GetParameter(ElementInfoUtils.GetObjectTypeAsElement(SelectedElementRow), parameters1[i].Key);
+								Parameter rowParameter = ParameterUtilsAc.GetParameter(SelectedElementRow, parameters1[i].Key);
+								if (rowParameter == null)
+									rowParameter = ParameterUtilsAc.GetParameter(ElementInfoUtils.GetObjectTypeAsElement(SelectedElementRow), parameters1[i].Key);
 								try
 								{
-									cur.Add(row.Cells[parameter.Definition.Name].Value);
+									cur.Add(row.Cells[rowParameter.Definition.Name].Value);
 								}
 								catch
 								{
-									object val = ParameterUtilsAc.GetParameterValue(parameter);
+									object val = ParameterUtilsAc.GetParameterValue(rowParameter);
 									if (val == null)
 										val = DBNull.Value;
 									cur.Add(val);
@@ -240,6 +240,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 							foreach (Element el in elements)
 							{
 								Parameter param = ParameterUtilsAc.GetParameter(el, selectedParameter);
+								if (param == null)
+								{
+									i++;
+									continue;
+								}
 								switch (param.StorageType)
 								{
 									case StorageType.Double:
