@@ -64,7 +64,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
                                     dataGridView.Columns[pm.Name].HeaderText = pm.Name.Trim().Substring(8, pm.Name.Trim().Length - 8);
                                 }
-                                else if (pm.Name.Trim().StartsWith("CCSSpace"))
+                                else if (pm.Name.Trim().StartsWith("CCS"))
                                 {
 
                                     dataGridView.Columns[pm.Name].HeaderText = pm.Name.Trim().Substring(3, pm.Name.Trim().Length - 3);
@@ -105,7 +105,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                                     {
                                         dataGridView.Columns[pm.Value.Name].HeaderText = pm.Value.Name.Trim().Substring(8, pm.Value.Name.Trim().Length - 8);
                                     }
-                                    else if (pm.Value.Name.Trim().StartsWith("CCSSpace"))
+                                    else if (pm.Value.Name.Trim().StartsWith("CCS"))
                                     {
                                         dataGridView.Columns[pm.Value.Name].HeaderText = pm.Value.Name.Trim().Substring(3, pm.Value.Name.Trim().Length - 3);
                                     }
@@ -538,7 +538,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                         Level sl = LevelUtils.Level(space);
                         var newzone = uiApp.ActiveUIDocument.Document.Create.NewZone(sl, phase);
                         newzone.Name = newZoneName;
-                        if (!Zones.Any(x => x.Name == newZoneName))
+                        if (!Zones.Any(x => x.Id == newzone.Id))
                             Zones.Add(newzone);
                         if (!ChangeSpaceZone(newzone))
                         {
