@@ -755,7 +755,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 List<ParameterInfo> allParametersInfos = allParameters.Values.ToList();
                 if (allParameters != null)
                 {
-                    for (int i = 0; i < allParametersInfos.Count; i++)
+                    for (int i = 0; i < selectedParametersInfoList.Count; i++)
                     {
                         try
                         {
