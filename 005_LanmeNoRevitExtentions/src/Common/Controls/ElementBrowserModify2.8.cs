@@ -65,7 +65,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                                 selectedRows = GetAllRows().Where(r => !r.ReadOnly).ToList();
                             }
                             Element elementFrom = (GetBoundRow(exmpl)["ZALTEZAElementHid"] as ElementInfoCS).Element;
-                            Parameter ParamForm = elementFrom.GetParameter(parameterName);
+                            Parameter ParamForm = elementFrom.GetParameter(parameterName) ?? ElementInfoUtils.GetObjectTypeAsElement(elementFrom, null)?.GetParameter(parameterName);
 
                             DataTable dataTable = PrepareDataTable(bidBrowser.dataGridView.Columns.Cast<DataGridViewColumn>()
                                 .Where(col => col.Visible)
@@ -97,7 +97,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                                         {
                                             try
                                             {
-                                                var pTo = elementTo.GetParameter(ParamForm.Definition.Name);
+                                                var pTo = elementTo.GetParameter(ParamForm.Definition.Name) ?? ElementInfoUtils.GetObjectTypeAsElement(elementTo, null)?.GetParameter(ParamForm.Definition.Name);
                                                 if (pTo != null)
                                                 {
                                                     if (pTo.StorageType == StorageType.String)
@@ -146,17 +146,24 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 }
                 #endregion ===
             }
-            catch { }
+            catch (Exception ex)
+            {
+                if (transaction != null && transaction.GetStatus() == TransactionStatus.Started)
+                    transaction.RollBack();
+                MessageBox.Show(ex.Message, Ac.Mui.Localization.GetString("messageBoxCaptionMessage"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             finally
             {
                 try
                 {
-                    if (needToRunInNewTransaction)
+                    if (needToRunInNewTransaction && transaction != null && transaction.GetStatus() == TransactionStatus.Started)
                     {
                         transaction.Commit();
                     }
                 }
                 catch { }
+                if (transaction != null)
+                    transaction.Dispose();
             }
         }
 
@@ -279,10 +286,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 List<object> CalcList = new List<object>();
                 foreach (var elem in elements)
                 {
+                    val = null;
                     selectedParameter = elem.GetParameter(list[i].Key);
                     if (selectedParameter == null)
                     {
-                        selectedParameter = ElementInfoUtils.GetObjectTypeAsElement(elem, null).GetParameter(list[i].Key);
+                        selectedParameter = ElementInfoUtils.GetObjectTypeAsElement(elem, null)?.GetParameter(list[i].Key);
                     }
 
                     if (selectedParameter != null)
@@ -445,19 +453,30 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
                     ExecuteUpdater = false;
                     Transaction transaction = null;
-                    if (!FindForm().Modal)
+                    try
                     {
-                        transaction = new Transaction(uiApp.ActiveUIDocument.Document);
-                        transaction.Start(Ac.Mui.Localization.GetString("menuItemCalculateValue"));
-                    }
-                    AssignCalculatedValuesAndRefreshDataGrid(selectedParameter.Definition.Name, form.ElementsAfterCalculation, resultValues);
+                        if (!FindForm().Modal)
+                        {
+                            transaction = new Transaction(uiApp.ActiveUIDocument.Document);
+                            transaction.Start(Ac.Mui.Localization.GetString("menuItemCalculateValue"));
+                        }
+                        AssignCalculatedValuesAndRefreshDataGrid(selectedParameter.Definition.Name, form.ElementsAfterCalculation, resultValues);
 
-                    if (transaction != null && transaction.GetStatus() == TransactionStatus.Started)
-                    {
-                        transaction.Commit();
-                        transaction.Dispose();
+                        if (transaction != null && transaction.GetStatus() == TransactionStatus.Started)
+                        {
+                            transaction.Commit();
+                        }
                     }
-                    ExecuteUpdater = true;
+                    finally
+                    {
+                        if (transaction != null)
+                        {
+                            if (transaction.GetStatus() == TransactionStatus.Started)
+                                transaction.RollBack();
+                            transaction.Dispose();
+                        }
+                        ExecuteUpdater = true;
+                    }
 
                 }
             }
