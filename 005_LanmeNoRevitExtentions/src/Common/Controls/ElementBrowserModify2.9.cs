@@ -38,7 +38,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 }
                 catch
                 {
-
+                    transaction?.Dispose();
+                    MessageBox.Show(Localization.GetString("messageUnexpectedErrorTryAgain"), ConfigAppDomain.GetComponentDisplayName(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
                 }
             }
             try
@@ -72,7 +74,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             }
             catch
             {
-
+                if (transaction != null && transaction.GetStatus() == TransactionStatus.Started)
+                {
+                    transaction.RollBack();
+                }
+                MessageBox.Show(Localization.GetString("messageUnexpectedErrorTryAgain"), ConfigAppDomain.GetComponentDisplayName(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
             finally
             {
@@ -80,12 +86,19 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 {
                     try
                     {
-                        transaction?.Commit();
+                        if (transaction != null && transaction.GetStatus() == TransactionStatus.Started && transaction.Commit() != TransactionStatus.Committed)
+                        {
+                            MessageBox.Show(Localization.GetString("messageUnexpectedErrorTryAgain"), ConfigAppDomain.GetComponentDisplayName(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        }
 
                     }
                     catch
                     {
-
+                        MessageBox.Show(Localization.GetString("messageUnexpectedErrorTryAgain"), ConfigAppDomain.GetComponentDisplayName(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    }
+                    finally
+                    {
+                        transaction?.Dispose();
                     }
                 }
             }
