@@ -51,8 +51,10 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 RefreshAllData(false);
                 RefreshConfiguration();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, ConfigAppDomain.GetComponentDisplayName(),
+                MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -463,7 +465,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                         }
                     }
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, ConfigAppDomain.GetComponentDisplayName(),
+                    MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
                 finally
                 {
                     if (t != null && t.GetStatus() == TransactionStatus.Started)
