@@ -106,6 +106,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 // Saved groups are added checked, in saved order; Tag holds the group name and
                 // Text is localized by mlCode with Name as the fallback.
                 Group group = filter.GetGroup(g);
+                if (group == null) continue;
                 ListViewItem item = new ListViewItem();
                 item.Text = Ac.Mui.Localization.GetString(group.mlCode, group.Name);
                 item.Tag = group.Name;
@@ -210,16 +211,6 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             if (!_sys)
             {
                 // block for sorting listViewFields when more than 1 listViewGropus item is checked
-                foreach (ListViewItem item in listViewFields.SelectedItems)
-                {
-                    if (item.Index > 0)
-                    {
-                        int index = item.Index;
-                        ListViewItem ii = item;
-                        listViewFields.Items.RemoveAt(index);
-                        listViewFields.Items.Insert(index - 1, ii).Selected = true;
-                    }
-                }
 
                 // Checked group names in list order; this order decides which group's default
                 // order a field gets.
@@ -282,13 +273,16 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 virtualListView.Sort(new ListViewItemSorterForDefaultIndexes());
 
                 // With no entries, such as when no group is checked, the list stays as
-                // RefreshFieldData built it; otherwise rows without an entry disappear in the
-                // rebuild.
+                // RefreshFieldData built it; otherwise rows without an entry follow the sorted
+                // rows in their current order.
+                List<ListViewItem> unordered = new List<ListViewItem>();
+                foreach (ListViewItem row in listViewFields.Items) if (!virtualListView.Any(t => t.clone == row)) unordered.Add(row);
                 if (virtualListView.Count > 0) listViewFields.Items.Clear();
                 // The same ListViewItem objects are re-added, keeping their check states and Tags;
                 // clearing first is needed because an item still in the list cannot be added
                 // again.
                 foreach (var triplet in virtualListView) listViewFields.Items.Add(triplet.clone);
+                if (virtualListView.Count > 0) foreach (ListViewItem row in unordered) listViewFields.Items.Add(row);
             }
         }
         /// <summary>
@@ -319,12 +313,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 {
                     if (!this.ContainsField(field.Name))
                     {
-                        ListViewItem item = new ListViewItem();
-                        // Re-added rows take their text from mlCode with Name as fallback; Caption
-                        // is not consulted here, unlike in AddNewField.
-                        item.Text = Ac.Mui.Localization.GetString(field.mlCode, field.Name);
-                        item.Tag = field.Name;
-                        listViewFields.Items.Add(item);
+                        // Re-added rows take their text the same way as in AddNewField.
+                        AddNewField(field, false);
                     }
                 }
             }
@@ -340,10 +330,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                             // ContainsField finds the first copy.
                             if (field.GroupCollection[i] == group && !this.ContainsField(field.Name))
                             {
-                                ListViewItem item = new ListViewItem();
-                                item.Text = Ac.Mui.Localization.GetString(field.mlCode, field.Name);
-                                item.Tag = field.Name;
-                                listViewFields.Items.Add(item);
+                                AddNewField(field, false);
                             }
                         }
                     }
@@ -388,24 +375,26 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     }
                     if (groups.Count > 0)
                     {
+                        bool fieldKnown = false;
+                        bool fieldFoundInGroup = false;
                         foreach (string group in groups)
                         {
                             foreach (Field field in _filter.Fields)
                             {
                                 if (field.Name == item.Tag.ToString())
                                 {
-                                    bool fieldFoundInGroup = false;
+                                    fieldKnown = true;
                                     if (field.GroupCollection.Count > 0)
                                         for (int i = 0; i < field.GroupCollection.Count; i++)
                                         {
                                             if (field.GroupCollection[i] == group)
                                                 fieldFoundInGroup = true;
                                         }
-                                    if(!fieldFoundInGroup)
-                                        listViewFields.Items.Remove(item);
                                 }
                             }
                         }
+                        if (fieldKnown && !fieldFoundInGroup)
+                            listViewFields.Items.Remove(item);
                     }
                 }
             }
