@@ -963,6 +963,10 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 }
             }
 
+            // Items and images from an earlier fill are removed so a repeated Init lists each type once.
+            this.imageListAssemblies.Images.Clear();
+            this.assemblyListView.Items.Clear();
+
             foreach (var item in dict)
             {
                 foreach (var elementFs in ElementInfoUtils.Symbols(item.Value))
@@ -1797,7 +1801,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
         /// <summary>
         /// Rebuilds ListViewImages from the selected node's depth. A root lists one item per direct
-        /// child, a level-1 node lists itself, and a level-2 node lists its type. A node without a
+        /// child (the types beneath it for a family child), a level-1 type node lists itself, a
+        /// level-1 family node lists its types, and a level-2 node lists its type. A node without a
         /// tag leaves the list as it is.
         /// </summary>
         private void familyTree_AfterSelect(object sender, TreeViewEventArgs e)
@@ -1837,7 +1842,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
         }
 
         /// <summary>
-        /// Turns each direct child of the node into one list item from the child's tag. The image
+        /// Turns each direct child of the node into one list item from the child's tag; a family
+        /// child instead lists the types beneath it. The image
         /// goes into ImageListImagesLarge under the id as a string, and the caption is the type
         /// mark of the element with that id. In assembly mode, the size and the assembly's family
         /// name and size are appended. The first item is then selected, which raises
@@ -1858,6 +1864,12 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 this.ImageListImagesLarge.Images.Add((typeTagInfo.TypeId).IntOrLong().ToString(), typeTagInfo.PreviewImage);
 
                 Autodesk.Revit.DB.Element element = CollectorUtils.GetElement(_uiApp.ActiveUIDocument.Document, typeTagInfo.TypeId);
+                // A family child lists the types beneath it instead of itself.
+                if (!(element is ElementType))
+                {
+                    addCategoryImagesToListView(catId, child);
+                    continue;
+                }
                 // The cast requires the child's id to name an ElementType.
                 ElementType symbol = (ElementType)element;
                 item.Text = (string)ParameterUtilsAc.GetParameterValue(symbol, TypeMarkParameter);
@@ -1917,7 +1929,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
         /// <summary>
         /// Builds a single item from the tag of the selected node itself rather than from its
-        /// children. Captions, image keys and tags follow the same rules as
+        /// children; a family node lists its child types instead. Captions, image keys and tags follow the same rules as
         /// addCategoryImagesToListView.
         /// </summary>
         private void addTypeImagesToListView(Autodesk.Revit.DB.ElementId elementId, TreeNode rootNode)
@@ -1931,6 +1943,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             this.ImageListImagesLarge.Images.Add((typeTagInfo.TypeId).IntOrLong().ToString(), typeTagInfo.PreviewImage);
 
             Autodesk.Revit.DB.Element element = CollectorUtils.GetElement(_uiApp.ActiveUIDocument.Document, typeTagInfo.TypeId);
+            if (!(element is ElementType))
+            {
+                addCategoryImagesToListView(typeTagInfo.CategoryId, rootNode);
+                return;
+            }
             ElementType symbol = (ElementType)element;
             item.Text = (string)ParameterUtilsAc.GetParameterValue(symbol, TypeMarkParameter);
 
