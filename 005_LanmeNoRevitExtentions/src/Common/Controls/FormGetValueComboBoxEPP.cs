@@ -163,11 +163,12 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 {
                     case "System.Double":
                         return MyGUI.CheckNumber(ref ctrl, DOUBLE_MIN_VALUE, DOUBLE_MAX_VALUE, showMessageBox, this.digitsAfterDecimal);
-                    case "System.Int32":
                     case "System.Int16":
+                        return MyGUI.CheckNumber(ref ctrl, short.MinValue, short.MaxValue, showMessageBox, 0);
+                    case "System.Int32":
                     case "System.Integer":
-                        // Whole numbers within ±100,000,000, with 0 decimals, for every integer
-                        // type.
+                        // Whole numbers within ±100,000,000, with 0 decimals, for the other integer
+                        // types.
                         return MyGUI.CheckNumber(ref ctrl, -100000000, 100000000, showMessageBox, 0);
                     default:
                         // String needs no check, so any text is accepted, even empty text.
