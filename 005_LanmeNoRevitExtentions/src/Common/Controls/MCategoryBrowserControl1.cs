@@ -1690,6 +1690,7 @@ public class MCategoryBrowserControl1 : UserControl {
 		TreeNodeTagInfo tagInfo = (TreeNodeTagInfo)e.Node.Tag;
 		if (tagInfo == null)
 			return;
+		ImageListImagesLarge.Images.Clear();
 
 		if (e.Node.Level == 0) {
 			ListViewImages.Clear();
