@@ -1058,7 +1058,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 		/// i with famInst[i], so both must stay in the order they were added. For each family, the
 		/// type whose name matches gets a row that also stores the instance. For example, ids 10
 		/// and 20 of families F1 (type T1) and F2 (type T2) give rows (F1, T1, 10) and (F2, T2,
-		/// 20). A second instance of a family already seen makes Dictionary.Add throw.
+		/// 20). A second instance of a family already seen is skipped.
 		/// </summary>
 		private void FillDataTableAssemblies(ElementId categoryId, List<int> selectedElementsIds)
 		{
@@ -1077,6 +1077,10 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 				// Casting to FamilyInstance throws for any id that is not a family instance. The
 				// caller does not catch this.
 				var famil = (FamilyInstance)CollectorUtils.GetElement(_document, (long)idx);
+				if (d.ContainsKey(famil.Symbol.Family))
+				{
+					continue;
+				}
 				famInst.Add(famil);
 				famsNames.Add(famil.Symbol.Name);
 				fams.Add(famil.Symbol.Family);
@@ -1933,7 +1937,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 					ListViewItem item = new ListViewItem();
 					this.ImageListImagesLarge.Images.Add((tag.TypeId).IntOrLong().ToString(), tag.PreviewImage);
 					var el = CollectorUtils.GetElement(_document, tag.TypeId);
-					var elementType = (ElementType)el;
+					var elementType = el as ElementType;
+					if (elementType == null)
+					{
+						continue;
+					}
 					item.Text = (string)ParameterUtilsAc.GetParameterValue(elementType, BuiltInParameter.ALL_MODEL_TYPE_NAME);
 					if (assemblys)
 					{
