@@ -384,8 +384,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
             if (FormController == null)
             {
-                // With no FormController the file name depends only on the category count. Exactly
-                // one category gives "sp_" plus its name, so a Walls selection gives
+                // With no FormController and no file from the caller, the file name depends only on
+                // the category count. Exactly one category gives "sp_" plus its name, so a Walls selection gives
                 // "sp_Walls.xml". Several categories, or none, give "sp_Default.xml" with an empty
                 // caption suffix.
                 if (selectedCategories.Count == 1)
@@ -395,14 +395,16 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     // store element IDs of the selected categories
                     foreach (Element elem in selectedElementsInDoc)
                     {
-                        // Only the first element is read, and the loop breaks at once. With one
+                        // Only the first element with a category is read, and the loop breaks at once. With one
                         // category, every picked element shares that category name.
-                        categorySelectedParametersXmlFile = "sp_" + elem.Category.Name + ".xml";
+                        if (elem == null || elem.Category == null) continue;
+                        if (string.IsNullOrEmpty(CategorySelectedParameterXmlFile))
+                            categorySelectedParametersXmlFile = "sp_" + elem.Category.Name + ".xml";
                         selectedCategoriesName = elem.Category.Name;
                         break;
                     }
                 }
-                else
+                else if (string.IsNullOrEmpty(categorySelectedParametersXmlFile))
                 {
                     categorySelectedParametersXmlFile = "sp_Default.xml";
                     selectedCategoriesName = "";
@@ -610,21 +612,22 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 return;
             }
 
-            // Read only for the controller's file resolution and for naming a single category. The
+            // Read only for the controller's file resolution. The
             // rows themselves come from the dictionary.
             List<Element> selectedElementsInDoc = SelectionUtils.GetSelectionElements(uiApp.ActiveUIDocument);
 
             if (FormController == null)
             {
-                // The single-category name comes from the current document selection, not from the
-                // dictionary. With an empty selection the loop does not run, and the file name
-                // stays as the caller gave it.
+                // The single-category name comes from the dictionary's first key that has a
+                // category.
                 if (selectedCategories.Count == 1)
                 {
                     // store element IDs of the selected categories
-                    foreach (Element elem in selectedElementsInDoc)
+                    foreach (Element elem in elementsDictionary.Keys)
                     {
-                        categorySelectedParametersXmlFile = "sp_" + elem.Category.Name + ".xml";
+                        if (elem == null || elem.Category == null) continue;
+                        if (string.IsNullOrEmpty(CategorySelectedParameterXmlFile))
+                            categorySelectedParametersXmlFile = "sp_" + elem.Category.Name + ".xml";
                         selectedCategoriesName = elem.Category.Name;
                         break;
                     }
@@ -1190,6 +1193,15 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             }
             catch
             {
+                if (ProgressUtilities.IsShown())
+                    ProgressUtilities.Hide();
+                try
+                {
+                    elementBrowser.RefreshDataHEAVY(false, true);
+                }
+                catch
+                {
+                }
             }
 
             // Placed after the catch, so the updater is turned back on whether the run finished,
@@ -1257,10 +1269,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
         private void MODIFY2_TEST_FormClosing(object sender, FormClosingEventArgs e)
         {
             // store the form's last known position, for restore
-            locationX = Location.X;
-            locationY = Location.Y;
-            height = Height;
-            width = Width;
+            System.Drawing.Rectangle bounds = WindowState == FormWindowState.Minimized ? RestoreBounds : Bounds;
+            locationX = bounds.X;
+            locationY = bounds.Y;
+            height = bounds.Height;
+            width = bounds.Width;
             try
             {
                 splitterDistance = elementBrowser.bidBrowser.splitContainer1.SplitterDistance;
@@ -1466,12 +1479,16 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     // store element IDs of the selected categories
                     foreach (Element elem in selectedElementsInDoc)
                     {
-                        categorySelectedParametersXmlFile = "sp_" + elem.Category.Name + ".xml";
+                        if (elem == null || elem.Category == null ||
+                            (FilterElementFunction != null && !FilterElementFunction(elem)))
+                            continue;
+                        if (string.IsNullOrEmpty(CategorySelectedParameterXmlFile))
+                            categorySelectedParametersXmlFile = "sp_" + elem.Category.Name + ".xml";
                         selectedCategoriesName = elem.Category.Name;
                         break;
                     }
                 }
-                else
+                else if (string.IsNullOrEmpty(categorySelectedParametersXmlFile))
                 {
                     categorySelectedParametersXmlFile = "sp_Default.xml";
                     selectedCategoriesName = "";
