@@ -215,7 +215,7 @@ public partial class Modify2CommonCommandsCntroller : ElementInfoControlerModify
         List<Autodesk.Revit.DB.Element> selectedElements = _elementBrowser.GetSelectedElements();
         if (selectedElements != null)
         {
-            var formCCSSpaceFunctionClassification = new FormCCSSpaceFunctionClassification(_uiApp, _elementBrowser.BidLibraryLocation, GlobalParameters.File_CCSSpaceFunctionClassification);
+            using var formCCSSpaceFunctionClassification = new FormCCSSpaceFunctionClassification(_uiApp, _elementBrowser.BidLibraryLocation, GlobalParameters.File_CCSSpaceFunctionClassification);
             formCCSSpaceFunctionClassification.InitBidBrowser = false;
             formCCSSpaceFunctionClassification.RetrieveDataFromWeb();
 
@@ -264,7 +264,7 @@ public partial class Modify2CommonCommandsCntroller : ElementInfoControlerModify
 
     private void InvokeCCSSpaceFunctionClassification(bool fromWeb)
     {
-        var formCCSSpaceFunctionClassification = new FormCCSSpaceFunctionClassification(_uiApp, _elementBrowser.BidLibraryLocation, GlobalParameters.File_CCSSpaceFunctionClassification);
+        using var formCCSSpaceFunctionClassification = new FormCCSSpaceFunctionClassification(_uiApp, _elementBrowser.BidLibraryLocation, GlobalParameters.File_CCSSpaceFunctionClassification);
         formCCSSpaceFunctionClassification.FromWeb = fromWeb;
         if (formCCSSpaceFunctionClassification.ShowDialog() == System.Windows.Forms.DialogResult.OK && formCCSSpaceFunctionClassification.selectedRow != null)
         {
