@@ -138,15 +138,6 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                             }
 
                             subTransaction.Commit();
-
-                            if (!frm.Modal)
-                            {
-                                // this is for modeless collectTransaction - parameters were created in subtansaction and subtransanction has to be commited
-                                if (collectTransaction != null && collectTransaction.GetStatus() == TransactionStatus.Started)
-                                {
-                                    collectTransaction.Commit();
-                                }
-                            }
                             #endregion
 
 
@@ -189,6 +180,15 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                                     }
                                 }
                             }
+                            if (!frm.Modal)
+                            {
+                                // this is for modeless collectTransaction - parameters were created in subtansaction and subtransanction has to be commited
+                                if (collectTransaction != null && collectTransaction.GetStatus() == TransactionStatus.Started)
+                                {
+                                    collectTransaction.Commit();
+                                }
+                            }
+
                             #region additem
 
                             List<Element> rowElements = new List<Element>();
@@ -249,6 +249,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                                     collectTransaction.RollBack();
                                 }
                             }
+                            MessageBox.Show(ex.Message, ConfigAppDomain.GetComponentName(), MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
 
                         _elementBrowser.bidBrowser.dataGridView.SetAutoColumnWidths(null, 25, false);
@@ -385,15 +386,6 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                             }
 
                             subTransaction.Commit();
-
-                            if (!frm.Modal)
-                            {
-                                // this is for modeless collectTransaction - parameters were created in subtansaction and subtransanction has to be commited
-                                if (collectTransaction != null && collectTransaction.GetStatus() == TransactionStatus.Started)
-                                {
-                                    collectTransaction.Commit();
-                                }
-                            }
                             #endregion
 
 
@@ -438,6 +430,15 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                                     }
                                 }
                             }
+                            if (!frm.Modal)
+                            {
+                                // this is for modeless collectTransaction - parameters were created in subtansaction and subtransanction has to be commited
+                                if (collectTransaction != null && collectTransaction.GetStatus() == TransactionStatus.Started)
+                                {
+                                    collectTransaction.Commit();
+                                }
+                            }
+
                             #region additem
 
                             // update
@@ -822,15 +823,6 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                                         }
 
                                         subTransaction.Commit();
-
-                                        if (!frm.Modal)
-                                        {
-                                            // this is for modeless collectTransaction - parameters were created in subtansaction and subtransanction has to be commited
-                                            if (collectTransaction != null && collectTransaction.GetStatus() == TransactionStatus.Started)
-                                            {
-                                                collectTransaction.Commit();
-                                            }
-                                        }
                                         #endregion
 
 
@@ -871,6 +863,15 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                                                 }
                                             }
                                         }
+                                        if (!frm.Modal)
+                                        {
+                                            // this is for modeless collectTransaction - parameters were created in subtansaction and subtransanction has to be commited
+                                            if (collectTransaction != null && collectTransaction.GetStatus() == TransactionStatus.Started)
+                                            {
+                                                collectTransaction.Commit();
+                                            }
+                                        }
+
                                         #region additem
 
                                         // update
