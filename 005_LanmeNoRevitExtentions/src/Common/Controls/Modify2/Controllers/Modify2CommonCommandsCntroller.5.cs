@@ -131,7 +131,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                                                             try
                                                             {
                                                                 Transform trans = doc.LinkDocInst.GetTransform();
-                                                                copyPoint = trans.OfPoint(copyPoint);
+                                                                copyPoint = trans.OfPoint(pair.Value);
                                                                 fi = LanmeNo.ElementUtils.CreateElementUtils.CreateFamilyInstanceUtils.
                                                                     NewFamilyInstance(_uiApp.ActiveUIDocument.Document, copyPoint, selectedFamilySymbol, pair.Key, StructuralType.NonStructural);
                                                             }
@@ -440,6 +440,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                 FormShowRoomsData form = new FormShowRoomsData(WallCurvesDataSet.Tables["RoomCurves"], selectionIds, _uiApp, "MultipleSegmentDataCompact");
                 form.initTransaction4Modless = !_elementBrowser.FindForm().Modal;
                 form.ShowDialog();
+                form.Dispose();
             }
             if (WallCurvesDataSet.Tables.Contains("RoomCurves"))
                 WallCurvesDataSet.Tables.Remove("RoomCurves");
@@ -476,8 +477,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
             {
                 if (_elementBrowser.bidBrowser.dataGridView.SelectedRows.Count == 1 || _elementBrowser.bidBrowser.dataGridView.SelectedCells.Count == 1 || LanmeNo.Utilities.DgvUtils.IsSelectedCellsOnSameRow(_elementBrowser.bidBrowser.dataGridView.SelectedCells))
                 {
-                    foreach (DataGridViewRow row in _elementBrowser.bidBrowser.dataGridView.Rows)
+                    foreach (DataGridViewCell cell in _elementBrowser.bidBrowser.dataGridView.SelectedCells)
                     {
+                        DataGridViewRow row = cell.OwningRow;
                         if (!DocumentUtils.IsActiveUIDocument(uiApp, ((ElementInfoCS)row.Cells["ZALTEZAElementHid"].Value).Element.Document))
                             return false;
 
@@ -544,9 +546,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                     #region Calculate Areas
                     LanmeNo.Revit.Extentions.BID.ModifyElementsMenuItems.CalculateAreas calculateAreas = new LanmeNo.Revit.Extentions.BID.ModifyElementsMenuItems.CalculateAreas(_uiApp);
                     SubTransaction st = new SubTransaction(_document);
-                    st.Start();
-                    var output = calculateAreas.Calculate(selectedElements);
-                    st.RollBack();
+                    var output = CalculateInRolledBackSubTransaction(st, () => calculateAreas.Calculate(selectedElements));
 
                     #region Set Value to Parameter
                     if (output != null && output.Count > 0)
@@ -571,11 +571,24 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                     #endregion
                 }
             }
-            catch
-            { return; }
+            catch (Exception ex)
+            { MessageBox.Show(ex.Message, LanmeNo.Utilities.AppDomainUtils.ConfigAppDomain.GetComponentName(), MessageBoxButtons.OK, MessageBoxIcon.Error); return; }
             finally
             {
                 CommitModelessTransaction(false);
+            }
+        }
+
+        private static T CalculateInRolledBackSubTransaction<T>(SubTransaction st, Func<T> calculate)
+        {
+            st.Start();
+            try
+            {
+                return calculate();
+            }
+            finally
+            {
+                st.RollBack();
             }
         }
 
@@ -628,8 +641,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                     #endregion
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            { MessageBox.Show(ex.Message, LanmeNo.Utilities.AppDomainUtils.ConfigAppDomain.GetComponentName(), MessageBoxButtons.OK, MessageBoxIcon.Error); }
             finally
             {
                 CommitModelessTransaction(false);
