@@ -703,7 +703,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
         {
             List<Element> elements = _elementBrowser.GetSelectedElements();
             Family fam = null;
-            if (!CheckIfChangeTypeIsAvailable(elements, out fam))
+            if (!CheckIfChangeTypeIsAvailable(elements, out fam) || fam == null)
             {
                 return;
             }
