@@ -144,8 +144,13 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                if (Progress.IsShown)
+                {
+                    Progress.Hide();
+                }
+                MessageBox.Show(ex.Message);
             }
             finally
             {
