@@ -233,8 +233,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
 
                     _elementBrowser.RefreshDataLIGHT(markName, null, true, true);
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message, Localization.GetString("menuItemCalculateElevations"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 finally
                 {
@@ -422,8 +423,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                     _elementBrowser.RefreshDataLIGHT(markName, null, true, true);
 
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message, Localization.GetString("menuItemSetFramingLocationMark"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 finally
                 {
@@ -518,8 +520,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
 
 
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message, Localization.GetString("menuItemCalculateCoordinates"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 finally
                 {
@@ -576,6 +579,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
 
             browserForm.SetFormCaption(Localization.GetString("menuItemReplaceWindow"));
             browserForm.ShowDialog();
+            browserForm.Dispose();
+            form.Dispose();
         }
 
         public bool SetReplaceWindowVisible(List<Autodesk.Revit.DB.Element> selectedElements, UIApplication uiApp)
@@ -589,7 +594,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                     return false;
             }
 
-            if ((selectedElements[0].Category.Id.IntOrLong() == (int)BuiltInCategory.OST_Windows))
+            if (selectedElements.Count > 0 && selectedElements.All(x => x != null && x.Category != null && x.Category.Id.IntOrLong() == (int)BuiltInCategory.OST_Windows))
             {
                 List<long> selectedElementIds = GeneralUtils.GetElementIds(selectedElements);
                 if (SelectionUtils.isAtLeastOneSkylightAndOneWindow(selectedElementIds, _uiApp) == true)
@@ -781,7 +786,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                     bool isCategoryAccepted = false;
                     foreach (var kv in categories)
                     {
-                        if (kv.Key == element.Category.Id.IntOrLong())
+                        if (element.Category != null && kv.Key == element.Category.Id.IntOrLong())
                         {
                             isCategoryAccepted = true;
                             break;
