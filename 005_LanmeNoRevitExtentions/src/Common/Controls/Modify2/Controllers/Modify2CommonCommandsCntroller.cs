@@ -127,15 +127,24 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                 {
                     if (!rollBack)
                     {
-                        _transaction.Commit();
+                        TransactionStatus status = _transaction.Commit();
+                        if (status == TransactionStatus.RolledBack || status == TransactionStatus.Error)
+                        {
+                            MessageBox.Show("The changes could not be committed and were rolled back.", LanmeNo.Utilities.AppDomainUtils.ConfigAppDomain.GetComponentName(), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        }
                     }
                     else
                     {
                         _transaction.RollBack();
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    if (_transaction != null && _transaction.IsValidObject && _transaction.GetStatus() == TransactionStatus.Started)
+                    {
+                        _transaction.RollBack();
+                    }
+                    MessageBox.Show(ex.Message, LanmeNo.Utilities.AppDomainUtils.ConfigAppDomain.GetComponentName(), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
         }
