@@ -73,7 +73,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyMod
                     return;
                 }
                 var dataView = _comboBoxSavedConfiguration.SelectedItem as DataRowView;
-                if (dataView != null && dataView["Value"] is DBNull)
+                if (dataView == null || dataView["Value"] is DBNull)
                 {
                     SaveFileAs();
                     return;
@@ -92,7 +92,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyMod
                 SerializeSortFilterController(_comboBoxSavedConfiguration.SelectedValue.ToString());
             }
             catch (Exception ExceptionInst)
-            { }
+            {
+                MessageBoxUtilities.ShowText(ExceptionInst.Message, MessageBoxIcon.Error);
+            }
         }
         public override void RenameClick()
         {
@@ -144,7 +146,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyMod
                 }
             }
             catch (Exception ExceptionInst)
-            { }
+            {
+                _comboBoxSavedConfiguration.SelectedIndexChanged -= new EventHandler(comboBoxSavedConfiguration_SelectedIndexChanged);
+                _comboBoxSavedConfiguration.SelectedIndexChanged += new EventHandler(comboBoxSavedConfiguration_SelectedIndexChanged);
+                MessageBoxUtilities.ShowText(ExceptionInst.Message, MessageBoxIcon.Error);
+            }
         }
         public override void DeleteClick()
         {
@@ -171,7 +177,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyMod
                 CloseDataRefresh();
             }
             catch (Exception ExceptionInst)
-            { }
+            {
+                MessageBoxUtilities.ShowText(ExceptionInst.Message, MessageBoxIcon.Error);
+            }
         }
     }
 }
