@@ -15,6 +15,7 @@ using LanmeNo.Utilities;
 using LanmeNo.Revit.Extentions.BID.Controllers;
 using Ac.Mui;
 using LanmeNo.Revit.Extentions.Utilities;
+using System.Runtime.InteropServices;
 
 namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyModlessFormControls
 {
@@ -32,6 +33,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyMod
                 _tasks.Enqueue(task);
             }
         }
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr handle);
         public Action<MODIFY2_TEST> BeforeShowModal;
         public MODIFY2_TEST modifyFormBimTreeModless;
         public bool enableMultipleCategories;
@@ -372,7 +375,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyMod
             }
             if (this.BeforeShowModal != null)
                 this.BeforeShowModal(modifyFormBimTreeModless);
-            System.Drawing.Icon ResponderIcono = System.Drawing.Icon.FromHandle(new MainWindowIconProvider().Convert(null, null, null, null) as BitmapImage != null ? (new MainWindowIconProvider().Convert(null, null, null, null) as BitmapImage).ConvertBitmapImageToBitmap16().GetHicon() : new Bitmap(1,1).GetHicon());
+            Bitmap iconBitmap = new MainWindowIconProvider().Convert(null, null, null, null) as BitmapImage != null ? (new MainWindowIconProvider().Convert(null, null, null, null) as BitmapImage).ConvertBitmapImageToBitmap16() : new Bitmap(1,1);
+            System.Drawing.Icon ResponderIcono = System.Drawing.Icon.FromHandle(iconBitmap.GetHicon());
+            iconBitmap.Dispose();
             modifyFormBimTreeModless.Icon = ResponderIcono;
 
             RegisterUpdaterForModifyManyModlessForm();
@@ -383,10 +388,12 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyMod
                     return Result.Succeeded;
                 }
             }
-            catch { }
+            catch { return Result.Failed; }
             finally
             {
                 ModifyModlessTriger.UnregisterUpdater(uiApp.ActiveAddInId);
+                modifyFormBimTreeModless.Dispose();
+                DestroyIcon(ResponderIcono.Handle);
             }
             return Result.Cancelled;
            
