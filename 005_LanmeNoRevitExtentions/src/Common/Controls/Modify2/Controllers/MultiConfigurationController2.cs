@@ -549,6 +549,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
             {
                 configurationNEw = form.ReturnValue;
             }
+            form.Dispose();
 
 
             if (!FileNameUtils.IsFileNameValid(configurationNEw, true))
@@ -855,6 +856,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                 {
                     configurationNEw = form.ReturnValue;
                 }
+                form.Dispose();
 
 
                 if (!FileNameUtils.IsFileNameValid(configurationNEw, true))
