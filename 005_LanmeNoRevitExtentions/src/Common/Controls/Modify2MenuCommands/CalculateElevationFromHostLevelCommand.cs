@@ -100,6 +100,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
             if (pg == null) pg = GroupTypeId.Data;
             if (categories != null && categories.Count > 0)
             {
+                var switched = false;
                 try
             {
                     if (File.Exists(fullFileName))
@@ -110,6 +111,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
                     categories.ForEach(x => { elementsCategories.Insert(x); });
 
                     doc.Application.SharedParametersFilename = fullFileName;
+                    switched = true;
                     var defFile = doc.Application.OpenSharedParameterFile();
                     if (defFile != null)
                     {
@@ -138,6 +140,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
                 }}
                 catch
                 {
+                    if (switched) doc.Application.SharedParametersFilename = oriShared;
                 }
             }
         }
