@@ -107,7 +107,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
                     foreach (DataGridViewRow cell in DgvUtils.GetSelectedRows(dg))
                     {
                         oElement = BidDataUtils.GetElementFromDataGridRow(cell, doc, true,"");
-                        if (oElement.Category != null)
+                        if (oElement != null && oElement.Category != null)
                         {
                             if (category == null)
                             {
