@@ -21,7 +21,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
                     elements = new List<Element>();
                     parameterName = dg.Columns[dg.SelectedCells[0].ColumnIndex].Name;
                     elm = CollectorUtils.GetElement(doc, (long)(int)dg.Rows[dg.SelectedCells[0].RowIndex].Cells["Id"].Value);
-                    if (elm.Category != null) category = elm.Category;
+                    if (elm != null && elm.Category != null) category = elm.Category;
                     if (elm != null)
                     {
                         Parameter par = ParameterUtilsAc.GetParameter(elm, parameterName);
@@ -77,7 +77,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
                     foreach (var row in DgvUtils.GetSelectedRows(dg))
                     {
                         elm = CollectorUtils.GetElement(doc, (long)(int)row.Cells["Id"].Value);
-                        if (elm.Category != null)
+                        if (elm != null && elm.Category != null)
                         {
                             if (category == null) category = elm.Category;
                             else if (category.Id != elm.Category.Id)
