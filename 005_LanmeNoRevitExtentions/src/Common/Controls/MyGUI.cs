@@ -21,23 +21,23 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             Screen currentScreen = Screen.FromPoint(Control.MousePosition);
 
             // Проверяем, находится ли форма в пределах экрана по горизонтали
-            if (newPosition.X < 0)
+            if (newPosition.X < currentScreen.WorkingArea.Left)
             {
-                newPosition = new Point(0, newPosition.Y);
+                newPosition = new Point(currentScreen.WorkingArea.Left, newPosition.Y);
             }
-            else if (newPosition.X + form.Width > currentScreen.WorkingArea.Width)
+            else if (newPosition.X + form.Width > currentScreen.WorkingArea.Right)
             {
-                newPosition = new Point(currentScreen.WorkingArea.Width - form.Width, newPosition.Y);
+                newPosition = new Point(currentScreen.WorkingArea.Right - form.Width, newPosition.Y);
             }
 
             // Проверяем, находится ли форма в пределах экрана по вертикали
-            if (newPosition.Y < 0)
+            if (newPosition.Y < currentScreen.WorkingArea.Top)
             {
-                newPosition = new Point(newPosition.X, 0);
+                newPosition = new Point(newPosition.X, currentScreen.WorkingArea.Top);
             }
-            else if (newPosition.Y + form.Height > currentScreen.WorkingArea.Height)
+            else if (newPosition.Y + form.Height > currentScreen.WorkingArea.Bottom)
             {
-                newPosition = new Point(newPosition.X, currentScreen.WorkingArea.Height - form.Height);
+                newPosition = new Point(newPosition.X, currentScreen.WorkingArea.Bottom - form.Height);
             }
 
             form.Location = newPosition;
@@ -94,7 +94,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             string t = tb.Text;
             if (tb.BackColor != SD.Color.Red & tb.BackColor != SD.Color.LightCoral & tb.BackColor != SD.Color.Yellow)
                 lastBgColors[tb.Parent.Name + " : " + tb.Name] = tb.BackColor;
-            lastBgColor = lastBgColors[tb.Parent.Name + " : " + tb.Name];
+            if (!lastBgColors.TryGetValue(tb.Parent.Name + " : " + tb.Name, out lastBgColor))
+                lastBgColor = bcolor;
             if (!MyUnit.CheckStringForFractions(t))
             {
                 if (raiseError == TriState.UseDefault | raiseError == TriState.True)
@@ -132,7 +133,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             t = t.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
             if (tb.BackColor != SD.Color.Red & tb.BackColor != SD.Color.LightCoral & tb.BackColor != SD.Color.Yellow)
                 lastBgColors[tb.Parent.Name + " : " + tb.Name] = tb.BackColor;
-            lastBgColor = lastBgColors[tb.Parent.Name + " : " + tb.Name];
+            if (!lastBgColors.TryGetValue(tb.Parent.Name + " : " + tb.Name, out lastBgColor))
+                lastBgColor = bcolor;
 
             if (Information.IsNumeric(t) == false)
             {
@@ -223,6 +225,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 }
                 col.Width = Convert.ToInt32(width + 3);
             }
+            g.Dispose();
         }
     }
 }
