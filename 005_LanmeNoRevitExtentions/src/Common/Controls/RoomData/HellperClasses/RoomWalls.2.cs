@@ -354,10 +354,10 @@ public partial class RoomWalls
          if (d1PC < hostedObjectWidth
              && d2PC < hostedObjectWidth)
          {
-            var distaceFromStartW1PC = p1.DistanceTo(w1PC);
-            var distaceFromStartW2PC = p1.DistanceTo(w1PC);
+            var distaceFromStartW1PC = WallPHStart.DistanceTo(w1PC);
+            var distaceFromStartW2PC = WallPHStart.DistanceTo(w2PC);
             Line lineWithHosted = null;
-            if (Math.Abs(distaceFromStartW1PC - distaceFromStartW2PC) < .001)
+            if (distaceFromStartW1PC < distaceFromStartW2PC)
             {
                lineWithHosted = LineUtils.NewLineBound(w1, w2) as Line;
             }
