@@ -207,6 +207,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
             }
             catch
             {
+                Width = 0;
+                Height = 0;
             }
         }
         /// <summary>
@@ -391,6 +393,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
             }
             catch
             {
+                Width = 0;
+                Height = 0;
             }
         }
         public static void GetCurtainWalls(UIApplication oApplication, DataTable oDataTable, Document linkedDocument = null)
@@ -420,9 +424,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
 
                             if (oDataTable.Columns.Contains("Location"))
                             {
-                                Line oLine = (oWall.Location as LocationCurve).Curve as Line;
+                                Curve oLine = (oWall.Location as LocationCurve).Curve;
 
-                                XYZ pt = (CurveUtils.GetEndPoint(oLine, 0) + CurveUtils.GetEndPoint(oLine, 1)) / 2;
+                                XYZ pt = oLine.Evaluate(0.5, true);
 
                                 dr["LocationPointX"] = pt.X;
                                 dr["LocationPointY"] = pt.Y;
