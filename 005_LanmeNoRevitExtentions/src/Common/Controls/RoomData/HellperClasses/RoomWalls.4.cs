@@ -224,7 +224,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
 
                 var drView = new DataView(dtRoomsWalls, sFilter, "", DataViewRowState.CurrentRows);
 
-                if (drView.Count == 1 && drView[0]["CurveType"] == (object)"Autodesk.Revit.DB.Line")
+                if (drView.Count == 1 && (drView[0]["CurveType"] as string) == "Autodesk.Revit.DB.Line")
                 {
                     dr["WallId"] = drView[0]["WallId"];
                     dr["WallElement"] = drView[0]["WallElement"];
@@ -259,6 +259,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
             DataView dtvDoors = new DataView(dtRoomsWalls, "BoundarySegmentElementTypeName='Autodesk.Revit.DB.FamilyInstance' ", "zaltezaId", DataViewRowState.CurrentRows);
             foreach (DataRow drWall in dtvDoors.ToTable(true, new string[] { "WallId", "RoomId" }).Rows)
             {
+                if (drWall["WallId"] == DBNull.Value)
+                    continue;
                 DataView drvDoors = new DataView(dtRoomsWalls, "WallId=" + drWall["WallId"].ToString() + " AND RoomId=" + drWall["RoomId"].ToString()
                     , "zaltezaId", DataViewRowState.CurrentRows);
                 if (drvDoors.Count > 0)
