@@ -72,7 +72,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
                                         }
                                         if (oRoom != null)
                                         {
-                                            if (oRoom.Id.IntOrLong() != int.Parse(dr["RoomId"].ToString()) && dFound.GetRoomAtPoint(EmptyPoint).Id.IntOrLong() != int.Parse(dr["RoomId"].ToString()))
+                                            if (oRoom.Id.IntOrLong() != int.Parse(dr["RoomId"].ToString()) && dFound.GetRoomAtPoint(EmptyPoint)?.Id.IntOrLong() != int.Parse(dr["RoomId"].ToString()))
                                             {
                                                 return false;
                                             }
@@ -96,7 +96,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
                                     }
                                     if (oRoom != null)
                                     {
-                                        if (oRoom.Id.IntOrLong() != int.Parse(dr["RoomId"].ToString()) && dFound.GetRoomAtPoint(EmptyPoint).Id.IntOrLong() != int.Parse(dr["RoomId"].ToString()))
+                                        if (oRoom.Id.IntOrLong() != int.Parse(dr["RoomId"].ToString()) && dFound.GetRoomAtPoint(EmptyPoint)?.Id.IntOrLong() != int.Parse(dr["RoomId"].ToString()))
                                         {
                                             return false;
                                         }
