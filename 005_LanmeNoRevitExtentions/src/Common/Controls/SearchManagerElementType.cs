@@ -55,7 +55,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                         if (element != null && element is ElementType)
                         {
                             ElementType elementType = element as ElementType;
-                            if (CompareType(SearchSettings.SearchText, elementType.Name, false, SearchSettings.SearchCondition)) 
+                            if (CompareType(SearchSettings.SearchText, elementType.FamilyName, false, SearchSettings.SearchCondition)) 
                             {
                                 FoundFamilies.Add(id);
                                 continue;
