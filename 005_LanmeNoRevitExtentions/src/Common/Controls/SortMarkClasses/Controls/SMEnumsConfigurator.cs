@@ -142,6 +142,6 @@ internal partial class SMEnumsConfigurator : global::System.Windows.Forms.UserCo
         LabelEnums.Text = Localization.GetString(key: "SMEnumsConfigurator_LabelEnums");
         LabelEnumMarks.Text = Localization.GetString(key: "SMEnumsConfigurator_LabelEnumMarks");
         DataGridViewTextBoxColumnEnumName.HeaderText = Localization.GetString(key:"SMEnumsConfigurator_DataGridViewTextBoxColumnEnumName");
-        DataGridViewTextBoxColumnEnumName.HeaderText = Localization.GetString(key:"SMEnumsConfigurator_DataGridViewTextBoxColumnEnumName");
+        DataGridViewTextBoxColumnEnumMark.HeaderText = Localization.GetString(key:"SMEnumsConfigurator_DataGridViewTextBoxColumnEnumMark");
     }
 }
