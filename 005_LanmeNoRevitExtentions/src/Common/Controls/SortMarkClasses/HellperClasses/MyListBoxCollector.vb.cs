@@ -249,7 +249,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses.HellperClasse
             // The i-th selected item moves up only when index - i > 0, meaning it is not already
             // packed against the top behind the i items selected before it. For example, with
             // selections at 0 and 2, the item at 0 stays and the one at 2 moves to 1.
-            for (int i = 0; i <= ListBoxSelectedItems.SelectedItems.Count - 1; i++)
+            int selectedCount = ListBoxSelectedItems.SelectedItems.Count;
+            for (int i = 0; i <= selectedCount - 1; i++)
             {
                 MyListBoxItem itemToMove = itemsToMove[i];
                 int index = ListBoxSelectedItems.Items.IndexOf(itemToMove);
