@@ -28,7 +28,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses
         /// </summary>
         public static string GetTextParameter(Document doc, Category category,ref string internalName, string sharedParameterGroup = "SortMark",string formCaption=null,int formWidth=0 , string msg = "" )
         {
-            sharedParameterGroup = ConfigAppDomain.GetComponentName();
+            if (string.IsNullOrWhiteSpace(sharedParameterGroup)) sharedParameterGroup = ConfigAppDomain.GetComponentName();
             var allParameters = GetAllVisibleInstanceParameters(doc, category, SpecTypeId.String.Text);
             DataTable dtParameters = PrepareDataTable(allParameters);
             string caption = Ac.Mui.Localization.GetString("SelectParameterForm");
@@ -208,7 +208,14 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses
         {
             if (parameterType == null) parameterType = SpecTypeId.String.Text;
             if (string.IsNullOrWhiteSpace(sharedParameterGroup)) sharedParameterGroup = ConfigAppDomain.GetComponentName();
-            var allParameters = GetAllVisibleInstanceParameters(doc, categorys);
+            var allParameters = new Dictionary<string, ParameterInfo>();
+            foreach (var category in categorys)
+            {
+                foreach (var pair in GetAllVisibleInstanceParameters(doc, category, parameterType))
+                {
+                    if (!allParameters.ContainsKey(pair.Key)) allParameters.Add(pair.Key, pair.Value);
+                }
+            }
             DataTable dtParameters = PrepareDataTable(allParameters);
             string caption = Ac.Mui.Localization.GetString("SelectParameterForm");
             string columnNameHeader = Ac.Mui.Localization.GetString("globalCaptionParameterName") + " [" + LabelUtils.GetLabelForSpec(parameterType) + "]";
@@ -874,7 +881,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses
             string formCaption = null, int formWidth = 0,int formHeight = 0, string msg = "")
         {
             byConfigParam = false;
-            sharedParameterGroup = ConfigAppDomain.GetComponentName();
+            if (string.IsNullOrWhiteSpace(sharedParameterGroup)) sharedParameterGroup = ConfigAppDomain.GetComponentName();
             var allParameters = GetAllVisibleInstanceParameters(doc,category, parameterType);
             DataTable dtParameters = PrepareDataTableForSortMark(allParameters);
             if (fromConfigExist)
@@ -925,7 +932,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses
                         }
                         if (parameter == Ac.Mui.Localization.GetString("globalCaptionCreateNewSharedParameterItem"))
                         {
-                            return CreateSharedParameterUi(doc, category,parameterType, sharedParameterGroup);
+                            parameter = CreateSharedParameterUi(doc, category,parameterType, sharedParameterGroup);
                         }
                         if (allParameters.ContainsKey(parameter) && allParameters[parameter].BuiltinParam != BuiltInParameter.INVALID)
                         {
