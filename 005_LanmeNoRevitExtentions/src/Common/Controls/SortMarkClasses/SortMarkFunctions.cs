@@ -81,7 +81,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses
 
             config.SetData(docCont);
 
-            FormSortMark form = new FormSortMark(docCont, allParameters, ref config, isAll: sortElements.Count == elements.Count, elementsCount: sortElements.Count, category: category);
+            using FormSortMark form = new FormSortMark(docCont, allParameters, ref config, isAll: sortElements.Count == elements.Count, elementsCount: sortElements.Count, category: category);
             form.SetFormLocationByMouse = setFormLocationByMouse;
             form.NumberingType = config.NumberingType;
             form.PredefinedParameters = config.PredefinedParameters;
