@@ -121,7 +121,7 @@ public class FormSDConfig : Form
 
     private void SetMultiLanguage()
     {
-        this.Name = Ac.Mui.Localization.GetString("FormSDConfig");
+        this.Text = Ac.Mui.Localization.GetString("FormSDConfig");
 
         this.GroupBoxConfiguration.Text = Ac.Mui.Localization.GetString("FormSDConfig_GroupConfiguration");
         this.GroupBoxSelection.Text = Ac.Mui.Localization.GetString("FormSDConfig_GroupSelection");
