@@ -318,6 +318,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.SwingDirection
 
             if (elements.Count == 0)
             {
+                FormProgressThread.Finish();
                 Interaction.MsgBox("Elements not found.", MsgBoxStyle.ApplicationModal, null);
                 return false;
             }
@@ -389,6 +390,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.SwingDirection
             catch
             {
                 TransactionUtilities.RollBack(tran);
+                FormProgressThread.Finish();
+                return false;
             }
 
             FormProgressThread.Finish();
