@@ -160,6 +160,7 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
                 Ac.Mui.Localization.SetControlsText(this);
                 // F1 on the dialog opens the application help through OpenHelp.
                 this.HelpRequested += new HelpEventHandler(OpenHelp);
+                this.Disposed += (s, ev) => { if (separatorFont != null) { separatorFont.Dispose(); separatorFont = null; } };
             }
         }
 
@@ -501,11 +502,14 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
         /// <exclude/>
         public void PostAdjustView()
         {
-            // Rebuilds with no document and reassigns the source without the extra columns, the
-            // hidden-column setup or the Calculate_Array_Distance flip that BindData applies, then
-            // restyles.
-            _data = ParameterSet.ToDataTable(null);
-            dgData.DataSource = _data;
+            // Rebinds through BindData, so the extra columns and the hidden-column setup are
+            // applied, then restyles. The bound set already holds the shown
+            // Calculate_Array_Distance, so it is inverted first for the BindData flip to restore it.
+            RuleParameter _parameter = ParameterSet.GetRuleParameter("Calculate_Array_Distance");
+            bool _value = false;
+            if (_parameter != null && bool.TryParse(_parameter.ValueString, out _value))
+                _parameter.ValueString = (!_value).ToString();
+            BindData(ParameterSet);
             InitalizeGridLook();
         }
 
@@ -628,7 +632,11 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
                             style.SelectionBackColor = Color.LightGray;
                             style.SelectionForeColor = Color.Black;
 
-                            style.Font = new Font(this.dgData.Font, FontStyle.Bold);
+                            if (separatorFont == null)
+                            {
+                                separatorFont = new Font(this.dgData.Font, FontStyle.Bold);
+                            }
+                            style.Font = separatorFont;
 
                             dgData.Rows[i].DefaultCellStyle = style;
                             // The string True overrides any button code and tells CellPainting to
@@ -1119,6 +1127,11 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
 
         string format = "{0:0.##}";
 
+        /// <summary>
+        /// Bold font shared by all separator rows; released when the form is disposed.
+        /// </summary>
+        private Font separatorFont;
+
         private void buttonLock_Click(object sender, EventArgs e)
         {
             try
@@ -1259,7 +1272,8 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
                             // Only DataSet sources open the selection dialog, which edits the
                             // dataset by reference and lists rows of the named table with the
                             // FamilyTypeName column under a Material header.
-                            AG.SelectForm _selectForm = new AG.SelectForm(ref _parameter.DataSource.DataSet, _parameter.DataSource.DataTableName, LanmeNo.Revit.Extentions.Common.Serializations.RuleParameters.RuleParameterSet.Selected_TableName);
+                            using (AG.SelectForm _selectForm = new AG.SelectForm(ref _parameter.DataSource.DataSet, _parameter.DataSource.DataTableName, LanmeNo.Revit.Extentions.Common.Serializations.RuleParameters.RuleParameterSet.Selected_TableName))
+                            {
 
                             _selectForm.VisibleColumns = new string[]{"FamilyTypeName"};
                             _selectForm.VisibleColumnsHeaders = new string[]{"Material"};
@@ -1282,6 +1296,7 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
 
                                 _parameter.ValueString = _parameter.DataSource.ValueStrings_ToString();
                                 this.dgData.CurrentCell.OwningRow.Cells["Value"].Value = _parameter.ValueString;
+                            }
                             }
 
                         }
