@@ -119,6 +119,7 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
                 this._parameterSet.Resource.Value = form.ListViewImages.SelectedItems[0].ImageKey;
                 this.pictureBoxGroupImage.Image = form.GetImage();
             }
+            form.Dispose();
         }
 
         /// <summary>
@@ -234,7 +235,9 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
                         {
                             System.Drawing.Size size = _parameterSet.GetSize();
                             Bitmap image = (System.Drawing.Bitmap)elementType.GetPreviewImage(size);
+                            System.Drawing.Image oldImage = this.pictureBoxVisualization.Image;
                             this.pictureBoxVisualization.Image = image;
+                            oldImage?.Dispose();
                         }
                     }
                 }
