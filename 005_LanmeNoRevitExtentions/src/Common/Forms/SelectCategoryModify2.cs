@@ -120,6 +120,7 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
             if (_multiSelect)
             {
                 this.dataGrid.MultiSelect = true;
+                this.Text = Localization.GetString("SelectCategoryForm");
             }
         }
         /// <summary>
@@ -135,6 +136,7 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
             if (_multiSelect)
             {
                 this.dataGrid.MultiSelect = true;
+                this.Text = Localization.GetString("SelectCategoryForm");
             }
            
         }
@@ -343,6 +345,10 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
             {
                 this._categoryElements = new List<ElementInfoCS>();
             }
+            else
+            {
+                this._categoryElements.Clear();
+            }
             if (_dbDocument != null)
             {
                 _allDocuments = DocumentUtils.GetAllDocuments(_dbDocument);
@@ -365,7 +371,7 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
                             foreach (Element elem in unsortedOpenings)
                             {
                                 ElementInfoCS el = new ElementInfoCS(elem, true);
-                                if (_uiApp.ActiveUIDocument.Document.PathName != doc.PathName)
+                                if ((_uiApp != null ? _uiApp.ActiveUIDocument.Document : _dbDocument).PathName != doc.PathName)
                                 {
                                     el.ReadOnly = true;
                                 }
@@ -383,6 +389,10 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
             if (this._categoryElements == null)
             {
                 this._categoryElements = new List<ElementInfoCS>();
+            }
+            else
+            {
+                this._categoryElements.Clear();
             }
            
             if (_selectedCategories != null)
