@@ -163,6 +163,14 @@ namespace LanmeNo.Revit.Extentions.Common.FormulaCalculator
                             double value = 0;
                             if (normativeDataItem.Source == NormativeDataItemSource.Element || normativeDataItem.Source == NormativeDataItemSource.Project)
                             {
+                                var parameter = GetParameter(normativeDataItem, element);
+                                if (parameter == null || parameter.StorageType != StorageType.Double)
+                                {
+                                    //required parameter not available - skip element
+                                    data = null;
+                                    break;
+                                }
+
                                 var itemValueAPI = GetParameterValue(normativeDataItem, element);
 
                                 value = MyUnit.CovertFromAPI(normativeDataItem.CalculationDisplayUnitType, itemValueAPI);
@@ -175,6 +183,11 @@ namespace LanmeNo.Revit.Extentions.Common.FormulaCalculator
                             dataSingle.Add(value);
 
                             data.Add(dataSingle);
+                        }
+
+                        if (data == null)
+                        {
+                            continue;
                         }
 
                         CalculateValue.CalculateValue calculateValue = new CalculateValue.CalculateValue(normativeDataItemNames, data, StorageType.Double);
@@ -382,6 +395,8 @@ namespace LanmeNo.Revit.Extentions.Common.FormulaCalculator
                 }
             }
 
+            templateFormulaData = templateFormulaData.Clone(true);
+
             if (foundFormulaData.Count > 0)
             {
                 ResetTemplateFormulaData(ref templateFormulaData, foundFormulaData);
@@ -497,6 +512,8 @@ namespace LanmeNo.Revit.Extentions.Common.FormulaCalculator
 
                 SetGridCellsColors(dataGridView);
             }
+
+            form.Dispose();
         }
 
         private void ResetTemplateFormulaData(ref FormulaData templateFormulaData, List<FormulaData> foundFormulaData)
