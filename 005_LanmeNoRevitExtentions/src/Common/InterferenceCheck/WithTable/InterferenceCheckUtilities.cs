@@ -340,9 +340,10 @@ public class InterferenceCheckUtilities
 	{
 		if (_elementIntersectionDictionary != null && _elementIntersectionDictionary.Count > 0 && _uiApp != null)
 		{
+			using Transaction transaction = createTransaction ? new Transaction(_uiApp.ActiveUIDocument.Document) : null;
 			if (createTransaction)
 			{
-				new Transaction(_uiApp.ActiveUIDocument.Document).Start(Localization.GetString("commandInterferenceCheck"));
+				transaction.Start(Localization.GetString("commandInterferenceCheck"));
 			}
 			modifyForm = new MODIFY2_TEST();
 			int num = 0;
@@ -382,6 +383,10 @@ public class InterferenceCheckUtilities
 				modifyForm.FormMultiConfigurationController = modless_MulticonfigurationController;
 			}
 			modifyForm.ShowDialog(_uiApp, _elementIntersectionDictionary, elementSpaceDictionary, InterferenceRunManager, "InterferenceCheck_SelectedParameters.xml", ElementRelations, AditionalInfo);
+			if (transaction != null && transaction.GetStatus() == TransactionStatus.Started)
+			{
+				transaction.Commit();
+			}
 			CanShowForm = true;
 		}
 		else
