@@ -266,7 +266,7 @@ namespace LanmeNo.Revit.Extentions.Common.InterferenceCheck.WithTable
         {
             try
             {
-                if (this._elementBrowser.bidBrowser.ElementsDictionary != null && this._elementBrowser.bidBrowser.ElementsDictionary.Count > 0)
+                if (this._elementBrowser.bidBrowser.ElementsDictionary != null)
                 {
                     List<Autodesk.Revit.DB.Element> allAvailableElements = new List<Autodesk.Revit.DB.Element>(this._elementBrowser.bidBrowser.ElementsDictionary.Count);
 
@@ -603,7 +603,15 @@ namespace LanmeNo.Revit.Extentions.Common.InterferenceCheck.WithTable
                 {
                     if (keyValue.Key != null && keyValue.Value != null && keyValue.Value != null)
                     {
-                        this._elementBrowser.bidBrowser.ElementsDictionary.Add(keyValue.Key, keyValue.Value);
+                        if (this._elementBrowser.bidBrowser.ElementsDictionary.ContainsKey(keyValue.Key))
+                        {
+                            var existing = this._elementBrowser.bidBrowser.ElementsDictionary[keyValue.Key] ?? new List<Autodesk.Revit.DB.Element>();
+                            this._elementBrowser.bidBrowser.ElementsDictionary[keyValue.Key] = existing.Union(keyValue.Value).ToList();
+                        }
+                        else
+                        {
+                            this._elementBrowser.bidBrowser.ElementsDictionary.Add(keyValue.Key, keyValue.Value);
+                        }
                     }
                 }
             }
