@@ -28,7 +28,7 @@ namespace LanmeNo.Revit.Extentions.Common.InterferenceCheck.WithTable
 
                     }
 
-                    if (!string.IsNullOrEmpty(this._comboBoxSavedConfiguration.SelectedValue.ToString()))
+                    if (!string.IsNullOrEmpty(Convert.ToString(this._comboBoxSavedConfiguration.SelectedValue)))
                     {
                         this.OpenConfiguration1(this._comboBoxSavedConfiguration.SelectedValue.ToString());
                     }
@@ -46,8 +46,9 @@ namespace LanmeNo.Revit.Extentions.Common.InterferenceCheck.WithTable
                     this.SetConfigurationControls();
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                MessageBoxUtilities.ShowText(ex.Message, MessageBoxIcon.Error);
             }
         }
 
