@@ -183,7 +183,8 @@ public class SprinklerInterferenceRun:IInterferenceRun
                                 if (solid != null)
                                 {
                                     var intersectsSolidFilter = new ElementIntersectsSolidFilter(solid);
-                                    var filteredList = filteredElementCollector.WherePasses
+                                    var filteredList = new FilteredElementCollector(instance.Document, searchElements)
+                                        .Excluding(hostElementIDs).WherePasses
                                     (intersectsSolidFilter).ToElements();
                                     if (filteredList != null && filteredList.Count > 0)
                                     {
