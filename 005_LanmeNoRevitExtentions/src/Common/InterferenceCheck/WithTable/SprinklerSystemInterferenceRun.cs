@@ -190,7 +190,8 @@ public class SprinklerSystemInterferenceRun:IInterferenceRun
                                 if (solid != null)
                                 {
                                     var intersectsSolidFilter = new ElementIntersectsSolidFilter(solid);
-                                    var filteredList = filteredElementCollector.WherePasses
+                                    var filteredList = new FilteredElementCollector(element.Document, searchElements)
+                                        .Excluding(hostElementIDs).WherePasses
                                     (intersectsSolidFilter).ToElements();
                                     if (filteredList != null && filteredList.Count > 0)
                                     {
