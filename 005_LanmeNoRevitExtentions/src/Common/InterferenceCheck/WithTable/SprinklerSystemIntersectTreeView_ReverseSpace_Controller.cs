@@ -218,7 +218,7 @@ class SprinklerSystemIntersectTreeView_ReverseSpace_Controller : ITreeViewContro
                             SpatialElement sp = bidBrowser.GetSpatialElementFromReletions(uid);
                             if (sp != null)
                             {
-                                value = sp.Name;
+                                value = field.EndsWith("Number") ? sp.Number : sp.Name;
                             }
                         }
                     }
@@ -289,7 +289,7 @@ class SprinklerSystemIntersectTreeView_ReverseSpace_Controller : ITreeViewContro
                         SpatialElement sp = bidBrowser.GetSpatialElement(spatialID);
                         if (sp != null)
                         {
-                            value = sp.Name;
+                            value = field.EndsWith("Number") ? sp.Number : sp.Name;
                         }
                     }
                     TreeNode node = null;
