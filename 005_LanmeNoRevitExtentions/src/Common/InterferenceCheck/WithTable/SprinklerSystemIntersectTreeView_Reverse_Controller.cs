@@ -51,7 +51,7 @@ namespace LanmeNo.Revit.Extentions.Common.InterferenceCheck.WithTable
                             TreeNode subNode = null;
                             TreeViewTag nodeTag = null;
                             var instanceinfo = dr["ZALTEZAElementHid"] as ElementInfoCS;
-                            if (instanceinfo != null)
+                            if (instanceinfo != null && instanceinfo.Element != null)
                             {
                                 string catname = "";
                                 string famName = "";
