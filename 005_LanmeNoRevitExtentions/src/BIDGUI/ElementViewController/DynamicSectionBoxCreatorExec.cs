@@ -692,6 +692,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
             catch { }
             finally
             {
+                _docHolder.CommitSubTransaction(true);
                 if (FormDialogType == Global.FormDialogType.Modeless)
                 {
                     _docHolder.CommitTransaction(true);
@@ -773,6 +774,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
             catch { }
             finally
             {
+                _docHolder.CommitSubTransaction(true);
                 if (FormDialogType == Global.FormDialogType.Modeless)
                 {
                     _docHolder.CommitTransaction(true);
@@ -841,6 +843,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
             }
             finally
             {
+                _docHolder.CommitSubTransaction(true);
                 if (FormDialogType == Global.FormDialogType.Modeless)
                 {
                     _docHolder.CommitTransaction(true);
