@@ -891,6 +891,8 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
             catch { }
             finally
             {
+                _docHolder.CommitSubTransaction(true);
+
                 if (FormDialogType == FormDialogType.Modal)
                 {
                     _docHolder.CommitTransaction(true);
