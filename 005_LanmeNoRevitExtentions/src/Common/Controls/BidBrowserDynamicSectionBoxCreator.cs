@@ -356,7 +356,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                                     maxPoint = new XYZ(d.MaximumPoint.X, d.MaximumPoint.Y, d.MaximumPoint.Z + 1);
                                 }
 
-                                if (Math.Abs(minPoint.Z - maxPoint.Z) >= 4)
+                                else if (Math.Abs(minPoint.Z - maxPoint.Z) >= 4)
                                 {
                                     minPoint = new XYZ(d.MinimumPoint.X, d.MinimumPoint.Y, d.MinimumPoint.Z);
                                     maxPoint = new XYZ(d.MaximumPoint.X, d.MaximumPoint.Y, d.MaximumPoint.Z - 0.5);
