@@ -635,7 +635,10 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                     }
                 }
             }
-            catch { }
+            catch (Exception exc)
+            {
+                MessageBoxUtilities.ShowMessage1(exc.Message, MessageBoxIcon.Error);
+            }
             finally
             {
                 EndTransaction();
