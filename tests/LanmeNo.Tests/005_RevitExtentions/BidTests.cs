@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Analysis;
 using Autodesk.Revit.UI;
+using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils.WallUtils;
+using LanmeNo.Revit.Extentions.BIDGUI.ElementViewController;
 using LanmeNo.Revit.Extentions.BID.ModifyElementsMenuItems;
 using LanmeNo.Revit.Extentions.BID.WallSplits;
 using Xunit;
@@ -46,6 +48,21 @@ namespace LanmeNo.Tests.RevitExtentions
             Assert.Equal(new[] { WallEndType.End }, read.WallEndsSplits.Keys);
             WallSplitPersistance.DeleteWallSplitsInformation(wall);
             Assert.Null(WallSplitPersistance.GetWallSplitsInformation(wall));
+        }
+
+        [Fact]
+        public void Section_box_around_a_short_element_keeps_its_padding()
+        {
+            var doc = new Document("Box");
+            doc.ActiveView = doc.AddElement(new View3D());
+            var element = doc.AddElement(new Wall { BoundingBox = new BoundingBoxXYZ { Min = new XYZ(0, 0, 10), Max = new XYZ(4, 1, 12.5) } });
+            var creator = new DynamicSectionBoxCreator(new DocumentContainer(new UIApplication { ActiveUIDocument = new UIDocument(doc) }));
+
+            creator.BoxLevelsWithSelectedElement222(new List<Element> { element }, doc);
+
+            var box = ((View3D)doc.ActiveView).GetSectionBox();
+            Assert.Equal(9.0, box.Min.Z, 6);
+            Assert.Equal(13.5, box.Max.Z, 6);
         }
     }
 }
