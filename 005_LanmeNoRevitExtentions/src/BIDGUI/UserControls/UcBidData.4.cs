@@ -196,7 +196,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
 
                     if (CollectionUtils.IsNullOrEmptyIList(selectedElementsTypeChangeAvailable) == false)
                     {
-                        CategoryBrowserForm formCategoryBrowser = new CategoryBrowserForm(null);
+                        using CategoryBrowserForm formCategoryBrowser = new CategoryBrowserForm(null);
                         formCategoryBrowser.ShowKeepOldDimensionsCheckBox(false);
                         formCategoryBrowser.buttonEditFamilySetVisible(false);
                         formCategoryBrowser.buttonCloseVisible(true);
