@@ -2071,6 +2071,7 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
             }
             catch (Exception e)
             {
+                throw;
             }
         }
         #endregion
