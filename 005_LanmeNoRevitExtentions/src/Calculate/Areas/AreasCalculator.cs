@@ -144,6 +144,7 @@ namespace LanmeNo.Revit.Extentions.Calculate.Areas
             }
             catch (Exception ex)
             {
+                MessageBoxUtilities.ShowMessage1(ex.Message, MessageBoxIcon.Error);
             }
             return Result.Cancelled;
         }
