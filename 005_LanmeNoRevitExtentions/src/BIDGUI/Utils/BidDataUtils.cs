@@ -265,7 +265,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.Utils
         /// <returns>A new DataTable containing only the selected export-friendly columns.</returns>
         public static DataTable GetDataForExcel(DataGridView dataGridView)
         {
-            DataTable originalData = (dataGridView.DataSource as DataTable).Copy();
+            DataTable originalData = (dataGridView.DataSource as DataTable ?? (dataGridView.DataSource as DataView)?.Table).Copy();
             // add hidden clm Id
             originalData.Columns.Add("Id", typeof(int));
             originalData.Columns["Id"].ExtendedProperties.Add("Visible", false);
