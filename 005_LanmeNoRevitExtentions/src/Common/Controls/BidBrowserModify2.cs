@@ -467,7 +467,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     int count = rows.Count;
                     for (int i = 0; i < rows.Count; i++)
                     {
-                        LanmeNo.ProgressBar.Progress.SetComment(string.Format(Ac.Mui.Localization.GetString("messageDeletingElement"), count.ToString(), count));
+                        LanmeNo.ProgressBar.Progress.SetComment(string.Format(Ac.Mui.Localization.GetString("messageDeletingElement"), (i + 1).ToString(), count));
                         // Each displayed copy must be in _newOldRows; a missing one throws and
                         // sends the whole deletion to the rollback path. Both the source row and
                         // its copy are marked deleted.
