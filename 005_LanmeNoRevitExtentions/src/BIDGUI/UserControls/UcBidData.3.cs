@@ -222,7 +222,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                         }
                     }
 
-                    DataTable dt            = (DataTable)dataGridView.DataSource;
+                    DataTable dt            = dataGridView.DataSource as DataTable;
                     Progress.Show(Ac.Mui.Localization.GetString("messageBoxCaptionDeletingElements"), true, false);
                     Progress.ProgressMargue();
 
