@@ -320,13 +320,14 @@ public partial class UcBidData : UserControl
                 }
             }
         }
-        catch
+        catch (Exception ex)
         {
+            MessageBox.Show(ex.Message);
         }
         finally
         {
-            // This runs on every path: after the commit above, when nothing changed, and after a
-            // swallowed exception.
+            // This runs on every path: after the commit above, when nothing changed, and after an
+            // exception.
             EndTransaction(true);
         }
         // Set to true whatever the outcome of the import.
