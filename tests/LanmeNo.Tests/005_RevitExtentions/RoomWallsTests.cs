@@ -5,6 +5,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.UI;
+using LanmeNo.Revit.Extentions.Calculate.Heating;
 using LanmeNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses;
 using Xunit;
 
@@ -40,6 +41,28 @@ namespace LanmeNo.Tests.RevitExtentions
             Assert.Equal(4, rows.Count);
             foreach (DataRow row in rows)
                 Assert.Equal((double)row["Length"] * (double)row["RoomUnboundedHeight"], (double)row["AreaBrutto"], 2);
+        }
+
+        [Fact]
+        public void A_radiator_under_a_window_hosted_by_no_wall_gets_its_check_point_on_the_room_boundary()
+        {
+            var doc = new Document("Heating");
+            var corners = new[] { new XYZ(0, 0, 0), new XYZ(10, 0, 0), new XYZ(10, 8, 0), new XYZ(0, 8, 0) };
+            var room = new Room { Number = "1", Location = new LocationPoint(new XYZ(5, 4, 0)) };
+            var loop = new List<BoundarySegment>();
+            for (int i = 0; i < 4; i++)
+                loop.Add(new BoundarySegment(Line.CreateBound(corners[i], corners[(i + 1) % 4]), ElementId.InvalidElementId));
+            room.Boundary.Add(loop);
+            doc.AddElement(room);
+            var type = doc.AddElement(new FamilySymbol { Name = "Skylight", Family = doc.AddElement(new Family { Name = "Window" }) });
+            var window = doc.AddElement(new FamilyInstance { Category = Category.GetCategory(doc, BuiltInCategory.OST_Windows), Symbol = type, Location = new LocationPoint(new XYZ(4, 0, 3)), Room = room });
+            var radiator = doc.AddElement(new FamilyInstance { Location = new LocationPoint(new XYZ(3, 1, 1)) });
+            XYZ checkPoint = null, lpRadiator = null;
+
+            new InsertedRadiatorDataPersistence().GetInsertedRadiatorData(window, radiator, ref checkPoint, ref lpRadiator);
+
+            Assert.NotNull(checkPoint);
+            Assert.True(checkPoint.IsAlmostEqualTo(new XYZ(4, 0, 1)));
         }
     }
 }
