@@ -85,7 +85,8 @@ namespace LanmeNo.Revit.Extentions.CalculateValue
 
         /// <summary>
         /// The text formula for one element: each parameter reference replaced by the element's value
-        /// string in double quotes. Null when the element lacks a referenced parameter.
+        /// string, with backslashes and double quotes escaped, in double quotes. Null when the element
+        /// lacks a referenced parameter.
         /// </summary>
         public string GenerateTextFormula(ParameterInfo parameter, Element element)
         {
@@ -97,7 +98,7 @@ namespace LanmeNo.Revit.Extentions.CalculateValue
                     Parameter p = ParameterInfo.GetParameter(element, pInfo);
                     if (p == null)
                         return null;
-                    result += "\"" + LanmeNo.ElementUtils.ParameterUtilsAc.GetParameterValueString(p, false) + "\"";
+                    result += "\"" + (LanmeNo.ElementUtils.ParameterUtilsAc.GetParameterValueString(p, false) ?? string.Empty).Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                 }
                 else
                     result += part as string;
