@@ -235,8 +235,8 @@ public partial class CalculateValue : Form
                                 double value = 0;
 
                                 // Numeric values are inlined as numbers unless the target storage
-                                // type is String; anything else becomes a quoted literal, so a
-                                // value abc is written as "abc".
+                                // type is String; anything else becomes a quoted literal, with
+                                // backslashes and double quotes escaped, so abc is written as "abc".
                                 if (double.TryParse(_parametersValues[num][i].ToString(), out value)
                                     && _storageType != StorageType.String)
                                 {
@@ -253,7 +253,7 @@ public partial class CalculateValue : Form
                                         textSplit[j] += ".0";
                                 }
                                 else
-                                    textSplit[j] = "\"" + _parametersValues[num][i].ToString() + "\"";
+                                    textSplit[j] = "\"" + _parametersValues[num][i].ToString().Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                             }
                         }
 
@@ -270,7 +270,7 @@ public partial class CalculateValue : Form
                     {
                         // With no backslash, the whole trimmed formula must be exactly one
                         // parameter name; a numeric value has its decimal separator turned into a
-                        // dot, and any other value is quoted.
+                        // dot, and any other value is quoted with backslashes and double quotes escaped.
                         string text1 = txtFormula.Trim();
                         string text2 = string.Empty;
 
@@ -295,7 +295,7 @@ public partial class CalculateValue : Form
                             if (double.TryParse(text2, out value) && _storageType != StorageType.String)
                                 text2 = text2.Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, ".");
                             else
-                                text2 = "\"" + text2 + "\"";
+                                text2 = "\"" + text2.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
 
                             parsedCalculationFormulas.Add(text2);
                         }
