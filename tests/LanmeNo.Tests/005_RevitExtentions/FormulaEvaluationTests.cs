@@ -30,6 +30,20 @@ namespace LanmeNo.Tests.RevitExtentions
         }
 
         [Fact]
+        public void A_text_value_holding_a_double_quote_is_compiled_unchanged_into_the_text_formula()
+        {
+            var doc = new Document("Formulas");
+            var wall = doc.AddElement(new Wall { Category = Category.GetCategory(doc, BuiltInCategory.OST_Walls) });
+            wall.AddParameter(new Parameter(new InternalDefinition("Mark", SpecTypeId.String.Text), StorageType.String)).Set("3/4\" pipe");
+            var mark = new ParameterInfo("Mark", StorageType.String);
+            string text = Formula.CreateFormula(mark, "Mark + \"!\"", new Dictionary<string, ParameterInfo> { { "Mark", mark } }).GenerateTextFormula(mark, wall);
+            object result = null;
+
+            Assert.True(new JITCalculator { ShowMessages = false }.CompileFormula(text, ref result));
+            Assert.Equal("3/4\" pipe!", result);
+        }
+
+        [Fact]
         public void The_offered_math_functions_evaluate_and_a_broken_formula_fails_with_its_errors_kept()
         {
             var calculator = new JITCalculator { ShowMessages = false, ConcatanateErrorMessages = true };
