@@ -100,7 +100,7 @@ namespace LanmeNo.Revit.Extentions.Common.InterferenceCheck.WithTable
                                 var spatial = bidBrowser.GetSpatialElementFromReletions(uid);
                                 if (spatial != null)
                                 {
-                                    nodeValue = spatial.Name;
+                                    nodeValue = groupingFields[i].EndsWith("Number") ? spatial.Number : spatial.Name;
                                 }
                             }
                         }
