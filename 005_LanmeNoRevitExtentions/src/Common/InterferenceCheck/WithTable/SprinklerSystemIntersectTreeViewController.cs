@@ -130,7 +130,7 @@ class SprinklerSystemIntersectTreeViewController : ITreeViewController
                             SpatialElement sp = bidBrowser.GetSpatialElementFromReletions(uid);
                             if (sp != null)
                             {
-                                value = sp.Name;
+                                value = field.EndsWith("Number") ? sp.Number : sp.Name;
                             }
                         }
                     }
