@@ -61,7 +61,7 @@ class SprinklerSystemIntersectTreeViewController : ITreeViewController
                         TreeNode joinsToNode = null;
                         TreeViewTag nodeTag = null;
                         ElementInfoCS spatial = joinsToRow["ZALTEZAElementHid"] as ElementInfoCS;
-                        if (spatial != null)
+                        if (spatial != null && spatial.Element != null)
                         {
                             string categoryName = "";
                             string familyName = "";
