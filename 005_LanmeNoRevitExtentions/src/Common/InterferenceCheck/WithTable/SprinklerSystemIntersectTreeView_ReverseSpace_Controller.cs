@@ -79,7 +79,7 @@ class SprinklerSystemIntersectTreeView_ReverseSpace_Controller : ITreeViewContro
                             TreeNode joinsToNode = null;
                             TreeViewTag nodeTag = null;
                             ElementInfoCS spatial = joinsToRow["ZALTEZAElementHid"] as ElementInfoCS;
-                            if (spatial != null)
+                            if (spatial != null && spatial.Element != null)
                             {
                                 string categoryName = "";
                                 string familyName = "";
@@ -141,7 +141,7 @@ class SprinklerSystemIntersectTreeView_ReverseSpace_Controller : ITreeViewContro
                                         TreeNode joinsToNode = null;
                                         TreeViewTag nodeTag = null;
                                         ElementInfoCS spatial = joinsToRow["ZALTEZAElementHid"] as ElementInfoCS;
-                                        if (spatial != null)
+                                        if (spatial != null && spatial.Element != null)
                                         {
                                             string categoryName = "";
                                             string familyName = "";
