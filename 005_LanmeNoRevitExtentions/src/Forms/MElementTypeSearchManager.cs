@@ -70,12 +70,12 @@ namespace LanmeNo.Revit.Extentions.Forms
                     // fresh instance Search returns null.
                     if (SearchSettings.SearchType == AcLocalization.GetString("comboBoxItemSearchControlSearchFamilyName"))
                     {
-                        // Both modes test the element type's own Name; this mode keeps the
+                        // This mode tests the element type's family name and keeps the
                         // original id from the input set.
                         var dialog = CollectorUtils.GetElement(doc, id);
                         if (dialog != null)
                             if (dialog is ElementType type)
-                                if (CompareType(SearchSettings.SearchText, type.Name, false, SearchSettings.SearchCondition))
+                                if (CompareType(SearchSettings.SearchText, type.FamilyName, false, SearchSettings.SearchCondition))
                                 {
                                     FoundFamilies.Add(id);
                                 }
