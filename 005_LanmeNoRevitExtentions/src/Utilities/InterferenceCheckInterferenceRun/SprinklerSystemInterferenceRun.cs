@@ -182,7 +182,7 @@ namespace LanmeNo.Revit.Extentions.Utilities.InterferenceCheckInterferenceRun
                                     if (proximitySolid != null)
                                     {
                                         ElementIntersectsSolidFilter elementIntersectsSolidFilter1 = new ElementIntersectsSolidFilter(proximitySolid);
-                                        IList<Element> interferedElements = intersectingElementsCollec.WherePasses(elementIntersectsSolidFilter1).ToElements();
+                                        IList<Element> interferedElements = new FilteredElementCollector(element.Document, elementIds).Excluding(exludeExceptIDs).WherePasses(elementIntersectsSolidFilter1).ToElements();
 
 
                                         if (interferedElements != null && interferedElements.Count > 0)
