@@ -698,6 +698,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
             }
             catch (Exception ex)
             {
+                MessageBoxUtilities.ShowText(ex.Message, MessageBoxIcon.Error);
             }
         }
 
