@@ -809,7 +809,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
         /// Opens the chosen setup when the selection changes, only while IsLoaded. A named setup
         /// with a non-empty Value is copied into the working files and the table reloads. A default
         /// row is copied from its FullPath. Selecting index 0 also clears the table's internal row
-        /// filter. Button states follow, and errors are swallowed.
+        /// filter. Button states follow, and an error is shown.
         /// </summary>
         public virtual void comboBoxSavedConfiguration_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -847,6 +847,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
             }
             catch (Exception ex)
             {
+                MessageBoxUtilities.ShowText(ex.Message, MessageBoxIcon.Error);
             }
         }
 
