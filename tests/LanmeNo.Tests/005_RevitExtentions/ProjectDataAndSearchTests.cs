@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using Ac.Mui;
 using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils.ExtensibleStorageUtils;
@@ -77,6 +78,24 @@ namespace LanmeNo.Tests.RevitExtentions
             Assert.Equal(new Element[] { a, b }, selected);
             Assert.Equal(7, elementSpace[a.Id.Value]);
             Assert.Equal(7, elementSpace[b.Id.Value]);
+        }
+
+        [Fact]
+        public void An_element_of_two_solids_finds_what_meets_either_solid()
+        {
+            var doc = new Document("Project");
+            var one = CncWood.ExportModel.Box(new XYZ(0, 0, 0), new XYZ(1, 1, 1));
+            var two = CncWood.ExportModel.Box(new XYZ(5, 0, 0), new XYZ(6, 1, 1));
+            var instance = doc.AddElement(new FamilyInstance { Geometry = new GeometryElement(new GeometryObject[] { one.First(), two.First() }) });
+            var nearOne = doc.AddElement(new FamilyInstance { BoundingBox = new BoundingBoxXYZ { Min = new XYZ(0.5, 0, 0), Max = new XYZ(1.5, 1, 1) } });
+            var nearTwo = doc.AddElement(new FamilyInstance { BoundingBox = new BoundingBoxXYZ { Min = new XYZ(5.5, 0, 0), Max = new XYZ(6.5, 1, 1) } });
+            List<Element> found = null;
+
+            new Revit.Extentions.Common.InterferenceCheck.WithTable.SprinklerInterferenceRun().RunInterferenceCheckForElement(instance, ref found,
+                new Dictionary<long, long> { [instance.Id.Value] = 7 },
+                new Dictionary<long, List<ElementId>> { [7] = new List<ElementId> { nearOne.Id, nearTwo.Id } });
+
+            Assert.Equal(new Element[] { nearOne, nearTwo }, found);
         }
     }
 }
