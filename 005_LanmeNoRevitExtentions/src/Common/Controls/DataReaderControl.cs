@@ -278,7 +278,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 {
                     if (!_openFiles.Contains(fileNames[i]))
                     {
-                        fd = new DataReaderData(fileNames[i]);
+                        fd = UseProjectInfoFilter ? new DataReaderData(UiApp.ActiveUIDocument.Document, fileNames[i]) : new DataReaderData(fileNames[i]);
                         goodformat = fd.GoodFormat;
 
                         if (fd.GoodFormat)
