@@ -745,6 +745,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     // Clears the guard so SetData can run for this replay.
                     DataSettingsStarted = false;
                     SetData();
+                    // The path is reselected, so later selections update RowFilter again.
+                    DataSettingsStarted = false;
                 }
                 try
                 {
@@ -1774,6 +1776,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             try
             {
                 DataTable source = dataGridView.DataSource as DataTable;
+                Dictionary<DataRow, DataRow> sourceRows = new Dictionary<DataRow, DataRow>(_newOldRows);
                 _newOldRows.Clear();
                 if (source != null)
                 {
@@ -1794,7 +1797,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                                 }
                             }
                             tmpTable.Rows.Add(newRow);
-                            _newOldRows.Add(newRow, newRow);
+                            _newOldRows.Add(newRow, sourceRows.ContainsKey(rowView.Row) ? sourceRows[rowView.Row] : rowView.Row);
                         }
                     }
                     else
