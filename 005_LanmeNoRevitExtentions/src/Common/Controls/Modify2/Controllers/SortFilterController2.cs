@@ -93,6 +93,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
             bidBrowser.RowFilter = sortFilter.RowFilter ?? new List<KeyValue>();
             bidBrowser.DataSettingsStarted = false;
             bidBrowser.SetData();
+            bidBrowser.DataSettingsStarted = false;
             if (sortFilter.Sort != null && sortFilter.Sort.Count > 0)
             {
                 bidBrowser.SortDataGridView(sortFilter.Sort);
