@@ -2359,9 +2359,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
         }
         /// <summary>
         /// Cuts both strings at their last comma when both contain one, or else at their last dot
-        /// when both contain one. Everything after the cut is dropped, including non-zero digits
-        /// and any unit text, so "1200,5" and "1500,0" become "1200" and "1500". If only one string
-        /// has a separator, both stay as they are.
+        /// when both contain one. A string is cut only when its digits after the separator are all
+        /// zeros, and then any unit text goes too, so "1200,5" and "1500,0" become "1200,5" and
+        /// "1500". If only one string has a separator, both stay as they are.
         /// </summary>
         public void getWithoutEmptyDecimals(double number1, double number2, ref string stringNumber1, ref string stringNumber2)
         {
@@ -2380,15 +2380,19 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
             if (decimalPointIndexComma != -1 && decimalPointIndexCommaHeight != -1)
             {
-                stringNumber1 = stringNumber1.Substring(0, decimalPointIndexComma);
-                stringNumber2 = stringNumber2.Substring(0, decimalPointIndexCommaHeight);
+                if (stringNumber1.Substring(decimalPointIndexComma + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+                    stringNumber1 = stringNumber1.Substring(0, decimalPointIndexComma);
+                if (stringNumber2.Substring(decimalPointIndexCommaHeight + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+                    stringNumber2 = stringNumber2.Substring(0, decimalPointIndexCommaHeight);
             }
             else
             {
                 if (decimalPointIndex != -1 && decimalPointIndexHeight != -1)
                 {
-                    stringNumber1 = stringNumber1.Substring(0, decimalPointIndex);
-                    stringNumber2 = stringNumber2.Substring(0, decimalPointIndexHeight);
+                    if (stringNumber1.Substring(decimalPointIndex + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+                        stringNumber1 = stringNumber1.Substring(0, decimalPointIndex);
+                    if (stringNumber2.Substring(decimalPointIndexHeight + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+                        stringNumber2 = stringNumber2.Substring(0, decimalPointIndexHeight);
                 }
             }
         }
