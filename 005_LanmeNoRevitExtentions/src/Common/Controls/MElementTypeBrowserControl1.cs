@@ -2463,7 +2463,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
 		/// <summary>
 		/// Builds "W&lt;separator&gt;H&lt;suffix&gt;" from the value strings of DOOR_WIDTH and
-		/// DOOR_HEIGHT, cut at the decimal mark, and takes the spacing, separator and suffix from
+		/// DOOR_HEIGHT, without zero-only decimals, and takes the spacing, separator and suffix from
 		/// the type name. For example, name "90 x 120 cm" gives a spacing of " ", separator "x" and
 		/// suffix " cm". With values "900.00" and "1200.00" the result is "900 x 1200 cm".
 		/// </summary>
@@ -2535,8 +2535,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 		/// <summary>
 		/// Only the two strings are changed; the numeric arguments do not affect the result. When
 		/// both strings contain a comma, each is cut at its last comma; otherwise, when both
-		/// contain a dot, each is cut at its last dot. Everything after the mark is dropped, so
-		/// "900.50" becomes "900".
+		/// contain a dot, each is cut at its last dot. A string is cut only when its digits after
+		/// the mark are all zeros, so "900.00" becomes "900" and "900.50" stays.
 		/// </summary>
 		public void getWithoutEmptyDecimals(double number1, double number2, ref string stringNumber1, ref string stringNumber2)
 		{
@@ -2553,15 +2553,19 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 			scdPointIndexDot = stringNumber2.LastIndexOf(".");
 			if ((firsPointIndexComma != -1) && (scdPointIndexComma != -1))
 			{
-				stringNumber1 = stringNumber1.Substring(0, firsPointIndexComma);
-				stringNumber2 = stringNumber2.Substring(0, scdPointIndexComma);
+				if (stringNumber1.Substring(firsPointIndexComma + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+					stringNumber1 = stringNumber1.Substring(0, firsPointIndexComma);
+				if (stringNumber2.Substring(scdPointIndexComma + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+					stringNumber2 = stringNumber2.Substring(0, scdPointIndexComma);
 			}
 			else
 			{
 				if ((firsPointIndexDot != -1) && (scdPointIndexDot != -1))
 				{
-					stringNumber1 = stringNumber1.Substring(0, firsPointIndexDot);
-					stringNumber2 = stringNumber2.Substring(0, scdPointIndexDot);
+					if (stringNumber1.Substring(firsPointIndexDot + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+						stringNumber1 = stringNumber1.Substring(0, firsPointIndexDot);
+					if (stringNumber2.Substring(scdPointIndexDot + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+						stringNumber2 = stringNumber2.Substring(0, scdPointIndexDot);
 				}
 			}
 		}
