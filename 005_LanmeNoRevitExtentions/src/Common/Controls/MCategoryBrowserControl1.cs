@@ -2402,7 +2402,7 @@ public class MCategoryBrowserControl1 : UserControl {
 	private void assemblyListView_SelectedIndexChanged (object sender, EventArgs e) { }
 
 	/// <summary>
-	/// Builds a size label from the type's width and height, stripped of decimals, joined by the
+	/// Builds a size label from the type's width and height, stripped of zero-only decimals, joined by the
 	/// separator and unit text parsed from its name. Example: name "1200 x 800 mm" with width
 	/// "1200,0" and height "800,0" gives first " ", separator "x", second " mm", and the result
 	/// "1200 x 800 mm".
@@ -2466,8 +2466,9 @@ public class MCategoryBrowserControl1 : UserControl {
 
 	/// <summary>
 	/// Cuts each size string at its last comma, or, when not both have a comma, at its last period,
-	/// dropping the decimal part and anything after it. Example: "1200.5" and "800.0" become "1200"
-	/// and "800", "1200,0 mm" loses " mm" too, while "1200,0" paired with "800" stays unchanged.
+	/// dropping the decimal part and anything after it when its digits are all zeros. Example:
+	/// "1200.5" and "800.0" become "1200.5" and "800", "1200,0 mm" loses " mm" too, while "1200,0"
+	/// paired with "800" stays unchanged.
 	/// </summary>
 	public void getWithoutEmptyDecimals (double number1, double number2, ref string stringNumber1, ref string stringNumber2)
 	{
@@ -2484,12 +2485,16 @@ public class MCategoryBrowserControl1 : UserControl {
 		pos4 = stringNumber2.LastIndexOf(".");
 
 		if (pos != -1 && pos2 != -1) {
-			stringNumber1 = stringNumber1.Substring(0, pos);
-			stringNumber2 = stringNumber2.Substring(0, pos2);
+			if (stringNumber1.Substring(pos + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+				stringNumber1 = stringNumber1.Substring(0, pos);
+			if (stringNumber2.Substring(pos2 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+				stringNumber2 = stringNumber2.Substring(0, pos2);
 		}
 		else if (pos3 != -1 && pos4 != -1) {
-			stringNumber1 = stringNumber1.Substring(0, pos3);
-			stringNumber2 = stringNumber2.Substring(0, pos4);
+			if (stringNumber1.Substring(pos3 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+				stringNumber1 = stringNumber1.Substring(0, pos3);
+			if (stringNumber2.Substring(pos4 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+				stringNumber2 = stringNumber2.Substring(0, pos4);
 		}
 	}
 
