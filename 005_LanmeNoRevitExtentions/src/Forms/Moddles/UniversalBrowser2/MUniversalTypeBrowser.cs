@@ -2888,7 +2888,7 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
 
         /// <summary>
         /// Builds a "WxH" label from the type's CASEWORK_WIDTH and CASEWORK_HEIGHT value strings,
-        /// cut at their decimal separator, and from unit text found in the type name. For "60 cm x
+        /// without zero-only decimals, and from unit text found in the type name. For "60 cm x
         /// 90 cm" with values 60 and 90 it gives "60cmx90 cm"; for "60 x 90" it gives "60 x 90"; a
         /// name with no match gives "60x90".
         /// </summary>
@@ -2951,11 +2951,10 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
         }
 
         /// <summary>
-        /// Cuts both value strings at their decimal separator; the result depends only on the two
-        /// strings. When both contain a comma, both are cut at their last comma: "1200,5" and
-        /// "900,0" give "1200" and "900". Otherwise each is cut at its last dot if it has one, so
-        /// "1200,5" with "900.5" gives "1200,5" and "900". Digits after the separator are dropped
-        /// even when they are not zero.
+        /// Cuts value strings at their decimal separator when only zero digits follow it; the
+        /// result depends only on the two strings. When both contain a comma, both are checked at
+        /// their last comma: "1200,5" and "900,0" give "1200,5" and "900". Otherwise each is
+        /// checked at its last dot if it has one, so "1200,0" with "900.0" gives "1200,0" and "900".
         /// </summary>
         public void getWithoutEmptyDecimals
             (double number1, double number2, ref string stringNumber1, ref string stringNumber2)
@@ -2972,20 +2971,22 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                 index2 = stringNumber2.LastIndexOf(",");
                 if (index2 != -1)
                 {
-                    stringNumber1 = stringNumber1.Substring(0, index1);
-                    stringNumber2 = stringNumber2.Substring(0, index2);
+                    if (stringNumber1.Substring(index1 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+                        stringNumber1 = stringNumber1.Substring(0, index1);
+                    if (stringNumber2.Substring(index2 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+                        stringNumber2 = stringNumber2.Substring(0, index2);
                     return;
                 }
             }
 
             int num3 = stringNumber1.LastIndexOf(".");
             int num4 = stringNumber2.LastIndexOf(".");
-            if (num3 != -1)
+            if (num3 != -1 && stringNumber1.Substring(num3 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
             {
                 stringNumber1 = stringNumber1.Substring(0, num3);
             }
 
-            if (num4 != -1)
+            if (num4 != -1 && stringNumber2.Substring(num4 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
             {
                 stringNumber2 = stringNumber2.Substring(0, num4);
             }
