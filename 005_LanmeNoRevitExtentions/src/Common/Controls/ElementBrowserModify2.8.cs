@@ -244,6 +244,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                             catch (Exception ex)
                             {
                                 ProgressUtilities.Hide();
+                                if (transaction != null && transaction.GetStatus() == TransactionStatus.Started)
+                                    transaction.RollBack();
                                 MessageBox.Show(ex.Message, Ac.Mui.Localization.GetString("messageBoxCaptionMessage"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                             }
 
@@ -252,17 +254,24 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 }
                 #endregion
             }
-            catch { }
+            catch (Exception ex)
+            {
+                if (transaction != null && transaction.GetStatus() == TransactionStatus.Started)
+                    transaction.RollBack();
+                MessageBox.Show(ex.Message, Ac.Mui.Localization.GetString("messageBoxCaptionMessage"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             finally
             {
                 try
                 {
-                    if (needToRunInNewTransaction)
+                    if (needToRunInNewTransaction && transaction != null && transaction.GetStatus() == TransactionStatus.Started)
                     {
                         transaction.Commit();
                     }
                 }
                 catch { }
+                if (transaction != null)
+                    transaction.Dispose();
             }
         }
 
