@@ -1226,6 +1226,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             if (bidBrowser.DataGridView.SelectedCells.Count == 1 && cells != null)
             {
                 var actual = bidBrowser.DataGridView.SelectedCells[0];
+                var values = cells.ToDictionary(c => c, c => c.Value);
                 foreach (var cell in cells)
                 {
                     var column = actual.ColumnIndex + cell.ColumnIndex - minColumnIndex;
@@ -1236,7 +1237,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                         var cellTo = bidBrowser.DataGridView.Rows[row].Cells[column];
                         if (cellTo.ReadOnly == false)
                         {
-                            cellTo.Value = cell.Value;
+                            cellTo.Value = values[cell];
                         }
                     }
                 }
