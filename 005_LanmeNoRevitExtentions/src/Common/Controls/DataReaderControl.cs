@@ -897,6 +897,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             if (bidBrowser.DataGridView.SelectedCells.Count == 1 && cells != null)
             {
                 DataGridViewCell cell1 = bidBrowser.DataGridView.SelectedCells[0];
+                Dictionary<DataGridViewCell, object> values = cells.ToDictionary(c => c, c => c.Value);
                 foreach (DataGridViewCell cell2 in cells)
                 {
                     int targetColumnIndex = cell1.ColumnIndex + cell2.ColumnIndex - minColumnIndex;
@@ -907,7 +908,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     {
                         DataGridViewCell target = bidBrowser.DataGridView.Rows[targetRowIndex].Cells[targetColumnIndex];
                         if (!target.ReadOnly)
-                            target.Value = cell2.Value;
+                            target.Value = values[cell2];
                     }
                 }
             }
