@@ -945,7 +945,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             string hiddenColumn2 =
                 Localization.GetString(
                     "globalCaptionCategory");
-            FormShowData f = new FormShowData(data.DefaultView, formCaption, DataGridViewSelectionMode.FullRowSelect,
+            using FormShowData f = new FormShowData(data.DefaultView, formCaption, DataGridViewSelectionMode.FullRowSelect,
                 new[] { false, true }, new[] { 10, 300 }, new string[] { "CategoryElement", hiddenColumn2 });
             // When the dialog appears, the categories chosen last time are preselected.
             f.ShowDataAfterShown += FormShowData_FormAfterShown;
