@@ -1297,7 +1297,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             // rebinding. It hides the field of the same name.
             var selectedElementsFromCurrentGridView = GetCurrentGridViewRows();
 
-            SelectElementsForm form = new SelectElementsForm(allParameters, commonParameters, LoadSelectedParameters());
+            using SelectElementsForm form = new SelectElementsForm(allParameters, commonParameters, LoadSelectedParameters());
 
             form.ShowDialog();
 
