@@ -406,7 +406,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
       {
          _selectedParametersInfoList = null;
          GetCurrentGridViewRows();
-         SelectElementsForm selectElementsForm = new SelectElementsForm(allParameters, commonParameters, LoadSelectedParameters());
+         using SelectElementsForm selectElementsForm = new SelectElementsForm(allParameters, commonParameters, LoadSelectedParameters());
          selectElementsForm.ShowDialog();
          if (selectElementsForm.DialogResult == DialogResult.OK)
          {
