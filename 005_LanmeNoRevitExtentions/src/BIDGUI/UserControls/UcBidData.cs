@@ -223,7 +223,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                 SelectParametersClick(sender, e);
             else
             {
-                SelectElementsForm sf =
+                using SelectElementsForm sf =
                     new SelectElementsForm(this.BidDataHolder.AllParameters, this.BidDataHolder.CommonParameters,
                                          this.BidDataHolder.SelectedParameters);
                 sf.Text = Localization.GetString("buttonSelectParameters");
