@@ -591,7 +591,7 @@ namespace LanmeNo.Revit.Extentions.Forms.SharedParameterCreationManager
         /// </summary>
         private void GenericButton_Click(object sender, EventArgs e)
         {
-            SelectElementsForm form = new SelectElementsForm(allParameters, commonParameters, LoadSelectedParameters());
+            using SelectElementsForm form = new SelectElementsForm(allParameters, commonParameters, LoadSelectedParameters());
             form.ShowDialog();
             if (form.DialogResult == DialogResult.OK)
             {
