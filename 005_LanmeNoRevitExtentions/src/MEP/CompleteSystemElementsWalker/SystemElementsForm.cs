@@ -1383,7 +1383,7 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
         /// </summary>
         void btSelectParameters_Click(object sender, EventArgs e)
         {
-            SelectElementsForm form = new SelectElementsForm(allParameters, commonParameters, LoadSelectedParameters());
+            using SelectElementsForm form = new SelectElementsForm(allParameters, commonParameters, LoadSelectedParameters());
             form.ShowDialog();
             if (form.DialogResult == DialogResult.OK)
             {
