@@ -1167,6 +1167,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 				}
 			}
 
+			imageListAssemblies.Images.Clear();
+			assemblyListView.Items.Clear();
+
 			foreach (var item in elementHash)
 			{
 				foreach (var sybolo in item.Value.Symbols())
