@@ -1250,6 +1250,9 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                 }
             }
 
+            imageListAssemblies.Images.Clear();
+            assemblyListView.Items.Clear();
+
             // All types of each family are listed, including types that have no placed instance.
             foreach (var pair in fams)
             {
