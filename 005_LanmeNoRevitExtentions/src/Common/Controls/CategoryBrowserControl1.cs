@@ -1106,6 +1106,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 }
             }
 
+            imageListAssemblies.Images.Clear();
+            assemblyListView.Items.Clear();
+
             foreach (KeyValuePair<ElementId, Family> item in elementAssemblyIdsList)
             {
                 // Every type of each collected family becomes a row in _dataTableAssemblies and an
