@@ -1275,6 +1275,8 @@ public class MCategoryBrowserControl1 : UserControl {
 				}
 			}
 		}
+		this.imageListAssemblies.Images.Clear();
+		this.assemblyListView.Items.Clear();
 		// Every type of each recorded family becomes a row in _dataTableAssemblies and an item in
 		// assemblyListView keyed by its numeric type id.
 		foreach (KeyValuePair<ElementId, Family> kvp in ids) {
