@@ -492,6 +492,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                                     collectTransaction.RollBack();
                                 }
                             }
+                            MessageBox.Show(ex.Message, ConfigAppDomain.GetComponentName(), MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
 
                         _elementBrowser.bidBrowser.dataGridView.SetAutoColumnWidths(null, 25, false);
@@ -919,6 +920,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                                                 collectTransaction.RollBack();
                                             }
                                         }
+                                        MessageBox.Show(ex.Message, ConfigAppDomain.GetComponentName(), MessageBoxButtons.OK, MessageBoxIcon.Error);
                                     }
                                 }
                             }
