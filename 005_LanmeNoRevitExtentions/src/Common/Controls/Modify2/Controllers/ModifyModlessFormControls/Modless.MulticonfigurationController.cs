@@ -33,6 +33,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyMod
             {
                 tbName = dialog.ReturnValue;
             }
+            dialog.Dispose();
 
             // Проверяем имя файла на странность.
             if (!tbName.IsFileNameValid(true))
@@ -117,6 +118,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyMod
                 {
                     tbName = dialog.ReturnValue;
                 }
+                dialog.Dispose();
 
                 // Проверяем имя файла на странность.
                 if (!tbName.IsFileNameValid(true))
