@@ -836,9 +836,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 if (selectedCategories.Count == 1)
                 {
                     // store element IDs of the selected categories
-                    foreach (Element elem in selectedElementsInDoc)
+                    foreach (Element elem in elementsDictionary.Keys)
                     {
-                        categorySelectedParametersXmlFile = "sp_" + elem.Category.Name + ".xml";
+                        if (elem == null || elem.Category == null) continue;
+                        if (string.IsNullOrEmpty(CategorySelectedParameterXmlFile))
+                            categorySelectedParametersXmlFile = "sp_" + elem.Category.Name + ".xml";
                         selectedCategoriesName = elem.Category.Name;
                         break;
                     }
