@@ -34,8 +34,8 @@ public partial class FormGetValueComboBoxEPPx3 : Form, IF1Help
     private string _typeString;
 
     /// <summary>
-    /// Bounds passed to MyGUI.CheckNumber for Double entries; integer entries use ±100000000
-    /// instead.
+    /// Bounds passed to MyGUI.CheckNumber for Double entries; Int16 entries use the Int16 range
+    /// and other integer entries ±100000000 instead.
     /// </summary>
     private const double DOUBLE_MIN_VALUE = -1.0E+18;
     private const double DOUBLE_MAX_VALUE =  1.0E+18;
@@ -169,8 +169,9 @@ public partial class FormGetValueComboBoxEPPx3 : Form, IF1Help
             {
                 case "System.Double":
                     return MyGUI.CheckNumber(ref ctrl, DOUBLE_MIN_VALUE, DOUBLE_MAX_VALUE, ts, digitsAfterDecimal);
-                case "System.Int32":
                 case "System.Int16":
+                    return MyGUI.CheckNumber(ref ctrl, short.MinValue, short.MaxValue, ts, 0);
+                case "System.Int32":
                 case "System.Integer":
                     return MyGUI.CheckNumber(ref ctrl, -100000000, 100000000, ts, 0);
                 default:
