@@ -218,10 +218,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 {
                     case "System.Double":
                         return MyGUI.CheckNumber(ref ctrl, DOUBLE_MIN_VALUE, DOUBLE_MAX_VALUE, msgBoxErrors, integerPercision);
-                    case "System.Int32":
                     case "System.Int16":
+                        return MyGUI.CheckNumber(ref ctrl, short.MinValue, short.MaxValue, msgBoxErrors, 0);
+                    case "System.Int32":
                     case "System.Integer":
-                        // All three whole-number type names share the ±1e8 range.
+                        // The other whole-number type names share the ±1e8 range.
                         return MyGUI.CheckNumber(ref ctrl, -1E+8, 1E+8, msgBoxErrors, 0);
                     case "System.String":
                         // The trimmed entry is read first as a display-unit string, which requires
