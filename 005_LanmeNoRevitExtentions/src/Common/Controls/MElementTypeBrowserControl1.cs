@@ -1886,8 +1886,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 		/// <summary>
 		/// Chooses the list content by the selected node's level: at level 0, one item for each
 		/// child node; at level 1, one item for the node itself; at level 2, the type from its tag.
-		/// Nodes without a tag are ignored. Only the list view is cleared, so previews keep adding
-		/// up in ImageListImagesLarge across selections.
+		/// Nodes without a tag are ignored. The list view and its image list are cleared first.
 		/// </summary>
 		private void familyTree_AfterSelect(object sender, TreeViewEventArgs e)
 		{
@@ -1896,6 +1895,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 			{
 				return;
 			}
+			ImageListImagesLarge.Images.Clear();
 
 			if (e.Node.Level == 0)
 			{
