@@ -1813,6 +1813,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             {
                 return;
             }
+            ImageListImagesLarge.Images.Clear();
 
             // Scrollable is switched on because a root can list many children.
             if (e.Node.Level == 0)
