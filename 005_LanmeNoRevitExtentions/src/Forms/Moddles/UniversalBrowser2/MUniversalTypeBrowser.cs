@@ -2092,6 +2092,7 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
             {
                 return;
             }
+            ImageListImagesLarge.Images.Clear();
 
             if (e.Node.Level == 0)
             {
