@@ -290,8 +290,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory
             // below.
             List<Document> allDocuments = LanmeNo.ElementUtils.DocumentUtils.GetAllDocuments(uiApp.ActiveUIDocument.Document);
             string categorySelectedParameterXmlFile = string.Empty;
-            // A caller-supplied file name only matters when FormController is set, because the
-            // branch for a null FormController always overwrites it.
+            // A caller-supplied file name is used as given; otherwise it is resolved below.
             if (!string.IsNullOrEmpty(CategorySelectedParameterXmlFile))
                 categorySelectedParameterXmlFile = CategorySelectedParameterXmlFile;
 
@@ -307,8 +306,8 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory
                 }
             }
 
-            // The single-category branch below takes its file name from the first element of this
-            // fresh read.
+            // The single-category branch below takes its file name from the first element with a
+            // category of this fresh read.
             selection = LanmeNo.ElementUtils.SelectionUtils.GetSelectionElements(uiApp.ActiveUIDocument);
 
             if (FormController == null)
@@ -321,14 +320,16 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory
                     // Walls.
                     foreach (Element element in selection)
                     {
-                        categorySelectedParameterXmlFile = "sp_" + element.Category.Name + ".xml";
+                        if (element == null || element.Category == null) continue;
+                        if (string.IsNullOrEmpty(CategorySelectedParameterXmlFile))
+                            categorySelectedParameterXmlFile = "sp_" + element.Category.Name + ".xml";
                         //Для предопределенных категорий формы вводим название категории, чтобы вывести на экран в заголовке формы
                         this.selectedCategoriesName = element.Category.Name;
 
                         break;
                     }
                 }
-                else
+                else if (string.IsNullOrEmpty(categorySelectedParameterXmlFile))
                 {
                     // Zero or several categories share the default file and leave the caption name
                     // empty.
@@ -579,8 +580,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory
                 }
             }
 
-            // The single-category file name comes from the current Revit selection, not from the
-            // dictionary elements.
+            // The single-category file name comes from the dictionary elements.
             List<Element> selection = LanmeNo.ElementUtils.SelectionUtils.GetSelectionElements(uiApp.ActiveUIDocument);
 
             if (FormController == null)
@@ -588,9 +588,11 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory
                 // Define filter xslt to export data from documents and configuration file corresponding to the selected Revit category
                 if (allcategories.Count == 1)
                 {
-                    foreach (Element element in selection)
+                    foreach (Element element in elementsDictionary.Keys)
                     {
-                        categorySelectedParameterXmlFile = "sp_" + element.Category.Name + ".xml";
+                        if (element == null || element.Category == null) continue;
+                        if (string.IsNullOrEmpty(CategorySelectedParameterXmlFile))
+                            categorySelectedParameterXmlFile = "sp_" + element.Category.Name + ".xml";
                         //Для предопределенных категорий формы вводим название категории, чтобы вывести на экран в заголовке формы
                         this.selectedCategoriesName = element.Category.Name;
 
@@ -599,8 +601,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory
                 }
                 else
                 {
-                    // Unlike the selection-based paths, a caller-supplied file name is kept when
-                    // there are several categories.
+                    // A caller-supplied file name is kept when there are several categories.
                     if (string.IsNullOrEmpty(categorySelectedParameterXmlFile))
                     { 
                         categorySelectedParameterXmlFile = "sp_Default.xml";
@@ -995,14 +996,16 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory
                 {
                     foreach (Element element in selection)
                     {
-                        categorySelectedParameterXmlFile = "sp_" + element.Category.Name + ".xml";
+                        if (element == null || element.Category == null) continue;
+                        if (string.IsNullOrEmpty(CategorySelectedParameterXmlFile))
+                            categorySelectedParameterXmlFile = "sp_" + element.Category.Name + ".xml";
                         //Для предопределенных категорий формы вводим название категории, чтобы вывести на экран в заголовке формы
                         this.selectedCategoriesName = element.Category.Name;
 
                         break;
                     }
                 }
-                else
+                else if (string.IsNullOrEmpty(categorySelectedParameterXmlFile))
                 {
                     categorySelectedParameterXmlFile = "sp_Default.xml";
                     this.selectedCategoriesName = "";
