@@ -851,10 +851,11 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory
         private void MODIFY2_TEST_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Copies the current location and size into the static fields that SetPosition reads.
-            locationX = this.Location.X;
-            locationY = this.Location.Y;
-            height = this.Height;
-            width = this.Width;
+            System.Drawing.Rectangle bounds = this.WindowState == FormWindowState.Minimized ? this.RestoreBounds : this.Bounds;
+            locationX = bounds.X;
+            locationY = bounds.Y;
+            height = bounds.Height;
+            width = bounds.Width;
         }
 
         /// <summary>
