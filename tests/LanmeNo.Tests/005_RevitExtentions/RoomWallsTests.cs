@@ -64,5 +64,25 @@ namespace LanmeNo.Tests.RevitExtentions
             Assert.NotNull(checkPoint);
             Assert.True(checkPoint.IsAlmostEqualTo(new XYZ(4, 0, 1)));
         }
+
+        [Fact]
+        public void GetCurtainWalls_ListsACurvedCurtainWallAtTheMiddleOfItsArc()
+        {
+            var doc = new Document("Curtain walls");
+            var type = doc.AddElement(new WallType { Name = "Curtain", Kind = WallKind.Curtain });
+            Wall.Create(doc, Arc.Create(new XYZ(0, 0, 0), new XYZ(10, 0, 0), new XYZ(5, 5, 0)), type.Id, ElementId.InvalidElementId, 10, 0, false, false);
+            var windows = new DataTable();
+            windows.Columns.Add("Id", typeof(long));
+            windows.Columns.Add("ElementObject", typeof(Element));
+            windows.Columns.Add("Location", typeof(string));
+            foreach (string column in new[] { "LocationPointX", "LocationPointY", "LocationPointZ" })
+                windows.Columns.Add(column, typeof(double));
+
+            RoomWalls.GetCurtainWalls(new UIApplication { ActiveUIDocument = new UIDocument(doc) }, windows);
+
+            var row = Assert.Single(windows.Rows.Cast<DataRow>());
+            Assert.Equal(5, (double)row["LocationPointX"], 6);
+            Assert.Equal(5, (double)row["LocationPointY"], 6);
+        }
     }
 }
