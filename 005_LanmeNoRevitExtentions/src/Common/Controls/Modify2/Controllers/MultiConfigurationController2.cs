@@ -552,7 +552,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
             form.Dispose();
 
 
-            if (!FileNameUtils.IsFileNameValid(configurationNEw, true))
+            if (FileNameUtils.IsFileNameValid(configurationNEw, true))
             {
                 string hostPathSaveTo;
                 string hostIdNameFileSaveTo;
@@ -860,7 +860,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                 form.Dispose();
 
 
-                if (!FileNameUtils.IsFileNameValid(configurationNEw, true))
+                if (FileNameUtils.IsFileNameValid(configurationNEw, true))
                 {
                     string dspFFN;
                     string dsgFFN;

@@ -36,7 +36,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyMod
             dialog.Dispose();
 
             // Проверяем имя файла на странность.
-            if (!tbName.IsFileNameValid(true))
+            if (tbName.IsFileNameValid(true))
             {
                 string configurationFile = null;
                 string seekFile = null;
@@ -121,7 +121,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyMod
                 dialog.Dispose();
 
                 // Проверяем имя файла на странность.
-                if (!tbName.IsFileNameValid(true))
+                if (tbName.IsFileNameValid(true))
                 {
                     string configurationFile = null;
                     string seekFile = null;
