@@ -137,9 +137,12 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
             FilterAndSortControl = new InternalFilterAndSortControl(this);
         }
 
+        /// <summary>
+        /// Ends the modeless transaction as DocumentContainer.CommitTransaction does by default: it commits.
+        /// </summary>
         public void EndTransaction()
         {
-            EndTransaction(true);
+            EndTransaction(false);
         }
 
         /// <summary>
