@@ -130,14 +130,12 @@ namespace LanmeNo.Revit.Extentions.Utilities.InterferenceCheckInterferenceRun
                                 {
                                 }
 
-                                FilteredElementCollector intersectingElementsCollec = new FilteredElementCollector(familyInstance.Document, elementIds);
                                 List<ElementId> exludeExceptIDs = new List<ElementId>();
                                 if (elementInfoCS != null && elementInfoCS.HostElement != null && elementInfoCS.HostElement.Id != null)
                                 {
                                     exludeExceptIDs.Add(elementInfoCS.HostElement.Id);
                                 }
                                 exludeExceptIDs.Add(familyInstance.Id);
-                                intersectingElementsCollec.Excluding(exludeExceptIDs);
 
                                 foreach (Solid proximitySolid in proximitySolids)
                                 {
@@ -168,7 +166,6 @@ namespace LanmeNo.Revit.Extentions.Utilities.InterferenceCheckInterferenceRun
                                             interferedElements.Clear();
                                     }
                                 }
-                                intersectingElementsCollec.Dispose();
                             }
 
                         }

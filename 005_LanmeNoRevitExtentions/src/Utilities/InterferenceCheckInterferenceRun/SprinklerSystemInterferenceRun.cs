@@ -168,14 +168,12 @@ namespace LanmeNo.Revit.Extentions.Utilities.InterferenceCheckInterferenceRun
                                 {
                                 }
 
-                                FilteredElementCollector intersectingElementsCollec = new FilteredElementCollector(element.Document, elementIds);
                                 List<ElementId> exludeExceptIDs = new List<ElementId>();
                                 if (elementInfoCS != null && elementInfoCS.HostElement != null && elementInfoCS.HostElement.Id != null)
                                 {
                                     exludeExceptIDs.Add(elementInfoCS.HostElement.Id);
                                 }
                                 exludeExceptIDs.Add(element.Id);
-                                intersectingElementsCollec.Excluding(exludeExceptIDs);
 
                                 foreach (Solid proximitySolid in proximitySolids)
                                 {
@@ -206,7 +204,6 @@ namespace LanmeNo.Revit.Extentions.Utilities.InterferenceCheckInterferenceRun
                                             interferedElements.Clear();
                                     }
                                 }
-                                intersectingElementsCollec.Dispose();
                             }
 
                         }

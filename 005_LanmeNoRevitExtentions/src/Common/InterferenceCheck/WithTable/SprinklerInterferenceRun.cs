@@ -167,8 +167,6 @@ public class SprinklerInterferenceRun:IInterferenceRun
                                 // ignored
                             }
 
-                            var filteredElementCollector =
-                                new FilteredElementCollector(instance.Document, searchElements);
                             if (ifcElementInfo != null && ifcElementInfo.HostElement != null
                                                        && ifcElementInfo.HostElement.Id != null)
                             {
@@ -176,7 +174,6 @@ public class SprinklerInterferenceRun:IInterferenceRun
                             }
 
                             hostElementIDs.Add(instance.Id);
-                            filteredElementCollector.Excluding(hostElementIDs);
 
                             foreach (var solid in solids)
                             {
@@ -221,7 +218,6 @@ public class SprinklerInterferenceRun:IInterferenceRun
                                 
                             }
 
-                            filteredElementCollector.Dispose();
                         }
                     }
                 }

@@ -174,8 +174,6 @@ public class SprinklerSystemInterferenceRun:IInterferenceRun
                                 // ignored
                             }
 
-                            var filteredElementCollector =
-                                new FilteredElementCollector(element.Document, searchElements);
                             if (ifcElementInfo != null && ifcElementInfo.HostElement != null
                                                        && ifcElementInfo.HostElement.Id != null)
                             {
@@ -183,7 +181,6 @@ public class SprinklerSystemInterferenceRun:IInterferenceRun
                             }
 
                             hostElementIDs.Add(element.Id);
-                            filteredElementCollector.Excluding(hostElementIDs);
 
                             foreach (var solid in solids)
                             {
@@ -228,7 +225,6 @@ public class SprinklerSystemInterferenceRun:IInterferenceRun
                                 
                             }
 
-                            filteredElementCollector.Dispose();
                         }
                     }
                 }
