@@ -546,7 +546,16 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
                     #region Calculate Areas
                     LanmeNo.Revit.Extentions.BID.ModifyElementsMenuItems.CalculateAreas calculateAreas = new LanmeNo.Revit.Extentions.BID.ModifyElementsMenuItems.CalculateAreas(_uiApp);
                     SubTransaction st = new SubTransaction(_document);
-                    var output = CalculateInRolledBackSubTransaction(st, () => calculateAreas.Calculate(selectedElements));
+                    st.Start();
+                    List<LanmeNo.ElementUtils.StorageClasses.ElementAndObject> output;
+                    try
+                    {
+                        output = calculateAreas.Calculate(selectedElements);
+                    }
+                    finally
+                    {
+                        st.RollBack();
+                    }
 
                     #region Set Value to Parameter
                     if (output != null && output.Count > 0)
@@ -576,19 +585,6 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
             finally
             {
                 CommitModelessTransaction(false);
-            }
-        }
-
-        private static T CalculateInRolledBackSubTransaction<T>(SubTransaction st, Func<T> calculate)
-        {
-            st.Start();
-            try
-            {
-                return calculate();
-            }
-            finally
-            {
-                st.RollBack();
             }
         }
 
