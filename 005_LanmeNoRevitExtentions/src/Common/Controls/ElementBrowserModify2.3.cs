@@ -21,13 +21,13 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 {
     public partial class ElementBrowserModify2 : System.Windows.Forms.UserControl
     {
+        private List<object> copiedValues;
+
         /// <summary>
         /// mi - менюитем.
         /// Вставка скопированных ячеек, начиная с выделенной ячейки.
         /// Ячейки только для чтения не изменяются.
         /// </summary>
-        private List<object> copiedValues;
-
         private void miPaste_Click(object sender, EventArgs e)
         {
             if (this.bidBrowser.DataGridView.SelectedCells.Count == 1 && this.cells != null)
@@ -36,7 +36,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 int index = 0;
                 foreach (DataGridViewCell item in this.cells)
                 {
-                    object value = (this.copiedValues != null && index < this.copiedValues.Count) ? this.copiedValues[index] : item.Value;
+                    object value = this.copiedValues[index];
                     index++;
                     int columnIndex = dataGridViewCell.ColumnIndex + item.ColumnIndex - this.minColumnIndex;
                     int num = dataGridViewCell.RowIndex + item.RowIndex - this.minRowIndex;
