@@ -253,7 +253,7 @@ public partial class CalculateValue : Form
                                         textSplit[j] += ".0";
                                 }
                                 else
-                                    textSplit[j] = "\"" + _parametersValues[num][i].ToString().Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
+                                    textSplit[j] = CommonForCalculateValue.ToTextLiteral(_parametersValues[num][i].ToString());
                             }
                         }
 
@@ -295,7 +295,7 @@ public partial class CalculateValue : Form
                             if (double.TryParse(text2, out value) && _storageType != StorageType.String)
                                 text2 = text2.Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, ".");
                             else
-                                text2 = "\"" + text2.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
+                                text2 = CommonForCalculateValue.ToTextLiteral(text2);
 
                             parsedCalculationFormulas.Add(text2);
                         }

@@ -530,7 +530,7 @@ namespace LanmeNo.Revit.Extentions.CalculateValue
                                     {
                                         // The value string, with backslashes and double quotes escaped, is wrapped in double quotes; for
                                         // example, a value 12 is inserted as "12" with the quotes.
-                                        formulaPartsWithValues[i] = @"""" + (LanmeNo.ElementUtils.ParameterUtilsAc.GetParameterValueString(valueForParameterWithNameInFormulaPart, false) ?? string.Empty).Replace("\\", "\\\\").Replace("\"", "\\\"") + @"""";
+                                        formulaPartsWithValues[i] = CommonForCalculateValue.ToTextLiteral(LanmeNo.ElementUtils.ParameterUtilsAc.GetParameterValueString(valueForParameterWithNameInFormulaPart, false));
                                     }
                                     else//else add notification
                                     {

@@ -80,6 +80,15 @@ namespace LanmeNo.Revit.Extentions.CalculateValue
             };
         }
 
+        /// <summary>
+        /// The value as a quoted text literal of the compiled formula, with backslashes and double
+        /// quotes escaped; null gives "".
+        /// </summary>
+        public static string ToTextLiteral(string value)
+        {
+            return "\"" + (value ?? string.Empty).Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
+        }
+
         public static void ReplaceRepeatedSignsInFormula(ref string evaluatedFormula)
         {
             while (!string.IsNullOrWhiteSpace(evaluatedFormula) &&

@@ -98,7 +98,7 @@ namespace LanmeNo.Revit.Extentions.CalculateValue
                     Parameter p = ParameterInfo.GetParameter(element, pInfo);
                     if (p == null)
                         return null;
-                    result += "\"" + (LanmeNo.ElementUtils.ParameterUtilsAc.GetParameterValueString(p, false) ?? string.Empty).Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
+                    result += CommonForCalculateValue.ToTextLiteral(LanmeNo.ElementUtils.ParameterUtilsAc.GetParameterValueString(p, false));
                 }
                 else
                     result += part as string;
