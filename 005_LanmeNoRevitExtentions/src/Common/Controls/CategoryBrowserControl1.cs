@@ -18,6 +18,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.Extentions.Forms;
+using LanmeNo.Utilities;
 using LanmeNo.Utilities.Extensions;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -2447,18 +2448,18 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             // while "1200.5"/"1500" stay unchanged since only one has a dot.
             if (index1 != -1 && index2 != -1)
             {
-                if (stringNumber1.Substring(index1 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+                if (stringNumber1.HasOnlyZeroDigitsAfter(index1))
                     stringNumber1 = stringNumber1.Substring(0, index1);
-                if (stringNumber2.Substring(index2 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+                if (stringNumber2.HasOnlyZeroDigitsAfter(index2))
                     stringNumber2 = stringNumber2.Substring(0, index2);
             }
             else
             {
                 if (index3 == -1 || index4 == -1)
                     return;
-                if (stringNumber1.Substring(index3 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+                if (stringNumber1.HasOnlyZeroDigitsAfter(index3))
                     stringNumber1 = stringNumber1.Substring(0, index3);
-                if (stringNumber2.Substring(index4 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+                if (stringNumber2.HasOnlyZeroDigitsAfter(index4))
                     stringNumber2 = stringNumber2.Substring(0, index4);
             }
         }

@@ -2381,18 +2381,18 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
             if (decimalPointIndexComma != -1 && decimalPointIndexCommaHeight != -1)
             {
-                if (stringNumber1.Substring(decimalPointIndexComma + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+                if (stringNumber1.HasOnlyZeroDigitsAfter(decimalPointIndexComma))
                     stringNumber1 = stringNumber1.Substring(0, decimalPointIndexComma);
-                if (stringNumber2.Substring(decimalPointIndexCommaHeight + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+                if (stringNumber2.HasOnlyZeroDigitsAfter(decimalPointIndexCommaHeight))
                     stringNumber2 = stringNumber2.Substring(0, decimalPointIndexCommaHeight);
             }
             else
             {
                 if (decimalPointIndex != -1 && decimalPointIndexHeight != -1)
                 {
-                    if (stringNumber1.Substring(decimalPointIndex + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+                    if (stringNumber1.HasOnlyZeroDigitsAfter(decimalPointIndex))
                         stringNumber1 = stringNumber1.Substring(0, decimalPointIndex);
-                    if (stringNumber2.Substring(decimalPointIndexHeight + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+                    if (stringNumber2.HasOnlyZeroDigitsAfter(decimalPointIndexHeight))
                         stringNumber2 = stringNumber2.Substring(0, decimalPointIndexHeight);
                 }
             }

@@ -2487,15 +2487,15 @@ public class MCategoryBrowserControl1 : UserControl {
 		pos4 = stringNumber2.LastIndexOf(".");
 
 		if (pos != -1 && pos2 != -1) {
-			if (stringNumber1.Substring(pos + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+			if (stringNumber1.HasOnlyZeroDigitsAfter(pos))
 				stringNumber1 = stringNumber1.Substring(0, pos);
-			if (stringNumber2.Substring(pos2 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+			if (stringNumber2.HasOnlyZeroDigitsAfter(pos2))
 				stringNumber2 = stringNumber2.Substring(0, pos2);
 		}
 		else if (pos3 != -1 && pos4 != -1) {
-			if (stringNumber1.Substring(pos3 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+			if (stringNumber1.HasOnlyZeroDigitsAfter(pos3))
 				stringNumber1 = stringNumber1.Substring(0, pos3);
-			if (stringNumber2.Substring(pos4 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+			if (stringNumber2.HasOnlyZeroDigitsAfter(pos4))
 				stringNumber2 = stringNumber2.Substring(0, pos4);
 		}
 	}

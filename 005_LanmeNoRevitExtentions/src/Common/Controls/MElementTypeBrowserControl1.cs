@@ -2556,18 +2556,18 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 			scdPointIndexDot = stringNumber2.LastIndexOf(".");
 			if ((firsPointIndexComma != -1) && (scdPointIndexComma != -1))
 			{
-				if (stringNumber1.Substring(firsPointIndexComma + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+				if (stringNumber1.HasOnlyZeroDigitsAfter(firsPointIndexComma))
 					stringNumber1 = stringNumber1.Substring(0, firsPointIndexComma);
-				if (stringNumber2.Substring(scdPointIndexComma + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+				if (stringNumber2.HasOnlyZeroDigitsAfter(scdPointIndexComma))
 					stringNumber2 = stringNumber2.Substring(0, scdPointIndexComma);
 			}
 			else
 			{
 				if ((firsPointIndexDot != -1) && (scdPointIndexDot != -1))
 				{
-					if (stringNumber1.Substring(firsPointIndexDot + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+					if (stringNumber1.HasOnlyZeroDigitsAfter(firsPointIndexDot))
 						stringNumber1 = stringNumber1.Substring(0, firsPointIndexDot);
-					if (stringNumber2.Substring(scdPointIndexDot + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+					if (stringNumber2.HasOnlyZeroDigitsAfter(scdPointIndexDot))
 						stringNumber2 = stringNumber2.Substring(0, scdPointIndexDot);
 				}
 			}

@@ -2975,9 +2975,9 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                 index2 = stringNumber2.LastIndexOf(",");
                 if (index2 != -1)
                 {
-                    if (stringNumber1.Substring(index1 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+                    if (stringNumber1.HasOnlyZeroDigitsAfter(index1))
                         stringNumber1 = stringNumber1.Substring(0, index1);
-                    if (stringNumber2.Substring(index2 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+                    if (stringNumber2.HasOnlyZeroDigitsAfter(index2))
                         stringNumber2 = stringNumber2.Substring(0, index2);
                     return;
                 }
@@ -2985,12 +2985,12 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
 
             int num3 = stringNumber1.LastIndexOf(".");
             int num4 = stringNumber2.LastIndexOf(".");
-            if (num3 != -1 && stringNumber1.Substring(num3 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+            if (num3 != -1 && stringNumber1.HasOnlyZeroDigitsAfter(num3))
             {
                 stringNumber1 = stringNumber1.Substring(0, num3);
             }
 
-            if (num4 != -1 && stringNumber2.Substring(num4 + 1).TakeWhile(char.IsDigit).All(c => c == '0'))
+            if (num4 != -1 && stringNumber2.HasOnlyZeroDigitsAfter(num4))
             {
                 stringNumber2 = stringNumber2.Substring(0, num4);
             }
