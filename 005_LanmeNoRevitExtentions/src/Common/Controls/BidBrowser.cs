@@ -758,27 +758,24 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             }
             else
             {
-                // selectedNode belongs to the discarded tree, so the match is by name when both
-                // nodes have one, otherwise by the text that TreeNode.ToString includes. Only
-                // first-level nodes are searched, and nodes added here have no Name, so the text
-                // decides. With no match, this code selects no node.
-                try
+                // selectedNode belongs to the discarded tree, so it is found again by the captions
+                // on its path below the root; the deepest node reached is selected.
+                List<string> path = new List<string>();
+                for (TreeNode node = selectedNode; node.Parent != null; node = node.Parent)
                 {
-                    foreach (TreeNode node in documentNode.Nodes)
+                    path.Insert(0, node.Text);
+                }
+                TreeNode found = documentNode;
+                foreach (string text in path)
+                {
+                    TreeNode next = found.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == text);
+                    if (next == null)
                     {
-                        if ((!string.IsNullOrEmpty(node.Name) && !string.IsNullOrEmpty(selectedNode.Name) && node.Name.Equals(selectedNode.Name))
-                            || (string.IsNullOrEmpty(node.Name) && string.IsNullOrEmpty(selectedNode.Name) && node.ToString().Equals(selectedNode.ToString()))
-                            )
-                        {
-                            treeView.SelectedNode = node;
-                            break;
-                        }
+                        break;
                     }
+                    found = next;
                 }
-                catch
-                {
-                    treeView.SelectedNode = documentNode;
-                }
+                treeView.SelectedNode = found;
             }
             // The temporary sort is removed, so the default view is unsorted again for the grid
             // code.
@@ -2203,17 +2200,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                             _dataTable.Rows.InsertAt(newRow, index);
                         }
                     }
-                    // The selected node is found again in the rebuilt tree by its caption path.
+                    // UpdateTree finds the selected node again in the rebuilt tree by its caption path.
                     if (selectedNode.Parent != null)
                     {
                         //если в таблице вложено несколько групп, то заново строим дерево с сохранением выбранного узла
-                        List<string> path = new List<string>();
-                        for (TreeNode node = selectedNode; node.Parent != null; node = node.Parent)
-                        {
-                            path.Insert(0, node.Text);
-                        }
-                        UpdateTree();
-                        SelectNodeByPath(path);
+                        UpdateTree(selectedNode);
                     }
                     else
                     {
@@ -2264,32 +2255,6 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 }
             }
             return selectedRow.Index + 1;
-        }
-
-        /// <summary>
-        /// Selects the deepest node reached by following the captions from the root.
-        /// </summary>
-        private void SelectNodeByPath(List<string> path)
-        {
-            TreeNode node = treeView.Nodes[0];
-            foreach (string text in path)
-            {
-                TreeNode next = null;
-                foreach (TreeNode child in node.Nodes)
-                {
-                    if (child.Text == text)
-                    {
-                        next = child;
-                        break;
-                    }
-                }
-                if (next == null)
-                {
-                    break;
-                }
-                node = next;
-            }
-            treeView.SelectedNode = node;
         }
 
         private void menuItemInsertNewDataRow_Click(object sender, EventArgs e)
