@@ -87,7 +87,11 @@ namespace LanmeNo.Revit.Extentions.Common
                     _data.Columns.Add(_columnName_LogData);
                     _data.Columns.Add(_columnName_ElementArray, typeof(Element[]));
                 }
-                _data.Rows.Add(new object[] { text, elements });
+                if (!_data.Columns.Contains(_columnName_ElementArray)) { _data.Columns.Add(_columnName_ElementArray, typeof(Element[])); }
+                DataRow row = _data.NewRow();
+                row[_columnName_LogData] = text;
+                row[_columnName_ElementArray] = elements;
+                _data.Rows.Add(row);
             }
             catch (Exception) { }
         }
@@ -102,7 +106,11 @@ namespace LanmeNo.Revit.Extentions.Common
                     _data.Columns.Add(_columnName_LogData);
                     _data.Columns.Add(_columnName_ElementList, typeof(List<Element>));
                 }
-                _data.Rows.Add(new object[] { text, elements });
+                if (!_data.Columns.Contains(_columnName_ElementList)) { _data.Columns.Add(_columnName_ElementList, typeof(List<Element>)); }
+                DataRow row = _data.NewRow();
+                row[_columnName_LogData] = text;
+                row[_columnName_ElementList] = elements;
+                _data.Rows.Add(row);
             }
             catch (Exception) { }
         }
