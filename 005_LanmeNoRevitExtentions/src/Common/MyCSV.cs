@@ -25,7 +25,7 @@ namespace LanmeNo.Revit.Extentions.Common
         private static List<Dictionary<string, object>> Read(String fileContents, List<string> requiredColumns = null)
         {
             var rslt = new List<Dictionary<string, object>>();
-            var lines = fileContents.Split("\r\n");
+            var lines = fileContents.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
             List<string> columnNames = ReadLineToHeader(lines[0]);
             if (columnNames == null)
             {
@@ -42,13 +42,17 @@ namespace LanmeNo.Revit.Extentions.Common
                     }
                 }
             }
-            var types = ReadLineToTypes(lines[1], columnNames);
+            var types = ReadLineToTypes(lines.Length > 1 ? lines[1] : string.Empty, columnNames);
             if (types == null)
             {
                 return null;
             }
             for (int i = 2; i <= lines.Length - 1; i++)
             {
+                if (i == lines.Length - 1 && lines[i].Length == 0)
+                {
+                    break;
+                }
                 var row = ReadLineToRow(lines[i], columnNames, types, requiredColumns);
                 if (row != null)
                 {
@@ -149,7 +153,7 @@ namespace LanmeNo.Revit.Extentions.Common
                     case "string":
                         {
                             String preValue = value;
-                            if (preValue != null && preValue[0] == '"' && preValue[preValue.Length - 1] == '"')
+                            if (preValue != null && preValue.Length > 1 && preValue[0] == '"' && preValue[preValue.Length - 1] == '"')
                             {
                                 preValue = preValue.Substring(1, preValue.Length - 2);
                             }
