@@ -90,7 +90,7 @@ namespace LanmeNo.Revit.Extentions.Common
                         this.RegisterUpdater(this);
                     }
                 }
-                catch { }
+                catch { throw; }
             }
         }
     }
