@@ -61,7 +61,7 @@ namespace LanmeNo.Revit.Extentions.Common.Persistence
             }
             catch (Exception ex)
             {
-
+                throw;
             }
         }
 
@@ -137,7 +137,7 @@ namespace LanmeNo.Revit.Extentions.Common.Persistence
             }
             catch (Exception exc)
             {
-
+                throw;
             }
         }
 
@@ -177,13 +177,13 @@ namespace LanmeNo.Revit.Extentions.Common.Persistence
                 foreach (string uid in deletedUids)
                 {
                     DataView dv = GetDataView(uid);
-                    if (dv.Count == 1)
+                    if (dv != null && dv.Count == 1)
                     {
                         dv[0].Delete();
                     }
                 }
 
-                _dataTable.AcceptChanges();
+                _dataTable?.AcceptChanges();
 
                 Serialize();
             }
