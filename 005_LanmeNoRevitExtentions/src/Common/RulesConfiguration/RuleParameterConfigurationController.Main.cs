@@ -206,8 +206,6 @@ namespace LanmeNo.Revit.Extentions.Common.RulesConfiguration
         {
             try
             {
-                if (dgData.Rows.Count == 1 && dgData.Rows[0].IsNewRow) return;
-
                 RuleParameterConfiguration rificonFrameDefinition = new RuleParameterConfiguration();
                 rificonFrameDefinition.Version = Version;
                 rificonFrameDefinition.Fields = RulesConfiguration.Fields;
@@ -245,7 +243,7 @@ namespace LanmeNo.Revit.Extentions.Common.RulesConfiguration
             }
             catch (Exception ex)
             {
-
+                throw;
             }
         }
 
