@@ -773,6 +773,22 @@ namespace LanmeNo.Revit.Extentions.DrawDataTable
                     MessageBox.Show(Localization.GetString("messageValidRowHeightFactor"), "Revit");
                     return false;
                 }
+
+                // validate number of rows per page
+                if (checkBoxMaximumNumberOfRows.Checked)
+                {
+                    int rowsUse = 0;
+                    if (!int.TryParse(TextBoxMaximumNumberOfRows.Text, out rowsUse))
+                    {
+                        MessageBox.Show(Localization.GetString("messageRealNumber"), "Revit");
+                        return false;
+                    }
+                    if (rowsUse <= 0 || rowsUse > (_data.Count - 1))
+                    {
+                        MessageBox.Show(Localization.GetString("messageToBigNumber"), "Revit");
+                        return false;
+                    }
+                }
             }
             catch
             {
@@ -813,8 +829,8 @@ namespace LanmeNo.Revit.Extentions.DrawDataTable
             // With the per-page box ticked, its number is used instead.
             if (checkBoxMaximumNumberOfRows.Checked)
             {
-                // Convert.ToInt32 throws on text that is not an integer, so this relies on the box
-                // holding digits.
+                // ValidateFormInput has checked that the box holds a count from 1 to the entries
+                // after the header.
                 maximumNumberOfRows = System.Convert.ToInt32(TextBoxMaximumNumberOfRows.Text);
             }
 
@@ -957,9 +973,13 @@ namespace LanmeNo.Revit.Extentions.DrawDataTable
         private void TextBoxHeadingName_TextChanged(object sender, EventArgs e)
         {
             // Stores on every keystroke; an empty name is accepted.
+            if (_formatingContent[_selectedIndexes.selectedIndex].columnHeaderName != TextBoxHeadingName.Text)
+            {
+                _formatingContent[_selectedIndexes.selectedIndex].wrapHeaderName = false;
+            }
             _formatingContent[_selectedIndexes.selectedIndex].columnHeaderName = TextBoxHeadingName.Text;
             // checkBoxHeadingWrap reacts to Click, so unchecking it here does not change the
-            // stored wrapHeaderName flag.
+            // stored wrapHeaderName flag; a changed name has reset that flag above.
             checkBoxHeadingWrap.Checked = false;
             // The new name may gain or lose its only space, which decides whether wrapping is
             // allowed.
@@ -1277,6 +1297,11 @@ namespace LanmeNo.Revit.Extentions.DrawDataTable
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && (_g != null))
+            {
+                _g.Dispose();
+                _g = null;
             }
             base.Dispose(disposing);
         }
