@@ -396,7 +396,7 @@ namespace LanmeNo.Revit.Extentions.Forms
                 }
                 else
                 {
-                    if (GetAssemblyId(newWindowSymbol) != null)
+                    if (realAssemblyId != null && GetAssemblyId(newWindowSymbol) != null)
                     {
                         Element assemblyElement = CollectorUtils.GetElement(_uiApp.ActiveUIDocument.Document, realAssemblyId);
                         FamilySymbol assembyFS2 = FindFamilySymbolInFamily(((FamilySymbol)assemblyElement).Family, info.Length, info.Heigth, doc, false);
@@ -2006,7 +2006,7 @@ namespace LanmeNo.Revit.Extentions.Forms
                     ElementId assId = GetAssemblyId(symbol);
                     FamilySymbol famSym = (FamilySymbol)CollectorUtils.GetElement(_uiApp.ActiveUIDocument.Document, assId);
 
-                    if (famSym.Family.Id == assFamily.Id)
+                    if (famSym != null && famSym.Family.Id == assFamily.Id)
                     {
                         double widthFS2 = (double)ParameterUtilsAc.GetParameterValue(famSym, BuiltInParameter.FAMILY_WIDTH_PARAM);
                         double heightFS2 = (double)ParameterUtilsAc.GetParameterValue(famSym, BuiltInParameter.FAMILY_HEIGHT_PARAM);
@@ -2044,7 +2044,7 @@ namespace LanmeNo.Revit.Extentions.Forms
                     ElementId assId = GetAssemblyId(symbol);
                     FamilySymbol famSym = (FamilySymbol)CollectorUtils.GetElement(_uiApp.ActiveUIDocument.Document, assId);
 
-                    if (famSym.Family.Id == assFamily.Id)
+                    if (famSym != null && famSym.Family.Id == assFamily.Id)
                     {
                         return symbol;
 
@@ -2218,16 +2218,22 @@ namespace LanmeNo.Revit.Extentions.Forms
             stringNumber2 = parola2;
             if (indexVirgola1 != -1 && indexVirgola2 != -1)
             {
-                stringNumber1 = stringNumber1.Substring(0, indexVirgola1);
-                stringNumber2 = stringNumber2.Substring(0, indexVirgola2);
+                if (parola1.Substring(indexVirgola1 + 1).Trim('0').Length == 0)
+                {
+                    stringNumber1 = stringNumber1.Substring(0, indexVirgola1);
+                }
+                if (parola2.Substring(indexVirgola2 + 1).Trim('0').Length == 0)
+                {
+                    stringNumber2 = stringNumber2.Substring(0, indexVirgola2);
+                }
                 return;
             }
 
-            if (indexPunto1 != -1)
+            if (indexPunto1 != -1 && parola1.Substring(indexPunto1 + 1).Trim('0').Length == 0)
             {
                 stringNumber1 = stringNumber1.Substring(0, indexPunto1);
             }
-            if (indexPunto2 != -1)
+            if (indexPunto2 != -1 && parola2.Substring(indexPunto2 + 1).Trim('0').Length == 0)
             {
                 stringNumber2 = stringNumber2.Substring(0, indexPunto2);
             }
@@ -2568,7 +2574,7 @@ namespace LanmeNo.Revit.Extentions.Forms
                             }
                             catch (Exception)
                             {
-
+                                tran.RollBack();
                             }
 
                             try
@@ -3239,12 +3245,14 @@ namespace LanmeNo.Revit.Extentions.Forms
             SubTransaction st = new SubTransaction(doc);
             st.Start();
             ModelLine tempLine = DrawUtils.DrawLine(doc, wall11Info.TempLinePoint1, wall11Info.TempLinePoint2);
-            DocumentUtils.DeleteElement(doc, wall11Info.Id);
-            DocumentUtils.DeleteElement(doc, tempLine);
-
             int hostBeh = (int)ParameterUtilsAc.GetParameterValue(newWindowType.Family, BuiltInParameter.FAMILY_HOSTING_BEHAVIOR);
 
-            long newWindowId = NewFamilyInstance(doc, hostBeh, newWindowType, windowElement2, wall11Info, realAssId);
+            // A type without host takes its level from the old window, so it is placed before that window is deleted.
+            long newWindowId = hostBeh == 0 ? NewFamilyInstance(doc, hostBeh, newWindowType, windowElement2, wall11Info, realAssId) : 0;
+            DocumentUtils.DeleteElement(doc, wall11Info.Id);
+            DocumentUtils.DeleteElement(doc, tempLine);
+            if (hostBeh != 0)
+                newWindowId = NewFamilyInstance(doc, hostBeh, newWindowType, windowElement2, wall11Info, realAssId);
             st.Commit();
 
             return newWindowId;
@@ -3773,7 +3781,7 @@ namespace LanmeNo.Revit.Extentions.Forms
                         }
                         else
                         {
-                            replaceWindowByAssemblyDimension(assemblySym.Id);
+                            replaceWindowByAssemblyDimensionOne(assemblySym.Id, selectedWindowId, doc);
                         }
 
                     }
@@ -3959,7 +3967,7 @@ namespace LanmeNo.Revit.Extentions.Forms
                 int i = 1;
                 string modifiedNameAC = nameAC;
                 modifiedNameAC = modifiedNameAC + " " + i;
-                while (!FamilySymbolUtilities.IsFamilyTypeNameValid(modifiedNameAC, elementFs.Family))
+                while (!FamilySymbolUtilities.IsFamilyTypeNameValid(modifiedNameAC, windowFamily))
                 {
                     modifiedNameAC = nameAC;
                     i++;
@@ -4023,7 +4031,7 @@ namespace LanmeNo.Revit.Extentions.Forms
                 int i = 1;
                 string modifiedNameAC = nameAC;
                 modifiedNameAC = modifiedNameAC + " " + i;
-                while (!FamilySymbolUtilities.IsFamilyTypeNameValid(modifiedNameAC, elementFs.Family))
+                while (!FamilySymbolUtilities.IsFamilyTypeNameValid(modifiedNameAC, windowFamily))
                 {
                     modifiedNameAC = nameAC;
                     i++;
