@@ -335,7 +335,7 @@ namespace LanmeNo.Revit.Extentions.Forms
         {
             // Single-category variant. The category is wrapped in a one-element set so the same
             // conversion feeds the search control. The element ids and parent form are kept in
-            // fields, and only the list selection is hooked.
+            // fields, and the list and tree selections are hooked.
             this.SetPosition();
             _uiApp = uiApp;
             this.familySearchControl.SetuiApp(uiApp);
@@ -345,7 +345,9 @@ namespace LanmeNo.Revit.Extentions.Forms
             this.familySearchControl.SetFamilyIdHash(formatedFamilyHash);
             _selectedElementsIds = selectedElementsIds;
             _BIDForm = parentForm;
+            catBrowser.Init(uiApp, categoryId, null);
             catBrowser.selectedItemChangedCallBack(new EventHandler(this.itemSelected));
+            catBrowser.treeAfterSelectCallBack(new EventHandler(this.treeAfterSelect));
             //Este metodo debe ser el ULTIMO
             this.DeserializeAndSetSearchRequest();
         }
@@ -947,10 +949,16 @@ namespace LanmeNo.Revit.Extentions.Forms
                         Document editFamDoc = this._uiApp.ActiveUIDocument.Document.EditFamily(family);
                         string editFamDocName = ApplicationData.
                             GetFileName(family.Name + ".rfa", true);
-                        editFamDoc.SaveAs(editFamDocName);
-                        // Close(false) drops the in-memory editing document without saving again;
-                        // the file just written by SaveAs is what gets opened next.
-                        editFamDoc.Close(false);
+                        try
+                        {
+                            editFamDoc.SaveAs(editFamDocName);
+                        }
+                        finally
+                        {
+                            // Close(false) drops the in-memory editing document without saving again;
+                            // the file just written by SaveAs is what gets opened next.
+                            editFamDoc.Close(false);
+                        }
                         // This dialog is closed before the saved family is opened and activated.
                         this.Close();
                         this._uiApp.OpenAndActivateDocument(editFamDocName);
