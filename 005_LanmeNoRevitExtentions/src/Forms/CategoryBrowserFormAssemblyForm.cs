@@ -275,7 +275,6 @@ namespace LanmeNo.Revit.Extentions.Forms
         public void ShowKeepOldDimensionsCheckBox(bool visible)
         {
             checkBoxKeepOldDimensions.Visible = visible;
-            checkBoxKeepOldDimensions.Visible = true;
         }
 
         public void SetBIDForm(Form bid)
@@ -623,6 +622,10 @@ namespace LanmeNo.Revit.Extentions.Forms
             else if (elem is FamilySymbol)
             {
                 fs = (FamilySymbol)elem;
+            }
+            if (fs == null)
+            {
+                return;
             }
 
             NamingConfigurationForm ntnfrm = new NamingConfigurationForm();
