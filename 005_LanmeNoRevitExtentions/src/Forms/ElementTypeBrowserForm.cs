@@ -734,19 +734,19 @@ namespace LanmeNo.Revit.Extentions.Forms
                         {
                             familyHash.Add(ElementIdWrapper.Create(-2009600));
                         }
-                        // Checked after each entry. If the first entries add nothing, familyHash
-                        // becomes the full set object itself, so an unmatched first entry yields
-                        // every category.
-                        if (familyHash == null ||
-                            (
-                                familyHash != null &&
-                                familyHash.Count == 0
-                            ))
-                        {
-                            familyHash = familyHash_Temp;
-                        }
                     }
                     catch { }
+                }
+                // Checked after all entries. If no entry adds anything, familyHash
+                // becomes the full set object itself, so unmatched entries yield
+                // every category.
+                if (familyHash == null ||
+                    (
+                        familyHash != null &&
+                        familyHash.Count == 0
+                    ))
+                {
+                    familyHash = familyHash_Temp;
                 }
             }
         }
@@ -786,7 +786,19 @@ namespace LanmeNo.Revit.Extentions.Forms
                         string path_name = AppDomainUtils.ApplicationData.GetFileName(fam.Name + ".rfa", true);
                         #endregion REACH PATH
 
-                        fam_doc.SaveAs(path_name);
+                        try
+                        {
+                            fam_doc.SaveAs(path_name);
+                        }
+                        catch
+                        {
+                            try
+                            {
+                                fam_doc.Close(false);
+                            }
+                            catch { }
+                            throw;
+                        }
                         fam_doc.Close(false);
 
                         // The form closes before the saved family document is opened and
