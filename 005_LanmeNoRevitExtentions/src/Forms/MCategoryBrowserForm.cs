@@ -329,8 +329,8 @@ namespace LanmeNo.Revit.Extentions.Forms
     }
 
     /// <summary>
-    /// Precondition: _document is set, and the category-id overloads of Initialize below do not
-    /// assign it. For each category every element type is collected, types that are not
+    /// Precondition: _document is set; every Initialize overload assigns it before calling this.
+    /// For each category every element type is collected, types that are not
     /// FamilySymbol are skipped, and the owning family id is added when AdditionalFamilyFilter
     /// accepts it. Because the result is a set, two families with three types between them give two
     /// ids.
@@ -368,6 +368,7 @@ namespace LanmeNo.Revit.Extentions.Forms
     {
       SetPosition();
       _uiApp = uiApp;
+      _document = _uiApp.ActiveUIDocument.Document;
       familySearchControl.SetuiApp(uiApp);
       HashSet<ElementId> categoryHashSet = new HashSet<ElementId>();
       categoryHashSet.Add(categoryId);
@@ -391,6 +392,7 @@ namespace LanmeNo.Revit.Extentions.Forms
     {
       SetPosition();
       _uiApp = uiApp;
+      _document = _uiApp.ActiveUIDocument.Document;
       familySearchControl.SetuiApp(uiApp);
       HashSet<ElementId> categoryHashSet = new HashSet<ElementId>();
       categoryHashSet.Add(categoryId);
@@ -426,6 +428,7 @@ namespace LanmeNo.Revit.Extentions.Forms
     {
       SetPosition();
       _uiApp = uiApp;
+      _document = _uiApp.ActiveUIDocument.Document;
 
       try
       {
@@ -463,6 +466,7 @@ namespace LanmeNo.Revit.Extentions.Forms
     {
       SetPosition();
       _uiApp = uiApp;
+      _document = _uiApp.ActiveUIDocument.Document;
       try
       {
         var selectedElements = LanmeNo.ElementUtils.SelectionUtils.GetSelectionElements(uiApp.ActiveUIDocument);
@@ -1428,15 +1432,15 @@ namespace LanmeNo.Revit.Extentions.Forms
             {
               familyHash.Add(ElementIdWrapper.Create(-2009600L));
             }
-            // Runs after each predefined entry. While nothing has matched, familyHash becomes the
-            // collected set itself, so later additions go into that same set.
-            if (familyHash == null ||
-                (familyHash != null && familyHash.Count == 0))
-            {
-              familyHash = categoriesToExclude;
-            }
           }
           catch { }
+        }
+        // Runs once after all predefined entries. When nothing has matched, familyHash becomes the
+        // collected set itself.
+        if (familyHash == null ||
+            (familyHash != null && familyHash.Count == 0))
+        {
+          familyHash = categoriesToExclude;
         }
       }
     }
@@ -1464,16 +1468,20 @@ namespace LanmeNo.Revit.Extentions.Forms
         // The family is opened for editing from _document and saved as the family name plus .rfa
         // in the application data folder. The in-memory copy is then closed unsaved, and the saved
         // file is opened and activated.
+        Document familyDoc = null;
         try
         {
-          Document familyDoc = _document.EditFamily(f);
+          familyDoc = _document.EditFamily(f);
           string filepath = ApplicationData.GetFileName(f.Name + ".rfa", true);
           familyDoc.SaveAs(filepath);
           familyDoc.Close(false);
+          familyDoc = null;
           _uiApp.OpenAndActivateDocument(filepath);
         }
         catch (Exception ex)
         {
+          if (familyDoc != null)
+            familyDoc.Close(false);
           // On failure, the message depends on the family's state: not editable, in-place, or a
           // general one.
           string c = Localization.GetString("messageBoxCaptionMessage");
@@ -1652,6 +1660,7 @@ namespace LanmeNo.Revit.Extentions.Forms
                     // The copy runs in a transaction on the active document, named after the form
                     // caption. The returned ids are scanned and the last FamilySymbol among them
                     // is kept.
+                    Family sourceFamily = selectedFS.Family;
                     Transaction trLoadingFamilySymbol = new Transaction(_uiApp.ActiveUIDocument.Document);
                     trLoadingFamilySymbol.Start(this.Text);
                     try
@@ -1694,11 +1703,11 @@ namespace LanmeNo.Revit.Extentions.Forms
                       }
 
                       string c = ConfigAppDomain.GetComponentName();
-                      if (!selectedFS.Family.IsEditable)
+                      if (!sourceFamily.IsEditable)
                       {
                         MessageBox.Show(Localization.GetString("messageFamilyIsNotEditable"), c, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                       }
-                      if (selectedFS.Family.IsInPlace)
+                      if (sourceFamily.IsInPlace)
                       {
                         MessageBox.Show(Localization.GetString("messageFamilyEditIsInPlace"), c, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                       }
