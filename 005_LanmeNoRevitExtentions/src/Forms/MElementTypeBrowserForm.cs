@@ -351,11 +351,12 @@ namespace LanmeNo.Revit.Extentions.Forms
         ///<exclude/>
         public void Initialize(UIApplication uiApp, ElementId categoryId, List<int> selectedElementsIds, System.Windows.Forms.Form parentForm, bool onlySkyligths)
         {
-            // Unlike the first Initialize, this overload leaves _document, the document combo box
-            // and the browser control's content as they are; only the search control and the list
-            // selection handler are wired.
+            // Unlike the first Initialize, this overload sets _document to the active document but
+            // leaves the document combo box and the browser control's content as they are; only
+            // the search control and the list selection handler are wired.
             this.SetPosition();
             _uiApp = uiApp;
+            _document = _uiApp.ActiveUIDocument.Document;
             familySearchControl.SetuiApp(uiApp);
             HashSet<ElementId> categories = new HashSet<ElementId>();
             categories.Add(categoryId);
@@ -381,6 +382,7 @@ namespace LanmeNo.Revit.Extentions.Forms
         {
             this.SetPosition();
             _uiApp = uiApp;
+            _document = _uiApp.ActiveUIDocument.Document;
             familySearchControl.SetuiApp(uiApp);
             HashSet<ElementId> categories = new HashSet<ElementId>();
             categories.Add(categoryId);
@@ -416,6 +418,7 @@ namespace LanmeNo.Revit.Extentions.Forms
         {
             this.SetPosition();
             _uiApp = uiApp;
+            _document = _uiApp.ActiveUIDocument.Document;
             try
             {
                 List<Element> selEls = SelectionUtils.GetSelectionElements(uiApp.ActiveUIDocument);
@@ -1111,23 +1114,28 @@ namespace LanmeNo.Revit.Extentions.Forms
             // Deletes earlier .rfa copies first. It then opens the selected type's family for
             // editing, saves it under the family name plus .rfa in the application data folder,
             // closes the background family document without saving, and opens the saved copy in
-            // the UI. The selected id must refer to a FamilySymbol, or the cast throws before the
-            // try.
+            // the UI. Nothing happens unless the selected id refers to a FamilySymbol.
             TryToDeleteAllRfaFilesInAppDataFolder();
 
-            if (selectedElementId != null)
+            if (selectedElementId != null && ElementUtils.CollectorUtils.GetElement(_document, selectedElementId) is FamilySymbol)
             {
                 Family fam = ((FamilySymbol)ElementUtils.CollectorUtils.GetElement(_document, selectedElementId)).Family;
+                Document oDocumentOpened = null;
                 try
                 {
-                    Document oDocumentOpened = _document.EditFamily(fam);
+                    oDocumentOpened = _document.EditFamily(fam);
                     string path2Save = LanmeNo.Utilities.AppDomainUtils.ApplicationData.GetFileName(fam.Name+".rfa", true);
                     oDocumentOpened.SaveAs(path2Save);
                     oDocumentOpened.Close(false);
+                    oDocumentOpened = null;
                     _uiApp.OpenAndActivateDocument(path2Save);
                 }
                 catch (System.Exception ee)
                 {
+                    if (oDocumentOpened != null)
+                    {
+                        oDocumentOpened.Close(false);
+                    }
                     // On failure the message depends on the family's state: not editable first,
                     // then in-place, otherwise a generic cannot-edit warning. The exception text
                     // itself is not shown.
@@ -1300,7 +1308,7 @@ namespace LanmeNo.Revit.Extentions.Forms
             {
                 try
                 {
-                    if (this._uiApp != null && this._uiApp!= null && this._uiApp.ActiveUIDocument != null && this._uiApp.ActiveUIDocument.Document != null)
+                    if (this._uiApp != null && this._uiApp!= null && this._uiApp.ActiveUIDocument != null && this._uiApp.ActiveUIDocument.Document != null && !this._uiApp.ActiveUIDocument.Document.IsFamilyDocument)
                     {
                         Element el = ElementUtils.CollectorUtils.GetElement(this._document, this.selectedElementId);
                         if (el != null)
@@ -1357,6 +1365,10 @@ namespace LanmeNo.Revit.Extentions.Forms
                                             {
                                                 oDocumentOpened.Close(false);
                                             }
+                                        }
+                                        if (oDocumentOpened != null && fs.Family.IsEditable && !fs.Family.IsInPlace)
+                                        {
+                                            oDocumentOpened.Close(false);
                                         }
                                         System.Windows.Forms.MessageBox.Show(ee.Message, str, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                         fs = null;
@@ -1429,7 +1441,7 @@ namespace LanmeNo.Revit.Extentions.Forms
                                 if (elId != null)
                                 {
                                     Element el = ElementUtils.CollectorUtils.GetElement(this._document, elId);
-                                    if (el != null)
+                                    if (el is FamilySymbol)
                                     {
                                         Document oDocumentOpened = null;
                                         FamilySymbol fs = el as FamilySymbol;
