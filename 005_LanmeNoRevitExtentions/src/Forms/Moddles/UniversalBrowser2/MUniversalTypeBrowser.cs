@@ -1154,10 +1154,10 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
         }
 
         /// <summary>
-        /// Adds one row per selected instance, holding that instance's own type and its InstanceID,
-        /// so fillTreeView can read the assembly from the instance. Every id must be a
-        /// FamilyInstance, since the cast throws otherwise, and each instance must come from a
-        /// different family, since a second instance of the same family makes Dictionary.Add throw.
+        /// Adds one row per selected instance of a new family, holding that instance's own type and
+        /// its InstanceID, so fillTreeView can read the assembly from the instance. Every id must be
+        /// a FamilyInstance, since the cast throws otherwise, and a later instance of a family that
+        /// is already listed is skipped.
         /// The counter pairs each dictionary entry with the instance at the same position in the
         /// selection list.
         /// </summary>
@@ -1171,6 +1171,11 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
             foreach (var id in selectedElementsIds)
             {
                 var fi = (FamilyInstance) CollectorUtils.GetElement(_document, (long) id);
+                if (fams.Keys.Any(f => f.Id == fi.Symbol.Family.Id))
+                {
+                    continue;
+                }
+
                 selectedWindows2.Add(fi);
                 selectedWindows.Add(fi.Symbol.Name);
                 elementNames.Add(fi.Symbol.Family);
@@ -2079,9 +2084,10 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
 
 
         /// <summary>
-        /// The node's depth selects a builder, and each builder reaches exactly depth 4 of the
-        /// tree, where fillTreeViewFiltered puts its type leaves: level 0 walks four levels down,
-        /// level 1 three, level 2 two, level 3 its children and level 4 shows the node's own type.
+        /// The node's depth, shifted so that the tree's type leaves count as depth 4 as in
+        /// fillTreeViewFiltered, selects a builder, and each builder reaches exactly those leaves:
+        /// level 0 walks four levels down, level 1 three, level 2 two, level 3 its children and
+        /// level 4 shows the node's own type.
         /// A tag that is not a TreeNodeTagInfo makes the cast throw; a null tag shows nothing and
         /// leaves the list as it was.
         /// </summary>
@@ -2094,7 +2100,14 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
             }
             ImageListImagesLarge.Images.Clear();
 
-            if (e.Node.Level == 0)
+            int level = e.Node.Level;
+            int leafDepth = GetLeafDepth(e.Node);
+            if (leafDepth > 0 && leafDepth < 4)
+            {
+                level += 4 - leafDepth;
+            }
+
+            if (level == 0)
             {
                 ListViewImages.Clear();
                 ListViewImages.Scrollable = true;
@@ -2102,7 +2115,7 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                 ListViewImages.Refresh();
             }
 
-            if (e.Node.Level == 1)
+            if (level == 1)
             {
                 ListViewImages.Clear();
                 ListViewImages.Scrollable = true;
@@ -2110,23 +2123,40 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                 ListViewImages.Refresh();
             }
 
-            if (e.Node.Level == 2)
+            if (level == 2)
             {
                 ListViewImages.Clear();
                 addTypeImagesToListViewXXX(tagInfo.TypeId, e.Node);
             }
 
-            if (e.Node.Level == 3)
+            if (level == 3)
             {
                 ListViewImages.Clear();
                 addTypeImagesToListView(tagInfo.TypeId, e.Node);
             }
 
-            if (e.Node.Level == 4)
+            if (level == 4)
             {
                 ListViewImages.Clear();
                 addCTypeImagesToListView(tagInfo.TypeId);
             }
+        }
+
+        private static int GetLeafDepth(TreeNode node)
+        {
+            while (node.Parent != null)
+            {
+                node = node.Parent;
+            }
+
+            int depth = 0;
+            while (node.Nodes.Count > 0)
+            {
+                node = node.Nodes[0];
+                depth++;
+            }
+
+            return depth;
         }
 
 
