@@ -308,6 +308,7 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
             this.SetPosition();
 
             _uiApp = uiApp;
+            _document = _uiApp.ActiveUIDocument.Document;
             familySearchControl.SetuiApp(uiApp);
             HashSet<ElementId> categoryHash = new HashSet<ElementId>();
             categoryHash.Add(categoryId);
@@ -336,6 +337,7 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
             this.SetPosition();
 
             _uiApp = uiApp;
+            _document = _uiApp.ActiveUIDocument.Document;
             familySearchControl.SetuiApp(uiApp);
             HashSet<ElementId> categoryHash = new HashSet<ElementId>();
             categoryHash.Add(categoryId);
@@ -375,6 +377,7 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
             this.SetPosition();
 
             _uiApp = uiApp;
+            _document = _uiApp.ActiveUIDocument.Document;
             try
             {
                 var selectionElements = SelectionUtils.GetSelectionElements(uiApp.ActiveUIDocument);
@@ -1138,9 +1141,10 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                 // The family comes from the browsed document, which may be a document other than
                 // the active one.
                 Family curFamily = ((FamilySymbol)CollectorUtils.GetElement(_document, selectedElementId)).Family;
+                Document doc = null;
                 try
                 {
-                    Document doc = _document.EditFamily(curFamily);
+                    doc = _document.EditFamily(curFamily);
                     string fileName = AppDomainUtils.ApplicationData.GetFileName(curFamily.Name + ".rfa", true);
 
                     doc.SaveAs(fileName);
@@ -1148,10 +1152,13 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                     // Closed without saving after SaveAs, so only the file copy is opened and
                     // activated.
                     doc.Close(false);
+                    doc = null;
                     _uiApp.OpenAndActivateDocument(fileName);
                 }
                 catch (Exception)
                 {
+                    if (doc != null)
+                        doc.Close(false);
                     // The failure message tells apart families that are not editable, in-place
                     // families and any other failure.
                     string captionAlert = Localization.GetString("messageBoxCaptionMessage");
@@ -1395,7 +1402,7 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
             {
                 try
                 {
-                    if (_uiApp != null && _uiApp != null && _uiApp.ActiveUIDocument != null && _uiApp.ActiveUIDocument.Document != null)
+                    if (_uiApp != null && _uiApp != null && _uiApp.ActiveUIDocument != null && _uiApp.ActiveUIDocument.Document != null && !_uiApp.ActiveUIDocument.Document.IsFamilyDocument)
                     {
                         Element element_type = CollectorUtils.GetElement(_document, selectedElementId);
                         if (element_type != null)
@@ -1442,13 +1449,16 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                                         if (!fs.Family.IsEditable)
                                         {
                                             WindowsForms.MessageBox.Show(Localization.GetString("messageFamilyIsNotEditable"), captionAlert, WindowsForms.MessageBoxButtons.OK, WindowsForms.MessageBoxIcon.Warning, WindowsForms.MessageBoxDefaultButton.Button1);
-                                            doc.Close(false);
+                                            if (doc != null)
+                                                doc.Close(false);
                                         }
                                         if (fs.Family.IsInPlace)
                                         {
                                             WindowsForms.MessageBox.Show(Localization.GetString("messageFamilyEditIsInPlace"), captionAlert, WindowsForms.MessageBoxButtons.OK, WindowsForms.MessageBoxIcon.Warning, WindowsForms.MessageBoxDefaultButton.Button1);
                                             doc.Close(false);
                                         }
+                                        if (doc != null && fs.Family.IsEditable && !fs.Family.IsInPlace)
+                                            doc.Close(false);
 
                                         WindowsForms.MessageBox.Show(error.Message, captionAlert, WindowsForms.MessageBoxButtons.OK, WindowsForms.MessageBoxIcon.Warning, WindowsForms.MessageBoxDefaultButton.Button1);
 
@@ -1645,6 +1655,8 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                                                 WindowsForms.MessageBox.Show(Localization.GetString("messageFamilyEditIsInPlace"), captionAlert, WindowsForms.MessageBoxButtons.OK, WindowsForms.MessageBoxIcon.Warning, WindowsForms.MessageBoxDefaultButton.Button1);
                                                 doc.Close(false);
                                             }
+                                            if (doc != null && fs.Family.IsEditable && !fs.Family.IsInPlace)
+                                                doc.Close(false);
 
                                             WindowsForms.MessageBox.Show(error.Message, captionAlert, WindowsForms.MessageBoxButtons.OK, WindowsForms.MessageBoxIcon.Warning, WindowsForms.MessageBoxDefaultButton.Button1);
 
