@@ -1188,7 +1188,7 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.ViewModels
                 System.Collections.Generic.HashSet<Autodesk.Revit.DB.ElementId> foundFamilies = searchManager.Search();
                 if (foundFamilies != null)
                 {
-                    this._returnCallback.DynamicInvoke(foundFamilies, searchRequest, true);
+                    this._returnCallback.DynamicInvoke(foundFamilies, searchRequest, showMessage);
                 }
                 else
                 {
@@ -1477,9 +1477,16 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.ViewModels
                 try
                 {
                     Autodesk.Revit.DB.Document doc = this._currentDoc.EditFamily(family);
-                    string path = LanmeNo.Utilities.AppDomainUtils.ApplicationData.GetFileName(family.Name + ".rfa", true);
-                    doc.SaveAs(path);
-                    doc.Close(false);
+                    string path;
+                    try
+                    {
+                        path = LanmeNo.Utilities.AppDomainUtils.ApplicationData.GetFileName(family.Name + ".rfa", true);
+                        doc.SaveAs(path);
+                    }
+                    finally
+                    {
+                        doc.Close(false);
+                    }
                     this._uiApp.OpenAndActivateDocument(path);
                 }
                 catch (Exception)
@@ -1639,7 +1646,7 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.ViewModels
                                                 t.RollBack();
                                             string mBoxNeszavatkozizhatCaption =
                                                 LanmeNo.Utilities.AppDomainUtils.ConfigAppDomain.GetComponentName();
-                                            if (!fSymbol.Family.IsEditable)
+                                            if (fSymbol != null && !fSymbol.Family.IsEditable)
                                             {
                                                 string mFamilyIsNotEditable =
                                                     Ac.Mui.Localization.GetString("messageFamilyIsNotEditable");
@@ -1648,7 +1655,7 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.ViewModels
                                                     CommonControls.UI.DialogService.MessageDialogResult.Error, null);
                                             }
 
-                                            if (fSymbol.Family.IsInPlace)
+                                            if (fSymbol != null && fSymbol.Family.IsInPlace)
                                             {
                                                 string mFamilyEditIsInPlace =
                                                     Ac.Mui.Localization.GetString("messageFamilyEditIsInPlace");
@@ -1698,8 +1705,11 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.ViewModels
                             CommonControls.UI.DialogService.MessageDialogResult.Error, null);
                     }
                 }
-                catch
+                catch (Exception exc)
                 {
+                    _messageDialogService.ShowOkDialog(LanmeNo.Utilities.AppDomainUtils.ConfigAppDomain.GetComponentName(),
+                        exc.Message,
+                        CommonControls.UI.DialogService.MessageDialogResult.Error, null);
                 }
             }
             else if (!(this.SelectedTypes.IsEmptyIList()) && this.SelectedTypes.Count > 1)
