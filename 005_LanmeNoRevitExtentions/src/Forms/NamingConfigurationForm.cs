@@ -382,8 +382,8 @@ namespace LanmeNo.Revit.Extentions.Forms
 
 
         /// <summary>
-        /// Only disables the custom boxes. The standard boxes start disabled in the designer and
-        /// nothing enables them.
+        /// Disables the custom boxes and enables OK, which only the custom suffix check disables.
+        /// The standard boxes start disabled in the designer and nothing enables them.
         /// </summary>
         private void standartRadioButton_CheckedChanged(object sender, EventArgs e)
         {
@@ -392,6 +392,7 @@ namespace LanmeNo.Revit.Extentions.Forms
                 this.customNameTextbox.Enabled = false;
                 this.customSeparatorTextbox.Enabled = false;
                 this.customSufixTextbox.Enabled = false;
+                this.buttonOK.Enabled = true;
                 
             }
         }
@@ -407,6 +408,7 @@ namespace LanmeNo.Revit.Extentions.Forms
                 this.customNameTextbox.Enabled = true;
                 this.customSeparatorTextbox.Enabled = true;
                 this.customSufixTextbox.Enabled = true;
+                customSufixTextbox_TextChanged(this.customSufixTextbox, EventArgs.Empty);
 
                 if(this.noFamilies)
                 {
@@ -574,13 +576,13 @@ namespace LanmeNo.Revit.Extentions.Forms
         }
 
         /// <summary>
-        /// Only these single-character separators are escaped; any other text is used as a regex
-        /// pattern as it stands. A pattern that fails to compile gives an empty result through the
-        /// catch.
+        /// The separator is escaped, so it matches as literal text. A pattern that fails to compile
+        /// gives an empty result through the catch.
         /// </summary>
         string getSymbolsAfterSeparator(string name, string separator)
         {
             //special characters
+            separator = Regex.Escape(separator);
             if (separator == "*")
                 separator = "\\*";
             if (separator == ".")
@@ -629,6 +631,7 @@ namespace LanmeNo.Revit.Extentions.Forms
         string getSymbolsBeforeSeparator(string name, string separator)
         {
             //special characters
+            separator = Regex.Escape(separator);
             if (separator == "*")
                 separator = "\\*";
             if (separator == ".")
@@ -752,6 +755,9 @@ namespace LanmeNo.Revit.Extentions.Forms
                         isNumber = true;
                     }
                     catch (FormatException e)
+                    {
+                    }
+                    catch (OverflowException)
                     {
                     }
 
@@ -936,7 +942,7 @@ namespace LanmeNo.Revit.Extentions.Forms
         /// Treats name as the split point. For each type it takes the text after the last
         /// occurrence of name and compares first characters. Types "D-1" and "D-2" with name "D"
         /// leave "-1" and "-2", so "-" is returned; if any first character differs, the result is
-        /// "". The name is used as a regex, with only the single-character escapes.
+        /// "". The name is matched as literal text.
         /// </summary>
         string FormatSeparatorIfPossible(Dictionary<FamilySymbol, string> vf, string name)
         {
@@ -1053,6 +1059,7 @@ namespace LanmeNo.Revit.Extentions.Forms
         /// Inverse of NumberToLetterLower, read right to left. The last letter adds 1 to 26, and
         /// each letter to its left adds its value times the next power of 26, so "ab" is 1*26 + 2 =
         /// 28. Any character outside a-z makes the whole result 0, and so does an empty string.
+        /// A run too long for an int also gives 0.
         /// </summary>
         public static int LetterToNumberLower(string letters)
         {
@@ -1072,7 +1079,14 @@ namespace LanmeNo.Revit.Extentions.Forms
                 }
 
                 currentCharRank++;
-                total += Convert.ToInt32(Math.Pow(26, currentCharRank)) * (letters[index] - startChar + 1);
+                try
+                {
+                    total = checked(total + Convert.ToInt32(Math.Pow(26, currentCharRank)) * (letters[index] - startChar + 1));
+                }
+                catch (OverflowException)
+                {
+                    return 0;
+                }
             }
 
             return total;
