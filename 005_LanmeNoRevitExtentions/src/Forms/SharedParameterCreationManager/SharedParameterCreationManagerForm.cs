@@ -690,6 +690,7 @@ namespace LanmeNo.Revit.Extentions.Forms.SharedParameterCreationManager
         {
             SetSelectedInitialParameters(dataTable);
             allParameters = new Dictionary<string, ParameterInfo>();
+            _defaultParameters.Clear();
 
             foreach (DataColumn column in dataTable.Columns)
             {
@@ -785,6 +786,8 @@ namespace LanmeNo.Revit.Extentions.Forms.SharedParameterCreationManager
                     for (int i = 1; i < openFileDialog.FileNames.Length; i++)
                     {
                         fd = new SharedParameterCreationManagerData(uiApp, openFileDialog.FileNames[i], _returnOnlySelectedRows, ParameterTypesFilter, true);
+                        if (!fd.goodFormat)
+                            continue;
                         DataTable newTable = fd.ToDataTable(IncludeParameterUnitsAndValueColumns, MarkAllRowsAsInstance);
                         bool addFileInfo = true;
                         foreach (DataColumn dc in newTable.Columns)
@@ -885,10 +888,15 @@ namespace LanmeNo.Revit.Extentions.Forms.SharedParameterCreationManager
         /// Adds files to the current table without clearing it; a path already in _openFiles is
         /// refused with a message. Merged files follow the same column-subset rule, and the
         /// snapshot is refreshed after each one. Unlike Open, InitParameters is not called, so the
-        /// column chooser keeps the old list.
+        /// column chooser keeps the old list. With no table yet, it opens the files as Open does.
         /// </summary>
         private void miAdd_Click(object sender, EventArgs e)
         {
+            if (dataTable == null)
+            {
+                miOpen_Click(sender, e);
+                return;
+            }
             OpenFileDialog openFileDialog = new OpenFileDialog();
 
             openFileDialog.Filter = "txt files (*.txt)|*.txt|All files (*.*)|*.*";
@@ -1010,6 +1018,8 @@ namespace LanmeNo.Revit.Extentions.Forms.SharedParameterCreationManager
         private void FillSelectedRowsCollection()
         {
             _selectedRowsForCreation = new List<DataRow>();
+            if (dataTable == null)
+                return;
             foreach (DataRow r in dataTable.Rows)
             {
                 try
