@@ -830,7 +830,7 @@ namespace LanmeNo.Revit.Extentions.Forms
 
         public ChangePriority GetChangePriority()
         {
-            return ChangePriority.MEPCalculationType;
+            return ChangePriority.DoorsOpeningsWindows;
         }
 
         public UpdaterId GetUpdaterId()
