@@ -51,7 +51,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory
                     return;
                 }
                 var selected = this.GetSelectedElementInfoCSList();
-                if ((selected == null) || (selected.Count > 0))
+                if ((selected != null) && (selected.Count > 0))
                 {
                     foreach (var symbolInfo in selected)
                     {
@@ -133,7 +133,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory
                     {
                         long catId = categoryIds.FirstOrDefault();
                         List<Category> selectedCategories1 = new List<Category>();
-                        selectedCategories1.Add(uiApp.ActiveUIDocument.Document.Settings.Categories[(BuiltInCategory)catId]);
+                        _selectedCategories.Add(uiApp.ActiveUIDocument.Document.Settings.Categories[(BuiltInCategory)catId]);
                     }
                 }
 
