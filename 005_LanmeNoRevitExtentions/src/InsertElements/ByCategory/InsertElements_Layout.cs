@@ -125,6 +125,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory
             buttonOK.TabIndex = 0;
             buttonOK.Text = "OK";
             buttonOK.UseVisualStyleBackColor = true;
+            buttonOK.DialogResult = DialogResult.OK;
 
             buttonCancel.AutoSize = true;
             buttonCancel.AutoSizeMode = AutoSizeMode.GrowAndShrink;
@@ -135,6 +136,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory
             buttonCancel.TabIndex = 0;
             buttonCancel.Text = "Cancel";
             buttonCancel.UseVisualStyleBackColor = true;
+            buttonCancel.DialogResult = DialogResult.Cancel;
 
             
             //
@@ -171,6 +173,8 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory
             this.Name = "InsertElements_Layout";
             this.ShowIcon = false;
             this.Text = "Insert Elements";
+            this.AcceptButton = buttonOK;
+            this.CancelButton = buttonCancel;
 
             this.splitContainerMain.Panel1.ResumeLayout(false);
             this.splitContainerMain.Panel2.ResumeLayout(false);
