@@ -22,7 +22,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration
 {
     public class RulesConfiguration
     {
-        public List<RulesConfigurationItem> Items;
+        public List<RulesConfigurationItem> Items = new List<RulesConfigurationItem>();
 
         DataTable dtRelatedCategories;
         DataTable dtInsertFamilyType;
@@ -50,6 +50,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration
                 }
                 else
                 { 
+                    oRulesConfiguration = SerializationUtils.Serializer.DeserializeXml(typeof(RulesConfiguration), fileName, false, false) as RulesConfiguration;
                     if(oRulesConfiguration == null)
                     { 
                         return null;
@@ -229,7 +230,14 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration
                 {
                     oRulesConfiguration = SerializationUtils.Serializer.DeserializeXml(typeof(RulesConfiguration), filePath, false, false) as RulesConfiguration;
                 }
-                catch (Exception) { }
+                catch (Exception ex)
+                {
+                    if (System.IO.File.Exists(filePath))
+                    {
+                        MessageBox.Show(ex.Message);
+                        oRulesConfiguration = new RulesConfiguration();
+                    }
+                }
 
                 return oRulesConfiguration;
             }
