@@ -638,11 +638,11 @@ namespace LanmeNo.Revit.Extentions.InsertElements.InsertElements
 
                 foreach (Element e in listOfElements)
                 {
-                    if (cat != null)
+                    if (cat == null || e.Category != null)
                     {
-                        if (e.Category != null)
+                        if (cat == null || e.Category.Id == cat.Id)
                         {
-                            if (e.Category.Id == cat.Id)
+                            if (cat == null || e.Category.Id == cat.Id)
                             {
                                 if (elementFilter != null)
                                 {
