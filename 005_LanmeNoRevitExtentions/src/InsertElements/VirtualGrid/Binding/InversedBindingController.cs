@@ -99,7 +99,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid.Binding
                     {
                         updateGroupElements.Add(fi);
                     }
-                    else
+                    else if (fi != null)
                     {
                         doc = fi.Document;
                         DocumentUtils.DeleteElement(doc, fi);
@@ -108,9 +108,9 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid.Binding
 
                 // At least one found component is needed to get the document, so with none the
                 // stored ids are left as they are.
-                if (vgGroupElements.Count > 0)
+                if (vgGroupElements.Any(x => x != null))
                 {
-                    doc = vgGroupElements[0].Document;
+                    doc = vgGroupElements.First(x => x != null).Document;
                     // Walks backwards so RemoveAt does not shift indices still to be visited.
                     for (int i = groupIds.Count - 1; i >= 0; i--)
                     {
