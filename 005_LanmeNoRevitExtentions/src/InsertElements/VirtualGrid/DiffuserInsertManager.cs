@@ -240,10 +240,12 @@ public class DiffuserInsertManager : IElementInsertion
 							StructuralType.NonStructural);
 					}
 
-					// This assignment runs for every roof placement, so the flag reflects only the
-					// last roof instance. It is true when that instance faced opposite
-					// VectorToSpace and could not flip its facing.
-					SpecialGrid.CANT_FLIP_HOST_BASED_SYMBOL = FlipFamilyInstanceIfNeeded(insertedElement);
+					// The flag is only ever set to true, and is set when a roof instance faced
+					// opposite VectorToSpace and could not flip its facing.
+					if (FlipFamilyInstanceIfNeeded(insertedElement))
+					{
+						SpecialGrid.CANT_FLIP_HOST_BASED_SYMBOL = true;
+					}
 
 					break;
 			}
@@ -682,9 +684,6 @@ public class DiffuserInsertManager : IElementInsertion
 								pInsert,
 								new XYZ(0, 0, 0),
 								fs);
-
-							DrawUtils.DrawVector(document, XYZ.Zero, pInsert);
-							DrawUtils.DrawFaceEadges(document, fInsert);
 						}
 					}
 					break;
@@ -748,7 +747,7 @@ public class DiffuserInsertManager : IElementInsertion
 									if (insertedElement != null)
 									{
 										TransformationUtils.MoveElement(insertedElement, XYZ.Zero, true);
-										// Unlike the roof case, this branch only ever sets the
+										// As in the roof case, this branch only ever sets the
 										// flag to true and never clears it.
 										if (FlipFamilyInstanceIfNeeded(insertedElement))
 										{
