@@ -168,7 +168,7 @@ public static class PlacementGridUtilities
         }
 
         FamilySymbol ret = null;
-        CategoryBrowserForm cbForm = new CategoryBrowserForm(null);
+        using CategoryBrowserForm cbForm = new CategoryBrowserForm(null);
         cbForm.ShowKeepOldDimensionsCheckBox(false);
         cbForm.buttonEditFamilySetVisible(false);
         cbForm.buttonCloseVisible(true);
