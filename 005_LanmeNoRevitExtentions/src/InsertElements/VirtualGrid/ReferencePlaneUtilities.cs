@@ -22,6 +22,7 @@ public static class ReferencePlaneUtilities
         }
         catch (Exception)
         {
+            throw;
         }
 
         return null;
