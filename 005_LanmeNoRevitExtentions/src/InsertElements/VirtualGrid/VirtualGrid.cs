@@ -443,13 +443,21 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                 if (level != null && useLevelElevation)
                 {
                     XYZ newPointWithElevationOfProjectPoint = new XYZ(origin.X, origin.Y, origin.Z + ProjectBasePointUtils.GetElevationByProjectSurveyPoint(level.Document, level.Elevation));
-                    // Only the Z of the shared origin field changes, and it is replaced rather
-                    // than added to. It becomes Diffuser_Elevation plus the level elevation from
-                    // GetElevationByProjectSurveyPoint, so repeated calls give the same origin,
-                    // and later callers see the lifted origin.
-                    origin = new XYZ(origin.X, origin.Y, Diffuser_Elevation + ProjectBasePointUtils.GetElevationByProjectSurveyPoint(level.Document, level.Elevation));
+                    // For room grids only the Z of the shared origin field changes, and it is
+                    // replaced rather than added to. It becomes Diffuser_Elevation plus the level
+                    // elevation from GetElevationByProjectSurveyPoint, so repeated calls give the
+                    // same origin, and later callers see the lifted origin.
+                    if (!WallBased)
+                    {
+                        origin = new XYZ(origin.X, origin.Y, Diffuser_Elevation + ProjectBasePointUtils.GetElevationByProjectSurveyPoint(level.Document, level.Elevation));
+                    }
                     firstPoint = origin + (xVec * X_Start) + (yVec * Y_Start);
                     points[0, 0] = firstPoint;
+                    if (WallBased && this.Wall != null)
+                    {
+                        points[0, 0] = points[0, 0] + this.GetVectorFromWallToSpatialElement() * this.Diffuser_Elevation;
+                        firstPoint = points[0, 0];
+                    }
 
 
                 }
