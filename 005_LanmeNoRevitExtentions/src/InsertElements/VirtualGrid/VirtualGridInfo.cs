@@ -533,10 +533,12 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                         }
 
                         vgManager.VGrid.GridInfo = this;
+                        form.Dispose();
                         return true;
                     }
                     else
                     {
+                        form.Dispose();
                         return false;
                     }
 
@@ -550,9 +552,26 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                         form.ExitCode = FormExitCodes.OK;
                         form.DialogResult = DialogResult.OK;
 
-                        SelectionUtils.PickOne(new UIDocument(doc));
+                        UIDocument pickUiDoc = new UIDocument(doc);
+                        var pickedWall = SelectionUtils.PickOne(pickUiDoc) ? SelectionUtils.GetSelectionElements(pickUiDoc).Find(x => x is Wall) as Wall : null;
                         form.RefreshParameterSet();
                         rulePs = form.ParameterSet;
+
+                        if (pickedWall != null)
+                        {
+                            UpdateFromRuleParameters(doc, rulePs);
+                            GlobalTransaction.StartTransaction();
+                            try
+                            {
+                                UseNewWall(doc, pickedWall);
+                            }
+                            catch { }
+                            GlobalTransaction.CommitTransaction();
+                            new UIDocument(doc).RefreshActiveView();
+                            rulePs = CreateRuleParameterSet(doc, vgManager.VGrid._spatialElement, vgManager);
+                            form.Dispose();
+                            continue;
+                        }
 
 
                         // Inverts the Calculate_Array_Distance text before the set is shown again,
@@ -577,6 +596,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
 
                         // Reopens with the same rulePs taken from the form; the marker stays where
                         // it is.
+                        form.Dispose();
                         continue;
                     }
                     else if (form.ExitCode == FormExitCodes.PickNewWallById)
@@ -633,19 +653,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                                     catch { };
                                 }
 
-                                vgManager.VGrid.Wall = pick;
-                                WallId = pick.Id.IntOrLong();
-
-                                vgManager.VGrid.CalculateBoundingRectangle(doc, this);
-
-                                if (WallBased == false)
-                                {
-                                    Origin = new XYZ(Origin.X, Origin.Y, Diffuser_Elevation);
-                                }
-
-                                vgManager.UpdateVirtualGridProxy(this, vgManager.VGridID, vgManager.Binding);
-                                vgManager.CheckBinding(vgManager.Binding);
-                                UpdateFromVirtualGrid(vgManager.VGrid);
+                                UseNewWall(doc, pick);
                                 if (planningOriginFs != null)
                                 {
 
@@ -679,6 +687,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
 
                         // Rebuilt so the next form shows the values pulled back from the grid.
                         rulePs = CreateRuleParameterSet(doc, vgManager.VGrid._spatialElement, vgManager);
+                        form.Dispose();
                         continue;
 
                     }
@@ -695,6 +704,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                             }
                             catch { }
                         }
+                        form.Dispose();
                         return false;
                     }
                 }
@@ -708,6 +718,27 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
         /// failure while setting the parameter is ignored. A failure during rotation still returns
         /// the created instance, because it was assigned before the rotation ran.
         /// </summary>
+        /// <summary>
+        /// Gives the grid the new wall and id, has CalculateBoundingRectangle rework the grid's
+        /// rectangle, updates the proxy and copies the computed values back.
+        /// </summary>
+        private void UseNewWall(Document doc, Wall wall)
+        {
+            vgManager.VGrid.Wall = wall;
+            WallId = wall.Id.IntOrLong();
+
+            vgManager.VGrid.CalculateBoundingRectangle(doc, this);
+
+            if (WallBased == false)
+            {
+                Origin = new XYZ(Origin.X, Origin.Y, Diffuser_Elevation);
+            }
+
+            vgManager.UpdateVirtualGridProxy(this, vgManager.VGridID, vgManager.Binding);
+            vgManager.CheckBinding(vgManager.Binding);
+            UpdateFromVirtualGrid(vgManager.VGrid);
+        }
+
         public FamilyInstance PlacePlanningOrigin(Document doc, XYZ point, FamilySymbol fs,bool wallBasedPar,Level l )
         {
             FamilyInstance planningOrigin=null ;
