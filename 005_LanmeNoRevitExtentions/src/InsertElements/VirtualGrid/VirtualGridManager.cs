@@ -445,12 +445,17 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
 
 
                             // A new elevation is kept only if it differs from the stored one and
-                            // the point at the base X and Y, with that raw value as Z, lies inside
-                            // the space. The value is used as an absolute Z here, not added to a
-                            // level elevation.
+                            // the point at the base X and Y, at that value above the level's
+                            // survey-based elevation, lies inside the space.
                             if (_gridInfo.Diffuser_Elevation != diffElValue)
                             {
-                                basePoint = new XYZ(basePoint.X, basePoint.Y, diffElValue);
+                                double levelElevation = 0;
+                                Level levelNew = _vGrid.GetLevelFromSpace(basePoint);
+                                if (levelNew != null)
+                                {
+                                    levelElevation = levelNew.Document.GetElevationByProjectSurveyPoint(levelNew.Elevation);
+                                }
+                                basePoint = new XYZ(basePoint.X, basePoint.Y, diffElValue + levelElevation);
                                 if (SpatialElementUtils.IsPointInSpatialElement(_spatialElement, basePoint))
                                 {
                                     _gridInfo.Diffuser_Elevation = diffElValue;
@@ -892,6 +897,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                 if (entity.IsValid())
                 {
                     var groupID = entity.Get<string>("GroupID");
+                    _vGridID = groupID;
 
                     var gridInfoStr = entity.Get<string>(_schema.GetField("GridInfo"));
 
@@ -967,6 +973,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                                 if (elInfo != null)
                                 {
                                     var groupToGroupBinding = elInfo.binding;
+                                    this.Binding = groupToGroupBinding;
                                     _vGrid.Binding = groupToGroupBinding;
                                     _vGrid.GroupID = groupID;
                                 }
@@ -978,6 +985,10 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                                     try
                                     {
                                         var lgi = Serializer.DeserializeXml(szExtendedInfo, typeof(LockedGroupExtendInfo), true) as LockedGroupExtendInfo;
+                                        if (lgi != null)
+                                        {
+                                            ExtendedInfo = lgi;
+                                        }
                                     }
                                     catch
                                     {
@@ -1204,7 +1215,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                 // id and removed, which leaves 10 and 12.
                 for (int i = groupIds.Count -1 ; i >= 0; i--)
                 {
-                    if (!vgGroupElements.Any(x => x != null && x.Id.IntOrLong() == groupIds[i]))
+                    if (!synchronizedList.Any(x => x != null && x.Id.IntOrLong() == groupIds[i]))
                     {
                         var id=ElementIdWrapper.Create(groupIds[i]);
 
