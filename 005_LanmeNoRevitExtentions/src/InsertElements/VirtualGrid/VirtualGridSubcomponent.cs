@@ -103,6 +103,10 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                 // tolerance lets instances just outside the box, in Revit internal units, still be
                 // tested.
                 var bb = room.get_BoundingBox(null);
+                if (bb == null)
+                {
+                    continue;
+                }
                 Outline outline = new Outline(bb.Min, bb.Max);
                 if (outline == null)
                 {
@@ -180,6 +184,10 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                 var spaceId = room.UniqueId;
 
                 var bb = room.get_BoundingBox(null);
+                if (bb == null)
+                {
+                    continue;
+                }
                 Outline outline = new Outline(bb.Min, bb.Max);
                 if (outline == null)
                 {
