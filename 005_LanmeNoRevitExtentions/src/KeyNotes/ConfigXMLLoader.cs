@@ -20,8 +20,15 @@ namespace LanmeNo.Revit.Extentions.KeyNotes
             // FileShare.None makes other attempts to open the file fail while it is read. A
             // missing file or malformed XML throws to the caller.
             Stream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.None);
-            KeyDataFile data = (KeyDataFile)serializer.Deserialize(stream);
-            stream.Close();
+            KeyDataFile data;
+            try
+            {
+                data = (KeyDataFile)serializer.Deserialize(stream);
+            }
+            finally
+            {
+                stream.Close();
+            }
 
             return data;
         }
