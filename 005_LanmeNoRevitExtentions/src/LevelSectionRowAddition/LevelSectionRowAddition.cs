@@ -64,7 +64,11 @@ namespace LanmeNo.Revit.Extentions.LevelSectionRowAddition
                 }
 
                 XYZ minPoint = null, maxPoint = null;
-                BoundingBoxXYZ bbox = oElement.get_BoundingBox(oView3D);
+                BoundingBoxXYZ bbox = oElement.get_BoundingBox(oView3D) ?? oElement.get_BoundingBox(null);
+                if (bbox == null)
+                {
+                    continue;
+                }
                 minPoint = bbox.Min;
                 maxPoint = bbox.Max;
                 // i is the level count and k walks the sorted levels; the last level has no upper
