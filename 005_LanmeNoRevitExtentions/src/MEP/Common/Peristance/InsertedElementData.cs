@@ -372,7 +372,7 @@ namespace LanmeNo.Revit.Extentions.MEP.Common.Peristance
         {
             bool shapeChanged = false;
 
-            return this.HostInfo.IsReinsertNeeded(host, out shapeChanged);
+            return this.IsReinsertNeeded(host, out shapeChanged);
         }
         /// <summary>
         /// Returns true only when HostInfo exists and reports a change. shapeChanged is passed
