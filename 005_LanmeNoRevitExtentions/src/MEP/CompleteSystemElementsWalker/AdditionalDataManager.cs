@@ -237,6 +237,7 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
         public void SetDesignPoints(bool showDesignPointParameterMissing = true, bool assignDesignPointParameter = true)
         {
             setElements = new List<Element>();
+            setPointElements = new List<ElementId>();
             SetDesignPoints(_root, ref setElements, ref showDesignPointParameterMissing, assignDesignPointParameter);
         }
 
