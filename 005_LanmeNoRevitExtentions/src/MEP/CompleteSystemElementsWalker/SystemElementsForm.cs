@@ -744,13 +744,17 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
             {
                 setElements = new List<Element>();
             }
+            SetDesignPointsInTree(e, ref setElements);
+        }
+        private void SetDesignPointsInTree(SystemTreeElement e, ref List<Element> setElements)
+        {
             foreach (SystemTreeElement se in e.Childs)
             {
                 if (se.Element != null && se.Element.Category != null && se.Element.Category.Id != null && se.Element.Category.Id.IntOrLong() == (long)BuiltInCategory.OST_PipeFitting && se.PipeFixtureInformation.SK > AdditionalDataManager.FireRatingMaxValue)
                 {
                     CheckLeaves(se, ref setElements);
                 }
-                SetDesignPoints(se, ref setElements);
+                SetDesignPointsInTree(se, ref setElements);
             }
         }
         /// <summary>
