@@ -345,8 +345,10 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
 
         private static TreeWalkDirection.Direction DefineDirectionOfSystemBySelectedMepCurve(Element eSystem, TreeWalkDirection.Direction direction)
         {
-            Parameter parameter = ParameterUtilsAc.GetParameter(eSystem, BuiltInParameter.RBS_DUCT_SYSTEM_TYPE_PARAM);
-            if (parameter != null && parameter.AsString().IndexOf(SystemGlobalParameters.returnDirection) >= 0)
+            Parameter parameter = ParameterUtilsAc.GetParameter(eSystem, BuiltInParameter.RBS_DUCT_SYSTEM_TYPE_PARAM)
+                ?? ParameterUtilsAc.GetParameter(eSystem, BuiltInParameter.RBS_PIPING_SYSTEM_TYPE_PARAM);
+            string systemTypeName = parameter != null ? parameter.AsValueString() : null;
+            if (systemTypeName != null && systemTypeName.IndexOf(SystemGlobalParameters.returnDirection) >= 0)
             {
                 direction = TreeWalkDirection.Direction.Return;
             }
@@ -404,7 +406,7 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
                                         if ((RangeConnectionType)row["JunctionType"] == RangeConnectionType.Centerd)
                                         {
                                             additionalDataManager.MaxSprinklerCount =
-                                                (int)DesignPointRulesSetDT.Rows[DesignPointRulesSetDT.Rows.Count - 1]["MaxSprinklerCount"];
+                                                (int)DesignPointRulesSetDT.DefaultView[DesignPointRulesSetDT.DefaultView.Count - 1]["MaxSprinklerCount"];
                                         }
                                     }
                                 }
@@ -421,6 +423,7 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
                     }
 
                     t1.Commit();
+                    revitApp.Idling -= revitApp_Idling;
                     revitApp.Idling += new EventHandler<Autodesk.Revit.UI.Events.IdlingEventArgs>(revitApp_Idling);
                     _modlessSystemElementsForm = new SystemElementsForm(_uiApp, false, Localization.GetString("labelElementsSystem"));
                     if (_modlessSystemElementsForm.tableLayoutPanelGrid != null)
