@@ -24,7 +24,7 @@ public partial class SystemManager
 		{
 			return false;
 		}
-		if (ElementUtils.ParameterUtilsAc.GetParameter(e.Element, BuiltInParameter.RBS_SYSTEM_ABBREVIATION_PARAM).AsString() == null)
+		if (ElementUtils.ParameterUtilsAc.GetParameter(e.Element, BuiltInParameter.RBS_SYSTEM_ABBREVIATION_PARAM)?.AsString() == null)
 		{
 			return false;
 		}
@@ -137,7 +137,7 @@ public partial class SystemManager
 		{
 			treeWalkDirection = new TreeWalkDirection(direction);
 			Parameter parameter = ElementUtils.ParameterUtilsAc.GetParameter(eSystem, BuiltInParameter.RBS_SYSTEM_ABBREVIATION_PARAM);
-			if (parameter != null && (parameter.AsString().IndexOf(SystemGlobalParameters.returnDirection) >= 0 || parameter.AsString().IndexOf(SystemGlobalParameters.supplyDirection) >= 0))
+			if (parameter != null && parameter.AsString() != null && (parameter.AsString().IndexOf(SystemGlobalParameters.returnDirection) >= 0 || parameter.AsString().IndexOf(SystemGlobalParameters.supplyDirection) >= 0))
 			{
 				isSupplyOrReturn = true;
 			}
