@@ -33,7 +33,7 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
             {
                 try
                 {
-                    Parameter p = e.Element.GetParameter(BuiltInParameter.RBS_DUCT_SYSTEM_TYPE_PARAM);
+                    Parameter p = e.Element.GetParameter(BuiltInParameter.RBS_DUCT_SYSTEM_TYPE_PARAM) ?? e.Element.GetParameter(BuiltInParameter.RBS_PIPING_SYSTEM_TYPE_PARAM);
 
                     if (p == null)
                     {
@@ -43,7 +43,7 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
                     {
                         if (checkSystemClasification)
                         {
-                            string systemName = p.AsString();
+                            string systemName = p.AsValueString();
 
                             if (string.IsNullOrEmpty(systemName) || !string.IsNullOrEmpty(systemName) && systemName.IndexOf(d.GetDirection()) < 0)
                             {
