@@ -110,9 +110,9 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
                     SystemTreeElement newInvisiblePoint = new SystemTreeElement(te.Element);
                     invisiblePoint.AddChild(newInvisiblePoint);
                     SystemTreeElement actualChild = new SystemTreeElement();
-                    invisiblePoint.directConnectionToPipe = true;
+                    actualChild.directConnectionToPipe = true;
 
-                    invisiblePoint.invisiblePointId = Guid.NewGuid();
+                    actualChild.invisiblePointId = Guid.NewGuid();
 
                     actualChild.orderNumber = startIndex + 1;
                     actualChild.InvisiblePoint = true;
@@ -578,7 +578,7 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
                         Parameter diameter = fit.GetParameter(SystemGlobalParameters.NominalDiameter_ParameterName);
                         if (radius != null && diameter != null)
                         {
-                            int ratio = (int)((diameter.AsDouble() / radius.AsDouble()) * 10);
+                            int ratio = (int)((radius.AsDouble() / diameter.AsDouble()) * 10);
                             if (ratio <= 7)
                             {
                                 Kloss = 1;
