@@ -178,7 +178,7 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
             SetSystemTypeEnumeration(eSystem);
 
             bool check = false;
-            if (paramMechEqSet != null)
+            if (paramMechEqSet != null && paramMechEqSet.AsString() != null)
             {
                 if (paramMechEqSet.AsString().IndexOf(SystemGlobalParameters.returnDirection) >= 0 || paramMechEqSet.AsString().IndexOf(SystemGlobalParameters.supplyDirection) >= 0)
                 {
@@ -519,6 +519,7 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
                     rib = intersectPoint.DistanceTo(te.ConnectorIn.CoordinateSystem.Origin);
 
                 }
+                if (rib <= 0) return;
                 double dn = GetDiameter(te.ConnectorIn);
                 double dv = GetDiameter(te.ConnectorOut);
                 double d = rib / dv;
@@ -728,7 +729,8 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
             }
 
 
-            te.PressureDrop = ksi * Math.Pow(te.Velocity, 2) / (2 * g);
+            double v = UnitsFromApiConversionExtensionMethods.DUT_METERS_PER_SECOND_FromApi(te.Velocity);
+            te.PressureDrop = (ksi * Math.Pow(v, 2) / (2 * g) * 9807).DUT_PASCALS_ToApi();
         }
 
 
