@@ -236,7 +236,7 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
         {
             if (child.Element != null)
             {
-                if (child.Element.Category.Id.IntOrLong() == (long)BuiltInCategory.OST_PipeFitting && child.Childs != null && parent.Childs.Count == 1)
+                if (child.Element.Category.Id.IntOrLong() == (long)BuiltInCategory.OST_PipeFitting && child.Childs != null && child.Childs.Count == 1)
                 {
                     if (child.Childs[0].Element != null)
                     {
@@ -711,7 +711,7 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
 
                             int rangeCount = 0;
                             int distributionCount = 0;
-                            if (systemTreeElement.Parent != null && systemTreeElement.Parent.Element.Category.Id.IntOrLong() == (long)BuiltInCategory.OST_PipeCurves)
+                            if (systemTreeElement.Parent != null && systemTreeElement.Parent.Element != null && systemTreeElement.Parent.Element.Category.Id.IntOrLong() == (long)BuiltInCategory.OST_PipeCurves)
                             {
                                 if (IsRangePipe(systemTreeElement.Parent.Element) == false)
                                 {
@@ -782,7 +782,7 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
                 {
                     foreach (SystemTreeElement dist in systemTreeElement.Childs)
                     {
-                        if (dist.Element.Category.Id.IntOrLong() == (long)BuiltInCategory.OST_PipeCurves)
+                        if (dist.Element != null && dist.Element.Category.Id.IntOrLong() == (long)BuiltInCategory.OST_PipeCurves)
                         {
                             if (dist.SystemTreeElementAdditionalInfo == null)
                             {
