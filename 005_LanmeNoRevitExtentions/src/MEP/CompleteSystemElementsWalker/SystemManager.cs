@@ -141,7 +141,8 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
                 Parameter param = ParameterUtilsAc.GetParameter(item.Element, SystemGlobalParameters.PressureDropB_ParameterName);
 
                 item.PressureDropB = item.PressureDropB - lowestPressureDrop;
-                param.Set(item.PressureDropB);
+                if (param != null)
+                    param.Set(item.PressureDropB);
                 item.Optimized = true;
             }
 
