@@ -23,6 +23,7 @@ namespace LanmeNo.Revit.Extentions.MEP.DuctAccesories
         public static FamilyInstance InsertAccesory(Document doc, FamilySymbol symbol, XYZ point, MEPCurve mepCurve, ref MEPCurve splitedMepCurve)
         {
             FamilyInstance accesory = null;
+            SubTransaction subTransaction = null;
             try
             {
                 if (mepCurve != null)
@@ -52,7 +53,7 @@ namespace LanmeNo.Revit.Extentions.MEP.DuctAccesories
                         {
                             //break duct to two parts
                             List<PointConnectorElement> connectedElements = ConnectorUtils.GetConnectedElementsByPointConnectorElement(mepCurve);
-                            SubTransaction subTransaction = new SubTransaction(doc);
+                            subTransaction = new SubTransaction(doc);
                             subTransaction.Start();
                             splitedMepCurve = LanmeNo.ElementUtils.GeometryUtils.LocationExtensionUtils.SplitElement(mepCurve, point) as MEPCurve;
                             if (splitedMepCurve != null)
@@ -158,6 +159,19 @@ namespace LanmeNo.Revit.Extentions.MEP.DuctAccesories
             }
             catch (Exception ex)
             {
+                if (subTransaction != null && subTransaction.GetStatus() == TransactionStatus.Started)
+                {
+                    subTransaction.RollBack();
+                }
+                if (accesory != null)
+                {
+                    try
+                    {
+                        doc.DeleteElement(accesory);
+                    }
+                    catch { }
+                    accesory = null;
+                }
                 if (symbol != null)
                 {
                     string symbolName = symbol.GetFamilyAndTypeName();
