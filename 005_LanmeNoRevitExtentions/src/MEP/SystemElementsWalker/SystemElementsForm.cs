@@ -201,6 +201,8 @@ namespace LanmeNo.Revit.Extentions.MEP.SystemElementsWalker
             var parameter = element.GetParameter(name);
             if (parameter == null)
                 return;
+            if (row.Cells[e.ColumnIndex].Value is DBNull)
+                return;
             // Storage types other than Double, Integer and String, such as ElementId, match no
             // case and are left unchanged.
             switch (parameter.StorageType)
@@ -1071,6 +1073,7 @@ namespace LanmeNo.Revit.Extentions.MEP.SystemElementsWalker
                     FilterRows((x) => { return selectedElements.Contains((ElementInfoCS)((DataRow)x)[SystemGlobalParameters.ZALTEZAElementHid_ParameterName]); });
                 }
             }
+            selectElementsForm.Dispose();
         }
 
         /// <summary>
