@@ -159,14 +159,14 @@ namespace LanmeNo.Revit.Extentions.MEP.SystemElementsWalker
             {
                 var PressureDropBPar = ParameterUtilsAc.GetParameter(el.Element, SystemGlobalParameters.PressureDropB_ParameterName);
                 el.PressureDropB = el.PressureDropB - minPressureDrop;
-                PressureDropBPar.Set(el.PressureDropB);
+                if (PressureDropBPar != null) { PressureDropBPar.Set(el.PressureDropB); }
                 el.Optimized = true;
             }
 
             var PressureDropBParParent = ParameterUtilsAc.GetParameter(parent.Element, SystemGlobalParameters.PressureDropB_ParameterName);
             parent.Balanced = true;
             parent.PressureDropB = minPressureDrop;
-            PressureDropBParParent.Set(minPressureDrop);
+            if (PressureDropBParParent != null) { PressureDropBParParent.Set(minPressureDrop); }
         }
 
         public void BuildBalancingTrees(Element eSupply, Element eReturn)
@@ -1298,7 +1298,7 @@ namespace LanmeNo.Revit.Extentions.MEP.SystemElementsWalker
 
             FamilyInstance fi = te.Element as FamilyInstance;
 
-            if (te.ConnectorIn == null || te.ConnectorOut == null || _uiApp == null)
+            if (te.ConnectorIn == null || te.ConnectorOut == null)
                 return;
 
             if ((fi != null))
@@ -1582,9 +1582,10 @@ namespace LanmeNo.Revit.Extentions.MEP.SystemElementsWalker
             }
             double DP = 0;
 
-            DP = ksi * Math.Pow(te.Velocity, 2) / (2 * g);
+            double velocity = UnitsFromApiConversionExtensionMethods.DUT_METERS_PER_SECOND_FromApi(te.Velocity);
+            DP = ksi * Math.Pow(velocity, 2) / (2 * g) * 9807;
 
-            te.PressureDrop = DP;
+            te.PressureDrop = UnitsToApiConversionExtensionMethods.DUT_PASCALS_ToApi(DP);
         }
         public double GetDiameter(Connector c)
         {
