@@ -43,7 +43,7 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
                 var valve = e.GetParameter(SystemGlobalParameters.Balanced_ParameterName);
                 if (valve != null)
                 {
-                    valve.Set(1);
+                    valve.Set(value ? 1 : 0);
                 }
             } 
         }
