@@ -129,9 +129,14 @@ namespace LanmeNo.Revit.Extentions.MappingUtilities.Controllers
             }
 
 
-            // With a null or empty default list in a matching file, nothing runs at all, neither
-            // the base defaults nor these. If saving fails, FormDefaultParameters already holds
+            // With a null or empty default list in a matching file, the base defaults
+            // apply. If saving fails, FormDefaultParameters already holds
             // the defaults before the base initialization also runs.
+            if (this._defaultParameterColumns == null || this._defaultParameterColumns.Count == 0)
+            {
+                base.DefaultColumnsInitialization();
+                return;
+            }
             if (this.groupingFileName.Contains(this.ParametersFileName) && this._defaultParameterColumns != null && this._defaultParameterColumns.Count > 0)
             {                 
                 try
