@@ -47,7 +47,7 @@ namespace Tallenex.Revit.Extensions.Forms.GravityPointErrorReport
 
                 WarningCount = LogItems.Select(x => x.ElementIdLong).Distinct().Count();
 
-                OkCount = CreatedUpdatedCount;
+                OkCount = CreatedUpdatedCount - WarningCount;
             }
         }
     }
