@@ -8,5 +8,8 @@ namespace Autodesk.Revit.DB
 
         /// <summary>Stand-in only: the graphics style (line style, subcategory) the object is drawn with, as set.</summary>
         public ElementId GraphicsStyleId { get; set; } = ElementId.InvalidElementId;
+
+        /// <summary>Stand-in only: there is nothing to release.</summary>
+        public void Dispose() { }
     }
 }

@@ -246,6 +246,10 @@ namespace LanmeNo.Revit.Extentions.Utilities.InterferenceCheckInterferenceRun
                                                 }
                                             }
                                         }
+
+                                        filterCollector.Dispose();
+                                        filter.Dispose();
+                                        solidSphere.Dispose();
                                     }
                                 }
                             }
