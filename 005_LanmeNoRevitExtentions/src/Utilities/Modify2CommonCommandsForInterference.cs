@@ -172,9 +172,8 @@ namespace LanmeNo.Revit.Extentions.Utilities
         /// <summary>
         /// Resets both refresh items to enabled, then narrows the single-element refresh. With no
         /// selection it is disabled and the handler returns, leaving refresh-all enabled. Otherwise
-        /// it stays enabled only for a node that has a parent, has at least one child node and is a
-        /// key in _treeRows. For example, a root node or a leaf with no children disables it, while
-        /// a child node that has its own children and is mapped in _treeRows enables it.
+        /// it stays enabled only when the node the refresh resolves to (the parent of a child node,
+        /// or a root node itself) is a key in _treeRows.
         /// </summary>
         void ContextMenuStrip_Opening(object sender, System.ComponentModel.CancelEventArgs e)
         {
@@ -189,18 +188,13 @@ namespace LanmeNo.Revit.Extentions.Utilities
                     return;
                 }
                 bool value = true;
-                if (_elementBrowser.bidBrowser.TreeView.SelectedNode.Parent == null)
+                System.Windows.Forms.TreeNode node = _elementBrowser.bidBrowser.TreeView.SelectedNode;
+                if (node.Parent != null)
                 {
-                    value = false;
+                    node = node.Parent;
                 }
-                if (_elementBrowser.bidBrowser.TreeView.SelectedNode.Nodes == null || 
-                    (_elementBrowser.bidBrowser.TreeView.SelectedNode.Nodes != null && _elementBrowser.bidBrowser.TreeView.SelectedNode.Nodes.Count == 0))
-                {
-                    value = false;
-                }
-                // The selected node itself must be a key here, although the refresh resolves a
-                // child node to its parent before doing its own lookup.
-                if (_elementBrowser.bidBrowser._treeRows.ContainsKey(_elementBrowser.bidBrowser.TreeView.SelectedNode) == false)
+                // The node checked here is the one the refresh resolves to before its own lookup.
+                if (_elementBrowser.bidBrowser._treeRows.ContainsKey(node) == false)
                 {
                     value = false;
                 }
@@ -322,8 +316,9 @@ namespace LanmeNo.Revit.Extentions.Utilities
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                System.Windows.Forms.MessageBox.Show(ex.Message);
             }
         }
                 
@@ -396,6 +391,10 @@ namespace LanmeNo.Revit.Extentions.Utilities
                                     if (_elementBrowser.bidBrowser.ElementsDictionary[elementInfo.Element] != null)
                                     {
                                         _elementBrowser.bidBrowser.ElementsDictionary[elementInfo.Element].Clear();
+                                    }
+                                    else
+                                    {
+                                        _elementBrowser.bidBrowser.ElementsDictionary[elementInfo.Element] = new List<Element>();
                                     }
 
                                     // Intersecting elements from every entry of the result are
