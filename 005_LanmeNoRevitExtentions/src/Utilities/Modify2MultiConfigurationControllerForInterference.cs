@@ -81,7 +81,7 @@ namespace LanmeNo.Revit.Extentions.Utilities
                 filename = fgv.ReturnValue;
             }
 
-            if (FileNameUtils.IsFileNameValid(filename, true) == false)
+            if (FileNameUtils.IsFileNameValid(filename, true) == true)
             {
                 string ConfigurationFileNameAndPath = null;
                 string GroupingFileName = null;
