@@ -15,9 +15,10 @@ public class RegistryConfig
     {
         // The key is created first, so GetValue reads an existing key and returns the default for
         // any missing value instead of null.
-        if (Registry.CurrentUser.OpenSubKey($@"Software\PELRELIA\{softwareName}\Config") == null)
+        using var configKey = Registry.CurrentUser.OpenSubKey($@"Software\PELRELIA\{softwareName}\Config");
+        if (configKey == null)
         {
-            Registry.CurrentUser.CreateSubKey($@"Software\PELRELIA\{softwareName}\Config");
+            Registry.CurrentUser.CreateSubKey($@"Software\PELRELIA\{softwareName}\Config")?.Dispose();
         }
 
         var loadedConfig = new Dictionary<string, object>();
@@ -53,9 +54,10 @@ public class RegistryConfig
 
     public static string LoadLastValue(string softwareName, string name, string defaultValue)
     {
-        if (Registry.CurrentUser.OpenSubKey($@"Software\PELRELIA\{softwareName}\LastValues") == null)
+        using var lastValuesKey = Registry.CurrentUser.OpenSubKey($@"Software\PELRELIA\{softwareName}\LastValues");
+        if (lastValuesKey == null)
         {
-            Registry.CurrentUser.CreateSubKey($@"Software\PELRELIA\{softwareName}\LastValues");
+            Registry.CurrentUser.CreateSubKey($@"Software\PELRELIA\{softwareName}\LastValues")?.Dispose();
         }
 
         // The result is a string even when the value was stored as another registry kind;
