@@ -184,7 +184,7 @@ namespace LanmeNo.Revit.Extentions.Utilities
 
                     if (paramDefs.ContainsKey(parameterNameFromIterator))
                     {
-                        if (binding is InstanceBinding)
+                        if (binding is InstanceBinding && instanceBindings.ContainsKey(parameterNameFromIterator))
                         {
                             InstanceBinding instanceBinding = binding as InstanceBinding;
 
@@ -200,7 +200,7 @@ namespace LanmeNo.Revit.Extentions.Utilities
                             instanceBindings[parameterNameFromIterator][instanceBindings[parameterNameFromIterator].Count] = instanceBinding;
                             instanceDefinitions[parameterNameFromIterator][instanceDefinitions[parameterNameFromIterator].Count] = def;
                         }
-                        else if (binding is TypeBinding)
+                        else if (binding is TypeBinding && typeBindings.ContainsKey(parameterNameFromIterator))
                         {
                             TypeBinding typeBinding = binding as TypeBinding;
                             foreach (Category category in typeBinding.Categories)
@@ -339,8 +339,13 @@ namespace LanmeNo.Revit.Extentions.Utilities
                     }
                 }
             }
-            catch
+            catch (Exception er)
             {
+                if (!string.IsNullOrWhiteSpace(ErrorMessage))
+                {
+                    ErrorMessage += "\n";
+                }
+                ErrorMessage += er.Message;
                 return;
             }
             finally
@@ -441,7 +446,7 @@ namespace LanmeNo.Revit.Extentions.Utilities
                                             if (instanceNotEqual & !typeNotEqual)
                                             {
                                                 MessageBox.Show(String.Format(Localization.GetString("messageSharedParameterExistsNotSameInstaceType"), findBase.ParameterDefinition.Name,
-                                                    findBase.isInstance ? Localization.GetString("SortMark_ParameterPrefix_Instance") : Localization.GetString("SortMark_ParameterPrefix_Instance")), ConfigAppDomain.GetComponentName(),
+                                                    findBase.isInstance ? Localization.GetString("globalCaptionInstanceBinding") : Localization.GetString("globalCaptionTypeBinding")), ConfigAppDomain.GetComponentName(),
                                                     MessageBoxButtons.OK, MessageBoxIcon.Information);
                                             }
                                             else if (typeNotEqual && !instanceNotEqual)
@@ -452,7 +457,7 @@ namespace LanmeNo.Revit.Extentions.Utilities
                                             else if (typeNotEqual & instanceNotEqual)
                                             {
                                                 MessageBox.Show(String.Format(Localization.GetString("messageSharedParameterExistsNotSameTypeAndInstaceType"),
-                                                    findBase.isInstance ? Localization.GetString("SortMark_ParameterPrefix_Instance") : Localization.GetString("SortMark_ParameterPrefix_Instance"),
+                                                    findBase.isInstance ? Localization.GetString("globalCaptionInstanceBinding") : Localization.GetString("globalCaptionTypeBinding"),
                                                     findBase.ParameterDefinition.Name, parameterType), ConfigAppDomain.GetComponentName(),
                                                     MessageBoxButtons.OK, MessageBoxIcon.Information);
                                             }
@@ -1096,8 +1101,13 @@ namespace LanmeNo.Revit.Extentions.Utilities
                     }
                 }
             }
-            catch
+            catch (Exception er)
             {
+                if (!string.IsNullOrWhiteSpace(ErrorMessage))
+                {
+                    ErrorMessage += "\n";
+                }
+                ErrorMessage += er.Message;
                 return;
             }
             finally
@@ -1147,6 +1157,7 @@ namespace LanmeNo.Revit.Extentions.Utilities
                                 eb.Categories.Insert(category);
                             }
                         }
+                        document.ParameterBindings.ReInsert(existingParameter.DefinitionInfo, eb);
                     }
                 }
                 else
@@ -1168,8 +1179,14 @@ namespace LanmeNo.Revit.Extentions.Utilities
                     }
                 }
             }
-            catch (Exception)
-            { }
+            catch (Exception er)
+            {
+                if (!string.IsNullOrWhiteSpace(ErrorMessage))
+                {
+                    ErrorMessage += "\n";
+                }
+                ErrorMessage += er.Message;
+            }
         }
 
 
@@ -1418,7 +1435,10 @@ namespace LanmeNo.Revit.Extentions.Utilities
                                     {
                                         message += category.Name + Environment.NewLine;
                                         cannotInsert = true;
-                                        NotCreatedParameters.Add(definition.Name);
+                                        if (!NotCreatedParameters.Contains(definition.Name))
+                                        {
+                                            NotCreatedParameters.Add(definition.Name);
+                                        }
                                     }
                                 }
                                 if (!cannotInsert)
@@ -1457,7 +1477,10 @@ namespace LanmeNo.Revit.Extentions.Utilities
                                     {
                                         message += category.Name + Environment.NewLine;
                                         cannotInsert = true;
-                                        NotCreatedParameters.Add(definition.Name);
+                                        if (!NotCreatedParameters.Contains(definition.Name))
+                                        {
+                                            NotCreatedParameters.Add(definition.Name);
+                                        }
                                     }
                                 }
                                 if (cannotInsert)
