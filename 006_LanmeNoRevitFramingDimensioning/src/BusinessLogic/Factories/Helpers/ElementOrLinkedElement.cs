@@ -99,7 +99,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers
                     // path, so that link is left out of the map.
                     path = rInstance.GetLinkDocument()?.PathName;
                 }
-                if (!string.IsNullOrEmpty(path))
+                if (!string.IsNullOrEmpty(path) && !revitLinkedDocumentsMap.ContainsKey(path))
                 {
                     revitLinkedDocumentsMap.Add(path, rInstance);
                 }
