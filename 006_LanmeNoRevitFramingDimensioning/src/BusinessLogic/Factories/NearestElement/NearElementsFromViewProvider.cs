@@ -117,10 +117,11 @@ public class NearElementsFromViewProvider
         }
         catch
         {
+            throw;
              
         }
-            // Reached when _doc is null or when any step inside the try block throws, because the
-            // catch block swallows every exception. Callers then get an empty list.
+            // Reached when _doc is null; exceptions inside the try block are passed on to the
+            // caller. Callers then get an empty list.
             return new List<Element>();
     }
 }
