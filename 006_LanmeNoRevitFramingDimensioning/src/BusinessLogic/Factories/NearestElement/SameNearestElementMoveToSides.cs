@@ -92,7 +92,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.NearestEleme
             var firstFaceCenter = first.Measurables?.FirstOrDefault()?.Center;
             var firstCenter = first.Nearest.Near?.FirstOrDefault()?.Measurable.Center;
 
-            var secondFaceCenter = second?.Measurables.FirstOrDefault()?.Center;
+            var secondFaceCenter = second?.Measurables?.FirstOrDefault()?.Center;
             var secondCenter = second?.Nearest.Near?.FirstOrDefault()?.Measurable.Center;
 
             if (firstFaceCenter != null && secondFaceCenter != null && firstCenter != null && secondCenter != null)
@@ -106,7 +106,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.NearestEleme
 
                 var dist1 = firstFaceCenter.DistanceTo(firstCenter);
                 var dist2 = secondFaceCenter.DistanceTo(secondCenter);
-                return dist1 > dist2 ? 1 : -1;
+                return dist1.CompareTo(dist2);
             }
 
             return 0;
