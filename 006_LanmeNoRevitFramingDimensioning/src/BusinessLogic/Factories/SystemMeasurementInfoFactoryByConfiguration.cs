@@ -275,7 +275,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories
                 null,
                 measureConfiguration.Settings.TotalMeasureDetails.VerticalTextNote,
                 measureConfiguration.Settings.TotalMeasureDetails.HorizontalTextNote,
-                rules.FirstOrDefault().GeneralTextNoteSettings,
+                rules.Select(r => r.GeneralTextNoteSettings).FirstOrDefault(),
                 measureConfiguration.Settings.TotalMeasureDetails.VerticalTotalDimensionSide,
                 measureConfiguration.Settings.TotalMeasureDetails.HorizontalTotalDimensionSide,
                 measureConfiguration.Settings.JoinSameDirectionDimensionsAcrossCategories);
