@@ -70,7 +70,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.Combination
                 return null;
 
             // A host whose category is not a model category is rejected.
-            if (instance.Host != null &&
+            if (instance.Host == null ||
                 instance.Host.Category?.CategoryType != CategoryType.Model)
                 return null;
 
