@@ -57,6 +57,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrateg
             // The base length strategy sees only the allowed measurables, and its first result
             // later receives the intersection dimensions.
             var resultMeasurements = base.Measure(resultDiagonal);
+            var isFirstLineReversed = false;
 
             foreach (var measurable in resultDiagonal)
             {
@@ -128,11 +129,12 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrateg
                     resultMeasurements[0].AddRange(currentMeasurement);
                 }
 
-                // The first measurement's line is flipped only when this member points away from
-                // up and at least one intersection dimension was added for it.
-                if (!isVectorPointingToSide && hasResult)
+                // The first measurement's line is flipped at most once, for the first member that
+                // points away from up and has at least one intersection dimension added for it.
+                if (!isVectorPointingToSide && hasResult && !isFirstLineReversed)
                 {
                     resultMeasurements[0].MeasureLine = resultMeasurements[0].MeasureLine.ReverseLine();
+                    isFirstLineReversed = true;
                 }
             }
             
