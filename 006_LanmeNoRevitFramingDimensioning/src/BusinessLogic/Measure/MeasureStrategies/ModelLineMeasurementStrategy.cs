@@ -262,6 +262,11 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrateg
                 foreach (var elRef in elRefs)
                 {
                     var sLine = elRef.Item1.CreateTransformed(elRef.Item2.Item1) as Line;
+                    if (sLine == null)
+                    {
+                        continue;
+                    }
+
                     var normDir = sLine.Direction.CrossProduct(viewDirection);
                     if (normDir.IsVectorsEqual(XYZ.Zero))
                     {
@@ -273,7 +278,13 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrateg
                 }
 
                 //// Точка установки в трансформации
-                var locForTransformPoint = linkedTransform.OfPoint(measurable.Element.Instance.GelLocationMiddlePoint());
+                var locMiddlePoint = measurable.Element.Instance.GelLocationMiddlePoint();
+                if (locMiddlePoint == null)
+                {
+                    return null;
+                }
+
+                var locForTransformPoint = linkedTransform.OfPoint(locMiddlePoint);
                 //// Точки элементов которые находятся на плоскости установки элемента
                 var elementsToCheck = new List<Tuple<Plane, Tuple<Line, Tuple<Transform, XYZ>>>>();
                 foreach (var elLine in elements)
@@ -418,12 +429,12 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrateg
 
             var line = grid.Curve as Line;
 
-            if (measurable.Element.LinkedInstance != null)
+            if (line != null && measurable.Element.LinkedInstance != null)
                 line = measurable.Element.LinkedInstance.TransformLineToModel(line);
 
             if (line == null || line.Reference == null)
             {
-                if (measurable.Element.LinkedInstance == null)
+                if (line == null || measurable.Element.LinkedInstance == null)
                     return null;
             }
 
@@ -487,7 +498,10 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrateg
             var lPoint = XYZ.Zero + XYZ.BasisZ * level.Elevation;
             var grRef = level.GetPlaneReference();
             if (measurable.Element.LinkedInstance != null)
+            {
+                lPoint = measurable.Element.LinkedInstance.TransformPointToCurrentModel(lPoint);
                 grRef = measurable.Element.LinkedInstance.ConvertLinkedReferenceToModel(grRef);
+            }
 
             if (grRef != null)
             {
