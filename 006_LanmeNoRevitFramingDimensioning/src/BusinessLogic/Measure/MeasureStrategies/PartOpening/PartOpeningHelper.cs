@@ -126,16 +126,19 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrateg
 
         /// <summary>
         /// Returns the part edges that match any curve of the loop; the offset lets edges that lie
-        /// beside the loop, rather than on it, still match. On any exception the result is empty.
+        /// beside the loop, rather than on it, still match. An edge whose comparison throws does not
+        /// match; on any other exception the result is empty.
         /// </summary>
         public static IEnumerable<EdgeWithTransform> GetEdgesEqualToLoopCurves(List<Curve> curves, IEnumerable<EdgeWithTransform> partEdges, double offset)
         {
             try
             {
-                // ToList materializes the query inside the try, so exceptions from the comparisons
-                // are caught here rather than later, when the caller enumerates.
+                // ToList materializes the query inside the try, so exceptions from enumerating the
+                // edges are caught here rather than later, when the caller enumerates.
                 return partEdges.Where(partEdge =>
                 {
+                    try
+                    {
                     return curves.Any(curve =>
                     {
                         var partEdgeCurve = partEdge?.Edge?.AsCurve();
@@ -159,6 +162,11 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrateg
                         return partEdgeCurve.AreEqualInAnyDirection(curve, 0.0001) ||
                                curve.IsOneCurveFullyOnAnother(partEdgeCurve);
                     });
+                    }
+                    catch
+                    {
+                        return false;
+                    }
                 }).ToList();
             }
             catch
