@@ -171,9 +171,11 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrateg
         /// </summary>
         private static bool IsAlligned(KeyValuePair<double, List<RebarPredimensionInfo>> kvp, int i, RebarPredimensionInfo x)
         {
-            return DoubleUtilities.IsDoublesEqual(x.RebarStartP.DistanceTo(kvp
+            double remainder = x.RebarStartP.DistanceTo(kvp
                 .Value[i].RebarDrivingCurveUnbound
-                .GetPointProjected(x.RebarStartP)) % kvp.Key, 0, 0.001);
+                .GetPointProjected(x.RebarStartP)) % kvp.Key;
+            return DoubleUtilities.IsDoublesEqual(remainder, 0, 0.001) ||
+                   DoubleUtilities.IsDoublesEqual(remainder, kvp.Key, 0.001);
         }
         /// <summary>
         /// Appends every reference of ra2 to ra, and ra is changed in place. If an append throws,
