@@ -30,7 +30,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrateg
                 linesSorted.RemoveAll(x => !x.Direction.IsVectorsEqualAnySide(rInfo.RebarDrivingCurveVec));  
 
                 List<Line> linesAll = RebarMeasurementStrategy.RemoveOverlaped(linesSorted);
-                RebarMeasurementStrategy.RemoveOverlapedOnViewPlane(linesSorted, measureDirection.CrossProduct(_view.ViewDirection).Normalize());
+                linesAll = RebarMeasurementStrategy.RemoveOverlapedOnViewPlane(linesAll, measureDirection.CrossProduct(_view.ViewDirection).Normalize());
                 
                 return RebarMeasurementStrategy.GetReferenceArrayNotSingleLR(rInfo, linesAll);
             }
