@@ -154,7 +154,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrateg
 
                 if (measurableLine != null)
                 {
-                    ProjectionUtils.GetPointProjected(measurableLine, projMeasptoOrdLine);
+                    projMeasptoOrdLine = ProjectionUtils.GetPointProjected(measurableLine, projMeasptoOrdLine);
                 }
 
                 measureRefs.Add(projMeasptoOrdLine, _locationLineMeasureReferenceRule);
