@@ -150,7 +150,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Base
                 UpdateHeightDimension(measurable, isSameContext ? measurable.GetHeightVertexes() : measurable.GetAllVertexes(), _heightOrderComparer);
             }
 
-            if (_lengthPoints == null || _heightPoints == null || _widthPoints == null)
+            if (_lengthPoints?.StartPoint == null || _heightPoints?.StartPoint == null || _widthPoints?.StartPoint == null)
             {
                 var measurable = GetInnerMeasurables().FirstOrDefault();
                 var element = measurable?.Element;
