@@ -98,7 +98,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.DTOs
         {
             get
             {
-                if (_elementsInDocument == null && Elements != null)
+                if ((_elementsInDocument == null || _elementsInDocument.Count == 0) && Elements != null && Elements.Count > 0)
                 {
                     _elementsInDocument = Elements.Select(x => new ElementInDocument(x, null)).ToList();
                 }
