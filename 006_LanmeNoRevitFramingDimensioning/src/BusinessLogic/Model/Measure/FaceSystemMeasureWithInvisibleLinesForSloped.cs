@@ -56,6 +56,8 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Measure
 
         public Reference GetLineReference(XYZ point, XYZ direction)
         {
+            if (_lineInModelAndLineInGeometry == null)
+                InitLines();
             var linesPerpendicular = _lineInModelAndLineInGeometry.FindAll(x => VectorUtils.IsVectorsPerpendicular(x.Item1.Direction, direction));
             var defaultVertiaclDirectionOfMeasure = RightDirection.CrossProduct(UpDirection);
             var lines = new List<Line>();
