@@ -73,6 +73,10 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Measure
             dict?.TryGetValue(direction, out ve);
             if (ve == null)
             {
+                dict?.TryGetValue(direction.Negate(), out ve);
+            }
+            if (ve == null)
+            {
                 return null;
             }
             return ve.Reference;
