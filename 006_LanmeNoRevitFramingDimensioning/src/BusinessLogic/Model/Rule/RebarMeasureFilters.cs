@@ -71,6 +71,8 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
         public bool StyleFilterAllows(Element element)
         {
 			RebarShape shape = element.GetShape();
+			if (StyleStandard && StyleStirrupTie)
+				return shape != null && (shape.RebarStyle == RebarStyle.Standard || shape.RebarStyle == RebarStyle.StirrupTie);
 			if(StyleStandard)
             {
 				if (shape == null || shape.RebarStyle != RebarStyle.Standard)
