@@ -45,7 +45,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Shapes
 
         public bool IsHiding(Line line)
         {
-            // Inner shapes that hide both line ends on their own contribute no interval here.
+            // Inner shapes that hide both line ends on their own contribute the whole interval here.
             var parts = _innerShapes.Select(s => GetHidingPart(line, s)).Where(t => t != null).ToList();
             var joinedParts = JoinParts(parts);
 
@@ -93,7 +93,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Shapes
 
             if (shape.IsHiding(line.GetEndPoint(0)) && shape.IsHiding(line.GetEndPoint(1)))
             {
-                return null;
+                return Tuple.Create(0.0, 1.0);
             }
 
             // The covered interval runs from the smallest to the largest parameter of the shape's
@@ -150,9 +150,9 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Shapes
 
                     var lengthBefore = calculatedParts.Count;
 
-                    // An even upperIndex puts the new start in a gap, so it replaces the next
-                    // start boundary or is appended; an odd lowerIndex puts the new end past an
-                    // end boundary, which it replaces, e.g. [0,0.4] with (0.3,0.8) gives indexes 1
+                    // An even upperIndex puts the new start in a gap, so it is inserted there
+                    // or appended; an odd lowerIndex, or -1, puts the new end in a gap, so it is
+                    // inserted after that boundary, e.g. [0,0.4] with (0.3,0.8) gives indexes 1
                     // and 1 and becomes [0,0.8].
                     if (upperIndex % 2 == 0)
                     {
@@ -162,11 +162,11 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Shapes
                         }
                         else
                         {
-                            calculatedParts[upperIndex] = pair.Item1;
+                            calculatedParts.Insert(upperIndex, pair.Item1);
                         }
                     }
 
-                    if (lowerIndex % 2 == 1)
+                    if (lowerIndex % 2 != 0)
                     {
                         if (lowerIndex == -1)
                         {
@@ -174,16 +174,16 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Shapes
                         }
                         else
                         {
-                            calculatedParts[lowerIndex] = pair.Item2;
+                            calculatedParts.Insert(lowerIndex + 2 - upperIndex % 2, pair.Item2);
                         }
                     }
 
                     // Boundaries from upperIndex through lowerIndex are swallowed by the new
                     // interval: [0,0.3,0.6,1] with (0.2,0.7) gives upperIndex 1 and lowerIndex 2,
                     // removing 0.3 and 0.6 to leave [0,1].
-                    if (lowerIndex - upperIndex > 0)
+                    if (lowerIndex - upperIndex >= 0)
                     {
-                        calculatedParts.RemoveRange(upperIndex, lowerIndex - upperIndex + 1);
+                        calculatedParts.RemoveRange(upperIndex + 1 - upperIndex % 2, lowerIndex - upperIndex + 1);
                     }
                 }
             }
