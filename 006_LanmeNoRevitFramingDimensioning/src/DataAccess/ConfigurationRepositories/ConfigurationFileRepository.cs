@@ -36,7 +36,7 @@ namespace LanmeNo.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories
             return DeserializeConfigurations(configNames.Select(n => Path.GetFileNameWithoutExtension(n)));
         }
 
-        public Maybe<T> Get(string name) => Maybe<T>.Some(DeserializeConfiguration(name).Value);
+        public Maybe<T> Get(string name) => DeserializeConfiguration(name);
 
         public void Delete(object name)
         {
@@ -81,8 +81,8 @@ namespace LanmeNo.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories
         }
 
         /// <summary>
-        /// Any exception while building the path or writing the file is caught here, so Save
-        /// returns normally in both cases.
+        /// Any exception while building the path or writing the file is passed on, so Save
+        /// reports the failure to its caller in both cases.
         /// </summary>
         private void SerializeConfiguration(T configuration)
         {
@@ -92,7 +92,7 @@ namespace LanmeNo.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories
 
                 Serializer.SerializeXml(configuration, path);
             }
-            catch { }
+            catch { throw; }
         }
 
         private IEnumerable<string> GetFileNames()
