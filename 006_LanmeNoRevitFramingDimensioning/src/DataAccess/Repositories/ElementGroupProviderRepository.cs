@@ -16,7 +16,7 @@ namespace LanmeNo.Revit.FramingDimensioning.DataAccess.Repositories
 
         public List<IValueProvider<Element, int>> Get() => this._valueProviders.Values.ToList<IValueProvider<Element, int>>();
 
-        public Maybe<IValueProvider<Element, int>> Get(string id) => !this._valueProviders.ContainsKey(id) ? Maybe<IValueProvider<Element, int>>.None() : Maybe<IValueProvider<Element, int>>.Some(this._valueProviders[id]);
+        public Maybe<IValueProvider<Element, int>> Get(string id) => !int.TryParse(id, out int key) || !this._valueProviders.ContainsKey(key) ? Maybe<IValueProvider<Element, int>>.None() : Maybe<IValueProvider<Element, int>>.Some(this._valueProviders[key]);
 
         private void InitializeAvailableValueProviders() => this._valueProviders = (IDictionary<object, IValueProvider<Element, int>>)new Dictionary<object, IValueProvider<Element, int>>()
     {
