@@ -87,6 +87,8 @@ public class MeasureGroupRepository  :
         if (_allModels != null) return;
         foreach (var (category, parameters) in _parametersRepository.CachedParametersByCategory)
         {
+            // A category already built by Get(long) keeps its existing models.
+            if (_cachedParametersByCategory.ContainsKey(category)) continue;
             foreach (var parameter in parameters)
             {
                 // Each parameter becomes a comparer limited to the one category it was reported
