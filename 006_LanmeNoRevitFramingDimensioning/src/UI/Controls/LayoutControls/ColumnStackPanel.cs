@@ -29,12 +29,19 @@ namespace LanmeNo.Revit.FramingDimensioning.UI.Controls.LayoutControls
             requiredArea.Width = availableSize.Width / Columns;
             requiredArea.Height = availableSize.Height / (InternalChildren.Count / Columns + 1);
 
+            double maxWidth = 0;
+            double maxHeight = 0;
+
             foreach (FrameworkElement child in InternalChildren)
             {
-                child.Measure(availableSize);
+                child.Measure(requiredArea);
+                maxWidth = Math.Max(maxWidth, child.DesiredSize.Width);
+                maxHeight = Math.Max(maxHeight, child.DesiredSize.Height);
             }
 
-            return availableSize;
+            return new Size(
+                double.IsInfinity(availableSize.Width) ? maxWidth * Columns : availableSize.Width,
+                double.IsInfinity(availableSize.Height) ? maxHeight * (InternalChildren.Count / Columns + 1) : availableSize.Height);
         }
 
         protected override Size ArrangeOverride(Size finalSize)
