@@ -91,9 +91,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Actions
                     TotalFrameUtils.DeleteEntity(frameHost);
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
-                // ignored
+                ProgressBar.Progress.Hide(false);
+                MessageBoxUtilities.ShowMessage1(ex.Message, MessageBoxIcon.Error, true, false);
+                ProgressBar.Progress.Show(false);
+                return FrameAction.Skip;
             }
 
             return defaultFrameAction;
