@@ -22,7 +22,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Area
             }
             catch
             {
-                //ignored
+                throw;
             }
             return 0.0;
         }
