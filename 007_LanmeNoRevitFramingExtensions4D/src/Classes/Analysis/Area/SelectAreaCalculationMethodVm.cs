@@ -103,12 +103,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Area
         {
             try
             {
-                _model.Filter.Filters[0] =
+                var filter1 =
                     PersitedFilterWithBooleanOperationManager<Element, Parameter>.Convert(FilterVm.Filter1);
-                _model.Filter.Filters[1] =
+                var filter2 =
                     PersitedFilterWithBooleanOperationManager<Element, Parameter>.Convert(FilterVm.Filter2);
-                _model.Filter.Filters[2] =
+                var filter3 =
                     PersitedFilterWithBooleanOperationManager<Element, Parameter>.Convert(FilterVm.Filter3);
+                _model.Filter.Filters[0] = filter1;
+                _model.Filter.Filters[1] = filter2;
+                _model.Filter.Filters[2] = filter3;
             }
             catch
             {
