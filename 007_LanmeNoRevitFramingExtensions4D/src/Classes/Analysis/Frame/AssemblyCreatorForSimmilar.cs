@@ -68,7 +68,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame
                     {
                         if (!UniqueFrameFilter.IsUniqueFrame(host))
                         {
-                            var simmilarOtherHosts = FrameHostSameProfileFinder.GetSimmilarHosts(uiDoc, host, FrameHostComaringOptions.GetFindIdenticalOptions()).Where(x => hosts.All(y => y.ParentHost.Id != x.Id))
+                            var simmilarOtherHosts = FrameHostSameProfileFinder.GetSimmilarHosts(uiDoc, host, FrameHostComaringOptions.GetFindIdenticalOptions()).Where(x => existingHosts.All(y => y.ParentHost.Id != x.Id))
                                 .Cast<HostObject>().Select(x => new FramingHost(x)).ToList();
                             existingHosts.AddRange(simmilarOtherHosts);
                             newAddedFramingHosts.AddRange(simmilarOtherHosts.Select(x=>x.DirectFrameHost));
