@@ -61,7 +61,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame
             }
             catch (Exception e)
             {
-
+                return Result.Failed;
             }
 
             return Result.Succeeded;
@@ -115,7 +115,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame
             }
             catch (Exception e)
             {
-
+                return Result.Failed;
             }
            
 
@@ -148,7 +148,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame
 
             catch (Exception e)
             {
-
+                throw;
             }
 
             return result;
