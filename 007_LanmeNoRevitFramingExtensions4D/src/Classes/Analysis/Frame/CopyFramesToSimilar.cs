@@ -70,6 +70,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame
             }
             catch (Exception ex)
             {
+                LanmeNo.Revit.Extentions.Utilities.MessageBoxUtilities.ShowMessage1(ex.Message, System.Windows.Forms.MessageBoxIcon.Error);
                
             }
 
