@@ -185,11 +185,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame
                         sourceData,
                         destinationData);
 
+                    var groupType = group.GroupType;
                     group.UngroupMembers();
                     copiedGroup.UngroupMembers();
                     try
                     {
-                        DocumentUtils.DeleteElement(group.GroupType);
+                        DocumentUtils.DeleteElement(groupType);
                     }
                     catch
                     {
