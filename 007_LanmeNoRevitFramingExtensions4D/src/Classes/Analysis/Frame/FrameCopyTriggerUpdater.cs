@@ -112,9 +112,9 @@ public class FrameCopyTriggerUpdater : IUpdater
 
 
         }
-        catch
+        catch (Exception ex)
         {
-
+            System.Diagnostics.Trace.WriteLine($"{GetUpdaterName()}: failed to update framing of added hosts. {ex}");
         }
     }
 
