@@ -142,7 +142,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame
 
                     allIdenticalCopiesFound.ForEach(x =>
                     {
-                        FramingParameterUtils.SetParameterValue(x.Host.DirectFrameHost, "FMid SortMark", minIdElementMark);
+                        try
+                        {
+                            FramingParameterUtils.SetParameterValue(x.Host.DirectFrameHost, "FMid SortMark", minIdElementMark);
+                        }
+                        catch { }
                     });
                 }
                 catch
