@@ -47,8 +47,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.Create
                         {
                             createdGroup.GroupType.Name = newGroupName;
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            Revit.Extentions.Utilities.MessageBoxUtilities.ShowMessage1(string.Format("Group name '{0}' could not be applied. {1}", newGroupName, ex.Message), System.Windows.Forms.MessageBoxIcon.Warning, true, false);
                         }
                     }
                 }
