@@ -109,7 +109,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups
                     }
                 }
             }
-            catch { }
+            catch (System.Exception ex)
+            {
+                rez = Result.Failed;
+                if (Progress.IsShown)
+                {
+                    Progress.Hide(true);
+                }
+                LanmeNo.Revit.Extentions.Utilities.MessageBoxUtilities.ShowMessage1(ex.Message, System.Windows.Forms.MessageBoxIcon.Error, true);
+            }
             finally
             {
                 if (Progress.IsShown)
@@ -238,7 +246,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups
                                 {
                                     var startFh = new FramingHost(startHosts[startHostIndex]);
 
-                                    if (CopyFrameOptions.GetDefaultOptions(_uiDoc).DontCopyIfIsUniqueFrame && UniqueFrameFilter.IsUniqueFrame(startFh)) { continue; }
+                                    if (CopyFrameOptions.GetDefaultOptions(_uiDoc).DontCopyIfIsUniqueFrame && UniqueFrameFilter.IsUniqueFrame(startFh)) { skipedGroupCount++; continue; }
 
                                     if (IsFlippedEqual(startHosts[startHostIndex], copyToHosts[startHostIndex]))
                                     {
