@@ -103,7 +103,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups
                     }
                 }
             }
-            catch { }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException) { }
+            catch (Exception ex)
+            {
+                rez = Result.Failed;
+                if (Progress.IsShown)
+                {
+                    Progress.Hide(true);
+                }
+                TaskDialog.Show(progressCaption, ex.Message);
+            }
             finally
             {
                 if (Progress.IsShown)
