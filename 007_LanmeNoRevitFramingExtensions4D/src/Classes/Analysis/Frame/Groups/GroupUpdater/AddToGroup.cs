@@ -82,7 +82,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.GroupU
 				new GroupModifier(_uiDoc.Document, teststste, _progressTitle).ReCreateGroup(toAdd);
 
 			}
-			catch { }
+			catch (Exception ex)
+			{
+				MessageBoxUtilities.ShowMessage1(ex.Message, MessageBoxIcon.Error);
+			}
 		}
 	}
 }
