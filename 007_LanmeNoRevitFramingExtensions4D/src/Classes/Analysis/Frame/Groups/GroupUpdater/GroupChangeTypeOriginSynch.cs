@@ -108,7 +108,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.GroupU
 				}
 				
 			}
-			catch { }
+			catch { throw; }
 			return null;
 		}
 	}
