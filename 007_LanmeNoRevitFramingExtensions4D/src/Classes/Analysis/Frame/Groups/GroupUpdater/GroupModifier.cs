@@ -125,6 +125,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.GroupU
             }
             catch
             {
+                throw;
             }
         }
 
@@ -135,7 +136,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.GroupU
                 var analyticalMember = CollectorUtils.GetElement(_doc, id) as AnalyticalMember;
                 if (analyticalMember is AnalyticalMember)
                 {
-                    var stickFramingElementId = analyticalMember.Id;
+                    var stickFramingElementId = AnalyticalToPhysicalAssociationManager
+                        .GetAnalyticalToPhysicalAssociationManager(_doc)
+                        .GetAssociatedElementId(analyticalMember.Id);
                     return elementsToRemove.Any(x => x.Id == stickFramingElementId);
                 }
 
