@@ -13,6 +13,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.GroupU
     {
         private readonly UIDocument _uiDoc;
         private readonly string _progressTitle;
+        private bool _removeFailed;
 
         public RemoveFromGroup(UIDocument uiDoc, string progressTitle)
         {
@@ -22,6 +23,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.GroupU
 
         public Result Prompt()
         {
+            _removeFailed = false;
             var selectedList = _uiDoc
                 .PromptToSelectHostObjects(new FramedHostObjectInFrameGroupFilter(), null)
                 .Select(x => WallAndFrames.Get(x)).ToList();
@@ -41,7 +43,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.GroupU
                     }
                 }
 
-            return Result.Succeeded;
+            return _removeFailed ? Result.Failed : Result.Succeeded;
         }
 
         private void RemovesFromGroup(Group theGroup, IEnumerable<WallAndFrames> selected)
@@ -51,8 +53,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.GroupU
                 new GroupModifier(theGroup.Document, new GroupState(theGroup), _progressTitle).RemoveFromGroup(theGroup,
                     selected);
             }
-            catch
+            catch (System.Exception ex)
             {
+                _removeFailed = true;
+                TaskDialog.Show(_progressTitle, ex.Message);
             }
         }
     }
