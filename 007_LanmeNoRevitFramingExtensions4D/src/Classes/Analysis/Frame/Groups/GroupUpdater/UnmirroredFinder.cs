@@ -142,6 +142,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.GroupU
             }
             catch
             {
+                throw;
             }
 
             return result;
@@ -220,6 +221,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.GroupU
             }
             catch
             {
+                throw;
             }
 
             return mirroredGroups.Any();
@@ -307,6 +309,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.GroupU
             }
             catch
             {
+                throw;
             }
 
             return nonMirroredGroups;
