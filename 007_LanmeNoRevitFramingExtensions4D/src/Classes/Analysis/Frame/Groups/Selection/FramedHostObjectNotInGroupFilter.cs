@@ -18,7 +18,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.Select
 			{
 				(e) => e?.GroupId == ElementId.InvalidElementId,
 				(e) => _framehdHostObjectFilter.AllowElement(e),
-				_isFramingGroup
+				(e) => !_isFramingGroup(e)
 			};
 			Filter = new PredicatesSelectionFilter(predicates);
 		}
