@@ -40,12 +40,18 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.IdenticalHost
                 Progress.Show(FramingLocalizationUtils.GetString("copyUpdateSheathingPanelingInIdentical", "Copy/Update Sheathing/Paneling in Identical Walls"), true);
 
             var counter = 1;
-            foreach (var host in identicalHosts)
+            try
             {
-                Progress.SetStatus(string.Format(Localization.GetString("globalMessageCopyingTo"), counter++, identicalHosts.Count));
-                new CopyParts(sourceFrameHost, host.Host).Copy();
+                foreach (var host in identicalHosts)
+                {
+                    Progress.SetStatus(string.Format(Localization.GetString("globalMessageCopyingTo"), counter++, identicalHosts.Count));
+                    new CopyParts(sourceFrameHost, host.Host).Copy();
+                }
             }
-            Progress.Hide();
+            finally
+            {
+                Progress.Hide();
+            }
 
             return Result.Succeeded;
         }
