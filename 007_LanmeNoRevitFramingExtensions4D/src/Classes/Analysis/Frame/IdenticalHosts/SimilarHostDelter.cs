@@ -48,9 +48,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.IdenticalHost
                     returnValue = callback.Delete(singleWAF, new List<StudInfo>(), progressCaption);
                 }
             }
-            catch
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
             {
 
+            }
+            catch (Exception ex)
+            {
+                TaskDialog.Show("Error", ex.Message);
             }
             
             return returnValue;
@@ -111,8 +115,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.IdenticalHost
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                resultValue = Result.Failed;
+                TaskDialog.Show("Error", ex.Message);
             }
 
             return resultValue;
