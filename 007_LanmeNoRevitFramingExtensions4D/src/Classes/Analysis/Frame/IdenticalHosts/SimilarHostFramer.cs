@@ -117,9 +117,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.IdenticalHost
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                TaskDialog.Show("Error", ex.Message);
             }
 
             return returnValue;
