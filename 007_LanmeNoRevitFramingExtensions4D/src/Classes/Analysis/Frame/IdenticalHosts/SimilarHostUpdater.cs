@@ -80,7 +80,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.IdenticalHost
                 selectedHost.Frames.RemoveAll(x => x.GetConfigurationType() != DataClasses.DefaultConfig.Config.ConfigurationType.Wood);
                 if (selectedHost.Frames.Count == 0)
                 {
-                    selectedHost.Frames.Add(TotalFrameUtils.GetMainFrame(selectedHost.FrameHost));
+                    var mainFrame = TotalFrameUtils.GetMainFrame(selectedHost.FrameHost);
+                    if (mainFrame != null)
+                    {
+                        selectedHost.Frames.Add(mainFrame);
+                    }
                 }
 
                 if (selectedHost.Frames.Any() && UniqueFrameFilter.IsCommandAllowedToProceedMainSecondaryAssemblySituation(selectedHost))
@@ -98,7 +102,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.IdenticalHost
             }
             catch
             {
-
+                resultValue = Result.Failed;
             }
 
             return resultValue;
