@@ -75,7 +75,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.IdenticalHost
                 selectedHost.Frames.RemoveAll(x => x.GetConfigurationType() != DataClasses.DefaultConfig.Config.ConfigurationType.Wood);
                 if (selectedHost.Frames.Count == 0)
                 {
-                    selectedHost.Frames.Add(TotalFrameUtils.GetMainFrame(selectedHost.FrameHost));
+                    var mainFrame = TotalFrameUtils.GetMainFrame(selectedHost.FrameHost);
+                    if (mainFrame != null)
+                        selectedHost.Frames.Add(mainFrame);
                 }
 
                 if (selectedHost.Frames.Any() && UniqueFrameFilter.IsCommandAllowedToProceedMainSecondaryAssemblySituation(selectedHost))
@@ -91,9 +93,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.IdenticalHost
                     }
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
-
+                TaskDialog.Show("Error", ex.Message);
             }
 
             return resultValue;
