@@ -95,7 +95,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.ProfileCompar
 
             GetFinalTransforms(host0, host1, out Transform finalTransformToProfile0, out Transform finalTransformToProfile1);
 
-            bool res = host0.Profile.All(profile0Curve
+            bool res = host0.Profile.Count == host1.Profile.Count && host0.Profile.All(profile0Curve
                 => host1.Profile.Any(profile1Curve =>
                  profile0Curve.CreateTransformed(finalTransformToProfile0)
             .AreEqualInAnyDirection(profile1Curve.CreateTransformed(finalTransformToProfile1), 1.0E-04)));
