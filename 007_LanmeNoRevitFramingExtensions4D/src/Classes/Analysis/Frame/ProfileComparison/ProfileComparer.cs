@@ -45,7 +45,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.ProfileCompar
             if (isEqual)
             {
                 GetFinalTransforms(host0, host1, out var finalTransformToProfile0, out var finalTransformToProfile1);
-                isEqual = host0.Profile.All(profile0Curve => host1.Profile.Any(profile1Curve =>
+                isEqual = host0.Profile.Count == host1.Profile.Count && host0.Profile.All(profile0Curve => host1.Profile.Any(profile1Curve =>
                 {
                     var _profile0Curve = profile0Curve.CreateTransformed(finalTransformToProfile0);
                     var _profile1Curve = profile1Curve.CreateTransformed(finalTransformToProfile1);
@@ -196,7 +196,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.ProfileCompar
                         host0.ProfilePlane, 0.0));
                     var tJoinPoints1 = host1TIntersections.Select(x => TotalFrameUtils.GetTIntersectionPoint(x, host1.ProfilePlane.FrameHost, x.Wall0,
                         x.Wall0.GetLocationCurveCurveAsCopy(), x.Wall1.GetLocationCurveCurveAsCopy(),
-                        host0.ProfilePlane, 0.0));
+                        host1.ProfilePlane, 0.0));
                     return tJoinPoints0.All(tp0 => tJoinPoints1.Any(tp1 =>
                     {
                         var point0 = finalTransformToProfile0.OfPoint(tp0);
