@@ -99,6 +99,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.OpeningsInLayerProf
             }
             catch
             {
+                profiles.Clear();
             }
 
             return profiles;
@@ -140,6 +141,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.OpeningsInLayerProf
                     // Offset the opening
                     foreach (var openingProfile in frame.FrameOpenings)
                     {
+                        try
+                        {
                         List<ProfileCurveModel> openingProfiles = new();
                         foreach (var opening in openingProfile.GetSingleFrameOpenings(false))
                         {
@@ -157,6 +160,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.OpeningsInLayerProf
                         if (openingProfiles.Any())
                         {
                             profiles.Add(openingProfiles);
+                        }
+                        }
+                        catch
+                        {
                         }
                     }
                 }
