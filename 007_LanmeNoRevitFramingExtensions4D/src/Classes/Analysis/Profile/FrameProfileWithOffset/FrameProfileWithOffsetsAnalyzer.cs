@@ -72,6 +72,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Profile.FrameProfil
             }
             catch
             {
+                return null;
             }
 
             return profileWithOffsets;
