@@ -54,8 +54,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
         {
             var shouldChangeDetailLinesPositionsOnSheet =
                 _updateSettings?.ShouldChangeDetailLinesPositionsOnSheet(destinationSheet) ?? true;
-            var elementsFromSourceSheet = GetSheetElements(sourceSheet, BuiltInCategory.OST_SketchLines);
-            var elementsFromDestinationSheet = GetSheetElements(destinationSheet, BuiltInCategory.OST_SketchLines);
+            var elementsFromSourceSheet = GetSheetElements(sourceSheet, BuiltInCategory.OST_Lines);
+            var elementsFromDestinationSheet = GetSheetElements(destinationSheet, BuiltInCategory.OST_Lines);
             CopyElements(sourceSheet, destinationSheet, elementsFromSourceSheet, elementsFromDestinationSheet,
                 shouldChangeDetailLinesPositionsOnSheet);
         }
@@ -156,7 +156,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
         {
             var collector = new FilteredElementCollector(sheet.Document, sheet.Id);
             var filter = new ElementMulticategoryFilter(new List<BuiltInCategory>
-                { BuiltInCategory.OST_GenericAnnotation, BuiltInCategory.OST_SketchLines, BuiltInCategory.OST_TextNotes });
+                { BuiltInCategory.OST_GenericAnnotation, BuiltInCategory.OST_Lines, BuiltInCategory.OST_TextNotes });
 
             return collector.OwnedByView(sheet.Id).WherePasses(filter).ToElements();
         }
