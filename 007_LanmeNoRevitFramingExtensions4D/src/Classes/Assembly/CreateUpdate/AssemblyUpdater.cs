@@ -114,6 +114,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
             }
             catch
             {
+                return Result.Failed;
             }
             finally
             {
@@ -175,6 +176,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
             }
             catch
             {
+                return Result.Failed;
             }
 
             return UpdateAssembly(assemblies, null);
