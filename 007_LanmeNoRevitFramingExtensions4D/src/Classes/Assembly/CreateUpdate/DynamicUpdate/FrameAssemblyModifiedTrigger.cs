@@ -212,6 +212,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Dynami
                                 if (answer == "Yes")
                                 {
                                     EnableExecution(false);
+                                    try
+                                    {
 
                                     DocumentRefreshUtils.RegenerateDocument(doc);
 
@@ -230,8 +232,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Dynami
                                         EnableExecution(true);
                                         PostFailure(ass, doc);
                                     }
-
-                                    EnableExecution(true);
+                                    }
+                                    finally
+                                    {
+                                        EnableExecution(true);
+                                    }
 
                                     if (manager != null)
                                     {
@@ -240,6 +245,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Dynami
                                             EnableExecution(false);
 
                                             var wasProgressShown = ProgressBar.Progress.IsShown;
+                                            try
+                                            {
                                             
                                             if (!wasProgressShown)
                                             {
@@ -247,12 +254,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Dynami
                                                 ProgressBar.Progress.ShowCancelButton();
                                             }
                                             manager.MainAssemblyChanged();
-
+                                            }
+                                            finally
+                                            {
                                             EnableExecution(true);
 
                                             if (!wasProgressShown)
                                             {
                                                 Progress.Hide(true);
+                                            }
                                             }
                                             return;
                                         });
