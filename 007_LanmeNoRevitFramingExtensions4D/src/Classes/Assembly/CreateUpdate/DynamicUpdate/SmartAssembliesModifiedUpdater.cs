@@ -176,12 +176,17 @@ public class SmartAssembliesModifiedUpdater : IUpdater
                                             Progress.ShowCancelButton();
                                         }
 
-                                        smartAssembliesAssemblyManager.MainAssemblyChanged();
-                                        ALLOW_TO_EXECUTE = true;
-
-                                        if (!pIsShown)
+                                        try
                                         {
-                                            Progress.Hide(true);
+                                            smartAssembliesAssemblyManager.MainAssemblyChanged();
+                                            ALLOW_TO_EXECUTE = true;
+                                        }
+                                        finally
+                                        {
+                                            if (!pIsShown)
+                                            {
+                                                Progress.Hide(true);
+                                            }
                                         }
                                     });
                                 }
@@ -202,6 +207,7 @@ public class SmartAssembliesModifiedUpdater : IUpdater
                     }
                     catch (Exception)
                     {
+                        ALLOW_TO_EXECUTE = true;
                         //ignore
                     }
                 }
