@@ -118,7 +118,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Parts
 
                     transaction.Start();
 
-                    AssemblyUtils.AddMembers(ref assembly, allLayersParts);
+                    try
+                    {
+                        AssemblyUtils.AddMembers(ref assembly, allLayersParts);
+                    }
+                    catch
+                    {
+                        transaction.RollBack();
+                        transaction.Dispose();
+                        throw;
+                    }
 
                     try
                     {
@@ -128,9 +137,19 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Parts
                     {
                         try
                         {
-                            transaction.Commit();
+                            if (transaction.Commit() != TransactionStatus.Committed)
+                            {
+                                throw new InvalidOperationException("Adding parts to the assembly was not committed.");
+                            }
                         }
-                        catch { }
+                        catch
+                        {
+                            if (transaction.GetStatus() == TransactionStatus.Started)
+                            {
+                                transaction.RollBack();
+                            }
+                            throw;
+                        }
                     }
                 }
             }
