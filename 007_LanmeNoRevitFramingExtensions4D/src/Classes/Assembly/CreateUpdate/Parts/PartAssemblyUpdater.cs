@@ -46,7 +46,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Parts
             }
             catch
             {
-                // ignored
+                return Result.Failed;
             }
 
             return UpdateAssembly(assemblies, uiApp, taggingManager);
@@ -92,7 +92,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Parts
             }
             catch
             {
-                // ignored
+                return Result.Failed;
             }
             finally
             {
