@@ -64,7 +64,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Parts
             }
             catch (Exception e)
             {
-                // ignored
+                status = e is Autodesk.Revit.Exceptions.OperationCanceledException ? Result.Cancelled : Result.Failed;
             }
             finally
             {
