@@ -95,7 +95,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Schedu
                     catch { }
                 }
             }
-            catch { }
+            catch { throw; }
         }
     }
 }
