@@ -138,7 +138,7 @@ public static class SheetViewAlignmentUtils
     public static XYZ GetCenterWhenCropBoxesAndViewportBoundariesAreAligned(ViewSheet sheet, View viewOnSheet)
     {
         XYZ retVal = null;
-        var subTransaction = new SubTransaction(sheet.Document);
+        using var subTransaction = new SubTransaction(sheet.Document);
         subTransaction.Start();
         try
         {
