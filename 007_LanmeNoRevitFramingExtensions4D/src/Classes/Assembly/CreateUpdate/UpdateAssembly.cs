@@ -170,6 +170,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
                 for (int index = assViews.Count - 1; index >= 0; index--)
                 {
                     View view = assViews[index];
+                    try
+                    {
                     if (view != null)
                     {
 
@@ -208,12 +210,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
                             }
                         }
                     }
+                    }
+                    catch { }
                 }
 
                 //update existing views by config
                 for (int index = assViews.Count - 1; index >= 0; index--)
                 {
                     var view = assViews[index];
+                    try
+                    {
                     if (view != null)
                     {
                         if (AssemblyViewConfigItem.GetViewType(view) != RevitAssemblyViewType.Invalid)
@@ -245,6 +251,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
                             }
                         }
                     }
+                    }
+                    catch { }
                 }
             }
             catch { }
@@ -516,11 +524,23 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
             try
             {
                 var details = DetailViewMakeshiftAssemblyUtils.GetHostViews(assembly); // add legends
-                assViews.AddRange(details);
+                assViews.AddRange(details.Where(d => d != null && !assViews.Any(v => v != null && v.Id == d.Id)).ToList());
 
                 if (existingSheet != null)
                 {
+                    var originalSheet = existingSheet;
                     UpdateTitleBlock(ref existingSheet, conf, assembly, sheetTemplate);
+                    if (!ReferenceEquals(originalSheet, existingSheet))
+                    {
+                        int sheetIndex = assViews.IndexOf(originalSheet);
+                        if (sheetIndex >= 0)
+                        {
+                            if (existingSheet != null)
+                                assViews[sheetIndex] = existingSheet;
+                            else
+                                assViews.RemoveAt(sheetIndex);
+                        }
+                    }
                     if (existingSheet == null)
                         return;
                 }
@@ -773,6 +793,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
                     if (titleBlockFromConfig != null && viewConfig != null)
                     {
                         DocumentUtils.DeleteElement(newSheet);
+                        newSheet = null;
 
                         if (viewConfig != null && viewConfig.IsCreateViewOrCreateFreeView(WorkshopViewType.AssemblyView))
                         {
