@@ -84,7 +84,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly
             }
             StartDimensioningVM vm = new StartDimensioningVM(true, this._doc, this.ConfigurationsRepository);
             vm.SelectedInfo.ShowSelectedCounts = false;
-            vm.SelectedConfigurationName = conf.ConfigurationName;
+            vm.SelectedConfigurationName = conf?.ConfigurationName;
             vm.ShowConfigs = (x, y) =>
             {
                 return ShowShopDrawingsForm(this._doc, x, y);
