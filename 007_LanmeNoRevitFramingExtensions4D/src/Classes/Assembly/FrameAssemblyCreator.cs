@@ -89,7 +89,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly
                 SelectionUtils.ClearSelection(_uiApp.ActiveUIDocument);
                 return new FrameAssemblyCreator(_uiApp, _documentParameterProvider,_taggingManager).CreateAssembly(frameHosts);
             }
-            catch { }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException) { retVal = Result.Cancelled; }
+            catch { retVal = Result.Failed; }
             finally
             {
                 if (Progress.IsShown)
@@ -113,6 +114,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly
                 new FrameAssemblyConfigurationSystem(_doc);
 
                 DefaultWorkShopmanager defaultConfig = _assemblyConfigurationSystem.GetAssemblyConfigFramingTools(frameHosts) as DefaultWorkShopmanager;
+                DefaultWorkShopmanager baseConfig = defaultConfig;
                 if(defaultConfig!=null)
                 {
                 // create
@@ -125,6 +127,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly
                         if (IsValidForAssemblyCreation(assemblyoHost))
                         {
                             DefaultWorkShopmanager paramValueConfig = _assemblyConfigurationSystem.GetPredefinedAssemblyConfigurationFromTypeParameter(assemblyoHost.FrameHost.DirectFrameHost);
+                            defaultConfig = baseConfig;
                             if (paramValueConfig != null)
                             {
                                 defaultConfig = paramValueConfig;
@@ -169,7 +172,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly
                                     GlobalTransaction.Transaction = t;
                                     GlobalTransaction.FailOpt = FramingStartupUtils.GetFailureHandlingOptions(t);
                                     FramingStartupUtils.SetFailureHandlingOptions(t, GlobalTransaction.FailOpt);
-                                    instance.SetParameterValue(GLOBAL_SETTINGS.SDC,defaultConfig.ConfigurationName);
+                                    try
+                                    {
+                                        instance.SetParameterValue(GLOBAL_SETTINGS.SDC,defaultConfig.ConfigurationName);
+                                    }
+                                    catch
+                                    {
+                                        t.RollBack();
+                                        throw;
+                                    }
                                     AssemblyAndFramesInAssembly assemblyAndFramesInAssembly = new AssemblyAndFramesInAssembly(instance, assemblyoHost);
                                     try
                                     {
@@ -183,10 +194,18 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly
                                         UpdateAssembly.SetAssemblyMarkParameters(instance, assemblyoHost.FrameHost);
                                     }
                                     catch { }
-                                    GridAnnotationPlacer gridAnnotationPlacer = new GridAnnotationPlacer();
-                                    gridAnnotationPlacer.PlaceGridAnnotations(assemblyoHost.FrameHost, allViews,assemblyViewConfig);
-                                    AlignViewsByTemplateAssembly alignViewsByTemplateAssembly = new AlignViewsByTemplateAssembly();
-                                    alignViewsByTemplateAssembly.Align(allViews, defaultConfig, instance);
+                                    try
+                                    {
+                                        GridAnnotationPlacer gridAnnotationPlacer = new GridAnnotationPlacer();
+                                        gridAnnotationPlacer.PlaceGridAnnotations(assemblyoHost.FrameHost, allViews,assemblyViewConfig);
+                                        AlignViewsByTemplateAssembly alignViewsByTemplateAssembly = new AlignViewsByTemplateAssembly();
+                                        alignViewsByTemplateAssembly.Align(allViews, defaultConfig, instance);
+                                    }
+                                    catch
+                                    {
+                                        t.RollBack();
+                                        throw;
+                                    }
                                     AssemblyErrorLoger.InitCurrent(instance);
                                     try
                                     {
@@ -442,6 +461,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly
                                             else
                                             {
                                                 tg2.RollBack();
+                                                assemblyInstanceIds.RemoveAt(assemblyInstanceIds.Count - 1);
+                                                assemblyInstances.RemoveAt(assemblyInstances.Count - 1);
+                                                instance = null;
                                             }
                                         }
 
