@@ -42,12 +42,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.MainAssembly.MainAn
                         }
                     }
                     catch
-                    { }
+                    {
+                        throw;
+                    }
                 }
             }
             catch
             {
-                // ignored
+                throw;
             }
         }
     }
