@@ -68,8 +68,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.MainAssembly.MainAn
                     _isolateController.InitIsolateElements(elementsToIsolate);
                 }
             }
-            catch
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
             {
+            }
+            catch (System.Exception ex)
+            {
+                TaskDialog.Show("Isolate", ex.Message);
             }
 
             GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.WallFrame;
