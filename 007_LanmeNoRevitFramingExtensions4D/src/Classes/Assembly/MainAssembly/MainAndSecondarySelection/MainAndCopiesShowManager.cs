@@ -99,7 +99,17 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.MainAssembly.MainAn
             }
             catch (Exception ex)
             {
+                uiApp.Idling -= revitApp_Idling;
+                uiApp.ViewActivated -= revitApp_ViewActivated;
+                uiApp.ViewActivating -= revitApp_ViewActivating;
+                uiApp.Application.DocumentClosing -= Application_DocumentClosing;
+                uiApp.Application.DocumentClosed -= Application_DocumentClosed;
+                if (fSA != null) fSA.Closed -= fSA_Closed;
+                fSA = null;
+                Closed = true;
+                CanShowForm = false;
 
+                TaskDialog.Show(caption ?? string.Empty, ex.Message);
             }
         }
 
@@ -148,7 +158,18 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.MainAssembly.MainAn
                 if (runAll)
                     lock (_tasks)
                     {
-                        while (_tasks.Count > 0) _tasks.Dequeue()();
+                        while (_tasks.Count > 0)
+                        {
+                            var task = _tasks.Dequeue();
+                            try
+                            {
+                                task();
+                            }
+                            catch
+                            {
+                                // ignored
+                            }
+                        }
                     }
                 else
                     lock (_tasks)
