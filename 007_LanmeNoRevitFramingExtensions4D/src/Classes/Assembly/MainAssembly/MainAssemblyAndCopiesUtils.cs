@@ -40,6 +40,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.MainAssembly
             }
             catch
             {
+                throw;
             }
 
             return list;
@@ -62,6 +63,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.MainAssembly
             }
             catch
             {
+                throw;
             }
 
             return list;
