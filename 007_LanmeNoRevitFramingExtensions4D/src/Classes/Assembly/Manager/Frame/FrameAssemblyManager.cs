@@ -101,6 +101,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Manager.Frame
                                 TransactionUtilities.Commit(_tr);
                             }
                         }
+                        else if (_transactionWasEmptyAndWasInitalizedHere && _tr.HasStarted())
+                        {
+                            _tr.RollBack();
+                        }
 
                         if (Progress.IsShown)
                         {
@@ -109,8 +113,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Manager.Frame
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBoxUtilities.ShowMessage1(ex.Message, MessageBoxIcon.Error);
             }
         }
 
@@ -182,8 +187,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Manager.Frame
                     }
                 }
             }
-            catch
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
             {
+            }
+            catch (Exception ex)
+            {
+                MessageBoxUtilities.ShowMessage1(ex.Message, MessageBoxIcon.Error);
             }
         }
 
