@@ -116,6 +116,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Manager
             }
             catch
             {
+                throw;
             }
         }
 
@@ -234,6 +235,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Manager
                                     TransactionUtilities.Commit(_tr);
                                 }
                             }
+                            else if (_transactionWasEmptyAndWasInitalizedHere &&
+                                     _tr.GetStatus() == TransactionStatus.Started)
+                            {
+                                _tr.RollBack();
+                            }
 
                             if (Progress.IsShown)
                             {
@@ -243,8 +249,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Manager
                     }
                 }
             }
-            catch
+            finally
             {
+                if (_transactionWasEmptyAndWasInitalizedHere) TransactionUtilities.RollBack(_tr);
             }
         }
 
@@ -439,6 +446,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Manager
             }
             catch
             {
+                throw;
             }
 
             return newMembers;
