@@ -81,9 +81,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Services.Frame
                     }
                 }
             }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+                return Result.Cancelled;
+            }
             catch
             {
-                // ignore
+                return Result.Failed;
             }
 
             return Result.Succeeded;
