@@ -75,9 +75,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Services.Parameters
                 }
                
             }
-            catch
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
             {
                 //ignore
+            }
+            catch (Exception ex)
+            {
+                TaskDialog.Show(title, ex.Message);
+                return Result.Failed;
             }
             finally
             {
