@@ -80,7 +80,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.TemplateProject.Cop
                                     newName += "1";
                                 }
                                 item.Name = newName;
-                            } catch { }
+                            } catch {
+                                projectElements.Add(item);
+                            }
                         }
                         t.Commit();
                     }
@@ -102,11 +104,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.TemplateProject.Cop
                             y.Name == x.Name));
                     using(Transaction t = new Transaction(_projectDoc)) {
                         t.Start("Delete");
-                        try {
-                            for(int i = 0; i < current.Count; i++) {
-                                _projectDoc.DeleteElement(current[i]);
+                        for(int i = 0; i < current.Count; i++) {
+                            _projectDoc.DeleteElement(current[i]);
+                            if(current[i].IsValidObject) {
+                                projectElements.Add(current[i]);
                             }
-                        } catch { }
+                        }
                         t.Commit();
                     } 
                 }
