@@ -61,6 +61,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.TemplateProject.Cop
                                 for (int i = 0; i < existingElements.Count; i++)
                                 {
                                     _projectDoc.DeleteElement(existingElements[i]);
+                                    if (existingElements[i].IsValidObject) projectElements.Add(existingElements[i]);
                                 }
                             }
                             catch { }
