@@ -69,8 +69,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.TemplateProject
                     }
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
+                MessageBoxUtilities.ShowMessage1(ex.Message, System.Windows.Forms.MessageBoxIcon.Error);
             }
         }
 
@@ -175,6 +176,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.TemplateProject
                     }
                     catch
                     {
+                        tryAgainCount++;
+
+                        if (tryAgainCount >= 20)
+                        {
+                            break;
+                        }
                     }
                 }
             }
