@@ -34,7 +34,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.TemplateProject
             }
             catch
             {
-
+                return Result.Failed;
             }
 
             return Result.Succeeded;
@@ -62,7 +62,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.TemplateProject
             }
             catch
             {
-
+                return Result.Failed;
             }
 
             return Result.Succeeded;
