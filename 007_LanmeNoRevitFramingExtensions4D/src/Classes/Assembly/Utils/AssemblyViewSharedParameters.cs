@@ -38,10 +38,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Utils
                     "WallFrameSharedParameters.txt");
                 var defaultSharedParameterFileValue = doc.Application.SharedParametersFilename;
 
-                SharedParameters.CreateSharedParametersNew(doc, path,
-                    "Assembly Views", params2, false,
-                    false, true, false,false, false);
-                doc.Application.SharedParametersFilename = defaultSharedParameterFileValue;
+                try
+                {
+                    SharedParameters.CreateSharedParametersNew(doc, path,
+                        "Assembly Views", params2, false,
+                        false, true, false,false, false);
+                }
+                finally
+                {
+                    doc.Application.SharedParametersFilename = defaultSharedParameterFileValue;
+                }
             }
             catch
             {
