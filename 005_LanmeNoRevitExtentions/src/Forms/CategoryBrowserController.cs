@@ -3208,11 +3208,14 @@ namespace LanmeNo.Revit.Extentions.Forms
             SubTransaction st = new SubTransaction(doc);
             st.Start();
             ModelLine tempLine = DrawUtils.DrawLine(doc, wall11Info.TempLinePoint1, wall11Info.TempLinePoint2);
+            int hostBeh = (int)ParameterUtilsAc.GetParameterValue(newWindowType.Family, BuiltInParameter.FAMILY_HOSTING_BEHAVIOR);
+            // A type without host takes its level from the old window, so it is placed before that window is deleted.
+            long newWindowId = hostBeh == 0 ? NewFamilyInstance(doc, hostBeh, newWindowType, windowElement2, wall11Info) : 0;
             DocumentUtils.DeleteElement(doc, wall11Info.Id);
             DocumentUtils.DeleteElement(doc, tempLine);
 
-            int hostBeh = (int)ParameterUtilsAc.GetParameterValue(newWindowType.Family, BuiltInParameter.FAMILY_HOSTING_BEHAVIOR);
-            long newWindowId = NewFamilyInstance(doc, hostBeh, newWindowType, windowElement2, wall11Info);
+            if (hostBeh != 0)
+                newWindowId = NewFamilyInstance(doc, hostBeh, newWindowType, windowElement2, wall11Info);
             st.Commit();
 
             return newWindowId;
