@@ -125,7 +125,11 @@ namespace LanmeNo.Revit.Extentions.Common
                     _data.Columns.Add(_columnName_LogData);
                     _data.Columns.Add(_columnName_ElementObject, typeof(Element));
                 }
-                _data.Rows.Add(new object[] { text, element });
+                if (!_data.Columns.Contains(_columnName_ElementObject)) { _data.Columns.Add(_columnName_ElementObject, typeof(Element)); }
+                DataRow row = _data.NewRow();
+                row[_columnName_LogData] = text;
+                row[_columnName_ElementObject] = element;
+                _data.Rows.Add(row);
             }
             catch (Exception) { }
         }
@@ -142,11 +146,15 @@ namespace LanmeNo.Revit.Extentions.Common
                         _data.Columns.Add(_columnName_LogData);
                         _data.Columns.Add(_columnName_ElementObject, typeof(Element));
                     }
+                    if (!_data.Columns.Contains(_columnName_ElementObject)) { _data.Columns.Add(_columnName_ElementObject, typeof(Element)); }
                     foreach (var item in elementsAndMessages)
                     {
                         if (item != null && !string.IsNullOrEmpty(item.Message))
                         {
-                            _data.Rows.Add(new object[] { item.Message, item.oElement });
+                            DataRow row = _data.NewRow();
+                            row[_columnName_LogData] = item.Message;
+                            row[_columnName_ElementObject] = item.oElement;
+                            _data.Rows.Add(row);
                         }
                     }
                 }
