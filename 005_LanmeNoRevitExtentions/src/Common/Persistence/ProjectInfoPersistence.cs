@@ -99,7 +99,7 @@ namespace LanmeNo.Revit.Extentions.Common.Persistence
             }
             catch (Exception ex)
             {
-
+                throw;
             }
         }
 
