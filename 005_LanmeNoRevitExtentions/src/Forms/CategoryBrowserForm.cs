@@ -901,17 +901,6 @@ namespace LanmeNo.Revit.Extentions.Forms
                         familyHash.Add(ElementIdWrapper.Create(-2009600L));
                     }
 
-                    // When nothing has been added yet, familyHash becomes the default set object
-                    // itself. With {Doors, X}, where X is not a default, the result is {Doors}.
-                    // With {X, Doors}, X leaves the set empty, so it becomes the full default
-                    // list, which already holds Doors. If every lookup throws, the empty set is
-                    // returned.
-                    if (familyHash == null || (familyHash != null 
-                        && familyHash.Count == 0))                        
-                    {
-                        familyHash = defaultFamilyHash;
-                    }
-
                 }
                 catch
                 {
@@ -919,6 +908,15 @@ namespace LanmeNo.Revit.Extentions.Forms
                     // In some errors that we haven't been able to reproduce
                     // this exception is generated
                 }
+            }
+
+            // When nothing has been added after all entries, familyHash becomes the default set
+            // object itself. With {Doors, X} or {X, Doors}, where X is not a default, the result
+            // is {Doors}.
+            if (familyHash == null || (familyHash != null 
+                && familyHash.Count == 0))                        
+            {
+                familyHash = defaultFamilyHash;
             }
         }
 
