@@ -1104,18 +1104,16 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                             if (familyHashSortedByName.Contains(tmpCat.Id) && !familyHash.Contains(tmpCat.Id))
                                 familyHash.Add(tmpCat.Id);
                         }
-                        // The fallback is checked after each predefined category. If the first one
-                        // visited is not eligible, familyHash becomes the whole sorted set and
-                        // later predefined categories add nothing new; if it is eligible, the
-                        // result holds just the eligible predefined ones.
-                        if (familyHash == null || (familyHash != null && familyHash.Count == 0))
-                        {
-                            familyHash = familyHashSortedByName;
-                        }
                     }
                     catch
                     {
                     }
+                }
+                // The fallback is checked after all predefined categories: the result holds just
+                // the eligible predefined ones, or the whole sorted set when none is eligible.
+                if (familyHash == null || (familyHash != null && familyHash.Count == 0))
+                {
+                    familyHash = familyHashSortedByName;
                 }
             }
         }
@@ -1455,7 +1453,8 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                                         if (fs.Family.IsInPlace)
                                         {
                                             WindowsForms.MessageBox.Show(Localization.GetString("messageFamilyEditIsInPlace"), captionAlert, WindowsForms.MessageBoxButtons.OK, WindowsForms.MessageBoxIcon.Warning, WindowsForms.MessageBoxDefaultButton.Button1);
-                                            doc.Close(false);
+                                            if (doc != null)
+                                                doc.Close(false);
                                         }
                                         if (doc != null && fs.Family.IsEditable && !fs.Family.IsInPlace)
                                             doc.Close(false);
@@ -1613,7 +1612,7 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                 {
                     try
                     {
-                        if (_uiApp != null && _uiApp != null && _uiApp.ActiveUIDocument != null && _uiApp.ActiveUIDocument.Document != null)
+                        if (_uiApp != null && _uiApp != null && _uiApp.ActiveUIDocument != null && _uiApp.ActiveUIDocument.Document != null && !_uiApp.ActiveUIDocument.Document.IsFamilyDocument)
                         {
                             Element element_type = CollectorUtils.GetElement(_document, selectedElementId);
                             if (element_type != null)
@@ -1648,12 +1647,14 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                                             if (!fs.Family.IsEditable)
                                             {
                                                 WindowsForms.MessageBox.Show(Localization.GetString("messageFamilyIsNotEditable"), captionAlert, WindowsForms.MessageBoxButtons.OK, WindowsForms.MessageBoxIcon.Warning, WindowsForms.MessageBoxDefaultButton.Button1);
-                                                doc.Close(false);
+                                                if (doc != null)
+                                                    doc.Close(false);
                                             }
                                             if (fs.Family.IsInPlace)
                                             {
                                                 WindowsForms.MessageBox.Show(Localization.GetString("messageFamilyEditIsInPlace"), captionAlert, WindowsForms.MessageBoxButtons.OK, WindowsForms.MessageBoxIcon.Warning, WindowsForms.MessageBoxDefaultButton.Button1);
-                                                doc.Close(false);
+                                                if (doc != null)
+                                                    doc.Close(false);
                                             }
                                             if (doc != null && fs.Family.IsEditable && !fs.Family.IsInPlace)
                                                 doc.Close(false);
