@@ -963,15 +963,15 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.ViewModels
                                 _familyHash.Add(ElementIdWrapper.Create(-2009600L));
                             }
                         }
-
-                        if (_familyHash == null || _familyHash != null && _familyHash.Count == 0)
-                        {
-                            _familyHash = familyHashForExcludeCategories;
-                        }
                     }
                     catch
                     {
                     }
+                }
+
+                if (_familyHash == null || _familyHash != null && _familyHash.Count == 0)
+                {
+                    _familyHash = familyHashForExcludeCategories;
                 }
             }
         }
@@ -1583,7 +1583,7 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.ViewModels
                 try
                 {
                     if (this._uiApp is not null && this._uiApp != null && this._uiApp.ActiveUIDocument != null &&
-                        this._uiApp.ActiveUIDocument.Document != null)
+                        this._uiApp.ActiveUIDocument.Document != null && !this._uiApp.ActiveUIDocument.Document.IsFamilyDocument)
                     {
                         Autodesk.Revit.DB.Element el = CollectorUtils.GetElement(this._currentDoc, this.SelectedTypes[0].FSymbolId);
 
