@@ -1088,20 +1088,19 @@ namespace LanmeNo.Revit.Extentions.Forms
                         {
                             familyHash.Add(ElementIdWrapper.Create(-2009600));
                         }
-
-                        // Checked inside the loop: if the first predefined category adds nothing,
-                        // familyHash becomes the full list itself, and later categories only add
-                        // to that same set. For predefined {A, B}, with A missing from the list
-                        // and B present, the result is the full list, not just B.
-                        if (familyHash == null || (familyHash != null && familyHash.Count == 0))
-                        {
-                            familyHash = tempHash;
-                        }
                     }
                     catch
                     {
 
                     }
+                }
+
+                // Checked after the loop: only when no predefined category is kept does
+                // familyHash become the full list itself. For predefined {A, B}, with A missing
+                // from the list and B present, the result is just B.
+                if (familyHash == null || (familyHash != null && familyHash.Count == 0))
+                {
+                    familyHash = tempHash;
                 }
             }
         }
