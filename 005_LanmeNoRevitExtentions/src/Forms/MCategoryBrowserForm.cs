@@ -1636,7 +1636,7 @@ namespace LanmeNo.Revit.Extentions.Forms
       {
         try
         {
-          if (_uiApp != null && _uiApp is UIApplication && _uiApp.ActiveUIDocument != null && _uiApp.ActiveUIDocument.Document != null)
+          if (_uiApp != null && _uiApp is UIApplication && _uiApp.ActiveUIDocument != null && _uiApp.ActiveUIDocument.Document != null && !_uiApp.ActiveUIDocument.Document.IsFamilyDocument)
           {
             Element selectedElement = CollectorUtils.GetElement(_document, selectedElementId);
             if (selectedElement != null)
