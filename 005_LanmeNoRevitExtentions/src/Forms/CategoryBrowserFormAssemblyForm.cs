@@ -561,10 +561,16 @@ namespace LanmeNo.Revit.Extentions.Forms
                 // The family is saved under the application data location as its name plus .rfa,
                 // then that file is opened as the active document.
                 string filename = LanmeNo.Utilities.AppDomainUtils.ApplicationData.GetFileName((family.Name + ".rfa"), true);
-                doc.SaveAs(filename);
-                // Closed without saving because SaveAs has already written the file; this form
-                // closes before the saved file is opened.
-                doc.Close(false);
+                try
+                {
+                    doc.SaveAs(filename);
+                }
+                finally
+                {
+                    // Closed without saving because SaveAs has already written the file; this form
+                    // closes before the saved file is opened.
+                    doc.Close(false);
+                }
                 Close();
                 _uiApp.OpenAndActivateDocument(filename);
             }
