@@ -848,6 +848,9 @@ namespace LanmeNo.Revit.Extentions.Forms
                     catch (FormatException e)
                     {
                     }
+                    catch (OverflowException)
+                    {
+                    }
 
                     if (isNumber)
                     {
@@ -1109,7 +1112,7 @@ namespace LanmeNo.Revit.Extentions.Forms
         }
         /// <summary>
         /// Uppercase twin of LetterToNumberLower: "AB" is 28, and any character outside A-Z gives
-        /// 0.
+        /// 0, as does a run too long for an int.
         /// </summary>
         public static int LetterToNumber(string letters)
         {
@@ -1129,7 +1132,14 @@ namespace LanmeNo.Revit.Extentions.Forms
                 }
 
                 currentCharRank++;
-                total += Convert.ToInt32(Math.Pow(26, currentCharRank)) * (letters[index] - startChar + 1);
+                try
+                {
+                    total = checked(total + Convert.ToInt32(Math.Pow(26, currentCharRank)) * (letters[index] - startChar + 1));
+                }
+                catch (OverflowException)
+                {
+                    return 0;
+                }
             }
 
             return total;
