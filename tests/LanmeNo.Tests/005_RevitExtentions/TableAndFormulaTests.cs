@@ -36,6 +36,20 @@ namespace LanmeNo.Tests.RevitExtentions
         }
 
         [Fact]
+        public void A_tab_table_with_plain_line_feeds_and_a_closing_line_break_gives_just_its_rows()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".txt");
+            File.WriteAllText(path, "Name\tCount\nstring\tinteger\nDuct\t3\n");
+            try
+            {
+                var row = Assert.Single(MyCSV.ReadFile(path));
+                Assert.Equal("Duct", row["Name"]);
+                Assert.Equal(3, row["Count"]);
+            }
+            finally { File.Delete(path); }
+        }
+
+        [Fact]
         public void A_key_note_value_is_read_along_a_property_path_or_else_from_the_parameter_of_that_name()
         {
             var doc = new Document("Keynotes");
