@@ -52,8 +52,9 @@ namespace LanmeNo.ElementExtentions.StorageClasses
         /// <summary>
         /// Elements are yielded lazily, so the document is queried only as the sequence is
         /// enumerated. The path-to-link map is built at the first linked element and reused.
-        /// ToDictionary throws if two link instances share a path or if a link document is not
-        /// loaded, which gives a null key. An element with no matching path gets a null link.
+        /// When several link instances share a path, the first one is taken. ToDictionary throws
+        /// if a link document is not loaded, which gives a null key. An element with no matching
+        /// path gets a null link.
         /// </summary>
         public static IEnumerable<ElementOrLinkedElement> Create(IEnumerable<Element> elements, Document doc)
         {
@@ -66,7 +67,8 @@ namespace LanmeNo.ElementExtentions.StorageClasses
                     {
                         pathNameToLinkedInstancesMap = DocumentUtils.GetLinkedDocumentsInstances(doc)
                             .Cast<RevitLinkInstance>()
-                            .ToDictionary(linkInst => linkInst.GetLinkDocument()?.PathName);
+                            .GroupBy(linkInst => linkInst.GetLinkDocument()?.PathName)
+                            .ToDictionary(g => g.Key, g => g.First());
                     }
 
                     pathNameToLinkedInstancesMap.TryGetValue(element.Document.PathName, out var link);
