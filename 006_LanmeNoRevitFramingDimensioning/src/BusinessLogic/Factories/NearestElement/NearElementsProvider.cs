@@ -95,7 +95,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.NearestEleme
                     return unfilteredC;
                 }
             }
-            catch { }
+            catch { throw; }
 
             return new List<Element>();
         }
