@@ -45,7 +45,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.NearestEleme
                         // Same rule as the level provider: positive above for an upward search and
                         // positive below for a downward one, while any non-downward direction uses
                         // the raw elevation difference.
-                        var levelDistance = (near.Element.Instance as Level).Elevation - mainElement.Center.Z;
+                        var levelDistance = near.Element.TransformPointFromLinkedIfNeeded(XYZ.BasisZ * (near.Element.Instance as Level).Elevation).Z - mainElement.Center.Z;
                         if (nearestSearchDir.Direction.IsVectorsEqual(XYZ.BasisZ.Negate()))
                         {
                             levelDistance = -levelDistance;
