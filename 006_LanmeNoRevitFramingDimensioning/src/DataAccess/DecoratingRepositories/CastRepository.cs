@@ -32,6 +32,8 @@ namespace LanmeNo.Revit.FramingDimensioning.DataAccess.DecoratingRepositories
         public Maybe<TCast> Get(string id)
         {
             var item = _repository.Get(id);
+            if (!item.HasValue)
+                return Maybe<TCast>.None();
             return Maybe<TCast>.Some(_caster(item.Value));
         }
     }
