@@ -18,6 +18,7 @@ using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Measure;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
 using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Providers;
+using LanmeNo.Revit.FramingDimensioning.BusinessLogic.Shapes;
 using LanmeNo.Revit.FramingDimensioning.Common.Comparers.Equality;
 using LanmeNo.Revit.FramingDimensioning.DataAccess.Repositories;
 using LanmeNo.ElementExtentions.StorageClasses;
@@ -214,6 +215,43 @@ namespace LanmeNo.Tests.FramingDimensioning
             Assert.Equal(new[] { whole, sameBounds, other }, unique);
             Assert.Same(whole, joined);
             Assert.Equal(new double[] { 0, 4, 8, 10, 12 }, joined.Points.Select(p => p.X));
+        }
+
+        [Theory]
+        [InlineData(true, -1.0, 11.0)]
+        [InlineData(true, -1.0, 2.0, 4.0, 6.0, 1.5, 11.0)]
+        [InlineData(false, 5.0, 11.0, -1.0, 3.0)]
+        public void A_line_is_hidden_only_where_the_rectangles_in_front_cover_all_of_it(bool hidden, params double[] fromTo)
+        {
+            var shape = new Shape();
+            for (var i = 0; i < fromTo.Length; i += 2)
+            {
+                shape.Add(new Rect(new XYZ(fromTo[i], 0, 0), new XYZ(fromTo[i], 1, 0), new XYZ(fromTo[i + 1], 1, 0), new XYZ(fromTo[i + 1], 0, 0)));
+            }
+
+            Assert.Equal(hidden, shape.IsHiding(Line.CreateBound(new XYZ(0, 0.5, -1), new XYZ(10, 0.5, -1))));
+        }
+
+        private sealed class MarkPerCategory : ISmartDimensionsAvailableParameterFilters
+        {
+            public Dictionary<long, List<LanmeNo.Common.Filtering.Interfaces.IFilterBy<Element, Parameter, object>>> CachedParametersByCategory { get; } = new();
+
+            public List<LanmeNo.Common.Filtering.Interfaces.IFilterBy<Element, Parameter, object>> GetForCatagory(long categoryId) =>
+                CachedParametersByCategory.TryGetValue(categoryId, out var filters) ? filters : CachedParametersByCategory[categoryId] =
+                    new() { new LanmeNo.BimCore.Filtering.FiltersBy.EmptyFilterBy<Element, Parameter> { Guid = "mark", Name = "Mark" } };
+
+            public List<LanmeNo.Common.Filtering.Interfaces.IFilterBy<Element, Parameter, object>> GetForCategories(IEnumerable<BuiltInCategory> categories) =>
+                categories.SelectMany(c => GetForCatagory((long)c)).ToList();
+        }
+
+        [Fact]
+        public void A_parameter_grouping_looked_up_for_its_category_is_offered_once_in_the_full_list()
+        {
+            var repository = new MeasureGroupRepository(new MarkPerCategory());
+
+            ((LanmeNo.Repository.Repositories.Interfaces.IRepositoryGetForCategory<DisplayModel<HashSet<long>>>)repository).GetForCatagory((long)BuiltInCategory.OST_Walls);
+
+            Assert.Single(repository.Get(), m => m.Name == "Mark");
         }
 
         private ElementWithFaceMeasure Near(Element element, XYZ center = null)

@@ -99,6 +99,24 @@ namespace LanmeNo.Tests.FramingDimensioning
         }
 
         [Fact]
+        public void Saving_a_configuration_whose_file_cannot_be_written_reports_the_failure()
+        {
+            var repository = new ConfigurationFileRepository<MeasureConfiguration>(_dir);
+
+            Assert.ThrowsAny<IOException>(() => repository.Save(Configuration(Path.Combine("missing", "A"))));
+        }
+
+        [Fact]
+        public void A_dimension_group_stored_in_the_older_format_keeps_its_elements()
+        {
+            var xml = "<DimensionGroup><ConfigName>Walls</ConfigName><Elements><int>7</int><int>9</int></Elements></DimensionGroup>";
+
+            var group = (DimensionGroup)LanmeNo.Utilities.SerializationUtils.Serializer.DeserializeXml(xml, typeof(DimensionGroup), true);
+
+            Assert.Equal(new long[] { 7, 9 }, group.ElementsInDocument.Select(e => e.ElementId));
+        }
+
+        [Fact]
         public void Dimension_groups_are_kept_on_the_view_and_read_back_by_id()
         {
             var doc = new Document();
