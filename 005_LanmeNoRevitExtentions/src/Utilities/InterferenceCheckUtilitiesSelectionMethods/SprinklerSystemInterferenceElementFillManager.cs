@@ -77,7 +77,7 @@ namespace LanmeNo.Revit.Extentions.Utilities.InterferenceCheckUtilitiesSelection
                                     }
                                 }
 
-                                if (addElemen)
+                                if (addElemen && !elementSpaceDictionary.ContainsKey(element.Id.IntOrLong()))
                                 {
                                     selectedElements.Add(element);
                                     elementSpaceDictionary.Add(element.Id.IntOrLong(), item.Key);
