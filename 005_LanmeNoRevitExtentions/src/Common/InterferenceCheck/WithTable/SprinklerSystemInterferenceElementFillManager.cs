@@ -53,7 +53,7 @@ namespace LanmeNo.Revit.Extentions.Common.InterferenceCheck.WithTable
                                         addNew = false;
                                     }
                                 }
-                                if (addNew)
+                                if (addNew && !elementSpaceDictionary.ContainsKey(el.Id.IntOrLong()))
                                 {
                                     selectedElements.Add(el);
                                     elementSpaceDictionary.Add(el.Id.IntOrLong(), element.Key);
