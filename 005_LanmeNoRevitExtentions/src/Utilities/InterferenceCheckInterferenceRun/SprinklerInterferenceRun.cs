@@ -76,7 +76,8 @@ namespace LanmeNo.Revit.Extentions.Utilities.InterferenceCheckInterferenceRun
                                     }
                                     exludeExceptIDs.Add(familyInstance.Id);
                                     intersectingElementsCollec.Excluding(exludeExceptIDs);
-                                    IList<Element> interferedElements = intersectingElementsCollec.WherePasses(new ElementIntersectsSolidFilter(proximitySolid)).ToElements();
+                                    ElementIntersectsSolidFilter proximityFilter = new ElementIntersectsSolidFilter(proximitySolid);
+                                    IList<Element> interferedElements = intersectingElementsCollec.WherePasses(proximityFilter).ToElements();
 
                                     if (interferedElements != null && interferedElements.Count > 0)
                                     {
@@ -95,6 +96,9 @@ namespace LanmeNo.Revit.Extentions.Utilities.InterferenceCheckInterferenceRun
                                         }
                                     }
 
+                                    intersectingElementsCollec.Dispose();
+                                    proximityFilter.Dispose();
+                                    proximitySolid.Dispose();
                                 }
                             }
                         }
