@@ -90,8 +90,9 @@ public class SprinklerInterferenceRun:IInterferenceRun
                                 
                                 filteredElementCollector.Excluding(hostElementIDs);
 
+                                var solidFilter = new ElementIntersectsSolidFilter(doModifyDirectShapeData);
                                 var filteredList = filteredElementCollector.WherePasses
-                                    (new ElementIntersectsSolidFilter(doModifyDirectShapeData)).ToElements();
+                                    (solidFilter).ToElements();
                                 if (filteredList != null && filteredList.Count > 0)
                                 {
                                     if (intersectingElements == null)
@@ -119,6 +120,10 @@ public class SprinklerInterferenceRun:IInterferenceRun
 
                                     }
                                 }
+
+                                filteredElementCollector.Dispose();
+                                solidFilter.Dispose();
+                                doModifyDirectShapeData.Dispose();
                             }
                         }
                     }
