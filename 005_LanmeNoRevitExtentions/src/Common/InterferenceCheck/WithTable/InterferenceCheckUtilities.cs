@@ -760,7 +760,8 @@ public class InterferenceCheckUtilities
 									}
 									list.Add(familyInstance.Id);
 									filteredElementCollector.Excluding(list);
-									IList<Element> list2 = filteredElementCollector.WherePasses(new ElementIntersectsSolidFilter(solid)).ToElements();
+									ElementIntersectsSolidFilter solidFilter = new ElementIntersectsSolidFilter(solid);
+									IList<Element> list2 = filteredElementCollector.WherePasses(solidFilter).ToElements();
 									if (list2 != null && list2.Count > 0)
 									{
 										if (intersectingElements == null)
@@ -782,6 +783,9 @@ public class InterferenceCheckUtilities
 											}
 										}
 									}
+									filteredElementCollector.Dispose();
+									solidFilter.Dispose();
+									solid.Dispose();
 								}
 							}
 						}
