@@ -362,9 +362,9 @@ namespace LanmeNo.Revit.Extentions.Common.InterferenceCheck.WithTable
 
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message);
             }
         }
 
