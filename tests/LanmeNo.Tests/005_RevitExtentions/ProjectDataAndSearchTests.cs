@@ -81,6 +81,35 @@ namespace LanmeNo.Tests.RevitExtentions
         }
 
         [Fact]
+        public void An_element_inside_two_overlapping_spaces_is_selected_once()
+        {
+            var doc = new Document("Project");
+            var first = doc.AddElement(new Autodesk.Revit.DB.Mechanical.Space { BoundingBox = new BoundingBoxXYZ { Min = new XYZ(0, 0, 0), Max = new XYZ(10, 10, 3) } });
+            var second = doc.AddElement(new Autodesk.Revit.DB.Mechanical.Space { BoundingBox = new BoundingBoxXYZ { Min = new XYZ(5, 0, 0), Max = new XYZ(15, 10, 3) } });
+            var terminal = doc.AddElement(new FamilyInstance { Category = Category.GetCategory(doc, BuiltInCategory.OST_DuctTerminal),
+                BoundingBox = new BoundingBoxXYZ { Min = new XYZ(6, 1, 1), Max = new XYZ(7, 2, 2) } });
+            var byCategory = new Dictionary<long, Dictionary<long, List<Element>>>
+            {
+                [first.Id.Value] = new Dictionary<long, List<Element>>(),
+                [second.Id.Value] = new Dictionary<long, List<Element>>()
+            };
+            var spaces = new Dictionary<long, SpatialElement> { [first.Id.Value] = first, [second.Id.Value] = second };
+            var selected = new List<Element>();
+            Dictionary<long, long> elementSpace = null;
+            var manager = new SystemInterferenceElementFillManager
+            {
+                categoryId = new List<long> { (long)BuiltInCategory.OST_DuctTerminal },
+                categoryIdSprinkler = new List<long> { (long)BuiltInCategory.OST_Sprinklers },
+                categoryIdConnected = new List<long>()
+            };
+
+            manager.FillSpatialElementCategoriesList(byCategory, spaces, ref selected, ref elementSpace, doc);
+
+            Assert.Equal(new Element[] { terminal }, selected);
+            Assert.Equal(first.Id.Value, elementSpace[terminal.Id.Value]);
+        }
+
+        [Fact]
         public void An_element_of_two_solids_finds_what_meets_either_solid()
         {
             var doc = new Document("Project");
