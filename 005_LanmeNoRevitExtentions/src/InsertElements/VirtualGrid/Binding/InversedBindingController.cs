@@ -86,7 +86,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid.Binding
         /// </summary>
         private List<FamilyInstance> SynchronizeBindedGroupElementsFromProjectInfo(List<FamilyInstance> vgGroupElements, List<long> groupIds)
         {
-            Document doc;
+            Document doc = vgGroupElements?.FirstOrDefault(x => x != null)?.Document;
 
             if (groupIds != null)
             {
@@ -110,11 +110,10 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid.Binding
                 // stored ids are left as they are.
                 if (vgGroupElements.Any(x => x != null))
                 {
-                    doc = vgGroupElements.First(x => x != null).Document;
                     // Walks backwards so RemoveAt does not shift indices still to be visited.
                     for (int i = groupIds.Count - 1; i >= 0; i--)
                     {
-                        if (!vgGroupElements.Any(x => x != null && x.Id.IntOrLong() == groupIds[i]))
+                        if (!updateGroupElements.Any(x => x.Id.IntOrLong() == groupIds[i]))
                         {
                             var id = ElementIdWrapper.Create(groupIds[i]);
                             // The invalid id -1 is neither deleted nor removed from the list.
