@@ -56,6 +56,9 @@ namespace LanmeNo.Revit.Extentions.InsertElements.HiddenGroup  {
             foreach ( var spatialElement in foundSpatialElements ) {
                 var uniqueId = spatialElement.UniqueId;
                 var boundingBox = spatialElement.get_BoundingBox( null );
+                if ( boundingBox == null ) {
+                    continue;
+                }
                 Outline boundingBoxOutline = new Outline( boundingBox.Min, boundingBox.Max );
                 if ( boundingBoxOutline == null ) {
                     return null;
