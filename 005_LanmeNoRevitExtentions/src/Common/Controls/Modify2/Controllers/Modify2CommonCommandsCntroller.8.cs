@@ -683,6 +683,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
             browserForm.buttonTypeNameConfigurationVisible(true);
             browserForm.SetFormCaption(Localization.GetString("menuItemReplaceDoor"));
             browserForm.ShowDialog();
+            browserForm.Dispose();
+            form.Dispose();
 
         }
 
@@ -714,6 +716,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
             browserForm.buttonTypeNameConfigurationVisible(true);
             browserForm.SetFormCaption(Localization.GetString("menuItemReplaceCurtainWallWithWindow"));
             browserForm.ShowDialog();
+            browserForm.Dispose();
+            form.Dispose();
         }
 
         public void FilterSelectedElements(List<Element> es = null)
