@@ -1,9 +1,13 @@
+using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
 using LanmeNo.Revit.Extentions.CalculateValue;
 using LanmeNo.Revit.Extentions.Common;
 using LanmeNo.Revit.Extentions.KeyNotes;
+using LanmeNo.Revit.Extentions.LevelSectionRowAddition;
 using Xunit;
 
 namespace LanmeNo.Tests.RevitExtentions
@@ -59,6 +63,36 @@ namespace LanmeNo.Tests.RevitExtentions
             Assert.Equal("Walls", Analizer.GetPropertyValue(wall, "Category.Name"));
             Assert.Equal("W-7", Analizer.GetPropertyValue(wall, "Mark"));
             Assert.Null(Analizer.GetPropertyValue(wall, "Category.NoSuchMember"));
+        }
+
+        [Fact]
+        public void A_key_note_file_that_fails_to_load_is_not_left_locked()
+        {
+            string path = WriteTable("<KeyDataFile><broken");
+            try
+            {
+                Assert.Throws<InvalidOperationException>(() => new ConfigXMLLoader().LoadXML(path));
+                Assert.Throws<InvalidOperationException>(() => new ConfigXMLLoader().LoadXML(path));
+            }
+            finally { File.Delete(path); }
+        }
+
+        [Fact]
+        public void Level_rows_are_added_past_an_element_that_has_no_bounding_box()
+        {
+            var doc = new Document("Levels");
+            doc.AddElement(new Level { Name = "L0", Elevation = 0 });
+            doc.AddElement(new Level { Name = "L1", Elevation = 10 });
+            var table = new DataTable();
+            table.Columns.Add("ElementObject", typeof(Element));
+            table.Columns.Add("LevelSection", typeof(string));
+            table.Rows.Add(doc.AddElement(new FamilyInstance()), "L0");
+            table.Rows.Add(doc.AddElement(new FamilyInstance { BoundingBox = new BoundingBoxXYZ { Min = new XYZ(0, 0, 5), Max = new XYZ(1, 1, 15) } }), "L0");
+
+            LevelSectionRowAddition.AddLevelSelectionRows(ref table, new UIApplication { ActiveUIDocument = new UIDocument(doc) });
+
+            Assert.Equal(3, table.Rows.Count);
+            Assert.Equal("L1", table.Rows[2]["LevelSection"]);
         }
 
         [Fact]
