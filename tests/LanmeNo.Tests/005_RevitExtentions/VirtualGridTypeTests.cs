@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Mechanical;
+using LanmeNo.ElementUtils;
 using LanmeNo.Global;
 using LanmeNo.Revit.Extentions.InsertElements.VirtualGrid;
 using Xunit;
@@ -25,6 +28,20 @@ namespace LanmeNo.Tests.RevitExtentions
             Assert.Equal(VirtualGridType.Return, VirtualGridTypeUtilities.GetGridType(
                 GridSymbol(doc, GlobalParametersVG.VirtualGridClassificationTypeParameter, "Other")));
             Assert.Equal(VirtualGridType.Return, VirtualGridTypeUtilities.GetGridType(null));
+        }
+
+        [Fact]
+        public void Grid_members_are_still_found_when_an_unplaced_space_comes_first_in_the_list()
+        {
+            var doc = new Document("Spaces");
+            var unplaced = doc.AddElement(new Space());
+            var space = doc.AddElement(new Space { BoundingBox = new BoundingBoxXYZ { Min = new XYZ(0, 0, 0), Max = new XYZ(10, 10, 10) } });
+            var terminal = doc.AddElement(new FamilyInstance { Category = Category.GetCategory(doc, BuiltInCategory.OST_DuctTerminal), Space = space, BoundingBox = new BoundingBoxXYZ { Min = new XYZ(4, 4, 8), Max = new XYZ(5, 5, 9) } });
+
+            var found = VirtualGridSubcomponent.GetAllVGSubcomponentsInSpatialElements(new List<SpatialElement> { unplaced, space }, null,
+                new List<long> { (long)BuiltInCategory.OST_DuctTerminal }, new SelectionFilter.ElementCategoryFilter(new[] { BuiltInCategory.OST_DuctTerminal }));
+
+            Assert.Equal(new[] { terminal }, found);
         }
     }
 }
