@@ -561,7 +561,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
                         {
                             try
                             {
-                                SubTransaction st = new SubTransaction(assembly.Document);
+                                using SubTransaction st = new SubTransaction(assembly.Document);
                                 st.Start();
                                 try
                                 {
@@ -1074,7 +1074,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
         private static XYZ GetStdMIN(ViewSheet newSheet, View neededViewOnSheet, int templateScale)
         {
             XYZ min = null;
-            var st = new SubTransaction(newSheet.Document);
+            using var st = new SubTransaction(newSheet.Document);
 
             st.Start();
             try
