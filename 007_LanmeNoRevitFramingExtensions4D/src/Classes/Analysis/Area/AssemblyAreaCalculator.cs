@@ -33,7 +33,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Area
             }
             catch
             {
-                //ignored
+                throw;
             }
 
             return result;
