@@ -38,13 +38,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Area
                     }
                     catch
                     {
-                        //ignored
+                        throw;
                     }
                 }
             }
             catch
             {
-                //ignored
+                throw;
             }
 
             return openingsArea;
