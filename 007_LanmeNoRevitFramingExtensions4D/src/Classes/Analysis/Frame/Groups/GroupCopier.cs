@@ -289,7 +289,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups
                     }
                 }
             }
-            catch { }
+            catch (System.Exception ex)
+            {
+                rez = Result.Failed;
+                if (Progress.IsShown)
+                {
+                    Progress.Hide(true);
+                }
+                LanmeNo.Revit.Extentions.Utilities.MessageBoxUtilities.ShowMessage1(ex.Message, System.Windows.Forms.MessageBoxIcon.Error, true);
+            }
             finally
             {
                 if (Progress.IsShown)
