@@ -1141,7 +1141,7 @@ namespace LanmeNo.Revit.Extentions.MEP.SystemElementsWalker
                         Parameter nDiameterPar = ParameterUtilsAc.GetParameter(fi, SystemGlobalParameters.NominalDiameter_ParameterName);
                         if (centerlineRadiusPar != null && nDiameterPar != null)
                         {
-                            int rapport = (int)(nDiameterPar.AsDouble() / centerlineRadiusPar.AsDouble() * 10);
+                            int rapport = (int)(centerlineRadiusPar.AsDouble() / nDiameterPar.AsDouble() * 10);
                             if (rapport <= 7)
                             {
                                 ksi = 1;
