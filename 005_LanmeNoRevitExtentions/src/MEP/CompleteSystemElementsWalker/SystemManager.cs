@@ -150,7 +150,8 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
 
             balancingElement.Balanced = true;
             balancingElement.PressureDropB = lowestPressureDrop;
-            paramBalance.Set(lowestPressureDrop);
+            if (paramBalance != null)
+                paramBalance.Set(lowestPressureDrop);
         }
 
         public void BuildBalancingTrees(Element eSupply, Element eReturn)
