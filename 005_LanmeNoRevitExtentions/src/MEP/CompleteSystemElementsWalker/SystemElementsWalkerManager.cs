@@ -499,6 +499,7 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
 
                     if (ShowData)
                     {
+                        revitApp.Idling -= revitApp_Idling;
                         revitApp.Idling += new EventHandler<Autodesk.Revit.UI.Events.IdlingEventArgs>(revitApp_Idling);
                         _modlessSystemElementsForm = new SystemElementsForm(_uiApp, false, Localization.GetString("labelRangePipeElementSystem"));
                         if (_modlessSystemElementsForm.tableLayoutPanelGrid != null)
