@@ -213,6 +213,8 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
             string parameterName = dataGridView.Columns[e.ColumnIndex].Name;
 
             Parameter p = ParameterUtilsAc.GetParameter(el, parameterName);
+            if (r.Cells[e.ColumnIndex].Value is DBNull)
+                return;
             if (p != null)
             {
                 switch (p.StorageType)
