@@ -40,5 +40,17 @@ namespace LanmeNo.Tests.RevitExtentions
             Assert.Empty(new SystemManager().BuildLineTree(run.Pipe1, TreeWalkDirection.Direction.Return, true).Childs);
             Assert.Same(run.Pipe1, Assert.Single(new SystemManager().BuildLineTree(run.Pipe2, TreeWalkDirection.Direction.Return, true).Childs[0].Childs).Element);
         }
+
+        [Fact]
+        public void A_supply_walk_with_invisible_points_follows_a_piping_run()
+        {
+            var run = SupplyRun();
+            run.Union.AddParameter(new Parameter(new InternalDefinition("System Type", null, BuiltInParameter.RBS_PIPING_SYSTEM_TYPE_PARAM), StorageType.ElementId)).Set(ElementId.InvalidElementId);
+
+            var root = new SystemManager().BuildLineTreeWithInvisiblePoints(run.Pipe1, null, P(5), TreeWalkDirection.Direction.Supply);
+            var union = Assert.Single(root.Childs);
+            Assert.Same(run.Union, union.Element);
+            Assert.Same(run.Pipe2, Assert.Single(union.Childs).Element);
+        }
     }
 }
