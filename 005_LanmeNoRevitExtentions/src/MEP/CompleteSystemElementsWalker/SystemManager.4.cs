@@ -739,7 +739,7 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
         public void UpdatePressureDropForDuctFitting(SystemTreeElement te)
         {
             FamilyInstance fit = te.Element as FamilyInstance;
-            if (te.ConnectorIn == null || te.ConnectorOut == null || _uiApp == null)
+            if (te.ConnectorIn == null || te.ConnectorOut == null)
                 return;
             if (fit != null)
             {
