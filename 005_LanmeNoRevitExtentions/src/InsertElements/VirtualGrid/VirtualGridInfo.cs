@@ -713,12 +713,6 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
         }
 
         /// <summary>
-        /// Places the marker at point on level l, sets its Wall parameter to 1 for wall-based use
-        /// or 0 otherwise, and rotates it toward XVec. If creation fails the method returns null. A
-        /// failure while setting the parameter is ignored. A failure during rotation still returns
-        /// the created instance, because it was assigned before the rotation ran.
-        /// </summary>
-        /// <summary>
         /// Gives the grid the new wall and id, has CalculateBoundingRectangle rework the grid's
         /// rectangle, updates the proxy and copies the computed values back.
         /// </summary>
@@ -739,6 +733,12 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
             UpdateFromVirtualGrid(vgManager.VGrid);
         }
 
+        /// <summary>
+        /// Places the marker at point on level l, sets its Wall parameter to 1 for wall-based use
+        /// or 0 otherwise, and rotates it toward XVec. If creation fails the method returns null. A
+        /// failure while setting the parameter is ignored. A failure during rotation still returns
+        /// the created instance, because it was assigned before the rotation ran.
+        /// </summary>
         public FamilyInstance PlacePlanningOrigin(Document doc, XYZ point, FamilySymbol fs,bool wallBasedPar,Level l )
         {
             FamilyInstance planningOrigin=null ;
