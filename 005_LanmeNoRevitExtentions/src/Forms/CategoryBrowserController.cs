@@ -2218,22 +2218,22 @@ namespace LanmeNo.Revit.Extentions.Forms
             stringNumber2 = parola2;
             if (indexVirgola1 != -1 && indexVirgola2 != -1)
             {
-                if (parola1.Substring(indexVirgola1 + 1).Trim('0').Length == 0)
+                if (parola1.HasOnlyZeroDigitsAfter(indexVirgola1))
                 {
                     stringNumber1 = stringNumber1.Substring(0, indexVirgola1);
                 }
-                if (parola2.Substring(indexVirgola2 + 1).Trim('0').Length == 0)
+                if (parola2.HasOnlyZeroDigitsAfter(indexVirgola2))
                 {
                     stringNumber2 = stringNumber2.Substring(0, indexVirgola2);
                 }
                 return;
             }
 
-            if (indexPunto1 != -1 && parola1.Substring(indexPunto1 + 1).Trim('0').Length == 0)
+            if (indexPunto1 != -1 && parola1.HasOnlyZeroDigitsAfter(indexPunto1))
             {
                 stringNumber1 = stringNumber1.Substring(0, indexPunto1);
             }
-            if (indexPunto2 != -1 && parola2.Substring(indexPunto2 + 1).Trim('0').Length == 0)
+            if (indexPunto2 != -1 && parola2.HasOnlyZeroDigitsAfter(indexPunto2))
             {
                 stringNumber2 = stringNumber2.Substring(0, indexPunto2);
             }
