@@ -24,7 +24,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Area
             {
                 throw;
             }
-            return 0.0;
         }
     }
 }
