@@ -235,11 +235,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Manager
                                     TransactionUtilities.Commit(_tr);
                                 }
                             }
-                            else if (_transactionWasEmptyAndWasInitalizedHere &&
-                                     _tr.GetStatus() == TransactionStatus.Started)
-                            {
-                                _tr.RollBack();
-                            }
 
                             if (Progress.IsShown)
                             {
