@@ -638,24 +638,18 @@ namespace LanmeNo.Revit.Extentions.InsertElements.InsertElements
 
                 foreach (Element e in listOfElements)
                 {
-                    if (cat == null || e.Category != null)
+                    if (cat == null || e.Category != null && e.Category.Id == cat.Id)
                     {
-                        if (cat == null || e.Category.Id == cat.Id)
+                        if (elementFilter != null)
                         {
-                            if (cat == null || e.Category.Id == cat.Id)
+                            if (elementFilter(e))
                             {
-                                if (elementFilter != null)
-                                {
-                                    if (elementFilter(e))
-                                    {
-                                        dt.Rows.Add(e);
-                                    }
-                                }
-                                else
-                                {
-                                    dt.Rows.Add(e);
-                                }
+                                dt.Rows.Add(e);
                             }
+                        }
+                        else
+                        {
+                            dt.Rows.Add(e);
                         }
                     }
 
