@@ -222,7 +222,6 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                         }
                     }
 
-                    DataTable dt            = dataGridView.DataSource as DataTable;
                     Progress.Show(Ac.Mui.Localization.GetString("messageBoxCaptionDeletingElements"), true, false);
                     Progress.ProgressMargue();
 
