@@ -255,7 +255,6 @@ public static class ProfileByVectorsAnalyzer
 
     public static void AddAnyInsideOpeningLoops(ProfileByVectors profile, List<HostOpening> openings)
     {
-        profile.InnerLoops ??= new List<List<Curve>>();
         profile.InnerLoops.Clear();
         var filteredOpenings = FindInnerOpenings(profile, openings);
         if (filteredOpenings.IsNotEmpty())
