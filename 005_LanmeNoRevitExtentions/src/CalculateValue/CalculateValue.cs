@@ -123,9 +123,10 @@ public partial class CalculateValue : Form
                 // Maps the sorted pick back to the original item through the dictionary, then
                 // appends that item's key to the formula and stores its value and key for
                 // SelectedId and SelectedText.
-                TextBoxParametersCalculateFormula.Text += _items.Where(item => item.Key != null).ElementAt(_parameterNameIndexInItemDictionary[itemStrings[selectParameterForm.SelectedId]]).Key.ToString();
-                _lvItem = _items.Where(item => item.Key != null).ElementAt(_parameterNameIndexInItemDictionary[itemStrings[selectParameterForm.SelectedId]]).Value;
-                _lvItemText = _items.Where(item => item.Key != null).ElementAt(_parameterNameIndexInItemDictionary[itemStrings[selectParameterForm.SelectedId]]).Key.ToString();
+                var pickedItem = _items.Where(item => item.Key != null).ElementAt(_parameterNameIndexInItemDictionary[itemStrings[selectParameterForm.SelectedId]]);
+                TextBoxParametersCalculateFormula.Text += pickedItem.Key.ToString();
+                _lvItem = pickedItem.Value;
+                _lvItemText = pickedItem.Key.ToString();
 
                 TextBoxParametersCalculateFormula.Focus();
                 TextBoxParametersCalculateFormula.Select(TextBoxParametersCalculateFormula.Text.Length, 0);
