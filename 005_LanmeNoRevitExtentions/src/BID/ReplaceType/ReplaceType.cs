@@ -102,23 +102,19 @@ namespace LanmeNo.Revit.Extentions.BID.ReplaceType
                         if (!(catBrowserIslet))
                         {
                             Progress.Show(Localization.GetString("globalCaptionProceedingData"), true, false);
-                            bool allValid = famInstances.TrueForAll(f => f.IsValidType(catBrowserForm.SelectedElementId));
+                            if (!famInstances.TrueForAll(f => f.IsValidType(catBrowserForm.SelectedElementId)))
+                            {
+                                if (Progress.IsShown)
+                                    Progress.Hide();
+                                MessageBoxUtilities.ShowMessage(
+                                    "messageFamilyInstanceCantHaveTypeAssigned",
+                                    MessageBoxIcon.Warning
+                                );
+                                return Result.Cancelled;
+                            }
                             foreach (FamilyInstance fInstance in famInstances)
                             {
-                                if (allValid)
-                                {
-                                    fInstance.ChangeTypeId(catBrowserForm.SelectedElementId);
-                                }
-                                else
-                                {
-                                    if (Progress.IsShown)
-                                        Progress.Hide();
-                                    MessageBoxUtilities.ShowMessage(
-                                        "messageFamilyInstanceCantHaveTypeAssigned",
-                                        MessageBoxIcon.Warning
-                                    );
-                                    return Result.Cancelled;
-                                }
+                                fInstance.ChangeTypeId(catBrowserForm.SelectedElementId);
                             }
                             if (Progress.IsShown)
                                 Progress.Hide();
