@@ -78,9 +78,8 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.DovtailCuts
                                     //Line
                                     Line lineWithDir = LineUtils.NewLineBound(locationPoint, pointOfIntersection);
                                     XYZ crossPointWithSelectedRFace = lineWithDir.CurvePlaneIntersection(sPlane);
-                                    double dirDotNormal = sPlane.Normal.DotProduct(longDir);
-                                    if (crossPointWithSelectedRFace is null && !DoubleUtilities.IsDoublesEqual(0, dirDotNormal))
-                                        crossPointWithSelectedRFace = locationPoint + longDir * (sPlane.Normal.DotProduct(sPlane.Origin - locationPoint) / dirDotNormal);
+                                    if (crossPointWithSelectedRFace is null && !DoubleUtilities.IsDoublesEqual(0, sPlane.Normal.DotProduct(longDir)))
+                                        crossPointWithSelectedRFace = IntersectionUtils.LinePlaneIntersection(sPlane.Normal, sPlane.Origin, locationPoint, locationPoint + longDir);
 
                                     dovetailTenon.Offset = pointOfIntersection.DistanceTo(crossPointWithSelectedRFace);
 
