@@ -64,7 +64,6 @@ namespace LanmeNo.CncUtils.WallPlusExport
                                               !x?.InstanceElement.GetParameterValueAsBooleanNotNullableInstanceOrType("CNC Connected Only") == true).ToList();
             }
             catch { throw; }
-            return new List<CNCElement>();
         }
     }
 }

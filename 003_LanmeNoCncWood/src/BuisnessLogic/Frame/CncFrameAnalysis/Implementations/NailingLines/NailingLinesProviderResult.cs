@@ -44,7 +44,5 @@ public class NailingLinesProviderResult
             return result;
         }
         catch ( Exception ) { throw; }
-
-        return result;
     }
 }
