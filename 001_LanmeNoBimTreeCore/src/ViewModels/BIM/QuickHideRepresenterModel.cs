@@ -465,9 +465,6 @@ namespace LanmeNo.BimTreeCore.ViewModels.BIM
                         }
 
                         //Handle checking.
-                        if (_docH.ActiveUiDocument == null)
-                            return;
-
                         Transaction tranHide = new Transaction(_docH.ActiveUiDocument.Document);
                         tranHide.Start($"{nameof(TreeNodeAfterCheckedChanged)}");
                         try
