@@ -304,11 +304,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.iN4HornetS
         private static void ShowExportError(Exception ex)
         {
             ProgressUtilities.Hide(false);
-            System.Windows.Forms.MessageBox.Show(
-                ex.Message,
-                Ac.Mui.Localization.GetString("commandExportToCnc"),
-                System.Windows.Forms.MessageBoxButtons.OK,
-                System.Windows.Forms.MessageBoxIcon.Warning);
+            MessageBoxUtilities.ShowMessageWithTitle(ex.Message, Ac.Mui.Localization.GetString("commandExportToCnc"), System.Windows.Forms.MessageBoxIcon.Warning);
         }
 
 
