@@ -325,15 +325,18 @@ namespace LanmeNo.CncUtils.WallPlusExport
 
         public void FilterOutBuildInPlaceElements()
         {
-            Predicate<WallFrameElement> excluded = (element) => element.InstanceElement.GetParameterValueAsBooleanNotNullableInstanceOrType(GLOBAL_PARAMETERS.EXCLUDE_FROM_ASSEMBLY_IF_PARAMETER_TRUE);
-            _allFrameMembers?.RemoveAll(excluded);
-            Studs?.RemoveAll(excluded);
-            Plates?.RemoveAll(excluded);
-            Logs?.RemoveAll(excluded);
+            RemoveMembersFlaggedBy(GLOBAL_PARAMETERS.EXCLUDE_FROM_ASSEMBLY_IF_PARAMETER_TRUE);
         }
         public void FilterOutLinkToConnectElements()
         {
-            Predicate<WallFrameElement> excluded = (element) => element.InstanceElement.GetParameterValueAsBooleanNotNullableInstanceOrType(GLOBAL_PARAMETERS.EXCLUDE_FROM_ASSEMBLY_IF_PARAMETER_TRUE2);
+            RemoveMembersFlaggedBy(GLOBAL_PARAMETERS.EXCLUDE_FROM_ASSEMBLY_IF_PARAMETER_TRUE2);
+        }
+        /// <summary>
+        /// Removes the members whose instance or type has the yes/no parameter set from every member list.
+        /// </summary>
+        private void RemoveMembersFlaggedBy(string parameterName)
+        {
+            Predicate<WallFrameElement> excluded = (element) => element.InstanceElement.GetParameterValueAsBooleanNotNullableInstanceOrType(parameterName);
             _allFrameMembers?.RemoveAll(excluded);
             Studs?.RemoveAll(excluded);
             Plates?.RemoveAll(excluded);
