@@ -253,14 +253,15 @@ public class OperationsBuilder
                 Layout ltrOp = CreateLayoutMarkingOperation(parsedBeam, mi);
                 if (ltrOp != null && DoubleUtilities.IsMoreOrEqual(ltrOp.X, 0) && DoubleUtilities.IsMoreOrEqual(ltrOp.DoubleMarkingDistance, 0))
                 {
-                    if ((TotalFrameHelperUtils.IsStudByContainsOrEmptyUsage(mi.Beam?.E) || mi.MarkType == MarkingInfoType.StudTopCutThrused)
+                    bool isStud = TotalFrameHelperUtils.IsStudByContainsOrEmptyUsage(mi.Beam?.E) || mi.MarkType == MarkingInfoType.StudTopCutThrused;
+                    if (isStud
                         && !frameAnalyzerConfig.MarkingConfig.StudsMarkingRules.CommonNamingRule.PrintMembersPositions)
                     {
                         ltrOp = null;
                     }
                     else
                     {
-                        if (!(TotalFrameHelperUtils.IsStudByContainsOrEmptyUsage(mi.Beam?.E) || mi.MarkType == MarkingInfoType.StudTopCutThrused)
+                        if (!isStud
                             && !frameAnalyzerConfig.MarkingConfig.PlatesMarkingRules.CommonNamingRule.PrintMembersPositions)
                             ltrOp = null;
                     }

@@ -510,10 +510,11 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                     BoundingFaces parsedBeamBF = component.ParsedBeamI.ParsedBeam.BF;
                     foreach (var mi in component.ParsedBeamI.ParsedBeam.BeamMarkings())
                     {
-                        if (((mi.Beam?.E).IsStudByContainsOrEmptyUsage() ||
-                            mi.MarkType == MarkingInfoType.PrintMemberPositions) &&
+                        bool isStud = (mi.Beam?.E).IsStudByContainsOrEmptyUsage() ||
+                            mi.MarkType == MarkingInfoType.PrintMemberPositions;
+                        if (isStud &&
                             markingConfig.StudsMarkingRules.CommonNamingRule.PrintMembersPositions ||
-                            !((mi.Beam?.E).IsStudByContainsOrEmptyUsage() || mi.MarkType == MarkingInfoType.PrintMemberPositions) &&
+                            !isStud &&
                             markingConfig.PlatesMarkingRules.CommonNamingRule.PrintMembersPositions)
                         {
                             var fa = parsedBeamBF.GetFacesByPosition(mi.Position);
