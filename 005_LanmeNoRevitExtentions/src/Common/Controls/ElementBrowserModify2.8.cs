@@ -65,7 +65,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                                 selectedRows = GetAllRows().Where(r => !r.ReadOnly).ToList();
                             }
                             Element elementFrom = (GetBoundRow(exmpl)["ZALTEZAElementHid"] as ElementInfoCS).Element;
-                            Parameter ParamForm = elementFrom.GetParameter(parameterName) ?? ElementInfoUtils.GetObjectTypeAsElement(elementFrom, null)?.GetParameter(parameterName);
+                            Parameter ParamForm = elementFrom.GetParameter_InstanceOrType(parameterName);
 
                             DataTable dataTable = PrepareDataTable(bidBrowser.dataGridView.Columns.Cast<DataGridViewColumn>()
                                 .Where(col => col.Visible)
@@ -97,7 +97,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                                         {
                                             try
                                             {
-                                                var pTo = elementTo.GetParameter(ParamForm.Definition.Name) ?? ElementInfoUtils.GetObjectTypeAsElement(elementTo, null)?.GetParameter(ParamForm.Definition.Name);
+                                                var pTo = elementTo.GetParameter_InstanceOrType(ParamForm.Definition.Name);
                                                 if (pTo != null)
                                                 {
                                                     if (pTo.StorageType == StorageType.String)
@@ -148,8 +148,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             }
             catch (Exception ex)
             {
-                if (transaction != null && transaction.GetStatus() == TransactionStatus.Started)
-                    transaction.RollBack();
+                TransactionUtilities.RollBack(transaction);
                 MessageBox.Show(ex.Message, Ac.Mui.Localization.GetString("messageBoxCaptionMessage"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
@@ -244,8 +243,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                             catch (Exception ex)
                             {
                                 ProgressUtilities.Hide();
-                                if (transaction != null && transaction.GetStatus() == TransactionStatus.Started)
-                                    transaction.RollBack();
+                                TransactionUtilities.RollBack(transaction);
                                 MessageBox.Show(ex.Message, Ac.Mui.Localization.GetString("messageBoxCaptionMessage"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                             }
 
@@ -256,8 +254,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             }
             catch (Exception ex)
             {
-                if (transaction != null && transaction.GetStatus() == TransactionStatus.Started)
-                    transaction.RollBack();
+                TransactionUtilities.RollBack(transaction);
                 MessageBox.Show(ex.Message, Ac.Mui.Localization.GetString("messageBoxCaptionMessage"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
@@ -480,8 +477,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     {
                         if (transaction != null)
                         {
-                            if (transaction.GetStatus() == TransactionStatus.Started)
-                                transaction.RollBack();
+                            TransactionUtilities.RollBack(transaction);
                             transaction.Dispose();
                         }
                         ExecuteUpdater = true;

@@ -74,10 +74,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             }
             catch
             {
-                if (transaction != null && transaction.GetStatus() == TransactionStatus.Started)
-                {
-                    transaction.RollBack();
-                }
+                TransactionUtilities.RollBack(transaction);
                 MessageBox.Show(Localization.GetString("messageUnexpectedErrorTryAgain"), ConfigAppDomain.GetComponentDisplayName(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
             finally
