@@ -198,7 +198,6 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             catch
             {
             }
-            if (!Directory.Exists(initialDirectory) && !string.IsNullOrEmpty(InitialDirectoryPath) && Directory.Exists(InitialDirectoryPath)) initialDirectory = InitialDirectoryPath;
 
             string[] fileNames = BrowseUtilities.BrowseForFilePaths(initialDirectory, Filter, false);
             if (fileNames != null && fileNames.Count() > 0)
