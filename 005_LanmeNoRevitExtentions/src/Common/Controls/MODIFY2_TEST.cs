@@ -1195,8 +1195,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             }
             catch
             {
-                if (ProgressUtilities.IsShown())
-                    ProgressUtilities.Hide();
+                ProgressUtilities.Hide();
                 try
                 {
                     elementBrowser.RefreshDataHEAVY(false, true);
