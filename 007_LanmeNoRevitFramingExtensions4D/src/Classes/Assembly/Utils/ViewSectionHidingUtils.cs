@@ -128,29 +128,35 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Utils;
                 var allSectonViews = assViews.FindAll(x => x != null && x.ViewType == ViewType.Detail);
                 foreach (var view in allSectonViews)
                 {
-                    var isVisible = false;
-                    if (assemblyConfig != null)
+                    try
                     {
-                        var configItem = assemblyConfig.GetViewParameters(view);
-                        if (configItem != null) isVisible = configItem.ViewsAreVisible;
-                    }
+                        var isVisible = false;
+                        if (assemblyConfig != null)
+                        {
+                            var configItem = assemblyConfig.GetViewParameters(view);
+                            if (configItem != null) isVisible = configItem.ViewsAreVisible;
+                        }
 
-                    List<Element>? hidableAssViewElements = null;
-                    if (assInstanceToCollectHidableViews != null)
-                    {
-                        hidableAssViewElements = GetAllViewers(assInstanceToCollectHidableViews.GetAllAssemblyViews());
+                        List<Element>? hidableAssViewElements = null;
+                        if (assInstanceToCollectHidableViews != null)
+                        {
+                            hidableAssViewElements = GetAllViewers(assInstanceToCollectHidableViews.GetAllAssemblyViews());
+                        }
+                        else
+                        {
+                            hidableAssViewElements = GetAllViewers(allSectonViews);
+                        }
+                        if (isVisible == false)
+                        {
+                            view.HideElements(hidableAssViewElements);
+                        }
+                        else
+                        {
+                            view.UnHideElements(hidableAssViewElements);
+                        }
                     }
-                    else
+                    catch
                     {
-                        hidableAssViewElements = GetAllViewers(allSectonViews);
-                    }
-                    if (isVisible == false)
-                    {
-                        view.HideElements(hidableAssViewElements);
-                    }
-                    else
-                    {
-                        view.UnHideElements(hidableAssViewElements);
                     }
                 }
             }
