@@ -56,77 +56,83 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Views.Annotations
                 FamilySymbol gridAnnotationSymbol = null;
                 foreach (var view in allViews)
                 {
-                    var viewConfig = assemblyConfig.GetViewParameters(view);
-                    if (viewConfig == null) continue;
-                    if (!viewConfig.IsGridsInsertable()) continue;
+                    try
+                    {
+                        var viewConfig = assemblyConfig.GetViewParameters(view);
+                        if (viewConfig == null) continue;
+                        if (!viewConfig.IsGridsInsertable()) continue;
 
-                    if (gridAnnotationSymbol == null)
-                    {
-                        gridAnnotationSymbol = GetGridAnnotationSymbol(frameHost.Document);
-                        if (gridAnnotationSymbol == null) break;
-                    }
-                    var viewDimensionLimits = ViewDimensionBoundaryUtils.GetViewDimensionsBoundary(frameHost.Document, view,
-                        0.5);
-                    var viewLimits = ViewDimensionBoundary.GetViewBoundaryPlanes(view, 1);
-                    var viewPlane = PlaneUtils.GetViewPlane(view);
-                    if (viewDimensionLimits != null) viewLimits.Apply(viewDimensionLimits, view);
-                    var gridsInstances = new List<ViewGridInstance>();
-                    if (viewPlane != null)
-                    {
-                        foreach (var gridPlane in gridPlanes)
+                        if (gridAnnotationSymbol == null)
                         {
-                            try
+                            gridAnnotationSymbol = GetGridAnnotationSymbol(frameHost.Document);
+                            if (gridAnnotationSymbol == null) break;
+                        }
+                        var viewDimensionLimits = ViewDimensionBoundaryUtils.GetViewDimensionsBoundary(frameHost.Document, view,
+                            0.5);
+                        var viewLimits = ViewDimensionBoundary.GetViewBoundaryPlanes(view, 1);
+                        var viewPlane = PlaneUtils.GetViewPlane(view);
+                        if (viewDimensionLimits != null) viewLimits.Apply(viewDimensionLimits, view);
+                        var gridsInstances = new List<ViewGridInstance>();
+                        if (viewPlane != null)
+                        {
+                            foreach (var gridPlane in gridPlanes)
                             {
-                                var isPerpendicularWithUp= VectorUtils.IsVectorsPerpendicular(view.UpDirection, gridPlane.GridsPlane.Normal);
-                                var isPerpendicularWithRight = VectorUtils.IsVectorsPerpendicular(view.RightDirection, gridPlane.GridsPlane.Normal);
-                                
-                                if (isPerpendicularWithUp || isPerpendicularWithRight)
+                                try
                                 {
-                                    var line = IntersectionUtils.PlanePlaneIntersection(viewPlane, gridPlane.GridsPlane);
-                                    XYZ start = null;
-                                    XYZ end = null;
-                                    if (isPerpendicularWithUp)
+                                    var isPerpendicularWithUp= VectorUtils.IsVectorsPerpendicular(view.UpDirection, gridPlane.GridsPlane.Normal);
+                                    var isPerpendicularWithRight = VectorUtils.IsVectorsPerpendicular(view.RightDirection, gridPlane.GridsPlane.Normal);
+                                
+                                    if (isPerpendicularWithUp || isPerpendicularWithRight)
                                     {
-                                        start = IntersectionUtils.CurvePlaneIntersection(line, viewLimits.BottomPlane, true);
-                                        end = IntersectionUtils.CurvePlaneIntersection(line, viewLimits.TopPlane, true);
-                                    }
-                                    else if (isPerpendicularWithRight)
-                                    {
-                                        start = IntersectionUtils.CurvePlaneIntersection(line, viewLimits.LeftPlane, true);
-                                        end = IntersectionUtils.CurvePlaneIntersection(line, viewLimits.RightPlane, true);
-                                    }
-                                    
-                                    var gridLine = LineUtils.NewLineBound(start, end);
-                                    var annotation = CreateFamilyInstanceUtils.NewFamilyInstance(frameHost.Document, gridLine,
-                                        gridAnnotationSymbol, view);
-                                    if (annotation!=null)
-                                    {
-                                        DocumentRefreshUtils.RegenerateDocument(frameHost.Document);
-
-                                        var viewGridInstance = new ViewGridInstance()
+                                        var line = IntersectionUtils.PlanePlaneIntersection(viewPlane, gridPlane.GridsPlane);
+                                        XYZ start = null;
+                                        XYZ end = null;
+                                        if (isPerpendicularWithUp)
                                         {
-                                            GridInModel = new PersistableElement(gridPlane.Grid),
-                                            GridAnnotationInView = new PersistableElement(annotation)
-                                        };
-                                        PlacedAnnotations.Add(new GridAnnotationInstanceData(gridPlane, gridLine, view,
-                                            annotation, viewLimits));
-                                        gridsInstances.Add(viewGridInstance);
-                                        annotation.SetParameterValue("Scale", view.Scale);
-                                        annotation.SetParameterValue("Value", gridPlane.Grid.Name);
+                                            start = IntersectionUtils.CurvePlaneIntersection(line, viewLimits.BottomPlane, true);
+                                            end = IntersectionUtils.CurvePlaneIntersection(line, viewLimits.TopPlane, true);
+                                        }
+                                        else if (isPerpendicularWithRight)
+                                        {
+                                            start = IntersectionUtils.CurvePlaneIntersection(line, viewLimits.LeftPlane, true);
+                                            end = IntersectionUtils.CurvePlaneIntersection(line, viewLimits.RightPlane, true);
+                                        }
+                                    
+                                        var gridLine = LineUtils.NewLineBound(start, end);
+                                        var annotation = CreateFamilyInstanceUtils.NewFamilyInstance(frameHost.Document, gridLine,
+                                            gridAnnotationSymbol, view);
+                                        if (annotation!=null)
+                                        {
+                                            DocumentRefreshUtils.RegenerateDocument(frameHost.Document);
+
+                                            var viewGridInstance = new ViewGridInstance()
+                                            {
+                                                GridInModel = new PersistableElement(gridPlane.Grid),
+                                                GridAnnotationInView = new PersistableElement(annotation)
+                                            };
+                                            PlacedAnnotations.Add(new GridAnnotationInstanceData(gridPlane, gridLine, view,
+                                                annotation, viewLimits));
+                                            gridsInstances.Add(viewGridInstance);
+                                            annotation.SetParameterValue("Scale", view.Scale);
+                                            annotation.SetParameterValue("Value", gridPlane.Grid.Name);
+                                        }
                                     }
                                 }
-                            }
-                            catch
-                            {
+                                catch
+                                {
+                                }
                             }
                         }
-                    }
 
-                    if (gridsInstances.Any())
+                        if (gridsInstances.Any())
+                        {
+                            var viewDimensions = ViewDimensions.GetViewDimensions(view);
+                            viewDimensions.GridAnnotationInstances.AddRange(gridsInstances);
+                            viewDimensions.Persist(view);
+                        }
+                    }
+                    catch
                     {
-                        var viewDimensions = ViewDimensions.GetViewDimensions(view);
-                        viewDimensions.GridAnnotationInstances.AddRange(gridsInstances);
-                        viewDimensions.Persist(view);
                     }
                 }
             }
@@ -141,46 +147,52 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Views.Annotations
             {
                 foreach (var pa in PlacedAnnotations.GroupBy(x => x.View.Id))
                 {
-                    var view = pa.FirstOrDefault().View;
-                    var context = ViewDimensionBoundaryUtils.GetViewDimensionsBoundary(doc, view, 
-                        0.5);
-                    var viewPlane = PlaneUtils.GetViewPlane(view);
-                    foreach (var a in pa)
+                    try
                     {
-                        try
+                        var view = pa.FirstOrDefault().View;
+                        var context = ViewDimensionBoundaryUtils.GetViewDimensionsBoundary(doc, view, 
+                            0.5);
+                        var viewPlane = PlaneUtils.GetViewPlane(view);
+                        foreach (var a in pa)
                         {
-                            if (context?.IsAnyPlanePresent() == true)
+                            try
                             {
-                                a.CropBoxBoundary.Apply(context, a.View, true);
-                                
-                                var isPerpendicularWithUp= VectorUtils.IsVectorsPerpendicular(a.View.UpDirection, a.GridPlane.GridsPlane.Normal);
-                                var isPerpendicularWithRight = VectorUtils.IsVectorsPerpendicular(a.View.RightDirection, a.GridPlane.GridsPlane.Normal);
-                                
-                                if (isPerpendicularWithUp || isPerpendicularWithRight)
+                                if (context?.IsAnyPlanePresent() == true)
                                 {
-                                    var line = IntersectionUtils.PlanePlaneIntersection(viewPlane, a.GridPlane.GridsPlane);
+                                    a.CropBoxBoundary.Apply(context, a.View, true);
+                                
+                                    var isPerpendicularWithUp= VectorUtils.IsVectorsPerpendicular(a.View.UpDirection, a.GridPlane.GridsPlane.Normal);
+                                    var isPerpendicularWithRight = VectorUtils.IsVectorsPerpendicular(a.View.RightDirection, a.GridPlane.GridsPlane.Normal);
+                                
+                                    if (isPerpendicularWithUp || isPerpendicularWithRight)
+                                    {
+                                        var line = IntersectionUtils.PlanePlaneIntersection(viewPlane, a.GridPlane.GridsPlane);
 
-                                    XYZ start = null;
-                                    XYZ end = null;
-                                    if (isPerpendicularWithUp)
-                                    {
-                                        start = IntersectionUtils.CurvePlaneIntersection(line, a.CropBoxBoundary.BottomPlane, true);
-                                        end = IntersectionUtils.CurvePlaneIntersection(line, a.CropBoxBoundary.TopPlane, true);
-                                    }
-                                    else if (isPerpendicularWithRight)
-                                    {
-                                        start = IntersectionUtils.CurvePlaneIntersection(line, a.CropBoxBoundary.LeftPlane, true);
-                                        end = IntersectionUtils.CurvePlaneIntersection(line, a.CropBoxBoundary.RightPlane, true);
-                                    }
+                                        XYZ start = null;
+                                        XYZ end = null;
+                                        if (isPerpendicularWithUp)
+                                        {
+                                            start = IntersectionUtils.CurvePlaneIntersection(line, a.CropBoxBoundary.BottomPlane, true);
+                                            end = IntersectionUtils.CurvePlaneIntersection(line, a.CropBoxBoundary.TopPlane, true);
+                                        }
+                                        else if (isPerpendicularWithRight)
+                                        {
+                                            start = IntersectionUtils.CurvePlaneIntersection(line, a.CropBoxBoundary.LeftPlane, true);
+                                            end = IntersectionUtils.CurvePlaneIntersection(line, a.CropBoxBoundary.RightPlane, true);
+                                        }
                                     
-                                    var gridLine = LineUtils.NewLineBound(start, end);
-                                    LocationUtils.SetLocationCurveCurve(a.Annotation, gridLine);
+                                        var gridLine = LineUtils.NewLineBound(start, end);
+                                        LocationUtils.SetLocationCurveCurve(a.Annotation, gridLine);
+                                    }
                                 }
                             }
+                            catch
+                            {
+                            }
                         }
-                        catch
-                        {
-                        }
+                    }
+                    catch
+                    {
                     }
                 }
             }
