@@ -47,8 +47,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Views.Annotations
                         vd.Persist(view);
                     }
                 }
-                catch
+                catch (System.Exception ex)
                 {
+                    System.Diagnostics.Trace.TraceError("Spot elevation placement failed in view " + view.Name + ": " + ex);
                 }
             }
         }
