@@ -31,7 +31,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Views.Annotations
                 var facesOrdered = facesOnUpDirectionPlane.OrderBy(x => x.GetOrigin(), new XYZ_ByDirectionComparer(_view.UpDirection)).ToList();
                 var mostBottom = facesOrdered.FirstOrDefault();
                 var mostTop = facesOrdered.LastOrDefault();
-                retVal.Add(Place(mostBottom, _view.UpDirection.Negate(), _view.RightDirection));
+                try
+                {
+                    retVal.Add(Place(mostBottom, _view.UpDirection.Negate(), _view.RightDirection));
+                }
+                catch
+                {
+                }
                 retVal.Add(Place(mostTop, _view.UpDirection, _view.RightDirection));
                 retVal.RemoveAll(x=> x==null);
             }
@@ -45,6 +51,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Views.Annotations
 
         private SpotDimension Place(FaceAndTransfom mostBottom, XYZ leaderMoveUpDownOffsetVector, XYZ leaderMoveLeftRightVector)
         {
+            if (mostBottom == null)
+                return null;
             var middlePoint = FaceUtils.GetMiddlePointOfFace(mostBottom.Face);
 
             var p1 = middlePoint+leaderMoveUpDownOffsetVector * _leaderOffset;
