@@ -132,8 +132,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Views
                 }
 
             }
-            catch
+            catch (System.Exception ex)
             {
+                System.Diagnostics.Trace.WriteLine(ex);
             }
 
             return createdWiew;
