@@ -45,13 +45,19 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Views.Tag
                 layers = hostTypeLayerInfo.LayerInfo;
             }
 
+            if (_reverse)
+            {
+                _allowedFrames.AddRange(this._hostWithFrames.Frames);
+            }
+
             foreach (CompoundStructureLayerInfo compoundStructureLayerInfo in layers.Select(x => x.FindInType(hostObjAttributes)).ToList())
             {
                 List<TotalFrame> fr; 
 
                 if (_reverse)
                 {
-                   fr = this._hostWithFrames.Frames.FindAll(x => !LayerComparer.IsEqual(this._hostWithFrames.FrameHost.Document, x.LayerInfo, compoundStructureLayerInfo));
+                   _allowedFrames.RemoveAll(x => LayerComparer.IsEqual(this._hostWithFrames.FrameHost.Document, x.LayerInfo, compoundStructureLayerInfo));
+                   fr = new List<TotalFrame>();
                 }
                 else
                 {
