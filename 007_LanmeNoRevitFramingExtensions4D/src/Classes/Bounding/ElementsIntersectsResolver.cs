@@ -48,7 +48,7 @@ public class ElementsIntersectsResolver
                         {
                             var mover = new FullyIntersectedStudWithTMover();
                             moveTransform = mover.Move(box, openingBoxesFromElements, facingDirection, ref insertCurve, faceOffset, cutOffset, rotate180FacingLeftToRight, fs, addZ, includeIntersectionsOnEdge);
-                            return false;
+                            return moveTransform is null;
                         }
                         else return IsIntersectingAndCantFix(box, ref insertCurve, faceOffset, cutOffset, rotate180FacingLeftToRight, out moveTransform, includeIntersectionsOnEdge, addZ, ifMoveMakeSureMovedLineStaysInFrame);
                     }
@@ -57,7 +57,9 @@ public class ElementsIntersectsResolver
             }
         }
         catch
-        { }
+        {
+            return true;
+        }
 
         return false;
     }
@@ -84,7 +86,9 @@ public class ElementsIntersectsResolver
             }
         }
         catch
-        { }
+        {
+            return true;
+        }
 
         return false;
     }
