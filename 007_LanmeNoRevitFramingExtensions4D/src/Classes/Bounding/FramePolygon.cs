@@ -22,13 +22,14 @@ public class FramePolygon
             {
                 try
                 {
-                    var bottomCurvesTmp = bottomCurves;
+                    var bottomCurvesTmp = new List<Curve>(bottomCurves);
+                    var topCurvesTmp = new List<Curve>(topCurves);
                     var plane = PlaneUtils.NewPlane(frameVectors.LeftToRight, mostLeftPoint);
-                    topCurves[0] =
+                    topCurvesTmp[0] =
                         LineUtils.NewLineBound(
                             IntersectionUtils.CurvePlaneIntersection(
-                                CurveUtils.LenthenCurve(topCurves[0], 10, 10), plane, false),
-                            topCurves[0]
+                                CurveUtils.LenthenCurve(topCurvesTmp[0], 10, 10), plane, false),
+                            topCurvesTmp[0]
                                 .GetEndPoint(1));
                     bottomCurvesTmp[0] =
                         LineUtils.NewLineBound(
@@ -37,11 +38,11 @@ public class FramePolygon
                             bottomCurvesTmp[0].GetEndPoint(1));
 
                     var plane2 = PlaneUtils.NewPlane(frameVectors.LeftToRight.Negate(), mostRightPoint);
-                    topCurves[^1] = LineUtils.NewLineBound(
+                    topCurvesTmp[^1] = LineUtils.NewLineBound(
                         IntersectionUtils.CurvePlaneIntersection(
-                            CurveUtils.LenthenCurve(topCurves.Last(), 10, 10), plane2, false),
-                        topCurves.Last().GetEndPoint(0));
-                    topCurves[^1] = (topCurves[^1] as Line).ReverseLine();
+                            CurveUtils.LenthenCurve(topCurvesTmp.Last(), 10, 10), plane2, false),
+                        topCurvesTmp.Last().GetEndPoint(0));
+                    topCurvesTmp[^1] = (topCurvesTmp[^1] as Line).ReverseLine();
                     bottomCurvesTmp[^1] =
                         LineUtils.NewLineBound(
                             IntersectionUtils.CurvePlaneIntersection(
@@ -50,13 +51,13 @@ public class FramePolygon
                     bottomCurvesTmp[^1] = (bottomCurvesTmp[^1] as Line).ReverseLine();
 
                     var leftConnector =
-                        LineUtils.NewLineBound(bottomCurvesTmp[0].GetEndPoint(0), topCurves[0].GetEndPoint(0));
+                        LineUtils.NewLineBound(bottomCurvesTmp[0].GetEndPoint(0), topCurvesTmp[0].GetEndPoint(0));
                     var rightConnector =
                         LineUtils.NewLineBound(bottomCurvesTmp.Last().GetEndPoint(1),
-                            topCurves.Last().GetEndPoint(1));
+                            topCurvesTmp.Last().GetEndPoint(1));
                     var topBottomSorted = new List<Curve>();
                     topBottomSorted.Add(leftConnector);
-                    topBottomSorted.AddRange(topCurves);
+                    topBottomSorted.AddRange(topCurvesTmp);
                     topBottomSorted.Add(rightConnector);
                     topBottomSorted.AddRange(bottomCurvesTmp);
 
