@@ -37,6 +37,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Bounding
                     }
                     foreach (FrameOpening fOpenining in frame.FrameOpenings)
                     {
+                        try
+                        {
                         calculateRealBoxWidth = calculateRealBoxWidthPredicate(fOpenining);
 
                         if (getJoinedAsSeparate && fOpenining.IsJoinedOpening())
@@ -46,6 +48,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Bounding
                         else
                         {
                             boxes.Add(fOpenining.GetOpeningBox(frame, doc, frameDirection, boxHeight, facingDirection, bottomToTopDirection, calculateRealBoxHeight, calculateRealBoxWidth, addWidthTolerance));
+                        }
+                        }
+                        catch
+                        {
                         }
                     }
                 }
@@ -65,6 +71,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Bounding
                 JoinedFrameOpening joinedOp = fOpenining.JoinedOpening;
                 foreach (FrameOpening opening in joinedOp.OpeningsInJoin)
                 {
+                    try
+                    {
                     opening.GetThisBoxPointsInModel(totalWallFrame, doc, direction, boxFacingDirection, bottomToTopDirection, out XYZ startPoint, out XYZ endPoint);
                     XYZ boxStartPoint = startPoint;
                     XYZ boxEndPoint = endPoint;
@@ -110,6 +118,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Bounding
                     }
                     box.OpeningUID = opening.OpeningInfo.OpeningUID;
                     boxes.Add(box);
+                    }
+                    catch
+                    {
+                    }
                 }
             }
             catch
