@@ -36,6 +36,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC
 
         private bool _refresh = true;
 
+        private bool _saveFailed;
+
 
         #endregion Fields
 
@@ -132,9 +134,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC
 
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
 
@@ -174,9 +176,20 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC
                     if (FileNameUtils.IsFileNameValid(name, true))
                     {
                       
-                        DeleteFile(item.ConfigurationName);
-                        item.ConfigurationName = name;
-                        item.Persist();
+                        var oldName = item.ConfigurationName;
+                        try
+                        {
+                            item.ConfigurationName = name;
+                            item.Persist();
+                        }
+                        catch (Exception ex)
+                        {
+                            item.ConfigurationName = oldName;
+                            System.Windows.MessageBox.Show(ex.Message);
+                            return;
+                        }
+                        if (!string.Equals(oldName, name, StringComparison.OrdinalIgnoreCase))
+                            DeleteFile(oldName);
                         DefaultConfigName = name;
                         Reload(false);
                         
@@ -192,6 +205,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC
         /// <param name="e">The <see cref="RoutedEventArgs" /> instance containing the event data.</param>
         public void btSave_Click(object sender, RoutedEventArgs e)
         {
+            _saveFailed = false;
             try
             {
                 var item = CbConfigs.SelectedItem as ConfigurationVM;
@@ -207,9 +221,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                _saveFailed = true;
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
 
@@ -346,10 +361,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC
             try
             {
                 btSave_Click(null, null);
+                if (_saveFailed)
+                    return false;
                 PersistDefault();
             }
             catch
             {
+                return false;
             }
             return true;
         }
