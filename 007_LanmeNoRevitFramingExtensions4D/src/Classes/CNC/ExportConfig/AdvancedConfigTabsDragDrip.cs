@@ -55,7 +55,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                     if (oldIndex != index)
                     {
                         _advancedConfigTreeWindowVM.SAS.SidingNailingSettings.SwapIndexes(index, oldIndex);
-                        currentNode.TabsProvider.SwapIndexes(index, oldIndex);
                     }
                 }
                 _advancedConfigTreeWindowVM.MainView.tc.SelectedIndex = previousSelectedIndex;
@@ -81,7 +80,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                     if (oldIndex != i)
                     {
                         _advancedConfigTreeWindowVM.SAS.SecondaryFramingConfig.Configurations.SwapIndexes(i, oldIndex);
-                        currentNode.TabsProvider.SwapIndexes(i, oldIndex);
                     }
                 }
                 _advancedConfigTreeWindowVM.MainView.tc.SelectedIndex = previousSelectedIndex;
