@@ -175,11 +175,23 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                 {
                     confName = getValue.tbValue.Text;
 
-                    if (FileNameUtils.IsFileNameValid(confName, true))
+                    if (FileNameUtils.IsFileNameValid(confName, true) && confName != "-- Select Configuration --")
                     {
-                        DeleteFile(toBeDeleted.ConfigurationName);
-                        toBeDeleted.ConfigurationName = confName;
-                        toBeDeleted.Persist("", PathToConfigs);
+                        string oldName = toBeDeleted.ConfigurationName;
+                        try
+                        {
+                            toBeDeleted.ConfigurationName = confName;
+                            toBeDeleted.Persist("", PathToConfigs);
+                        }
+                        catch
+                        {
+                            toBeDeleted.ConfigurationName = oldName;
+                            return;
+                        }
+                        if (!string.Equals(oldName, confName, StringComparison.OrdinalIgnoreCase))
+                        {
+                            DeleteFile(oldName);
+                        }
                         DefaultConfigName = confName;
                         Reload(false);
                     }
@@ -389,8 +401,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                     _currentConfigVm?.RemoveHandlers();
 
                     _currentConfigVm = GetCurentConfigVM();
-                    Window.BindCurrentConfig(_currentConfigVm);
                     RefreshControls();
+                    Window.BindCurrentConfig(_currentConfigVm);
                     _currentConfigVm?.InitHandlers();
                 }
             }
