@@ -37,6 +37,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
         private MarkingConfigUISettings _visibilitySettings;
         private MarkingConfigRepository _repository;
         private bool _refresh = true;
+        private bool _saveFailed;
 
         public MarkingConfigUISettings VisibilitySettings
         {
@@ -169,9 +170,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
                 }
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                _saveFailed = true;
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
 
@@ -223,9 +225,28 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
                     const bool throwIfInvalidNameEntered = true;
                     if (name.IsFileNameValid(throwIfInvalidNameEntered))
                     {
-                        this.DeleteFile(SelectedConfig.ConfigurationName);
+                        var oldName = SelectedConfig.ConfigurationName;
+                        bool sameName = string.Equals(oldName, name, StringComparison.OrdinalIgnoreCase);
+                        if (!sameName && MarkingConfigVM.Get(name, this.PathToConfigs) != null)
+                        {
+                            System.Windows.MessageBox.Show("A configuration with this name already exists.");
+                            return;
+                        }
                         SelectedConfig.ConfigurationName = name;
-                        SelectedConfig.Persist("", this.PathToConfigs);
+                        try
+                        {
+                            SelectedConfig.Persist("", this.PathToConfigs);
+                        }
+                        catch (Exception ex)
+                        {
+                            SelectedConfig.ConfigurationName = oldName;
+                            System.Windows.MessageBox.Show(ex.Message);
+                            return;
+                        }
+                        if (!sameName)
+                        {
+                            this.DeleteFile(oldName);
+                        }
                         this.DefaultConfigName = name;
                         Reload(false);
                     }
@@ -240,6 +261,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
         /// <param name="e"></param>
         public void btSave_Click(object sender, RoutedEventArgs e)
         {
+            _saveFailed = false;
             try
             {
                 var SelectedConfig = GetSelectedConfigAndSetFilters();
@@ -255,14 +277,20 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                _saveFailed = true;
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
 
         private MarkingConfigVM GetSelectedConfigAndSetFilters()
         {
             var currentConfig = CbConfigs.SelectedItem as MarkingConfigVM;
+            if (currentConfig == null)
+            {
+                return null;
+            }
             currentConfig.FilterRules = ConverToFilerRulesByViewModel(currentConfig.FilteringVM);
             currentConfig.FilterPartsRules = ConverToFilerRulesByViewModel(currentConfig.FilteringPartsVM);
             currentConfig.FilterDetailsRules = ConverToFilerRulesByViewModel(currentConfig.FilteringDetailsVM);
@@ -271,7 +299,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
             currentConfig.FrameMarkingRules.FrameNamingRule = NamingRuleByParameter.FillNamingPartsFromSelectedVm(currentConfig?.FrameMarkingRules?.FrameNamingRuleVM, currentConfig.FrameMarkingRules.FrameNamingRule);
             currentConfig.FrameMarkingRules.MarkNamingRule = NamingRuleByParameter.FillNamingPartsFromSelectedVm(currentConfig?.FrameMarkingRules?.MarkNamingRuleVM, currentConfig.FrameMarkingRules.MarkNamingRule);
             currentConfig.FrameMarkingRules.ComponentNamingRule = NamingRuleByParameter.FillNamingPartsFromSelectedVm(currentConfig?.FrameMarkingRules?.ComponentNamingRuleVM, currentConfig.FrameMarkingRules.ComponentNamingRule);
-            currentConfig.FrameMarkingRules.MaterialNamingRule = NamingRuleByParameter.FillNamingPartsFromSelectedVm(currentConfig?.FrameMarkingRules?.MaterialNamingRuleVM, currentConfig.FrameMarkingRules.MarkNamingRule);
+            currentConfig.FrameMarkingRules.MaterialNamingRule = NamingRuleByParameter.FillNamingPartsFromSelectedVm(currentConfig?.FrameMarkingRules?.MaterialNamingRuleVM, currentConfig.FrameMarkingRules.MaterialNamingRule);
 
             currentConfig.PlatesMarkingRules.MarkLabelNamingRule = NamingRuleByParameter.FillNamingPartsFromSelectedVm(currentConfig?.PlatesMarkingRules?.MarkLabelNamingRuleVM, currentConfig.PlatesMarkingRules.MarkLabelNamingRule);
             currentConfig.PlatesMarkingRules.MaterialNamingRule = NamingRuleByParameter.FillNamingPartsFromSelectedVm(currentConfig?.PlatesMarkingRules?.MaterialNamingRuleVM, currentConfig.PlatesMarkingRules.MaterialNamingRule);
@@ -468,6 +496,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
             try
             {
                 btSave_Click(null, null);
+                if (_saveFailed)
+                {
+                    return false;
+                }
                 PersistDefault();
             }
             catch
