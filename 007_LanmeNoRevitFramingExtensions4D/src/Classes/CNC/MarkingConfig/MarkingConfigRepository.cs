@@ -49,6 +49,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
             }
             catch (Exception)
             {
+                _configurations = new List<DeserializedObjectFromFile<MarkingConfigVM>>();
             }
         }
 
@@ -71,7 +72,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
                 }
             }
             catch { }
-            return Configurations.FirstOrDefault(x => x.Item.ConfigurationName != "-1");
+            return Configurations.FirstOrDefault(x => x != null && x.Item != null && x.Item.ConfigurationName != "-1");
         }
 
         public DeserializedObjectFromFile<MarkingConfigVM>  GetDefaultConfig(bool refresh)
