@@ -338,7 +338,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
 
             if (_markingUiSettings.MemberMarkingTabs[memberCategory].AddPrintElementPositionMakingTab)
             {
-                if (_markingUiSettings.MemberMarkingTabs[memberCategory].UseNamingRuleByParameterForPositionMark)
+                if (_markingUiSettings.MemberMarkingTabs[memberCategory].UseNamingRuleByParameterForPositionMark &&
+                    (_availableNamingPartsByCategoriesVms?.ContainsKey(memberCategory) ?? false))
                 {
                     if (membersMarkingRules.PositionMarkNamingRule == null)
                     {
@@ -356,7 +357,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
                         .Build();
                     providers.Add(memberTab);
                 }
-                else
+                else if (!_markingUiSettings.MemberMarkingTabs[memberCategory].UseNamingRuleByParameterForPositionMark)
                 {
                     var memberTab = tabBaseBuilder
                         .SetTagName("PositionMarkingConfigTabObsolete")
@@ -561,17 +562,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
 
                 if (defaultPart == null)
                 {
-                    defaultPart = uiModel.AvailableItems.FirstOrDefault(x => x.Id == "Framing Member Description-InstanceShared-712e8e18-0163-48d2-95ec-842226a82b4a--1") ??
-                                  uiModel.AvailableItems.FirstOrDefault();
+                    defaultPart = uiModel.AvailableItems.FirstOrDefault(x => x.Id == "Framing Member Description-InstanceShared-712e8e18-0163-48d2-95ec-842226a82b4a--1");
                     if (defaultPart == null)
-                        defaultPart = uiModel.AvailableItems.FirstOrDefault(x => x.Id == "Framing Member Type-InstanceShared-a7982d47-bfdc-4508-872a-c48c8a3909cd--1") ??
-                                      uiModel.AvailableItems.FirstOrDefault();
+                        defaultPart = uiModel.AvailableItems.FirstOrDefault(x => x.Id == "Framing Member Type-InstanceShared-a7982d47-bfdc-4508-872a-c48c8a3909cd--1");
                     if (defaultPart == null)
-                        defaultPart = uiModel.AvailableItems.FirstOrDefault(x => x.Id == "Framing Member-InstanceShared-3897ac6d-c7e7-4a0b-96c7-751965dba46d--1") ??
-                                      uiModel.AvailableItems.FirstOrDefault();
+                        defaultPart = uiModel.AvailableItems.FirstOrDefault(x => x.Id == "Framing Member-InstanceShared-3897ac6d-c7e7-4a0b-96c7-751965dba46d--1");
                     if (defaultPart == null)
-                        defaultPart = uiModel.AvailableItems.FirstOrDefault(x => x.Id == "DOOR_NUMBER-Instance--1--1001203") ??
-                                      uiModel.AvailableItems.FirstOrDefault();
+                        defaultPart = uiModel.AvailableItems.FirstOrDefault(x => x.Id == "DOOR_NUMBER-Instance--1--1001203");
                     if (defaultPart == null)
                         defaultPart = uiModel.AvailableItems.FirstOrDefault(x => x.Id == "ALL_MODEL_MARK-Instance--1--1001203") ??
                                       uiModel.AvailableItems.FirstOrDefault();
