@@ -84,7 +84,7 @@ public class NamingRuleByParameterCommon : NamingRuleByParameter
     /// </summary>
     public bool EnableMarkPositionMembers
     {
-        get => true;
+        get => _enableMarkPositionMembers;
         set => _enableMarkPositionMembers = value;
     }
 
