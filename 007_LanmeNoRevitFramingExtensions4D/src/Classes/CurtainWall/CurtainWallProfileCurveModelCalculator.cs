@@ -108,7 +108,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CurtainWall
                 if (CurtainGridAnalyzed?.GridLinesCollectionV != null)
                 {
                     int i = 0;
-                    foreach (var vertMullion in CurtainGridAnalyzed.Mullions.Where(x => x.ElementIsVertical).ToList()
+                    foreach (var vertMullion in CurtainGridAnalyzed.Mullions.Where(x => x.ElementIsVertical && x.LocationCurveCurve != null).ToList()
                         .OrderBy(y => y.LocationCurveCurve.ApproximateLength).ToList())
                     {
 
@@ -745,7 +745,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CurtainWall
                 else if (conn == LineConection.End)
                 {
                     horizontal[i].ProfileCurve = new ProfileCurve(mainLine.JoinLines(line, _datumPlane.Normal));
-                    horizontal[i].JoinsToOnEnd = horizontal[j].JoinsToOnStart;
+                    horizontal[i].JoinsToOnEnd = horizontal[j].JoinsToOnEnd;
                     joinFounf = true;
                 }
 
