@@ -182,8 +182,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
 
 
         /// <summary>
-        /// Always returns Succeeded, whether something was flagged, nothing matched, or an
-        /// exception was swallowed; when frame or its CommonWallFrameInfo is null it does nothing.
+        /// Returns Succeeded whether something was flagged or nothing matched, and Failed when an
+        /// exception is caught; when frame or its CommonWallFrameInfo is null it does nothing.
         /// </summary>
         public static Result PromtToDeleteAdditionalElement(FamilyInstance selectedAdditionalElement,
             bool updateFrame,
@@ -243,6 +243,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
             }
             catch
             {
+                return Result.Failed;
             }
 
 
