@@ -150,7 +150,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
                 }
                 catch
                 {
-                    // ignored
+                    return Result.Failed;
                 }
                 _defaultSettingsProvider?.Save(block);
             }
