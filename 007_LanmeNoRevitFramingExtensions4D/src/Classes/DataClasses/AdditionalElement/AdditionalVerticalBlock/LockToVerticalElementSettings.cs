@@ -24,6 +24,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
             Offset = other.Offset;
             DistanceFromLock = other.DistanceFromLock;
             Spacing = other.Spacing;
+            Tag = other.Tag;
         }
 
         public FrameSide GetSide()
