@@ -95,9 +95,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
         /// Runs a full placement on a fresh creator built from the same document and caption. Host,
         /// frame and cached opening boxes therefore start empty each time instead of carrying over
         /// from an earlier run of this instance. Cancelled is returned only when an exception
-        /// reaches the catch here. The placement swallows its own exceptions and
-        /// StartPlacingAdditionalElements always reports Succeeded, so a cancelled pick or dialog
-        /// still returns Succeeded.
+        /// reaches the catch here. StartPlacingAdditionalElements reports Succeeded whenever the
+        /// placement ends without an exception, so a cancelled pick or dialog still returns
+        /// Succeeded.
         /// </summary>
         public Result AddAdditionalElements(AdditionalElementType addType)
         {
@@ -114,8 +114,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
         }
 
         /// <summary>
-        /// Reports Succeeded whatever PlaceAdditionalElement did, because that method returns
-        /// nothing and handles its own failures.
+        /// Reports Succeeded when PlaceAdditionalElement returns. Its exceptions pass on to the
+        /// caller.
         /// </summary>
         private Result StartPlacingAdditionalElements(AdditionalElementType addType = AdditionalElementType.Horizontal)
         {
@@ -127,8 +127,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
         /// Drives one placement from the first pick to the frame update. Horizontal noggings need a
         /// start and an end vertical stud of the same frame. A support stud needs two horizontal
         /// elements. A plain vertical stud needs one vertical stud, or none when it is measured
-        /// from the frame's start or end. Any exception in the run is caught at the bottom and ends
-        /// it silently, leaving whatever was already written in place.
+        /// from the frame's start or end. Any exception in the run is passed on to the caller,
+        /// which then reports Cancelled.
         /// </summary>
         private void PlaceAdditionalElement(AdditionalElementType addType)
         {
@@ -862,6 +862,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
             }
             catch
             {
+                throw;
             }
         }
 
@@ -1315,7 +1316,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
                             {
                                 // A true result from UpdateFrame ends the whole command at once
                                 // with Cancelled, and later frames and hosts are left unprocessed.
-                                // Exceptions anywhere are caught and still give Succeeded.
+                                // Exceptions anywhere are caught and give Failed.
                                 if (FramingUpdater.GetUpdaterForFrame(wallAndStudsWithFrame.FrameHost,
                                         studsInFrame.Item2).UpdateFrame(studsInFrame.Item2, true))
                                 {
@@ -1328,6 +1329,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
             }
             catch
             {
+                result = Result.Failed;
             }
 
             return result;
