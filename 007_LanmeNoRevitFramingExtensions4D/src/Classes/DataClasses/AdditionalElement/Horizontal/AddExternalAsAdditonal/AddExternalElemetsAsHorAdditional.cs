@@ -39,6 +39,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
         /// <summary> Внешние элементы </summary>
         private IEnumerable<Element> _externalElements;
         private readonly bool _vertically;
+        private bool _hasFailures;
 
         public AddExternalElemetsAsHorAdditional(WallAndFrames hostAndFrame, bool vertically)
         {
@@ -49,11 +50,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
         public Result Add(IEnumerable<Element> externalElements)
         {
             _externalElements = externalElements;
+            _hasFailures = false;
 
             var frame = _hostAndFrame.Frames.FirstOrDefault();
             var frameUpdater = FramingUpdater.GetUpdaterForFrame(_hostAndFrame.FrameHost, frame);
             frameUpdater.SetBeforeHorizontalAdditionalCallback(AddExternalElementsAsAdditonalSpliting);
-            return frameUpdater.UpdateFrame(frame, true, null, false, null, false) == true ? Result.Cancelled : Result.Succeeded;
+            var updateResult = frameUpdater.UpdateFrame(frame, true, null, false, null, false) == true ? Result.Cancelled : Result.Succeeded;
+            return _hasFailures && updateResult == Result.Succeeded ? Result.Failed : updateResult;
         }
 
         private void AddExternalElementsAsAdditonalSpliting(WallFramingManager frameManager)
@@ -153,11 +156,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
                     }
                     catch
                     {
+                        _hasFailures = true;
                     }
                 }
             }
             catch
             {
+                _hasFailures = true;
             }
         }
 
