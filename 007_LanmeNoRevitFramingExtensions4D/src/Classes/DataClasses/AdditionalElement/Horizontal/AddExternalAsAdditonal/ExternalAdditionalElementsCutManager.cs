@@ -26,6 +26,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
 
         public bool Cut()
         {
+            var success = true;
             try
             {
                 foreach (var addEl in _frame?.AdditionalElementsManager?.Horizontal
@@ -37,14 +38,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
                     }
                     catch
                     {
+                        success = false;
                     }
                 }
             }
             catch
             {
+                return false;
             }
 
-            return true;
+            return success;
         }
     }
 }
