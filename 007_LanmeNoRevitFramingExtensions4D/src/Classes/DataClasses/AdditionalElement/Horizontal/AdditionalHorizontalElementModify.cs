@@ -245,6 +245,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
             }
             catch
             {
+                return Result.Failed;
             }
             return Result.Succeeded;
         }
