@@ -320,6 +320,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
                 if (mainGroupSegment != null)
                 {
                     DeleteAdditionalHorizontalGroup(group, mainGroupSegment, frame, doc, deleteExternalElementInstances);
+                    deletedSuccess = true;
                 }
             }
 
