@@ -120,7 +120,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
           }
         }
       }
-      catch { }
+      catch { throw; }
 
       return null;
     }
