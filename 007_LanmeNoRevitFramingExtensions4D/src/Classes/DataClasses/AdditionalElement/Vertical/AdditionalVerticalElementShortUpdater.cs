@@ -26,6 +26,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
 
         public bool Update(TotalFrame frame)
         {
+            var success = true;
             try
             {
                 var doc = _frameManager.FrameHost.Document;
@@ -52,15 +53,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
                 BeamAutoParameterFiller.AutoCalculateFormulas(doc, frame, frame.GetAllAditionalElementsVerticalAndHorizontal(doc), _frameManager.DatumPlane.LeftToRight, CalculateFormulasForEnds.Both, true);
 
             }
-            catch { }
+            catch { success = false; }
 
             try
             {
                 frame.PersistOn(_frameManager.FrameHost, frame.LayerInfo.MainLayer);
                 _frameManager.SetCurrentlayerWidthToVerticalBeams();
             }
-            catch { }
-            return true;
+            catch { success = false; }
+            return success;
         }
     }
 
