@@ -54,7 +54,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
 
             AdditionalVerticalSupportStudGroupUpdater.FixOldAdditionalStudFamilyStartEndAngleSituation(_frameManager?.Frame, beam);
             
-            NoggingParametersUpdater.SetExtendedEnds(beam, item.Item.JoinItemDefinition.ExtendEnds);
+            if (item?.Item?.JoinItemDefinition != null)
+                NoggingParametersUpdater.SetExtendedEnds(beam, item.Item.JoinItemDefinition.ExtendEnds);
         }
 
         protected Line GetInsertLine(XYZ point, out VerticalFrameSegment verticalSegment, FamilySymbol symbol)
