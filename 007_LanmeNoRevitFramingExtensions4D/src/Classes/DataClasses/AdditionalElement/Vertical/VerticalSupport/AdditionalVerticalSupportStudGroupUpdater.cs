@@ -338,7 +338,7 @@ public class AdditionalVerticalSupportStudGroupUpdater
                     createDataToAdd.Add(newSegmentCreateData);
                 }
 
-                _frame.AdditionalElementsManager.Vertical.AddRange(createDataToAdd);
+                _frame.AdditionalElementsManager.VerticalSupportStuds.AddRange(createDataToAdd);
                 //create list to avoid Invalid operation exception when updating the IEnumerable
                 var tempGroup = group.ToList();
 
