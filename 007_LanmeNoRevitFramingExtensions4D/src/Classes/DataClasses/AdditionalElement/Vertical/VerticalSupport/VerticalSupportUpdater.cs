@@ -199,7 +199,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
             {
                 BeamCreator.SetStartData(additionalBeam, currentSupportStud.StartSegment.SegmentBeam, true, false, false, false, false, true);
                 StartEndDataSetter.CopyParameters(additionalBeam, currentSupportStud.StartSegment.SegmentBeam, true);
-                BeamCreator.SetBottomSlopeFromElementOnBottom(additionalBeam, currentSupportStud.EndSegment?.SegmentBeam, _frameManager.Frame, _frameManager.Frame.CommonWallFrameInfo.FrameV);
+                BeamCreator.SetBottomSlopeFromElementOnBottom(additionalBeam, currentSupportStud.StartSegment.SegmentBeam, _frameManager.Frame, _frameManager.Frame.CommonWallFrameInfo.FrameV);
             }
 
             if (currentSupportStud.EndSegment?.SegmentBeam != null)
