@@ -263,7 +263,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
             this.BuildInPlaceRowCount = this._ruleParameters.UpdateInt(GroupName + "BuildInPlaceRowNumber", this.BuildInPlaceRowCount);
             this.RowCount = this._ruleParameters.UpdateInt(GroupName + "bottomPlateRowCountRule", this.RowCount);
             this.CutBottomPlate = this._ruleParameters.UpdateBoolean(GroupName + "ruleCutBottom", this.CutBottomPlate);
-            this.DoNotRotateBySlope = !this._ruleParameters.UpdateBoolean(GroupName + "ruleDoNotRotateBySlope", this.DoNotRotateBySlope);
+            this.DoNotRotateBySlope = this._ruleParameters.UpdateBoolean(GroupName + "ruleDoNotRotateBySlope", this.DoNotRotateBySlope);
             this.Rotate90 = this._ruleParameters.UpdateBoolean(GroupName + "ruleRotate90", this.Rotate90);
             this.ExtendEnds = this._ruleParameters.UpdateBoolean(GroupName + "rpExtendEnds", this.ExtendEnds);
 
@@ -303,7 +303,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
             {
                 this._additionalOffset.OffsetSecond = this._frameEndOffsetParameters
                         .First(x => x.Name == $"{GroupName}rpFrameHostEndOffsetSecond")
-                        .GetLenghtValueDoubleFromDoubleOfFractional(this._doc, -this._additionalOffset.OffsetSecond);
+                        .GetLenghtValueDoubleFromDoubleOfFractional(this._doc, this._additionalOffset.OffsetSecond);
             }
             catch { }
             try
