@@ -107,7 +107,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 
             DefaultSettingsUtilities.FillBeamTypesWithFamilySymbols(dpi, typesFilter, GlobalBeams, mt, ruleDefaultBeamType, GLOBAL_STATE.GetFamilyFilter(dpi, ct, false, false), ct, GLOBAL_STATE.GetFamilyStrictByFiltervalue(ct), false, false);
 
-            ruleDefaultBeamType.ToolTipDescription = "RevitStyle";
+            ruleDefaultBeamType.ToolTipDescription = index;
             string defaultTypeUid;
 
             // If selection throws, the exception is swallowed and ValueString keeps the st.TypeUID
