@@ -1174,7 +1174,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                        Enum.Parse(typeof(OpeningHeaderType),
                        ruleParametersEX.ToList().Find(x => x.Name == "openingTopSupportHeaderType").GetValueString());
 
-            // Reads the integer with the current BottomTrimmerStudCount passed in as the default.
+            // Reads each integer with the current count passed in as the default.
+            TopTrimmerStudCount = ruleParametersEX.ToList().Find(x => x.Name == "TopTrimmerStudCount").GetValueInteger(TopTrimmerStudCount);
             BottomTrimmerStudCount = ruleParametersEX.ToList().Find(x => x.Name == "BottomTrimmerStudCount").GetValueInteger(BottomTrimmerStudCount);
 
             // Each offset is converted back into a length double with the document, and the
