@@ -660,7 +660,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 
         public System.Collections.Generic.List<RotatableConnectionBase> GetAllFrameEndJoinsConnectionConfigs(bool addT, bool addStart, bool addEnd)
         {
-            var result = new System.Collections.Generic.List<RotatableConnectionBase> {FConnectionConfig,  FSplittedEndConnectionConfig, FTConnectionConfig, FWindowEndConnectionConfig, FWindowStartConnectionConfig};
+            var result = new System.Collections.Generic.List<RotatableConnectionBase> {FTConnectionConfig, FWindowEndConnectionConfig, FWindowStartConnectionConfig};
 
             result.AddRange(LConnectionConfigurations.GetAllConfigurations());
 
