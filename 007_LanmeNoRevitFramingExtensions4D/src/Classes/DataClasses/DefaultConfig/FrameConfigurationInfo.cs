@@ -104,7 +104,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
         /// <summary>
         /// Serializes current configuration to xml file named after the configuration.
         /// </summary>
-        /// <returns>Always returns true</returns>
+        /// <returns>True if saving completed, false if an error occurred</returns>
         public bool Persist(string configurationName = "")
         {
             try
@@ -136,7 +136,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
             }
             catch
             {
-
+                return false;
             }
             return true;
         }
@@ -447,9 +447,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
             var stud = ElementBlockUtils.GetStudBlock(this);
             if (stud != null) customConnectionBases.Add(stud);
             }
-            customConnectionBases.AddRange(NoggingsConfiguration?.Noggings?.Where(x => x.Block?.Block != null).Select(x => x.Block.Block));
-            customConnectionBases.AddRange(VerticalNoggingsConfiguration?.Noggings?.Where(x => x.Block?.Block != null).Select(x => x.Block.Block));
-            customConnectionBases.AddRange(VerticalFreeNoggingsConfiguration?.Noggings?.Where(x => x.Block?.Block != null).Select(x => x.Block.Block));
+            customConnectionBases.AddRange(NoggingsConfiguration?.Noggings?.Where(x => x.Block?.Block != null).Select(x => x.Block.Block) ?? Enumerable.Empty<CustomConnectionBase>());
+            customConnectionBases.AddRange(VerticalNoggingsConfiguration?.Noggings?.Where(x => x.Block?.Block != null).Select(x => x.Block.Block) ?? Enumerable.Empty<CustomConnectionBase>());
+            customConnectionBases.AddRange(VerticalFreeNoggingsConfiguration?.Noggings?.Where(x => x.Block?.Block != null).Select(x => x.Block.Block) ?? Enumerable.Empty<CustomConnectionBase>());
             customConnectionBases.Add(BottomPlateSettings.Block);
             customConnectionBases.Add(SlopedBottomPlateSettings.Block);
             customConnectionBases.Add(BottomPadSettings.Block);
@@ -470,7 +470,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 
             foreach (var item in infos)
             {
-                if(!item.IsTypeFoundInCurrentProject)
+                if(item != null && !item.IsTypeFoundInCurrentProject)
                 {
                     Log(item);
                 }
