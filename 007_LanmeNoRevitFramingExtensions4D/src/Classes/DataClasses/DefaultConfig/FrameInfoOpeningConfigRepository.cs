@@ -65,9 +65,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
             catch
             {
             }
-            try
+            foreach (var el in Configurations)
             {
-                foreach (var el in Configurations)
+                try
                 {
                     if (CurrentMaterialType != StructuralMaterialType.Undefined)
                     {
@@ -77,9 +77,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                         MigrateOldOpeningHeadersSillsToCustomJoins.Migrate(el.Item);
                     }
                 }
-            }
-            catch
-            {
+                catch
+                {
+                }
             }
         }
     }
