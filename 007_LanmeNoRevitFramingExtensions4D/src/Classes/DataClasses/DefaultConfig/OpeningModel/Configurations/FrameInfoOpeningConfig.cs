@@ -295,7 +295,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Op
                 List<CustomConnectionBase> customConnections = new List<CustomConnectionBase>()
                 { CustommHeaderType, CustommTopSupportHeaderType,  CustomSillType, 
                     CustomKingType.CustomKingTypeLeft, CustomTopTrimmerType.Left,CustomBottomTrimmerType.Left,
-                    CustomKingType.CustomKingTypeLeft, CustomTrimmerType.CustomTypeLeft, TopCrippleBlock.CustomConnection,
+                    CustomTrimmerType.CustomTypeLeft, TopCrippleBlock.CustomConnection,
                     BottomCrippleBlock.CustomConnection};
                 if (CustomKingType.IsSymetrical == false)
                 {
