@@ -43,11 +43,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Op
             {
                 base.UpdateFromRuleParameters(ruleParameters, groupName, index, doc);
 
-                RowCount = ruleParameters.First(x => x.Name == groupName + "TrimmerRowCount" + index.ToString()).GetValueInteger(RowCount);
+                int rowCount = ruleParameters.First(x => x.Name == groupName + "TrimmerRowCount" + index.ToString()).GetValueInteger(RowCount);
 
-                TrimmerPosition = (TrimmerType)System.Enum.Parse(typeof(TrimmerType), ruleParameters.First(x => x.Name == groupName + "TrimmerType" + index.ToString()).GetValueString());
+                TrimmerType trimmerPosition = (TrimmerType)System.Enum.Parse(typeof(TrimmerType), ruleParameters.First(x => x.Name == groupName + "TrimmerType" + index.ToString()).GetValueString());
 
-                InternalSecondRowTrimmerPossition = (TrimmerType)System.Enum.Parse(typeof(TrimmerType), ruleParameters.First(x => x.Name == groupName + "SecondRowTrimmerType" + index.ToString()).GetValueString());
+                TrimmerType secondRowTrimmerPosition = (TrimmerType)System.Enum.Parse(typeof(TrimmerType), ruleParameters.First(x => x.Name == groupName + "SecondRowTrimmerType" + index.ToString()).GetValueString());
+
+                RowCount = rowCount;
+                TrimmerPosition = trimmerPosition;
+                InternalSecondRowTrimmerPossition = secondRowTrimmerPosition;
 
             }
             catch
