@@ -90,6 +90,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Op
 
     public SerializedType(SerializedType serializedType): this(serializedType.TypeFamilyName, serializedType.TypeName, serializedType.TypeUID, serializedType.Width, serializedType.Depth, serializedType.Rotate180)
     {
+      rotate90 = serializedType.Rotate90;
     }
 
     /// <summary>
@@ -306,6 +307,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Op
 
     public SerializedTypeByDepth(CommonTypeInfoBase st):this(st.TypeFamilyName, st.TypeName, st.TypeUID, st.Width, st.Depth, st.Rotate180, st.UseCoreData)
     {
+      Rotate90 = st.Rotate90;
     }
     /// <summary>
     /// Width and depth start at zero here, whereas the base FamilySymbol constructor measures them
@@ -369,7 +371,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Op
     public CommonTypeInfoBase ToCommonTypeInfoBase()
     {
       return new CommonTypeInfoBase()
-               {TypeFamilyName = TypeFamilyName, TypeName = TypeName, TypeUID = TypeUID, Width = Width, Depth = Depth, Rotate180 = Rotate180, Rotate90= Rotate90};
+               {TypeFamilyName = TypeFamilyName, TypeName = TypeName, TypeUID = TypeUID, Width = Width, Depth = Depth, Rotate180 = Rotate180, Rotate90= Rotate90, UseCoreData = IsDepthDefinedByExternalSources};
     }
   }
 
