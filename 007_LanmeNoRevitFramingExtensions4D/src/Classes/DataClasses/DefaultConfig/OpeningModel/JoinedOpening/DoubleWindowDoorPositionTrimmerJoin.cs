@@ -32,6 +32,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Op
             }
             catch (Exception exc)
             {
+                throw new InvalidOperationException("Failed to compute the join item side width.", exc);
             }
             return null;
         }
