@@ -185,6 +185,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Op
             }
             catch (System.Exception exc)
             {
+                throw;
             }
             return null;
         }
@@ -209,6 +210,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Op
             }
             catch (System.Exception exc)
             {
+                throw;
             }
             return null;
         }
