@@ -286,7 +286,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Op
 								distanceToStop += CalculateCenterGap(inBetween, doc, coreLayerWidth, fv);
 								passThroughDistance = passThroughDistanceL;
 								if (passThroughDistanceL) {
-									if (inBetween.InBetween.AllowsToPassLeftBottom(CenterCustom, isLeft)) {
+									if (inBetween.InBetween.AllowsToPassLeftBottom(LeftCustom, isLeft)) {
 										distanceToStop += widthL;
 										lengthen = 0d;
 									} else
@@ -471,7 +471,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Op
 								distanceToStop += CalculateCenterGap(inBetween, doc, coreLayerWidth, fv);
 								passThroughDistance = passThroughDistanceL;
 								if (passThroughDistanceL) {
-									if (inBetween.InBetween.AllowsToPassLeftTop(CenterCustom, isLeft, headerStudType)) {
+									if (inBetween.InBetween.AllowsToPassLeftTop(LeftCustom, isLeft, headerStudType)) {
 										distanceToStop += widthL;
 										lengthen = 0d;
 									} else
