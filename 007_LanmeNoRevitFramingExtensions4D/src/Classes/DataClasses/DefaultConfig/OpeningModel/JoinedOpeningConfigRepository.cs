@@ -38,9 +38,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Op
             catch (Exception exc)
             {
             }
-            try
+            foreach (var cnf in this.Configurations)
             {
-                foreach (var cnf in this.Configurations)
+                try
                 {
                     if (CurrentMaterialType == StructuralMaterialType.Wood || CurrentMaterialType == StructuralMaterialType.Steel || CurrentMaterialType == StructuralMaterialType.PrecastConcrete)
                     {
@@ -50,9 +50,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Op
                     CustomConnectionLinkToConfiguration
                                 .OnJoinedOpeningConfigurationDeserialized(cnf.Item);
                 }
-            }
-            catch (Exception exc)
-            {
+                catch (Exception exc)
+                {
+                }
             }
         }
         public static List<JoinedOpeningConfig> GetAllJoinConfigsFull(FrameConfigurationData confData, StructuralMaterialType mt, BeamTypesCahce beamCache)
