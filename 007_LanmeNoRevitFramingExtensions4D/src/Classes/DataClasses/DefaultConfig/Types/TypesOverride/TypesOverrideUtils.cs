@@ -50,7 +50,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Ty
                         if (item?.TypeDefinition != null)
                         {
                             item.TypeDefinition.IsDepthDefinedByExternalSources = depthByCore;
-                            item.JoinItemDefinition.DepthByLayer = depthByCore;
+                            if (item.JoinItemDefinition != null) item.JoinItemDefinition.DepthByLayer = depthByCore;
                         }
 
                         if (item?.JoinItemDefinition?.TypeDefinition != null)
