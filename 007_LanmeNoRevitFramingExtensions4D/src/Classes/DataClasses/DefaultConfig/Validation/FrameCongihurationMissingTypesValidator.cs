@@ -185,9 +185,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Va
                 this._form.Close();
                 this._closeParentForm?.Execute();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                MessageBoxUtilities.ShowMessage1("Failed to load families: " + ex.Message, System.Windows.Forms.MessageBoxIcon.Error, true, false);
             }
         }
 
@@ -199,9 +199,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Va
                 this._form.Close();
                 this._closeParentForm?.Execute();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                MessageBoxUtilities.ShowMessage1("Failed to build types: " + ex.Message, System.Windows.Forms.MessageBoxIcon.Error, true, false);
             }
         }
 
