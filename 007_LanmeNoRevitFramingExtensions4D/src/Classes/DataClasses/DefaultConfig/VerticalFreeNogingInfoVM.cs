@@ -87,8 +87,8 @@ public class VerticalFreeNogingInfoVM : NoggingInfoVM
         AddEmptyRule(FramingLocalizationUtils.GetString("globalCaptionAddAndAllignWith") + ":", "   ");
         AddBoolRule("includeFrameEnds", indent + FramingLocalizationUtils.GetString("globalCaptionEndConnectionStud"), _noggingInfo.Settings.FrameEnds);
         AddBoolRule("includeStuds", indent + FramingLocalizationUtils.GetString("globalCaptionVerticalStud"), _noggingInfo.Settings.Studs);
-        AddBoolRule("includeTopRidges", indent + FramingLocalizationUtils.GetString("globalCaptionBottomRidgeStuds"), _noggingInfo.Settings.TopRidges);
-        AddBoolRule("includeBottomRidges", indent + FramingLocalizationUtils.GetString("globalCaptionTopRidgeStuds"), _noggingInfo.Settings.BottomRidges);
+        AddBoolRule("includeTopRidges", indent + FramingLocalizationUtils.GetString("globalCaptionTopRidgeStuds"), _noggingInfo.Settings.TopRidges);
+        AddBoolRule("includeBottomRidges", indent + FramingLocalizationUtils.GetString("globalCaptionBottomRidgeStuds"), _noggingInfo.Settings.BottomRidges);
 
         AddBoolRule("includeTJoinStuds", indent + FramingLocalizationUtils.GetString("globalCaptionTConnection"), _noggingInfo.Settings.Tjoin);
 
@@ -290,7 +290,8 @@ public class VerticalFreeNogingInfoVM : NoggingInfoVM
             }
             else if (rp.Name == "ruleUseShortNoggings")
             {
-                SetReadOnlyFlag("SillHeaderSplitsNoggingsOnEndPoints", !rp.GetValueBoolean());
+                var insertRule = RuleParameters.FindParameter("insertNoggings_Rule");
+                SetReadOnlyFlag("SillHeaderSplitsNoggingsOnEndPoints", !rp.GetValueBoolean() || (insertRule != null && !insertRule.GetValueBoolean()));
             }
         }
     }
