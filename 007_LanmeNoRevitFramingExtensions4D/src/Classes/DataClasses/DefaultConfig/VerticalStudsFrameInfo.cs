@@ -296,7 +296,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                 //ropping inappropriate case of parameters
                 if (!IsDGL1Valid(Spacing))
                 {
-                    DGL1 = SPLM;
+                    Spacing = SPLM;
                 }
 
                 SameStartEndOffset = RuleParameters.UpdateBoolean("ruleSameStartEnd", SameStartEndOffset);
