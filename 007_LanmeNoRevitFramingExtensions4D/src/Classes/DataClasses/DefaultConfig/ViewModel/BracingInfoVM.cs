@@ -418,7 +418,7 @@ public class BracingInfoVM : CommonTypeInfoBaseVM, IRuleParameterExtendedProvide
 
         try
         {
-            RuleParameters.First(x => x.Name == "ruleRotate180").ReadOnly = readOnly;
+            RuleParameters.First(x => x.Name == "ruleRotate180").ReadOnly = readOnly || GLOBAL_SETTINGS.ROTATE180_READONLY_WOOD;
         }
         catch
         {
@@ -609,7 +609,7 @@ public class BracingInfoVM : CommonTypeInfoBaseVM, IRuleParameterExtendedProvide
                 var i = rp.GetLenghtValueDoubleFromDoubleOfFractional(_doc, INVALID_DOUBLE);
                 if (DoubleUtilities.IsDoublesEqual(i, INVALID_DOUBLE))
                     result = Localization.GetString("messageEnterNumericValue");
-                if (i < 0)
+                else if (i < 0)
                     result = Localization.GetString("messageEnterPossitiveNumericValue");
             }
         }
