@@ -544,8 +544,8 @@ public class CommonFramingSettingsVM : CommonTypeInfoBaseVM, IRuleParameterExten
                         }
                     }
 
-                    // This lookup uses the bare name ruleDepth with no group prefix.
-                    RuleParameterExtended rpDepth = ruleParameters.FindParameter("ruleDepth");
+                    // This lookup joins the group prefix with the rule name ruleDepth.
+                    RuleParameterExtended rpDepth = ruleParameters.FindParameter(group + "ruleDepth");
 
 
                     if (rpDepth != null)
