@@ -120,14 +120,17 @@ public class CommonTypeInfoBaseVM
 
             if (string.IsNullOrWhiteSpace(_base.TypeUID) && _base.Width.IsZero() && _base.Depth.IsZero())
             {
-                var type = CollectorUtils.GetElement(doc, ruleBeamType.KeyValues.FirstOrDefault().Key) as FamilySymbol;
-                _base.Width = type.GetB();
-                _base.Depth = type.GetH();
+                var type = CollectorUtils.GetElement(doc, ruleBeamType.KeyValues?.FirstOrDefault()?.Key) as FamilySymbol;
+                if (type != null)
+                {
+                    _base.Width = type.GetB();
+                    _base.Depth = type.GetH();
+                }
             }
 
             var beamType = CollectorUtils.GetElement(doc, ruleBeamType.ValueString) as FamilySymbol;
-            var ut = beamType.GetBParameterUnitType();
-            var ut2 = beamType.GetHParameterUnitType();
+            var ut = beamType != null ? beamType.GetBParameterUnitType() : default;
+            var ut2 = beamType != null ? beamType.GetHParameterUnitType() : default;
 
             var ruleWidth = new RuleParameterExtended(doc, groupName + "ruleWidth", Localization.GetString("ruleWidth"), ut, _base.Width, lengthFormat, true, false, _base.GroupName);
             ruleWidth.ReadOnly = true;
