@@ -220,16 +220,16 @@ public class FilterTypesVm : RuleParameterProviderBase
             foreach (var ruleParametersEx1 in ruleParametersEx)
             {
                 var filterTypesViewModel = ruleParametersEx1.ValueObject as FilterTypesViewModel;
-                if (filterTypesViewModel != null)
+                if (filterTypesViewModel != null && filterTypesViewModel.CurrentCriteria != null && filterTypesViewModel.CurrentFilter != null)
                 {
-                    // A row with no current criteria or filter throws here, and the outer catch
-                    // then skips the remaining rows, so later filters keep their old values.
+                    // A row with no current criteria or filter is skipped and keeps its saved
+                    // values, while the remaining rows are still written back.
                     _typesFilter.Filters[i].FilterCriteriaGuid = filterTypesViewModel.CurrentCriteria.Guid;
                     _typesFilter.Filters[i].FilterByGuid = filterTypesViewModel.CurrentFilter.Guid;
                     var crit = filterTypesViewModel.CurrentSearchTerm;
-                    // A failed conversion leaves CriteriaApi unchanged, while Criteria below is
-                    // still updated. A missing converter sets CriteriaApi to null, and
-                    // FillFilterFields then falls back to the Criteria text.
+                    // A failed conversion or a missing converter sets CriteriaApi to null, while
+                    // Criteria below is still updated, and FillFilterFields then falls back to
+                    // the Criteria text.
                     try
                     {
                         _typesFilter.Filters[i].CriteriaApi = filterTypesViewModel.CurrentFilter?.CriteriaValueConverterToApi
@@ -237,7 +237,7 @@ public class FilterTypesVm : RuleParameterProviderBase
                     }
                     catch
                     {
-                        // ignored
+                        _typesFilter.Filters[i].CriteriaApi = null;
                     }
 
                     _typesFilter.Filters[i].Criteria = crit;
