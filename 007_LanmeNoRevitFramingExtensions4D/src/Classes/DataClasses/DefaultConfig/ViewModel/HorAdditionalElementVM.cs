@@ -328,7 +328,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
         {
           VerticalFrameSegment vsStart = VerticalFreeNoggingsFromHorSplitter.GetVerticalOriginalSegmentFromSplitedStudInstaceUid(frame, _doc, additionalElementCreateData.StartSegment.SegmentBeamUID);
 
-          VerticalFrameSegment vsEnd = VerticalFreeNoggingsFromHorSplitter.GetVerticalOriginalSegmentFromSplitedStudInstaceUid(frame, _doc, additionalElementCreateData.StartSegment.SegmentBeamUID);
+          VerticalFrameSegment vsEnd = VerticalFreeNoggingsFromHorSplitter.GetVerticalOriginalSegmentFromSplitedStudInstaceUid(frame, _doc, additionalElementCreateData.EndSegment.SegmentBeamUID);
 
           var removedStud = true;
 
@@ -513,7 +513,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
           // the rows flag. In a rows situation the number row shows rows with a 500 limit and
           // spacing is locked; otherwise it shows the plain caption with a 100 limit and spacing
           // is unlocked.
-          if (param.Name == "ruleArrayInRows1")
+          if (param.Name == "ruleArrayInRows1" || param.Name == "ruleRotate90")
           {
             var rpNum = _ruleParameters.FindParameter("numberRule");
             if (rpNum != null)
@@ -623,7 +623,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
           double inputValue = rp.GetLenghtValueDoubleFromDoubleOfFractional(_doc, none);
           if (DoubleUtilities.IsDoublesEqual(inputValue, none))
             result = Ac.Mui.Localization.GetString("messageEnterNumericValue");
-          if (inputValue < 0)
+          else if (inputValue < 0)
             result = Ac.Mui.Localization.GetString("messageEnterPossitiveNumericValue");
         }
       }
