@@ -1083,10 +1083,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 			{
 			}
 			this._base.MinimalPlateLength = this._allParameters.UpdateDoubleLength("MinimalPlateLength", doc, this._base.MinimalPlateLength);
-			this._base.MinimalStudCutLength = this._allParameters.UpdateDoubleLength("MinimalStudCutLength", doc, this._base.MinimalStudCutLength.Value);
+			this._base.MinimalStudCutLength = this.UpdateDouble("MinimalStudCutLength", doc, this._base.MinimalStudCutLength);
 			this._base.SplitNoggingAtStud = this._allParameters.UpdateBoolean("SplitNoggingAtStud", this._base.SplitNoggingAtStud);
-			this._base.MaximumNoggingCutLength = this._allParameters.UpdateDoubleLength("MaximumNoggingCutLength", doc, this._base.MaximumNoggingCutLength.Value);
-			this._base.MinimalStudCutLength = this._allParameters.UpdateDoubleLength("MinimalStudCutLength", doc, this._base.MinimalStudCutLength.Value);
+			this._base.MaximumNoggingCutLength = this.UpdateDouble("MaximumNoggingCutLength", doc, this._base.MaximumNoggingCutLength);
+			this._base.MinimalStudCutLength = this.UpdateDouble("MinimalStudCutLength", doc, this._base.MinimalStudCutLength);
 			this._base.CutBeams = this.UpdateBoolean("CutBeams_StudsRule", this._base.CutBeams);
 			this._base.CutNonSteepedRidges = this.UpdateBoolean("CutNonSteepedRidges", this._base.CutNonSteepedRidges);
 			this._base.CutPartHostWithFrameElements = this.UpdateBoolean("cutPartHostWithFrameElementsRule", this._base.CutPartHostWithFrameElements);
