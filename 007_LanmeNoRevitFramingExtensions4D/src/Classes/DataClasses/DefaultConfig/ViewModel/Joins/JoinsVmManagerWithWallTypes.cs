@@ -141,7 +141,7 @@ public class VJoinsVmManagerWithWallTypes : SimpleModelWrapper<VConnectionConfig
     /// <summary>
     /// Rebuilds blocking from the current selections after the tab set changes. It only ever sets
     /// flags to false, so a type stays blocked until a cleared selection frees it through
-    /// ItemIsSelectedChanged.
+    /// ItemIsSelectedChanged, or until RemoveClicked frees the types of the tab it removes.
     /// </summary>
     private void SetIsIsAllowedForSelection()
     {
@@ -253,6 +253,7 @@ public class VJoinsVmManagerWithWallTypes : SimpleModelWrapper<VConnectionConfig
                 ViewModels[selectedTabIndex].UpdateFromRuleParameters();
                 // Removing at the same index in all three lists keeps them aligned; later tabs
                 // shift down by one, and UpdateNames renumbers them.
+                ConfigsByWallType[selectedTabIndex].SelectedTypes.Items.Where(x => x.IsSelected).ForEachExt(x => { SetIsSelectableForSameTypeInOtherTabs(x, true); });
                 Model.ConfigsByWallType.RemoveAt(selectedTabIndex);
                 ViewModels.RemoveAt(selectedTabIndex);
                 ConfigsByWallType.RemoveAt(selectedTabIndex);
