@@ -312,7 +312,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
             // direct subscription.
             if (GLOBAL_SETTINGS.USE_WEAK_EVENTS)
             {
-                _bridgingParameters.SetPropertyChangedEventHandler(EventHandlerUtils.MakeWeakSpecial(PropertyChangedMy, (h) => _splitParameters.PropertyChanged -= h));
+                _bridgingParameters.SetPropertyChangedEventHandler(EventHandlerUtils.MakeWeakSpecial(PropertyChangedMy, (h) => _bridgingParameters.PropertyChanged -= h));
             }
             else
             {
@@ -874,7 +874,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                     {
                         if (param.GetValueBoolean() == true)
                         {
-                            var pair = RuleParameters.First(x => x.Name == linkToWalllGroupname + "ruleBuildInPlace");
+                            var pair = _sideStudOffsetParameters.First(x => x.Name == linkToWalllGroupname + "ruleBuildInPlace");
                             if (pair.GetValueBoolean() == true)
                             {
                                 pair.ValueString = false.ToString();
@@ -887,7 +887,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                     {
                         if (param.GetValueBoolean() == true)
                         {
-                            var pair = RuleParameters.First(x => x.Name == linkToWalllGroupname + "ruleLinkToWall");
+                            var pair = _sideStudOffsetParameters.First(x => x.Name == linkToWalllGroupname + "ruleLinkToWall");
                             if (pair.GetValueBoolean() == true)
                             {
                                 pair.ValueString = false.ToString();
