@@ -1996,6 +1996,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
           this.RuleParameters.SetReadOnlyForParameter("ruleFrameSide1", readOnly2);
           this.RuleParameters.SetReadOnlyForParameter("ruleApplyOffVerticallyForSlopedFrames1", readOnly2);
           this.RuleParameters.SetReadOnlyForParameter("rpAttachToTopBottomPlate1", readOnly2);
+          this.RuleParameters.SetReadOnlyForParameter("AsStudSpacingAndOffset1", readOnly2);
           this.RuleParameters.SetReadOnlyForParameter("AttachToSideAdditionalOffset1", readOnly2);
 
           var readOnly3 = true;
@@ -2196,7 +2197,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
           {
             result = Ac.Mui.Localization.GetString("messageEnterNumericValue");
           }
-          if (value < 0)
+          else if (value < 0)
           {
             result = Ac.Mui.Localization.GetString("messageEnterPossitiveNumericValue");
           }
