@@ -198,8 +198,8 @@ public class NoggingInfo : CommonTypeInfoBase, IRuleParameterExtendedProvider, I
             foreach (FieldInfo fi in fields)
             {
                 var f = fi.GetValue(ni);
-                // Reference values are assigned as they are, so Limits, DiagonalSettings and
-                // AdditionalTabs end up pointing to the same objects as ni.
+                // Reference values are assigned as they are here; Limits and DiagonalSettings get
+                // their own copies below, while AdditionalTabs still points to the same list as ni.
                 fi.SetValue(this, f);
             }
 
@@ -216,10 +216,23 @@ public class NoggingInfo : CommonTypeInfoBase, IRuleParameterExtendedProvider, I
             // with ni. If anything throws, the catch leaves the instance partly copied.
             Array1 = new(ni.Array1);
             Array2 = new(ni.Array2);
+            Limits = CloneFields(ni.Limits);
+            DiagonalSettings = CloneFields(ni.DiagonalSettings);
         }
         catch
         {
         } 
+    }
+
+    private static T CloneFields<T>(T source) where T : new()
+    {
+        if (source == null)
+            return source;
+        var copy = new T();
+        for (var t = typeof(T); t != null; t = t.BaseType)
+            foreach (FieldInfo fi in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                fi.SetValue(copy, fi.GetValue(source));
+        return copy;
     }
 
 
