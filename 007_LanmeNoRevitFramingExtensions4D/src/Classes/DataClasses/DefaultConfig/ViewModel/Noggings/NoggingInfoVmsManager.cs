@@ -238,7 +238,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                 }
 
                 // order which has been set by user - when using tree with arrow buttons - visualization by index number of item(s) 
-                ViewModels = new ObservableCollection<NoggingBlockVm>(ViewModels.OrderBy(x => x.NoggingSettings.OrderNumber));
+                ViewModels = new ObservableCollection<NoggingBlockVm>(ViewModels.OrderBy(x => x.NoggingSettings?.OrderNumber));
             }
             catch
             {
