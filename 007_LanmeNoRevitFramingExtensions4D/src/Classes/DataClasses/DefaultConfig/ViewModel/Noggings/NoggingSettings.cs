@@ -46,7 +46,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                 Block = ObsoleteNoggingSettingsMigrator.Migrate(settings),
             };
 
-            InitSettings(settings);
+            InitSettings(settings, frame);
         }
 
         private void InitSettings(NoggingInfo settings, TotalFrame frame = null)
