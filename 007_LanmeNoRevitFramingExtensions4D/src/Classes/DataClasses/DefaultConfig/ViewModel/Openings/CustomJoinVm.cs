@@ -115,7 +115,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 				{
 					ComboBoxRevitItemModel t = this._customJoinConnection.ComboBoxRevitVMDataContext.Items.FirstOrDefault(y => y.Name == x.TypeDefinition.TypeName && y.FamilyName == x.TypeDefinition.TypeFamilyName);
 					x.ComboBoxRevitVMDataContext = new ComboBoxRevitVM(_customJoinConnection.ComboBoxRevitVMDataContext.Items, t != null && TAG == "VerticalNogging" ? t.TypeUID : x.TypeDefinition.TypeUID);
-					if (x.TypeDefinition.TypeUID != x.ComboBoxRevitVMDataContext.SelectedItem.TypeUID)
+					if (x.ComboBoxRevitVMDataContext.SelectedItem != null && x.TypeDefinition.TypeUID != x.ComboBoxRevitVMDataContext.SelectedItem.TypeUID)
 					{
 						x.TypeDefinition.TypeUID = x.ComboBoxRevitVMDataContext.SelectedItem.TypeUID;
 						x.TypeDefinition.TypeName = x.ComboBoxRevitVMDataContext.SelectedItem.Name;
