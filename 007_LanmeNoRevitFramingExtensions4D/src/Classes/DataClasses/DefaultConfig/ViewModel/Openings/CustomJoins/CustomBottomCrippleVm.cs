@@ -44,7 +44,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
       base(crippleBlock.Settings, crippleBlock.CustomConnection, extendEndsEnabled, StudType.BottomCripleStud, isInstanceConfiguration, typesFilter, doc, false, eventAggregator, FrameOpeningType.StandardOpening, WallJoinType.T)
     {
       _settings = crippleBlock.Settings;
-      GroupName = "Top Cripple";
+      GroupName = "Bottom Cripple";
       DisplayName = FramingLocalizationUtils.GetString("globalCaptionBottomCripple");
     }
 
