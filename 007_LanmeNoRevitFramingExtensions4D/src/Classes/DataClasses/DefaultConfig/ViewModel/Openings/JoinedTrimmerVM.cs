@@ -109,9 +109,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
             
             if (UseCutsomJoinTrimmers)
             {
-                // When the configuration has no main type yet, a default instance takes its place,
+                // When the configuration has no main type yet, a default instance is stored on it,
                 // and all later rule reads write into that instance.
-                _mainTrimmerType = joinedOpeningConfig.Trimmer.MainTrimmerType ?? new SerizlizedMainTrimmerType();
+                _mainTrimmerType = joinedOpeningConfig.Trimmer.MainTrimmerType ?? (joinedOpeningConfig.Trimmer.MainTrimmerType = new SerizlizedMainTrimmerType());
                 RuleParameterExtended useForAllRP = RuleParameterExtended.CreateBooleanParameter("rpCopyThisTypeToAllTrimmers", GroupIdent + GetString("globalCaptionUseForAllTrimmers"), _mainTrimmerType.CopyThisTypeToAllTrimmers);
                 RuleParameters.Add(useForAllRP);
 
@@ -256,12 +256,17 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 
                     if (!UseCutsomJoinTrimmers)
                     {
-                        // The blocks are read with fixed indices 1 to 4, passed along with the
-                        // rule list, the group name and the document.
-                        joinedOpeningConfig.Trimmer.Left.UpdateFromRuleParameters(_ruleParameters, GroupName, _doc, 1);
-                        joinedOpeningConfig.Trimmer.Center.UpdateFromRuleParameters(_ruleParameters, GroupName, _doc, 2);
-                        joinedOpeningConfig.Trimmer.Right.UpdateFromRuleParameters(_ruleParameters, GroupName, _doc, 3);
-                        joinedOpeningConfig.Trimmer.CenterRotated.UpdateFromRuleParameters(_ruleParameters, GroupName, _doc, 4);
+                        // Each block is read from its first layer index, counted on as in
+                        // CreateRuleParameters, passed along with the rule list, the group name
+                        // and the document.
+                        int index = 1;
+                        joinedOpeningConfig.Trimmer.Left.UpdateFromRuleParameters(_ruleParameters, GroupName, _doc, index);
+                        index += joinedOpeningConfig.Trimmer.Left.Types.Count;
+                        joinedOpeningConfig.Trimmer.Center.UpdateFromRuleParameters(_ruleParameters, GroupName, _doc, index);
+                        index += joinedOpeningConfig.Trimmer.Center.Types.Count;
+                        joinedOpeningConfig.Trimmer.Right.UpdateFromRuleParameters(_ruleParameters, GroupName, _doc, index);
+                        index += joinedOpeningConfig.Trimmer.Right.Types.Count;
+                        joinedOpeningConfig.Trimmer.CenterRotated.UpdateFromRuleParameters(_ruleParameters, GroupName, _doc, index);
 
                         // The custom trimmer objects are rebuilt from the freshly updated blocks
                         // each time; only CenterRotated passes true.
