@@ -180,7 +180,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
             {
                 // The handler is wrapped by MakeWeakSpecial, which also receives a callback that
                 // detaches the handler from the event.
-                uiData.PropertyChanged += (new PropertyChangedEventHandler(JoinUiDataObjectRecreated)).MakeWeakSpecial(h => uiData.PropertyChanged -= JoinUiDataObjectRecreated);
+                uiData.PropertyChanged += (new PropertyChangedEventHandler(JoinUiDataObjectRecreated)).MakeWeakSpecial(h => uiData.PropertyChanged -= h);
 
 
                 // Only the preview data present now is covered here; JoinUiDataObjectRecreated
@@ -1128,8 +1128,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 
                 // The cap outlines use the unscaled points; only the lengthwise edges below use
                 // the scaled copies.
-                var lineVisual1 = new LinesVisual3D() { Points = p1, Color = Colors.Black, Thickness = thickness, DepthOffset = 0 };
-                var lineVisual2 = new LinesVisual3D() { Points = p2, Color = Colors.Black, Thickness = thickness, DepthOffset = 0 };
+                var lineVisual1 = new LinesVisual3D() { Points = new Point3DCollection(p1.SelectMany((p, k) => new[] { p, p1[(k + 1) % p1.Count] })), Color = Colors.Black, Thickness = thickness, DepthOffset = 0 };
+                var lineVisual2 = new LinesVisual3D() { Points = new Point3DCollection(p2.SelectMany((p, k) => new[] { p, p2[(k + 1) % p2.Count] })), Color = Colors.Black, Thickness = thickness, DepthOffset = 0 };
                 
                 Configuration3DInner.Add(lineVisual1);
                 Configuration3DInner.Add(lineVisual2);
