@@ -39,7 +39,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 			{
 				_allParameters.SetPropertyChangedEventHandler(EventHandlerUtils
 					.MakeWeakSpecial<System.ComponentModel.PropertyChangedEventHandler>(
-						PropertyChangedMy, h => _ruleParameters.PropertyChanged -= h));
+						PropertyChangedMy, h => _allParameters.PropertyChanged -= h));
 			}
 			else
 			{
