@@ -211,13 +211,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
         {
             try
             {
-                _steepedTopPlateRidgeVm.UpdateCustomJoinParameters();
-                _steepedBottomPlateRidgeVm.UpdateCustomJoinParameters();
+                _steepedTopPlateRidgeVm?.UpdateCustomJoinParameters();
+                _steepedBottomPlateRidgeVm?.UpdateCustomJoinParameters();
                 _simpleBottomPlateRidgeVm?.UpdateCustomJoinParameters();
                 _simpleTopPlateRidgeVm?.UpdateCustomJoinParameters();
-                _crippleBottomPlateRidgeVm.UpdateCustomJoinParameters();
-                _crippleTopPlateRidgeVm.UpdateCustomJoinParameters();
-                _middleStudRidgeVm.UpdateCustomJoinParameters();
+                _crippleBottomPlateRidgeVm?.UpdateCustomJoinParameters();
+                _crippleTopPlateRidgeVm?.UpdateCustomJoinParameters();
+                _middleStudRidgeVm?.UpdateCustomJoinParameters();
             }
             catch
             {
