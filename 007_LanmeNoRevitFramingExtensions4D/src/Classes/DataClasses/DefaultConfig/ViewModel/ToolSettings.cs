@@ -448,7 +448,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
             {
                 if (UseTopJustificationForAllBeams)
                 {
-                    _zJustification = BeamZJustification.Top;
+                    return EnableFormulasForWoodElements ? BeamZJustification.Origin : BeamZJustification.Top;
                 }
                 if (EnableFormulasForWoodElements)
                 {
@@ -557,7 +557,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                 {
                     if (File.Exists(fullPath))
                     {
-                        settings = Serializer.DeserializeXml(typeof(ToolSettings), fullPath, false, false) as ToolSettings;
+                        settings = (Serializer.DeserializeXml(typeof(ToolSettings), fullPath, false, false) as ToolSettings) ?? settings;
                     }
                 }
             }
