@@ -881,10 +881,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
             // Replays the master switch so the initial locks match the loaded values. The event
             // args are null, and PropertyChangedMy forwards them as they are.
             PropertyChangedMy(_ruleParameters.FindParameter("ruleCutHoles"), null);
-            // Runs after the master switch, because SetReadOnly sets allowBothSidesOfConnection
-            // from the switch alone; this replay applies the L-connection rule on top. Example:
-            // switch on and L-connection off gives SetReadOnly(false), which unlocks the flag,
-            // then this call clears and locks it.
+            // Runs after the master switch; this replay applies the L-connection rule on top.
+            // Example: switch on and L-connection off gives SetReadOnly(false), which keeps the
+            // flag locked, then this call clears it.
             PropertyChangedMy(_ruleParameters.FindParameter("ruleUseOnlyThenLConnection"), null);
         }
 
@@ -1509,20 +1508,23 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                     RuleParameters.SetReadOnlyForParameter("ruleTopCoverInsertLocation", readOnly);
                     RuleParameters.SetReadOnlyForParameter("ruleBottomPadInsertLocation", readOnly);
 
-                    RuleParameters.SetReadOnlyForParameter("allowBothSidesOfConnection", readOnly);
+                    RuleParameters.SetReadOnlyForParameter("allowBothSidesOfConnection", readOnly ||
+                        !RuleParameters.FindParameter("ruleUseOnlyThenLConnection").GetValueBoolean());
                 }
                 catch
                 {
                 }
 
-                // Runs last, so FromCenter re-locks the offset after a general unlock. Example:
-                // readOnly false with FromCenter leaves the list editable but the offset locked.
+                // Runs last, so FromCenter re-locks the offset fields after a general unlock.
+                // Example: readOnly false with FromCenter leaves the list editable but the offset
+                // and location-line flag locked.
                 try
                 {
                     if ((OffsetFromType)Enum.Parse(typeof(OffsetFromType),
                             RuleParameters.First(x => x.Name == "ruleOffsetFrom").GetValueString()) == OffsetFromType.FromCenter)
                     {
                         RuleParameters.First(x => x.Name == "ruleOffset").ReadOnly = true;
+                        RuleParameters.First(x => x.Name == "ruleOffsetFromLocationLine").ReadOnly = true;
                     }
                 }
                 catch
