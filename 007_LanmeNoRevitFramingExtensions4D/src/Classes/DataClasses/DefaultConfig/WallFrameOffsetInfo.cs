@@ -207,8 +207,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 
         /// <summary>
         /// Only a sender row named enableTopSlopedOffset has any effect here: it shows or hides the
-        /// two sloped length rows to match its bool value. Other senders are ignored, and any
-        /// exception is swallowed.
+        /// two sloped length rows, and outside wall frames their apply-horizontally flags, to match
+        /// its bool value. Other senders are ignored, and any exception is swallowed.
         /// </summary>
         public void ToolSettingsPropertyChanged(object sender, PropertyChangedEventArgs e) {
             try
@@ -219,6 +219,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
                 if (rp != null && rp.Name == "enableTopSlopedOffset") {
                     _ruleParametersB.FirstOrDefault(x => x.Name == "TopSlopedOffset").IsVisible = rp.GetValueBoolean();
                     _ruleParametersB.FirstOrDefault(x => x.Name == "BottomSlopedOffset").IsVisible = rp.GetValueBoolean();
+                    _ruleParametersB.FirstOrDefault(x => x.Name == "ruleTopSlopedOffsetIsHorizontal").IsVisible = rp.GetValueBoolean() && GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame;
+                    _ruleParametersB.FirstOrDefault(x => x.Name == "ruleBottomSlopedOffsetIsHorizontal").IsVisible = rp.GetValueBoolean() && GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame;
 
 
                 }
