@@ -42,13 +42,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
         public void UpdateFromRuleParameters(DefaultOpeningFrameInfoBase openingInfo, Document doc)
         {
             openingInfo.OffsetInfo.TopOffset = _ruleParameters.First(x => x.Name == "OpeningTopOffset").
-                    GetLenghtValueDoubleFromDoubleOfFractional(doc, OffsetInfo.TopOffset);
+                    GetLenghtValueDoubleFromDoubleOfFractional(doc, openingInfo.OffsetInfo.TopOffset);
             openingInfo.OffsetInfo.BottomOffset = _ruleParameters.First(x => x.Name == "OpeningBottomOffset").
-                    GetLenghtValueDoubleFromDoubleOfFractional(doc, OffsetInfo.BottomOffset);
+                    GetLenghtValueDoubleFromDoubleOfFractional(doc, openingInfo.OffsetInfo.BottomOffset);
             openingInfo.OffsetInfo.LeftOffset = _ruleParameters.First(x => x.Name == "OpeningLeftOffset").
-                    GetLenghtValueDoubleFromDoubleOfFractional(doc, OffsetInfo.LeftOffset);
+                    GetLenghtValueDoubleFromDoubleOfFractional(doc, openingInfo.OffsetInfo.LeftOffset);
             openingInfo.OffsetInfo.RightOffset = _ruleParameters.First(x => x.Name == "OpeningRightOffset").
-                    GetLenghtValueDoubleFromDoubleOfFractional(doc, OffsetInfo.RightOffset);
+                    GetLenghtValueDoubleFromDoubleOfFractional(doc, openingInfo.OffsetInfo.RightOffset);
         }
     }
 }
