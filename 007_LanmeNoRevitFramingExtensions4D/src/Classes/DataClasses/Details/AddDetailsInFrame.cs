@@ -44,7 +44,7 @@ public class AddDetailsInFrame
             var total = _frames.Where(x => x.Frames != null).Sum(x => x.Frames.Count);
             var count = 0;
 
-            foreach (var wallsAndFramesIn in _frames)
+            foreach (var wallsAndFramesIn in _frames.Where(x => x.Frames != null))
             foreach (var frame in wallsAndFramesIn.Frames)
             {
                 Progress.SetStatus(string.Format(multiMessage, ++count, total));
