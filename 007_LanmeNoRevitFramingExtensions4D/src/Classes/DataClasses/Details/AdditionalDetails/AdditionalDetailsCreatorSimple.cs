@@ -305,7 +305,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Details.Addition
                             searchDirection = facingHost.Negate();
                         }
                     }
-                    else if (_configuration.DefaultPlateSide == InsertLocation.Bottom)
+                    else if (_configuration.DefaultPlateSide == InsertLocation.Top)
                     {
                         searchDirection = facingHost.Negate();
                     }
