@@ -47,10 +47,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Details.Addition
 
                 RefreshActiveView(uiDoc);
             }
-            catch  { }
+            catch
+            {
+                if (t.GetStatus() == TransactionStatus.Started) t.RollBack();
+                throw;
+            }
             finally
             {
-                try { t.Commit(); } catch { }
+                try { if (t.GetStatus() == TransactionStatus.Started) t.Commit(); } catch { }
             }
          
         }
