@@ -125,6 +125,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Details
             }
             catch
             {
+                return Result.Failed;
             }
 
             return Result.Succeeded;
