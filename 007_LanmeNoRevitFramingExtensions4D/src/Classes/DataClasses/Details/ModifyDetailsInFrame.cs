@@ -64,8 +64,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Details
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                TaskDialog.Show("Error", ex.Message);
             }
             finally
             {
@@ -116,6 +117,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Details
                 int done = 0;
                 foreach (WallAndFrames frames in _frames)
                 {
+                    if (frames.Frames == null)
+                        continue;
                     foreach (TotalFrame frame in frames.Frames)
                     {
                         Progress.SetStatus(string.Format(Localization.GetString("globalMessageUpdatingDetailsMulti"), ++done, count));
@@ -140,8 +143,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Details
 
                 return Result.Succeeded;
             }
-            catch
+            catch (Exception ex)
             {
+                TaskDialog.Show("Error", ex.Message);
             }
 
             finally
