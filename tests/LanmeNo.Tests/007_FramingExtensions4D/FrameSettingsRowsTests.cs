@@ -160,7 +160,7 @@ namespace LanmeNo.Tests.FramingExtensions4D
             Assert.Equal(InsertLocation.None, settings.TopInsertLocation);
             Assert.Equal(InsertLocation.TopAndRearEdge, settings.BottomInsertLocation);
             Assert.Equal(InsertLocation.None, settings.SillInsertLocation);
-            Assert.Equal(OffsetFromType.FromOpenFace, settings.OffsetFrom);
+            Assert.Equal(OffsetFromType.FromCenter, settings.OffsetFrom);
             Assert.False(settings.CutTop);
             Assert.True(settings.CutBottom);
             Assert.True(settings.IsAnythingToCut(false));

@@ -46,7 +46,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects
         public static void FixOpenClosed(VerticalHolesInfo settings) {
             try {
                 if (!OffsetFromTypeUtils.IsValid(settings.OffsetFrom, StudType.DetailsOnHorizontal)) {
-                    settings.OffsetFrom = OffsetFromType.FromOpenFace;
+                    settings.OffsetFrom = OffsetFromTypeUtils.IsValid(OffsetFromType.FromOpenFace, StudType.DetailsOnHorizontal) ? OffsetFromType.FromOpenFace : OffsetFromType.FromCenter;
                 }
             } catch { }
         }
