@@ -20,7 +20,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
         {
             try
             {
-                singleFrameHostOpenings.RemoveAll(fOpening => !PassesMinSize(fOpening, GetMinimumSizeSetting(fOpening.OpeningInfo.CategoryOfOpening)));
+                singleFrameHostOpenings.RemoveAll(fOpening => fOpening?.OpeningInfo != null && !PassesMinSize(fOpening, GetMinimumSizeSetting(fOpening.OpeningInfo.CategoryOfOpening)));
 
             }
             catch { }
