@@ -279,6 +279,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 
                     DocumentUtils.DeleteElement(item);//delete
                 }
+                return true;
             }
             catch
             {
