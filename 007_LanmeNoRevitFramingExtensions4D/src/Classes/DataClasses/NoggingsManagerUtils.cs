@@ -130,7 +130,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
                 {
                     if (CurtainWallAnalyzer.IsCurtainWall(frameHost))
                     {
-                        result.NoggingManagers.Managers.FirstOrDefault().IsNoggingsFromExternalSource = true;
+                        var firstManager = result.NoggingManagers.Managers.FirstOrDefault();
+                        if (firstManager != null)
+                            firstManager.IsNoggingsFromExternalSource = true;
                     }
                     if(result?.VerticalFreeNoggingManager!=null)
                     {
