@@ -6,8 +6,8 @@
  * through OpeningModifyer.UpdateSingleOpening, with one counter on the progress bar for all of
  * them. GetMultipleOpeningsMultiPickAndMainFrames builds the groups that
  * PromptToChangeOpeningParameters walks, and PickLayerType is asked only when more than one layer
- * remains. Exceptions are swallowed, and the progress window is hidden when both the callback and
- * the outer method finish.
+ * remains. An exception sets the result to Failed, and the progress window is hidden when both
+ * the callback and the outer method finish.
  */
 using LanmeNo.ElementUtils;
 using LanmeNo.Revit.Extentions.InsertElements;
@@ -59,8 +59,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Addition
 
         /// <summary>
         /// exeResult is captured by the callback and overwritten for each opening, so the value
-        /// returned stays Succeeded unless the callback has already run by the time this method
-        /// returns.
+        /// returned stays Succeeded unless the callback has already run, or an exception was
+        /// caught, by the time this method returns.
         /// </summary>
         public Result PromptToChangeOpeningParameters(BeamTypesCahce beamCache)
         {
@@ -124,10 +124,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Addition
                                     // above for the rest.
                                     try
                                     {
-                                        fOpening.OpeningSettings.HeaderType = defaultFrameOpening.OpeningHeader.HeaderType;
-                                        fOpening.OpeningSettings.TopSupportHeaderType = defaultFrameOpening.TopSupportHeader.HeaderType;
-                                        fOpening.OpeningSettings.HeaderIsSkylightLike = defaultFrameOpening.OpeningHeader.IsSkylightLike;
-                                        fOpening.OpeningSettings.HeaderRotateBySlope = defaultFrameOpening.OpeningHeader.RotateBySlope;
+                                        if (defaultFrameOpening.OpeningHeader != null)
+                                        {
+                                            fOpening.OpeningSettings.HeaderType = defaultFrameOpening.OpeningHeader.HeaderType;
+                                            fOpening.OpeningSettings.HeaderIsSkylightLike = defaultFrameOpening.OpeningHeader.IsSkylightLike;
+                                            fOpening.OpeningSettings.HeaderRotateBySlope = defaultFrameOpening.OpeningHeader.RotateBySlope;
+                                        }
+                                        if (defaultFrameOpening.TopSupportHeader != null)
+                                        {
+                                            fOpening.OpeningSettings.TopSupportHeaderType = defaultFrameOpening.TopSupportHeader.HeaderType;
+                                        }
                                     }
                                     catch { }
 
@@ -145,7 +151,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Addition
                                 }
                             }
                         }
-                        catch { }
+                        catch { exeResult = Result.Failed; }
                         finally
                         {
                             // Hides the progress bar even when the loop ends early or throws.
@@ -160,6 +166,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Addition
             }
             catch
             {
+                exeResult = Result.Failed;
             }
             finally
             {
