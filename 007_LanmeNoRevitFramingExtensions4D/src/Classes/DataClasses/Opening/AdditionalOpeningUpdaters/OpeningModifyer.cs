@@ -91,12 +91,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Addition
 
                     return PromptToChangeOpeningParameters(selectedFrame, openingUid, GLOBAL_SETTINGS.GlobalBeamsCache,selectedElement);
                 }
-                // Succeeded is also returned when nothing valid was picked or when an exception
-                // was swallowed.
+                // Succeeded is also returned when nothing valid was picked.
                 return exeResult;
             }
             catch
             {
+                exeResult = Result.Failed;
             }
             return exeResult;
         }
@@ -148,7 +148,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Addition
                     }
                 }
             }
-            catch { }
+            catch
+            {
+                return Result.Failed;
+            }
             finally
             {
                 if (IsShown)
@@ -157,7 +160,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Addition
                 }
             }
 
-            // Also returned when the opening is not found or an exception is swallowed.
+            // Also returned when the opening is not found.
             return Result.Succeeded;
         }
 
