@@ -35,27 +35,29 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Addition
                         OpeningUpdater.OverlayManagerSingelton.Intersector.InitEmpty();
                         OpeningUpdater.OverlayManagerSingelton.Intersector.SupportNoggings = supportNoggings.Select(x => new LineAndFamilyInstance(x, Mark.StudType.NoggingStud)).ToList();
                         foreach (var frameOpening in frameOpenings) {
-                            var instSymbol = _frameManager.FramingSymbols.VerticalStudSymbol.Symbol;
-                            if (frameOpening.IsJoinedOpening()) {
-                                var joinedProcessor = new JoinedOpeningUpdater(_frameHost, _frameManager.FrameHostLevel, _frame,
-                                    _frameManager.FrameHostProfile.GetCurrentLayerWidth(),
-                                    new ProfileIntersectionProvider(_frameManager.FrameHostProfile.Profile, _frameManager.DatumPlane),
-                                    _frame.CommonWallFrameInfo.FrameV, instSymbol, _frameManager);
-                                joinedProcessor.Init(frameOpening.JoinedOpening);
-                                joinedProcessor.CalculateIntermediateData(frameOpening.JoinedOpening, true);
-                                joinedProcessor.CreateUpdateTopCrippleStuds(frameOpening.JoinedOpening);
-                                new StartEndDataSetter(_frame).SetStartEndDataTopCripples(frameOpening.JoinedOpening, _frameHost.Document);
-                            } else {
-                                var profileIntersectionProvider = new ProfileIntersectionProvider(_frameManager.FrameHostProfile.Profile, _frameManager.DatumPlane);
-                                var symbol = instSymbol;
-                                var cripplesUpdater = TopCrippleUpdaterFactory.Create(_frameManager, frameOpening, profileIntersectionProvider,
-                                    OpeningUpdater.GetTopCrippleSymbol(frameOpening, symbol, _doc, _frame.GetCurrentLayerWidth()),
-                                    new SharedSegmentAndHeader(frameOpening, _doc, _frame), frameOpening.TopCrippleStudsManager, frameOpening.OpeningInfo.OpeningUID,
-                                    frameOpening.GetTopOffset(), _frame.CommonWallFrameInfo.ToolsSettings.AutoAllignCripplesWithStuds.Value,
-                                    OpeningUpdater._verticalSegmenstForCripples);
-                                cripplesUpdater.CreateUpdateTopCripples(true);
-                                new StartEndDataSetter(_frame).SetStartEndDataTopCripples(frameOpening, _frameHost.Document);
-                            }
+                            try {
+                                var instSymbol = _frameManager.FramingSymbols.VerticalStudSymbol.Symbol;
+                                if (frameOpening.IsJoinedOpening()) {
+                                    var joinedProcessor = new JoinedOpeningUpdater(_frameHost, _frameManager.FrameHostLevel, _frame,
+                                        _frameManager.FrameHostProfile.GetCurrentLayerWidth(),
+                                        new ProfileIntersectionProvider(_frameManager.FrameHostProfile.Profile, _frameManager.DatumPlane),
+                                        _frame.CommonWallFrameInfo.FrameV, instSymbol, _frameManager);
+                                    joinedProcessor.Init(frameOpening.JoinedOpening);
+                                    joinedProcessor.CalculateIntermediateData(frameOpening.JoinedOpening, true);
+                                    joinedProcessor.CreateUpdateTopCrippleStuds(frameOpening.JoinedOpening);
+                                    new StartEndDataSetter(_frame).SetStartEndDataTopCripples(frameOpening.JoinedOpening, _frameHost.Document);
+                                } else {
+                                    var profileIntersectionProvider = new ProfileIntersectionProvider(_frameManager.FrameHostProfile.Profile, _frameManager.DatumPlane);
+                                    var symbol = instSymbol;
+                                    var cripplesUpdater = TopCrippleUpdaterFactory.Create(_frameManager, frameOpening, profileIntersectionProvider,
+                                        OpeningUpdater.GetTopCrippleSymbol(frameOpening, symbol, _doc, _frame.GetCurrentLayerWidth()),
+                                        new SharedSegmentAndHeader(frameOpening, _doc, _frame), frameOpening.TopCrippleStudsManager, frameOpening.OpeningInfo.OpeningUID,
+                                        frameOpening.GetTopOffset(), _frame.CommonWallFrameInfo.ToolsSettings.AutoAllignCripplesWithStuds.Value,
+                                        OpeningUpdater._verticalSegmenstForCripples);
+                                    cripplesUpdater.CreateUpdateTopCripples(true);
+                                    new StartEndDataSetter(_frame).SetStartEndDataTopCripples(frameOpening, _frameHost.Document);
+                                }
+                            } catch { }
                             if (Progress.IsShown && Progress.WasTerminatedByUser) { return; }
                         }
                     }
