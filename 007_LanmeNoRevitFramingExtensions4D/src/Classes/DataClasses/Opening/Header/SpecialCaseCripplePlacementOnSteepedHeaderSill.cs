@@ -145,7 +145,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Header
                 var index = GetIndex(currentSegment);
                 var isPreVert = IsVertical(index - 1);
                 var isPostVert = IsVertical(index + 1);
-                // A vertical previous segment with nothing two places back returns null without
+                // A vertical previous segment with nothing two places back falls through to
                 // checking the following side.
                 if (isPreVert)
                 {
@@ -155,7 +155,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Header
                         return new ThreeSegmentsJoin(GetSegment(index - 1), preSegment, GetSegment(index));
                     }
                 }
-                else if (isPostVert)
+                if (isPostVert)
                 {
                     var postSegment = GetSegment(index + 2);
                     if (postSegment != null)
