@@ -127,8 +127,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
                     }
                 }
             }
-            catch (Exception)
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
             {
+                result = Result.Cancelled;
+            }
+            catch (Exception ex)
+            {
+                result = Result.Failed;
+                MessageBoxUtilities.ShowMessage1(ex.Message, MessageBoxIcon.Error, true, false);
             }
 
             return result;
@@ -136,6 +142,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
 
         public static void AutoJoinFrameHostOpenings(FramingHost frameHost, UIDocument uiDoc)
         {
+            JoinedOpeningManager previousJoins = GetPersisted(frameHost);
             try
             {
                 Disjoin(uiDoc.Document, frameHost);
@@ -245,6 +252,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
             }
             catch (Exception)
             {
+                if (previousJoins.OpeningJoins.Any())
+                {
+                    previousJoins.PersistOn(frameHost);
+                    previousJoins.SetInfoParameters(frameHost.Document);
+                }
             }
         }
 
@@ -526,7 +538,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
                 Schema schema = FrameHostJoinedOpeningsExtendedData.GetSchema();
                 if (schema != null)
                 {
-                    frameHost.DirectFrameHost.DeleteEntity(schema);
+                    frameHost.ParentHost.DeleteEntity(schema);
                 }
             }
             catch (Exception)
