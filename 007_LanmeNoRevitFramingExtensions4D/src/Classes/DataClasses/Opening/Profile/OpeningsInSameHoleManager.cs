@@ -63,7 +63,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Profile
             }
             catch
             {
-
+                throw;
             }
         }
 
@@ -131,7 +131,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Profile
         {
             try
             {
-                var openingsInSameHoles = _frameOpenings
+                var openingsInSameHoles = (frameOpenings ?? _frameOpenings)
                      .Where(x => x?.OpeningInfo?.ProfileOfOpening != null)
                      .GroupBy(x => x.OpeningInfo.ProfileOfOpening, new Geometry.DataClasses.ProfileCurveModelEqualityComparer()).ToList();
 
