@@ -527,12 +527,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
 						{
 							if (MitterByParameters.IsAngle90(rightSegment.GetRealPitch(isOpening, frameBottomToTopDirection), isParallelInInspectedPlane))
 							{
-								profileNode.PerpendicularInfo = new PerpendicularSegmentsProfileNodeData() { LeftSegmentMustRemainUnshorthened = false };
+								profileNode.PerpendicularInfo = profileNode.PerpendicularInfo ?? new PerpendicularSegmentsProfileNodeData() { LeftSegmentMustRemainUnshorthened = false };
 
 							}
 							else
 							{
-								profileNode.PerpendicularInfo = new PerpendicularSegmentsProfileNodeData() { LeftSegmentMustRemainUnshorthened = true };
+								profileNode.PerpendicularInfo = profileNode.PerpendicularInfo ?? new PerpendicularSegmentsProfileNodeData() { LeftSegmentMustRemainUnshorthened = true };
 							}
 
 							profileNode.PerpendicularInfo.RightSegmentIsPerpendicular = true;
