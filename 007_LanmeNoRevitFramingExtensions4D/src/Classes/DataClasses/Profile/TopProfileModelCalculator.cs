@@ -244,6 +244,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
                             return i + 1;
                         }
                     }
+
+                    iter = topCurves.Count;
                 }
                 else
                 {
@@ -495,11 +497,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile
                         {
                             if (MitterByParameters.IsAngle90(rightSegment.GetRealPitch(isInverse: false, frameBottomToTopDirection), mitterSegmentGroup: is90InsteadPerpendicular))
                             {
-                                node.PerpendicularInfo = new PerpendicularSegmentsProfileNodeData() { LeftSegmentMustRemainUnshorthened = false };
+                                node.PerpendicularInfo = node.PerpendicularInfo ?? new PerpendicularSegmentsProfileNodeData() { LeftSegmentMustRemainUnshorthened = false };
                             }
                             else
                             {
-                                node.PerpendicularInfo = new PerpendicularSegmentsProfileNodeData() { LeftSegmentMustRemainUnshorthened = true };
+                                node.PerpendicularInfo = node.PerpendicularInfo ?? new PerpendicularSegmentsProfileNodeData() { LeftSegmentMustRemainUnshorthened = true };
                             }
 
                             node.PerpendicularInfo.RightSegmentIsPerpendicular = true;
