@@ -122,7 +122,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 
         public SerializableCurve Clone()
         {
-            return new SerializableCurve(startPoint.GetXYZ(), endPoint.GetXYZ());
+            SerializableCurve clone = new SerializableCurve(startPoint.GetXYZ(), endPoint.GetXYZ());
+            clone.midPoint = midPoint != null ? new XYZ(midPoint.GetXYZ()) : null;
+            return clone;
         }
 
         internal Arc GetArc()
