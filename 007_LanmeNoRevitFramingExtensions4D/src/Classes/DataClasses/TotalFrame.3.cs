@@ -764,6 +764,10 @@ public partial class TotalFrame
 
     public List<FrameOpening> GetSingleFrameOpenings()
     {
+        if (!HasFrameOpenings())
+        {
+            return new List<FrameOpening>();
+        }
         return FrameOpenings.SelectMany(x => x.GetSingleFrameOpenings(false)).ToList();
     }
 
