@@ -613,18 +613,18 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 
                                 if (row == null)
                                 {
-                                    rows.Add(new Tuple<int, List<Tuple<int, List<FamilyInstance>>>>(index, new List<Tuple<int, List<FamilyInstance>>> { new Tuple<int, List<FamilyInstance>>(index % depthRowCount, studBeam.GetBeamAndSplittedBeams(doc, true)) }));
+                                    rows.Add(new Tuple<int, List<Tuple<int, List<FamilyInstance>>>>(index, new List<Tuple<int, List<FamilyInstance>>> { new Tuple<int, List<FamilyInstance>>(i % depthRowCount, studBeam.GetBeamAndSplittedBeams(doc, true)) }));
                                 }
                                 else
                                 {
-                                    Tuple<int, List<FamilyInstance>> depth = row.Item2.Find(x => (x.Item1 == index % 2));
+                                    Tuple<int, List<FamilyInstance>> depth = row.Item2.Find(x => (x.Item1 == i % depthRowCount));
                                     if (depth != null)
                                     {
                                         depth.Item2.AddRange(studBeam.GetBeamAndSplittedBeams(doc, true));
                                     }
                                     else
                                     {
-                                        row.Item2.Add(new Tuple<int, List<FamilyInstance>>(index % depthRowCount, studBeam.GetBeamAndSplittedBeams(doc, true)));
+                                        row.Item2.Add(new Tuple<int, List<FamilyInstance>>(i % depthRowCount, studBeam.GetBeamAndSplittedBeams(doc, true)));
                                     }
 
                                 }
