@@ -32,9 +32,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
                 {
                     var customConnectionBase =
                         PlateSegmentSeparateBlock.GetSegmentPlateSetting(segment, this, StudType.BottomStud)?.Block;
-                    for (var i = 0; i < segment.ProfileCurve.FramingBeamsMngr.FramingBeams.Count; i++)
-                        if (segment.ProfileCurve.FramingBeamsMngr.FramingBeams[i] != null)
-                            beamsInRows.AddRange(GetSegmentBeamsInRows(segment, customConnectionBase, doc));
+                    if (segment.ProfileCurve.FramingBeamsMngr.FramingBeams.Any(b => b != null))
+                        beamsInRows.AddRange(GetSegmentBeamsInRows(segment, customConnectionBase, doc));
                 }
             }
             catch
@@ -125,10 +124,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
                                 }
                             }
 
-                            verticalSegments.Add(new VerticalFrameSegment(additionalVert.CreatedSegment.ProfileCurve.GetCurve())
-                            {
-                                UID = additionalVert.CreatedSegment.UID
-                            });
+                            if (includeSegmentsWithNoBeams)
+                                verticalSegments.Add(new VerticalFrameSegment(additionalVert.CreatedSegment.ProfileCurve.GetCurve())
+                                {
+                                    UID = additionalVert.CreatedSegment.UID
+                                });
                         }
                     }
                 }
