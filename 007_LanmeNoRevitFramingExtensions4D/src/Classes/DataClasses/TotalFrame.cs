@@ -157,13 +157,15 @@ public partial class TotalFrame
                                 copingBeams, true, false, inverseEndCutting, isInverseTopBottomPlateCut, isSteelFrame, false);
                         }
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        System.Diagnostics.Trace.TraceError(ex.ToString());
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                System.Diagnostics.Trace.TraceError(ex.ToString());
             }
 
             if (GLOBAL_STATE.IsWoodTool())
@@ -175,8 +177,9 @@ public partial class TotalFrame
 
             CutSupportStuds(doc, allFrameBeams, beamsToCopeAgainstIt);
         }
-        catch
+        catch (Exception ex)
         {
+            System.Diagnostics.Trace.TraceError(ex.ToString());
         }
     }
 
@@ -255,9 +258,9 @@ public partial class TotalFrame
                     }
                     else if (studData.CutType == BridgingCutType.BridgingElementCutsOtherElements)
                     {
-                        CopeBeamsNEW(doc, beams, CommonWallFrameInfo.ToolsSettings.CopingDistance,
+                        CopeBeamsNEW(doc, allFrameBeamsParticipatingInNoggingsCut, CommonWallFrameInfo.ToolsSettings.CopingDistance,
                             true,
-                            allFrameBeamsParticipatingInNoggingsCut, onlyBeamsInBBox, cutPassedElementWithBbox, null,
+                            beams, onlyBeamsInBBox, cutPassedElementWithBbox, null,
                             true, false, inverseEndCutting,
                             isInverseTopBottomPlateCut, isSteelFrame, false, true, false);
                     }
@@ -364,11 +367,18 @@ public partial class TotalFrame
 
             foreach (var beam in beamsForCope)
             {
-                TotalFrameCutUtils.CopeNew(this, CommonWallFrameInfo.ToolsSettings.CutOnlyWithSameFrameBeams, doc, beam,
-                    copingDistance, PlateFrameExtensionUtils.GetCutOnEndsSearchDistance(this), useCut, allFrameBeams, onlyEnds,
-                    onlyBeamsInBBox, openingElements, beamsForCope, filterOutColinear,
-                    cutPassedElementWithBbox, beamsAlwaysExcludedFromCut, boundingBoxOnlyFromPassedAllBeams,
-                    inverseEndCutting, isSteel, removeFromBoundingBoxBeamsIntersectingAtEnds);
+                try
+                {
+                    TotalFrameCutUtils.CopeNew(this, CommonWallFrameInfo.ToolsSettings.CutOnlyWithSameFrameBeams, doc, beam,
+                        copingDistance, PlateFrameExtensionUtils.GetCutOnEndsSearchDistance(this), useCut, allFrameBeams, onlyEnds,
+                        onlyBeamsInBBox, openingElements, beamsForCope, filterOutColinear,
+                        cutPassedElementWithBbox, beamsAlwaysExcludedFromCut, boundingBoxOnlyFromPassedAllBeams,
+                        inverseEndCutting, isSteel, removeFromBoundingBoxBeamsIntersectingAtEnds);
+                }
+                catch (Exception ex)
+                {
+                    System.Diagnostics.Trace.TraceError(ex.ToString());
+                }
             }
         }
         catch
