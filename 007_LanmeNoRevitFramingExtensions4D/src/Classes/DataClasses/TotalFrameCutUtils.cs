@@ -108,6 +108,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
                 }
                 else
                 {
+                    bemsIntersectingEnds = FilterOutBeamsToExclude(bemsIntersectingEnds, beamsToExcludeTotaly);
                     if (bemsIntersectingEnds.Count > 0)
                         try
                         {
