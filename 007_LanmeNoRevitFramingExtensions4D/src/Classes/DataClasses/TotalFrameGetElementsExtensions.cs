@@ -109,9 +109,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
                 {
                     foreach (var group in frame.VerticalSegmentGroups)
                     {
-                        group.Segments.ForEach(x =>
+                        group?.Segments?.ForEach(x =>
                         {
-                            allBeams.AddRange(x.GetAllBeams(doc));
+                            if (x != null)
+                            {
+                                allBeams.AddRange(x.GetAllBeams(doc));
+                            }
                         });
                     }
                 }
