@@ -202,12 +202,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 
                     if (offsetedCurveOfConnecting != null)
                     {
-                        intersectionPoint = IntersectionUtils.GetCurvesIntersectionPoint(offsetedCurveOfConnecting, lcConnectingWall);
-                        if (intersectionPoint == null)
+                        XYZ offsetIntersection = IntersectionUtils.GetCurvesIntersectionPoint(offsetedCurveOfConnecting, lcConnectingWall);
+                        if (offsetIntersection == null)
                         {
-                            intersectionPoint = IntersectionUtils.GetCurvesIntersectionPoint(offsetedCurveOfConnecting, CurveUtils.MakeUnbound(lcConnectingWall));
+                            offsetIntersection = IntersectionUtils.GetCurvesIntersectionPoint(offsetedCurveOfConnecting, CurveUtils.MakeUnbound(lcConnectingWall));
                         }
-                        intersectionPoint = ProjectionUtils.GetPointProjected(thisLc, intersectionPoint);
+                        if (offsetIntersection != null)
+                        {
+                            intersectionPoint = ProjectionUtils.GetPointProjected(thisLc, offsetIntersection);
+                        }
                     }
                 }
             }
@@ -689,7 +692,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
                 {
                     if (fetchSettings.BottomCripple)
                     {
-                        if (fOpening.SillFrame.TopCripleRidges != null)
+                        if (fOpening.SillFrame?.TopCripleRidges != null)
                         {
                             try
                             {
@@ -2307,6 +2310,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
                     stringMap.Remove(dicNames.ExternalAdditionalFrameElements);
                 }
 
+                foreach (string key in new[] { dicNames.NoggingManager2, dicNames.NoggingManager3, dicNames.NoggingManager4, dicNames.NoggingManager5, dicNames.NoggingManager6, dicNames.NoggingManager7, dicNames.NoggingManager8, dicNames.VerticalNoggingManager, dicNames.VerticalFreeNoggingManager, dicNames.CutOpeningsManager, dicNames.FrameDetailsId, dicNames.VerticalHoleManager, dicNames.DetailsOnStudsJoistsManager, dicNames.AdditionalDetailsManager, dicNames.DetailsOnHorizontalManager, dicNames.AdditionalElementsManager })
+                {
+                    if (stringMap.ContainsKey(key))
+                    {
+                        stringMap.Remove(key);
+                    }
+                }
+
 
 
             }
@@ -2498,7 +2509,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
 
                     #region Opening Layer Widths And Custom Top Bottom Trimmers
 
-                    foreach(FrameOpening fo in result.FrameOpenings)
+                    foreach(FrameOpening fo in result.FrameOpenings ?? new List<FrameOpening>())
                     {
                         if(fo.IsJoinedOpening())
                         {
@@ -2533,7 +2544,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
                                 }
                             }
 
-                            if (fo.BottomTrimmerStudsManager.CountLeft > -1 && fo.BottomTrimmerStudsManager.CountRight > -1 && fo.BottomTrimmerStudsManager.RowCount != -1)
+                            if (fo.BottomTrimmerStudsManager != null && fo.BottomTrimmerStudsManager.CountLeft > -1 && fo.BottomTrimmerStudsManager.CountRight > -1 && fo.BottomTrimmerStudsManager.RowCount != -1)
                             {
                                 if (fo.OpeningSettings.TopTrimmerLayeredTypes?.Types?.Count > 0)
                                 {
@@ -3072,8 +3083,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses
                     var mainEntity = GetEntity(mainFrameHost);
                     if (mainEntity != null && mainEntity.IsValid())
                     {
-                        GetEntity(copiedFrameHost);
-                        copiedFrameHost.DirectFrameHost.SetEntity(mainEntity);
+                        var copiedEntity = GetEntity(copiedFrameHost);
+                        if (copiedEntity == null || !copiedEntity.IsValid())
+                            copiedFrameHost.DirectFrameHost.SetEntity(mainEntity);
                     }
                 }    
             }
