@@ -122,6 +122,7 @@ public partial class VerticalFrameSegment : IProfileCurve
     public VerticalFrameSegment CloneWithUID(VerticalFrameSegment additionalData)
     {
         var retVal = MemberwiseClone() as VerticalFrameSegment;
+        retVal.ProfileCurve = ProfileCurve.CloneXML();
         retVal.UID = additionalData.UID;
         retVal.ProfileCurve.FramingBeamsMngr.FramingBeams = additionalData.ProfileCurve.FramingBeamsMngr.FramingBeams;
         return retVal;
@@ -130,6 +131,7 @@ public partial class VerticalFrameSegment : IProfileCurve
     public EndFrameSegment CloneWithUID(EndFrameSegment additionalData)
     {
         var retVal = MemberwiseClone() as EndFrameSegment;
+        retVal.ProfileCurve = ProfileCurve.CloneXML();
         retVal.UID = additionalData.UID;
         retVal.ProfileCurve.FramingBeamsMngr.FramingBeams = additionalData.ProfileCurve.FramingBeamsMngr.FramingBeams;
         retVal.Rotate180 = additionalData.Rotate180;
