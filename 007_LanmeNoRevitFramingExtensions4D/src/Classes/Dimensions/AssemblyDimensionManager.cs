@@ -65,7 +65,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Dimensions
 
 							// When leaders are used and isFirst is set, the head is placed one
 							// unit against the view's right direction from the tag point.
-							if (useLeader & isFirst) tag.TagHeadPosition = point + currentView.RightDirection.Negate() * 1;
+							if (useLeader & isFirst && tag != null) tag.TagHeadPosition = point + currentView.RightDirection.Negate() * 1;
+							if (tagSymbol != null && tag != null) tag.ChangeTypeId(tagSymbol.Id);
 							if (tag == null)
 							{
 								try
@@ -86,7 +87,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Dimensions
 							}
 
 							tagInstances.Add(new ViewTagInstance(tag));
-							if (tagSymbol != null) tag.ChangeTypeId(tagSymbol.Id);
 
 						}
 						catch{}
