@@ -81,6 +81,8 @@ public class FramingAssemblyDimensionManager<T> where T : View
         var cnt = 1;
         var tempViewActivator = new TemporaryViewActivator(_uiDoc, tr);
         tempViewActivator.OnStart();
+        try
+        {
         foreach (var view in eligibleFramingViews)
         {
             if (Progress.IsShown)
@@ -112,10 +114,9 @@ public class FramingAssemblyDimensionManager<T> where T : View
                     if (shouldDimensionView)
                     {
                         DeleteDimensions(dimensionRepo);
+                        DeleteTextNotes(textNoteRepo);
+                        DeleteTags(tagRepo);
                     }
-                    
-                    DeleteTextNotes(textNoteRepo);
-                    DeleteTags(tagRepo);
                     allElements = new FilteredElementCollector(view.Document, view.Id).WhereElementIsNotElementType()
                         .Where(e => e.Category != null).ToList();
 
@@ -150,7 +151,11 @@ public class FramingAssemblyDimensionManager<T> where T : View
             }
         }
 
-        tempViewActivator.OnEnd();
+        }
+        finally
+        {
+            tempViewActivator.OnEnd();
+        }
     }
 
 
@@ -233,6 +238,7 @@ public class FramingAssemblyDimensionManager<T> where T : View
         }
         catch
         {
+            throw;
         }
     }
 
@@ -269,7 +275,7 @@ public class FramingAssemblyDimensionManager<T> where T : View
     {
         MeasureConfiguration result = null;
         var group = _assemblyViewConfig.GetIViewParameters(view);
-        group.SetDoc(view.Document);
+        group?.SetDoc(view.Document);
         if (group?.DimensioningTemplateUnitDependent?.DimensioningGUID != null &&
             group.DimensioningTemplateUnitDependent.DimensioningGUID.GUID != "-1")
         {
