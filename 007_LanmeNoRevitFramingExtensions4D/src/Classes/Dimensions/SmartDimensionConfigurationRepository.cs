@@ -179,9 +179,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Dimensions
                     var rebarRule = DefaultMeasureConfigurationFactory.GetRebarRule(DefaultMeasureConfigurationFactory
                         .GetRebarAvailableViews());
                     conf.Rules.Add(rebarRule);
-
-                    conf.Rules.Add(DefaultMeasureConfigurationFactory.GetRebarRule(
-                        DefaultMeasureConfigurationFactory.GetRebarAvailableViews()));
                 }
 
 
@@ -208,9 +205,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Dimensions
                         catch
                         {
                         }
-
-                    conf.Rules.Add(DefaultMeasureConfigurationFactory.GetRebarRule(
-                        DefaultMeasureConfigurationFactory.GetRebarAvailableViews()));
                 }
             }
             catch
