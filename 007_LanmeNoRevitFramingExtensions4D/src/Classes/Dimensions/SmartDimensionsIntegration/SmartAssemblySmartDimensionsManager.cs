@@ -141,10 +141,8 @@ where T : View
         }
         catch
         {
-            // ignored
+            throw;
         }
-
-        return Enumerable.Empty<Tuple<Dimension, DimensionMeasure>>();
     }
 
     private bool IsViewDimensionable(View view)
