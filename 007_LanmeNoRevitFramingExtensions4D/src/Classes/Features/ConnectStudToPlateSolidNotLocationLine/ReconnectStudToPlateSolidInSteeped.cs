@@ -43,7 +43,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Features.ConnectStudToPlateS
 				if (_frameManager.Frame.CommonWallFrameInfo.ToolsSettings.ReintersectStudsWithPlatesSolids)
 				{
 					var solidLengthenedBottomSegments = GetSolidLengthenedSegments(_frameManager.Frame.GetBottomPlateSegments(true));
-					var solidLengthenedTopSegments = GetSolidLengthenedSegments(_frameManager.Frame.GetTopPlateSegments());
+					var solidLengthenedTopSegments = GetSolidLengthenedSegments(_frameManager.Frame.GetTopPlateSegments(), StudType.TopStud);
 
 					foreach (var studSegment in _frameManager.Frame.GetStudSegments())
 					{
@@ -152,10 +152,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Features.ConnectStudToPlateS
 		/// </summary>
 		List<SegmentCustomBlockAndConnectedElement> GetSolidLengthenedSegments(List<ProfileSegment> bottomPlateSegments)
 		{
+			return GetSolidLengthenedSegments(bottomPlateSegments, StudType.BottomStud);
+		}
+
+		private List<SegmentCustomBlockAndConnectedElement> GetSolidLengthenedSegments(List<ProfileSegment> bottomPlateSegments, StudType studType)
+		{
 			var solidLengthenedSegments = new List<SegmentCustomBlockAndConnectedElement>();
 			foreach (var bottomPlateSegment in bottomPlateSegments)
 			{
-				PointAndElement studConnectedElement = ProfileInsertLineCalculator.GetConnectedElement(_frameManager.Frame, _frameManager.FrameHost.Document, bottomPlateSegment, StudType.BottomStud);
+				PointAndElement studConnectedElement = ProfileInsertLineCalculator.GetConnectedElement(_frameManager.Frame, _frameManager.FrameHost.Document, bottomPlateSegment, studType);
 				if (studConnectedElement?.Element != null)
 				{
 					// The curve follows the connected element's solid, not its location line.
