@@ -60,10 +60,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Features.Numbering
                     // When set, stud segments whose beams are gone still produce an entry, keeping
                     // their position in the count.
                     bool flag = frame.CommonWallFrameInfo.ToolsSettings.AutoAllignCripplesWithStuds.Value;
-                    NumberVerticals(GetVerticalLinesBeamsForStudsLeft(frame, doc, flag), frame.CommonWallFrameInfo.FrameV.LeftToRight, setInsertLeftRight);
+                    NumberVerticals(GetVerticalLinesBeamsForStudsLeft(frame, doc, flag).OrderBy(x => x.SegmentLine.GetEndPoint(0), new XYZ_ByDirectionComparer(frame.CommonWallFrameInfo.FrameV.LeftToRight)).ToList(), frame.CommonWallFrameInfo.FrameV.LeftToRight, setInsertLeftRight);
                     // The negated direction makes the right side's run start at its own end, and
                     // position ties are judged along that direction.
-                    NumberVerticals(GetVerticalLinesBeamsForStudsRight(frame, doc, flag), frame.CommonWallFrameInfo.FrameV.LeftToRight.Negate(), setInsertLeftRight);
+                    NumberVerticals(GetVerticalLinesBeamsForStudsRight(frame, doc, flag).OrderBy(x => x.SegmentLine.GetEndPoint(0), new XYZ_ByDirectionComparer(frame.CommonWallFrameInfo.FrameV.LeftToRight.Negate())).ToList(), frame.CommonWallFrameInfo.FrameV.LeftToRight.Negate(), setInsertLeftRight);
 
                     // With Studs cleared, the fetch returns only the other enabled kinds, the
                     // cripples. On this path they get number 0 and both brace flags false.
@@ -249,7 +249,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Features.Numbering
 
             VerticalFrameSegment segmentLeftEnd = totalWallFrame.GetLeftEndFrameSegment();
 
-            List<FamilyInstance> segmentLeftEndBeams = segmentLeftEnd.GetAllBeams(doc);
+            List<FamilyInstance> segmentLeftEndBeams = segmentLeftEnd?.GetAllBeams(doc) ?? new List<FamilyInstance>();
             foreach (var b in segmentLeftEndBeams)
             {
                 leftSectionSegments.Add(new LineBeamAndSegmentUID(b.GetLocationCurveLineAsCopy(), segmentLeftEnd, b, StudType.WallEndStud));
@@ -257,11 +257,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Features.Numbering
 
             VerticalFrameSegment segmentRightEnd = totalWallFrame.GetRightEndFrameSegment();
 
-            List<FamilyInstance> segmentRightEndBeams = segmentRightEnd.GetAllBeams(doc);
+            List<FamilyInstance> segmentRightEndBeams = segmentRightEnd?.GetAllBeams(doc) ?? new List<FamilyInstance>();
             foreach (var b in segmentRightEndBeams)
             {
 
-                rightSectionSegments.Add(new LineBeamAndSegmentUID(b.GetLocationCurveLineAsCopy(), segmentLeftEnd, b, StudType.WallEndStud));
+                rightSectionSegments.Add(new LineBeamAndSegmentUID(b.GetLocationCurveLineAsCopy(), segmentRightEnd, b, StudType.WallEndStud));
             }
 
             XYZ_ByDirectionComparer compLeft = new XYZ_ByDirectionComparer(totalWallFrame.CommonWallFrameInfo.FrameV.LeftToRight);
@@ -289,7 +289,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Features.Numbering
 
         /// <summary>
         /// Collects the stud segments of all left-side groups, then the beams of the left end
-        /// segment marked WallEndStud. An exception returns whatever was collected before it.
+        /// segment marked WallEndStud. An exception returns an empty list.
         /// </summary>
         private List<LineBeamAndSegmentUID> GetVerticalLinesBeamsForStudsLeft(TotalFrame frame, Document doc, bool takeStudssEvenIfNoBeamsPresentMeaningThatTheyAreDeleted = false)
         {
@@ -330,7 +330,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Features.Numbering
                 }
             }
             catch (Exception ex)
-            { }
+            { vertical.Clear(); }
 
             return vertical;
         }
@@ -373,7 +373,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Features.Numbering
                 }
             }
             catch (Exception ex)
-            { }
+            { vertical.Clear(); }
 
             return vertical;
         }
