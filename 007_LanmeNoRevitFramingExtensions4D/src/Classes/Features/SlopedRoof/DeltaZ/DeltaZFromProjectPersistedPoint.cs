@@ -84,6 +84,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Features.SlopedRoof.DeltaZ
             }
             catch
             {
+                throw;
             }
         }
 
