@@ -64,6 +64,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Features.SlopedRoof.DeltaZ.P
             }
             catch
             {
+                throw;
             }
         }
     }
