@@ -117,6 +117,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes
             }
             catch
             {
+                result = Autodesk.Revit.UI.Result.Failed;
             }
             finally
             {
@@ -208,6 +209,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes
             }
             catch
             {
+                result = Autodesk.Revit.UI.Result.Failed;
             }
             finally
             {
@@ -256,8 +258,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes
                 {
                   foreach (var ses in frame.SideSegments)
                   {
-                    ses.EndType = defaultSettings.DefaultWallFrame.GetFrameEndType(ses.JoinType);
-                    ses.InitConnectionConfig(defaultSettings.DefaultWallFrame, ses.GetConnectedWall(host as Wall));
+                    try
+                    {
+                      ses.EndType = defaultSettings.DefaultWallFrame.GetFrameEndType(ses.JoinType);
+                      ses.InitConnectionConfig(defaultSettings.DefaultWallFrame, ses.GetConnectedWall(host as Wall));
+                    }
+                    catch { }
                   }
                   Framing.FrameEnds.FrameEndsCalculator.FlipFsplitedJoinsIfNeeded(frame, doc);
                 }
@@ -270,7 +276,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes
               frame.InitBracingManagerIfEmpty(defaultSettings);
               frame.InitBracingGroupManagerIfEmpty(defaultSettings);
             }
-            catch { }
+            catch { throw; }
         }
 
         public static void ApplySettingsToOpening(FrameOpening fOpening, FramingHost frameHost, TotalFrame frame, DefaultFrameInfo defaultLayerSettings,bool byWallLink=false)
