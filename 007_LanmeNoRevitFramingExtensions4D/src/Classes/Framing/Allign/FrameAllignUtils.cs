@@ -368,10 +368,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Allign
             var distanceVector = VectorUtils.GetVector(studStartPOnPlane, sideCurveStartPOnPlane);
             var distanceProjectionStart = Math.Abs(distanceVector.DotProduct(frameToAlign.CommonWallFrameInfo.StartToEndDirection.GetXYZ()));
             var distanceVectorEnd = VectorUtils.GetVector(studStartPOnPlane, sideCurveEndPOnPlane);
-            var distanceProjectionEnd = Math.Abs(distanceVector.DotProduct(frameToAlign.CommonWallFrameInfo.StartToEndDirection.GetXYZ()));
+            var distanceProjectionEnd = Math.Abs(distanceVectorEnd.DotProduct(frameToAlign.CommonWallFrameInfo.StartToEndDirection.GetXYZ()));
 
             var distanceBetweenStartPointAndLineStart = studStartPOnPlane.DistanceTo(sideCurveStartPOnPlane) * distanceProjectionStart;
-            var distanceBetweenStartPointAndLineEnd = studStartPOnPlane.DistanceTo(sideCurveEndPOnPlane) * distanceProjectionEnd - endOffset;
+            var distanceBetweenStartPointAndLineEnd = studStartPOnPlane.DistanceTo(sideCurveEndPOnPlane) * distanceProjectionEnd;
 
             if (distanceVector.DotProduct(frameToAlign.CommonWallFrameInfo.StartToEndDirection.GetXYZ()) > 0)
             {
