@@ -340,7 +340,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing
                 }
             }
 
-            if (IsStudByContains(element) == false && element?.Category?.Id.IntOrLong() == (long)BuiltInCategory.OST_StructuralColumns)
+            if (IsStudByContains(element) == true || element?.Category?.Id.IntOrLong() == (long)BuiltInCategory.OST_StructuralColumns)
             {
                 return true;
             }
