@@ -102,7 +102,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups
                             }
                             else
                             {
-                                UpdateBraceGroup(bracingGroup);
+                                try
+                                {
+                                    UpdateBraceGroup(bracingGroup);
+                                }
+                                catch
+                                {
+                                    // ignored
+                                }
                             }
                         }
                     }
@@ -152,9 +159,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups
         /// </summary>
         public void CreateUpdate(BraceGroup braceGroup, FamilySymbol diagonalSymbol, FamilySymbol horizontalSymbol)
         {
-            try
+            foreach (var braceGroupItem in braceGroup.Items)
             {
-                foreach (var braceGroupItem in braceGroup.Items)
+                try
                 {
                     var curve = braceGroupItem.ProfileCurve.GetCurve();
 
@@ -322,10 +329,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups
                         }
                     }
                 }
-            }
-            catch
-            {
-                // ignored
+                catch
+                {
+                    // ignored
+                }
             }
         }
 
@@ -340,6 +347,17 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups
         {
             try
             {
+                if (neededBraceGroup == null)
+                {
+                    foreach (var item in group.Items)
+                    {
+                        item.RemoveAllBeams(_doc);
+                    }
+
+                    group.Items.Clear();
+                    return;
+                }
+
                 if (group.Items.Count > neededBraceGroup.Items.Count)
                 {
                     for (int i = neededBraceGroup.Items.Count; i < group.Items.Count; i++)
@@ -500,7 +518,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups
             {
                 notify = FlipStudService.UnflipStudIfFlipped(stud1 as FamilyInstance, frame);
 
-                notify = notify || FlipStudService.UnflipStudIfFlipped(stud2 as FamilyInstance, frame);
+                notify = FlipStudService.UnflipStudIfFlipped(stud2 as FamilyInstance, frame) || notify;
             }
 
             if (notify)
