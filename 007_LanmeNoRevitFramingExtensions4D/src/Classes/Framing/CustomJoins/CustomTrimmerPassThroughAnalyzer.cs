@@ -56,8 +56,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins
         /// Returns false when some item stops the stud, along with the distance to that item, its
         /// size along the axis and its index. Returns true when every item lets the stud through,
         /// along with the full joint width plus the first item's spacing, and the last item's size
-        /// and index. It does not call InitAxis, so it uses whatever axes the analyzer last
-        /// received.
+        /// and index. It calls InitAxis again with the stored axes before analysing.
         /// </summary>
         public bool GetPassThrough(out double passThroughDistance, out double flangeOfElementThatStopsPassThrough,
             out int indexOfStopingElement, Predicate<TrimmerType> trimmerTypeAllowsPassThrough)
@@ -68,6 +67,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins
             indexOfStopingElement = -1;
             try
             {
+                _analyzer.InitAxis(_xAxis, _yAxis);
                 var analyzedItems = _analyzer.AnalyzeZZ(XYZ.Zero, _xAxis);
                 var elementIndex = 0;
                 foreach (var analyzedItem in analyzedItems)
