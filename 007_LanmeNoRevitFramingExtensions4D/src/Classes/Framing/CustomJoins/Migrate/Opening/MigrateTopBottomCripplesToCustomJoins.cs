@@ -146,7 +146,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.
                 {
                     openingConfig.BottomCrippleBlock = new BottomCrippleBlock
                     {
-                        CustomConnection = studBlock.CloneXML(),
+                        CustomConnection = studBlock?.CloneXML(),
                         Settings = new BottomCrippleSettings
                         {
                             DistributeBySpacing = openingConfig.BottomCrippleDistributeBySpacing,
