@@ -96,7 +96,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
 
                 var pSecond = _frameManager.DatumPlane.OffsetPointOnLayerSurface(p1, orthoDirRight, distRight, pushOnPlane: true);
                 var rSecond = LineUtils.NewLineUnbound(pSecond, XYZ.BasisZ);
-                var intR = GetIntersections(intManager, rSecond, sortDirection, doc, lengtheningDist);
+                var intR = GetIntersections(intManager, rSecond, sortDirection, doc, distRight + 1);
                 if (intR.Count < 2)
                 {
                     //we should probably just correct it. Happens by small inaccuracies. We just accept left correction too (should normally be correct)
@@ -104,7 +104,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
                     p1 = TotalFrameUtils.GetEndPoint(_frameManager.FrameHost.ParentHost as Wall, _frameManager.DatumPlane);
                     p1 = intPro.GetClosestPoint(p1, true);
                     rSecond = LineUtils.NewLineUnbound(_frameManager.DatumPlane.OffsetPointOnLayerSurface(p1, orthoDirRight, distRight, pushOnPlane: true), XYZ.BasisZ);
-                    intR = GetIntersections(intManager, rSecond, sortDirection, doc, lengtheningDist);
+                    intR = GetIntersections(intManager, rSecond, sortDirection, doc, distRight + 1);
                 }
 
                 intL = intL.OrderBy(x => x.Z).ToList();
@@ -114,8 +114,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
                 XYZ pSL1 = coreConnectionInfo.CoreEnd;
 
                 //We select x and y from the orig start end points and z from the last/first profile intersection. We correct the frame only in Z direction. 
-                var firstLine = LineUtils.NewLineBound(pSL0.GetXYZWithZ(intL.First().Z), pSL0.GetXYZWithZ(intL.Last().Z));
-                var lastLine = LineUtils.NewLineBound(pSL1.GetXYZWithZ(intR.First().Z), pSL1.GetXYZWithZ(intR.Last().Z));
+                var firstLine = intL.Count > 0 ? LineUtils.NewLineBound(pSL0.GetXYZWithZ(intL.First().Z), pSL0.GetXYZWithZ(intL.Last().Z)) : null;
+                var lastLine = intR.Count > 0 ? LineUtils.NewLineBound(pSL1.GetXYZWithZ(intR.First().Z), pSL1.GetXYZWithZ(intR.Last().Z)) : null;
 
                 if (firstLine == null && fnewParentWallModel.Count == 0)
                 {
@@ -132,10 +132,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
                 lastLine = _frameManager.DatumPlane.PushCurveOnPlane(lastLine) as Line;
                 leftSegment = new EndFrameSegment(firstLine, 0, FrameSide.Left, defaultFrameInfo.GetFrameEndType(coreConnectionInfo.CoreStartInfo.Wall0JoinType), coreConnectionInfo.CoreStartInfo.Wall0JoinType, coreConnectionInfo.CoreStartInfo.GetVJoinData());
                 rightSegment = new EndFrameSegment(lastLine, 0, FrameSide.Right, defaultFrameInfo.GetFrameEndType(coreConnectionInfo.CoreEndInfo.Wall0JoinType), coreConnectionInfo.CoreEndInfo.Wall0JoinType, coreConnectionInfo.CoreEndInfo.GetVJoinData());
-                leftSegment.TopUID = helper.GetConnectedTopSegmentUid(intL.Last());
-                leftSegment.BottomUID = helper.GetConnectedBottomSegmentUid(intL.First());
-                rightSegment.TopUID = helper.GetConnectedTopSegmentUid(intR.Last());
-                rightSegment.BottomUID = helper.GetConnectedBottomSegmentUid(intR.First());
+                if (intL.Count > 0)
+                {
+                    leftSegment.TopUID = helper.GetConnectedTopSegmentUid(intL.Last());
+                    leftSegment.BottomUID = helper.GetConnectedBottomSegmentUid(intL.First());
+                }
+                if (intR.Count > 0)
+                {
+                    rightSegment.TopUID = helper.GetConnectedTopSegmentUid(intR.Last());
+                    rightSegment.BottomUID = helper.GetConnectedBottomSegmentUid(intR.First());
+                }
                 leftSegment.AngleBetweenConnectingWalls = coreConnectionInfo.CoreStartInfo.AngleBetweenWalls;
                 rightSegment.AngleBetweenConnectingWalls = coreConnectionInfo.CoreEndInfo.AngleBetweenWalls;
 
@@ -223,18 +229,24 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
 
                 if (firstLine == null && fnewParentWallModel.Count == 0)
                 {
-                    firstLine = LineUtils.GetLineOfMinimalLength(doc, ltarget.First(), _frameManager.Frame.CommonWallFrameInfo.FrameV.BottomToTop);
+                    firstLine = LineUtils.GetLineOfMinimalLength(doc, ltarget.Count > 0 ? ltarget.First() : leftLine.Origin, _frameManager.Frame.CommonWallFrameInfo.FrameV.BottomToTop);
                 }
                 if (lastLine == null && fnewParentWallModelRight.Count == 0)
-                    lastLine = LineUtils.GetLineOfMinimalLength(doc, rtarget.First(), _frameManager.Frame.CommonWallFrameInfo.FrameV.BottomToTop);
+                    lastLine = LineUtils.GetLineOfMinimalLength(doc, rtarget.Count > 0 ? rtarget.First() : rightLine.Origin, _frameManager.Frame.CommonWallFrameInfo.FrameV.BottomToTop);
 
                 leftSegment = new EndFrameSegment(firstLine, 0, FrameSide.Left, defaultFrameInfo.GetFrameEndType(WallJoinType.FTS), WallJoinType.FTS);
                 rightSegment = new EndFrameSegment(lastLine, 0, FrameSide.Right, defaultFrameInfo.GetFrameEndType(WallJoinType.F), WallJoinType.F);
 
-                leftSegment.TopUID = helper.GetConnectedTopSegmentUid(ltarget.Last());
-                leftSegment.BottomUID = helper.GetConnectedBottomSegmentUid(ltarget.First());
-                rightSegment.TopUID = helper.GetConnectedTopSegmentUid(rtarget.Last());
-                rightSegment.BottomUID = helper.GetConnectedBottomSegmentUid(rtarget.First());
+                if (ltarget.Count > 0)
+                {
+                    leftSegment.TopUID = helper.GetConnectedTopSegmentUid(ltarget.Last());
+                    leftSegment.BottomUID = helper.GetConnectedBottomSegmentUid(ltarget.First());
+                }
+                if (rtarget.Count > 0)
+                {
+                    rightSegment.TopUID = helper.GetConnectedTopSegmentUid(rtarget.Last());
+                    rightSegment.BottomUID = helper.GetConnectedBottomSegmentUid(rtarget.First());
+                }
 
                 //Asssign parts end joins
 
