@@ -24,6 +24,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds
         public RecalculateFrameEndsExtensionByMainFrame(WallFramingManager frameManager)
         {
             _frameManager = frameManager;
+            _frameHost = frameManager.FrameHost;
             _doc = frameManager.FrameHost.Document;
             _ct = frameManager.Frame.GetConfigurationType();
             _datumPlane = frameManager.DatumPlane;
