@@ -193,7 +193,7 @@ public class RecalculateLCorners
                             totalSheetsArea += frameHostAllLayers[mainLayerIndex - counter].Layer.Width;
                             counter++;
                         }
-                        while (!FrameLayerTypeUtils.IsSheathing(currentLayerConfigVm.FramingLayerType) && whileCondition && (mainLayerIndex - counter) >= 0);
+                        while ((currentLayerConfigVm == null || !FrameLayerTypeUtils.IsSheathing(currentLayerConfigVm.FramingLayerType)) && whileCondition && (mainLayerIndex - counter) >= 0);
 
                         // Without a configured sheathing layer the sums are cleared, and nothing
                         // below changes the frame.
