@@ -5,6 +5,7 @@
  * default frame info does this once and then sets the flag true. Migrate on a whole frame also
  * updates its left and right end segments, but only when the flag was false before that call.
  */
+using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.CollectionExtensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
@@ -18,6 +19,8 @@ using LanmeNo.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;
 
 public class FramePanelsMigrator {
+    private readonly HashSet<CustomConnectionBase> _reformedBlocks = new HashSet<CustomConnectionBase>();
+
     public void Migrate(TotalFrame frame) {
         // The flag must be read before Migrate(DefaultFrameInfo) runs, since that call sets it
         // true.
@@ -111,6 +114,10 @@ public class FramePanelsMigrator {
                 platesBlock.Definition.Items.FirstOrDefault(x => x.JoinItemDefinition.Count > 0);
             if (itemWith1Count is {JoinItemDefinition.Count: > 1}) {
                 ReformBlockToCount1(platesBlock);
+                _reformedBlocks.Add(platesBlock);
+            }
+
+            if (_reformedBlocks.Contains(platesBlock)) {
                 platesSplitInfo.Synch(platesBlock);
             }
 
