@@ -154,7 +154,7 @@ public class TJoinPanelSplitterBase
                             var bottomPlateBeams = GetBeamsForExtendingBottom(Frame, doc, out string lenghtenEndCurrent, coreEndPoint);
 
                             var relativeAngle = AngleUtils.GetMinAngle(connectionInfo.Wall0.GetLocationCurveCurve().GetVectorOfCurve(), HostObjectUtilities.GetHostObjectNormal(connectionInfo.Wall1));
-                            double extendDistance = PlateFrameExtensionUtils.GetTop_Plate_h(connectingFrame) / Math.Cos(relativeAngle);
+                            double extendDistance = PlateFrameExtensionUtils.GetBottom_Plate_h(connectingFrame) / Math.Cos(relativeAngle);
                             Action<Element> act = (x) => ParameterUtilsAc.SetParameterValue(x, lenghtenEndCurrent, extendDistance);
 
                             bottomPlateBeams.ForEach(x => FramingParameterUtils.SetParameterValue(x, lenghtenEndCurrent, extendDistance));
