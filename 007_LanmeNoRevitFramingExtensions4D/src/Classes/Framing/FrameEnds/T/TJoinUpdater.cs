@@ -87,8 +87,15 @@ public static partial class TJoinUpdater
                         continue;
                     }
 
-                    elTmp.DeleteElement();
-                    second.RemoveAt(j);
+                    try
+                    {
+                        elTmp.DeleteElement();
+                        second.RemoveAt(j);
+                    }
+                    catch
+                    {
+                        // ignored
+                    }
                 }
             }
         }
@@ -240,7 +247,7 @@ public static partial class TJoinUpdater
                     customJoinItem, rotateDirection, rotateYDirection, vectorFromThisToJoiner,
                     wall);
 
-                if (!customJoinItem.Item.JoinItemDefinition.Rotate90)
+                if (customJoinItem?.Item?.JoinItemDefinition?.Rotate90 != true)
                 {
                     BeamCreator.SetRoofSlope(beam, segment, frame, customJoinItem?.Item?.JoinItemDefinition?.ExtendEnds, true,
                         true, null, null, useAfterBeamCalculation, false, true);
@@ -253,7 +260,10 @@ public static partial class TJoinUpdater
                     VerticalFrameSegmentUtils.SetTopAngleParameters(beam, segment, frame, true);
                 }
 
-                BeamCreator.SetBuildInPlace(beam, customJoinItem.Item.JoinItemDefinition.BuildInPlaceSettings.BuildInPlace);
+                if (customJoinItem?.Item?.JoinItemDefinition != null)
+                {
+                    BeamCreator.SetBuildInPlace(beam, customJoinItem.Item.JoinItemDefinition.BuildInPlaceSettings.BuildInPlace);
+                }
             }
 
             CustomJoinUpdaterUtils.SetRowParameter(beam, customJoinItem);
