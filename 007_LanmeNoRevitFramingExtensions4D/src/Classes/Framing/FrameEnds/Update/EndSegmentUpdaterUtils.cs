@@ -68,7 +68,13 @@ public static class EndSegmentUpdaterUtils
                         // before the segment leaves the list.
                         if (toUpdateSegmentGroup[i].ProfileCurve.HasFramingBeams())
                         {
-                            toUpdateSegmentGroup[i].ProfileCurve.FramingBeamsMngr.FramingBeams[0].RemoveAll(doc);
+                            try
+                            {
+                                toUpdateSegmentGroup[i].ProfileCurve.FramingBeamsMngr.FramingBeams[0].RemoveAll(doc);
+                            }
+                            catch
+                            {
+                            }
                         }
                     }
 
