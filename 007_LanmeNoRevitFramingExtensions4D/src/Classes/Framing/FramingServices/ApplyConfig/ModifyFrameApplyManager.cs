@@ -56,11 +56,17 @@ public class ModifyFrameApplyManager : ApplyConfigurationManager
             {
                 TaskExecutor.GetModellesFramingTaskExecutor()?.Invoke(() =>
                 {
-                    _framingUpdater.Update(_frame);
-                    // Reloads the window from the frame just updated, so the window shows the
-                    // result once it reappears.
-                    _window.WPF.SetDefaultFrameInfo(_frame);
-                    _window.Show();
+                    try
+                    {
+                        _framingUpdater.Update(_frame);
+                        // Reloads the window from the frame just updated, so the window shows the
+                        // result once it reappears.
+                        _window.WPF.SetDefaultFrameInfo(_frame);
+                    }
+                    finally
+                    {
+                        _window.Show();
+                    }
                 });
             }
             catch
