@@ -78,6 +78,8 @@ public class OpeningConfigurationApplyManager : OpeningApplyConfigurationManager
                         // Everything below, up to the commit, runs in one transaction, and the
                         // commit is reached even when the pick finds no opening.
                         GlobalTransaction.StartTransaction();
+                        try
+                        {
                         var selectionFilter = OpeningSelectionFilterFactory.GetSelectionFilter(_openingType);
                         // The selection filter depends on _openingType, so the user can pick only
                         // openings of that kind. The call returns the opening's name and its wall
@@ -123,8 +125,12 @@ public class OpeningConfigurationApplyManager : OpeningApplyConfigurationManager
                             }
                         }
 
-                        GlobalTransaction.CommitTransactionWallPlus();
-                        _window.Show();
+                        }
+                        finally
+                        {
+                            GlobalTransaction.CommitTransactionWallPlus();
+                            _window.Show();
+                        }
                     });
                 }
                 catch
