@@ -78,6 +78,8 @@ public class CutWithBeamEnds
                 }
 
                 result = MultiHostCutBeamsService.Cut(cut, false, false);
+                if (result == Result.Cancelled)
+                    return Result.Cancelled;
                 if (result != Result.Cancelled)
                 {
                     if (Progress.IsShown)
@@ -92,7 +94,8 @@ public class CutWithBeamEnds
         }
         catch
         {
-            // ignored
+            // reported to the caller as Failed
+            result = Result.Failed;
         }
         finally
         {
