@@ -3,7 +3,7 @@
  * object graph and handing each group to a matching Delete overload. Most overloads drill down to
  * a ProfileCurve and call RemoveAllBeams on it. The flat element-list path instead deletes each
  * element's hosted elements and then the element itself. Almost every overload wraps its work in
- * an empty catch, so a failure stops only the current step or loop and never reaches the caller.
+ * an empty catch, so a failure inside a step stops only that step or loop.
  * Delete(TotalFrame) checks the progress bar after most groups and returns early when the user has
  * cancelled.
  */
@@ -49,8 +49,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
         /// <param name="frame">The <see cref="TotalFrame"/> to delete</param>
         public void Delete(TotalFrame frame)
         {
-            // Any exception escaping a group is swallowed here, so the caller gets no signal that
-            // some members may still be in the model.
+            // Any exception escaping a group is passed on to the caller, since some members may
+            // still be in the model.
             try
             {
                 // A null frame makes the whole call a no-op.
@@ -171,6 +171,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
             }
             catch (Exception e)
             {
+                throw;
             }
         }
 
@@ -227,8 +228,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
         /// For each element, its hosted elements are found through HostUtils, with
         /// ElementInfoCS.GetHostElement as the host lookup. They are deleted before the element
         /// itself, since that lookup needs the host still in place. A null list throws on
-        /// enumeration and is caught. An exception on one element ends the loop, leaving the rest
-        /// in place.
+        /// enumeration and is caught. An exception on one element skips that element, and the
+        /// loop moves on to the rest.
         /// </summary>
         public static void Delete<T>(List<T> elements, Document doc) where T : Element
         {
@@ -236,11 +237,17 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
             {
                 foreach (var beam in elements)
                 {
-                    DocumentUtils.DeleteElements(
-                        HostUtils.GetHostedElements(beam, ElementInfoCS.GetHostElement),
-                        doc);
+                    try
+                    {
+                        DocumentUtils.DeleteElements(
+                            HostUtils.GetHostedElements(beam, ElementInfoCS.GetHostElement),
+                            doc);
 
-                    DocumentUtils.DeleteElement(beam);
+                        DocumentUtils.DeleteElement(beam);
+                    }
+                    catch
+                    {
+                    }
                 }
             }
             catch
