@@ -309,10 +309,17 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
                     Progress.Hide(false);
                 }
 
-                var isSelected = win.ShowDialog();
-                if (state)
+                bool? isSelected;
+                try
                 {
-                    Progress.Show(false);
+                    isSelected = win.ShowDialog();
+                }
+                finally
+                {
+                    if (state)
+                    {
+                        Progress.Show(false);
+                    }
                 }
 
                 if (isSelected == true)
