@@ -66,13 +66,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
                     }
                     else
                     {
-                        // Only the right segment's own beams are passed here.
-                        FmModuleWriter.SetFmModuleParameters(right.GetAllBeams(_doc), "", "");
+                        // The right beam list includes the attached nogging bays, merged in by
+                        // GetEndModuleBeams.
+                        FmModuleWriter.SetFmModuleParameters(GetEndModuleBeams(right), "", "");
                     }
                 }
             }
             catch
             {
+                throw;
             }
         }
 
