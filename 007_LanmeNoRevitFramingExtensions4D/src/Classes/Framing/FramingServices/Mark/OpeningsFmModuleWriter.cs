@@ -39,7 +39,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
                     if (fOpening.IsJoinedOpening())
                     {
                         var openingElements = fOpening.JoinedOpening.OpeningsInJoin.Select(x => x.OpeningInfo.GetOpening(doc)).Where(x => x != null).ToList();
-                        openingMark = openingElements.Select(ParameterUtilsAc.GetMark).Aggregate((a, b) => a + ", " + b);
+                        openingMark = string.Join(", ", openingElements.Select(ParameterUtilsAc.GetMark));
 
                         isPreassembled = IsJoineOpeningPreassembled(fOpening);
 
@@ -158,11 +158,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
                         if (openingElements.Any() && isWoodConfig)
                         {
                             var isOpeningElementsPreassembled = IsJoineOpeningElementsPreassembled(fOpening);
+                            var elementsFmModuleType = fmModuleType;
+                            var elementsFmModuleMark = fmModuleMark;
                             if (!isOpeningElementsPreassembled)
                             {
-                                fmModuleType = fmModuleMark = "";
+                                elementsFmModuleType = elementsFmModuleMark = "";
                             }
-                            openingElements.SetFmModuleParameters(fmModuleType, fmModuleMark);
+                            openingElements.SetFmModuleParameters(elementsFmModuleType, elementsFmModuleMark);
                             openingElements.ForEach(openingElement => CustomJoinFmModuleManager.SetPreassembledParameter(openingElement, isOpeningElementsPreassembled));
                         }
                         
@@ -229,11 +231,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
                         if (opening != null && isWoodConfig)
                         {
                             var isOpeningElementPreassembled = fOpening.OpeningSettings.IsOpeningElementPreassembled;
+                            var elementFmModuleType = fmModuleType;
+                            var elementFmModuleMark = fmModuleMark;
                             if (!isOpeningElementPreassembled)
                             {
-                                fmModuleType = fmModuleMark = "";
+                                elementFmModuleType = elementFmModuleMark = "";
                             }
-                            new List<Element>() { opening }.SetFmModuleParameters(fmModuleType, fmModuleMark);
+                            new List<Element>() { opening }.SetFmModuleParameters(elementFmModuleType, elementFmModuleMark);
                             CustomJoinFmModuleManager.SetPreassembledParameter(opening, isOpeningElementPreassembled);
                         }
                     }
