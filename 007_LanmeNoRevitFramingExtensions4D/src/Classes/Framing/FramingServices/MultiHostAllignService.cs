@@ -64,6 +64,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
             }
             catch
             {
+                result = Autodesk.Revit.UI.Result.Failed;
             }
             return result;
         }
@@ -121,6 +122,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
             }
             catch
             {
+                result = Autodesk.Revit.UI.Result.Failed;
             }
             return result;
         }
@@ -205,6 +207,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
             }
             catch
             {
+                result = Autodesk.Revit.UI.Result.Failed;
             }
             return result;
         }
@@ -274,6 +277,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
             }
             catch
             {
+                result = Autodesk.Revit.UI.Result.Failed;
             }
             return result;
         }
@@ -336,6 +340,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
             }
             catch
             {
+                result = Autodesk.Revit.UI.Result.Failed;
             }
             return result;
         }
@@ -430,6 +435,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
             }
             catch
             {
+                result = Autodesk.Revit.UI.Result.Failed;
             }
             return result;
         }
@@ -530,6 +536,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
             }
             catch
             {
+                result = Autodesk.Revit.UI.Result.Failed;
             }
             return result;
         }
@@ -629,6 +636,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
             }
             catch
             {
+                result = Autodesk.Revit.UI.Result.Failed;
             }
             return result;
         }
@@ -764,6 +772,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
             }
             catch
             {
+                result = Autodesk.Revit.UI.Result.Failed;
             }
             return result;
         }
