@@ -492,12 +492,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
                     }
 
                     // Only the prompting mode selects again; the custom list is not rebuilt and is
-                    // only checked again by the loop condition.
+                    // processed in a single pass.
                     if (customHostsAndStudsWithFrames == null)
                     {
                         hostsAndStudsWithFrames = WallStudSelectionManager.GetSelectedStudsWithFramePairs(uiDoc, new BraceSelectionFilter(),
                             FramingLocalizationUtils.GetString("messageSelectBrace"), null, false, false);
                         SelectionUtils.ClearSelection(uiDoc);
+                    }
+                    else
+                    {
+                        break;
                     }
                 }
             }
