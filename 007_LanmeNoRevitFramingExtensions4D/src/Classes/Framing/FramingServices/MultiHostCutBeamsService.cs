@@ -53,17 +53,18 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
                 beamsInBBox.ForEachExt((elementToCut) =>
                 {
                     //wall cutter
-                    if (CutUtils.CutUtils.CutWithSolid(elementToCut, beam, allowBeamInBoxToCut))
+                    var solidCut = CutUtils.CutUtils.CutWithSolid(elementToCut, beam, allowBeamInBoxToCut);
+                    if (solidCut)
                     {
                         DocumentRefreshUtils.RegenerateDocument(elementToCut.Document);
                         atLeastOneCutted = true;
                     }
 
-                    var cut = CutUtils.CutUtils.CutWithVoid(elementToCut, beam, allowBeamInBoxToCut);
+                    var cut = CutUtils.CutUtils.CutWithVoid(elementToCut, beam, allowBeamInBoxToCut) | solidCut;
 
                     atLeastOneCutted |= cut;
 
-                    if (atLeastOneCutted)
+                    if (cut)
                     {
                         onBeamInBBoxCut?.Invoke(elementToCut);
                     }
@@ -202,6 +203,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
                     }
 
                     result = Cut(beamAndBeamsInBbox, withVoidOnly);
+                    if (result == Result.Cancelled)
+                    {
+                        return result;
+                    }
+
                     if (result != Result.Cancelled)
                     {
                         if (Progress.IsShown)
@@ -355,6 +361,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
 
                     Progress.SetStatus(Localization.GetString("messageCollectingData"));
                     result = UncutBeams(selectedBeams);
+                    if (result == Result.Cancelled)
+                    {
+                        return result;
+                    }
 
                     if (result != Result.Cancelled)
                     {
@@ -424,6 +434,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
                     }
 
                     result = Cut(beamAndBeamsInBbox, false, true);
+                    if (result == Result.Cancelled)
+                    {
+                        return result;
+                    }
 
                     if (Progress.IsShown)
                     {
