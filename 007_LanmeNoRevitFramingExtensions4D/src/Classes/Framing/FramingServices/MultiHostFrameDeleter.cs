@@ -58,9 +58,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
 
                 result = DeleteFrame(selectedWalls, invalidStuds);
             }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+                result = Result.Cancelled;
+            }
             catch
             {
-                // ignored
+                result = Result.Failed;
             }
 
             return result;
@@ -84,6 +88,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
                     int i = 0;
                     foreach (var wall in selectedWalls)
                     {
+                        if (Progress.IsShown && Progress.WasTerminatedByUser)
+                            break;
+
                         if (wall != null)
                         {
                             // The status shows a one-based counter of the total, plus the host's
@@ -97,7 +104,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
 
                     }
 
-                    // Cancellation is checked only after every host has been handled; when
+                    // Cancellation is checked before each host and again here; when
                     // cancelled, the invalid studs are not deleted.
                     if (Progress.IsShown && Progress.WasTerminatedByUser)
                     {
@@ -109,7 +116,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
             }
             catch
             {
-                // ignored
+                result = Result.Failed;
             }
             finally
             {
