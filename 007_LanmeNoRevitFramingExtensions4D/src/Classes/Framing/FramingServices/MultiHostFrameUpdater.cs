@@ -108,7 +108,8 @@ public class MultiHostFrameUpdater
                             // work is not part of this frame's group.
                             GlobalTransaction.CommitOnlyTransaction();
 
-                            var transactionGroup = new TransactionGroup(_doc);
+                            using var transactionGroup = new TransactionGroup(_doc);
+                            bool updateFailed = false;
                             try
                             {
                                 // The group name is the component display name plus "Inner"; a
@@ -131,6 +132,8 @@ public class MultiHostFrameUpdater
                             }
                             catch
                             {
+                                updateFailed = true;
+                                result = global::Autodesk.Revit.UI.Result.Failed;
                             }
 
                             GlobalTransaction.CommitTransactionWallPlus();
@@ -140,7 +143,7 @@ public class MultiHostFrameUpdater
                                 // Cancel is checked after each frame: only this frame's group is
                                 // rolled back, and groups assimilated for earlier frames stay in
                                 // the model.
-                                if (Progress.IsShown && Progress.WasTerminatedByUser)
+                                if (updateFailed || (Progress.IsShown && Progress.WasTerminatedByUser))
                                 {
                                     transactionGroup.RollBack();
                                 }
@@ -183,6 +186,7 @@ public class MultiHostFrameUpdater
         }
         catch
         {
+            result = global::Autodesk.Revit.UI.Result.Failed;
         }
         finally
         {
@@ -192,7 +196,7 @@ public class MultiHostFrameUpdater
             }
         }
 
-        // Apart from the early return on cancel, this is the default result.
+        // Apart from the early return on cancel, this is the default result unless a failure occurred.
         return result;
     }
 }
