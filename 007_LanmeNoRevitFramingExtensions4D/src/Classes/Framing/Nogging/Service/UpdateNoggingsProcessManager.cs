@@ -225,7 +225,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging.Service
             try
             {
                 Progress.SetComment(Localization.GetString("messageUpdatingCutOpenings"));
-                UpdateNoggings(nm, _frame, _frameManager, realOpeningBoxes, openingBoxesRealHeight, false, _frameManager.FramingSymbols.VerticalStudSymbol.Symbol, openingBoxesFromElements, null);
+                UpdateNoggings(nm, _frame, _frameManager, realOpeningBoxes, openingBoxesRealHeight, true, _frameManager.FramingSymbols.VerticalStudSymbol.Symbol, openingBoxesFromElements, null);
                 if (Progress.IsShown && Progress.WasTerminatedByUser) { return; }
             }
             catch
