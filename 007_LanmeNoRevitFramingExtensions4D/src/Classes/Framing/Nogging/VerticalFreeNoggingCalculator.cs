@@ -105,11 +105,11 @@ public class VerticalFreeNoggingCalculator
 
         }
 
-        catch
+        catch (System.Exception ex)
 
         {
 
-
+            System.Diagnostics.Trace.WriteLine(ex);
 
         }
 
