@@ -124,7 +124,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging
 
                 }
 
-                if (_frame.SplitsOfFrame.StudSplits.Splits.Any())
+                if (_frame.SplitsOfFrame?.StudSplits?.Splits?.Any() == true)
                 {
                     var studSplitter = new StudSplitter(_frame, _frameHost.Document);
                     for (int i = _frame.SplitsOfFrame.StudSplits.Splits.Count - 1; i >= 0; i--)
@@ -203,7 +203,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Nogging
             }
             catch (Exception)
             {
-                // ignored
+                throw;
             }
 
             return elementsToSplitLines;
