@@ -508,8 +508,10 @@ public class OpeningOverlayManager
             foreach (var header in headerSillBoxes)
             {
                 ElementIntersectsElementFilter filter = new ElementIntersectsElementFilter(header);
-                allTopSupportHeaders.Where(topSupportElement => filter.PassesFilter(topSupportElement))
-                    .ForEachExt(x => DocumentUtils.DeleteElement(header));
+                if (allTopSupportHeaders.Any(topSupportElement => filter.PassesFilter(topSupportElement)))
+                {
+                    DocumentUtils.DeleteElement(header);
+                }
             }
         }
     }
@@ -546,6 +548,7 @@ public class OpeningOverlayManager
                 {
                     OrientedBoundingBoxFromElementsWithOpeningInfo currentBox = boxes[j];
                     if (box.OpeningUid != currentBox.OpeningUid &&
+                        box.Beams[0].IsValidObject && currentBox.Beams[0].IsValidObject &&
                         currentBox.IsIntersecting(box.Beams[0], out var resultIsWholeParentElementIsInside,
                             includeIntersectionsOnEdge))
                     {
@@ -593,6 +596,7 @@ public class OpeningOverlayManager
                 {
                     OrientedBoundingBoxFromElementsWithOpeningInfo currentBox = checkAgainstBoxes[j];
                     if (box.OpeningUid != currentBox.OpeningUid &&
+                        box.Beams[0].IsValidObject && currentBox.Beams[0].IsValidObject &&
                         currentBox.IsIntersecting(box.Beams[0], out var resultIsWholeParentElementIsInside,
                             includeIntersectionsOnEdge))
                     {
@@ -640,7 +644,8 @@ public class OpeningOverlayManager
             for (int i = 0; i < boxes.Count; i++)
             {
                 OrientedBoundingBoxFromElementsWithOpeningInfo box = boxes[i];
-                if (box.Tag != "DoNotDeleteElementCreatedInThisPositionByOpeningProtectionBoxes")
+                if (box.Tag != "DoNotDeleteElementCreatedInThisPositionByOpeningProtectionBoxes" &&
+                    box.Beams[0].IsValidObject)
                 {
                     for (int j = 0; j < checkAgainstBoxes.Count; j++)
                     {
@@ -652,12 +657,14 @@ public class OpeningOverlayManager
                                     includeIntersectionsOnEdge))
                             {
                                 DocumentUtils.DeleteElement(box.Beams[0]);
+                                break;
                             }
                             else if (inverseChecking &&
                                      box.IsIntersecting(currentBox.Beams[0], out resultIsWholeParentElementIsInside,
                                          includeIntersectionsOnEdge))
                             {
                                 DocumentUtils.DeleteElement(box.Beams[0]);
+                                break;
                             }
                         }
                     }
