@@ -172,6 +172,7 @@ public class BetweenOpeningsStudsCalculator : BySpacingStudCalculator, IStudsCal
         }
         catch
         {
+            throw;
         }
 
         return result;
