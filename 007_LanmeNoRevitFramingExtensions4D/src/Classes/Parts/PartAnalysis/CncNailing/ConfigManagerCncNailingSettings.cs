@@ -36,6 +36,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailin
         /// </summary>
         private bool _refresh = true;
 
+        private bool _saveFailed;
+
         public ConfigManagerCncNailingSettings(TreeConfigMainWindow form, Document doc)
             : base(doc, form)
         {
@@ -134,7 +136,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailin
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
         }
 
         /// <summary>
@@ -156,8 +161,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailin
         }
 
         /// <summary>
-        /// Deletes by the old name before the name changes, then persists the set under the new
-        /// name and selects it.
+        /// Persists the set under the new name, then deletes the file of the old name and selects
+        /// the set.
         /// </summary>
         private void btRename_Click(object sender, System.Windows.RoutedEventArgs e)
         {
@@ -177,9 +182,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailin
                     configurationNamerefVariable = getValue.tbValue.Text;
                     if (FileNameUtils.IsFileNameValid(configurationNamerefVariable, true))
                     {
-                        DeleteFile(cncConfigBaseInfo.ConfigurationName);
+                        var oldName = cncConfigBaseInfo.ConfigurationName;
                         cncConfigBaseInfo.ConfigurationName = configurationNamerefVariable;
                         cncConfigBaseInfo.Persist("");
+                        if (!string.Equals(oldName, configurationNamerefVariable, StringComparison.OrdinalIgnoreCase))
+                            DeleteFile(oldName);
                         DefaultConfigName = configurationNamerefVariable;
                         Reload(false);
                     }
@@ -194,6 +201,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailin
         /// </summary>
         public void btSave_Click(object sender, System.Windows.RoutedEventArgs e)
         {
+            _saveFailed = false;
             try
             {
                 CncNailingConfigurationVM cncConfigBaseInfo = CbConfigs.SelectedItem as CncNailingConfigurationVM;
@@ -211,7 +219,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailin
 
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                _saveFailed = true;
+                MessageBox.Show(ex.Message);
+            }
         }
 
         /// <summary>
@@ -340,13 +352,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailin
 
         /// <summary>
         /// Saves the selected set first, so the stored default names a set that has been persisted.
-        /// It returns true even when a step fails.
+        /// It returns false when the save fails.
         /// </summary>
         public bool SaveAndSetDefaultConfig()
         {
             try
             {
                 btSave_Click(null, null);
+                if (_saveFailed)
+                    return false;
                 PersistDefault();
             }
             catch { }
