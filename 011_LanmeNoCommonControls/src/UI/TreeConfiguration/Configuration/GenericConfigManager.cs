@@ -177,9 +177,11 @@ namespace LanmeNo.CommonControls.UI.TreeConfiguration.Configuration
             if (name == null)
                 return;
 
-            DeleteFile(config.ConfigurationName);
+            string oldName = config.ConfigurationName;
             config.ConfigurationName = name;
             config.Persist(name);
+            if (!string.Equals(oldName, name, StringComparison.OrdinalIgnoreCase))
+                DeleteFile(oldName);
 
             DefaultConfigName = name;
             Reload(false);
