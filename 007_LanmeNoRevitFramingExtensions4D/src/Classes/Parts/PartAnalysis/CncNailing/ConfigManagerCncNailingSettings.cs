@@ -180,7 +180,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailin
                 if (getValue.ShowDialog() == true)
                 {
                     configurationNamerefVariable = getValue.tbValue.Text;
-                    if (FileNameUtils.IsFileNameValid(configurationNamerefVariable, true))
+                    if (FileNameUtils.IsFileNameValid(configurationNamerefVariable, true) && configurationNamerefVariable != "-- Select Configuration --")
                     {
                         var oldName = cncConfigBaseInfo.ConfigurationName;
                         cncConfigBaseInfo.ConfigurationName = configurationNamerefVariable;
