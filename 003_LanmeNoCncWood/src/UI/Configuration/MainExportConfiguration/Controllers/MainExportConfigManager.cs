@@ -218,7 +218,7 @@ public class MainExportConfigManager : ConfigManagerBase, IConfigManagerVM<MainE
             {
                 folderName = newName.tbValue.Text;
 
-                if (FileNameUtils.IsFileNameValid(folderName, true))
+                if (FileNameUtils.IsFileNameValid(folderName, true) && folderName != "-- Select Configuration --")
                 {
                     try
                     {
@@ -232,10 +232,14 @@ public class MainExportConfigManager : ConfigManagerBase, IConfigManagerVM<MainE
                         return;
                     }
 
-                    DeleteFile(selectedConfigurationInfo.ConfigurationName);
+                    var oldName = selectedConfigurationInfo.ConfigurationName;
 
                     selectedConfigurationInfo.ConfigurationName = folderName;
                     selectedConfigurationInfo.Persist("");
+                    if (!string.Equals(oldName, folderName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        DeleteFile(oldName);
+                    }
                     DefaultConfigName = folderName;
 
                     Reload(false);
