@@ -152,6 +152,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
             }
             catch
             {
+                _saveFailed = true;
             }
         }
 
@@ -201,6 +202,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
 
         public void btSave_Click(object sender, RoutedEventArgs e)
         {
+            _saveFailed = false;
             try
             {
                 AdvancedConfigVM toSave = GetSelectedConfigAndSetFilters();
@@ -219,6 +221,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
             }
             catch
             {
+                _saveFailed = true;
             }
         }
 
@@ -434,6 +437,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
             try
             {
                 this.btSave_Click(null, null);
+                if (_saveFailed)
+                {
+                    return false;
+                }
                 this.PersistDefault();
             }
             catch
@@ -457,6 +464,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
         private AdvancedConfigTreeWindowVM _currentConfigVm;
 
         private bool _refresh = true;
+
+        private bool _saveFailed;
 
         #endregion
     }
