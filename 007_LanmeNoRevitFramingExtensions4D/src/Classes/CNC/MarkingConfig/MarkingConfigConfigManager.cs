@@ -223,7 +223,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
                     name = Dialog.tbValue.Text;
 
                     const bool throwIfInvalidNameEntered = true;
-                    if (name.IsFileNameValid(throwIfInvalidNameEntered))
+                    if (name.IsFileNameValid(throwIfInvalidNameEntered) && name != "-- Select Configuration --")
                     {
                         var oldName = SelectedConfig.ConfigurationName;
                         bool sameName = string.Equals(oldName, name, StringComparison.OrdinalIgnoreCase);
