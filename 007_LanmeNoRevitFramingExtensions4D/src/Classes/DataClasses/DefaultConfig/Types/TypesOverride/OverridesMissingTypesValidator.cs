@@ -120,8 +120,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Ty
                 _closeForm?.Execute();
                 _closeParentForm?.Execute();
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBoxUtilities.ShowMessage1(ex.Message, System.Windows.Forms.MessageBoxIcon.Error, true, false);
             }
         }
     }
