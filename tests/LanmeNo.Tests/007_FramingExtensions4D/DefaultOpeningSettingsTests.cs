@@ -1,4 +1,6 @@
+using System.Linq;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Settings;
@@ -43,6 +45,21 @@ namespace LanmeNo.Tests.FramingExtensions4D
             Assert.False(GlobalOpeningSettings.IsValidOpeningCategory(Add(doc, BuiltInCategory.OST_Furniture)));
             Assert.False(GlobalOpeningSettings.IsNonDoorWindowOpening(BuiltInCategory.OST_Doors));
             Assert.True(GlobalOpeningSettings.IsNonDoorWindowOpening(BuiltInCategory.OST_ShaftOpening));
+        }
+
+        [Fact]
+        public void The_trimmer_stud_counts_typed_on_the_opening_page_are_kept()
+        {
+            var doc = new Document();
+            var opening = new DefaultOpeningFrameInfoBase();
+            opening.CreateRuleParameters(doc, "", "", ConfigurationType.Wood, StructuralMaterialType.Wood);
+            opening.RuleParametersB.First(x => x.Name == "TopTrimmerStudCount").ValueString = "3";
+            opening.RuleParametersB.First(x => x.Name == "BottomTrimmerStudCount").ValueString = "2";
+
+            opening.UpdateFromRuleParameters(doc);
+
+            Assert.Equal(3, opening.TopTrimmerStudCount);
+            Assert.Equal(2, opening.BottomTrimmerStudCount);
         }
     }
 }
