@@ -204,10 +204,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                 if (customJoin != null)
                 {
                     customJoin.Items.CollectionChanged += (new System.Collections.Specialized.NotifyCollectionChangedEventHandler(CollectionChanged)).MakeWeakSpecial(h => 
-                        customJoin.Items.CollectionChanged -=CollectionChanged);
+                        customJoin.Items.CollectionChanged -= h);
                         
                     customJoin.Items.PropertyChanged += (new PropertyChangedEventHandler(PropertyChanged)).MakeWeakSpecial(h => 
-                        customJoin.Items.PropertyChanged -=PropertyChanged);
+                        customJoin.Items.PropertyChanged -= h);
                     
 
                 }
@@ -226,7 +226,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
             try
             {
                 ruleParameters.PropertyChanged += (new PropertyChangedEventHandler(PropertyChanged)).MakeWeakSpecial(h => 
-                    ruleParameters.PropertyChanged -=PropertyChanged);
+                    ruleParameters.PropertyChanged -= h);
             }
             catch
             {
@@ -244,7 +244,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
             try
             {
                 ruleParameters.PropertyChanged += (new PropertyChangedEventHandler(SpecificPropertyChanged)).MakeWeakSpecial(h =>
-                    ruleParameters.PropertyChanged -= SpecificPropertyChanged);
+                    ruleParameters.PropertyChanged -= h);
             }
             catch
             {
