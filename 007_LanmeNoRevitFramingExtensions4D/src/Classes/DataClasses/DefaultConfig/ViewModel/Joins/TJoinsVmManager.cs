@@ -160,6 +160,7 @@ public class TJoinsVmManager : SimpleModelWrapper<TConnectionConfiguration>, IJo
             if (!Model.ConfigsByWallType[selectedTabIndex].IsDefault)
             {
                 ViewModels[selectedTabIndex].UpdateFromRuleParameters();
+                ConfigsByWallType[selectedTabIndex].SelectedTypes.Items.Where(x => x.IsSelected).ForEachExt(x => { SetIsSelectableForSameTypeInOtherTabs(x, true); });
                 Model.ConfigsByWallType.RemoveAt(selectedTabIndex);
                 ViewModels.RemoveAt(selectedTabIndex);
                 ConfigsByWallType.RemoveAt(selectedTabIndex);
