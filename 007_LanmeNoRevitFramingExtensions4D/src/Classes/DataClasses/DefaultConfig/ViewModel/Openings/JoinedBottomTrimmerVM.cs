@@ -71,11 +71,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
             {
                 bottomTrimmersRuleParameters.SetPropertyChangedEventHandler(EventHandlerUtils
                     .MakeWeakSpecial<System.ComponentModel.PropertyChangedEventHandler>(PropertyChangedMy,
-                    h => _ruleParameters.PropertyChanged -= h));
+                    h => bottomTrimmersRuleParameters.PropertyChanged -= h));
 
                 bottomCripplesRuleParameters.SetPropertyChangedEventHandler(EventHandlerUtils
                     .MakeWeakSpecial<System.ComponentModel.PropertyChangedEventHandler>(PropertyChangedMy,
-                    h => _ruleParameters.PropertyChanged -= h));
+                    h => bottomCripplesRuleParameters.PropertyChanged -= h));
 
             }
             else
