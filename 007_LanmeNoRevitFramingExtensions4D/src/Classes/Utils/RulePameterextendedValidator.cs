@@ -15,7 +15,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
       double lenghtValueDoubleConvertedFromString = rp.GetLenghtValueDoubleFromDoubleOfFractional(doc, notSpecialDouble);
       if (DoubleUtilities.IsDoublesEqual(lenghtValueDoubleConvertedFromString, notSpecialDouble))
         error = Ac.Mui.Localization.GetString("messageEnterNumericValue");
-      if (lenghtValueDoubleConvertedFromString < 0)
+      else if (lenghtValueDoubleConvertedFromString < 0)
         error = Ac.Mui.Localization.GetString("messageEnterPossitiveNumericValue");
       return lenghtValueDoubleConvertedFromString;
     }
