@@ -126,8 +126,7 @@ public class NoggingInfo : CommonTypeInfoBase, IRuleParameterExtendedProvider, I
         DiagonalSettings { get; set; } = new();
 
     /// <summary>
-    /// As a public field it is copied by reference in CopyFields, so a copy shares this options
-    /// object with its source.
+    /// A public field; CopyFields gives a copy its own options object.
     /// </summary>
     public DeleteOtherElementsOptions
         DeleteOtherIntersectedElementsOptions = new();
@@ -198,8 +197,9 @@ public class NoggingInfo : CommonTypeInfoBase, IRuleParameterExtendedProvider, I
             foreach (FieldInfo fi in fields)
             {
                 var f = fi.GetValue(ni);
-                // Reference values are assigned as they are here; Limits and DiagonalSettings get
-                // their own copies below, while AdditionalTabs still points to the same list as ni.
+                // Reference values are assigned as they are here; Limits, DiagonalSettings and the
+                // delete options get their own copies below, while AdditionalTabs still points to
+                // the same list as ni.
                 fi.SetValue(this, f);
             }
 
@@ -218,6 +218,7 @@ public class NoggingInfo : CommonTypeInfoBase, IRuleParameterExtendedProvider, I
             Array2 = new(ni.Array2);
             Limits = CloneFields(ni.Limits);
             DiagonalSettings = CloneFields(ni.DiagonalSettings);
+            DeleteOtherIntersectedElementsOptions = CloneFields(ni.DeleteOtherIntersectedElementsOptions);
         }
         catch
         {
