@@ -5,9 +5,11 @@ using Autodesk.Revit.DB.Structure;
 using LanmeNo.CommonControls.Filtering.Implementations.Persistance;
 using LanmeNo.CommonControls.UI.ItemsSelection;
 using LanmeNo.Common.Filtering.Implementations.CriteriaComparers.DoubleComparers;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Mark;
 using LanmeNo.Revit.FramingExtensions4D.Forms.RP;
@@ -167,6 +169,20 @@ namespace LanmeNo.Tests.FramingExtensions4D
             settings.UseAddDetailsCommand = true;
             Assert.False(settings.IsAnythingToCut(false));
             Assert.True(settings.IsAnythingToCut(true));
+        }
+
+        [Fact]
+        public void A_second_nogging_group_started_from_the_first_keeps_its_own_limits_and_diagonal_placement()
+        {
+            var config = new DefaultFrameInfo();
+            var first = config.DefaultNoggingInfo;
+            var second = config.DefaultNoggingInfo2;
+
+            second.Limits.AllowedLengthTo = 3;
+            second.DiagonalSettings.PlacementType = DiagonalNoggingPlacementType.OnlySloped;
+
+            Assert.Equal(10, first.Limits.AllowedLengthTo);
+            Assert.NotEqual(DiagonalNoggingPlacementType.OnlySloped, first.DiagonalSettings.PlacementType);
         }
     }
 }
