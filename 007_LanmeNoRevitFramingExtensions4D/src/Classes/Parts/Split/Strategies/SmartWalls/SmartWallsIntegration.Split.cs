@@ -96,7 +96,7 @@ public partial class SmartWallsIntegration
         foreach (TotalFrame frame in GetFrames(part))
         {
             var fv = frame.CommonWallFrameInfo.FrameV;
-            foreach (FrameOpening opening in frame.FrameOpenings.SelectMany(x => x.GetSingleFrameOpenings()))
+            foreach (FrameOpening opening in frame.GetSingleFrameOpenings())
             {
                 var openingType = SheathingAdditionalOpeningOffset.MapCategoryToSheathingOpeningType(opening.OpeningInfo.CategoryOfOpening);
                 var settings = _getOpeningSettings?.Invoke(openingType, additionalOpeningOffset, opening.OpeningInfo.Width,
