@@ -706,7 +706,7 @@ namespace LanmeNo.ElementUtils.StorageClasses
 
         public SerializableCurve Clone()
         {
-            return new SerializableCurve(this.startPoint.GetXYZ(), this.endPoint.GetXYZ());
+            return new SerializableCurve(this.startPoint.GetXYZ(), this.endPoint.GetXYZ()) { MidPoint = this.midPoint != null ? new XYZPoint(this.midPoint.GetXYZ()) : null };
         }
 
         internal Arc GetArc()
