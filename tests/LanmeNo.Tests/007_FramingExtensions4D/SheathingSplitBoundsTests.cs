@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies;
+using LanmeNo.Tests.CncWood;
 using Xunit;
 
 namespace LanmeNo.Tests.FramingExtensions4D
@@ -28,6 +30,17 @@ namespace LanmeNo.Tests.FramingExtensions4D
             Assert.Equal(new[] { true, false, false }, slices.ConvertAll(x => x.Plane1IsBottomOfOriginal));
             Assert.Equal(new[] { false, false, true }, slices.ConvertAll(x => x.Plane2IsTopOfOriginal));
             Assert.Equal(new[] { 0, 1, 2 }, slices.ConvertAll(x => x.IndexOfThisElementInOriginal));
+        }
+
+        /// <summary>A part is split beside its frame's openings; a wall framed without any stores none, so there are none to split beside.</summary>
+        [Fact]
+        public void A_frame_stored_without_openings_has_none_to_split_beside()
+        {
+            var (wall, _, _) = ExportModel.FramedWall(ExportModel.Project());
+
+            var frame = Assert.Single(wall.GetTotalFramesFromElement());
+
+            Assert.Empty(frame.GetSingleFrameOpenings());
         }
     }
 }
