@@ -268,7 +268,7 @@ where T : View
         }
         catch
         {
-            // ignored
+            throw;
         }
     }
 
