@@ -12,6 +12,7 @@ using LanmeNo.Revit.FramingDimensioning.Common.Model.DTOs.DisplayModels;
 using LanmeNo.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories;
 using LanmeNo.Revit.FramingDimensioning.DataAccess.DimensionRepositories;
 using LanmeNo.Revit.FramingDimensioning.DataAccess.EntityRepository;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Dimensions;
 using Xunit;
 
 namespace LanmeNo.Tests.FramingDimensioning
@@ -81,6 +82,18 @@ namespace LanmeNo.Tests.FramingDimensioning
 
             var rebar = Assert.IsType<RebarMeasureRule>(configuration.GetRules()[1]);
             Assert.True(rebar.RebarCommonSettings.HideInView);
+        }
+
+        [Fact]
+        public void A_configuration_without_a_rebar_rule_is_read_for_the_shop_drawings_with_one()
+        {
+            var saved = new MeasureConfiguration { Name = "Walls only" };
+            saved.Rules.Add(new MeasureRule { Category = (long)BuiltInCategory.OST_Walls });
+            new ConfigurationFileRepository<MeasureConfiguration>(_dir).Save(saved);
+
+            var loaded = new SmartDimensionConfigurationRepository(_dir, new Document()).Get("Walls only").Value;
+
+            Assert.Single(loaded.Rules, r => r.Category == (long)BuiltInCategory.OST_Rebar);
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Framing;
 using Xunit;
 using static LanmeNo.Tests.BimCore.Model;
 
@@ -29,6 +30,15 @@ namespace LanmeNo.Tests.FramingExtensions4D
             Assert.Equal("3_TP", rule.GenerateElementName(Plate("TP", "3")));
             Assert.Equal("3", rule.GeneratePositionName(Plate("TP", "3")));
             Assert.Equal("3", rule.GenerateMarkName(Plate("", "3")));
+        }
+
+        [Fact]
+        public void A_member_whose_usage_names_it_a_stud_is_marked_as_a_stud()
+        {
+            var stud = Add(_doc, BuiltInCategory.OST_StructuralFraming);
+            Param(stud, "Usage", StorageType.String, "Stud");
+
+            Assert.True(BeamAutoParameterFiller.IsStudByContainsOrEmptyUsage(stud));
         }
 
         [Fact]
