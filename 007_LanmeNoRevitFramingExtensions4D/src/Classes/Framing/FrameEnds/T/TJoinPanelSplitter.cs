@@ -178,7 +178,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T {
             SegmentSplitInfo ret = new SegmentSplitInfo() {
                 SplitPlateType = SplitPlateTypes.OneWithNumber,
                 SplitPlane = tButtProfilePlane,
-                SplitOffset = LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate.Common.PlateFrameExtensionUtils.GetTop_Plate_h(this.Frame),
+                SplitOffset = isTop ? LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate.Common.PlateFrameExtensionUtils.GetTop_Plate_h(this.Frame) : LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate.Common.PlateFrameExtensionUtils.GetBottom_Plate_h(this.Frame),
             };
             ret.Settings.Add(SettingsConstants.TJoinnerUID, connectionInfo.Wall0.UniqueId);
             ret.Settings.Add(SettingsConstants.PlateRowNumber, plateRowNumber);
