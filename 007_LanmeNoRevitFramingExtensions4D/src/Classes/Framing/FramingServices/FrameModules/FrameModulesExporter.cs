@@ -237,7 +237,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Fram
                     {
 
                         var openings = frameOpening.JoinedOpening.OpeningsInJoin.Select(x => x.OpeningInfo.GetOpening(doc)).Where(x => x != null).ToList();
-                        openingMark = openings.Select(x => x.GetMark()).Aggregate((a, b) => a + ", " + b);
+                        openingMark = string.Join(", ", openings.Select(x => x.GetMark()));
 
                         bool wallToWallOpening = OpeningsFmModuleWriter.IsJoineOpeningPreassembled(frameOpening);
                         if (_frame.CommonWallFrameInfo.ToolsSettings.SeparateJoinedOpeningsFmModules)
