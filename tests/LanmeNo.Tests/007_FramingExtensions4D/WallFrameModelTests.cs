@@ -12,7 +12,9 @@ using LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
 using LanmeNo.Revit.FramingExtensions4D;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
+using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.JoinedOpening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Frame;
@@ -130,6 +132,48 @@ namespace LanmeNo.Tests.FramingExtensions4D
             Assert.True(layer.IsBottomPlate(studs[2]));
             Assert.True(layer.IsTopPlate(studs[0]));
             Assert.All(plates.Append(studs[1]), m => Assert.False(layer.IsTopPlate(m) || layer.IsBottomPlate(m)));
+        }
+
+        /// <summary>
+        /// Two windows framed as one preassembled joined opening, the windows themselves not in the model (as
+        /// "window-1" above): the wall export still takes the join's kings as one module.
+        /// </summary>
+        [Fact]
+        public void A_preassembled_joined_opening_whose_windows_are_not_in_the_model_is_exported_as_a_module()
+        {
+            var doc = ExportModel.Project();
+            var (wall, plates, _) = ExportModel.FramedWall(doc);
+            var timber = ExportModel.Timber(doc, "45x145");
+            double w = ExportModel.StudWidth, d = ExportModel.StudDepth;
+            var kings = new[] { 2.0, 8.0 }.Select(x => ExportModel.Member(doc, timber, new XYZ(x, 0, w), new XYZ(x, 0, 8 - w), XYZ.BasisY, w, d)).ToList();
+            VerticalFrameSegment Segment(FamilyInstance beam)
+            {
+                var segment = new VerticalFrameSegment { ProfileCurve = new ProfileCurve((beam.Location as LocationCurve).Curve) };
+                segment.ProfileCurve.FramingBeamsMngr.FramingBeams.Add(new FramingBeam(beam));
+                return segment;
+            }
+            var leftKings = new KingStudManagerWithCustomBlock();
+            leftKings.LeftStuds.Segments.Add(Segment(kings[0]));
+            var rightKings = new KingStudManagerWithCustomBlock();
+            rightKings.RightStuds.Segments.Add(Segment(kings[1]));
+            var joined = new FrameOpening
+            {
+                JoinedOpening = new JoinedFrameOpening
+                {
+                    OpeningUid = "join-1",
+                    OpeningsInJoin = new[] { "window-2", "window-3" }.Select(uid => new FrameOpening { OpeningInfo = new FrameOpeningInfo { OpeningUID = uid } }).ToList(),
+                    InBetweens = new JoinedOpeningInBetweens { InBetweens = { new InBetweenVerticalOpeningJoin { Config = new JoinedOpeningConfig { IsPreassembled = true } } } },
+                    LeftKingManager = leftKings,
+                    RightKingManager = rightKings,
+                },
+            };
+            Store(doc, wall, names => names.FrameOpenings, new List<FrameOpening> { joined });
+            Store(doc, wall, names => names.SideSegments, new List<EndFrameSegment>());
+            Store(doc, wall, names => names.CommonWallFrameInfo, new CommonFrameInfo { FrameV = new FrameVectors(wall) });
+
+            FrameLayerM layer = ExportedLayer(doc, wall, plates[0], false);
+
+            Assert.Contains(layer.GetLayerModules(), m => m.Members.Select(x => x.Id).OrderBy(id => id.Value).SequenceEqual(kings.Select(k => k.Id)));
         }
     }
 }
