@@ -173,7 +173,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC
                 {
                     name = getValue.tbValue.Text;
 
-                    if (FileNameUtils.IsFileNameValid(name, true))
+                    if (FileNameUtils.IsFileNameValid(name, true) && name != "-- Select Configuration --")
                     {
                       
                         var oldName = item.ConfigurationName;
