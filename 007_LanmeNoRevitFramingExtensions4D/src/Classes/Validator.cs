@@ -40,7 +40,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes
       {
         error = Ac.Mui.Localization.GetString("messageEnterNumericValue");
       }
-      if (value<0)
+      else if (value<0)
       {
         error = Ac.Mui.Localization.GetString("messageEnterPossitiveNumericValue");
       }
@@ -70,7 +70,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes
         {
           error = Ac.Mui.Localization.GetString("messageEnterNumericValue");
         }
-        if (value < 0)
+        else if (value < 0)
         {
           error = Ac.Mui.Localization.GetString("messageEnterPossitiveNumericValue");
         }

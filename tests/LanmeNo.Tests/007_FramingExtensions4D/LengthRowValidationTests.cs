@@ -26,7 +26,7 @@ namespace LanmeNo.Tests.FramingExtensions4D
             Assert.Null(Validator.ValidateDouble(doc, row));
 
             row.ValueString = "six hundred";
-            Assert.Equal(Text("messageEnterPossitiveNumericValue"), Validator.ValidateDoubleValuePossitive(doc, row));
+            Assert.Equal(Text("messageEnterNumericValue"), Validator.ValidateDoubleValuePossitive(doc, row));
             Assert.Equal(Text("messageEnterNumericValue"), Validator.ValidateDouble(doc, row));
         }
     }
