@@ -515,8 +515,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
             {
                 error = Ac.Mui.Localization.GetString("messageEnterNumericValue");
             }
-
-            if (splm < 0)
+            else if (splm < 0)
             {
                 error = Ac.Mui.Localization.GetString("messageEnterPossitiveNumericValue");
             }
