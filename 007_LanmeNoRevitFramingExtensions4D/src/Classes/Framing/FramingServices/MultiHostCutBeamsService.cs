@@ -516,6 +516,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
                     }
 
                     result = Uncut(beamAndBeamsInBbox);
+                    if (result == Result.Cancelled)
+                    {
+                        return result;
+                    }
 
                     if (result != Result.Cancelled)
                     {
