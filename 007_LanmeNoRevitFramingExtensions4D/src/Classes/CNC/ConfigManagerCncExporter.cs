@@ -136,6 +136,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC
             }
             catch (Exception ex)
             {
+                _saveFailed = true;
                 System.Windows.MessageBox.Show(ex.Message);
             }
         }

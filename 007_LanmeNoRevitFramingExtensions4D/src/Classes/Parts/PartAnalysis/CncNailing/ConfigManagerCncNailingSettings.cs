@@ -138,6 +138,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailin
             }
             catch (Exception ex)
             {
+                _saveFailed = true;
                 MessageBox.Show(ex.Message);
             }
         }
