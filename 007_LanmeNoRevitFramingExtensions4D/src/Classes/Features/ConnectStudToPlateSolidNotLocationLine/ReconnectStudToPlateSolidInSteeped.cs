@@ -150,12 +150,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Features.ConnectStudToPlateS
 		/// Called for both bottom and top plate segments. Segments without a connected element are
 		/// left out, and an empty list means no stud is trimmed from that side.
 		/// </summary>
-		List<SegmentCustomBlockAndConnectedElement> GetSolidLengthenedSegments(List<ProfileSegment> bottomPlateSegments)
-		{
-			return GetSolidLengthenedSegments(bottomPlateSegments, StudType.BottomStud);
-		}
-
-		private List<SegmentCustomBlockAndConnectedElement> GetSolidLengthenedSegments(List<ProfileSegment> bottomPlateSegments, StudType studType)
+		List<SegmentCustomBlockAndConnectedElement> GetSolidLengthenedSegments(List<ProfileSegment> bottomPlateSegments, StudType studType = StudType.BottomStud)
 		{
 			var solidLengthenedSegments = new List<SegmentCustomBlockAndConnectedElement>();
 			foreach (var bottomPlateSegment in bottomPlateSegments)
