@@ -315,7 +315,7 @@ public partial class UcBidData : UserControl
                 // only the changed elements and parameter names are refreshed.
                 if (changedelements.Count > 0 && changedParametersNames.Count > 0)
                 {
-                    EndTransaction();
+                    EndTransaction(false);
                     RefreshDataLIGHT(changedelements, changedParametersNames, false);
                 }
             }

@@ -137,12 +137,9 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
             FilterAndSortControl = new InternalFilterAndSortControl(this);
         }
 
-        /// <summary>
-        /// Ends the modeless transaction as DocumentContainer.CommitTransaction does by default: it commits.
-        /// </summary>
         public void EndTransaction()
         {
-            EndTransaction(false);
+            EndTransaction(true);
         }
 
         /// <summary>

@@ -923,7 +923,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                         {
                             // element have been marked for ragenerating
                             DocumentRefreshUtils.RegenerateWithRefreshActiveView(DocumentHolder.ActiveUiDocument);
-                            EndTransaction();
+                            EndTransaction(false);
                             UpdateBoundedTableRowValue(e, elementsAndParameters[0].Element, pI);
                         }
                     }
