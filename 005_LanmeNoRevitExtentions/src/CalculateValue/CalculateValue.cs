@@ -236,8 +236,8 @@ public partial class CalculateValue : Form
                                 double value = 0;
 
                                 // Numeric values are inlined as numbers unless the target storage
-                                // type is String; anything else becomes a quoted literal, with
-                                // backslashes and double quotes escaped, so abc is written as "abc".
+                                // type is String; anything else becomes a quoted literal, escaped
+                                // as a C# string literal, so abc is written as "abc".
                                 if (double.TryParse(_parametersValues[num][i].ToString(), out value)
                                     && _storageType != StorageType.String)
                                 {
@@ -271,7 +271,7 @@ public partial class CalculateValue : Form
                     {
                         // With no backslash, the whole trimmed formula must be exactly one
                         // parameter name; a numeric value has its decimal separator turned into a
-                        // dot, and any other value is quoted with backslashes and double quotes escaped.
+                        // dot, and any other value is quoted and escaped as a C# string literal.
                         string text1 = txtFormula.Trim();
                         string text2 = string.Empty;
 

@@ -528,7 +528,7 @@ namespace LanmeNo.Revit.Extentions.CalculateValue
                                     //if parameter found - get its value
                                     if (valueForParameterWithNameInFormulaPart != null)
                                     {
-                                        // The value string, with backslashes and double quotes escaped, is wrapped in double quotes; for
+                                        // The value string, escaped as a C# string literal, is wrapped in double quotes; for
                                         // example, a value 12 is inserted as "12" with the quotes.
                                         formulaPartsWithValues[i] = CommonForCalculateValue.ToTextLiteral(LanmeNo.ElementUtils.ParameterUtilsAc.GetParameterValueString(valueForParameterWithNameInFormulaPart, false));
                                     }

@@ -81,12 +81,12 @@ namespace LanmeNo.Revit.Extentions.CalculateValue
         }
 
         /// <summary>
-        /// The value as a quoted text literal of the compiled formula, with backslashes and double
-        /// quotes escaped; null gives "".
+        /// The value as a quoted C# string literal of the compiled formula, escaped by Roslyn (so
+        /// backslashes, double quotes, line breaks and tabs all stay valid); null gives "".
         /// </summary>
         public static string ToTextLiteral(string value)
         {
-            return "\"" + (value ?? string.Empty).Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
+            return Microsoft.CodeAnalysis.CSharp.SymbolDisplay.FormatLiteral(value ?? string.Empty, true);
         }
 
         public static void ReplaceRepeatedSignsInFormula(ref string evaluatedFormula)

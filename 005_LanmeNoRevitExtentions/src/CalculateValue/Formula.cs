@@ -85,7 +85,7 @@ namespace LanmeNo.Revit.Extentions.CalculateValue
 
         /// <summary>
         /// The text formula for one element: each parameter reference replaced by the element's value
-        /// string, with backslashes and double quotes escaped, in double quotes. Null when the element
+        /// string as a quoted, escaped C# string literal. Null when the element
         /// lacks a referenced parameter.
         /// </summary>
         public string GenerateTextFormula(ParameterInfo parameter, Element element)
