@@ -155,10 +155,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             {
                 try
                 {
-                    if (needToRunInNewTransaction && transaction != null && transaction.GetStatus() == TransactionStatus.Started)
-                    {
-                        transaction.Commit();
-                    }
+                    TransactionUtilities.Commit(transaction);
                 }
                 catch { }
                 if (transaction != null)
@@ -261,10 +258,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             {
                 try
                 {
-                    if (needToRunInNewTransaction && transaction != null && transaction.GetStatus() == TransactionStatus.Started)
-                    {
-                        transaction.Commit();
-                    }
+                    TransactionUtilities.Commit(transaction);
                 }
                 catch { }
                 if (transaction != null)
