@@ -375,7 +375,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyMod
             }
             if (this.BeforeShowModal != null)
                 this.BeforeShowModal(modifyFormBimTreeModless);
-            Bitmap iconBitmap = new MainWindowIconProvider().Convert(null, null, null, null) as BitmapImage != null ? (new MainWindowIconProvider().Convert(null, null, null, null) as BitmapImage).ConvertBitmapImageToBitmap16() : new Bitmap(1,1);
+            BitmapImage iconImage = new MainWindowIconProvider().Convert(null, null, null, null) as BitmapImage;
+            Bitmap iconBitmap = iconImage != null ? iconImage.ConvertBitmapImageToBitmap16() : new Bitmap(1,1);
             System.Drawing.Icon ResponderIcono = System.Drawing.Icon.FromHandle(iconBitmap.GetHicon());
             iconBitmap.Dispose();
             modifyFormBimTreeModless.Icon = ResponderIcono;
