@@ -1045,13 +1045,12 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
                         MessageBoxUtilities.ShowText(Localization.GetString("messageConfiguration001", args), MessageBoxIcon.Warning);
                         return;
                     }
-                    this.GetFiles(oldValue, out sourceFile, out text2);
-                    InputOutputUtilities.DeleteFile(sourceFile);
-                    InputOutputUtilities.DeleteFile(text2);
+                    this.GetFiles(oldValue, out string oldSourceFile, out string oldText2);
+                    InputOutputUtilities.DeleteFile(oldSourceFile);
+                    InputOutputUtilities.DeleteFile(oldText2);
                     string text3 = AppDomainUtils.ApplicationData.GetFileName(this._selectedParametersFileName);
                     string text4 = AppDomainUtils.ApplicationData.GetFileName(this._groupingFileName);
                     ElementFilterSelected.SetConfigurationName(text4, text);
-                    this.GetFiles(text, out sourceFile, out text2);
                     InputOutputUtilities.CopyFile(text3, sourceFile);
                     InputOutputUtilities.CopyFile(text4, text2);
                     if (_formulasController != null)

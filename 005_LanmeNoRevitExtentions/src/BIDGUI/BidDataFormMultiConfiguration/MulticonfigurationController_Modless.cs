@@ -220,11 +220,8 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
 
                     ElementFilterSelected.SetConfigurationName(groupingFileName_Default, filenameNew);
 
-                    // The same out variables are reused and now hold the paths for the new name.
-                    GetFiles(filenameNew, out selectedParametersFileName, out groupingFileName);
-
-                    LanmeNo.Utilities.InputOutputUtilities.CopyFile(selectedParametersFileName_Default, selectedParametersFileName);
-                    LanmeNo.Utilities.InputOutputUtilities.CopyFile(groupingFileName_Default, groupingFileName);
+                    LanmeNo.Utilities.InputOutputUtilities.CopyFile(selectedParametersFileName_Default, selectedParametersFileName_New);
+                    LanmeNo.Utilities.InputOutputUtilities.CopyFile(groupingFileName_Default, groupingFileName_New);
 
                     // Sort settings move only when a single category is set; otherwise the entry
                     // for the old name is left as it is.
