@@ -759,18 +759,15 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     {
                         try
                         {
-                            if (i < selectedParametersInfoList.Count)
+                            ParameterInfo selectedInfo = selectedParametersInfoList[i];
+                            if (selectedInfo != null)
                             {
-                                ParameterInfo selectedInfo = selectedParametersInfoList[i];
-                                if (selectedInfo != null)
+                                ParameterInfo found = allParametersInfos.Find(x => ParameterInfo.GetParameterInfoName(x) == selectedInfo.Name &&
+                                                                          x.IsShared == true && selectedInfo.IsShared == true &&
+                                                                          x.SharedGUID == selectedInfo.SharedGUID);
+                                if (found != null && found.ParameterId != -1)
                                 {
-                                    ParameterInfo found = allParametersInfos.Find(x => ParameterInfo.GetParameterInfoName(x) == selectedInfo.Name &&
-                                                                              x.IsShared == true && selectedInfo.IsShared == true &&
-                                                                              x.SharedGUID == selectedInfo.SharedGUID);
-                                    if (found != null && found.ParameterId != -1)
-                                    {
-                                        selectedParametersInfoList[i] = found;
-                                    }
+                                    selectedParametersInfoList[i] = found;
                                 }
                             }
                         }
