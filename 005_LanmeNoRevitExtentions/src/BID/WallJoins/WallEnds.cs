@@ -350,8 +350,6 @@ namespace LanmeNo.Revit.Extentions.BID.WallJoins
                             }
                         }
                         catch { }
-
-                        continue;
                     }
                 }
             }
