@@ -1914,6 +1914,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             {
                 return;
             }
+            ImageListImagesLarge.Images.Clear();
             // Level 0 is a category root: the list shows every type under all of its families.
             if (e.Node.Level == 0)
             {
@@ -1952,11 +1953,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     }
                     ListViewItem item = new ListViewItem();
                     // The image key and the item's ImageKey are both the type id's numeric text,
-                    // which links the item to its picture; a key already present keeps its image.
-                    if (!ImageListImagesLarge.Images.ContainsKey(info.TypeId.IntOrLong().ToString()))
-                    {
-                        ImageListImagesLarge.Images.Add(info.TypeId.IntOrLong().ToString(), info.PreviewImage);
-                    }
+                    // which links the item to its picture.
+                    ImageListImagesLarge.Images.Add(info.TypeId.IntOrLong().ToString(), info.PreviewImage);
 
                     var ele = ElementUtils.CollectorUtils.GetElement(_uiApp.ActiveUIDocument.Document, info.TypeId);
                     FamilySymbol fs = ele as FamilySymbol;
@@ -2033,10 +2031,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     info.PreviewImage = new Bitmap(128, 128);
                 }
                 ListViewItem item = new ListViewItem();
-                if (!ImageListImagesLarge.Images.ContainsKey(info.TypeId.IntOrLong().ToString()))
-                {
-                    ImageListImagesLarge.Images.Add(info.TypeId.IntOrLong().ToString(), info.PreviewImage);
-                }
+                ImageListImagesLarge.Images.Add(info.TypeId.IntOrLong().ToString(), info.PreviewImage);
                 var ele = ElementUtils.CollectorUtils.GetElement(_uiApp.ActiveUIDocument.Document, info.TypeId);
                 FamilySymbol fs = ele as FamilySymbol;
                 item.Text = (string)ElementUtils.ParameterUtilsAc.GetParameterValue(fs, BuiltInParameter.ALL_MODEL_FAMILY_NAME);
@@ -2141,10 +2136,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 {
                     bm = new Bitmap(128, 128);
                 }
-                if (!ImageListImagesLarge.Images.ContainsKey(fs.Id.IntOrLong().ToString()))
-                {
-                    ImageListImagesLarge.Images.Add(fs.Id.IntOrLong().ToString(), bm);
-                }
+                ImageListImagesLarge.Images.Add(fs.Id.IntOrLong().ToString(), bm);
             }
 
             ListViewItem item = new ListViewItem();
