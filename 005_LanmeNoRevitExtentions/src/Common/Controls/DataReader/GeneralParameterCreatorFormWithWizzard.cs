@@ -166,10 +166,13 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.DataReader
         private bool IsClosing = false;
 
         /// <summary>
-        /// The overloads taking this flag copy it into the reader control as well, where it takes
-        /// effect.
+        /// Kept on the reader control, where it takes effect; false unless set.
         /// </summary>
-        public bool InsertOnlyYellowFieldsToConfigure { get; set; } = false;
+        public bool InsertOnlyYellowFieldsToConfigure
+        {
+            get => dataReader.InsertOnlyYellowFieldsToConfigure;
+            set => dataReader.InsertOnlyYellowFieldsToConfigure = value;
+        }
 
         /// <summary>
         /// When null or empty, the check in SetColors uses the group "General Parameters" and
@@ -352,13 +355,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.DataReader
         }
 
         /// <summary>
-        /// The flag is set both on the form and on the reader control, which uses it when inserting
-        /// data.
+        /// The flag goes to the reader control, which uses it when inserting data.
         /// </summary>
         public GeneralParameterCreatorFormWithWizzard(UIApplication uiApp, string FormName, bool InsertOnlyYellowFieldsToConfigure) : this(uiApp, FormName)
         {
             this.InsertOnlyYellowFieldsToConfigure = InsertOnlyYellowFieldsToConfigure;
-            this.dataReader.InsertOnlyYellowFieldsToConfigure = InsertOnlyYellowFieldsToConfigure;
         }
 
         /// <summary>
@@ -383,7 +384,6 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.DataReader
         public GeneralParameterCreatorFormWithWizzard(UIApplication uiApp, string FormName, string initialDirectory, string initialFile, bool disableButtons, bool InsertOnlyYellowFieldsToConfigure) : this(uiApp, FormName, initialDirectory, initialFile, disableButtons)
         {
             this.InsertOnlyYellowFieldsToConfigure = InsertOnlyYellowFieldsToConfigure;
-            this.dataReader.InsertOnlyYellowFieldsToConfigure = InsertOnlyYellowFieldsToConfigure;
         }
 
         /// <summary>
@@ -407,7 +407,6 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.DataReader
         public GeneralParameterCreatorFormWithWizzard(UIApplication uiApp, string FormName, List<Element> elements, bool InsertOnlyYellowFieldsToConfigure) : this(uiApp, FormName, elements)
         {
             this.InsertOnlyYellowFieldsToConfigure = InsertOnlyYellowFieldsToConfigure;
-            this.dataReader.InsertOnlyYellowFieldsToConfigure = InsertOnlyYellowFieldsToConfigure;
         }
 
         /// <summary>
@@ -426,7 +425,6 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.DataReader
         {
             this.DisableButtons = disableButtons;
             this.InsertOnlyYellowFieldsToConfigure = InsertOnlyYellowFieldsToConfigure;
-            this.dataReader.InsertOnlyYellowFieldsToConfigure = InsertOnlyYellowFieldsToConfigure;
         }
 
         /// <summary>
