@@ -409,7 +409,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                     }
                     else
                     {
-                        MessageBoxUtilities.ShowMessage1(Ac.Mui.Localization.GetString("messageNoCommonParametersInSelectedElements"), MessageBoxIcon.Information);
+                        MessageBoxUtilities.ShowMessage("messageNoCommonParametersInSelectedElements", MessageBoxIcon.Information);
                     }
                 }
             }
