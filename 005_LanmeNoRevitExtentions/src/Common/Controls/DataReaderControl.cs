@@ -277,7 +277,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 {
                     if (!_openFiles.Contains(fileNames[i]))
                     {
-                        fd = UseProjectInfoFilter ? new DataReaderData(UiApp.ActiveUIDocument.Document, fileNames[i]) : new DataReaderData(fileNames[i]);
+                        fd = ReadDataFile(fileNames[i]);
                         goodformat = fd.GoodFormat;
 
                         if (fd.GoodFormat)
@@ -468,6 +468,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 FillData(fileNames);
             }
         }
+        /// <summary>Reads a data file, keeping only this project's rows when UseProjectInfoFilter is set.</summary>
+        private DataReaderData ReadDataFile(string fileName)
+        {
+            return UseProjectInfoFilter ? new DataReaderData(UiApp.ActiveUIDocument.Document, fileName) : new DataReaderData(fileName);
+        }
         private void FillData(List<string> FileNames)
         {
             //Due to control usage in both IPN and Parallel Standards. We need this check..
@@ -526,14 +531,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 }
             }
 
-            if(UseProjectInfoFilter)
-            {
-                fd = new DataReaderData(UiApp.ActiveUIDocument.Document,FileNames[0]);
-            }
-            else
-            {
-                 fd = new DataReaderData(FileNames[0]);
-            }
+            fd = ReadDataFile(FileNames[0]);
             if (fd.GoodFormat)
             {
                 DataReaderParameterInfo = fd.DataReaderParameterInfo;
@@ -554,7 +552,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
                 for (int i = 1; i < FileNames.Count; i++)
                 {
-                    fd = UseProjectInfoFilter ? new DataReaderData(UiApp.ActiveUIDocument.Document, FileNames[i]) : new DataReaderData(FileNames[i]);
+                    fd = ReadDataFile(FileNames[i]);
                     if (!fd.GoodFormat) continue;
                     DataTable _dt = fd.ToDataTable(UiApp.ActiveUIDocument.Document);
                     bool sametype = _dt.Columns.Count == dataTable.Columns.Count;
