@@ -560,14 +560,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                         if (pickedWall != null)
                         {
                             UpdateFromRuleParameters(doc, rulePs);
-                            GlobalTransaction.StartTransaction();
-                            try
-                            {
-                                UseNewWall(doc, pickedWall);
-                            }
-                            catch { }
-                            GlobalTransaction.CommitTransaction();
-                            new UIDocument(doc).RefreshActiveView();
+                            ApplyNewWall(pickUiDoc, pickedWall, planningOriginFs, ref planningOrigin);
                             rulePs = CreateRuleParameterSet(doc, vgManager.VGrid._spatialElement, vgManager);
                             form.Dispose();
                             continue;
@@ -636,51 +629,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
 
                         if (pick != null)
                         {
-                            // Removes the old marker, gives the grid the new wall and id, and has
-                            // CalculateBoundingRectangle rework the grid's rectangle using this
-                            // object. The proxy is then updated and the computed values are copied
-                            // back before a new marker is placed at the new Origin. A failure
-                            // skips the remaining steps, but the transaction is still committed.
-                            GlobalTransaction.StartTransaction();
-                            try
-                            {
-                                if (planningOrigin != null)
-                                {
-                                    try
-                                    {
-                                        DocumentUtils.DeleteElement(planningOrigin);
-                                    }
-                                    catch { };
-                                }
-
-                                UseNewWall(doc, pick);
-                                if (planningOriginFs != null)
-                                {
-
-                                    Level l = vgManager.VGrid.GetLevelFromSpace(vgManager.VGrid.origin);
-                                    if (l != null)
-                                    {
-                                        GlobalTransaction.StartTransaction();
-                                        try
-                                        {
-                                            planningOrigin = PlacePlanningOrigin(doc, Origin, planningOriginFs, false,l);
-                                        }
-                                        catch { }
-                                        GlobalTransaction.CommitTransaction();
-                                    }
-                                }
-                            }
-                            catch
-                            {
-
-                            }
-
-                            GlobalTransaction.CommitTransaction();
-
-
-                            // _docStatic equals doc here, since it was set at the start of this
-                            // call.
-                            new UIDocument(_docStatic).RefreshActiveView();
+                            ApplyNewWall(new UIDocument(doc), pick, planningOriginFs, ref planningOrigin);
                         }
 
 
@@ -710,6 +659,50 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                 }
               }
 
+        }
+
+        /// <summary>
+        /// In one transaction: removes the old marker, has UseNewWall move the grid to wall, and
+        /// places a new marker at the new Origin when the marker symbol and a level are found. A
+        /// failure skips the remaining steps, but the transaction is still committed. The active
+        /// view of uiDoc is then refreshed.
+        /// </summary>
+        private void ApplyNewWall(UIDocument uiDoc, Wall wall, FamilySymbol planningOriginFs, ref FamilyInstance planningOrigin)
+        {
+            Document doc = uiDoc.Document;
+            GlobalTransaction.StartTransaction();
+            try
+            {
+                if (planningOrigin != null)
+                {
+                    try
+                    {
+                        DocumentUtils.DeleteElement(planningOrigin);
+                    }
+                    catch { }
+                }
+
+                UseNewWall(doc, wall);
+                if (planningOriginFs != null)
+                {
+                    Level l = vgManager.VGrid.GetLevelFromSpace(vgManager.VGrid.origin);
+                    if (l != null)
+                    {
+                        GlobalTransaction.StartTransaction();
+                        try
+                        {
+                            planningOrigin = PlacePlanningOrigin(doc, Origin, planningOriginFs, false, l);
+                        }
+                        catch { }
+                        GlobalTransaction.CommitTransaction();
+                    }
+                }
+            }
+            catch { }
+
+            GlobalTransaction.CommitTransaction();
+
+            uiDoc.RefreshActiveView();
         }
 
         /// <summary>
