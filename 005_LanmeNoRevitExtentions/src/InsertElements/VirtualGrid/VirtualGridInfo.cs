@@ -501,9 +501,9 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
             while (true)
               {
 
-                // A new form is created on each pass, bound to the current rulePs. The Apply
-                // handler has to be attached again because the form is new.
-                FormExtendedRuleParameters form = new FormExtendedRuleParameters(rulePs, captionAfix, false, doc, method, GridType,vgManager);
+                // A new form is created on each pass, bound to the current rulePs, and disposed when
+                // the pass ends. The Apply handler has to be attached again because the form is new.
+                using FormExtendedRuleParameters form = new FormExtendedRuleParameters(rulePs, captionAfix, false, doc, method, GridType,vgManager);
 
                 form.buttonApply.Click += buttonApply_Click;
                 // Each new form is widened by 200 from its own starting width.
@@ -533,12 +533,10 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                         }
 
                         vgManager.VGrid.GridInfo = this;
-                        form.Dispose();
                         return true;
                     }
                     else
                     {
-                        form.Dispose();
                         return false;
                     }
 
@@ -562,7 +560,6 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                             UpdateFromRuleParameters(doc, rulePs);
                             ApplyNewWall(pickUiDoc, pickedWall, planningOriginFs, ref planningOrigin);
                             rulePs = CreateRuleParameterSet(doc, vgManager.VGrid._spatialElement, vgManager);
-                            form.Dispose();
                             continue;
                         }
 
@@ -589,7 +586,6 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
 
                         // Reopens with the same rulePs taken from the form; the marker stays where
                         // it is.
-                        form.Dispose();
                         continue;
                     }
                     else if (form.ExitCode == FormExitCodes.PickNewWallById)
@@ -636,7 +632,6 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
 
                         // Rebuilt so the next form shows the values pulled back from the grid.
                         rulePs = CreateRuleParameterSet(doc, vgManager.VGrid._spatialElement, vgManager);
-                        form.Dispose();
                         continue;
 
                     }
@@ -653,7 +648,6 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                             }
                             catch { }
                         }
-                        form.Dispose();
                         return false;
                     }
                 }
