@@ -1275,28 +1275,28 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
                             using (AG.SelectForm _selectForm = new AG.SelectForm(ref _parameter.DataSource.DataSet, _parameter.DataSource.DataTableName, LanmeNo.Revit.Extentions.Common.Serializations.RuleParameters.RuleParameterSet.Selected_TableName))
                             {
 
-                            _selectForm.VisibleColumns = new string[]{"FamilyTypeName"};
-                            _selectForm.VisibleColumnsHeaders = new string[]{"Material"};
-                            _selectForm.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;            
+                                _selectForm.VisibleColumns = new string[]{"FamilyTypeName"};
+                                _selectForm.VisibleColumnsHeaders = new string[]{"Material"};
+                                _selectForm.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;            
 
-                            _selectForm.HidePanelMove();
+                                _selectForm.HidePanelMove();
 
-                            if (_selectForm.ShowDialog() == DialogResult.OK)
-                            {
-                                // On OK the selection is rebuilt from the Selected_TableName
-                                // table: each row's display-name column becomes one entry, and the
-                                // joined string becomes both the parameter value and the cell
-                                // text.
-                                _parameter.DataSource.ValueStrings = new System.Collections.Generic.List<string>();
-
-                                foreach (System.Data.DataRow _row in _parameter.DataSource.DataSet.Tables[RuleParameterSet.Selected_TableName].Rows)
+                                if (_selectForm.ShowDialog() == DialogResult.OK)
                                 {
-                                    _parameter.DataSource.ValueStrings .Add (_row[_parameter.DataSource.DisplayName].ToString ());
-                                }
+                                    // On OK the selection is rebuilt from the Selected_TableName
+                                    // table: each row's display-name column becomes one entry, and the
+                                    // joined string becomes both the parameter value and the cell
+                                    // text.
+                                    _parameter.DataSource.ValueStrings = new System.Collections.Generic.List<string>();
 
-                                _parameter.ValueString = _parameter.DataSource.ValueStrings_ToString();
-                                this.dgData.CurrentCell.OwningRow.Cells["Value"].Value = _parameter.ValueString;
-                            }
+                                    foreach (System.Data.DataRow _row in _parameter.DataSource.DataSet.Tables[RuleParameterSet.Selected_TableName].Rows)
+                                    {
+                                        _parameter.DataSource.ValueStrings .Add (_row[_parameter.DataSource.DisplayName].ToString ());
+                                    }
+
+                                    _parameter.ValueString = _parameter.DataSource.ValueStrings_ToString();
+                                    this.dgData.CurrentCell.OwningRow.Cells["Value"].Value = _parameter.ValueString;
+                                }
                             }
 
                         }
