@@ -576,29 +576,12 @@ namespace LanmeNo.Revit.Extentions.Forms
         }
 
         /// <summary>
-        /// The separator is escaped, so it matches as literal text. A pattern that fails to compile
-        /// gives an empty result through the catch.
+        /// The separator is escaped with Regex.Escape, so it matches as literal text (a "]" that
+        /// Regex.Escape leaves as it is is literal outside a character class too).
         /// </summary>
         string getSymbolsAfterSeparator(string name, string separator)
         {
-            //special characters
             separator = Regex.Escape(separator);
-            if (separator == "*")
-                separator = "\\*";
-            if (separator == ".")
-                separator = "\\.";
-            if (separator == "+")
-                separator = "\\+";
-            if (separator == "?")
-                separator = "\\?";
-            if (separator == "(")
-                separator = "\\(";
-            if (separator == ")")
-                separator = "\\)";
-            if (separator == "[")
-                separator = "\\[";
-            if (separator == "]")
-                separator = "\\]";
             // The leading greedy .* makes the separator match at its last occurrence, so
             // "Door-A-3" with "-" gives "3". A name without the separator, or ending in it, gives
             // an empty string, which callers treat as having no suffix.
@@ -630,24 +613,7 @@ namespace LanmeNo.Revit.Extentions.Forms
         /// </summary>
         string getSymbolsBeforeSeparator(string name, string separator)
         {
-            //special characters
             separator = Regex.Escape(separator);
-            if (separator == "*")
-                separator = "\\*";
-            if (separator == ".")
-                separator = "\\.";
-            if (separator == "+")
-                separator = "\\+";
-            if (separator == "?")
-                separator = "\\?";
-            if (separator == "(")
-                separator = "\\(";
-            if (separator == ")")
-                separator = "\\)";
-            if (separator == "[")
-                separator = "\\[";
-            if (separator == "]")
-                separator = "\\]";
             // The greedy named group runs up to the last occurrence of the separator, so "Door
             // 90x210" with " " gives "Door". A name without the separator gives an empty string.
             string regSeparator = @"(?<beforeSeparator>.*)" + separator + @".*";
