@@ -120,34 +120,26 @@ namespace LanmeNo.Revit.Extentions.MappingUtilities.Controllers
         /// </summary>
         public override  void DefaultColumnsInitialization()
         {            
-            // With no grouping file, or one not belonging to this parameter set, the base defaults
-            // apply.
-            if (string.IsNullOrEmpty(this.groupingFileName) || (!string.IsNullOrEmpty(this.groupingFileName) && !this.groupingFileName.Contains(this.ParametersFileName)))
+            // With no grouping file, one not belonging to this parameter set, or a null or empty
+            // default list, the base defaults apply.
+            if (string.IsNullOrEmpty(this.groupingFileName) || !this.groupingFileName.Contains(this.ParametersFileName)
+                || this._defaultParameterColumns == null || this._defaultParameterColumns.Count == 0)
             {
                 base.DefaultColumnsInitialization();
                 return;
             }
 
 
-            // With a null or empty default list in a matching file, the base defaults
-            // apply. If saving fails, FormDefaultParameters already holds
-            // the defaults before the base initialization also runs.
-            if (this._defaultParameterColumns == null || this._defaultParameterColumns.Count == 0)
+            // If saving fails, FormDefaultParameters already holds the defaults before the base
+            // initialization also runs.
+            try
+            {
+                this.FormDefaultParameters = this._defaultParameterColumns;
+                LanmeNo.Utilities.AppDomainUtils.ApplicationData.SerializeXml(this._defaultParameterColumns, this.selectedParametersFileName);
+            }
+            catch
             {
                 base.DefaultColumnsInitialization();
-                return;
-            }
-            if (this.groupingFileName.Contains(this.ParametersFileName) && this._defaultParameterColumns != null && this._defaultParameterColumns.Count > 0)
-            {                 
-                try
-                {
-                    this.FormDefaultParameters = this._defaultParameterColumns;
-                    LanmeNo.Utilities.AppDomainUtils.ApplicationData.SerializeXml(this._defaultParameterColumns, this.selectedParametersFileName);
-                }
-                catch
-                {
-                    base.DefaultColumnsInitialization();
-                }
             }
             
         }
