@@ -171,9 +171,7 @@ namespace LanmeNo.Revit.Extentions.Common.FormulaCalculator
                                     break;
                                 }
 
-                                var itemValueAPI = GetParameterValue(normativeDataItem, element);
-
-                                value = MyUnit.CovertFromAPI(normativeDataItem.CalculationDisplayUnitType, itemValueAPI);
+                                value = MyUnit.CovertFromAPI(normativeDataItem.CalculationDisplayUnitType, parameter.AsDouble());
                             }
                             else
                             {
@@ -318,19 +316,6 @@ namespace LanmeNo.Revit.Extentions.Common.FormulaCalculator
             }
 
             return false;
-        }
-
-        private double GetParameterValue(NormativeDataItem normativeDataItem, Element element)
-        {
-            try
-            {
-                return GetParameter(normativeDataItem, element).AsDouble();
-            }
-            catch (System.Exception ex)
-            {
-            }
-
-            return 0;
         }
 
         private Parameter GetParameter(NormativeDataItem normativeDataItem, Element element)
