@@ -775,19 +775,9 @@ namespace LanmeNo.Revit.Extentions.DrawDataTable
                 }
 
                 // validate number of rows per page
-                if (checkBoxMaximumNumberOfRows.Checked)
+                if (checkBoxMaximumNumberOfRows.Checked && !TryGetRowsPerPage(out _))
                 {
-                    int rowsUse = 0;
-                    if (!int.TryParse(TextBoxMaximumNumberOfRows.Text, out rowsUse))
-                    {
-                        MessageBox.Show(Localization.GetString("messageRealNumber"), "Revit");
-                        return false;
-                    }
-                    if (rowsUse <= 0 || rowsUse > (_data.Count - 1))
-                    {
-                        MessageBox.Show(Localization.GetString("messageToBigNumber"), "Revit");
-                        return false;
-                    }
+                    return false;
                 }
             }
             catch
@@ -1157,6 +1147,27 @@ namespace LanmeNo.Revit.Extentions.DrawDataTable
             }
         }
 
+        /// <summary>
+        /// Reads the per-page row count. Valid counts run from 1 to the number of entries after
+        /// the header, for example 1 to 11 when _data holds 12 entries. Text that is not an
+        /// integer shows messageRealNumber, a count out of range shows messageToBigNumber, and
+        /// both return false.
+        /// </summary>
+        private bool TryGetRowsPerPage(out int rows)
+        {
+            if (!int.TryParse(TextBoxMaximumNumberOfRows.Text, out rows))
+            {
+                MessageBox.Show(Localization.GetString("messageRealNumber"), "Revit");
+                return false;
+            }
+            if (rows <= 0 || rows > (_data.Count - 1))
+            {
+                MessageBox.Show(Localization.GetString("messageToBigNumber"), "Revit");
+                return false;
+            }
+            return true;
+        }
+
         // Rebuild the table data and calculate the table dimensions
         private void CalCulateTableWidthAndHeight()
         {
@@ -1198,28 +1209,19 @@ namespace LanmeNo.Revit.Extentions.DrawDataTable
             bool calculateSeparatedHeight = false;
             if (checkBoxMaximumNumberOfRows.Checked)
             {
-                int rowsUse = 0;
-                if (int.TryParse(TextBoxMaximumNumberOfRows.Text, out rowsUse) && TextBoxRowHeightFactor.Text.Length > 0)
-                {
-                    // Valid per-page counts run from 1 to the number of entries after the header,
-                    // for example 1 to 11 when _data holds 12 entries. Anything else shows a
-                    // message and returns, leaving every label and _tableDimensions as they were.
-                    if (rowsUse <= (_data.Count - 1) && rowsUse > 0)
-                    {
-                        numberOfSeparatedRows = rowsUse;
-                        calculateSeparatedHeight = true;
-                    }
-                    else
-                    {
-                        MessageBox.Show(Localization.GetString("messageToBigNumber"), "Revit");
-                        return;
-                    }
-                }
-                else
+                // A count that is not valid, or an empty row height factor (which gets the
+                // not-a-number message as well), shows a message and returns, leaving every label
+                // and _tableDimensions as they were.
+                if (TextBoxRowHeightFactor.Text.Length == 0)
                 {
                     MessageBox.Show(Localization.GetString("messageRealNumber"), "Revit");
                     return;
                 }
+                if (!TryGetRowsPerPage(out numberOfSeparatedRows))
+                {
+                    return;
+                }
+                calculateSeparatedHeight = true;
 
                 // Measures with the per-page count and the separated-height flag set. Only
                 // heightRows of this result is used, shown next to the per-page count.
@@ -2170,8 +2172,8 @@ namespace LanmeNo.Revit.Extentions.DrawDataTable
         private System.Windows.Forms.Label LabelHeightDimension;
         private System.Windows.Forms.Label LabelWidthDimension;
         /// <summary>
-        /// Per-page row count, parsed with int.TryParse in CalCulateTableWidthAndHeight and with
-        /// Convert.ToInt32 in DrawTable.
+        /// Per-page row count, read by TryGetRowsPerPage and parsed with Convert.ToInt32 in
+        /// DrawTable.
         /// </summary>
         private System.Windows.Forms.TextBox TextBoxMaximumNumberOfRows;
         private System.Windows.Forms.CheckBox checkBoxMaximumNumberOfRows;
