@@ -1352,20 +1352,14 @@ namespace LanmeNo.Revit.Extentions.Forms
                                         if (!fs.Family.IsEditable)
                                         {
                                             System.Windows.Forms.MessageBox.Show(Localization.GetString("messageFamilyIsNotEditable"), str, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                                            if (oDocumentOpened != null)
-                                            {
-                                                oDocumentOpened.Close(false);
-                                            }
                                         }
                                         if (fs.Family.IsInPlace)
                                         {
                                             System.Windows.Forms.MessageBox.Show(Localization.GetString("messageFamilyEditIsInPlace"), str, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                                            if (oDocumentOpened != null)
-                                            {
-                                                oDocumentOpened.Close(false);
-                                            }
                                         }
-                                        if (oDocumentOpened != null && fs.Family.IsEditable && !fs.Family.IsInPlace)
+                                        // EditFamily throws for non-editable and in-place families, so the family
+                                        // document is open only when the failure came later.
+                                        if (oDocumentOpened != null)
                                         {
                                             oDocumentOpened.Close(false);
                                         }

@@ -1447,16 +1447,14 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                                         if (!fs.Family.IsEditable)
                                         {
                                             WindowsForms.MessageBox.Show(Localization.GetString("messageFamilyIsNotEditable"), captionAlert, WindowsForms.MessageBoxButtons.OK, WindowsForms.MessageBoxIcon.Warning, WindowsForms.MessageBoxDefaultButton.Button1);
-                                            if (doc != null)
-                                                doc.Close(false);
                                         }
                                         if (fs.Family.IsInPlace)
                                         {
                                             WindowsForms.MessageBox.Show(Localization.GetString("messageFamilyEditIsInPlace"), captionAlert, WindowsForms.MessageBoxButtons.OK, WindowsForms.MessageBoxIcon.Warning, WindowsForms.MessageBoxDefaultButton.Button1);
-                                            if (doc != null)
-                                                doc.Close(false);
                                         }
-                                        if (doc != null && fs.Family.IsEditable && !fs.Family.IsInPlace)
+                                        // EditFamily throws for non-editable and in-place families, so doc is set only
+                                        // when the failure came later.
+                                        if (doc != null)
                                             doc.Close(false);
 
                                         WindowsForms.MessageBox.Show(error.Message, captionAlert, WindowsForms.MessageBoxButtons.OK, WindowsForms.MessageBoxIcon.Warning, WindowsForms.MessageBoxDefaultButton.Button1);
@@ -1647,16 +1645,14 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                                             if (!fs.Family.IsEditable)
                                             {
                                                 WindowsForms.MessageBox.Show(Localization.GetString("messageFamilyIsNotEditable"), captionAlert, WindowsForms.MessageBoxButtons.OK, WindowsForms.MessageBoxIcon.Warning, WindowsForms.MessageBoxDefaultButton.Button1);
-                                                if (doc != null)
-                                                    doc.Close(false);
                                             }
                                             if (fs.Family.IsInPlace)
                                             {
                                                 WindowsForms.MessageBox.Show(Localization.GetString("messageFamilyEditIsInPlace"), captionAlert, WindowsForms.MessageBoxButtons.OK, WindowsForms.MessageBoxIcon.Warning, WindowsForms.MessageBoxDefaultButton.Button1);
-                                                if (doc != null)
-                                                    doc.Close(false);
                                             }
-                                            if (doc != null && fs.Family.IsEditable && !fs.Family.IsInPlace)
+                                            // EditFamily throws for non-editable and in-place families, so doc is set only
+                                            // when the failure came later.
+                                            if (doc != null)
                                                 doc.Close(false);
 
                                             WindowsForms.MessageBox.Show(error.Message, captionAlert, WindowsForms.MessageBoxButtons.OK, WindowsForms.MessageBoxIcon.Warning, WindowsForms.MessageBoxDefaultButton.Button1);
