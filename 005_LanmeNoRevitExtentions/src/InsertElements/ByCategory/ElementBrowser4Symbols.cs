@@ -132,7 +132,6 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory
                     if (categoryIds.Count == 1)
                     {
                         long catId = categoryIds.FirstOrDefault();
-                        List<Category> selectedCategories1 = new List<Category>();
                         _selectedCategories.Add(uiApp.ActiveUIDocument.Document.Settings.Categories[(BuiltInCategory)catId]);
                     }
                 }
