@@ -1116,9 +1116,9 @@ namespace LanmeNo.Revit.Extentions.Forms
             // the UI. Nothing happens unless the selected id refers to a FamilySymbol.
             TryToDeleteAllRfaFilesInAppDataFolder();
 
-            if (selectedElementId != null && ElementUtils.CollectorUtils.GetElement(_document, selectedElementId) is FamilySymbol)
+            if (selectedElementId != null && ElementUtils.CollectorUtils.GetElement(_document, selectedElementId) is FamilySymbol selectedFs)
             {
-                Family fam = ((FamilySymbol)ElementUtils.CollectorUtils.GetElement(_document, selectedElementId)).Family;
+                Family fam = selectedFs.Family;
                 Document oDocumentOpened = null;
                 try
                 {
