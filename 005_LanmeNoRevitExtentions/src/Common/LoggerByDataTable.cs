@@ -80,13 +80,7 @@ namespace LanmeNo.Revit.Extentions.Common
         {
             try
             {
-                if (_data != null) { }
-                else
-                {
-                    _data = new DataTable();
-                    _data.Columns.Add(_columnName_LogData);
-                    _data.Columns.Add(_columnName_ElementArray, typeof(Element[]));
-                }
+                if (_data == null) { Init(); }
                 if (!_data.Columns.Contains(_columnName_ElementArray)) { _data.Columns.Add(_columnName_ElementArray, typeof(Element[])); }
                 DataRow row = _data.NewRow();
                 row[_columnName_LogData] = text;
@@ -99,13 +93,7 @@ namespace LanmeNo.Revit.Extentions.Common
         {
             try
             {
-                if (_data != null) { }
-                else
-                {
-                    _data = new DataTable();
-                    _data.Columns.Add(_columnName_LogData);
-                    _data.Columns.Add(_columnName_ElementList, typeof(List<Element>));
-                }
+                if (_data == null) { Init(); }
                 if (!_data.Columns.Contains(_columnName_ElementList)) { _data.Columns.Add(_columnName_ElementList, typeof(List<Element>)); }
                 DataRow row = _data.NewRow();
                 row[_columnName_LogData] = text;
@@ -118,13 +106,7 @@ namespace LanmeNo.Revit.Extentions.Common
         {
             try
             {
-                if (_data != null) { }
-                else
-                {
-                    _data = new DataTable();
-                    _data.Columns.Add(_columnName_LogData);
-                    _data.Columns.Add(_columnName_ElementObject, typeof(Element));
-                }
+                if (_data == null) { Init(); }
                 if (!_data.Columns.Contains(_columnName_ElementObject)) { _data.Columns.Add(_columnName_ElementObject, typeof(Element)); }
                 DataRow row = _data.NewRow();
                 row[_columnName_LogData] = text;
@@ -139,13 +121,7 @@ namespace LanmeNo.Revit.Extentions.Common
             {
                 if (!CollectionUtils.IsNullOrEmptyIList(elementsAndMessages))
                 {
-                    if (_data != null) { }
-                    else
-                    {
-                        _data = new DataTable();
-                        _data.Columns.Add(_columnName_LogData);
-                        _data.Columns.Add(_columnName_ElementObject, typeof(Element));
-                    }
+                    if (_data == null) { Init(); }
                     if (!_data.Columns.Contains(_columnName_ElementObject)) { _data.Columns.Add(_columnName_ElementObject, typeof(Element)); }
                     foreach (var item in elementsAndMessages)
                     {
