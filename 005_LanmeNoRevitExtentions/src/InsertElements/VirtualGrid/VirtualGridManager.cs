@@ -267,17 +267,8 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
 
 
             // The candidate elevation is tested at the sub component's current X and Y.
-            // projectSurveyPointElevation is the level elevation as returned by
-            // GetElevationByProjectSurveyPoint, or 0 when no level is found for that location.
             var location = _vgSubComponent.GetLocationPointPoint();
-            Level levelNew = _vGrid.GetLevelFromSpace(location);
-
-            double projectSurveyPointElevation = 0;
-
-            if (levelNew != null)
-            {
-                projectSurveyPointElevation = levelNew.Document.GetElevationByProjectSurveyPoint(levelNew.Elevation);
-            }
+            double projectSurveyPointElevation = GetLevelSurveyElevation(location);
 
 
 
@@ -335,6 +326,16 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
 
             return true;
 
+        }
+
+        /// <summary>
+        /// Elevation of the level of the space at point, as returned by
+        /// GetElevationByProjectSurveyPoint, or 0 when no level is found for that location.
+        /// </summary>
+        private double GetLevelSurveyElevation(XYZ point)
+        {
+            Level level = _vGrid.GetLevelFromSpace(point);
+            return level != null ? level.Document.GetElevationByProjectSurveyPoint(level.Elevation) : 0;
         }
 
         /// <summary>
@@ -449,13 +450,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                             // survey-based elevation, lies inside the space.
                             if (_gridInfo.Diffuser_Elevation != diffElValue)
                             {
-                                double levelElevation = 0;
-                                Level levelNew = _vGrid.GetLevelFromSpace(basePoint);
-                                if (levelNew != null)
-                                {
-                                    levelElevation = levelNew.Document.GetElevationByProjectSurveyPoint(levelNew.Elevation);
-                                }
-                                basePoint = new XYZ(basePoint.X, basePoint.Y, diffElValue + levelElevation);
+                                basePoint = new XYZ(basePoint.X, basePoint.Y, diffElValue + GetLevelSurveyElevation(basePoint));
                                 if (SpatialElementUtils.IsPointInSpatialElement(_spatialElement, basePoint))
                                 {
                                     _gridInfo.Diffuser_Elevation = diffElValue;
