@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
-using LanmeNo.ElementUtils;
 using static LanmeNo.ElementUtils.SelectionFilter;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.Selection
@@ -10,7 +9,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.Select
 	public class FramedHostObjectNotInGroupFilter : NestedSelectionFilter
 	{
 		readonly ISelectionFilter _framehdHostObjectFilter = new FramedHostObjectSelectionFilter();
-		readonly Predicate<Element> _isFramingGroup = (e) => FrameGroupUtils.IsFramingGroup(GroupUtils.GetGroup(e));
 
 		public FramedHostObjectNotInGroupFilter()
 		{
@@ -18,7 +16,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.Select
 			{
 				(e) => e?.GroupId == ElementId.InvalidElementId,
 				(e) => _framehdHostObjectFilter.AllowElement(e),
-				(e) => !_isFramingGroup(e)
 			};
 			Filter = new PredicatesSelectionFilter(predicates);
 		}
