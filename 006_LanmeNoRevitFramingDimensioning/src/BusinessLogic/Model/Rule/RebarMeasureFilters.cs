@@ -70,21 +70,10 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
 
         public bool StyleFilterAllows(Element element)
         {
-			RebarShape shape = element.GetShape();
-			if (StyleStandard && StyleStirrupTie)
-				return shape != null && (shape.RebarStyle == RebarStyle.Standard || shape.RebarStyle == RebarStyle.StirrupTie);
-			if(StyleStandard)
-            {
-				if (shape == null || shape.RebarStyle != RebarStyle.Standard)
-					return false;
-			}
-			if(StyleStirrupTie)
-            {
-				if (shape == null || shape.RebarStyle != RebarStyle.StirrupTie)
-					return false;
-			}
-
-			return true;
+			if (!StyleStandard && !StyleStirrupTie)
+				return true;
+			RebarStyle? style = element.GetShape()?.RebarStyle;
+			return (StyleStandard && style == RebarStyle.Standard) || (StyleStirrupTie && style == RebarStyle.StirrupTie);
         }
     }
 }
