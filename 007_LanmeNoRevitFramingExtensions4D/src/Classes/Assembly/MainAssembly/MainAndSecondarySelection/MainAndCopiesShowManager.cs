@@ -99,11 +99,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.MainAssembly.MainAn
             }
             catch (Exception ex)
             {
-                uiApp.Idling -= revitApp_Idling;
-                uiApp.ViewActivated -= revitApp_ViewActivated;
-                uiApp.ViewActivating -= revitApp_ViewActivating;
-                uiApp.Application.DocumentClosing -= Application_DocumentClosing;
-                uiApp.Application.DocumentClosed -= Application_DocumentClosed;
+                Unsubscribe(uiApp);
                 if (fSA != null) fSA.Closed -= fSA_Closed;
                 fSA = null;
                 Closed = true;
@@ -118,6 +114,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.MainAssembly.MainAn
             Closed = true;
         }
 
+        private void Unsubscribe(UIApplication app)
+        {
+            app.Idling -= revitApp_Idling;
+            app.ViewActivated -= revitApp_ViewActivated;
+            app.ViewActivating -= revitApp_ViewActivating;
+            app.Application.DocumentClosing -= Application_DocumentClosing;
+            app.Application.DocumentClosed -= Application_DocumentClosed;
+        }
+
         protected void revitApp_Idling(object sender, IdlingEventArgs e)
         {
             if (Closed)
@@ -126,12 +131,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.MainAssembly.MainAn
                 ProceedTasks(true);
                 fSA = null;
 
-                revitApp.Idling -= revitApp_Idling;
-
-                revitApp.ViewActivated -= revitApp_ViewActivated;
-                revitApp.ViewActivating -= revitApp_ViewActivating;
-                revitApp.Application.DocumentClosing -= Application_DocumentClosing;
-                revitApp.Application.DocumentClosed -= Application_DocumentClosed;
+                Unsubscribe(revitApp);
 
                 return;
             }
