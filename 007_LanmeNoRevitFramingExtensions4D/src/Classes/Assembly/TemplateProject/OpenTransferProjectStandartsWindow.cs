@@ -109,7 +109,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.TemplateProject
 
                 bool windowWasHandled = false;
 
-                while (!windowWasHandled)
+                while (!windowWasHandled && tryAgainCount++ < 20)
                 {
                     try
                     {
@@ -165,23 +165,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.TemplateProject
 
                             chboxButton.Click();
                         }
-
-                        tryAgainCount++;
-
-                        if (tryAgainCount >= 20)
-
-                        {
-                            break;
-                        }
                     }
                     catch
                     {
-                        tryAgainCount++;
-
-                        if (tryAgainCount >= 20)
-                        {
-                            break;
-                        }
                     }
                 }
             }
