@@ -144,10 +144,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Parts
                         }
                         catch
                         {
-                            if (transaction.GetStatus() == TransactionStatus.Started)
-                            {
-                                transaction.RollBack();
-                            }
+                            TransactionUtilities.RollBack(transaction);
                             throw;
                         }
                     }

@@ -101,9 +101,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Manager.Frame
                                 TransactionUtilities.Commit(_tr);
                             }
                         }
-                        else if (_transactionWasEmptyAndWasInitalizedHere && _tr.HasStarted())
+                        else if (_transactionWasEmptyAndWasInitalizedHere)
                         {
-                            _tr.RollBack();
+                            TransactionUtilities.RollBack(_tr);
                         }
 
                         if (Progress.IsShown)
