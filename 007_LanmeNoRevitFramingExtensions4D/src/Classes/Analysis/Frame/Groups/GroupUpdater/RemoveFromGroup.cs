@@ -13,7 +13,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.GroupU
     {
         private readonly UIDocument _uiDoc;
         private readonly string _progressTitle;
-        private bool _removeFailed;
 
         public RemoveFromGroup(UIDocument uiDoc, string progressTitle)
         {
@@ -23,7 +22,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.GroupU
 
         public Result Prompt()
         {
-            _removeFailed = false;
+            bool removeFailed = false;
             var selectedList = _uiDoc
                 .PromptToSelectHostObjects(new FramedHostObjectInFrameGroupFilter(), null)
                 .Select(x => WallAndFrames.Get(x)).ToList();
@@ -39,24 +38,25 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.GroupU
                     }
                     else
                     {
-                        RemovesFromGroup(leGroup, group);
+                        removeFailed |= !RemovesFromGroup(leGroup, group);
                     }
                 }
 
-            return _removeFailed ? Result.Failed : Result.Succeeded;
+            return removeFailed ? Result.Failed : Result.Succeeded;
         }
 
-        private void RemovesFromGroup(Group theGroup, IEnumerable<WallAndFrames> selected)
+        private bool RemovesFromGroup(Group theGroup, IEnumerable<WallAndFrames> selected)
         {
             try
             {
                 new GroupModifier(theGroup.Document, new GroupState(theGroup), _progressTitle).RemoveFromGroup(theGroup,
                     selected);
+                return true;
             }
             catch (System.Exception ex)
             {
-                _removeFailed = true;
                 TaskDialog.Show(_progressTitle, ex.Message);
+                return false;
             }
         }
     }
