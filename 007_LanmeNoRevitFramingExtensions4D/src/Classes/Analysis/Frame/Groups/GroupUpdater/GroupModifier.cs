@@ -131,14 +131,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.Frame.Groups.GroupU
 
         private void RemoveAnalyticalModelSticks(List<Element> elementsToRemove)
         {
+            var associationManager = AnalyticalToPhysicalAssociationManager.GetAnalyticalToPhysicalAssociationManager(_doc);
             _groupState.OriginalElementsInGroup.RemoveAll(id =>
             {
                 var analyticalMember = CollectorUtils.GetElement(_doc, id) as AnalyticalMember;
                 if (analyticalMember is AnalyticalMember)
                 {
-                    var stickFramingElementId = AnalyticalToPhysicalAssociationManager
-                        .GetAnalyticalToPhysicalAssociationManager(_doc)
-                        .GetAssociatedElementId(analyticalMember.Id);
+                    var stickFramingElementId = associationManager.GetAssociatedElementId(analyticalMember.Id);
                     return elementsToRemove.Any(x => x.Id == stickFramingElementId);
                 }
 
