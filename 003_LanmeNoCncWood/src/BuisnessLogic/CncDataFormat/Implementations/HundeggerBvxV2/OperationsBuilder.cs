@@ -254,17 +254,11 @@ public class OperationsBuilder
                 if (ltrOp != null && DoubleUtilities.IsMoreOrEqual(ltrOp.X, 0) && DoubleUtilities.IsMoreOrEqual(ltrOp.DoubleMarkingDistance, 0))
                 {
                     bool isStud = TotalFrameHelperUtils.IsStudByContainsOrEmptyUsage(mi.Beam?.E) || mi.MarkType == MarkingInfoType.StudTopCutThrused;
-                    if (isStud
-                        && !frameAnalyzerConfig.MarkingConfig.StudsMarkingRules.CommonNamingRule.PrintMembersPositions)
-                    {
+                    var rule = isStud
+                        ? frameAnalyzerConfig.MarkingConfig.StudsMarkingRules.CommonNamingRule
+                        : frameAnalyzerConfig.MarkingConfig.PlatesMarkingRules.CommonNamingRule;
+                    if (!rule.PrintMembersPositions)
                         ltrOp = null;
-                    }
-                    else
-                    {
-                        if (!isStud
-                            && !frameAnalyzerConfig.MarkingConfig.PlatesMarkingRules.CommonNamingRule.PrintMembersPositions)
-                            ltrOp = null;
-                    }
 
                     if (ltrOp != null && mi.IsOnBounding)
                         resOpcs.Add(ltrOp);

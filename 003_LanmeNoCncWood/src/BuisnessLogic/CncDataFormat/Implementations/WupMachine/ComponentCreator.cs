@@ -512,10 +512,10 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                     {
                         bool isStud = (mi.Beam?.E).IsStudByContainsOrEmptyUsage() ||
                             mi.MarkType == MarkingInfoType.PrintMemberPositions;
-                        if (isStud &&
-                            markingConfig.StudsMarkingRules.CommonNamingRule.PrintMembersPositions ||
-                            !isStud &&
-                            markingConfig.PlatesMarkingRules.CommonNamingRule.PrintMembersPositions)
+                        var rule = isStud
+                            ? markingConfig.StudsMarkingRules.CommonNamingRule
+                            : markingConfig.PlatesMarkingRules.CommonNamingRule;
+                        if (rule.PrintMembersPositions)
                         {
                             var fa = parsedBeamBF.GetFacesByPosition(mi.Position);
                             if (fa.IsNullOrEmptyIList() || mi.CenterCurvePerpedicularToLc == null || mi.CenterParallelCurve == null ||
