@@ -432,11 +432,8 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrateg
             if (line != null && measurable.Element.LinkedInstance != null)
                 line = measurable.Element.LinkedInstance.TransformLineToModel(line);
 
-            if (line == null || line.Reference == null)
-            {
-                if (line == null || measurable.Element.LinkedInstance == null)
-                    return null;
-            }
+            if (line == null || (line.Reference == null && measurable.Element.LinkedInstance == null))
+                return null;
 
             //// Collect all grid lines and compare by normals
             var direction = line.Direction.CrossProduct(XYZ.BasisZ);
