@@ -39,16 +39,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Bounding
                     {
                         try
                         {
-                        calculateRealBoxWidth = calculateRealBoxWidthPredicate(fOpenining);
+                            calculateRealBoxWidth = calculateRealBoxWidthPredicate(fOpenining);
 
-                        if (getJoinedAsSeparate && fOpenining.IsJoinedOpening())
-                        {
-                            boxes.AddRange(GetJoinedOpeningBoxesAsSeparate(calculateRealBoxHeight, calculateRealBoxWidth, fOpenining, doc, frameDirection, facingDirection, bottomToTopDirection, frame));
-                        }
-                        else
-                        {
-                            boxes.Add(fOpenining.GetOpeningBox(frame, doc, frameDirection, boxHeight, facingDirection, bottomToTopDirection, calculateRealBoxHeight, calculateRealBoxWidth, addWidthTolerance));
-                        }
+                            if (getJoinedAsSeparate && fOpenining.IsJoinedOpening())
+                            {
+                                boxes.AddRange(GetJoinedOpeningBoxesAsSeparate(calculateRealBoxHeight, calculateRealBoxWidth, fOpenining, doc, frameDirection, facingDirection, bottomToTopDirection, frame));
+                            }
+                            else
+                            {
+                                boxes.Add(fOpenining.GetOpeningBox(frame, doc, frameDirection, boxHeight, facingDirection, bottomToTopDirection, calculateRealBoxHeight, calculateRealBoxWidth, addWidthTolerance));
+                            }
                         }
                         catch
                         {
@@ -73,51 +73,51 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Bounding
                 {
                     try
                     {
-                    opening.GetThisBoxPointsInModel(totalWallFrame, doc, direction, boxFacingDirection, bottomToTopDirection, out XYZ startPoint, out XYZ endPoint);
-                    XYZ boxStartPoint = startPoint;
-                    XYZ boxEndPoint = endPoint;
-                    boxStartPoint = boxStartPoint + bottomToTopDirection.Negate() * opening.GetBottomOffset(true);
-                    boxEndPoint = boxEndPoint + bottomToTopDirection * opening.GetTopOffset(true);
+                        opening.GetThisBoxPointsInModel(totalWallFrame, doc, direction, boxFacingDirection, bottomToTopDirection, out XYZ startPoint, out XYZ endPoint);
+                        XYZ boxStartPoint = startPoint;
+                        XYZ boxEndPoint = endPoint;
+                        boxStartPoint = boxStartPoint + bottomToTopDirection.Negate() * opening.GetBottomOffset(true);
+                        boxEndPoint = boxEndPoint + bottomToTopDirection * opening.GetTopOffset(true);
 
-                    double headerHeight = 0;
-                    double sillHeight = 0;
-                    if (calculateRealBoxHeight)
-                    {
-                        try
+                        double headerHeight = 0;
+                        double sillHeight = 0;
+                        if (calculateRealBoxHeight)
                         {
-                            SharedSegmentAndHeader? header = joinedOp.GetHeaderByOpening(opening.OpeningInfo.OpeningUID);
-                            SharedSegmentAndSill? sill = joinedOp.GetSillByOpening(opening.OpeningInfo.OpeningUID);
-                            if (header != null)
+                            try
                             {
-                                headerHeight = header.GetHeaderHeight();
-                                boxEndPoint = boxEndPoint + bottomToTopDirection * headerHeight;
+                                SharedSegmentAndHeader? header = joinedOp.GetHeaderByOpening(opening.OpeningInfo.OpeningUID);
+                                SharedSegmentAndSill? sill = joinedOp.GetSillByOpening(opening.OpeningInfo.OpeningUID);
+                                if (header != null)
+                                {
+                                    headerHeight = header.GetHeaderHeight();
+                                    boxEndPoint = boxEndPoint + bottomToTopDirection * headerHeight;
+                                }
+                                if (sill != null)
+                                {
+                                    sillHeight = sill.GetSillHeight(null);
+                                    boxStartPoint = boxStartPoint + bottomToTopDirection.Negate() * sillHeight;
+                                }
                             }
-                            if (sill != null)
+                            catch
                             {
-                                sillHeight = sill.GetSillHeight(null);
-                                boxStartPoint = boxStartPoint + bottomToTopDirection.Negate() * sillHeight;
                             }
                         }
-                        catch
+                        if (calculateRealBoxWidth)
                         {
+                            boxStartPoint = boxStartPoint + direction.Negate() * joinedOp.GetOpeningSideWidth(opening.OpeningInfo.OpeningUID, doc, LanmeNo.Revit.FramingExtensions4D.Frame.FrameSide.Left, totalWallFrame);
+                            boxEndPoint = boxEndPoint + direction * joinedOp.GetOpeningSideWidth(opening.OpeningInfo.OpeningUID, doc, LanmeNo.Revit.FramingExtensions4D.Frame.FrameSide.Right, totalWallFrame);
                         }
-                    }
-                    if (calculateRealBoxWidth)
-                    {
-                        boxStartPoint = boxStartPoint + direction.Negate() * joinedOp.GetOpeningSideWidth(opening.OpeningInfo.OpeningUID, doc, LanmeNo.Revit.FramingExtensions4D.Frame.FrameSide.Left, totalWallFrame);
-                        boxEndPoint = boxEndPoint + direction * joinedOp.GetOpeningSideWidth(opening.OpeningInfo.OpeningUID, doc, LanmeNo.Revit.FramingExtensions4D.Frame.FrameSide.Right, totalWallFrame);
-                    }
-                    LanmeNo.Revit.Extentions.Calculate.Intersections.PolygonBoxXYZ box = new LanmeNo.Revit.Extentions.Calculate.Intersections.PolygonBoxXYZ(boxStartPoint, boxEndPoint, boxStartPoint, boxEndPoint, boxFacingDirection, direction, false);
+                        LanmeNo.Revit.Extentions.Calculate.Intersections.PolygonBoxXYZ box = new LanmeNo.Revit.Extentions.Calculate.Intersections.PolygonBoxXYZ(boxStartPoint, boxEndPoint, boxStartPoint, boxEndPoint, boxFacingDirection, direction, false);
 
-                    LanmeNo.Revit.FramingExtensions4D.Classes.Profile.FrameVectors fv = totalWallFrame.CommonWallFrameInfo.FrameV;
-                    bool topSloped = opening.OpeningInfo.OpeningTopIsSloped(fv);
-                    bool bottomSloped = opening.OpeningInfo.OpeningBottomIsSloped(fv);
-                    if ((topSloped || bottomSloped))
-                    {
-                        box = new LanmeNo.Revit.Extentions.Calculate.Intersections.PolygonBoxXYZ(opening.OpeningInfo.GetOffsetedProfileCurveModelOfOpening(opening, fv, calculateRealBoxHeight, headerHeight, sillHeight, bottomSloped, topSloped).AllCurves, fv.LeftToRight, fv.BottomToTop, boxStartPoint, boxEndPoint, boxStartPoint, boxEndPoint, boxFacingDirection, direction, false); ;
-                    }
-                    box.OpeningUID = opening.OpeningInfo.OpeningUID;
-                    boxes.Add(box);
+                        LanmeNo.Revit.FramingExtensions4D.Classes.Profile.FrameVectors fv = totalWallFrame.CommonWallFrameInfo.FrameV;
+                        bool topSloped = opening.OpeningInfo.OpeningTopIsSloped(fv);
+                        bool bottomSloped = opening.OpeningInfo.OpeningBottomIsSloped(fv);
+                        if ((topSloped || bottomSloped))
+                        {
+                            box = new LanmeNo.Revit.Extentions.Calculate.Intersections.PolygonBoxXYZ(opening.OpeningInfo.GetOffsetedProfileCurveModelOfOpening(opening, fv, calculateRealBoxHeight, headerHeight, sillHeight, bottomSloped, topSloped).AllCurves, fv.LeftToRight, fv.BottomToTop, boxStartPoint, boxEndPoint, boxStartPoint, boxEndPoint, boxFacingDirection, direction, false); ;
+                        }
+                        box.OpeningUID = opening.OpeningInfo.OpeningUID;
+                        boxes.Add(box);
                     }
                     catch
                     {

@@ -83,73 +83,73 @@ public class FramingAssemblyDimensionManager<T> where T : View
         tempViewActivator.OnStart();
         try
         {
-        foreach (var view in eligibleFramingViews)
-        {
-            if (Progress.IsShown)
-                Progress.SetComment(
-                    string.Format(Ac.Mui.Localization.GetString("globalMessageCreatingOneOfManyDimensions"), cnt++,
-                        eligibleFramingViews.Count));
-            ruleHandler ??= new Lazy<List<MeasureConfiguration>>(() => { return repo.Get(); });
-            var configuration = GetConfiguration(view, ruleHandler);
-            if (configuration != null)
+            foreach (var view in eligibleFramingViews)
             {
-                configuration.MigrateCreateTextNotesTagsFromOldToNew();
-                tempViewActivator.ActivateView(view);
-                try
+                if (Progress.IsShown)
+                    Progress.SetComment(
+                        string.Format(Ac.Mui.Localization.GetString("globalMessageCreatingOneOfManyDimensions"), cnt++,
+                            eligibleFramingViews.Count));
+                ruleHandler ??= new Lazy<List<MeasureConfiguration>>(() => { return repo.Get(); });
+                var configuration = GetConfiguration(view, ruleHandler);
+                if (configuration != null)
                 {
-                    var dimensionRepo = new DimensionGroupEntityRepository(
-                        new QuickProvider<Element>(view), new DimensionSchemaProvider(
-                            new SchemaFactory("DimensionRepository")),
-                        dg => dg.ID);
-
-                    var textNoteRepo = new TextNotesGroupEntityRepository(
-                        new TextNoteEntity(view), new TextNoteSchemaProvider(
-                            new SchemaFactory("TextNoteRepository")),
-                        dg => dg.ID);
-                    var tagRepo = new TagEntityRepository(
-                        new TagEntity(view), new TagsSchemaProvider(
-                            new SchemaFactory("TagRepository")),
-                        dg => dg.ID);
-                    var shouldDimensionView = _frameAssemblyUpdateSettings?.ShouldDimensionView(view) ?? true;
-                    if (shouldDimensionView)
+                    configuration.MigrateCreateTextNotesTagsFromOldToNew();
+                    tempViewActivator.ActivateView(view);
+                    try
                     {
-                        DeleteDimensions(dimensionRepo);
-                        DeleteTextNotes(textNoteRepo);
-                        DeleteTags(tagRepo);
-                    }
-                    allElements = new FilteredElementCollector(view.Document, view.Id).WhereElementIsNotElementType()
-                        .Where(e => e.Category != null).ToList();
+                        var dimensionRepo = new DimensionGroupEntityRepository(
+                            new QuickProvider<Element>(view), new DimensionSchemaProvider(
+                                new SchemaFactory("DimensionRepository")),
+                            dg => dg.ID);
 
-                    if (ConfigAppDomain.GetValue("IsTrussTool", "false") == "true")
-                    {
-                        allElements = allElements.Where(x => x.IsNonZeroVolume()).ToList();
-                    }
-
-                    if (shouldDimensionView)
-                    {
-                        Dimension(view, configuration, dimensionRepo, textNoteRepo, tagRepo, allElements,
-                        _documentParameterProvider);
-                    }
-
-                    if (configuration.Name.StartsWith("Element"))
-                    {
-                        var e = allElements.Select(x => new
+                        var textNoteRepo = new TextNotesGroupEntityRepository(
+                            new TextNoteEntity(view), new TextNoteSchemaProvider(
+                                new SchemaFactory("TextNoteRepository")),
+                            dg => dg.ID);
+                        var tagRepo = new TagEntityRepository(
+                            new TagEntity(view), new TagsSchemaProvider(
+                                new SchemaFactory("TagRepository")),
+                            dg => dg.ID);
+                        var shouldDimensionView = _frameAssemblyUpdateSettings?.ShouldDimensionView(view) ?? true;
+                        if (shouldDimensionView)
                         {
-                            Element = x,
-                            Volume = x.GetElementVolume()
-                        }).OrderByDescending(x => x.Volume).FirstOrDefault()?.Element;
-                        if (e != null && shouldDimensionView)
+                            DeleteDimensions(dimensionRepo);
+                            DeleteTextNotes(textNoteRepo);
+                            DeleteTags(tagRepo);
+                        }
+                        allElements = new FilteredElementCollector(view.Document, view.Id).WhereElementIsNotElementType()
+                            .Where(e => e.Category != null).ToList();
+
+                        if (ConfigAppDomain.GetValue("IsTrussTool", "false") == "true")
                         {
-                            Dimension(view, dimensionRepo, e, rule);
+                            allElements = allElements.Where(x => x.IsNonZeroVolume()).ToList();
+                        }
+
+                        if (shouldDimensionView)
+                        {
+                            Dimension(view, configuration, dimensionRepo, textNoteRepo, tagRepo, allElements,
+                            _documentParameterProvider);
+                        }
+
+                        if (configuration.Name.StartsWith("Element"))
+                        {
+                            var e = allElements.Select(x => new
+                            {
+                                Element = x,
+                                Volume = x.GetElementVolume()
+                            }).OrderByDescending(x => x.Volume).FirstOrDefault()?.Element;
+                            if (e != null && shouldDimensionView)
+                            {
+                                Dimension(view, dimensionRepo, e, rule);
+                            }
                         }
                     }
-                }
-                catch
-                {
-                    // ignored
+                    catch
+                    {
+                        // ignored
+                    }
                 }
             }
-        }
 
         }
         finally

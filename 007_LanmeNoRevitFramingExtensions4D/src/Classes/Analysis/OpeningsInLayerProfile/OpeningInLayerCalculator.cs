@@ -143,24 +143,24 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Analysis.OpeningsInLayerProf
                     {
                         try
                         {
-                        List<ProfileCurveModel> openingProfiles = new();
-                        foreach (var opening in openingProfile.GetSingleFrameOpenings(false))
-                        {
-                            if (opening.OpeningInfo.ProfileOfOpening != null)
+                            List<ProfileCurveModel> openingProfiles = new();
+                            foreach (var opening in openingProfile.GetSingleFrameOpenings(false))
                             {
-                                ProfileCurveModelOffseter.OffsetProfileCurveModel(
-                                    opening.OpeningInfo.ProfileOfOpening,
-                                    opening.GetOffsetInfoWithRecalculations(),
-                                    frame.CommonWallFrameInfo.FrameV
-                                );
-                                openingProfiles.Add(opening.OpeningInfo.ProfileOfOpening);
+                                if (opening.OpeningInfo.ProfileOfOpening != null)
+                                {
+                                    ProfileCurveModelOffseter.OffsetProfileCurveModel(
+                                        opening.OpeningInfo.ProfileOfOpening,
+                                        opening.GetOffsetInfoWithRecalculations(),
+                                        frame.CommonWallFrameInfo.FrameV
+                                    );
+                                    openingProfiles.Add(opening.OpeningInfo.ProfileOfOpening);
+                                }
                             }
-                        }
 
-                        if (openingProfiles.Any())
-                        {
-                            profiles.Add(openingProfiles);
-                        }
+                            if (openingProfiles.Any())
+                            {
+                                profiles.Add(openingProfiles);
+                            }
                         }
                         catch
                         {

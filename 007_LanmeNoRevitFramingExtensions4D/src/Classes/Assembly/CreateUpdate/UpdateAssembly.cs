@@ -172,21 +172,33 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
                     View view = assViews[index];
                     try
                     {
-                    if (view != null)
-                    {
-
-                        if (AssemblyViewConfigItem.GetViewType(view) != RevitAssemblyViewType.Invalid)
+                        if (view != null)
                         {
-                            var viewParemters = assemblyConfig.GetViewParameters(view);
-                            if (viewParemters != null)
-                            {
 
-                                if (!viewParemters.IsCreateViewOrCreateFreeView(workshopViewType))
+                            if (AssemblyViewConfigItem.GetViewType(view) != RevitAssemblyViewType.Invalid)
+                            {
+                                var viewParemters = assemblyConfig.GetViewParameters(view);
+                                if (viewParemters != null)
                                 {
-                                    DocumentUtils.DeleteElement(view);
-                                    assViews.RemoveAt(index);
+
+                                    if (!viewParemters.IsCreateViewOrCreateFreeView(workshopViewType))
+                                    {
+                                        DocumentUtils.DeleteElement(view);
+                                        assViews.RemoveAt(index);
+                                    }
+                                }
+                                else
+                                {
+                                    var extentedData = AssemblyViewInfo.GetPersisted(view);
+
+                                    if (extentedData != null)
+                                    {
+                                        DocumentUtils.DeleteElement(view);
+                                        assViews.RemoveAt(index);
+                                    }
                                 }
                             }
+                            //does not have viewinfo
                             else
                             {
                                 var extentedData = AssemblyViewInfo.GetPersisted(view);
@@ -198,18 +210,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
                                 }
                             }
                         }
-                        //does not have viewinfo
-                        else
-                        {
-                            var extentedData = AssemblyViewInfo.GetPersisted(view);
-
-                            if (extentedData != null)
-                            {
-                                DocumentUtils.DeleteElement(view);
-                                assViews.RemoveAt(index);
-                            }
-                        }
-                    }
                     }
                     catch { }
                 }
@@ -220,37 +220,37 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
                     var view = assViews[index];
                     try
                     {
-                    if (view != null)
-                    {
-                        if (AssemblyViewConfigItem.GetViewType(view) != RevitAssemblyViewType.Invalid)
+                        if (view != null)
                         {
-                            var viewParemters = assemblyConfig.GetViewParameters(view);
-
-                            if (viewParemters != null && viewParemters.IsCreateViewOrCreateFreeView(workshopViewType))
+                            if (AssemblyViewConfigItem.GetViewType(view) != RevitAssemblyViewType.Invalid)
                             {
-                                viewParemters.SetDoc(doc);
+                                var viewParemters = assemblyConfig.GetViewParameters(view);
 
-                                if (setViewByConfigFunction != null)
+                                if (viewParemters != null && viewParemters.IsCreateViewOrCreateFreeView(workshopViewType))
                                 {
-                                    setViewByConfigFunction.Invoke(
-                                        viewParemters
-                                        , view
-                                        , assemblyConfig
-                                        , true);
-                                }
-                                else
-                                {
-                                    viewParemters.SetViewByConfig(view
-                                        , assemblyConfig
-                                        , asmData
-                                        , true
-                                        , true
-                                        , viewNamePrefix
-                                        , workshopViewType == WorkshopViewType.FreeSectionView, true);
+                                    viewParemters.SetDoc(doc);
+
+                                    if (setViewByConfigFunction != null)
+                                    {
+                                        setViewByConfigFunction.Invoke(
+                                            viewParemters
+                                            , view
+                                            , assemblyConfig
+                                            , true);
+                                    }
+                                    else
+                                    {
+                                        viewParemters.SetViewByConfig(view
+                                            , assemblyConfig
+                                            , asmData
+                                            , true
+                                            , true
+                                            , viewNamePrefix
+                                            , workshopViewType == WorkshopViewType.FreeSectionView, true);
+                                    }
                                 }
                             }
                         }
-                    }
                     }
                     catch { }
                 }

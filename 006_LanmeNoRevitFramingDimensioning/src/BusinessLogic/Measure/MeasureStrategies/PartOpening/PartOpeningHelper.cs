@@ -139,29 +139,29 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrateg
                 {
                     try
                     {
-                    return curves.Any(curve =>
-                    {
-                        var partEdgeCurve = partEdge?.Edge?.AsCurve();
-                        var distance = partEdgeCurve.GetDistanceBetweenParallelLines(curve);
-                        // An edge within 0.01 of parallel and no farther than offset from the loop
-                        // curve is replaced by its projection onto that curve, so an edge slightly
-                        // set back from the loop can compare as equal; if the projection returns
-                        // null, the raw edge is kept.
-                        if (partEdgeCurve.AreParallel(curve, 0.01)
-                            && distance.IsLessOrEqual(offset))
+                        return curves.Any(curve =>
                         {
-                            var curveProjected = partEdgeCurve.LineProjectationOnLine(curve);
-                            if (curveProjected != null)
+                            var partEdgeCurve = partEdge?.Edge?.AsCurve();
+                            var distance = partEdgeCurve.GetDistanceBetweenParallelLines(curve);
+                            // An edge within 0.01 of parallel and no farther than offset from the loop
+                            // curve is replaced by its projection onto that curve, so an edge slightly
+                            // set back from the loop can compare as equal; if the projection returns
+                            // null, the raw edge is kept.
+                            if (partEdgeCurve.AreParallel(curve, 0.01)
+                                && distance.IsLessOrEqual(offset))
                             {
-                                partEdgeCurve = curveProjected;
+                                var curveProjected = partEdgeCurve.LineProjectationOnLine(curve);
+                                if (curveProjected != null)
+                                {
+                                    partEdgeCurve = curveProjected;
+                                }
                             }
-                        }
-                        // The final test still uses the tight 0.0001 tolerance or the
-                        // IsOneCurveFullyOnAnother check, so only the projection step applies the
-                        // looser offset.
-                        return partEdgeCurve.AreEqualInAnyDirection(curve, 0.0001) ||
-                               curve.IsOneCurveFullyOnAnother(partEdgeCurve);
-                    });
+                            // The final test still uses the tight 0.0001 tolerance or the
+                            // IsOneCurveFullyOnAnother check, so only the projection step applies the
+                            // looser offset.
+                            return partEdgeCurve.AreEqualInAnyDirection(curve, 0.0001) ||
+                                   curve.IsOneCurveFullyOnAnother(partEdgeCurve);
+                        });
                     }
                     catch
                     {

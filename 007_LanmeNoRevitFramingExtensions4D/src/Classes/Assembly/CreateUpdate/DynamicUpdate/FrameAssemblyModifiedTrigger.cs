@@ -215,23 +215,23 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Dynami
                                     try
                                     {
 
-                                    DocumentRefreshUtils.RegenerateDocument(doc);
+                                        DocumentRefreshUtils.RegenerateDocument(doc);
 
-                                    var hostsOfAssembly = MultiHostAssemblyInstanceInfo.GetFromMembers(ass.Item1);
-                                    var result = FrameAssemblyManager.MakeNewAssemblyCallback(hostsOfAssembly, new UIApplication(doc.Application));
+                                        var hostsOfAssembly = MultiHostAssemblyInstanceInfo.GetFromMembers(ass.Item1);
+                                        var result = FrameAssemblyManager.MakeNewAssemblyCallback(hostsOfAssembly, new UIApplication(doc.Application));
 
-                                    DocumentRefreshUtils.RegenerateDocument(doc);
+                                        DocumentRefreshUtils.RegenerateDocument(doc);
 
-                                    var isError = result == Result.Cancelled;
+                                        var isError = result == Result.Cancelled;
 
-                                    if (!isError)
-                                        FrameAssemblyChangeTypeUtils.SetAssemblyInfo(ass.Item1.Get(), ass.Item1);
+                                        if (!isError)
+                                            FrameAssemblyChangeTypeUtils.SetAssemblyInfo(ass.Item1.Get(), ass.Item1);
 
-                                    if (isError)
-                                    {
-                                        EnableExecution(true);
-                                        PostFailure(ass, doc);
-                                    }
+                                        if (isError)
+                                        {
+                                            EnableExecution(true);
+                                            PostFailure(ass, doc);
+                                        }
                                     }
                                     finally
                                     {
@@ -248,21 +248,21 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Dynami
                                             try
                                             {
                                             
-                                            if (!wasProgressShown)
-                                            {
-                                                Progress.Show(Localization.GetString("buttonUpdate"), true, false);
-                                                ProgressBar.Progress.ShowCancelButton();
-                                            }
-                                            manager.MainAssemblyChanged();
+                                                if (!wasProgressShown)
+                                                {
+                                                    Progress.Show(Localization.GetString("buttonUpdate"), true, false);
+                                                    ProgressBar.Progress.ShowCancelButton();
+                                                }
+                                                manager.MainAssemblyChanged();
                                             }
                                             finally
                                             {
-                                            EnableExecution(true);
+                                                EnableExecution(true);
 
-                                            if (!wasProgressShown)
-                                            {
-                                                Progress.Hide(true);
-                                            }
+                                                if (!wasProgressShown)
+                                                {
+                                                    Progress.Hide(true);
+                                                }
                                             }
                                             return;
                                         });

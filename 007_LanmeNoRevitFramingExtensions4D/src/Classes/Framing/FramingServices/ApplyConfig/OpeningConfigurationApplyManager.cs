@@ -80,50 +80,50 @@ public class OpeningConfigurationApplyManager : OpeningApplyConfigurationManager
                         GlobalTransaction.StartTransaction();
                         try
                         {
-                        var selectionFilter = OpeningSelectionFilterFactory.GetSelectionFilter(_openingType);
-                        // The selection filter depends on _openingType, so the user can pick only
-                        // openings of that kind. The call returns the opening's name and its wall
-                        // with frames.
-                        FramedHostObjectSelectionManager.GetSingleOpeningAndFrame(_uiDoc, selectionFilter,
-                            out var openingName, out var wallAndFrames, out var hostObject, false);
-                        if (wallAndFrames != null && !string.IsNullOrWhiteSpace(openingName))
-                        {
-                            var frameInfo = _framingApplyConfigurationManager.GetFramingConfig();
-                            var frame = wallAndFrames.Frames.FirstOrDefault(x =>
-                                x.CommonWallFrameInfo.InitialConfigurationName == frameInfo.ConfigurationName);
-
-                            // Reframes only the picked host using the parent's framing
-                            // configuration. The frame used from here on is the first frame this
-                            // produces.
-                            new FilteredFramingService(_uiDoc, frameInfo,
-                                    ConfigurationPickMode.ByFramingConfig, wallAndFrames,
-                                    ApplyFramingConfigurationSource.Opening)
-                                .FrameLayers(out var frames, new List<FramingHost> { wallAndFrames.FrameHost });
-                            frame = frames.FirstOrDefault();
-                            if (frame != null)
+                            var selectionFilter = OpeningSelectionFilterFactory.GetSelectionFilter(_openingType);
+                            // The selection filter depends on _openingType, so the user can pick only
+                            // openings of that kind. The call returns the opening's name and its wall
+                            // with frames.
+                            FramedHostObjectSelectionManager.GetSingleOpeningAndFrame(_uiDoc, selectionFilter,
+                                out var openingName, out var wallAndFrames, out var hostObject, false);
+                            if (wallAndFrames != null && !string.IsNullOrWhiteSpace(openingName))
                             {
-                                // The opening is found again by name inside the rebuilt frame,
-                                // because reframing produces new frame data.
-                                var opening = FrameOpeningUtils.FindOpening(frame, openingName);
-                                if (opening != null)
+                                var frameInfo = _framingApplyConfigurationManager.GetFramingConfig();
+                                var frame = wallAndFrames.Frames.FirstOrDefault(x =>
+                                    x.CommonWallFrameInfo.InitialConfigurationName == frameInfo.ConfigurationName);
+
+                                // Reframes only the picked host using the parent's framing
+                                // configuration. The frame used from here on is the first frame this
+                                // produces.
+                                new FilteredFramingService(_uiDoc, frameInfo,
+                                        ConfigurationPickMode.ByFramingConfig, wallAndFrames,
+                                        ApplyFramingConfigurationSource.Opening)
+                                    .FrameLayers(out var frames, new List<FramingHost> { wallAndFrames.FrameHost });
+                                frame = frames.FirstOrDefault();
+                                if (frame != null)
                                 {
-                                    // The window's opening settings are saved to the document
-                                    // before they are applied.
-                                    _window.WPF.PersistOpeningFromModifyOpeningConfigs(_uiDoc.Document);
-                                    // Default settings go first and the chosen configuration
-                                    // second, so the chosen values take precedence.
-                                    FrameOpeningSettingsApplier.ApplyDefault(opening, config, _uiDoc.Document,
-                                        frame);
-                                    var appliest = new OpeningSettingApplyer(_uiDoc.Document, frame);
-                                    appliest.Apply(opening, config);
+                                    // The opening is found again by name inside the rebuilt frame,
+                                    // because reframing produces new frame data.
+                                    var opening = FrameOpeningUtils.FindOpening(frame, openingName);
+                                    if (opening != null)
+                                    {
+                                        // The window's opening settings are saved to the document
+                                        // before they are applied.
+                                        _window.WPF.PersistOpeningFromModifyOpeningConfigs(_uiDoc.Document);
+                                        // Default settings go first and the chosen configuration
+                                        // second, so the chosen values take precedence.
+                                        FrameOpeningSettingsApplier.ApplyDefault(opening, config, _uiDoc.Document,
+                                            frame);
+                                        var appliest = new OpeningSettingApplyer(_uiDoc.Document, frame);
+                                        appliest.Apply(opening, config);
                     
-                                    // Rebuilds the frame's members with the updater that belongs
-                                    // to this host and frame, so the new opening settings show in
-                                    // the model.
-                                    FramingUpdater.GetUpdaterForFrame(wallAndFrames.FrameHost, frame).Update(frame);
+                                        // Rebuilds the frame's members with the updater that belongs
+                                        // to this host and frame, so the new opening settings show in
+                                        // the model.
+                                        FramingUpdater.GetUpdaterForFrame(wallAndFrames.FrameHost, frame).Update(frame);
+                                    }
                                 }
                             }
-                        }
 
                         }
                         finally
