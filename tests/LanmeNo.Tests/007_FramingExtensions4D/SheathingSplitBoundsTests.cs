@@ -11,6 +11,7 @@ namespace LanmeNo.Tests.FramingExtensions4D
     /// A sheathing part split by horizontal lines is cut into slices between its bottom, each split
     /// line and its top; only the first slice keeps the original bottom and only the last its top.
     /// </summary>
+    [Collection("Core saw type")]
     public class SheathingSplitBoundsTests
     {
         [Fact]
