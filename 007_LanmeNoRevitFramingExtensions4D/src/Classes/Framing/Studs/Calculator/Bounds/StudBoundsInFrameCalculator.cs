@@ -107,6 +107,7 @@ public class StudBoundsInFrameCalculator
         }
         catch
         {
+            throw;
         }
 
 
