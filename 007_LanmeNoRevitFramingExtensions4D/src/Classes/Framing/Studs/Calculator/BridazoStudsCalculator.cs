@@ -648,9 +648,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs.Calculator
             if (!studIsTooClose)
             {
                 var tooCloseToMinDistStudData = segmentDistances.LastOrDefault(x => DoubleUtilities.IsMoreThenZeroAndLessOrEqual(x.Distance, distCheck));
-                if(tooCloseToMinDistStudData != null && tooCloseToMinDistStudData.FrameSide != FrameSide.Undefined)
+                var tooCloseJoinInfo = tooCloseToMinDistStudData != null && tooCloseToMinDistStudData.FrameSide != FrameSide.Undefined
+                    ? dus.WallConnectionInfo?.GetJoinInfoOnSide(tooCloseToMinDistStudData.FrameSide)
+                    : null;
+                if(tooCloseJoinInfo != null)
                 {
-                    frameSideForBridazo = GetSideForTooCloseStudNearInternalCorner(tooCloseToMinDistStudData.FrameSide, dus.WallConnectionInfo?.GetJoinInfoOnSide(tooCloseToMinDistStudData.FrameSide));
+                    frameSideForBridazo = GetSideForTooCloseStudNearInternalCorner(tooCloseToMinDistStudData.FrameSide, tooCloseJoinInfo);
                 }
             }
 
