@@ -511,9 +511,9 @@ public class BySpacingStudCalculator : IStudsCalculator {
                 lengthenDist);
             if (points.Count >= 2) {
                 var curve = LineUtils.NewLineBound(points.First(), points.Last());
+                segment.ProfileCurve.SetCurve(curve);
                 segment.TopUID = _connectedSegmentsHelper.GetConnectedTopSegmentUid(segment.ProfileCurve.GetEndPoint());
                 segment.BottomUID =_connectedSegmentsHelper.GetConnectedBottomSegmentUid(segment.ProfileCurve.GetStartPoint());
-                segment.ProfileCurve.SetCurve(curve);
             }
         }
         catch {
