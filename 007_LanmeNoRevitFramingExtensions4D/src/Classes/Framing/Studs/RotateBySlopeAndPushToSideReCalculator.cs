@@ -83,7 +83,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs
                         fv, yTranslation, joinsToTopSegment, joinsToBottomSegment);
                 }
             }
-            catch { }
+            catch { throw; }
             return line;
         }
 
