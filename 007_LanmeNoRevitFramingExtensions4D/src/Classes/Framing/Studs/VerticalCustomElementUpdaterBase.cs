@@ -70,6 +70,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs
 					bool beamDeleted = DeleteStudService.DeleteStudIfHasDeleteSetting(fb, _doc, segment.ProfileCurve);
 					if (beamDeleted || BeamCreator.IsBeamLocked(element))
 					{
+						itemI++;
 						continue;
 					}
 
@@ -86,13 +87,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs
 					// UpdateParameters both use these.
 					line = GetInsertLine(segment, line, out joinsToTopSegment, out joinsToBottomSegment);
 
-					line = ReCalculateYTranslatedLine(line, item.TranslationFromXAxisToYAxis, joinsToTopSegment, joinsToBottomSegment);
 					if (line == null)
 					{
 						fb?.RemoveAll(_doc);
 						itemI++;
 						continue;
 					}
+					line = ReCalculateYTranslatedLine(line, item.TranslationFromXAxisToYAxis, joinsToTopSegment, joinsToBottomSegment);
 
 					// The Y offset is applied only after the slope recalculation, because that
 					// recalculation needs the untranslated line together with the offset.
@@ -112,8 +113,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs
 							// A newly created element replaces the beam entry at this position, so
 							// the next update finds it as an existing element and moves it instead
 							// of creating it again.
-							segment.ProfileCurve.FramingBeamsMngr.FramingBeams[itemI] =
-								new FramingBeam(element, "");
+							fb = new FramingBeam(element, "");
+							segment.ProfileCurve.FramingBeamsMngr.FramingBeams[itemI] = fb;
 						}
 						// Records on the beam whether the line had to be moved because it
 						// intersected another element.
