@@ -229,7 +229,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
                                                 out hfs.Angles.StartAngleOnZPlane);
                                             hfs.Angles.EndAngle = GetAngle(frame.CommonWallFrameInfo.FrameV.LeftToRight,
                                                 next.C,
-                                                frameBottomToTopDirection, datumPlane.Normal, GetVerticalNoggingRotateBySlope(current, frame), noggingInfo.StudsType,
+                                                frameBottomToTopDirection, datumPlane.Normal, GetVerticalNoggingRotateBySlope(next, frame), noggingInfo.StudsType,
                                                 out hfs.Angles.EndAngleOnZPlane);
                                         }
                                         else
@@ -462,14 +462,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
                 int elementToSkipIsDuplicationCurveWithReference = -1; //-1=none, V>0= Index with reference
                 for (int i = intersections.Count - 1; i > 0; i--)
                 {
-                    if (intersections[i].Point.IsTwoPointsEqual(intersections[i - 1].Point))
+                    if (elementToSkipIsDuplicationCurveWithReference == i)
                     {
-                        if (elementToSkipIsDuplicationCurveWithReference == i)
-                        {
-                            intersections.RemoveAt(i);
-                            elementToSkipIsDuplicationCurveWithReference = -1;
-                        }
-                        else if (!intersections[i].HasElement && intersections[i - 1].HasElement)//order of precidence to one with reference rather than without
+                        intersections.RemoveAt(i);
+                        elementToSkipIsDuplicationCurveWithReference = -1;
+                    }
+                    else if (intersections[i].Point.IsTwoPointsEqual(intersections[i - 1].Point))
+                    {
+                        if (!intersections[i].HasElement && intersections[i - 1].HasElement)//order of precidence to one with reference rather than without
                         {
                             intersections.RemoveAt(i);
                         }
@@ -726,6 +726,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
         {
             try
             {
+                if (i + 2 >= intersections.Count)
+                    return true;
+
                 Line line = LineUtils.NewLineBound(next.Point, intersections[i + 2].Point);
 
                 foreach (var item in frameCurveModel.ProtectionBoxesOpenings)
