@@ -57,6 +57,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
                 
                 foreach (var kvp in customJoinToBeamsDict)
                 {
+                    try
+                    {
                     var anythingCut = false;
 
                     // Equal settings mean one pass over everything GetBeamsToCut returns. Example:
@@ -102,6 +104,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
                         // Regeneration happens once per item and only after a change, so the next
                         // item starts from a regenerated document.
                         DocumentRefreshUtils.RegenerateDocument(_customConnectionBeams[kvp.Key].Document);
+                    }
+                    }
+                    catch
+                    {
+                        // ignored; the remaining items are still cut
                     }
                 }
             }
