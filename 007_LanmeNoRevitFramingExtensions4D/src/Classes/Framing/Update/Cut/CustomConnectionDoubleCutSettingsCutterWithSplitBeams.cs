@@ -98,6 +98,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
                 
                 foreach (var kvp in customJoinToBeamsDict)
                 {
+                    try
+                    {
                     var anythingCut = false;
 
                     foreach (var beamNoggingExtended in kvp.Key)
@@ -151,6 +153,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
                     {
                         DocumentRefreshUtils.RegenerateDocument(_doc);
                     }
+                    }
+                    catch
+                    {
+                        // ignored; the remaining items are still cut
+                    }
                 }
             }
             catch
@@ -174,6 +181,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
                 
                 foreach (var kvp in customJoinToBeamsDict)
                 {
+                    try
+                    {
                     var anythingCut = false;
 
                     // Equal settings cut each piece once against all beams from GetBeamsToCut.
@@ -222,6 +231,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
                     if (anythingCut)
                     {
                         DocumentRefreshUtils.RegenerateDocument(_doc);
+                    }
+                    }
+                    catch
+                    {
+                        // ignored; the remaining items are still cut
                     }
                 }
             }
