@@ -29,8 +29,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
         }
 
         /// <summary>
-        /// All the work sits in one try block whose exceptions are swallowed, so an error on one
-        /// opening skips every later opening. A frame without openings does nothing.
+        /// Each opening is cut in its own try block whose exceptions are swallowed, so an error on
+        /// one opening does not stop the later openings. A frame without openings does nothing.
         /// </summary>
         public void Cut()
         {
@@ -58,6 +58,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
 
                     foreach (FrameOpening fOpening in _frame.FrameOpenings)
                     {
+                        try
+                        {
                         if (fOpening.IsJoinedOpening())
                         {
                             CutJoined(fOpening, allFrameBeamsExceptOpeningForTrimmers);
@@ -82,6 +84,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
                             new CustomConnectionCutter(fOpening.OpeningSettings.CustomSillType, fOpening.GetSillBeams(_doc, true), allOpeningBeamsExceptOwnOpeningAndHeadersBeams, false).Cut();
                             new CustomConnectionCutter(fOpening.OpeningSettings.CustommTopSupportHeaderType, fOpening.GetTopSupportHeaderBeams(_doc, true), allOpeningBeamsExceptOwnOpeningAndHeadersBeams, false).Cut();
                         }
+                        }
+                        catch { }
                     }
                 }
             }
