@@ -169,8 +169,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
         /// <summary>
         /// Acts only when wood formulas are enabled. The left and right end segments and every
         /// T-join centre segment are cut with their own custom connection against all frame beams.
-        /// End cuts and T-join cuts sit in separate try blocks, so an end failure does not stop the
-        /// T-joins, but one failing T-join stops the rest of the loop.
+        /// Each end cut and each T-join cut has its own try block, so one failure does not stop
+        /// the others.
         /// </summary>
         private void CutCustomEnds(TotalFrame frame, Document doc)
         {
@@ -182,7 +182,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
                     CustomConnectionCutWithEndsCutter cutterLeft = new CustomConnectionCutWithEndsCutter(frame.GetLeftEndFrameSegment().ConnectionConfig.CustomConnection, frame.GetLeftEndFrameSegment().GetAllBeams(doc), allStudsIncludingOpening, true);
                     CustomConnectionCutWithEndsCutter cutterRight = new CustomConnectionCutWithEndsCutter(frame.GetRightEndFrameSegment().ConnectionConfig.CustomConnection, frame.GetRightEndFrameSegment().GetAllBeams(doc), allStudsIncludingOpening, true);
 
-                    cutterLeft.Cut();
+                    try { cutterLeft.Cut(); } catch { }
                     cutterRight.Cut();
                 }
 
@@ -197,7 +197,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
                 {
                     foreach (TJoinInfo tJoin in frame.TJoinsManger.TJoins)
                     {
-                        new CustomConnectionCutWithEndsCutter(tJoin.ConnectionConfig.CustomConnection, tJoin.CenterSegment.GetAllBeams(doc), allStudsIncludingOpening, true).Cut();
+                        try
+                        {
+                            new CustomConnectionCutWithEndsCutter(tJoin.ConnectionConfig.CustomConnection, tJoin.CenterSegment.GetAllBeams(doc), allStudsIncludingOpening, true).Cut();
+                        }
+                        catch
+                        {
+                        }
                     }
                 }
 
