@@ -48,6 +48,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
 
                     foreach (var fOpening in _frame.FrameOpenings)
                     {
+                        try
+                        {
                         var openingBeams = allOpeningBeams;
                         if (fOpening.IsJoinedOpening())
                         {
@@ -90,6 +92,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
                               fOpening.OpeningSettings.CustommTopSupportHeaderType,
                               fOpening.GetTopSupportHeaderBeams(_doc),
                               openingBeams).Cut();
+                        }
+                        catch { }
                     }
                 }
             }
