@@ -73,38 +73,38 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
 
                         GetCutter(
                               fOpening.OpeningSettings.CustommHeaderType,
-                              fOpening.OpeningHeader?.TopSegment, false).Cut();
+                              fOpening.OpeningHeader?.TopSegment, false)?.Cut();
 
 
 
                         GetCutter(
                               fOpening.OpeningSettings.CustommTopSupportHeaderType,
-                              fOpening.TopSupportHeader?.TopSegment, false).Cut();
+                              fOpening.TopSupportHeader?.TopSegment, false)?.Cut();
 
                         GetCutter(
                               fOpening.OpeningSettings.CustomSillType,
-                              fOpening.OpeningSill?.BottomSegment, false).Cut();
+                              fOpening.OpeningSill?.BottomSegment, false)?.Cut();
 
 
 
                         GetCutter(
                               fOpening.OpeningSettings.CustommTopSupportHeaderType,
-                              fOpening.TopSupportHeader?.TopSegment, false).Cut();
+                              fOpening.TopSupportHeader?.TopSegment, false)?.Cut();
 
                         var ridges = _frame.GetAllRidgeBeams(_doc, _frame, RidgeType.Any);
 
                         GetCutter(
                               fOpening.OpeningSettings.CustomTopTrimmerType.Left,
-                              fOpening.TopTrimmerStudsManager?.GetLeftSegment(), true).Cut();
+                              fOpening.TopTrimmerStudsManager?.GetLeftSegment(), true)?.Cut();
                         GetCutter(
                               fOpening.OpeningSettings.CustomTopTrimmerType.Right,
-                              fOpening.TopTrimmerStudsManager?.GetRightSegment(), true).Cut();
+                              fOpening.TopTrimmerStudsManager?.GetRightSegment(), true)?.Cut();
                         GetCutter(
                               fOpening.OpeningSettings.CustomBottomTrimmerType.Left,
-                              fOpening.BottomTrimmerStudsManager?.GetLeftSegment(), true).Cut();
+                              fOpening.BottomTrimmerStudsManager?.GetLeftSegment(), true)?.Cut();
                         GetCutter(
                               fOpening.OpeningSettings.CustomBottomTrimmerType.Right,
-                              fOpening.BottomTrimmerStudsManager?.GetRightSegment(), true).Cut();
+                              fOpening.BottomTrimmerStudsManager?.GetRightSegment(), true)?.Cut();
 
 
                         fOpening.BottomCrippleStudsManager.GetAllSegments().ForEach(seg =>
@@ -150,6 +150,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
         }
         ICustomConnectionCutter GetCutter(CustomConnectionBase block, IProfileCurve segment, bool isVertical)
         {
+            if (segment == null)
+                return null;
             var framingBeams = segment.ProfileCurve.FramingBeamsMngr.FramingBeams;
             var bl1 = segment.ProfileCurve.GetAllBeams(_doc, true);
             var bl2 = _allOpeningBeams;
