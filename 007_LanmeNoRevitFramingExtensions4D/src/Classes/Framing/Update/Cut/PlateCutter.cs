@@ -78,12 +78,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
 			IEnumerable<FamilyInstance> vertical,
 			StudType plateType)
 		{
-			// The try wraps the whole loop, so an exception in one segment stops every segment
-			// after it.
+			// Each segment has its own try, so an exception in one segment does not stop the
+			// segments after it.
 			try
 			{
 				foreach (var segment in segments)
 				{
+					try
+					{
 					var beams = segment.GetAllBeams(_doc);
 					// The plate setting is resolved per segment, so segments of one frame can use
 					// different cut types.
@@ -121,6 +123,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
 							cutter.Cut(topPlate, vertical);
 						});
 					}
+					}
+					catch {  }
 				}
 			}
 			catch {  }
