@@ -129,6 +129,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
 			public bool Cut<T>(T beam, IEnumerable<T> allVertical) where T : Element {
 				// Only verticals whose bounding box meets the plate's outline go to the inner
 				// cutter, which narrows the set before any finer check.
+				_doc = beam.Document;
 				var intersectionFilter = new BoundingBoxIntersectsFilter(beam.GetOutline());
 				var verticalsFormInBBox = allVertical
 					.Where(x => intersectionFilter.PassesFilter(x));
@@ -172,7 +173,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
 				
 				Init();
 				
-				return _nestedCutter.Cut(beam, verticalsFormInBBox);
+				return _nestedCutter?.Cut(beam, verticalsFormInBBox) ?? false;
 			}
 		}
 	}
