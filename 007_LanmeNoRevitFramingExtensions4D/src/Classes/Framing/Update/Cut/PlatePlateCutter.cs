@@ -63,8 +63,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
 		}
 
 		/// <summary>
-		/// Each plate to cut is cut by the full cutWith list; an exception on one plate stops all
-		/// the plates after it.
+		/// Each plate to cut is cut by the full cutWith list; an exception on one plate does not
+		/// stop the plates after it.
 		/// </summary>
 		private void CutPlatesWithPlates<T>(List<T> platesToCut, List<T> cutWith) where T : Element
 		{
@@ -72,7 +72,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
 			{
 				platesToCut.ForEach(plateToCut =>
 				{
-					MultiHostCutBeamsService.CutBeam(plateToCut, cutWith);
+					try { MultiHostCutBeamsService.CutBeam(plateToCut, cutWith); } catch {  }
 				});
 			}
 			catch {  }
