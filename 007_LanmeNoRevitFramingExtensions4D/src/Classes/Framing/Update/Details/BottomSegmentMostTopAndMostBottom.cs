@@ -28,6 +28,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Details
 
         public BottomSegmentMostTopAndMostBottom(List<FamilyInstance> mostTopBeams, List<FamilyInstance> mostBottomBeams, List<Tuple<XYZ, CurveAndVerticalSegment>> segmentsAndVerticalIntersections)
         {
+            BottomSegmentsAndVerticalIntersections = segmentsAndVerticalIntersections;
             MostTopBeamsWithMostBottomUnder = new List<MostTopBeamAnndMostBottomUnderIt>();
             // Pairing is by index. With 3 top beams and 2 bottom beams, the third top beam gets an
             // empty list, and surplus bottom beams are ignored.
