@@ -210,8 +210,8 @@ public class DetailsOnHorizontalUpdater : DetailsUpdaterBase
                     };
 
                     //  for header and cripple place at closest point to frame run center 
-                    if (VertHoleSettings.BottomInsertLocation.IsLocationOnSideFaces() == true
-                        || VertHoleSettings.BottomInsertLocation.IsLocationBottom())
+                    if (VertHoleSettings.SillInsertLocation.IsLocationOnSideFaces() == true
+                        || VertHoleSettings.SillInsertLocation.IsLocationBottom())
                     {
                         getVirtualBeamCallback = GetVirtualBeamCallback(totalWallFrame, new List<FamilyInstance>() { placeOnBeam }, true);
                     }
@@ -260,8 +260,8 @@ public class DetailsOnHorizontalUpdater : DetailsUpdaterBase
                         };
 
                         //  for header and cripple place at closest point to frame run center 
-                        if (VertHoleSettings.BottomInsertLocation.IsLocationOnSideFaces() == true
-                            || VertHoleSettings.BottomInsertLocation.IsLocationBottom())
+                        if (headerInsertLocation.IsLocationOnSideFaces() == true
+                            || headerInsertLocation.IsLocationBottom())
                         {
                             getVirtualBeamCallback = (vectorOfLeft, intersect, document) =>
                             {
