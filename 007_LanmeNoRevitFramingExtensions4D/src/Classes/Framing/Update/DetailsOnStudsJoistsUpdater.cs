@@ -50,9 +50,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
                     InsertLocationUtils.FixOpenClosed(this.VertHoleSettings, this.VertHoleSettings.StudsType);
                     this.Holes = new List<VerticalHoleInstance>();
 
-                    CreateUpdateHolesInner(doc, wallsProfile, framingUpdater);
-                    // копируем параметры
-                    CopyParameters(null);
+                    try
+                    {
+                        CreateUpdateHolesInner(doc, wallsProfile, framingUpdater);
+                        // копируем параметры
+                        CopyParameters(null);
+                    }
+                    catch { }
 
                     this.createdBeamsAndHosts = new Dictionary<Element, List<Element>>();
                     this.createdBeamsAndVertical = new Dictionary<Element, List<Element>>();
@@ -467,7 +471,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
                                                 if (IsValidInsertPoint(insertPoint, faceForInsert, offsetType, nogBeam, verticalBeam, this.VertHoleSettings.NoggingInsertLocation, vecOfLeft) 
                                                     && this.IsBeamLcIntersectingFaceFlane(nogBeam, faceForInsert, verticalBeam, boundary, insertPoint,this.VertHoleSettings.NoggingInsertLocation, StudType.INVALID))
                                                 {
-                                                    AddToCreatedDictionary(InsertHole(doc, totalWallFrame, framingSymbol, verticalSeg.Item2.Seg.UID, verticalBeam, faceForInsert, verticalSeg, insertPoint, _frameStartToEndDir, offsetType, nogBeam, true, this.VertHoleSettings.NoggingInsertLocation), verticalBeam);
+                                                    AddToCreatedDictionary(InsertHole(doc, totalWallFrame, framingSymbol, verticalSeg.Item2.Seg.UID, verticalBeam, faceForInsert, verticalSeg, insertPoint, vecOfLeft, offsetType, nogBeam, true, this.VertHoleSettings.NoggingInsertLocation), verticalBeam);
                                                 }
                                             }
                                         }
