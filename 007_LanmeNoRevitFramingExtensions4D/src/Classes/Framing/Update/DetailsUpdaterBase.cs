@@ -121,7 +121,7 @@ public class DetailsUpdaterBase
                 {
                     foreach (Element item2 in item.Value)
                     {
-                        ParameterCopier.CopyParametersFromConnectsToInsertedElement(item.Key, item2, GroupTypeId.AdskModelProperties);
+                        ParameterCopier.CopyParametersFromConnectsToInsertedElement(item.Key, item2, pg);
                     }
                 }
                 catch
@@ -788,6 +788,11 @@ public class DetailsUpdaterBase
     public static bool AllowUseOnlyThenJoistIsCrossingHost(TotalFrame totalWallFrame, FamilyInstance hostBeam, Curve supportBeamLc, XYZ supportStart, XYZ supportEnd, XYZ hostStart)
     {
         XYZ int1 = GetIntersectionPointOnFaceByLine(hostBeam.GetFacingOrientation(), hostStart, supportBeamLc);
+        if (int1 == null)
+        {
+            return false;
+        }
+
         double int2Dist = int1.DistanceTo(supportStart);
         double int3Dist = int1.DistanceTo(supportEnd);
         double min = DoubleUtilities.GetMin(int2Dist, int3Dist);
