@@ -106,13 +106,13 @@ public FrameAssemblyUpdater(
                         var parametersProvider = SmartDimensionsAvailableParametersProvider.Create(assemblyInstance.Document);
                         var frameAssemblyConfigurationSystem = new FrameAssemblyConfigurationSystem(assemblyInstance.Document);
                         var conf = frameAssemblyConfigurationSystem.GetAssemblyConfigFramingTools(assemblyInstance);
-                        new FrameAssemblyUpdater(assemblyWithFrames, new UIApplication(assemblyInstance.Document.Application), conf,parametersProvider).Update();
+                        return new FrameAssemblyUpdater(assemblyWithFrames, new UIApplication(assemblyInstance.Document.Application), conf,parametersProvider).Update();
                     }
                 }
             }
             catch
             {
-                // ignored
+                return Result.Failed;
             }
             return Result.Succeeded;
         }
@@ -145,7 +145,7 @@ public FrameAssemblyUpdater(
             }
             catch
             {
-                // ignored
+                return Result.Failed;
             }
             return Result.Succeeded;
         }
