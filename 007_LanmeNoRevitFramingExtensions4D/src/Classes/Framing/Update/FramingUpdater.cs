@@ -462,6 +462,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
                         {
                         }
 
+                        if (stud1 == null)
+                        {
+                            return returned;
+                        }
+
                         var stud1PlanePoint = studProfileBottomPlane.PointProjectionOnPlane(stud1.GetEndPoint(0)).GetXYZWithZ(0);
                         var studLinePp = studProfileBottomPlane.PointProjectionOnPlane(startL.GetEndPoint(0)).GetXYZWithZ(0);
                         var stud2PlanePoint = studProfileBottomPlane.PointProjectionOnPlane(endL.GetEndPoint(0)).GetXYZWithZ(0);
