@@ -157,7 +157,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
                             segment.JoinsToOnEnd = segment.SideCutOpeningConnection.End.CrippleBeam as FamilyInstance;
                     }
 
-                    insertCurve = insertCurve.LenthenCurve(startLengthenV, endLengthenV);
+                    insertCurve = insertCurve.LenthenCurve(startLen, endLen);
                 }
             }
             catch
