@@ -77,15 +77,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging.Bays 
         /// Applies the corner windows. Example: 10 intersections (bays 0 to 8), NumberOfBays 2 and
         /// StartBaysFromIndex 1 give start 0 and maxIndex 7, so the start window is bays 0-1 and
         /// the end window is bays 7-8. ForFirstAndLast keeps only bays inside the relevant window,
-        /// and ExceptFirstAndLast drops them. Positions with no branch here, such as BothSides,
-        /// leave every bay valid.
+        /// and ExceptFirstAndLast drops them. BothSides applies both windows, and positions with
+        /// no branch here leave every bay valid.
         /// </summary>
         private bool IsValidByBayPosition(int i, BaysPossitionType bayPosition) {
             int startAddingBaysFromIndex = GetStartAddingBaysFromIndex();
             int maxIndex = _intersectedSegmentsCount - 1 - _noggingInfo.NumberOfBays;
             bool validBay = true;
 
-            if ( bayPosition == BaysPossitionType.LCorner ) {
+            if ( bayPosition == BaysPossitionType.BothSides ) {
                 if ( _noggingInfo.ForFirstAndLast &&
                      !IsValidBay(startAddingBaysFromIndex,
                                  (_noggingInfo.NumberOfBays + startAddingBaysFromIndex), i) &&
