@@ -167,7 +167,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging.Bays
                             run0 = item;
                         }
                     }
-                    outputRun.Add(run0);
+                    if (!ReferenceEquals(outputRun.LastOrDefault(), run0))
+                    {
+                        outputRun.Add(run0);
+                    }
                     // Segments that have no frame segment are left out of the result.
                     result.AddRange(outputRun.Where(x => x.NoggingSegmentInFrame != null).Select(x => x.NoggingSegmentInFrame));
                 }
@@ -235,6 +238,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging.Bays
 
         private NoggingSegment Join(NoggingSegment previous, NoggingSegment next)
         {
+            if (previous.NoggingSegmentInFrame == null)
+            {
+                return next;
+            }
 
             // Mutates previous and returns it, so next is absorbed and no longer appears in the
             // output.
