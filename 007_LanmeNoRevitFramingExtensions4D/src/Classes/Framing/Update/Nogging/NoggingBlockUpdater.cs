@@ -74,10 +74,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
             {
                 _block = block;
 
+                if (noggings.Count == 0)
+                    return;
+
                 var currentArrayMaxPlacedRowNumber = noggings.Max(x => { return x.RowNumber; });
 
                 foreach (var nogging in noggings)
                 {
+                    _block = block;
                     CreateUpdate(currentArray, nogging, currentArrayMaxPlacedRowNumber);
 
                     if (nogging.ProfileCurve.HasSplits())
@@ -384,7 +388,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
                             line = line.CreateTransformed(previousItemMoveRemoveData.SomePreviousItemMoveTransform) as Line;
                         }
 
-                        curveToUse = MoveStudService.MoveStudLineIfHasSettings(line, segment.ProfileCurve.FramingBeamsMngr.FramingBeams[0], _frame.CommonWallFrameInfo.FrameV.LeftToRight);
+                        curveToUse = MoveStudService.MoveStudLineIfHasSettings(line, currentFramingBeam, _frame.CommonWallFrameInfo.FrameV.LeftToRight);
                     }
 
                     if (DeleteStudService.DeleteStudIfHasDeleteSetting(currentFramingBeam, _doc, segment.ProfileCurve))
@@ -442,6 +446,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
 
                 var originalCurve = segment.ProfileCurve.GetCurve();
 
+                try
+                {
                 foreach (var splittedBeam in currentFramingBeam.SplittedBeams)
                 {
                     FamilyInstance fis = splittedBeam.GetBeam(_doc) as FamilyInstance;
@@ -488,7 +494,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
 
                                 if (intersectionResult == true)
                                 {
-                                    segment.ProfileCurve.RemoveAllBeams(_doc);
+                                    splittedBeam.RemoveAll(_doc);
                                     continue;
                                 }
                             }
@@ -536,9 +542,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
                         }
                     }
                 }
-
-
-                segment.ProfileCurve.SetCurve(originalCurve);
+                }
+                finally
+                {
+                    segment.ProfileCurve.SetCurve(originalCurve);
+                }
             }
             catch
             {
