@@ -35,8 +35,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
         {
             List<LeftRightCureAndBounds<Line>> result = new List<LeftRightCureAndBounds<Line>>();
 
-            // An exception on any opening stops the loop, and the bounds already built are
-            // returned.
+            // An exception on any opening stops the loop and is passed on to the caller.
             try
             {
                 foreach (var o in fOpenings)
@@ -70,7 +69,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
             }
             catch 
             {
-
+                throw;
             }
 
             return result;
