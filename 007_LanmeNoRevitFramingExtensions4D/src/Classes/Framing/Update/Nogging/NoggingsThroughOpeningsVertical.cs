@@ -36,8 +36,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
         {
             List<LeftRightCureAndBounds<Tuple<VerticalFrameSegment, string, string>>> result = new List<LeftRightCureAndBounds<Tuple<VerticalFrameSegment, string, string>>>();
 
-            // An exception from any item ends the loop, but the bounds built before it are still
-            // returned, so a failing first item yields an empty list.
+            // An exception from any item ends the loop and is passed on to the caller, so no
+            // partial list is returned.
             try
             {
               
@@ -52,7 +52,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
             }
             catch 
             {
-
+                throw;
             }
 
             return result;
