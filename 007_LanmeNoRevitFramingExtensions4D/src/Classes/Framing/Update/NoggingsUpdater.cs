@@ -747,7 +747,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
                     {
                     }
 
-                    if (neededNogging == null)
+                    if (neededNogging == null && !noggingsToUpdate.Contains(currentNogging))
                     {
                         noggingsToDelete.Add(currentNogging);
                     }
