@@ -41,7 +41,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Alli
                     var topCrippleStartPoint = crippleManager.GetCrippleStartPoint(_frame, _doc, false, fOpening);
                     var studOnWall = _frame
                         .GetStudAndAdditionalStudSegmentsSortedFromStart(_doc, null).ToList();
-                    if (studOnWall.Count > 1)
+                    if (studOnWall.Count > 0)
                     {
                         // Distances are signed, so studs behind the start point come out negative
                         // and are dropped with the zero ones below.
