@@ -132,7 +132,9 @@ public class BottomCrippleSegmentsCalculator
 
                 segments.Add(segment);
             }
-            catch {
+            catch (System.Exception ex)
+            {
+                System.Diagnostics.Trace.TraceWarning($"Bottom cripple at index {i} skipped: {ex}");
             }
         }
         return segments;
