@@ -87,8 +87,9 @@ public partial class BottomCrippleUpdater : CrippleUpdaterBase, IBottomCrippleUp
                 
                 var verticalSegments = _verticalSegmenstForCripples;
                 
-                var calc = _fOpening
-                    .TopCrippleStudsManager
+                var calc = (_fOpening.BottomCrippleStudsManager.AlignBottomCripplesWithTopCripples
+                        ? _fOpening.TopCrippleStudsManager
+                        : _fOpening.BottomCrippleStudsManager)
                     .GetCripplePlacementData(initialOffset, _frame, _doc, _fOpening, true, false);
 
                 
