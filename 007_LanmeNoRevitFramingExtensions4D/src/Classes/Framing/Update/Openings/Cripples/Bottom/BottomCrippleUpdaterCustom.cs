@@ -134,9 +134,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Crip
                 {
                     if (VerticalSegment?.ProfileCurve == null)
                         continue;
-                    // A locked beam in any segment returns from the whole method, so the segments
-                    // after it are not processed either.
-                    if (VerticalSegment.ProfileCurve.IsAnyBeamLocked(_doc)) return;
+                    // A segment with a locked beam is skipped, and the segments after it are still
+                    // processed.
+                    if (VerticalSegment.ProfileCurve.IsAnyBeamLocked(_doc)) continue;
                     // The UIDs are reset on each pass, with no bottom join and the top join on the
                     // sill's bottom segment; the provider's values override either one when they
                     // are non-null.
@@ -169,19 +169,20 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Crip
                         // Проверяем, нужно ли удалять стойку согласно настройкам
                         if (DeleteStudService.DeleteStudIfHasDeleteSetting(frameBeam, _doc, VerticalSegment.ProfileCurve, true))
                         {
+                            count++;
                             continue; // Стойка будет удалена, переходим к следующей
                         }
 
                         // Если стойка заблокирована - пропускаем
                         if (beam.IsBeamLocked())
                         {
+                            count++;
                             continue;
                         }
                         // Placement runs in two stages: the X offset is applied here, and the
                         // X-to-Y offset is applied only after the join segments are known.
                         var translation = Transform.CreateTranslation(item.TranslationFromZeroXAxis);
                         var translatedLine = (CrippleInsertLineData)originalInsertLine.Transform(translation);
-                        translatedLine.InsertLine = MoveStudService.MoveStudLineIfHasSettings(translatedLine.InsertLine, frameBeam, _frame.CommonWallFrameInfo.FrameV.LeftToRight);
                         // The line is recomputed from the translated start point through
                         // _topCrippleLineProvider, which also yields the top and bottom profile
                         // segments the stud joins to.
@@ -196,6 +197,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Crip
                             continue;
                         }
 
+                        translatedLine.InsertLine = MoveStudService.MoveStudLineIfHasSettings(translatedLine.InsertLine, frameBeam, _frame.CommonWallFrameInfo.FrameV.LeftToRight);
                         // Join references are taken from the line at its X position, before the Y
                         // offset is applied.
                         frameBeam.JoinstoOnEnd = translatedLine.JoinsOnEnd;
@@ -233,9 +235,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Crip
                         {
 
                             frameBeam?.RemoveAll(_doc);
+                            beam = null;
                         }
                         // This is reached only after a placement attempt; the delete-setting and
-                        // lock checks above continue without advancing count.
+                        // lock checks above advance count before they continue.
                         count++;
 
                         if (beam != null)
@@ -281,6 +284,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Crip
         {
             var sp = originalStartPointOnOpeningProfile;
             var cripple = _topCrippleLineProvider.GetBottomCrippleInsertLine(ref sp);
+            if (cripple == null)
+            {
+                joinsToTopSegment = null;
+                joinsToBottomSegment = null;
+                return null;
+            }
             joinsToTopSegment = _frameManager.Frame.FindTopProfileSegment(cripple.TopUID);
             joinsToBottomSegment = _frameManager.Frame.FindBottomProfileSegment(cripple.BottomUID);
             return cripple;
