@@ -29,12 +29,18 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Crip
     }
     /// <summary>
     /// Copies only the insert line, both flanges, TopIntersectCustom and JoinsOnStart. The UIDs,
-    /// BottomIntersectCustom, JoinsOnEnd and the protection-box flag keep their defaults, and
-    /// Transform results lose them too.
+    /// BottomIntersectCustom, JoinsOnEnd and the protection-box flag keep their defaults;
+    /// Transform copies them, and the move flag, onto its result itself.
     /// </summary>
     public CrippleInsertLineData(CrippleInsertLineData data) : this(data.InsertLine, data.BottomFlange, data.TopFlange, data.TopIntersectCustom, data.JoinsOnStart) { }
     public IInsertLineData Transform(Transform t) {
       return new CrippleInsertLineData(this) {
+        ElementIsMovedWhenIntersectsWithOtherElement = ElementIsMovedWhenIntersectsWithOtherElement,
+        TopUID = TopUID,
+        BottomUID = BottomUID,
+        BottomIntersectCustom = BottomIntersectCustom,
+        JoinsOnEnd = JoinsOnEnd,
+        DoNotDeleteElementCreatedInThisPositionByOpeningProtectionBoxes = DoNotDeleteElementCreatedInThisPositionByOpeningProtectionBoxes,
         InsertLine = InsertLine.CreateTransformed(t) as Line   
       };
     }
