@@ -257,6 +257,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Crip
                         if (removeBeam)
                         {
                             framingBeam.RemoveAll(_doc);
+                            placingSegments.Add(new VerticalFrameSegment(insertLine, 0, FrameSide.Undefined));
+                            index++;
+                            continue;
                         }
 
                         var beam = CreateUpdateTopCrippleBeam(segment, index, ref insertLine, openingUid);
