@@ -222,12 +222,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Crip
                             // A stud carrying a delete setting is removed and its item skipped.
                             if (DeleteStudService.DeleteStudIfHasDeleteSetting(fb, _doc,segment.ProfileCurve, true))
                             {
+                                itemIndex++;
                                 continue; 
                             }
 
                             // A locked beam is left exactly where it is.
                             if (BeamCreator.IsBeamLocked(beam))
                             {
+                                itemIndex++;
                                 continue;
                             }
 
@@ -311,6 +313,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Crip
                             else
                             {
                                 fb?.RemoveAll(_doc);
+                                beam = null;
                             }
 
                             itemIndex++;
