@@ -298,6 +298,31 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Exte
                         }
                     }
                 }
+
+                var supportSegsExtendedOpenings =
+                    _frame?.AdditionalElementsManager?.VerticalSupportStuds?.FindAll(IsSupportStudFromOpeningHorizontalExtension);
+                if (supportSegsExtendedOpenings != null)
+                {
+                    foreach (var supportStudExtendedOpening in supportSegsExtendedOpenings)
+                    {
+                        int index = supportStudExtendedOpening.AdditionalElementTag.IndexOf('-');
+                        if (index != -1)
+                        {
+                            string openingUid = supportStudExtendedOpening.AdditionalElementTag.Substring(index + 1);
+                            if (!_frame.FrameOpenings.Any(x => x.OpeningInfo.OpeningUID == openingUid))
+                            {
+                                supportStudExtendedOpening.DeleteGroup = true;
+
+                                AdditionalVerticalSupportStudGroupUpdater
+                                    .DeleteAdditionalVerticalSupportStudGroupIfDeleteNeeded(_frame, _doc,
+                                        new MyGrouping<string, AdditionalVerticalAdditionalStudCreateData>(
+                                            supportStudExtendedOpening.GroupUid,
+                                            _frame.AdditionalElementsManager.VerticalSupportStuds.FindAll(x =>
+                                                x.GroupUid == supportStudExtendedOpening.GroupUid)));
+                            }
+                        }
+                    }
+                }
             }
             catch
             {
@@ -637,7 +662,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Exte
                                      verctical,
                                      distance = end.GetDistanceWithSign(verctical.PointAndElement.Point,
                                          _frame.CommonWallFrameInfo.FrameV.LeftToRight)
-                                 }).Where(a => a.distance >= 0)
+                                 }).Where(a => a.distance > 0 || DoubleUtilities.IsDoublesEqual(a.distance, 0))
                                      .OrderBy(a => (double)a.distance).Select(a => new
                                      {
                                          a.verctical,
@@ -855,7 +880,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Exte
                                 verctical,
                                 distance = end.GetDistanceWithSign(verctical.PointAndElement.Point,
                                     _frame.CommonWallFrameInfo.FrameV.LeftToRight)
-                            }).Where(a => a.distance >= 0).OrderBy(a => (double)a.distance)
+                            }).Where(a => a.distance > 0 || DoubleUtilities.IsDoublesEqual(a.distance, 0)).OrderBy(a => (double)a.distance)
                             .Select(a => new
                             {
                                 a.verctical,
