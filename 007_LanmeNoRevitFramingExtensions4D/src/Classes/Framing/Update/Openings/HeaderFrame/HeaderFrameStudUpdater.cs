@@ -69,6 +69,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
                     side = new VerticalFrameSegmentGroup(Frame.FrameSide.Left, 0);
                     _fOpeningHeaderFrame.VerticalSegmentGroups.Add(side);
                 }
+                if (neededGroup == null || neededGroup.Segments == null)
+                {
+                    return;
+                }
                 //remove extra segments
                 if (neededGroup != null && side.Segments != null && neededGroup.Segments != null)
                 {
