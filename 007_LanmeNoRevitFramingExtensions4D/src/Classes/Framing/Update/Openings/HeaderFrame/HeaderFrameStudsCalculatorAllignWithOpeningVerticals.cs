@@ -80,6 +80,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
             }
             catch
             {
+                throw;
             }
             return group;
         }
