@@ -69,6 +69,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
             }
             catch
             {
+                throw;
             }
             return group;
         }
