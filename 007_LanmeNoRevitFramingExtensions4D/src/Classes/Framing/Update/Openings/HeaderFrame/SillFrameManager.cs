@@ -229,8 +229,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
                         divideLine = LineUtils.NewLineBound(intersectionPoint, bottomCurvePoint1);
                         isTriangleTop = true;
                     }
-                    currSillProfile.StartIsInTriangle = isTriangleTop;
-                    currSillProfile.EndIsInTriangle = !isTriangleTop;
+                    currSillProfile.StartIsInTriangle |= isTriangleTop;
+                    currSillProfile.EndIsInTriangle |= !isTriangleTop;
                     var topCurvePoint0 = topCurveOfHeaderFrame.GetEndPoint(0);
                     var topCurvePoint1 = topCurveOfHeaderFrame.GetEndPoint(1);
                     Line secondDivideLine;
@@ -247,17 +247,23 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
                     currSillProfile.TopCurves.Add(divideLine);
                     currSillProfile.BottomCurves.Add(secondDivideLine);
 
-                    // Sides are replaced at every intersection: an original side is reused only if
-                    // the intersection lies on it, else a minimal-length BottomToTop line at the
-                    // intersection is used.
-                    currSillProfile.LeftSideCurves.Clear();
+                    // The right side is replaced at every intersection and the left side where a
+                    // piece starts in a triangle: an original side is reused only if the
+                    // intersection lies on it, else a minimal-length BottomToTop line at the
+                    // intersection is used. A piece closed without a left side keeps the original one.
                     currSillProfile.RightSideCurves.Clear();
-                    if (profile.LeftSideCurves.FirstOrDefault().IsPointOnCurve(intersectionPoint))
+                    if (!isTriangleTop && !currSillProfile.LeftSideCurves.Any())
                     {
                         currSillProfile.LeftSideCurves.Add(profile.LeftSideCurves.FirstOrDefault());
                     }
-                    else
+                    else if (isTriangleTop && profile.LeftSideCurves.FirstOrDefault().IsPointOnCurve(intersectionPoint))
                     {
+                        currSillProfile.LeftSideCurves.Clear();
+                        currSillProfile.LeftSideCurves.Add(profile.LeftSideCurves.FirstOrDefault());
+                    }
+                    else if (isTriangleTop)
+                    {
+                        currSillProfile.LeftSideCurves.Clear();
                         currSillProfile.LeftSideCurves.Add(_doc.GetLineOfMinimalLength(intersectionPoint, _fv.BottomToTop));
                     }
                     if (profile.RightSideCurves.FirstOrDefault().IsPointOnCurve(intersectionPoint))
