@@ -117,7 +117,10 @@ public class InBetweenBase
                          !x.IsMostLeftInBetweenInJoinedOpening && !x.IsMostRightInBetweenInJoinedOpening &&
                          DoubleUtilities.IsLessOrEqual(x.InBetween.GapWidth, tolerance)))
             {
-                inBetween.Config.Trimmer.IncludeOpeningSideOffsets = false;
+                if (inBetween.Config?.Trimmer != null)
+                {
+                    inBetween.Config.Trimmer.IncludeOpeningSideOffsets = false;
+                }
             }
         }
         catch
