@@ -119,7 +119,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Join
                     }
                 }
             }
-            catch { }
+            catch { throw; }
 
             return joins;
         }
