@@ -73,8 +73,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings
                             }
                         }
                     }
-                    catch
+                    catch (System.Exception ex)
                     {
+                        System.Diagnostics.Trace.TraceError(ex.ToString());
                     }
                 }
             }
@@ -97,8 +98,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings
                         SetHeaderStartEndData(jOpening, StudType.HeaderStud, leftInB, beams, rightInB);
 
                     }
-                    catch
+                    catch (System.Exception ex)
                     {
+                        System.Diagnostics.Trace.TraceError(ex.ToString());
                     }
                 }
 
@@ -113,8 +115,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings
 
                         SetHeaderStartEndData(jOpening, StudType.TopSupportHeaderStud, leftInB, beams, rightInB);
                     }
-                    catch
+                    catch (System.Exception ex)
                     {
+                        System.Diagnostics.Trace.TraceError(ex.ToString());
                     }
                 }
             }
