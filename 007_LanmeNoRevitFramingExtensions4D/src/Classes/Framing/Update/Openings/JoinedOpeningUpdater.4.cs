@@ -331,7 +331,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings
                 if (deletedVerticalOpeningElementsManager.FixHorizontalElements())
                 {
                     if (leftTrimmerSettings.CustomTypeLeft.ConnectToTopPlateIfTrimmerToSupportHeaderJoinsWithEndPoints ||
-                        rightTrimmerSettings.CustomTypeLeft.ConnectToTopPlateIfTrimmerToSupportHeaderJoinsWithEndPoints)
+                        rightTrimmerSettings.CustomTypeRight.ConnectToTopPlateIfTrimmerToSupportHeaderJoinsWithEndPoints)
                     {
                         CreateUpdateTrimmer(jOpening);
                     }
