@@ -103,7 +103,7 @@ public partial class JoinedOpeningUpdater : InBetweenBase
                     {
                         leftManager.CustomTopTrimmerType.NullifyBeamCount(FrameSide.Left);
                     }
-                    else if (!rightOpeningIsTheMostRight)
+                    if (!rightOpeningIsTheMostRight)
                     {
                         rightManager.CustomTopTrimmerType.NullifyBeamCount(FrameSide.Right);
                     }
@@ -437,7 +437,7 @@ public partial class JoinedOpeningUpdater : InBetweenBase
             {
                 topCrippleSymbol = topCrippleData
                     .BiggestOpeningInThisVirtualJoin.OpeningSettings?.TopCrippleBlock?.CustomConnection
-                    ?.Definition?.GetFirstSymbol(_doc, _coreLayerWidth);
+                    ?.Definition?.GetFirstSymbol(_doc, _coreLayerWidth) ?? topCrippleSymbol;
             }
         }
         catch
