@@ -135,11 +135,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Join
                     {
                         //ENG: Set start data of the most Left beams of each sill section
                         SetStartEndDataForHorizontalOpeningElements(headerFrame.GetMostLeftBeams(doc), fOpening, doc
-                           , passedElmntsAreOnTopOfOpening, StudType.SillStud, _toolSettings, true, false);
+                           , false, StudType.SillStud, _toolSettings, true, false);
 
                         //ENG: Set end data of the most Right beams of each sill section
                         SetStartEndDataForHorizontalOpeningElements(headerFrame.GetMostRightBeams(doc), fOpening, doc
-                            , passedElmntsAreOnTopOfOpening, StudType.SillStud, _toolSettings, false, true);
+                            , false, StudType.SillStud, _toolSettings, false, true);
                     }
 
                 }
