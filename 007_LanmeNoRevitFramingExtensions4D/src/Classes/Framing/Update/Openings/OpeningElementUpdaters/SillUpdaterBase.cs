@@ -94,6 +94,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Open
                     // totalCounter read this beam.
                     sillSegment.ProfileCurve.FramingBeamsMngr.FramingBeams[totalCounter] =
                         new FramingBeam(beam, "");
+                    sillBeam = sillSegment.ProfileCurve.FramingBeamsMngr.FramingBeams[totalCounter];
                 }
             }
 
