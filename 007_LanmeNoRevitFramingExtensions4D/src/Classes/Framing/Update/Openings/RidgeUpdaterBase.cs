@@ -79,8 +79,8 @@ public class RidgeUpdaterBase<T> where T : ProfileNode
 
     /// <summary>
     /// Example: with three current nodes and two needed ones, indexes 0 and 1 are refreshed first.
-    /// The node at index 2 is then deleted from the document, and RemoveRange(2, 1) trims the list
-    /// to two.
+    /// The node at index 2 is then deleted from the document and removed from the list, which trims
+    /// the list to two.
     /// </summary>
     private void UpdateUnEqualCountDeleteProfileNodes(List<T> toUpdateSegmentGroup, List<T> updateFromSegmentGroup)
     {
@@ -89,9 +89,10 @@ public class RidgeUpdaterBase<T> where T : ProfileNode
             UpdateEqualCountOrMoreProfileNodes(toUpdateSegmentGroup, updateFromSegmentGroup);
             if (toUpdateSegmentGroup != null && updateFromSegmentGroup != null && toUpdateSegmentGroup.Count > 0)
             {
-                for (var index = updateFromSegmentGroup.Count; index < toUpdateSegmentGroup.Count; index++)
+                for (var index = toUpdateSegmentGroup.Count - 1; index >= updateFromSegmentGroup.Count; index--)
                 {
                     FrameDeleter.Delete(toUpdateSegmentGroup[index], FrameHost.Document);
+                    toUpdateSegmentGroup.RemoveAt(index);
                 }
 
                 toUpdateSegmentGroup.RemoveRange(updateFromSegmentGroup.Count,
