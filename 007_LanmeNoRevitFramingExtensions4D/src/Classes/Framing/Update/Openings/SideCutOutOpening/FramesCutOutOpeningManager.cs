@@ -57,17 +57,18 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Side
 
         public void PostOpeningsUpdate()
         {
-            try
+            // Cripple sides are added in one pass over all managers, after every opening has
+            // been constrained.
+            foreach (var m in _openingsSideCutOutManagersMap.Values)
             {
-                // Cripple sides are added in one pass over all managers, after every opening has
-                // been constrained.
-                foreach (var m in _openingsSideCutOutManagersMap.Values)
+                try
                 {
                     m.AddCrippleSides();
                 }
-            }
-            catch
-            {
+                catch (System.Exception ex)
+                {
+                    System.Diagnostics.Debug.WriteLine(ex);
+                }
             }
         }
     }
