@@ -41,7 +41,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Trim
 		}
 
 		/// <summary>
-		/// Any exception inside is caught and dropped, so a failure partway leaves the beams
+		/// Any exception inside is caught and traced, so a failure partway leaves the beams
 		/// already handled for this segment in place and the rest untouched.
 		/// </summary>
 		public void CreateUpdateBottomTrimmerBySide(BottomTrimmerStudManagerWithCustomBlock bottomTrimmerManager, VerticalFrameSegment segment, XYZ pushVector)
@@ -113,8 +113,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Trim
 					totalCounter++;
 				}
 			}
-			catch
+			catch (System.Exception ex)
 			{
+				System.Diagnostics.Trace.TraceError("Bottom trimmer update failed for segment " + segment?.UID + ": " + ex);
 			}
 		}
 
