@@ -62,7 +62,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges.Delete
 
                                 if (boxes.Count>1)
                                 {
-                                    box = boxes.Select(box =>
+                                    var ranked = boxes.Select(box =>
                                         new
                                         {
                                             box,
@@ -72,8 +72,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges.Delete
                                                         .FirstOrDefault()?.ElemenUid)),
                                                 connectedPlatesInfo.VectorToLowerSide.Negate())
                                         }
-                                    ).Where(a => a.dist.IsMoreThenZero()).OrderBy(a => a.dist).Select(a =>
+                                    ).ToList();
+                                    box = ranked.Where(a => a.dist.IsMoreThenZero()).OrderBy(a => a.dist).Select(a =>
                                         a.box).FirstOrDefault();
+                                    if (box == null)
+                                    {
+                                        box = ranked.OrderByDescending(a => a.dist).Select(a => a.box).FirstOrDefault();
+                                        reconnectHigher = false;
+                                    }
                                 }
                                 else
                                 {
