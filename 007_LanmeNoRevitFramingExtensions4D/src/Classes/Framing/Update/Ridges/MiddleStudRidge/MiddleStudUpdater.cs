@@ -40,9 +40,11 @@ public class MiddleStudUpdater : StudCustomUpdater {
 
 	private void CreateUpdateSegment( MiddleStudBlockManager manager ) {
 		VerticalFrameSegment segment = GetCenterSegment();
-		// The first run stores the new segment as it is. Later runs store segment.CloneWithUID,
-		// taking the previously stored segment.
-		manager.Segment = manager.Segment == null ? segment : segment.CloneWithUID( manager.Segment );
+		// The first run, or any run that finds no segment, stores the new segment as it is; a run
+		// that finds none first removes the beams of the stored one. Other runs store
+		// segment.CloneWithUID, taking the previously stored segment.
+		if( segment == null ) FramingServices.FrameDeleter.Delete( manager.Segment, _frameManager.FrameHost.Document );
+		manager.Segment = manager.Segment == null || segment == null ? segment : segment.CloneWithUID( manager.Segment );
 	}
 
 	private VerticalFrameSegment GetCenterSegment() {
