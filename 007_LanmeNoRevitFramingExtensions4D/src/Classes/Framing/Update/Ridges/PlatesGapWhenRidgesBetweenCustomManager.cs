@@ -101,7 +101,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges
                 if (ridgeBeams.Count >= 2)
                 {
                     // With an odd count such as 3 or 5, indices 1 and 2 are taken. With an even
-                    // count such as 2 or 4, indices 0 and 1 are taken.
+                    // count, the two middle indices are taken, such as 0 and 1 for 2 or 1 and 2 for 4.
                     if (NumberUtils.IsOdd(ridgeBeams.Count))
                     {
                         leftRidgeBeam = ridgeBeams[1].Item1;
@@ -109,8 +109,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Ridges
                     }
                     else
                     {
-                        leftRidgeBeam = ridgeBeams[0].Item1;
-                        rightRidgeBeam = ridgeBeams[1].Item1;
+                        leftRidgeBeam = ridgeBeams[ridgeBeams.Count / 2 - 1].Item1;
+                        rightRidgeBeam = ridgeBeams[ridgeBeams.Count / 2].Item1;
                     }
                 }
                 else
