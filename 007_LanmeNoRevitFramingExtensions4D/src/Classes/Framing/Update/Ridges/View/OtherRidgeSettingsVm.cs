@@ -23,9 +23,9 @@ public class OtherRidgeSettingsVm {
 	}
 
 	public void CreateRuleParameters( ObservableCollectionEx<RuleParameterExtended> ruleParameters ) {
-		// Every copy starts from the stored TopPlatesConnected value, so copies begin in step with
-		// the settings.
-		RuleParameterExtended ridgeGap = RuleParameterExtended.CreateBooleanParameter( "enableRidgePlatesGap", Localization.GetString( "globalCaptionEnableRidgePlatesGap" ), _otherSettings.TopPlatesConnected, GLOBAL_STATE.IsSteelTool() || GLOBAL_SETTINGS.OPEN_ALL_TREE );
+		// The first parameter starts from the stored TopPlatesConnected value; every copy starts from
+		// the first parameter's current value, so copies begin in step with it.
+		RuleParameterExtended ridgeGap = RuleParameterExtended.CreateBooleanParameter( "enableRidgePlatesGap", Localization.GetString( "globalCaptionEnableRidgePlatesGap" ), _main != null ? _main.GetValueBoolean() : _otherSettings.TopPlatesConnected, GLOBAL_STATE.IsSteelTool() || GLOBAL_SETTINGS.OPEN_ALL_TREE );
         if( _main == null ) {
             _main = ridgeGap;
             _main.PropertyChanged += EventHandlerUtils.MakeWeakSpecial<PropertyChangedEventHandler>( PropertyChangedMy, h => _main.PropertyChanged -= h );
