@@ -83,7 +83,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlat
                     {
                         Curve insertCurve = GetInsertCurveFromUnOffsetProfile(segment, originalUnOffsetCurve, offsetTranslation, item);
 
-                        UpdateCustomInner(segment, insertCurve, index++, index, item, offsetTranslation);
+                        UpdateCustomInner(segment, insertCurve, index, index++, item, offsetTranslation);
                     }
                 }
                 else
@@ -262,6 +262,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlat
                     {
                         beam.AssignLocationCurve(insertCurve, item.Symbol.Symbol, seg.ProfileCurve.FramingBeamsMngr, _frameManager.Frame.CommonWallFrameInfo.ToolsSettings.DissallowJoins.Value);
                         seg.ProfileCurve.FramingBeamsMngr.FramingBeams[beamIndex].Tag = "Row" + (rowNumber + 1);
+                        beamInfo.Tag = "Row" + (rowNumber + 1);
                     }
                     else
                     {
