@@ -55,7 +55,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlat
 
                 foreach (var uncutToUpdate in neededUncut)
                 {
-                    var uncutLine = uncutToUpdate.ProfileCurve.GetLine();
+                    var uncutLine = uncutToUpdate.ProfileCurve?.GetLine();
+                    if (uncutLine == null)
+                    {
+                        continue;
+                    }
 
                     var nodesToChen = new System.Collections.Generic.List<ProfileSegment>();
 
