@@ -97,6 +97,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Con
                     // в тех объектах, которые небыли обновлены типами, присоваиваем найденные соседние
                     foreach (var item in newItems)
                     {
+                        if (item.JoinItemDefinition.TypeDefinition != null)
+                        {
+                            continue;
+                        }
                         if (item.JoinItemDefinition.Rotate90)
                         {
                             item.TypeDefinition = new SerializedTypeByDepth(defTypeByDepthForRotatedDimention);
@@ -133,7 +137,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Con
                 {
                     if (item.JoinItemDefinition.TypeDefinition != null)
                     {
-                        item.TypeDefinition.IsDepthDefinedByExternalSources = item.JoinItemDefinition.DepthByLayer;
+                        item.JoinItemDefinition.TypeDefinition.IsDepthDefinedByExternalSources = item.JoinItemDefinition.DepthByLayer;
                         to.Items.Add(new CustomJoinItemWithType()
                         {
                             JoinItemDefinition = item.JoinItemDefinition,
@@ -187,6 +191,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Con
                     // в тех объектах, которые небыли обновлены типами, присоваиваем найденные соседние
                     foreach (var item in to.Items)
                     {
+                        if (item.JoinItemDefinition.TypeDefinition != null)
+                        {
+                            continue;
+                        }
                         if (item.JoinItemDefinition.Rotate90)
                         {
                             item.TypeDefinition = new SerializedTypeByDepth(defTypeByDepthForRotatedDimention);
