@@ -57,6 +57,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Mark.Sort
                 }
                 catch
                 {
+                    return Autodesk.Revit.UI.Result.Failed;
                 }
                 finally
                 {
