@@ -279,9 +279,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Mark.Sort
                 {
                     ProgressUtilities.Hide(true);
                 }
+
+                GLOBAL_STATE.FRAME_HOST_TYPE = tempFrameHostType;
             }
 
-            GLOBAL_STATE.FRAME_HOST_TYPE = tempFrameHostType;
             return result;
         }
         
