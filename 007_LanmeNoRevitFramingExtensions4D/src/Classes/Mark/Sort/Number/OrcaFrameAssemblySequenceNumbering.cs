@@ -123,7 +123,6 @@ public class OrcaFrameAssemblySequenceNumbering : INumberingStrategy
             allElements.RemoveAll(x => x.Id == leftSideBeam.Id);
             _numberedElements.Add(new ElementAndNumber(leftSideBeam, currentNumber++));
         }
-        else currentNumber++;
 
         if (leftTopPlate is not null && VolumeUtils.IsNonZeroVolume(leftTopPlate))
         {
