@@ -61,7 +61,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Mark.Sort
             {
                 // The bar is opened only when it is not already shown, so an outer operation that
                 // opened it keeps its caption.
-                if (!ProgressBar.Progress.IsShown)
+                var progressOpenedHere = !ProgressBar.Progress.IsShown;
+                if (progressOpenedHere)
                 {
                     ProgressBar.Progress.Show(_progressCaption, true);
                     ProgressBar.Progress.ShowCancelButton();
@@ -76,11 +77,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Mark.Sort
                 }
                 catch
                 {
+                    return Result.Failed;
                 }
                 finally
                 {
                     // Runs on every exit path, including the early Failed return.
-                    if (ProgressBar.Progress.IsShown)
+                    if (progressOpenedHere && ProgressBar.Progress.IsShown)
                         ProgressBar.Progress.Hide();
                 }
             }
