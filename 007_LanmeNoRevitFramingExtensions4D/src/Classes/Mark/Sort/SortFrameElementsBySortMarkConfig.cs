@@ -198,6 +198,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Mark.Sort
             }
             catch
             {
+                return Result.Failed;
             }
             finally
             {
