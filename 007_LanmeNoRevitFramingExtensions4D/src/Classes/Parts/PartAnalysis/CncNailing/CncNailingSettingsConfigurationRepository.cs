@@ -101,7 +101,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailin
                 }
             }
             catch { }
-            return Configurations.FirstOrDefault(x => x.Item.ConfigurationName != "-1");
+            return Configurations?.FirstOrDefault(x => x?.Item != null && x.Item.ConfigurationName != "-1");
         }
         /// <summary>
         /// Never returns null. It reloads once if the cache is empty, then tries the default name
