@@ -294,7 +294,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFr
                 if (!headers.IsNullOrEmptyIList())
                 {
                     headers.RemoveAll(header => 
-                        layerPartsNailingInfo.Any(x => 
+                        layerPartsNailingInfo.All(x => 
                             x.PartNailingSources.All(source => 
                                 source.Element.UniqueId != header.UniqueId)));
 
@@ -490,6 +490,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFr
 
             var layersInsideCore = sheetingLayersVm
                 .FindAll(x => x.IsExteriorFromCore || x.IsInCoreBoundary);
+            layersInsideCore.Reverse();
 
             var layersOutsideCore = sheetingLayersVm
                 .FindAll(x => !x.IsExteriorFromCore && !x.IsInCoreBoundary);
