@@ -5,6 +5,7 @@ using LanmeNo.ElementUtils.PartUtilities;
 using LanmeNo.GeometryAnalyzer.ExtensionMethods;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Frame.Layers;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -100,6 +101,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFr
             var allLayers = HostObjectProfileUtilities.GetAllLayers(frameHost.ParentHost);
             var framesInHost = TotalFrameUtils.GetTotalFramesFromElement(frameHost);
             var closestFrame = FindClosestFarmeToLayer(frameHost.Document, allLayers, framesInHost, partLayer, sheetingLayersVm);
+            if (closestFrame is null)
+                throw new InvalidOperationException("No framing layer was found for the given layer.");
             var allParts = PartUtilities.GetAllParts(frameHost.ParentHost);
             layerParts = AssemblyPartsByConfigUtilities.GetLayerParts(frameHost, new List<CompoundStructureLayerInfo>() { partLayer }, allParts, frameHost.Fv.BottomToTop);
             allBeams = closestFrame.GetAllFrameBeams(frameHost.Document);
@@ -170,6 +173,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFr
                                 }
                             }
                         }
+                        closestFrame = null;
                     }
                     else
                     {
@@ -188,6 +192,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFr
                                 }
                             }
                         }
+                        closestFrame = null;
                     }
                 }
                 else if (framesInHost.Any())
