@@ -163,9 +163,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFr
 			
 			if (nailingOffsetFromPartSplitLineNr9.IsMoreThan0() || nailingOffsetFromPartSplitLineNr10.IsMoreThan0())
 			{
-				try
+				foreach (var ns in partNailingSources)
 				{
-					foreach (var ns in partNailingSources)
+					try
 					{
 						if (nailingOffsetFromPartSplitLineNr9.IsMoreThan0() && ns.ElementCurve.Direction().IsParallel(_fv.LeftToRight)) // horizontal parts
 						{
@@ -204,9 +204,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFr
 							}
 						}
 					}
-				}
-				catch
-				{
+					catch
+					{
+					}
 				}
 			}
 
@@ -454,7 +454,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFr
 
 							if (clippedNailingSourceAlongUnderpartBeams.endIsClippedToPart)
 							{
-								lengtheningValue = this.UpdateLengtheningValues
+								var endLengtheningValue = this.UpdateLengtheningValues
 								(
 									partEdge, 
 									partInfo, 
@@ -464,6 +464,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFr
 									nailingOffsetFromPartSplitLineNr5Horizontal,
 									nailingOffsetFromPartSplitLineNr5Vertical
 								);
+								lengtheningValue = (lengtheningValue.start + endLengtheningValue.start, lengtheningValue.end + endLengtheningValue.end);
 							}
 
 							for (int i = 0; i < clippedNailingSourceAlongUnderpartBeams.nailingSource.NailingCurves.Count; i++)
@@ -751,6 +752,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFr
 										 );
 
 										clipedNailingSources.NailingSource.NailingCurves.Insert(0, clp);
+										clipedNailingSources.NailingSource.NailingCurvesOriginal.Insert(0, clp.Clone());
 										MoveLineParallelToBeam(clipedNailingSources.NailingSource, 0, pushVec, partInfo);
 										clipedNailingSources.NailingSource.EdgeInfo = partEdge;
 									}
@@ -1013,15 +1015,17 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFr
 		{
 			try
 			{
-				nailingSource.NailingCurves[i] = LineUtils.MoveLine(nailingSource.NailingCurves[i] as Line, pushVec) as Curve;
-				nailingSource.NailingCurves[i] =
+				var movedCurve = LineUtils.MoveLine(nailingSource.NailingCurves[i] as Line, pushVec) as Curve;
+				var clippedCurve =
 					nailingSource.ClipToSolids
 					(
-						nailingSource.NailingCurves[i], 
+						movedCurve, 
 						nailingSource.NailingCurvesOriginal[i], 
 						partInfo
 					);
-				nailingSource.ElementCurveMoved = LineUtils.MoveLine(nailingSource.ElementCurveMoved as Line, pushVec);
+				if (i == 0)
+					nailingSource.ElementCurveMoved = LineUtils.MoveLine(nailingSource.ElementCurveMoved as Line, pushVec);
+				nailingSource.NailingCurves[i] = clippedCurve;
 			}
 			catch
 			{
