@@ -180,8 +180,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFr
 		{
 			Element = element;
 			ElementCurve = LocationUtils.GetLocationCurveCurve(element);
-			this.ElementCurveMoved = ElementCurve.Clone();
-			this.ElementLcCurve = ElementCurve.Clone();
+			this.ElementCurveMoved = ElementCurve?.Clone();
+			this.ElementLcCurve = ElementCurve?.Clone();
 		}
 
 		/// <summary>
