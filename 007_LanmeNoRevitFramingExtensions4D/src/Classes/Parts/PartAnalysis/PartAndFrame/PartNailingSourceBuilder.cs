@@ -111,6 +111,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.PartAndFr
 				.TrimCurveBySolid(LengthenCurve(nailingSource.ElementCurve, lengthenAmount, lengthenAmount), SolidCurveIntersectionMode.CurveSegmentsInside);
 			if (nailingSource.ElementCurvesClipedToPart.Count == 0)
 			{
+				if (nailingSource.ElementLcCurve is not Line)
+					return null;
 				nailingSource.ElementCurve = (nailingSource.ElementLcCurve as Line).MoveLine(nailingSource.RightSidePlane.Normal * nailingSource.Width / 2);
 				nailingSource.ElementCurvesClipedToPart = _inflatedPartSolid
 				.TrimCurveBySolid(LengthenCurve(nailingSource.ElementCurve, lengthenAmount, lengthenAmount), SolidCurveIntersectionMode.CurveSegmentsInside);
