@@ -162,7 +162,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts
 					.GetLayersWithLayerConfigAndParts(frameHost, false);
 				foreach (var layerWithConfigAndParts in allPartsWithConfig)
 				{
-					if (layerWithConfigAndParts.LayerWithLinkInfo is not null)
+					if (layerWithConfigAndParts.LayerWithLinkInfo?.LayerWithLinkInfo?.HidePartsOfThisLayer is not null)
 					{
 						layerWithConfigAndParts.Parts.ForEach((x) =>
 						{
