@@ -15,6 +15,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Sheathing {
 
     public class SheathingManager : SheathingPartManagerBase {
 
+        private bool markParametersFailed;
+
         public SheathingManager(Document doc, PartOrSheathingConfigurationVmRepository<SheathingConfigurationVM> sheathingConfigRepository = null,
             PartOrSheathingConfigurationVmRepository<PartConfigurationVM> partConfigRepository = null)
             : base(doc, sheathingConfigRepository, partConfigRepository) {
@@ -45,6 +47,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Sheathing {
                         }
                     }
                 } catch {
+                    return Result.Failed;
                 } finally {
                     if (Progress.IsShown) {
                         Progress.Hide(showConfirmation: true);
@@ -94,7 +97,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Sheathing {
                         return Result.Failed;
                     }
 
+                    markParametersFailed = false;
                     SetPartMarkParameters(wallWithFrames);
+
+                    if (markParametersFailed) {
+                        return Result.Failed;
+                    }
                 }
             }
 
@@ -172,6 +180,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Sheathing {
                 SetPartMarkParameters(InternalSheathingLayersAndParts, true);
                 SetPartMarkParameters(NonSheathingLayersAndParts, true, true);
             } catch {
+                markParametersFailed = true;
             }
         }
 
@@ -219,18 +228,23 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Sheathing {
 
                         if (sheathingConfig is not null && sheathingConfig.HasConfig()) {
                             foreach (Part externalPart in externalSheathingLayerAndParts.Parts) {
-                                var partJoinInfo = GetPartJoinInfo(FrameHost, externalSheathingLayersAndParts,
-                                    internalSheathing, externalSheathingLayerAndParts, externalPart, true);
-                                SetPartMarkParameters(partJoinInfo,
-                                    new List<Part> {
-                                        externalPart
-                                    }, sheathingConfig.GetStudMarkParameters(partJoinInfo), 
-                                    isCoreParts);
+                                try {
+                                    var partJoinInfo = GetPartJoinInfo(FrameHost, externalSheathingLayersAndParts,
+                                        internalSheathing, externalSheathingLayerAndParts, externalPart, true);
+                                    SetPartMarkParameters(partJoinInfo,
+                                        new List<Part> {
+                                            externalPart
+                                        }, sheathingConfig.GetStudMarkParameters(partJoinInfo), 
+                                        isCoreParts);
+                                } catch {
+                                    markParametersFailed = true;
+                                }
                             }
                         }
                     }
                 }
             } catch {
+                markParametersFailed = true;
             }
         }
 
