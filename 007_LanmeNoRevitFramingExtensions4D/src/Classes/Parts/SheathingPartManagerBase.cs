@@ -224,7 +224,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts
                 int wallExteriorIndex = layers.FindIndex(l => LayerComparer.IsEqual(doc, l.Layer, currentLayer));
                 if (wallExteriorIndex != -1)
                 {
-                    int middleIndex = layers.Count / 2;
+                    int middleIndex = (layers.Count - 1) / 2;
                     if (wallExteriorIndex <= middleIndex)
                     {
                         return true;
