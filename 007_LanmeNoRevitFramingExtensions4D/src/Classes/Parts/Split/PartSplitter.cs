@@ -144,7 +144,7 @@ public class PartSplitter : SheathingPartManagerBase
             }
             catch
             {
-                // ignored
+                return Result.Failed;
             }
             finally
             {
