@@ -372,6 +372,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.NRoun
             }
             catch
             {
+                return false;
             }
            
             return true ;
@@ -465,6 +466,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.NRoun
             }
             catch
             {
+                return false;
             }
            
             return true ;
