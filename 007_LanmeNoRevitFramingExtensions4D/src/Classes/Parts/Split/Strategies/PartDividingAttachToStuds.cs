@@ -376,6 +376,7 @@ public class PartDividingAttachToStuds : PartSplittingStrategyBase, IPartDividin
             var isIntersectionWithHeaderOrSill = false;
             if (SplitOutVerticalCurvesIntersectingHeaderSill)
             {
+                var verticalCountBefore = _verticalDivisionCurves.Count;
                 try
                 {
                     var headerAndSills = _horizontalDivisionCurves.FindAll(x => x.Tag != null && (x.Tag == "Header" || x.Tag == "Sill"));
@@ -416,6 +417,8 @@ public class PartDividingAttachToStuds : PartSplittingStrategyBase, IPartDividin
                 }
                 catch
                 {
+                    _verticalDivisionCurves.RemoveRange(verticalCountBefore, _verticalDivisionCurves.Count - verticalCountBefore);
+                    isIntersectionWithHeaderOrSill = false;
                 }
             }
 
