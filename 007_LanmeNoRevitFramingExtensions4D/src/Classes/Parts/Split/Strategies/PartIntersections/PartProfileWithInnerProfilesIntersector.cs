@@ -133,10 +133,11 @@ public class PartProfileWithInnerProfilesIntersector : IIntersectionCheck
                     ret.AddRange(w.Where(x =>
                         CurveUtils.GetConnectionPoint(x.SplitCurve, crossigCurve.SplitCurve, 0.031) != null));
                 }
+                ret = ret.Distinct().ToList();
             }
         }
         catch {
-            return ret;
+            return new List<SplittingCurve>();
         }
         ret.ForEach(x => x.IsInnerSplittingCurve = true);
         return ret;
