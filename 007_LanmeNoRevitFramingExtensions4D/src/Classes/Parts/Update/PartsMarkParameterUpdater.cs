@@ -67,6 +67,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.Update
             }
             catch
             {
+                return Autodesk.Revit.UI.Result.Failed;
             }
 
             return Autodesk.Revit.UI.Result.Succeeded;
