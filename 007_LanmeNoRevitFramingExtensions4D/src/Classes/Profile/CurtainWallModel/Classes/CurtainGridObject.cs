@@ -1000,10 +1000,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile.CurtainWallModel.Cla
 
                     foreach (Tuple<double, Autodesk.Revit.DB.Curve> ag in angles)
                     {
-                        // With both kinds present, only candidates below π are considered and the
-                        // largest angle wins: for candidates at π/2 and 3π/2, only π/2 qualifies,
-                        // so it is chosen.
-                        if (positiveAnglePresent && negativeAnglePresent)
+                        // With any angle below π present, only candidates below π are considered
+                        // and the largest angle wins: for candidates at π/2 and 3π/2, only π/2
+                        // qualifies, so it is chosen.
+                        if (positiveAnglePresent)
                         {
                             if (Math.PI - ag.Item1 > 0)
                             {
@@ -1019,8 +1019,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile.CurtainWallModel.Cla
                         {
                             // With only angles of π or more, the largest angle wins because 2π
                             // minus it is smallest: 3π/2 and 5π/3 give π/2 and π/3, so 5π/3 is
-                            // chosen. When every angle is below π, neither branch runs and null is
-                            // returned, which ends the walk.
+                            // chosen. When every angle is below π, the first branch chooses.
                             var aR = Math.PI * 2 - ag.Item1;
                             if (aR < angleRel)
                             {
