@@ -250,6 +250,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
                 }
                 catch
                 {
+                    throw;
                 }
 
                 return returnResult;
