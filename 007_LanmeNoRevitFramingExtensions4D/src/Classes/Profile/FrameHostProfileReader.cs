@@ -62,12 +62,17 @@ public static class FrameHostProfileReader
             }
             catch (Exception ex)
             {
-                st.RollBack();
+                if (st.GetStatus() == TransactionStatus.Started)
+                {
+                    st.RollBack();
+                }
                 DocumentRefreshUtils.RegenerateDocument(hostObject.Document);
+                throw;
             }
         }
         catch
         {
+            throw;
         }
 
         return result;
