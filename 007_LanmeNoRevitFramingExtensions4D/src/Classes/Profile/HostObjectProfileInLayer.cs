@@ -448,7 +448,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
             try
             {
 
-                List<CompoundStructureLayerInfo> allLayers = GetAllLayers(useCache);
+                List<CompoundStructureLayerInfo> allLayers = useCache ? GetAllLayers(useCache) : HostObjectProfileUtilities.GetAllLayersOfElement(floor).ToList();
 
                 if (allLayers != null && allLayers.Count > 0)
                 {
@@ -475,7 +475,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
             try
             {
 
-                List<CompoundStructureLayerInfo> allLayers = GetAllLayers(useCache);
+                List<CompoundStructureLayerInfo> allLayers = useCache ? GetAllLayers(useCache) : HostObjectProfileUtilities.GetAllLayersOfElement(roof).ToList();
 
                 if (allLayers != null && allLayers.Count > 0)
                 {
