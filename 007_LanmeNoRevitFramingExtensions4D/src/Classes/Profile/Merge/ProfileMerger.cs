@@ -159,7 +159,7 @@ public class ProfileMerger
         List<SplittingCurve> result = new List<SplittingCurve>();
 
         // Each joined curve is matched to every original division curve whose start point equals
-        // either of its ends. Example: segments 0→1 and 1→2 join into 0→2. The first segment's
+        // either of its ends and whose end point lies on it. Example: segments 0→1 and 1→2 join into 0→2. The first segment's
         // start 0 matches, so it takes 0→2 and keeps its tag; the second's start 1 matches neither
         // end. A joined curve with no match becomes an untagged SplittingCurve.
         foreach (var splittingCurve in splittingCurves)
@@ -168,9 +168,11 @@ public class ProfileMerger
 
             foreach (var divisionCurve in divisionCurves)
             {
-                if (PointUtils.IsTwoPointsEqual((divisionCurve.SplitCurve as Line).GetEndPoint(0), splittingCurve.GetEndPoint(0))
+                if ((PointUtils.IsTwoPointsEqual((divisionCurve.SplitCurve as Line).GetEndPoint(0), splittingCurve.GetEndPoint(0))
                     || PointUtils.IsTwoPointsEqual((divisionCurve.SplitCurve as Line).GetEndPoint(0),
                         splittingCurve.GetEndPoint(1)))
+                    && PointUtils.IsTwoPointsEqual(splittingCurve.Project(divisionCurve.SplitCurve.GetEndPoint(1)).XYZPoint,
+                        divisionCurve.SplitCurve.GetEndPoint(1)))
                 {
                     // The original SplittingCurve object is changed in place. If several joined
                     // curves match it, result holds the same object more than once, with the last
@@ -477,12 +479,11 @@ public class ProfileMerger
                         solidsToRemove.Add(i);
                     });
 
+                    mergeHappened = true;
                 }
                 catch
                 {
                 }
-
-                mergeHappened = true;
             }
         }
 
