@@ -131,7 +131,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
             }
             catch
             {
-
+                throw;
             }
 
             
