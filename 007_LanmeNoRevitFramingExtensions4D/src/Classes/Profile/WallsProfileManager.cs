@@ -430,12 +430,19 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
                 try
                 {
                     ProfileCurveModelAnalyzer.FlipBottomWithTopIfNeeded(curveModel, comparerXYZ);
-                    // The uncut lists are captured after the flip and before both lists are cut;
+                    // The uncut lists are captured after the flip and before both lists are cut,
+                    // except that the slanted-side path has already cut its bottom curves;
                     // top curves go through the same RecalculateProfileBottomCurves routine as
                     // bottom.
-                    curveModel.BottomCurvesUnCut = curveModel.BottomCurves;
+                    if (!isPointingTriangle4)
+                    {
+                        curveModel.BottomCurvesUnCut = curveModel.BottomCurves;
+                    }
                     curveModel.TopCurvesUnCut = curveModel.TopCurves;
-                    curveModel.BottomCurves = ProfileCurveModelAnalyzer.RecalculateProfileBottomCurves(curveModel.BottomCurves, profileCrvs, wallsProfile.Profile, wallsProfile.ProfileWithOpenings);
+                    if (!isPointingTriangle4)
+                    {
+                        curveModel.BottomCurves = ProfileCurveModelAnalyzer.RecalculateProfileBottomCurves(curveModel.BottomCurves, profileCrvs, wallsProfile.Profile, wallsProfile.ProfileWithOpenings);
+                    }
                     curveModel.TopCurves = ProfileCurveModelAnalyzer.RecalculateProfileBottomCurves(curveModel.TopCurves, profileCrvs, wallsProfile.Profile, wallsProfile.ProfileWithOpenings);
                     bool shouldReverseUnCuts = false;
                     // Each top curve running against leftDir (negative dot product) is reversed.
@@ -467,7 +474,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
                         if (shouldReverseUnCuts && !ProfileCurveModelAnalyzer.IsGoingByDirection(curveModel.TopCurves, leftDir))
                         {
                             curveModel.TopCurves.Reverse();
-                            curveModel.BottomCurvesUnCut.Reverse();
+                            curveModel.TopCurvesUnCut.Reverse();
                         }
                     }
 
@@ -511,9 +518,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
 
                     if (shouldReverseUnCuts)
                     {
-                        for (int i = 0; i < curveModel.TopCurvesUnCut.Count; i++)
+                        for (int i = 0; i < curveModel.BottomCurvesUnCut.Count; i++)
                         {
-                            curveModel.TopCurvesUnCut[i] = curveModel.TopCurvesUnCut[i].ReverseCurve();
+                            curveModel.BottomCurvesUnCut[i] = curveModel.BottomCurvesUnCut[i].ReverseCurve();
                         }
                     }
                 }
