@@ -347,9 +347,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Roof.HipValley
                     }
                 }
             }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+                return Result.Cancelled;
+            }
             catch
             {
-                // ignored
+                return Result.Failed;
             }
 
             return Result.Succeeded;
@@ -381,6 +385,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Roof.HipValley
 
                     foreach (FamilyInstance element in beamsSelected)
                     {
+                        // a beam deleted with an earlier selected beam's record is gone
+                        if (!element.IsValidObject)
+                        {
+                            continue;
+                        }
+
                         bool breakOut = false;
 
                         foreach (DataStorageAndEntityAndValue<HipValleyInsertedData> hipValleyInsertedDatum in
@@ -413,9 +423,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Roof.HipValley
 
                 }
             }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+                return Result.Cancelled;
+            }
             catch
             {
-                // ignored
+                return Result.Failed;
             }
 
             return Result.Succeeded;
