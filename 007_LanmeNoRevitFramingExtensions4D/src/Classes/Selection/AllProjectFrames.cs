@@ -149,6 +149,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
                             if (fh != null)
                             {
                                 allFramesElementsByHost.Add(new Tuple<FramingHost, List<FamilyInstance>>(fh, elements));
+                                allFramesByHost.Add(new Tuple<FramingHost, List<TotalFrame>>(fh, new List<TotalFrame> { totalFrame }));
                             }
                         }
                         catch { }
