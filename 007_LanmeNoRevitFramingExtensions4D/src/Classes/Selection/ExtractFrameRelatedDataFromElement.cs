@@ -186,14 +186,16 @@ public static class ExtractFrameRelatedDataFromElement
         try
         {
             var total = new List<WallAndFrames>();
+            var commits = new List<Action>();
             foreach (var wallAndFrame in frameHosts)
                 if (wallAndFrame.FrameHost.DirectFrameHost is HostObject)
                 {
-                    if (!wallAndFrame.Frames.Any())
-                        wallAndFrame.Frames =
-                            new FramingHost(wallAndFrame.FrameHost.DirectFrameHost).GetTotalFramesFromElement();
+                    var frames = wallAndFrame.Frames.Any()
+                        ? wallAndFrame.Frames.ToList()
+                        : new FramingHost(wallAndFrame.FrameHost.DirectFrameHost).GetTotalFramesFromElement();
                     foreach (var part in wallAndFrame.FrameHost.DirectFrameHost.GetAllParts())
-                        wallAndFrame.Frames.AddRange(new FramingHost(part).GetTotalFramesFromElement());
+                        frames.AddRange(new FramingHost(part).GetTotalFramesFromElement());
+                    commits.Add(() => wallAndFrame.Frames = frames);
                     total.Add(wallAndFrame);
                 }
 
@@ -214,6 +216,7 @@ public static class ExtractFrameRelatedDataFromElement
                     }
                 }
 
+            commits.ForEach(commit => commit());
             frameHosts = total;
         }
         catch
