@@ -58,7 +58,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection.Filters
                                 var frame = frames.FirstOrDefault(x => x.FindAnySegmentByBeamUid(elem.UniqueId, out _) != null);
 
                                 if (frame != null)
-                                    return ExistInFrame(frame, elem);
+                                    return ExistInFramePredicate(frame, elem);
                             }
                         }
                     }
