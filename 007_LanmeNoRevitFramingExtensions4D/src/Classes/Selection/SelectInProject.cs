@@ -276,16 +276,23 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
 
 				foreach (var elem in elements)
 				{
-					if (elem is HostObject)
+					try
 					{
-						var frames = (elem as HostObject).GetTotalFramesFromElement();
-
-						if (frames != null && frames.Count > 0)
+						if (elem is HostObject)
 						{
-							WallAndFrames wa = new WallAndFrames(elem as HostObject);
-							wa.Frames = frames;
-							res.Add(wa);
+							var frames = (elem as HostObject).GetTotalFramesFromElement();
+
+							if (frames != null && frames.Count > 0)
+							{
+								WallAndFrames wa = new WallAndFrames(elem as HostObject);
+								wa.Frames = frames;
+								res.Add(wa);
+							}
 						}
+					}
+					catch
+					{
+						//ignore
 					}
 				}
 			}
@@ -310,6 +317,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
 
 				foreach (var stud in studs)
 				{
+					try
+					{
 					StudInfo si = StudInfo.GetStudInfoFromElement(stud);
 					if (si != null)
 					{
@@ -360,6 +369,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
 								all.First(x => x.FrameHost.DirectFrameHost.Id == frameHost.DirectFrameHost.Id).Frames = frameHost.GetTotalFramesFromElement();
 							}
 						}
+					}
+					}
+					catch
+					{
+						//ignore
 					}
 				}
 			}
