@@ -171,7 +171,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
 
                                                                 if (distanceToStart < logHalfLength || Utilities.DoubleUtilities.IsDoublesEqual(distanceToStart, logHalfLength))
                                                                 {
-                                                                    if (distanceToStart < minDistanceToStart)
+                                                                    if (distanceToStart < minDistanceToStart || Utilities.DoubleUtilities.IsDoublesEqual(distanceToStart, minDistanceToStart))
                                                                     {
                                                                         if (distanceToStart < minDistanceToStart && Utilities.DoubleUtilities.IsDoublesEqual(distanceToStart, minDistanceToStart) == false)
                                                                         {
@@ -184,7 +184,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
 
                                                                 if (distanceToEnd < logHalfLength || Utilities.DoubleUtilities.IsDoublesEqual(distanceToEnd, logHalfLength))
                                                                 {
-                                                                    if (distanceToEnd < minDistanceToEnd)
+                                                                    if (distanceToEnd < minDistanceToEnd || Utilities.DoubleUtilities.IsDoublesEqual(distanceToEnd, minDistanceToEnd))
                                                                     {
                                                                         if (distanceToEnd < minDistanceToEnd && Utilities.DoubleUtilities.IsDoublesEqual(distanceToEnd, minDistanceToEnd) == false)
                                                                         {
@@ -204,7 +204,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
                                                                 var val = GetLocationMarkValue(startEndElements);
                                                                 connectedElements.InstanceElement.SetParameterValue(ParameterName_StartLocationMark, val);
                                                             }
-                                                            catch { }
+                                                            catch (Exception ex) { LoggerByDataTable.WriteLine(ex.Message, markedWallsAndItsLog.Item1.FrameHost.DirectFrameHost); }
                                                         }
 
                                                         if (endEndElements != null && endEndElements.Count > 0)
@@ -214,7 +214,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
                                                                 var val = GetLocationMarkValue(endEndElements);
                                                                 connectedElements.InstanceElement.SetParameterValue(ParameterName_EndLocationMark, val);
                                                             }
-                                                            catch { }
+                                                            catch (Exception ex) { LoggerByDataTable.WriteLine(ex.Message, markedWallsAndItsLog.Item1.FrameHost.DirectFrameHost); }
                                                         }
                                                     }
                                                 }
@@ -235,8 +235,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
                                 }
                             }
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            LoggerByDataTable.WriteLine(ex.Message, markedWallsAndItsLog.Item1.FrameHost.DirectFrameHost);
                         }
                     }
                 }
