@@ -95,7 +95,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement
                                 {
                                     foreach (var opening in frame.FrameOpenings)
                                     {
-                                        ret.AddRange(opening.HeaderFrame.GetAllBeams(doc));
+                                        if (opening.HeaderFrame != null)
+                                        {
+                                            ret.AddRange(opening.HeaderFrame.GetAllBeams(doc));
+                                        }
                                     }
                                 }
                                 catch
@@ -108,7 +111,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement
                                 {
                                     foreach (var opening in frame.FrameOpenings)
                                     {
-                                        ret.AddRange(opening.SillFrame.GetAllBeams(doc));
+                                        if (opening.SillFrame != null)
+                                        {
+                                            ret.AddRange(opening.SillFrame.GetAllBeams(doc));
+                                        }
                                     }
                                 }
                                 catch
