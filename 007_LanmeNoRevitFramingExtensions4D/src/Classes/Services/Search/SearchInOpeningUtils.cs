@@ -163,6 +163,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Services.Search
                 {
                     foreach (var opening in frame.FrameOpenings)
                     {
+                        if (opening is null)
+                            continue;
                         bool isRightStud = false;
                         if (opening.IsJoinedOpening())
                         {
