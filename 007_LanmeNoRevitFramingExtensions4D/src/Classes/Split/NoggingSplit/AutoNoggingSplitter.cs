@@ -53,13 +53,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.NoggingSplit
             var frameWasUpdated = false;
 
             var manual = CalculateNoggingManagerSplits(nm);
+            if (nm.Splits?.Splits != null && nm.Splits.Splits.RemoveAll(x => x != null && x.Settings?.ContainsKey(SettingsConstants.SplitReasonIsAutoNoggingSplit) == true) > 0)
+            {
+                frameWasUpdated = true;
+            }
             if (manual.Any())
             {
                 if (nm.Splits == null)
                 {
                     nm.Splits = new FrameSplits();
                 }
-                nm.Splits.Splits.RemoveAll(x => x != null && x.Settings?.ContainsKey(SettingsConstants.SplitReasonIsAutoNoggingSplit) == true);
                 nm.Splits.Splits.AddRange(manual);
 
                 frameWasUpdated = true;
@@ -76,10 +79,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.NoggingSplit
                     var manual = CalculateNoggingManagerSplits(nm);
                     if (manual.Any())
                     {
-                        nm.Splits = new FrameSplits
+                        if (nm.Splits == null)
                         {
-                            Splits = manual
-                        };
+                            nm.Splits = new FrameSplits();
+                        }
+                        nm.Splits.Splits.RemoveAll(x => x != null && x.Settings?.ContainsKey(SettingsConstants.SplitReasonIsAutoNoggingSplit) == true);
+                        nm.Splits.Splits.AddRange(manual);
                     }
                 }
             }
