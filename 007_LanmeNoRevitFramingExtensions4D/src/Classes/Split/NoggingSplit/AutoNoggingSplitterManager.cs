@@ -99,6 +99,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.NoggingSplit
                         }
                     }
                 }
+                else
+                {
+                    return Result.Cancelled;
+                }
             }
             catch
             {
