@@ -71,7 +71,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.NoggingSplit
                     }
                 }
             }
-            catch { }
+            catch { throw; }
         }
 
         public static Result PromptToSplitNogging(UIDocument uiDoc, Action<FramingHost> hostObjectStructureChanged)
