@@ -200,9 +200,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.NoggingSplit
 						{
 							foreach (var split in splitsDataData)
 							{
+								try
+								{
 								FramingBeam segmentPlate = segment.ProfileCurve.FramingBeamsMngr.FramingBeams[split.PlateNumer];
 								var res = SplitSegment(doc, segment, split.Splits, segmentPlate);
 								result.Add(new Tuple<int, List<FramingBeam>>(split.PlateNumer, res));
+								}
+								catch { }
                             }
                         }
                         catch { }
@@ -274,7 +278,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.NoggingSplit
 
                             }
 
-							if (pointDatum.Item2.SplitReason== SplitReasons.NoggingSplit )
+							if (i > 0 && splitPoint_data[i - 1].Item2.SplitReason == SplitReasons.NoggingSplit)
 							{
                                 midStudSpy= new StudsSplitsPlateInfo() {  SplitReason = SplitReasons.NoggingSplit, SplitsAtStart=true };
 
@@ -311,7 +315,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.NoggingSplit
                     }
                 }
 			}
-			catch { }
+			catch { throw; }
             
 			return result;
         
