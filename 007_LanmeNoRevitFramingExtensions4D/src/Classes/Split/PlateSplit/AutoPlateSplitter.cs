@@ -58,10 +58,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.PlateSplit
 
         public static bool AutoSplitAndUpdate(WallFramingManager frameManager, bool startProgress)
         {
+            List<SegmentSplitInfo> topBottomPlateAutoSplits = null;
             try
             {
                 var autoPlateSpliter = new AutoPlateSpliterFactory(frameManager).Create();
-                List<SegmentSplitInfo> topBottomPlateAutoSplits = autoPlateSpliter.CalculateAutoSplitsOfPlates();
+                topBottomPlateAutoSplits = autoPlateSpliter.CalculateAutoSplitsOfPlates();
 
                 // Add new auto split to the frame
                 frameManager.Frame.SplitsOfFrame.Splits.AddRange(topBottomPlateAutoSplits);
@@ -70,7 +71,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.PlateSplit
                 var frameUpdater = new FramingUpdater(frameManager.FrameHost, frameManager.Frame);
                 return frameUpdater.UpdateFrame(frameManager.Frame, startProgress);
             }
-            catch { }
+            catch
+            {
+                if (topBottomPlateAutoSplits != null)
+                {
+                    foreach (SegmentSplitInfo split in topBottomPlateAutoSplits)
+                    {
+                        frameManager.Frame.SplitsOfFrame.Splits.Remove(split);
+                    }
+                }
+            }
             return true;
         }
 
@@ -123,7 +133,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.PlateSplit
                     }
                 }
             }
-            catch { }
+            catch
+            {
+                return Autodesk.Revit.UI.Result.Failed;
+            }
             finally
             {
                 if (Progress.IsShown)
