@@ -84,6 +84,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.PlateSplitFromFrameEnd
                 var plateCounter = 0; //number of all plates used on frame
                 foreach (var frameEndSplitData in plateSettings.PlateSplitData)
                 {
+                    var blockStartCounter = plateCounter;
                     if (frameEndSplitData.HasSplitAndValidStudNumber() && map.Count() > frameEndSplitData.SplitAtStudPossition - 1)
                     {
                         var line = map[frameEndSplitData.SplitAtStudPossition - 1].SegmentLine;
@@ -121,8 +122,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.PlateSplitFromFrameEnd
                         }
                     }
 
+                    plateCounter = blockStartCounter + GetJoinedPlatesCount(isBottomPlate, index);
                     index++;
-                    plateCounter++;
                 }
             }
             catch
@@ -130,6 +131,23 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.PlateSplitFromFrameEnd
             }
 
             return result;
+        }
+
+        private int GetJoinedPlatesCount(bool isBottomPlate, int index)
+        {
+            try
+            {
+                if (isBottomPlate)
+                {
+                    return Math.Max(1, _frameManager.Frame.DefaultFrameInfo.BottomPlateSettings.Block.Definition.Items[index].JoinItemDefinition.Count);
+                }
+
+                return Math.Max(1, _frameManager.Frame.DefaultFrameInfo.TopPlateSettings.Block.Definition.Items[index].JoinItemDefinition.Count);
+            }
+            catch
+            {
+                return 1;
+            }
         }
 
         public static bool IsValidSplitAtStudDistance(EndFrameSegment leftEnd, Line? studSplittingLine, double frameWidth, XYZ leftToRight)
