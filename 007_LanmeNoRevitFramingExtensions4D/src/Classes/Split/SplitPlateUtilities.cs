@@ -227,7 +227,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split
 
                     for (int i = 0; i < seg.ProfileCurve.FramingBeamsMngr.FramingBeams.Count; i++)
                     {
-                        var takeIndex = i + plateCountOffset;
+                        var takeIndex = i;
 
                         if (neededSplits.Any(x => x.Item1 == takeIndex))
                         {
@@ -622,6 +622,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split
 
                             result.Add(fb);
                             isFirst = false;
+                            previousSplit = data.Item2;
 
                             if (data.Item2.SplitReason == SplitReasons.TopBottomPlateSplit)
                             {
