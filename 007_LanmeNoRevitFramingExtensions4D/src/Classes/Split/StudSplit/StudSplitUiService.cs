@@ -272,7 +272,7 @@ public class StudSplitUiService
         }
         catch
         {
-            // ignored
+            return Result.Failed;
         }
         finally
         {
@@ -322,9 +322,9 @@ public class StudSplitUiService
                     return _form.DialogResult.Value;
                 }
         }
-        catch
+        catch (Exception ex)
         {
-            // ignored
+            MessageBoxUtilities.ShowMessage1(ex.Message, icon: MessageBoxIcon.Error);
         }
 
         return false;
