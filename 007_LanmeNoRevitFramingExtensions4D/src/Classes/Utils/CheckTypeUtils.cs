@@ -67,7 +67,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
         public static void SetTypeConnection(RotatableConnectionBase commonTypeInfo, FamilySymbol foundFs, bool foundInCurrentProject = true)
         {
             if (foundFs != null)
-                SetType(commonTypeInfo.CustomConnection, foundFs);
+                SetType(commonTypeInfo.CustomConnection, foundFs, foundInCurrentProject);
         }
         public static void SetType(CustomConnectionBase customConnection, FamilySymbol foundFs, bool foundInCurrentProject = true)
         {
@@ -80,7 +80,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
                         CheckTypeUtils
                             .SetType(
                                 (SerializedType)item.TypeDefinition,
-                                foundFs);
+                                foundFs,
+                                foundInCurrentProject);
                     }
                     catch
                     {
