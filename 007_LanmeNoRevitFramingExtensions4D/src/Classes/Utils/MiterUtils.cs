@@ -69,26 +69,30 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
                 {
                     foreach (var topBeam in segment.GetAllBeams(doc))
                     {
-                        if (topBeam?.ExtensionUtility == null) continue;
-                        if (mitter)
-                            BeamCreator.AllowJoins(topBeam);
-                        bool extendLeft=mitter && (!segment.IsEndLeft || miterSideStudWithPlate);
-                        bool extendRight=mitter && (!segment.IsEndRight || miterSideStudWithPlate);
-                        BeamCreator.SetExtended(topBeam, 0, extendLeft);
-                        BeamCreator.SetExtended(topBeam, 1, extendRight);
-                        //Very important. This will modify miterring depending on end setup.
-                        if (segment.IsEndLeft && !miterSideStudWithPlate)
+                        try
                         {
-                            BeamCreator.SetExtended(topBeam, 0, false);
-                            if(disAllowJoins)
-                                BeamCreator.DisallowJoin(topBeam, 0);
+                            if (topBeam?.ExtensionUtility == null) continue;
+                            if (mitter)
+                                BeamCreator.AllowJoins(topBeam);
+                            bool extendLeft=mitter && (!segment.IsEndLeft || miterSideStudWithPlate);
+                            bool extendRight=mitter && (!segment.IsEndRight || miterSideStudWithPlate);
+                            BeamCreator.SetExtended(topBeam, 0, extendLeft);
+                            BeamCreator.SetExtended(topBeam, 1, extendRight);
+                            //Very important. This will modify miterring depending on end setup.
+                            if (segment.IsEndLeft && !miterSideStudWithPlate)
+                            {
+                                BeamCreator.SetExtended(topBeam, 0, false);
+                                if(disAllowJoins)
+                                    BeamCreator.DisallowJoin(topBeam, 0);
+                            }
+                            if (segment.IsEndRight && !miterSideStudWithPlate)
+                            {
+                                BeamCreator.SetExtended(topBeam, 1, false);
+                                if (disAllowJoins)
+                                    BeamCreator.DisallowJoin(topBeam, 1);
+                            }
                         }
-                        if (segment.IsEndRight && !miterSideStudWithPlate)
-                        {
-                            BeamCreator.SetExtended(topBeam, 1, false);
-                            if (disAllowJoins)
-                                BeamCreator.DisallowJoin(topBeam, 1);
-                        }
+                        catch { }
                     }
                 }
             }
@@ -101,9 +105,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
             {
                 foreach (var beam in beams)
                 {
-                    if (mitter)
-                        BeamCreator.AllowJoins(beam);
-                    BeamCreator.SetExtended(beam, mitter);
+                    try
+                    {
+                        if (mitter)
+                            BeamCreator.AllowJoins(beam);
+                        BeamCreator.SetExtended(beam, mitter);
+                    }
+                    catch { }
                 }
             }
             catch { }
@@ -121,8 +129,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
                     {
                         foreach (var item in noggingSegment.GetAllBeams(doc))
                         {
-                            BeamCreator.MiterAtEnd(item, 0, connectsOnStart);
-                            BeamCreator.MiterAtEnd(item, 1, connectsOnEnd);
+                            try
+                            {
+                                BeamCreator.MiterAtEnd(item, 0, connectsOnStart);
+                                BeamCreator.MiterAtEnd(item, 1, connectsOnEnd);
+                            }
+                            catch { }
                         }
                     }
                 }
