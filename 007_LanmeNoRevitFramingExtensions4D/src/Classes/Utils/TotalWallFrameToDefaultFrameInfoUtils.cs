@@ -212,9 +212,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                // ignored
+                MessageBoxUtilities.ShowMessage1("Failed to save configuration. " + ex.Message,
+                    System.Windows.Forms.MessageBoxIcon.Warning, true, false);
             }
 
             return null;
