@@ -27,7 +27,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis.Layer
                 {
                     if ((_table[i, 0].RowLayer.Layer.LayerId == currentWallLayer.Layer.LayerId
                      && !_table[i, 0].RowLayer.IsVirtualLayer() && !currentWallLayer.IsVirtualLayer())
-                     || (!_table[i, 0].RowLayer.IsVirtualLayer() && _table[i, 0].RowLayer.EqualsTo(currentWallLayer)))
+                     || (_table[i, 0].RowLayer.IsVirtualLayer() && _table[i, 0].RowLayer.EqualsTo(currentWallLayer)))
                     {
                         var connectedLayer = _table[i, 0].ColumnLayer;
                         for (int col = 0; col < _table.GetLength(1); col++)
@@ -614,7 +614,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis.Layer
                     cell.ColumnConnection = LayerConnectionState.Pass;
                     continue;
                 }
-                else if (!RowCanConnectToThisCell(i, column) || !IsEqualPriority(isolationLayer, isolationLayer))
+                else if (!RowCanConnectToThisCell(i, column) || !IsEqualPriority(isolationLayer, cell.RowLayer))
                 {
                     break;
                 }
@@ -715,7 +715,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis.Layer
                            cellToPass.RowConnection != LayerConnectionState.Connects 
                         && cellToPass.ColumnConnection != LayerConnectionState.Connects 
                         && cellToPass.RowConnection != LayerConnectionState.AlreadyOccupied
-                        && cellToPass.RowConnection != LayerConnectionState.AlreadyOccupied
+                        && cellToPass.ColumnConnection != LayerConnectionState.AlreadyOccupied
                 )
                 {
                     cellToPass.ColumnConnection = LayerConnectionState.Pass;
@@ -783,7 +783,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis.Layer
         /// </summary>
         private bool RowCanConnectToThisCell(int row, int colNumb)
         {
-            var rowLayer = _table[row, 0].ColumnLayer;
+            var rowLayer = _table[row, 0].RowLayer;
             for (int i = 0; i <= colNumb; i++)
             {
                 var cell = _table[row, i];
@@ -801,7 +801,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis.Layer
                 {
                     return false;
                 }
-                else if (CanRowPassColumn(rowLayer, columnLyer, row, i) || IsEqualPriority(rowLayer, rowLayer))
+                else if (CanRowPassColumn(rowLayer, columnLyer, row, i) || IsEqualPriority(rowLayer, columnLyer))
                 {
                     continue;
                 }
