@@ -36,7 +36,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils {
             Wall0End = wall0End;
             Wall1End = wall1End;
             ConnectionType = wct;
-            Wall0JoinType = wallJoinType;
+            WallJoinType = wallJoinType;
             Wall0JoinType = wall0Jt;
             Wall1JoinType = wall1Jt;
             if (wallJoinType == WallJoinType.L) {
