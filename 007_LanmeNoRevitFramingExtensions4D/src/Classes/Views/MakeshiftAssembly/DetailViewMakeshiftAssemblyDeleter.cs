@@ -81,6 +81,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
             }
             catch
             {
+                return Result.Failed;
             }
             finally
             {
