@@ -122,9 +122,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
                 }
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                if (!wasShownOutSide & showMessage)
+                {
+                    MessageBoxUtilities.ShowMessage1(ex.Message, System.Windows.Forms.MessageBoxIcon.Error);
+                }
+                return Result.Failed;
             }
             finally
             {
@@ -291,9 +295,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
                 }
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                if (!wasShownOutSide)
+                {
+                    MessageBoxUtilities.ShowMessage1(ex.Message, System.Windows.Forms.MessageBoxIcon.Error);
+                }
+                return Result.Failed;
             }
             finally
             {
