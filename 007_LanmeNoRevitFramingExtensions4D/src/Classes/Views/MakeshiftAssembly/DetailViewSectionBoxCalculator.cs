@@ -46,6 +46,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
         public static BoundingBoxXYZ GetViewSectionBoxSmartViews(SmartViewConfig viewConfig, SmartViewConfigItem itemConfig, List<FramingHost> lFrameHost, out ElementInDetailViewGabarits gabarits, bool updateOperation = false,
           bool useForStackElementViews = false, FramingHost stackViewFv = null)
         {
+            FramingHost restoreHost = null;
+            FrameVectors restoreFv = null;
             try
             {
                 // Every call starts as a wall frame, so a type left over from an earlier call
@@ -60,6 +62,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
                 // The original frame vectors are kept so that the temporary override for sloped
                 // elements can be put back before the box is returned.
                 FrameVectors saveFv = fh.Fv;
+                restoreHost = fh;
+                restoreFv = saveFv;
                 // For sloped family instances, the frame is rebuilt from the instance's facing
                 // orientation, its negated hand orientation and their cross product, so the view
                 // follows the instance's own axes. This writes to fh.Fv, which stays visible to
@@ -149,7 +153,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
                     viewSectionTransform.BasisX = VectorUtils.RotateVector(viewSectionTransform.BasisX, viewSectionTransform.BasisZ, Math.PI / 2);
                     viewSectionTransform.BasisY = VectorUtils.RotateVector(viewSectionTransform.BasisY, viewSectionTransform.BasisZ, Math.PI / 2);
                     viewSectionTransform.BasisZ = viewSectionTransform.BasisX.CrossProduct(viewSectionTransform.BasisY);
-                    handOrientation = VectorUtils.RotateVector(handOrientation, facingOrientation, Math.PI / 2);
+                    if (handOrientation != null && facingOrientation != null) handOrientation = VectorUtils.RotateVector(handOrientation, facingOrientation, Math.PI / 2);
                 }
 
                 // Stack mode measures the union of edge curves from every host in the list.
@@ -234,7 +238,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
                 if (parentHostElementThickness == 0 && !(fh.DirectFrameHost is Truss))
                 {
                     var eidvGabaritsOfSingleElement = GetGabaritsOfElementSmartViews(fh.DirectFrameHost, fh, facingOrientation, handOrientation);
-                    if (eidvGabaritsOfSingleElement.Thickness != 0)
+                    if (eidvGabaritsOfSingleElement != null && eidvGabaritsOfSingleElement.Thickness != 0)
                     {
                         eidvGabarits = eidvGabaritsOfSingleElement;
                         parentHostElementThickness = eidvGabarits.Thickness;
@@ -345,9 +349,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
                     
                     // The origin is moved down by half the measured height, along the normal by
                     // half heightMax, and against left-to-right by half lengthMax.
-                    boundingBox.Transform.Origin = (boundingBox.Transform.Origin - fv.BottomToTop * eidvGabarits.Height / 2);
-                    boundingBox.Transform.Origin = (boundingBox.Transform.Origin + fv.Normal * heightMax / 2);
-                    boundingBox.Transform.Origin = (boundingBox.Transform.Origin + fv.LeftToRight.Negate() * lengthMax / 2);
+                    var cornerTransform = boundingBox.Transform;
+                    cornerTransform.Origin = (cornerTransform.Origin - fv.BottomToTop * eidvGabarits.Height / 2);
+                    cornerTransform.Origin = (cornerTransform.Origin + fv.Normal * heightMax / 2);
+                    cornerTransform.Origin = (cornerTransform.Origin + fv.LeftToRight.Negate() * lengthMax / 2);
+                    boundingBox.Transform = cornerTransform;
                 }
                 // Crop settings are copied for every view type except 3D ortho.
                 if (itemConfig.AssemblieViewType != RevitAssemblyViewType.TreeDOrtho)
@@ -364,6 +370,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
             {
                 // Runs on success and on failure, so the host type never outlives this call.
                 GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.WallFrame;
+                if (restoreHost != null) restoreHost.Fv = restoreFv;
             }
             gabarits = null;
             return null;
@@ -461,9 +468,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
                     }
                     // The origin is shifted down by half the height, along the normal by half
                     // heightMax, and against left-to-right by half lengthMax.
-                    boundingBox.Transform.Origin = boundingBox.Transform.Origin - fv.BottomToTop * eidvGabarits.Height / 2;
-                    boundingBox.Transform.Origin = boundingBox.Transform.Origin + fv.Normal * heightMax / 2;
-                    boundingBox.Transform.Origin = boundingBox.Transform.Origin + fv.LeftToRight.Negate() * lengthMax / 2;
+                    var cornerTransform = boundingBox.Transform;
+                    cornerTransform.Origin = cornerTransform.Origin - fv.BottomToTop * eidvGabarits.Height / 2;
+                    cornerTransform.Origin = cornerTransform.Origin + fv.Normal * heightMax / 2;
+                    cornerTransform.Origin = cornerTransform.Origin + fv.LeftToRight.Negate() * lengthMax / 2;
+                    boundingBox.Transform = cornerTransform;
                 }
                 
                 return boundingBox;
@@ -543,9 +552,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
                         boundingBox.Max = new XYZ(lengthMax * 2, heightMax * 2, 0);
                         boundingBox.Min = new XYZ(0, 0, -thicknesMax);
                     }
-                    boundingBox.Transform.Origin = boundingBox.Transform.Origin - fv.BottomToTop * eidvGabarits.Height / 2;
-                    boundingBox.Transform.Origin = boundingBox.Transform.Origin + fv.Normal * heightMax / 2;
-                    boundingBox.Transform.Origin = boundingBox.Transform.Origin + fv.LeftToRight.Negate() * lengthMax / 2;
+                    var cornerTransform = boundingBox.Transform;
+                    cornerTransform.Origin = cornerTransform.Origin - fv.BottomToTop * eidvGabarits.Height / 2;
+                    cornerTransform.Origin = cornerTransform.Origin + fv.Normal * heightMax / 2;
+                    cornerTransform.Origin = cornerTransform.Origin + fv.LeftToRight.Negate() * lengthMax / 2;
+                    boundingBox.Transform = cornerTransform;
                 }
                 return boundingBox;
             }
