@@ -489,8 +489,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views.SmartViews
                                 }
                             }
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            System.Diagnostics.Debug.WriteLine(ex);
+                            if (tr != null && tr.GetStatus() != TransactionStatus.Started)
+                            {
+                                tr.Start();
+                            }
                         }
 
                         // Cancellation is also checked after each item, so cancelling during an
