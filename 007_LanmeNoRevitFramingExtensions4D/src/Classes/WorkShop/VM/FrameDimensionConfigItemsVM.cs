@@ -113,7 +113,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.VM
             {
                 foreach (Parameter p in ps)
                 {
-                    if ((long)((p.Definition as InternalDefinition).BuiltInParameter) == -1006467L)
+                    if ((p.Definition is InternalDefinition) && (long)((p.Definition as InternalDefinition).BuiltInParameter) == -1006467L)
                     {
                         return true;
                     }
