@@ -142,7 +142,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement
                 // tryToShorten, and one at 3 never.
                 if (dimensionBoundary.TopPlane != null)
                 {
-                    if ((VectorUtils.IsPointGreatherThenInVector(dimensionBoundary.TopPlane.Origin, TopPlane.Origin, view.UpDirection)))
+                    if ((TopPlane == null) || (VectorUtils.IsPointGreatherThenInVector(dimensionBoundary.TopPlane.Origin, TopPlane.Origin, view.UpDirection)))
                     {
                         TopPlane = dimensionBoundary.TopPlane;
                     }
@@ -157,7 +157,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement
                 // Mirrors the top rule with the negated up direction and the same midpoint.
                 if (dimensionBoundary.BottomPlane != null)
                 {
-                    if ((VectorUtils.IsPointGreatherThenInVector(dimensionBoundary.BottomPlane.Origin, BottomPlane.Origin, view.UpDirection.Negate())))
+                    if ((BottomPlane == null) || (VectorUtils.IsPointGreatherThenInVector(dimensionBoundary.BottomPlane.Origin, BottomPlane.Origin, view.UpDirection.Negate())))
                     {
                         BottomPlane = dimensionBoundary.BottomPlane;
                     }
@@ -173,7 +173,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement
                 // midpoint.
                 if (dimensionBoundary.LeftPlane != null)
                 {
-                    if ((VectorUtils.IsPointGreatherThenInVector(dimensionBoundary.LeftPlane.Origin, LeftPlane.Origin, view.RightDirection.Negate())))
+                    if ((LeftPlane == null) || (VectorUtils.IsPointGreatherThenInVector(dimensionBoundary.LeftPlane.Origin, LeftPlane.Origin, view.RightDirection.Negate())))
                     {
                         LeftPlane = dimensionBoundary.LeftPlane;
                     }
@@ -188,7 +188,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement
                 // Follows the top rule along RightDirection with the left-right midpoint.
                 if (dimensionBoundary.RightPlane != null)
                 {
-                    if ((VectorUtils.IsPointGreatherThenInVector(dimensionBoundary.RightPlane.Origin, RightPlane.Origin, view.RightDirection)))
+                    if ((RightPlane == null) || (VectorUtils.IsPointGreatherThenInVector(dimensionBoundary.RightPlane.Origin, RightPlane.Origin, view.RightDirection)))
                     {
                         RightPlane = dimensionBoundary.RightPlane;
 
