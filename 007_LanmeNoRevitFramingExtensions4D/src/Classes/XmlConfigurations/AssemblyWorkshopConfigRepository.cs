@@ -64,8 +64,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations
 		public AssemblyWorkshopConfigRepository(string path)
 		{
 
-			// Any failure here is swallowed, so a repository can exist with null fields; for
-			// example, if the folder can't be created, Configurations stays null.
+			// Failures are swallowed, so the folder may be missing and the configuration list empty.
 			try
 			{
 				_path = path;
@@ -76,7 +75,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations
 				this.ReLoad();
 
 			}
-			catch { }
+			catch
+			{
+				if (_configurations == null)
+					_configurations = Enumerable.Empty<DeserializedObjectFromFile<SmartAssembliesSettingsVM>>();
+			}
 
 
 		}
