@@ -55,7 +55,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations
 		public WallPlusConfigRepository(string path)
 		{
 
-			// Failures are swallowed, so the folder may be missing and the fields left unset.
+			// Failures are swallowed, so the folder may be missing and the configuration list empty.
 			try
 			{
 				_path = path;
@@ -65,7 +65,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations
 
 				this.ReLoad();
 			}
-			catch { }
+			catch
+			{
+				if (_configurations == null)
+					_configurations = Enumerable.Empty<DeserializedObjectFromFile<FrameConfigurationInfo>>();
+			}
 		}
 
 		public void ReLoad()
@@ -75,12 +79,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations
 
 
 			// Each inner try keeps one failed migration step from stopping the rest; an exception
-			// in an unguarded call leaves the outer catch to end the loop, so later configurations
-			// stay unmigrated.
+			// in an unguarded call skips the remaining steps of that configuration only.
 			try
 			{
 				foreach (DeserializedObjectFromFile<FrameConfigurationInfo> i in _configurations)
 				{
+					try
+					{
 					//Always must perform after deserialization!!!!
 					LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.SeparateSlopedNonSlopedPlatesMigrate.Migrate(i?.Item);
 
@@ -108,10 +113,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations
 					//Subsribing Connection links of Custom Frame Joins. Never delete!
 					CustomConnectionLinkToConfiguration.OnFrameConfigurationDeserialized(i?.Item);
 
-					// The cast to DefaultFrameInfo throws if an item isn't one, which also ends
-					// the loop through the outer catch.
+					// The cast to DefaultFrameInfo throws if an item isn't one, which skips the
+					// remaining steps for that item.
 					new FramePanelsMigrator().Migrate((DefaultFrameInfo)i?.Item);
 					new IntersectionResolveTypeMigrator().Migrate((DefaultFrameInfo)i?.Item);
+					}
+					catch { }
 				}
 			}
 			catch { }
