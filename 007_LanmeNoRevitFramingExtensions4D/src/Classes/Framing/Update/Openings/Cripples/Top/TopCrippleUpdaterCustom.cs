@@ -133,8 +133,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Crip
 
         /// <summary>
         /// Returns one vertical segment per processed left segment, holding the untranslated base
-        /// line; meeting a locked segment returns early with only the segments done so far, and any
-        /// exception is swallowed, returning whatever was collected before it.
+        /// line; a segment with a locked beam is skipped, and any exception is swallowed, returning
+        /// whatever was collected before it.
         /// </summary>
         public virtual List<VerticalFrameSegment> CreateUpdateTopCrippleBySide
             (CripplePlacementData placementData)
@@ -173,11 +173,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Crip
                             continue;
                         }
 
-                        // A single locked beam stops the whole pass, so this segment and every
-                        // later one keep their current beams.
+                        // A segment with a locked beam keeps its current beams; the later
+                        // segments are still processed.
                         if (segment.ProfileCurve.IsAnyBeamLocked(_doc))
                         {
-                            return updated;
+                            continue;
                         }
 
 
@@ -238,13 +238,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Crip
                                 lineDataZero.Transform(transFromZeroX) as CrippleInsertLineData;
 
 
-                            // Applies any per-beam move setting along the wall's left-to-right
-                            // direction.
-                            lineMovedByItemTranslationFromZeroXAxis.InsertLine =
-                                MoveStudService.MoveStudLineIfHasSettings(
-                                    lineMovedByItemTranslationFromZeroXAxis.InsertLine,
-                                    fb, _frame.CommonWallFrameInfo.FrameV.LeftToRight);
-
 
                             ProfileSegment joinsToTopSegment;
                             ProfileSegment joinsToBottomSegment;
@@ -264,6 +257,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Crip
                                 itemIndex++;
                                 continue;
                             }
+
+                            // Applies any per-beam move setting along the wall's left-to-right
+                            // direction, after GetInsertLine, which recomputes the line.
+                            lineMovedByItemTranslationFromZeroXAxis.InsertLine =
+                                MoveStudService.MoveStudLineIfHasSettings(
+                                    lineMovedByItemTranslationFromZeroXAxis.InsertLine,
+                                    fb, _frame.CommonWallFrameInfo.FrameV.LeftToRight);
                             // Join targets are stored on the framing beam before the Y shift, so
                             // they reflect the line at the item's in-plane position.
                             fb.JoinstoOnEnd = lineMovedByItemTranslationFromZeroXAxis.TopIntersectCustom;
