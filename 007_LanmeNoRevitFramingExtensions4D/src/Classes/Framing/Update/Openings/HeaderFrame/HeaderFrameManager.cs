@@ -230,8 +230,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
               bottomOfTriangle = LineUtils.NewLineBound(po, pointOfEnd2);
               isFirst = true;
             }
-            profileDatStructure.StartIsInTriangle = isFirst;
-            profileDatStructure.EndIsInTriangle = !isFirst;
+            profileDatStructure.StartIsInTriangle |= isFirst;
+            profileDatStructure.EndIsInTriangle |= !isFirst;
 
             //find top of triangle
             var p1 = CurveUtils.GetEndPoint(topOpeningCurve, 0);
