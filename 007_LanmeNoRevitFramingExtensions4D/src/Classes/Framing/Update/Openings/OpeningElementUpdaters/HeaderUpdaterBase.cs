@@ -77,6 +77,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Open
                             // replaces it, so the next update finds the created element in the
                             // same slot.
                             segment.ProfileCurve.FramingBeamsMngr.FramingBeams[totalCounter] = new FramingBeam(beam, framingBeam);
+                            framingBeam = segment.ProfileCurve.FramingBeamsMngr.FramingBeams[totalCounter];
                         }
                     }
 
@@ -142,6 +143,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Open
                     else {
                         beam = BeamCreator.CreateBeam(_frameManager.Frame.GetCreateBeamData(), _frameManager.FrameHost.UniqueId, _frameManager.FrameHost.Document, neededSymbol, _frameManager.FrameHostLevel, insertCurve, dissallowJoins, false, openingUid);
                         segment.ProfileCurve.FramingBeamsMngr.FramingBeams[totalCounter] = new FramingBeam(beam, fb);
+                        fb = segment.ProfileCurve.FramingBeamsMngr.FramingBeams[totalCounter];
                     }
                 }
                 if (beam != null) {
