@@ -168,7 +168,7 @@ namespace LanmeNo.ElementUtils
             {
                 foreach (Parameter p in ps)
                 {
-                    if ((long)(p.Definition as Autodesk.Revit.DB.InternalDefinition).BuiltInParameter == LinearDimensionParameterId)
+                    if (p.Definition is Autodesk.Revit.DB.InternalDefinition && (long)(p.Definition as Autodesk.Revit.DB.InternalDefinition).BuiltInParameter == LinearDimensionParameterId)
                     {
                         return true;
                     }
