@@ -112,7 +112,7 @@ public class ComplexHeaderSillBase : BottomPlateUpdater
                     if (OpeningUpdater.OverlayManagerSingelton.CanAddSillHeader(insertCurveWithOffset as Line,
                                                 item.Symbol.Symbol, GetDesiredFacingOrientation(item)))
                     {
-                        UpdateCustomInner(segment, insertCurveWithOffset, index++, index, item, perpenticularOffsetVector);
+                        UpdateCustomInner(segment, insertCurveWithOffset, index, index++, item, perpenticularOffsetVector);
                     }
                     else
                     {
