@@ -128,10 +128,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Parts.PartAnalysis.CncNailin
                                 saveAs.IsPedefinedConfig = false;
                                 saveAs.Persist("");
                             }
-                            // Makes Reload select the new copy; passing false keeps the form from
-                            // rebinding during the selection change.
+                            // Makes Reload select the new copy and rebind the window to it.
                             DefaultConfigName = configurationNamerefVariable;
-                            Reload(false);
+                            Reload();
                         }
                     }
                 }
