@@ -145,7 +145,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                             }
 
                             DefaultConfigName = confName;
-                            Reload(false);
+                            Reload();
                         }
                     }
                 }
