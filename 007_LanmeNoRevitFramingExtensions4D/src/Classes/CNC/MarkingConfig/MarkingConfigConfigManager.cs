@@ -164,7 +164,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
                                 config.Persist("", this.PathToConfigs);
                             }
                             this.DefaultConfigName = name;
-                            Reload(false);
+                            Reload();
                         }
                     }
                 }
