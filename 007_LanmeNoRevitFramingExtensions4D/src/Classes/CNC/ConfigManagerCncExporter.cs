@@ -127,7 +127,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC
                             }
 
                             DefaultConfigName = name;
-                            Reload(false);
+                            Reload();
                             
                         }
                     }
