@@ -319,57 +319,57 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Selection
 				{
 					try
 					{
-					StudInfo si = StudInfo.GetStudInfoFromElement(stud);
-					if (si != null)
-					{
-						var frameHost = si.GetFrameHost(doc);
-
-						TotalFrame totFrame = ExtractFrameRelatedDataFromElement.GetFrameFromStud(stud);
-						if (frameHost != null && totFrame != null)
+						StudInfo si = StudInfo.GetStudInfoFromElement(stud);
+						if (si != null)
 						{
-							var type = StudType.INVALID;
-							totFrame.FindAnySegmentByBeamUid(stud.UniqueId, out type);
-							if (type != StudType.INVALID)
-							{
-								var wa = new WallAndFrames(frameHost);
-								wa.Frames.Add(totFrame);
+							var frameHost = si.GetFrameHost(doc);
 
-								var layerTypes = wa.GetLayerTypeToFramesBinding(false);
-								if (layerTypes != null && layerTypes.Values.Count == 1)
+							TotalFrame totFrame = ExtractFrameRelatedDataFromElement.GetFrameFromStud(stud);
+							if (frameHost != null && totFrame != null)
+							{
+								var type = StudType.INVALID;
+								totFrame.FindAnySegmentByBeamUid(stud.UniqueId, out type);
+								if (type != StudType.INVALID)
 								{
-									var flt = layerTypes.Keys.First();
-									if (flt != FrameLayerType.Unidentified)
+									var wa = new WallAndFrames(frameHost);
+									wa.Frames.Add(totFrame);
+
+									var layerTypes = wa.GetLayerTypeToFramesBinding(false);
+									if (layerTypes != null && layerTypes.Values.Count == 1)
 									{
-										if (!fltToStudTypes.ContainsKey(flt))
+										var flt = layerTypes.Keys.First();
+										if (flt != FrameLayerType.Unidentified)
 										{
-											fltToStudTypes.Add(flt, new List<StudType>() { type });
-										}
-										else
-										{
-											if (!fltToStudTypes[flt].Any(x => x == type))
+											if (!fltToStudTypes.ContainsKey(flt))
 											{
-												fltToStudTypes[flt].Add(type);
+												fltToStudTypes.Add(flt, new List<StudType>() { type });
+											}
+											else
+											{
+												if (!fltToStudTypes[flt].Any(x => x == type))
+												{
+													fltToStudTypes[flt].Add(type);
+												}
 											}
 										}
 									}
 								}
-							}
 
-							if (!all.Any(x => x != null && x.FrameHost.DirectFrameHost.Id == frameHost.DirectFrameHost.Id))
-							{
-								all.Add(new WallAndFrames(frameHost));
-							}
+								if (!all.Any(x => x != null && x.FrameHost.DirectFrameHost.Id == frameHost.DirectFrameHost.Id))
+								{
+									all.Add(new WallAndFrames(frameHost));
+								}
 
-							if (!processingWall)
-							{
-								all.First(x => x.FrameHost.DirectFrameHost.Id == frameHost.DirectFrameHost.Id).AddFrame(totFrame);
-							}
-							else
-							{
-								all.First(x => x.FrameHost.DirectFrameHost.Id == frameHost.DirectFrameHost.Id).Frames = frameHost.GetTotalFramesFromElement();
+								if (!processingWall)
+								{
+									all.First(x => x.FrameHost.DirectFrameHost.Id == frameHost.DirectFrameHost.Id).AddFrame(totFrame);
+								}
+								else
+								{
+									all.First(x => x.FrameHost.DirectFrameHost.Id == frameHost.DirectFrameHost.Id).Frames = frameHost.GetTotalFramesFromElement();
+								}
 							}
 						}
-					}
 					}
 					catch
 					{

@@ -86,37 +86,37 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations
 				{
 					try
 					{
-					//Always must perform after deserialization!!!!
-					LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.SeparateSlopedNonSlopedPlatesMigrate.Migrate(i?.Item);
+						//Always must perform after deserialization!!!!
+						LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Plate.SeparateSlopedNonSlopedPlatesMigrate.Migrate(i?.Item);
 
-					try
-					{
-						i.Item.DefaultWallFrame.ToolsSettings.CheckAndFixToolSettingsCompatability();
-					}
-					catch { }
+						try
+						{
+							i.Item.DefaultWallFrame.ToolsSettings.CheckAndFixToolSettingsCompatability();
+						}
+						catch { }
 
-					try
-					{
-						i.Item.DefaultBottomPlateInfo?.MigrateCutBottomPlateSettings();
-						i.Item.DefaultBottomPlatePadInfo?.MigrateCutBottomPlateSettings();
-					}
-					catch { }
+						try
+						{
+							i.Item.DefaultBottomPlateInfo?.MigrateCutBottomPlateSettings();
+							i.Item.DefaultBottomPlatePadInfo?.MigrateCutBottomPlateSettings();
+						}
+						catch { }
 
 
-					//Custom Joins Migrator
-					try
-					{
-						new MigrateFrameEndsAndTToCustomJoins().Migrate(i.Item);
-					}
-					catch { }
+						//Custom Joins Migrator
+						try
+						{
+							new MigrateFrameEndsAndTToCustomJoins().Migrate(i.Item);
+						}
+						catch { }
 
-					//Subsribing Connection links of Custom Frame Joins. Never delete!
-					CustomConnectionLinkToConfiguration.OnFrameConfigurationDeserialized(i?.Item);
+						//Subsribing Connection links of Custom Frame Joins. Never delete!
+						CustomConnectionLinkToConfiguration.OnFrameConfigurationDeserialized(i?.Item);
 
-					// The cast to DefaultFrameInfo throws if an item isn't one, which skips the
-					// remaining steps for that item.
-					new FramePanelsMigrator().Migrate((DefaultFrameInfo)i?.Item);
-					new IntersectionResolveTypeMigrator().Migrate((DefaultFrameInfo)i?.Item);
+						// The cast to DefaultFrameInfo throws if an item isn't one, which skips the
+						// remaining steps for that item.
+						new FramePanelsMigrator().Migrate((DefaultFrameInfo)i?.Item);
+						new IntersectionResolveTypeMigrator().Migrate((DefaultFrameInfo)i?.Item);
 					}
 					catch { }
 				}

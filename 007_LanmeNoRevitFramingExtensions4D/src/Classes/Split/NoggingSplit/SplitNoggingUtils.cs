@@ -202,9 +202,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.NoggingSplit
 							{
 								try
 								{
-								FramingBeam segmentPlate = segment.ProfileCurve.FramingBeamsMngr.FramingBeams[split.PlateNumer];
-								var res = SplitSegment(doc, segment, split.Splits, segmentPlate);
-								result.Add(new Tuple<int, List<FramingBeam>>(split.PlateNumer, res));
+									FramingBeam segmentPlate = segment.ProfileCurve.FramingBeamsMngr.FramingBeams[split.PlateNumer];
+									var res = SplitSegment(doc, segment, split.Splits, segmentPlate);
+									result.Add(new Tuple<int, List<FramingBeam>>(split.PlateNumer, res));
 								}
 								catch { }
                             }

@@ -59,52 +59,52 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
                 {
                     try
                     {
-                    var anythingCut = false;
+                        var anythingCut = false;
 
-                    // Equal settings mean one pass over everything GetBeamsToCut returns. Example:
-                    // CutType BridgingElementCutsOtherElements with CutEndsType
-                    // OtherElementsCutsBridgingElement lets the item beam cut the middle beams
-                    // while the end beams cut the item beam.
-                    if (kvp.Value.CutSettings.CutType == kvp.Value.CutSettings.CutEndsType)
-                    {
-                        anythingCut = CutSingleItemOfCustomJoin(kvp, kvp.Value.CutSettings.CutType,
-                            GetBeamsToCut);
-                    }
-                    else
-                    {
-                        // ToList fixes the end set once, so Except and the end cut see the same
-                        // beams; the middle set stays lazy and is enumerated inside the cut
-                        // callback.
-                        var beamsToCutOnEnds = GetBeamsToCutOnEnds(_beamsToCut, _customConnectionBeams[kvp.Key]).ToList();
-                        var beamsToCutWithoutEnds = 
-                            GetBeamsToCut(_beamsToCut, _customConnectionBeams[kvp.Key])
-                                .Except(beamsToCutOnEnds);
-                        
-                        anythingCut = CutSingleItemOfCustomJoin(kvp, kvp.Value.CutSettings.CutType,
-                            (x, y) => beamsToCutWithoutEnds);
-                        // Using |= keeps a true from the middle cut when the end cut changes
-                        // nothing.
-                        anythingCut |= CutSingleItemOfCustomJoin(kvp, kvp.Value.CutSettings.CutEndsType,
-                            (x, y) => beamsToCutOnEnds);
-                    }
-
-                    // The ?.Any() == true test treats a null list the same as an empty one.
-                    if (_elementsCuttingNoggingsWithVoid?.Any() == true)
-                    {
-                        var extendedBeam = _customConnectionBeams[kvp.Key];
-                        
-                        foreach (var element in _elementsCuttingNoggingsWithVoid)
+                        // Equal settings mean one pass over everything GetBeamsToCut returns. Example:
+                        // CutType BridgingElementCutsOtherElements with CutEndsType
+                        // OtherElementsCutsBridgingElement lets the item beam cut the middle beams
+                        // while the end beams cut the item beam.
+                        if (kvp.Value.CutSettings.CutType == kvp.Value.CutSettings.CutEndsType)
                         {
-                            anythingCut |= CutUtils.CutWithVoid(extendedBeam, element);
+                            anythingCut = CutSingleItemOfCustomJoin(kvp, kvp.Value.CutSettings.CutType,
+                                GetBeamsToCut);
                         }
-                    }
+                        else
+                        {
+                            // ToList fixes the end set once, so Except and the end cut see the same
+                            // beams; the middle set stays lazy and is enumerated inside the cut
+                            // callback.
+                            var beamsToCutOnEnds = GetBeamsToCutOnEnds(_beamsToCut, _customConnectionBeams[kvp.Key]).ToList();
+                            var beamsToCutWithoutEnds = 
+                                GetBeamsToCut(_beamsToCut, _customConnectionBeams[kvp.Key])
+                                    .Except(beamsToCutOnEnds);
+                        
+                            anythingCut = CutSingleItemOfCustomJoin(kvp, kvp.Value.CutSettings.CutType,
+                                (x, y) => beamsToCutWithoutEnds);
+                            // Using |= keeps a true from the middle cut when the end cut changes
+                            // nothing.
+                            anythingCut |= CutSingleItemOfCustomJoin(kvp, kvp.Value.CutSettings.CutEndsType,
+                                (x, y) => beamsToCutOnEnds);
+                        }
+
+                        // The ?.Any() == true test treats a null list the same as an empty one.
+                        if (_elementsCuttingNoggingsWithVoid?.Any() == true)
+                        {
+                            var extendedBeam = _customConnectionBeams[kvp.Key];
+                        
+                            foreach (var element in _elementsCuttingNoggingsWithVoid)
+                            {
+                                anythingCut |= CutUtils.CutWithVoid(extendedBeam, element);
+                            }
+                        }
                     
-                    if (anythingCut)
-                    {
-                        // Regeneration happens once per item and only after a change, so the next
-                        // item starts from a regenerated document.
-                        DocumentRefreshUtils.RegenerateDocument(_customConnectionBeams[kvp.Key].Document);
-                    }
+                        if (anythingCut)
+                        {
+                            // Regeneration happens once per item and only after a change, so the next
+                            // item starts from a regenerated document.
+                            DocumentRefreshUtils.RegenerateDocument(_customConnectionBeams[kvp.Key].Document);
+                        }
                     }
                     catch
                     {

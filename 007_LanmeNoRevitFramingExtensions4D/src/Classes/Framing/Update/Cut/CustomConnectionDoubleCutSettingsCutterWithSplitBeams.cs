@@ -100,59 +100,59 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
                 {
                     try
                     {
-                    var anythingCut = false;
+                        var anythingCut = false;
 
-                    foreach (var beamNoggingExtended in kvp.Key)
-                    {
-                        // Here 0 is passed for the start and 1 for the end, paired below with
-                        // EndPointType.Start and End. Both lists are materialised so the middle
-                        // set can exclude them and the same beams reach each cut.
-                        var beamsToCutOnStart = GetBeamsToCutOnEnd(_beamsToCut, beamNoggingExtended, 0).ToList();
-                        var beamsToCutOnEnd = GetBeamsToCutOnEnd(_beamsToCut, beamNoggingExtended, 1).ToList();
-
-                        var middleAnythingCut = false;
-                        // Beams touching neither end form the middle set; if this hook returns
-                        // false, those beams are not cut in this mode.
-                        if (AllowToCutWithMiddle())
+                        foreach (var beamNoggingExtended in kvp.Key)
                         {
-                            var beamsToCutWithoutEnds =
-                                GetBeamsToCut(_beamsToCut, beamNoggingExtended)
-                                    .Except(beamsToCutOnStart)
-                                    .Except(beamsToCutOnEnd);
-                            
-                            middleAnythingCut = CutSingleBeamOfCustomJoin(beamNoggingExtended, kvp.Value.CutSettings.CutType,
-                                (_, _) => beamsToCutWithoutEnds, EndPointType.None);
-                        }
-                        
-                        var startAnythingCut = CutSingleBeamOfCustomJoin(beamNoggingExtended, kvp.Value.CutSettings.CutStartType,
-                            (_, _) => beamsToCutOnStart, EndPointType.Start);
+                            // Here 0 is passed for the start and 1 for the end, paired below with
+                            // EndPointType.Start and End. Both lists are materialised so the middle
+                            // set can exclude them and the same beams reach each cut.
+                            var beamsToCutOnStart = GetBeamsToCutOnEnd(_beamsToCut, beamNoggingExtended, 0).ToList();
+                            var beamsToCutOnEnd = GetBeamsToCutOnEnd(_beamsToCut, beamNoggingExtended, 1).ToList();
 
-                        var endAnythingCut = CutSingleBeamOfCustomJoin(beamNoggingExtended, kvp.Value.CutSettings.CutEndType,
-                            (_, _) => beamsToCutOnEnd, EndPointType.End);
-
-                        // Accumulates over the pieces, so one changed piece is enough to trigger
-                        // regeneration.
-                        anythingCut = anythingCut | middleAnythingCut | startAnythingCut | endAnythingCut;
-                    }
-
-                    // Void cutting covers every piece of the item, whether or not the cuts above
-                    // changed it.
-                    if (_elementsCuttingNoggingsWithVoid?.Any() == true)
-                    {
-                        foreach (var extendedBeam in kvp.Key)
-                        {
-                            foreach (var element in _elementsCuttingNoggingsWithVoid)
+                            var middleAnythingCut = false;
+                            // Beams touching neither end form the middle set; if this hook returns
+                            // false, those beams are not cut in this mode.
+                            if (AllowToCutWithMiddle())
                             {
-                                var cut = CutUtils.CutWithVoid(extendedBeam, element);
-                                anythingCut |= cut;
+                                var beamsToCutWithoutEnds =
+                                    GetBeamsToCut(_beamsToCut, beamNoggingExtended)
+                                        .Except(beamsToCutOnStart)
+                                        .Except(beamsToCutOnEnd);
+                            
+                                middleAnythingCut = CutSingleBeamOfCustomJoin(beamNoggingExtended, kvp.Value.CutSettings.CutType,
+                                    (_, _) => beamsToCutWithoutEnds, EndPointType.None);
+                            }
+                        
+                            var startAnythingCut = CutSingleBeamOfCustomJoin(beamNoggingExtended, kvp.Value.CutSettings.CutStartType,
+                                (_, _) => beamsToCutOnStart, EndPointType.Start);
+
+                            var endAnythingCut = CutSingleBeamOfCustomJoin(beamNoggingExtended, kvp.Value.CutSettings.CutEndType,
+                                (_, _) => beamsToCutOnEnd, EndPointType.End);
+
+                            // Accumulates over the pieces, so one changed piece is enough to trigger
+                            // regeneration.
+                            anythingCut = anythingCut | middleAnythingCut | startAnythingCut | endAnythingCut;
+                        }
+
+                        // Void cutting covers every piece of the item, whether or not the cuts above
+                        // changed it.
+                        if (_elementsCuttingNoggingsWithVoid?.Any() == true)
+                        {
+                            foreach (var extendedBeam in kvp.Key)
+                            {
+                                foreach (var element in _elementsCuttingNoggingsWithVoid)
+                                {
+                                    var cut = CutUtils.CutWithVoid(extendedBeam, element);
+                                    anythingCut |= cut;
+                                }
                             }
                         }
-                    }
                     
-                    if (anythingCut)
-                    {
-                        DocumentRefreshUtils.RegenerateDocument(_doc);
-                    }
+                        if (anythingCut)
+                        {
+                            DocumentRefreshUtils.RegenerateDocument(_doc);
+                        }
                     }
                     catch
                     {
@@ -183,55 +183,55 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
                 {
                     try
                     {
-                    var anythingCut = false;
+                        var anythingCut = false;
 
-                    // Equal settings cut each piece once against all beams from GetBeamsToCut.
-                    // EndPointType.None then reaches the uncutter and the CNC inverse commands,
-                    // even for beams at the ends.
-                    if (kvp.Value.CutSettings.CutType == kvp.Value.CutSettings.CutEndsType)
-                    {
-                        anythingCut = CutSingleItemOfCustomJoin(kvp, kvp.Value.CutSettings.CutType,
-                            GetBeamsToCut, EndPointType.None);
-                    }
-                    else
-                    {
-                        foreach (var beamNoggingExtended in kvp.Key)
+                        // Equal settings cut each piece once against all beams from GetBeamsToCut.
+                        // EndPointType.None then reaches the uncutter and the CNC inverse commands,
+                        // even for beams at the ends.
+                        if (kvp.Value.CutSettings.CutType == kvp.Value.CutSettings.CutEndsType)
                         {
-                            // End beams get CutEndsType with EndPointType.Both, and the rest get
-                            // CutType with None. Example: with CutType
-                            // BridgingElementCutsOtherElements and CutEndsType
-                            // OtherElementsCutsBridgingElement, a beam crossing mid-span is cut by
-                            // the piece while the beams at its ends cut the piece.
-                            var beamsToCutOnEnds = GetBeamsToCutOnEnds(_beamsToCut, beamNoggingExtended).ToList();
-                            var beamsToCutWithoutEnds = 
-                                GetBeamsToCut(_beamsToCut, beamNoggingExtended)
-                                    .Except(beamsToCutOnEnds);
-                            
-                            var configAnythingCut = CutSingleBeamOfCustomJoin(beamNoggingExtended, kvp.Value.CutSettings.CutType,
-                                (_, _) => beamsToCutWithoutEnds, EndPointType.None);
-                            var endsAnythingCut = CutSingleBeamOfCustomJoin(beamNoggingExtended, kvp.Value.CutSettings.CutEndsType,
-                                (_, _) => beamsToCutOnEnds, EndPointType.Both);
-
-                            anythingCut = anythingCut | configAnythingCut | endsAnythingCut;
+                            anythingCut = CutSingleItemOfCustomJoin(kvp, kvp.Value.CutSettings.CutType,
+                                GetBeamsToCut, EndPointType.None);
                         }
-                    }
-
-                    if (_elementsCuttingNoggingsWithVoid?.Any() == true)
-                    {
-                        foreach (var extendedBeam in kvp.Key)
+                        else
                         {
-                            foreach (var element in _elementsCuttingNoggingsWithVoid)
+                            foreach (var beamNoggingExtended in kvp.Key)
                             {
-                                var cut = CutUtils.CutWithVoid(extendedBeam, element);
-                                anythingCut |= cut;
+                                // End beams get CutEndsType with EndPointType.Both, and the rest get
+                                // CutType with None. Example: with CutType
+                                // BridgingElementCutsOtherElements and CutEndsType
+                                // OtherElementsCutsBridgingElement, a beam crossing mid-span is cut by
+                                // the piece while the beams at its ends cut the piece.
+                                var beamsToCutOnEnds = GetBeamsToCutOnEnds(_beamsToCut, beamNoggingExtended).ToList();
+                                var beamsToCutWithoutEnds = 
+                                    GetBeamsToCut(_beamsToCut, beamNoggingExtended)
+                                        .Except(beamsToCutOnEnds);
+                            
+                                var configAnythingCut = CutSingleBeamOfCustomJoin(beamNoggingExtended, kvp.Value.CutSettings.CutType,
+                                    (_, _) => beamsToCutWithoutEnds, EndPointType.None);
+                                var endsAnythingCut = CutSingleBeamOfCustomJoin(beamNoggingExtended, kvp.Value.CutSettings.CutEndsType,
+                                    (_, _) => beamsToCutOnEnds, EndPointType.Both);
+
+                                anythingCut = anythingCut | configAnythingCut | endsAnythingCut;
                             }
                         }
-                    }
+
+                        if (_elementsCuttingNoggingsWithVoid?.Any() == true)
+                        {
+                            foreach (var extendedBeam in kvp.Key)
+                            {
+                                foreach (var element in _elementsCuttingNoggingsWithVoid)
+                                {
+                                    var cut = CutUtils.CutWithVoid(extendedBeam, element);
+                                    anythingCut |= cut;
+                                }
+                            }
+                        }
                     
-                    if (anythingCut)
-                    {
-                        DocumentRefreshUtils.RegenerateDocument(_doc);
-                    }
+                        if (anythingCut)
+                        {
+                            DocumentRefreshUtils.RegenerateDocument(_doc);
+                        }
                     }
                     catch
                     {

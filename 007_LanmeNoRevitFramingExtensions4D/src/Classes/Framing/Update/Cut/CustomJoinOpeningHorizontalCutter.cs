@@ -60,30 +60,30 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
                     {
                         try
                         {
-                        if (fOpening.IsJoinedOpening())
-                        {
-                            CutJoined(fOpening, allFrameBeamsExceptOpeningForTrimmers);
-                        }
-                        else
-                        {
-                            // The same list of every non-joined opening's beams serves as the cut
-                            // targets for each opening's header, top support and sill.
-                            List<FamilyInstance> allOpeningBeamsExceptOwnOpeningAndHeadersBeams = allOpeningBeams;
-                            // King studs cut only the frame beams outside the non-joined openings,
-                            // while the trimmers below cut the full frame beam list.
-                            new CustomConnectionCutWithEndsCutter(fOpening.OpeningSettings.CustomKingType.CustomKingTypeLeft, fOpening.KingStudsManager.GetLeftSegment().GetAllBeams(_doc), allFrameBeamsExceptOpeningForTrimmers, false).Cut();
-                            new CustomConnectionCutWithEndsCutter(fOpening.OpeningSettings.CustomKingType.CustomKingTypeRight, fOpening.KingStudsManager.GetRightSegment().GetAllBeams(_doc), allFrameBeamsExceptOpeningForTrimmers, false).Cut();
+                            if (fOpening.IsJoinedOpening())
+                            {
+                                CutJoined(fOpening, allFrameBeamsExceptOpeningForTrimmers);
+                            }
+                            else
+                            {
+                                // The same list of every non-joined opening's beams serves as the cut
+                                // targets for each opening's header, top support and sill.
+                                List<FamilyInstance> allOpeningBeamsExceptOwnOpeningAndHeadersBeams = allOpeningBeams;
+                                // King studs cut only the frame beams outside the non-joined openings,
+                                // while the trimmers below cut the full frame beam list.
+                                new CustomConnectionCutWithEndsCutter(fOpening.OpeningSettings.CustomKingType.CustomKingTypeLeft, fOpening.KingStudsManager.GetLeftSegment().GetAllBeams(_doc), allFrameBeamsExceptOpeningForTrimmers, false).Cut();
+                                new CustomConnectionCutWithEndsCutter(fOpening.OpeningSettings.CustomKingType.CustomKingTypeRight, fOpening.KingStudsManager.GetRightSegment().GetAllBeams(_doc), allFrameBeamsExceptOpeningForTrimmers, false).Cut();
 
-                            new CustomConnectionCutWithEndsCutter(fOpening.OpeningSettings.CustomTrimmerType.CustomTypeLeft, fOpening.TrimmerStudsManager.GetLeftSegment().GetAllBeams(_doc), frameBeams, false).Cut();
-                            new CustomConnectionCutWithEndsCutter(fOpening.OpeningSettings.CustomTrimmerType.CustomTypeRight, fOpening.TrimmerStudsManager.GetRightSegment().GetAllBeams(_doc), frameBeams, false).Cut();
+                                new CustomConnectionCutWithEndsCutter(fOpening.OpeningSettings.CustomTrimmerType.CustomTypeLeft, fOpening.TrimmerStudsManager.GetLeftSegment().GetAllBeams(_doc), frameBeams, false).Cut();
+                                new CustomConnectionCutWithEndsCutter(fOpening.OpeningSettings.CustomTrimmerType.CustomTypeRight, fOpening.TrimmerStudsManager.GetRightSegment().GetAllBeams(_doc), frameBeams, false).Cut();
 
-                            // Headers, top supports and sills use CustomConnectionCutter rather
-                            // than the end-cutting variant used for the studs.
-                            new CustomConnectionCutter(fOpening.OpeningSettings.CustommHeaderType, fOpening.GetHeaderBeams(_doc, true), allOpeningBeamsExceptOwnOpeningAndHeadersBeams, false).Cut();
-                            new CustomConnectionCutter(fOpening.OpeningSettings.CustommTopSupportHeaderType, fOpening.GetTopSupportHeaderBeams(_doc, true), allOpeningBeamsExceptOwnOpeningAndHeadersBeams, false).Cut();
-                            new CustomConnectionCutter(fOpening.OpeningSettings.CustomSillType, fOpening.GetSillBeams(_doc, true), allOpeningBeamsExceptOwnOpeningAndHeadersBeams, false).Cut();
-                            new CustomConnectionCutter(fOpening.OpeningSettings.CustommTopSupportHeaderType, fOpening.GetTopSupportHeaderBeams(_doc, true), allOpeningBeamsExceptOwnOpeningAndHeadersBeams, false).Cut();
-                        }
+                                // Headers, top supports and sills use CustomConnectionCutter rather
+                                // than the end-cutting variant used for the studs.
+                                new CustomConnectionCutter(fOpening.OpeningSettings.CustommHeaderType, fOpening.GetHeaderBeams(_doc, true), allOpeningBeamsExceptOwnOpeningAndHeadersBeams, false).Cut();
+                                new CustomConnectionCutter(fOpening.OpeningSettings.CustommTopSupportHeaderType, fOpening.GetTopSupportHeaderBeams(_doc, true), allOpeningBeamsExceptOwnOpeningAndHeadersBeams, false).Cut();
+                                new CustomConnectionCutter(fOpening.OpeningSettings.CustomSillType, fOpening.GetSillBeams(_doc, true), allOpeningBeamsExceptOwnOpeningAndHeadersBeams, false).Cut();
+                                new CustomConnectionCutter(fOpening.OpeningSettings.CustommTopSupportHeaderType, fOpening.GetTopSupportHeaderBeams(_doc, true), allOpeningBeamsExceptOwnOpeningAndHeadersBeams, false).Cut();
+                            }
                         }
                         catch { }
                     }

@@ -50,48 +50,48 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
                     {
                         try
                         {
-                        var openingBeams = allOpeningBeams;
-                        if (fOpening.IsJoinedOpening())
-                        {
-                            CutJoined(fOpening, openingBeams);
-                            continue;
-                        }
+                            var openingBeams = allOpeningBeams;
+                            if (fOpening.IsJoinedOpening())
+                            {
+                                CutJoined(fOpening, openingBeams);
+                                continue;
+                            }
 
-                        CustomConnectionCutterDoubleCutSettingsFactory.Create(
-                            fOpening.OpeningSettings.CustomKingType.CustomKingTypeLeft,
-                            fOpening.KingStudsManager.GetLeftSegment().GetAllBeams(_doc),
-                            openingBeams).Cut();
+                            CustomConnectionCutterDoubleCutSettingsFactory.Create(
+                                fOpening.OpeningSettings.CustomKingType.CustomKingTypeLeft,
+                                fOpening.KingStudsManager.GetLeftSegment().GetAllBeams(_doc),
+                                openingBeams).Cut();
 
-                        CustomConnectionCutterDoubleCutSettingsFactory.Create(
-                            fOpening.OpeningSettings.CustomKingType.CustomKingTypeRight,
-                            fOpening.KingStudsManager.GetRightSegment().GetAllBeams(_doc),
-                            openingBeams).Cut();
-                        CustomConnectionCutterDoubleCutSettingsFactory.Create(
-                              fOpening.OpeningSettings.CustomTrimmerType.CustomTypeLeft,
-                            fOpening.TrimmerStudsManager.GetLeftSegment().GetAllBeams(_doc),
-                            openingBeams).Cut();
-                        CustomConnectionCutterDoubleCutSettingsFactory.Create(
-                              fOpening.OpeningSettings.CustomTrimmerType.CustomTypeRight,
-                            fOpening.TrimmerStudsManager.GetRightSegment().GetAllBeams(_doc),
-                            openingBeams).Cut();
-                        CustomConnectionCutterDoubleCutSettingsFactory.Create(
-                              fOpening.OpeningSettings.CustommHeaderType,
-                              fOpening.GetHeaderBeams(_doc),
-                              openingBeams).Cut();
+                            CustomConnectionCutterDoubleCutSettingsFactory.Create(
+                                fOpening.OpeningSettings.CustomKingType.CustomKingTypeRight,
+                                fOpening.KingStudsManager.GetRightSegment().GetAllBeams(_doc),
+                                openingBeams).Cut();
+                            CustomConnectionCutterDoubleCutSettingsFactory.Create(
+                                  fOpening.OpeningSettings.CustomTrimmerType.CustomTypeLeft,
+                                fOpening.TrimmerStudsManager.GetLeftSegment().GetAllBeams(_doc),
+                                openingBeams).Cut();
+                            CustomConnectionCutterDoubleCutSettingsFactory.Create(
+                                  fOpening.OpeningSettings.CustomTrimmerType.CustomTypeRight,
+                                fOpening.TrimmerStudsManager.GetRightSegment().GetAllBeams(_doc),
+                                openingBeams).Cut();
+                            CustomConnectionCutterDoubleCutSettingsFactory.Create(
+                                  fOpening.OpeningSettings.CustommHeaderType,
+                                  fOpening.GetHeaderBeams(_doc),
+                                  openingBeams).Cut();
 
-                        CustomConnectionCutterDoubleCutSettingsFactory.Create(
-                              fOpening.OpeningSettings.CustommTopSupportHeaderType,
-                              fOpening.GetTopSupportHeaderBeams(_doc),
-                              openingBeams).Cut();
+                            CustomConnectionCutterDoubleCutSettingsFactory.Create(
+                                  fOpening.OpeningSettings.CustommTopSupportHeaderType,
+                                  fOpening.GetTopSupportHeaderBeams(_doc),
+                                  openingBeams).Cut();
 
-                        CustomConnectionCutterDoubleCutSettingsFactory.Create(
-                              fOpening.OpeningSettings.CustomSillType,
-                              fOpening.GetSillBeams(_doc),
-                              openingBeams).Cut();
-                        CustomConnectionCutterDoubleCutSettingsFactory.Create(
-                              fOpening.OpeningSettings.CustommTopSupportHeaderType,
-                              fOpening.GetTopSupportHeaderBeams(_doc),
-                              openingBeams).Cut();
+                            CustomConnectionCutterDoubleCutSettingsFactory.Create(
+                                  fOpening.OpeningSettings.CustomSillType,
+                                  fOpening.GetSillBeams(_doc),
+                                  openingBeams).Cut();
+                            CustomConnectionCutterDoubleCutSettingsFactory.Create(
+                                  fOpening.OpeningSettings.CustommTopSupportHeaderType,
+                                  fOpening.GetTopSupportHeaderBeams(_doc),
+                                  openingBeams).Cut();
                         }
                         catch { }
                     }

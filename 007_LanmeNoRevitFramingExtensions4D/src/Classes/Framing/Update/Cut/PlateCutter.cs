@@ -86,43 +86,43 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut
 				{
 					try
 					{
-					var beams = segment.GetAllBeams(_doc);
-					// The plate setting is resolved per segment, so segments of one frame can use
-					// different cut types.
-					var plateSetting = PlateSegmentSeparateBlock.GetSegmentPlateSetting(segment, _frame, plateType);
+						var beams = segment.GetAllBeams(_doc);
+						// The plate setting is resolved per segment, so segments of one frame can use
+						// different cut types.
+						var plateSetting = PlateSegmentSeparateBlock.GetSegmentPlateSetting(segment, _frame, plateType);
 
-					// Built fresh for each segment and acting on both beam ends.
-					var unCutter = new BeamsUnCuterWithCNCInverse(plateType, _frame, EndPointType.Both);
-					// Old cuts are removed only if new cuts follow or separate end cuts are on;
-					// with cut type None and separate end cuts off, existing cuts stay as they
-					// are.
-					if (plateSetting.Settings.CutType !=  BridgingCutType.None 
-					    || GLOBAL_SETTINGS.AllowSeparateCutsOnEnd)
-					{
-						if (GLOBAL_SETTINGS.AllowSeparateCutsOnEnd)
+						// Built fresh for each segment and acting on both beam ends.
+						var unCutter = new BeamsUnCuterWithCNCInverse(plateType, _frame, EndPointType.Both);
+						// Old cuts are removed only if new cuts follow or separate end cuts are on;
+						// with cut type None and separate end cuts off, existing cuts stay as they
+						// are.
+						if (plateSetting.Settings.CutType !=  BridgingCutType.None 
+						    || GLOBAL_SETTINGS.AllowSeparateCutsOnEnd)
+						{
+							if (GLOBAL_SETTINGS.AllowSeparateCutsOnEnd)
+								beams.ForEach(plate =>
+								{
+									// The inverse parameters are set to false on both ends before
+									// uncutting, so the cutter below starts from uninverted ends.
+									FramingCutsCncInverseCommands.SetInversedParameters(
+										plate, EndPointType.Both, false);
+								});
+
 							beams.ForEach(plate =>
 							{
-								// The inverse parameters are set to false on both ends before
-								// uncutting, so the cutter below starts from uninverted ends.
-								FramingCutsCncInverseCommands.SetInversedParameters(
-									plate, EndPointType.Both, false);
+								unCutter.Cut( plate, vertical );
 							});
-
-						beams.ForEach(plate =>
+						}
+						// Outside the steel separate-end-cut case the factory returns null for None,
+						// and the segment then ends after uncutting with no new cuts.
+						var cutter = PlateCutterFactory.Create(plateSetting.Settings.CutType, plateType, _frame);
+						if (cutter != null)
 						{
-							unCutter.Cut( plate, vertical );
-						});
-					}
-					// Outside the steel separate-end-cut case the factory returns null for None,
-					// and the segment then ends after uncutting with no new cuts.
-					var cutter = PlateCutterFactory.Create(plateSetting.Settings.CutType, plateType, _frame);
-					if (cutter != null)
-					{
-						beams.ForEach(topPlate =>
-						{
-							cutter.Cut(topPlate, vertical);
-						});
-					}
+							beams.ForEach(topPlate =>
+							{
+								cutter.Cut(topPlate, vertical);
+							});
+						}
 					}
 					catch {  }
 				}

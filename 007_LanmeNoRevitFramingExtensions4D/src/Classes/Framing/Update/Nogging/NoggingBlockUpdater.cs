@@ -448,100 +448,100 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
 
                 try
                 {
-                foreach (var splittedBeam in currentFramingBeam.SplittedBeams)
-                {
-                    FamilyInstance fis = splittedBeam.GetBeam(_doc) as FamilyInstance;
-
-                    if(DeleteStudService.DeleteStudIfHasDeleteSetting(splittedBeam, _doc, segment.ProfileCurve, onlyFramingBeam: true) == false)
+                    foreach (var splittedBeam in currentFramingBeam.SplittedBeams)
                     {
-                        segment.ProfileCurve.SetCurve(splittedBeam.LocationCurve.GetLine());
+                        FamilyInstance fis = splittedBeam.GetBeam(_doc) as FamilyInstance;
 
-                        FamilySymbol fs = item.Symbol.Symbol;
-
-                        Line curveToUse = segment.ProfileCurve.GetLine();
-
-                        curveToUse = GetInsertCurve(segment, item) as Line;
-
-                        curveToUse = MoveStudService.MoveStudLineIfHasSettings(curveToUse, splittedBeam, _frame.CommonWallFrameInfo.FrameV.LeftToRight);
-
-                        if (fis != null)
+                        if(DeleteStudService.DeleteStudIfHasDeleteSetting(splittedBeam, _doc, segment.ProfileCurve, onlyFramingBeam: true) == false)
                         {
-                            if (BeamCreator.IsBeamLocked(fis) == false)
+                            segment.ProfileCurve.SetCurve(splittedBeam.LocationCurve.GetLine());
+
+                            FamilySymbol fs = item.Symbol.Symbol;
+
+                            Line curveToUse = segment.ProfileCurve.GetLine();
+
+                            curveToUse = GetInsertCurve(segment, item) as Line;
+
+                            curveToUse = MoveStudService.MoveStudLineIfHasSettings(curveToUse, splittedBeam, _frame.CommonWallFrameInfo.FrameV.LeftToRight);
+
+                            if (fis != null)
                             {
-                                UtilsWallPlus.AssignLocationCurve(fis, curveToUse, fs, segment.ProfileCurve.FramingBeamsMngr, _disallowJoins);
-                            }
-                        }
-                        else
-                        {
-                            fis = BeamCreator.CreateBeam(_frame.GetCreateBeamData(),
-                                _frameHost.UniqueId,
-                                _doc, fs, FrameManager.FrameHostLevel, curveToUse,
-                                _disallowJoins, false, "");
-
-                            splittedBeam.Initalize(fis, "");
-                        }
-
-
-                        if (fis != null)
-                        {
-                            if (curveToUse != null)
-                            {
-                                Line lineToCheck = curveToUse;
-
-                                bool intersectionResult = Bounding.OrientedBoundingBoxFromElements.IsIntersectingAndCantFix(_frame.Get180(), ref lineToCheck,
-    _protectionBoxesDeleteOrMove,
-    fs, _frame.CommonWallFrameInfo.ToolsSettings.ElementIntersectsBboxResolveType, false, false);
-
-                                if (intersectionResult == true)
+                                if (BeamCreator.IsBeamLocked(fis) == false)
                                 {
-                                    splittedBeam.RemoveAll(_doc);
-                                    continue;
+                                    UtilsWallPlus.AssignLocationCurve(fis, curveToUse, fs, segment.ProfileCurve.FramingBeamsMngr, _disallowJoins);
                                 }
-                            }
-
-                            _parameterUpdater.UpdateSetParametersValues(item, currentArray, fis, currentFramingBeam, _frameHostSideBoxes,
-                               segment, _copySlope, _setLeftRightParameters, _isLeft, _isRight, curveToUse,
-                               currentArrayMaxPlacedRowNumber, splittedBeam);
-
-                            if (splittedBeam.HasStartSplitInfo() == false)
-                            {
-                                if (segment.JoinsToOnStart == null)
-                                {
-                                    BeamCreator.SetStartFlange(fis, segment.StartFlange);
-                                }
-                                BeamCreator.SetStartData(fis, segment.JoinsToOnStart, apply: true, copySlope: false, setLeftRightParameters: false, isLeft: false, isRight: false, ignoreJoinSelectionAbility: true);
                             }
                             else
                             {
-                                DocumentRefreshUtils.RegenerateDocument(_doc);
+                                fis = BeamCreator.CreateBeam(_frame.GetCreateBeamData(),
+                                    _frameHost.UniqueId,
+                                    _doc, fs, FrameManager.FrameHostLevel, curveToUse,
+                                    _disallowJoins, false, "");
 
-                                BeamCreator.SetStartData(fis, null, apply: true, copySlope: false, setLeftRightParameters: false, isLeft: false, isRight: false, ignoreJoinSelectionAbility: true);
-                                BeamCreator.SetStartFlange(fis, 0);
-                                Utils.FramingParameterUtils.SetParameterValue(fis, GLOBAL_PARAMETERS.BRACE_SLOPE_ANGLE_START, 0);
-                                BeamCreator.SetBeamStartIsSplited(fis);
+                                splittedBeam.Initalize(fis, "");
                             }
 
-                            if (splittedBeam.HasEndSplitInfo() == false)
+
+                            if (fis != null)
                             {
-                                if (segment.JoinsToOnEnd == null)
+                                if (curveToUse != null)
                                 {
-                                    BeamCreator.SetEndFlange(fis, segment.endFlange);
+                                    Line lineToCheck = curveToUse;
+
+                                    bool intersectionResult = Bounding.OrientedBoundingBoxFromElements.IsIntersectingAndCantFix(_frame.Get180(), ref lineToCheck,
+        _protectionBoxesDeleteOrMove,
+        fs, _frame.CommonWallFrameInfo.ToolsSettings.ElementIntersectsBboxResolveType, false, false);
+
+                                    if (intersectionResult == true)
+                                    {
+                                        splittedBeam.RemoveAll(_doc);
+                                        continue;
+                                    }
                                 }
 
-                                BeamCreator.SetEndData(fis, segment.JoinsToOnEnd, apply: true, copySlope: false, setLeftRightParameters: false, isLeft: false, isRight: false);
-                            }
-                            else
-                            {
-                                DocumentRefreshUtils.RegenerateDocument(_doc);
+                                _parameterUpdater.UpdateSetParametersValues(item, currentArray, fis, currentFramingBeam, _frameHostSideBoxes,
+                                   segment, _copySlope, _setLeftRightParameters, _isLeft, _isRight, curveToUse,
+                                   currentArrayMaxPlacedRowNumber, splittedBeam);
 
-                                BeamCreator.SetEndData(fis, null, apply: true, copySlope: false, setLeftRightParameters: false, isLeft: false, isRight: false);
-                                BeamCreator.SetEndFlange(fis, 0);
-                                Utils.FramingParameterUtils.SetParameterValue(fis, GLOBAL_PARAMETERS.BRACE_SLOPE_ANGLE_END, 0);
-                                BeamCreator.SetBeamEndIsSplited(fis);
+                                if (splittedBeam.HasStartSplitInfo() == false)
+                                {
+                                    if (segment.JoinsToOnStart == null)
+                                    {
+                                        BeamCreator.SetStartFlange(fis, segment.StartFlange);
+                                    }
+                                    BeamCreator.SetStartData(fis, segment.JoinsToOnStart, apply: true, copySlope: false, setLeftRightParameters: false, isLeft: false, isRight: false, ignoreJoinSelectionAbility: true);
+                                }
+                                else
+                                {
+                                    DocumentRefreshUtils.RegenerateDocument(_doc);
+
+                                    BeamCreator.SetStartData(fis, null, apply: true, copySlope: false, setLeftRightParameters: false, isLeft: false, isRight: false, ignoreJoinSelectionAbility: true);
+                                    BeamCreator.SetStartFlange(fis, 0);
+                                    Utils.FramingParameterUtils.SetParameterValue(fis, GLOBAL_PARAMETERS.BRACE_SLOPE_ANGLE_START, 0);
+                                    BeamCreator.SetBeamStartIsSplited(fis);
+                                }
+
+                                if (splittedBeam.HasEndSplitInfo() == false)
+                                {
+                                    if (segment.JoinsToOnEnd == null)
+                                    {
+                                        BeamCreator.SetEndFlange(fis, segment.endFlange);
+                                    }
+
+                                    BeamCreator.SetEndData(fis, segment.JoinsToOnEnd, apply: true, copySlope: false, setLeftRightParameters: false, isLeft: false, isRight: false);
+                                }
+                                else
+                                {
+                                    DocumentRefreshUtils.RegenerateDocument(_doc);
+
+                                    BeamCreator.SetEndData(fis, null, apply: true, copySlope: false, setLeftRightParameters: false, isLeft: false, isRight: false);
+                                    BeamCreator.SetEndFlange(fis, 0);
+                                    Utils.FramingParameterUtils.SetParameterValue(fis, GLOBAL_PARAMETERS.BRACE_SLOPE_ANGLE_END, 0);
+                                    BeamCreator.SetBeamEndIsSplited(fis);
+                                }
                             }
                         }
                     }
-                }
                 }
                 finally
                 {
