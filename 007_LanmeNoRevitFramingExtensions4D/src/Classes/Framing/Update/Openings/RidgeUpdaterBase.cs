@@ -94,9 +94,6 @@ public class RidgeUpdaterBase<T> where T : ProfileNode
                     FrameDeleter.Delete(toUpdateSegmentGroup[index], FrameHost.Document);
                     toUpdateSegmentGroup.RemoveAt(index);
                 }
-
-                toUpdateSegmentGroup.RemoveRange(updateFromSegmentGroup.Count,
-                    toUpdateSegmentGroup.Count - updateFromSegmentGroup.Count);
             }
         }
         catch
