@@ -100,15 +100,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.PlateSplitFromFrameEnd
                             //of we have multiple splits and we have big length of plates, every plate needs to be split in addition to the place it should be split.
                             try
                             {
-                                var multiplyBy = 1;
-                                if (isBottomPlate)
-                                {
-                                    multiplyBy = _frameManager.Frame.DefaultFrameInfo.BottomPlateSettings.Block.Definition.Items[index].JoinItemDefinition.Count;
-                                }
-                                else
-                                {
-                                    multiplyBy = _frameManager.Frame.DefaultFrameInfo.TopPlateSettings.Block.Definition.Items[index].JoinItemDefinition.Count;
-                                }
+                                var multiplyBy = GetJoinedPlatesCount(isBottomPlate, index);
 
                                 for (var i = 0; i < multiplyBy - 1; i++) //same plate has been put once already, so one becomes less.
                                 {
