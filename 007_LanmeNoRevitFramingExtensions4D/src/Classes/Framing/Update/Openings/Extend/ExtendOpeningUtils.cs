@@ -272,25 +272,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Exte
                     {
                         try
                         {
-                            int index = additionalStudExtendedOpening.AdditionalElementTag.IndexOf('-');
-                            if (index != -1)
+                            if (OpeningOfExtensionTagIsGone(additionalStudExtendedOpening.AdditionalElementTag))
                             {
-                                string openingUid =
-                                    additionalStudExtendedOpening.AdditionalElementTag.Substring(index + 1);
+                                additionalStudExtendedOpening.DeleteGroup = true;
 
-                                bool anyFrameOpening =
-                                    _frame.FrameOpenings.Any(x => x.OpeningInfo.OpeningUID == openingUid);
-                                if (!anyFrameOpening)
-                                {
-                                    additionalStudExtendedOpening.DeleteGroup = true;
-
-                                    new AdditionalStudUpdater(_frameHost.Document)
-                                        .DeleteAdditionalVerticalGroupIfDeleteNeeded(_frame,
-                                            new MyGrouping<string, AdditionalVerticalCreateData>(
-                                                additionalStudExtendedOpening.GroupUid,
-                                                _frame?.AdditionalElementsManager?.Vertical?.FindAll(x =>
-                                                    x.GroupUid == additionalStudExtendedOpening.GroupUid)));
-                                }
+                                new AdditionalStudUpdater(_frameHost.Document)
+                                    .DeleteAdditionalVerticalGroupIfDeleteNeeded(_frame,
+                                        new MyGrouping<string, AdditionalVerticalCreateData>(
+                                            additionalStudExtendedOpening.GroupUid,
+                                            _frame?.AdditionalElementsManager?.Vertical?.FindAll(x =>
+                                                x.GroupUid == additionalStudExtendedOpening.GroupUid)));
                             }
                         }
                         catch
@@ -305,21 +296,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Exte
                 {
                     foreach (var supportStudExtendedOpening in supportSegsExtendedOpenings)
                     {
-                        int index = supportStudExtendedOpening.AdditionalElementTag.IndexOf('-');
-                        if (index != -1)
+                        if (OpeningOfExtensionTagIsGone(supportStudExtendedOpening.AdditionalElementTag))
                         {
-                            string openingUid = supportStudExtendedOpening.AdditionalElementTag.Substring(index + 1);
-                            if (!_frame.FrameOpenings.Any(x => x.OpeningInfo.OpeningUID == openingUid))
-                            {
-                                supportStudExtendedOpening.DeleteGroup = true;
+                            supportStudExtendedOpening.DeleteGroup = true;
 
-                                AdditionalVerticalSupportStudGroupUpdater
-                                    .DeleteAdditionalVerticalSupportStudGroupIfDeleteNeeded(_frame, _doc,
-                                        new MyGrouping<string, AdditionalVerticalAdditionalStudCreateData>(
-                                            supportStudExtendedOpening.GroupUid,
-                                            _frame.AdditionalElementsManager.VerticalSupportStuds.FindAll(x =>
-                                                x.GroupUid == supportStudExtendedOpening.GroupUid)));
-                            }
+                            AdditionalVerticalSupportStudGroupUpdater
+                                .DeleteAdditionalVerticalSupportStudGroupIfDeleteNeeded(_frame, _doc,
+                                    new MyGrouping<string, AdditionalVerticalAdditionalStudCreateData>(
+                                        supportStudExtendedOpening.GroupUid,
+                                        _frame.AdditionalElementsManager.VerticalSupportStuds.FindAll(x =>
+                                            x.GroupUid == supportStudExtendedOpening.GroupUid)));
                         }
                     }
                 }
@@ -327,6 +313,20 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Exte
             catch
             {
             }
+        }
+
+        /// <summary>
+        /// A stud added for an opening's extension carries the opening's UID after the first '-'
+        /// of its tag; true when the frame no longer has that opening.
+        /// </summary>
+        private bool OpeningOfExtensionTagIsGone(string additionalElementTag)
+        {
+            int index = additionalElementTag.IndexOf('-');
+            if (index == -1)
+                return false;
+
+            string openingUid = additionalElementTag.Substring(index + 1);
+            return !_frame.FrameOpenings.Any(x => x.OpeningInfo.OpeningUID == openingUid);
         }
 
         private bool ExtendOpeningElements(List<FrameOpening> openingsToExtend,
