@@ -10,6 +10,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.About
             FormAbout fa = new FormAbout(ip, p, cid, newAboutText, false);
             fa.Text = title;
             fa.ShowDialog();
+            fa.Dispose();
         }
     }
 }
