@@ -79,7 +79,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
 
     /// <summary>
     /// Resolves the wall category in the active document and opens the form; any exception on the
-    /// way is swallowed.
+    /// way is shown to the user in a dialog.
     /// </summary>
     public void CheckWallFramings(UIApplication uiApp)
     {
@@ -88,8 +88,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
         Category c = uiApp.ActiveUIDocument.Document.Settings.Categories.get_Item(CategoryToShow);
         ShowModifyAssembliesModeless(c, FormTitle,uiApp);
       }
-      catch
+      catch (Exception ex)
       {
+        Autodesk.Revit.UI.TaskDialog.Show(FormTitle, ex.Message);
       }
     }
 
