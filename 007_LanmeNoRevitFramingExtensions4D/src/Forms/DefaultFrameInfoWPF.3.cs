@@ -196,7 +196,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
 
             treeTabs.Add(rpTab);
        
-            ReInitByConfigurationTypeOp(ConfigurationType.Wood);
+            ReInitByConfigurationTypeOp(ct);
         }
 
         private void ShowHideTypesFilterTab(bool show)
