@@ -138,6 +138,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms {
 
         internal void PersistConfig(Autodesk.Revit.DB.Document doc, FrameConfigurationInfo frameConfigurationInfo, string configurationFileName = "", bool isPredefinedConfig = true, string GUID = "X") {
             try {
+                if (frameConfigurationInfo != null) {
+                    UpdateModelSettings(doc);
+                }
+
                 if (GUID != "X") {
                     frameConfigurationInfo = ObjectCopier.CloneXML(frameConfigurationInfo);
                 }
@@ -151,7 +155,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms {
                         frameConfigurationInfo.GUID = GUID;
                     }
 
-                    UpdateModelSettings(doc);
                     WallPlusConfigRepository.GetCachedConfigurationsRepository(true).Persist(frameConfigurationInfo, doc, configurationFileName);
                 }
             } catch {
