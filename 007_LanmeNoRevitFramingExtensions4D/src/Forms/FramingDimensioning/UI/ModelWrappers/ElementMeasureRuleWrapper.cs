@@ -68,6 +68,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWr
             CutsSettings = new CutsSettingsWrapper(Model.CutsSettings);
 
             RegisterComplex<OpeningSettings>(OpeningSettings);
+            RegisterComplex<CutsSettings>(CutsSettings);
         }
     }
 }
