@@ -190,6 +190,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
             StructuralMaterialFilterVm = new RevitStructuralMaterialWithNoneComboboxVm(commonMeasureDetails.Model.FilterElementsConfig);
 
             NestedElementsConfigVm = new NestedElementsFilteringComboboxVm(commonMeasureDetails.Model.NestedElementsConfig);
+            OnPropertyChanged(nameof(NestedElementsConfigVm));
 
 
             PointBasedFaceOrHostedFilterVm = new PointBasedFaceOrHostedFilterComboboxVm(commonMeasureDetails.Model.FilterElementsConfig);
