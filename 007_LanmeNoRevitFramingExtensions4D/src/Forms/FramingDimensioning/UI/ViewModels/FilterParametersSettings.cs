@@ -213,8 +213,6 @@ public static class FilterParametersSettings
             (BuiltInCategory)(-2008234),
             (BuiltInCategory)(-2001043),
             (BuiltInCategory)(-2008232),
-            (BuiltInCategory)(-2001036),
-            (BuiltInCategory)(-2001052),
-            (BuiltInCategory)(-2001046)
+            (BuiltInCategory)(-2001036)
         };
 }
