@@ -119,9 +119,9 @@ public class MeasureRuleViewModel : ViewModelBaseForDetails
                 ChangeMeasureDetails(rule, ElementViewType.NearestElement, (MeasureNearDetailsWrapper md) => NearestViewModel.ChangeMeasureDetails(rule, md, groupRepository));
             }
         }
-        catch (System.Exception)
+        catch (System.Exception ex)
         {
-
+            MessageBox.Show(ex.Message);
         }
     }
 
