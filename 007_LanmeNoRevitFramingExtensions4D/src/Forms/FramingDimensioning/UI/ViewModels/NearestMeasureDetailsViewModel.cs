@@ -61,6 +61,7 @@ public class NearestMeasureDetailsViewModel : ViewModelBaseForDetails
         TagVisibility = measureRule.Model is RebarMeasureRule
             ? Visibility.Visible
             : Visibility.Collapsed;
+        OnPropertyChanged(nameof(TagVisibility));
         MeasureDetails = measureDetails;
 
         HorizontalDetailsViewModel.ChangeMeasuremenetDetails(
