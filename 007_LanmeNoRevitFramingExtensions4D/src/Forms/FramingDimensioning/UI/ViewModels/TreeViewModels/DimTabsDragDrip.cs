@@ -55,7 +55,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
                         {
                             int oldIndex = _treeViewModel.SelectedMeasureRule.InnerMeasureRules.FindIndex(x => x.Model.Equals(tab.Rule));
 
-                            if (oldIndex != newIndex)
+                            if (oldIndex >= 0 && oldIndex != newIndex)
                             {
                                 _treeViewModel.SelectedMeasureRule.InnerMeasureRules.SwapIndexes(newIndex, oldIndex);
                             }
