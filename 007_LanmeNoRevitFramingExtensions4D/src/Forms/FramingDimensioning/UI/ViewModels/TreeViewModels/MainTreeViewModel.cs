@@ -159,8 +159,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
 
         private void ExecuteSaveAndCloseCommand(object parameter)
         {
-            // Any failure while saving is swallowed, and the window still closes with a result of
-            // true.
+            // If saving fails, the error is shown and the window stays open.
             CloseWindow(true, saveConfig: true);
         }
 
@@ -179,7 +178,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
             new Ac.WpfControls.CheckComboBox();
 
             // Modeless path: ShowResult is true at once, and closing the window later reports a
-            // result of true through View_Closed. The modal path takes its result from ShowDialog.
+            // result of true through View_Closed. The modal path keeps a true result set while
+            // closing, or a true result from ShowDialog.
             if (_applyAction != null)
             {
                 View.Show();
@@ -188,7 +188,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
             }
             else
             {
-                ShowResult = View.ShowDialog().Value;
+                ShowResult = false;
+                ShowResult = View.ShowDialog() == true || ShowResult;
             }
 
             return ShowResult;
@@ -242,7 +243,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
 
         /// <summary>
         /// With saveConfig set, the configuration selection view model's SaveConfigCommand runs
-        /// first, and its exceptions are ignored. ShowResult is then set before the view is closed.
+        /// first; if it throws, the error is shown and the view stays open. ShowResult is then set
+        /// before the view is closed.
         /// </summary>
         private void CloseWindow(bool result, bool saveConfig)
         {
@@ -252,8 +254,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
                 { 
                     ConfigurationSelectionViewModel.SaveConfigCommand.Execute(null); 
                 }
-                catch
+                catch (Exception ex)
                 {
+                    System.Windows.MessageBox.Show(ex.Message);
+                    return;
                 }
             }
             ShowResult = result;
