@@ -130,7 +130,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
                return;
          }
          _measureConfigRepository.Delete(SelectedMeasureConfiguration.Model.Name);
-         RemoveIfExists(viewModel.Value);
+         if (viewModel.Value != SelectedMeasureConfiguration.Name)
+            RemoveIfExists(viewModel.Value);
          SelectedMeasureConfiguration.Name = viewModel.Value;
          _measureConfigRepository.Save(SelectedMeasureConfiguration.Model);
       }
