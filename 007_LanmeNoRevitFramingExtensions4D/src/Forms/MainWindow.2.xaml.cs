@@ -193,11 +193,11 @@ public partial class MainWindow :
     public TabItem CreateAssemblyViewsTab()
     {
         string str1 = Localization.GetString("globalCaptionAssembly", "Assembly");
-        if (AssemblyViewVisibilityConf.ToolName == "SmartAssemblies")
+        if (AssemblyViewVisibilityConf?.ToolName == "SmartAssemblies")
             str1 = Localization.GetString("globalCaptionAssemblyViews", "Assembly Views");
         TabItem assemblyViewsTab = new TabItem();
         assemblyViewsTab.Content = (object) "ASSEMBLY_VIEWS";
-        if (AssemblyViewVisibilityConf.ToolName == "truss")
+        if (AssemblyViewVisibilityConf?.ToolName == "truss")
             assemblyViewsTab.Content = (object) "ASSEMBLY_VIEW_TRUSS";
         assemblyViewsTab.Header = (object) str1;
         assemblyViewsTab.Tag = (object) "ASSEMBLY_VIEWS";
@@ -211,7 +211,7 @@ public partial class MainWindow :
     public TabItem CreateCommmonOptionsTab()
     {
         string str = Localization.GetString("globalCaptionCommonOptions", "Common Options");
-        if (AssemblyViewVisibilityConf.ToolName == "SmartAssemblies")
+        if (AssemblyViewVisibilityConf?.ToolName == "SmartAssemblies")
             str = Localization.GetString("globalCaptionCommonOptions", "Common Options");
         TabItem optionsTab = new TabItem()
         {
