@@ -239,6 +239,7 @@ public partial class MainWindow : Window, INotifyPropertyChanged, IBindCondigura
                 // System.Drawing images cannot be bound in WPF directly, so the image is
                 // re-encoded as PNG and decoded by ImageSourceConverter.
                 image.Save(imageStream, System.Drawing.Imaging.ImageFormat.Png);
+                imageStream.Position = 0;
                 ImageFromForm = new ImageSourceConverter().ConvertFrom(imageStream) as ImageSource;
                 return true;
             }
@@ -254,6 +255,7 @@ public partial class MainWindow : Window, INotifyPropertyChanged, IBindCondigura
                     {
                         Stream imageStream2 = new MemoryStream();
                         image.Save(imageStream2, System.Drawing.Imaging.ImageFormat.Png);
+                        imageStream2.Position = 0;
                         ImageFromForm = new ImageSourceConverter().ConvertFrom(imageStream2) as ImageSource;
                         return true;
                     }
