@@ -415,8 +415,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
                 // Runs even when no configuration is current.
                 PersistMark();
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, Title, MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         /// <summary>
@@ -497,7 +499,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
 
 
             }
-            catch {}
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, Title, MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         /// <summary>
