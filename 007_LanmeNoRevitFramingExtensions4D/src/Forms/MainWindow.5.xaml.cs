@@ -207,9 +207,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
 
                         WPF.AdditionalDetailsManager.UpdateNames();
                     }
-                    catch
+                    catch (Exception ex)
                     {
-
+                        MessageBox.Show(ex.Message);
                     }
                 }
 
@@ -279,8 +279,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
 
 
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
