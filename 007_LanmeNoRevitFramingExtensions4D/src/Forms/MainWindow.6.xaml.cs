@@ -61,6 +61,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
         public void BindCurrentConfig(IXmlConfigurationBase configBase, StructuralMaterialType materialType,
             TypesFilter typesFilter, bool extendEndsEnabled, ConfigurationType ct)
         {
+            var bound = false;
             try
             {
                 try
@@ -115,6 +116,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
                 DataContext = WPF.TreeTabs;
                 // Selects the first tab so the newly bound tree always opens at its start.
                 listBox.SelectedIndex = 0;
+                bound = true;
             }
             catch
             {
@@ -132,7 +134,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
                 // Listeners get the configuration together with OpeningConfData. The labels are
                 // evaluated again afterwards, so any change the listeners make to IsValid is
                 // reflected in the buttons and the warning.
-                if (OpenningConfigurationChanged != null)
+                if (bound && OpenningConfigurationChanged != null)
                 {
                     OpenningConfigurationChanged.Invoke(configBase, OpeningConfData);
                     SetWarningLabels(configBase);
@@ -327,12 +329,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
                 offsetService.SelectElementRecalculateOffset();
                 _afterPick();
                 // Reopening through ShowDialogModifyAdditional rewires the pick command for the
-                // next pick. If any step throws, the catch leaves the window hidden and it is not
-                // reopened.
+                // next pick. If any step throws while the window is hidden, the catch reopens it
+                // in the same layout.
                 ShowDialogModifyAdditional(_afterPick);
             }
             catch
             {
+                if (Visibility != Visibility.Visible)
+                    ShowDialogModifyAdditional(_afterPick);
             }
         }
 
