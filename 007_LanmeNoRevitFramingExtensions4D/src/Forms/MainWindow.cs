@@ -49,7 +49,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms {
                             WPF.TreeInfo.SetTabNames(WPF.TreeTabs, GLOBAL_STATE.GetCurrentStructuralMaterialType());
                             
                             tc.SelectedIndex = 0;
-                        } catch {
+                        } catch (Exception ex) {
+                            System.Windows.MessageBox.Show(ex.Message);
                         }
                     } else {
                         CurrentConfiguration.NoggingsConfiguration.Noggings
@@ -83,7 +84,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms {
                             WPF.TreeInfo.SetTabNames(WPF.TreeTabs, GLOBAL_STATE.GetCurrentStructuralMaterialType());
 
                             tc.SelectedIndex = 0;
-                        } catch {
+                        } catch (Exception ex) {
+                            System.Windows.MessageBox.Show(ex.Message);
                         }
                     }
                     else {
@@ -104,7 +106,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms {
                         ((ObservableCollectionEx<IRuleParameterExtendedProvider>)vm.RuleParamProvider).RemoveAt(selectedTab);
                         WPF.AdditionalDetailsManager.UpdateNames();
                     }
-                    catch { }
+                    catch (Exception ex) { System.Windows.MessageBox.Show(ex.Message); }
                 }
                 else if (vm.TAG == "DetailsOnHorElements") {
                     if (selectedTab != 0) {
@@ -146,7 +148,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms {
                     }
                 }
             }
-            catch {
+            catch (Exception ex) {
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
     }
