@@ -270,7 +270,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
             string caption = Localization.GetString("globalCaptionWidthOfOpenings");
             // The join-width caption is chosen only when ranges exist and their NonBearingWalls
             // join type is a valid opening-to-opening join; otherwise the opening-width caption
-            // stays. Both wall captions use this same check.
+            // stays. The bearing walls caption makes the same check on its BearingWalls join type.
             if (currentRanges != null &&
                 OpeningOpeningJoinTypeUtils.IsValidOpeningJoinType(currentRanges.NonBearingWalls.OpeningToOpeningJoinType))
             {
@@ -284,7 +284,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
         {
             get
             {
-                string widthCaption = GetWidthCaption();
+                string widthCaption = currentRanges != null &&
+                    OpeningOpeningJoinTypeUtils.IsValidOpeningJoinType(currentRanges.BearingWalls.OpeningToOpeningJoinType)
+                    ? Localization.GetString("globalCaptionWidthOfJoin")
+                    : Localization.GetString("globalCaptionWidthOfOpenings");
                 return FramingLocalizationUtils.GetString("globalCaptionStructuralFrameHosts", "") + ". " + widthCaption + ":";
             }
         }
@@ -502,7 +505,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
                     {
                         Stream stream = new MemoryStream();
                         image.Save(stream, ImageFormat.Png);
-                        ImageFromForm = new ImageSourceConverter().ConvertFrom(stream) as ImageSource;
+                        ImageTypePreview = new ImageSourceConverter().ConvertFrom(stream) as ImageSource;
                     }
                 }
 
