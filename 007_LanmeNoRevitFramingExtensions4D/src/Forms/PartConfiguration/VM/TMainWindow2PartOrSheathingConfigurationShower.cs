@@ -357,6 +357,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
             }
 
             var shower = InitializeConfigurationWindow<T>(uiApp, repository, true);
+            if (shower == null)
+            {
+                return null;
+            }
 
             // Applies the opening metadata to whichever of the two view model types is current
             // before the window appears.
