@@ -45,8 +45,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs.Cnc
         public SheathingTrimmingTreeNodeBuilder UsingVisibilitySettings(AdvancedExportSettingsVisibility settings)
 
         {
-            // The field is static, so this value is shared by all builders, and the last call
-            // applies to every later Provide.
+            // The value is kept per builder, and the last call applies to every later Provide of
+            // this builder.
             _visibilitySettings = settings;
 
             return this;
@@ -195,7 +195,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs.Cnc
         private SheathingTrimmingConfiguration _config;
         private AddRemoveConfigurationTabBuilder _tabBuilder;
         private string _treeImagesBasePath;
-        private static AdvancedExportSettingsVisibility _visibilitySettings;
+        private AdvancedExportSettingsVisibility _visibilitySettings;
 
         #endregion
     }
