@@ -82,6 +82,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies.ViewCrop
             }
             catch
             {
+                throw;
             }
         }
 
