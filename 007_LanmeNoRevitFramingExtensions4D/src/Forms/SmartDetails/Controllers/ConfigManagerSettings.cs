@@ -320,7 +320,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
                 // selected in the combo.
                 _repository.ReLoad();
                 _repository.GetConfigBaseInfo(false);
-                GetAndSetAvailableConfigurations(_configurationsUiControl.cbCategories.SelectedValue?.ToString(), refreshForm);
+                GetAndSetAvailableConfigurations(
+                    SmartDetailsGlobalSettings.ConvertFromCategoryDisplayNameToRepositoryFolderName(
+                        _configurationsUiControl.cbCategories.SelectedValue?.ToString()), refreshForm);
             }
             catch
             {
@@ -443,8 +445,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
             {
                 var categoryName =
                     SmartDetailsGlobalSettings.ConvertFromRepositoryFolderNameToCategoryDisplayName(folderName);
-                folderName = PathToConfigs + "\\" + folderName;
-                _repository.CreateDefaultConfiguration(_configType, folderName, null, configs, categoryName);
+                var folderPath = PathToConfigs + "\\" + folderName;
+                _repository.CreateDefaultConfiguration(_configType, folderPath, null, configs, categoryName);
             }
 
             return _filterConfigsByGroupManager.Filter(configs,
