@@ -86,6 +86,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
                 _templateProject = new TemplateProjectInstance();
 
                 _familyNameToTypeName = new Dictionary<string, Dictionary<string, Element>>();
+                _allSymbols = new List<ElementAndIdAndName>();
+                _symbolsByCategory = new Dictionary<long, List<ElementAndIdAndName>>();
 
                 var allDocuments = doc.GetAllDocuments();
 
@@ -156,7 +158,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
             {
                 // A hanger is kept only when its type yields a 128 by 128 preview image; types
                 // without one are left out of the list.
-                if (fabricationHanger.GetElementType().GetPreviewImage(new System.Drawing.Size(128, 128)) != null) fabricationHangerConnectionCat.Add(new ElementAndIdAndName(fabricationHanger, fabricationHanger.Id, fabricationHanger.GetFamilyAndTypeNameFromParameter()));
+                using (var previewImage = fabricationHanger.GetElementType().GetPreviewImage(new System.Drawing.Size(128, 128)))
+                {
+                    if (previewImage != null) fabricationHangerConnectionCat.Add(new ElementAndIdAndName(fabricationHanger, fabricationHanger.Id, fabricationHanger.GetFamilyAndTypeNameFromParameter()));
+                }
             }
             fabricationHangerConnectionCat = fabricationHangerConnectionCat.OrderBy(x => x.Name, new AlphanumComparatorFast<string>(false)).ToList();
             // Deduplication runs by display name after sorting, so hangers that share a name
@@ -306,7 +311,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
             {
                 // Falls back to the template project, which may load the family into
                 // DetailSettings.doc and return its type.
-                element = _templateProject.FindElementInTemplateDocumentAndLoadFamily(DetailSettings.doc, detailSettings.FamilySymboUID, detailSettings.FamilyName, detailSettings.FamilyTypeName, detailSettings.SelectCategory.ToBuiltinCategories());
+                ConstructCacheIfEmpty();
+                element = _templateProject?.FindElementInTemplateDocumentAndLoadFamily(DetailSettings.doc, detailSettings.FamilySymboUID, detailSettings.FamilyName, detailSettings.FamilyTypeName, detailSettings.SelectCategory.ToBuiltinCategories());
             }
 
             return element;
@@ -321,7 +327,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
             //Если элемент не найден то попробуем подгрузить с шаблона ЭД
             if (element == null)
             {
-                element = _templateProject.FindElementInTemplateDocumentAndLoadFamily(DetailSettings.doc, connTypeSettings.FamilySymboUID, connTypeSettings.FamilyName, connTypeSettings.FamilyTypeName, connTypeSettings.Categories);
+                ConstructCacheIfEmpty();
+                element = _templateProject?.FindElementInTemplateDocumentAndLoadFamily(DetailSettings.doc, connTypeSettings.FamilySymboUID, connTypeSettings.FamilyName, connTypeSettings.FamilyTypeName, connTypeSettings.Categories);
             }
 
             return element;
@@ -450,8 +457,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
                         _allSymbols = _allSymbols.OrderBy(x => x.Name, new AlphanumComparatorFast<string>(false)).ToList();
                     }
 
-                    // New entries are appended to the end of their category lists without
-                    // re-sorting those lists.
+                    // New entries are appended to the end of their category lists, which are
+                    // then re-sorted.
                     foreach (var s in newSymbols)
                     {
                         if (!_symbolsByCategory.ContainsKey(s.Elem.Category.Id.IntOrLong()))
@@ -459,6 +466,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
                             _symbolsByCategory.Add(s.Elem.Category.Id.IntOrLong(), new List<ElementAndIdAndName>());
                         }
                         _symbolsByCategory[s.Elem.Category.Id.IntOrLong()].Add(s);
+                    }
+                    foreach (var key in newSymbols.Select(x => x.Elem.Category.Id.IntOrLong()).Distinct().ToList())
+                    {
+                        _symbolsByCategory[key] = _symbolsByCategory[key].OrderBy(x => x.Name, new AlphanumComparatorFast<string>(false)).ToList();
                     }
                 }
                 catch
