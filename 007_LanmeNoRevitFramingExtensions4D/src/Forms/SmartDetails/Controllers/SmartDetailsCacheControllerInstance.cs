@@ -86,7 +86,11 @@ namespace  LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
 
                 this._nonFilteredElements.ForEach(delegate (FamilySymbol x)
                 {
-                    this._pointbasedtructuralTypes.Add(new ElementAndIdAndName(x, x.Id, x.GetFamilyAndTypeName()));
+                    var placement = x.Family.FamilyPlacementType;
+                    if (placement != FamilyPlacementType.CurveBased && placement != FamilyPlacementType.CurveBasedDetail && placement != FamilyPlacementType.CurveDrivenStructural)
+                    {
+                        this._pointbasedtructuralTypes.Add(new ElementAndIdAndName(x, x.Id, x.GetFamilyAndTypeName()));
+                    }
                 });
 
                 this._nonFilteredConnectionElements.ForEach(delegate (Element x)
