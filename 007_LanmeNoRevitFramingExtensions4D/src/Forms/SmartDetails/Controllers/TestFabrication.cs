@@ -50,7 +50,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
 
         public static List<FabricationServiceButton> GetHangerButtons(Document doc)
         {
-            return FabricationConfiguration.GetFabricationConfiguration(doc).GetAllLoadedServices().SelectMany(GetHangersInService).ToList();
+            FabricationConfiguration config = FabricationConfiguration.GetFabricationConfiguration(doc);
+            if (config == null)
+            {
+                return new List<FabricationServiceButton>();
+            }
+
+            return config.GetAllLoadedServices().SelectMany(GetHangersInService).ToList();
 
         }
 
