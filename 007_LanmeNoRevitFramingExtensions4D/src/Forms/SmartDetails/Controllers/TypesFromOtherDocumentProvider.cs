@@ -37,8 +37,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Controllers
 
                         FailureHandlingOptions failureHandlingOptions = TransactionUtilities.Commit(_currentDocumentTransaction);
 
-                        Family newFamily = FamilyLoaderUtilities.LoadFamilyToOtherDocument(originalFamily, currentDocument);
-                        TransactionUtilities.Start(_currentDocumentTransaction, failureHandlingOptions);
+                        Family newFamily;
+                        try
+                        {
+                            newFamily = FamilyLoaderUtilities.LoadFamilyToOtherDocument(originalFamily, currentDocument);
+                        }
+                        finally
+                        {
+                            TransactionUtilities.Start(_currentDocumentTransaction, failureHandlingOptions);
+                        }
 
                         if (newFamily is Family)
                         {
