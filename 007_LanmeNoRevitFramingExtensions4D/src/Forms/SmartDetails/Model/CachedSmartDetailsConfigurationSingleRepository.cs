@@ -45,9 +45,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model
 
                   }
             }
-            catch
+            catch (System.Exception ex)
             {
-
+                  System.Diagnostics.Trace.TraceError(ex.ToString());
             }
 
             return null;
