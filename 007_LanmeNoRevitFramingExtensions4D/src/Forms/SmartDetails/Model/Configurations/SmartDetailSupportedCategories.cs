@@ -191,7 +191,7 @@ public static class SmartDetailSupportedCategories {
         if (host != null && host.IsValidObject) {
             var isSupported = IsCategorySupported(host.Category.GetBuiltInCategory() );
             if (host.IsElementOfCategory(BuiltInCategory.OST_Parts) )
-                isSupported = IsPartSupportedForDetails(host);
+                isSupported = isSupported && IsPartSupportedForDetails(host);
             if (host is RoofBase rb)
                 isSupported = IsRoofSupportedForDetailsHost(host as RoofBase, isSupported);
             return isSupported;
