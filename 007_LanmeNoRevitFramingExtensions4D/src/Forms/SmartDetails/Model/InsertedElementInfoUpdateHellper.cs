@@ -51,13 +51,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model
 
         public void Update(Document doc)
         {
-            try
-            {
-                foreach (InsertedElementInfoHostUpdateHellper? host in HostRules)
-                    foreach (InsertedElementInfoUpdateRuleHellper? rule in host.UniqueRules)
+            foreach (InsertedElementInfoHostUpdateHellper? host in HostRules)
+                foreach (InsertedElementInfoUpdateRuleHellper? rule in host.UniqueRules)
+                {
+                    try
+                    {
                         rule.DeleteHangers(doc);
-            }
-            catch { }
+                    }
+                    catch { }
+                }
         }
     }
 }
