@@ -51,7 +51,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
             }
             catch
             {
-                // ignored
+                Configurations ??= new List<DeserializedObjectFromFile<SmartDetailsConfiguration>>();
             }
         }
         private SmartDetailsMultiCategoryRepository( Document doc, SmartDetailsConfigurationType configType)
@@ -83,6 +83,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
 
             foreach (var categoryFolderName in GetFolderNamesOfSupportedCategories())
             {
+                try
+                {
                 var repoFolderName = SmartDetailsGlobalSettings.ConvertFromCategoryDisplayNameToRepositoryFolderName(categoryFolderName);
                 var path = Path.Combine(_path, repoFolderName);
                 var repo = SmartDetailsConfigurationRepositoryFactory.Get(path, _doc, _configType);
@@ -96,6 +98,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model;
                 }
 
                 configurations.AddRange(repo.Configurations);
+                }
+                catch
+                {
+                    // skip this category, keep the others
+                }
             }
 
             Configurations = configurations;
