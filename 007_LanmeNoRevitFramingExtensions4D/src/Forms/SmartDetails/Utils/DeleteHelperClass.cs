@@ -97,6 +97,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Utils
             }
             catch
             {
+                if (showProgress && Progress.IsShown)
+                    Progress.Hide(true);
                 return false;
             }
 
@@ -165,6 +167,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Utils
             bool showProgress = false)
         {
             int index = 0;
+            Exception error = null;
             if (showProgress)
             {
                 Progress.Show(true, false);
@@ -211,8 +214,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Utils
                     detailsInsertionGroupInHost.InsertedElementsToHost.Remove(ruleToDelete);
                     hostInfo.PersistOn(rule.DetailHostInfo.Host);
                 }
-                catch
+                catch (Exception ex)
                 {
+                    if (error == null) error = ex;
                 }
             }
 
@@ -221,6 +225,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Utils
                 if (Progress.IsShown)
                     Progress.Hide(true);
             }
+
+            if (error != null) throw error;
         }
 
         public static void DeleteAllHostedDetails(UIApplication uiApp, bool deleteSchema,List<SmartDetailHost> selectedElements,
@@ -365,7 +371,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Utils
                 }
                 if (selectedElements.Count > 0)
                 {
-                    SuccessDeleteEntityFromElement(selectedElements, deleteGravityPoint: true, showProgress: true);
+                    if (!SuccessDeleteEntityFromElement(selectedElements, deleteGravityPoint: true, showProgress: true))
+                        return Result.Failed;
                     
                     foreach (var sdHost in selectedElements.Where(el => el.Host.Instance.IsValidObject))
                     {
