@@ -341,10 +341,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Utils
 		{
 			if(elements != null)
 			{
-				elements.Where(x => x.HostInfo != null && x.HostInfo.HostInfo.UId != x.Host.Instance.UniqueId).ForEachExt(x => RemoveIHInfoEntity(x));
+				List<SmartDetailHost> copiedElements = elements.Where(x => x.HostInfo != null && x.HostInfo.HostInfo.UId != x.Host.Instance.UniqueId).ToList();
+				copiedElements.ForEachExt(x => RemoveIHInfoEntity(x));
 
 
-				elements.RemoveAll(x => x.HostInfo != null && x.HostInfo.HostInfo.UId != x.Host.Instance.UniqueId);
+				elements.RemoveAll(x => copiedElements.Contains(x));
 			}
 			return elements;
 		}
