@@ -140,7 +140,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.InserdDetailsD
             // Forwarding lets bindings on this object see the inner model's changes, and also
             // routes its selection changes through the preview check in OnPropertyChanged; null
             // args give a null name.
-            _groupsAndConfigurations.PropertyChanged += (sender, args) => { OnPropertyChanged(args?.PropertyName); };
+            _groupsAndConfigurations.PropertyChanged += OnGroupsAndConfigurationsPropertyChanged;
             // Raised once after the handler is wired, so in hanger mode the preview for the
             // initial selection is loaded at construction.
             OnPropertyChanged(nameof(SelectedConfigurationName));
@@ -197,7 +197,21 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.InserdDetailsD
         public SmartDetailsFilterConfigurationsByGroupVm GroupsAndConfigurations
         {
             get => _groupsAndConfigurations;
-            set => _groupsAndConfigurations = value;
+            set
+            {
+                if (_groupsAndConfigurations != null)
+                    _groupsAndConfigurations.PropertyChanged -= OnGroupsAndConfigurationsPropertyChanged;
+                _groupsAndConfigurations = value;
+                if (_groupsAndConfigurations != null)
+                    _groupsAndConfigurations.PropertyChanged += OnGroupsAndConfigurationsPropertyChanged;
+                OnPropertyChanged(nameof(GroupsAndConfigurations));
+                OnPropertyChanged(nameof(SelectedConfigurationName));
+            }
+        }
+
+        private void OnGroupsAndConfigurationsPropertyChanged(object sender, PropertyChangedEventArgs args)
+        {
+            OnPropertyChanged(args?.PropertyName);
         }
 
         public SelectedElementsForInserting SelectedInfo { get; set; } = new SelectedElementsForInserting();
