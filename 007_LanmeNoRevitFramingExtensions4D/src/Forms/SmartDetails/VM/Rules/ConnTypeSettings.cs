@@ -604,6 +604,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
         {
             try
             {
+                if (this.FamilySymbolId == ElementId.InvalidElementId)
+                {
+                    FamilySymboUID = "";
+                    FamilyName = string.Empty;
+                    FamilyTypeName = string.Empty;
+                }
                 var familyType = CollectorUtils.GetElementFromDocumentOrLinkedDocuments(doc, this.FamilySymbolId);
                 if (familyType is FamilySymbol)
                 {
