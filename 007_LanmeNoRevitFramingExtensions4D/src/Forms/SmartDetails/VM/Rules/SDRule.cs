@@ -123,14 +123,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
 		public string missingNameOfEl = "";
 		/// <summary>
 		/// Assigns through the property setters, so handlers and colour checks run. Order matters:
-		/// XAxis is set while _connTypeSettings is still null, so its setter attaches no handler
-		/// during construction.
+		/// XAxis is set after _connTypeSettings, so its setter attaches its handler during
+		/// construction.
 		/// </summary>
 		public SDRule()
 		{
-			XAxis = new XAxisSettings() { DisplayName = "X" };
 			YAxis = new YAxisSettings() { DisplayName = "Y" };
 			ConnTypeSettings = new ConnTypeSettings() { DisplayName = "C" };
+			XAxis = new XAxisSettings() { DisplayName = "X" };
 			DetailSettings = new DetailSettings();
 		}
 
@@ -461,9 +461,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
 
 					}
 
-                    // Runs after every inner case, so this branch always leaves the tab header
-                    // red, including after the green assignment above.
-                    CustomTabHeaderColor = CustomTabControlHeaderColor.RED;
+                    // Runs after every inner case except the green one, so the tab header is red
+                    // unless the recorded missing type was found again.
+                    if (type == null || MissingEUid != type.UniqueId)
+                        CustomTabHeaderColor = CustomTabControlHeaderColor.RED;
                 }
 				else if (DetailSettings.InsertDetails && DetailSettings.FamilySymbolID == -1)
 				{
