@@ -379,7 +379,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
             set
             {
                 _isVisibleEndRotation = value;
-                OnPropertyChanged(nameof(IsEnabledEndExtension));
+                OnPropertyChanged(nameof(IsVisibleEndRotation));
             }
         }
         [XmlIgnore] public bool IsEnabledStartRotation { get => _isEnabledStartRotation && IsVisibleStartRotation; set { _isEnabledStartRotation = value; OnPropertyChanged(nameof(IsEnabledStartRotation)); } }
@@ -552,6 +552,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
                         return layoutRuleConverter.GetFirstAllowedValue(LayoutDirection == LayoutDirection.ByGravityPoint);
                     }
                 }
+                return LayoutRule;
             }
             return WorkShop.LayoutRule.fixednumberAndfixeddistance;
         }
