@@ -191,7 +191,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
                     }
                     catch
                     {
-                        return null;
+                        throw;
                     }
                 }
             }
