@@ -381,8 +381,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
 					}
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
+				TaskDialog.Show(Localization.GetString("labelFamilyBrowser"), ex.Message);
 			}
 		}
 		
@@ -418,6 +419,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
 
 		private void EditIntersectionFamilyFilerClicked(object param)
 		{
+			SDRule savedRule = null;
+			RecursiveFilterSetModel savedFilter = null;
 			try
 			{
 				if (param != null)
@@ -445,6 +448,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
 						ConfigurabelWindowSettingsAutomatic.BindWindowSettingsToFile(nestedFilterWindow, "FiltersWindowSettings.xml", false, true);
 						
 						RecursiveFilterSetModel otherModel = ObjectCopier.CloneXML(selectedRule.ConnTypeSettings.HostFilter);
+						savedRule = selectedRule;
+						savedFilter = otherModel;
 						if (nestedFilterWindow.ShowDialog() == true)
 						{
 							selectedRule.ConnTypeSettings.HostFilter = RecursiveFilterSetModel.BuildModel(filtersViewModel);
@@ -459,8 +464,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
 					}
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
+				if (savedRule != null && savedFilter != null)
+				{
+					savedRule.ConnTypeSettings.HostFilter = savedFilter;
+				}
+				TaskDialog.Show(Localization.GetString("labelIntersectionFamilyTypeFilter"), ex.Message);
 			}
 		}
 
@@ -519,7 +529,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
 				{
 					GroupAnnotationSymbolsAsInRevit = true
 				};
-				return modlessProjectBrowserManager.ShowModalProjecBrowser(predefinedCategories, placementTypes, Localization.GetString("labelFamilyBrowser"));
+				string caption = string.IsNullOrEmpty(formCaption) ? Localization.GetString("labelFamilyBrowser") : formCaption;
+				Element picked = modlessProjectBrowserManager.ShowModalProjecBrowser(predefinedCategories, placementTypes, caption);
+				if (additionalFilter != null && picked is FamilySymbol pickedSymbol && !additionalFilter(pickedSymbol))
+				{
+					return null;
+				}
+				return picked;
 			}
 
 			return null;
