@@ -119,8 +119,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
                 configuration.Rules = smartDetailRules
                     .Where(r => r.DetailSettings.InsertDetails)
                     .ToList();
-                if (!configuration.Rules.Any())
-                    configuration.Rules.Add(smartDetailRules.FirstOrDefault());
+                if (!configuration.Rules.Any() && smartDetailRules.Any())
+                    configuration.Rules.Add(smartDetailRules.First());
 
                 configuration.Rules.ForEachExt(r =>
                 {
