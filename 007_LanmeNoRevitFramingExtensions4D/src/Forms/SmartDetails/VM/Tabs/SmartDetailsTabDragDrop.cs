@@ -3,6 +3,7 @@ using LanmeNo.CommonControls.UI.TreeConfiguration;
 using LanmeNo.CommonControls.UI.TreeConfiguration.Classes.Interfaces;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using GongSolutions.Wpf.DragDrop;
+using System;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
 {
@@ -35,7 +36,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
                 {
                     var index = config.Rules.FindIndex(r => r == rule);
                     if (index>=0)
-                        config.Rules.SwapIndexes(index, dropInfo.InsertIndex);
+                        config.Rules.SwapIndexes(index, Math.Min(dropInfo.InsertIndex, config.Rules.Count - 1));
                 }
             }
             catch
