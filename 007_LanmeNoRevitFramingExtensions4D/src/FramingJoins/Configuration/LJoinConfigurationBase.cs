@@ -70,6 +70,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.FramingJoins.Configuration
             }
             catch
             {
+                throw;
             }
 
             return data;
