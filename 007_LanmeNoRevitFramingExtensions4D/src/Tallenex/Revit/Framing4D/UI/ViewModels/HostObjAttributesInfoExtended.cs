@@ -8,6 +8,7 @@ using System;
 using System.Drawing;
 using System.Windows.Media.Imaging;
 using System.Windows.Interop;
+using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 using LanmeNo.Revit.FramingExtensions4D.FrameHost.HostObjAttributes;
 using System.Windows;
@@ -18,6 +19,9 @@ namespace Tallenex.Revit.Framing4D.UI.ViewModels
     {
         [XmlIgnore]
         public BitmapSource PreviewImage { get; set; }
+
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         /// <summary>
         /// Leaves FrameHostType and PreviewImage null, so IsCurtainWallSettingsVisible returns
@@ -54,11 +58,20 @@ namespace Tallenex.Revit.Framing4D.UI.ViewModels
             if (wallTypeImage != null)
             {
 
+                IntPtr hBitmap = wallTypeImage.GetHbitmap();
+                try
+                {
                 PreviewImage = Imaging.CreateBitmapSourceFromHBitmap(
-      wallTypeImage.GetHbitmap(),
+      hBitmap,
       IntPtr.Zero,
       Int32Rect.Empty,
       BitmapSizeOptions.FromWidthAndHeight(32, 32));
+                }
+                finally
+                {
+                    DeleteObject(hBitmap);
+                    wallTypeImage.Dispose();
+                }
             }
 
         }
