@@ -29,7 +29,7 @@ namespace LanmeNo.Revit.InsertExtensions
 
 		public int GetHashCode([DisallowNull] PointElementAndCurve obj)
 		{
-			return $"{obj.Point.X:#.####}{obj.Point.Y:#.####}{obj.Point.Z:#.####}".GetHashCode();
+			return 0;
 		}
 	}
 
@@ -99,7 +99,7 @@ namespace LanmeNo.Revit.InsertExtensions
 
 						if (category == BuiltInCategory.OST_CLines)
 						{
-							fClass = docContainer.Doc.GetFilteredElementCollectorByClass(typeof(ReferencePlane));
+							fClass = docInfo.Doc.GetFilteredElementCollectorByClass(typeof(ReferencePlane));
 						}
 
 						foreach (var p in fClass)
@@ -140,7 +140,7 @@ namespace LanmeNo.Revit.InsertExtensions
 									        var rpInter = IntersectionUtils.LinePlaneIntersection(rp.GetPlane(), mEnd);
 									        if (rpInter != null)
 									        {
-										        if (aaa != null)
+										        if (aaa == null)
 										        {
 											        aaa = new();
 										        }
@@ -207,7 +207,7 @@ namespace LanmeNo.Revit.InsertExtensions
 
 		        if (toCompare.Count > 1)
 		        {
-			        var removed = new List<PointAndElement>();
+			        var removed = new List<PointAndElement>(foundPoints);
 			        foreach (var iElement in foundPoints)
 			        {
 				        var mainLine = mainElement.GetLocationCurveLine();
@@ -215,7 +215,7 @@ namespace LanmeNo.Revit.InsertExtensions
 				        var same = LineUtils.IsLinesParallel(mainLine, iLine);
 				        if (same)
 				        {
-					        removed = foundPoints.FindAll(x=>x.Element.Id!=iElement.Element.Id);
+					        removed.RemoveAll(x=>x.Element.Id==iElement.Element.Id);
 				        }
 			        }
 
