@@ -149,8 +149,8 @@ namespace LanmeNo.Revit.InsertExtensions
             double offset = 0.0;
             if (e is Wall)
             {
-                double width = (double)ParameterUtilsAc.GetParameterValue(hostObject, BuiltInParameter.WALL_BASE_OFFSET)!;
-                double topOffset = (double)ParameterUtilsAc.GetParameterValue(hostObject, BuiltInParameter.WALL_BOTTOM_IS_ATTACHED)!;
+                double width = ((Wall)hostObject).Width;
+                double topOffset = (double)ParameterUtilsAc.GetParameterValue(hostObject, BuiltInParameter.WALL_BASE_OFFSET)!;
                 _ = (double)ParameterUtilsAc.GetParameterValue(hostObject, BuiltInParameter.WALL_TOP_OFFSET)!;
                 offset = width / 2.0 + topOffset;
             }
@@ -195,7 +195,7 @@ namespace LanmeNo.Revit.InsertExtensions
             if (e is Wall)
             {
                 Wall wall = (e as HostObject) as Wall;
-                size = (double)ParameterUtilsAc.GetParameterValue(wall, BuiltInParameter.WALL_BASE_OFFSET)!;
+                size = wall.Width;
                 _ = (double)ParameterUtilsAc.GetParameterValue(wall, BuiltInParameter.WALL_TOP_OFFSET)!;
             }
             else if (e is Panel)
@@ -259,7 +259,7 @@ namespace LanmeNo.Revit.InsertExtensions
 
                 double beamTopZDirectionMoveCoef = GetBeamTopZDirectionMoveCoef(element);
                 double beamSideMoveCoef = BeamUtils.GetBeamSideMoveCoef(element);
-                return RecalculatePointForBeamLocation(element, point, vectorX, vectorY, b, h, beamTopZDirectionMoveCoef, beamSideMoveCoef);
+                return RecalculatePointForBeamLocation(element, point, vectorX, vectorY, h, b, beamTopZDirectionMoveCoef, beamSideMoveCoef);
             }
             catch (Exception)
             {
@@ -309,7 +309,7 @@ namespace LanmeNo.Revit.InsertExtensions
 
                 double beamBottomZDirectionMoveCoef = GetBeamBottomZDirectionMoveCoef(element);
                 double beamSideMoveCoef = BeamUtils.GetBeamSideMoveCoef(element);
-                return RecalculatePointForBeamLocation(element, point, vectorX, vectorY, b, h, beamBottomZDirectionMoveCoef, beamSideMoveCoef);
+                return RecalculatePointForBeamLocation(element, point, vectorX, vectorY, h, b, beamBottomZDirectionMoveCoef, beamSideMoveCoef);
             }
             catch (Exception)
             {
