@@ -208,13 +208,14 @@ namespace LanmeNo.Revit.InsertExtensions
 
                 if (Is90DegreeConnection(mainElement, connectedTo))
                 {
+                    ConnectingByEndsCallOnlyPrechecked(mainElement, connectedTo, out int _, out int wallEnd1, out WallConnectionType _, out Element _, out Element _);
                     if (connectionType == EndConnections.InteriorConnection)
                     {
-                       return IsLInternal(mainElement, connectedTo, wallEnd0);
+                       return IsLInternal(mainElement, connectedTo, wallEnd1);
                     }
                     else if (connectionType == EndConnections.ExteriorConnection)
                     {
-                        return IsLExternal(mainElement, connectedTo, wallEnd0);
+                        return IsLExternal(mainElement, connectedTo, wallEnd1);
                     }
                 }
             }
