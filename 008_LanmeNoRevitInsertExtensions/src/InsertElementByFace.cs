@@ -31,7 +31,7 @@ namespace LanmeNo.Revit.InsertExtensions
                 return points.Select(item => new
                 {
                     item,
-                    dist = line.Origin.DistanceTo(item)
+                    dist = (line != null ? line.Origin : curve.GetEndPoint(0)).DistanceTo(item)
                 }).OrderBy(a=>a.dist).Select(a=>a.item).LastOrDefault();
             }
             catch (Exception)
