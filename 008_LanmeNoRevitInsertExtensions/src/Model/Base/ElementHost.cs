@@ -40,6 +40,7 @@ namespace LanmeNo.Revit.InsertExtensions.Model.Base
 
         Dictionary<long, List<ElementId>> _aroundCurveElements;
         Dictionary<long, List<ElementId>> _aroundElements;
+        Dictionary<long, double> _aroundElementsDistances = new Dictionary<long, double>();
 
         private Document _currentProjectDocument;
 
@@ -174,7 +175,7 @@ namespace LanmeNo.Revit.InsertExtensions.Model.Base
 
         public IEnumerable<ElementId> GetAroundElements(BuiltInCategory category, double maxSearchDistance)
         {
-            if (_aroundElements.ContainsKey((long)category)) return _aroundElements[(long)category];
+            if (_aroundElements.ContainsKey((long)category) && _aroundElementsDistances.TryGetValue((long)category, out var cachedDistance) && cachedDistance == maxSearchDistance) return _aroundElements[(long)category];
 
             var instance = Element.Instance;
             _ = LengthCurve;
@@ -196,7 +197,8 @@ namespace LanmeNo.Revit.InsertExtensions.Model.Base
                 .Select(e => e.Id)
                 .ToList();
 
-            _aroundElements.Add((long)category, res);
+            _aroundElements[(long)category] = res;
+            _aroundElementsDistances[(long)category] = maxSearchDistance;
 
             return res;
         }
@@ -237,9 +239,15 @@ namespace LanmeNo.Revit.InsertExtensions.Model.Base
 
                 var errors = new List<Tuple<ElementId, Element, GravityPointManager.GravityPointMissinCommponent, GravityPointManager.GravityPointErroLogItemTextData>>();
 
-                var point = gravityManager.CalculateGravityPoint(_element.Instance.Document, SmartConnectionsGlobalTransaction.Transaction, true, _element.Instance, ref errors, e => SmartAssemblyUtils.IsElementAllowedForGravityPointCalculation(e))?.Point;
-
-                test.PostGravityMassCalculation();
+                XYZ point;
+                try
+                {
+                    point = gravityManager.CalculateGravityPoint(_element.Instance.Document, SmartConnectionsGlobalTransaction.Transaction, true, _element.Instance, ref errors, e => SmartAssemblyUtils.IsElementAllowedForGravityPointCalculation(e))?.Point;
+                }
+                finally
+                {
+                    test.PostGravityMassCalculation();
+                }
 
                 if (point == null && errors.Count > 0)
                 {
@@ -259,9 +267,16 @@ namespace LanmeNo.Revit.InsertExtensions.Model.Base
                 }
                 return point;
             }
-            catch
+            catch (Exception ex)
             {
+                try
+                {
+                    SmartDetailsErrorLoger.LogItems.Add(new SmartDetailsErrorLogItem(_element.Instance, "Gravity Point Caculation Failed", SDReportItemType.Error, ex.Message, null));
+                }
+                catch (Exception)
+                {
 
+                }
             }
             return null;
         }
@@ -587,11 +602,11 @@ namespace LanmeNo.Revit.InsertExtensions.Model.Base
             switch (connectionDirection)
             {
                 case ConnectionDirection.Back:
-                case ConnectionDirection.FrontWithOffset:
                 case ConnectionDirection.BackWithOffset:
                     result.Add(PlaneUtils.NewPlane(leftDirection, origin));
                     break;
                 case ConnectionDirection.Front:
+                case ConnectionDirection.FrontWithOffset:
                     result.Add(PlaneUtils.NewPlane(-leftDirection, origin));
 
                     break;
