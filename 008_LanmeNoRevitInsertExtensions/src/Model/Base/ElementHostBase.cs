@@ -114,7 +114,7 @@ namespace LanmeNo.Revit.InsertExtensions.Model.Base
             {
                 case Location.Top:
                 case Location.Bottom:
-                    lineBase = HeightCurve;
+                    lineBase = LengthCurve;
                     break;
                 case Location.Right:
                 case Location.Left:
