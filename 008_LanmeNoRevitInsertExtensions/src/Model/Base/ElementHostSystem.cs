@@ -103,7 +103,7 @@ public class ElementHostSystem : ElementHost
                     i++;
                 }
             }
-            return pnt / i;
+            return i == 0 ? null : pnt / i;
         }
 
         public ElementHost GetElementHost(XYZ point)
