@@ -184,7 +184,7 @@ namespace LanmeNo.Revit.InsertExtensions.Model.Connection
                 var curve = element.GetLocationCurveCurve();
                 if (curve != null)
                 {
-                    distance = curve.Distance(point);
+                    distance = curve.Distance(basePoint);
                 }
             }
 
