@@ -73,7 +73,7 @@ namespace LanmeNo.Revit.InsertExtensions.Model {
 
         public Line LayoutLines(XYZ direction) {
             XYZ p1 = Start + (LayoutMove + StartOffset) * Direction;
-            XYZ p2 = End != null ? End + (LayoutMove - EndOffset) * Direction : p1 + (LayoutMove + Spacing) * Direction;
+            XYZ p2 = End != null ? End + (LayoutMove - EndOffset) * Direction : p1 + Spacing * Direction;
             Line resLine = p1.IsAlmostEqualTo(p2) ? null : Line.CreateBound(p1, p2);
             if (resLine != null && resLine.Direction.IsAlmostEqualTo(Direction)) {
                 return resLine.Direction.IsAlmostEqualTo(direction) ? resLine : resLine.ReverseLine();
