@@ -822,7 +822,7 @@ namespace LanmeNo.Revit.InsertExtensions.Model
 
             var before = _elementHostBase.GetElementsInBoundingBox();
             var facesOnOtherSideOfboundingBox = FaceUtils.GetFacesAndTransformAll(before);
-            var pointsOnOtherFace = GetPointsOnFaces(facesOnOtherSideOfboundingBox, pointsOnFaceByMin).ToList();
+            var pointsOnOtherFace = GetPointsOnFaces(facesOnOtherSideOfboundingBox, pointsOnFaceByMin, gapPoints, searchingVectorByMin).ToList();
             pointsOnOtherFace = GetPointsOnFaces(facesOnOtherSideOfboundingBox, pointsOnOtherFace, searchingVector).ToList();
             if (connectionDirection == ConnectionDirection.End || connectionDirection == ConnectionDirection.BothEnds)
             {
