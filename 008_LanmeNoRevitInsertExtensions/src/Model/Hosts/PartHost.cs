@@ -56,7 +56,7 @@ namespace LanmeNo.Revit.InsertExtensions.Model.Hosts
         }
 
         /// <inheritdoc />
-        public override XYZ FacingToLeft => _partElementHost.FacingToLeft;
+        public override XYZ FacingToLeft => PartElementHost.FacingToLeft;
 
         private ElementHost GetElementHost()
         {
