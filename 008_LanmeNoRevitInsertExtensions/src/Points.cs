@@ -749,13 +749,13 @@ public class Points
         {
             var angleInDegrees = Math.Round((decimal)(ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(parameter) * (180 / Math.PI)), 2);
 
-            if ((angleInDegrees > 90) && (angleInDegrees < 270))
+            if (angleInDegrees == 90 || angleInDegrees == -90 || angleInDegrees == 270 || angleInDegrees == -270)
             {
-                return false;
+                return true;
             }
             else
             {
-                return true;
+                return false;
             }
         }
         else
