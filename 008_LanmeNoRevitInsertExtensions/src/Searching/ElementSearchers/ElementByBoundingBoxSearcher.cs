@@ -39,7 +39,18 @@ namespace LanmeNo.Revit.InsertExtensions.Searching.ElementSearchers
 
                     if (_documentTransform != null)
                     {
-                        boundingBox = BoundingBoxUtils.GetOutlineFromPoints([_documentTransform.Inverse.OfPoint(boundingBox.MinimumPoint), _documentTransform.Inverse.OfPoint(boundingBox.MaximumPoint)]);
+                        var min = boundingBox.MinimumPoint;
+                        var max = boundingBox.MaximumPoint;
+                        var inverse = _documentTransform.Inverse;
+                        boundingBox = BoundingBoxUtils.GetOutlineFromPoints([
+                            inverse.OfPoint(new XYZ(min.X, min.Y, min.Z)),
+                            inverse.OfPoint(new XYZ(max.X, min.Y, min.Z)),
+                            inverse.OfPoint(new XYZ(min.X, max.Y, min.Z)),
+                            inverse.OfPoint(new XYZ(max.X, max.Y, min.Z)),
+                            inverse.OfPoint(new XYZ(min.X, min.Y, max.Z)),
+                            inverse.OfPoint(new XYZ(max.X, min.Y, max.Z)),
+                            inverse.OfPoint(new XYZ(min.X, max.Y, max.Z)),
+                            inverse.OfPoint(new XYZ(max.X, max.Y, max.Z))]);
                     }
 
                     var searchingDistance = _connectionSettings.MaximalSearchingDistance;
