@@ -73,6 +73,7 @@ namespace LanmeNo.Revit.InsertExtensions.Spliting
                         { sTransaction.Commit(); continue; }
 
                         splitedElements.Add(splitedElement);
+                        splittingElement = splitedElement;
 
                         _doc.RegenerateDocument();
 
