@@ -59,7 +59,9 @@ namespace LanmeNo.HelpWindow.ToolTipModlessWindow
                 // A null Items list or null item keys are passed over through the null-conditional
                 // operators.
                 var item = itemsList.Items?.FirstOrDefault(x => x.Key?.ToUpper() == key.ToUpper());
-                result = item?.Content ?? GetDefaultPageContent(imagePath);
+                if (item?.Content == null)
+                    return GetDefaultPageContent(imagePath);
+                result = item.Content;
             }
             catch (Exception)
             {
@@ -106,7 +108,7 @@ namespace LanmeNo.HelpWindow.ToolTipModlessWindow
                           "<head>\n" +
                           "<style>\n" +
                           "body {\n" +
-                          "font-family:\"Segoe UI\"/, Arial, sans-serif;\n" +
+                          "font-family:\"Segoe UI\", Arial, sans-serif;\n" +
                           "}\n" +
                           "</style>\n" +
                           "</ head>\n" +
