@@ -158,16 +158,18 @@ namespace LanmeNo.HelpWindow.ToolTipModlessWindow
         private void Control_MouseEnter(object sender, MouseEventArgs e)
         {
             var control = e.OriginalSource as FrameworkElement;
-            control.MouseLeave += Control_MouseLeave;
 
             if (control != null)
             {
+                control.MouseLeave -= Control_MouseLeave;
+                control.MouseLeave += Control_MouseLeave;
+                var formFunctionName = _payload.FormFunctionName ?? _formFunctionName;
                 // For example, form function "Walls" and a control named "HeightBox" give
                 // "Walls_HeightBox". A control without a Name uses its NameProperty with the
                 // spaces removed, so "Wall Height" gives "Walls_WallHeight".
                 var key = !string.IsNullOrEmpty(control.Name)
-                    ? _payload.FormFunctionName + "_" + control.Name
-                    : _payload.FormFunctionName + "_" + NameProperties.GetNameProperty(control).Replace(" ", "");
+                    ? formFunctionName + "_" + control.Name
+                    : formFunctionName + "_" + NameProperties.GetNameProperty(control).Replace(" ", "");
 
                 // Each hover restarts the wait, so only the control the pointer stays on gets
                 // published.
@@ -247,6 +249,7 @@ namespace LanmeNo.HelpWindow.ToolTipModlessWindow
                     _payload = payload;
                     // The hooked list is empty at this point, so it differs from the scan and the
                     // controls get hooked on the next layout pass.
+                    LayoutUpdated -= OnLayoutUpdated;
                     LayoutUpdated += OnLayoutUpdated;
 
                     HelpWindowLocationChanged();
