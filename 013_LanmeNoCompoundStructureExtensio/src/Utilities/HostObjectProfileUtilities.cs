@@ -24,7 +24,7 @@ namespace LanmeNo.CompoundStructureExtensions.Utilities {
                     List<CompoundStructureLayerInfo> listOfFunctionStructureTypes = coreLayers.FindAll(x => x.Layer.Function == MaterialFunctionAssignment.Structure);
                     if (listOfFunctionStructureTypes.Count == 1) {
                         return listOfFunctionStructureTypes[0];
-                    } else if (listOfFunctionStructureTypes.Count > 0) {
+                    } else if (listOfFunctionStructureTypes.Any(l => l.IsStructuralMaterialIndexInCoreBoundary)) {
                         return listOfFunctionStructureTypes.FirstOrDefault(l => l.IsStructuralMaterialIndexInCoreBoundary);
                     } else if (takeFirstIfMany && listOfFunctionStructureTypes.Count > 0) {
                         return listOfFunctionStructureTypes[0];
@@ -476,6 +476,7 @@ namespace LanmeNo.CompoundStructureExtensions.Utilities {
                         origin = origin + (normal.Negate() * (thickness / 2));
 
                         Curve line = LineUtils.NewLineBound(origin + (direction * -10), origin + (direction * 10));
+                        int layerIndex = 0;
 
                         foreach (CompoundStructureLayer l in csLayers) {
                             isCoreLayer = false;
@@ -493,6 +494,7 @@ namespace LanmeNo.CompoundStructureExtensions.Utilities {
                             Curve curve = LineUtils.NewLineBound(CurveUtils.GetEndPoint(line, 0) + normalWithOffSetBase,
                             CurveUtils.GetEndPoint(line, 1) + normalWithOffSetBase);
                             ret.Add(new CompoundStructureLayerInfo(l, curve, thickness, width, isCoreLayer, isVerticallyCompound, (structuralMaterialLayerIndex == l.LayerId)));
+                            ret.Last().LayerIndex = layerIndex++;
                             width += layerWidth;
                         }
                     }
