@@ -17,7 +17,7 @@ namespace LanmeNo.CompoundStructureExtensions.WallInfo
         /// calculates total and core widths, and retrieves associated material names.
         /// </summary>
         /// <param name="wall">The Revit Wall element to extract information from.</param>
-        /// <returns>A populated <see cref="WallCoreInfo"/> object containing core dimensions and materials.</returns>
+        /// <returns>A populated <see cref="WallCoreInfo"/> object containing core dimensions and materials, or null if the wall has no core layer.</returns>
         /// <exception cref="ArgumentNullException">Thrown when the provided wall is null.</exception>
         public static WallCoreInfo Get(Wall wall)
         {
@@ -36,7 +36,8 @@ namespace LanmeNo.CompoundStructureExtensions.WallInfo
             var coreLayers = allLayers.Where(k => k.IsInCoreBoundary);
 
             // The largest one is taken as the "Main Core Profile".
-            CompoundStructureLayerInfo coreProfileLayer = coreLayers.OrderByDescending(l => l.Layer.Width).First();
+            CompoundStructureLayerInfo coreProfileLayer = coreLayers.OrderByDescending(l => l.Layer.Width).FirstOrDefault();
+            if (coreProfileLayer == null) return null;
 
             // 4. Get Material Names
             var uniqueLayerMatIds = new List<ElementId> { coreProfileLayer.Layer.MaterialId };
