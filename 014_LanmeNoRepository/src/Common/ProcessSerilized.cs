@@ -121,11 +121,10 @@ namespace LanmeNo.Repository.Common
                             try
                             {
                                 var item = (T)AppDomainUtils.ApplicationData.DeserializeXmlFromPath(typeof(T), fileName, false);
-                                if (item != null)
+                                if (item != null && fileName == fullPath)
                                 {
                                     retVal = new DeserializedObjectFromFile<T>(item, fileName);
-                                    if (fileName == fullPath)
-                                        break;
+                                    break;
                                 }
                             }
                             catch { }
