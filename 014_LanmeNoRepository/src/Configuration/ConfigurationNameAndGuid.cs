@@ -35,7 +35,7 @@ namespace LanmeNo.Repository.Configuration
                 return GUID.GetHashCode();
             }
 
-            return base.GetHashCode();
+            return 0;
         }
 
         public static ConfigurationNameAndGuid GetNone(string noneString)
