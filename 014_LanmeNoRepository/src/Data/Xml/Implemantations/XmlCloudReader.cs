@@ -137,16 +137,16 @@ namespace LanmeNo.Repository.Data.Xml.Implemantations
 				{
 					if (!string.IsNullOrEmpty(_familiesLocations))
 					{
-						_filesToAdd.AddRange(Directory.GetFiles(_familiesLocations, "*.*", SearchOption.AllDirectories).Where(s => s.EndsWith(".rfa") || s.EndsWith(".rvt") || s.EndsWith(".rte")).ToList());
+						_filesToAdd.AddRange(Directory.GetFiles(_familiesLocations, "*.*", SearchOption.AllDirectories).Where(s => (s.EndsWith(".rfa") || s.EndsWith(".rvt") || s.EndsWith(".rte")) && !_filesToAdd.Contains(s)).ToList());
 					}
 
 					if (!string.IsNullOrEmpty(_extraFilesLocations))
 					{
-						_filesToAdd.AddRange(Directory.GetFiles(_extraFilesLocations, "*.png", SearchOption.AllDirectories));
+						_filesToAdd.AddRange(Directory.GetFiles(_extraFilesLocations, "*.png", SearchOption.AllDirectories).Where(f => !_filesToAdd.Contains(f)).ToList());
 					}
 					if (!string.IsNullOrEmpty(_extraFilesLocations))
 					{
-						_filesToAdd.AddRange(Directory.GetFiles(_extraFilesLocations, "*.dwf", SearchOption.AllDirectories));
+						_filesToAdd.AddRange(Directory.GetFiles(_extraFilesLocations, "*.dwf", SearchOption.AllDirectories).Where(f => !_filesToAdd.Contains(f)).ToList());
 					}
 
 					if (!string.IsNullOrEmpty(Image) && File.Exists(Image))
