@@ -46,7 +46,7 @@ namespace LanmeNo.Repository.Data.Xml.Implemantations
         public void SerializeItem(T item, string fullPath)
         {
             string fullPathNew = fullPath;
-            CreateDirectoryIfNotExist(RepositoryPath);
+            CreateDirectoryIfNotExist(fullPathNew);
 
             try
             {
