@@ -58,7 +58,12 @@ namespace LanmeNo.Repository.Data.Xml.Implemantations {
                             File.Delete(_repositoryPath);
 
                         File.Move(tempFullPath, _repositoryPath);
+                        return false;
                     }
+                }
+                else
+                {
+                    return false;
                 }
 
                 return true;
@@ -91,13 +96,13 @@ namespace LanmeNo.Repository.Data.Xml.Implemantations {
             xmlPart.Append(GetStartingNode(elementName));
             using (Stream stream = new FileStream(fullPath, FileMode.Open, FileAccess.Read)) {
                 using (XmlReader reader = XmlReader.Create(stream)) {
-                    while (reader.LocalName != _elementName && !reader.EOF) {
+                    while (reader.LocalName != elementName && !reader.EOF) {
                         reader.Read();
                     }
 
-                    if (reader.LocalName == _elementName) {
+                    if (reader.LocalName == elementName) {
                         xmlPart.Append(reader.ReadInnerXml());
-                        xmlPart.Append(GetEndingNode(_elementName));
+                        xmlPart.Append(GetEndingNode(elementName));
                     }
 
                 }
