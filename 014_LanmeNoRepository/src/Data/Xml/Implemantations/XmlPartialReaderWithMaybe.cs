@@ -57,6 +57,7 @@ namespace LanmeNo.Repository.Data.Xml.Implemantations {
                         File.Delete(fullPath);
 
                     File.Move(tempFullPath, fullPath);
+                    throw;
                 }
             });
         }
