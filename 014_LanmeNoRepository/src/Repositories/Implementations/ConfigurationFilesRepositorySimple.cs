@@ -16,7 +16,7 @@ namespace LanmeNo.Repository.Repositories.Implementations
     public class ConfigurationFilesRepositorySimple<T> : IConfigurationFilesRepositorySimple<T> where T : IXmlConfiguration
     {
         private string _path;
-        private IEnumerable<DeserializedObjectFromFile<T>> _configurations;
+        private IEnumerable<DeserializedObjectFromFile<T>> _configurations = Enumerable.Empty<DeserializedObjectFromFile<T>>();
 
         private string _excludeFile = "_Default_Configuration.xml";
         private DefaultConfigurationNameProvider _defaultConfigInfo;
