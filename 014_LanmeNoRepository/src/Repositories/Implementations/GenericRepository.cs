@@ -13,7 +13,7 @@ namespace LanmeNo.Repository.Repositories.Implementations
         public abstract string GetPath();
 
         private string _path;
-        protected IEnumerable<DeserializedObjectFromFile<T>> _configurations;
+        protected IEnumerable<DeserializedObjectFromFile<T>> _configurations = Enumerable.Empty<DeserializedObjectFromFile<T>>();
 
         private readonly string _excludeFile = "_Default_Configuration.xml";
         private DefaultConfigurationNameProvider _defaultConfigInfo;
@@ -96,7 +96,7 @@ namespace LanmeNo.Repository.Repositories.Implementations
             catch { }
 
             //try return first onw if not to empty
-            return Configurations.FirstOrDefault(x => x.Item.ConfigurationName != "-1");
+            return Configurations?.FirstOrDefault(x => x != null && x.Item != null && x.Item.ConfigurationName != "-1");
         }
 
         //<summary>
@@ -177,7 +177,7 @@ namespace LanmeNo.Repository.Repositories.Implementations
 
             try
             {
-                item = (T)AppDomainUtils.ApplicationData.DeserializeXmlFromPath(typeof(T), System.IO.Path.Combine(GetPath(), name + ".xml"), false);
+                item = (T)AppDomainUtils.ApplicationData.DeserializeXmlFromPath(typeof(T), System.IO.Path.Combine(_path ?? GetPath(), name + ".xml"), false);
             }
             catch { }
 
