@@ -70,7 +70,9 @@ namespace LanmeNo.Repository.Repositories.Implementations
 
             try
             {
-                item = _dataReader.DeserializeItem();
+                item = _deserializeFunc is not null
+                    ? _deserializeFunc(Url)
+                    : _dataReader.DeserializeItem();
             }
             catch
             {
