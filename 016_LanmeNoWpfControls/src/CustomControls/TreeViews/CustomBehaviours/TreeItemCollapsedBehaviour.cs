@@ -36,22 +36,26 @@ namespace LanmeNo.Wpf.Controls.CustomControls.TreeViews.CustomBehaviours
         {
             if (d is TreeViewItem item)
             {
-                if (e.NewValue is ICommand command)
+                item.Collapsed -= OnItemCollapsed;
+                if (e.NewValue is ICommand)
                 {
-                    item.Collapsed += (s, args) =>
-                    {
-                        if (command.CanExecute(args))
-                        {
-                            command.Execute(args);
-                        }
-
-                        // Marking the event handled stops the bubbling Collapsed event before it
-                        // reaches enclosing TreeViewItems, so their commands do not run when a
-                        // child collapses.
-                        args.Handled = true;
-                    };
+                    item.Collapsed += OnItemCollapsed;
                 }
             }
+        }
+
+        private static void OnItemCollapsed(object s, RoutedEventArgs args)
+        {
+            ICommand command = GetCollapsedBehaviour((DependencyObject)s);
+            if (command != null && command.CanExecute(args))
+            {
+                command.Execute(args);
+            }
+
+            // Marking the event handled stops the bubbling Collapsed event before it
+            // reaches enclosing TreeViewItems, so their commands do not run when a
+            // child collapses.
+            args.Handled = true;
         }
     }
 }
