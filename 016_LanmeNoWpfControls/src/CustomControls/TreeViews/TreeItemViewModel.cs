@@ -159,6 +159,10 @@ namespace LanmeNo.Wpf.Controls.CustomControls.TreeViews
                 {
                     // AllParentsNodes runs nearest first, so the last selected entry is the
                     // topmost selected ancestor.
+                    if (node == null)
+                    {
+                        continue;
+                    }
                     var parent = node?.AllParentsNodes.LastOrDefault(x => x.IsSelected) ?? node;
                     if (!distinctTopNodes.Any(x => x.GUID == parent.GUID ||
                                                    x.AllParentsNodes.Any(p => p.GUID == parent.GUID) ||
