@@ -95,7 +95,8 @@ public class DebugConsoleLogger : ILogger
 
     private async void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
     {
-        await WriteLine(e.ToString());
+        if (e.ExceptionObject is Exception ex) await WriteLine(ex);
+        else await WriteLine(Convert.ToString(e.ExceptionObject));
     }
     #endregion
 
