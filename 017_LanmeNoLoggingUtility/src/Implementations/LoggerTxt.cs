@@ -13,6 +13,8 @@ public class LoggerTxt : ILogger
     
     private IMessageFormatter _messageFormatter = new DefaultMessageFormatter();
     private string _path = ApplicationData.GetFileName($"Log.{StringUtils.GetTimeStamp().Replace(" ", "")}.txt");
+    private static readonly object _fileLock = new object();
+    [ThreadStatic] private static bool _inFirstChance;
     #endregion
     #region Setters
 
@@ -89,11 +91,14 @@ public class LoggerTxt : ILogger
 
     private void WriteToFile(string text)
     {
-        using (TextWriter tw = TextWriter.Synchronized(File.AppendText(_path)))
+        lock (_fileLock)
         {
-            tw.Write("\t\n"); //Add new line.
-            tw.WriteLine(text);
-            tw.Close();
+            using (TextWriter tw = TextWriter.Synchronized(File.AppendText(_path)))
+            {
+                tw.Write("\t\n"); //Add new line.
+                tw.WriteLine(text);
+                tw.Close();
+            }
         }
     }
 
@@ -112,12 +117,22 @@ public class LoggerTxt : ILogger
 
     private void CurrentDomain_FirstChanceException(object sender, System.Runtime.ExceptionServices.FirstChanceExceptionEventArgs e)
     {
-        WriteLine(e.Exception);
+        if (_inFirstChance) return;
+        _inFirstChance = true;
+        try
+        {
+            WriteLine(e.Exception);
+        }
+        finally
+        {
+            _inFirstChance = false;
+        }
     }
 
     private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
     {
-        WriteLine(e.ToString());
+        if (e.ExceptionObject is Exception ex) WriteLine(ex);
+        else WriteLine(Convert.ToString(e.ExceptionObject) ?? string.Empty);
     }
     #endregion
 
