@@ -13,6 +13,8 @@ public class LoggerTxtAsync : ILogger
 
     private IMessageFormatter _messageFormatter = new DefaultMessageFormatter();
     private string _path = ApplicationData.GetFileName($"Log.{StringUtils.GetTimeStamp().Replace(" ", "")}.txt");
+    private static readonly object _writeLock = new object();
+    [ThreadStatic] private static bool _isWriting;
     #endregion
     #region Setters
 
@@ -101,11 +103,22 @@ public class LoggerTxtAsync : ILogger
 
     private void WriteToFile(string text)
     {
-        using (TextWriter tw = TextWriter.Synchronized(File.AppendText(_path)))
+        lock (_writeLock)
         {
-            tw.Write("\t\n"); //Add new line.
-            tw.WriteLine(text);
-            tw.Close();
+            _isWriting = true;
+            try
+            {
+                using (TextWriter tw = TextWriter.Synchronized(File.AppendText(_path)))
+                {
+                    tw.Write("\t\n"); //Add new line.
+                    tw.WriteLine(text);
+                    tw.Close();
+                }
+            }
+            finally
+            {
+                _isWriting = false;
+            }
         }
     }
 
@@ -124,12 +137,14 @@ public class LoggerTxtAsync : ILogger
 
     private async void CurrentDomain_FirstChanceException(object sender, System.Runtime.ExceptionServices.FirstChanceExceptionEventArgs e)
     {
+        if (_isWriting) return;
         await WriteLine(e.Exception);
     }
 
     private async void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
     {
-        await WriteLine(e.ToString());
+        if (e.ExceptionObject is Exception ex) await WriteLine(ex);
+        else await WriteLine(e.ExceptionObject?.ToString());
     }
     #endregion
 
