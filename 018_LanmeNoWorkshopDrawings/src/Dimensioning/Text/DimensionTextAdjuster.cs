@@ -41,7 +41,7 @@ namespace LanmeNo.WorkshopDrawings.Dimensioning.Text
         {
             // The start point lies half the run's total width before the centre. With widths 2, 3
             // and 1 around 0, the start is -3 and the texts are centred at -2, 0.5 and 2.5.
-            XYZ previousMoveOut = run.GetCompressedLineCenter() - dimInfo.DimensionVector * run.GetUncompressedLength() / 2;
+            XYZ previousMoveOut = run.GetCompressedLineCenter() - dimInfo.DimensionVector * run.SegmentsInRun.Where(x => x.Segment.IsTextPositionAdjustable()).Sum(x => x.TextWidth) / 2;
             // Swapping after each item gives upward offsets of 1, 1.5, 1, 1.5 times each item's
             // TextHeight.
             double previous = 1.5;
