@@ -64,9 +64,9 @@ namespace LanmeNo.WorkshopDrawings.Image.CurvesTo2DProvider
                 double arcRadius = previousArc.Radius - _barDiameter / 2;
                 // arcRadius + _barDiameter equals the arc radius plus half the diameter, e.g.
                 // radius 0.10 and diameter 0.02 give 0.09 + 0.02 = 0.11. When IsAngle90OrMore is
-                // true, that value is the setback; otherwise it is SafeTan of the angle, halved,
-                // times that value (0.055 if SafeTan gives 1).
-                return angle.IsAngle90OrMore() ? arcRadius + _barDiameter : angle.SafeTan() / 2 * (arcRadius + _barDiameter);
+                // true, that value is the setback; otherwise it is SafeTan of half the angle
+                // times that value (0.11 if SafeTan gives 1).
+                return angle.IsAngle90OrMore() ? arcRadius + _barDiameter : (angle / 2).SafeTan() * (arcRadius + _barDiameter);
             }
             else
             {
@@ -85,7 +85,7 @@ namespace LanmeNo.WorkshopDrawings.Image.CurvesTo2DProvider
             {
                 double angle = currentLine.Direction.GetAngleOnPlane(nextLine.Direction, _normal);
                 double arcRadius = nextArc.Radius - _barDiameter / 2;
-                return angle.IsAngle90OrMore() ? arcRadius + _barDiameter : angle.SafeTan() / 2 * (arcRadius + _barDiameter);
+                return angle.IsAngle90OrMore() ? arcRadius + _barDiameter : (angle / 2).SafeTan() * (arcRadius + _barDiameter);
             }
             else
             {
