@@ -36,9 +36,9 @@ namespace LanmeNo.WorkshopDrawings.Image
                 fullPath = Path.Combine(_folderName, name + ".png");
                 bmp.Save(fullPath, _encoder, _encParams);
             }
-            catch { }
-            // The path is returned even when saving failed, so callers check File.Exists before
-            // using it. It is empty only if building the path threw.
+            catch { fullPath = string.Empty; }
+            // The path is empty when saving failed, so callers that check File.Exists before
+            // using it find no file.
             return fullPath;
         }
     }
