@@ -71,6 +71,8 @@ namespace LanmeNo.WorkshopDrawings.Image
                     if (imageType == null)
                     {
                         imageType = RebarImageSetter.CreateImageType(element.Document, imageFileName);
+                        if (imageType != null)
+                            _rebarIdentityToImageTypeMap[identity.Guid] = imageType;
                     }
                     else
                     {
@@ -85,8 +87,8 @@ namespace LanmeNo.WorkshopDrawings.Image
 
         private void CreateCache()
         {
-            // The map is built on first use only and reflects the image types present at that
-            // moment. Types without an identifier are skipped, and among duplicates the first one
+            // The map is built on first use only from the image types present at that moment, and
+            // types created by Set are added to it. Types without an identifier are skipped, and among duplicates the first one
             // found wins.
             if (_rebarIdentityToImageTypeMap == null)
             {
