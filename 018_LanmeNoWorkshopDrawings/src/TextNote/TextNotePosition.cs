@@ -8,9 +8,9 @@ namespace LanmeNo.WorkshopDrawings.TextNote
 {
     public enum TextNotePosition
     {
-        [LocalizationKey("labelAlignedWithDimensionText", "Center of Dimension Line.")]
+        [LocalizationKey("labelCenterOfDimensionLine", "Center of Dimension Line.")]
         CenterToLine,
-        [LocalizationKey("labelCenterOfDimensionLine", "Aligned with Dimension Text.")]
+        [LocalizationKey("labelAlignedWithDimensionText", "Aligned with Dimension Text.")]
         AboveLine,
     }
 }
