@@ -69,7 +69,6 @@ namespace LanmeNo.MepUtils
                                 else if (connector.ChildElement is Autodesk.Revit.DB.MEPCurve)
                                 {
                                     mepCurveIn.Document.Create.NewTakeoffFitting(connector.Child, mepCurveIn);
-                                    LanmeNo.ElementUtils.DocumentUtils.DeleteElement((connector.ChildElement));
                                 }
                             }
                         }
