@@ -119,12 +119,11 @@ namespace LanmeNo.MepUtils
             try
             {
                 if (element != null && 
-                    element.MEPSystem != null &&
-                    element.MEPSystem.ConnectorManager != null && 
-                    element.MEPSystem.ConnectorManager.Connectors != null && 
-                    element.MEPSystem.ConnectorManager.Connectors.Size > 0)
+                    element.ConnectorManager != null && 
+                    element.ConnectorManager.Connectors != null && 
+                    element.ConnectorManager.Connectors.Size > 0)
                 {
-                    var cm = element.MEPSystem.ConnectorManager;
+                    var cm = element.ConnectorManager;
 
                     List<Connector> connectors = new List<Connector>();
                     foreach (Connector conn in cm.Connectors)
@@ -908,6 +907,7 @@ namespace LanmeNo.MepUtils
                             if (c.Shape != (ConnectorProfileType)shapeBig)
                             {
                                 outShape = ConnectorProfileType.Invalid;
+                                shapeBig = null;
                                 break;
                             }
                         }
@@ -1352,6 +1352,8 @@ namespace LanmeNo.MepUtils
                     if (CurveUtils.IsOnCurve(eleLine, conn.Origin, 0.001))
                     {
                         var connOnpoint = GetConnectorNearest(GetConnectedElements(conn), conn.Origin);
+                        if (connOnpoint == null)
+                            continue;
                         DisconnectFrom(conn, connOnpoint);
                         outEles.Add(connOnpoint.Owner);
                     }
