@@ -227,13 +227,19 @@ namespace LanmeNo.MepUtils
             pipe.MoveElement(XYZ.Zero);
           }
         }
-        FamilyInstance tj = pipe.Document.Create.NewTakeoffFitting(connector, pipe);
-
-        if (typing != null)
+        FamilyInstance tj = null;
+        try
         {
-          Pipe p = connector.Owner as Pipe;
-          p.PipeType = typing;
-          p.MoveElement(XYZ.Zero);
+          tj = pipe.Document.Create.NewTakeoffFitting(connector, pipe);
+        }
+        finally
+        {
+          if (typing != null)
+          {
+            Pipe p = connector.Owner as Pipe;
+            p.PipeType = typing;
+            p.MoveElement(XYZ.Zero);
+          }
         }
         return tj;
       }
@@ -339,7 +345,8 @@ namespace LanmeNo.MepUtils
               {
                 if (!mainVector.IsCollinearVectors(connectors[0].CoordinateSystem.BasisZ, 0.001))
                 {
-                  fi = NewCrossFitting(_document, connectors[2], connectors[3], connectors[0], connectors[1]);
+                  List<Connector> ordered = connectors.OrderBy(c => c == connectors[0] || LocationUtils.IsCollinearLocationCurveCurves(connectors[0].Owner, c.Owner) ? 1 : 0).ToList();
+                  fi = NewCrossFitting(_document, ordered[0], ordered[1], ordered[2], ordered[3]);
                   isSet = true;
                 }
               }
@@ -382,7 +389,7 @@ namespace LanmeNo.MepUtils
               {
                 double d1 = mepcurves[0].GetParameterValueAsDoubleNotNullable(BuiltInParameter.RBS_PIPE_DIAMETER_PARAM);
                 double d2 = mepcurves[1].GetParameterValueAsDoubleNotNullable(BuiltInParameter.RBS_PIPE_DIAMETER_PARAM);
-                if (Math.Abs(angle) < 0.001 && Math.Abs(d1 - d2) > 0.001)
+                if ((Math.Abs(angle) < 0.001 || Math.Abs(Math.PI - angle) < 0.001) && Math.Abs(d1 - d2) > 0.001)
                 {
                   fi = NewTransitionFitting(_document, connectors[0], connectors[1]);
                   DocumentRefreshUtils.RegenerateDocument(_document);
