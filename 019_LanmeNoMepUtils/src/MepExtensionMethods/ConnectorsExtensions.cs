@@ -82,7 +82,7 @@ namespace LanmeNo.MepUtils.MepExtensionMethods
         public static Connector FindConnectorBySmallestAngleToNormal(this List<Connector> connectors, XYZ n)
         {
             // The strict comparison keeps the first connector on a tie. An empty list returns
-            // null, and an exception returns the best connector found so far.
+            // null, and a connector that throws when read is skipped.
             Connector connector = null;
             try
             {
@@ -91,7 +91,15 @@ namespace LanmeNo.MepUtils.MepExtensionMethods
                 {
                     // Example: with n along +X, a connector whose Z axis is +X gives angle 0 and
                     // beats one facing +Y, which is at a right angle.
-                    double angleToN = item.CoordinateSystem.BasisZ.GetSmallestAngle(n);
+                    double angleToN;
+                    try
+                    {
+                        angleToN = item.CoordinateSystem.BasisZ.GetSmallestAngle(n);
+                    }
+                    catch (Exception)
+                    {
+                        continue;
+                    }
                     if (angleToN < currentAngle)
                     {
                         currentAngle = angleToN;
