@@ -182,7 +182,7 @@ namespace LanmeNo.MepUtils
 
                 var connectors = new System.Collections.Generic.List<Autodesk.Revit.DB.MEPSystem>();
 
-                foreach (Autodesk.Revit.DB.Connector item in element2Move.MEPSystem.ConnectorManager.Connectors)
+                foreach (Autodesk.Revit.DB.Connector item in element2Move.ConnectorManager.Connectors)
                 {
                     connectors.Add(item.MEPSystem);
                 }
@@ -227,7 +227,7 @@ namespace LanmeNo.MepUtils
                     mepSystem.Remove(LanmeNo.ElementUtils.GeneralUtils.GetElementIds(fiElnSet));
                 }
 
-                mepSystem.Add(element2Move.MEPSystem.ConnectorManager.Connectors);
+                mepSystem.Add(element2Move.ConnectorManager.Connectors);
             }
             catch (Exception)
             {
