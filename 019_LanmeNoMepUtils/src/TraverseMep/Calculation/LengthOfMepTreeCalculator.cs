@@ -1,8 +1,8 @@
 /*
  * Measures the length of one run in a traversal tree by following only the first child of each
  * node from the root. Each pipe or duct curve adds the length of its location curve. Each fitting
- * adds the gap between the nearest curve before it, found through Parent, and the nearest curve
- * after it, found through first children. A fitting at the start or end of the run adds nothing,
+ * whose first child is a curve adds the gap between the nearest curve before it, found through
+ * Parent, and that curve. A fitting at the start or end of the run adds nothing,
  * and branches other than the first child are never counted.
  */
 using Autodesk.Revit.DB;
@@ -102,13 +102,13 @@ namespace LanmeNo.MepUtils.TraverseMep.Calculation
 
         /// <summary>
         /// Both neighbouring curves must exist, otherwise the fitting adds 0. In a chain of pipe,
-        /// elbow, tee, pipe, each of the two fittings finds the same pair of pipes, so their gap is
-        /// added once per fitting.
+        /// elbow, tee, pipe, only the tee, whose first child is a curve, adds the gap between the
+        /// two pipes, so the gap is added once.
         /// </summary>
         private double GetLengthOfFittingNode(IMepTreeNode fittingNode)
         {
-            var nextMepCurveNode = FindNextMepCuveNode(fittingNode);
-            if (nextMepCurveNode != null)
+            var nextMepCurveNode = GetNextNode(fittingNode);
+            if (nextMepCurveNode != null && IsNodeElementMepCurve(nextMepCurveNode))
             {
                 var previousMepCurveNode = FindPreviousMepCuveNode(fittingNode);
                 if(previousMepCurveNode != null)
