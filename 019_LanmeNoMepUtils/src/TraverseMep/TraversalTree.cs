@@ -28,6 +28,7 @@ namespace LanmeNo.MepUtils.TraverseMep
         /// the same instance stops at any element reached before.
         /// </summary>
         readonly Dictionary<long, int> _visitedElementCount;
+        readonly HashSet<long> _openConnectorVisited = new HashSet<long>();
         /// <summary>
         /// Only this constructor sets the system, and the parameterless Traverse needs the system
         /// to find a root.
@@ -125,6 +126,12 @@ namespace LanmeNo.MepUtils.TraverseMep
                 break;
             }
 
+            if (element == null)
+            {
+                return null;
+            }
+
+            _openConnectorVisited.Clear();
             var connector = GetOpenConnector(element, null);
 
             if(connector == null)
@@ -145,6 +152,11 @@ namespace LanmeNo.MepUtils.TraverseMep
         private Connector GetOpenConnector(Element element, Connector inputConnector)
         {
             Connector openConnector = null;
+
+            if (!_openConnectorVisited.Add(element.Id.IntOrLong()))
+            {
+                return null;
+            }
 
             ConnectorManager connectorsManager = null;
 
