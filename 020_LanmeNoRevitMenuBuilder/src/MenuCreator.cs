@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
@@ -181,16 +182,27 @@ namespace LanmeNo.Revit.MenuBuilder
 
             if (image != null)
             {
-                imageSource = (Imaging.CreateBitmapSourceFromHBitmap(
-                                ((System.Drawing.Bitmap)image).GetHbitmap(),
-                                IntPtr.Zero,
-                                System.Windows.Int32Rect.Empty,
-                                BitmapSizeOptions.FromEmptyOptions())
-                              );
+                IntPtr hBitmap = ((System.Drawing.Bitmap)image).GetHbitmap();
+                try
+                {
+                    imageSource = (Imaging.CreateBitmapSourceFromHBitmap(
+                                    hBitmap,
+                                    IntPtr.Zero,
+                                    System.Windows.Int32Rect.Empty,
+                                    BitmapSizeOptions.FromEmptyOptions())
+                                  );
+                }
+                finally
+                {
+                    DeleteObject(hBitmap);
+                }
             }
 
             return imageSource;
         }
+
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         private static Bitmap ResizeImage(Bitmap image, int width, int height)
         {
