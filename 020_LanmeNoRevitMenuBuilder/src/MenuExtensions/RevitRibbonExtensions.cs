@@ -39,6 +39,10 @@ namespace LanmeNo.Revit.MenuBuilder.MenuExtensions
                                     }
                                 }
                             }
+                            else
+                            {
+                                yield return item;
+                            }
                         }
                     }
                 }
