@@ -295,9 +295,11 @@ namespace LanmeNo.Revit.MenuBuilder.Ribbon
             RibbonTab ribbonTab = null;
 
             ribbonTab = GetRibbonTab(ribbon, tab);
+            if (ribbonTab == null)
+                return;
             var ribbonTabPanel = GetRibbonPanel(ribbonTab, panel);
 
-            if (ribbonTabPanel.Source.Items.Count()  != topLevelItemsList.Count)
+            if (ribbonTabPanel == null || ribbonTabPanel.Source.Items.Count()  != topLevelItemsList.Count)
                 return;
 
             var itemNumber = 0;
