@@ -81,7 +81,11 @@ namespace LanmeNo.Revit.MenuBuilder.Ribbon
         /// </summary>
         public string GetLocalizedEHeplLink()
         {
-            return _getLocalizedEHeplLink();
+            if (_getLocalizedEHeplLink != null)
+            {
+                return _getLocalizedEHeplLink();
+            }
+            return string.Empty;
         }
 
         public void BuildMenu(string tabName, string panelName)
@@ -474,8 +478,8 @@ namespace LanmeNo.Revit.MenuBuilder.Ribbon
             // if large image is not null but small image is null, resize large image and put instead of small image
             else if (largeImage != null && smallImage == null)
             {
-                Bitmap resizedImage = ResizeImage(largeImage, 16, 16);
-                outputImages.SmallImageOutput = ConvertBitmap(resizedImage);
+                using (Bitmap resizedImage = ResizeImage(largeImage, 16, 16))
+                    outputImages.SmallImageOutput = ConvertBitmap(resizedImage);
             }
 
             return outputImages;
