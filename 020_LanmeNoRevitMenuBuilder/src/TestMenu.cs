@@ -36,10 +36,21 @@ namespace LanmeNo.Revit.MenuBuilder
 
         private static ImageSource BitmapToImageSource(System.Drawing.Bitmap image)
         {
-            return Imaging.CreateBitmapSourceFromHBitmap(image.GetHbitmap(),
+            System.IntPtr hBitmap = image.GetHbitmap();
+            try
+            {
+                return Imaging.CreateBitmapSourceFromHBitmap(hBitmap,
                                 System.IntPtr.Zero,
                                 System.Windows.Int32Rect.Empty,
                                 BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
         }
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(System.IntPtr hObject);
     }
 }
