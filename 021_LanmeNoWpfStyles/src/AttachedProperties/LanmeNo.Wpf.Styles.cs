@@ -626,7 +626,7 @@ namespace LanmeNo.Wpf.Styles.AttachedProperties
                     )
             );
 
-        public static double GetMinimizeVisible(DependencyObject obj) => (double)obj.GetValue(MinimizeVisibleProperty);
+        public static Visibility GetMinimizeVisible(DependencyObject obj) => (Visibility)obj.GetValue(MinimizeVisibleProperty);
         /// <summary>
         /// The setter takes a Visibility, matching the registered type. WPF would throw on SetValue
         /// for any other type.
@@ -647,7 +647,7 @@ namespace LanmeNo.Wpf.Styles.AttachedProperties
                     )
             );
 
-        public static double GetMaximizeVisible(DependencyObject obj) => (double)obj.GetValue(MaximizeVisibleProperty);
+        public static Visibility GetMaximizeVisible(DependencyObject obj) => (Visibility)obj.GetValue(MaximizeVisibleProperty);
         public static void SetMaximizeVisible(DependencyObject obj, Visibility value) => obj.SetValue(MaximizeVisibleProperty, value);
 
         /// <summary>
@@ -664,7 +664,7 @@ namespace LanmeNo.Wpf.Styles.AttachedProperties
                     )
             );
 
-        public static double GetWindowIconAsXamlImageVisible(DependencyObject obj) => (double)obj.GetValue(WindowIconAsXamlImageVisibleProperty);
+        public static Visibility GetWindowIconAsXamlImageVisible(DependencyObject obj) => (Visibility)obj.GetValue(WindowIconAsXamlImageVisibleProperty);
         public static void SetWindowIconAsXamlImageVisible(DependencyObject obj, Visibility value) => obj.SetValue(WindowIconAsXamlImageVisibleProperty, value);
     }
 }
