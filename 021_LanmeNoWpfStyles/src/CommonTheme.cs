@@ -410,7 +410,7 @@ namespace LanmeNo.Wpf.Styles
             ThemeResourceValues.Add(ThemeResourceKey.SpacingSmallBottomRight, new Thickness(0, 0, _smallSpacing, _smallSpacing));
             ThemeResourceValues.Add(ThemeResourceKey.SpacingSmallBottomLeftRight, new Thickness(_smallSpacing, 0, _smallSpacing, _smallSpacing));
             ThemeResourceValues.Add(ThemeResourceKey.SpacingSmallTop, new Thickness(0, _smallSpacing, 0, 0));
-            ThemeResourceValues.Add(ThemeResourceKey.SpacingSmallTopLeft, new Thickness(_smallSpacing, _smallSpacing, _smallSpacing, 0));
+            ThemeResourceValues.Add(ThemeResourceKey.SpacingSmallTopLeft, new Thickness(_smallSpacing, _smallSpacing, 0, 0));
             ThemeResourceValues.Add(ThemeResourceKey.SpacingSmallTopRight, new Thickness(0, _smallSpacing, _smallSpacing, 0));
             ThemeResourceValues.Add(ThemeResourceKey.SpacingSmallTopLeftRight, new Thickness(_smallSpacing, _smallSpacing, _smallSpacing, 0));
 
@@ -423,7 +423,7 @@ namespace LanmeNo.Wpf.Styles
 
             ThemeResourceValues.Add(ThemeResourceKey.SpacingDefaultRight, new Thickness(0, 0, DefaultSpacing, 0));
             ThemeResourceValues.Add(ThemeResourceKey.SpacingDefaultTop, new Thickness(0, DefaultSpacing, 0, 0));
-            ThemeResourceValues.Add(ThemeResourceKey.SpacingDefaultTopLeft, new Thickness(DefaultSpacing, DefaultSpacing, DefaultSpacing, 0));
+            ThemeResourceValues.Add(ThemeResourceKey.SpacingDefaultTopLeft, new Thickness(DefaultSpacing, DefaultSpacing, 0, 0));
             ThemeResourceValues.Add(ThemeResourceKey.SpacingDefaultTopRight, new Thickness(0, DefaultSpacing, DefaultSpacing, 0));
             ThemeResourceValues.Add(ThemeResourceKey.SpacingDefaultTopRightBottom, new Thickness(0, DefaultSpacing, DefaultSpacing, DefaultSpacing));
             ThemeResourceValues.Add(ThemeResourceKey.SpacingDefaultTopLeftRight, new Thickness(DefaultSpacing, DefaultSpacing, DefaultSpacing, 0));
@@ -446,7 +446,7 @@ namespace LanmeNo.Wpf.Styles
             ThemeResourceValues.Add(ThemeResourceKey.SpacingMainBottomRight, new Thickness(0, 0, MainSpacing, MainSpacing));
             ThemeResourceValues.Add(ThemeResourceKey.SpacingMainBottomLeftRight, new Thickness(MainSpacing, 0, MainSpacing, MainSpacing));
             ThemeResourceValues.Add(ThemeResourceKey.SpacingMainTop, new Thickness(0, MainSpacing, 0, 0));
-            ThemeResourceValues.Add(ThemeResourceKey.SpacingMainTopLeft, new Thickness(MainSpacing, MainSpacing, MainSpacing, 0));
+            ThemeResourceValues.Add(ThemeResourceKey.SpacingMainTopLeft, new Thickness(MainSpacing, MainSpacing, 0, 0));
             ThemeResourceValues.Add(ThemeResourceKey.SpacingMainTopRight, new Thickness(0, MainSpacing, MainSpacing, 0));
             ThemeResourceValues.Add(ThemeResourceKey.SpacingMainTopLeftRight, new Thickness(MainSpacing, MainSpacing, MainSpacing, 0));
             ThemeResourceValues.Add(ThemeResourceKey.SpacingMainTopRightBottom, new Thickness(0, MainSpacing, MainSpacing, MainSpacing));
