@@ -2,7 +2,7 @@
  * Turns a string resource key into a bitmap. It looks up a control template by that key in the
  * application resources and applies it to a detached XamlImage coloured with a theme brush. That
  * element is laid out by hand at the configured size and rendered into a RenderTargetBitmap. As a
- * markup extension it hands out one shared instance, and conversion works in one direction only.
+ * markup extension it hands out a new instance per use, and conversion works in one direction only.
  */
 using System;
 using System.Globalization;
@@ -53,7 +53,7 @@ namespace LanmeNo.Wpf.Styles.Converters
         /// <param name="width"><inheritdoc cref="Width"/></param>
         public XamlImageKeyToImageSourceConverter(string foregroundResourceKey, double height, double width)
         {
-            // ProvideValue calls this overload to copy one markup use's settings into the shared
+            // ProvideValue calls this overload to copy one markup use's settings into that use's
             // converter.
             ForegroundResourceKey = foregroundResourceKey;
             Height = height;
@@ -63,15 +63,14 @@ namespace LanmeNo.Wpf.Styles.Converters
 
         #region Operations
         /// <summary>
-        /// Provides a static XamlImageKeyToImageSourceConverter instance
+        /// Provides a XamlImageKeyToImageSourceConverter instance with this use's settings
         /// </summary>
         public override object ProvideValue(IServiceProvider serviceProvider) => 
-            converter ?? (converter = new XamlImageKeyToImageSourceConverter(ForegroundResourceKey, Height, Width));
+            converter = new XamlImageKeyToImageSourceConverter(ForegroundResourceKey, Height, Width);
 
         /// <summary>
-        /// All uses of the markup extension share this field. The first ProvideValue call fills it,
-        /// and every later call returns that same instance, so its brush key and size are those of
-        /// the first use; settings on later uses are not applied.
+        /// Holds the instance returned by the most recent ProvideValue call. Each use of the markup
+        /// extension gets its own instance, so its brush key and size are those of that use.
         /// </summary>
         static XamlImageKeyToImageSourceConverter converter;
 
