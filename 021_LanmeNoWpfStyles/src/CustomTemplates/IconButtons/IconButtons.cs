@@ -380,7 +380,7 @@ namespace LanmeNo.Wpf.Styles.CustomTemplates.IconButtons
         /// </summary>
         private void Popup_Closed(object sender, EventArgs e)
         {
-            if (!_toggle.IsMouseOver)
+            if (_toggle == null || !_toggle.IsMouseOver)
                 IsOpen = false;
         }
     }
