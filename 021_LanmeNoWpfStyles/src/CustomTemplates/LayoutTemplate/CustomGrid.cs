@@ -85,19 +85,19 @@ public class CustomGrid : Grid
     {
         ShowCustomGridLinesProperty =
             DependencyProperty.Register("ShowCustomGridLines", typeof(bool), typeof(CustomGrid),
-                new UIPropertyMetadata(false));
+                new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.AffectsRender));
 
         GridLinesVisibilityProperty =
             DependencyProperty.Register("GridLinesVisibility", typeof(GridLinesVisibilityEnum), typeof(CustomGrid),
-                new UIPropertyMetadata(GridLinesVisibilityEnum.All));
+                new FrameworkPropertyMetadata(GridLinesVisibilityEnum.All, FrameworkPropertyMetadataOptions.AffectsRender));
 
         GridLineBrushProperty =
             DependencyProperty.Register("GridLineBrush", typeof(Brush), typeof(CustomGrid),
-                new UIPropertyMetadata(Brushes.Black));
+                new FrameworkPropertyMetadata(Brushes.Black, FrameworkPropertyMetadataOptions.AffectsRender));
 
         GridLineThicknessProperty =
             DependencyProperty.Register("GridLineThickness", typeof(double), typeof(CustomGrid),
-                new UIPropertyMetadata(1.0));
+                new FrameworkPropertyMetadata(1.0, FrameworkPropertyMetadataOptions.AffectsRender));
 
         DefaultStyleKeyProperty.OverrideMetadata(typeof(CustomGrid),  new FrameworkPropertyMetadata(typeof(CustomGrid)));
     }
