@@ -72,6 +72,7 @@ namespace LanmeNo.Wpf.Styles.CustomTemplates.TabControls
         /// </summary>
         private Button? _addTabButton;
         private Button? _removeTabButton;
+        private bool _loadedHandlerAdded;
 
         static MainTabControl()
         {
@@ -99,6 +100,9 @@ namespace LanmeNo.Wpf.Styles.CustomTemplates.TabControls
             // Items that are not TabItem are skipped, and with no visible TabItem the selection is
             // left alone. For example, items that are collapsed, visible and visible give
             // SelectedIndex 1.
+            if (_loadedHandlerAdded)
+                return;
+            _loadedHandlerAdded = true;
             Loaded += (sender, args) =>
             {
                 if (sender is TabControl tabControl)
