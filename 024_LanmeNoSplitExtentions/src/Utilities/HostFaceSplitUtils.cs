@@ -535,7 +535,7 @@ public class HostFaceSplitUtils
             {
                 List<Curve> cutedCurves = CurveUtils.SplitCurveByLyingCurve(layoutPoints[i].L, curvesOnCurve, true, hostFace.ParentHostM.DocH.UiApp.Application.ShortCurveTolerance);
 
-                if (cutedCurves.IsNullOrEmptyIList() || cutedCurves.Count <= 2)
+                if (!cutedCurves.IsNullOrEmptyIList() && cutedCurves.Count <= 2)
                 {
                     cutedCurves.RemoveAll(x => curvesOnCurve.Any(c => c.AreEqualInAnyDirection(x, 0.001)));
                     if (!cutedCurves.IsNullOrEmptyIList() && cutedCurves.Count == 1)
@@ -588,6 +588,7 @@ public class HostFaceSplitUtils
         }
         catch
         {
+            mainPanels.Clear();
         }
 
         return mainPanels;
