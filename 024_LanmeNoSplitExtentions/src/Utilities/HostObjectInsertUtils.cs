@@ -240,8 +240,8 @@ public class HostObjectInsertUtils
 
         if (!PointUtils.IsTwoPointsEqual(l1P1, l2P0) && !PointUtils.IsTwoPointsEqual(l2P1, l1P0) && comparer.Compare(l1P0, l2P1) <= 0 && comparer.Compare(l1P1, l2P0) >= 0)
         {
-            var pmax = PointUtils.GetXYZMax(l1P0, l2P0);
-            var pmin = PointUtils.GetXYZMin(l1P1, l2P1);
+            var pmax = comparer.Compare(l1P0, l2P0) >= 0 ? l1P0 : l2P0;
+            var pmin = comparer.Compare(l1P1, l2P1) <= 0 ? l1P1 : l2P1;
             result.IntersectionLine = LineUtils.NewLineBound(pmax, pmin);
 
             if (comparer.Compare(l1P0, pmax) < 0)
