@@ -129,12 +129,12 @@ namespace LanmeNo.SplitExtentions.Utilities
             {
                 //center stud
                 double leftLeftover;
-                List<XYZ> leftPoints = GetLeftInsertPoints(layoutC, leftDir, spacingType, studSpacing, newDGL, newDGR, out leftLeftover, splitOptions.AllowCenterForFreeBoth);
+                List<XYZ> leftPoints = GetLeftInsertPoints(layoutC, leftDir, spacingType, studSpacing, newDGL, newDGR, out leftLeftover, splitOptions.AllowCenterForFreeBoth, centerPoint: centerPoint);
                 if (!leftPoints.IsNullOrEmptyIList())
                     leftPoints.ForEach(x =>
                         layoutPoints.Add(new LayoutSplitPoint(FrameSide.Left, x)));
 
-                List<XYZ> rightPoints = GetRightInsertPoints(layoutC, rightDir, spacingType, studSpacing, newDGR, leftLeftover);
+                List<XYZ> rightPoints = GetRightInsertPoints(layoutC, rightDir, spacingType, studSpacing, newDGR, leftLeftover, centerPoint);
                 if (!rightPoints.IsNullOrEmptyIList())
                     rightPoints.ForEach(x =>
                         layoutPoints.Add(new LayoutSplitPoint(FrameSide.Right, x)));
@@ -430,7 +430,7 @@ namespace LanmeNo.SplitExtentions.Utilities
                 retVal = 0;
 
 
-            if (rightToCenter+ leftLeftover - offsetFromStart < 0)
+            if (rightToCenter - offsetFromStart < 0)
                 retVal = 0;
 
             return retVal;
