@@ -318,10 +318,13 @@ namespace LanmeNo.SplitExtentions.Utilities
                                 }
 
                                 var pQM = SidePanel.CreateFromMainPanel(panel, hostFace.Openings, roofM.DocH.Doc, hostFace.FaceI.R);
-                                if (pQM != null)
+                                if (pQM == null)
                                 {
-                                    panel.SidePanels = new List<SidePanel>() { pQM };
+                                    roofM.DocH.Doc.Delete(createdRoof.Id);
+                                    continue;
                                 }
+
+                                panel.SidePanels = new List<SidePanel>() { pQM };
 
                                 panel.SidePanels[0].CreatedElementGUID = createdRoof.UniqueId;
                                 CreatedPanelPersistanceSchema.SaveInfo(createdRoof, panel.SidePanels[0]);
@@ -332,8 +335,9 @@ namespace LanmeNo.SplitExtentions.Utilities
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Autodesk.Revit.UI.TaskDialog.Show(Localization.GetString("messageError", "Error"), ex.Message);
                 }
             }
 
@@ -499,14 +503,14 @@ namespace LanmeNo.SplitExtentions.Utilities
 
                                     createdRoof.Document.Regenerate();
 
-                                    if (pt.DistanceTo(lp) > 0)
-                                    {
-                                        ni.MoveElement(lp - pt, true);
-                                    }
-
-                                    CorrectRotation(fop, ni, lp, tInstance);
                                     if (ni != null)
                                     {
+                                        if (pt.DistanceTo(lp) > 0)
+                                        {
+                                            ni.MoveElement(lp - pt, true);
+                                        }
+
+                                        CorrectRotation(fop, ni, lp, tInstance);
                                         ParameterUtilsAc.CopyAllInstanceParameters(fop.Opening, ni, true, true);
                                     }
                                 }
@@ -514,8 +518,9 @@ namespace LanmeNo.SplitExtentions.Utilities
                         }
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    Autodesk.Revit.UI.TaskDialog.Show(Localization.GetString("messageError", "Error"), ex.Message);
                 }
             }
         }
