@@ -50,7 +50,7 @@ namespace LanmeNo.ElementExtentions
 				List<NameElementList> list2 = new List<NameElementList>();
 				foreach (Autodesk.Revit.DB.Element item in superComponents)
 				{
-					List<Autodesk.Revit.DB.Element> allElementsForAssemblyFromElements = GetAllElementsForAssemblyFromElements(superComponents);
+					List<Autodesk.Revit.DB.Element> allElementsForAssemblyFromElements = GetAllElementsForAssemblyFromElements(new List<Autodesk.Revit.DB.Element> { item });
 					list2.Add(new NameElementList(assemblyName, allElementsForAssemblyFromElements));
 				}
 				AssemblyInstance assemblyInstance = null;
@@ -94,6 +94,7 @@ namespace LanmeNo.ElementExtentions
 			}
 			catch
 			{
+				LanmeNo.ProgressBar.Progress.Hide();
 			}
 			finally
 			{
@@ -131,6 +132,10 @@ namespace LanmeNo.ElementExtentions
 						}
 						catch (Exception)
 						{
+							if (!NamingUtils.IsValidName(text))
+							{
+								break;
+							}
 							try
 							{
 								Category category = item.Key.Category;
