@@ -499,6 +499,7 @@ namespace LanmeNo.ElementExtentions
 					if (dispose)
 					{
 						_tr.Dispose();
+						_tr = null;
 					}
 					else
 					{
@@ -553,6 +554,7 @@ namespace LanmeNo.ElementExtentions
 					if (dispose)
 					{
 						_subTr.Dispose();
+						_subTr = null;
 					}
 					else
 					{
