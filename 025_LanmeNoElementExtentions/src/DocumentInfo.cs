@@ -57,6 +57,7 @@ namespace LanmeNo.ElementExtentions
             }
             catch (Exception ex)
             {
+                Logger.WriteLine("Gathering documents information unexpected error", ex);
                 
             }
             return null;
@@ -80,6 +81,7 @@ namespace LanmeNo.ElementExtentions
             }
             catch (Exception ex)
             {
+                Logger.WriteLine("Gathering documents information unexpected error", ex);
                 
             }
             return null;
@@ -317,8 +319,9 @@ namespace LanmeNo.ElementExtentions
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.WriteLine("Resolving linked document instance unexpected error", ex);
             }
             return null;
         }
@@ -433,8 +436,9 @@ namespace LanmeNo.ElementExtentions
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.WriteLine("Transforming point to linked document unexpected error", ex);
 
             }
         }
