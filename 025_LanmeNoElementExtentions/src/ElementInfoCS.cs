@@ -128,6 +128,7 @@ namespace LanmeNo.ElementExtentions
 			if (element != null)
 			{
 				_Element = element;
+				elementDocument = element.Document;
 				if (!initFull)
 				{
 					return;
@@ -424,7 +425,7 @@ namespace LanmeNo.ElementExtentions
 
 		public bool Equals(ElementInfoCS other)
 		{
-			return FullId == other.FullId;
+			return FullId == other.FullId && Id == other.Id;
 		}
 		
 		public override int GetHashCode()
@@ -940,6 +941,11 @@ namespace LanmeNo.ElementExtentions
 			if (agregatedFieldGroup.HasFlag(ElementFieldGroups.Host))
 			{
 				InitializeHostFields();
+			}
+			
+			if (agregatedFieldGroup.HasFlag(ElementFieldGroups.Assembly))
+			{
+				InitializeAssemblyFields();
 			}
 		}
 
@@ -3137,7 +3143,7 @@ namespace LanmeNo.ElementExtentions
 							rebars.AddRange(data);
 							data.ForEach(x => 
 							             {
-							             	rebars.AddRange(GetHostedElements(x));
+							             	rebars.AddRange(GetHostedElements(x) ?? new List<Element>());
 							             });
 						}
 					}
@@ -3158,7 +3164,7 @@ namespace LanmeNo.ElementExtentions
 										rebars.AddRange(data);
 										data.ForEach(x => 
 										             {
-										             	rebars.AddRange(GetHostedElements(x));
+										             	rebars.AddRange(GetHostedElements(x) ?? new List<Element>());
 										             });
 									}
 								}
