@@ -50,6 +50,7 @@ namespace LanmeNo.ElementExtentions
                 }
                 catch (Exception ex)
                 {
+                    resultCode = LoadFamilyResult.AlreadyExistsOrRevitFailed;
                 }
             }
             else
@@ -112,6 +113,7 @@ namespace LanmeNo.ElementExtentions
             }
             catch (Exception ex)
             {
+                resultCode = LoadFamilyResult.AlreadyExistsOrRevitFailed;
             }
 
             return null;
@@ -205,6 +207,13 @@ namespace LanmeNo.ElementExtentions
             }
             catch (Exception ex)
             {
+                resultCode = ex is Autodesk.Revit.Exceptions.InvalidOperationException
+                    ? LoadFamilyResult.ErrorInvalidOperationException
+                    : LoadFamilyResult.AlreadyExistsOrRevitFailed;
+                if (showMessage)
+                {
+                    System.Windows.Forms.MessageBox.Show(ex.Message, messageFormTitle);
+                }
             }
 
             return null;
