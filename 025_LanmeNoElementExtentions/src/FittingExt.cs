@@ -60,6 +60,7 @@ namespace LanmeNo.ElementExtentions
                                 }
                                 catch
                                 {
+                                    throw;
                                 }
 
                                 try
@@ -78,10 +79,12 @@ namespace LanmeNo.ElementExtentions
                                 }
                                 catch
                                 {
+                                    throw;
                                 }
                             }
                             catch
                             {
+                                throw;
                             }
                         }
                     }
@@ -89,6 +92,7 @@ namespace LanmeNo.ElementExtentions
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
@@ -211,6 +215,7 @@ namespace LanmeNo.ElementExtentions
                         }
                         catch (Exception exception)
                         {
+                            throw;
                         }
                     }
                 }
