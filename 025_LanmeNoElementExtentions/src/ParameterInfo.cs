@@ -1174,6 +1174,7 @@ public class ParameterInfo : ParameterInfoBase
             }
         }
 
+        _valuesForCloud = false;
         return parameterInfos;
     }
 
@@ -1269,7 +1270,10 @@ public class ParameterInfo : ParameterInfoBase
                             if (parameter != null)
                             {
                                 if (incluteTypeParameters && !parameter.IsInstance)
-                                    parameterInfos.Add(new ParameterInfo(parameter));
+                                {
+                                    if (!parameterInfos.Any(x => x.Name == parameter.Definition.Name))
+                                        parameterInfos.Add(new ParameterInfo(parameter));
+                                }
                                 else if (includeInstanceParameters && parameter.IsInstance)
                                     parameterInfos.Add(new ParameterInfo(parameter));
                             }
