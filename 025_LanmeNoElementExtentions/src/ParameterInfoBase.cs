@@ -209,7 +209,7 @@ namespace LanmeNo.ElementExtentions
 
             try
             {
-                if (_parameterId != -1 && Enum.IsDefined(typeof(BuiltInParameter), _parameterId))
+                if (_parameterId != -1 && Enum.IsDefined(typeof(BuiltInParameter), (BuiltInParameter)_parameterId))
                 {
                     result = LabelUtils.GetLabelFor((BuiltInParameter)_parameterId);
                 }
