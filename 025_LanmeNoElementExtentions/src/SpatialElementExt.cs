@@ -141,6 +141,9 @@ namespace LanmeNo.ElementExtentions
             var spElRoomUniqueId = spatialElement.UniqueId;
             var allElementsInBBox = spatialElement.GetFilteredElementCollectorByBoundingBoxXYZ(false);
 
+            if (allElementsInBBox == null)
+                return returnElements;
+
             if (searchOnlyForInstance)
                 allElementsInBBox.OfClass(typeof(FamilyInstance)).WhereElementIsNotElementType().WherePasses(fullElementCatFilter);
             else
