@@ -42,7 +42,7 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
             return x.Item2 == y.Item2 && DoubleUtilities.IsDoublesEqual(x.Item1, y.Item1);
         }
 
-        public int GetHashCode(Tuple<double, string> obj) => obj.GetHashCode();
+        public int GetHashCode(Tuple<double, string> obj) => obj?.Item2?.GetHashCode() ?? 0;
     }
 
     public static class CncElementUtils
