@@ -793,7 +793,7 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
                 {
                     using (var sw = new StreamWriter(fileStream))
                     {
-                        if (!fileExists)
+                        if (!fileExists || filemode == FileMode.Create)
                         {
                             sw.WriteLine(exportFolderName);
                             if (!string.IsNullOrWhiteSpace(Framing_Member_Type))
