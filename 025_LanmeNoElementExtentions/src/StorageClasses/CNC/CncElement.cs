@@ -1393,7 +1393,7 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
             try
             {
                 var z = LineUtils.NewLineBound(midMember,
-                    member.InstanceElement.FacingOrientation * 9999);
+                    midMember + member.InstanceElement.FacingOrientation * 9999);
 
                 z = ProjectionUtils.LineProjectationOnPlane(testPlane, z
                 );
