@@ -92,11 +92,13 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
                                 _getParForm.ShowDialog();
 
                                 m_params = _getParForm.m_params;
+                                System.Windows.Forms.DialogResult dialogResult = _getParForm.DialogResult;
+                                _getParForm.Dispose();
 
                                 // Any result other than OK, including closing the window, rolls
                                 // back the started transaction and returns before the distance is
                                 // saved.
-                                if (_getParForm.DialogResult != System.Windows.Forms.DialogResult.OK)
+                                if (dialogResult != System.Windows.Forms.DialogResult.OK)
                                 {
                                     if (tr != null)
                                     {
@@ -136,7 +138,7 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
                         return result;
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
                     if (tr != null)
                     {
@@ -145,6 +147,7 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
                             tr.RollBack();
                         }
                     }
+                    Autodesk.Revit.UI.TaskDialog.Show(Localization.GetString("commandCopeAlong"), ex.Message);
                 }
             }
             return result;
@@ -171,6 +174,8 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
                 XYZ line_Point1 = lLine.GetEndPoint(0);
                 XYZ line_Point2 = lLine.GetEndPoint(1);
             }
+
+            if (lLine == null) return;
 
             FilteredElementCollector boudingBoxCollector = new FilteredElementCollector(_uiApp.ActiveUIDocument.Document);
             // When the main beam has no bounding box, the search falls back to every structural
