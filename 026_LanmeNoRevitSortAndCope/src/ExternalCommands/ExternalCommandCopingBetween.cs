@@ -43,8 +43,8 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
         /// </summary>
         public static UIApplication _uiApp;
         /// <summary>
-        /// Every path returns Result.Succeeded, including a wrong selection, a cancelled dialog and
-        /// a caught exception; a null uiApp does nothing. The transaction is created up front but
+        /// A wrong selection and a cancelled dialog return Result.Succeeded, a caught exception or a
+        /// failed commit returns Result.Failed; a null uiApp does nothing. The transaction is created up front but
         /// started only after the selection passes both checks.
         /// </summary>
         public static Result CopingBetween(UIApplication uiApp, bool UseCut = false)
@@ -111,8 +111,8 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
                                         args["CopingDistanceTo"] = UnitsToApiConversionExtensionMethods.Document_Length_DUT_ToApi(Convert.ToDouble(args["CopingDistanceTo"]), _uiApp.ActiveUIDocument.Document);
                                         RegistryConfig.SaveLastValue(Properties.Resources.SoftwareName, "SetDefaultCopingDistanceTo", Convert.ToString((args["CopingDistanceTo"])));
                                         // The first selected beam is passed as main beam 1 and the
-                                        // second as main beam 2; this order decides which width
-                                        // feeds both extension formulas.
+                                        // second as main beam 2; each main beam's width feeds
+                                        // the extension at its own end.
                                         MakeCoping(oBeams[0], oBeams[1], (double)args["CopingDistanceTo"], false);
                                     }
                                     else
@@ -131,13 +131,12 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
                             try
                             {
                                 // Commits only a transaction that actually started; a failure
-                                // while committing is swallowed and the command still reports
-                                // success.
-                                if (t != null && t.GetStatus() == TransactionStatus.Started) { t.Commit(); }
+                                // while committing makes the command report failure.
+                                if (t != null && t.GetStatus() == TransactionStatus.Started) { if (t.Commit() != TransactionStatus.Committed) { return Result.Failed; } }
                             }
                             catch
                             {
-
+                                throw;
                             }
                         }
                         else
@@ -157,6 +156,7 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
                     // Any exception from selection, the dialog or the coping rolls back every
                     // change made in this run.
                     if (t != null && t.GetStatus() == TransactionStatus.Started) { t.RollBack(); }
+                    return Result.Failed;
                 }
             }
             // закончили работу
@@ -237,8 +237,8 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
                             if (!useCut)
                             {
                                 // b11 is half of GetBeamBTransformed for the first main beam; it
-                                // and the member's own GetBeamBTransformed feed both extension
-                                // formulas below.
+                                // and the member's own GetBeamBTransformed feed the first extension
+                                // formula below.
                                 double b11 = oMainBeam1.GetBeamBTransformed() / 2;
                                 double b12 = 0.0;
                                 double ugol1 = oMainBeam1.Angle(oBeam);
@@ -255,9 +255,9 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
                                 double ug22 = oMainBeam2.Angle(oBeam);
                                 if (ug22 > Math.PI / 2) { ug22 = Math.PI - ug22; }
                                 double h2 = oBeam.GetBeamBTransformed();
-                                // b21 uses the same b11 and member width as b12, with the angle to
-                                // the second main beam in place of the first.
-                                b21 = b11 / Math.Sin(ug22) + h2 / 2 / Core.Core.Tangent(ug22);
+                                // b21 uses the second main beam's half-width and the member width,
+                                // with the angle to the second main beam in place of the first.
+                                b21 = oMainBeam2.GetBeamBTransformed() / 2 / Math.Sin(ug22) + h2 / 2 / Core.Core.Tangent(ug22);
                                 var startExt = 0.0;
                                 var endExt = 0.0;
                                 // An end lies on a main beam when its projection distance to that
@@ -421,7 +421,7 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
                                 double ug22 = oMainBeam2.Angle(oBeam);
                                 if (ug22 > Math.PI / 2) { ug22 = Math.PI - ug22; }
                                 double h2 = oBeam.GetBeamBTransformed();
-                                b21 = b11 / Math.Sin(ug22) + h2 / 2 / Core.Core.Tangent(ug22);
+                                b21 = oMainBeam2.GetBeamBTransformed() / 2 / Math.Sin(ug22) + h2 / 2 / Core.Core.Tangent(ug22);
                                 var startExt = 0.0;
                                 var endExt = 0.0;
                                 // The end matching uses the same 0.001 projection tolerance and
