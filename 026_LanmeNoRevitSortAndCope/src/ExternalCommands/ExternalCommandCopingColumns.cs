@@ -104,7 +104,7 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
 
             if (_uiApp != null)
             {
-                Autodesk.Revit.DB.Transaction transaction = new Autodesk.Revit.DB.Transaction(_uiApp.ActiveUIDocument.Document, Localization.GetString("commandCope2Columns"));
+                using (Autodesk.Revit.DB.Transaction transaction = new Autodesk.Revit.DB.Transaction(_uiApp.ActiveUIDocument.Document, Localization.GetString("commandCope2Columns")))
 
             try
             {
@@ -179,10 +179,13 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
                     {
                         if (transaction != null && transaction.GetStatus() == Autodesk.Revit.DB.TransactionStatus.Started)
                         {
-                            transaction.Commit();
+                            if (transaction.Commit() != Autodesk.Revit.DB.TransactionStatus.Committed)
+                            {
+                                result = Result.Failed;
+                            }
                         }
                     }
-                    catch { }
+                    catch { result = Result.Failed; }
                 }
                 else
                 {
@@ -196,6 +199,7 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
                 {
                     transaction.RollBack();
                 }
+                result = Result.Failed;
             }
             }
             return result;
