@@ -221,22 +221,33 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
                             }
 
                             Transaction trans = new Transaction(doc);
-                            trans.Start("Adding Coping");
-                            oBeam.AddCoping(beam2);
-                            trans.Commit();
-                            // Recorded only after the cope transaction commits, so a failure in
-                            // AddCoping leaves the beam out of CopedBeams.
-                            CopedBeams.Add(oBeam);
-
-                            trans.Start("changing distance");
-                            // The parameter is chosen by a fixed built-in id; when the beam does
-                            // not have it, the cope stays with its default distance.
-                            Parameter partTo = ParameterUtilsAc.GetParameter(oBeam, (BuiltInParameter)(-1001559L));
-                            if (partTo != null)
+                            try
                             {
-                                partTo.Set(copingDistance);
+                                trans.Start("Adding Coping");
+                                oBeam.AddCoping(beam2);
+                                trans.Commit();
+                                // Recorded only after the cope transaction commits, so a failure in
+                                // AddCoping leaves the beam out of CopedBeams.
+                                CopedBeams.Add(oBeam);
+
+                                trans.Start("changing distance");
+                                // The parameter is chosen by a fixed built-in id; when the beam does
+                                // not have it, the cope stays with its default distance.
+                                Parameter partTo = ParameterUtilsAc.GetParameter(oBeam, (BuiltInParameter)(-1001559L));
+                                if (partTo != null)
+                                {
+                                    partTo.Set(copingDistance);
+                                }
+                                trans.Commit();
                             }
-                            trans.Commit();
+                            catch
+                            {
+                                if (trans.GetStatus() == TransactionStatus.Started)
+                                {
+                                    trans.RollBack();
+                                }
+                                throw;
+                            }
                         }
                     }
                 }
@@ -519,7 +530,7 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
                             else
                             {
                                 CutFailureReason cutFailureReason = new CutFailureReason();
-                                if (SolidSolidCutUtils.CanElementCutElement(oBeam, beam2, out cutFailureReason))
+                                if (SolidSolidCutUtils.CanElementCutElement(inverseBeams ? beam2 : oBeam, inverseBeams ? oBeam : beam2, out cutFailureReason))
                                 {
                                     if (uiApp != null)
                                     {
