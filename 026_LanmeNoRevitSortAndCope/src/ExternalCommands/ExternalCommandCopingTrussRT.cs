@@ -409,7 +409,7 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
 
                 RegistryConfig.SaveLastValue(Resources.SoftwareName, "SetDefaultCopingDistanceTo", Convert.ToString(copingParameters["CopingDistanceTo"]));
 
-                MakeCoping(selectedTrusses, (double)copingParameters["CopingDistanceTo"], false, false, false, true);
+                MakeCoping(selectedTrusses, (double)copingParameters["CopingDistanceTo"], false, true, false, true);
             }
             else
             {
