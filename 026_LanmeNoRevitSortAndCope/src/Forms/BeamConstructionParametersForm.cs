@@ -108,7 +108,7 @@ namespace LanmeNo.Revit.SortAndCope.Forms
 			foreach (var ctrl in (ArrangedElementCollection)Controls)
 			{
 				if (ctrl is System.Windows.Forms.TextBox)
-					if (!result)
+					if (!(result = CheckField((System.Windows.Forms.TextBox)ctrl, showError)))
 						return result;
 			}
 			return result;
