@@ -93,6 +93,7 @@ public static class AssemblyUtils
                     view3d.SetViewScale(100);
                     detailViewXZ.SetViewScale(100);
                     detailViewYZ.SetViewScale(100);
+                    detailViewXY.SetViewScale(100);
                     partListView.SetViewScale(100);
                     schedule.SetViewScale(100);
 
@@ -618,7 +619,7 @@ public static class AssemblyUtils
                 List<long> hostIds = new List<long>();
                 for (int i = 0; i < mainElements.Count(); i++)
                 {
-                    var host = getHostElementCS.Invoke(mainElements[i]);
+                    var host = getHostElementCS?.Invoke(mainElements[i]);
                     if (host is null)
                     {
                         hostIds.Add(ElementId.InvalidElementId.IntOrLong());
