@@ -1899,7 +1899,11 @@ namespace LanmeNo.ElementUtils
             {
               FamilyInstance newBeam1;
               FamilyInstance newBeam2;
-              Transaction transaction = new Transaction(uiApp.ActiveUIDocument.Document, "Insert");
+              if (optimalBeamArr[0] == null)
+              {
+                continue;
+              }
+              using Transaction transaction = new Transaction(uiApp.ActiveUIDocument.Document, "Insert");
               transaction.Start();
               if (optimalBeamArr[1] == null)
               {
@@ -2213,14 +2217,11 @@ namespace LanmeNo.ElementUtils
 
         if (SortOptimization == "W")
         {
-          if (Math.Abs(deltaWidth) <= minimalWidth)
+          if (deltaLength >= 0 && (Math.Abs(deltaWidth) < minimalWidth || (Math.Abs(deltaWidth) == minimalWidth && deltaLength < minimal)))
           {
             minimalWidth = Math.Abs(deltaWidth);
-            if (deltaLength >= 0 && deltaLength < minimal)
-            {
-              minimal = deltaLength;
-              optimalBeam = symbol;
-            }
+            minimal = deltaLength;
+            optimalBeam = symbol;
           }
         }
         else if (SortOptimization == "L")
@@ -2308,7 +2309,7 @@ namespace LanmeNo.ElementUtils
 
                   deltaWidthArr.Add(Math.Abs(delta));
 
-                  if (deltaWidthArr.Min() >= delta)
+                  if (deltaWidthArr.Min() >= Math.Abs(delta))
                   {
                     commonWidth = beamWidthI + beamWidthJ;
                   }
@@ -2375,6 +2376,7 @@ namespace LanmeNo.ElementUtils
                     double deltaLength = beamLengthI - elementWidth - 2 * beamSupportI;
                     if (deltaLength >= 0 && deltaLength < minimal)
                     {
+                      minimal = deltaLength;
                       optimalBeam1 = list.ElementAt(i);
                       optimalBeam2 = list.ElementAt(j);
 
