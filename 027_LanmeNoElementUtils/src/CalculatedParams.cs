@@ -121,6 +121,7 @@ namespace LanmeNo.ElementUtils
                     {
                         return e.Document.GetRoomAtPoint(pointFrom);
                     }
+                    return e.Document.GetRoomAtPoint(pointTo);
                 }
             }
             return null;
@@ -140,6 +141,7 @@ namespace LanmeNo.ElementUtils
                         if (phase != null) return e.Document.GetSpaceAtPoint(pointFrom, phase);
                         return e.Document.GetSpaceAtPoint(pointFrom);
                     }
+                    return phase == null ? e.Document.GetSpaceAtPoint(pointTo) : e.Document.GetSpaceAtPoint(pointTo, phase);
                 }
             }
             return null;
