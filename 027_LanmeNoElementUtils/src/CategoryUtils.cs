@@ -171,7 +171,19 @@ public static class CategoryUtils
         bool first = true;
         foreach (long catId in categoryIdFilter)
         {
-            cat = cats[(BuiltInCategory)catId];
+            try
+            {
+                cat = cats[(BuiltInCategory)catId];
+            }
+            catch
+            {
+                cat = null;
+            }
+
+            if (cat == null)
+            {
+                continue;
+            }
             if (first)
             {
                 catsFormatted += cat.Name;
@@ -552,7 +564,8 @@ public static class CategoryUtils
                                 if (catId != -1)
                                 {
                                     Category category = CollectorUtils.GetCategory(doc, catId);
-                                    if (category != null)
+                                    if (category != null &&
+                                        availableCategoriesByCatIds.ContainsKey(category.Name) == false)
                                     {
                                         availableCategoriesByCatIds.Add(
                                             category.Name, category);
