@@ -77,7 +77,7 @@ namespace LanmeNo.ElementUtils
         {
             try
             {
-                if (hostType is FloorType || hostType is RoofType)
+                if (!(hostType is WallType))
                 {
                     return GetThicknessFromLayers(hostType);
                 }
