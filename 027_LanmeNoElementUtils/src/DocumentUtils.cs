@@ -887,7 +887,7 @@ namespace LanmeNo.ElementUtils
                     .OfClass(typeof(View))
                     .Where(w => (((View)w).ViewType == ViewType.FloorPlan || ((View)w).ViewType == ViewType.EngineeringPlan || ((View)w).ViewType == ViewType.Elevation || ((View)w).ViewType == ViewType.Section) && !((View)w).IsTemplate)
                     .Select(s => s.Id)
-                    .FirstOrDefault();
+                    .FirstOrDefault() ?? ElementId.InvalidElementId;
             }
 
             return viewId;
