@@ -153,7 +153,7 @@ namespace LanmeNo.ElementUtils
 
 				if (!familySymbols.IsNullOrEmpty())
 				{
-					familySymbols.RemoveAll(x => x.Family == null);
+					familySymbols = familySymbols.FindAll(x => x.Family != null);
 
 					if (!familySymbols.IsNullOrEmpty())
 					{
