@@ -241,7 +241,7 @@ namespace LanmeNo.ElementUtils
                 Parameter parameter = ParameterUtilsAc.GetParameter(symbol, BuiltInParameter.ALL_MODEL_TYPE_NAME);
                 if (parameter != null)
                 {
-                    familyTypeName = parameter.AsString();
+                    familyTypeName = familyName + " : " + parameter.AsString();
                 }
                 try
                 {
