@@ -89,6 +89,7 @@ namespace LanmeNo.ElementUtils {
                         iString = Convert.ToInt32(str); Matches = true;
                     }
                     catch (FormatException) { }
+                    catch (OverflowException) { }
 
                     if (Matches) {
                         minString1 = iString;
@@ -143,8 +144,8 @@ namespace LanmeNo.ElementUtils {
                 // case units, width and height all come from the type, and a missing parameter
                 // gives the text "0".
                 if (DoubleUtilities.IsDoublesEqual(width1, 0d)) {
-                    stringUnits = MyUnit.GetLenghtUnitsSymbol(ParameterUtilsAc.GetParameter(symbol, BuiltInParameter
-                        .FAMILY_WIDTH_PARAM).GetUnitTypeId());
+                    var symbolWidthParam = ParameterUtilsAc.GetParameter(symbol, BuiltInParameter.FAMILY_WIDTH_PARAM);
+                    if (symbolWidthParam != null) { stringUnits = MyUnit.GetLenghtUnitsSymbol(symbolWidthParam.GetUnitTypeId()); }
                     stringWidth = ParameterUtilsAc.GetParameter(symbol, BuiltInParameter.FAMILY_WIDTH_PARAM)?.AsValueString() ?? "0";
                     stringHeight = ParameterUtilsAc.GetParameter(symbol, BuiltInParameter.FAMILY_HEIGHT_PARAM)?.AsValueString() ?? "0";
                 }
@@ -159,15 +160,15 @@ namespace LanmeNo.ElementUtils {
             else {
                 // For elements that are neither a type nor an instance, both texts are read
                 // directly from the element and the returned unit symbol stays empty.
-                stringWidth = ParameterUtilsAc.GetParameter(element, BuiltInParameter.FAMILY_WIDTH_PARAM).AsValueString();
+                stringWidth = ParameterUtilsAc.GetParameter(element, BuiltInParameter.FAMILY_WIDTH_PARAM)?.AsValueString() ?? "0";
                 
-                stringHeight = ParameterUtilsAc.GetParameter(element, BuiltInParameter.FAMILY_HEIGHT_PARAM).AsValueString();
+                stringHeight = ParameterUtilsAc.GetParameter(element, BuiltInParameter.FAMILY_HEIGHT_PARAM)?.AsValueString() ?? "0";
             }
             return stringUnits;
         }
         /// <summary>
         /// Makes the same instance-or-type choice as GetNameDimensions but returns no units. It
-        /// decides from the instance's width text rather than its numeric value.
+        /// decides from the instance's numeric width.
         /// </summary>
         public static void GetNameDimensions1(Element element, ref string stringWidth, ref string stringHeight) {
 
@@ -187,11 +188,10 @@ namespace LanmeNo.ElementUtils {
                 string stringWidth2 = ParameterUtilsAc.GetParameter(symbol, BuiltInParameter.FAMILY_WIDTH_PARAM)?.AsValueString() ?? "0";
                 string stringHeight2 = ParameterUtilsAc.GetParameter(symbol, BuiltInParameter.FAMILY_HEIGHT_PARAM)?.AsValueString() ?? "0";
 
-                // A width text of "0.0", "0,0" or "0" counts as zero. This covers both decimal
-                // point and decimal comma formatting as well as the "0" default for a missing
-                // parameter. Zero takes both texts from the type, and anything else keeps the
-                // instance's texts.
-                if (stringWidth1 == "0.0" || stringWidth1 == "0,0" || stringWidth1 == "0")
+                // A zero instance width counts as zero whatever its display formatting, and a
+                // missing parameter also reads as zero. Zero takes both texts from the type, and
+                // anything else keeps the instance's texts.
+                if (DoubleUtilities.IsDoublesEqual(width1, 0d))
                 {
                     stringWidth = stringWidth2;
                     stringHeight = stringHeight2;
@@ -203,8 +203,8 @@ namespace LanmeNo.ElementUtils {
                 }
             }
             else {
-                stringWidth = ParameterUtilsAc.GetParameter(element, BuiltInParameter.FAMILY_WIDTH_PARAM).AsValueString();
-                stringHeight = ParameterUtilsAc.GetParameter(element, BuiltInParameter.FAMILY_HEIGHT_PARAM).AsValueString();
+                stringWidth = ParameterUtilsAc.GetParameter(element, BuiltInParameter.FAMILY_WIDTH_PARAM)?.AsValueString() ?? "0";
+                stringHeight = ParameterUtilsAc.GetParameter(element, BuiltInParameter.FAMILY_HEIGHT_PARAM)?.AsValueString() ?? "0";
             }
         }
     }
