@@ -265,6 +265,11 @@ namespace LanmeNo.ElementUtils.ExtensibleStorageUtils
 
                 if (schema == null)
                 {
+                    schema = Schema.ListSchemas().FirstOrDefault(s => s != null && s.VendorId == VendorId && schemaName.Equals(s.SchemaName));
+                }
+
+                if (schema == null)
+                {
                     schema = CreateSchema(schemaName, Guid.NewGuid(), unitType, fieldName, documentation, type);
                 }
 
@@ -402,10 +407,32 @@ namespace LanmeNo.ElementUtils.ExtensibleStorageUtils
         /// <param name="schemaGuid">The GUID of the schema.</param>
         public static void SetSchemaEntity(Element element, string schemaField, Object fieldData, String schemaName, String schemaGuid)
         {
-            Schema schema = CreateAccesSchema(schemaName, new Guid(schemaGuid), schemaField);
+            Schema schema = (fieldData == null || fieldData is string)
+                ? CreateAccesSchema(schemaName, new Guid(schemaGuid), schemaField)
+                : CreateTypedAccesSchema(schemaName, new Guid(schemaGuid), schemaField, fieldData.GetType());
 
             SetSchemaEntity(schema, element, schemaField, fieldData);
 
+        }
+
+        private static Schema CreateTypedAccesSchema(string schemaName, Guid guid, string schemaField, Type type)
+        {
+            Schema schema = Schema.Lookup(guid);
+            if (schema == null)
+            {
+                SchemaBuilder schemaBuilder = new SchemaBuilder(guid);
+                schemaBuilder.SetReadAccessLevel(AccessLevel.Public);
+                schemaBuilder.SetWriteAccessLevel(AccessLevel.Vendor);
+                schemaBuilder.SetVendorId(VendorId);
+                FieldBuilder fieldBuilder = schemaBuilder.AddSimpleField(schemaField, type);
+                if (type == typeof(double) || type == typeof(float) || type == typeof(XYZ) || type == typeof(UV))
+                {
+                    fieldBuilder.SetSpec(SpecTypeId.Number);
+                }
+                schemaBuilder.SetSchemaName(schemaName);
+                schema = schemaBuilder.Finish();
+            }
+            return schema;
         }
 
         /// <summary>
