@@ -107,7 +107,7 @@ namespace LanmeNo.ElementUtils.ExtensionMethods
         public static void CopyValuesFrom(this Element to, Element from, ForgeTypeId parametersGroup, string startsWith, bool takeNamesFromToElement = false, bool trySetAsString = false)
         {
             //takeNamesFromToElement is not working when the 2 documents follow different body of languages, for instance from NBS-SfB to UniFormat
-            from.CopyParameterValues(to, parametersGroup, startsWith, true, true);
+            from.CopyParameterValues(to, parametersGroup, startsWith, takeNamesFromToElement, trySetAsString);
         }
 
         public static string GetIfcGuid(this Element e) => e.GetParameterValueString(BuiltInParameter.IFC_GUID);
