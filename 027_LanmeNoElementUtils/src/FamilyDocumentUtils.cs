@@ -40,6 +40,7 @@ namespace LanmeNo.ElementUtils
             }
             catch (Exception)
             {
+                throw;
             }
             return instances;
         }
