@@ -107,7 +107,7 @@ namespace LanmeNo.ElementUtils
 
                         if (projectionPoint == null)
                         {
-                            return GetFloorOrigin(floor, out floorFace, true);
+                            return floorFace == FloorFace.Bottom ? null : GetFloorOrigin(floor, out floorFace, true);
                         }
                     }
                 }
@@ -277,7 +277,7 @@ namespace LanmeNo.ElementUtils
                 Transform secondTransformForVerticalAllignment = Transform.CreateRotationAtPoint(temporarilyTransform.Inverse.OfVector(leftToRight).Normalize(), angleBottomToTopToWorldZ, XYZ.Zero);
                 if (secondTransformForVerticalAllignment.Inverse.OfVector(newVectorBottomToTopRotatedToTravel).Normalize().IsVectorsEqual(XYZ.BasisZ, tolerance) == false)
                 {
-                    secondTransformForVerticalAllignment = Transform.CreateRotationAtPoint(leftToRight, -angleBottomToTopToWorldZ, XYZ.Zero);
+                    secondTransformForVerticalAllignment = Transform.CreateRotationAtPoint(temporarilyTransform.Inverse.OfVector(leftToRight).Normalize(), -angleBottomToTopToWorldZ, XYZ.Zero);
                 }
 
                 secondTransformForVerticalAllignment = temporarilyTransform * secondTransformForVerticalAllignment;
@@ -509,7 +509,7 @@ namespace LanmeNo.ElementUtils
                             length_param = inst.GetParameter("lengte");
                         }
 
-                        if (length_param != null && length_param.AsDouble() == length)
+                        if (length_param != null && DoubleUtilities.IsDoublesEqual(length_param.AsDouble(), length))
                             return inst;
                     }
                 }
@@ -585,7 +585,7 @@ namespace LanmeNo.ElementUtils
                 Transform secondTransformForVerticalAllignment = Transform.CreateRotationAtPoint(temporarilyTransform.Inverse.OfVector(leftToRightDir).Normalize(), angleBottomToTopToWorldZ, XYZ.Zero);
                 if (secondTransformForVerticalAllignment.Inverse.OfVector(newVectorBottomToTopRotatedToTravel).Normalize().IsVectorsEqual(XYZ.BasisZ, tolerance) == false)
                 {
-                    secondTransformForVerticalAllignment = Transform.CreateRotationAtPoint(leftToRightDir, -angleBottomToTopToWorldZ, XYZ.Zero);
+                    secondTransformForVerticalAllignment = Transform.CreateRotationAtPoint(temporarilyTransform.Inverse.OfVector(leftToRightDir).Normalize(), -angleBottomToTopToWorldZ, XYZ.Zero);
                 }
 
                 secondTransformForVerticalAllignment = temporarilyTransform * secondTransformForVerticalAllignment;
