@@ -88,6 +88,10 @@ namespace LanmeNo.ElementUtils.GeometryUtils
 
         public void GetFacesAll()
         {
+            aFaces = new();
+            aSolids = new();
+            gObjects = new();
+            Lines = new();
             if (!USE_SINGLE_SOLID_WITH_MAX_VOLUME)
                 GetFacesAllSolids();
             else
@@ -161,10 +165,10 @@ namespace LanmeNo.ElementUtils.GeometryUtils
             }
 
             oGeometry = oElement.get_Geometry(opt);
-            GC.SuppressFinalize(oGeometry);
 
             if (oGeometry != null)
             {
+                GC.SuppressFinalize(oGeometry);
                 foreach (GeometryObject oObject in oGeometry)
                 {
                     if (oObject is Solid)
@@ -237,10 +241,10 @@ namespace LanmeNo.ElementUtils.GeometryUtils
                                         }
                                     }
                                 }
-                                if (oObject is Line && _getLines)
+                                if (oSubGeometryObject is Line && _getLines)
                                 {
                                     {
-                                        Lines.Add(oObject as Line);
+                                        Lines.Add(oSubGeometryObject as Line);
                                     }
                                 }
                             }
