@@ -94,7 +94,8 @@ namespace LanmeNo.ElementUtils.GeometryUtils
                                     if (l.IsZeroLength())
                                     {
                                         var l2 = curves.FirstOrDefault(x => x is Line) as Line;
-                                        l = l2.Origin;
+                                        if (l2 != null)
+                                            l = l2.Origin;
                                     }
                                     var l1 = l + (rSysLine.Length * rSysLine.Direction);
                                     var l5 = Line.CreateBound(l, l1);
