@@ -213,6 +213,7 @@ namespace LanmeNo.ElementUtils.GeometryUtils
 						{
 							var pt = points[i];
 							pt = linkedElTransform.Origin + pt;
+							points[i] = pt;
 
 							if (!linkedElTransform.BasisX.IsAlmostEqualTo(XYZ.BasisX)
 							    || !linkedElTransform.BasisY.IsAlmostEqualTo(XYZ.BasisY)
