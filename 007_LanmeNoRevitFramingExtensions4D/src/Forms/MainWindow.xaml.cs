@@ -468,6 +468,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
                     {
                         Stream stream = new MemoryStream();
                         image.Save(stream, ImageFormat.Png);
+                        stream.Position = 0;
                         ImageFromForm = new ImageSourceConverter().ConvertFrom(stream) as ImageSource;
                     }
                 }
@@ -505,6 +506,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
                     {
                         Stream stream = new MemoryStream();
                         image.Save(stream, ImageFormat.Png);
+                        stream.Position = 0;
                         ImageTypePreview = new ImageSourceConverter().ConvertFrom(stream) as ImageSource;
                     }
                 }
