@@ -47,5 +47,15 @@ namespace LanmeNo.Tests.InsertExtensions
             Assert.Equal(new[] { 9.0, 6.5, 4 }, Nails(LayoutDirection.End, LayoutRule.fixednumberAndfixeddistance, 0, 1, 2.5, 3));
             Assert.Equal(new[] { 2.0, 5, 8 }, Nails(LayoutDirection.Start, LayoutRule.FixedSpacingMaxIntegerEqual, 2, 0, 3));
         }
+
+        [Fact]
+        public void A_layout_without_an_end_gives_a_line_one_spacing_long_from_its_moved_start()
+        {
+            // Start at 0, moved by 1, spacing 2: the line runs from 1 to 3, the move counted once.
+            var line = new DetailsLayout(false, XYZ.Zero, XYZ.BasisX, 1, 2, 1, 0, 0).LayoutLines();
+
+            Assert.Equal(1.0, line.GetEndPoint(0).X, 6);
+            Assert.Equal(3.0, line.GetEndPoint(1).X, 6);
+        }
     }
 }
