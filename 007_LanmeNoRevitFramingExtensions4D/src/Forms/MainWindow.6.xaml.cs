@@ -432,6 +432,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
             }
             catch
             {
+                if (Visibility != Visibility.Visible)
+                    ShowDialogModifySupportStud(_afterPick);
             }
         }
 
