@@ -868,7 +868,7 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
                  
                     using (TextWriter writer = new StreamWriter(fileStream))
                     {
-                        if (!fileExists)
+                        if (!fileExists || filemode == FileMode.Create)
                         {
                             writer.WriteLine(DocHolder.CurrentProjectFileNameWithoutExtension);
                         }
@@ -972,7 +972,7 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
                             documentRoundUnit = UnitTypeId.Inches;
                             documentUnitName = "INCH";
                         }
-                        if (!fileExists)
+                        if (!fileExists || filemode == FileMode.Create)
                         {
                             writer.WriteLine("UNIT" + comma + documentUnitName);
                             writer.WriteLine("PROFILE" + comma + "DEFAULT_PROFILE");
