@@ -19,7 +19,7 @@ namespace LanmeNo.ElementExtentions
 			List<Autodesk.Revit.DB.Element> list = SubComponentsUtils.GetAllLowestLevelSubcomonents(superComponents, null);
 			foreach (Autodesk.Revit.DB.Element superComponent in superComponents)
 			{
-				list.AddRange(ElementInfoCS.GetHostedElements(superComponent, false));
+				list.AddRange(ElementInfoCS.GetHostedElements(superComponent, false) ?? new List<Autodesk.Revit.DB.Element>());
 			}
 			return list;
 		}
