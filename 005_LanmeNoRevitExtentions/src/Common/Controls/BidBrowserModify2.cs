@@ -2176,7 +2176,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 string typeName = assemblyEntry.Value;
                 int suffix = 1;
                 // Retries with a growing suffix until the name is accepted: if L1 is taken, L11 is
-                // tried, then L12. Blank names leave the type name unchanged.
+                // tried, then L12. Blank names leave the type name unchanged, and so do names
+                // Revit refuses whatever the suffix.
                 while (true)
                 {
                     try
@@ -2189,6 +2190,10 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     }
                     catch (Exception)
                     {
+                        if (!NamingUtils.IsValidName(typeName))
+                        {
+                            break;
+                        }
                         typeName = assemblyEntry.Value + suffix.ToString();
                         suffix++;
                     }
