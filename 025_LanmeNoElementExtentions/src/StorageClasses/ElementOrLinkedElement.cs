@@ -52,9 +52,8 @@ namespace LanmeNo.ElementExtentions.StorageClasses
         /// <summary>
         /// Elements are yielded lazily, so the document is queried only as the sequence is
         /// enumerated. The path-to-link map is built at the first linked element and reused.
-        /// When several link instances share a path, the first one is taken. ToDictionary throws
-        /// if a link document is not loaded, which gives a null key. An element with no matching
-        /// path gets a null link.
+        /// When several link instances share a path, the first one is taken. Links whose document
+        /// is not loaded are skipped. An element with no matching path gets a null link.
         /// </summary>
         public static IEnumerable<ElementOrLinkedElement> Create(IEnumerable<Element> elements, Document doc)
         {
@@ -67,6 +66,7 @@ namespace LanmeNo.ElementExtentions.StorageClasses
                     {
                         pathNameToLinkedInstancesMap = DocumentUtils.GetLinkedDocumentsInstances(doc)
                             .Cast<RevitLinkInstance>()
+                            .Where(linkInst => linkInst.GetLinkDocument()?.PathName != null)
                             .GroupBy(linkInst => linkInst.GetLinkDocument()?.PathName)
                             .ToDictionary(g => g.Key, g => g.First());
                     }
@@ -165,7 +165,7 @@ namespace LanmeNo.ElementExtentions.StorageClasses
         public ElementInDocument GetElementAndDocument()
         {
             if (LinkedInstance != null)
-                return new ElementInDocument(Instance.Id.IntOrLong() , LinkedInstance.RevitLinkInstance.GetLinkDocument().PathName);
+                return new ElementInDocument(Instance.Id.IntOrLong() , LinkedInstance.RevitLinkInstance?.GetLinkDocument()?.PathName ?? Instance.Document.PathName);
 
             return new ElementInDocument(Instance.Id.IntOrLong(), null);
         }
