@@ -185,7 +185,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers
             if (LinkedInstance != null)
             {
                 return new ElementInDocument(Instance.Id.IntOrLong(),
-                    LinkedInstance.RevitLinkInstance.GetLinkDocument().PathName);
+                    LinkedInstance.RevitLinkInstance?.GetLinkDocument()?.PathName ?? Instance.Document.PathName);
             }
             return new ElementInDocument(Instance.Id.IntOrLong());
         }
