@@ -93,6 +93,19 @@ namespace LanmeNo.Tests.ElementExtentions
         }
 
         [Fact]
+        public void Commands_at_distances_equal_within_tolerance_are_kept_once()
+        {
+            var commands = new List<System.Tuple<double, string>>
+            {
+                System.Tuple.Create(1.0, "DIMPLE"),
+                System.Tuple.Create(1.00001, "DIMPLE"),
+                System.Tuple.Create(1.0, "SWAGE")
+            };
+
+            Assert.Equal(2, commands.Distinct(new TupleDoubleStringComparer()).Count());
+        }
+
+        [Fact]
         public void Connection_groups_overlap()
         {
             Assert.True(CncConnectionType.SM_SML.IsStudWithStudConnection());

@@ -1,6 +1,7 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LanmeNo.ElementExtentions;
+using LanmeNo.ElementExtentions.StorageClasses;
 using Xunit;
 
 namespace LanmeNo.Tests.ElementExtentions
@@ -40,6 +41,21 @@ namespace LanmeNo.Tests.ElementExtentions
             var linkedWall = _link.AddElement(new Wall());
             Assert.True(_container.IsElementLinked(linkedWall));
             Assert.False(_container.IsElementLinked(_host.AddElement(new Wall())));
+        }
+
+        [Fact]
+        public void A_linked_element_finds_its_link_when_another_link_is_not_loaded()
+        {
+            _host.AddElement(new RevitLinkInstance
+            {
+                Category = Category.GetCategory(_host, BuiltInCategory.OST_RvtLinks)
+            });
+            var linkedWall = _link.AddElement(new Wall());
+
+            var wrapped = Assert.Single(ElementOrLinkedElement.Create(new[] { linkedWall }, _host));
+
+            Assert.Same(_linkInstance, wrapped.LinkedInstance.RevitLinkInstance);
+            Assert.True(new XYZ(11, 0, 0).IsAlmostEqualTo(wrapped.TransformPointFromLinkedIfNeeded(XYZ.BasisX)));
         }
 
         [Fact]
