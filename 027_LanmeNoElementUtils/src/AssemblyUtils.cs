@@ -146,6 +146,7 @@ public static class AssemblyUtils
                     var schedule = AssemblyViewUtils.CreateMaterialTakeoff(doc, assemblyId);
                     view3d.SetViewScale(100);
                     detailViewXZ.SetViewScale(100);
+                    detailViewYZ.SetViewScale(100);
                     detailViewXY.SetViewScale(100);
                     cornerFormSF.SetViewScale(100);
                     partListView.SetViewScale(100);
