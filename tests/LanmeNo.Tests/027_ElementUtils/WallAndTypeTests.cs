@@ -81,5 +81,27 @@ namespace LanmeNo.Tests.ElementUtils
             type.SetCompoundStructure(CompoundStructure.CreateSimpleCompoundStructure(layers));
             Assert.True(CompoundStructureLayerUtils.AllLayersHasMaterialAssigned(type));
         }
+
+        [Fact]
+        public void A_ceiling_types_thickness_is_its_layers()
+        {
+            var type = _doc.AddElement(new CeilingType { Name = "Ceiling" });
+            type.SetCompoundStructure(CompoundStructure.CreateSimpleCompoundStructure(new List<CompoundStructureLayer>
+            {
+                new CompoundStructureLayer(0.05, MaterialFunctionAssignment.Finish1, ElementId.InvalidElementId),
+                new CompoundStructureLayer(0.2, MaterialFunctionAssignment.Structure, ElementId.InvalidElementId),
+            }));
+
+            Assert.Equal(0.25, CompoundStructureLayerUtils.GetThickness(type), 9);
+        }
+
+        [Fact]
+        public void A_door_lies_in_the_room_on_its_to_side()
+        {
+            var hall = _doc.AddElement(new Autodesk.Revit.DB.Architecture.Room { BoundingBox = new BoundingBoxXYZ { Min = new XYZ(0, 0, 0), Max = new XYZ(10, 10, 3) } });
+            var door = _doc.AddElement(new FamilyInstance { SpatialElementFromToCalculationPoints = new List<XYZ> { new XYZ(-5, 5, 1), new XYZ(5, 5, 1) } });
+
+            Assert.Same(hall, door.GetWindowDoorRoom());
+        }
     }
 }
