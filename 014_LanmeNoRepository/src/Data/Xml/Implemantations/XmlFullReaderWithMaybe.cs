@@ -60,7 +60,7 @@ namespace LanmeNo.Repository.Data.Xml.Implemantations
         private void CreateDirectoryIfNotExist(string fullPath)
         {
             var directory = Path.GetDirectoryName(fullPath);
-            if(!Directory.Exists(directory))
+            if(!string.IsNullOrEmpty(directory) && !Directory.Exists(directory))
             {
                 Directory.CreateDirectory(directory);
             }
