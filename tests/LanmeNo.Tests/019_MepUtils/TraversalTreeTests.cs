@@ -44,6 +44,39 @@ namespace LanmeNo.Tests.MepUtils
         }
 
         [Fact]
+        public void Two_adjacent_fittings_add_the_gap_between_their_pipes_once()
+        {
+            var doc = new Document();
+            var first = NewPipe(doc, P(0), P(10));
+            var union1 = Instance(doc, PartType.Union, (P(10), XYZ.BasisX.Negate()), (P(11), XYZ.BasisX));
+            var union2 = Instance(doc, PartType.Union, (P(11), XYZ.BasisX.Negate()), (P(12), XYZ.BasisX));
+            var second = NewPipe(doc, P(12), P(20));
+            At(first, P(10)).ConnectTo(At(union1, P(10)));
+            At(union1, P(11)).ConnectTo(At(union2, P(11)));
+            At(union2, P(12)).ConnectTo(At(second, P(12)));
+            var tree = new TraversalTree(doc);
+            tree.Traverse(first);
+
+            // 10 + the gap of 2 between the pipes + 8
+            Assert.Equal(20.0, new LengthOfMepTreeCalculator(tree.GetRootNode(), doc).CalculateLength(), 9);
+        }
+
+        [Fact]
+        public void A_closed_loop_without_base_equipment_gives_no_root()
+        {
+            var doc = new Document();
+            var a = NewPipe(doc, P(0), P(10));
+            var b = NewPipe(doc, P(10), P(10, 10));
+            var c = NewPipe(doc, P(10, 10), P(0));
+            At(a, P(10)).ConnectTo(At(b, P(10)));
+            At(b, P(10, 10)).ConnectTo(At(c, P(10, 10)));
+            At(c, P(0)).ConnectTo(At(a, P(0)));
+            var system = SystemOf(doc, a, b, c);
+
+            Assert.False(new TraversalTree(system).Traverse());
+        }
+
+        [Fact]
         public void Bottom_up_dump_names_each_nodes_parent()
         {
             var run = new MepRun();
