@@ -31,6 +31,12 @@ namespace LanmeNo.Tests.HelpWindow
         }
 
         [Fact]
+        public void Offline_page_for_an_unknown_key_is_the_default_page_wrapped_once()
+        {
+            Assert.Equal(HelpProvider.GetDefaultPageContent(""), new HelpProvider().GetHelpOfflinePageSource(Items, "Walls_Width", "", ""));
+        }
+
+        [Fact]
         public void Offline_images_are_downloaded_and_the_page_points_at_the_local_copies()
         {
             var source = Directory.CreateTempSubdirectory().FullName;
