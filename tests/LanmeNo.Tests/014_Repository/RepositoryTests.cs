@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using LanmeNo.Repository.Common;
 using LanmeNo.Repository.Configuration;
 using LanmeNo.Repository.Data.Factory.Implemantations;
 using LanmeNo.Repository.Data.Factory.Interfaces;
@@ -132,6 +133,16 @@ namespace LanmeNo.Tests.Repository
             Assert.Null(repository.GetConfiguration("Beta"));
             Assert.Equal("Alpha", repository.GetConfigurationFromDisk("a").ConfigurationName);
             Assert.NotNull(new WallConfigRepository(Path.Combine(_dir, "empty")).GetDefaultConfiggg());
+        }
+
+        [Fact]
+        public void A_file_read_by_its_full_path_is_that_file_or_nothing()
+        {
+            Write("a.xml", "Alpha");
+            Write("b.xml", "Beta");
+
+            Assert.Equal("Alpha", SerializedTypeProvider.GetObjectAndFileInfoFromFullPath<WallConfig>(Path.Combine(_dir, "a.xml")).Item.ConfigurationName);
+            Assert.Null(SerializedTypeProvider.GetObjectAndFileInfoFromFullPath<WallConfig>(Path.Combine(_dir, "c.xml")));
         }
 
         [Fact]
