@@ -43,8 +43,19 @@ namespace LanmeNo.Utilities
             if (image == null)
                 return null;
 
-            return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(image.GetHbitmap(), System.IntPtr.Zero,
-                System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            System.IntPtr hBitmap = image.GetHbitmap();
+            try
+            {
+                return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, System.IntPtr.Zero,
+                    System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
         }
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(System.IntPtr hObject);
     }
 }
