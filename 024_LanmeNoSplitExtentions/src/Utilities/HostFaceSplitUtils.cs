@@ -636,6 +636,7 @@ public class HostFaceSplitUtils
         }
         catch
         {
+            sidePanels.Clear();
         }
 
         return sidePanels;
