@@ -34,6 +34,14 @@ namespace LanmeNo.Tests.SplitExtentions
         }
 
         [Fact]
+        public void Overlapping_inserts_on_a_wall_running_toward_negative_x_split_at_their_own_ends()
+        {
+            var pieces = HostObjectInsertUtils.GetHostInsertSplitedByIntersections(new List<HostInsert> { Insert(-3, -6, InsertCategory.Door), Insert(-1, -4, InsertCategory.Window) });
+
+            Assert.Equal(new[] { (-1.0, -3.0), (-3.0, -4.0), (-4.0, -6.0) }, pieces.Select(Span).OrderByDescending(s => s.Item1));
+        }
+
+        [Fact]
         public void Inserts_of_one_category_share_their_overlap_as_that_category()
         {
             var pieces = HostObjectInsertUtils.GetHostInsertSplitedByIntersections(new List<HostInsert> { Insert(1, 4, InsertCategory.Window), Insert(3, 6, InsertCategory.Window), Insert(10, 12, InsertCategory.Window) });
