@@ -88,6 +88,27 @@ namespace LanmeNo.Tests.SortAndCope
         }
 
         [Fact]
+        public void A_member_between_two_main_beams_reaches_half_of_each_main_beams_own_width_into_it()
+        {
+            var main1 = Beam(XYZ.Zero, new XYZ(0, 20, 0));
+            var main2 = Beam(new XYZ(10, 0, 0), new XYZ(10, 20, 0));
+            main2.LookupParameter("b").Set(0.8);
+            var member = Beam(new XYZ(0, 5, 0), new XYZ(10, 5, 0));
+            ExternalCommandCopingBetween._uiApp = Select(main1, main2);
+
+            using (var t = new Transaction(_doc, "Cope between"))
+            {
+                t.Start();
+                ExternalCommandCopingBetween.MakeCoping(main1, main2, 0.1);
+                t.Commit();
+            }
+
+            // Both ends meet parallel main beams at the same angle, so they differ only by the main beams' half widths.
+            var (start, end, _) = Extensions(member);
+            Assert.Equal(0.4 - 0.25, end - start, 9);
+        }
+
+        [Fact]
         public void Selected_beams_are_coped_where_they_end_on_others()
         {
             var main = Beam(XYZ.Zero, new XYZ(0, 20, 0));
