@@ -72,8 +72,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
         {
             try
             {
-                _block = block;
-
                 if (noggings.Count == 0)
                     return;
 
