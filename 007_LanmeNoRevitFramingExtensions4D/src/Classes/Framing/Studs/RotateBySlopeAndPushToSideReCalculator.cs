@@ -38,52 +38,48 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Studs
         public Line ReCalculate(Line line, XYZ yTranslation, ProfileSegment joinsToTopSegment,
             ProfileSegment joinsToBottomSegment)
         {
-            try
+            // A zero translation returns the line unchanged, and the roof step is skipped as
+            // well.
+            if (!yTranslation.IsZeroLength())
             {
-                // A zero translation returns the line unchanged, and the roof step is skipped as
-                // well.
-                if (!yTranslation.IsZeroLength())
+                var isBottomRotateBySlope = _frameManager.Frame.IsBottomRotateBySlope(joinsToBottomSegment);
+                var isTopRotateBySlope = _frameManager.Frame.IsTopRotateBySlope(joinsToTopSegment);
+                var fv = _frameManager.FrameHost.Fv;
+                if (!isBottomRotateBySlope && joinsToBottomSegment != null
+                    && !DoubleUtilities.IsZero(_frameManager.Frame.CommonWallFrameInfo.FrameHostSlope))
                 {
-                    var isBottomRotateBySlope = _frameManager.Frame.IsBottomRotateBySlope(joinsToBottomSegment);
-                    var isTopRotateBySlope = _frameManager.Frame.IsTopRotateBySlope(joinsToTopSegment);
-                    var fv = _frameManager.FrameHost.Fv;
-                    if (!isBottomRotateBySlope && joinsToBottomSegment != null
-                        && !DoubleUtilities.IsZero(_frameManager.Frame.CommonWallFrameInfo.FrameHostSlope))
+                    var vectorForSNormDirrection = yTranslation.IsVectorPointingToSide(fv.Normal, 0);
+                    // Worked example: a translation of length 0.2 with a slope whose tangent
+                    // is 0.5 gives 0.1, applied at the start end. LengthenLine receives -0.1
+                    // when the translation points to the normal's side, and +0.1 otherwise.
+                    var bottomLength = yTranslation.GetLength() * DoubleUtilities.SafeTan(_frameManager.Frame.CommonWallFrameInfo.FrameHostSlope);
+                    if (vectorForSNormDirrection)
                     {
-                        var vectorForSNormDirrection = yTranslation.IsVectorPointingToSide(fv.Normal, 0);
-                        // Worked example: a translation of length 0.2 with a slope whose tangent
-                        // is 0.5 gives 0.1, applied at the start end. LengthenLine receives -0.1
-                        // when the translation points to the normal's side, and +0.1 otherwise.
-                        var bottomLength = yTranslation.GetLength() * DoubleUtilities.SafeTan(_frameManager.Frame.CommonWallFrameInfo.FrameHostSlope);
-                        if (vectorForSNormDirrection)
-                        {
-                            line = line.LengthenLine(-bottomLength, 0);
-                        }
-                        else
-                        {
-                            line = line.LengthenLine(bottomLength, 0);
-                        }
+                        line = line.LengthenLine(-bottomLength, 0);
                     }
-                    if (!isTopRotateBySlope && joinsToTopSegment != null && !DoubleUtilities.IsZero(_frameManager.Frame.CommonWallFrameInfo.FrameHostSlope))
+                    else
                     {
-                        var vectorForSNormDirrection = yTranslation.IsVectorPointingToSide(fv.Normal, 0);
-                        var topLength = yTranslation.GetLength() * DoubleUtilities.SafeTan(_frameManager.Frame.CommonWallFrameInfo.FrameHostSlope);
-                        // The sign rule is the reverse of the bottom one: pointing to the normal's
-                        // side sends +topLength to the end, and the other side sends -topLength.
-                        if (!vectorForSNormDirrection)
-                        {
-                            line = line.LengthenLine(0, -topLength);
-                        }
-                        else
-                        {
-                            line = line.LengthenLine(0, topLength);
-                        }
+                        line = line.LengthenLine(bottomLength, 0);
                     }
-                    line = RecalculateIfAttachesTopBottomToRoof(line,
-                        fv, yTranslation, joinsToTopSegment, joinsToBottomSegment);
                 }
+                if (!isTopRotateBySlope && joinsToTopSegment != null && !DoubleUtilities.IsZero(_frameManager.Frame.CommonWallFrameInfo.FrameHostSlope))
+                {
+                    var vectorForSNormDirrection = yTranslation.IsVectorPointingToSide(fv.Normal, 0);
+                    var topLength = yTranslation.GetLength() * DoubleUtilities.SafeTan(_frameManager.Frame.CommonWallFrameInfo.FrameHostSlope);
+                    // The sign rule is the reverse of the bottom one: pointing to the normal's
+                    // side sends +topLength to the end, and the other side sends -topLength.
+                    if (!vectorForSNormDirrection)
+                    {
+                        line = line.LengthenLine(0, -topLength);
+                    }
+                    else
+                    {
+                        line = line.LengthenLine(0, topLength);
+                    }
+                }
+                line = RecalculateIfAttachesTopBottomToRoof(line,
+                    fv, yTranslation, joinsToTopSegment, joinsToBottomSegment);
             }
-            catch { throw; }
             return line;
         }
 
