@@ -36,40 +36,33 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
             List<LeftRightCureAndBounds<Line>> result = new List<LeftRightCureAndBounds<Line>>();
 
             // An exception on any opening stops the loop and is passed on to the caller.
-            try
+            foreach (var o in fOpenings)
             {
-                foreach (var o in fOpenings)
+                Line left,right;
+                // For a joined opening the bound runs from the left curve of its leftmost
+                // member to the right curve of its rightmost member, and the inner edges are
+                // ignored.
+                if(o.IsJoinedOpening())
                 {
-                    Line left,right;
-                    // For a joined opening the bound runs from the left curve of its leftmost
-                    // member to the right curve of its rightmost member, and the inner edges are
-                    // ignored.
-                    if(o.IsJoinedOpening())
-                    {
-                        var most_left = o.JoinedOpening.GetMostLeftOpening();
-                        var most_right = o.JoinedOpening.GetMostRightOpening();
-                        left =  most_left.OpeningInfo.GetLeftCurveWithOpeningOffset(fv, most_left, true, true);
-                        right =  most_right.OpeningInfo.GetRightCurveWithOpeningOffset(fv, most_right, true, true);
-                    }
-                    else
-                    {
-                        left = o.OpeningInfo.GetLeftCurveWithOpeningOffset(fv, o, true, true);
-                        right = o.OpeningInfo.GetRightCurveWithOpeningOffset(fv, o, true, true);
-                    }
-
-                    // Start points are taken after lengthening, so the reference points come from
-                    // the extended lines.
-                    left = LineUtils.LengthenLine(left , 50, 50);
-                    right = LineUtils.LengthenLine(right, 50, 50);
-
-                    // For a joined opening the UID still comes from the iterated opening, not from
-                    // its leftmost or rightmost member.
-                    result.Add(new LeftRightCureAndBounds<Line>(left, right, fv.LeftToRight, left.GetEndPoint(0), right.GetEndPoint(0)) { OpeningUid = o.OpeningInfo.OpeningUID });
+                    var most_left = o.JoinedOpening.GetMostLeftOpening();
+                    var most_right = o.JoinedOpening.GetMostRightOpening();
+                    left =  most_left.OpeningInfo.GetLeftCurveWithOpeningOffset(fv, most_left, true, true);
+                    right =  most_right.OpeningInfo.GetRightCurveWithOpeningOffset(fv, most_right, true, true);
                 }
-            }
-            catch 
-            {
-                throw;
+                else
+                {
+                    left = o.OpeningInfo.GetLeftCurveWithOpeningOffset(fv, o, true, true);
+                    right = o.OpeningInfo.GetRightCurveWithOpeningOffset(fv, o, true, true);
+                }
+
+                // Start points are taken after lengthening, so the reference points come from
+                // the extended lines.
+                left = LineUtils.LengthenLine(left , 50, 50);
+                right = LineUtils.LengthenLine(right, 50, 50);
+
+                // For a joined opening the UID still comes from the iterated opening, not from
+                // its leftmost or rightmost member.
+                result.Add(new LeftRightCureAndBounds<Line>(left, right, fv.LeftToRight, left.GetEndPoint(0), right.GetEndPoint(0)) { OpeningUid = o.OpeningInfo.OpeningUID });
             }
 
             return result;
