@@ -38,21 +38,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Nogging
 
             // An exception from any item ends the loop and is passed on to the caller, so no
             // partial list is returned.
-            try
-            {
               
-                foreach (var item in bounds)
-                {
-                    Line left = item.Left.Item1.ProfileCurve.GetLine();
-                    Line right = item.Right.Item1.ProfileCurve.GetLine();
-                    // The whole tuples are kept as the left and right payloads, so callers can
-                    // reach the segment and both strings of each side.
-                    result.Add(new LeftRightCureAndBounds<Tuple<VerticalFrameSegment, string, string>>(item.Left, item.Right, fv.LeftToRight, left.GetEndPoint(0), right.GetEndPoint(0)));
-                }
-            }
-            catch 
+            foreach (var item in bounds)
             {
-                throw;
+                Line left = item.Left.Item1.ProfileCurve.GetLine();
+                Line right = item.Right.Item1.ProfileCurve.GetLine();
+                // The whole tuples are kept as the left and right payloads, so callers can
+                // reach the segment and both strings of each side.
+                result.Add(new LeftRightCureAndBounds<Tuple<VerticalFrameSegment, string, string>>(item.Left, item.Right, fv.LeftToRight, left.GetEndPoint(0), right.GetEndPoint(0)));
             }
 
             return result;
