@@ -26,50 +26,43 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
         public VerticalFrameSegmentGroup GetNeededVerticalGroup(Frame.FrameSide frameSide)
         {
             var group = new VerticalFrameSegmentGroup(frameSide, 0);
-            try
-            {
               
-                var xv = _framingManager.Frame.CommonWallFrameInfo.FrameV.LeftToRight;
-                HeaderFrameProfileUtils.GetLeftRightPointsOfFrameProfile(_profile, xv, out var left, out var right);
-                if (left != null && right != null)
-                {
-                    // The number of candidates is the left-to-right distance divided by the step,
-                    // rounded up. For a distance of 1.0 that is ceil(1.0 / 0.492125984) = 3, which
-                    // gives candidates about 0.49, 0.98 and 1.48 from the left point; the last one
-                    // is kept only if it still meets both top and bottom.
-                    int num = (int)Math.Ceiling(PointUtils.GetDistance(left, right, xv) / _spacing);
-                    Transform trans = Transform.CreateTranslation(xv * _spacing);
-                    Line line = LineUtils.NewLineUnbound(left, _framingManager.Frame.CommonWallFrameInfo.FrameV.BottomToTop);
-                    line = _framingManager.DatumPlane.PushCurveOnPlane(line, false) as Line;
-
-                    // The line is shifted once before the loop, so no stud sits on the left point
-                    // itself and the first one is a full step in.
-                    line = line.CreateTransformed(trans) as Line; ;
-                    int segmentIndex = 0;
-                    for (int i = 0; i < num; i++)
-                    {
-                        var t = HeaderFrameProfileUtils.GetIntersectionPoint(_profile.Top, line, out var topLine);
-                        var b = HeaderFrameProfileUtils.GetIntersectionPoint(_profile.Bottom, line, out var bottomLine);
-                        if (b != null && t != null)
-                        {
-                            var insertLine = LineUtils.NewLineBound(b, t);
-                            if (insertLine != null)
-                            {
-                                var sss = new VerticalFrameSegment(CurveUtils.MakeCurveGoDirection(_framingManager.DatumPlane.PushCurveOnPlane(insertLine, false), _framingManager.DatumPlane.BottomToTop) as Line, segmentIndex++, frameSide);
-                                sss.TopUID = topLine.SegmentUID;
-                                sss.BottomUID = bottomLine.SegmentUID;
-                                group.Segments.Add(sss);
-                            }
-                        }
-                        // The shift happens for every candidate, kept or not, so the spacing stays
-                        // even across skipped positions.
-                        line = line.CreateTransformed(trans) as Line;
-                    }
-                }
-            }
-            catch
+            var xv = _framingManager.Frame.CommonWallFrameInfo.FrameV.LeftToRight;
+            HeaderFrameProfileUtils.GetLeftRightPointsOfFrameProfile(_profile, xv, out var left, out var right);
+            if (left != null && right != null)
             {
-                throw;
+                // The number of candidates is the left-to-right distance divided by the step,
+                // rounded up. For a distance of 1.0 that is ceil(1.0 / 0.492125984) = 3, which
+                // gives candidates about 0.49, 0.98 and 1.48 from the left point; the last one
+                // is kept only if it still meets both top and bottom.
+                int num = (int)Math.Ceiling(PointUtils.GetDistance(left, right, xv) / _spacing);
+                Transform trans = Transform.CreateTranslation(xv * _spacing);
+                Line line = LineUtils.NewLineUnbound(left, _framingManager.Frame.CommonWallFrameInfo.FrameV.BottomToTop);
+                line = _framingManager.DatumPlane.PushCurveOnPlane(line, false) as Line;
+
+                // The line is shifted once before the loop, so no stud sits on the left point
+                // itself and the first one is a full step in.
+                line = line.CreateTransformed(trans) as Line; ;
+                int segmentIndex = 0;
+                for (int i = 0; i < num; i++)
+                {
+                    var t = HeaderFrameProfileUtils.GetIntersectionPoint(_profile.Top, line, out var topLine);
+                    var b = HeaderFrameProfileUtils.GetIntersectionPoint(_profile.Bottom, line, out var bottomLine);
+                    if (b != null && t != null)
+                    {
+                        var insertLine = LineUtils.NewLineBound(b, t);
+                        if (insertLine != null)
+                        {
+                            var sss = new VerticalFrameSegment(CurveUtils.MakeCurveGoDirection(_framingManager.DatumPlane.PushCurveOnPlane(insertLine, false), _framingManager.DatumPlane.BottomToTop) as Line, segmentIndex++, frameSide);
+                            sss.TopUID = topLine.SegmentUID;
+                            sss.BottomUID = bottomLine.SegmentUID;
+                            group.Segments.Add(sss);
+                        }
+                    }
+                    // The shift happens for every candidate, kept or not, so the spacing stays
+                    // even across skipped positions.
+                    line = line.CreateTransformed(trans) as Line;
+                }
             }
             return group;
         }
