@@ -24,102 +24,98 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Join
             List<CommonVerticalSegmentsBetweenJoinedOpenings> joins = new List<CommonVerticalSegmentsBetweenJoinedOpenings>();
             
 
-            try
-            {
-                var pairedOpenings = PairOpenings(jOpening, frameVectors);
+            var pairedOpenings = PairOpenings(jOpening, frameVectors);
                 
 
-                for (int i = 0; i < pairedOpenings.Count; i++)
+            for (int i = 0; i < pairedOpenings.Count; i++)
+            {
+                var pairedOpening = pairedOpenings[i];
+
+                Line left;
+                Line right;
+                if (!IsZeroGap(pairedOpening, frameVectors, out left, out right))
                 {
-                    var pairedOpening = pairedOpenings[i];
+                    right = pairedOpening.Item1.OpeningInfo.GetRightCurveWithOpeningOffset(frameVectors, pairedOpening.Item1, jUpdater.GetConfig(pairedOpening.Item1, pairedOpening.Item2, jOpening, takeConfigsFromOpenings: false).Trimmer.IncludeOpeningSideOffsets, true);
+                    left = pairedOpening.Item2.OpeningInfo.GetLeftCurveWithOpeningOffset(frameVectors, pairedOpening.Item2, jUpdater.GetConfig(pairedOpening.Item1, pairedOpening.Item2, jOpening, takeConfigsFromOpenings: false).Trimmer.IncludeOpeningSideOffsets, true);
+                }
 
-                    Line left;
-                    Line right;
-                    if (!IsZeroGap(pairedOpening, frameVectors, out left, out right))
+                var common = LineUtils.GetCommonLine(right, left, frameVectors.Normal, frameVectors.LeftToRight, false);
+
+                if (i == 0) //add left ones
+                {
+                    CommonVerticalSegmentsBetweenJoinedOpenings jJoin = new CommonVerticalSegmentsBetweenJoinedOpenings()
                     {
-                        right = pairedOpening.Item1.OpeningInfo.GetRightCurveWithOpeningOffset(frameVectors, pairedOpening.Item1, jUpdater.GetConfig(pairedOpening.Item1, pairedOpening.Item2, jOpening, takeConfigsFromOpenings: false).Trimmer.IncludeOpeningSideOffsets, true);
-                        left = pairedOpening.Item2.OpeningInfo.GetLeftCurveWithOpeningOffset(frameVectors, pairedOpening.Item2, jUpdater.GetConfig(pairedOpening.Item1, pairedOpening.Item2, jOpening, takeConfigsFromOpenings: false).Trimmer.IncludeOpeningSideOffsets, true);
+                        Left = new ItemAndSerializedCurve<string>("-LEFT_SIDE_OF_JOINED_OPENING-", null),
+                        Common = new ItemAndSerializedCurve<string>("-LEFT_SIDE_OF_JOINED_OPENING-", null),
+                        Right = new ItemAndSerializedCurve<string>(pairedOpening.Item1.OpeningInfo.OpeningUID, new Classes.DataClasses.SerializableCurve(pairedOpening.Item1.OpeningInfo.GetLeftCurveWithOpeningOffset(frameVectors, pairedOpening.Item1, true, true))),
+                        GapWidth = 0
+                    };
+
+                    var kingPassTrough = jOpening.GetMostLeftOpening().GetKingPassTrough(doc, Frame.FrameSide.Left, GLOBAL_SETTINGS.StandartHeaderStudType, jUpdater.Frame);
+                    var kingPassTroughTopSupport = jOpening.GetMostLeftOpening().GetKingPassTrough(doc, Frame.FrameSide.Left, StudType.TopSupportHeaderStud, jUpdater.Frame);
+
+                    var manager = jOpening.GetMostLeftKingManagerWhenKingsMightNotExist(doc, frame, frameHost);
+                    kingPassTrough = FrameOpening.GetKingPassTrough(manager, doc, Frame.FrameSide.Left, GLOBAL_SETTINGS.StandartHeaderStudType, jUpdater.Frame);
+                    kingPassTroughTopSupport = FrameOpening.GetKingPassTrough(manager, doc, Frame.FrameSide.Left, StudType.TopSupportHeaderStud, jUpdater.Frame);
+
+                    jJoin.Left.AddTag("KING_OFFSET_FROM_TRIMMER_OR_OPENING_SIDE", kingPassTrough);
+                    jJoin.Left.AddTag("KING_OFFSET_FROM_TRIMMER_OR_OPENING_SIDE_FOR_TOP_SUPPORT_HEADER", kingPassTroughTopSupport);
+
+                    joins.Add(jJoin);
+                }
+
+                if (common != null)
+                {
+                    CommonVerticalSegmentsBetweenJoinedOpenings join = new CommonVerticalSegmentsBetweenJoinedOpenings()
+                    {
+                        Left = new ItemAndSerializedCurve<string>(pairedOpening.Item1.OpeningInfo.OpeningUID, new Classes.DataClasses.SerializableCurve(right)),
+                        Common = new ItemAndSerializedCurve<string>("-CommonCENTER-", new Classes.DataClasses.SerializableCurve(common)),
+                        Right = new ItemAndSerializedCurve<string>(pairedOpening.Item2.OpeningInfo.OpeningUID, new Classes.DataClasses.SerializableCurve(left)),
+                        GapWidth = PointUtils.GetDistance(CurveUtils.GetEndPoint(right, 0),
+                                                            CurveUtils.GetEndPoint(left, 0),
+                                                            frameVectors.LeftToRight,
+                                                            0)
+                    };
+
+                    join.LeftAndRightOpeningsAreSlopedAndNotOneHeaderJoinHeadersInCenter =
+                        pairedOpening.Item1.OpeningInfo.OpeningTopIsSloped(frameVectors) &&
+                        pairedOpening.Item2.OpeningInfo.OpeningTopIsSloped(frameVectors);
+                    if (join.LeftAndRightOpeningsAreSlopedAndNotOneHeaderJoinHeadersInCenter &&
+                        OpeningOpeningJoinController.CanPassThroughTop(jUpdater.GetConfig(pairedOpening.Item1, pairedOpening.Item2, jOpening, takeConfigsFromOpenings: false).Trimmer, StudType.HeaderStud) == false)
+                    {
+                        //It is not need to split if casing cannot split 
+                        join.LeftAndRightOpeningsAreSlopedAndNotOneHeaderJoinHeadersInCenter = false;
+
                     }
 
-                    var common = LineUtils.GetCommonLine(right, left, frameVectors.Normal, frameVectors.LeftToRight, false);
+                    joins.Add(join);
+                }
 
-                    if (i == 0) //add left ones
+
+                if (i == pairedOpenings.Count - 1) //add right ones
+                {
+                    CommonVerticalSegmentsBetweenJoinedOpenings jJoin = new CommonVerticalSegmentsBetweenJoinedOpenings()
                     {
-                        CommonVerticalSegmentsBetweenJoinedOpenings jJoin = new CommonVerticalSegmentsBetweenJoinedOpenings()
-                        {
-                            Left = new ItemAndSerializedCurve<string>("-LEFT_SIDE_OF_JOINED_OPENING-", null),
-                            Common = new ItemAndSerializedCurve<string>("-LEFT_SIDE_OF_JOINED_OPENING-", null),
-                            Right = new ItemAndSerializedCurve<string>(pairedOpening.Item1.OpeningInfo.OpeningUID, new Classes.DataClasses.SerializableCurve(pairedOpening.Item1.OpeningInfo.GetLeftCurveWithOpeningOffset(frameVectors, pairedOpening.Item1, true, true))),
-                            GapWidth = 0
-                        };
+                        Left = new ItemAndSerializedCurve<string>(pairedOpening.Item2.OpeningInfo.OpeningUID, new Classes.DataClasses.SerializableCurve(pairedOpening.Item2.OpeningInfo.GetRightCurveWithOpeningOffset(frameVectors, pairedOpening.Item2, true, true))),
+                        Common = new ItemAndSerializedCurve<string>("-RIGHT_SIDE_OF_JOINED_OPENING-", null),
+                        Right = new ItemAndSerializedCurve<string>("-RIGHT_SIDE_OF_JOINED_OPENING-", null),
+                        GapWidth = 0
+                    };
 
-                        var kingPassTrough = jOpening.GetMostLeftOpening().GetKingPassTrough(doc, Frame.FrameSide.Left, GLOBAL_SETTINGS.StandartHeaderStudType, jUpdater.Frame);
-                        var kingPassTroughTopSupport = jOpening.GetMostLeftOpening().GetKingPassTrough(doc, Frame.FrameSide.Left, StudType.TopSupportHeaderStud, jUpdater.Frame);
+                    var kingPassTrough = jOpening.GetMostRightOpening().GetKingPassTrough(doc, Frame.FrameSide.Right, GLOBAL_SETTINGS.StandartHeaderStudType, jUpdater.Frame);
+                    var kingPassTroughTopSupport = jOpening.GetMostRightOpening().GetKingPassTrough(doc, Frame.FrameSide.Right, StudType.TopSupportHeaderStud, jUpdater.Frame);
 
-                        var manager = jOpening.GetMostLeftKingManagerWhenKingsMightNotExist(doc, frame, frameHost);
-                        kingPassTrough = FrameOpening.GetKingPassTrough(manager, doc, Frame.FrameSide.Left, GLOBAL_SETTINGS.StandartHeaderStudType, jUpdater.Frame);
-                        kingPassTroughTopSupport = FrameOpening.GetKingPassTrough(manager, doc, Frame.FrameSide.Left, StudType.TopSupportHeaderStud, jUpdater.Frame);
-
-                        jJoin.Left.AddTag("KING_OFFSET_FROM_TRIMMER_OR_OPENING_SIDE", kingPassTrough);
-                        jJoin.Left.AddTag("KING_OFFSET_FROM_TRIMMER_OR_OPENING_SIDE_FOR_TOP_SUPPORT_HEADER", kingPassTroughTopSupport);
-
-                        joins.Add(jJoin);
-                    }
-
-                    if (common != null)
-                    {
-                        CommonVerticalSegmentsBetweenJoinedOpenings join = new CommonVerticalSegmentsBetweenJoinedOpenings()
-                        {
-                            Left = new ItemAndSerializedCurve<string>(pairedOpening.Item1.OpeningInfo.OpeningUID, new Classes.DataClasses.SerializableCurve(right)),
-                            Common = new ItemAndSerializedCurve<string>("-CommonCENTER-", new Classes.DataClasses.SerializableCurve(common)),
-                            Right = new ItemAndSerializedCurve<string>(pairedOpening.Item2.OpeningInfo.OpeningUID, new Classes.DataClasses.SerializableCurve(left)),
-                            GapWidth = PointUtils.GetDistance(CurveUtils.GetEndPoint(right, 0),
-                                                                CurveUtils.GetEndPoint(left, 0),
-                                                                frameVectors.LeftToRight,
-                                                                0)
-                        };
-
-                        join.LeftAndRightOpeningsAreSlopedAndNotOneHeaderJoinHeadersInCenter =
-                            pairedOpening.Item1.OpeningInfo.OpeningTopIsSloped(frameVectors) &&
-                            pairedOpening.Item2.OpeningInfo.OpeningTopIsSloped(frameVectors);
-                        if (join.LeftAndRightOpeningsAreSlopedAndNotOneHeaderJoinHeadersInCenter &&
-                            OpeningOpeningJoinController.CanPassThroughTop(jUpdater.GetConfig(pairedOpening.Item1, pairedOpening.Item2, jOpening, takeConfigsFromOpenings: false).Trimmer, StudType.HeaderStud) == false)
-                        {
-                            //It is not need to split if casing cannot split 
-                            join.LeftAndRightOpeningsAreSlopedAndNotOneHeaderJoinHeadersInCenter = false;
-
-                        }
-
-                        joins.Add(join);
-                    }
+                    var manager = jOpening.GetMostRightKingManagerWhenKingsMightNotExist(doc, frame, frameHost);
+                    kingPassTrough = FrameOpening.GetKingPassTrough(manager, doc, Frame.FrameSide.Right, GLOBAL_SETTINGS.StandartHeaderStudType, jUpdater.Frame);
+                    kingPassTroughTopSupport = FrameOpening.GetKingPassTrough(manager, doc, Frame.FrameSide.Right, StudType.TopSupportHeaderStud, jUpdater.Frame);
 
 
-                    if (i == pairedOpenings.Count - 1) //add right ones
-                    {
-                        CommonVerticalSegmentsBetweenJoinedOpenings jJoin = new CommonVerticalSegmentsBetweenJoinedOpenings()
-                        {
-                            Left = new ItemAndSerializedCurve<string>(pairedOpening.Item2.OpeningInfo.OpeningUID, new Classes.DataClasses.SerializableCurve(pairedOpening.Item2.OpeningInfo.GetRightCurveWithOpeningOffset(frameVectors, pairedOpening.Item2, true, true))),
-                            Common = new ItemAndSerializedCurve<string>("-RIGHT_SIDE_OF_JOINED_OPENING-", null),
-                            Right = new ItemAndSerializedCurve<string>("-RIGHT_SIDE_OF_JOINED_OPENING-", null),
-                            GapWidth = 0
-                        };
+                    jJoin.Right.AddTag("KING_OFFSET_FROM_TRIMMER_OR_OPENING_SIDE", kingPassTrough);
+                    jJoin.Right.AddTag("KING_OFFSET_FROM_TRIMMER_OR_OPENING_SIDE_FOR_TOP_SUPPORT_HEADER", kingPassTroughTopSupport);
 
-                        var kingPassTrough = jOpening.GetMostRightOpening().GetKingPassTrough(doc, Frame.FrameSide.Right, GLOBAL_SETTINGS.StandartHeaderStudType, jUpdater.Frame);
-                        var kingPassTroughTopSupport = jOpening.GetMostRightOpening().GetKingPassTrough(doc, Frame.FrameSide.Right, StudType.TopSupportHeaderStud, jUpdater.Frame);
-
-                        var manager = jOpening.GetMostRightKingManagerWhenKingsMightNotExist(doc, frame, frameHost);
-                        kingPassTrough = FrameOpening.GetKingPassTrough(manager, doc, Frame.FrameSide.Right, GLOBAL_SETTINGS.StandartHeaderStudType, jUpdater.Frame);
-                        kingPassTroughTopSupport = FrameOpening.GetKingPassTrough(manager, doc, Frame.FrameSide.Right, StudType.TopSupportHeaderStud, jUpdater.Frame);
-
-
-                        jJoin.Right.AddTag("KING_OFFSET_FROM_TRIMMER_OR_OPENING_SIDE", kingPassTrough);
-                        jJoin.Right.AddTag("KING_OFFSET_FROM_TRIMMER_OR_OPENING_SIDE_FOR_TOP_SUPPORT_HEADER", kingPassTroughTopSupport);
-
-                        joins.Add(jJoin);
-                    }
+                    joins.Add(jJoin);
                 }
             }
-            catch { throw; }
 
             return joins;
         }
