@@ -34,44 +34,37 @@ public static class FrameHostProfileReader
                 currentLayerPlane);
         var result = new CurveArray();
 
+        var inserts = BaseProfileManager.GetHostObjectInserts(hostObject.ParentHost).ToList();
+        inserts.AddRange(hostObject.GetMergedParentHostsWithoutMainInserts());
+
+        var st = new SubTransaction(hostObject.Document);
+        st.Start();
+
         try
         {
-            var inserts = BaseProfileManager.GetHostObjectInserts(hostObject.ParentHost).ToList();
-            inserts.AddRange(hostObject.GetMergedParentHostsWithoutMainInserts());
+            BaseProfileManager.TemporaryDeleteHostObjectInserts(hostObject.Document,
+                inserts.Where(x => CollectorUtils.GetElement(hostObject.Document, x).IsElementOfCategory(BuiltInCategory.OST_Doors)).ToList());
+            (hostObject.ParentHost as Wall).RemoveSweepsAndReveals(false);
+            BaseProfileManager.TemporaryUnJoinGeometryConnectedWalls(hostObject.ParentHost);
 
-            var st = new SubTransaction(hostObject.Document);
-            st.Start();
+            DocumentRefreshUtils.RegenerateDocument(hostObject.Document);
 
-            try
+            result = BaseProfileManager.CalculateProfile(
+                hostObject.GetFaceForOpeningAnalysis());
+            if (st.GetStatus() == TransactionStatus.Started)
             {
-                BaseProfileManager.TemporaryDeleteHostObjectInserts(hostObject.Document,
-                    inserts.Where(x => CollectorUtils.GetElement(hostObject.Document, x).IsElementOfCategory(BuiltInCategory.OST_Doors)).ToList());
-                (hostObject.ParentHost as Wall).RemoveSweepsAndReveals(false);
-                BaseProfileManager.TemporaryUnJoinGeometryConnectedWalls(hostObject.ParentHost);
-
-                DocumentRefreshUtils.RegenerateDocument(hostObject.Document);
-
-                result = BaseProfileManager.CalculateProfile(
-                    hostObject.GetFaceForOpeningAnalysis());
-                if (st.GetStatus() == TransactionStatus.Started)
-                {
-                    st.RollBack();
-                }
-
-                DocumentRefreshUtils.RegenerateDocument(hostObject.Document);
+                st.RollBack();
             }
-            catch (Exception ex)
-            {
-                if (st.GetStatus() == TransactionStatus.Started)
-                {
-                    st.RollBack();
-                }
-                DocumentRefreshUtils.RegenerateDocument(hostObject.Document);
-                throw;
-            }
+
+            DocumentRefreshUtils.RegenerateDocument(hostObject.Document);
         }
-        catch
+        catch (Exception ex)
         {
+            if (st.GetStatus() == TransactionStatus.Started)
+            {
+                st.RollBack();
+            }
+            DocumentRefreshUtils.RegenerateDocument(hostObject.Document);
             throw;
         }
 
