@@ -14,124 +14,117 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
         public static ProfileCurveModel GetProfileCurveModel(CurveArray profile, CurveArray profileWithOpenings, XYZ leftDir, XYZ bottomToTopDir, bool fixTopBottomDirections = true)
         {
             ProfileCurveModel curveModel = new ProfileCurveModel();
-            try
+            List<CurveAndEndPoints> groupedCurves = CurveArrayUtils.ToList(profile).Select(curve => new CurveAndEndPoints(curve)).ToList();
+            List<CurveAndEndPoints> startPoints = groupedCurves.OrderBy(curveAndEndPoints => curveAndEndPoints.StartPoint, new XYZ_ByDirectionComparer(leftDir)).ToList();
+
+            CurveAndEndPoints mostLeft = startPoints.FirstOrDefault();
+            CurveAndEndPoints mostRight = startPoints.LastOrDefault();
+
+            ///start with most left, to make the curves go clockwise
+            int indexOfMostLeftPoint = groupedCurves.FindIndex(x => PointUtils.IsTwoPointsEqual(mostLeft.StartPoint, x.StartPoint));
+            List<CurveAndEndPoints> orderedGroupedCurves = new List<CurveAndEndPoints>();
+            orderedGroupedCurves.AddRange(groupedCurves.GetRange(indexOfMostLeftPoint, groupedCurves.Count - indexOfMostLeftPoint));
+            if (indexOfMostLeftPoint > 0)
             {
-                List<CurveAndEndPoints> groupedCurves = CurveArrayUtils.ToList(profile).Select(curve => new CurveAndEndPoints(curve)).ToList();
-                List<CurveAndEndPoints> startPoints = groupedCurves.OrderBy(curveAndEndPoints => curveAndEndPoints.StartPoint, new XYZ_ByDirectionComparer(leftDir)).ToList();
+                orderedGroupedCurves.AddRange(groupedCurves.GetRange(0, indexOfMostLeftPoint));
+            }
 
-                CurveAndEndPoints mostLeft = startPoints.FirstOrDefault();
-                CurveAndEndPoints mostRight = startPoints.LastOrDefault();
+            List<CurveAndEndPoints> groupOne = new List<CurveAndEndPoints>();
+            List<CurveAndEndPoints> groupTwo = new List<CurveAndEndPoints>();
 
-                ///start with most left, to make the curves go clockwise
-                int indexOfMostLeftPoint = groupedCurves.FindIndex(x => PointUtils.IsTwoPointsEqual(mostLeft.StartPoint, x.StartPoint));
-                List<CurveAndEndPoints> orderedGroupedCurves = new List<CurveAndEndPoints>();
-                orderedGroupedCurves.AddRange(groupedCurves.GetRange(indexOfMostLeftPoint, groupedCurves.Count - indexOfMostLeftPoint));
-                if (indexOfMostLeftPoint > 0)
+            bool groupOneActive = true;
+
+            foreach (CurveAndEndPoints curveAndEndPoint in orderedGroupedCurves)
+            {
+                if (groupOneActive)
                 {
-                    orderedGroupedCurves.AddRange(groupedCurves.GetRange(0, indexOfMostLeftPoint));
+                    groupOne.Add(curveAndEndPoint);
                 }
-
-                List<CurveAndEndPoints> groupOne = new List<CurveAndEndPoints>();
-                List<CurveAndEndPoints> groupTwo = new List<CurveAndEndPoints>();
-
-                bool groupOneActive = true;
-
-                foreach (CurveAndEndPoints curveAndEndPoint in orderedGroupedCurves)
+                else
                 {
-                    if (groupOneActive)
-                    {
-                        groupOne.Add(curveAndEndPoint);
-                    }
-                    else
-                    {
-                        groupTwo.Add(curveAndEndPoint);
-                    }
-                    if (PointUtils.IsTwoPointsEqual(curveAndEndPoint.EndPoint, mostRight.StartPoint) || PointUtils.IsTwoPointsEqual(curveAndEndPoint.EndPoint, mostRight.EndPoint))
-                    {
-                        groupOneActive = false;
-                    }
+                    groupTwo.Add(curveAndEndPoint);
                 }
-
-                GetVerticalSideCurves(leftDir, groupOne, groupTwo, mostRight, mostLeft, out Curve leftSide, out Curve rightSide);
-
-                groupOne.ForEach(x => curveModel.TopCurves.Add(x.Curve));
-                groupTwo.ForEach(x => curveModel.BottomCurves.Add(x.Curve));
-                if (leftSide != null)
+                if (PointUtils.IsTwoPointsEqual(curveAndEndPoint.EndPoint, mostRight.StartPoint) || PointUtils.IsTwoPointsEqual(curveAndEndPoint.EndPoint, mostRight.EndPoint))
                 {
-                    curveModel.LeftSideCurves.Add(leftSide);
+                    groupOneActive = false;
                 }
-                if (rightSide != null)
+            }
+
+            GetVerticalSideCurves(leftDir, groupOne, groupTwo, mostRight, mostLeft, out Curve leftSide, out Curve rightSide);
+
+            groupOne.ForEach(x => curveModel.TopCurves.Add(x.Curve));
+            groupTwo.ForEach(x => curveModel.BottomCurves.Add(x.Curve));
+            if (leftSide != null)
+            {
+                curveModel.LeftSideCurves.Add(leftSide);
+            }
+            if (rightSide != null)
+            {
+                curveModel.RightSideCurves.Add(rightSide);
+            }
+            XYZ_ByDirectionComparer comparer = new XYZ_ByDirectionComparer(bottomToTopDir);
+
+            FlipBottomWithTopIfNeeded(curveModel, comparer);
+
+
+            if (profileWithOpenings != null)
+            {
+                List<Curve> allCurves = BaseProfileManager.GetProfileCurveModel(profileWithOpenings, leftDir, bottomToTopDir, true).AllCurvesStartingFromLeftSide;
+                curveModel.BottomCurvesUnCut = curveModel.BottomCurves.ToList();
+                curveModel.BottomCurves = RecalculateProfileBottomCurves(curveModel.BottomCurves, allCurves, profile, profileWithOpenings);
+
+                curveModel.TopCurvesUnCut = curveModel.TopCurves.ToList();
+                curveModel.TopCurves = RecalculateProfileBottomCurves(curveModel.TopCurves, allCurves, profile, profileWithOpenings);
+
+                if (curveModel.TopCurvesUnCut.Any() && curveModel.TopCurves.Any() && 
+                    !VectorUtils.IsVectorsEqual(curveModel.TopCurvesUnCut.FirstOrDefault().GetVectorOfCurve(), curveModel.TopCurves.FirstOrDefault().GetVectorOfCurve()))
                 {
-                    curveModel.RightSideCurves.Add(rightSide);
-                }
-                XYZ_ByDirectionComparer comparer = new XYZ_ByDirectionComparer(bottomToTopDir);
-
-                FlipBottomWithTopIfNeeded(curveModel, comparer);
-
-
-                if (profileWithOpenings != null)
-                {
-                    List<Curve> allCurves = BaseProfileManager.GetProfileCurveModel(profileWithOpenings, leftDir, bottomToTopDir, true).AllCurvesStartingFromLeftSide;
-                    curveModel.BottomCurvesUnCut = curveModel.BottomCurves.ToList();
-                    curveModel.BottomCurves = RecalculateProfileBottomCurves(curveModel.BottomCurves, allCurves, profile, profileWithOpenings);
-
-                    curveModel.TopCurvesUnCut = curveModel.TopCurves.ToList();
-                    curveModel.TopCurves = RecalculateProfileBottomCurves(curveModel.TopCurves, allCurves, profile, profileWithOpenings);
-
-                    if (curveModel.TopCurvesUnCut.Any() && curveModel.TopCurves.Any() && 
-                        !VectorUtils.IsVectorsEqual(curveModel.TopCurvesUnCut.FirstOrDefault().GetVectorOfCurve(), curveModel.TopCurves.FirstOrDefault().GetVectorOfCurve()))
-                    {
-                        curveModel.TopCurvesUnCut.Reverse();
-                        if (fixTopBottomDirections)
-                        {
-                            ReverseCurves(curveModel.TopCurvesUnCut);
-                        }
-                    }
-
-                    if (curveModel.BottomCurvesUnCut.Any() && curveModel.BottomCurves.Any() && 
-                        !VectorUtils.IsVectorsEqual(curveModel.BottomCurvesUnCut.FirstOrDefault().GetVectorOfCurve(), curveModel.BottomCurves.FirstOrDefault().GetVectorOfCurve()))
-                    {
-                        curveModel.BottomCurvesUnCut.Reverse();
-                        if (fixTopBottomDirections)
-                        {
-                            ReverseCurves(curveModel.BottomCurvesUnCut);
-                        }
-                    }
-                }
-
-                bool bottomIsGoingLeft = !VectorUtils.IsVectorPointingToSide(curveModel.BottomCurves.FirstOrDefault().GetVectorOfCurve(), leftDir, 0d);
-                bool topIsGoingLeft = !VectorUtils.IsVectorPointingToSide(curveModel.TopCurves.FirstOrDefault().GetVectorOfCurve(), leftDir, 0d);
-
-                if (bottomIsGoingLeft)
-                {
-                    curveModel.BottomCurves.Reverse();
-                    if (fixTopBottomDirections)
-                    {
-                        ReverseCurves(curveModel.BottomCurves);
-                    }
-                    curveModel.BottomCurvesUnCut.Reverse();
-                    if (fixTopBottomDirections)
-                    {
-                        ReverseCurves(curveModel.BottomCurvesUnCut);
-                    }
-                }
-                if (topIsGoingLeft)
-                {
-                    curveModel.TopCurves.Reverse();
-                    if (fixTopBottomDirections)
-                    {
-                        ReverseCurves(curveModel.TopCurves);
-                    }
                     curveModel.TopCurvesUnCut.Reverse();
                     if (fixTopBottomDirections)
                     {
                         ReverseCurves(curveModel.TopCurvesUnCut);
                     }
                 }
+
+                if (curveModel.BottomCurvesUnCut.Any() && curveModel.BottomCurves.Any() && 
+                    !VectorUtils.IsVectorsEqual(curveModel.BottomCurvesUnCut.FirstOrDefault().GetVectorOfCurve(), curveModel.BottomCurves.FirstOrDefault().GetVectorOfCurve()))
+                {
+                    curveModel.BottomCurvesUnCut.Reverse();
+                    if (fixTopBottomDirections)
+                    {
+                        ReverseCurves(curveModel.BottomCurvesUnCut);
+                    }
+                }
             }
-            catch
+
+            bool bottomIsGoingLeft = !VectorUtils.IsVectorPointingToSide(curveModel.BottomCurves.FirstOrDefault().GetVectorOfCurve(), leftDir, 0d);
+            bool topIsGoingLeft = !VectorUtils.IsVectorPointingToSide(curveModel.TopCurves.FirstOrDefault().GetVectorOfCurve(), leftDir, 0d);
+
+            if (bottomIsGoingLeft)
             {
-                throw;
+                curveModel.BottomCurves.Reverse();
+                if (fixTopBottomDirections)
+                {
+                    ReverseCurves(curveModel.BottomCurves);
+                }
+                curveModel.BottomCurvesUnCut.Reverse();
+                if (fixTopBottomDirections)
+                {
+                    ReverseCurves(curveModel.BottomCurvesUnCut);
+                }
+            }
+            if (topIsGoingLeft)
+            {
+                curveModel.TopCurves.Reverse();
+                if (fixTopBottomDirections)
+                {
+                    ReverseCurves(curveModel.TopCurves);
+                }
+                curveModel.TopCurvesUnCut.Reverse();
+                if (fixTopBottomDirections)
+                {
+                    ReverseCurves(curveModel.TopCurvesUnCut);
+                }
             }
 
             
