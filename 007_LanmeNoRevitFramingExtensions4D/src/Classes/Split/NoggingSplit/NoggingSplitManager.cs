@@ -24,54 +24,50 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.NoggingSplit
         public NoggingSplitManager() { }
         public void Split(FramingHost frameHost, TotalFrame frame, FamilyInstance stud, List<FamilyInstance> plates)
         {
-            try
+            if (frame != null && plates != null && stud != null)
             {
-                if (frame != null && plates != null && stud != null)
+                bool isChangedNogging = false;
+
+                foreach (FamilyInstance plate in plates)
                 {
-                    bool isChangedNogging = false;
-
-                    foreach (FamilyInstance plate in plates)
+                    HorizontalFrameSegment nogging = frame.FindNoggingsByBeamUid(plate.UniqueId, out NoggingsManager nogsManagerOfNogging);
+                    if (nogsManagerOfNogging != null)
                     {
-                        HorizontalFrameSegment nogging = frame.FindNoggingsByBeamUid(plate.UniqueId, out NoggingsManager nogsManagerOfNogging);
-                        if (nogsManagerOfNogging != null)
+                        Line line = stud.GetLocationCurveLineAsCopy();
+
+                        SegmentSplitInfo split = new SegmentSplitInfo()
                         {
-                            Line line = stud.GetLocationCurveLineAsCopy();
+                            SplitPlateType = SplitPlateTypes.OneWithNumber,
+                            SplitReason = SplitReasons.NoggingSplit
+                        };
 
-                            SegmentSplitInfo split = new SegmentSplitInfo()
-                            {
-                                SplitPlateType = SplitPlateTypes.OneWithNumber,
-                                SplitReason = SplitReasons.NoggingSplit
-                            };
+                        split.Settings.Add(SettingsConstants.SplitingStudUID, stud.UniqueId);
+                        split.Settings.Add(SettingsConstants.PlateNumber, -99);
+                        split.Settings.Add(SettingsConstants.NoggingNumber, nogging.Number);
 
-                            split.Settings.Add(SettingsConstants.SplitingStudUID, stud.UniqueId);
-                            split.Settings.Add(SettingsConstants.PlateNumber, -99);
-                            split.Settings.Add(SettingsConstants.NoggingNumber, nogging.Number);
-
-                            if (nogsManagerOfNogging.Noggings2?.Find(x => x.ProfileCurve.FramingBeamsMngr.IsBeamPresent(plate.UniqueId)) != null)
-                            {
-                                split.Settings.Add(SettingsConstants.IndexOfNoggingsInNoggingManager, 2);
-                            }
-                            else
-                            {
-                                split.Settings.Add(SettingsConstants.IndexOfNoggingsInNoggingManager, 1);
-                            }
-
-                            split.SplitPlane = new FrameDatumPlane(frameHost, PlaneUtils.NewPlane(frame.CommonWallFrameInfo.StartToEndDirection.GetXYZ(), CurveUtils.GetEndPoint(line, 0)));
-
-                            nogsManagerOfNogging.Splits.Splits.Add(split);
-
-                            isChangedNogging = true;
+                        if (nogsManagerOfNogging.Noggings2?.Find(x => x.ProfileCurve.FramingBeamsMngr.IsBeamPresent(plate.UniqueId)) != null)
+                        {
+                            split.Settings.Add(SettingsConstants.IndexOfNoggingsInNoggingManager, 2);
                         }
-                    }
+                        else
+                        {
+                            split.Settings.Add(SettingsConstants.IndexOfNoggingsInNoggingManager, 1);
+                        }
 
-                    if (isChangedNogging)
-                    {
-                        FramingUpdater frameUpdater = new FramingUpdater(frameHost, frame);
-                        frameUpdater.UpdateFrame(frame, true);
+                        split.SplitPlane = new FrameDatumPlane(frameHost, PlaneUtils.NewPlane(frame.CommonWallFrameInfo.StartToEndDirection.GetXYZ(), CurveUtils.GetEndPoint(line, 0)));
+
+                        nogsManagerOfNogging.Splits.Splits.Add(split);
+
+                        isChangedNogging = true;
                     }
                 }
+
+                if (isChangedNogging)
+                {
+                    FramingUpdater frameUpdater = new FramingUpdater(frameHost, frame);
+                    frameUpdater.UpdateFrame(frame, true);
+                }
             }
-            catch { throw; }
         }
 
         public static Result PromptToSplitNogging(UIDocument uiDoc, Action<FramingHost> hostObjectStructureChanged)
