@@ -224,98 +224,94 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.NoggingSplit
 		private static List<FramingBeam> SplitSegment(Document doc, HorizontalFrameSegment segment, List<SegmentSplitInfo> splitData, FramingBeam segmentPlate)
 		{
 			List<FramingBeam> result = new List<FramingBeam>();
-			try
+			if (segment!=null && splitData!=null)
 			{
-				if (segment!=null && splitData!=null)
-				{
-					Line line = segment.ProfileCurve.GetLine();
-					List<Tuple<XYZ, SegmentSplitInfo>> splitPoint_data = new List<Tuple<XYZ, SegmentSplitInfo>>();
+				Line line = segment.ProfileCurve.GetLine();
+				List<Tuple<XYZ, SegmentSplitInfo>> splitPoint_data = new List<Tuple<XYZ, SegmentSplitInfo>>();
 
-					foreach (var x in splitData)
+				foreach (var x in splitData)
+				{
+					if (x.SplitPlane!=null)
 					{
-						if (x.SplitPlane!=null)
+						XYZ point = x.SplitPlane.LinePlaneIntersectionRealNotProjection(line);
+						if (point!=null)
 						{
-							XYZ point = x.SplitPlane.LinePlaneIntersectionRealNotProjection(line);
-							if (point!=null)
-							{
-								splitPoint_data.Add(new Tuple<XYZ, SegmentSplitInfo>(point, x));
-							}
+							splitPoint_data.Add(new Tuple<XYZ, SegmentSplitInfo>(point, x));
 						}
 					}
+				}
 
-					if (splitPoint_data.Count>0)
+				if (splitPoint_data.Count>0)
+				{
+
+
+					TupleXYZComparer comparer = new TupleXYZComparer(line.Direction, doc);
+                    splitPoint_data = splitPoint_data.DistinctByExt(x => x.Item1, new XYZEqualityComparer()).ToList();
+                    splitPoint_data.Sort(comparer);
+                    //Далее создаём лучи разбитых нашивок и откладываем содержимое
+                    XYZ lastPoint = CurveUtils.GetEndPoint(line, 0);
+
+                    bool first = true;
+                    StudsSplitsPlateInfo midStudSpy = null;
+					for (int i=0;i<splitPoint_data.Count;i++)
 					{
+						var pointDatum = splitPoint_data[i];
 
 
-						TupleXYZComparer comparer = new TupleXYZComparer(line.Direction, doc);
-                        splitPoint_data = splitPoint_data.DistinctByExt(x => x.Item1, new XYZEqualityComparer()).ToList();
-                        splitPoint_data.Sort(comparer);
-                        //Далее создаём лучи разбитых нашивок и откладываем содержимое
-                        XYZ lastPoint = CurveUtils.GetEndPoint(line, 0);
+                        Line lin = null;
+                        if (pointDatum.Item2.SplitOffset == 0)
+                        {
+                            lin = LineUtils.NewLineBound(lastPoint, pointDatum.Item1);
+                            lastPoint = pointDatum.Item1;
 
-                        bool first = true;
-                        StudsSplitsPlateInfo midStudSpy = null;
-						for (int i=0;i<splitPoint_data.Count;i++)
-						{
-							var pointDatum = splitPoint_data[i];
+                        }
+                        else
+                        {
+                            double radius = pointDatum.Item2.SplitOffset / 2;
+                            //Первый сегмент:
+                            XYZ lastPointNew = pointDatum.Item1 + line.Direction.Negate() * radius;
+                            lin = LineUtils.NewLineBound(lastPoint, lastPointNew);
 
+                            lastPoint = pointDatum.Item1 + line.Direction * radius;
 
-                            Line lin = null;
-                            if (pointDatum.Item2.SplitOffset == 0)
-                            {
-                                lin = LineUtils.NewLineBound(lastPoint, pointDatum.Item1);
-                                lastPoint = pointDatum.Item1;
-
-                            }
-                            else
-                            {
-                                double radius = pointDatum.Item2.SplitOffset / 2;
-                                //Первый сегмент:
-                                XYZ lastPointNew = pointDatum.Item1 + line.Direction.Negate() * radius;
-                                lin = LineUtils.NewLineBound(lastPoint, lastPointNew);
-
-                                lastPoint = pointDatum.Item1 + line.Direction * radius;
-
-                            }
-
-							if (i > 0 && splitPoint_data[i - 1].Item2.SplitReason == SplitReasons.NoggingSplit)
-							{
-                                midStudSpy= new StudsSplitsPlateInfo() {  SplitReason = SplitReasons.NoggingSplit, SplitsAtStart=true };
-
-                            }
-							else { midStudSpy = null; }
-
-                            FramingBeam fb = new FramingBeam();
-                            fb.LocationCurve = new SerializableCurve(lin);
-							if (pointDatum.Item2.SplitReason == SplitReasons.NoggingSplit)
-							{
-								fb.SetEndSplitInfo(new StudsSplitsPlateInfo() { SplitReason=SplitReasons.NoggingSplit, SplitsAtStart=false});
-                            }
-							
-							if (midStudSpy!=null && !first)
-							{
-								fb.SetStartSplitInfo(midStudSpy);
-                            }
-
-                            result.Add(fb);
-
-							first = false;
-
-						}
-                        Line lastLine = LineUtils.NewLineBound(lastPoint, CurveUtils.GetEndPoint(line, 1));
-						var seg = new FramingBeam();
-						seg.LocationCurve = new SerializableCurve(lastLine);
-
-						if (splitPoint_data.Last().Item2.SplitReason == SplitReasons.NoggingSplit)
-						{
-							seg.SetStartSplitInfo(new StudsSplitsPlateInfo() { SplitReason=SplitReasons.NoggingSplit, SplitsAtStart=true});
                         }
 
-                        result.Add(seg);
+						if (i > 0 && splitPoint_data[i - 1].Item2.SplitReason == SplitReasons.NoggingSplit)
+						{
+                            midStudSpy= new StudsSplitsPlateInfo() {  SplitReason = SplitReasons.NoggingSplit, SplitsAtStart=true };
+
+                        }
+						else { midStudSpy = null; }
+
+                        FramingBeam fb = new FramingBeam();
+                        fb.LocationCurve = new SerializableCurve(lin);
+						if (pointDatum.Item2.SplitReason == SplitReasons.NoggingSplit)
+						{
+							fb.SetEndSplitInfo(new StudsSplitsPlateInfo() { SplitReason=SplitReasons.NoggingSplit, SplitsAtStart=false});
+                        }
+							
+						if (midStudSpy!=null && !first)
+						{
+							fb.SetStartSplitInfo(midStudSpy);
+                        }
+
+                        result.Add(fb);
+
+						first = false;
+
+					}
+                    Line lastLine = LineUtils.NewLineBound(lastPoint, CurveUtils.GetEndPoint(line, 1));
+					var seg = new FramingBeam();
+					seg.LocationCurve = new SerializableCurve(lastLine);
+
+					if (splitPoint_data.Last().Item2.SplitReason == SplitReasons.NoggingSplit)
+					{
+						seg.SetStartSplitInfo(new StudsSplitsPlateInfo() { SplitReason=SplitReasons.NoggingSplit, SplitsAtStart=true});
                     }
+
+                    result.Add(seg);
                 }
-			}
-			catch { throw; }
+            }
             
 			return result;
         
