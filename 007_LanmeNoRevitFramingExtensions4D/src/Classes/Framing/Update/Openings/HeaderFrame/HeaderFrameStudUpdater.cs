@@ -74,7 +74,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
                     return;
                 }
                 //remove extra segments
-                if (neededGroup != null && side.Segments != null && neededGroup.Segments != null)
+                if (side.Segments != null)
                 {
                     if (side.Segments.Count > 0)
                     {
@@ -99,7 +99,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
                 }
 
                 //add new items if we need more
-                if (side.Segments != null && neededGroup.Segments != null)
+                if (side.Segments != null)
                 {
                     // A new segment starts from the needed line and uses its list position as its
                     // index. Its framing-beam list is reset and given one empty entry, so
