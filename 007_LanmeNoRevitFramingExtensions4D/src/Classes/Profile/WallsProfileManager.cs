@@ -434,13 +434,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Profile
                     // except that the slanted-side path has already cut its bottom curves;
                     // top curves go through the same RecalculateProfileBottomCurves routine as
                     // bottom.
-                    if (!isPointingTriangle4)
-                    {
-                        curveModel.BottomCurvesUnCut = curveModel.BottomCurves;
-                    }
                     curveModel.TopCurvesUnCut = curveModel.TopCurves;
                     if (!isPointingTriangle4)
                     {
+                        curveModel.BottomCurvesUnCut = curveModel.BottomCurves;
                         curveModel.BottomCurves = ProfileCurveModelAnalyzer.RecalculateProfileBottomCurves(curveModel.BottomCurves, profileCrvs, wallsProfile.Profile, wallsProfile.ProfileWithOpenings);
                     }
                     curveModel.TopCurves = ProfileCurveModelAnalyzer.RecalculateProfileBottomCurves(curveModel.TopCurves, profileCrvs, wallsProfile.Profile, wallsProfile.ProfileWithOpenings);
