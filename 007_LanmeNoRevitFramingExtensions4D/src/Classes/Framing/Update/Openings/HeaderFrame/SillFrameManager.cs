@@ -252,19 +252,21 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
                     // intersection lies on it, else a minimal-length BottomToTop line at the
                     // intersection is used. A piece closed without a left side keeps the original one.
                     currSillProfile.RightSideCurves.Clear();
-                    if (!isTriangleTop && !currSillProfile.LeftSideCurves.Any())
-                    {
-                        currSillProfile.LeftSideCurves.Add(profile.LeftSideCurves.FirstOrDefault());
-                    }
-                    else if (isTriangleTop && profile.LeftSideCurves.FirstOrDefault().IsPointOnCurve(intersectionPoint))
+                    if (isTriangleTop)
                     {
                         currSillProfile.LeftSideCurves.Clear();
-                        currSillProfile.LeftSideCurves.Add(profile.LeftSideCurves.FirstOrDefault());
+                        if (profile.LeftSideCurves.FirstOrDefault().IsPointOnCurve(intersectionPoint))
+                        {
+                            currSillProfile.LeftSideCurves.Add(profile.LeftSideCurves.FirstOrDefault());
+                        }
+                        else
+                        {
+                            currSillProfile.LeftSideCurves.Add(_doc.GetLineOfMinimalLength(intersectionPoint, _fv.BottomToTop));
+                        }
                     }
-                    else if (isTriangleTop)
+                    else if (!currSillProfile.LeftSideCurves.Any())
                     {
-                        currSillProfile.LeftSideCurves.Clear();
-                        currSillProfile.LeftSideCurves.Add(_doc.GetLineOfMinimalLength(intersectionPoint, _fv.BottomToTop));
+                        currSillProfile.LeftSideCurves.Add(profile.LeftSideCurves.FirstOrDefault());
                     }
                     if (profile.RightSideCurves.FirstOrDefault().IsPointOnCurve(intersectionPoint))
                     {
