@@ -148,29 +148,8 @@ namespace LanmeNo.MepUtils.TraverseMep.Calculation
         }
 
         /// <summary>
-        /// Skips over consecutive fittings on the first-child chain until a curve appears; returns
-        /// null at the end of the chain.
-        /// </summary>
-        private IMepTreeNode FindNextMepCuveNode(IMepTreeNode node)
-        {
-            var nextNode = GetNextNode(node);
-            if (nextNode != null)
-            {
-                if (IsNodeElementMepCurve(nextNode))
-                {
-                    return nextNode;
-                }
-                else
-                {
-                    return FindNextMepCuveNode(nextNode);
-                }
-            }
-
-            return null;
-        }
-
-        /// <summary>
-        /// Same search upward through Parent, ending at the root.
+        /// Skips over consecutive fittings upward through Parent until a curve appears; returns
+        /// null at the root.
         /// </summary>
         private IMepTreeNode FindPreviousMepCuveNode(IMepTreeNode node)
         {
