@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
@@ -178,31 +177,8 @@ namespace LanmeNo.Revit.MenuBuilder
 
         private static ImageSource BitmapToImageSource(Image image)
         {
-            ImageSource imageSource = null;
-
-            if (image != null)
-            {
-                IntPtr hBitmap = ((System.Drawing.Bitmap)image).GetHbitmap();
-                try
-                {
-                    imageSource = (Imaging.CreateBitmapSourceFromHBitmap(
-                                    hBitmap,
-                                    IntPtr.Zero,
-                                    System.Windows.Int32Rect.Empty,
-                                    BitmapSizeOptions.FromEmptyOptions())
-                                  );
-                }
-                finally
-                {
-                    DeleteObject(hBitmap);
-                }
-            }
-
-            return imageSource;
+            return LanmeNo.Utilities.ImageUtils.BitmapToImageSource((System.Drawing.Bitmap)image);
         }
-
-        [DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
 
         private static Bitmap ResizeImage(Bitmap image, int width, int height)
         {
