@@ -145,9 +145,9 @@ namespace LanmeNo.Revit.InsertExtensions
                 if (connectedToElement != null)
                 {
                     Curve locationCurveCurve2 = Geometry.LocationUtils.GetLocationCurveCurve(connectedToElement);
-                    if (!Geometry.CurveUtils.IsCollinearCurves(locationCurveCurve, locationCurveCurve2) && (ConnectingByEndsCallOnlyPrechecked(mainElement, connectedToElement, out int wall0End, out int _, out WallConnectionType wtc, out Element _, out Element _) && wtc == WallConnectionType.ExplicitConnectionByEnds))
+                    if (!Geometry.CurveUtils.IsCollinearCurves(locationCurveCurve, locationCurveCurve2) && (ConnectingByEndsCallOnlyPrechecked(mainElement, connectedToElement, out int wall0End, out int wall1End, out WallConnectionType wtc, out Element _, out Element _) && wtc == WallConnectionType.ExplicitConnectionByEnds))
                     {
-                        return IsWallEndIntersectableWithItself(mainElement, connectedToElement, locationCurveCurve, wall0End, connectionType);
+                        return IsWallEndIntersectableWithItself(mainElement, connectedToElement, locationCurveCurve, wall0End, wall1End, connectionType);
                     }
                 }
             }
@@ -194,7 +194,7 @@ namespace LanmeNo.Revit.InsertExtensions
             return curve;
         }
 
-        private static bool IsWallEndIntersectableWithItself(Element mainElement, Element connectedTo, Curve lc0, int wallEnd0, EndConnections connectionType)
+        private static bool IsWallEndIntersectableWithItself(Element mainElement, Element connectedTo, Curve lc0, int wallEnd0, int wallEnd1, EndConnections connectionType)
         {
             try
             {
@@ -208,7 +208,6 @@ namespace LanmeNo.Revit.InsertExtensions
 
                 if (Is90DegreeConnection(mainElement, connectedTo))
                 {
-                    ConnectingByEndsCallOnlyPrechecked(mainElement, connectedTo, out int _, out int wallEnd1, out WallConnectionType _, out Element _, out Element _);
                     if (connectionType == EndConnections.InteriorConnection)
                     {
                        return IsLInternal(mainElement, connectedTo, wallEnd1);
