@@ -163,7 +163,7 @@ namespace LanmeNo.Wpf.Controls.CustomControls.TreeViews
                     {
                         continue;
                     }
-                    var parent = node?.AllParentsNodes.LastOrDefault(x => x.IsSelected) ?? node;
+                    var parent = node.AllParentsNodes.LastOrDefault(x => x.IsSelected) ?? node;
                     if (!distinctTopNodes.Any(x => x.GUID == parent.GUID ||
                                                    x.AllParentsNodes.Any(p => p.GUID == parent.GUID) ||
                                                    x.AllChildrenNodes.Any(c => c.GUID == parent.GUID)))
