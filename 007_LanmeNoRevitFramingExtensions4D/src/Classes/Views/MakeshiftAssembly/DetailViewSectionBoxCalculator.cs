@@ -61,9 +61,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
                 if (useForStackElementViews) fh = stackViewFv;
                 // The original frame vectors are kept so that the temporary override for sloped
                 // elements can be put back before the box is returned.
-                FrameVectors saveFv = fh.Fv;
                 restoreHost = fh;
-                restoreFv = saveFv;
+                restoreFv = fh.Fv;
                 // For sloped family instances, the frame is rebuilt from the instance's facing
                 // orientation, its negated hand orientation and their cross product, so the view
                 // follows the instance's own axes. This writes to fh.Fv, which stays visible to
@@ -359,8 +358,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
                 if (itemConfig.AssemblieViewType != RevitAssemblyViewType.TreeDOrtho)
                     DetailViewMakeshiftAssemblyControllerBase.CopyCropSettingsFrom(fh, itemConfig, boundingBox);
 
-                // Restores the frame vectors that may have been replaced for sloped elements.
-                fh.Fv = saveFv;
                 return boundingBox;
             }
             catch
@@ -368,7 +365,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
             }
             finally
             {
-                // Runs on success and on failure, so the host type never outlives this call.
+                // Runs on success and on failure, so the host type never outlives this call and
+                // the frame vectors that may have been replaced for sloped elements are restored.
                 GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.WallFrame;
                 if (restoreHost != null) restoreHost.Fv = restoreFv;
             }
