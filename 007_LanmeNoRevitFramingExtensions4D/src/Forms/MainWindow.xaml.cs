@@ -259,20 +259,20 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
         {
             get
             {
-                string widthCaption = GetWidthCaption();
+                string widthCaption = GetWidthCaption(ranges => ranges.NonBearingWalls);
                 return NonBearingWallsCaptionPartial + ". " + widthCaption + ":";
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string GetWidthCaption()
+        private string GetWidthCaption(Func<OpeningConfigurationRanges, ConfigurationRanges> wallRanges)
         {
             string caption = Localization.GetString("globalCaptionWidthOfOpenings");
-            // The join-width caption is chosen only when ranges exist and their NonBearingWalls
-            // join type is a valid opening-to-opening join; otherwise the opening-width caption
-            // stays. The bearing walls caption makes the same check on its BearingWalls join type.
+            // The join-width caption is chosen only when ranges exist and the join type of the
+            // given walls (NonBearingWalls or BearingWalls) is a valid opening-to-opening join;
+            // otherwise the opening-width caption stays.
             if (currentRanges != null &&
-                OpeningOpeningJoinTypeUtils.IsValidOpeningJoinType(currentRanges.NonBearingWalls.OpeningToOpeningJoinType))
+                OpeningOpeningJoinTypeUtils.IsValidOpeningJoinType(wallRanges(currentRanges).OpeningToOpeningJoinType))
             {
                 caption = Localization.GetString("globalCaptionWidthOfJoin");
             }
@@ -284,10 +284,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
         {
             get
             {
-                string widthCaption = currentRanges != null &&
-                    OpeningOpeningJoinTypeUtils.IsValidOpeningJoinType(currentRanges.BearingWalls.OpeningToOpeningJoinType)
-                    ? Localization.GetString("globalCaptionWidthOfJoin")
-                    : Localization.GetString("globalCaptionWidthOfOpenings");
+                string widthCaption = GetWidthCaption(ranges => ranges.BearingWalls);
                 return FramingLocalizationUtils.GetString("globalCaptionStructuralFrameHosts", "") + ". " + widthCaption + ":";
             }
         }
