@@ -66,13 +66,7 @@ namespace LanmeNo.Wpf.Styles.Converters
         /// Provides a XamlImageKeyToImageSourceConverter instance with this use's settings
         /// </summary>
         public override object ProvideValue(IServiceProvider serviceProvider) => 
-            converter = new XamlImageKeyToImageSourceConverter(ForegroundResourceKey, Height, Width);
-
-        /// <summary>
-        /// Holds the instance returned by the most recent ProvideValue call. Each use of the markup
-        /// extension gets its own instance, so its brush key and size are those of that use.
-        /// </summary>
-        static XamlImageKeyToImageSourceConverter converter;
+            new XamlImageKeyToImageSourceConverter(ForegroundResourceKey, Height, Width);
 
         /// <inheritdoc cref="IValueConverter.Convert(object, Type, object, CultureInfo)" />
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
