@@ -3,6 +3,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using LanmeNo.Revit.MenuBuilder.Properties;
 using Autodesk.Revit.UI;
+using LanmeNo.Utilities;
 
 namespace LanmeNo.Revit.MenuBuilder
 {
@@ -19,38 +20,19 @@ namespace LanmeNo.Revit.MenuBuilder
 
             // PulldownButtonData
             var pulldownButtonData = new PulldownButtonData("PulldownButtonData.Name", "PulldownButtonData.Text");
-            pulldownButtonData.Image = (BitmapToImageSource(Resources.PulldownButtonData_Image));
+            pulldownButtonData.Image = (ImageUtils.BitmapToImageSource(Resources.PulldownButtonData_Image));
             pulldownButtonData.LongDescription = "PulldownButtonData.LongDescription";
             pulldownButtonData.ToolTip = "PulldownButtonData.ToolTip";
-            pulldownButtonData.ToolTipImage = BitmapToImageSource(Resources.PulldownButtonData_ToolTipImage);
+            pulldownButtonData.ToolTipImage = ImageUtils.BitmapToImageSource(Resources.PulldownButtonData_ToolTipImage);
             var pulldownButton = ribbonPanel.AddItem(pulldownButtonData) as PulldownButton;
 
             // PushButtonData
             var pushButtonData1 = new PushButtonData("PushButtonData.Name", "PushButtonData.Text", "PushButtonData.AssemblyName", "PushButtonData.ClassName");
-            pushButtonData1.Image = (BitmapToImageSource(Resources.PushButtonData_Image));
+            pushButtonData1.Image = (ImageUtils.BitmapToImageSource(Resources.PushButtonData_Image));
             pushButtonData1.LongDescription = "PushButtonData.LongDescription";
             pushButtonData1.ToolTip = "pushButtonData.ToolTip";
-            pushButtonData1.ToolTipImage = BitmapToImageSource(Resources.PushButtonData_ToolTipImage);
+            pushButtonData1.ToolTipImage = ImageUtils.BitmapToImageSource(Resources.PushButtonData_ToolTipImage);
             pulldownButton.AddPushButton(pushButtonData1);
         }
-
-        private static ImageSource BitmapToImageSource(System.Drawing.Bitmap image)
-        {
-            System.IntPtr hBitmap = image.GetHbitmap();
-            try
-            {
-                return Imaging.CreateBitmapSourceFromHBitmap(hBitmap,
-                                System.IntPtr.Zero,
-                                System.Windows.Int32Rect.Empty,
-                                BitmapSizeOptions.FromEmptyOptions());
-            }
-            finally
-            {
-                DeleteObject(hBitmap);
-            }
-        }
-
-        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(System.IntPtr hObject);
     }
 }
