@@ -146,7 +146,7 @@ namespace LanmeNo.ElementUtils {
                 if (DoubleUtilities.IsDoublesEqual(width1, 0d)) {
                     var symbolWidthParam = ParameterUtilsAc.GetParameter(symbol, BuiltInParameter.FAMILY_WIDTH_PARAM);
                     if (symbolWidthParam != null) { stringUnits = MyUnit.GetLenghtUnitsSymbol(symbolWidthParam.GetUnitTypeId()); }
-                    stringWidth = ParameterUtilsAc.GetParameter(symbol, BuiltInParameter.FAMILY_WIDTH_PARAM)?.AsValueString() ?? "0";
+                    stringWidth = symbolWidthParam?.AsValueString() ?? "0";
                     stringHeight = ParameterUtilsAc.GetParameter(symbol, BuiltInParameter.FAMILY_HEIGHT_PARAM)?.AsValueString() ?? "0";
                 }
                 else {
