@@ -128,16 +128,9 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
                                     MakeCoping(oBeams[0], oBeams[1], 0, UseCut);
                                 }
                             }
-                            try
-                            {
-                                // Commits only a transaction that actually started; a failure
-                                // while committing makes the command report failure.
-                                if (t != null && t.GetStatus() == TransactionStatus.Started) { if (t.Commit() != TransactionStatus.Committed) { return Result.Failed; } }
-                            }
-                            catch
-                            {
-                                throw;
-                            }
+                            // Commits only a transaction that actually started; a failure
+                            // while committing makes the command report failure.
+                            if (t != null && t.GetStatus() == TransactionStatus.Started) { if (t.Commit() != TransactionStatus.Committed) { return Result.Failed; } }
                         }
                         else
                         {
