@@ -166,19 +166,12 @@ public static class CategoryUtils
     public static string GetStringCategories(UIApplication uiApp, List<long> categoryIdFilter)
     {
         string catsFormatted = string.Empty;
-        Categories cats = uiApp.ActiveUIDocument.Document.Settings.Categories;
+        Document doc = uiApp.ActiveUIDocument.Document;
         Category cat = null;
         bool first = true;
         foreach (long catId in categoryIdFilter)
         {
-            try
-            {
-                cat = cats[(BuiltInCategory)catId];
-            }
-            catch
-            {
-                cat = null;
-            }
+            cat = GetCategory(doc, (BuiltInCategory)catId);
 
             if (cat == null)
             {
