@@ -22,77 +22,49 @@ namespace LanmeNo.ElementExtentions
             bool check2SpaceElement = false
         )
         {
-            try
+            var element = mainConnector.Owner;
+            if (element != null)
             {
-                var element = mainConnector.Owner;
-                if (element != null)
+                var connector = mainConnector;
+                if (connector != null)
                 {
-                    var connector = mainConnector;
-                    if (connector != null)
+                    var connectorOrigin = connector.GetConnectorOrigin();
+                    if (connectorOrigin != null)
                     {
-                        var connectorOrigin = connector.GetConnectorOrigin();
-                        if (connectorOrigin != null)
+                        var insertionDirectionVector = connector.CoordinateSystem.BasisZ;
+                        if (onlyHorizontalConnectors)
                         {
-                            try
-                            {
-                                var insertionDirectionVector = connector.CoordinateSystem.BasisZ;
-                                if (onlyHorizontalConnectors)
-                                {
-                                    double epsilonToZero = 0.0001;
-                                    if (Math.Abs(insertionDirectionVector.Z) > epsilonToZero)
-                                        return;
-                                }
-
-                                if (connectionType == Global.FormExitCodes.OpenEndNear)
-                                {
-                                    insertionDirectionVector = -insertionDirectionVector;
-                                }
-
-                                fittingInstance =
-                                    CreateElementUtils.CreateFamilyInstanceUtils.NewFamilyInstance(document,
-                                        connectorOrigin, connectorSymbol, Autodesk.Revit.DB.Structure.StructuralType.NonStructural);
-                                connected2 = connector;
-                                var fittingConnectors = fittingInstance.GetElementsMepConnectors();
-                                try
-                                {
-                                    RotateInsertedFitting(document, element, connector.CoordinateSystem.BasisZ,
-                                        connectorOrigin, fittingInstance, fittingConnectors, connectionType, check2SpaceElement);
-                                }
-                                catch
-                                {
-                                    throw;
-                                }
-
-                                try
-                                {
-                                    FittingUtils.MoveInsertedFittingByOriginDistanceToConnector(document, connector,
-                                        connectorOrigin, fittingInstance, fittingConnectors);
-                                }
-                                catch
-                                {
-                                }
-
-                                try
-                                {
-                                    ConnectorUtils.ConnectConnectorToNearestFittingConnector(connector,
-                                        connectorOrigin, fittingConnectors);
-                                }
-                                catch
-                                {
-                                    throw;
-                                }
-                            }
-                            catch
-                            {
-                                throw;
-                            }
+                            double epsilonToZero = 0.0001;
+                            if (Math.Abs(insertionDirectionVector.Z) > epsilonToZero)
+                                return;
                         }
+
+                        if (connectionType == Global.FormExitCodes.OpenEndNear)
+                        {
+                            insertionDirectionVector = -insertionDirectionVector;
+                        }
+
+                        fittingInstance =
+                            CreateElementUtils.CreateFamilyInstanceUtils.NewFamilyInstance(document,
+                                connectorOrigin, connectorSymbol, Autodesk.Revit.DB.Structure.StructuralType.NonStructural);
+                        connected2 = connector;
+                        var fittingConnectors = fittingInstance.GetElementsMepConnectors();
+                        RotateInsertedFitting(document, element, connector.CoordinateSystem.BasisZ,
+                            connectorOrigin, fittingInstance, fittingConnectors, connectionType, check2SpaceElement);
+
+                        try
+                        {
+                            FittingUtils.MoveInsertedFittingByOriginDistanceToConnector(document, connector,
+                                connectorOrigin, fittingInstance, fittingConnectors);
+                        }
+                        catch
+                        {
+                        }
+
+                        ConnectorUtils.ConnectConnectorToNearestFittingConnector(connector,
+                            connectorOrigin, fittingConnectors);
                     }
                 }
-            }
-            catch (Exception ex)
-            {
-                throw;
             }
         }
 
@@ -117,92 +89,89 @@ namespace LanmeNo.ElementExtentions
                 {
                     if (connectorSymbol != null)
                     {
-                        try
+                        foreach (var element in elements)
                         {
-                            foreach (var element in elements)
+                            if (element != null)
                             {
-                                if (element != null)
+                                if (element.GetLevel() != null)
                                 {
-                                    if (element.GetLevel() != null)
+                                    var connectors = ConnectorUtils.GetConnectors(element);
+                                    if (connectors != null)
                                     {
-                                        var connectors = ConnectorUtils.GetConnectors(element);
-                                        if (connectors != null)
+                                        if (connectors.Count > 0)
                                         {
-                                            if (connectors.Count > 0)
+                                            foreach (var connector in connectors)
                                             {
-                                                foreach (var connector in connectors)
+                                                if (connector != null)
                                                 {
-                                                    if (connector != null)
+                                                    if (connector.Direction == direction)
                                                     {
-                                                        if (connector.Direction == direction)
+                                                        var connectorOrigin = connector.GetConnectorOrigin();
+                                                        if (connectorOrigin != null)
                                                         {
-                                                            var connectorOrigin = connector.GetConnectorOrigin();
-                                                            if (connectorOrigin != null)
+                                                            try
                                                             {
+                                                                var insertionDirectionVector =
+                                                                    connector.CoordinateSystem.BasisZ;
+                                                                if (onlyHorizontalConnectors)
+                                                                {
+                                                                    double epsilonToZero = 0.0001;
+                                                                    if (Math.Abs(insertionDirectionVector.Z) >
+                                                                        epsilonToZero)
+                                                                        continue;
+                                                                }
+                                                                
+                                                                if (connectionType == Global.FormExitCodes.OpenEndNear)
+                                                                {
+                                                                    insertionDirectionVector =
+                                                                        -insertionDirectionVector;
+                                                                }
+
+                                                                fittingInstance =
+                                                                    CreateElementUtils.CreateFamilyInstanceUtils
+                                                                        .NewFamilyInstance(
+                                                                            document,
+                                                                            connectorOrigin,
+                                                                            connectorSymbol,
+                                                                            Autodesk.Revit.DB.Structure.StructuralType.NonStructural
+                                                                            );
+                                                                connected2 = connector;
+                                                                var fittingConnectors = fittingInstance.GetElementsMepConnectors();
                                                                 try
                                                                 {
-                                                                    var insertionDirectionVector =
-                                                                        connector.CoordinateSystem.BasisZ;
-                                                                    if (onlyHorizontalConnectors)
-                                                                    {
-                                                                        double epsilonToZero = 0.0001;
-                                                                        if (Math.Abs(insertionDirectionVector.Z) >
-                                                                            epsilonToZero)
-                                                                            continue;
-                                                                    }
-                                                                    
-                                                                    if (connectionType == Global.FormExitCodes.OpenEndNear)
-                                                                    {
-                                                                        insertionDirectionVector =
-                                                                            -insertionDirectionVector;
-                                                                    }
-
-                                                                    fittingInstance =
-                                                                        CreateElementUtils.CreateFamilyInstanceUtils
-                                                                            .NewFamilyInstance(
-                                                                                document,
-                                                                                connectorOrigin,
-                                                                                connectorSymbol,
-                                                                                Autodesk.Revit.DB.Structure.StructuralType.NonStructural
-                                                                                );
-                                                                    connected2 = connector;
-                                                                    var fittingConnectors = fittingInstance.GetElementsMepConnectors();
-                                                                    try
-                                                                    {
-                                                                        RotateInsertedFitting(document, element,
-                                                                            connector.CoordinateSystem.BasisZ,
-                                                                            connectorOrigin, fittingInstance,
-                                                                            fittingConnectors, connectionType, check2SpaceElement);
-                                                                    }
-                                                                    catch
-                                                                    {
-                                                                    }
-
-                                                                    try
-                                                                    {
-                                                                        FittingUtils
-                                                                            .MoveInsertedFittingByOriginDistanceToConnector(
-                                                                                document, connector,
-                                                                                connectorOrigin,
-                                                                                fittingInstance, fittingConnectors);
-                                                                    }
-                                                                    catch
-                                                                    {
-                                                                    }
-
-                                                                    try
-                                                                    {
-                                                                        ConnectorUtils.ConnectConnectorToNearestFittingConnector(
-                                                                            connector,
-                                                                            connectorOrigin, fittingConnectors);
-                                                                    }
-                                                                    catch
-                                                                    {
-                                                                    }
+                                                                    RotateInsertedFitting(document, element,
+                                                                        connector.CoordinateSystem.BasisZ,
+                                                                        connectorOrigin, fittingInstance,
+                                                                        fittingConnectors, connectionType, check2SpaceElement);
                                                                 }
                                                                 catch
                                                                 {
                                                                 }
+
+                                                                try
+                                                                {
+                                                                    FittingUtils
+                                                                        .MoveInsertedFittingByOriginDistanceToConnector(
+                                                                            document, connector,
+                                                                            connectorOrigin,
+                                                                            fittingInstance, fittingConnectors);
+                                                                }
+                                                                catch
+                                                                {
+                                                                }
+
+                                                                try
+                                                                {
+                                                                    ConnectorUtils.ConnectConnectorToNearestFittingConnector(
+                                                                        connector,
+                                                                        connectorOrigin, fittingConnectors);
+                                                                }
+                                                                catch
+                                                                {
+                                                                }
+                                                            }
+                                                            catch
+                                                            {
                                                             }
                                                         }
                                                     }
@@ -212,10 +181,6 @@ namespace LanmeNo.ElementExtentions
                                     }
                                 }
                             }
-                        }
-                        catch (Exception exception)
-                        {
-                            throw;
                         }
                     }
                 }

@@ -17,30 +17,23 @@ namespace LanmeNo.ElementUtils
         {
             ElementSet instances = null;
 
-            try
+            ICollection<ElementId> elementIds = familyDocument.FamilyCreate.NewFamilyInstances2(familyInstanceCreationData);
+
+            if (elementIds != null && elementIds.Count > 0)
             {
-                ICollection<ElementId> elementIds = familyDocument.FamilyCreate.NewFamilyInstances2(familyInstanceCreationData);
-
-                if (elementIds != null && elementIds.Count > 0)
+                foreach (ElementId elementId in elementIds)
                 {
-                    foreach (ElementId elementId in elementIds)
+                    Element element = CollectorUtils.GetElement(familyDocument, elementId);
+                    if (element != null)
                     {
-                        Element element = CollectorUtils.GetElement(familyDocument, elementId);
-                        if (element != null)
+                        if (instances == null)
                         {
-                            if (instances == null)
-                            {
-                                instances = new ElementSet();
-                            }
-
-                            instances.Insert(element);
+                            instances = new ElementSet();
                         }
+
+                        instances.Insert(element);
                     }
                 }
-            }
-            catch (Exception)
-            {
-                throw;
             }
             return instances;
         }

@@ -31,58 +31,51 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies.ViewCrop
 
         public void Crop()
         {
-            try
-            {
-                // Получаем менеджер обрезки для заданного вида
-                var cropRegionManager = _view.GetCropRegionShapeManager();
+            // Получаем менеджер обрезки для заданного вида
+            var cropRegionManager = _view.GetCropRegionShapeManager();
 
-                // Проверяем, включено ли разделение области обрезки
-                if (_pickedViewCropSettings != null && _pickedViewCropSettings.SplitCropRegion)
+            // Проверяем, включено ли разделение области обрезки
+            if (_pickedViewCropSettings != null && _pickedViewCropSettings.SplitCropRegion)
+            {
+                cropRegionManager.RemoveSplit();
+                cropRegionManager.RemoveCropRegionShape();
+               
+                // Проверяем, превышает ли текущий размер области максимально допустимый
+                 if (MeasureSize
+                         (cropRegionManager, _pickedViewCropSettings.DimensionsAreInPaperspace, _cropWidth) >
+                    _pickedViewCropSettings.MaxElementSize)
                 {
-                    cropRegionManager.RemoveSplit();
-                    cropRegionManager.RemoveCropRegionShape();
-                   
-                    // Проверяем, превышает ли текущий размер области максимально допустимый
-                     if (MeasureSize
-                             (cropRegionManager, _pickedViewCropSettings.DimensionsAreInPaperspace, _cropWidth) >
-                        _pickedViewCropSettings.MaxElementSize)
+                    _view.CropBoxActive = true;
+                    _view.CropBoxVisible = true;
+
+                    // Проверяем, можно ли разделить область обрезки
+                    if (cropRegionManager.CanBeSplit)
                     {
-                        _view.CropBoxActive = true;
-                        _view.CropBoxVisible = true;
+                        // Рассчитываем проценты для разделения
+                        LeftRightPartPercentage(cropRegionManager, out var leftPartPercentage,
+                            out var rightPartPercentage);
 
-                        // Проверяем, можно ли разделить область обрезки
-                        if (cropRegionManager.CanBeSplit)
+                        // Разделяем область обрезки в соответствии с указанным процентом
+                        if (_cropWidth)
                         {
-                            // Рассчитываем проценты для разделения
-                            LeftRightPartPercentage(cropRegionManager, out var leftPartPercentage,
-                                out var rightPartPercentage);
-
-                            // Разделяем область обрезки в соответствии с указанным процентом
-                            if (_cropWidth)
-                            {
-                                cropRegionManager.SplitRegionHorizontally(0, leftPartPercentage, rightPartPercentage);
-                            }
-                            else
-                            {
-                                cropRegionManager.SplitRegionVertically(0, leftPartPercentage, rightPartPercentage);
-                            }
+                            cropRegionManager.SplitRegionHorizontally(0, leftPartPercentage, rightPartPercentage);
                         }
-
-                        _view.CropBoxActive = true;
-                        _view.CropBoxVisible = true;
+                        else
+                        {
+                            cropRegionManager.SplitRegionVertically(0, leftPartPercentage, rightPartPercentage);
+                        }
                     }
-                    
-                   
+
+                    _view.CropBoxActive = true;
+                    _view.CropBoxVisible = true;
                 }
-                else
-                {
-                    // Отключаем разделение обрезки, если оно уже включено
-                    cropRegionManager.RemoveSplit();
-                }
+                
+               
             }
-            catch
+            else
             {
-                throw;
+                // Отключаем разделение обрезки, если оно уже включено
+                cropRegionManager.RemoveSplit();
             }
         }
 

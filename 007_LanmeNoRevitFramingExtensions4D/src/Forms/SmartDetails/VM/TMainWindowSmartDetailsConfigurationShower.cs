@@ -174,25 +174,18 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM
 
                     currentShower.Form.AttachGATrakcingToWindow();
 
-                    try
+                    // A modeless show returns true at once, without waiting for the window to
+                    // close. Only the modal path persists SDRule.UiState, and it does so after
+                    // the dialog closes.
+                    if (canBeModless)
                     {
-                        // A modeless show returns true at once, without waiting for the window to
-                        // close. Only the modal path persists SDRule.UiState, and it does so after
-                        // the dialog closes.
-                        if (canBeModless)
-                        {
-                            currentShower.Form.Show();
-                            return true;
-                        }
+                        currentShower.Form.Show();
+                        return true;
+                    }
 
-                        bool? result = currentShower.Form.ShowDialog();
-                        SDRule.UiState.Persist();
-                        return result;
-                    }
-                    catch
-                    {
-                        throw;
-                    }
+                    bool? result = currentShower.Form.ShowDialog();
+                    SDRule.UiState.Persist();
+                    return result;
                 }
             }
             catch
