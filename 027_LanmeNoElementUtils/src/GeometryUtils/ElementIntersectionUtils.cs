@@ -13,13 +13,25 @@ namespace LanmeNo.ElementUtils.GeometryUtils
                 if(beam is not null)
                 {
                     ElementIntersectsElementFilter elementIntersects = new ElementIntersectsElementFilter(beam);
-                    beams = allBeams.FindAll(x => elementIntersects.PassesFilter(x));
+                    beams = allBeams.FindAll(x => PassesFilterSafely(elementIntersects, x));
                 }
             }
             catch
             {
             }
             return beams;
+        }
+
+        private static bool PassesFilterSafely(ElementIntersectsElementFilter filter, Element element)
+        {
+            try
+            {
+                return filter.PassesFilter(element);
+            }
+            catch
+            {
+                return false;
+            }
         }
 
         public static bool CheckIfElementIntersectsElementByElementIntersectionFilter(Element element1, Element element2)
