@@ -76,7 +76,7 @@ namespace LanmeNo.ElementUtils.GridUtils
             GridPlane plane = null;
             try
             {
-                XYZ newPoint = GridPoint + dir * dist;
+                XYZ newPoint = (GridPoint ?? this.GridsPlane.Origin) + dir * dist;
                 var newPlane = newPoint.NewPlane(this.GridsPlane.Normal);
 
                 var newGridCurve = GridCurve?.CreateOffset(dist , normal);
