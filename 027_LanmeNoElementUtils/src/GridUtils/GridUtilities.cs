@@ -130,7 +130,7 @@ namespace LanmeNo.ElementUtils.GridUtils
                             gridsPointsIntersectingWithPointsOnTheWall.Add(item);
                         }
 
-                        if (obsDImaetriclyOpposingPointsInView.Top != null &&
+                        else if (obsDImaetriclyOpposingPointsInView.Top != null &&
                            obsDImaetriclyOpposingPointsInView.Bottom != null &&
                            LineUtils.NewLineBound(obsDImaetriclyOpposingPointsInView.Bottom , obsDImaetriclyOpposingPointsInView.Top).LengthenLine(searchOffset , searchOffset).IsCurvesIntersectingInAnyWayOnPlane(item.GridCurve , viewPlane))
                         {
