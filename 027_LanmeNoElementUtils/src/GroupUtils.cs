@@ -89,7 +89,9 @@ namespace LanmeNo.ElementUtils
                 {
                     foreach (Group item in groupSet)
                     {
-                        elements.AddRange(GetGroupElements(item));
+                        List<Element> groupElements = GetGroupElements(item);
+                        if (groupElements != null)
+                            elements.AddRange(groupElements);
                     }
                 }
             }
@@ -150,7 +152,9 @@ namespace LanmeNo.ElementUtils
 
                                 if (innerEl is Group)
                                 {
-                                    elements.AddRange(GetGroupElementsWithRecursion(innerEl as Group));
+                                    List<Element> innerElements = GetGroupElementsWithRecursion(innerEl as Group);
+                                    if (innerElements != null)
+                                        elements.AddRange(innerElements);
                                 }
                                 else
                                 {
