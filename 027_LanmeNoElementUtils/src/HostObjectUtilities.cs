@@ -138,7 +138,8 @@ namespace LanmeNo.ElementUtils
         {
             var layerType = hostObject is Wall ? LayerType.Interior : LayerType.Top;
             var faces = GetFaces(hostObject, layerType);
-            if (faces.IsEmpty())
+            var faceReferences = GetFaceReferences(hostObject, layerType);
+            if (faces.IsEmpty() || faces.Count != faceReferences.Count)
             {
                 return false;
             }
@@ -455,7 +456,7 @@ namespace LanmeNo.ElementUtils
 
             if (host is Wall)
             {
-                foreach (var layer in (host as Wall).WallType.GetCompoundStructure().GetLayers())
+                foreach (var layer in (host as Wall).WallType.GetCompoundStructure()?.GetLayers() ?? new List<CompoundStructureLayer>())
                 {
                     if (layer != null)
                     {
@@ -524,7 +525,7 @@ namespace LanmeNo.ElementUtils
             // if floor with botom face preserved get reverse normal to get interior face
             if (((hostObject is Floor) && ((hostObject as Floor).GetFloorFace(false) == FloorFace.Bottom)) || (hostObject is RoofBase && RoofUtilities.IsRoofSlabShapeEdited(hostObject as RoofBase) || UseInnerFaceForOpeningAnalysis))
             {
-                return FaceUtils.GetBiggestFaceByDirection(hostObject, GetHostObjectNormal(hostObject).Negate(), true);
+                return FaceUtils.GetBiggestFaceByDirection(hostObject, (GetHostObjectNormal(hostObject) ?? fallbackNormal)?.Negate(), true);
             }
             else
             {
