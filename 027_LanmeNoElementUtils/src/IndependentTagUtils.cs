@@ -78,7 +78,7 @@ public class IndependentTagUtils
                     rebar.GetPresentationMode(currentView) == RebarPresentationMode.Middle)
                 {
                     //берем ближайший снизу к middle
-                    int position = (subelements.Count / 2) - 1;
+                    int position = Math.Max(0, (subelements.Count / 2) - 1);
                     subelement = subelements[position];
                     referenceToTag = subelement.GetReference();
                 }
