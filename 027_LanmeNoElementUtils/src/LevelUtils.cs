@@ -378,8 +378,19 @@ namespace LanmeNo.ElementUtils
             {
                 try
                 {
-                    levelName = wpParam.AsString();
-                    return;
+                    string wpName = wpParam.AsString();
+                    if (wpName != null)
+                    {
+                        string[] subs = wpName.Split(':');
+                        string subtitle = subs[subs.Length - 1].Trim();
+                        Level wpLevel = GetLevelByName(element.Document, subtitle);
+                        if (wpLevel != null)
+                        {
+                            level = wpLevel;
+                            levelName = subtitle;
+                            return;
+                        }
+                    }
                 }
                 catch
                 {
@@ -951,7 +962,7 @@ namespace LanmeNo.ElementUtils
 
                 if (lastLevel != null)
                 {
-                    if (cordZ > lastLevel.Elevation)
+                    if (cordZ > lastLevel.Elevation || Math.Abs(cordZ - lastLevel.Elevation) < 0.0001)
                     {
                         return lastLevel;
                     }
