@@ -152,7 +152,7 @@ namespace LanmeNo.ElementUtils
         private static void CopyIfValid(bool copyTypeParametersAlso, Parameter parameterFrom, Parameter parameterTo, bool isType, bool trySetAsString = false)
         {
             //CheckValidParameters => Modified to string when aassigning non string type
-            if (IsValidToCopy(parameterFrom, parameterTo, trySetAsString) && (!isType | copyTypeParametersAlso))
+            if (parameterFrom != null && IsValidToCopy(parameterFrom, parameterTo, trySetAsString) && (!isType | copyTypeParametersAlso))
             {
                 //if the target is not valid, set it as string, if this is possible.
                 if (trySetAsString && parameterTo.TryToCopyAsString(parameterFrom, parameterFrom.GetParameterValue()))
