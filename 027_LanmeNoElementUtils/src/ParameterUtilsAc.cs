@@ -629,7 +629,7 @@ namespace LanmeNo.ElementUtils
 
                 Parameter p = element.get_Parameter(oBuiltInParameter);
                 if (p == null)
-                    return null;
+                    return ElementId.InvalidElementId;
 
                 ElementId elemId = ParameterUtilsAc.GetParameterValue(p) as ElementId;
                 if (null != elemId)
@@ -677,7 +677,7 @@ namespace LanmeNo.ElementUtils
         {
             try
             {
-                return (int)GetParameterValue(GetParameter(element, parameterName));
+                return GetParameterValueAsInteger(GetParameter(element, parameterName), defaultValue);
             }
             catch
             {
@@ -817,7 +817,7 @@ namespace LanmeNo.ElementUtils
                 Parameter p = element.get_Parameter(builtInParameter);
                 if (p != null)
                 {
-                    return (int)(GetParameterValue(p));
+                    return GetParameterValueAsInteger(p, defaultValue);
                 }
             }
             catch
@@ -1934,7 +1934,7 @@ namespace LanmeNo.ElementUtils
                 Parameter p = null;
                 object value = GetParameterValueInstaceOrType(_element, ParameterName, ref p);
                 if (value != null)
-                    result = (int)value;
+                    result = value is bool ? ((bool)value ? 1 : 0) : (int)value;
             }
             catch
             {
@@ -2495,6 +2495,10 @@ namespace LanmeNo.ElementUtils
                                     parameter.Definition.GetDataType(), ref d))
                             {
                                 familyDoc.FamilyManager.Set(parameter, d);
+                            }
+                            else
+                            {
+                                res = false;
                             }
                         }
                         else
