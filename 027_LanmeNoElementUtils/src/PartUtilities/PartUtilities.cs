@@ -109,12 +109,14 @@ namespace LanmeNo.ElementUtils.PartUtilities
                 var partMaker = PartUtils.GetAssociatedPartMaker(element.Document, element.Id);
                 if (partMaker != null)
                 {
-                    DocumentUtils.DeleteElement(partMaker);
+                    if (DocumentUtils.DeleteElement(partMaker) == null)
+                        throw new InvalidOperationException("The part maker could not be deleted.");
                     DocumentRefreshUtils.RegenerateDocument(element.Document);
                 }
             }
             catch
             {
+                throw;
             }
         }
 
@@ -188,7 +190,8 @@ namespace LanmeNo.ElementUtils.PartUtilities
                 var partMaker = PartUtils.GetAssociatedPartMaker(mostParentPart.Document, mostParentPart.Id);
                 if (partMaker != null)
                 {
-                    DocumentUtils.DeleteElement(partMaker);
+                    if (DocumentUtils.DeleteElement(partMaker) == null)
+                        return null;
                     DocumentRefreshUtils.RegenerateDocument(mostParentPart.Document);
                 }
 
@@ -201,9 +204,8 @@ namespace LanmeNo.ElementUtils.PartUtilities
             }
             catch
             {
+                return null;
             }
-
-            return part;
         }
 
         #endregion new part
