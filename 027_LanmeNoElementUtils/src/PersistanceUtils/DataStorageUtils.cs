@@ -136,9 +136,11 @@ namespace LanmeNo.ElementUtils.PersistanceUtils
                 if (!Utilities.CollectionUtils.IsNullOrEmptyIList(uniqueIdsToDelete))
                 {
                     DocumentUtils.DeleteElements(doc, uniqueIdsToDelete);
+                    if (uniqueIdsToDelete.Exists(uid => doc.GetElement(uid) != null))
+                        throw new InvalidOperationException("The data storage elements could not be deleted.");
                 }
             }
-            catch { }
+            catch { throw; }
         }
 
         private DataStorage GetSettingsDataStorage(Document doc, Schema schema, string guid)
