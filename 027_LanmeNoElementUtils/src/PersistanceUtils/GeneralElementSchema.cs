@@ -28,7 +28,10 @@ namespace LanmeNo.ElementUtils.PersistanceUtils
                     element.DeleteEntity(schema);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                LoggingUtility.Logger.WriteLine(ex);
+            }
         }
 
         public bool HasInfo(Element element)
