@@ -41,7 +41,11 @@ namespace LanmeNo.ElementUtils.PersistanceUtils
 				sb.SetDocumentation(Documentation);
 			}
 			// The single field maps string keys to string values.
-			sb.AddMapField(FieldName, typeof(string), typeof(string)).SetDocumentation(Documentation);
+			var fieldBuilder = sb.AddMapField(FieldName, typeof(string), typeof(string));
+			if (Documentation != null)
+			{
+				fieldBuilder.SetDocumentation(Documentation);
+			}
 			return sb.Finish();
 		}
 
