@@ -66,6 +66,7 @@ namespace LanmeNo.ElementUtils
                     if (parameter == null || phaseId == ElementId.InvalidElementId)
                     {
                         parameter = ParameterUtilsAc.GetParameter(element, "Phase");
+                        phaseId = parameter != null && parameter.StorageType == StorageType.ElementId ? parameter.AsElementId() : phaseId;
                     }
 
                     if (parameter != null && parameter.StorageType == StorageType.ElementId && phaseId != ElementId.InvalidElementId)
@@ -95,7 +96,7 @@ namespace LanmeNo.ElementUtils
             Phase returnValue = null;
             try
             {
-                if (familyInstance != null && familyInstance.CreatedPhaseId != null)
+                if (familyInstance != null && familyInstance.CreatedPhaseId != ElementId.InvalidElementId)
                 {
                     returnValue = CollectorUtils.GetElement(familyInstance.Document, familyInstance.CreatedPhaseId) as Phase;
                 }
@@ -141,6 +142,7 @@ namespace LanmeNo.ElementUtils
                     if (parameter == null || phaseId == ElementId.InvalidElementId)
                     {
                         parameter = ParameterUtilsAc.GetParameter(familyInstance, "Phase");
+                        phaseId = parameter != null && parameter.StorageType == StorageType.ElementId ? parameter.AsElementId() : phaseId;
                     }
 
                     if (parameter != null && parameter.StorageType == StorageType.ElementId && phaseId != ElementId.InvalidElementId)
