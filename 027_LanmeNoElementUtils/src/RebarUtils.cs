@@ -172,11 +172,11 @@ public static class RebarUtils {
     public static RebarOrientation GetRebarOrientation(Rebar rebar) {
         var res = RebarOrientation.None;
         var v = GetRebarDirection(rebar);
-        if (v == null || (v.X == 0 && v.Y == 0 && v.Z == 0))
+        if (v == null || v.IsZeroLength())
             res = RebarOrientation.None;
-        else if (v.Z == 0)
+        else if (new XYZ(v.X, v.Y, 0).IsAlmostEqualTo(v))
             res = RebarOrientation.Horizontal;
-        else if (v.X == 0 && v.Y == 0) res = RebarOrientation.Vertical;
+        else if (new XYZ(0, 0, v.Z).IsAlmostEqualTo(v)) res = RebarOrientation.Vertical;
 
         return res;
     }
@@ -244,7 +244,7 @@ public static class RebarUtils {
     }
 
     public static IList<Rebar> GetRebarsInElementHost(Document doc, List<Element> elements) {
-        return elements.SelectMany(s => {
+        return elements.Where(s => s is Rebar).GroupBy(s => (s as Rebar).GetHostId()).Select(g => g.First()).SelectMany(s => {
             var rebars = new List<Rebar>();
             if (!(s is Rebar)) return rebars;
             var hostId = (s as Rebar).GetHostId();
