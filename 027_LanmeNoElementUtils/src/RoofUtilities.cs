@@ -244,7 +244,7 @@ namespace LanmeNo.ElementUtils
         {
             try
             {
-                List<ModelCurve> slopeDefArrows = host.GetDependentElements(new ElementClassFilter(typeof(CurveElement))).Select(id => host.Document.GetElement(id) as ModelCurve).ToList();
+                List<ModelCurve> slopeDefArrows = host.GetDependentElements(new ElementClassFilter(typeof(CurveElement))).Select(id => host.Document.GetElement(id) as ModelCurve).Where(mc => mc != null && mc.Name == "Slope Arrow").ToList();
                 if (slopeDefArrows.Count == 1)
                     return slopeDefArrows[0];
                 else if (slopeDefArrows.Count > 1)
