@@ -459,7 +459,7 @@ namespace LanmeNo.ElementUtils
                                 else if (CheckIfElementIsInstance && element is FamilyInstance)
                                     result = true;
 
-                                if (AdditionalElementCheck != null)
+                                if (result && AdditionalElementCheck != null)
                                     result = AdditionalElementCheck(element);
 
                                 return result;
