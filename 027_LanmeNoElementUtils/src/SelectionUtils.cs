@@ -276,7 +276,12 @@ namespace LanmeNo.ElementUtils
                 }
                 if (uiDocument != null && !elementIds.IsNullOrEmptyIList())
                 {
-                    uiDocument.Selection.SetElementIds(elementIds);
+                    List<ElementId> ids = new List<ElementId>(elementIds);
+                    if (!clearSelection)
+                    {
+                        ids.AddRange(uiDocument.Selection.GetElementIds());
+                    }
+                    uiDocument.Selection.SetElementIds(ids);
                 }
                 
             }
@@ -1174,14 +1179,14 @@ namespace LanmeNo.ElementUtils
                         if (element != null)
                         {
                             Parameter param = ParameterUtilsAc.GetParameter(element, builtInParameter);
-                            if (param != null && (param.StorageType == StorageType.String && param.AsString().ToLower().Equals(valueForCheck.ToLower())))
+                            if (param != null && (param.StorageType == StorageType.String && param.AsString() != null && param.AsString().ToLower().Equals(valueForCheck.ToLower())))
                             {
                                 return element;
                             }
                             else if (element is FamilyInstance)
                             {
                                 param = ParameterUtilsAc.GetParameter((element as FamilyInstance).Symbol, builtInParameter);
-                                if (param != null && (param.StorageType == StorageType.String && param.AsString().ToLower().Equals(valueForCheck.ToLower())))
+                                if (param != null && (param.StorageType == StorageType.String && param.AsString() != null && param.AsString().ToLower().Equals(valueForCheck.ToLower())))
                                 {
                                     return element;
                                 }
