@@ -167,16 +167,23 @@ namespace LanmeNo.ElementUtils
         public static DefinitionFile GetSharedParameterDefinition(string file, Document document)
         {
             DefinitionFile returnValue = null;
+            string currentFile = null;
             try
             {
-                string currentFile = document.Application.SharedParametersFilename;
+                currentFile = document.Application.SharedParametersFilename;
                 document.Application.SharedParametersFilename = file;
                 returnValue = document.Application.OpenSharedParameterFile();
-                document.Application.SharedParametersFilename = currentFile;
             }
             catch
             {
                 returnValue = null;
+            }
+            finally
+            {
+                if (currentFile != null)
+                {
+                    document.Application.SharedParametersFilename = currentFile;
+                }
             }
             return returnValue;
         }
@@ -646,7 +653,7 @@ namespace LanmeNo.ElementUtils
                                 {
                                     if (d.Name == parameterName)
                                     {
-                                        if (parameterType == null || d.GetDataType() == parameterType)
+                                        if (parameterType == null || parameterType.Empty() || d.GetDataType() == parameterType)
                                         {
                                             definition = d;
                                             break;
