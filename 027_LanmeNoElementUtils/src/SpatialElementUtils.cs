@@ -682,13 +682,16 @@ namespace LanmeNo.ElementUtils
                                 _roomFinal = fI.get_FromRoom(phase);
                             }
                         }
-                        if (fI.ToRoom != null)
+                        else
                         {
-                            _roomFinal = fI.ToRoom;
-                        }
-                        if (fI.FromRoom != null)
-                        {
-                            _roomFinal = fI.FromRoom;
+                            if (fI.ToRoom != null)
+                            {
+                                _roomFinal = fI.ToRoom;
+                            }
+                            else if (fI.FromRoom != null)
+                            {
+                                _roomFinal = fI.FromRoom;
+                            }
                         }
                     }
                     else
@@ -759,10 +762,11 @@ namespace LanmeNo.ElementUtils
 
                     if (groupElements != null && groupElements.Count > 0)
                     {
-                        var resultListElementTypes = groupElements.Cast<Element>().Where(el => el is ElementType);
+                        var resultListElementTypes = groupElements.Cast<Element>().Where(el => !(el is ElementType));
                         if (resultListElementTypes.Count() > 0)
                         {
-                            _roomFinal = resultListElementTypes.Select(el => SpatialElementUtils.GetRoom(el, false, false)).Where(room => room != null).Distinct(ElementComparer<Room>.Instance).SingleOrDefault();
+                            List<Room> groupRooms = resultListElementTypes.Select(el => SpatialElementUtils.GetRoom(el, false, false)).Where(room => room != null).Distinct(ElementComparer<Room>.Instance).ToList();
+                            _roomFinal = groupRooms.Count == 1 ? groupRooms[0] : null;
                         }
                     }
                 }
@@ -911,7 +915,7 @@ namespace LanmeNo.ElementUtils
             if (oRoom != null)
             {
                 Level roomLevel = LevelUtils.Level(oRoom);
-                _roomPointZ = oRoom.UpperLimit.Elevation + oRoom.LimitOffset - roomLevel.Elevation + oRoom.BaseOffset;
+                _roomPointZ = oRoom.UpperLimit.Elevation + oRoom.LimitOffset - roomLevel.Elevation - oRoom.BaseOffset;
             }
             return _roomPointZ;
         }
@@ -1040,9 +1044,12 @@ namespace LanmeNo.ElementUtils
 
             try
             {
-                IList<XYZ> originSpatialElementCalEnd = fI.GetSpatialElementFromToCalculationPoints();
-                XYZ xyzTo = originSpatialElementCalEnd[1];
-                XYZ xyzFrom = originSpatialElementCalEnd[0];
+                if (fI.HasSpatialElementFromToCalculationPoints)
+                {
+                    IList<XYZ> originSpatialElementCalEnd = fI.GetSpatialElementFromToCalculationPoints();
+                    XYZ xyzTo = originSpatialElementCalEnd[1];
+                    XYZ xyzFrom = originSpatialElementCalEnd[0];
+                }
 
                 if (roomTF[0] == null)
                 {
@@ -1425,11 +1432,11 @@ namespace LanmeNo.ElementUtils
 
                 if (phase != null)
                 {
-                    doc.Create.NewSpace(level, phase, insertionPoint);
+                    return doc.Create.NewSpace(level, phase, insertionPoint);
                 }
                 else
                 {
-                    doc.Create.NewSpace(level, insertionPoint);
+                    return doc.Create.NewSpace(level, insertionPoint);
                 }
             }
             catch(Exception)
