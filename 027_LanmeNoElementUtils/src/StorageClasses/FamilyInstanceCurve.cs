@@ -44,7 +44,7 @@ namespace LanmeNo.ElementUtils.StorageClasses
             {
                 if (CurveOfInstance != null && InstanceElement != null)
                 {
-                    ParameterUtilsAc.SetParameterValue(InstanceElement, "Slope", AngleUtils.GetAngleWithPlain(CurveOfInstance as Line, _trussLocationLinePlane, true));
+                    return ParameterUtilsAc.SetParameterValue(InstanceElement, "Slope", AngleUtils.GetAngleWithPlain(CurveOfInstance as Line, _trussLocationLinePlane, true));
                 }
             }
             catch
