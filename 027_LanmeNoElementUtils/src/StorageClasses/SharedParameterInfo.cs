@@ -79,7 +79,7 @@ namespace LanmeNo.ElementUtils.StorageClasses
 				}
 				else
 				{
-					// In project documents every definition in the binding map is taken, and any
+					// In project documents every shared definition in the binding map is taken, and any
 					// binding that is not an InstanceBinding is flagged as type. An exception
 					// while iterating discards the whole list, and the method returns null.
 					BindingMap parameterBindings = document.ParameterBindings;
@@ -90,6 +90,11 @@ namespace LanmeNo.ElementUtils.StorageClasses
 						definitionBindingMapIterator = parameterBindings.ForwardIterator();
 						while (definitionBindingMapIterator.MoveNext())
 						{
+							InternalDefinition internalDefinition = definitionBindingMapIterator.Key as InternalDefinition;
+							if (internalDefinition != null && !(document.GetElement(internalDefinition.Id) is SharedParameterElement))
+							{
+								continue;
+							}
 							bool isInstance = false;
 							InstanceBinding instanceBinding = definitionBindingMapIterator.Current as InstanceBinding;
 							TypeBinding typeBinding = null;
