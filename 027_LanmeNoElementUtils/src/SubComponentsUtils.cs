@@ -52,7 +52,7 @@ namespace LanmeNo.ElementUtils
         {
             try
             {
-                return GetSuperComponentFromElement(component) != null;
+                return component?.SuperComponent != null;
             }
             catch
             {
@@ -300,7 +300,7 @@ namespace LanmeNo.ElementUtils
                                 }
                             }
                         }
-                        if (skipIfWindowOrDoor && ElementInfoUtils.IsWindowOrDoor(superComponent))
+                        if (!addMain || (skipIfWindowOrDoor && ElementInfoUtils.IsWindowOrDoor(superComponent)))
                         {
 
                         }
@@ -383,8 +383,8 @@ namespace LanmeNo.ElementUtils
             {
                 foreach (FamilyInstance superComponent in superComponents)
                 {
-                    GetAllLowestLevelSubcomonents(superComponent, ref list, skipWindowsDoors, null);
-                    if (!HasSubComponents(superComponent))
+                    GetAllLowestLevelSubcomonents(superComponent, ref list, false, skipWindowsDoors ? new[] { BuiltInCategory.OST_Doors, BuiltInCategory.OST_Windows } : null);
+                    if (!HasSubComponents(superComponent) && list.All(x => x.Id != superComponent.Id))
                     {
                         if (skipWindowsDoors && ElementInfoUtils.IsWindowOrDoor(superComponent))
                         {
@@ -746,7 +746,7 @@ namespace LanmeNo.ElementUtils
         }
         /// <summary>
         /// Method for extracting super component from element.
-        /// Looks only for 1 level.
+        /// Climbs up until the passed element is reached.
         /// </summary>
         /// <param name="familyInstance">Element</param>
         /// <param name="stopAt">Stop</param>
@@ -762,7 +762,7 @@ namespace LanmeNo.ElementUtils
                         {
                             return familyInstance;
                         }
-                        return GetSuperComponentFromElement(super);
+                        return GetSuperComponentFromElementStopAtPassedElement(super, stopAt);
                     }
                 }
                 else
