@@ -277,7 +277,7 @@ namespace LanmeNo.ElementUtils.SystemOpeningUtils
                                 try
                                 {
                                     var el = new ElementIntersectsElementFilter(hostElement);
-                                    if (el.PassesFilter(element)) systemOpenings.Add(openingInstance);
+                                    if (el.PassesFilter(openingInstance)) systemOpenings.Add(openingInstance);
                                 }
                                 catch
                                 {
