@@ -61,7 +61,7 @@ namespace LanmeNo.ElementUtils
                     case TextAlignFlags.TEF_ALIGN_TOP:
                     case TextAlignFlags.TEF_ALIGN_MIDDLE:
                     case TextAlignFlags.TEF_ALIGN_BOTTOM:
-                        textAlignmentFlaggs = HorizontalTextAlignment.Right;
+                        textAlignmentFlaggs = HorizontalTextAlignment.Left;
                         break;
                     default:
                         break;
@@ -111,6 +111,7 @@ namespace LanmeNo.ElementUtils
             }
             catch
             {
+                throw;
             }
             return font;
         }
