@@ -24,6 +24,7 @@ namespace LanmeNo.ElementUtils
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -70,6 +71,7 @@ namespace LanmeNo.ElementUtils
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -80,15 +82,19 @@ namespace LanmeNo.ElementUtils
             {
                 BoundingBoxXYZ boundingBox1 = element1.get_BoundingBox(view);
                 BoundingBoxXYZ boundingBox2 = element2.get_BoundingBox(view);
+                if (boundingBox1 == null || boundingBox2 == null)
+                    throw new InvalidOperationException("Element has no bounding box in the view.");
                 XYZ middlePoint1
                     = PointUtils.GetMiddlePoint(boundingBox1.Min, boundingBox1.Max);
                 XYZ middlePoint2
                     = PointUtils.GetMiddlePoint(boundingBox2.Min, boundingBox2.Max);
                 XYZ translation = middlePoint2 - middlePoint1;
-                MoveElement(element1, translation, regenerate);
+                if (!MoveElement(element1, translation, regenerate))
+                    throw new InvalidOperationException("Element could not be moved.");
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
