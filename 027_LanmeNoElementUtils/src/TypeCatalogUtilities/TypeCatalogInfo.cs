@@ -165,7 +165,7 @@ namespace LanmeNo.ElementUtils.TypeCatalogUtilities
                     foreach (var param in familyTypesParameters)
                     {
                         string textValue = ParameterUtilsAc.GetParameterValueAsString(familyDoc, ft, param, true, true);
-                        if (textValue.Contains(","))
+                        if (textValue.Contains(",") || textValue.Contains(";"))
                         {
                             textValue = "\"" + textValue + "\"";
                         }
@@ -224,7 +224,7 @@ namespace LanmeNo.ElementUtils.TypeCatalogUtilities
         {
             try
             {
-                string fileName = FamilyDoc.PathName.Replace(".rfa", ".txt");
+                string fileName = Path.ChangeExtension(FamilyDoc.PathName, ".txt");
                 if (InputOutputUtilities.FileExists(fileName))
                 {
                     // Exit if File was not able to mark as Not ReadOnly
