@@ -85,7 +85,7 @@ namespace LanmeNo.ElementUtils.Utils
                             }
                             else
                             {
-                                if (prop.PropertyType == typeof(T))
+                                if (prop.PropertyType == typeof(T) && (newCounter > 20 || value is ElementId))
                                 {
                                     _found.Add(value as T);
                                 }
@@ -165,7 +165,7 @@ namespace LanmeNo.ElementUtils.Utils
                                             }
                                             else
                                             {
-                                                if (field.FieldType == typeof(T))
+                                                if (field.FieldType == typeof(T) && (newCounter > 20 || value is ElementId))
                                                 {
                                                     _found.Add(value as T);
                                                 }
