@@ -6,9 +6,17 @@ namespace LanmeNo.ElementUtils.Utils
     {
         public List<T> _found = new List<T>();
 
+        private readonly HashSet<object> _visited = new HashSet<object>(new ReferenceComparer());
+
+        private class ReferenceComparer : IEqualityComparer<object>
+        {
+            public new bool Equals(object x, object y) => ReferenceEquals(x, y);
+            public int GetHashCode(object o) => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(o);
+        }
+
         public void FindProperties(object obj)
         {
-            if (obj == null)
+            if (obj == null || !_visited.Add(obj))
             {
                 return;
             }
@@ -54,7 +62,7 @@ namespace LanmeNo.ElementUtils.Utils
                         }
                         else
                         {
-                            if (prop.PropertyType == typeof(T))
+                            if (prop.PropertyType == typeof(T) && !(value is T))
                             {
                                 _found.Add(value as T);
                             }
