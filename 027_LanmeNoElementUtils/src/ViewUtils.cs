@@ -422,6 +422,7 @@ namespace LanmeNo.ElementUtils
             try
             {
                 view.ApplyViewTemplateParameters(original);
+                return true;
             }
             catch (Exception)
             {
@@ -437,8 +438,11 @@ namespace LanmeNo.ElementUtils
             {
                 view3D = View3D.CreateIsometric(doc,
                     CollectorUtils.GetViewFamilyType(doc, ViewFamily.ThreeDimensional).Id);
+                var forward = viewDirection.Normalize();
+                var up = view3D.GetOrientation().UpDirection;
+                up = up.Subtract(forward.Multiply(up.DotProduct(forward))).Normalize();
                 var vo3d = new ViewOrientation3D(view3D.GetOrientation().EyePosition,
-                    view3D.GetOrientation().UpDirection, viewDirection);
+                    up, forward);
                 view3D.SetOrientation(vo3d);
             }
             catch (Exception)
@@ -501,7 +505,7 @@ namespace LanmeNo.ElementUtils
                     Parameter sheetNumberParam = el.GetParameter(BuiltInParameter.VIEWPORT_SHEET_NUMBER);   
                     Parameter sheetViewName = el.GetParameter(BuiltInParameter.VIEWPORT_VIEW_NAME);
                     if (viewName.AsString() == sheetViewName.AsString() &&
-                        sheetNumberParam.AsString() == view.Name)
+                        sheetNumberParam.AsString() == sheet.SheetNumber)
                     {
                         result = el;
                         break;
