@@ -283,8 +283,8 @@ public static class WallUtilities
 
         if (curve is Line line)
         {
-            var newStartP = CurveUtils.GetEndPoint(line, 0) + line.Direction * lenthenBy;
-            var newEndP = CurveUtils.GetEndPoint(line, 1) + line.Direction.Negate() * shortenBy;
+            var newStartP = CurveUtils.GetEndPoint(line, 0) + line.Direction.Negate() * lenthenBy;
+            var newEndP = CurveUtils.GetEndPoint(line, 1) + line.Direction * shortenBy;
             var boundedLine = LineUtils.NewLineBound(newStartP, newEndP);
             return boundedLine;
         }
@@ -653,15 +653,15 @@ public static class WallUtilities
 
         var id = ParameterUtilsAc.GetParameter(wall, BuiltInParameter.WALL_HEIGHT_TYPE).AsElementId();
 
-        if (id != null && CollectorUtils.GetElement(wall.Document, id) is Level)
+        if (id != null && CollectorUtils.GetElement(wall.Document, id) is Level topLevel)
         {
             var o = ParameterUtilsAc.GetParameter(wall, BuiltInParameter.WALL_TOP_OFFSET);
-            z = z + o.AsDouble();
+            z = topLevel.ProjectElevation + o.AsDouble();
         }
 
         if (id.IntOrLong() == -1)
         {
-            var o = ParameterUtilsAc.GetParameter(wall, BuiltInParameter.WALL_TOP_OFFSET);
+            var o = ParameterUtilsAc.GetParameter(wall, BuiltInParameter.WALL_USER_HEIGHT_PARAM);
             z = z + o.AsDouble();
         }
 
