@@ -71,6 +71,7 @@ namespace LanmeNo.ElementUtils.WallUtils
             }
             catch
             {
+                throw;
             }
             return sweepsRemoved;
         }
