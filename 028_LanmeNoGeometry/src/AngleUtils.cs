@@ -17,7 +17,7 @@ public static class AngleUtils
         double dot = vectorA.X * vectorB.X + vectorA.Y * vectorB.Y + vectorA.Z * vectorB.Z;
         double a = Math.Sqrt(vectorA.X * vectorA.X + vectorA.Y * vectorA.Y + vectorA.Z * vectorA.Z);
         double b = Math.Sqrt(vectorB.X * vectorB.X + vectorB.Y * vectorB.Y + vectorB.Z * vectorB.Z);
-        double angle = Math.Acos(dot / (a * b));
+        double angle = Math.Acos(Math.Max(-1d, Math.Min(1d, dot / (a * b))));
         if (vectorA.X * vectorB.Y - vectorA.Y * vectorB.X < 0d)
         {
             angle = -angle;
@@ -252,7 +252,7 @@ public static class AngleUtils
             {
                 XYZ startPoint = LineUtils.GetEndPoint(line, 0);
                 XYZ endPoint = LineUtils.GetEndPoint(line, 1);
-                if (Math.Abs(startPoint.Z - endPoint.Z) < 0.001)
+                if (Math.Abs(startPoint.Z - endPoint.Z) < 0.001 && VectorUtils.IsVectorsEqualAnySideByPointCompare(plane.Normal, XYZ.BasisZ, 0.0001))
                 {
                     return 0d;
                 }
@@ -432,8 +432,8 @@ public static class AngleUtils
             }
             else
             {
-                DrawUtils.DrawVector(oDocument, CurveUtils.GetEndPoint(oLineMain, 0), vect1);
-                DrawUtils.DrawVector(oDocument, CurveUtils.GetEndPoint(oLineMain, 0), vect2);
+                DrawUtils.DrawVector(oDocument, CurveUtils.GetEndPoint(oLineMain, 1), vect1);
+                DrawUtils.DrawVector(oDocument, CurveUtils.GetEndPoint(oLineMain, 1), vect2);
             }
 
             DrawUtils.DrawVector(oDocument, CurveUtils.GetEndPoint(oLineMain, 0), normal);
@@ -445,12 +445,12 @@ public static class AngleUtils
 
     public static double HorAngleOnPlane(XYZ vectorFrom, XYZ vectorTo, XYZ normal, XYZ point = null, Document oDocument = null)
     {
-        if (Math.Abs(vectorFrom.Z - 1d) < 0.01)
+        if (Math.Abs(vectorFrom.Normalize().Z - 1d) < 0.01)
         {
             return 0d;
         }
 
-        if (Math.Abs(vectorTo.Z - 1d) < 0.01)
+        if (Math.Abs(vectorTo.Normalize().Z - 1d) < 0.01)
         {
             return 0d;
         }
@@ -693,13 +693,14 @@ public static class AngleUtils
     }
 
     /// <summary>
-    ///     angle is 90 degree or 270 degree
+    ///     angle is a multiple of 90 degree (0, 90, 180, 270), within 0.001 rad either side
     /// </summary>
     public static bool IsAnglePerpendicular(this double p)
     {
         try
         {
-            if (Math.Abs(p % (Math.PI * 0.5d)) < 0.001 || DoubleUtilities.IsDoublesEqual(Math.PI * 0.5d, p))
+            double r = Math.Abs(p % (Math.PI * 0.5d));
+            if (r < 0.001 || Math.PI * 0.5d - r < 0.001 || DoubleUtilities.IsDoublesEqual(Math.PI * 0.5d, p))
             {
                 return true;
             }
