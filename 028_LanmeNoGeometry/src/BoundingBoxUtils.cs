@@ -219,8 +219,11 @@ namespace LanmeNo.Geometry
                     var points = tpCur.Tessellate();
                     if ((points != null) && (points.Count > 1))
                     {
-                        outline = new Outline(points[0], points[1]);
-                        for (int j = 2; j < points.Count; j++)
+                        if (outline == null)
+                        {
+                            outline = new Outline(points[0], points[1]);
+                        }
+                        for (int j = 0; j < points.Count; j++)
                         {
                             outline.AddPoint(points[j]);
                         }
@@ -386,7 +389,7 @@ namespace LanmeNo.Geometry
             }
             else
             {
-                outline.MaximumPoint = outline.MaximumPoint + expandVector.Negate() * lengthenDistance;
+                outline.MaximumPoint = outline.MaximumPoint + expandVector * lengthenDistance;
             }
         }
 
@@ -399,7 +402,7 @@ namespace LanmeNo.Geometry
             }
             else
             {
-                bbox.Max = bbox.Max + expandVector.Negate() * lengthenDistance;
+                bbox.Max = bbox.Max + expandVector * lengthenDistance;
             }
         }
 
@@ -463,7 +466,7 @@ namespace LanmeNo.Geometry
         public static void Expand3(BoundingBoxXYZ bbox, int times)
         {
             double lengthenDistance = bbox.Min.DistanceTo(bbox.Max);
-            double lengthenDistance2 = ((lengthenDistance * times) - lengthenDistance) / 2;
+            double lengthenDistance2 = ((lengthenDistance * times) - lengthenDistance) / 4;
             XYZ center = (bbox.Min + bbox.Max) / 2;
             XYZ expandVector0 = (bbox.Min - center).Normalize();
             XYZ expandVector1 = (bbox.Max - center).Normalize();
@@ -484,7 +487,7 @@ namespace LanmeNo.Geometry
             catch
             {
             }
-            return viewPort.get_BoundingBox(view);
+            return viewPort?.get_BoundingBox(view);
         }
         public static BoundingBoxXYZ Clone(BoundingBoxXYZ box)
         {
@@ -623,8 +626,8 @@ namespace LanmeNo.Geometry
                     XYZ p2 = new XYZ(box.Max.X, box.Max.Y, box.Min.Z);
                     Curve line1 = p0.NewLine(p2, true);
                     Transform transform = Transform.CreateRotationAtPoint(XYZ.BasisZ, Math.PI / 180 * (90), line1.MiddlePoint());
-                    XYZ p3 = transform.OfPoint(p0);
-                    XYZ p4 = transform.OfPoint(p2);
+                    XYZ p3 = new XYZ(box.Max.X, box.Min.Y, box.Min.Z);
+                    XYZ p4 = new XYZ(box.Min.X, box.Max.Y, box.Min.Z);
                     List<Curve> snakeCurves = new List<Curve>() { p0.NewLine(p3, true), p3.NewLine(p2, true), p2.NewLine(p4, true), p4.NewLine(p0, true) };
                     solid = SolidUtilities.GetInflatedSolid(snakeCurves, XYZ.BasisZ, p1.DistanceTo(p0));
                 }
