@@ -23,8 +23,8 @@ namespace LanmeNo.Geometry
             {
                 var p0 = CurveUtils.GetEndPoint(obj, 0);
                 var p1 = CurveUtils.GetEndPoint(obj, 1);
-                // Builds the hash from the text of both end points, in end order.
-                return (p0.ToString() + p1.ToString()).GetHashCode();
+                // Equality is tolerant, so near-equal curves can't share a finer hash; curves with readable end points share one and Equals decides.
+                return 0;
             }
             catch { }
             // Falls back to the object's own hash if reading the end points throws.
