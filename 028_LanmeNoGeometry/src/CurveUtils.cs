@@ -30,7 +30,7 @@ namespace LanmeNo.Geometry
 
                 if (reversed)
                 {
-                    offset = -Math.Abs(offset);
+                    offset = -offset;
                 }
 
                 var offsetted = arc.CreateOffset(offset, arc.Normal);
@@ -1640,7 +1640,7 @@ namespace LanmeNo.Geometry
             {
                 foreach (var c in curves)
                 {
-                    var curvePoints = GetCurvePointsAll(c);
+                    var curvePoints = GetEndPoints(c);
                     if (!curvePoints.IsNullOrEmptyIList())
                     {
                         points.AddRange(curvePoints);
@@ -2055,6 +2055,9 @@ namespace LanmeNo.Geometry
                                     {
                                         splitted[1] = splitted[1].CreateReversed();
                                     }
+
+                                    split0 = splitted[0];
+                                    split1 = splitted[1];
                                 }
                             }
                             else if (c is HermiteSpline)
@@ -2811,7 +2814,7 @@ namespace LanmeNo.Geometry
                     var pOnPlain = new List<XYZ>();
                     foreach (var cp in hermit.ControlPoints)
                     {
-                        var mp0 = PointUtils.GetXYZWithZ(cp, 0);
+                        var mp0 = ProjectionUtils.PointProjectionOnPlane(plane, cp);
                         pOnPlain.Add(mp0);
                     }
 
