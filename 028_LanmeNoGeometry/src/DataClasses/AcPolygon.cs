@@ -301,6 +301,8 @@ namespace LanmeNo.Geometry.DataClasses
                 {
                     for (var i = 0; i < _pointsInModel.Count; i++)
                     {
+                        if (_pointsInModel[i].IsTwoPointsEqual(_pointsInModel[(i + 1) % _pointsInModel.Count]))
+                            continue;
                         if (i == _pointsInModel.Count - 1)
                             doc.DrawCurve(LineUtils.NewLineBound(_pointsInModel[i], _pointsInModel[0]));
                         else
