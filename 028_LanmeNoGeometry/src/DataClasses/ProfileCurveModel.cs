@@ -176,7 +176,7 @@ namespace LanmeNo.Geometry.DataClasses
         public Curve LeftToRightLine { get; set; }
         public int GetTotalCurveCount()
         {
-            return TopCurves.Count + LeftSideCurves.Count + RightSideCurves.Count;
+            return BottomCurves.Count + TopCurves.Count + LeftSideCurves.Count + RightSideCurves.Count;
         }
         #endregion
 
