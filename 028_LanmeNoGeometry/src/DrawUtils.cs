@@ -433,8 +433,9 @@ namespace LanmeNo.Geometry
 
         public static void DrawLineAsVector(Document oDocument, XYZ XYZ1, XYZ XYZ2, double offset)
         {
-            DrawLine(oDocument, XYZ1, XYZ2);
-            DrawPoint(oDocument, XYZ2);
+            XYZ offsetVector = new XYZ(0, 0, offset);
+            DrawLine(oDocument, XYZ1 + offsetVector, XYZ2 + offsetVector);
+            DrawPoint(oDocument, XYZ2 + offsetVector);
         }
 
         /// <summary>
@@ -685,25 +686,22 @@ namespace LanmeNo.Geometry
         private static List<ModelLine> DrawMesh(Document oDocument, Mesh m)
         {
             List<ModelLine> modelLines = new List<ModelLine>();
-            IList<XYZ> xYZs = m.Vertices;
-            for (int i = 0; i < xYZs.Count - 1; i++)
+            for (int i = 0; i < m.NumTriangles; i++)
             {
-                try
+                MeshTriangle triangle = m.get_Triangle(i);
+                for (int j = 0; j < 3; j++)
                 {
-                    ModelLine modelLine = DrawLine(oDocument, xYZs[i], xYZs[i + 1]);
-                    modelLines.Add(modelLine);
-                }
-                catch
-                {
-                    continue;
+                    try
+                    {
+                        ModelLine modelLine = DrawLine(oDocument, triangle.get_Vertex(j), triangle.get_Vertex((j + 1) % 3));
+                        modelLines.Add(modelLine);
+                    }
+                    catch
+                    {
+                        continue;
+                    }
                 }
             }
-            try
-            {
-                ModelLine modelLine = DrawLine(oDocument, xYZs[xYZs.Count - 1], xYZs[0]);
-                modelLines.Add(modelLine);
-            }
-            catch { }
             return modelLines;
         }
 
@@ -783,7 +781,9 @@ namespace LanmeNo.Geometry
             Autodesk.Revit.Creation.FamilyItemFactory familyItemFactory = document.FamilyCreate;
             Autodesk.Revit.Creation.Application appCreator = document.Application.Create;
             Curve line = LineUtils.NewLine(startPoint, endPoint, true);
-            Plane geomPlane = PlaneUtils.NewPlane(XYZ.BasisZ, startPoint);
+            XYZ dir = (endPoint - startPoint).Normalize();
+            XYZ normal = dir.CrossProduct(Math.Abs(dir.Z) < 0.9 ? XYZ.BasisZ : XYZ.BasisX).Normalize();
+            Plane geomPlane = PlaneUtils.NewPlane(normal, startPoint);
             SketchPlane sketchPlane = null;
             sketchPlane = PlaneUtils.NewSketchPlane(document, geomPlane);
             familyItemFactory.NewModelCurve(line, sketchPlane);
