@@ -289,13 +289,19 @@ namespace LanmeNo.Geometry
                         if (_connectedCurves.Any(g => g.Any(i => EdgeUtils.IsEqual(i, c))) == false)
                         {
                             List<Edge> t = new List<Edge>() { c };
-                            foreach (Edge c1 in edges)
+                            bool added = true;
+                            while (added)
                             {
-                                if (t.Any(x => EdgeUtils.IsEqual(x, c1)) == false)
+                                added = false;
+                                foreach (Edge c1 in edges)
                                 {
-                                    if (t.Any(x => EdgeUtils.AreConnected(x, c1)) == true)
+                                    if (t.Any(x => EdgeUtils.IsEqual(x, c1)) == false)
                                     {
-                                        t.Add(c1);
+                                        if (t.Any(x => EdgeUtils.AreConnected(x, c1)) == true)
+                                        {
+                                            t.Add(c1);
+                                            added = true;
+                                        }
                                     }
                                 }
                             }
@@ -527,6 +533,8 @@ namespace LanmeNo.Geometry
                         {
                             Curve c = ed.AsCurve();
                             XYZ c_vec = VectorUtils.GetVectorOfCurve(c);
+                            if (c_vec == null)
+                                continue;
 
                             XYZ rP = c_vec.CrossProduct(crossWith);
                             XYZ vP = c.GetMiddlePointOfCurve();
