@@ -39,7 +39,12 @@ namespace LanmeNo.Geometry.Extensions
         {
             try
             {
-                int ind = IndexOfEndPoint(curve, p) == 0 ? 1 : 0;
+                int endInd = IndexOfEndPoint(curve, p);
+                if (endInd == -1)
+                {
+                    return null;
+                }
+                int ind = endInd == 0 ? 1 : 0;
                 return CurveUtils.GetEndPoint(curve, ind);
             }
             catch (Exception ex)
