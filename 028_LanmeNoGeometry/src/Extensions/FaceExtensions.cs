@@ -151,7 +151,7 @@ namespace LanmeNo.Geometry.Extensions
                     if (p1 != null && p2 != null)
                     {
                         XYZ onCurve1 = p1.GetOnCurvePerpendicular(connectedCurve);
-                        XYZ onCurve2 = p1.GetOnCurvePerpendicular(connectedCurve);
+                        XYZ onCurve2 = p2.GetOnCurvePerpendicular(connectedCurve);
 
                         XYZ v1 = onCurve1.GetVector(p1);
                         XYZ v2 = onCurve2.GetVector(p2);
