@@ -537,7 +537,7 @@ namespace LanmeNo.Geometry.Extensions
             XYZ normal, 
             XYZ dir)
         {
-            var dict = new Dictionary<double, XYZ>();
+            var dict = new List<KeyValuePair<double, XYZ>>();
             var baseVector = dir;
 
             foreach (var p in points)
@@ -545,12 +545,12 @@ namespace LanmeNo.Geometry.Extensions
                 var radians = (p - centroid).Normalize().GetAngleOnPlane(baseVector, normal);
                 var angle = radians * (180.0 / Math.PI);
 
-                dict.Add(angle, p);
+                dict.Add(new KeyValuePair<double, XYZ>(angle, p));
             }
 
-            dict = dict.OrderBy(kv => kv.Key).ToDictionary(k => k.Key, k => k.Value);
+            dict = dict.OrderBy(kv => kv.Key).ToList();
 
-            return dict.Values.ToList();
+            return dict.Select(kv => kv.Value).ToList();
         }
 
         public static List<XYZ> GetTransformed(this List<XYZ> points, Transform t)
