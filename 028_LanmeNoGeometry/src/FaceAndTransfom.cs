@@ -156,6 +156,12 @@ namespace LanmeNo.Geometry
             return SetComparisonResult.Disjoint;
         }
 
+        private SetComparisonResult IntersectInFaceSpace(Curve lineInModel, out IntersectionResultArray intersectionResultArray)
+        {
+            var curve = this.T != null && !this.T.IsIdentity ? lineInModel.CreateTransformed(this.T.Inverse) : lineInModel;
+            return this.Face.Intersect(curve, out intersectionResultArray);
+        }
+
         public List<XYZ>? GetIntersections(Curve oCurve)
         {
             try
@@ -163,7 +169,7 @@ namespace LanmeNo.Geometry
                 List<XYZ> listPoints = [];
                 // Only an Overlap result carries points, and each one is mapped back to model
                 // space by T; any other result leaves the list empty.
-                if (this.Intersect(oCurve, out var intersectionResultArray) == SetComparisonResult.Overlap)
+                if (this.IntersectInFaceSpace(oCurve, out var intersectionResultArray) == SetComparisonResult.Overlap)
                 {
                     var enumerator = intersectionResultArray.GetEnumerator();
                     while (enumerator.MoveNext())
