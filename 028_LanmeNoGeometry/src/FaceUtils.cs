@@ -117,6 +117,10 @@ namespace LanmeNo.Geometry
 
         var firstEdge = face.EdgeLoops[0];
         var secondEdge = f.EdgeLoops[0];
+        if (firstEdge.Size != secondEdge.Size)
+        {
+          return false;
+        }
         for (int i = 0; i < firstEdge.Size; i++)
         {
           if (!firstEdge[i].AsCurve().AreEqualInAnyDirection(secondEdge[i].AsCurve(), 0.0001))
@@ -1845,7 +1849,7 @@ namespace LanmeNo.Geometry
         var faceThatMightBeInFamilyCoordinates = element?.GetGeometryObjectFromReference(r) as PlanarFace;
 
         var facefr2 = GetFacesAll(element, doc.ActiveView)
-          .Find(x => IsFacesEqual(x.Face, faceThatMightBeInFamilyCoordinates));
+          .Find(x => faceThatMightBeInFamilyCoordinates != null && IsFacesEqual(x.Face, faceThatMightBeInFamilyCoordinates));
 
         if (facefr2 == null && faceThatMightBeInFamilyCoordinates != null)
         {
