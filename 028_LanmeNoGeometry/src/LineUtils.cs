@@ -437,7 +437,7 @@ public static class LineUtils
 
     public static List<Tuple<Line, Transform>> GetLinesAntTransformsAll(Element oElement, View view, out Transform t, bool includeNotVisible = false)
     {
-        return GetLinesAntTransformsAll(oElement.GetGeometryElement(null, true, includeNotVisible, ViewDetailLevel.Fine, null), out t);
+        return GetLinesAntTransformsAll(oElement.GetGeometryElement(null, true, includeNotVisible, ViewDetailLevel.Fine, view), out t);
     }
 
     private static List<Tuple<Line, Transform>> GetLinesAntTransformsAll(GeometryElement oGeometry, out Transform t)
@@ -925,7 +925,7 @@ public static class LineUtils
     {
         try
         {
-            XYZ point = midPoint + direction.Negate() * (document.Application.ShortCurveTolerance + 1E-06) / 2.0;
+            XYZ point = midPoint + direction.Negate() * ((document != null) ? (document.Application.ShortCurveTolerance + 1E-06) : 0.0027010000000000003) / 2.0;
             return GetLineOfMinimalLength(document, point, direction);
         }
         catch
