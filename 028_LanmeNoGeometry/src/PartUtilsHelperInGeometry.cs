@@ -222,8 +222,9 @@ namespace LanmeNo.Geometry
         {
             try
             {
-                // Every ModelLine that depends on the roof counts as a slope arrow candidate.
-                var slopeArrows = host.GetDependentElements(new ElementClassFilter(typeof(ModelLine))).Select(id => host.Document.GetElement(id) as ModelCurve).ToList();
+                // Every ModelLine that depends on the roof and has no "defines slope" parameter (so is not
+                // a boundary line) counts as a slope arrow candidate.
+                var slopeArrows = host.GetDependentElements(new ElementClassFilter(typeof(ModelLine))).Select(id => host.Document.GetElement(id) as ModelCurve).Where(curve => curve != null && curve.get_Parameter(BuiltInParameter.ROOF_CURVE_IS_SLOPE_DEFINING) == null).ToList();
                 if (slopeArrows.Count == 1)
                 {
                     return slopeArrows[0];

@@ -236,6 +236,7 @@ namespace Autodesk.Revit.DB
         Y_JUSTIFICATION = -1000231,
         Y_OFFSET_VALUE = -1000232,
         Z_JUSTIFICATION = -1000233,
-        Z_OFFSET_VALUE = -1000234
+        Z_OFFSET_VALUE = -1000234,
+        ROOF_CURVE_IS_SLOPE_DEFINING = -1000235
     }
 }
