@@ -358,10 +358,12 @@ namespace LanmeNo.Geometry
 
         public static void CreateAndAssignNewWorkplaneTransaction(Document doc, string trName, string sketchPlaneName)
         {
-            Transaction tr = new Transaction(doc, trName);
-            tr.Start();
-            CreateAndAssignNewWorkplane(doc, sketchPlaneName);
-            tr.Commit();
+            using (Transaction tr = new Transaction(doc, trName))
+            {
+                tr.Start();
+                CreateAndAssignNewWorkplane(doc, sketchPlaneName);
+                tr.Commit();
+            }
         }
         public static void CreateAndAssignNewWorkplane(Document doc, string sketchPlaneName)
         {
@@ -370,6 +372,10 @@ namespace LanmeNo.Geometry
             XYZ viewDir = view.ViewDirection;
             Plane p = NewPlane(doc.Application.Create, viewDir, origin);
             SketchPlane sp = NewSketchPlane(doc, p);
+            if (sp == null)
+            {
+                return;
+            }
             sp.Name = sketchPlaneName;
             view.SketchPlane = sp;
         }
