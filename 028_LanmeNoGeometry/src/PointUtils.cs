@@ -447,7 +447,7 @@ namespace LanmeNo.Geometry
             try
             {
                 var step = 1.0/pointCount;
-                for (int i = 0; i < pointCount; i++)
+                for (int i = 0; i <= pointCount; i++)
                 {
                     var evalPoint = step * i;
                     var point = curveMain.Evaluate(evalPoint, true);
@@ -692,18 +692,16 @@ namespace LanmeNo.Geometry
         public static List<XYZ> OrderPointsByCentroid(this List<XYZ> points, XYZ normal, XYZ dir)
         {
             var centroid = PointUtils.GetMeanPoint(points);
-            Dictionary<double, XYZ> dd = new Dictionary<double, XYZ>();
+            List<KeyValuePair<double, XYZ>> dd = new List<KeyValuePair<double, XYZ>>();
             var startDir = dir;
             foreach (var item in points)
             {
                 var ageToCentroir = (item - centroid).Normalize().AngleOnPlaneTo(startDir, normal) * (180/Math.PI);
                 
-                dd.Add(ageToCentroir, item);
+                dd.Add(new KeyValuePair<double, XYZ>(ageToCentroir, item));
             }
 
-            dd = dd.OrderBy(kv => kv.Key).ToDictionary<KeyValuePair<double, XYZ>, double, XYZ>(k => k.Key, k => k.Value);
-
-            return dd.Values.ToList();
+            return dd.OrderBy(kv => kv.Key).Select(kv => kv.Value).ToList();
             
         }
 
