@@ -5,7 +5,7 @@
  * XYTransform and flattens them onto XY. It then rounds the X and Y of each point into a Vertex
  * contour. Both GetEdgeArrayPoints overloads do the same projection and filtering, then join the
  * points in order into bound lines. All three methods catch any exception: the polygon is then
- * returned without a contour, and a curve array may be left partly filled.
+ * returned without a contour, and a curve array is returned empty.
  */
 using LanmeNo.Geometry.Polygons.Polygons;
 using Autodesk.Revit.DB;
@@ -174,6 +174,7 @@ namespace LanmeNo.Geometry.Polygons.PolygonCut
             catch
             {
                 // Can not get edge curves
+                result.Clear();
             }
             return result;
         }
@@ -232,6 +233,7 @@ namespace LanmeNo.Geometry.Polygons.PolygonCut
             catch
             {
                 // Can not get edge curves
+                result.Clear();
             }
             return result;
         }
