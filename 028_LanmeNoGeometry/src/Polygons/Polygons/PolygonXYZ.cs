@@ -317,6 +317,9 @@ namespace LanmeNo.Geometry.Polygons.Polygons
             m_CurrentControlPoint = 1;
 
             m_BestArea = double.MaxValue;
+            m_BestRectangle = null;
+            m_lastGoodXYZ1 = null;
+            m_lastGoodXYZ2 = null;
 
             FindBoundingRectangle();
             m_EdgeChecked[m_ControlPoints[m_CurrentControlPoint]] = true;
@@ -499,10 +502,13 @@ namespace LanmeNo.Geometry.Polygons.Polygons
             m_CurrentRectangle = new XYZ[4];
             // Corner c is where side c meets side c+1. A fresh array is allocated on each call, so
             // later passes leave a saved rectangle as it is.
-            FindIntersection(X0, Y0, X0 + dx0, Y0 + dy0, X1, Y1, X1 + dx1, Y1 + dy1, ref m_CurrentRectangle[0]);
-            FindIntersection(X1, Y1, X1 + dx1, Y1 + dy1, X2, Y2, X2 + dx2, Y2 + dy2, ref m_CurrentRectangle[1]);
-            FindIntersection(X2, Y2, X2 + dx2, Y2 + dy2, X3, Y3, X3 + dx3, Y3 + dy3, ref m_CurrentRectangle[2]);
-            FindIntersection(X3, Y3, X3 + dx3, Y3 + dy3, X0, Y0, X0 + dx0, Y0 + dy0, ref m_CurrentRectangle[3]);
+            if (!FindIntersection(X0, Y0, X0 + dx0, Y0 + dy0, X1, Y1, X1 + dx1, Y1 + dy1, ref m_CurrentRectangle[0]) ||
+                !FindIntersection(X1, Y1, X1 + dx1, Y1 + dy1, X2, Y2, X2 + dx2, Y2 + dy2, ref m_CurrentRectangle[1]) ||
+                !FindIntersection(X2, Y2, X2 + dx2, Y2 + dy2, X3, Y3, X3 + dx3, Y3 + dy3, ref m_CurrentRectangle[2]) ||
+                !FindIntersection(X3, Y3, X3 + dx3, Y3 + dy3, X0, Y0, X0 + dx0, Y0 + dy0, ref m_CurrentRectangle[3]))
+            {
+                return;
+            }
 
             // Calculate the area.
             double Wx = m_CurrentRectangle[0].X - m_CurrentRectangle[1].X;
