@@ -1,7 +1,7 @@
 /*
  * Collects the points on a room or space boundary and fits the smallest rectangle around them.
- * GetBoundryPoints reads every boundary loop and takes both ends of each curve, with two extra
- * points for each arc. It then keeps only points that differ from every earlier point by at least
+ * GetBoundryPoints reads every boundary loop and takes both ends of each curve, with the midpoint
+ * of each arc. It then keeps only points that differ from every earlier point by at least
  * 0.0001 on some axis. GetSpaceRectangle repeats that filter and passes the points to GetRectange,
  * which builds a convex hull, makes it anticlockwise and asks PolygonXYZ for the bounding
  * rectangle. XYZComparer provides the tolerance test that the clipping helpers also use.
@@ -71,22 +71,14 @@ namespace LanmeNo.Geometry.Polygons.Polygons
                             // twice here; the filter below removes the repeat.
                             boundaryPoints.Add(CurveUtils.GetEndPoint(curve, 0));
                             boundaryPoints.Add(CurveUtils.GetEndPoint(curve, 1));
-                            // Two end points alone do not show how far an arc bulges. The midpoint
-                            // is added, then a second point offset from it, so the hull reaches
-                            // past the arc.
+                            // Two end points alone do not show how far an arc bulges, so the
+                            // midpoint on the arc is added too; no point is added off the arc.
                             if (curve.IsCyclic && curve is Arc)
                             {
                                 Arc arc = curve as Arc;
                                 if (arc != null)
                                 {
                                     var mid = arc.Evaluate(0.5, normalized: true);
-                                    boundaryPoints.Add(mid);
-                                    var vector = VectorUtils.GetVectorOfCurve(arc);
-                                    vector = new XYZ(System.Math.Abs(vector.X), System.Math.Abs(vector.Y), System.Math.Abs(vector.Z));
-                                    // Each component of the vector is made positive first. For a
-                                    // vector of (-1, 0.5, 0) and a midpoint of (2, 3, 0), the
-                                    // added point is (3, 3.5, 0).
-                                    mid = mid + (vector * 1);
                                     boundaryPoints.Add(mid);
                                 }
                             }
