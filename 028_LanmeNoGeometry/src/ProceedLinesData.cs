@@ -110,14 +110,14 @@ namespace LanmeNo.Geometry
                             // The neighbour's end nearer the intersection is replaced and its far
                             // end is kept. For a line from (0,0,0) to (10,0,0) and an intersection
                             // at (10.002,0,0), the distances are 10.002 and 0.002, so the else
-                            // branch builds (10.002,0,0) to (0,0,0), which reverses its direction.
+                            // branch builds (0,0,0) to (10.002,0,0), which keeps its direction.
                             if (PointUtils.GetDistance(intPoint, spPoint, 0) < PointUtils.GetDistance(intPoint, epPoint, 0))
                             {
                                 startNeighbour.item.Line = LineUtils.NewLineBound(intPoint, epPoint);
                             }
                             else
                             {
-                                startNeighbour.item.Line = LineUtils.NewLineBound(intPoint, spPoint);
+                                startNeighbour.item.Line = LineUtils.NewLineBound(spPoint, intPoint);
                             }
 
                             // The neighbour at the short line's end is trimmed in the same way.
@@ -129,7 +129,7 @@ namespace LanmeNo.Geometry
                             }
                             else
                             {
-                                endNeighbour.item.Line = LineUtils.NewLineBound(intPoint, spPoint1);
+                                endNeighbour.item.Line = LineUtils.NewLineBound(spPoint1, intPoint);
                             }
 
                             // A short line is queued for removal only after both of its neighbours
@@ -141,6 +141,7 @@ namespace LanmeNo.Geometry
             }
             catch
             {
+                throw;
             }
 
             try
