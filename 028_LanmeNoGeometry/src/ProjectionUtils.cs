@@ -273,7 +273,7 @@ public static class ProjectionUtils
                 projectedCurveArray = new CurveArray();
                 foreach (Curve curve in curveArray)
                 {
-                    projectedCurveArray.Append(
+                    projectedCurveArray.Append(ProjectOnPlaneByNormal(curve, plane, plane.Normal) ??
                         LineUtils.NewLineBound(PointProjectionOnPlane(plane, CurveUtils.GetEndPoint(curve, 0)),
                         PointProjectionOnPlane(plane, CurveUtils.GetEndPoint(curve, 1))));
                 }
@@ -355,7 +355,7 @@ public static class ProjectionUtils
         {
         }
 
-        return curve;
+        return null;
     }
 
     /// <summary>
@@ -476,7 +476,7 @@ public static class ProjectionUtils
             return null;
         }
 
-        return Line.CreateBound(eu, su);
+        return Line.CreateBound(su, eu);
     }
 
     /// <summary>
@@ -576,7 +576,7 @@ public static class ProjectionUtils
             if (makeProjectedToGoByArc)
             {
                 List<XYZ> xyzs = new List<XYZ> { sp, ep };
-                xyzs = xyzs.OrderBy(x => projectionArc.GetDistanceOnArc(sp, x)).ToList();
+                xyzs = xyzs.OrderBy(x => projectionArc.GetDistanceOnArc(projectionArc.GetEndPoint(0), x)).ToList();
                 sp = xyzs[0];
                 ep = xyzs[1];
             }
