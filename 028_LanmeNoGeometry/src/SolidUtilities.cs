@@ -188,7 +188,7 @@ namespace LanmeNo.Geometry
 		{
 			return GetSolids(GeometryObjectUtils
 				.GetGeometryElement(oElement, viewDetailLevel: ViewDetailLevel.Fine)
-				.GetTransformed(t));
+				?.GetTransformed(t));
 		}
 
 		public static List<Solid> GetSolids(GeometryElement oGeometry)
