@@ -21,7 +21,7 @@ namespace LanmeNo.Geometry.SolidUtils
 
         /// <summary>
         /// Returns a new transformed solid, or the stored solid unchanged when the transform is
-        /// identity, the solid is null, or creation throws.
+        /// identity or the solid is null. Exceptions from creation propagate to the caller.
         /// </summary>
         public Solid GetTransformed()
         {
@@ -33,6 +33,7 @@ namespace LanmeNo.Geometry.SolidUtils
                 }
                 catch
                 {
+                    throw;
                 }
             }
 
