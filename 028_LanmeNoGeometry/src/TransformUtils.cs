@@ -186,7 +186,7 @@ namespace LanmeNo.Geometry
             XYZ normalRotateAroundXPlane = XYZ.BasisX.CrossProduct(xVector);
             normalRotateAroundXPlane = normalRotateAroundXPlane.Normalize();
             if (VectorUtils.IsVectorsEqual(normalRotateAroundXPlane, XYZ.Zero))
-                normalRotateAroundXPlane = XYZ.BasisX;
+                normalRotateAroundXPlane = XYZ.BasisZ;
 
             double angleRotateToXPlane = xVector.AngleOnPlaneTo(XYZ.BasisX, normalRotateAroundXPlane);
 
@@ -199,7 +199,7 @@ namespace LanmeNo.Geometry
             XYZ normalRotateAroundYPlane = XYZ.BasisY.CrossProduct(yVector);
             normalRotateAroundYPlane = normalRotateAroundYPlane.Normalize();
             if (VectorUtils.IsVectorsEqual(normalRotateAroundYPlane, XYZ.Zero))
-                normalRotateAroundYPlane = XYZ.BasisY;
+                normalRotateAroundYPlane = XYZ.BasisX;
 
             angleRotateToXPlane = yVector.AngleOnPlaneTo(XYZ.BasisY, normalRotateAroundYPlane);
 
@@ -275,7 +275,7 @@ namespace LanmeNo.Geometry
                 Autodesk.Revit.DB.Transform t3 = Autodesk.Revit.DB.Transform.CreateRotationAtPoint(normalRotateAroundZVector, angleToZVector, origin) // 3. rotate to zPlane
                     * transformToXYPlane;
             }
-            catch { }
+            catch { throw; }
         }
 
         public static Autodesk.Revit.DB.Transform RotateToXYPlane(Element element, XYZ xVector, XYZ yVector, 
