@@ -176,6 +176,7 @@ namespace LanmeNo.Geometry
                     {
                         return GetVector(p1, p0);
                     }
+                    return dir;
                 }
                 // [right] - x 
                 if (dir.X<0)
