@@ -130,10 +130,10 @@ namespace LanmeNo.Common.Authorization.IdentityManager {
         #region events-handle
         private void PostLogin(T user) {
             // The new identity records the user and turns each permission reported through IUser
-            // into an entry with Allowed set to true, whatever flag it came with.
+            // into an entry that keeps the Allowed flag it came with.
             this._principal.CustomIdentity = CustomIdentity<T>.CreateInstance<T>().SetEventAggregator(this._eventAggregator)
             .SetUser(user).SetPermissions((user as IUser)?.GetPermissions()
-            .Select(s => new Permission() { Name = s.Name, Allowed = true }).ToList<IPermission>());
+            .Select(s => new Permission() { Name = s.Name, Allowed = s.Allowed }).ToList<IPermission>());
 
             this.ReloadPermissions();
         }
