@@ -90,6 +90,7 @@ namespace LanmeNo.Common.DTO {
                 return false;
             }
 
+            this.SetAllPathToFalse();
             ConfigPath p = Configs.Find(x => x.PathText == path);
             p.IsSelected = true;
             p.PathText = path;
