@@ -26,7 +26,7 @@ namespace LanmeNo.Common.DTO
 
         public bool Equals(EntryGuidAndName other)
         {
-            return Guid == other?.Guid;
+            return other != null && Guid == other.Guid;
         }
 
         public override int GetHashCode()
