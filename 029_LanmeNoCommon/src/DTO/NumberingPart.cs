@@ -132,11 +132,10 @@ namespace LanmeNo.Common.DTO
             return Equals(obj as NumberingPart<T>);
         }
         /// <summary>
-        /// Compares the Parameter hash codes; a null other yields a null int? that never equals an
-        /// int, so the result is false.
+        /// Compares the Parameters with Equals; a null other yields false.
         /// </summary>
         public bool Equals(NumberingPart<T> other) {
-            return this.GetHashCode() == other?.GetHashCode();
+            return other != null && this.Parameter.Equals(other.Parameter);
         }
 
         /// <summary>
