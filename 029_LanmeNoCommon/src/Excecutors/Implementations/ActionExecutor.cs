@@ -80,13 +80,20 @@ namespace LanmeNo.Common.Excecutors.Implementations
         {
             try
             {
-                // A task that throws ends this drain, and the catch below discards its exception.
+                // When draining all, a task that throws is skipped and the rest still run; otherwise
+                // the catch below discards its exception.
                 if (runAll)
                 {
                     lock (_tasks)
                         while (_tasks.Count > 0)
                         {
-                            RunTask(_tasks.Dequeue());
+                            try
+                            {
+                                RunTask(_tasks.Dequeue());
+                            }
+                            catch (Exception)
+                            {
+                            }
                         }
                     return;
                 }
