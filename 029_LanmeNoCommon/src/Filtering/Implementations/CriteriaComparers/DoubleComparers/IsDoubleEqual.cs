@@ -38,8 +38,17 @@ namespace LanmeNo.Common.Filtering.Implementations.CriteriaComparers.DoubleCompa
             var convertible = objectToConvert as IConvertible;
             if (convertible != null)
             {
-                objectConverted = convertible.ToDouble(null);
-                converted = true;
+                try
+                {
+                    objectConverted = convertible.ToDouble(null);
+                    converted = true;
+                }
+                catch (FormatException)
+                {
+                }
+                catch (InvalidCastException)
+                {
+                }
             }
             return converted;
         }
