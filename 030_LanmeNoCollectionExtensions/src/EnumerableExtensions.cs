@@ -194,7 +194,7 @@ namespace LanmeNo.CollectionExtensions
             if (sequence == null)
                 return false;
 
-            return sequence.Skip(1).IsEmpty();
+            return sequence.Take(2).Count() == 1;
         }
     }
 }
