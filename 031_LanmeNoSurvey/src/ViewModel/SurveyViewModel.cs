@@ -61,7 +61,7 @@ public class SurveyViewModel: ViewModelBaseWithUIValidation
     
     private void FormatMainText()
     {
-        var textAndStyles = string.Format(Localization.GetString("labelFeedbackText", $"Take {SurveyDuration} to tell us how you use our {SurveyName} tools. Your direct feedback will help us:"), SurveyDuration, SurveyName).Split(new[] { SurveyDuration, SurveyName }, StringSplitOptions.None);
+        var textAndStyles = Localization.GetString("labelFeedbackText", $"Take {SurveyDuration} to tell us how you use our {SurveyName} tools. Your direct feedback will help us:").Replace("{SurveyDuration}", SurveyDuration).Replace("{SurveyName}", SurveyName).Replace("{0}", SurveyDuration).Replace("{1}", SurveyName).Split(new[] { SurveyDuration, SurveyName }, StringSplitOptions.None);
         if (textAndStyles.Length == 3)
         {
             PlainTextBefore = textAndStyles[0];
