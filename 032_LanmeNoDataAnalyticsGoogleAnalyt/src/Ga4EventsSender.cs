@@ -89,6 +89,7 @@ namespace LanmeNo.DataAnalytics.GoogleAnalytics
             // Prepare the request
             HttpRequestMessage httpRequestMessage = new HttpRequestMessage();
             httpRequestMessage.Method = HttpMethod.Post;
+            httpRequestMessage.RequestUri = BaseAddress;
             httpRequestMessage.Content = new StringContent(Serialize(ga4Events), Encoding.UTF8, "application/json");
             
             // Send the request.
@@ -115,21 +116,21 @@ namespace LanmeNo.DataAnalytics.GoogleAnalytics
             StringBuilder sb = new StringBuilder();
 
             sb.Append("{");
-            sb.Append("\"client_id\":" + "\"" + clientId + "\",");
+            sb.Append("\"client_id\":" + "\"" + Escape(clientId) + "\",");
             sb.Append("\"events\":[");
             foreach (Ga4Event e in ga4Events)
             {
                 sb.Append("{");
-                sb.Append("\"name\":" + "\"" + e.Name + "\",");
+                sb.Append("\"name\":" + "\"" + Escape(e.Name) + "\",");
                 sb.Append("\"params\":{");
-                sb.Append("\"app_name\":" + "\"" + e.ApplicationName + "\",");
-                sb.Append("\"app_version\":" + "\"" + e.ApplicationVersion + "\",");
-                sb.Append("\"platform_name\":" + "\"" + e.PlatformName + "\",");
-                sb.Append("\"platform_version\":" + "\"" + e.PlatformVersion + "\",");
-                sb.Append("\"additional_info\":" + "\"" + e.AdditionalInfo + "\",");
+                sb.Append("\"app_name\":" + "\"" + Escape(e.ApplicationName) + "\",");
+                sb.Append("\"app_version\":" + "\"" + Escape(e.ApplicationVersion) + "\",");
+                sb.Append("\"platform_name\":" + "\"" + Escape(e.PlatformName) + "\",");
+                sb.Append("\"platform_version\":" + "\"" + Escape(e.PlatformVersion) + "\",");
+                sb.Append("\"additional_info\":" + "\"" + Escape(e.AdditionalInfo) + "\",");
                 sb.Append($"\"status\":{e.Status},");
                 sb.Append($"\"value\":{e.Value},");
-                sb.Append("\"region\":" + "\"" + region + "\"");
+                sb.Append("\"region\":" + "\"" + Escape(region) + "\"");
                 sb.Append("}");
                 sb.Append("},");
             }
@@ -138,6 +139,27 @@ namespace LanmeNo.DataAnalytics.GoogleAnalytics
             sb.Append("]");
             sb.Append("}");
 
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// Escapes a value for use inside a JSON string literal.
+        /// </summary>
+        private static string Escape(string value)
+        {
+            if (value == null)
+                return null;
+
+            StringBuilder sb = new StringBuilder(value.Length);
+            foreach (char c in value)
+            {
+                if (c == '"' || c == '\\')
+                    sb.Append('\\').Append(c);
+                else if (c < ' ')
+                    sb.Append("\\u").Append(((int)c).ToString("x4"));
+                else
+                    sb.Append(c);
+            }
             return sb.ToString();
         }
     }
