@@ -101,12 +101,12 @@ namespace LanmeNo.DataAnalytics.GoogleAnalytics
 
         public static void SendSuccessEventToGa(string eventName, string additionalInfo = "None")
         {
-            _instance.SendEventToGa(eventName, 1, additionalInfo);
+            _instance?.SendEventToGa(eventName, 1, additionalInfo);
         }
 
         public static void SendFailedEventToGa(string eventName, string additionalInfo = "None")
         {
-            _instance.SendEventToGa(eventName, 0, additionalInfo);
+            _instance?.SendEventToGa(eventName, 0, additionalInfo);
         }
 
         public static void SendCommandEventToGa(string eventName, string result, string additionalInfo = "None")
