@@ -271,7 +271,7 @@ namespace LanmeNo.DataAnalytics.GoogleAnalytics
                     buttonName += "Chk";
                 }
 
-                if (toggleButton.IsChecked.Value == false)
+                if (toggleButton.IsChecked == false)
                 {
                     buttonName = buttonName.Replace("Chk", "UnChk");
                 }
@@ -416,7 +416,8 @@ namespace LanmeNo.DataAnalytics.GoogleAnalytics
 
         private static T GetPropertyValue<T>(object obj, string propName)
         {
-            return (T)obj?.GetType().GetProperty(propName)?.GetValue(obj, null);
+            var value = obj?.GetType().GetProperty(propName)?.GetValue(obj, null);
+            return value is T t ? t : default(T);
         }
 
         private IEnumerable<T> FindElements<T>(DependencyObject parent) where T : DependencyObject
