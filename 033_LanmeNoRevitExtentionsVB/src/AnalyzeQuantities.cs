@@ -1094,6 +1094,10 @@ namespace LanmeNo.Revit.Extentions.VB
                                         frmTransformLegendProfile.Close();
                                     }
                                     ProjectData.ClearProjectError();
+                                    if (localTransaction != null & localTransaction.GetStatus() == TransactionStatus.Started)
+                                    {
+                                        localTransaction.RollBack();
+                                    }
                                     return;
                                 }
 
