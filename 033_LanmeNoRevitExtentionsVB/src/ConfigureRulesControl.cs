@@ -303,6 +303,7 @@ namespace LanmeNo.Revit.Extentions.VB
 			if (EditMode == ConfigureRulesControl.ControlEditMode.ReadOnly)
 			{
 				menuItemCopy.Enabled = false;
+				menuItemDelete.Enabled = false;
 			}
 		}
        
@@ -321,6 +322,7 @@ namespace LanmeNo.Revit.Extentions.VB
 			{
 				InitFilterGroups(initFilter: false);
 			}
+			frm.Dispose();
 
 			this.Text = Caption;
 		}
