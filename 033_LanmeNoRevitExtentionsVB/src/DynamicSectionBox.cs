@@ -41,8 +41,8 @@ public class DynamicSectionBox
                 // flag records that this method opened a top-level transaction. flag2 stays true
                 // only if whichever transaction was started actually began.
                 bool flag = false;
-                Transaction transaction = new Transaction(doc.Document);
-                SubTransaction subTransaction = new SubTransaction(doc.Document);
+                using Transaction transaction = new Transaction(doc.Document);
+                using SubTransaction subTransaction = new SubTransaction(doc.Document);
                 bool flag2 = true;
                 if (doc.Document.IsModifiable)
                 {
@@ -80,7 +80,7 @@ public class DynamicSectionBox
                 // instead.
                 if (enumerable.Count() == 0)
                 {
-                    enumerable = source;
+                    enumerable = source.OrderBy<Level, double>((Level level) => level.ProjectElevation);
                 }
                 double num = enumerable.ElementAtOrDefault(0).ProjectElevation;
                 double num2 = enumerable.ElementAtOrDefault(enumerable.Count() - 1).ProjectElevation;
@@ -146,7 +146,7 @@ public class DynamicSectionBox
                     Exception ex4 = ex3;
                     ProjectData.ClearProjectError();
                 }
-                if (flag)
+                if (flag && transaction.GetStatus() == TransactionStatus.Started)
                 {
                     transaction.Commit();
                 }
