@@ -191,7 +191,7 @@ namespace LanmeNo.Revit.Extentions.ElementsFilter
     }
     private static string NullToEmptyDataString(string input)
     {
-      return input ?? emptyDataString;
+      return String.IsNullOrEmpty(input) ? emptyDataString : input;
     }
 
     public static IEnumerable<ElementFilterInfo> ExtendFilters(IEnumerable<ElementFilterInfo> newFilters, IEnumerable<ElementFilterInfo> currentFilters)
