@@ -451,6 +451,8 @@ public class ElementInfo : IEquatable<ElementInfo>, ICloneable
     /// <returns>The <see cref="bool"/>.</returns>
     public bool Equals(ElementInfo other)
     {
+        if (this.FullId is null || other.FullId is null)
+            return this.FullId is null && other.FullId is null && object.Equals(this._Element?.Id, other._Element?.Id) && object.Equals(this._Element?.Document, other._Element?.Document);
         return Operators.CompareString(this.FullId, other.FullId, false) == 0;
     }
 
