@@ -166,7 +166,7 @@ namespace LanmeNo.Revit.Extentions.VB
                         {
                             // Reference planes are gathered by class rather than by category, so
                             // this collector replaces the category-filtered one.
-                            filteredElementCollector = doc.GetFilteredElementCollectorByClass(typeof(ReferencePlane));
+                            filteredElementCollector = documentInfo.Doc.GetFilteredElementCollectorByClass(typeof(ReferencePlane));
                         }
 
                         foreach (Element currentElement in filteredElementCollector)
@@ -507,9 +507,11 @@ namespace LanmeNo.Revit.Extentions.VB
                     var tempRest = 0.0;
                     var tempSegmentLength = 0.0;
                     var seExtension = SEExtensionOption.NotSet;
-                    // The rest, segment-length and extension values this call fills in are kept in
-                    // locals.
+                    // The extension value this call fills in is kept in a local; rest and segment
+                    // length are passed back to the caller.
                     pointsOnLine = GetPointsOnLine_new(oCurve, startExtention, endExtention, fixNumber, number, distance, _justification, ref tempRest, ref tempSegmentLength, ref seExtension);
+                    rest = tempRest;
+                    segmentLength = tempSegmentLength;
                     return pointsOnLine;
                 }
                 var lines = GetIntersectionCurves(relatedElement);
@@ -548,6 +550,8 @@ namespace LanmeNo.Revit.Extentions.VB
                     var tempSegmentLength = 0.0;
                     var seExtension = SEExtensionOption.NotSet;
                     pointsOnLine = GetPointsOnLine_new(oCurve, startExtention, endExtention, fixNumber, number, distance, _justification, ref tempRest, ref tempSegmentLength, ref seExtension);
+                    rest = tempRest;
+                    segmentLength = tempSegmentLength;
                 }
 
                 return pointsOnLine;
