@@ -164,7 +164,7 @@ namespace LanmeNo.Revit.Extentions.VB
                     UtilitiesVB.ShowMessage("message100");
                     return;
                 }
-                if (oFamilySymbol.Document.DisplayUnitSystem == DisplayUnit.IMPERIAL)
+                if (oFamilySymbol.Document.DisplayUnitSystem == DisplayUnit.METRIC || oFamilySymbol.Document.DisplayUnitSystem == DisplayUnit.IMPERIAL)
                 {
                     List<DataRow> drs = GetRows();
                     List<Element> radiatorList = new List<Element>();
