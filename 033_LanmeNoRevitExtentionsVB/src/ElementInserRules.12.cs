@@ -35,10 +35,11 @@ namespace LanmeNo.Revit.Extentions.VB {
         /// <summary>
         /// Returns early, silently or after a message, unless project information is accessible,
         /// the symbol's document is the active one and its display units are imperial. Any
-        /// exception outside the per-item block reaches the outer catch, which ends the run without
-        /// serializing the persistence data.
+        /// exception outside the per-item block reaches the outer catch, which saves the persistence
+        /// data gathered so far and shows the error.
         /// </summary>
         private void InsetElementsUnderWindowsPower_new1(UIApplication uiApp, LanmeNo.ElementExtentions.StorageClasses.InsertedElementData oElementSet, FamilySymbol oFamilySymbol, RuleParameterSet oRuleParameterSet, string oHostType) {
+            RadiatorParameters rp0 = null;
             try {
 
                 if(!GlobalErrorHandler.IsProjectInformationAccesibile(oFamilySymbol.Document, true))
@@ -78,7 +79,7 @@ namespace LanmeNo.Revit.Extentions.VB {
                 // JustPower starts true, so only power sizing is done and flow, temperature factor
                 // and pressure drops are not written. That changes only if the symbol proves to be
                 // a radiator further down.
-                var rp0 = new RadiatorParameters(uiApp.ActiveUIDocument.Document);
+                rp0 = new RadiatorParameters(uiApp.ActiveUIDocument.Document);
                 var linkedDocumentInformation = LanmeNo.ElementExtentions.DocumentInfo.GetLinkedDocumentsInformation(oFamilySymbol.Document);
                 rp0.LinkedDocumentInformationData = linkedDocumentInformation;
                 rp0.JustPower = true;
@@ -247,7 +248,15 @@ namespace LanmeNo.Revit.Extentions.VB {
                 }
 
                 ((ProjectInfoPersistence)rp0.InsertedRadiatorDataPersistenceData).Serialize(false);
-            } catch(Ex) { }
+            } catch(Ex ex) {
+                if(rp0 != null && rp0.InsertedRadiatorDataPersistenceData != null) {
+                    try {
+                        ((ProjectInfoPersistence)rp0.InsertedRadiatorDataPersistenceData).Serialize(false);
+                    } catch(Ex) {
+                    }
+                }
+                TaskDialog.Show(ex.GetType().Name, ex.Message);
+            }
         }
 
         /// <summary>
