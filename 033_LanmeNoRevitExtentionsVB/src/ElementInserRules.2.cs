@@ -123,7 +123,7 @@ namespace LanmeNo.Revit.Extentions.VB
             {
                 double startLineParameter = oCurve.GetEndParameter(0);
                 double endLineParameter = oCurve.GetEndParameter(1);
-                double start = startLineParameter + startExtention;
+                double start = startLineParameter - startExtention;
                 double ende = endLineParameter + endExtention;
                 double l = Math.Abs(ende - start);
                 double segmentLength = 0.0;
