@@ -49,6 +49,8 @@ public partial class ElementInserRules : Extentions.InsertElements.InsertElement
         List<DataRow> rows = null;
         var _with2 = new ParameterChanger(_relatedElements1, true);
         var _CurveDirection = new XYZ(0, 0, 1);
+        var failedInsertions = 0;
+        string lastInsertError = null;
         try
         {
             if (!DocumentUtils.IsActiveUIDocument(uiApp, oFamilySymbol.Document))
@@ -263,6 +265,8 @@ public partial class ElementInserRules : Extentions.InsertElements.InsertElement
                         {
                             ProjectData.SetProjectError(ex);
                             var ex2 = ex;
+                            failedInsertions++;
+                            lastInsertError = ex2.Message;
                             ProjectData.ClearProjectError();
                         }
                     }
@@ -275,6 +279,8 @@ public partial class ElementInserRules : Extentions.InsertElements.InsertElement
                 ProjectData.ClearProjectError();
             }
         }
+        if (failedInsertions > 0)
+            TaskDialog.Show("Insert elements", failedInsertions + " element(s) could not be placed: " + lastInsertError);
     }
 
     private void SetParameterChanger(ref FamilyInstance oFamilyInstance, ref FamilyInstance relatedFamilyInstance, ref ElementSet oElementSet, ref ParameterChanger oParameterChanger, Extentions.InsertElements.ByCategory.RulesConfiguration.HostType hostType, double offset)
