@@ -114,6 +114,7 @@ namespace LanmeNo.Revit.Extentions.VB
 						continue;
 					if (boundaryCurves.Count == 0)
 						continue;
+					boundaryLine = null;
 					foreach (Curve curve in boundaryCurves)
 					{
 						var curveBoundary = (Line)curve;
@@ -174,6 +175,7 @@ namespace LanmeNo.Revit.Extentions.VB
 
 					if (positioningPoint is null)
 						continue;
+					oFamilyInstance = null;
 					if (hostType == HostType.Face)
 						InsetElementFace(uiApp, oFamilySymbol, wall, positioningPoint, room, elevation, boundaryLine, ref oFamilyInstance);
 					else if (hostType == HostType.Wall)
@@ -216,7 +218,7 @@ namespace LanmeNo.Revit.Extentions.VB
 							ex = ex2;
 						}
 
-						string strParameterName = "gOffset " + FamilyInstanceHost.TranslateHostTypesBased(hostType);
+						string strParameterName = "Offset " + FamilyInstanceHost.TranslateHostTypesBased(hostType);
 						oFamilyInstance.SetParameterValue(strParameterName, offset);
 
 						parameterChanger.Change(relatedElement, oFamilyInstance, true);
@@ -385,6 +387,7 @@ namespace LanmeNo.Revit.Extentions.VB
 
 					if (positioningPoint is null)
 						continue;
+					oFamilyInstance = null;
 					if (hostType == HostType.Point)
 						InsetElementPoint2SpatialElement(uiApp, oFamilySymbol, positioningPoint, relatedElement, wall, room, boundaryLine, offset, elevation, ref oFamilyInstance);
 
@@ -484,30 +487,39 @@ namespace LanmeNo.Revit.Extentions.VB
 				var transaction = new SubTransaction(uiApp.ActiveUIDocument.Document);
 				if (transaction.Start() == TransactionStatus.Started)
 				{
-					familyInstance = CreateElementUtils.CreateFamilyInstanceUtils.NewFamilyInstance(uiApp.ActiveUIDocument.Document, oInsertionPoint, oFamilySymbol, wall, level, StructuralType.NonStructural);
 					try
 					{
-						uiApp.ActiveUIDocument.Document.Regenerate();
-					}
-					catch (Exception ex)
-					{
-					}
+						familyInstance = CreateElementUtils.CreateFamilyInstanceUtils.NewFamilyInstance(uiApp.ActiveUIDocument.Document, oInsertionPoint, oFamilySymbol, wall, level, StructuralType.NonStructural);
+						try
+						{
+							uiApp.ActiveUIDocument.Document.Regenerate();
+						}
+						catch (Exception ex)
+						{
+						}
 
-					if (NeedFlip(familyInstance, familyInstance.FacingOrientation.Normalize(), wall.Width, spatialElement))
-					{
-						familyInstance.flipFacing();
-						familyInstance.flipHand();
-					}
+						if (NeedFlip(familyInstance, familyInstance.FacingOrientation.Normalize(), wall.Width, spatialElement))
+						{
+							familyInstance.flipFacing();
+							familyInstance.flipHand();
+						}
 
-					try
-					{
-						uiApp.ActiveUIDocument.Document.Regenerate();
-					}
-					catch (Exception ex)
-					{
-					}
+						try
+						{
+							uiApp.ActiveUIDocument.Document.Regenerate();
+						}
+						catch (Exception ex)
+						{
+						}
 
-					CheckIfInBoundery(uiApp, ref transaction, ref familyInstance, line);
+						CheckIfInBoundery(uiApp, ref transaction, ref familyInstance, line);
+					}
+					catch
+					{
+						if (!transaction.HasEnded())
+							transaction.RollBack();
+						throw;
+					}
 				}
 			}
 		}
