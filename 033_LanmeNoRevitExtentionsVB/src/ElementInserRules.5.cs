@@ -93,7 +93,7 @@ public partial class ElementInserRules : LanmeNo.Revit.Extentions.InsertElements
         XYZ pointOnLine = ProjectionUtils.GetPointProjected(lineBoundery, insertionPoint);
         XYZ p1 = ProjectionUtils.GetPointProjected(lineBoundery, startPoint);
         XYZ p2 = ProjectionUtils.GetPointProjected(lineBoundery, endPoint);
-        if (pointOnLine != null)
+        if (pointOnLine != null && p1 != null && p2 != null)
         {
             SpatialElement relatedSpatialElement = null;
             XYZ v = wall.Orientation.Normalize();
@@ -335,7 +335,10 @@ public partial class ElementInserRules : LanmeNo.Revit.Extentions.InsertElements
                             selectedFace: out selectedFace,
                             selectedIntersection: out selectedIntersectionXyz);
                         if (selectedFace == null || selectedIntersectionXyz == null)
+                        {
+                            subTransaction.RollBack();
                             return;
+                        }
                         if (HostUtils.GetFamilyHostingBehavior(oFamilySymbol) == FamilyHostingBehavior.Face)
                         {
                             XYZ insertPoint = new(0, 0, 0);
