@@ -72,6 +72,7 @@ public partial class ElementInserRules : LanmeNo.Revit.Extentions.InsertElements
                     int lastIndex = intersections.Count - 1;
                     for (int index = 0; index <= lastIndex; ++index)
                     {
+                      FamilyInstance inserted = (FamilyInstance) null;
                       try
                       {
                         PlanarFace insertFace = (PlanarFace) null;
@@ -81,7 +82,7 @@ public partial class ElementInserRules : LanmeNo.Revit.Extentions.InsertElements
                           insertFace = (PlanarFace) intersectionFaces[index];
                         PlanarFace hostFace = (PlanarFace) intersectionFaces[index];
                         XYZ origin = new XYZ(0.0, 0.0, 0.0);
-                        FamilyInstance inserted = this.InsetElementFace(uiApp, intersections[index], origin, (Face) insertFace, symbol);
+                        inserted = this.InsetElementFace(uiApp, intersections[index], origin, (Face) insertFace, symbol);
                         parameterChanger.Change(element, (Element) inserted, true);
                         parameterChanger.Change(element, (Element) inserted, GroupTypeId.Structural, true);
                         this._relatedElementsParametersChanged = true;
@@ -107,6 +108,11 @@ public partial class ElementInserRules : LanmeNo.Revit.Extentions.InsertElements
                       catch (Exception ex)
                       {
                         ProjectData.SetProjectError(ex);
+                        if (inserted != null && !insertedElementInfoList.Exists(c => object.ReferenceEquals(c.Inserted, inserted)))
+                        {
+                          oElementSet.AddItem(element, (Element) inserted);
+                          insertedElementInfoList.Add(new ElementInserRules.InsertedElementInfo(inserted, element, curveRecalculated, intersections[index], (PlanarFace) intersectionFaces[index]));
+                        }
                         ProjectData.ClearProjectError();
                       }
                     }
@@ -229,10 +235,12 @@ public partial class ElementInserRules : LanmeNo.Revit.Extentions.InsertElements
                   }
                   foreach (ElementInserRules.BeamData beamData in beamDataList)
                   {
+                    FamilyInstance instruction = (FamilyInstance) null;
+                    try
+                    {
                     Face hostFace = (Face) null;
                     List<Face> intersectionFaces = (List<Face>) null;
                     List<XYZ> intersections = LanmeNo.Geometry.IntersectionUtils.GetIntersections(beamData.Curve, element1, ref intersectionFaces);
-                    FamilyInstance instruction = (FamilyInstance) null;
                     if (intersections.Count == 1)
                     {
                       XYZ faceNormal = (XYZ) null;
@@ -378,6 +386,14 @@ public partial class ElementInserRules : LanmeNo.Revit.Extentions.InsertElements
                         }
                         oElementSet.AddItem(element1, (Element) instruction);
                       }
+                    }
+                    }
+                    catch (Exception ex)
+                    {
+                      ProjectData.SetProjectError(ex);
+                      if (instruction != null)
+                        oElementSet.AddItem(element1, (Element) instruction);
+                      ProjectData.ClearProjectError();
                     }
                   }
                 }
