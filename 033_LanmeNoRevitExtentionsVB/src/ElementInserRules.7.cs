@@ -58,6 +58,8 @@ namespace LanmeNo.Revit.Extentions.VB
                     SubTransaction subTransaction = new SubTransaction(uiApp.ActiveUIDocument.Document);
                     if (subTransaction.Start() == TransactionStatus.Started)
                     {
+                        try
+                        {
                         oFamilyInstance = LanmeNo.ElementUtils.CreateElementUtils.CreateFamilyInstanceUtils.NewFamilyInstance(uiApp.ActiveUIDocument.Document, InsertionPoint
                             , oFamilySymbol, LanmeNo.ElementUtils.LevelUtils.Level(room), StructuralType.NonStructural);
                         try
@@ -85,6 +87,13 @@ namespace LanmeNo.Revit.Extentions.VB
                         catch (Exception ex) { }
 
                         CheckIfInBoundery(uiApp, ref subTransaction, ref oFamilyInstance, line);
+                        }
+                        catch (Exception)
+                        {
+                            if (subTransaction.HasStarted() && !subTransaction.HasEnded())
+                                subTransaction.RollBack();
+                            throw;
+                        }
 
                     }
                 }
@@ -160,6 +169,7 @@ namespace LanmeNo.Revit.Extentions.VB
                             {
                                 continue;
                             }
+                            int itemsBefore = elementSet.Items == null ? 0 : elementSet.Items.Count;
                             switch (rci.Rule)
                             {
                                 case ElementInserRulesType.ElementsInWall:
@@ -217,7 +227,7 @@ namespace LanmeNo.Revit.Extentions.VB
                                 try
                                 {
                                     List<ElementId> oElemetIds = new List<ElementId>();
-                                    foreach (InsertedElementDataItem item in elementSet.Items)
+                                    foreach (InsertedElementDataItem item in elementSet.Items.Cast<InsertedElementDataItem>().Skip(itemsBefore))
                                     {
                                         oElemetIds.Add(item.InsertedElement.Id);
                                     }
@@ -408,6 +418,8 @@ namespace LanmeNo.Revit.Extentions.VB
                         XYZ pointOnLine;
                         while (enumerator2.MoveNext())
                         {
+                            try
+                            {
                             global::Autodesk.Revit.DB.XYZ updatedPoint = (pointOnLine = enumerator2.Current);
                             global::Autodesk.Revit.DB.XYZ lineVector = GetLineVector(oCurve, updatedPoint);
                             if (oWH != null)
@@ -430,6 +442,8 @@ namespace LanmeNo.Revit.Extentions.VB
                             ProceedConnect2Category(ref oFamilyInstance, oRuleParameterSet, oCurve);
                             FlipFamilyInstanceWorkPlane(nativeElement, oFamilyInstance);
                             oElementSet.AddItem(nativeElement, oFamilyInstance);
+                            }
+                            catch (Exception) { }
                         }
                     }
                     catch (System.Exception ex) { }
