@@ -128,6 +128,7 @@ namespace LanmeNo.Revit.Extentions.VB
                 }
                 catch (Exception ex)
                 {
+                    System.Diagnostics.Trace.WriteLine(ex);
                 }
             }
         }
