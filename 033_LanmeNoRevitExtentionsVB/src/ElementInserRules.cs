@@ -779,6 +779,10 @@ namespace LanmeNo.Revit.Extentions.VB
                 ProjectData.ClearProjectError();
                 return result;
             }
+            finally
+            {
+                subTransaction.Dispose();
+            }
         }
         /// <summary>
         /// Same face placement with a zero reference direction, but without a sub-transaction or a
