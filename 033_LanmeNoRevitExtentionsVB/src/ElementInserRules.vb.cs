@@ -112,6 +112,8 @@ namespace LanmeNo.Revit.Extentions.VB
                     SubTransaction sub = new SubTransaction(uiApp.ActiveUIDocument.Document);
                     if (sub.Start() == TransactionStatus.Started)
                     {
+                        try
+                        {
                         oFamilyInstance = ElementUtils.CreateElementUtils.CreateFamilyInstanceUtils.NewFamilyInstance
                             (uiApp.ActiveUIDocument.Document,
                                 pointToTest_,
@@ -164,6 +166,15 @@ namespace LanmeNo.Revit.Extentions.VB
                                           ref sub,
                                           ref oFamilyInstance,
                                           line);
+                        }
+                        catch (Exception)
+                        {
+                            if (sub.GetStatus() == TransactionStatus.Started)
+                            {
+                                sub.RollBack();
+                            }
+                            throw;
+                        }
                     }
                 }
             }
@@ -190,7 +201,11 @@ namespace LanmeNo.Revit.Extentions.VB
                 List<XYZ> pointList = null;
                 FamilyInstance oFamilyInstance = null;
                 Curve rulesLine = boundarySegment.GetCurve();
-                Wall wall = (Wall)ElementUtils.CollectorUtils.GetElement(room.Document, boundarySegment.ElementId);
+                Wall wall = ElementUtils.CollectorUtils.GetElement(room.Document, boundarySegment.ElementId) as Wall;
+                if (wall == null)
+                {
+                    return;
+                }
                 double roomLineDistance2Start = 0;
                 double extraLenght = 0;
                 Extentions.InsertElements.InsertElements.SEExtensionOption extensionOption = Extentions.InsertElements.InsertElements.SEExtensionOption.None;
@@ -348,7 +363,7 @@ namespace LanmeNo.Revit.Extentions.VB
 
                                 xyzGlobalFaceFamily = familyInstance.HandOrientation.Normalize();
                                 double angleB = xyzGlobalFaceRelated.AngleTo(xyzGlobalFaceFamily);
-                                if ((angleB < 0.001) | (Math.Abs(angleB - 2 * Math.PI) < 0.001))
+                                if ((angleB < 0.001) | (Math.Abs(angleB - Math.PI) < 0.001))
                                 {
                                 }
                                 else
@@ -381,7 +396,7 @@ namespace LanmeNo.Revit.Extentions.VB
                 }
             }
             catch (Exception ex)
-            { }
+            { System.Diagnostics.Trace.WriteLine(ex); }
 
             try
             {
