@@ -146,9 +146,9 @@ namespace LanmeNo.Revit.Extentions.VB
                     // Keeps only what actually became hidden; for example, if 10 elements were
                     // recorded but 3 failed to hide, 7 remain for the next unhide.
                     _hiddenElements.RemoveAll(x => !x.IsHidden(view));
-                    // The caller's list is trimmed in place to those members that are hidden in
+                    // The caller's list is trimmed in place to those members that are visible in
                     // the view.
-                    elementsToIsolate.RemoveAll(x => !x.IsHidden(view));
+                    elementsToIsolate.RemoveAll(x => x.IsHidden(view));
 
                     subTransaction.Commit();
                     LanmeNo.ElementUtils.DocumentRefreshUtils.RegenerateDocument(_document.Document);
