@@ -22,10 +22,9 @@ namespace LanmeNo.Revit.Extentions.VB
             FormSettingsManager.LoadFormData(this);
             ElementFilterControl1.SetSelectedLevels(filter);
             ElementFilterControl1.HideLevels(hiddenCategories);
-            // fixedCategories must really be an IList<string>; any other sequence makes this cast
-            // throw.
+            // fixedCategories is passed on as an IList<string>; any other sequence is copied into a list.
             if (fixedCategories != null)
-                ElementFilterControl1.FixCategories((IList<string>)fixedCategories);
+                ElementFilterControl1.FixCategories(fixedCategories as IList<string> ?? new List<string>(fixedCategories));
 
             // Adding a minimum size
             MinimumSize = ElementFilterControl1.MinimumSize;
