@@ -92,6 +92,8 @@ namespace LanmeNo.Revit.Extentions.VB;
             }
 
         _availableParameters.DefaultView.RowFilter = aFilterList;
+        MyDataSet.TranslateColumnValues(ref _selectedParameters, "label", ["Instance", "Type", "System"],
+            "ParameterType", "TypeMl");
     }
 
     protected void init()
