@@ -70,8 +70,15 @@ namespace LanmeNo.Revit.Extentions.VB
                 f9.mlCode = "labelJustification";
                 oFilter.Fields.Add(f9);
                 filter = oFilter;
-                filterSelected = filter.DeserializeSelected();
-                // No saved selection was found, so the three defaults are saved right away and the
+                try
+                {
+                    filterSelected = filter.DeserializeSelected();
+                }
+                catch (Exception readEx)
+                {
+                    System.Diagnostics.Trace.TraceError(readEx.ToString());
+                }
+                // No saved selection could be read, so the three defaults are saved right away and the
                 // next call reads them from the file.
                 if (filterSelected is null)
                 {
@@ -86,6 +93,7 @@ namespace LanmeNo.Revit.Extentions.VB
             }
             catch (Exception ex)
             {
+                System.Diagnostics.Trace.TraceError(ex.ToString());
             }
         }
     }
