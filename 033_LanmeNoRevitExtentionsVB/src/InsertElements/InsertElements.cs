@@ -333,6 +333,7 @@ public class InsertElements
                     revitApp = _uiApp;
                     try
                     {
+                        revitApp.Idling -= revitApp_Idling;
                         revitApp.Idling += revitApp_Idling;
                     }
                     catch (Exception ex)
