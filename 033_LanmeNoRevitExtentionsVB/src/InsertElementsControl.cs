@@ -158,6 +158,8 @@ namespace LanmeNo.Revit.Extentions.VB
                         dataGridViewSelectedComponents.Rows[e.RowIndex].Cells["RuleParametersObject"].Value = form.ParameterSet;
                         dataGridViewSelectedComponents.Rows[e.RowIndex].Cells["RuleParameters"].Value = form.ParameterSet.ToString();
                     }
+
+                    form.Dispose();
                 }
             }
             catch (Exception ex)
