@@ -291,7 +291,8 @@ namespace LanmeNo.Revit.Extentions.VB
                     try
                     {
                         Category c = categories[item.Category];
-                        _components.Rows.Add(new object[] {c.Id.IntOrLong(), c.Name});
+                        if (_components.Select("Id=" + c.Id.IntOrLong()).Length == 0)
+                            _components.Rows.Add(new object[] {c.Id.IntOrLong(), c.Name});
                     }
                     catch (Exception ex)
                     {
@@ -1061,6 +1062,8 @@ namespace LanmeNo.Revit.Extentions.VB
                 if (_selectedComponents.Rows.Count == 0)
                 {
                     UtilitiesVB.ShowMessage("messageNoElementsSelected");
+                    if (oTransaction != null && oTransaction.GetStatus() == TransactionStatus.Started)
+                        oTransaction.RollBack();
                     return;
                 }
 
@@ -1112,6 +1115,7 @@ namespace LanmeNo.Revit.Extentions.VB
                 // kept.
                 if (oTransaction != null && (oTransaction.GetStatus() == TransactionStatus.Started))
                     oTransaction.RollBack();
+                MessageBox.Show(ex.Message);
                 ProjectData.ClearProjectError();
             }
 
