@@ -331,7 +331,7 @@ public class ParameterChanger
                     {
                         // When the types do not pass IsValidToCopy, a string copy is the only
                         // attempt. Its result is discarded.
-                        _ = trySetAsString & ParameterUtilsAc.TryToCopyAsString(pTo, pFrom, RuntimeHelpers.GetObjectValue(value));
+                        _ = trySetAsString && ParameterUtilsAc.TryToCopyAsString(pTo, pFrom, RuntimeHelpers.GetObjectValue(value));
                     }
                 }
         }
