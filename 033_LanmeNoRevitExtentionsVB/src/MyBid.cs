@@ -677,16 +677,16 @@ namespace LanmeNo.Revit.Extentions.VB
                             if (flag5)
                             {
                                 double num6 = xyz.DistanceTo(pointProjected3);
-                                double num7 = xyz.DistanceTo(pointProjected3);
+                                double num7 = xyz.DistanceTo(pointProjected4);
                                 Line line4 = null;
-                                bool flag6 = Math.Abs(num6 - num7) < 0.001;
+                                bool flag6 = num6 < num7;
                                 if (flag6)
                                 {
                                     line4 = LineUtils.NewLineBound(pointProjected, pointProjected2);
                                 }
                                 else
                                 {
-                                    line4 = LineUtils.NewLineBound(pointProjected4, pointProjected);
+                                    line4 = LineUtils.NewLineBound(pointProjected2, pointProjected);
                                 }
                                 hostedObjects.Add(line4);
                             }
@@ -1185,7 +1185,7 @@ namespace LanmeNo.Revit.Extentions.VB
             dataTable.Columns.Add("Type");
             dataTable.Columns.Add("FamilyAndType");
             dataTable.Columns.Add("TypeMark");
-            dataTable.Columns.Add("ElementObject");
+            dataTable.Columns.Add("ElementObject", typeof(FamilySymbol));
             List<Document> allDocuments = DocumentUtils.GetAllDocuments(uiApp.ActiveUIDocument.Document);
             using (List<Document>.Enumerator enumerator = allDocuments.GetEnumerator())
             {
