@@ -76,9 +76,9 @@ namespace LanmeNo.Revit.Extentions.VB
 				bool isFilledByCache = false;
 
 				DataTable dt;
-				if (CategoriesCache != null)
+				if (SystemCategoriesCache != null)
 				{
-					dt = CategoriesCache;
+					dt = SystemCategoriesCache;
 					isFilledByCache = true;
 				}
 				else
@@ -110,6 +110,8 @@ namespace LanmeNo.Revit.Extentions.VB
 
 					foreach ( KeyValuePair<int, string> it in dicCatList )
 						dt.Rows.Add(it.Key, it.Value);
+
+					SystemCategoriesCache = dt;
 				}
 
                 modelCategoryTable = dt.Copy();
