@@ -105,6 +105,7 @@ namespace LanmeNo.Revit.Extentions.VB
 			{
 				ProjectData.SetProjectError(ex);
 				ProjectData.ClearProjectError();
+				return;
 			}
 			try
 			{
@@ -166,6 +167,7 @@ namespace LanmeNo.Revit.Extentions.VB
 						{
 							tblData.DefaultView.RowFilter = oldFilter;
 						}
+						form.Dispose();
 					}
 				}
 			}
@@ -361,7 +363,7 @@ namespace LanmeNo.Revit.Extentions.VB
 					while (enumerator.MoveNext())
 					{
 						DataRow row = (DataRow)enumerator.Current;
-						DataView dv = new DataView(data, "[" + distinctColumnName + "]=" + row[distinctColumnName].ToString(), "", DataViewRowState.CurrentRows);
+						DataView dv = new DataView(data, GetString4RowFilter(distinctColumnName, row[distinctColumnName]), "", DataViewRowState.CurrentRows);
 						if (dv.Count > 0)
 						{
 							string[] array2 = additionalColumns;
