@@ -255,10 +255,18 @@ internal class MyFormFilterDistinct : Form
             {
                 var cell = (DataGridViewCell)item;
                 string strFieldName = cell.DataGridView.Columns[cell.ColumnIndex].Name;
-                // A padding cell holds DBNull, whose text is empty, so selecting one adds a clause
-                // comparing the field with an empty string.
+                // A padding cell holds DBNull and is skipped, so it adds no clause to the filter.
+                if (cell.Value is null or DBNull)
+                {
+                    continue;
+                }
                 string strFieldValue = cell.Value.ToString();
                 dt.Rows.Add(strFieldName, strFieldValue);
+            }
+
+            if (dt.Rows.Count.Equals(0))
+            {
+                return;
             }
 
             DataView dv = dt.DefaultView;
