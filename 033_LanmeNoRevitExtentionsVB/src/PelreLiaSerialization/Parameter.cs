@@ -281,7 +281,7 @@ public class Parameter
             {
                 if (oElement is not null && oElementType is not null)
                 {
-                    var oPar = oElementType.get_Parameter(BuiltInParameter.ALL_MODEL_TYPE_NAME);
+                    var oPar = oElementType.get_Parameter(BuiltInParameter.ALL_MODEL_FAMILY_NAME);
                     if (oPar is not null && oPar.StorageType == Autodesk.Revit.DB.StorageType.String)
                     {
                         return oPar.AsString();
@@ -302,9 +302,9 @@ public class Parameter
             return null;
         }
 
-        if (ParameterType != VB.PelreLiaSerialization.ParameterType.Instance && ParameterType == VB.PelreLiaSerialization.ParameterType.Type && oElement is not null && oElementType is not null)
+        if ((ParameterType == VB.PelreLiaSerialization.ParameterType.Instance || ParameterType == VB.PelreLiaSerialization.ParameterType.Type && oElementType is not null) && oElement is not null)
         {
-            var NotAssignedParam = ParameterUtilsAc.GetParameter(oElementType, Name);
+            var NotAssignedParam = ParameterUtilsAc.GetParameter(ParameterType == VB.PelreLiaSerialization.ParameterType.Instance ? oElement : oElementType, Name);
             if (NotAssignedParam is not null)
             {
                 switch (NotAssignedParam.StorageType)
