@@ -124,7 +124,7 @@ namespace LanmeNo.Revit.Extentions.VB.PelreLiaSerialization
           var cs  =  uiApp.Application.Create.NewCategorySet();
                      cs.Insert(cat);
           NameCategorySets.Add(AnalyzeQuantities.BidLegendBlock, new LanmeNo.Revit.Extentions.Utilities.SharedParameters.Definition(AnalyzeQuantities.BidLegendBlock, SpecTypeId.String.Text, cs, false));
-          var t                  = new Autodesk.Revit.DB.SubTransaction(uiApp.ActiveUIDocument.Document);
+          using var t            = new Autodesk.Revit.DB.SubTransaction(uiApp.ActiveUIDocument.Document);
           if (t.Start() == TransactionStatus.Started)
           {
             LanmeNo.Revit.Extentions.Utilities.SharedParameters.CreateSharedParametersNew(uiApp.ActiveUIDocument.Document, "T4R_SharedParameters.txt", "AnalyzeQuanties", NameCategorySets, false, true, false, false, false, false);
