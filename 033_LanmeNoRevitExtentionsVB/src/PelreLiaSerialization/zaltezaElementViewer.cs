@@ -113,19 +113,19 @@ public class zaltezaElementViewer
         {
             return true;
         }
-        else if (this.Version.Minor < currentVersion.Minor)
+        else if (this.Version.Major == currentVersion.Major && this.Version.Minor < currentVersion.Minor)
         {
             return true;
         }
-        else if (this.Version.Build < currentVersion.Build)
+        else if (this.Version.Major == currentVersion.Major && this.Version.Minor == currentVersion.Minor && this.Version.Build < currentVersion.Build)
         {
             return true;
         }
-        else if (this.Version.Build < currentVersion.Build)
+        else if (this.Version.Major == currentVersion.Major && this.Version.Minor == currentVersion.Minor && this.Version.Build < currentVersion.Build)
         {
             return true;
         }
-        else if (this.Version.Revision < currentVersion.Revision)
+        else if (this.Version.Major == currentVersion.Major && this.Version.Minor == currentVersion.Minor && this.Version.Build == currentVersion.Build && this.Version.Revision < currentVersion.Revision)
         {
             return true;
         }
@@ -221,11 +221,11 @@ public class zaltezaElementViewer
     }
     public void AddSelectedElement(string UniqueId)
     {
-        SelectedElements.Add(new euid(UniqueId));
+        (SelectedElements ??= new List<euid>()).Add(new euid(UniqueId));
     }
     public void AddArrayedElement(string UniqueId)
     {
-        ArrayedElements.Add(new euid(UniqueId));
+        (ArrayedElements ??= new List<euid>()).Add(new euid(UniqueId));
     }
     /// <summary>
     /// Copies the CalculateTotal flags into the "Total" column of the selected-parameters table.
@@ -610,8 +610,8 @@ public class zaltezaElementViewer
                     var familyInstance = (FamilyInstance)iter.Current;
                     var doc = familyInstance.Document;
                     if (DocumentUtils.IsActiveUIDocument(uiApp, doc) &&
-                        familyInstance.Category.Id.IntOrLong() == (int)BuiltInCategory.OST_Doors ||
-                        familyInstance.Category.Id.IntOrLong() == (int)BuiltInCategory.OST_Windows)
+                        (familyInstance.Category.Id.IntOrLong() == (int)BuiltInCategory.OST_Doors ||
+                        familyInstance.Category.Id.IntOrLong() == (int)BuiltInCategory.OST_Windows))
                     {
                         // Looks up the room at the opening's bounding-box midpoint, then compares
                         // the result with the phase's To room. When no room is found at the
