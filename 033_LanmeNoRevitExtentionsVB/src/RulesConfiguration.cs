@@ -638,7 +638,7 @@ namespace LanmeNo.Revit.Extentions.VB
                                 }
                             case "DistributionOn":
                                 {
-                                    c.DataSource = dtDistributionOns.DefaultView;
+                                    c.DataSource = new DataView(dtDistributionOns);
                                     break;
                                 }
                             case "InsertFamilyType":
