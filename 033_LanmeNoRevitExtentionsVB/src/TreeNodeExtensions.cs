@@ -65,7 +65,7 @@ namespace LanmeNo.Revit.Extentions.VB
 						{
 							object _node = RuntimeHelpers.GetObjectValue(enumerator.Current);
 							TreeNode treeNode = (TreeNode)_node;
-							listOfLeafNodes.AddRange(GetLeafNodes(ref treeNode, selectedOnly));
+							listOfLeafNodes.AddRange(GetLeafNodes(ref treeNode, selectedOnly, treatFullAsLeafs));
 						}
 					}
 					finally
