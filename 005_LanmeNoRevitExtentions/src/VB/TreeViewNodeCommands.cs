@@ -14,6 +14,7 @@ namespace LanmeNo.Revit.Extentions.VB
 
 		public TreeViewNodeCommands()
 		{
+			Commands = new List<TreeViewNodeCommand>();
 		}
 
 		public void AddCommand(TreeViewNodeCommandType oType, ref object oValue)
