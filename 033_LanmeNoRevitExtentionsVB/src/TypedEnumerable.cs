@@ -10,8 +10,11 @@ namespace LanmeNo.Revit.Extentions.VB
 	{
 		private IEnumerator iterator;
 
+		private IEnumerable enumerable;
+
 		public TypedEnumerable(IEnumerable enumerable)
 		{
+			this.enumerable = enumerable;
 			iterator = enumerable.GetEnumerator();
 		}
 
@@ -32,7 +35,7 @@ namespace LanmeNo.Revit.Extentions.VB
 
 		public IEnumerator<T> GetEnumerator()
 		{
-			return new TypedEnumerator<T>(iterator);
+			return new TypedEnumerator<T>(enumerable != null ? enumerable.GetEnumerator() : iterator);
 		}
 	}
 }
