@@ -19,6 +19,11 @@ namespace LanmeNo.Revit.Extentions.VB
                 long whole = (long)Math.Truncate(value);
                 long denominator = LargestDenominator;
                 long numerator = Conversions.ToLong(Strings.Format(denominator * Math.Abs(value - whole), "0"));
+                if (numerator == denominator)
+                {
+                    whole += Math.Sign(value);
+                    numerator = 0L;
+                }
                 if (numerator != 0L)
                 {
                     long divisor = LargestDenominator;
@@ -34,7 +39,7 @@ namespace LanmeNo.Revit.Extentions.VB
 
                     numerator /= divisor;
                     denominator /= divisor;
-                    result = Conversions.ToString(whole) + (bShowDash ? "-" : "  ") + Conversions.ToString(numerator) + "/" + Conversions.ToString(denominator);
+                    result = (whole == 0L && value < 0.0 ? "-" : "") + Conversions.ToString(whole) + (bShowDash ? "-" : "  ") + Conversions.ToString(numerator) + "/" + Conversions.ToString(denominator);
                 }
                 else
                 {
