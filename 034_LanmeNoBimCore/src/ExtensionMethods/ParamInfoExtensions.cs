@@ -192,7 +192,7 @@ public static class ParamInfoExtensions
                     return pv.AsString;
                 case Enums.ParameterValueType.NotDefined:
                 default:
-                    return StorageType.None;
+                    return null;
             }
         }
         catch (Exception ex)
