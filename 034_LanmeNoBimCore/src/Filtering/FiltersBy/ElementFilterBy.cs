@@ -154,11 +154,11 @@ namespace LanmeNo.BimCore.Filtering.FiltersBy
         public static IValueGeterAndSetter<Element, Parameter, object> GetValueProvider(Parameter par, bool isTypeParameter = false)
         {
             BuiltInParameter bic = BuiltInParameter.INVALID;
-            // Enum.IsDefined with a string tests for a constant of that name. If the test fails,
-            // bic stays INVALID and GetParameterProvider falls back to lookup by definition name.
-            if (System.Enum.IsDefined(typeof(BuiltInParameter), par.Id.ToString()))
+            // An internal definition reports its built-in parameter. Otherwise bic stays INVALID
+            // and GetParameterProvider falls back to lookup by definition name.
+            if (par.Definition is InternalDefinition internalDefinition)
             {
-                bic = (BuiltInParameter)System.Enum.Parse(typeof(BuiltInParameter), par.Id.ToString(), true);
+                bic = internalDefinition.BuiltInParameter;
             }
 
             if (par.StorageType == StorageType.Double) 
