@@ -28,7 +28,7 @@ namespace LanmeNo.BimCore.Filtering
         {
             // The comparer receives item.E, not the wrapper itself. A null CriteriaComparer
             // short-circuits to true before any comparison runs.
-            return CriteriaComparer?.MeetsCriteria(item.E, ValueProvider, CriteriaValueConverterToApi.Convert(Criteria,true)) ?? true;
+            return CriteriaComparer?.MeetsCriteria(item.E, ValueProvider, CriteriaValueConverterToApi != null ? CriteriaValueConverterToApi.Convert(Criteria,true) : Criteria) ?? true;
         }
 
         public void Reset()
