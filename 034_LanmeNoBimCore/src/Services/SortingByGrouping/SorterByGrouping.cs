@@ -78,6 +78,7 @@ namespace LanmeNo.BimCore.Services.SortingByGrouping
             }
             catch
             {
+                throw;
             }
             return result;
         }
