@@ -13,8 +13,8 @@ namespace LanmeNo.BimCore.Utils
         public static IEnumerable<IBimElement> GetValidSelectedElements(UIDocument uiDocument)
         {
             return GetSelectedElements(uiDocument)
-                .Where(e => e?.E?.Id != ElementId.InvalidElementId)
-                    .Where(e => e?.E?.Category?.Id != ElementId.InvalidElementId);
+                .Where(e => e?.E != null && e.E.Id != ElementId.InvalidElementId)
+                    .Where(e => e.E.Category != null && e.E.Category.Id != ElementId.InvalidElementId);
         }
 
         public static IEnumerable<IBimElement> GetSelectedElements(UIDocument uiDocument)
