@@ -63,5 +63,17 @@ namespace LanmeNo.Tests.ElementUtils
             Assert.Equal(true, ParameterUtilsAc.GetParameterValue(wall, "Structural"));
             Assert.Equal("Level 1", ParameterUtilsAc.GetParameterValueString(wall, BuiltInParameter.WALL_BASE_CONSTRAINT));
         }
+
+        [Fact]
+        public void Yes_no_values_read_as_integers_are_one_or_zero()
+        {
+            var instance = NewInstanceOfType(out var type);
+            Add(instance, "Structural", StorageType.Integer, SpecTypeId.Boolean.YesNo, BuiltInParameter.FLOOR_PARAM_IS_STRUCTURAL).Set(1);
+            Add(type, "Visible", StorageType.Integer, SpecTypeId.Boolean.YesNo).Set(1);
+
+            Assert.Equal(1, instance.GetParameterValueAsInteger("Structural", -1));
+            Assert.Equal(1, instance.GetParameterValueAsInteger(BuiltInParameter.FLOOR_PARAM_IS_STRUCTURAL, -1));
+            Assert.Equal(1, instance.GetParameterValueInstaceOrTypeIntegerNotNulable("Visible"));
+        }
     }
 }
