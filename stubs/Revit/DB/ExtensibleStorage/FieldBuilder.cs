@@ -29,7 +29,8 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public FieldBuilder SetDocumentation(string documentation)
         {
-            Documentation = documentation ?? string.Empty;
+            if (documentation == null) throw new Autodesk.Revit.Exceptions.ArgumentNullException("documentation");
+            Documentation = documentation;
             return this;
         }
 
