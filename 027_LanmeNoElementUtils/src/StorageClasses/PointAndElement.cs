@@ -95,7 +95,7 @@ namespace LanmeNo.ElementUtils.StorageClasses
                     }
                     else if (AdditionalData is Plane pln)
                     {
-                        XYZ xyz = pln.Normal;
+                        AdditionalDataNormal = pln.Normal;
                     }
                 }
             }
@@ -178,7 +178,6 @@ namespace LanmeNo.ElementUtils.StorageClasses
                                     FaceArrayIterator faceIerator = soLid.Faces.ForwardIterator();
                                     while (faceIerator.MoveNext())
                                     {
-                                        t = null;
                                         if (faceIerator.Current is Face)
                                         {
                                             Face oFace = (Face)faceIerator.Current;
@@ -264,12 +263,16 @@ namespace LanmeNo.ElementUtils.StorageClasses
                                 {
                                     toTestCurve = LineUtils.NewLineBound(t.Inverse.OfPoint(CurveUtils.GetEndPoint(oCurve, 0)), t.Inverse.OfPoint(CurveUtils.GetEndPoint(oCurve, 1)));
                                 }
-                                else
+                                else if (oCurve is Line)
                                 {
                                     toTestCurve = LineUtils.NewLineUnbound(
                                         t.Inverse.OfPoint(
                                        oCurve.Evaluate(0, false)),
                                        t.Inverse.OfVector((oCurve as Line).Direction));
+                                }
+                                else
+                                {
+                                    toTestCurve = oCurve.CreateTransformed(t.Inverse);
                                 }
                                     if (geoElementInstance != null)
                                 {
