@@ -42,6 +42,7 @@ namespace LanmeNo.ElementUtils
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
