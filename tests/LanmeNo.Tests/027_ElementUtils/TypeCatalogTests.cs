@@ -41,6 +41,24 @@ namespace LanmeNo.Tests.ElementUtils
         }
 
         [Fact]
+        public void A_catalog_is_written_beside_an_RFA_family_and_a_value_with_a_semicolon_is_quoted()
+        {
+            string rfa = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".RFA");
+            File.WriteAllText(rfa, "family");
+            var familyDoc = new Document { IsFamilyDocument = true, PathName = rfa };
+            var fm = familyDoc.FamilyManager;
+            var note = fm.AddParameter("Note", new ForgeTypeId("autodesk.parameter.group:data-1.0.0"), SpecTypeId.String.Text, false);
+            note.StorageType = StorageType.String;
+            fm.NewType("B100");
+            fm.Set(note, "pine; dry");
+
+            Assert.True(TypeCatalogInfo.GenerateTypeCatalog(familyDoc).Export());
+
+            Assert.Equal("family", File.ReadAllText(rfa));
+            Assert.Equal("B100;\"pine; dry\"", File.ReadAllLines(Path.ChangeExtension(rfa, ".txt"))[1]);
+        }
+
+        [Fact]
         public void A_catalog_with_commas_is_read_and_a_header_without_parameters_gives_nothing()
         {
             string txt = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
