@@ -46,6 +46,15 @@ namespace LanmeNo.Tests.ElementUtils
             Assert.Equal(newGuid, Lookup(file, "Grade").GUID);
         }
 
+        [Fact]
+        public void A_definition_is_found_by_name_alone()
+        {
+            var guid = Guid.NewGuid();
+            var definitions = SharedParameterUtils.GetSharedParameterDefinition(WriteFile(guid), _doc);
+
+            Assert.Equal(guid, ((ExternalDefinition)SharedParameterUtils.LookUpForDefinitionInInformationFile(definitions, "Grade")).GUID);
+        }
+
         [Theory]
         [InlineData("1", "W-3", "W-b", "W-1")]
         [InlineData("a", "W-c", "W-a", "W-b")]
