@@ -54,6 +54,21 @@ namespace LanmeNo.Tests.ElementUtils
         }
 
         [Fact]
+        public void An_unconnected_wall_is_as_high_as_set_and_a_constrained_one_reaches_its_top_level()
+        {
+            var wall = NewWall(out _, out _);
+            var topType = wall.AddParameter(new Parameter(new InternalDefinition("Top Constraint", null, BuiltInParameter.WALL_HEIGHT_TYPE), StorageType.ElementId));
+            topType.Set(ElementId.InvalidElementId);
+            wall.AddParameter(new Parameter(new InternalDefinition("Top Offset", null, BuiltInParameter.WALL_TOP_OFFSET), StorageType.Double)).Set(0.5);
+
+            Assert.Equal(3, wall.GetWallHeight(), 9);
+
+            topType.Set(_doc.AddElement(new Level { Name = "Roof", Elevation = 4, ProjectElevation = 4 }).Id);
+
+            Assert.Equal(4.5, wall.GetWallHeight(), 9);
+        }
+
+        [Fact]
         public void Joins_are_disallowed_only_at_a_real_wall_end()
         {
             var wall = NewWall(out _, out _);
