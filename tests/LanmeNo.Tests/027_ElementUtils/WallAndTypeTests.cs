@@ -111,6 +111,16 @@ namespace LanmeNo.Tests.ElementUtils
         }
 
         [Fact]
+        public void A_rooms_height_runs_from_its_raised_base_to_its_upper_limit()
+        {
+            var ground = _doc.AddElement(new Level { Name = "Ground", Elevation = 0 });
+            var upper = _doc.AddElement(new Level { Name = "Upper", Elevation = 10 });
+            var room = _doc.AddElement(new Autodesk.Revit.DB.Architecture.Room { LevelId = ground.Id, UpperLimit = upper, BaseOffset = 1 });
+
+            Assert.Equal(9, SpatialElementUtils.CalculateRoomHeigth(room), 9);
+        }
+
+        [Fact]
         public void A_door_lies_in_the_room_on_its_to_side()
         {
             var hall = _doc.AddElement(new Autodesk.Revit.DB.Architecture.Room { BoundingBox = new BoundingBoxXYZ { Min = new XYZ(0, 0, 0), Max = new XYZ(10, 10, 3) } });
