@@ -225,6 +225,10 @@ namespace LanmeNo.ElementUtils
                         }
                         catch { }
                     }
+                    if (!clearSelection)
+                    {
+                        selIds.AddRange(uiDocument.Selection.GetElementIds());
+                    }
                     uiDocument.Selection.SetElementIds(selIds);
                 }
             }
@@ -485,6 +489,10 @@ namespace LanmeNo.ElementUtils
                 }
                 if (!elementIds.IsNullOrEmptyIList())
                 {
+                    if (!clearSelection)
+                    {
+                        elementIds.AddRange(doc.Selection.GetElementIds());
+                    }
                     doc.Selection.SetElementIds(elementIds);
                 }
             }
