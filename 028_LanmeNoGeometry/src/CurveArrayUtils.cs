@@ -1149,18 +1149,18 @@ namespace LanmeNo.Geometry
             try
             {
                 XYZ centroid = PointUtils.GetMeanPoint(GetAllPoints(curves));
-                Dictionary<double, Curve> angleToCurve = new Dictionary<double, Curve>();
+                List<KeyValuePair<double, Curve>> angleToCurve = new List<KeyValuePair<double, Curve>>();
 
                 foreach (Curve curve in curves)
                 {
                     double degraded = ((curve.GetMiddlePointOfCurve() - centroid).Normalize()
                         .AngleOnPlaneTo(rotationVector, normal) * (180.0 / Math.PI));
-                    angleToCurve.Add(degraded, curve);
+                    angleToCurve.Add(new KeyValuePair<double, Curve>(degraded, curve));
                 }
 
                 // Sorting Lines based on their angle by using LINQ
-                angleToCurve = angleToCurve.OrderBy(kv => kv.Key).ToDictionary(k => k.Key, k => k.Value);
-                return angleToCurve.Values.ToList();
+                angleToCurve = angleToCurve.OrderBy(kv => kv.Key).ToList();
+                return angleToCurve.Select(kv => kv.Value).ToList();
             }
             catch
             {
