@@ -1598,8 +1598,7 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
 
         private bool IsConnectionPerpendicullar(CNCElement connectedMember)
         {
-            return Math.Abs(Math.Round(this.Slope, 5) % (Math.PI / 2)) < 0.001
-                   && Math.Abs(Math.Round(connectedMember.Slope, 5) % (Math.PI / 2)) < 0.001;
+            return this.Slope.IsAnglePerpendicular() && connectedMember.Slope.IsAnglePerpendicular();
         }
 
         public void SetIsRotatatedAndNotInFrameCenter()
