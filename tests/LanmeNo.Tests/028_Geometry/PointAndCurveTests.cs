@@ -99,6 +99,31 @@ namespace LanmeNo.Tests.Geometry
         }
 
         [Fact]
+        public void Angle_just_below_a_multiple_of_ninety_degrees_counts_as_perpendicular_as_zero_does()
+        {
+            Assert.True((Math.PI / 2 - 0.0005).IsAnglePerpendicular());
+            Assert.True((3 * Math.PI / 2 - 0.0005).IsAnglePerpendicular());
+            Assert.True(0d.IsAnglePerpendicular());
+            Assert.True(Math.PI.IsAnglePerpendicular());
+            Assert.False(0.3.IsAnglePerpendicular());
+        }
+
+        [Fact]
+        public void Level_line_crossing_an_upright_plane_makes_an_angle_with_it()
+        {
+            Line level = LineUtils.NewLineBound(XYZ.Zero, new XYZ(1, 1, 0));
+
+            Assert.Equal(Math.PI / 4, AngleUtils.GetAngleWithPlain(level, PlaneUtils.NewPlane(XYZ.BasisX, XYZ.Zero)), 6);
+            Assert.Equal(0, AngleUtils.GetAngleWithPlain(level, PlaneUtils.NewPlane(XYZ.BasisZ, XYZ.Zero)), 6);
+        }
+
+        [Fact]
+        public void Horizontal_angle_of_a_line_rising_one_foot_is_measured()
+        {
+            Assert.Equal(Math.PI / 2, AngleUtils.HorAngleOnPlane(new XYZ(1, 0, 1), XYZ.BasisY, XYZ.BasisZ), 6);
+        }
+
+        [Fact]
         public void Point_is_in_front_of_a_plane_on_the_side_of_its_normal()
         {
             Plane floor = PlaneUtils.NewPlane(XYZ.BasisZ, XYZ.Zero);
@@ -115,6 +140,24 @@ namespace LanmeNo.Tests.Geometry
 
             Assert.True(CurveArrayUtils.IsCurveInsideLoop(LineUtils.NewLineBound(new XYZ(1, 1, 0), new XYZ(2, 1, 0)), square));
             Assert.False(CurveArrayUtils.IsCurveInsideLoop(LineUtils.NewLineBound(new XYZ(5, 1, 0), new XYZ(6, 1, 0)), square));
+        }
+
+        [Fact]
+        public void Curves_equal_within_the_tolerance_count_once_in_a_hashed_set()
+        {
+            Line almostAlongX = LineUtils.NewLineBound(new XYZ(0.00001, 0, 0), new XYZ(4, 0.00002, 0));
+
+            Assert.Single(new HashSet<Curve>(new CurveComparer()) { AlongX, almostAlongX });
+        }
+
+        [Fact]
+        public void Spline_projects_onto_a_raised_plane()
+        {
+            HermiteSpline spline = HermiteSpline.Create(new List<XYZ> { XYZ.Zero, new XYZ(1, 1, 1), new XYZ(2, 0, 3) }, false);
+
+            var projected = (HermiteSpline)CurveUtils.CurveProjectionOnPlane(spline, PlaneUtils.NewPlane(XYZ.BasisZ, new XYZ(0, 0, 5)));
+
+            Assert.All(projected.ControlPoints, p => Assert.Equal(5, p.Z, 6));
         }
 
         [Fact]
