@@ -110,10 +110,10 @@ namespace LanmeNo.Geometry
             //Rotate to X OR Plane
             var axis = globalXorPlane.CrossProduct(xVector).Normalize();
             // When the normalized cross product compares equal to zero, xVector lies along the X
-            // axis and gives no rotation axis, so BasisX is used instead.
+            // axis and gives no rotation axis, so BasisZ is used instead.
             if (VectorUtils.IsVectorsEqual(axis, XYZ.Zero))
             {
-                axis = XYZ.BasisX;
+                axis = XYZ.BasisZ;
             }
             var angle = xVector.AngleOnPlaneTo(globalXorPlane, axis);
             Transform transform_line = Transform.CreateRotationAtPoint(axis, angle, XYZ.Zero);
@@ -124,7 +124,7 @@ namespace LanmeNo.Geometry
             axis = globalYorPlane.CrossProduct(yVector).Normalize();
             if (VectorUtils.IsVectorsEqual(axis, XYZ.Zero))
             {
-                axis = XYZ.BasisY;
+                axis = XYZ.BasisX;
             }
             // If yVector is perpendicular to xVector, the rotated yVector lies in the YZ plane.
             // This axis then lies along X, so the second rotation leaves the aligned xVector on X.
