@@ -2827,7 +2827,7 @@ namespace LanmeNo.Geometry
             {
             }
 
-            return curve;
+            return null;
         }
 
 
