@@ -124,6 +124,86 @@ namespace LanmeNo.Tests.Geometry
         }
 
         [Fact]
+        public void Frames_facing_back_along_x_or_y_are_turned_onto_the_positive_axes()
+        {
+            Transform backwards = TransformUtils.GetTransformToXYPlane(XYZ.BasisX.Negate(), XYZ.BasisY.Negate());
+            Transform upsideDown = TransformUtils.GetTransformToXYPlane(XYZ.BasisX, XYZ.BasisY.Negate());
+
+            Near(XYZ.BasisX, backwards.OfVector(XYZ.BasisX.Negate()));
+            Near(XYZ.BasisY, backwards.OfVector(XYZ.BasisY.Negate()));
+            Near(XYZ.BasisX, upsideDown.OfVector(XYZ.BasisX));
+            Near(XYZ.BasisY, upsideDown.OfVector(XYZ.BasisY.Negate()));
+        }
+
+        [Fact]
+        public void Vector_between_points_one_above_the_other_in_plan_points_to_positive_y()
+        {
+            Near(XYZ.BasisY, VectorUtils.GetVectorOfCurveByToPositiveDirection(new XYZ(1, 0, 0), new XYZ(1 - 1e-9, 5, 0)));
+        }
+
+        [Fact]
+        public void Common_point_at_the_end_of_the_main_curve_is_found()
+        {
+            Line upright = LineUtils.NewLineBound(new XYZ(4, 0, 0), new XYZ(4, 3, 0));
+
+            Near(new XYZ(4, 0, 0), PointUtils.GetCommonPointFirst(AlongX, upright, 4));
+        }
+
+        [Fact]
+        public void Points_on_one_ray_from_their_centroid_are_all_kept_in_order()
+        {
+            var points = new List<XYZ> { XYZ.Zero, new XYZ(1, 0, 0), new XYZ(3, 0, 0) };
+
+            List<XYZ> ordered = points.OrderPointsByCentroid(XYZ.BasisZ, XYZ.BasisX);
+
+            Assert.Equal(new[] { 3.0, 0, 1 }, ordered.Select(p => p.X));
+        }
+
+        [Fact]
+        public void Lines_joined_by_a_too_short_line_meet_and_stay_one_chain()
+        {
+            double tolerance = ProceedLinesData.RevitShortCurveTolerance;
+            ProceedLinesData.RevitShortCurveTolerance = 0.01;
+            try
+            {
+                var lines = new List<Line>
+                {
+                    LineUtils.NewLineBound(XYZ.Zero, new XYZ(10, 0, 0)),
+                    LineUtils.NewLineBound(new XYZ(10, 0, 0), new XYZ(10.004, 0.004, 0)),
+                    LineUtils.NewLineBound(new XYZ(10.004, 0.004, 0), new XYZ(10.004, 5, 0)),
+                };
+
+                List<List<Curve>> chains = new ProceedLinesData(lines).GetLinesContinuos();
+
+                Assert.Single(chains);
+                Assert.Equal(2, chains[0].Count);
+                Near(XYZ.Zero, chains[0][0].GetEndPoint(0));
+                Near(new XYZ(10.004, 0, 0), chains[0][1].GetEndPoint(0));
+                Near(new XYZ(10.004, 5, 0), chains[0][1].GetEndPoint(1));
+            }
+            finally
+            {
+                ProceedLinesData.RevitShortCurveTolerance = tolerance;
+            }
+        }
+
+        [Fact]
+        public void Curves_projected_on_a_plane_keep_their_shape_and_direction()
+        {
+            Plane ground = PlaneUtils.NewPlane(XYZ.BasisZ, XYZ.Zero);
+            var bow = new CurveArray();
+            bow.Append(Arc.Create(new XYZ(2, 0, 3), new XYZ(-2, 0, 3), new XYZ(0, 2, 3)));
+
+            Curve flatBow = ProjectionUtils.CurveArrayProjectionOnPlane(ground, bow).get_Item(0);
+            Line slanted = ProjectionUtils.LineProjectationOnPlane(ground, LineUtils.NewLineBound(new XYZ(0, 0, 2), new XYZ(4, 0, 2)), new XYZ(1, 0, -1));
+
+            Assert.IsType<Arc>(flatBow);
+            Near(new XYZ(0, 2, 0), flatBow.Evaluate(0.5, true));
+            Near(new XYZ(2, 0, 0), slanted.GetEndPoint(0));
+            Near(new XYZ(6, 0, 0), slanted.GetEndPoint(1));
+        }
+
+        [Fact]
         public void Point_is_in_front_of_a_plane_on_the_side_of_its_normal()
         {
             Plane floor = PlaneUtils.NewPlane(XYZ.BasisZ, XYZ.Zero);
