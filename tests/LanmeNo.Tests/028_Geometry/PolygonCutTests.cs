@@ -4,6 +4,7 @@ using Autodesk.Revit.DB;
 using LanmeNo.Geometry;
 using LanmeNo.Geometry.DataClasses;
 using LanmeNo.Geometry.Polygons.PolygonCut;
+using LanmeNo.Geometry.Polygons.Polygons;
 using Xunit;
 
 namespace LanmeNo.Tests.Geometry
@@ -53,6 +54,27 @@ namespace LanmeNo.Tests.Geometry
             Assert.True(lines[3].GetEndPoint(1).IsAlmostEqualTo(lines[0].GetEndPoint(0)));
         }
     
+        [Fact]
+        public void Boundary_points_of_a_room_with_a_rounded_corner_stay_on_its_outline()
+        {
+            // A 4 x 4 room whose corner at (4, 4) is rounded with radius 2 about (2, 2).
+            double r = System.Math.Sqrt(2);
+            var curves = new List<Curve>
+            {
+                Line.CreateBound(XYZ.Zero, new XYZ(4, 0, 0)),
+                Line.CreateBound(new XYZ(4, 0, 0), new XYZ(4, 2, 0)),
+                Arc.Create(new XYZ(4, 2, 0), new XYZ(2, 4, 0), new XYZ(2 + r, 2 + r, 0)),
+                Line.CreateBound(new XYZ(2, 4, 0), new XYZ(0, 4, 0)),
+                Line.CreateBound(new XYZ(0, 4, 0), XYZ.Zero),
+            };
+            var room = new SpatialElement { Boundary = new List<IList<BoundarySegment>> { curves.Select(c => new BoundarySegment(c, ElementId.InvalidElementId)).ToList() } };
+
+            List<XYZ> points = PolygonXYZManager.GetBoundryPoints(room);
+
+            Assert.Contains(points, p => p.IsAlmostEqualTo(new XYZ(2 + r, 2 + r, 0)));
+            Assert.All(points, p => Assert.True(p.X <= 4 + 1e-9 && p.Y <= 4 + 1e-9, $"{p} lies outside the room"));
+        }
+
         [Fact]
         public void Point_is_in_polygon_by_even_odd_crossings_in_its_plane()
         {
