@@ -272,7 +272,7 @@ internal partial class ElementFilterControl
         for (int i = filterLevelList.SelectedItems.Count - 1; i >= 0; i += -1)
         {
             var item = filterLevelList.SelectedItems[i];
-            if (item.Index < filterLevelList.Items.Count - 1 && (_fixedIndices == null || !_fixedIndices.Contains(item.Index + 1)))
+            if (item.Index < filterLevelList.Items.Count - 1 && !filterLevelList.Items[item.Index + 1].Selected && (_fixedIndices == null || !_fixedIndices.Contains(item.Index + 1)))
             {
                 int listIndex = item.Index;
                 var value = item;
