@@ -328,6 +328,7 @@ namespace LanmeNo.Revit.Extentions.VB
 						continue;
 					if (boundaryCurves.Count == 0)
 						continue;
+					boundaryLine = null;
 					foreach (Curve curve in boundaryCurves)
 					{
 						var curveBoundary = (Line)curve;
