@@ -33,8 +33,8 @@ using LanmeNo.Revit.Extentions.Exceptions;
 namespace LanmeNo.Revit.Extentions.VB {
     public partial class ElementInserRules : Extentions.InsertElements.InsertElements.ElementInserRules {
         /// <summary>
-        /// Returns early, silently or after a message, unless project information is accessible,
-        /// the symbol's document is the active one and its display units are imperial. Any
+        /// Returns early, silently or after a message, unless project information is accessible
+        /// and the symbol's document is the active one. Any
         /// exception outside the per-item block reaches the outer catch, which saves the persistence
         /// data gathered so far and shows the error.
         /// </summary>
@@ -55,9 +55,6 @@ namespace LanmeNo.Revit.Extentions.VB {
                     UtilitiesVB.ShowMessage("message100");
                     return;
                 }
-
-                if(oFamilySymbol.Document.DisplayUnitSystem != DisplayUnit.IMPERIAL)
-                    return;
 
                 var rows = GetRows();
 
