@@ -425,6 +425,8 @@ namespace LanmeNo.ElementExtentions
 
 		public bool Equals(ElementInfoCS other)
 		{
+			if (FullId == null && other.FullId == null)
+				return object.Equals(_Element?.Id, other._Element?.Id) && object.Equals(elementDocument, other.elementDocument);
 			return FullId == other.FullId && Id == other.Id;
 		}
 		
