@@ -424,7 +424,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     }
 
                     _hiddenElements.RemoveAll((x) => x != null && x.IsHidden(view) == false); // удалить из списка скрытых элементов все, которые не скрыты.
-                    elementsToIsolate.RemoveAll((x) => x != null && x.IsHidden(view) == false); //удалить из списка элементов, которые должны быть изолированы, все, которые не скрыты.
+                    elementsToIsolate.RemoveAll((x) => x != null && x.IsHidden(view)); //удалить из списка элементов, которые должны быть изолированы, все, которые скрыты.
                 }
 
                 subTrans.Commit(); //закрыть транзакцию
