@@ -394,7 +394,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 }
 
                 _hiddenElements.RemoveAll(x => x != null && !x.IsHidden(view));
-                elementsToIsolate.RemoveAll(x => x != null && !x.IsHidden(view));
+                elementsToIsolate.RemoveAll(x => x != null && x.IsHidden(view));
             }
 
             subTransaction.Commit();
