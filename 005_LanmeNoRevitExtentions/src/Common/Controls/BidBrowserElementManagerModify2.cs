@@ -806,7 +806,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     }
 
                     _hiddenElements.RemoveAll(x => x != null && x.IsHidden(view) == false);
-                    elementsToIsolate.RemoveAll(x => x != null && x.IsHidden(view) == false);
+                    elementsToIsolate.RemoveAll(x => x != null && x.IsHidden(view));
                 }
                 transactionIsolate.Commit();
                 _document.Regenerate();
