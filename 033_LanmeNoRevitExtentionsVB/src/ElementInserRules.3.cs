@@ -244,6 +244,7 @@ public partial class ElementInserRules : Extentions.InsertElements.InsertElement
                     {
                         try
                         {
+                            oInstanceElement = null;
                             if (hostType == Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Face)
                                 InsetElementFace(uiApp, oFamilySymbol, oWall, withBlock[i], spatialelement, elevation, HostCurve, ref oInstanceElement);
                             else if (hostType == Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.Wall)
