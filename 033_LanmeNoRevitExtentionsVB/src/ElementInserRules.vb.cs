@@ -226,6 +226,7 @@ namespace LanmeNo.Revit.Extentions.VB
                 {
                     try
                     {
+                        oFamilyInstance = null;
                         switch (hostType)
                         {
                             case Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.CeilingFace:
