@@ -69,7 +69,7 @@ internal class utilities
                 {
                     oDataTable.Columns.Add(oName, typeof(bool));
                 }
-                else if (oParRevit.Definition.GetDataType() == SpecTypeId.Int.Integer)
+                else
                 {
                     oDataTable.Columns.Add(oName);
                 }
