@@ -78,5 +78,28 @@ namespace LanmeNo.Tests.RevitExtentionsVB
             Assert.Equal("Room 12", comments.AsString());
             Assert.Equal((int)related.Id.Value, hostId.AsInteger());
         }
+
+        [Fact]
+        public void A_selected_field_of_another_storage_type_is_not_copied_as_text()
+        {
+            const string key = "AppConfig.InsertElementsSelectedFields.";
+            var doc = new Document("Insert");
+            var related = doc.AddElement(new FamilyInstance());
+            related.AddParameter(new Parameter(new InternalDefinition("Comments", SpecTypeId.Int.Integer), StorageType.Integer)).Set(12);
+            var inserted = doc.AddElement(new FamilyInstance());
+            var comments = inserted.AddParameter(new Parameter(new InternalDefinition("Comments", SpecTypeId.String.Text), StorageType.String));
+
+            AppDomain.CurrentDomain.SetData(key, new List<string> { "Comments" });
+            try
+            {
+                new ParameterChanger(null).Change(related, inserted);
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.SetData(key, null);
+            }
+
+            Assert.Null(comments.AsString());
+        }
     }
 }
