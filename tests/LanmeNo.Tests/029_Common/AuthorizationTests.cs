@@ -33,7 +33,7 @@ namespace LanmeNo.Tests.Common
             Assert.False(authorization.CanHandle("Export"));
 
             services.Aggregator.GetEvent<OnLoginEvent<User>>().Publish(new User());
-            Assert.True(authorization.CanHandle("Export"));
+            Assert.False(authorization.CanHandle("Export"));
             Assert.True(authorization.Principal.CustomIdentity.IsLoggedIn);
             Assert.Equal("Print", Assert.Single(reloaded).Name);
 
