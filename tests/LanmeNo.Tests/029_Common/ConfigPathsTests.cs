@@ -23,6 +23,17 @@ namespace LanmeNo.Tests.Common
         }
 
         [Fact]
+        public void Activating_a_listed_path_makes_it_the_selected_one()
+        {
+            var paths = new ConfigPaths { Configs = new List<ConfigPath> { ConfigPath.Create(PathType.Personal, Guid.NewGuid(), true, "a"), ConfigPath.Create(PathType.Shared, Guid.NewGuid(), false, "b") } };
+
+            paths.ActivateOrAddNew("b");
+
+            Assert.Equal("b", paths.GetPath());
+            Assert.Equal(2, paths.Configs.Count);
+        }
+
+        [Fact]
         public void Only_paths_that_exist_on_disk_are_listed()
         {
             var paths = new ConfigPaths { Configs = new List<ConfigPath> { ConfigPath.Create(PathType.Personal, Guid.NewGuid(), true, System.IO.Path.GetTempPath()), ConfigPath.CreateEmpty(PathType.Company), ConfigPath.Create(PathType.Shared, Guid.NewGuid(), false, "/no/such/folder") } };
