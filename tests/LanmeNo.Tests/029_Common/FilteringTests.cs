@@ -60,6 +60,13 @@ namespace LanmeNo.Tests.Common
         }
 
         [Fact]
+        public void Equal_comparer_matches_nothing_on_text_or_blank_values()
+        {
+            Assert.False(Meets(new IsDoubleEqual<object, object>(), "abc", "5"));
+            Assert.False(Meets(new IsDoubleEqual<object, object>(), "", "5"));
+        }
+
+        [Fact]
         public void String_comparers_ignore_case_and_blank_values()
         {
             Assert.True(Meets(new IsStringEqual<object, object>(), "Abc", "aBC"));
