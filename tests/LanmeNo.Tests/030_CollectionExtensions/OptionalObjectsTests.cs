@@ -59,5 +59,13 @@ namespace LanmeNo.Tests.CollectionExtensions
             Assert.Equal(3, words.GetMax(w => w.Length).Item2);
             Assert.Null(new string[0].GetMin(w => w.Length));
         }
+
+        [Fact]
+        public void Only_a_sequence_of_one_is_a_single_item()
+        {
+            Assert.True(new[] { 5 }.IsSingleItem());
+            Assert.False(new int[0].IsSingleItem());
+            Assert.False(new[] { 5, 6 }.IsSingleItem());
+        }
     }
 }
