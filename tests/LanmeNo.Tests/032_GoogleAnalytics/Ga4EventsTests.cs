@@ -57,5 +57,23 @@ namespace LanmeNo.Tests.GoogleAnalytics
             Assert.Contains("\"status\":1,\"value\":1,", json);
             Assert.EndsWith("}}]}", json);
         }
+
+        [Fact]
+        public void Payload_stays_valid_json_when_a_value_holds_quotes_or_backslashes()
+        {
+            var sender = new Ga4EventsSender("G-TEST", "secret", "client-1");
+            var serialize = typeof(Ga4EventsSender).GetMethod("Serialize", BindingFlags.NonPublic | BindingFlags.Instance);
+            string json = (string)serialize.Invoke(sender, new object[] { new[] { new Ga4Event("open", "RVT", "2025", "CncWood", "1.0", 1, "Wall \"A\" in C:\\Jobs") } });
+
+            var info = System.Text.Json.JsonDocument.Parse(json).RootElement.GetProperty("events")[0].GetProperty("params").GetProperty("additional_info");
+            Assert.Equal("Wall \"A\" in C:\\Jobs", info.GetString());
+        }
+
+        [Fact]
+        public void Events_sent_before_tracking_is_initialized_are_ignored()
+        {
+            Assert.Null(Record.Exception(() => Ga4Helper.SendSuccessEventToGa("OkBtn")));
+            Assert.Null(Record.Exception(() => Ga4Helper.SendFailedEventToGa("OkBtn")));
+        }
     }
 }
