@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
+using Autodesk.Revit.UI;
+using LanmeNo.BimCore.ExtensionMethods;
 using LanmeNo.BimCore.Filtering;
 using LanmeNo.BimCore.Filtering.ElementFilters;
 using LanmeNo.BimCore.Filtering.ParameterFilters;
@@ -136,6 +139,32 @@ namespace LanmeNo.Tests.BimCore
             Assert.True(filter.Belongs(e));
             filter.Criteria = new List<string> { "C" };
             Assert.False(filter.Belongs(e));
+        }
+
+        [Fact]
+        public void BimElement_value_filter_without_a_converter_compares_the_criterion_as_entered()
+        {
+            var e = Add(_doc, BuiltInCategory.OST_Walls);
+            Param(e, "Zone", StorageType.String, "A");
+            var filter = new ParameterValueIBimElemFilter
+            {
+                Criteria = "A",
+                ValueProvider = new StringByParamValueProvider(new ParameterByParameterNameProvider("Zone")),
+                CriteriaComparer = new IsStringEqual<Element, Parameter>(),
+            };
+
+            Assert.True(filter.Belongs(e.ToIBimElement()));
+            Assert.False(filter.Belongs(Add(_doc, BuiltInCategory.OST_Walls).ToIBimElement()));
+        }
+
+        [Fact]
+        public void Valid_selection_leaves_out_elements_without_a_category()
+        {
+            var wall = Add(_doc, BuiltInCategory.OST_Walls);
+            var uiDoc = new UIDocument(_doc);
+            uiDoc.Selection.SetElementIds(new List<ElementId> { wall.Id, _doc.AddElement(new Element()).Id });
+
+            Assert.Equal(new[] { wall }, LanmeNo.BimCore.Utils.SelectionUtils.GetValidSelectedElements(uiDoc).Select(x => x.E));
         }
 
         [Fact]

@@ -100,5 +100,15 @@ namespace LanmeNo.Tests.BimCore
             Assert.Collection(byYesNo.Criterias, c => Assert.IsType<BooleanYes<Element, Parameter>>(c), c => Assert.IsType<BooleanNo<Element, Parameter>>(c));
             Assert.True(byYesNo.Criterias[0].MeetsCriteria(e, byYesNo.ValueProvider, null));
         }
+
+        [Fact]
+        public void FilterBy_for_a_built_in_parameter_reads_it_and_not_a_same_named_one()
+        {
+            var e = Add(_doc, BuiltInCategory.OST_StructuralFraming);
+            Param(e, "Length", StorageType.Double, 9.0);
+            var length = Param(e, "Length", StorageType.Double, 2.0, BuiltInParameter.CURVE_ELEM_LENGTH);
+
+            Assert.Equal(2.0, ElementFilterByFactory.GetParameterFilter(length, _doc).ValueProvider.Provide(e));
+        }
     }
 }

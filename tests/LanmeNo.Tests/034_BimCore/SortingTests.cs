@@ -8,6 +8,7 @@ using LanmeNo.BimCore.Services.Parameters;
 using LanmeNo.BimCore.Services.Parameters.ParameterValues.String;
 using LanmeNo.BimCore.Services.SortingByGrouping;
 using LanmeNo.Common.Grouping;
+using LanmeNo.Common.ValueProviders.Interfaces;
 using Xunit;
 using static LanmeNo.Tests.BimCore.Model;
 
@@ -23,6 +24,13 @@ namespace LanmeNo.Tests.BimCore
             Param(e, "Zone", StorageType.String, zone);
             Param(e, "Mark", StorageType.String, mark);
             return e.ToIBimElement();
+        }
+
+        private class FailsFor : IValueProvider<object, object>
+        {
+            private readonly object _key;
+            public FailsFor(object key) => _key = key;
+            public object Provide(object item) => Equals(item, _key) ? throw new System.InvalidOperationException() : item;
         }
 
         private static ISortingKeyProvider<IBimElement> By(string name, SortOrder order) =>
@@ -49,6 +57,16 @@ namespace LanmeNo.Tests.BimCore
             var items = new[] { Wall("B", "W1"), Wall("A", "W2") };
 
             Assert.Equal(items, new SorterByGrouping(keys).Provide(items));
+        }
+
+        [Fact]
+        public void A_key_that_fails_for_one_element_leaves_every_element_in_its_order()
+        {
+            var items = new[] { Wall("B", "W1"), Wall("A", "W2"), Wall("C", "W3") };
+            var zone = By("Zone", SortOrder.Ascending);
+            zone.KeyValueFormatter = new FailsFor("C");
+
+            Assert.Equal(items, new SorterByGrouping(new List<ISortingKeyProvider<IBimElement>> { zone }).Provide(items));
         }
     }
 }
