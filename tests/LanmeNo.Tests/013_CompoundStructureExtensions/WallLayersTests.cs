@@ -8,6 +8,8 @@ using Xunit;
 
 namespace LanmeNo.Tests.CompoundStructureExtensions
 {
+    // The frame exports set HostObjectProfileUtilities.IsFramingTool while they read layers, so these run apart from them.
+    [Collection("Core saw type")]
     public class WallLayersTests
     {
         private readonly Document _doc = new Document();
