@@ -80,39 +80,32 @@ namespace LanmeNo.ElementUtils
         public static System.Drawing.Font GetFont(Element tnt)
         {
             System.Drawing.Font font = null;
-            try
+            //get the values for font definition
+            string fontName = ParameterUtilsAc.GetParameterValueString(tnt, BuiltInParameter.TEXT_FONT);
+            double fontSize = ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(tnt, BuiltInParameter.TEXT_SIZE) * 12;
+            //The font name may be saved as "revittext"
+            if (String.IsNullOrWhiteSpace(fontName) || fontName == "Revittext")
             {
-                //get the values for font definition
-                string fontName = ParameterUtilsAc.GetParameterValueString(tnt, BuiltInParameter.TEXT_FONT);
-                double fontSize = ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(tnt, BuiltInParameter.TEXT_SIZE) * 12;
-                //The font name may be saved as "revittext"
-                if (String.IsNullOrWhiteSpace(fontName) || fontName == "Revittext")
-                {
-                    fontName = "Arial";
-                }
-                System.Drawing.FontStyle fontStyle = System.Drawing.FontStyle.Regular;
-                bool fontBold = ParameterUtilsAc.GetParameterValueAsBooleanNotNullable(tnt, BuiltInParameter.TEXT_STYLE_BOLD);
-                bool fontItalic = ParameterUtilsAc.GetParameterValueAsBooleanNotNullable(tnt, BuiltInParameter.TEXT_STYLE_ITALIC);
-                bool fontUnderline = ParameterUtilsAc.GetParameterValueAsBooleanNotNullable(tnt, BuiltInParameter.TEXT_STYLE_UNDERLINE);
-                if (fontBold)
-                {
-                    fontStyle |= System.Drawing.FontStyle.Bold;
-                }
-                if (fontItalic)
-                {
-                    fontStyle |= System.Drawing.FontStyle.Italic;
-                }
-                if (fontUnderline)
-                {
-                    fontStyle |= System.Drawing.FontStyle.Underline;
-                }
-                //the text size is converted from feet to inches, so the font size is given in inches
-                font = new System.Drawing.Font(fontName, (float)fontSize, fontStyle, System.Drawing.GraphicsUnit.Inch);
+                fontName = "Arial";
             }
-            catch
+            System.Drawing.FontStyle fontStyle = System.Drawing.FontStyle.Regular;
+            bool fontBold = ParameterUtilsAc.GetParameterValueAsBooleanNotNullable(tnt, BuiltInParameter.TEXT_STYLE_BOLD);
+            bool fontItalic = ParameterUtilsAc.GetParameterValueAsBooleanNotNullable(tnt, BuiltInParameter.TEXT_STYLE_ITALIC);
+            bool fontUnderline = ParameterUtilsAc.GetParameterValueAsBooleanNotNullable(tnt, BuiltInParameter.TEXT_STYLE_UNDERLINE);
+            if (fontBold)
             {
-                throw;
+                fontStyle |= System.Drawing.FontStyle.Bold;
             }
+            if (fontItalic)
+            {
+                fontStyle |= System.Drawing.FontStyle.Italic;
+            }
+            if (fontUnderline)
+            {
+                fontStyle |= System.Drawing.FontStyle.Underline;
+            }
+            //the text size is converted from feet to inches, so the font size is given in inches
+            font = new System.Drawing.Font(fontName, (float)fontSize, fontStyle, System.Drawing.GraphicsUnit.Inch);
             return font;
         }
         /// <summary>

@@ -14,35 +14,21 @@ namespace LanmeNo.ElementUtils
     {
         public static void RotateElement(Document document, ElementId elementToRotate, Autodesk.Revit.DB.Line axis, double angle, bool regenerate = true)
         {
-            try
+            ElementTransformUtils.RotateElement(document, elementToRotate, axis, angle);
+            if (regenerate)
             {
-                ElementTransformUtils.RotateElement(document, elementToRotate, axis, angle);
-                if (regenerate)
-                {
-                    DocumentRefreshUtils.RegenerateDocument(document);
-                }
-            }
-            catch (Exception)
-            {
-                throw;
+                DocumentRefreshUtils.RegenerateDocument(document);
             }
         }
 
         public static void RotateElement(this Element elementToRotate, Autodesk.Revit.DB.Line axis, double angle, bool regenerate = true)
         {
-            try
+            Document doc = elementToRotate.Document;
+            ElementId id = elementToRotate.Id;
+            ElementTransformUtils.RotateElement(doc, id, axis, angle);
+            if (regenerate)
             {
-                Document doc = elementToRotate.Document;
-                ElementId id = elementToRotate.Id;
-                ElementTransformUtils.RotateElement(doc, id, axis, angle);
-                if (regenerate)
-                {
-                    DocumentRefreshUtils.RegenerateDocument(doc);
-                }
-            }
-            catch (Exception)
-            {
-                throw;
+                DocumentRefreshUtils.RegenerateDocument(doc);
             }
         }
 
@@ -52,51 +38,37 @@ namespace LanmeNo.ElementUtils
         public static void MoveElements
             (List<Element> elements, XYZ translation, bool regenerate)
         {
-            try
+            Document doc = elements[0].Document;
+            var eids = new List<ElementId>();
+
+            foreach (var e in elements)
             {
-                Document doc = elements[0].Document;
-                var eids = new List<ElementId>();
-
-                foreach (var e in elements)
-                {
-                    eids.Add(e.Id);
-                }
-
-                //Change location of series of elements
-                ElementTransformUtils.MoveElements(doc, eids, translation);
-
-                if (regenerate)
-                {
-                    DocumentRefreshUtils.RegenerateDocument(doc);
-                }
+                eids.Add(e.Id);
             }
-            catch (Exception)
+
+            //Change location of series of elements
+            ElementTransformUtils.MoveElements(doc, eids, translation);
+
+            if (regenerate)
             {
-                throw;
+                DocumentRefreshUtils.RegenerateDocument(doc);
             }
         }
 
         public static void MoveElement2BoundigBoxMiddlePoint
             (Element element1, Element element2, bool regenerate, View view = null)
         {
-            try
-            {
-                BoundingBoxXYZ boundingBox1 = element1.get_BoundingBox(view);
-                BoundingBoxXYZ boundingBox2 = element2.get_BoundingBox(view);
-                if (boundingBox1 == null || boundingBox2 == null)
-                    throw new InvalidOperationException("Element has no bounding box in the view.");
-                XYZ middlePoint1
-                    = PointUtils.GetMiddlePoint(boundingBox1.Min, boundingBox1.Max);
-                XYZ middlePoint2
-                    = PointUtils.GetMiddlePoint(boundingBox2.Min, boundingBox2.Max);
-                XYZ translation = middlePoint2 - middlePoint1;
-                if (!MoveElement(element1, translation, regenerate))
-                    throw new InvalidOperationException("Element could not be moved.");
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            BoundingBoxXYZ boundingBox1 = element1.get_BoundingBox(view);
+            BoundingBoxXYZ boundingBox2 = element2.get_BoundingBox(view);
+            if (boundingBox1 == null || boundingBox2 == null)
+                throw new InvalidOperationException("Element has no bounding box in the view.");
+            XYZ middlePoint1
+                = PointUtils.GetMiddlePoint(boundingBox1.Min, boundingBox1.Max);
+            XYZ middlePoint2
+                = PointUtils.GetMiddlePoint(boundingBox2.Min, boundingBox2.Max);
+            XYZ translation = middlePoint2 - middlePoint1;
+            if (!MoveElement(element1, translation, regenerate))
+                throw new InvalidOperationException("Element could not be moved.");
         }
 
         public static bool Move(Document document, Element elementToMove, XYZ translation)

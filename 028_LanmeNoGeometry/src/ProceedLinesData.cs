@@ -42,106 +42,99 @@ namespace LanmeNo.Geometry
         private void RemoveLinesShorteeThenRevitTolerance()
         {
             List<Line> deleteShortLines = new List<Line>();
-            try
+            // The short lines are collected up front, so a neighbour shortened below the
+            // threshold during this pass is not removed in it.
+            var shortLines = Data.FindAll(x => x.Line.Length < RevitShortCurveTolerance);
+            foreach (ProceedLinesDataItem itemToFind in shortLines)
             {
-                // The short lines are collected up front, so a neighbour shortened below the
-                // threshold during this pass is not removed in it.
-                var shortLines = Data.FindAll(x => x.Line.Length < RevitShortCurveTolerance);
-                foreach (ProceedLinesDataItem itemToFind in shortLines)
-                {
-                    var startPoint = CurveUtils.GetEndPoint(itemToFind.Line, 0);
-                    var endPoint = CurveUtils.GetEndPoint(itemToFind.Line, 1);
-                    // Marking the short line as used keeps it from being picked as its own
-                    // neighbour, since its own ends lie at distance zero. Earlier short lines stay
-                    // marked as well, so they cannot serve as neighbours either.
-                    itemToFind.Proceeded = true;
-                    // For every item, the point is measured to both ends; the smaller distance
-                    // becomes dist and the opposite end becomes nextPoint, and on a tie end 0 is
-                    // taken. Items are then sorted by dist and used items are dropped. The query
-                    // is lazy and runs at ToList below, after the flag above has been set.
-                    var startCandidates = Data.Select(item => new { item, dist0 = startPoint.DistanceTo(LineUtils.GetEndPoint(item.Line, 0)) })
-                        .Select(entry => new { withDist0 = entry, dist1 = startPoint.DistanceTo(LineUtils.GetEndPoint(entry.item.Line, 1)) })
-                        .Select(entry => new { withDist1 = entry, dist = entry.withDist0.dist0 < entry.dist1 ? entry.withDist0.dist0 : entry.dist1 })
-                        .Select(entry => new { withDist = entry, nextPoint = entry.withDist1.withDist0.dist0 < entry.withDist1.dist1 ? LineUtils.GetEndPoint(entry.withDist1.withDist0.item.Line, 1) : LineUtils.GetEndPoint(entry.withDist1.withDist0.item.Line, 0) })
-                        .OrderBy(entry => entry.withDist.dist).Where(entry => entry.withDist.withDist1.withDist0.item.Proceeded == false)
-                        .Select(entry => new
-                        {
-                            entry.withDist.dist,
-                            entry.nextPoint,
-                            entry.withDist.withDist1.withDist0.dist0,
-                            entry.withDist.withDist1.dist1,
-                            item = entry.withDist.withDist1.withDist0.item
-                        });
-                    var endCandidates = Data.Select(item => new { item, dist0 = endPoint.DistanceTo(LineUtils.GetEndPoint(item.Line, 0)) })
-                        .Select(entry => new { withDist0 = entry, dist1 = endPoint.DistanceTo(LineUtils.GetEndPoint(entry.item.Line, 1)) })
-                        .Select(entry => new { withDist1 = entry, dist = entry.withDist0.dist0 < entry.dist1 ? entry.withDist0.dist0 : entry.dist1 })
-                        .Select(entry => new { withDist = entry, nextPoint = entry.withDist1.withDist0.dist0 < entry.withDist1.dist1 ? LineUtils.GetEndPoint(entry.withDist1.withDist0.item.Line, 1) : LineUtils.GetEndPoint(entry.withDist1.withDist0.item.Line, 0) })
-                        .OrderBy(entry => entry.withDist.dist).Where(entry => entry.withDist.withDist1.withDist0.item.Proceeded == false)
-                        .Select(entry => new
-                        {
-                            entry.withDist.dist,
-                            entry.nextPoint,
-                            entry.withDist.withDist1.withDist0.dist0,
-                            entry.withDist.withDist1.dist1,
-                            item = entry.withDist.withDist1.withDist0.item
-                        });
-                    // This is the nearest unused line for each end, or null when every other line
-                    // is already used.
-                    var startNeighbour = startCandidates.ToList().FirstOrDefault();
-                    var endNeighbour = endCandidates.ToList().FirstOrDefault();
-
-                    // Both neighbours must touch the short line within the tolerance of
-                    // IsDoublesEqual; a short line with a free end, or one merely near another
-                    // line, stays in Data.
-                    if (startNeighbour != null && endNeighbour != null &&
-                        DoubleUtilities.IsDoublesEqual(startNeighbour.dist, 0) &&
-                        DoubleUtilities.IsDoublesEqual(endNeighbour.dist, 0))
+                var startPoint = CurveUtils.GetEndPoint(itemToFind.Line, 0);
+                var endPoint = CurveUtils.GetEndPoint(itemToFind.Line, 1);
+                // Marking the short line as used keeps it from being picked as its own
+                // neighbour, since its own ends lie at distance zero. Earlier short lines stay
+                // marked as well, so they cannot serve as neighbours either.
+                itemToFind.Proceeded = true;
+                // For every item, the point is measured to both ends; the smaller distance
+                // becomes dist and the opposite end becomes nextPoint, and on a tie end 0 is
+                // taken. Items are then sorted by dist and used items are dropped. The query
+                // is lazy and runs at ToList below, after the flag above has been set.
+                var startCandidates = Data.Select(item => new { item, dist0 = startPoint.DistanceTo(LineUtils.GetEndPoint(item.Line, 0)) })
+                    .Select(entry => new { withDist0 = entry, dist1 = startPoint.DistanceTo(LineUtils.GetEndPoint(entry.item.Line, 1)) })
+                    .Select(entry => new { withDist1 = entry, dist = entry.withDist0.dist0 < entry.dist1 ? entry.withDist0.dist0 : entry.dist1 })
+                    .Select(entry => new { withDist = entry, nextPoint = entry.withDist1.withDist0.dist0 < entry.withDist1.dist1 ? LineUtils.GetEndPoint(entry.withDist1.withDist0.item.Line, 1) : LineUtils.GetEndPoint(entry.withDist1.withDist0.item.Line, 0) })
+                    .OrderBy(entry => entry.withDist.dist).Where(entry => entry.withDist.withDist1.withDist0.item.Proceeded == false)
+                    .Select(entry => new
                     {
-                        // Unbound copies let the intersection lie beyond either neighbour's
-                        // current ends.
-                        var sideLine1_0 = LineUtils.MakeLineUnbound(startNeighbour.item.Line);
-                        var sideLine2_0 = LineUtils.MakeLineUnbound(endNeighbour.item.Line);
-                        // A null point leaves the short line and both neighbours untouched.
-                        var intPoint = IntersectionUtils.GetCurvesIntersectionPoint(sideLine1_0, sideLine2_0, null);
-                        if (intPoint != null)
+                        entry.withDist.dist,
+                        entry.nextPoint,
+                        entry.withDist.withDist1.withDist0.dist0,
+                        entry.withDist.withDist1.dist1,
+                        item = entry.withDist.withDist1.withDist0.item
+                    });
+                var endCandidates = Data.Select(item => new { item, dist0 = endPoint.DistanceTo(LineUtils.GetEndPoint(item.Line, 0)) })
+                    .Select(entry => new { withDist0 = entry, dist1 = endPoint.DistanceTo(LineUtils.GetEndPoint(entry.item.Line, 1)) })
+                    .Select(entry => new { withDist1 = entry, dist = entry.withDist0.dist0 < entry.dist1 ? entry.withDist0.dist0 : entry.dist1 })
+                    .Select(entry => new { withDist = entry, nextPoint = entry.withDist1.withDist0.dist0 < entry.withDist1.dist1 ? LineUtils.GetEndPoint(entry.withDist1.withDist0.item.Line, 1) : LineUtils.GetEndPoint(entry.withDist1.withDist0.item.Line, 0) })
+                    .OrderBy(entry => entry.withDist.dist).Where(entry => entry.withDist.withDist1.withDist0.item.Proceeded == false)
+                    .Select(entry => new
+                    {
+                        entry.withDist.dist,
+                        entry.nextPoint,
+                        entry.withDist.withDist1.withDist0.dist0,
+                        entry.withDist.withDist1.dist1,
+                        item = entry.withDist.withDist1.withDist0.item
+                    });
+                // This is the nearest unused line for each end, or null when every other line
+                // is already used.
+                var startNeighbour = startCandidates.ToList().FirstOrDefault();
+                var endNeighbour = endCandidates.ToList().FirstOrDefault();
+
+                // Both neighbours must touch the short line within the tolerance of
+                // IsDoublesEqual; a short line with a free end, or one merely near another
+                // line, stays in Data.
+                if (startNeighbour != null && endNeighbour != null &&
+                    DoubleUtilities.IsDoublesEqual(startNeighbour.dist, 0) &&
+                    DoubleUtilities.IsDoublesEqual(endNeighbour.dist, 0))
+                {
+                    // Unbound copies let the intersection lie beyond either neighbour's
+                    // current ends.
+                    var sideLine1_0 = LineUtils.MakeLineUnbound(startNeighbour.item.Line);
+                    var sideLine2_0 = LineUtils.MakeLineUnbound(endNeighbour.item.Line);
+                    // A null point leaves the short line and both neighbours untouched.
+                    var intPoint = IntersectionUtils.GetCurvesIntersectionPoint(sideLine1_0, sideLine2_0, null);
+                    if (intPoint != null)
+                    {
+                        var spPoint = CurveUtils.GetEndPoint(startNeighbour.item.Line, 0);
+                        var epPoint = CurveUtils.GetEndPoint(startNeighbour.item.Line, 1);
+                        // The neighbour's end nearer the intersection is replaced and its far
+                        // end is kept. For a line from (0,0,0) to (10,0,0) and an intersection
+                        // at (10.002,0,0), the distances are 10.002 and 0.002, so the else
+                        // branch builds (0,0,0) to (10.002,0,0), which keeps its direction.
+                        if (PointUtils.GetDistance(intPoint, spPoint, 0) < PointUtils.GetDistance(intPoint, epPoint, 0))
                         {
-                            var spPoint = CurveUtils.GetEndPoint(startNeighbour.item.Line, 0);
-                            var epPoint = CurveUtils.GetEndPoint(startNeighbour.item.Line, 1);
-                            // The neighbour's end nearer the intersection is replaced and its far
-                            // end is kept. For a line from (0,0,0) to (10,0,0) and an intersection
-                            // at (10.002,0,0), the distances are 10.002 and 0.002, so the else
-                            // branch builds (0,0,0) to (10.002,0,0), which keeps its direction.
-                            if (PointUtils.GetDistance(intPoint, spPoint, 0) < PointUtils.GetDistance(intPoint, epPoint, 0))
-                            {
-                                startNeighbour.item.Line = LineUtils.NewLineBound(intPoint, epPoint);
-                            }
-                            else
-                            {
-                                startNeighbour.item.Line = LineUtils.NewLineBound(spPoint, intPoint);
-                            }
-
-                            // The neighbour at the short line's end is trimmed in the same way.
-                            var spPoint1 = CurveUtils.GetEndPoint(endNeighbour.item.Line, 0);
-                            var epPoint1 = CurveUtils.GetEndPoint(endNeighbour.item.Line, 1);
-                            if (PointUtils.GetDistance(intPoint, spPoint1, 0) < PointUtils.GetDistance(intPoint, epPoint1, 0))
-                            {
-                                endNeighbour.item.Line = LineUtils.NewLineBound(intPoint, epPoint1);
-                            }
-                            else
-                            {
-                                endNeighbour.item.Line = LineUtils.NewLineBound(spPoint1, intPoint);
-                            }
-
-                            // A short line is queued for removal only after both of its neighbours
-                            // have been reshaped.
-                            deleteShortLines.Add(itemToFind.Line);
+                            startNeighbour.item.Line = LineUtils.NewLineBound(intPoint, epPoint);
                         }
+                        else
+                        {
+                            startNeighbour.item.Line = LineUtils.NewLineBound(spPoint, intPoint);
+                        }
+
+                        // The neighbour at the short line's end is trimmed in the same way.
+                        var spPoint1 = CurveUtils.GetEndPoint(endNeighbour.item.Line, 0);
+                        var epPoint1 = CurveUtils.GetEndPoint(endNeighbour.item.Line, 1);
+                        if (PointUtils.GetDistance(intPoint, spPoint1, 0) < PointUtils.GetDistance(intPoint, epPoint1, 0))
+                        {
+                            endNeighbour.item.Line = LineUtils.NewLineBound(intPoint, epPoint1);
+                        }
+                        else
+                        {
+                            endNeighbour.item.Line = LineUtils.NewLineBound(spPoint1, intPoint);
+                        }
+
+                        // A short line is queued for removal only after both of its neighbours
+                        // have been reshaped.
+                        deleteShortLines.Add(itemToFind.Line);
                     }
                 }
-            }
-            catch
-            {
-                throw;
             }
 
             try

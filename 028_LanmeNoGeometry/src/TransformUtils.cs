@@ -255,27 +255,23 @@ namespace LanmeNo.Geometry
         public static void RotateToXYZPlane(Element element, XYZ xVector, XYZ yVector, XYZ zVector,
             XYZ xVectorOfModel, XYZ yVectorOfModel, XYZ zVectorOfModel, XYZ origin)
         {
-            try
+            var transformToXYPlane = RotateToXYPlane(element, xVector, yVector, xVectorOfModel, yVectorOfModel, zVectorOfModel, origin);
+            zVector = transformToXYPlane.OfVector(zVector);
+            XYZ normalRotateAroundZVector = zVectorOfModel.CrossProduct(zVector);
+            normalRotateAroundZVector = normalRotateAroundZVector.Normalize();
+            if (VectorUtils.IsVectorsEqual(normalRotateAroundZVector, XYZ.Zero))
+                normalRotateAroundZVector = xVectorOfModel;
+
+            double angleToZVector = zVector.AngleOnPlaneTo(zVectorOfModel, normalRotateAroundZVector);
+            if (!DoubleUtilities.IsDoublesEqual(angleToZVector, 0) && !DoubleUtilities.IsDoublesEqual(angleToZVector, Math.PI * 2))
             {
-                var transformToXYPlane = RotateToXYPlane(element, xVector, yVector, xVectorOfModel, yVectorOfModel, zVectorOfModel, origin);
-                zVector = transformToXYPlane.OfVector(zVector);
-                XYZ normalRotateAroundZVector = zVectorOfModel.CrossProduct(zVector);
-                normalRotateAroundZVector = normalRotateAroundZVector.Normalize();
-                if (VectorUtils.IsVectorsEqual(normalRotateAroundZVector, XYZ.Zero))
-                    normalRotateAroundZVector = xVectorOfModel;
-
-                double angleToZVector = zVector.AngleOnPlaneTo(zVectorOfModel, normalRotateAroundZVector);
-                if (!DoubleUtilities.IsDoublesEqual(angleToZVector, 0) && !DoubleUtilities.IsDoublesEqual(angleToZVector, Math.PI * 2))
-                {
-                    ElementTransformUtils.RotateElement(element.Document, element.Id,
-                    LineUtils.NewLineUnbound(origin, normalRotateAroundZVector), angleToZVector);
-                    element.Document.Regenerate();
-                }
-
-                Autodesk.Revit.DB.Transform t3 = Autodesk.Revit.DB.Transform.CreateRotationAtPoint(normalRotateAroundZVector, angleToZVector, origin) // 3. rotate to zPlane
-                    * transformToXYPlane;
+                ElementTransformUtils.RotateElement(element.Document, element.Id,
+                LineUtils.NewLineUnbound(origin, normalRotateAroundZVector), angleToZVector);
+                element.Document.Regenerate();
             }
-            catch { throw; }
+
+            Autodesk.Revit.DB.Transform t3 = Autodesk.Revit.DB.Transform.CreateRotationAtPoint(normalRotateAroundZVector, angleToZVector, origin) // 3. rotate to zPlane
+                * transformToXYPlane;
         }
 
         public static Autodesk.Revit.DB.Transform RotateToXYPlane(Element element, XYZ xVector, XYZ yVector, 

@@ -104,19 +104,12 @@ namespace LanmeNo.ElementUtils.PartUtilities
 
         public static void ResetPartsToOriginal(Element element)
         {
-            try
+            var partMaker = PartUtils.GetAssociatedPartMaker(element.Document, element.Id);
+            if (partMaker != null)
             {
-                var partMaker = PartUtils.GetAssociatedPartMaker(element.Document, element.Id);
-                if (partMaker != null)
-                {
-                    if (DocumentUtils.DeleteElement(partMaker) == null)
-                        throw new InvalidOperationException("The part maker could not be deleted.");
-                    DocumentRefreshUtils.RegenerateDocument(element.Document);
-                }
-            }
-            catch
-            {
-                throw;
+                if (DocumentUtils.DeleteElement(partMaker) == null)
+                    throw new InvalidOperationException("The part maker could not be deleted.");
+                DocumentRefreshUtils.RegenerateDocument(element.Document);
             }
         }
 

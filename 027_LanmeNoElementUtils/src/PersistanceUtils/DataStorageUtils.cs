@@ -110,37 +110,33 @@ namespace LanmeNo.ElementUtils.PersistanceUtils
 
         public static void DeleteDataStorageElementsForSchema(Document doc, Schema schema)
         {
-            try
+            FilteredElementCollector fec = new FilteredElementCollector(doc);
+            var dataStorages = fec.OfClass(typeof(DataStorage));
+
+            List<string> uniqueIdsToDelete = new List<string>();
+
+            foreach (DataStorage dataStorage in dataStorages)
             {
-                FilteredElementCollector fec = new FilteredElementCollector(doc);
-                var dataStorages = fec.OfClass(typeof(DataStorage));
-
-                List<string> uniqueIdsToDelete = new List<string>();
-
-                foreach (DataStorage dataStorage in dataStorages)
+                try
                 {
-                    try
+                    var entity = dataStorage.GetEntity(schema);
+                    if (entity == null || (entity != null && !entity.IsValid()))
                     {
-                        var entity = dataStorage.GetEntity(schema);
-                        if (entity == null || (entity != null && !entity.IsValid()))
-                        {
-                            continue;
-                        }
-
-                        uniqueIdsToDelete.Add(dataStorage.UniqueId);
+                        continue;
                     }
-                    catch { }
-                }
 
-                ///delete them
-                if (!Utilities.CollectionUtils.IsNullOrEmptyIList(uniqueIdsToDelete))
-                {
-                    DocumentUtils.DeleteElements(doc, uniqueIdsToDelete);
-                    if (uniqueIdsToDelete.Exists(uid => doc.GetElement(uid) != null))
-                        throw new InvalidOperationException("The data storage elements could not be deleted.");
+                    uniqueIdsToDelete.Add(dataStorage.UniqueId);
                 }
+                catch { }
             }
-            catch { throw; }
+
+            ///delete them
+            if (!Utilities.CollectionUtils.IsNullOrEmptyIList(uniqueIdsToDelete))
+            {
+                DocumentUtils.DeleteElements(doc, uniqueIdsToDelete);
+                if (uniqueIdsToDelete.Exists(uid => doc.GetElement(uid) != null))
+                    throw new InvalidOperationException("The data storage elements could not be deleted.");
+            }
         }
 
         private DataStorage GetSettingsDataStorage(Document doc, Schema schema, string guid)

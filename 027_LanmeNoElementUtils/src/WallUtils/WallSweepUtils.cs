@@ -56,22 +56,15 @@ namespace LanmeNo.ElementUtils.WallUtils
         public static bool RemoveSweepsAndReveals(this HostObject wall, bool checkForWallSeepsAndReveals = false)
         {
             bool sweepsRemoved = false;
-            try
+            if (CheckForWallSeepsAndReveals || checkForWallSeepsAndReveals)
             {
-                if (CheckForWallSeepsAndReveals || checkForWallSeepsAndReveals)
+                sweepsRemoved = RemoveInstanceAndTypeSweepsReveals(wall);
+                List<HostObject> allWallsJoined = wall.GetJoinedWallsToEnds();
+                allWallsJoined.ForEachExt(joinedWall =>
                 {
-                    sweepsRemoved = RemoveInstanceAndTypeSweepsReveals(wall);
-                    List<HostObject> allWallsJoined = wall.GetJoinedWallsToEnds();
-                    allWallsJoined.ForEachExt(joinedWall =>
-                    {
-                        bool jwSweepsRemoved = RemoveInstanceAndTypeSweepsReveals(joinedWall);
-                        sweepsRemoved = sweepsRemoved || jwSweepsRemoved;
-                    });
-                }
-            }
-            catch
-            {
-                throw;
+                    bool jwSweepsRemoved = RemoveInstanceAndTypeSweepsReveals(joinedWall);
+                    sweepsRemoved = sweepsRemoved || jwSweepsRemoved;
+                });
             }
             return sweepsRemoved;
         }

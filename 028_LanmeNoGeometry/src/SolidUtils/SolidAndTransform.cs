@@ -27,14 +27,7 @@ namespace LanmeNo.Geometry.SolidUtils
         {
             if (T != null && !T.IsIdentity && Solid != null)
             {
-                try
-                {
-                    return Autodesk.Revit.DB.SolidUtils.CreateTransformed(Solid, T);
-                }
-                catch
-                {
-                    throw;
-                }
+                return Autodesk.Revit.DB.SolidUtils.CreateTransformed(Solid, T);
             }
 
             return Solid;

@@ -55,30 +55,23 @@ namespace LanmeNo.BimCore.Services.SortingByGrouping
         {
             List<T> result = new List<T>();
 
-            try
-            {
-                IEnumerable<IGrouping<object, T>> itemOrdered = items.GroupBy(x => _keyProvider.Provide(x) ?? "");
+            IEnumerable<IGrouping<object, T>> itemOrdered = items.GroupBy(x => _keyProvider.Provide(x) ?? "");
 
-                if (itemOrdered.Any())
+            if (itemOrdered.Any())
+            {
+                if (_keyProvider.Order == SortOrder.Descending)
                 {
-                    if (_keyProvider.Order == SortOrder.Descending)
-                    {
-                        itemOrdered = itemOrdered.OrderByDescending(x => x.Key, new AlphanumComparatorIvariantCultureInfo<object>());
-                    }
-                    else
-                    {
-                        itemOrdered = itemOrdered.OrderBy(x => x.Key, new AlphanumComparatorIvariantCultureInfo<object>());
-                    }
-
-                    foreach (var i in itemOrdered)
-                    {
-                        result.AddRange(NextSorter == null ? i.ToList() : NextSorter.Provide(i.ToList()));
-                    }
+                    itemOrdered = itemOrdered.OrderByDescending(x => x.Key, new AlphanumComparatorIvariantCultureInfo<object>());
                 }
-            }
-            catch
-            {
-                throw;
+                else
+                {
+                    itemOrdered = itemOrdered.OrderBy(x => x.Key, new AlphanumComparatorIvariantCultureInfo<object>());
+                }
+
+                foreach (var i in itemOrdered)
+                {
+                    result.AddRange(NextSorter == null ? i.ToList() : NextSorter.Provide(i.ToList()));
+                }
             }
             return result;
         }
