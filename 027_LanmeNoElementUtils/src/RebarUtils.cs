@@ -246,7 +246,6 @@ public static class RebarUtils {
     public static IList<Rebar> GetRebarsInElementHost(Document doc, List<Element> elements) {
         return elements.Where(s => s is Rebar).GroupBy(s => (s as Rebar).GetHostId()).Select(g => g.First()).SelectMany(s => {
             var rebars = new List<Rebar>();
-            if (!(s is Rebar)) return rebars;
             var hostId = (s as Rebar).GetHostId();
             var host = RebarHostData.GetRebarHostData(doc.GetElement(hostId));
             if (host != null && host.IsValidHost()) rebars = host.GetRebarsInHost().ToList();
