@@ -62,11 +62,6 @@ namespace LanmeNo.ElementUtils.Utils
                         }
                         else
                         {
-                            if (prop.PropertyType == typeof(T) && !(value is T))
-                            {
-                                _found.Add(value as T);
-                            }
-
                             // Recursively explore nested objects
                             FindProperties(value);
                         }
