@@ -19,16 +19,8 @@ namespace LanmeNo.Geometry
 
         public int GetHashCode(Curve obj)
         {
-            try
-            {
-                var p0 = CurveUtils.GetEndPoint(obj, 0);
-                var p1 = CurveUtils.GetEndPoint(obj, 1);
-                // Equality is tolerant, so near-equal curves can't share a finer hash; curves with readable end points share one and Equals decides.
-                return 0;
-            }
-            catch { }
-            // Falls back to the object's own hash if reading the end points throws.
-            return obj.GetHashCode();
+            // Equality is tolerant, so near-equal curves can't share a finer hash; every curve shares one and Equals decides.
+            return 0;
         }
     }
 }
