@@ -624,8 +624,6 @@ namespace LanmeNo.Geometry
                     XYZ p0 = new XYZ(box.Min.X, box.Min.Y, box.Min.Z);
                     XYZ p1 = new XYZ(box.Min.X, box.Min.Y, box.Max.Z);
                     XYZ p2 = new XYZ(box.Max.X, box.Max.Y, box.Min.Z);
-                    Curve line1 = p0.NewLine(p2, true);
-                    Transform transform = Transform.CreateRotationAtPoint(XYZ.BasisZ, Math.PI / 180 * (90), line1.MiddlePoint());
                     XYZ p3 = new XYZ(box.Max.X, box.Min.Y, box.Min.Z);
                     XYZ p4 = new XYZ(box.Min.X, box.Max.Y, box.Min.Z);
                     List<Curve> snakeCurves = new List<Curve>() { p0.NewLine(p3, true), p3.NewLine(p2, true), p2.NewLine(p4, true), p4.NewLine(p0, true) };
