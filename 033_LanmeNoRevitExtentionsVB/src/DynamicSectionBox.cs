@@ -146,10 +146,6 @@ public class DynamicSectionBox
                     Exception ex4 = ex3;
                     ProjectData.ClearProjectError();
                 }
-                if (flag && transaction.GetStatus() == TransactionStatus.Started)
-                {
-                    transaction.Commit();
-                }
             }
         }
         catch (Exception ex5)
