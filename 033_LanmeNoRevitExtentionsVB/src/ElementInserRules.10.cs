@@ -42,7 +42,6 @@ namespace LanmeNo.Revit.Extentions.VB
                 // The slope is copied and the document regenerated before any geometry is read, so
                 // the location point used below already reflects the host's slope.
                 CopySlopeFromHost(oFamilyInstance, HostUtils.GetHost(oFamilyInstance), oCurve);
-                var doc = _uiApp.ActiveUIDocument.Document;
                 DocumentRefreshUtils.RegenerateDocument(_uiApp.ActiveUIDocument.Document);
 
                 var oDocumentContainer = new DocumentContainer(_uiApp, true, true);
