@@ -121,10 +121,6 @@ public class zaltezaElementViewer
         {
             return true;
         }
-        else if (this.Version.Major == currentVersion.Major && this.Version.Minor == currentVersion.Minor && this.Version.Build < currentVersion.Build)
-        {
-            return true;
-        }
         else if (this.Version.Major == currentVersion.Major && this.Version.Minor == currentVersion.Minor && this.Version.Build == currentVersion.Build && this.Version.Revision < currentVersion.Revision)
         {
             return true;
