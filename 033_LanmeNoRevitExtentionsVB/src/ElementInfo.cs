@@ -461,7 +461,8 @@ public class ElementInfo : IEquatable<ElementInfo>, ICloneable
     public override int GetHashCode()
     {
         // Hashes only the numeric Id. Records from different documents that share an id land in
-        // the same bucket, and Equals then tells them apart by FullId.
+        // the same bucket, and Equals then tells them apart by FullId, or by element and
+        // document where FullId is null.
         return Id.GetHashCode();
     }
 

@@ -276,8 +276,8 @@ namespace LanmeNo.Revit.Extentions.VB
             }
 
             // Without a restriction every insertable category is loaded. With one, the category of
-            // each restricting item is looked up in the document's categories and added, and items
-            // whose lookup throws are skipped.
+            // each restricting item is looked up in the document's categories and added once, and
+            // items whose lookup throws are skipped.
             if (SelectedFamilySymbolsData == null)
             {
                 _components = MyCategories.GetCategories4ElementInsert(_uiApp.ActiveUIDocument.Document, false, false);

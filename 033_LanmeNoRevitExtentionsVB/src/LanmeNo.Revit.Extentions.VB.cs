@@ -329,8 +329,8 @@ public class ParameterChanger
                 else
                 {
                     {
-                        // When the types do not pass IsValidToCopy, a string copy is the only
-                        // attempt. Its result is discarded.
+                        // When the types do not pass IsValidToCopy, a string copy, made only when
+                        // trySetAsString is set, is the only attempt. Its result is discarded.
                         _ = trySetAsString && ParameterUtilsAc.TryToCopyAsString(pTo, pFrom, RuntimeHelpers.GetObjectValue(value));
                     }
                 }

@@ -614,11 +614,11 @@ namespace LanmeNo.Revit.Extentions.VB
                     else if (cell is DataGridViewComboBoxCell)
                     {
                         DataGridViewComboBoxCell c = (DataGridViewComboBoxCell)cell;
-                        // Combo cells are bound to their table's DefaultView and set to the Id of
-                        // its first row. RelatedCategory's view is sorted by Name, so the
-                        // alphabetically first category is chosen. The tables built in this class
-                        // otherwise give their first added entry, for example Clockwise for
-                        // LayoutDirection.
+                        // Combo cells are bound to their table's DefaultView (DistributionOn to a
+                        // view of its own) and set to the Id of its first row. RelatedCategory's
+                        // view is sorted by Name, so the alphabetically first category is chosen.
+                        // The tables built in this class otherwise give their first added entry,
+                        // for example Clockwise for LayoutDirection.
                         switch (row.DataGridView.Columns[cell.ColumnIndex].Name)
                         {
                             case "RelatedCategory":
