@@ -1,7 +1,7 @@
 /*
  * Filters IBimElement items by one parameter criterion. Belongs passes the wrapped element, the
- * value provider and the converted criterion to the comparer. When no comparer is set, every item
- * belongs.
+ * value provider and the criterion, converted when a converter is set, to the comparer. When no
+ * comparer is set, every item belongs.
  */
 using LanmeNo.BimCore.Models.BimElement;
 using LanmeNo.Common.Filtering.Interfaces;
