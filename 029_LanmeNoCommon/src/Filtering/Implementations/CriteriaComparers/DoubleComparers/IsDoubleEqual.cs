@@ -1,6 +1,7 @@
 /*
  * Matches elements whose provided value and criteria both pass GuardObjectToDouble and are judged
- * equal by DoubleUtilities.IsDoublesEqual. If either one is not IConvertible, the result is false.
+ * equal by DoubleUtilities.IsDoublesEqual. If either one is not IConvertible or does not convert
+ * to a double, the result is false.
  */
 using Ac.Mui;
 using LanmeNo.Common.Filtering.Interfaces;
