@@ -744,24 +744,7 @@ public class Points
 
     public static bool IsRotated90OR270Degrees(Element e)
     {
-        var parameter = ParameterUtilsAc.GetParameter_InstanceOrType(e, BuiltInParameter.STRUCTURAL_BEND_DIR_ANGLE);
-        if (parameter != null)
-        {
-            var angleInDegrees = Math.Round((decimal)(ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(parameter) * (180 / Math.PI)), 2);
-
-            if (angleInDegrees == 90 || angleInDegrees == -90 || angleInDegrees == 270 || angleInDegrees == -270)
-            {
-                return true;
-            }
-            else
-            {
-                return false;
-            }
-        }
-        else
-        {
-            return false;
-        }
+        return IsFramingFlipped90Degrees(e);
     }
 
     public static XYZ MovePointBehindElement(XYZ point, Element element, XYZ lineVector)
