@@ -1044,13 +1044,6 @@ namespace LanmeNo.ElementUtils
 
             try
             {
-                if (fI.HasSpatialElementFromToCalculationPoints)
-                {
-                    IList<XYZ> originSpatialElementCalEnd = fI.GetSpatialElementFromToCalculationPoints();
-                    XYZ xyzTo = originSpatialElementCalEnd[1];
-                    XYZ xyzFrom = originSpatialElementCalEnd[0];
-                }
-
                 if (roomTF[0] == null)
                 {
                     // Vergleiche zu ToRoom
