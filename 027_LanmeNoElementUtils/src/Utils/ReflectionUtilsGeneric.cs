@@ -6,13 +6,7 @@ namespace LanmeNo.ElementUtils.Utils
     {
         public List<T> _found = new List<T>();
 
-        private readonly HashSet<object> _visited = new HashSet<object>(new ReferenceComparer());
-
-        private class ReferenceComparer : IEqualityComparer<object>
-        {
-            public new bool Equals(object x, object y) => ReferenceEquals(x, y);
-            public int GetHashCode(object o) => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(o);
-        }
+        private readonly HashSet<object> _visited = new HashSet<object>(ReferenceEqualityComparer.Instance);
 
         public void FindProperties(object obj)
         {
