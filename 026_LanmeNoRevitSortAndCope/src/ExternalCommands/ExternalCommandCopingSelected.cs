@@ -221,7 +221,7 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
                             }
 
                             Transaction trans = new Transaction(doc);
-                            try
+                            using (trans)
                             {
                                 trans.Start("Adding Coping");
                                 oBeam.AddCoping(beam2);
@@ -239,14 +239,6 @@ namespace LanmeNo.Revit.SortAndCope.ExternalCommands
                                     partTo.Set(copingDistance);
                                 }
                                 trans.Commit();
-                            }
-                            catch
-                            {
-                                if (trans.GetStatus() == TransactionStatus.Started)
-                                {
-                                    trans.RollBack();
-                                }
-                                throw;
                             }
                         }
                     }
