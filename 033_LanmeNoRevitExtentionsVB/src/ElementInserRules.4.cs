@@ -517,8 +517,7 @@ namespace LanmeNo.Revit.Extentions.VB
 					}
 					catch
 					{
-						if (!transaction.HasEnded())
-							transaction.RollBack();
+						SubTransactionUtilities.RollBack(transaction);
 						throw;
 					}
 				}

@@ -90,8 +90,7 @@ namespace LanmeNo.Revit.Extentions.VB
                         }
                         catch (Exception)
                         {
-                            if (subTransaction.HasStarted() && !subTransaction.HasEnded())
-                                subTransaction.RollBack();
+                            SubTransactionUtilities.RollBack(subTransaction);
                             throw;
                         }
 

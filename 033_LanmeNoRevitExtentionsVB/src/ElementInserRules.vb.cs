@@ -169,10 +169,7 @@ namespace LanmeNo.Revit.Extentions.VB
                         }
                         catch (Exception)
                         {
-                            if (sub.GetStatus() == TransactionStatus.Started)
-                            {
-                                sub.RollBack();
-                            }
+                            SubTransactionUtilities.RollBack(sub);
                             throw;
                         }
                     }
