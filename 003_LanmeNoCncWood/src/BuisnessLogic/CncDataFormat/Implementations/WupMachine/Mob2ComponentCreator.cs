@@ -49,58 +49,58 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 		{
 			try
 			{
-				int num = wup.FrameLayers.FindIndex((Service.CncDataFormat.HostLayer x) => x.LayerType == LayerDesignationType.MainFrame);
-				Service.CncDataFormat.HostLayer hostLayer = wup.FrameLayers[num];
+				int mainFrameIndex = wup.FrameLayers.FindIndex((Service.CncDataFormat.HostLayer x) => x.LayerType == LayerDesignationType.MainFrame);
+				Service.CncDataFormat.HostLayer hostLayer = wup.FrameLayers[mainFrameIndex];
 				if (!(hostLayer.ParsedLayer is ParsedLayerCombined parsedLayerCombined) || parsedLayerCombined.Panels == null || parsedLayerCombined.Panels.Sheets.IsEmpty())
 				{
 					return;
 				}
 				IParsedPanelingLayer panels = parsedLayerCombined.Panels;
-				Service.CncDataFormat.HostLayer hostLayer2 = Service.CncDataFormat.HostLayer.CreateByInternalPlane(hostLayer.ParsedLayer.PI);
-				hostLayer2.Components = new List<Service.CncDataFormat.Component>();
-				hostLayer2.RecalculatedLayerIndex = 1;
-				hostLayer2.IsExteriorFromCore = false;
-				hostLayer2.LayerType = LayerDesignationType.Mob2Optimization;
+				Service.CncDataFormat.HostLayer mob2Layer = Service.CncDataFormat.HostLayer.CreateByInternalPlane(hostLayer.ParsedLayer.PI);
+				mob2Layer.Components = new List<Service.CncDataFormat.Component>();
+				mob2Layer.RecalculatedLayerIndex = 1;
+				mob2Layer.IsExteriorFromCore = false;
+				mob2Layer.LayerType = LayerDesignationType.Mob2Optimization;
 				foreach (IParsedSheat sheat in panels.Sheets)
 				{
 					Service.CncDataFormat.Component component = _componentCreator.CreateSheathing(panels, sheat);
 					component.Height = 0.0;
 					component.CornerPoints = component.CornerPoints.TranslatePoints(Transform.CreateTranslation(((BoundingPlanesBase)wup.BP).Top.Normal * hostLayer.ParsedLayer.GetThickness()));
-					component.ParentLayer = hostLayer2;
+					component.ParentLayer = mob2Layer;
 					if (sheat.Cuts.IsNotEmpty())
 					{
 						CollectValidCutsAndChangePositionIfPossible(wup, panels, sheat);
-						List<ComponentOperation> list = _operationsAnalyzer.Analyze(component, sheat, sheat.Cuts, wup.ParsedHost, panels, dimmensionsWereSwaped: false, frameAnalyzerConfig);
-						if (list.IsNotEmpty())
+						List<ComponentOperation> operations = _operationsAnalyzer.Analyze(component, sheat, sheat.Cuts, wup.ParsedHost, panels, dimmensionsWereSwaped: false, frameAnalyzerConfig);
+						if (operations.IsNotEmpty())
 						{
-							component.Operations = list;
+							component.Operations = operations;
 						}
 					}
-					hostLayer2.Components.Add(component);
-					Service.CncDataFormat.Component component2 = _componentCreator.CreateSheathing(panels, sheat);
-					component2.Name = "EBT";
-					component2.TypeOfComponent = ComponentType.EBT;
-					component2.ParentLayer = hostLayer2;
-					hostLayer2.Components.Add(component2);
+					mob2Layer.Components.Add(component);
+					Service.CncDataFormat.Component ebtComponent = _componentCreator.CreateSheathing(panels, sheat);
+					ebtComponent.Name = "EBT";
+					ebtComponent.TypeOfComponent = ComponentType.EBT;
+					ebtComponent.ParentLayer = mob2Layer;
+					mob2Layer.Components.Add(ebtComponent);
 				}
-				int num2 = 1;
-				int num3 = -1;
-				int num4 = num + num3;
-				if (num4 < 0)
+				int firstLayerIndex = 1;
+				int insertOffset = -1;
+				int insertIndex = mainFrameIndex + insertOffset;
+				if (insertIndex < 0)
 				{
-					hostLayer2.RecalculatedLayerIndex = num2;
-					wup.FrameLayers.Insert(0, hostLayer2);
+					mob2Layer.RecalculatedLayerIndex = firstLayerIndex;
+					wup.FrameLayers.Insert(0, mob2Layer);
 					return;
 				}
-				if (num4 < wup.FrameLayers.Count)
+				if (insertIndex < wup.FrameLayers.Count)
 				{
-					hostLayer2.RecalculatedLayerIndex = wup.FrameLayers[num4].RecalculatedLayerIndex;
+					mob2Layer.RecalculatedLayerIndex = wup.FrameLayers[insertIndex].RecalculatedLayerIndex;
 				}
-				for (int i = num - 1; i >= 0; i--)
+				for (int i = mainFrameIndex - 1; i >= 0; i--)
 				{
 					wup.FrameLayers[i].RecalculatedLayerIndex++;
 				}
-				wup.FrameLayers.Insert(num4, hostLayer2);
+				wup.FrameLayers.Insert(insertIndex, mob2Layer);
 			}
 			catch
 			{
@@ -109,7 +109,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 
 		private List<ICut> CollectValidCutsAndChangePositionIfPossible(Service.CncDataFormat.Wup wup, IParsedPanelingLayer panelsLayer, IParsedSheat sheathing)
 		{
-			List<ICut> list = new List<ICut>();
+			List<ICut> validCuts = new List<ICut>();
 			foreach (ICut cut in sheathing.Cuts)
 			{
 				switch (cut.Type)
@@ -121,7 +121,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 					}
 					if (cut.Position == CutPosition.DownCenter)
 					{
-						list.Add(cut);
+						validCuts.Add(cut);
 					}
 					break;
 				case CutType.Door:
@@ -131,7 +131,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 					}
 					if (cut.Position == CutPosition.DownCenter)
 					{
-						list.Add(cut);
+						validCuts.Add(cut);
 					}
 					break;
 				case CutType.Corner2:
@@ -141,7 +141,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 					}
 					if (cut.Position == CutPosition.DownCenter)
 					{
-						list.Add(cut);
+						validCuts.Add(cut);
 					}
 					break;
 				case CutType.Corner3:
@@ -151,7 +151,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 					}
 					if (cut.Position == CutPosition.DownCenter)
 					{
-						list.Add(cut);
+						validCuts.Add(cut);
 					}
 					break;
 				case CutType.Ventilation:
@@ -161,7 +161,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 					}
 					if (cut.Position == CutPosition.DownCenter)
 					{
-						list.Add(cut);
+						validCuts.Add(cut);
 					}
 					break;
 				case CutType.Ink:
@@ -171,14 +171,14 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 					}
 					if (cut.Position == CutPosition.DownCenter)
 					{
-						list.Add(cut);
+						validCuts.Add(cut);
 					}
 					break;
 				case CutType.RemovableInk:
 					break;
 				}
 			}
-			return list;
+			return validCuts;
 		}
 	}
 }

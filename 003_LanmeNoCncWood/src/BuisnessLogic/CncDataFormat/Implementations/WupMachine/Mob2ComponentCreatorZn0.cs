@@ -41,51 +41,51 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 		{
 			try
 			{
-				int num = wup.FrameLayers.FindIndex((Service.CncDataFormat.HostLayer x) => x.LayerType == LayerDesignationType.MainFrame);
-				if (num < 0)
+				int mainFrameIndex = wup.FrameLayers.FindIndex((Service.CncDataFormat.HostLayer x) => x.LayerType == LayerDesignationType.MainFrame);
+				if (mainFrameIndex < 0)
 				{
 					return;
 				}
-				Service.CncDataFormat.HostLayer hostLayer = wup.FrameLayers[num];
+				Service.CncDataFormat.HostLayer hostLayer = wup.FrameLayers[mainFrameIndex];
 				if (!(hostLayer.ParsedLayer is ParsedLayerCombined parsedLayerCombined) || parsedLayerCombined.Panels == null || parsedLayerCombined.Panels.Sheets.IsEmpty())
 				{
 					return;
 				}
 				IParsedPanelingLayer panels = parsedLayerCombined.Panels;
-				Service.CncDataFormat.HostLayer hostLayer2 = Service.CncDataFormat.HostLayer.CreateByInternalPlane(hostLayer.ParsedLayer.PI);
-				hostLayer2.Components = new System.Collections.Generic.List<Service.CncDataFormat.Component>();
-				hostLayer2.RecalculatedLayerIndex = 0;
-				hostLayer2.IsExteriorFromCore = false;
-				hostLayer2.LayerType = LayerDesignationType.Mob2Optimization;
+				Service.CncDataFormat.HostLayer mob2Layer = Service.CncDataFormat.HostLayer.CreateByInternalPlane(hostLayer.ParsedLayer.PI);
+				mob2Layer.Components = new System.Collections.Generic.List<Service.CncDataFormat.Component>();
+				mob2Layer.RecalculatedLayerIndex = 0;
+				mob2Layer.IsExteriorFromCore = false;
+				mob2Layer.LayerType = LayerDesignationType.Mob2Optimization;
 				foreach (IParsedSheat sheat in panels.Sheets)
 				{
 					Service.CncDataFormat.Component component = _componentCreator.CreateSheathing(panels, sheat);
 					component.Name = "ZN";
 					component.TypeOfComponent = ComponentType.ZN;
-					component.ParentLayer = hostLayer2;
-					hostLayer2.Components.Add(component);
-					Service.CncDataFormat.Component component2 = _componentCreator.CreateSheathing(panels, sheat);
-					component2.TypeOfComponent = ComponentType.CorePanel;
-					component2.ParentLayer = hostLayer2;
+					component.ParentLayer = mob2Layer;
+					mob2Layer.Components.Add(component);
+					Service.CncDataFormat.Component corePanelComponent = _componentCreator.CreateSheathing(panels, sheat);
+					corePanelComponent.TypeOfComponent = ComponentType.CorePanel;
+					corePanelComponent.ParentLayer = mob2Layer;
 					if (sheat.Cuts.IsNotEmpty())
 					{
-						var list = _operationsAnalyzer.Analyze(component2, sheat, sheat.Cuts, wup.ParsedHost, panels, dimmensionsWereSwaped: false, frameAnalyzerConfig);
-						if (list.IsNotEmpty())
+						var operations = _operationsAnalyzer.Analyze(corePanelComponent, sheat, sheat.Cuts, wup.ParsedHost, panels, dimmensionsWereSwaped: false, frameAnalyzerConfig);
+						if (operations.IsNotEmpty())
 						{
-							component2.Operations = list;
+							corePanelComponent.Operations = operations;
 						}
 					}
-					hostLayer2.Components.Add(component2);
+					mob2Layer.Components.Add(corePanelComponent);
 				}
-				int num2 = -1;
-				int num3 = num + num2;
-				if (num3 < 0)
+				int insertOffset = -1;
+				int insertIndex = mainFrameIndex + insertOffset;
+				if (insertIndex < 0)
 				{
-					wup.FrameLayers.Insert(0, hostLayer2);
+					wup.FrameLayers.Insert(0, mob2Layer);
 				}
 				else
 				{
-					wup.FrameLayers.Insert(num3, hostLayer2);
+					wup.FrameLayers.Insert(insertIndex, mob2Layer);
 				}
 			}
 			catch
