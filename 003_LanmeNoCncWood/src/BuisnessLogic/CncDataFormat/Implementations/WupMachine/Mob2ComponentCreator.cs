@@ -65,7 +65,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 				{
 					Service.CncDataFormat.Component component = _componentCreator.CreateSheathing(panels, sheat);
 					component.Height = 0.0;
-					component.CornerPoints = component.CornerPoints.TranslatePoints(Transform.CreateTranslation(((BoundingPlanesBase)wup.BP).Top.Normal * hostLayer.ParsedLayer.GetThickness()));
+					component.CornerPoints = component.CornerPoints.TranslatePoints(Transform.CreateTranslation(wup.BP.Top.Normal * hostLayer.ParsedLayer.GetThickness()));
 					component.ParentLayer = mob2Layer;
 					if (sheat.Cuts.IsNotEmpty())
 					{
