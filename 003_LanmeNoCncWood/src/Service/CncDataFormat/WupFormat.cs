@@ -180,7 +180,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                     }
                 }
 
-                {//GB-1855 1313 add new option for Frame in Config rotate 90 split for 2 files
+                {// option for Frame in Config: rotate 90, split for 2 files
                     if (JobsForPersistance.Any() && parsedFrames.Any(x => x.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.FrameTranslation != FrameTranslationType.NoTranslation))
                     {
                         FrameTranslationType frameTranslation = parsedFrames.Find(x => x.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.FrameTranslation != FrameTranslationType.NoTranslation)
@@ -442,7 +442,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                 {
                     wr.WriteLine("TXT " + layerComment + ";");
                 }
-                {//GB-903 - Should not create comment for empty plates - reported 4/7/2023
+                {// Should not create comment for empty plates
                     if (wL.LayerTypeByConfig == LayerDesignationType.HorizontalNailer
                         || wL.LayerTypeByConfig == LayerDesignationType.HorizontalSiding
                         || wL.LayerTypeByConfig == LayerDesignationType.VerticalNailer
@@ -458,8 +458,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
                 {
                     var components = wL.Components.Select(x => x).ToList();
                     if (wL.IsMain)
-                    {//GB-569 - issue with sorting plates
-                        //reported 2/21/2023 10:45:07 AM
+                    {// Sorting plates:
                         //the plates should sort in Beam Table bottom left down top right horizontally, start with corner Y not X. 
                         var bottomPlatesList = components.FindAll(x => x.TypeOfComponentByFrame == ComponentType.BottomPlate);
                         var topPlatesList = components.FindAll(x => x.TypeOfComponentByFrame == ComponentType.TopPlate);
@@ -519,7 +518,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
                     wr.WriteLine(textInfo); //RHWM;2440;560;141;90;0;0;24;11;560;2424;0;0;0;0;0;0
                     if (c.TypeOfComponent == ComponentType.BTn)
-                    {//GB-1867 - BTn should have all the same operations if table
+                    {// BTn should have all the same operations if table
                         foreach (var operation in c.Operations)
                         {
                             if (!string.IsNullOrWhiteSpace(operation.ToString()))
