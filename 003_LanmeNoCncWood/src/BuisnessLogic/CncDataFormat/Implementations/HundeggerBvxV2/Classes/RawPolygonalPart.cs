@@ -5,7 +5,7 @@
  * Thickness and ForceGrainDirection are always written. Unlike PolygonalPart it carries Number,
  * names its remark Comment rather than Comments, and has no quantity or offset fields.
  */
-namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes._notused
+namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.HundeggerBvxV2.Classes
 {
     public class RawPolygonalPart : PartBaseBvx
     {
