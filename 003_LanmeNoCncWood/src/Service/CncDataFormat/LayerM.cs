@@ -302,7 +302,7 @@ public class LayerM
             }).ToList();
             if (IsMain)
             {
-                List<MemberM> list2 = list.FindAll((MemberM x) => x.MemberType == ComponentType.BottomPlate).OrderBy(delegate (MemberM x)
+                List<MemberM> bottomPlates = list.FindAll((MemberM x) => x.MemberType == ComponentType.BottomPlate).OrderBy(delegate (MemberM x)
                 {
                     XYZ bLPbyFrameBP3 = x.CornerPoints.BLPbyFrameBP;
                     return bLPbyFrameBP3.X;
@@ -312,7 +312,7 @@ public class LayerM
                     return bLPbyFrameBP2.Y;
                 })
                     .ToList();
-                List<MemberM> list3 = list.FindAll((MemberM x) => x.MemberType == ComponentType.TopPlate).OrderBy(delegate (MemberM x)
+                List<MemberM> topPlates = list.FindAll((MemberM x) => x.MemberType == ComponentType.TopPlate).OrderBy(delegate (MemberM x)
                 {
                     XYZ bLPbyFrameBP = x.CornerPoints.BLPbyFrameBP;
                     return bLPbyFrameBP.X;
@@ -323,13 +323,13 @@ public class LayerM
                 })
                     .ToList();
                 list.RemoveAll((MemberM x) => x.MemberType == ComponentType.BottomPlate || x.MemberType == ComponentType.TopPlate);
-                if (!CollectionUtils.IsNullOrEmptyIList(list2))
+                if (!CollectionUtils.IsNullOrEmptyIList(bottomPlates))
                 {
-                    list.InsertRange(0, list2);
+                    list.InsertRange(0, bottomPlates);
                 }
-                if (!CollectionUtils.IsNullOrEmptyIList(list3))
+                if (!CollectionUtils.IsNullOrEmptyIList(topPlates))
                 {
-                    list.InsertRange(!CollectionUtils.IsNullOrEmptyIList(list2) ? list2.Count : 0, list3);
+                    list.InsertRange(!CollectionUtils.IsNullOrEmptyIList(bottomPlates) ? bottomPlates.Count : 0, topPlates);
                 }
             }
         }
@@ -524,24 +524,24 @@ public class LayerM
         List<MemberM> sidingMembers = Members.FindAll((MemberM x) => x.ParsedBeam != null && x.ParsedBeam.ParsedBeam != null && sidingElementsFiltering.Belongs(x.ParsedBeam?.ParsedBeam?.E));
         if (!CollectionUtils.IsNullOrEmptyIList(sidingMembers))
         {
-            LayerM layerM = (from x in ParentHost.Layers.FindAll((LayerM x) => x.ParsedHostLayer?.FirstLayer().LayerDesignation == searchType)
+            LayerM nailerLayer = (from x in ParentHost.Layers.FindAll((LayerM x) => x.ParsedHostLayer?.FirstLayer().LayerDesignation == searchType)
                              orderby Math.Abs(LayerIndex - x.LayerIndex)
                              select x).FirstOrDefault();
-            if (layerM == null)
+            if (nailerLayer == null)
             {
                 return;
             }
-            Autodesk.Revit.DB.Plane plane2 = (ParsedHostLayer.IsExteriorFromCore() ? layerM.PI : layerM.PE);
-            if (layerM == null || layerM.Members == null)
+            Autodesk.Revit.DB.Plane nailerLayerPlane = (ParsedHostLayer.IsExteriorFromCore() ? nailerLayer.PI : nailerLayer.PE);
+            if (nailerLayer == null || nailerLayer.Members == null)
             {
                 return;
             }
-            if (!layerM.Members.Any((MemberM x) => x.ParsedBeam != null && x.ParsedBeam.ParsedBeam != null && x.ParsedBeam.ParsedBeam != null))
+            if (!nailerLayer.Members.Any((MemberM x) => x.ParsedBeam != null && x.ParsedBeam.ParsedBeam != null && x.ParsedBeam.ParsedBeam != null))
             {
                 return;
             }
             List<Tuple<Autodesk.Revit.DB.Line, IParsedBeam>> projectedNailerLines = new List<Tuple<Autodesk.Revit.DB.Line, IParsedBeam>>();
-            List<MemberM> list = layerM.Members.FindAll(delegate (MemberM c)
+            List<MemberM> nailerMembers = nailerLayer.Members.FindAll(delegate (MemberM c)
             {
                 if (c.ParsedBeam != null && c.ParsedBeam.ParsedBeam != null && c.ParsedBeam.ParsedBeam.E != null && c.ParsedBeam.ParsedBeam != null)
                 {
@@ -549,15 +549,15 @@ public class LayerM
                 }
                 return false;
             });
-            if (CollectionUtils.IsNullOrEmptyIList(list))
+            if (CollectionUtils.IsNullOrEmptyIList(nailerMembers))
             {
                 return;
             }
-            list.ForEach(delegate (MemberM x)
+            nailerMembers.ForEach(delegate (MemberM x)
             {
                 projectedNailerLines.Add(Tuple.Create(ProjectionUtils.LineProjectationOnPlane(plane, x.ParsedBeam.ParsedBeam.LC_by_Solids as Autodesk.Revit.DB.Line), x.ParsedBeam.ParsedBeam));
             });
-            XYZ y2 = ((ParsedHostLayer.FirstLayer().LayerDesignation == LayerDesignationType.VerticalSiding) ? ParentHost.FramedHost.Frame.GetFrameVectors().BottomToTop : ParentHost.FramedHost.Frame.GetFrameVectors().LeftToRight);
+            XYZ defaultOffsetDirection = ((ParsedHostLayer.FirstLayer().LayerDesignation == LayerDesignationType.VerticalSiding) ? ParentHost.FramedHost.Frame.GetFrameVectors().BottomToTop : ParentHost.FramedHost.Frame.GetFrameVectors().LeftToRight);
             if (CollectionUtils.IsNullOrEmptyIList(projectedNailerLines))
             {
                 return;
@@ -586,92 +586,92 @@ public class LayerM
                         continue;
                     }
                     Autodesk.Revit.DB.Line line = ProjectionUtils.LineProjectationOnPlane(plane, member.ParsedBeam.ParsedBeam.LC_by_Solids as Autodesk.Revit.DB.Line);
-                    BeamEndType beamEndType = BeamEndType.FreeEnd;
-                    BeamEndType beamEndType2 = BeamEndType.FreeEnd;
+                    BeamEndType rightEndType = BeamEndType.FreeEnd;
+                    BeamEndType leftEndType = BeamEndType.FreeEnd;
                     Autodesk.Revit.DB.Curve curve = line.Clone();
                     curve.MakeUnbound();
-                    List<IParsedBeam> list2 = projectedSidingLines.FindAll((IParsedBeam x) => !((IParsedElement)x).E.UniqueId.Equals(((IParsedElement)member.ParsedBeam.ParsedBeam).E.UniqueId) && plane.Project(((IParsedElement)x).LC_by_Solids).IsOnCurve(curve, 0.001));
-                    if (list2 != null && list2.Count > 0)
+                    List<IParsedBeam> collinearSidingBeams = projectedSidingLines.FindAll((IParsedBeam x) => !((IParsedElement)x).E.UniqueId.Equals(((IParsedElement)member.ParsedBeam.ParsedBeam).E.UniqueId) && plane.Project(((IParsedElement)x).LC_by_Solids).IsOnCurve(curve, 0.001));
+                    if (collinearSidingBeams != null && collinearSidingBeams.Count > 0)
                     {
-                        List<ConnectedParsedBeamInfo> list3 = connectedParsedBeamsCollectorByAnyBoundingPlaneIntersectionUncutedLines.CollectConnectedBeams(member.ParsedBeam.ParsedBeam, list2);
-                        if (list3 != null && list3.Any((ConnectedParsedBeamInfo x) => x.Position == CutPosition.Right))
+                        List<ConnectedParsedBeamInfo> connectedBeams = connectedParsedBeamsCollectorByAnyBoundingPlaneIntersectionUncutedLines.CollectConnectedBeams(member.ParsedBeam.ParsedBeam, collinearSidingBeams);
+                        if (connectedBeams != null && connectedBeams.Any((ConnectedParsedBeamInfo x) => x.Position == CutPosition.Right))
                         {
-                            beamEndType = BeamEndType.ConnectedEnd;
+                            rightEndType = BeamEndType.ConnectedEnd;
                         }
-                        if (list3 != null && list3.Any((ConnectedParsedBeamInfo x) => x.Position == CutPosition.Left))
+                        if (connectedBeams != null && connectedBeams.Any((ConnectedParsedBeamInfo x) => x.Position == CutPosition.Left))
                         {
-                            beamEndType2 = BeamEndType.ConnectedEnd;
+                            leftEndType = BeamEndType.ConnectedEnd;
                         }
                     }
-                    foreach (Tuple<Autodesk.Revit.DB.Line, IParsedBeam> item3 in projectedNailerLines)
+                    foreach (Tuple<Autodesk.Revit.DB.Line, IParsedBeam> nailerLine in projectedNailerLines)
                     {
-                        bool flag = false;
-                        Autodesk.Revit.DB.Plane plane3 = null;
-                        Autodesk.Revit.DB.Plane plane4 = null;
-                        item3.Item2.BP.FindLeftRightSidePlanesForCutPossition(plane, ref plane3, ref plane4);
-                        List<XYZ> list4 = IntersectionUtils.FindLineIntersectionsReal(line, new List<Autodesk.Revit.DB.Line> { item3.Item1 }, null);
-                        if (CollectionUtils.IsNullOrEmptyIList(list4))
+                        bool foundBySidePlane = false;
+                        Autodesk.Revit.DB.Plane nailerLeftPlane = null;
+                        Autodesk.Revit.DB.Plane nailerRightPlane = null;
+                        nailerLine.Item2.BP.FindLeftRightSidePlanesForCutPossition(plane, ref nailerLeftPlane, ref nailerRightPlane);
+                        List<XYZ> intersections = IntersectionUtils.FindLineIntersectionsReal(line, new List<Autodesk.Revit.DB.Line> { nailerLine.Item1 }, null);
+                        if (CollectionUtils.IsNullOrEmptyIList(intersections))
                         {
-                            XYZ xYZ = plane3.Intersect(line, false);
-                            if (xYZ != null)
+                            XYZ leftPlaneIntersection = nailerLeftPlane.Intersect(line, false);
+                            if (leftPlaneIntersection != null)
                             {
-                                flag = true;
-                                list4 = new List<XYZ> { xYZ };
+                                foundBySidePlane = true;
+                                intersections = new List<XYZ> { leftPlaneIntersection };
                             }
-                            if (xYZ == null)
+                            if (leftPlaneIntersection == null)
                             {
-                                XYZ xYZ2 = plane4.Intersect(line, false);
-                                if (xYZ2 != null)
+                                XYZ rightPlaneIntersection = nailerRightPlane.Intersect(line, false);
+                                if (rightPlaneIntersection != null)
                                 {
-                                    flag = true;
-                                    list4 = new List<XYZ> { xYZ2 };
+                                    foundBySidePlane = true;
+                                    intersections = new List<XYZ> { rightPlaneIntersection };
                                 }
                             }
                         }
-                        if (CollectionUtils.IsNullOrEmptyIList(list4))
+                        if (CollectionUtils.IsNullOrEmptyIList(intersections))
                         {
                             continue;
                         }
-                        Autodesk.Revit.DB.Plane plane5 = null;
-                        Autodesk.Revit.DB.Plane plane6 = null;
-                        member.ParsedBeam.ParsedBeam.BP.FindLeftRightSidePlanesForCutPossition(plane, ref plane5, ref plane6);
-                        if (plane5 == null || plane6 == null)
+                        Autodesk.Revit.DB.Plane memberLeftPlane = null;
+                        Autodesk.Revit.DB.Plane memberRightPlane = null;
+                        member.ParsedBeam.ParsedBeam.BP.FindLeftRightSidePlanesForCutPossition(plane, ref memberLeftPlane, ref memberRightPlane);
+                        if (memberLeftPlane == null || memberRightPlane == null)
                         {
                             continue;
                         }
                         try
                         {
-                            XYZ pointOnPlane = plane5.Intersect(item3.Item1, true);
-                            XYZ pointOnPlane2 = plane6.Intersect(item3.Item1, true);
-                            Autodesk.Revit.DB.Line line2 = pointOnPlane.NewLine(pointOnPlane2, true) as Autodesk.Revit.DB.Line;
-                            XYZ pointOnPlane3 = plane3.Intersect(line, true);
-                            XYZ pointOnPlane4 = plane4.Intersect(line, true);
-                            Autodesk.Revit.DB.Line line3 = pointOnPlane3.NewLine(pointOnPlane4, true) as Autodesk.Revit.DB.Line;
-                            if (flag && !line3.IsOnCurve(line.EndPoint(0), 0.001) && !line3.IsOnCurve(line.EndPoint(1), 0.001))
+                            XYZ nailerSpanStart = memberLeftPlane.Intersect(nailerLine.Item1, true);
+                            XYZ nailerSpanEnd = memberRightPlane.Intersect(nailerLine.Item1, true);
+                            Autodesk.Revit.DB.Line nailerSpan = nailerSpanStart.NewLine(nailerSpanEnd, true) as Autodesk.Revit.DB.Line;
+                            XYZ memberSpanStart = nailerLeftPlane.Intersect(line, true);
+                            XYZ memberSpanEnd = nailerRightPlane.Intersect(line, true);
+                            Autodesk.Revit.DB.Line memberSpan = memberSpanStart.NewLine(memberSpanEnd, true) as Autodesk.Revit.DB.Line;
+                            if (foundBySidePlane && !memberSpan.IsOnCurve(line.EndPoint(0), 0.001) && !memberSpan.IsOnCurve(line.EndPoint(1), 0.001))
                             {
                                 continue;
                             }
-                            if (line3.IsOnCurve(line.EndPoint(0), 0.001) || line3.IsOnCurve(line.EndPoint(1), 0.001))
+                            if (memberSpan.IsOnCurve(line.EndPoint(0), 0.001) || memberSpan.IsOnCurve(line.EndPoint(1), 0.001))
                             {
-                                Autodesk.Revit.DB.Curve other = line.EndPoint(0).NewLine(line2.Direction, false);
-                                if (line3.IsOnCurve(line.EndPoint(1), 0.001))
+                                Autodesk.Revit.DB.Curve other = line.EndPoint(0).NewLine(nailerSpan.Direction, false);
+                                if (memberSpan.IsOnCurve(line.EndPoint(1), 0.001))
                                 {
-                                    other = line.EndPoint(1).NewLine(line2.Direction, false);
+                                    other = line.EndPoint(1).NewLine(nailerSpan.Direction, false);
                                 }
-                                XYZ pointOnPlane5 = plane5.Intersect(other, true);
-                                pointOnPlane2 = plane6.Intersect(other, true);
-                                line2 = pointOnPlane5.NewLine(pointOnPlane2, true) as Autodesk.Revit.DB.Line;
+                                XYZ shiftedSpanStart = memberLeftPlane.Intersect(other, true);
+                                nailerSpanEnd = memberRightPlane.Intersect(other, true);
+                                nailerSpan = shiftedSpanStart.NewLine(nailerSpanEnd, true) as Autodesk.Revit.DB.Line;
                             }
                             CutPosition cutPosition = CutPosition.None;
-                            if (line2.IsOnCurve(line.EndPoint(0), 0.001) || line3.IsOnCurve(line.EndPoint(0), 0.001))
+                            if (nailerSpan.IsOnCurve(line.EndPoint(0), 0.001) || memberSpan.IsOnCurve(line.EndPoint(0), 0.001))
                             {
                                 cutPosition = CutPosition.Right;
                             }
-                            else if (line2.IsOnCurve(line.EndPoint(1), 0.001) || line3.IsOnCurve(line.EndPoint(1), 0.001))
+                            else if (nailerSpan.IsOnCurve(line.EndPoint(1), 0.001) || memberSpan.IsOnCurve(line.EndPoint(1), 0.001))
                             {
                                 cutPosition = CutPosition.Left;
                             }
-                            foreach (LanmeNo.Revit.InsertExtensions.Model.DetailsLayout detailLayout in new DetailsLayouter(null, rule, DocH.Doc, null, null).GetDetailLayouts(line2))
+                            foreach (LanmeNo.Revit.InsertExtensions.Model.DetailsLayout detailLayout in new DetailsLayouter(null, rule, DocH.Doc, null, null).GetDetailLayouts(nailerSpan))
                             {
                                 foreach (PointDetailInsertion layoutP in detailLayout.LayoutPoints())
                                 {
@@ -679,8 +679,8 @@ public class LayerM
                                     {
                                         continue;
                                     }
-                                    double num = sideOffset;
-                                    XYZ offsetDirection = y2;
+                                    double endOffset = sideOffset;
+                                    XYZ offsetDirection = defaultOffsetDirection;
                                     if (cutPosition == CutPosition.Right || cutPosition == CutPosition.Left)
                                     {
                                         if (cutPosition == CutPosition.Right)
@@ -691,38 +691,38 @@ public class LayerM
                                         {
                                             offsetDirection = member.ParsedBeam.ParsedBeam.BP.Left.Normal;
                                         }
-                                        if (cutPosition == CutPosition.Right && beamEndType == BeamEndType.ConnectedEnd)
+                                        if (cutPosition == CutPosition.Right && rightEndType == BeamEndType.ConnectedEnd)
                                         {
-                                            num = splitEndOffset;
+                                            endOffset = splitEndOffset;
                                         }
-                                        else if (cutPosition == CutPosition.Left && beamEndType2 == BeamEndType.ConnectedEnd)
+                                        else if (cutPosition == CutPosition.Left && leftEndType == BeamEndType.ConnectedEnd)
                                         {
-                                            num = splitEndOffset;
+                                            endOffset = splitEndOffset;
                                         }
                                         else if (cutPosition == CutPosition.Right || cutPosition == CutPosition.Left)
                                         {
-                                            num = freeEndOffset;
+                                            endOffset = freeEndOffset;
                                         }
                                     }
-                                    XYZ xYZ3 = layoutP.LayoutLocation + offsetDirection * num;
+                                    XYZ nailLocation = layoutP.LayoutLocation + offsetDirection * endOffset;
                                     try
                                     {
-                                        Autodesk.Revit.DB.Plane plane7 = item3.Item2.BP.FindPlaneByNormal(plane.Normal, false);
-                                        if (plane7 != null)
+                                        Autodesk.Revit.DB.Plane nailerFacePlane = nailerLine.Item2.BP.FindPlaneByNormal(plane.Normal, false);
+                                        if (nailerFacePlane != null)
                                         {
-                                            Autodesk.Revit.DB.Curve curve2 = xYZ3.NewLine(plane.Normal, false);
-                                            XYZ xYZ4 = plane7.Intersect(curve2, true);
-                                            if (xYZ4 != null && !item3.Item2.BP.IsPointInside(xYZ4, true, 0.017))
+                                            Autodesk.Revit.DB.Curve nailAxisToNailer = nailLocation.NewLine(plane.Normal, false);
+                                            XYZ pointOnNailer = nailerFacePlane.Intersect(nailAxisToNailer, true);
+                                            if (pointOnNailer != null && !nailerLine.Item2.BP.IsPointInside(pointOnNailer, true, 0.017))
                                             {
                                                 continue;
                                             }
                                         }
-                                        Autodesk.Revit.DB.Plane plane8 = member.ParsedBeam.ParsedBeam.BP.FindPlaneByNormal(plane.Normal, false);
-                                        if (plane8 != null)
+                                        Autodesk.Revit.DB.Plane memberFacePlane = member.ParsedBeam.ParsedBeam.BP.FindPlaneByNormal(plane.Normal, false);
+                                        if (memberFacePlane != null)
                                         {
-                                            Autodesk.Revit.DB.Curve curve3 = xYZ3.NewLine(plane.Normal, false);
-                                            XYZ xYZ5 = plane8.Intersect(curve3, true);
-                                            if (xYZ5 != null && !member.ParsedBeam.ParsedBeam.BP.IsPointInside(xYZ5, true, 0.017))
+                                            Autodesk.Revit.DB.Curve nailAxisToMember = nailLocation.NewLine(plane.Normal, false);
+                                            XYZ pointOnMember = memberFacePlane.Intersect(nailAxisToMember, true);
+                                            if (pointOnMember != null && !member.ParsedBeam.ParsedBeam.BP.IsPointInside(pointOnMember, true, 0.017))
                                             {
                                                 continue;
                                             }
@@ -731,7 +731,7 @@ public class LayerM
                                     catch
                                     {
                                     }
-                                    SidingNails.Add(new Tuple<XYZ, XYZ, MemberM>(xYZ3, ProjectionUtils.PointProjectionOnPlane(plane2, xYZ3), member));
+                                    SidingNails.Add(new Tuple<XYZ, XYZ, MemberM>(nailLocation, ProjectionUtils.PointProjectionOnPlane(nailerLayerPlane, nailLocation), member));
                                 }
                             }
                         }
@@ -748,7 +748,7 @@ public class LayerM
         }
     }
 
-    private double rr(SubFrameM x)
+    private double DistanceToParentLeft(SubFrameM x)
     {
         return x.BLPbyFrameBP.DistanceTo(ProjectionUtils.PointProjectionOnPlane(ParentBP.Left, x.BLPbyFrameBP));
     }
@@ -843,7 +843,7 @@ public class LayerM
 
             if (!CollectionUtils.IsNullOrEmptyIList(SubFrames))
             {
-                SubFrames = SubFrames.OrderBy(rr).ToList();
+                SubFrames = SubFrames.OrderBy(DistanceToParentLeft).ToList();
             }
         }
         catch
