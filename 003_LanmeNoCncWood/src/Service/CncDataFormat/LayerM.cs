@@ -581,7 +581,7 @@ public class LayerM
             {
                 try
                 {
-                    if (member.ParsedBeam == null || member.ParsedBeam.ParsedBeam == null || ((IParsedElement)member.ParsedBeam.ParsedBeam).E == null || member.ParsedBeam.ParsedBeam == null || ParameterUtilsAc.GetParameterValueAsBooleanNotNullable(((IParsedElement)member.ParsedBeam.ParsedBeam).E, CNC_Constanst.Parameter_Build_in_Place))
+                    if (member.ParsedBeam == null || member.ParsedBeam.ParsedBeam == null || member.ParsedBeam.ParsedBeam.E == null || member.ParsedBeam.ParsedBeam == null || ParameterUtilsAc.GetParameterValueAsBooleanNotNullable(member.ParsedBeam.ParsedBeam.E, CNC_Constanst.Parameter_Build_in_Place))
                     {
                         continue;
                     }
@@ -590,7 +590,7 @@ public class LayerM
                     BeamEndType leftEndType = BeamEndType.FreeEnd;
                     Autodesk.Revit.DB.Curve curve = line.Clone();
                     curve.MakeUnbound();
-                    List<IParsedBeam> collinearSidingBeams = projectedSidingLines.FindAll((IParsedBeam x) => !((IParsedElement)x).E.UniqueId.Equals(((IParsedElement)member.ParsedBeam.ParsedBeam).E.UniqueId) && plane.Project(((IParsedElement)x).LC_by_Solids).IsOnCurve(curve, 0.001));
+                    List<IParsedBeam> collinearSidingBeams = projectedSidingLines.FindAll((IParsedBeam x) => !x.E.UniqueId.Equals(member.ParsedBeam.ParsedBeam.E.UniqueId) && plane.Project(x.LC_by_Solids).IsOnCurve(curve, 0.001));
                     if (collinearSidingBeams != null && collinearSidingBeams.Count > 0)
                     {
                         List<ConnectedParsedBeamInfo> connectedBeams = connectedParsedBeamsCollectorByAnyBoundingPlaneIntersectionUncutedLines.CollectConnectedBeams(member.ParsedBeam.ParsedBeam, collinearSidingBeams);
