@@ -293,33 +293,27 @@ public class LayerM
             list = LeaveOnlyOneMemberAsBottomOrTopStud(list, ComponentType.TopPlate, ParentHost.FramedHost.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.ExportOnlyOneTopPlate);
             list = list.OrderBy(delegate (MemberM x)
             {
-                XYZ bLPbyFrameBP5 = x.CornerPoints.BLPbyFrameBP;
-                return bLPbyFrameBP5.X;
+                return x.CornerPoints.BLPbyFrameBP.X;
             }).ThenBy(delegate (MemberM x)
             {
-                XYZ bLPbyFrameBP4 = x.CornerPoints.BLPbyFrameBP;
-                return bLPbyFrameBP4.Y;
+                return x.CornerPoints.BLPbyFrameBP.Y;
             }).ToList();
             if (IsMain)
             {
                 List<MemberM> bottomPlates = list.FindAll((MemberM x) => x.MemberType == ComponentType.BottomPlate).OrderBy(delegate (MemberM x)
                 {
-                    XYZ bLPbyFrameBP3 = x.CornerPoints.BLPbyFrameBP;
-                    return bLPbyFrameBP3.X;
+                    return x.CornerPoints.BLPbyFrameBP.X;
                 }).ThenBy(delegate (MemberM x)
                 {
-                    XYZ bLPbyFrameBP2 = x.CornerPoints.BLPbyFrameBP;
-                    return bLPbyFrameBP2.Y;
+                    return x.CornerPoints.BLPbyFrameBP.Y;
                 })
                     .ToList();
                 List<MemberM> topPlates = list.FindAll((MemberM x) => x.MemberType == ComponentType.TopPlate).OrderBy(delegate (MemberM x)
                 {
-                    XYZ bLPbyFrameBP = x.CornerPoints.BLPbyFrameBP;
-                    return bLPbyFrameBP.X;
+                    return x.CornerPoints.BLPbyFrameBP.X;
                 }).ThenBy(delegate (MemberM x)
                 {
-                    XYZ bLPbyFrameBP = x.CornerPoints.BLPbyFrameBP;
-                    return bLPbyFrameBP.Y;
+                    return x.CornerPoints.BLPbyFrameBP.Y;
                 })
                     .ToList();
                 list.RemoveAll((MemberM x) => x.MemberType == ComponentType.BottomPlate || x.MemberType == ComponentType.TopPlate);
@@ -379,20 +373,16 @@ public class LayerM
                     List<MemberM> list = layerMembers.FindAll((MemberM x) => x.MemberType == studType);
                     list = ((studType == ComponentType.TopPlate) ? list.OrderBy((MemberM z) => z.CornerPoints.BLPbyFrameBP.Z).ThenBy(delegate (MemberM x)
                     {
-                        XYZ bLPbyFrameBP = x.CornerPoints.BLPbyFrameBP;
-                        return bLPbyFrameBP.X;
+                        return x.CornerPoints.BLPbyFrameBP.X;
                     }).ThenByDescending(delegate (MemberM x)
                     {
-                        XYZ bLPbyFrameBP = x.CornerPoints.BLPbyFrameBP;
-                        return bLPbyFrameBP.Y;
+                        return x.CornerPoints.BLPbyFrameBP.Y;
                     }).ToList() : list.OrderBy((MemberM z) => z.CornerPoints.BLPbyFrameBP.Z).ThenBy(delegate (MemberM x)
                     {
-                        XYZ bLPbyFrameBP = x.CornerPoints.BLPbyFrameBP;
-                        return bLPbyFrameBP.X;
+                        return x.CornerPoints.BLPbyFrameBP.X;
                     }).ThenBy(delegate (MemberM x)
                     {
-                        XYZ bLPbyFrameBP = x.CornerPoints.BLPbyFrameBP;
-                        return bLPbyFrameBP.Y;
+                        return x.CornerPoints.BLPbyFrameBP.Y;
                     }).ToList());
                     layerMembers.RemoveAll((MemberM x) => x.MemberType == studType);
                     double y = list[0].CornerPoints.BLPbyFrameBP.Y;
@@ -469,12 +459,10 @@ public class LayerM
                 {
                     parts = parts.OrderBy(delegate (MemberM x)
                     {
-                        XYZ bLPbyFrameBP2 = x.CornerPoints.BLPbyFrameBP;
-                        return bLPbyFrameBP2.X;
+                        return x.CornerPoints.BLPbyFrameBP.X;
                     }).ThenBy(delegate (MemberM x)
                     {
-                        XYZ bLPbyFrameBP = x.CornerPoints.BLPbyFrameBP;
-                        return bLPbyFrameBP.Y;
+                        return x.CornerPoints.BLPbyFrameBP.Y;
                     }).ToList();
                 }
             }
