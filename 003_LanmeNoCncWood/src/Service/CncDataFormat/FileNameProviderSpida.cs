@@ -8,8 +8,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
         public static IFileNameProvider Create(INameProvider<Element>? nameProvider)
         {
-            var fileNamedProvider = new FileNameProviderByNameProvider(".ssf", nameProvider);
-            return fileNamedProvider;
+            return new FileNameProviderByNameProvider(".ssf", nameProvider);
         }
 
     }

@@ -9,8 +9,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
     {
         public static IFileNameProvider Create(DocumentContainer docH, NamingRuleByParameter nameProvider)
         {
-            var fileNamedProvider = new FileNameProviderByNamingRule(docH, ".ehx", nameProvider);
-            return fileNamedProvider;
+            return new FileNameProviderByNamingRule(docH, ".ehx", nameProvider);
         }
 
     }

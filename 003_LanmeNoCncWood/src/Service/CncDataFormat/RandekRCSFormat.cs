@@ -191,8 +191,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
             }
             if (host is not ViewSchedule)
             {
-                var q = agregatedModels.OrderBy(x => x.fdtHeader, new AlphanumComparatorFast<string>(false)).ToList();
-                return q;
+                return agregatedModels.OrderBy(x => x.fdtHeader, new AlphanumComparatorFast<string>(false)).ToList();
             }
             else
             {

@@ -39,8 +39,7 @@ namespace LanmeNo.CncWood.UI.Configuration.MainExportConfiguration
 
                 ConfigurabelWindowSettingsAutomatic.BindWindowSettingsToFile(ws.Form, "MainExportConfigWindowSettings.xml", true, true);
 
-                var wr = ws.Form.ShowDialog();
-                return wr;
+                return ws.Form.ShowDialog();
             }
 
             return null;
