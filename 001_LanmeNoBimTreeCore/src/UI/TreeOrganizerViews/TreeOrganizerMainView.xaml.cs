@@ -38,7 +38,7 @@ public partial class TreeOrganizerMainView
     private void ViewClosing(object sender, CancelEventArgs e)
     {
         ViewModelBase context = (ViewModelBase)this.DataContext;
-        if (!context.CanClose((object)null))
+        if (!context.CanClose(null))
         {
             e.Cancel = true;
         }
@@ -53,7 +53,7 @@ public partial class TreeOrganizerMainView
 
     public void CloseView(bool b)
     {
-        this.DialogResult = new bool?(b);
+        this.DialogResult = b;
         ((ViewModelBase)this.DataContext).Close -= new Action<bool>(this.CloseView);
         this.Close();
     }
