@@ -24,8 +24,8 @@ namespace LanmeNo.CncWood.Commands
             ConfigAppDomain.InitAppDomain(Localization.Language, Resources.ApplicationData_ProductG15, Resources.ApplicationData_SubProductG15, cEHelp.GetHelpURL());
             Ac.Mui.Utils.Culture.ResetCurrentCultureToOriginal();
 
-            string str1 = Localization.GetString("labelAboutText");
-            Manager.ShowAboutInfo(CurrentPackage.InstalledPackage, CurrentPackage.Package, CurrentComponentId.Id, str1, LicencingManager.ShowLicButton);
+            string aboutText = Localization.GetString("labelAboutText");
+            Manager.ShowAboutInfo(CurrentPackage.InstalledPackage, CurrentPackage.Package, CurrentComponentId.Id, aboutText, LicencingManager.ShowLicButton);
             return Result.Succeeded;
         }
     }
