@@ -30,14 +30,14 @@ namespace LanmeNo.ElementExtentions
 			{
 				return;
 			}
-			Dictionary<AssemblyInstance, string> dictionary = new Dictionary<AssemblyInstance, string>();
+			Dictionary<AssemblyInstance, string> assemblyNames = new Dictionary<AssemblyInstance, string>();
 			Transaction transaction = new Transaction(doc, transactionName);
 			FailureHandlingOptions failureHandlingOptions = transaction.GetFailureHandlingOptions();
 			failureHandlingOptions.SetFailuresPreprocessor(new AssemblyFailuresPreprocessor());
 			failureHandlingOptions.SetClearAfterRollback(clearAfterRollback: true);
 			transaction.SetFailureHandlingOptions(failureHandlingOptions);
 			transaction.Start();
-			List<ElementId> list = new List<ElementId>();
+			List<ElementId> createdAssemblies = new List<ElementId>();
 			bool commitAssambly = false;
 			try
 			{
@@ -47,43 +47,43 @@ namespace LanmeNo.ElementExtentions
 					return;
 				}
 				LanmeNo.ProgressBar.Progress.Show("Creating Assemblies..", true, false);
-				List<NameElementList> list2 = new List<NameElementList>();
+				List<NameElementList> elementLists = new List<NameElementList>();
 				foreach (Autodesk.Revit.DB.Element item in superComponents)
 				{
 					List<Autodesk.Revit.DB.Element> allElementsForAssemblyFromElements = GetAllElementsForAssemblyFromElements(new List<Autodesk.Revit.DB.Element> { item });
-					list2.Add(new NameElementList(assemblyName, allElementsForAssemblyFromElements));
+					elementLists.Add(new NameElementList(assemblyName, allElementsForAssemblyFromElements));
 				}
 				AssemblyInstance assemblyInstance = null;
 				ElementId category = fi.Category.Id;
-				foreach (NameElementList item2 in list2)
+				foreach (NameElementList elementList in elementLists)
 				{
-					List<ElementId> list3 = new List<ElementId>();
-					foreach (Autodesk.Revit.DB.Element element in item2.Elements)
+					List<ElementId> elementIds = new List<ElementId>();
+					foreach (Autodesk.Revit.DB.Element element in elementList.Elements)
 					{
-						list3.Add(element.Id);
+						elementIds.Add(element.Id);
 					}
-					if (!AssemblyInstance.IsValidNamingCategory(doc, category, list3))
+					if (!AssemblyInstance.IsValidNamingCategory(doc, category, elementIds))
 					{
 						try
 						{
-							category = item2.Elements[0].Category.Id;
+							category = elementList.Elements[0].Category.Id;
 						}
 						catch
 						{
 						}
 					}
-					if (!AssemblyInstance.IsValidNamingCategory(doc, category, list3))
+					if (!AssemblyInstance.IsValidNamingCategory(doc, category, elementIds))
 					{
 						continue;
 					}
 					try
 					{
-						assemblyInstance = AssemblyInstance.Create(doc, list3, category);
+						assemblyInstance = AssemblyInstance.Create(doc, elementIds, category);
 						AssemblyUtils.SetAssemblyTransform(assemblyInstance, VectorUtils.CalculateFacingOrientation(fi), fi, false, false);
 						if (assemblyInstance != null)
 						{
-							list.Add(assemblyInstance.Id);
-							dictionary.Add(assemblyInstance, item2.Name);
+							createdAssemblies.Add(assemblyInstance.Id);
+							assemblyNames.Add(assemblyInstance, elementList.Name);
 						}
 					}
 					catch (Exception)
@@ -101,7 +101,7 @@ namespace LanmeNo.ElementExtentions
 				transaction.Commit();
 				if (commitAssambly)
 				{
-					list = AfterCreatedAssemblyInstance(doc, dictionary, transaction, list);
+					createdAssemblies = AfterCreatedAssemblyInstance(doc, assemblyNames, transaction, createdAssemblies);
 				}
 			}
 		}
@@ -111,28 +111,28 @@ namespace LanmeNo.ElementExtentions
 			try
 			{
 				tr.Start();
-				int num = 1;
+				int firstSuffix = 1;
 				foreach (KeyValuePair<AssemblyInstance, string> item in forNaming)
 				{
-					string text = item.Value;
-					int num2 = 1;
-					if (num > 1)
+					string typeName = item.Value;
+					int suffix = 1;
+					if (firstSuffix > 1)
 					{
-						num2 = num;
+						suffix = firstSuffix;
 					}
 					while (true)
 					{
 						try
 						{
-							if (!string.IsNullOrWhiteSpace(text))
+							if (!string.IsNullOrWhiteSpace(typeName))
 							{
-								item.Key.AssemblyTypeName = text;
+								item.Key.AssemblyTypeName = typeName;
 							}
 							break;
 						}
 						catch (Exception)
 						{
-							if (!NamingUtils.IsValidName(text))
+							if (!NamingUtils.IsValidName(typeName))
 							{
 								break;
 							}
@@ -144,8 +144,8 @@ namespace LanmeNo.ElementExtentions
 							{
 								break;
 							}
-							text = item.Value + num2;
-							num2++;
+							typeName = item.Value + suffix;
+							suffix++;
 						}
 					}
 				}
@@ -190,7 +190,7 @@ namespace LanmeNo.ElementExtentions
 		public FailureProcessingResult PreprocessFailures(FailuresAccessor failuresAccessor)
 		{
 			IList<FailureMessageAccessor> failureMessages = failuresAccessor.GetFailureMessages();
-			int num = 0;
+			int resolvedCount = 0;
 			foreach (FailureMessageAccessor item in failureMessages)
 			{
 				try
@@ -213,7 +213,7 @@ namespace LanmeNo.ElementExtentions
 						else if (item.GetSeverity() == FailureSeverity.Error && failureDefinitionId.Guid == guid3)
 						{
 							failuresAccessor.ResolveFailure(item);
-							num++;
+							resolvedCount++;
 						}
 					}
 					if (item.GetFailureDefinitionId() == BuiltInFailures.DimensionFailures.DimensionOverrideNearByIsLost && item.GetSeverity() == FailureSeverity.Warning)
@@ -225,7 +225,7 @@ namespace LanmeNo.ElementExtentions
 				{
 				}
 			}
-			if (num > 0)
+			if (resolvedCount > 0)
 			{
 				return FailureProcessingResult.ProceedWithCommit;
 			}
@@ -238,7 +238,7 @@ namespace LanmeNo.ElementExtentions
 		public FailureProcessingResult PreprocessFailures(FailuresAccessor failuresAccessor)
 		{
 			IList<FailureMessageAccessor> failureMessages = failuresAccessor.GetFailureMessages();
-			int num = 0;
+			int resolvedCount = 0;
 			foreach (FailureMessageAccessor item in failureMessages)
 			{
 				if (failuresAccessor.GetAttemptedResolutionTypes(item).Count >= 3)
@@ -252,10 +252,10 @@ namespace LanmeNo.ElementExtentions
 				else if (item.GetSeverity() == FailureSeverity.Error)
 				{
 					failuresAccessor.ResolveFailure(item);
-					num++;
+					resolvedCount++;
 				}
 			}
-			if (num > 0)
+			if (resolvedCount > 0)
 			{
 				return FailureProcessingResult.ProceedWithCommit;
 			}
