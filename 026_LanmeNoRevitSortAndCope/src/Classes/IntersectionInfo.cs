@@ -56,18 +56,18 @@ namespace LanmeNo.Revit.SortAndCope.Classes
 			{
 				XYZ endPoint = CurveUtils.GetEndPoint(webLC, 0);
 				XYZ endPoint2 = CurveUtils.GetEndPoint(webLC, 1);
-				double num = endPoint.DistanceTo(hubPoint);
-				double num2 = endPoint2.DistanceTo(hubPoint);
-				if (num < num2)
+				double startDistance = endPoint.DistanceTo(hubPoint);
+				double endDistance = endPoint2.DistanceTo(hubPoint);
+				if (startDistance < endDistance)
 				{
-					if (zeroTolerance && !num.IsDoublesEqual(0.0))
+					if (zeroTolerance && !startDistance.IsDoublesEqual(0.0))
 					{
 						return LineConection.None;
 					}
 
 					return LineConection.StartToStart;
 				}
-				if (zeroTolerance && !num2.IsDoublesEqual(0.0))
+				if (zeroTolerance && !endDistance.IsDoublesEqual(0.0))
 				{
 					return LineConection.None;
 				}
@@ -95,9 +95,9 @@ namespace LanmeNo.Revit.SortAndCope.Classes
 			iI.VectorFromHubNormalized = null;
 			XYZ endPoint = CurveUtils.GetEndPoint(webLC, 0);
 			XYZ endPoint2 = CurveUtils.GetEndPoint(webLC, 1);
-			double num = endPoint.DistanceTo(hubPoint);
-			double num2 = endPoint2.DistanceTo(hubPoint);
-			if (num < num2)
+			double startDistance = endPoint.DistanceTo(hubPoint);
+			double endDistance = endPoint2.DistanceTo(hubPoint);
+			if (startDistance < endDistance)
 			{
 				iI.VectorFromHub = endPoint2 - endPoint;
 				iI.StartPoint = true;
@@ -111,7 +111,7 @@ namespace LanmeNo.Revit.SortAndCope.Classes
             iI.LocationCurve = webLC;
 			// If both ends lie more than 0.001 from the hub, the member is rejected: VectorFromHub
 			// is cleared and the normalized vector stays null.
-			if (checkForStartsFromHub && num > 0.001 && num2 > 0.001)
+			if (checkForStartsFromHub && startDistance > 0.001 && endDistance > 0.001)
 			{
 				iI.VectorFromHub = null;
 				return;
@@ -140,8 +140,8 @@ namespace LanmeNo.Revit.SortAndCope.Classes
 						{
 							// Depends only on the main member's direction, so every neighbour in
 							// one call gets the same vertical cut angle.
-							double num = mainBeamInfo.VectorFromHubNormalized.AngleOnPlaneTo(XYZ.BasisZ, planeNormal);
-							intersectionInfo.VerticalCutAngle = AngleUtils.RecalculateAngle(num);
+							double angleToVertical = mainBeamInfo.VectorFromHubNormalized.AngleOnPlaneTo(XYZ.BasisZ, planeNormal);
+							intersectionInfo.VerticalCutAngle = AngleUtils.RecalculateAngle(angleToVertical);
 							if (intersectionInfo.VerticalCutAngle > 1.5707963267948966)
 							{
 								intersectionInfo.VerticalCutAngle = Math.PI - intersectionInfo.VerticalCutAngle;
@@ -254,52 +254,52 @@ namespace LanmeNo.Revit.SortAndCope.Classes
 		/// </summary>
 		internal static double GetDepth(Truss truss, IntersectionInfo mainInfo, IntersectionInfo info)
 		{
-			double num = info.Beam.Symbol.GetBeamH() / 2.0;
+			double depth = info.Beam.Symbol.GetBeamH() / 2.0;
 			try
 			{
 				if (info.isChord)
 				{
 					// The flange parameter name is read from the main member's type but looked up
 					// on this member's type.
-					string text = ExtractChordFlangeParameterName(mainInfo.Beam.Symbol);
-					Parameter parameter = null;
-					double num2 = 0.0;
-					if (!string.IsNullOrWhiteSpace(text))
+					string flangeParameterName = ExtractChordFlangeParameterName(mainInfo.Beam.Symbol);
+					Parameter flangeParameter = null;
+					double flangeValue = 0.0;
+					if (!string.IsNullOrWhiteSpace(flangeParameterName))
 					{
-						parameter = info.Beam.Symbol.GetParameter(text);
-						if (parameter != null)
+						flangeParameter = info.Beam.Symbol.GetParameter(flangeParameterName);
+						if (flangeParameter != null)
 						{
-							num2 = parameter.AsDouble();
+							flangeValue = flangeParameter.AsDouble();
 						}
 					}
 					// Every member type other than TopChord takes the bottom-chord formula.
 					if (truss.GetTrussMemberInfo(info.Beam.Id).memberTypeKey == TrussMemberType.TopChord)
 					{
-						Parameter parameter2 = info.Beam.Symbol.GetParameter("TCH Ax");
-						if (parameter2 != null)
+						Parameter axParameter = info.Beam.Symbol.GetParameter("TCH Ax");
+						if (axParameter != null)
 						{
-							if (parameter != null)
+							if (flangeParameter != null)
 							{
-								num = 0.0 - num + parameter2.AsDouble() * num + num2;
+								depth = 0.0 - depth + axParameter.AsDouble() * depth + flangeValue;
 							}
 							else
 							{
-								num += parameter2.AsDouble() * num;
+								depth += axParameter.AsDouble() * depth;
 							}
 						}
 					}
 					else
 					{
-						Parameter parameter3 = info.Beam.Symbol.GetParameter("BCH Ax");
-						if (parameter3 != null)
+						Parameter axParameter = info.Beam.Symbol.GetParameter("BCH Ax");
+						if (axParameter != null)
 						{
-							if (parameter != null)
+							if (flangeParameter != null)
 							{
-								num = 0.0 - num - parameter3.AsDouble() * num + num2;
+								depth = 0.0 - depth - axParameter.AsDouble() * depth + flangeValue;
 							}
 							else
 							{
-								num -= parameter3.AsDouble() * num;
+								depth -= axParameter.AsDouble() * depth;
 							}
 						}
 					}
@@ -308,7 +308,7 @@ namespace LanmeNo.Revit.SortAndCope.Classes
 			catch
 			{
 			}
-			return num;
+			return depth;
 		}
 
 		/// <summary>
