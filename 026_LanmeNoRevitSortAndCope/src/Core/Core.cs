@@ -181,30 +181,30 @@ namespace LanmeNo.Revit.SortAndCope.Core
 		{
 			double beamBTransformed = BeamUtils.GetBeamBTransformed(oBeam);
 			double beamHTransformed = BeamUtils.GetBeamHTransformed(oBeam);
-			double num = 0.0;
-			double num2 = mainLine.CurveAngle(line);
-			if (Math.Abs(num2 - 1.5707963267948966) > 0.001)
+			double delta = 0.0;
+			double angle = mainLine.CurveAngle(line);
+			if (Math.Abs(angle - 1.5707963267948966) > 0.001)
 			{
-				if (num2 > 1.5707963267948966)
+				if (angle > 1.5707963267948966)
 				{
 					// An obtuse angle such as 2π/3 becomes π/3, so both sides of the crossing give
 					// the same result.
-					num2 = Math.PI - num2;
+					angle = Math.PI - angle;
 				}
-				num = deltaMain / Math.Sin(num2) + beamBTransformed / 2.0 / Tangent(num2);
+				delta = deltaMain / Math.Sin(angle) + beamBTransformed / 2.0 / Tangent(angle);
 			}
 			else
 			{
-				num = deltaMain;
+				delta = deltaMain;
 			}
 			// A sloped line adds height × tan(slope): a slope of 0.1 rad with H = 0.5 adds about
 			// 0.05. Slopes up to 0.001 rad add nothing.
-			double num3 = Math.Abs(line.GetAngleWithHorizontalPlain(returnMinusValuesAlso: false));
-			if (num3 > 0.001)
+			double slope = Math.Abs(line.GetAngleWithHorizontalPlain(returnMinusValuesAlso: false));
+			if (slope > 0.001)
 			{
-				num += beamHTransformed * Tangent(num3);
+				delta += beamHTransformed * Tangent(slope);
 			}
-			return num;
+			return delta;
 		}
 
 		/// <summary>
@@ -213,12 +213,12 @@ namespace LanmeNo.Revit.SortAndCope.Core
 		/// </summary>
 		public static double Tangent(double angleRadians)
 		{
-			double num = Math.Tan(angleRadians);
+			double tangent = Math.Tan(angleRadians);
 			if (angleRadians.IsDoublesEqual(1.57079633) || angleRadians.IsDoublesEqual(-1.57079633) || angleRadians.IsDoublesEqual(4.71238899) || angleRadians.IsDoublesEqual(-4.71238899))
 			{
-				num = 1.0;
+				tangent = 1.0;
 			}
-			return num;
+			return tangent;
 		}
     }
 }
