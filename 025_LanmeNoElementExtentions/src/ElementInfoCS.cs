@@ -462,10 +462,10 @@ namespace LanmeNo.ElementExtentions
 		{
 			DataTable dataTable = GetElementsDataStructure();
 			
-			int num = -1;
+			int rowIndex = -1;
 			foreach (Element el in elements)
 			{
-				num++;
+				rowIndex++;
 				
 				if (useElementNameInstead)
 				{
@@ -473,7 +473,7 @@ namespace LanmeNo.ElementExtentions
 					
 					dataTable.Rows.Add(new object[]
 					{
-						num.ToString(),
+						rowIndex.ToString(),
 						el,
 						p1,
 						p1,
@@ -490,7 +490,7 @@ namespace LanmeNo.ElementExtentions
 					
 					dataTable.Rows.Add(new object[]
 					{
-						num.ToString(),
+						rowIndex.ToString(),
 						el,
 						famName2,
 						typeName2,
@@ -2334,11 +2334,11 @@ namespace LanmeNo.ElementExtentions
 					par = ParameterUtilsAc.GetParameter(Element, "HostID");
 					if (par != null)
 					{
-						int num = par.AsInteger();
-						if (num > 0)
+						int hostId = par.AsInteger();
+						if (hostId > 0)
 						{
-							this.HostID = num.ToString();
-							Element element = CollectorUtils.GetElement(Element.Document, (long)num);
+							this.HostID = hostId.ToString();
+							Element element = CollectorUtils.GetElement(Element.Document, (long)hostId);
 							if (element != null)
 							{
 								HostElement = element;

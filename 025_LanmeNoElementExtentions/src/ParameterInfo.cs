@@ -604,19 +604,19 @@ public class ParameterInfo : ParameterInfoBase
 
     public bool IsEqual(ParameterInfo parameterInfo)
     {
-        bool flag = true;
+        bool isEqual = true;
         try
         {
 
             if (this.Instance != parameterInfo.Instance)
-                flag = false;
+                isEqual = false;
 
-            if (flag)
+            if (isEqual)
             {
                 if (this.StorageType != parameterInfo.StorageType)
-                    flag = false;
+                    isEqual = false;
 
-                if (flag)
+                if (isEqual)
                 {
                     if (this.BuiltinParam != BuiltInParameter.INVALID &&
                         parameterInfo.BuiltinParam != BuiltInParameter.INVALID &&
@@ -624,23 +624,23 @@ public class ParameterInfo : ParameterInfoBase
                         return true;
 
                     if (this.ParameterGroup != parameterInfo.ParameterGroup)
-                        flag = false;
+                        isEqual = false;
 
-                    if (flag)
+                    if (isEqual)
                     {
                         if (this.IsBuiltinParameter != parameterInfo.IsBuiltinParameter)
-                            flag = false;
+                            isEqual = false;
 
-                        if (flag)
+                        if (isEqual)
                         {
                             if (this.BuiltinParam == BuiltInParameter.INVALID && parameterInfo.BuiltinParam == BuiltInParameter.INVALID &&
                                 this.Name != parameterInfo.Name)
-                                flag = false;
+                                isEqual = false;
 
-                            if (flag && this.BuiltinParam != BuiltInParameter.INVALID &&
+                            if (isEqual && this.BuiltinParam != BuiltInParameter.INVALID &&
                                 parameterInfo.BuiltinParam != BuiltInParameter.INVALID &&
                                 this.BuiltinParam != parameterInfo.BuiltinParam)
-                                flag = false;
+                                isEqual = false;
                         }
                     }
                 }
@@ -648,9 +648,9 @@ public class ParameterInfo : ParameterInfoBase
         }
         catch
         {
-            flag = false;
+            isEqual = false;
         }
-        return flag;
+        return isEqual;
     }
 
     public static Parameter GetParameter(Element element, ParameterInfo parameterInfo)
@@ -768,25 +768,25 @@ public class ParameterInfo : ParameterInfoBase
     /// <param name="pi"></param>
     public static string GetParameterInfoName(ParameterInfo pi)
     {
-        string str = "";
+        string parameterName = "";
         try
         {
             if (pi != null)
             {
-                str = pi.Name;
+                parameterName = pi.Name;
                 if (pi.BuiltinParam != BuiltInParameter.INVALID)
-                    str = LabelUtils.GetLabelFor((BuiltInParameter)pi.ParameterId);
+                    parameterName = LabelUtils.GetLabelFor((BuiltInParameter)pi.ParameterId);
                 else
                 {
                     if (Enum.IsDefined(typeof(BuiltInParameter), pi.ParameterId) && pi.ParameterId != -1L)
-                        str = LabelUtils.GetLabelFor((BuiltInParameter)pi.ParameterId);
+                        parameterName = LabelUtils.GetLabelFor((BuiltInParameter)pi.ParameterId);
                 }
             }
         }
         catch
         {
         }
-        return str;
+        return parameterName;
     }
 
     /// <summary>
@@ -896,17 +896,17 @@ public class ParameterInfo : ParameterInfoBase
             {
                 try
                 {
-                    var flag = false;
+                    var found = false;
                     foreach (var keyValuePair in groupingParameters)
                     {
                         if (keyValuePair.Value.Name == fieldName)
                         {
                             elementIds.Add(ElementIdWrapper.Create(keyValuePair.Value.ParameterId));
-                            flag = true;
+                            found = true;
                             break;
                         }
                     }
-                    if (!flag)
+                    if (!found)
                     {
                         foreach (var parInfo in selectedParameters)
                         {
@@ -996,17 +996,17 @@ public class ParameterInfo : ParameterInfoBase
             {
                 try
                 {
-                    var flag = false;
+                    var found = false;
                     foreach (var keyValuePair in groupingParameters)
                     {
                         if (keyValuePair.ParameterId != ElementId.InvalidElementId.IntOrLong() && keyValuePair.Name == fieldName)
                         {
                             elementIds.Add(ElementIdWrapper.Create(keyValuePair.ParameterId));
-                            flag = true;
+                            found = true;
                             break;
                         }
                     }
-                    if (!flag)
+                    if (!found)
                     {
                         foreach (var parInfo in selectedParameters)
                         {

@@ -1619,9 +1619,9 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
 
                         foreach (var cuttingCurv in cuttingCurves)
                         {
-                            var item1 = member.LenghtenedLine.Distance(cuttingCurv.Item1.GetEndPoint(0));
-                            var item2 = member.LenghtenedLine.Distance(cuttingCurv.Item1.GetEndPoint(1));
-                            if (item1 < topFaceDist || item1.IsDoublesEqual(topFaceDist) || item2 < topFaceDist || item2.IsDoublesEqual(topFaceDist))
+                            var startDistance = member.LenghtenedLine.Distance(cuttingCurv.Item1.GetEndPoint(0));
+                            var endDistance = member.LenghtenedLine.Distance(cuttingCurv.Item1.GetEndPoint(1));
+                            if (startDistance < topFaceDist || startDistance.IsDoublesEqual(topFaceDist) || endDistance < topFaceDist || endDistance.IsDoublesEqual(topFaceDist))
                             {
                                 elementsBetweenStartAndEnd = true;
                                 break;
