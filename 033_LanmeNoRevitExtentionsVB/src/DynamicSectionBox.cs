@@ -38,22 +38,22 @@ public class DynamicSectionBox
         {
             if (doc.Document.ActiveView is View3D view3D)
             {
-                // flag records that this method opened a top-level transaction. flag2 stays true
+                // ownsTransaction records that this method opened a top-level transaction. started stays true
                 // only if whichever transaction was started actually began.
-                bool flag = false;
+                bool ownsTransaction = false;
                 using Transaction transaction = new Transaction(doc.Document);
                 using SubTransaction subTransaction = new SubTransaction(doc.Document);
-                bool flag2 = true;
+                bool started = true;
                 if (doc.Document.IsModifiable)
                 {
-                    flag2 = subTransaction.Start() == TransactionStatus.Started;
+                    started = subTransaction.Start() == TransactionStatus.Started;
                 }
                 else
                 {
-                    flag = true;
-                    flag2 = transaction.Start("SectionBox") == TransactionStatus.Started;
+                    ownsTransaction = true;
+                    started = transaction.Start("SectionBox") == TransactionStatus.Started;
                 }
-                if (!flag2)
+                if (!started)
                 {
                     return;
                 }
@@ -72,43 +72,43 @@ public class DynamicSectionBox
                     Enabled = false
                 };
 
-                IEnumerable<Level> enumerable = MyBid.GetLevels(filter, elementSet);
+                IEnumerable<Level> levels = MyBid.GetLevels(filter, elementSet);
                 HashSet<ElementInfo> elements = MyBid.GetElements(doc.Application, typeof(Level));
-                IEnumerable<Level> source = elements.Select((ElementInfo el) => (Level)el.Element);
-                enumerable = enumerable.OrderBy<Level, double>((Level level) => level.ProjectElevation);
+                IEnumerable<Level> allLevels = elements.Select((ElementInfo el) => (Level)el.Element);
+                levels = levels.OrderBy<Level, double>((Level level) => level.ProjectElevation);
                 // When the selection yields no levels, every level in the document is used
                 // instead.
-                if (enumerable.Count() == 0)
+                if (levels.Count() == 0)
                 {
-                    enumerable = source.OrderBy<Level, double>((Level level) => level.ProjectElevation);
+                    levels = allLevels.OrderBy<Level, double>((Level level) => level.ProjectElevation);
                 }
-                double num = enumerable.ElementAtOrDefault(0).ProjectElevation;
-                double num2 = enumerable.ElementAtOrDefault(enumerable.Count() - 1).ProjectElevation;
+                double bottom = levels.ElementAtOrDefault(0).ProjectElevation;
+                double highestElevation = levels.ElementAtOrDefault(levels.Count() - 1).ProjectElevation;
                 // The top of the box is the nearest level strictly above the highest selected one,
                 // or 100.0 when no level is higher.
-                IEnumerable<Level> enumerable2 = source.Where((Level level) => level.ProjectElevation > num2);
-                enumerable2 = enumerable2.Select((Level level) => level);
-                double num3;
-                if (enumerable2.Count() > 0)
+                IEnumerable<Level> levelsAbove = allLevels.Where((Level level) => level.ProjectElevation > highestElevation);
+                levelsAbove = levelsAbove.Select((Level level) => level);
+                double top;
+                if (levelsAbove.Count() > 0)
                 {
-                    IEnumerable<Level> bla = enumerable2;
-                    num3 = bla.OrderBy<Level, double>(level => level.ProjectElevation).ElementAt(0).ProjectElevation;
+                    IEnumerable<Level> above = levelsAbove;
+                    top = above.OrderBy<Level, double>(level => level.ProjectElevation).ElementAt(0).ProjectElevation;
                 }
                 else
                 {
-                    num3 = 100.0;
+                    top = 100.0;
                 }
                 // Both ends drop by 2.0. For example, selected levels at 0 and 10 with one more
                 // level at 20 give Z from -2 to 18. If the document has no levels at all,
                 // ElementAtOrDefault returns null, the elevation read throws, and the outer catch
                 // swallows the exception.
-                num -= 2.0;
-                num3 -= 2.0;
+                bottom -= 2.0;
+                top -= 2.0;
                 // X and Y are copied from the current box; only Z changes.
                 var section = new BoundingBoxXYZ()
                 {
-                    Min = new XYZ(BoundingBoxUtils.GetSectionBox(view3D).Min.X, BoundingBoxUtils.GetSectionBox(view3D).Min.Y, num),
-                    Max = new XYZ(BoundingBoxUtils.GetSectionBox(view3D).Max.X, BoundingBoxUtils.GetSectionBox(view3D).Max.Y, num3),
+                    Min = new XYZ(BoundingBoxUtils.GetSectionBox(view3D).Min.X, BoundingBoxUtils.GetSectionBox(view3D).Min.Y, bottom),
+                    Max = new XYZ(BoundingBoxUtils.GetSectionBox(view3D).Max.X, BoundingBoxUtils.GetSectionBox(view3D).Max.Y, top),
                     Enabled = true
                 };
 
@@ -116,7 +116,7 @@ public class DynamicSectionBox
                 // it.
                 BoundingBoxUtils.SetSectionBox(view3D, definedBox);
                 BoundingBoxUtils.SetSectionBox(view3D, section);
-                if (flag)
+                if (ownsTransaction)
                 {
                     transaction.Commit();
                 }
