@@ -137,9 +137,9 @@ namespace LanmeNo.Revit.Extentions.VB
                         XYZ faceFamilyNormalized = oFamilyInstance.FacingOrientation.Normalize();
                         XYZ faceRelatedNormalized = relatedFamilyInstance.FacingOrientation.Normalize();
 
-                        bool flag1 = Math.Abs(faceRelatedNormalized.AngleTo(z)) < 0.001;
-                        bool flag2 = Math.Abs(Math.PI - faceRelatedNormalized.AngleTo(z)) < 0.001;
-                        if (flag1==true | flag2==true)
+                        bool facesUp = Math.Abs(faceRelatedNormalized.AngleTo(z)) < 0.001;
+                        bool facesDown = Math.Abs(Math.PI - faceRelatedNormalized.AngleTo(z)) < 0.001;
+                        if (facesUp==true | facesDown==true)
                         {
                             faceRelatedNormalized = wall.Orientation.Normalize();
                         }
@@ -291,7 +291,7 @@ namespace LanmeNo.Revit.Extentions.VB
         {
             try
             {
-                bool flag = false;
+                bool hasDirection = false;
                 if (familyInstance == null)
                 {
                     return;
@@ -316,7 +316,7 @@ namespace LanmeNo.Revit.Extentions.VB
                 if (relatedElement is FamilyInstance)
                 {
                     xyzGlobalFaceRelated = ((FamilyInstance)relatedElement).FacingOrientation.Normalize();
-                    flag = true;
+                    hasDirection = true;
                 }
                 else if (relatedElement.Location != null && relatedElement.Location is LocationCurve)
                 {
@@ -329,11 +329,11 @@ namespace LanmeNo.Revit.Extentions.VB
                         xyzGlobalFaceRelated = (CurveUtils.GetEndPoint(curve_found, 1) - 
                                                        CurveUtils.GetEndPoint(curve_found, 0)).Normalize();
 
-                        flag = true;
+                        hasDirection = true;
                     }
                 }
 
-                if (flag)
+                if (hasDirection)
                 {
                     if (angle > 0.001)
                     {
@@ -577,8 +577,8 @@ namespace LanmeNo.Revit.Extentions.VB
 
                 try
                 {
-                    bool flag = false;
-                    Parameter parameter_InstanceOrType = ElementUtils.ParameterUtilsAc.GetParameter_InstanceOrType(oFamilyInstance, HangersManager.FamilyRotated_ParameterName, ref flag);
+                    bool isType = false;
+                    Parameter parameter_InstanceOrType = ElementUtils.ParameterUtilsAc.GetParameter_InstanceOrType(oFamilyInstance, HangersManager.FamilyRotated_ParameterName, ref isType);
                     if ((parameter_InstanceOrType != null) && (parameter_InstanceOrType.StorageType == StorageType.Double) && (parameter_InstanceOrType.Definition.GetDataType() == SpecTypeId.Angle))
                     {
                         angle = angle - parameter_InstanceOrType.AsDouble();
