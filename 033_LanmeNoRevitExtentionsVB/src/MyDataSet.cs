@@ -29,8 +29,8 @@ namespace LanmeNo.Revit.Extentions.VB
 				filter = rowFilter;
 				string[] opers = (from s in Enum.GetNames(typeof(LogicalOperations)) select " " + s + " ").ToArray();
 				string[] sections = (from s in filter.Split(opers, StringSplitOptions.RemoveEmptyEntries) select s.Trim()).ToArray();
-				int num = sections.Length - 1;
-				for (int i = 0; i <= num; i++)
+				int lastSection = sections.Length - 1;
+				for (int i = 0; i <= lastSection; i++)
 				{
 					string section = sections[i].Replace("(", string.Empty).Replace(")", string.Empty);
 					string column = null;
@@ -138,8 +138,8 @@ namespace LanmeNo.Revit.Extentions.VB
 				if (dgData.SelectedCells.Count > 0)
 				{
 					Dictionary<string, string> columns = new Dictionary<string, string>();
-					int num = dgData.SelectedCells.Count - 1;
-					for (int i = 0; i <= num; i++)
+					int lastCell = dgData.SelectedCells.Count - 1;
+					for (int i = 0; i <= lastCell; i++)
 					{
 						if (dgData.Columns[dgData.SelectedCells[i].ColumnIndex].ValueType == typeof(string) && !columns.ContainsKey(dgData.Columns[dgData.SelectedCells[i].ColumnIndex].Name))
 						{
@@ -238,8 +238,8 @@ namespace LanmeNo.Revit.Extentions.VB
 							DataRow row = (DataRow)enumerator2.Current;
 							dv.RowFilter = Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject("Name='", row["Name"]), "'"));
 							data2 = "";
-							int num = dv.Count - 1;
-							for (int j = 0; j <= num; j++)
+							int lastRow = dv.Count - 1;
+							for (int j = 0; j <= lastRow; j++)
 							{
 								data2 = Conversions.ToString(Operators.AddObject(data2, Operators.ConcatenateObject(Operators.AddObject(Operators.ConcatenateObject(Operators.ConcatenateObject(" OR [", dv[j]["Name"]), "]='"), LanmeNo.Revit.Extentions.Utilities.DataSetUtilities.SqlEncode(Conversions.ToString(dv[j]["Value"]))), "'")));
 							}
@@ -275,8 +275,8 @@ namespace LanmeNo.Revit.Extentions.VB
 						{
 							DataRow row2 = (DataRow)enumerator3.Current;
 							dv.RowFilter = Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject("Name='", row2["Name"]), "'"));
-							int num2 = dv.Count - 1;
-							for (int i = 0; i <= num2; i++)
+							int lastRow = dv.Count - 1;
+							for (int i = 0; i <= lastRow; i++)
 							{
 								try
 								{
@@ -327,15 +327,15 @@ namespace LanmeNo.Revit.Extentions.VB
 			string value = "";
 			DataView dv = dtData.DefaultView;
 			string filter = dv.RowFilter;
-			int num = mlCodes.Length - 1;
-			for (int i = 0; i <= num; i++)
+			int lastCode = mlCodes.Length - 1;
+			for (int i = 0; i <= lastCode; i++)
 			{
 				dv.RowFilter = "[" + codeColumnName + "]='" + LanmeNo.Revit.Extentions.Utilities.DataSetUtilities.SqlEncode(mlCodes[i]) + "'";
 				value = Ac.Mui.Localization.GetString(codePrefix + mlCodes[i]);
 				if (value != null)
 				{
-					int num2 = dv.Count - 1;
-					for (int j = 0; j <= num2; j++)
+					int lastRow = dv.Count - 1;
+					for (int j = 0; j <= lastRow; j++)
 					{
 						dv[j][translatedColumnName] = value;
 					}
@@ -351,8 +351,7 @@ namespace LanmeNo.Revit.Extentions.VB
 			{
 				IEnumerator enumerator = default;
 				DataTable distinctValues = data.DefaultView.ToTable(true, distinctColumnName);
-				string[] array = additionalColumns;
-				foreach (string column in array)
+				foreach (string column in additionalColumns)
 				{
 					DataColumn dc = data.Columns[column];
 					distinctValues.Columns.Add(dc.ColumnName, dc.DataType);
@@ -366,8 +365,7 @@ namespace LanmeNo.Revit.Extentions.VB
 						DataView dv = new DataView(data, GetString4RowFilter(distinctColumnName, row[distinctColumnName]), "", DataViewRowState.CurrentRows);
 						if (dv.Count > 0)
 						{
-							string[] array2 = additionalColumns;
-							foreach (string column2 in array2)
+							foreach (string column2 in additionalColumns)
 							{
 								row[column2] = RuntimeHelpers.GetObjectValue(dv[0][column2]);
 							}
