@@ -237,8 +237,8 @@ internal class UserControlRuleParameters : UserControl
         {
             dgData.CurrentCell = dgData.Rows[0].Cells["Value"];
         }
-        int num = ParameterSet.RuleParameters.Count - 1;
-        for (int i = 0; i <= num; i++)
+        int lastParameter = ParameterSet.RuleParameters.Count - 1;
+        for (int i = 0; i <= lastParameter; i++)
         {
             ParameterSet.RuleParameters[i].SetDataType();
             if (ParameterSet.RuleParameters[i].DataType.Equals(typeof(bool)))
@@ -376,8 +376,8 @@ internal class UserControlRuleParameters : UserControl
         try
         {
             dgData.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
-            int num = -1;
-            int num2 = -1;
+            int connectionTypeRow = -1;
+            int intersectionCategoryRow = -1;
             IEnumerator enumerator = null;
             try
             {
@@ -399,11 +399,11 @@ internal class UserControlRuleParameters : UserControl
                         {
                             if (Operators.CompareString(name, "ConnectionType", false).Equals(0))
                             {
-                                num = dataGridViewRow.Index;
+                                connectionTypeRow = dataGridViewRow.Index;
                             }
                             else if (Operators.CompareString(name, "IntersectionCategory", false).Equals(0))
                             {
-                                num2 = dataGridViewRow.Index;
+                                intersectionCategoryRow = dataGridViewRow.Index;
                             }
                         }
                         else
@@ -426,14 +426,14 @@ internal class UserControlRuleParameters : UserControl
                     (enumerator as IDisposable).Dispose();
                 }
             }
-            if (num >= 0)
+            if (connectionTypeRow >= 0)
             {
-                DataGridViewCellEventArgs eventArgs = new DataGridViewCellEventArgs(0, num);
+                DataGridViewCellEventArgs eventArgs = new DataGridViewCellEventArgs(0, connectionTypeRow);
                 InsertElementsControler.ParameterCellValueChanged(dgData, eventArgs);
             }
-            if (num2 >= 0)
+            if (intersectionCategoryRow >= 0)
             {
-                DataGridViewCellEventArgs eventArgs2 = new DataGridViewCellEventArgs(0, num2);
+                DataGridViewCellEventArgs eventArgs2 = new DataGridViewCellEventArgs(0, intersectionCategoryRow);
                 InsertElementsControler.ParameterCellValueChanged(dgData, eventArgs2);
             }
             InsertElementsControler.SetParametersFormating(dgData);
