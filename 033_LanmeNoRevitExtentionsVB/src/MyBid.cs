@@ -81,8 +81,7 @@ namespace LanmeNo.Revit.Extentions.VB
             dataTable.Columns.Add("Name");
             foreach (Element element in new FilteredElementCollector(oApplication.ActiveUIDocument.Document).WherePasses(elementCategoryFilter))
             {
-                bool flag = element is Element;
-                if (flag)
+                if (element is Element)
                 {
                     dataTable.Rows.Add(new object[]
                     {
@@ -117,19 +116,16 @@ namespace LanmeNo.Revit.Extentions.VB
                 // stop the scan of the other families.
                 try
                 {
-                    bool flag = element is Family;
-                    if (flag)
+                    if (element is Family)
                     {
                         Family family = (Family)element;
                         // Families whose FamilyCategory is null are skipped, because the
                         // CategoryId and CategoryName cells below read from it.
-                        bool flag2 = !(family.FamilyCategory == null);
-                        if (flag2)
+                        if (!(family.FamilyCategory == null))
                         {
                             // An empty or null symbol list adds no rows for this family.
                             List<FamilySymbol> list = ElementInfoUtils.Symbols(family);
-                            bool flag3 = !list.IsNullOrEmptyIList();
-                            if (flag3)
+                            if (!list.IsNullOrEmptyIList())
                             {
                                 using (List<FamilySymbol>.Enumerator enumerator2 = list.GetEnumerator())
                                 {
@@ -145,21 +141,18 @@ namespace LanmeNo.Revit.Extentions.VB
                                         // Type mark is written only when the parameter exists and
                                         // holds text; otherwise the cell stays DBNull.
                                         Parameter parameter = x.get_Parameter(BuiltInParameter.ALL_MODEL_TYPE_MARK);
-                                        bool flag4 = !(parameter == null) && parameter.StorageType == StorageType.String;
-                                        if (flag4)
+                                        if (!(parameter == null) && parameter.StorageType == StorageType.String)
                                         {
                                             dataRow["TypeMark"] = parameter.AsString();
                                         }
-                                        bool flag5 = SelectedFamilySymbolsData != null;
-                                        if (flag5)
+                                        if (SelectedFamilySymbolsData != null)
                                         {
                                             try
                                             {
                                                 // Any with a negated predicate means every item must
                                                 // allow the symbol. For example, with two items
                                                 // where one returns false, the row is dropped.
-                                                bool flag6 = !SelectedFamilySymbolsData.Items.Any((FamilySymbolsDataItem item_) => !item_.AllowFamilySymbol(x));
-                                                if (flag6)
+                                                if (!SelectedFamilySymbolsData.Items.Any((FamilySymbolsDataItem item_) => !item_.AllowFamilySymbol(x)))
                                                 {
                                                     dataTable.Rows.Add(dataRow);
                                                 }
@@ -224,11 +217,9 @@ namespace LanmeNo.Revit.Extentions.VB
             });
             // GetRoomsWalls1 returns true whenever it completes, so placement goes ahead unless it
             // throws.
-            bool flag = dataTable is not null && LanmeNo.Revit.Extentions.VB.MyBid.GetRoomsWalls1(uiApp, ref dataSet, ref dataSet2, ref dataTable, MyBid.WallCalculationMetod.Room, null);
-            if (flag)
+            if (dataTable is not null && LanmeNo.Revit.Extentions.VB.MyBid.GetRoomsWalls1(uiApp, ref dataSet, ref dataSet2, ref dataTable, MyBid.WallCalculationMetod.Room, null))
             {
-                bool flag2 = oRuleParameterSet is not null;
-                if (flag2)
+                if (oRuleParameterSet is not null)
                 {
                     // The curtain-wall option is read from the rule set under the string form of
                     // this numeric key. When it is on, curtain walls are added to the Windows
@@ -267,8 +258,7 @@ namespace LanmeNo.Revit.Extentions.VB
                         // Only straight segments get skirting. CurveType holds curve.ToString(),
                         // which is compared case-sensitively with the full Line type name, so arc
                         // segments, which store no end points, are passed over.
-                        bool flag3 = Microsoft.VisualBasic.CompilerServices.Operators.CompareString(dataRow["CurveType"].ToString(), "Autodesk.Revit.DB.Line", false) == 0;
-                        if (flag3)
+                        if (Microsoft.VisualBasic.CompilerServices.Operators.CompareString(dataRow["CurveType"].ToString(), "Autodesk.Revit.DB.Line", false) == 0)
                         {
                             List<object> list2 = new List<object>();
                             XYZ xyz = new XYZ(Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineStartX"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineStartY"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineStartZ"]));
@@ -286,8 +276,7 @@ namespace LanmeNo.Revit.Extentions.VB
                             while (i < dataSet2.Tables["Walls"].Rows.Count - 1)
                             {
                                 DataRow dataRow2 = dataSet2.Tables["Walls"].Rows[i + 1];
-                                bool flag5 = Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(dataRow["WallId"]) != Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(dataRow2["WallId"]);
-                                if (flag5)
+                                if (Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(dataRow["WallId"]) != Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(dataRow2["WallId"]))
                                 {
                                     break;
                                 }
@@ -314,8 +303,7 @@ namespace LanmeNo.Revit.Extentions.VB
                                     // example, (1,0,0) and (0.9995,0.0316,0) differ by 0.0316 in
                                     // Y, which stops the merge; that row then starts the next run
                                     // on the next pass of the outer loop.
-                                    bool flag7 = !(Math.Abs(xyz3.X - xyz6.X) < 0.001) || !(Math.Abs(xyz3.Y - xyz6.Y) < 0.001) || !(Math.Abs(xyz3.Z - xyz6.Z) < 0.001);
-                                    if (flag7)
+                                    if (!(Math.Abs(xyz3.X - xyz6.X) < 0.001) || !(Math.Abs(xyz3.Y - xyz6.Y) < 0.001) || !(Math.Abs(xyz3.Z - xyz6.Z) < 0.001))
                                     {
                                         break;
                                     }
@@ -326,8 +314,7 @@ namespace LanmeNo.Revit.Extentions.VB
                             }
                             // When the run has openings it is cut into pieces; without openings
                             // the whole run becomes one piece.
-                            bool flag8 = list2.Count > 0;
-                            if (flag8)
+                            if (list2.Count > 0)
                             {
                                 // Gap intervals along the run. t1 and t2 are the gap's start and
                                 // end points, and DistanceLp0 is their distance from the run
@@ -348,8 +335,7 @@ namespace LanmeNo.Revit.Extentions.VB
                                 while (enumerator.MoveNext())
                                 {
                                     object objectValue = RuntimeHelpers.GetObjectValue(enumerator.Current);
-                                    bool flag9 = objectValue is FamilyInstance;
-                                    if (flag9)
+                                    if (objectValue is FamilyInstance)
                                     {
                                         // A family instance becomes a gap centred on its
                                         // projection onto the run, unless its sill and height
@@ -358,8 +344,7 @@ namespace LanmeNo.Revit.Extentions.VB
                                     }
                                     else
                                     {
-                                        bool flag10 = objectValue is Line;
-                                        if (flag10)
+                                        if (objectValue is Line)
                                         {
                                             Line line2 = (Line)objectValue;
                                             // A Line is a gap that Check4HostedObject has already
@@ -387,12 +372,10 @@ namespace LanmeNo.Revit.Extentions.VB
                                     // degrees to the run direction. Example: run (0,0)-(10,0) with
                                     // a gap 2.5-5.5 gives the piece 0-2.5. A second gap 5.0-6.0
                                     // starts behind 5.5, so no backward piece is made for it.
-                                    bool flag11 = Math.Abs(xyz7.DistanceTo(right)) > 0.001;
-                                    if (flag11)
+                                    if (Math.Abs(xyz7.DistanceTo(right)) > 0.001)
                                     {
                                         XYZ right2 = (xyz7 - right).Normalize();
-                                        bool flag12 = xyz3.AngleTo(right2) < 1.5707963267948966;
-                                        if (flag12)
+                                        if (xyz3.AngleTo(right2) < 1.5707963267948966)
                                         {
                                             Line line3 = LineUtils.NewLine(right, xyz7, true);
                                             list.Add(line3);
@@ -406,12 +389,10 @@ namespace LanmeNo.Revit.Extentions.VB
                                 // same length and forward-direction test. In the example it is
                                 // 5.5-10; a gap reaching past the run end leaves no closing piece.
                                 xyz = right;
-                                bool flag13 = Math.Abs(xyz2.DistanceTo(xyz)) > 0.001;
-                                if (flag13)
+                                if (Math.Abs(xyz2.DistanceTo(xyz)) > 0.001)
                                 {
                                     XYZ right2 = (xyz2 - xyz).Normalize();
-                                    bool flag14 = xyz3.AngleTo(right2) < 1.5707963267948966;
-                                    if (flag14)
+                                    if (xyz3.AngleTo(right2) < 1.5707963267948966)
                                     {
                                         Line line4 = LineUtils.NewLine(xyz, xyz2, true);
                                         list.Add(line4);
@@ -472,32 +453,27 @@ namespace LanmeNo.Revit.Extentions.VB
             }
             finally
             {
-                bool flag2 = enumerator is IDisposable;
-                if (flag2)
+                if (enumerator is IDisposable)
                 {
                     (enumerator as IDisposable).Dispose();
                 }
             }
             defaultView.RowFilter = "";
             // The hostless-opening part runs only when the calculation set has a NotHosted table.
-            bool flag3 = dtHostedObjects.DataSet != null && dtHostedObjects.DataSet.Tables.Contains("NotHosted");
-            if (flag3)
+            if (dtHostedObjects.DataSet != null && dtHostedObjects.DataSet.Tables.Contains("NotHosted"))
             {
                 DataTable dataTable = dtHostedObjects.DataSet.Tables["NotHosted"];
                 // Only rows for this room whose instance has no host element are considered.
                 DataView dataView = new DataView(dataTable, "RoomId=" + room.Id.IntOrLong().ToString() + " AND FamilyInstanceHostElement IS NULL", "", DataViewRowState.CurrentRows);
-                bool flag4 = dataView.Count > 0;
-                if (flag4)
+                if (dataView.Count > 0)
                 {
-                    bool flag5 = dtHostedObjects.DataSet.Tables.Contains("Walls");
-                    if (flag5)
+                    if (dtHostedObjects.DataSet.Tables.Contains("Walls"))
                     {
                         DataTable dataTable2 = dtHostedObjects.DataSet.Tables["Walls"];
                         DataView dataView2 = new DataView(dataTable2, "zaltezaId=" + zaltezaId.ToString(), "", DataViewRowState.CurrentRows);
                         // Exactly one wall row must carry this zaltezaId. Otherwise the hostless
                         // openings are skipped, and the by-room search at the end still runs.
-                        bool flag6 = dataView2.Count == 1;
-                        if (flag6)
+                        if (dataView2.Count == 1)
                         {
                             DataRow dataRow = dataView2[0].Row;
                             Element element = (Element)dataRow["WallElement"];
@@ -525,12 +501,10 @@ namespace LanmeNo.Revit.Extentions.VB
                                     if (element2 is Wall)
                                     {
                                         Wall wall2 = (Wall)element2;
-                                        bool flag8 = wall2.Location is LocationCurve;
-                                        if (flag8)
+                                        if (wall2.Location is LocationCurve)
                                         {
                                             LocationCurve locationCurve = (LocationCurve)wall2.Location;
-                                            bool flag9 = locationCurve.Curve is Line;
-                                            if (flag9)
+                                            if (locationCurve.Curve is Line)
                                             {
                                                 Line line = (Line)locationCurve.Curve;
                                                 Element oWallHosted = wall2;
@@ -541,12 +515,10 @@ namespace LanmeNo.Revit.Extentions.VB
                                     }
                                     else
                                     {
-                                        bool flag10 = element2 is FamilyInstance;
-                                        if (flag10)
+                                        if (element2 is FamilyInstance)
                                         {
                                             FamilyInstance familyInstance = (FamilyInstance)element2;
-                                            bool flag11 = familyInstance.Location != null && familyInstance.HandOrientation != null;
-                                            if (flag11)
+                                            if (familyInstance.Location != null && familyInstance.HandOrientation != null)
                                             {
                                                 // A hostless family instance is turned into a line
                                                 // across its width along the hand orientation,
@@ -554,8 +526,7 @@ namespace LanmeNo.Revit.Extentions.VB
                                                 // 3 at (4,0) with hand (1,0,0) gives
                                                 // (5.5,0)-(2.5,0).
                                                 XYZ xyz3 = familyInstance.HandOrientation.Normalize();
-                                                bool flag12 = familyInstance.Location is LocationPoint;
-                                                if (flag12)
+                                                if (familyInstance.Location is LocationPoint)
                                                 {
                                                     LocationPoint locationPoint = (LocationPoint)familyInstance.Location;
                                                     double num2 = 0.0;
@@ -564,8 +535,7 @@ namespace LanmeNo.Revit.Extentions.VB
                                                     // the width, so num3 receives the width and num2 the
                                                     // height.
                                                     RoomWalls.GetWidthAndHeight(familyInstance, ref num3, ref num2);
-                                                    bool flag13 = num3 > 0.001;
-                                                    if (flag13)
+                                                    if (num3 > 0.001)
                                                     {
                                                         XYZ point = locationPoint.Point;
                                                         XYZ xyz4 = point + xyz3 * num3 / 2.0;
@@ -585,8 +555,7 @@ namespace LanmeNo.Revit.Extentions.VB
                             }
                             finally
                             {
-                                bool flag14 = enumerator2 is IDisposable;
-                                if (flag14)
+                                if (enumerator2 is IDisposable)
                                 {
                                     (enumerator2 as IDisposable).Dispose();
                                 }
@@ -609,8 +578,7 @@ namespace LanmeNo.Revit.Extentions.VB
         private static void Check4HostedObject(ref Element oWallHosted, ref Wall oWallMain, ref SpatialElement room, Line oLine, ref DataRow dr, ref List<object> hostedObjects, double calculatingPointZ, double WallWidthAddition = 0.0)
         {
             BoundingBoxXYZ boundingBox = oWallHosted.get_BoundingBox(null);
-            bool flag = !(boundingBox == null) && boundingBox.Min.Z - 0.001 < calculatingPointZ && boundingBox.Max.Z + 0.001 > calculatingPointZ;
-            if (flag)
+            if (!(boundingBox == null) && boundingBox.Min.Z - 0.001 < calculatingPointZ && boundingBox.Max.Z + 0.001 > calculatingPointZ)
             {
                 double num = oWallMain.Width + WallWidthAddition;
                 XYZ xyz = new XYZ(Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dr["LineStartX"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dr["LineStartY"]), calculatingPointZ);
@@ -643,8 +611,7 @@ namespace LanmeNo.Revit.Extentions.VB
                         {
                             xyz7 = pointProjected2;
                         }
-                        bool flag3 = xyz6 != null | xyz7 != null;
-                        if (flag3)
+                        if (xyz6 != null | xyz7 != null)
                         {
                             Line line2 = null;
                             double num2 = xyz.DistanceTo(pointProjected);
@@ -652,8 +619,7 @@ namespace LanmeNo.Revit.Extentions.VB
                             // The gap line is ordered so it starts at the end nearer the segment
                             // start. ProceedPlintus_Line relies on this when it moves the first
                             // end forward by trim.
-                            bool flag4 = num2 < num3;
-                            if (flag4)
+                            if (num2 < num3)
                             {
                                 line2 = LineUtils.NewLineBound(pointProjected, pointProjected2);
                             }
@@ -673,14 +639,12 @@ namespace LanmeNo.Revit.Extentions.VB
                             XYZ pointProjected4 = ProjectionUtils.GetPointProjected(line3, pointProjected2);
                             double num4 = pointProjected3.DistanceTo(pointProjected);
                             double num5 = pointProjected4.DistanceTo(pointProjected2);
-                            bool flag5 = num4 < num && num5 < num;
-                            if (flag5)
+                            if (num4 < num && num5 < num)
                             {
                                 double num6 = xyz.DistanceTo(pointProjected3);
                                 double num7 = xyz.DistanceTo(pointProjected4);
                                 Line line4 = null;
-                                bool flag6 = num6 < num7;
-                                if (flag6)
+                                if (num6 < num7)
                                 {
                                     line4 = LineUtils.NewLineBound(pointProjected, pointProjected2);
                                 }
@@ -710,13 +674,11 @@ namespace LanmeNo.Revit.Extentions.VB
                 {
                     DataTable dataTable = oDataSet.Tables["Walls"];
                     DataView dataView = new DataView(dataTable, "zaltezaId=" + zaltezaId.ToString(), "", DataViewRowState.CurrentRows);
-                    bool flag2 = dataView.Count == 1;
-                    if (flag2)
+                    if (dataView.Count == 1)
                     {
                         DataRow dataRow = dataView[0].Row;
                         Element element = (Element)dataRow["WallElement"];
-                        bool flag3 = element is Wall;
-                        if (flag3)
+                        if (element is Wall)
                         {
                             Wall oWallMain = (Wall)element;
                             XYZ xyz = new XYZ(Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineStartX"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineStartY"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineStartZ"]));
@@ -757,16 +719,13 @@ namespace LanmeNo.Revit.Extentions.VB
                 while (enumerator.MoveNext())
                 {
                     Element element = (Element)((DataRowView)enumerator.Current).Row["ElementObject"];
-                    bool flag = element is FamilyInstance;
-                    if (flag)
+                    if (element is FamilyInstance)
                     {
                         FamilyInstance familyInstance = (FamilyInstance)element;
-                        bool flag2 = familyInstance.Location != null && familyInstance.HandOrientation != null;
-                        if (flag2)
+                        if (familyInstance.Location != null && familyInstance.HandOrientation != null)
                         {
                             XYZ xyz = familyInstance.HandOrientation.Normalize();
-                            bool flag3 = familyInstance.Location is LocationPoint;
-                            if (flag3)
+                            if (familyInstance.Location is LocationPoint)
                             {
                                 LocationPoint locationPoint = (LocationPoint)familyInstance.Location;
                                 double width = 0.0;
@@ -776,8 +735,7 @@ namespace LanmeNo.Revit.Extentions.VB
                                 // this wall, with the same 3.0 addition. A width of 0.001 or less
                                 // produces no gap.
                                 RoomWalls.GetWidthAndHeightInWall(wall, familyInstance, (Room)spatialElement, ref width, ref hostArea, oDataRow, ref calculatedValue, 3.0);
-                                bool flag4 = width > 0.001;
-                                if (flag4)
+                                if (width > 0.001)
                                 {
                                     XYZ point = locationPoint.Point;
                                     XYZ xyz2 = point + xyz * width / 2.0;
@@ -811,12 +769,10 @@ namespace LanmeNo.Revit.Extentions.VB
             foreach (object obj in distinct.Rows)
             {
                 DataRow dataRow = (DataRow)obj;
-                bool flag = !(dataRow["WallId"] is DBNull);
-                if (flag)
+                if (!(dataRow["WallId"] is DBNull))
                 {
                     BoundingBoxXYZ boundingBox = ((Element)dataRow["WallElement"]).get_BoundingBox(null);
-                    bool flag2 = boundingBox != null;
-                    if (flag2)
+                    if (boundingBox != null)
                     {
                         // All segment rows of that wall get the same extent.
                         DataView dataView = new DataView(dtWalls, "WallId=" + Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(dataRow["WallId"]).ToString(), "", DataViewRowState.CurrentRows);
@@ -904,8 +860,7 @@ namespace LanmeNo.Revit.Extentions.VB
                     // The joint is set only when exactly one piece ends here; a corner with two
                     // candidates keeps the default angles. The query is deferred, so the loop
                     // below evaluates it again.
-                    bool flag = connected.Count() == 1;
-                    if (flag)
+                    if (connected.Count() == 1)
                     {
                         foreach (var match in connected)
                         {
@@ -939,41 +894,34 @@ namespace LanmeNo.Revit.Extentions.VB
         {
             Parameter parameter = null;
             Parameter parameter2 = oFamilyInstance.get_Parameter(BuiltInParameter.INSTANCE_ELEVATION_PARAM);
-            bool flag = parameter2 != null;
-            if (flag)
+            if (parameter2 != null)
             {
                 parameter2.Set(vzPlintusOffset);
             }
             parameter = ParameterUtilsAc.GetParameter(oFamilyInstance, "Number");
-            bool flag2 = parameter != null && parameter.StorageType == StorageType.Integer;
-            if (flag2)
+            if (parameter != null && parameter.StorageType == StorageType.Integer)
             {
                 parameter.Set(nbr);
             }
             parameter = ParameterUtilsAc.GetParameter(oFamilyInstance, "RoomName");
-            bool flag3 = parameter != null && parameter.StorageType == StorageType.String;
-            if (flag3)
+            if (parameter != null && parameter.StorageType == StorageType.String)
             {
                 parameter.Set(RoomName);
             }
             parameter = ParameterUtilsAc.GetParameter(oFamilyInstance, "RoomNumber");
-            bool flag4 = parameter != null && parameter.StorageType == StorageType.String;
-            if (flag4)
+            if (parameter != null && parameter.StorageType == StorageType.String)
             {
                 parameter.Set(RoomNumber);
             }
             try
             {
-                bool flag5 = materialId > 0;
-                if (flag5)
+                if (materialId > 0)
                 {
                     parameter = ParameterUtilsAc.GetParameter(oFamilyInstance, "Wall Material");
-                    bool flag6 = parameter != null && parameter.StorageType == StorageType.ElementId;
-                    if (flag6)
+                    if (parameter != null && parameter.StorageType == StorageType.ElementId)
                     {
                         Element element = CollectorUtils.GetElement(oFamilyInstance.Document, (long)materialId);
-                        bool flag7 = element != null;
-                        if (flag7)
+                        if (element != null)
                         {
                             parameter.Set(element.Id);
                         }
@@ -994,26 +942,22 @@ namespace LanmeNo.Revit.Extentions.VB
         {
             Parameter parameter = null;
             parameter = ParameterUtilsAc.GetParameter(oFamilyInstance, "StartLeft");
-            bool flag = parameter != null && parameter.StorageType == StorageType.Double;
-            if (flag)
+            if (parameter != null && parameter.StorageType == StorageType.Double)
             {
                 parameter.Set(1.5707963267948966);
             }
             parameter = ParameterUtilsAc.GetParameter(oFamilyInstance, "StartRight");
-            bool flag2 = parameter != null && parameter.StorageType == StorageType.Double;
-            if (flag2)
+            if (parameter != null && parameter.StorageType == StorageType.Double)
             {
                 parameter.Set(1.5707963267948966);
             }
             parameter = ParameterUtilsAc.GetParameter(oFamilyInstance, "EndLeft");
-            bool flag3 = parameter != null && parameter.StorageType == StorageType.Double;
-            if (flag3)
+            if (parameter != null && parameter.StorageType == StorageType.Double)
             {
                 parameter.Set(1.5707963267948966);
             }
             parameter = ParameterUtilsAc.GetParameter(oFamilyInstance, "EndRight");
-            bool flag4 = parameter != null && parameter.StorageType == StorageType.Double;
-            if (flag4)
+            if (parameter != null && parameter.StorageType == StorageType.Double)
             {
                 parameter.Set(1.5707963267948966);
             }
@@ -1029,13 +973,11 @@ namespace LanmeNo.Revit.Extentions.VB
         private static void SetPlintusAngles(FamilyInstance oFamilyInstance, FamilyInstance oFamilyInstancePrev, ref Line oLine, ref Line oLinePev, [Optional, DefaultParameterValue(true)] bool CheckContinuos, [Optional, DefaultParameterValue(false)] ref bool isLastElement)
         {
             Parameter parameter = null;
-            bool flag = oLinePev != null;
-            if (flag)
+            if (oLinePev != null)
             {
                 // With CheckContinuos on, a previous piece whose end is more than 0.001 from this
                 // piece's line is not a joint: isLastElement is set and no angle changes.
-                bool flag2 = CheckContinuos && Math.Abs(oLine.Distance(CurveUtils.GetEndPoint(oLinePev, 1))) > 0.001;
-                if (flag2)
+                if (CheckContinuos && Math.Abs(oLine.Distance(CurveUtils.GetEndPoint(oLinePev, 1))) > 0.001)
                 {
                     isLastElement = true;
                 }
@@ -1044,8 +986,7 @@ namespace LanmeNo.Revit.Extentions.VB
                     // Nothing is written on either piece unless the current piece has a StartLeft
                     // parameter of type double.
                     parameter = ParameterUtilsAc.GetParameter(oFamilyInstance, "StartLeft");
-                    bool flag3 = parameter != null && parameter.StorageType == StorageType.Double;
-                    if (flag3)
+                    if (parameter != null && parameter.StorageType == StorageType.Double)
                     {
                         XYZ xyz = CurveUtils.GetEndPoint(oLine, 1) - CurveUtils.GetEndPoint(oLine, 0);
                         XYZ xyz2 = CurveUtils.GetEndPoint(oLinePev, 0) - CurveUtils.GetEndPoint(oLinePev, 1);
@@ -1054,23 +995,19 @@ namespace LanmeNo.Revit.Extentions.VB
                         double value2 = num / 2.0;
                         parameter.Set(value);
                         parameter = ParameterUtilsAc.GetParameter(oFamilyInstance, "StartRight");
-                        bool flag4 = parameter != null && parameter.StorageType == StorageType.Double;
-                        if (flag4)
+                        if (parameter != null && parameter.StorageType == StorageType.Double)
                         {
                             parameter.Set(value2);
                         }
-                        bool flag5 = oFamilyInstancePrev != null;
-                        if (flag5)
+                        if (oFamilyInstancePrev != null)
                         {
                             parameter = ParameterUtilsAc.GetParameter(oFamilyInstancePrev, "EndLeft");
-                            bool flag6 = parameter != null && parameter.StorageType == StorageType.Double;
-                            if (flag6)
+                            if (parameter != null && parameter.StorageType == StorageType.Double)
                             {
                                 parameter.Set(value);
                             }
                             parameter = ParameterUtilsAc.GetParameter(oFamilyInstancePrev, "EndRight");
-                            bool flag7 = parameter != null && parameter.StorageType == StorageType.Double;
-                            if (flag7)
+                            if (parameter != null && parameter.StorageType == StorageType.Double)
                             {
                                 parameter.Set(value2);
                             }
@@ -1101,8 +1038,7 @@ namespace LanmeNo.Revit.Extentions.VB
                     // 2.9, so offset 0 skips it. Instances without a sill parameter always count.
                     Parameter parameter = familyInstance.get_Parameter(BuiltInParameter.INSTANCE_SILL_HEIGHT_PARAM);
                     bool flag2 = false;
-                    bool flag3 = !(parameter == null) && parameter.StorageType == StorageType.Double;
-                    if (flag3)
+                    if (!(parameter == null) && parameter.StorageType == StorageType.Double)
                     {
                         double num = parameter.AsDouble() - 0.1;
                         double num2 = 0.0;
@@ -1117,19 +1053,16 @@ namespace LanmeNo.Revit.Extentions.VB
                     }
                     // Only instances with a LocationPoint can be projected; other instances add no
                     // gap.
-                    bool flag5 = !flag2 && element.Location != null & element.Location is LocationPoint;
-                    if (flag5)
+                    if (!flag2 && element.Location != null & element.Location is LocationPoint)
                     {
                         LocationPoint locationPoint = (LocationPoint)element.Location;
                         // Line.Project returns the nearest point on the bounded run, so an opening
                         // beyond either end is clamped to that end.
                         IntersectionResult intersectionResult = oLine.Project(locationPoint.Point);
-                        bool flag6 = intersectionResult != null;
-                        if (flag6)
+                        if (intersectionResult != null)
                         {
                             XYZ xyzpoint = intersectionResult.XYZPoint;
-                            bool flag7 = xyzpoint != null;
-                            if (flag7)
+                            if (xyzpoint != null)
                             {
                                 double width = 0.0;
                                 double hostArea = 0.0;
@@ -1201,16 +1134,13 @@ namespace LanmeNo.Revit.Extentions.VB
                         // others.
                         try
                         {
-                            bool flag = enumerator2.Current is Family;
-                            if (flag)
+                            if (enumerator2.Current is Family)
                             {
                                 Family family = (Family)enumerator2.Current;
-                                bool flag2 = !(family.FamilyCategory == null);
-                                if (flag2)
+                                if (!(family.FamilyCategory == null))
                                 {
                                     List<FamilySymbol> list = ElementInfoUtils.Symbols(family);
-                                    bool flag3 = !list.IsNullOrEmptyIList();
-                                    if (flag3)
+                                    if (!list.IsNullOrEmptyIList())
                                     {
                                         using (List<FamilySymbol>.Enumerator enumerator3 = list.GetEnumerator())
                                         {
@@ -1223,16 +1153,14 @@ namespace LanmeNo.Revit.Extentions.VB
                                                 dataRow["Type"] = familySymbol.Name;
                                                 dataRow["ElementObject"] = familySymbol;
                                                 Parameter parameter = familySymbol.get_Parameter(BuiltInParameter.ALL_MODEL_TYPE_MARK);
-                                                bool flag4 = !(parameter == null) && parameter.StorageType == StorageType.String;
-                                                if (flag4)
+                                                if (!(parameter == null) && parameter.StorageType == StorageType.String)
                                                 {
                                                     dataRow["TypeMark"] = parameter.AsString();
                                                 }
                                                 // FamilyAndType stays DBNull when the combined-name
                                                 // parameter is missing or does not hold text.
                                                 parameter = familySymbol.get_Parameter(BuiltInParameter.SYMBOL_FAMILY_AND_TYPE_NAMES_PARAM);
-                                                bool flag5 = !(parameter == null) && parameter.StorageType == StorageType.String;
-                                                if (flag5)
+                                                if (!(parameter == null) && parameter.StorageType == StorageType.String)
                                                 {
                                                     dataRow["FamilyAndType"] = parameter.AsString();
                                                 }
@@ -1293,11 +1221,9 @@ namespace LanmeNo.Revit.Extentions.VB
                         Room room = elementInfo.Room;
                         // A room with zero area is unplaced or not enclosed, so elements tied to
                         // it are left out.
-                        bool flag = room == null || room.Area > 0.0;
-                        if (flag)
+                        if (room == null || room.Area > 0.0)
                         {
-                            bool flag2 = dataFilters == null || dataFilters.Count == 0 || ElementFilter.MatchElement(elementInfo, dataFilters);
-                            if (flag2)
+                            if (dataFilters == null || dataFilters.Count == 0 || ElementFilter.MatchElement(elementInfo, dataFilters))
                             {
                                 result.Add(elementInfo);
                             }
@@ -1364,8 +1290,7 @@ namespace LanmeNo.Revit.Extentions.VB
                 while (enumerator.MoveNext())
                 {
                     Document document = enumerator.Current;
-                    bool flag = categories.Categories.Count > 0;
-                    if (flag)
+                    if (categories.Categories.Count > 0)
                     {
                         using (List<PelreLiaSerialization.zaltezaChoosedCategory>.Enumerator enumerator2 = categories.Categories.GetEnumerator())
                         {
@@ -1502,13 +1427,11 @@ namespace LanmeNo.Revit.Extentions.VB
                                 BoundarySegment boundarySegment = enumerator3.Current;
                                 Element element = CollectorUtils.GetElement(spatialElement.Document, boundarySegment.ElementId);
                                 Curve curve = boundarySegment.GetCurve();
-                                bool flag2 = element != null;
-                                if (flag2)
+                                if (element != null)
                                 {
                                     // Boundaries formed by a ModelLine get no row and do not
                                     // advance zaltezaId.
-                                    bool flag3 = element is Element && !(element is ModelLine);
-                                    if (flag3)
+                                    if (element is Element && !(element is ModelLine))
                                     {
                                         DataRow dataRow2 = dataTable5.NewRow();
                                         DataRow dataRow3 = rooms.NewRow();
@@ -1521,21 +1444,18 @@ namespace LanmeNo.Revit.Extentions.VB
                                         dataRow3["WallElement"] = element2;
                                         dataRow2["zaltezaId"] = selection;
                                         dataRow3["zaltezaId"] = selection;
-                                        bool flag4 = element2 is Wall;
-                                        if (flag4)
+                                        if (element2 is Wall)
                                         {
                                             Wall wall = (Wall)element;
                                             // Wall height comes from the user height parameter and
                                             // stays empty when that parameter is missing or is not
                                             // a double.
                                             Parameter parameter = element2.get_Parameter(BuiltInParameter.WALL_USER_HEIGHT_PARAM);
-                                            bool flag5 = !(parameter == null) && parameter.StorageType == StorageType.Double;
-                                            if (flag5)
+                                            if (!(parameter == null) && parameter.StorageType == StorageType.Double)
                                             {
                                                 dataRow3["WallHeight"] = parameter.AsDouble();
                                             }
-                                            bool flag6 = !(wall.WallType == null);
-                                            if (flag6)
+                                            if (!(wall.WallType == null))
                                             {
                                                 dataRow3["WallTypeId"] = wall.WallType.Id.IntOrLong();
                                                 dataRow3["WallTypeElement"] = wall.WallType;
@@ -1547,13 +1467,11 @@ namespace LanmeNo.Revit.Extentions.VB
                                         dataRow3["RoomId"] = spatialElement.Id.IntOrLong();
                                         dataRow3["RoomElement"] = spatialElement;
                                         dataRow2["RoomNumber"] = spatialElement.Number;
-                                        bool flag7 = curve != null;
-                                        if (flag7)
+                                        if (curve != null)
                                         {
                                             dataRow2["CurveType"] = curve.ToString();
                                             dataRow3["CurveType"] = curve.ToString();
-                                            bool flag8 = curve is Line;
-                                            if (flag8)
+                                            if (curve is Line)
                                             {
                                                 Line line = (Line)curve;
                                                 // Display values are converted to document units and
@@ -1565,8 +1483,7 @@ namespace LanmeNo.Revit.Extentions.VB
                                                 dataRow2["RoomUnboundedHeight"] = Math.Round(SpatialElementUtils.GetUnboundedHeight(spatialElement).Document_Length_DUT_FromApi(uiApp.ActiveUIDocument.Document, -1), 3);
                                                 dataRow3["Length"] = line.Length;
                                                 dataRow3["RoomUnboundedHeight"] = SpatialElementUtils.GetUnboundedHeight(spatialElement);
-                                                bool flag9 = element2 is Wall;
-                                                if (flag9)
+                                                if (element2 is Wall)
                                                 {
                                                     Wall oWall = (Wall)element;
                                                     // Fills the hosted-objects table from each opening
@@ -1589,8 +1506,7 @@ namespace LanmeNo.Revit.Extentions.VB
                                             }
                                             else
                                             {
-                                                bool flag10 = curve is Arc;
-                                                if (flag10)
+                                                if (curve is Arc)
                                                 {
                                                     Arc arc = (Arc)curve;
                                                     dataRow2["ApproximateLength"] = Math.Round(arc.ApproximateLength.Document_Length_DUT_FromApi(uiApp.ActiveUIDocument.Document, -1), 3);
@@ -1598,8 +1514,7 @@ namespace LanmeNo.Revit.Extentions.VB
                                                     dataRow2["RoomUnboundedHeight"] = Math.Round(SpatialElementUtils.GetUnboundedHeight(spatialElement).Document_Length_DUT_FromApi(uiApp.ActiveUIDocument.Document, -1), 3);
                                                     dataRow3["Length"] = arc.Length;
                                                     dataRow3["RoomUnboundedHeight"] = SpatialElementUtils.GetUnboundedHeight(spatialElement);
-                                                    bool flag11 = element2 is Wall;
-                                                    if (flag11)
+                                                    if (element2 is Wall)
                                                     {
                                                         Wall oWall2 = (Wall)element;
                                                         // The cast to Room means an arc wall segment
@@ -1623,8 +1538,7 @@ namespace LanmeNo.Revit.Extentions.VB
                                     // A boundary whose element cannot be found is kept only when
                                     // it is straight. It becomes a calculation row with
                                     // coordinates and zaltezaId but no WallId and no display row.
-                                    bool flag12 = curve is Line;
-                                    if (flag12)
+                                    if (curve is Line)
                                     {
                                         Line line2 = (Line)curve;
                                         DataRow dataRow4 = rooms.NewRow();
