@@ -286,12 +286,12 @@ namespace LanmeNo.Revit.Extentions.VB
                                 // Skirting height for the next segment: its start Z plus the
                                 // offset. It is checked against that wall's bounding-box Z range
                                 // with 0.1 feet of slack.
-                                double num2 = xyz4.Z + plintusOffset;
-                                bool flag6 = num2 + 0.1 < Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow2["MinZ"]) || num2 - 0.1 > Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow2["MaxZ"]);
+                                double skirtingHeight = xyz4.Z + plintusOffset;
+                                bool outsideWallRange = skirtingHeight + 0.1 < Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow2["MinZ"]) || skirtingHeight - 0.1 > Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow2["MaxZ"]);
                                 // When the height falls outside the wall's range, the segment is
                                 // merged without the direction check and the run is extended to
                                 // its end.
-                                if (flag6)
+                                if (outsideWallRange)
                                 {
                                     xyz2 = xyz5;
                                     i++;
@@ -405,9 +405,9 @@ namespace LanmeNo.Revit.Extentions.VB
                                 // height lies within the first row's wall Z range, with 0.1 feet
                                 // of slack.
                                 line = LineUtils.NewLine(xyz, xyz2, true);
-                                double num3 = xyz.Z + plintusOffset;
-                                bool flag15 = num3 + 0.1 < Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["MinZ"]) || num3 - 0.1 > Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["MaxZ"]);
-                                if (!flag15)
+                                double skirtingHeight = xyz.Z + plintusOffset;
+                                bool outsideWallRange = skirtingHeight + 0.1 < Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["MinZ"]) || skirtingHeight - 0.1 > Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["MaxZ"]);
+                                if (!outsideWallRange)
                                 {
                                     list.Add(line);
                                 }
@@ -477,10 +477,10 @@ namespace LanmeNo.Revit.Extentions.VB
                         {
                             DataRow dataRow = dataView2[0].Row;
                             Element element = (Element)dataRow["WallElement"];
-                            bool flag7 = element is Wall;
+                            bool isWall = element is Wall;
                             // When the boundary element is not a Wall, the method returns here, so
                             // the by-room search at the end is skipped as well.
-                            if (!flag7)
+                            if (!isWall)
                             {
                                 return;
                             }
@@ -529,17 +529,16 @@ namespace LanmeNo.Revit.Extentions.VB
                                                 if (familyInstance.Location is LocationPoint)
                                                 {
                                                     LocationPoint locationPoint = (LocationPoint)familyInstance.Location;
-                                                    double num2 = 0.0;
-                                                    double num3 = 0.0;
+                                                    double height = 0.0;
+                                                    double width = 0.0;
                                                     // GetWidthAndHeight fills its second argument with
-                                                    // the width, so num3 receives the width and num2 the
-                                                    // height.
-                                                    RoomWalls.GetWidthAndHeight(familyInstance, ref num3, ref num2);
-                                                    if (num3 > 0.001)
+                                                    // the width and its third with the height.
+                                                    RoomWalls.GetWidthAndHeight(familyInstance, ref width, ref height);
+                                                    if (width > 0.001)
                                                     {
                                                         XYZ point = locationPoint.Point;
-                                                        XYZ xyz4 = point + xyz3 * num3 / 2.0;
-                                                        XYZ xyz5 = point + xyz3 * num3 / 2.0 * -1.0;
+                                                        XYZ xyz4 = point + xyz3 * width / 2.0;
+                                                        XYZ xyz5 = point + xyz3 * width / 2.0 * -1.0;
                                                         Line oLine = LineUtils.NewLineBound(xyz4, xyz5);
                                                         Element oWallHosted2 = familyInstance;
                                                         // The extra 3.0 widens the distance within which the
@@ -580,7 +579,7 @@ namespace LanmeNo.Revit.Extentions.VB
             BoundingBoxXYZ boundingBox = oWallHosted.get_BoundingBox(null);
             if (!(boundingBox == null) && boundingBox.Min.Z - 0.001 < calculatingPointZ && boundingBox.Max.Z + 0.001 > calculatingPointZ)
             {
-                double num = oWallMain.Width + WallWidthAddition;
+                double reach = oWallMain.Width + WallWidthAddition;
                 XYZ xyz = new XYZ(Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dr["LineStartX"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dr["LineStartY"]), calculatingPointZ);
                 XYZ xyz2 = new XYZ(Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dr["LineEndX"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dr["LineEndY"]), calculatingPointZ);
                 Line line = LineUtils.NewLineBound(xyz, xyz2);
@@ -591,22 +590,22 @@ namespace LanmeNo.Revit.Extentions.VB
                 XYZ xyz5 = new XYZ(CurveUtils.GetEndPoint(oLine, 1).X, CurveUtils.GetEndPoint(oLine, 1).Y, calculatingPointZ);
                 XYZ pointProjected = ProjectionUtils.GetPointProjected(line, xyz4);
                 XYZ pointProjected2 = ProjectionUtils.GetPointProjected(line, xyz5);
-                bool flag2 = Math.Abs(pointProjected.DistanceTo(pointProjected2)) < 0.001;
+                bool projectsToPoint = Math.Abs(pointProjected.DistanceTo(pointProjected2)) < 0.001;
                 checked
                 {
-                    if (!flag2)
+                    if (!projectsToPoint)
                     {
                         XYZ xyz6 = null;
                         XYZ xyz7 = null;
                         // An end closer to the segment line than the reach counts as touching the
                         // wall, and one touching end is enough. Example: wall width 0.5 plus 3.0
                         // gives a reach of 3.5, so an end 2 feet off the line qualifies.
-                        bool isClampData = xyz4.DistanceTo(pointProjected) < num;
+                        bool isClampData = xyz4.DistanceTo(pointProjected) < reach;
                         if (isClampData)
                         {
                             xyz6 = pointProjected;
                         }
-                        bool isClampData2 = xyz5.DistanceTo(pointProjected2) < num;
+                        bool isClampData2 = xyz5.DistanceTo(pointProjected2) < reach;
                         if (isClampData2)
                         {
                             xyz7 = pointProjected2;
@@ -614,12 +613,12 @@ namespace LanmeNo.Revit.Extentions.VB
                         if (xyz6 != null | xyz7 != null)
                         {
                             Line line2 = null;
-                            double num2 = xyz.DistanceTo(pointProjected);
-                            double num3 = xyz.DistanceTo(pointProjected2);
+                            double distanceToFirst = xyz.DistanceTo(pointProjected);
+                            double distanceToSecond = xyz.DistanceTo(pointProjected2);
                             // The gap line is ordered so it starts at the end nearer the segment
                             // start. ProceedPlintus_Line relies on this when it moves the first
                             // end forward by trim.
-                            if (num2 < num3)
+                            if (distanceToFirst < distanceToSecond)
                             {
                                 line2 = LineUtils.NewLineBound(pointProjected, pointProjected2);
                             }
@@ -637,14 +636,14 @@ namespace LanmeNo.Revit.Extentions.VB
                             Line line3 = LineUtils.NewLineBound(xyz4, xyz5);
                             XYZ pointProjected3 = ProjectionUtils.GetPointProjected(line3, pointProjected);
                             XYZ pointProjected4 = ProjectionUtils.GetPointProjected(line3, pointProjected2);
-                            double num4 = pointProjected3.DistanceTo(pointProjected);
-                            double num5 = pointProjected4.DistanceTo(pointProjected2);
-                            if (num4 < num && num5 < num)
+                            double firstReturnDistance = pointProjected3.DistanceTo(pointProjected);
+                            double secondReturnDistance = pointProjected4.DistanceTo(pointProjected2);
+                            if (firstReturnDistance < reach && secondReturnDistance < reach)
                             {
-                                double num6 = xyz.DistanceTo(pointProjected3);
-                                double num7 = xyz.DistanceTo(pointProjected4);
+                                double distanceToFirst = xyz.DistanceTo(pointProjected3);
+                                double distanceToSecond = xyz.DistanceTo(pointProjected4);
                                 Line line4 = null;
-                                if (num6 < num7)
+                                if (distanceToFirst < distanceToSecond)
                                 {
                                     line4 = LineUtils.NewLineBound(pointProjected, pointProjected2);
                                 }
@@ -667,10 +666,10 @@ namespace LanmeNo.Revit.Extentions.VB
         /// </summary>
         private static void GetHostedObjectByRoom(DataSet oDataSet, int zaltezaId, double plintusOffset, ref List<object> hostedObjects)
         {
-            bool flag = oDataSet.Tables.Contains("Walls");
+            bool hasWalls = oDataSet.Tables.Contains("Walls");
             checked
             {
-                if (flag)
+                if (hasWalls)
                 {
                     DataTable dataTable = oDataSet.Tables["Walls"];
                     DataView dataView = new DataView(dataTable, "zaltezaId=" + zaltezaId.ToString(), "", DataViewRowState.CurrentRows);
@@ -1027,33 +1026,33 @@ namespace LanmeNo.Revit.Extentions.VB
         {
             FamilyInstance familyInstance = oFamilyInstance;
             Element element = oFamilyInstance;
-            bool flag = familyInstance != null;
+            bool hasInstance = familyInstance != null;
             checked
             {
-                if (flag)
+                if (hasInstance)
                 {
                     // When a sill height exists, the instance counts only if plintusOffset lies
                     // strictly between sill − 0.1 and sill + height. Example: sill 0 and height 7
                     // give (−0.1, 7), so offset 0 cuts a gap; sill 3 gives a range starting at
                     // 2.9, so offset 0 skips it. Instances without a sill parameter always count.
                     Parameter parameter = familyInstance.get_Parameter(BuiltInParameter.INSTANCE_SILL_HEIGHT_PARAM);
-                    bool flag2 = false;
+                    bool outsideOpening = false;
                     if (!(parameter == null) && parameter.StorageType == StorageType.Double)
                     {
-                        double num = parameter.AsDouble() - 0.1;
-                        double num2 = 0.0;
-                        double num3 = 0.0;
-                        RoomWalls.GetWidthAndHeight(familyInstance, ref num2, ref num3);
-                        double num4 = num + num3 + 0.1;
-                        bool flag4 = plintusOffset < num4 & plintusOffset > num;
-                        if (!flag4)
+                        double sillBottom = parameter.AsDouble() - 0.1;
+                        double width = 0.0;
+                        double height = 0.0;
+                        RoomWalls.GetWidthAndHeight(familyInstance, ref width, ref height);
+                        double openingTop = sillBottom + height + 0.1;
+                        bool withinOpening = plintusOffset < openingTop & plintusOffset > sillBottom;
+                        if (!withinOpening)
                         {
-                            flag2 = true;
+                            outsideOpening = true;
                         }
                     }
                     // Only instances with a LocationPoint can be projected; other instances add no
                     // gap.
-                    if (!flag2 && element.Location != null & element.Location is LocationPoint)
+                    if (!outsideOpening && element.Location != null & element.Location is LocationPoint)
                     {
                         LocationPoint locationPoint = (LocationPoint)element.Location;
                         // Line.Project returns the nearest point on the bounded run, so an opening
@@ -1391,12 +1390,12 @@ namespace LanmeNo.Revit.Extentions.VB
             dataTable5.Columns.Add("AreaBrutto", typeof(double));
             dataTable5.Columns.Add("AreaNetto", typeof(double));
             dsDisplyData.Tables.Add(dataTable5);
-            bool flag = linkedDocument == null;
+            bool notLinked = linkedDocument == null;
             checked
             {
                 // Opening and ceiling tables are filled before the boundary loop, because
                 // SetDistance2HostedObject receives the opening tables for each wall segment.
-                if (flag)
+                if (notLinked)
                 {
                     RoomWalls.GetFamilyInstances(uiApp, BuiltInCategory.OST_Doors, rooms2, null);
                     RoomWalls.GetFamilyInstances(uiApp, BuiltInCategory.OST_Windows, dataTable3, null);
