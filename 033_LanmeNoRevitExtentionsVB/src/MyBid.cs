@@ -124,10 +124,10 @@ namespace LanmeNo.Revit.Extentions.VB
                         if (!(family.FamilyCategory == null))
                         {
                             // An empty or null symbol list adds no rows for this family.
-                            List<FamilySymbol> list = ElementInfoUtils.Symbols(family);
-                            if (!list.IsNullOrEmptyIList())
+                            List<FamilySymbol> symbols = ElementInfoUtils.Symbols(family);
+                            if (!symbols.IsNullOrEmptyIList())
                             {
-                                using (List<FamilySymbol>.Enumerator enumerator2 = list.GetEnumerator())
+                                using (List<FamilySymbol>.Enumerator enumerator2 = symbols.GetEnumerator())
                                 {
                                     while (enumerator2.MoveNext())
                                     {
@@ -240,10 +240,10 @@ namespace LanmeNo.Revit.Extentions.VB
                 // the loop.
                 LanmeNo.Revit.Extentions.VB.MyBid.SetWallZ(uiApp2, ref dataTable2, null);
                 // line holds the current run's full line, onto which ProceedPlintus_FamilyInstance
-                // projects opening centres. list collects every skirting piece for the whole room,
+                // projects opening centres. skirtingLines collects every skirting piece for the whole room,
                 // across all runs.
                 Line line = null;
-                List<Line> list = new List<Line>();
+                List<Line> skirtingLines = new List<Line>();
                 // Read once before the loop. No rows are added during the loop, so the bound stays
                 // valid.
                 int rowCount = dataSet2.Tables["Walls"].Rows.Count;
@@ -251,8 +251,8 @@ namespace LanmeNo.Revit.Extentions.VB
                 {
                     // i is also advanced inside the body when following rows are merged into the
                     // current run, so each wall row starts or joins exactly one run.
-                    int num = rowCount - 1;
-                    for (int i = 0; i <= num; i++)
+                    int lastRow = rowCount - 1;
+                    for (int i = 0; i <= lastRow; i++)
                     {
                         DataRow dataRow = dataSet2.Tables["Walls"].Rows[i];
                         // Only straight segments get skirting. CurveType holds curve.ToString(),
@@ -260,15 +260,15 @@ namespace LanmeNo.Revit.Extentions.VB
                         // segments, which store no end points, are passed over.
                         if (Microsoft.VisualBasic.CompilerServices.Operators.CompareString(dataRow["CurveType"].ToString(), "Autodesk.Revit.DB.Line", false) == 0)
                         {
-                            List<object> list2 = new List<object>();
+                            List<object> hostedObjects = new List<object>();
                             XYZ xyz = new XYZ(Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineStartX"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineStartY"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineStartZ"]));
                             XYZ xyz2 = new XYZ(Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineEndX"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineEndY"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineEndZ"]));
                             // Unit direction of the first segment. It is used to test whether the
                             // following segments carry straight on.
                             XYZ xyz3 = (xyz2 - xyz).Normalize();
                             // Openings on the first segment are gathered before merging. Each
-                            // merged segment adds its own openings below, all into the same list2.
-                            LanmeNo.Revit.Extentions.VB.MyBid.GetHostedObjectByLocationPoint(dataSet2.Tables["HostedObjects"], Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(dataRow["zaltezaId"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(dataRow["WallId"]), ref list2, ref oRoom, plintusOffset, false);
+                            // merged segment adds its own openings below, all into the same hostedObjects.
+                            LanmeNo.Revit.Extentions.VB.MyBid.GetHostedObjectByLocationPoint(dataSet2.Tables["HostedObjects"], Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(dataRow["zaltezaId"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(dataRow["WallId"]), ref hostedObjects, ref oRoom, plintusOffset, false);
                             // Merges following rows into one run while they belong to the same
                             // wall. Example: a wall split into boundary segments (0,0)-(4,0) and
                             // (4,0)-(10,0) by a touching partition becomes one run (0,0)-(10,0),
@@ -295,7 +295,7 @@ namespace LanmeNo.Revit.Extentions.VB
                                 {
                                     xyz2 = xyz5;
                                     i++;
-                                    LanmeNo.Revit.Extentions.VB.MyBid.GetHostedObjectByLocationPoint(dataSet2.Tables["HostedObjects"], Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(dataRow2["zaltezaId"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(dataRow2["WallId"]), ref list2, ref oRoom, plintusOffset, false);
+                                    LanmeNo.Revit.Extentions.VB.MyBid.GetHostedObjectByLocationPoint(dataSet2.Tables["HostedObjects"], Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(dataRow2["zaltezaId"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(dataRow2["WallId"]), ref hostedObjects, ref oRoom, plintusOffset, false);
                                 }
                                 else
                                 {
@@ -309,12 +309,12 @@ namespace LanmeNo.Revit.Extentions.VB
                                     }
                                     xyz2 = xyz5;
                                     i++;
-                                    LanmeNo.Revit.Extentions.VB.MyBid.GetHostedObjectByLocationPoint(dataSet2.Tables["HostedObjects"], Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(dataRow2["zaltezaId"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(dataRow2["WallId"]), ref list2, ref oRoom, plintusOffset, false);
+                                    LanmeNo.Revit.Extentions.VB.MyBid.GetHostedObjectByLocationPoint(dataSet2.Tables["HostedObjects"], Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(dataRow2["zaltezaId"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(dataRow2["WallId"]), ref hostedObjects, ref oRoom, plintusOffset, false);
                                 }
                             }
                             // When the run has openings it is cut into pieces; without openings
                             // the whole run becomes one piece.
-                            if (list2.Count > 0)
+                            if (hostedObjects.Count > 0)
                             {
                                 // Gap intervals along the run. t1 and t2 are the gap's start and
                                 // end points, and DistanceLp0 is their distance from the run
@@ -331,7 +331,7 @@ namespace LanmeNo.Revit.Extentions.VB
                                 // ProceedPlintus methods shift gap ends along this direction.
                                 xyz3 = (xyz2 - xyz).Normalize();
                                 line = LineUtils.NewLine(xyz, xyz2, true);
-                                IEnumerator enumerator = list2.GetEnumerator();
+                                IEnumerator enumerator = hostedObjects.GetEnumerator();
                                 while (enumerator.MoveNext())
                                 {
                                     object objectValue = RuntimeHelpers.GetObjectValue(enumerator.Current);
@@ -349,7 +349,7 @@ namespace LanmeNo.Revit.Extentions.VB
                                             Line line2 = (Line)objectValue;
                                             // A Line is a gap that Check4HostedObject has already
                                             // measured on the wall, so only the trim is applied.
-                                            // Objects of any other type in list2 add no gap.
+                                            // Objects of any other type in hostedObjects add no gap.
                                             LanmeNo.Revit.Extentions.VB.MyBid.ProceedPlintus_Line(ref line2, xyz, ref dataTable3, xyz3, trim);
                                             objectValue = line2;
                                         }
@@ -378,7 +378,7 @@ namespace LanmeNo.Revit.Extentions.VB
                                         if (xyz3.AngleTo(right2) < 1.5707963267948966)
                                         {
                                             Line line3 = LineUtils.NewLine(right, xyz7, true);
-                                            list.Add(line3);
+                                            skirtingLines.Add(line3);
                                         }
                                     }
                                     // The next piece starts at this gap's far end. This is set
@@ -395,7 +395,7 @@ namespace LanmeNo.Revit.Extentions.VB
                                     if (xyz3.AngleTo(right2) < 1.5707963267948966)
                                     {
                                         Line line4 = LineUtils.NewLine(xyz, xyz2, true);
-                                        list.Add(line4);
+                                        skirtingLines.Add(line4);
                                     }
                                 }
                             }
@@ -409,14 +409,14 @@ namespace LanmeNo.Revit.Extentions.VB
                                 bool outsideWallRange = skirtingHeight + 0.1 < Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["MinZ"]) || skirtingHeight - 0.1 > Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["MaxZ"]);
                                 if (!outsideWallRange)
                                 {
-                                    list.Add(line);
+                                    skirtingLines.Add(line);
                                 }
                             }
                         }
                     }
                     // All of the room's pieces are placed together, so corner joints can be found
                     // between any two pieces, including pieces from different runs and walls.
-                    LanmeNo.Revit.Extentions.VB.MyBid.AddPlintusesByLines(uiApp, list, oRoom, oFamilySymbol, plintusOffset, oElementSet);
+                    LanmeNo.Revit.Extentions.VB.MyBid.AddPlintusesByLines(uiApp, skirtingLines, oRoom, oFamilySymbol, plintusOffset, oElementSet);
                 }
             }
         }
@@ -489,7 +489,7 @@ namespace LanmeNo.Revit.Extentions.VB
                             XYZ xyz2 = new XYZ(Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineEndX"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineEndY"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineEndZ"]));
                             // Test height: the skirting height on this segment. Check4HostedObject
                             // keeps only objects whose bounding box spans it.
-                            double num = xyz.Z + plintusOffset;
+                            double calculatingPointZ = xyz.Z + plintusOffset;
                             try
                             {
                                 enumerator2 = dataView.GetEnumerator();
@@ -508,7 +508,7 @@ namespace LanmeNo.Revit.Extentions.VB
                                             {
                                                 Line line = (Line)locationCurve.Curve;
                                                 Element oWallHosted = wall2;
-                                                LanmeNo.Revit.Extentions.VB.MyBid.Check4HostedObject(ref oWallHosted, ref wall, ref room, line, ref dataRow, ref hostedObjects, num, 0.0);
+                                                LanmeNo.Revit.Extentions.VB.MyBid.Check4HostedObject(ref oWallHosted, ref wall, ref room, line, ref dataRow, ref hostedObjects, calculatingPointZ, 0.0);
                                                 wall2 = (Wall)oWallHosted;
                                             }
                                         }
@@ -543,7 +543,7 @@ namespace LanmeNo.Revit.Extentions.VB
                                                         Element oWallHosted2 = familyInstance;
                                                         // The extra 3.0 widens the distance within which the
                                                         // opening counts as lying at this wall.
-                                                        LanmeNo.Revit.Extentions.VB.MyBid.Check4HostedObject(ref oWallHosted2, ref wall, ref room, oLine, ref dataRow, ref hostedObjects, num, 3.0);
+                                                        LanmeNo.Revit.Extentions.VB.MyBid.Check4HostedObject(ref oWallHosted2, ref wall, ref room, oLine, ref dataRow, ref hostedObjects, calculatingPointZ, 3.0);
                                                         familyInstance = (FamilyInstance)oWallHosted2;
                                                     }
                                                 }
@@ -682,13 +682,13 @@ namespace LanmeNo.Revit.Extentions.VB
                             Wall oWallMain = (Wall)element;
                             XYZ xyz = new XYZ(Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineStartX"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineStartY"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineStartZ"]));
                             XYZ xyz2 = new XYZ(Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineEndX"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineEndY"]), Microsoft.VisualBasic.CompilerServices.Conversions.ToDouble(dataRow["LineEndZ"]));
-                            double num = xyz.Z + plintusOffset;
+                            double calculatingPointZ = xyz.Z + plintusOffset;
                             DataTable oDataTable = oDataSet.Tables["Windows"];
-                            GetHostedObjectByRoom(oDataTable, dataRow, oWallMain, hostedObjects, num);
+                            GetHostedObjectByRoom(oDataTable, dataRow, oWallMain, hostedObjects, calculatingPointZ);
                             oDataTable = oDataSet.Tables["Doors"];
-                            GetHostedObjectByRoom(oDataTable, dataRow, oWallMain, hostedObjects, num);
+                            GetHostedObjectByRoom(oDataTable, dataRow, oWallMain, hostedObjects, calculatingPointZ);
                             oDataTable = oDataSet.Tables["GenericModels"];
-                            GetHostedObjectByRoom(oDataTable, dataRow, oWallMain, hostedObjects, num);
+                            GetHostedObjectByRoom(oDataTable, dataRow, oWallMain, hostedObjects, calculatingPointZ);
                         }
                     }
                 }
@@ -705,12 +705,12 @@ namespace LanmeNo.Revit.Extentions.VB
             SpatialElement spatialElement = (SpatialElement)oDataRow["RoomElement"];
             Wall wall = (Wall)oDataRow["WallElement"];
             string uniqueId = spatialElement.UniqueId;
-            int num = Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(oDataRow["WallId"]);
+            int wallId = Microsoft.VisualBasic.CompilerServices.Conversions.ToInteger(oDataRow["WallId"]);
             // Unique ids are quoted in the filter, while WallId is compared as a number. HostId<>
             // leaves out openings of this wall itself, which the hosted-objects lookup handles.
             string rowFilter = "(FromRoomUid='{Uid}' OR ToRoomUid='{Uid}' OR RoomUid='{Uid}') AND HostId<>{WallId}";
             rowFilter = rowFilter.Replace("{Uid}", uniqueId);
-            rowFilter = rowFilter.Replace("{WallId}", num.ToString());
+            rowFilter = rowFilter.Replace("{WallId}", wallId.ToString());
             DataView dataView = new DataView(oDataTable, rowFilter, "", DataViewRowState.CurrentRows);
             if (dataView.Count > 0)
             {
@@ -795,13 +795,13 @@ namespace LanmeNo.Revit.Extentions.VB
         {
             string number = oRoom.Number;
             string name = oRoom.Name;
-            List<zaltezaPlintusData> list = new List<zaltezaPlintusData>();
-            int num = 0;
+            List<zaltezaPlintusData> plintusList = new List<zaltezaPlintusData>();
+            int pieceNumber = 0;
             checked
             {
                 foreach (Line line in lineList)
                 {
-                    num++;
+                    pieceNumber++;
                     FamilyInstance familyInstance = CreateFamilyInstanceUtils.NewFamilyInstance(uiApp.ActiveUIDocument.Document, line, oFamilySymbol, oRoom.Level, StructuralType.NonStructural);
                     try
                     {
@@ -821,11 +821,11 @@ namespace LanmeNo.Revit.Extentions.VB
                     zaltezaPlintusData zaltezaPlintusData = new zaltezaPlintusData();
                     zaltezaPlintusData.Line = line;
                     zaltezaPlintusData.FamilyInstance = familyInstance;
-                    zaltezaPlintusData.Number = num;
+                    zaltezaPlintusData.Number = pieceNumber;
                     zaltezaPlintusData.RoomNumber = number;
                     zaltezaPlintusData.RoomName = name;
                     zaltezaPlintusData.Offset = plintusOffset;
-                    list.Add(zaltezaPlintusData);
+                    plintusList.Add(zaltezaPlintusData);
                 }
                 try
                 {
@@ -838,7 +838,7 @@ namespace LanmeNo.Revit.Extentions.VB
                     Exception ex3 = ex;
                     Microsoft.VisualBasic.CompilerServices.ProjectData.ClearProjectError();
                 }
-                foreach (zaltezaPlintusData zaltezaPlintusData2 in list)
+                foreach (zaltezaPlintusData zaltezaPlintusData2 in plintusList)
                 {
                     // Writes the elevation, the sequence number and the room data. A materialId of
                     // -1 skips the material step.
@@ -846,7 +846,7 @@ namespace LanmeNo.Revit.Extentions.VB
                     XYZ endPoint = CurveUtils.GetEndPoint(zaltezaPlintusData2.Line, 0);
                     // Finds pieces whose end lies within 0.01 of this piece's start, nearest
                     // first. A piece matches itself only when it is shorter than 0.01.
-                    var connected = from item in list
+                    var connected = from item in plintusList
                                     let itemEndPoint = CurveUtils.GetEndPoint(item.Line, 1)
                                     let distance = endPoint.DistanceTo(itemEndPoint)
                                     where distance < 0.01
@@ -963,11 +963,11 @@ namespace LanmeNo.Revit.Extentions.VB
         }
         /// <summary>
         /// Splits the joint between a piece and the piece before it into two angles, written to the
-        /// current piece's start and the previous piece's end. num is the angle from this piece's
+        /// current piece's start and the previous piece's end. jointAngle is the angle from this piece's
         /// direction to the previous piece's reversed direction, measured about -Z in the range 0
-        /// to 2π. Left gets (2π − num)/2 and Right gets num/2, so they always add up to π. A
-        /// straight joint gives num = π, which is π/2 each, the default. Example: previous along +X
-        /// and current along +Y give num = 3π/2, so Left = π/4 and Right = 3π/4.
+        /// to 2π. Left gets (2π − jointAngle)/2 and Right gets jointAngle/2, so they always add up to π. A
+        /// straight joint gives jointAngle = π, which is π/2 each, the default. Example: previous along +X
+        /// and current along +Y give jointAngle = 3π/2, so Left = π/4 and Right = 3π/4.
         /// </summary>
         private static void SetPlintusAngles(FamilyInstance oFamilyInstance, FamilyInstance oFamilyInstancePrev, ref Line oLine, ref Line oLinePev, [Optional, DefaultParameterValue(true)] bool CheckContinuos, [Optional, DefaultParameterValue(false)] ref bool isLastElement)
         {
@@ -989,9 +989,9 @@ namespace LanmeNo.Revit.Extentions.VB
                     {
                         XYZ xyz = CurveUtils.GetEndPoint(oLine, 1) - CurveUtils.GetEndPoint(oLine, 0);
                         XYZ xyz2 = CurveUtils.GetEndPoint(oLinePev, 0) - CurveUtils.GetEndPoint(oLinePev, 1);
-                        double num = xyz.Normalize().AngleOnPlaneTo(xyz2.Normalize(), new XYZ(0.0, 0.0, -1.0));
-                        double value = (6.283185307179586 - num) / 2.0;
-                        double value2 = num / 2.0;
+                        double jointAngle = xyz.Normalize().AngleOnPlaneTo(xyz2.Normalize(), new XYZ(0.0, 0.0, -1.0));
+                        double value = (6.283185307179586 - jointAngle) / 2.0;
+                        double value2 = jointAngle / 2.0;
                         parameter.Set(value);
                         parameter = ParameterUtilsAc.GetParameter(oFamilyInstance, "StartRight");
                         if (parameter != null && parameter.StorageType == StorageType.Double)
@@ -1066,9 +1066,9 @@ namespace LanmeNo.Revit.Extentions.VB
                                 double width = 0.0;
                                 double hostArea = 0.0;
                                 RoomWalls.GetWidthAndHeight(familyInstance, ref width, ref hostArea);
-                                double num5 = width / 2.0;
-                                XYZ xyz = xyzpoint - lvn * num5 + lvn * trim;
-                                XYZ xyz2 = xyzpoint + lvn * num5 - lvn * trim;
+                                double halfWidth = width / 2.0;
+                                XYZ xyz = xyzpoint - lvn * halfWidth + lvn * trim;
+                                XYZ xyz2 = xyzpoint + lvn * halfWidth - lvn * trim;
                                 DataRow dataRow = dt.NewRow();
                                 dataRow["t1x"] = xyz.X;
                                 dataRow["t1y"] = xyz.Y;
@@ -1138,10 +1138,10 @@ namespace LanmeNo.Revit.Extentions.VB
                                 Family family = (Family)enumerator2.Current;
                                 if (!(family.FamilyCategory == null))
                                 {
-                                    List<FamilySymbol> list = ElementInfoUtils.Symbols(family);
-                                    if (!list.IsNullOrEmptyIList())
+                                    List<FamilySymbol> symbols = ElementInfoUtils.Symbols(family);
+                                    if (!symbols.IsNullOrEmptyIList())
                                     {
-                                        using (List<FamilySymbol>.Enumerator enumerator3 = list.GetEnumerator())
+                                        using (List<FamilySymbol>.Enumerator enumerator3 = symbols.GetEnumerator())
                                         {
                                             while (enumerator3.MoveNext())
                                             {
@@ -1416,10 +1416,10 @@ namespace LanmeNo.Revit.Extentions.VB
                     SpatialElement spatialElement = (SpatialElement)dataRow["ElementObject"];
                     // Rows are added in the order of segments within each list. The merge loop in
                     // AddPlintus relies on this when it joins consecutive rows of the same wall.
-                    List<List<BoundarySegment>> list = RoomWalls.GetBoundarySegmentArrayArray(spatialElement);
-                    foreach (List<BoundarySegment> list2 in list)
+                    List<List<BoundarySegment>> boundaryLoops = RoomWalls.GetBoundarySegmentArrayArray(spatialElement);
+                    foreach (List<BoundarySegment> loopSegments in boundaryLoops)
                     {
-                        using (List<BoundarySegment>.Enumerator enumerator3 = list2.GetEnumerator())
+                        using (List<BoundarySegment>.Enumerator enumerator3 = loopSegments.GetEnumerator())
                         {
                             while (enumerator3.MoveNext())
                             {
