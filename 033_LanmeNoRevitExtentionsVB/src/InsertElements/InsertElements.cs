@@ -571,15 +571,14 @@ public class InsertElements
     /// </summary>
     private Result PrepareElements(ref bool bForceElementParameters, ref Category oCategory, ref bool bRunAgain, ref Element oElement, ref zaltezaFormData oFormData, ref string rowFilter, ref string groupingFileName, ref DataTable? dtSelectedElements, string WorkMode = "")
     {
-        string num = WorkMode;
-        if (num == "ShowElements")
+        if (WorkMode == "ShowElements")
         {
             bForceElementParameters = false;
             return Result.Succeeded;
         }
-        if (num != "RunConfiguration")
+        if (WorkMode != "RunConfiguration")
         {
-            if (num != "RunAgain")
+            if (WorkMode != "RunAgain")
             {
                 AppDomain.CurrentDomain.SetData("PelreLiaRevitBid.elementFilter", null);
             }
@@ -759,13 +758,13 @@ public class InsertElements
                 dtSelectedElements.Rows.Add(oElement.Id.IntOrLong(), oElement);
                 runConfig = true;
             }
-            bool flag = GetParameters(oElement, oCategory, dtSelectedElements);
+            bool gotParameters = GetParameters(oElement, oCategory, dtSelectedElements);
             if (runConfig)
             {
                 dtSelectedElements.Rows.Clear();
             }
             // Any failure during parameter discovery cancels the build.
-            if (!flag)
+            if (!gotParameters)
             {
                 DynamicSectionBox.ResetSectionBox(_uiApp.ActiveUIDocument);
                 return Result.Cancelled;
