@@ -792,16 +792,16 @@ public class ElementInfo : IEquatable<ElementInfo>, ICloneable
                         // by that outer instance.
                         if (hostInstance.SuperComponent is not null)
                         {
-                            Element obj = hostInstance.SuperComponent;
-                            if (obj is FamilyInstance)
+                            Element superComponent = hostInstance.SuperComponent;
+                            if (superComponent is FamilyInstance)
                             {
-                                HostID = Conversions.ToString(obj.Id.IntOrLong());
-                                HostElement = obj;
+                                HostID = Conversions.ToString(superComponent.Id.IntOrLong());
+                                HostElement = superComponent;
                                 string hostType = string.Empty;
                                 Space tempSpace = default;
-                                GetFamilyAndTypeInfo(obj, ref HostFamily, ref HostType, ref hostType, ref tempSpace);
-                                if (obj.Category is not null)
-                                    HostCategoryId = checked((int)obj.Category.Id.IntOrLong());
+                                GetFamilyAndTypeInfo(superComponent, ref HostFamily, ref HostType, ref hostType, ref tempSpace);
+                                if (superComponent.Category is not null)
+                                    HostCategoryId = checked((int)superComponent.Category.Id.IntOrLong());
                             }
                         }
 
