@@ -172,14 +172,14 @@ namespace LanmeNo.Revit.Extentions.VB
                         {
                             var belongsToSelf = false;
                             //可能有Host的Connection
-                            List<Element> list = null;
+                            List<Element> superComponents = null;
                             // If the element's super-component chain holds more than one entry and
                             // includes the instance being placed, the element is part of that
                             // instance and must not be hit.
-                            currentElement.GetAllSuperComponents(ref list);
-                            if (list != null && list.Count > 1)
+                            currentElement.GetAllSuperComponents(ref superComponents);
+                            if (superComponents != null && superComponents.Count > 1)
                             {
-                                foreach (var conElement in list)
+                                foreach (var conElement in superComponents)
                                 {
                                     if (string.Equals(conElement.UniqueId, selfId, StringComparison.Ordinal))
                                     {
@@ -458,11 +458,11 @@ namespace LanmeNo.Revit.Extentions.VB
                             if (orOnLine != null)
                             {
                                 var varInserted = from c in pointList
-                                                  let num = c.DistanceTo(orOnLine)
+                                                  let distance = c.DistanceTo(orOnLine)
                                                   select new
                                                   {
                                                       item = c,
-                                                      dist = num
+                                                      dist = distance
                                                   };
                                 var varInsertedFinal = from c in varInserted
                                                        where c.dist < 0.001

@@ -283,8 +283,8 @@ public partial class ElementInserRules : LanmeNo.Revit.Extentions.InsertElements
                         isAboveLevel = 0;
                       if (isAboveLevel != 0)
                       {
-                        string str = symbol.Name + " UP";
-                        FamilySymbol upSymbol = LanmeNo.ElementUtils.ElementInfoUtils.GetSymbol(family, str);
+                        string upSymbolName = symbol.Name + " UP";
+                        FamilySymbol upSymbol = LanmeNo.ElementUtils.ElementInfoUtils.GetSymbol(family, upSymbolName);
                         if ((object) upSymbol == null)
                           continue;
                         symbol = upSymbol;

@@ -597,10 +597,10 @@ namespace LanmeNo.Revit.Extentions.VB
                 }
                 if (_justification == LanmeNo.Revit.Extentions.InsertElements.InsertElements.Justification.SyncMedian && fixNumber == false)
                 {
-                    int num = lStp.Count;
+                    int pointCount = lStp.Count;
                     if (lastPOintToStart.DistanceTo(lastPointToEnd) > distance)
-                        num = lStp.Count + 1;
-                    return GetPointsOnLine_new(oCurve, startExtention, endExtention, true, num, distance,
+                        pointCount = lStp.Count + 1;
+                    return GetPointsOnLine_new(oCurve, startExtention, endExtention, true, pointCount, distance,
                         LanmeNo.Revit.Extentions.InsertElements.InsertElements.Justification.Start, ref rest, ref segmentLength,
                         ref optSE);
                 }

@@ -399,13 +399,13 @@ namespace LanmeNo.Revit.Extentions.VB
                         Autodesk.Revit.DB.Curve curve = oCurve;
                         double seExtension2 = SeExtension;
                         double offsetFromFaceToApi2 = OffsetFromFaceToApi;
-                        bool flag = bLQFound;
+                        bool fixNumber = bLQFound;
                         int iQuantity2 = iQuantity;
                         double distanceAPI2 = DistanceAPI;
                         global::LanmeNo.Revit.Extentions.InsertElements.InsertElements.Justification oJustification2 = oJustification;
                         double distanceVisible = 0.0;
                         double distanceVisibleApi = 0.0;
-                        List<XYZ> allPointsOnLine = GetPointsOnLineByRuleParameters(element, curve, seExtension2, offsetFromFaceToApi2, flag, iQuantity2, distanceAPI2, oJustification2, ref distanceVisible, ref distanceVisibleApi);
+                        List<XYZ> allPointsOnLine = GetPointsOnLineByRuleParameters(element, curve, seExtension2, offsetFromFaceToApi2, fixNumber, iQuantity2, distanceAPI2, oJustification2, ref distanceVisible, ref distanceVisibleApi);
                         if (allPointsOnLine == null)
                         {
                             continue;

@@ -387,7 +387,7 @@ namespace LanmeNo.Revit.Extentions.VB
         {
             try
             {
-                string text = string.Empty;
+                string message = string.Empty;
                 IEnumerator enumerator = default(IEnumerator);
                 try
                 {
@@ -396,7 +396,7 @@ namespace LanmeNo.Revit.Extentions.VB
                     {
                         // A row whose Rule value is missing or not numeric throws here, which
                         // jumps to the outer catch and makes the method return false.
-                        int num = Conversions.ToInteger(((DataRow)enumerator.Current)["Rule"]);
+                        int rule = Conversions.ToInteger(((DataRow)enumerator.Current)["Rule"]);
                     }
                 }
                 finally
@@ -406,12 +406,12 @@ namespace LanmeNo.Revit.Extentions.VB
                         (enumerator as IDisposable).Dispose();
                     }
                 }
-                if (Operators.CompareString(text, string.Empty, false) == 0)
+                if (Operators.CompareString(message, string.Empty, false) == 0)
                 {
                     return true;
                 }
 
-                MessageBox.Show(text);
+                MessageBox.Show(message);
                 return false;
             }
             catch (Exception ex) {
@@ -471,7 +471,7 @@ namespace LanmeNo.Revit.Extentions.VB
                 // The list is replaced on every call, so entries from earlier calls never carry
                 // over.
                 roomsFound = new List<SpatialElement>();
-                bool flag = false;
+                bool foundForward = false;
                 XYZ point = ((LocationPoint)element.Location).Point;
                 Document document = element.Document;
                 XYZ xYZ = point + vector * delta;
@@ -479,7 +479,7 @@ namespace LanmeNo.Revit.Extentions.VB
                 spatialElement = LanmeNo.ElementUtils.SpatialElementUtils.GetSpatialElementAtPoint(document, phase, xYZ, true);
                 if (spatialElement is not null)
                 {
-                    flag = true;
+                    foundForward = true;
                     SpatialElement spatialElementAtPoint = LanmeNo.ElementUtils.SpatialElementUtils.GetSpatialElementAtPoint(document, phase, xYZ, true);
                     roomsFound.Add(spatialElementAtPoint);
                 }
@@ -491,7 +491,7 @@ namespace LanmeNo.Revit.Extentions.VB
                 {
                     SpatialElement spatialElementAtPoint = LanmeNo.ElementUtils.SpatialElementUtils.GetSpatialElementAtPoint(document, phase, xYZ, true);
                     roomsFound.Add(spatialElementAtPoint);
-                    if (!flag)
+                    if (!foundForward)
                     {
                         return true;
                     }
@@ -517,7 +517,7 @@ namespace LanmeNo.Revit.Extentions.VB
         {
             try
             {
-                string text = "";
+                string roomNumber = "";
                 LanmeNo.ElementExtentions.ElementInfoCS elementInfoCS = new LanmeNo.ElementExtentions.ElementInfoCS(element, (List<Document>)null, true, documentsInfo, false);
                 if (elementInfoCS is null)
                 {
@@ -532,7 +532,7 @@ namespace LanmeNo.Revit.Extentions.VB
 
                 // The Number is the matching key, so two spatial elements with the same number
                 // count as the same room.
-                text = spatialElement2.Number;
+                roomNumber = spatialElement2.Number;
                 XYZ locationPointPoint = LanmeNo.ElementExtentions.DocumentInfo.GetLocationPointPoint(element, documentsInfo);
                 Document document = ((Element)spatialElement2).Document;
                 XYZ xYZ = locationPointPoint + vector * delta;
@@ -541,14 +541,14 @@ namespace LanmeNo.Revit.Extentions.VB
                 // element's document when the room comes from a link.
                 spatialElement = LanmeNo.ElementUtils.SpatialElementUtils.GetSpatialElementAtPoint(document, phase, xYZ, false);
                 // The comparison is binary, so the match is exact and case-sensitive.
-                if (spatialElement is not null && Operators.CompareString(spatialElement.Number, text, false) == 0)
+                if (spatialElement is not null && Operators.CompareString(spatialElement.Number, roomNumber, false) == 0)
                 {
                     return true;
                 }
 
                 xYZ = locationPointPoint + vector * delta * -1.0;
                 spatialElement = LanmeNo.ElementUtils.SpatialElementUtils.GetSpatialElementAtPoint(document, phase, xYZ, false);
-                if (spatialElement is not null && Operators.CompareString(spatialElement.Number, text, false) == 0)
+                if (spatialElement is not null && Operators.CompareString(spatialElement.Number, roomNumber, false) == 0)
                 {
                     return true;
                 }
@@ -609,14 +609,14 @@ namespace LanmeNo.Revit.Extentions.VB
         /// </summary>
         private List<DataRow> GetRows()
         {
-            List<DataRow> list = new List<DataRow>();
-            int num = checked(_relatedElements1.Rows.Count - 1);
-            for (int i = 0; i <= num; i = checked(i + 1))
+            List<DataRow> rows = new List<DataRow>();
+            int lastRow = checked(_relatedElements1.Rows.Count - 1);
+            for (int i = 0; i <= lastRow; i = checked(i + 1))
             {
-                list.Add(_relatedElements1.Rows[i]);
+                rows.Add(_relatedElements1.Rows[i]);
             }
 
-            return list;
+            return rows;
         }
 
         /// <summary>
@@ -645,8 +645,8 @@ namespace LanmeNo.Revit.Extentions.VB
                 // Only the height is taken from this calculation. Example: a point at (12.5, 4.0,
                 // 10.0) whose bounding-box bottom is at 9.2 gives an insertion point of (12.5,
                 // 4.0, 9.2).
-                double num = new LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.CalculateCoordinates(uiApp, false).CalculateProjectElevation(oElement, null, LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.ElevationPositionType.BottomOfBoundingBox);
-                XYZ xYZ = new XYZ(xYZ2.X, xYZ2.Y, num);
+                double bottomElevation = new LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.CalculateCoordinates(uiApp, false).CalculateProjectElevation(oElement, null, LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.ElevationPositionType.BottomOfBoundingBox);
+                XYZ xYZ = new XYZ(xYZ2.X, xYZ2.Y, bottomElevation);
                 Level level = LanmeNo.ElementUtils.LevelUtils.Level(oElement);
                 // The host type arrives as text and is matched, case-sensitively, against the enum
                 // name ByFace. In that case the source element is passed as the host, and two
@@ -813,10 +813,10 @@ namespace LanmeNo.Revit.Extentions.VB
         {
             try
             {
-                // num counts the turns: they are made at num 1 to 4, and the check runs once more
+                // turn counts the turns: they are made at turn 1 to 4, and the check runs once more
                 // after the fourth. An instance that is never accepted therefore makes four
                 // quarter turns, which is a full circle, and ends in its starting orientation.
-                int num = 1;
+                int turn = 1;
                 while (true)
                 {
                     if (Check4RotateZ1(oFamilyInstance, relatedElement))
@@ -824,7 +824,7 @@ namespace LanmeNo.Revit.Extentions.VB
                         break;
                     }
               
-                    if (num > 4)
+                    if (turn > 4)
                     {
                         break;
                     }
@@ -833,7 +833,7 @@ namespace LanmeNo.Revit.Extentions.VB
                     Line line = LanmeNo.Geometry.LineUtils.NewLineUnbound(point, xYZ);
                     // 1.5707963267948966 is pi/2 radians, which is 90 degrees.
                     Rotate(uiApp, oFamilyInstance, point, 1.5707963267948966, line);
-                    num = checked(num + 1);
+                    turn = checked(turn + 1);
                 }
             }
             catch (Exception ex3)
