@@ -47,7 +47,7 @@ public partial class ElementInserRules : Extentions.InsertElements.InsertElement
                                     Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutDirection _layoutDirection)
     {
         List<DataRow> rows = null;
-        var _with2 = new ParameterChanger(_relatedElements1, true);
+        var parameterChanger = new ParameterChanger(_relatedElements1, true);
         var _CurveDirection = new XYZ(0, 0, 1);
         var failedInsertions = 0;
         string lastInsertError = null;
@@ -260,7 +260,7 @@ public partial class ElementInserRules : Extentions.InsertElements.InsertElement
                             else
                                 InsetElementCeiling(uiApp, oFamilySymbol, withBlock[i], _relatedFamilyInstance, oWall, spatialelement, HostCurve, offset, elevation, ref oInstanceElement);
 
-                            SetParameterChanger(ref oInstanceElement, ref _relatedFamilyInstance, ref oElementSet, ref _with2, hostType, offset);
+                            SetParameterChanger(ref oInstanceElement, ref _relatedFamilyInstance, ref oElementSet, ref parameterChanger, hostType, offset);
                         }
                         catch (Exception ex)
                         {
