@@ -896,11 +896,11 @@ namespace LanmeNo.Revit.Extentions.VB
                                 {
                                     throw new InvalidProgramException();
                                 }
-                                int loopTo7 = PreparedChoosedCategories.GroupingFields.Count;
+                                int groupingFieldCount = PreparedChoosedCategories.GroupingFields.Count;
                                 // One copy per family type column. More than 200 rolls back and
                                 // ends the command. For example, 3 grouping fields and 11 columns
                                 // give 8 copies.
-                                if (elementCountsFiltered.Columns.Count - loopTo7 > 200)
+                                if (elementCountsFiltered.Columns.Count - groupingFieldCount > 200)
                                 {
                                     if (localTransaction != null & localTransaction.GetStatus() == TransactionStatus.Started)
                                     {
@@ -908,16 +908,16 @@ namespace LanmeNo.Revit.Extentions.VB
                                     }
                                     return;
                                 }
-                                var topLevel = ArrayWithoutAssociate("H", directiondistance, elementCountsFiltered.Columns.Count - loopTo7);
+                                var topLevel = ArrayWithoutAssociate("H", directiondistance, elementCountsFiltered.Columns.Count - groupingFieldCount);
                                 oLegendBlock.Family.AddArrayed(topLevel);
                                 // Fills the header texts of the copies from the column names,
                                 // starting at the first count column, then points each copy's
                                 // legend component at the matching family type.
-                                SetTextNoteFromDataTable(topLevel.ToList(), ref elementCountsFiltered, loopTo7);
+                                SetTextNoteFromDataTable(topLevel.ToList(), ref elementCountsFiltered, groupingFieldCount);
                                 var legends = topLevel.ToList();
                                 //make a new variable to store information elements
                                 var tempInfoData = _dsData.Tables["Elements"];
-                                SetLegendComponentsFromDataTable(legends, ref elementCountsFiltered, ref tempInfoData, loopTo7);
+                                SetLegendComponentsFromDataTable(legends, ref elementCountsFiltered, ref tempInfoData, groupingFieldCount);
                             }
                             frmTransformLegendProfile.ExitCode = "";
                             continue;
@@ -1933,14 +1933,14 @@ namespace LanmeNo.Revit.Extentions.VB
 
             oLegendBlock.Family.SelectSelected(_uiApp.ActiveUIDocument);
             double arrayDistance = GetDirectiondistance("H");
-            int loopTo7 = oChoosedCategories.GroupingFields.Count;
-            var array = ArrayWithoutAssociate("H", arrayDistance, dtElementCountsFiltered.Columns.Count - loopTo7);
+            int groupingFieldCount = oChoosedCategories.GroupingFields.Count;
+            var array = ArrayWithoutAssociate("H", arrayDistance, dtElementCountsFiltered.Columns.Count - groupingFieldCount);
             oLegendBlock.Family.AddArrayed(array);
-            SetTextNoteFromDataTable(array.ToList(), ref dtElementCountsFiltered, loopTo7);
+            SetTextNoteFromDataTable(array.ToList(), ref dtElementCountsFiltered, groupingFieldCount);
             var arrayList = array.ToList();
             //make a new variable to store information elements
             var tempInfoData = _dsData.Tables["Elements"];
-            SetLegendComponentsFromDataTable(arrayList, ref dtElementCountsFiltered, ref tempInfoData, loopTo7);
+            SetLegendComponentsFromDataTable(arrayList, ref dtElementCountsFiltered, ref tempInfoData, groupingFieldCount);
             // The Grouping block's elements are selected only after the family columns are done,
             // because the grouping spacing and copies are taken from the selection at that point.
             oLegendBlock.Grouping.SelectSelected(_uiApp.ActiveUIDocument);
