@@ -64,7 +64,7 @@ public partial class MainWindow :
         // The filter is attached only in the concrete tool; everywhere else every stud mark
         // parameter stays visible.
         if (LanmeNo.Revit.FramingExtensions4D.GLOBAL_STATE.IsConcreteTool())
-            this.MARKS.Filter = (Predicate<object>) (x =>
+            this.MARKS.Filter = x =>
             {
                 // An exception while checking one item is swallowed and that item stays visible,
                 // so a failing type lookup never hides rows.
@@ -81,7 +81,7 @@ public partial class MainWindow :
                 }
 
                 return true;
-            });
+            };
     }
 
 
@@ -157,9 +157,9 @@ public partial class MainWindow :
         this.InitDocumentAndBeams(doc, beamCache, globalDetails);
         this.WPF = new DefaultFrameInfoWPF(frame, doc, mode, beamCache, globalDetails, this,
             this._ft);
-        this._ConfigController = (IMultiConfigController) new ModificationConfigController(
-            (IBindCondigurationToFramingWindow) this, frame);
-        this.DataContext = (object) this.WPF.TreeTabs;
+        this._ConfigController = new ModificationConfigController(
+            this, frame);
+        this.DataContext = this.WPF.TreeTabs;
         this.listBox.SelectedIndex = 0;
     }
 
@@ -177,8 +177,8 @@ public partial class MainWindow :
         // DefaultWorkShopmanager throws InvalidCastException to the caller.
         DefaultWorkShopmanager currentConfig = (DefaultWorkShopmanager) (object) this._configManager.GetCurentConfig();
         this.CurrentConfigName = currentConfig.ConfigurationName;
-        DefaultWorkShopmanager shopmanager = this._configManager.RefreshAssemblyViews();
-        this._assembySheetConfigItemVM = (AssemblyViewSheetConfigItemVM) null;
+        this._configManager.RefreshAssemblyViews();
+        this._assembySheetConfigItemVM = null;
         this._assembySheetConfigItemVM = new AssemblyViewSheetConfigItemVM(this.ProjectDocument, new AssemblyViewSheetConfigItem());
         this.OnPropertyChanged("AssembySheetConfigItemVM");
         return true;
@@ -196,11 +196,11 @@ public partial class MainWindow :
         if (AssemblyViewVisibilityConf?.ToolName == "SmartAssemblies")
             str1 = Localization.GetString("globalCaptionAssemblyViews", "Assembly Views");
         TabItem assemblyViewsTab = new TabItem();
-        assemblyViewsTab.Content = (object) "ASSEMBLY_VIEWS";
+        assemblyViewsTab.Content = "ASSEMBLY_VIEWS";
         if (AssemblyViewVisibilityConf?.ToolName == "truss")
-            assemblyViewsTab.Content = (object) "ASSEMBLY_VIEW_TRUSS";
-        assemblyViewsTab.Header = (object) str1;
-        assemblyViewsTab.Tag = (object) "ASSEMBLY_VIEWS";
+            assemblyViewsTab.Content = "ASSEMBLY_VIEW_TRUSS";
+        assemblyViewsTab.Header = str1;
+        assemblyViewsTab.Tag = "ASSEMBLY_VIEWS";
         return assemblyViewsTab;
     }
 
@@ -215,9 +215,9 @@ public partial class MainWindow :
             str = Localization.GetString("globalCaptionCommonOptions", "Common Options");
         TabItem optionsTab = new TabItem()
         {
-            Content = (object) "COMMON_OPTIONS_VIEW",
-            Header = (object) str,
-            Tag = (object) "COMMON_OPTIONS_VIEW"
+            Content = "COMMON_OPTIONS_VIEW",
+            Header = str,
+            Tag = "COMMON_OPTIONS_VIEW"
         };
         return optionsTab;
     }
@@ -228,9 +228,9 @@ public partial class MainWindow :
     public TabItem CreateAssemblySheetViewsTab() =>
         new TabItem()
         {
-            Content = (object) "ASSEMBLY_SHEET_VIEWS",
-            Header = (object) Localization.GetString("globalCaptionSheets", "Sheets"),
-            Tag = (object) "ASSEMBLY_SHEET_VIEWS"
+            Content = "ASSEMBLY_SHEET_VIEWS",
+            Header = Localization.GetString("globalCaptionSheets", "Sheets"),
+            Tag = "ASSEMBLY_SHEET_VIEWS"
         };
 
     /// <summary>
@@ -241,9 +241,9 @@ public partial class MainWindow :
         string str = Localization.GetString("globalCaptionSchedules", "Schedules");
         TabItem scheduleViewsTab = new TabItem()
         {
-            Content = (object) "ASSEMBLY_SCHEDULE_VIEWS",
-            Header = (object) str,
-            Tag = (object) "ASSEMBLY_SCHEDULE_VIEWS"
+            Content = "ASSEMBLY_SCHEDULE_VIEWS",
+            Header = str,
+            Tag = "ASSEMBLY_SCHEDULE_VIEWS"
         };
         return scheduleViewsTab;
     }
@@ -257,9 +257,9 @@ public partial class MainWindow :
         string str = Localization.GetString("globalCaptionDetailView");
         TabItem detailViewsTab = new TabItem()
         {
-            Content = (object) "ASSEMBLY_DETAIL_VIEWS",
-            Header = (object) str,
-            Tag = (object) "ASSEMBLY_DETAIL_VIEWS"
+            Content = "ASSEMBLY_DETAIL_VIEWS",
+            Header = str,
+            Tag = "ASSEMBLY_DETAIL_VIEWS"
         };
         return detailViewsTab;
     }
@@ -272,9 +272,9 @@ public partial class MainWindow :
     public TabItem CreateWindowOpeningWidthTab(string tag)
     {
         TabItem openingWidthTab = new TabItem();
-        openingWidthTab.Content = (object) "WINDOW_WIDTH";
-        openingWidthTab.Header = (object) OpeningVmConstants.GetOpeningTabCaption(tag);
-        openingWidthTab.Tag = (object) tag;
+        openingWidthTab.Content = "WINDOW_WIDTH";
+        openingWidthTab.Header = OpeningVmConstants.GetOpeningTabCaption(tag);
+        openingWidthTab.Tag = tag;
         return openingWidthTab;
     }
 
@@ -301,45 +301,45 @@ public partial class MainWindow :
             // The style is chosen from the tag before any items are assigned.
             this.SetStyle(parameterProviderExtended.TAG);
             if (ruleParamProvider.Any<IRuleParameterExtendedProvider>(
-                    (Func<IRuleParameterExtendedProvider, bool>) (x => x is CommonFramingSettingsVM)))
+                    x => x is CommonFramingSettingsVM))
             {
                 CompositeCollection compositeCollection = new CompositeCollection();
                 foreach (IRuleParameterExtendedProvider parameterExtendedProvider in
-                         (Collection<IRuleParameterExtendedProvider>) parameterProviderExtended.RuleParamProvider)
+                         parameterProviderExtended.RuleParamProvider)
                 {
                     // GLOBAL_SETTINGS.OPEN_ALL_TREE overrides IsVisible and shows hidden providers
                     // too.
                     if (parameterExtendedProvider.IsVisible || GLOBAL_SETTINGS.OPEN_ALL_TREE)
-                        compositeCollection.Add((object) parameterExtendedProvider);
+                        compositeCollection.Add(parameterExtendedProvider);
                 }
 
                 // The marks view is rebuilt each time the common-settings entry is shown.
                 this.SetMarkingParams();
-                this.tc.ItemsSource = (IEnumerable) compositeCollection;
+                this.tc.ItemsSource = compositeCollection;
             }
             else if (ruleParamProvider.Any<IRuleParameterExtendedProvider>(
-                         (Func<IRuleParameterExtendedProvider, bool>) (x => x is AssemblyViewConfig)))
+                         x => x is AssemblyViewConfig))
             {
                 // Only generated TabItems go in here, never the providers. For example,
                 // SmartAssemblies with DetailsViewTabVisible false gives Assembly Views,
                 // Schedules, Sheets, Common Options. The "truss" tool gives just the Assembly tab
                 // with truss content, then Common Options.
                 CompositeCollection compositeCollection = new CompositeCollection();
-                compositeCollection.Add((object) this.CreateAssemblyViewsTab());
+                compositeCollection.Add(this.CreateAssemblyViewsTab());
                 if (this.AssemblyViewVisibilityConf != null)
                 {
                     if (this.AssemblyViewVisibilityConf.ToolName == "SmartAssemblies" ||
                         this.AssemblyViewVisibilityConf.ToolName == "TrussSmartAssemblies")
                     {
                         if (this.AssemblyViewVisibilityConf.DetailsViewTabVisible)
-                            compositeCollection.Add((object) this.CreateAssemblyDetailViewsTab());
-                        compositeCollection.Add((object) this.CreateAssemblyScheduleViewsTab());
-                        compositeCollection.Add((object) this.CreateAssemblySheetViewsTab());
+                            compositeCollection.Add(this.CreateAssemblyDetailViewsTab());
+                        compositeCollection.Add(this.CreateAssemblyScheduleViewsTab());
+                        compositeCollection.Add(this.CreateAssemblySheetViewsTab());
                     }
                 }
 
-                compositeCollection.Add((object) this.CreateCommmonOptionsTab());
-                this.tc.ItemsSource = (IEnumerable) compositeCollection;
+                compositeCollection.Add(this.CreateCommmonOptionsTab());
+                this.tc.ItemsSource = compositeCollection;
                 // The inner catch keeps a failure here from reaching the outer catch, which would
                 // skip the drag-drop reset and the first-tab selection below.
                 try
@@ -351,7 +351,7 @@ public partial class MainWindow :
                 }
             }
             else if (ruleParamProvider.Any<IRuleParameterExtendedProvider>(
-                         (Func<IRuleParameterExtendedProvider, bool>) (x => x is CommWindowWidthTab)))
+                         x => x is CommWindowWidthTab))
             {
                 // InitRanges runs with the entry's TAG before the tabs are built. Visible
                 // CommWindowWidthTab providers become width TabItems; other visible providers are
@@ -359,28 +359,28 @@ public partial class MainWindow :
                 CompositeCollection compositeCollection = new CompositeCollection();
                 this.InitRanges(parameterProviderExtended.TAG);
                 foreach (IRuleParameterExtendedProvider parameterExtendedProvider in
-                         (Collection<IRuleParameterExtendedProvider>) parameterProviderExtended.RuleParamProvider)
+                         parameterProviderExtended.RuleParamProvider)
                 {
                     if (parameterExtendedProvider is CommWindowWidthTab)
                     {
                         if (parameterExtendedProvider.IsVisible)
                         {
                             TabItem widthTab = this.CreateWindowOpeningWidthTab(parameterExtendedProvider.TAG);
-                            compositeCollection.Add((object) widthTab);
+                            compositeCollection.Add(widthTab);
                         }
                     }
                     else if (parameterExtendedProvider.IsVisible)
-                        compositeCollection.Add((object) parameterExtendedProvider);
+                        compositeCollection.Add(parameterExtendedProvider);
                 }
 
-                this.tc.ItemsSource = (IEnumerable) compositeCollection;
+                this.tc.ItemsSource = compositeCollection;
             }
             else
             {
                 // The list is copied and filtered only when some provider is hidden; with
                 // OPEN_ALL_TREE set, hidden ones are kept.
                 List<IRuleParameterExtendedProvider> list1 = parameterProviderExtended.RuleParamProvider.ToList<IRuleParameterExtendedProvider>();
-                if (list1.Any<IRuleParameterExtendedProvider>((Func<IRuleParameterExtendedProvider, bool>) (x => !x.IsVisible)))
+                if (list1.Any<IRuleParameterExtendedProvider>(x => !x.IsVisible))
                 {
                     List<IRuleParameterExtendedProvider> list2 = new List<IRuleParameterExtendedProvider>();
                     foreach (IRuleParameterExtendedProvider parameterExtendedProvider in list1)
@@ -390,7 +390,7 @@ public partial class MainWindow :
                     }
                     list1 = list2;
                 }
-                this.tc.ItemsSource = (IEnumerable) list1;
+                this.tc.ItemsSource = list1;
                 // Only the two nogging tags get drag-drop ordering, each through its own manager.
                 // The null-conditional calls skip this when WPF or the manager is absent. The same
                 // list is assigned to ItemsSource again afterwards.
@@ -404,7 +404,7 @@ public partial class MainWindow :
                     {
                         this.WPF?.VerticalNoggingsManager?.EnableDisableDragDropOrdering222(this.tc, true);
                     }
-                    this.tc.ItemsSource = (IEnumerable) list1;
+                    this.tc.ItemsSource = list1;
                 }
                 else
                 {
@@ -434,12 +434,12 @@ public partial class MainWindow :
         if (tag == "Nogging" || tag == "VerticalNogging" || tag == "AdditionalDetails" || tag == "VerHoleElements" || tag == "DetailsOnHorElements" ||
             tag == "DetailsOnStud" || tag == "TConnection" || tag == "VConnection" || tag == "LConnection")
         {
-            Style tcWithAddDeleteButtonsStyle = this.FindResource((object) "TabControlWithAddDeleteButtonsStyle") as Style;
+            Style tcWithAddDeleteButtonsStyle = this.FindResource("TabControlWithAddDeleteButtonsStyle") as Style;
             this.tc.Style = tcWithAddDeleteButtonsStyle;
         }
         else
         {
-            Style tabControlStyle = this.FindResource((object) "TabControlStyle") as Style;
+            Style tabControlStyle = this.FindResource("TabControlStyle") as Style;
             this.tc.Style = tabControlStyle;
         }
     }
@@ -465,7 +465,7 @@ public partial class MainWindow :
             : null;
         this.InitDocumentAndBeams(doc, beamCache, this._globalDetails);
         this.OpeningConfigOrJoinedOpeningConfigController =
-            new FrameInfoOpeningConfigManager(confData, config, (IBindCondigurationToFramingWindow) this, doc,
+            new FrameInfoOpeningConfigManager(confData, config, this, doc,
                 activateConfguration, mt, this._globalBeams);
         // The same manager object is handed to WPF.CC, so both hold one instance.
         this.WPF.CC =
@@ -488,7 +488,7 @@ public partial class MainWindow :
         this._markConf = MarkConfig.GetConfig(totalWallFrame.GetConfigurationType(), null, null);
         this.WPF = new DefaultFrameInfoWPF(tJoinInfo, totalWallFrame, doc, mode, this, beamCache,
             this._ft);
-        this.DataContext = (object) this.WPF.TreeTabs;
+        this.DataContext = this.WPF.TreeTabs;
         this.listBox.SelectedIndex = 0;
         // The first column is fixed at 175 after the first entry has been selected.
         this.grid.ColumnDefinitions[0].Width = new GridLength(175.0);
@@ -514,7 +514,7 @@ public partial class MainWindow :
             this,
             beamCache, this._ft, isModify, additionalElementType,
             showSelectStartOffsetElementButton);
-        this.DataContext = (object) this.WPF.TreeTabs;
+        this.DataContext = this.WPF.TreeTabs;
         this.HideTreeViewAndSetFirstSelected();
     }
 
@@ -589,7 +589,7 @@ public partial class MainWindow :
         this.WPF = new DefaultFrameInfoWPF(additionalElementInfo, totalWallFrame, doc, mode,
             this, beamCache, this._ft,
             formShowReason);
-        this.DataContext = (object) this.WPF.TreeTabs;
+        this.DataContext = this.WPF.TreeTabs;
         this.HideTreeViewAndSetFirstSelected();
     }
 
@@ -610,7 +610,7 @@ public partial class MainWindow :
         this.ProjectDocument = doc;
         this.WPF = new DefaultFrameInfoWPF(settings, frame, doc, mode, this, beamCache,
             this._ft, mt, tabCaption, out splitStudSettingsVm);
-        this.DataContext = (object) this.WPF.TreeTabs;
+        this.DataContext = this.WPF.TreeTabs;
         this.HideTreeViewAndSetFirstSelected();
     }
 
@@ -628,7 +628,7 @@ public partial class MainWindow :
         this.ProjectDocument = doc;
         this.WPF = new DefaultFrameInfoWPF(braceGroup, totalWallFrame, doc, mode, this,
             beamCache, this._ft, formShowReason);
-        this.DataContext = (object) this.WPF.TreeTabs;
+        this.DataContext = this.WPF.TreeTabs;
         this.HideTreeViewAndSetFirstSelected();
     }
 
@@ -645,7 +645,7 @@ public partial class MainWindow :
         this.ProjectDocument = doc;
         this.WPF = new DefaultFrameInfoWPF(bracingInfo, totalWallFrame, doc, mode, this,
             beamCache, this._ft);
-        this.DataContext = (object) this.WPF.TreeTabs;
+        this.DataContext = this.WPF.TreeTabs;
         this.HideTreeViewAndSetFirstSelected();
     }
 
@@ -663,7 +663,7 @@ public partial class MainWindow :
         this.ProjectDocument = doc;
         this.WPF = new DefaultFrameInfoWPF(endSegment, totalWallFrame, doc, mode, this,
             beamCache, this._ft);
-        this.DataContext = (object) this.WPF.TreeTabs;
+        this.DataContext = this.WPF.TreeTabs;
         this.listBox.SelectedIndex = 0;
         this.grid.ColumnDefinitions[0].Width = new GridLength(175.0);
     }

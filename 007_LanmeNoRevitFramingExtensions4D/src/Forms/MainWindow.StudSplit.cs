@@ -28,7 +28,7 @@ public partial class MainWindow
         this.ProjectDocument = doc;
         this.WPF = new DefaultFrameInfoWPF(splitSettings, frame, doc, mode, this,
             this._ft, formShowReason, tabCaption, out splitStudSettingsVm);
-        this.DataContext = (object) this.WPF.TreeTabs;
+        this.DataContext = this.WPF.TreeTabs;
         this.HideTreeViewAndSetFirstSelected();
     }
 }
