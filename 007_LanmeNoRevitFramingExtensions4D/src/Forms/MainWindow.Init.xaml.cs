@@ -192,14 +192,14 @@ public partial class MainWindow :
     /// </summary>
     public TabItem CreateAssemblyViewsTab()
     {
-        string str1 = Localization.GetString("globalCaptionAssembly", "Assembly");
+        string caption = Localization.GetString("globalCaptionAssembly", "Assembly");
         if (AssemblyViewVisibilityConf?.ToolName == "SmartAssemblies")
-            str1 = Localization.GetString("globalCaptionAssemblyViews", "Assembly Views");
+            caption = Localization.GetString("globalCaptionAssemblyViews", "Assembly Views");
         TabItem assemblyViewsTab = new TabItem();
         assemblyViewsTab.Content = "ASSEMBLY_VIEWS";
         if (AssemblyViewVisibilityConf?.ToolName == "truss")
             assemblyViewsTab.Content = "ASSEMBLY_VIEW_TRUSS";
-        assemblyViewsTab.Header = str1;
+        assemblyViewsTab.Header = caption;
         assemblyViewsTab.Tag = "ASSEMBLY_VIEWS";
         return assemblyViewsTab;
     }
@@ -210,16 +210,15 @@ public partial class MainWindow :
     /// </summary>
     public TabItem CreateCommmonOptionsTab()
     {
-        string str = Localization.GetString("globalCaptionCommonOptions", "Common Options");
+        string caption = Localization.GetString("globalCaptionCommonOptions", "Common Options");
         if (AssemblyViewVisibilityConf?.ToolName == "SmartAssemblies")
-            str = Localization.GetString("globalCaptionCommonOptions", "Common Options");
-        TabItem optionsTab = new TabItem()
+            caption = Localization.GetString("globalCaptionCommonOptions", "Common Options");
+        return new TabItem()
         {
             Content = "COMMON_OPTIONS_VIEW",
-            Header = str,
+            Header = caption,
             Tag = "COMMON_OPTIONS_VIEW"
         };
-        return optionsTab;
     }
 
     /// <summary>
@@ -238,14 +237,13 @@ public partial class MainWindow :
     /// </summary>
     public TabItem CreateAssemblyScheduleViewsTab()
     {
-        string str = Localization.GetString("globalCaptionSchedules", "Schedules");
-        TabItem scheduleViewsTab = new TabItem()
+        string caption = Localization.GetString("globalCaptionSchedules", "Schedules");
+        return new TabItem()
         {
             Content = "ASSEMBLY_SCHEDULE_VIEWS",
-            Header = str,
+            Header = caption,
             Tag = "ASSEMBLY_SCHEDULE_VIEWS"
         };
-        return scheduleViewsTab;
     }
 
     /// <summary>
@@ -254,14 +252,13 @@ public partial class MainWindow :
     /// </summary>
     public TabItem CreateAssemblyDetailViewsTab()
     {
-        string str = Localization.GetString("globalCaptionDetailView");
-        TabItem detailViewsTab = new TabItem()
+        string caption = Localization.GetString("globalCaptionDetailView");
+        return new TabItem()
         {
             Content = "ASSEMBLY_DETAIL_VIEWS",
-            Header = str,
+            Header = caption,
             Tag = "ASSEMBLY_DETAIL_VIEWS"
         };
-        return detailViewsTab;
     }
 
 
@@ -365,8 +362,7 @@ public partial class MainWindow :
                     {
                         if (parameterExtendedProvider.IsVisible)
                         {
-                            TabItem widthTab = this.CreateWindowOpeningWidthTab(parameterExtendedProvider.TAG);
-                            compositeCollection.Add(widthTab);
+                            compositeCollection.Add(this.CreateWindowOpeningWidthTab(parameterExtendedProvider.TAG));
                         }
                     }
                     else if (parameterExtendedProvider.IsVisible)
@@ -379,18 +375,18 @@ public partial class MainWindow :
             {
                 // The list is copied and filtered only when some provider is hidden; with
                 // OPEN_ALL_TREE set, hidden ones are kept.
-                List<IRuleParameterExtendedProvider> list1 = parameterProviderExtended.RuleParamProvider.ToList<IRuleParameterExtendedProvider>();
-                if (list1.Any<IRuleParameterExtendedProvider>(x => !x.IsVisible))
+                List<IRuleParameterExtendedProvider> providers = parameterProviderExtended.RuleParamProvider.ToList<IRuleParameterExtendedProvider>();
+                if (providers.Any<IRuleParameterExtendedProvider>(x => !x.IsVisible))
                 {
-                    List<IRuleParameterExtendedProvider> list2 = new List<IRuleParameterExtendedProvider>();
-                    foreach (IRuleParameterExtendedProvider parameterExtendedProvider in list1)
+                    List<IRuleParameterExtendedProvider> visibleProviders = new List<IRuleParameterExtendedProvider>();
+                    foreach (IRuleParameterExtendedProvider parameterExtendedProvider in providers)
                     {
                         if (parameterExtendedProvider.IsVisible || GLOBAL_SETTINGS.OPEN_ALL_TREE)
-                            list2.Add(parameterExtendedProvider);
+                            visibleProviders.Add(parameterExtendedProvider);
                     }
-                    list1 = list2;
+                    providers = visibleProviders;
                 }
-                this.tc.ItemsSource = list1;
+                this.tc.ItemsSource = providers;
                 // Only the two nogging tags get drag-drop ordering, each through its own manager.
                 // The null-conditional calls skip this when WPF or the manager is absent. The same
                 // list is assigned to ItemsSource again afterwards.
@@ -404,7 +400,7 @@ public partial class MainWindow :
                     {
                         this.WPF?.VerticalNoggingsManager?.EnableDisableDragDropOrdering222(this.tc, true);
                     }
-                    this.tc.ItemsSource = list1;
+                    this.tc.ItemsSource = providers;
                 }
                 else
                 {
@@ -434,13 +430,11 @@ public partial class MainWindow :
         if (tag == "Nogging" || tag == "VerticalNogging" || tag == "AdditionalDetails" || tag == "VerHoleElements" || tag == "DetailsOnHorElements" ||
             tag == "DetailsOnStud" || tag == "TConnection" || tag == "VConnection" || tag == "LConnection")
         {
-            Style tcWithAddDeleteButtonsStyle = this.FindResource("TabControlWithAddDeleteButtonsStyle") as Style;
-            this.tc.Style = tcWithAddDeleteButtonsStyle;
+            this.tc.Style = this.FindResource("TabControlWithAddDeleteButtonsStyle") as Style;
         }
         else
         {
-            Style tabControlStyle = this.FindResource("TabControlStyle") as Style;
-            this.tc.Style = tabControlStyle;
+            this.tc.Style = this.FindResource("TabControlStyle") as Style;
         }
     }
 
