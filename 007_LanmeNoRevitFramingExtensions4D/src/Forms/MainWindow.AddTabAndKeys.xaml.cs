@@ -286,7 +286,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
         }
 
 
-        private void XXYYZZ_KeyDown(object sender, KeyEventArgs e)
+        private void Window_KeyDown(object sender, KeyEventArgs e)
         {
             try
             {

@@ -391,7 +391,7 @@ public partial class MainWindow : Window, INotifyPropertyChanged, IBindCondigura
 
     private void buttonCancel_Click(object sender, RoutedEventArgs e)
     {
-        // Cancel saves nothing here itself, but closing still runs XXYYZZ_Closed, which persists
+        // Cancel saves nothing here itself, but closing still runs Window_Closed, which persists
         // defaults, column sizes and the mark config.
         SetDialogResult(result: false);
         Close();
@@ -472,7 +472,7 @@ public partial class MainWindow : Window, INotifyPropertyChanged, IBindCondigura
         return null;
     }
 
-    private void XXYYZZ_Loaded(object sender, RoutedEventArgs e)
+    private void Window_Loaded(object sender, RoutedEventArgs e)
     {
         BoxVisual3D r = new BoxVisual3D();
     }
@@ -481,7 +481,7 @@ public partial class MainWindow : Window, INotifyPropertyChanged, IBindCondigura
     /// Each save sits in its own try block, so one failure does not stop the others. After OK, this
     /// runs as well, so those settings are written a second time.
     /// </summary>
-    private void XXYYZZ_Closed(object sender, CancelEventArgs e)
+    private void Window_Closed(object sender, CancelEventArgs e)
     {
         try
         {
