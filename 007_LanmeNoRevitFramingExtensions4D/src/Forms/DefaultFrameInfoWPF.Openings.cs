@@ -223,10 +223,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
                         typeToolSettingsVM.UpdateFromRuleParameters(_doc);
                         typeToolSettingsVM.Base.Persist();
 
-                        var xx = ToolSettings.GetConfig(null);
-                        var ss = _defaultsFrameInfo.DefaultWallFrame.ToolsSettings;
+                        var toolSettings = ToolSettings.GetConfig(null);
+                        var frameToolsSettings = _defaultsFrameInfo.DefaultWallFrame.ToolsSettings;
 
-                        xx.SetInstanceParameterFields(ss);
+                        toolSettings.SetInstanceParameterFields(frameToolsSettings);
                         typeToolSettingsVM.Base.SetSettingsToStaticFields(_doc);
 
                         RefreshTypesFilterInComboboxes(GLOBAL_SETTINGS.GlobalBeamsCache, GLOBAL_SETTINGS.GlobalDetailsStatic);
