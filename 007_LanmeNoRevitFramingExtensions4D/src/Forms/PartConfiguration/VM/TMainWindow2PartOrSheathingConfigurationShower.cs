@@ -314,11 +314,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
                     if (sheathingConfigurationVm != null)
                     {
                         sheathingConfigurationVm.Visibility = new SheathingConfigurationVM.VisibilitySettings(partLayerMetadata);
-                        Binding bb = new Binding(pathBinding)
+                        Binding binding = new Binding(pathBinding)
                         {
                             Source = sheathingConfigurationVm
                         };
-                        hideUnusedTabsCheckbox.SetBinding(ToggleButton.IsCheckedProperty, bb);
+                        hideUnusedTabsCheckbox.SetBinding(ToggleButton.IsCheckedProperty, binding);
                         // Returning here skips the part-configuration block once a sheathing view
                         // model has been handled.
                         return;
@@ -330,11 +330,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
                     if (partConfigurationVm != null)
                     {
                         partConfigurationVm.Visibility = new PartConfigurationVM.VisibilitySettings(partLayerMetadata);
-                        Binding bb = new Binding(pathBinding)
+                        Binding binding = new Binding(pathBinding)
                         {
                             Source = partConfigurationVm
                         };
-                        hideUnusedTabsCheckbox.SetBinding(ToggleButton.IsCheckedProperty, bb);
+                        hideUnusedTabsCheckbox.SetBinding(ToggleButton.IsCheckedProperty, binding);
                     }
                 }
             });
