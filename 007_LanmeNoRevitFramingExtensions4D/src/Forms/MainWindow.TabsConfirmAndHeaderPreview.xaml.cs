@@ -732,10 +732,10 @@ public partial class MainWindow : Window, INotifyPropertyChanged, IBindCondigura
                     // Left packs beams from the negative Y face: Y = -(3.5 - 5.2·i), giving -3.5,
                     // 1.7, 6.9 for i = 0, 1, 2, one beam thickness plus the gap apart. Right
                     // mirrors this.
-                    newCenterX = new Point3D(_currentCENTER.X, _currentCENTER.Y - (_H / 2.0 - _B / 2.0 - _B * (double)i - (double)i * _OFFSET), _currentCENTER.Z);
+                    newCenterX = new Point3D(_currentCENTER.X, _currentCENTER.Y - (_H / 2.0 - _B / 2.0 - _B * i - i * _OFFSET), _currentCENTER.Z);
                     break;
                 case FrameSide.Right:
-                    newCenterX = new Point3D(_currentCENTER.X, _currentCENTER.Y + (_H / 2.0 - _B / 2.0 - _B * (double)i - (double)i * _OFFSET), _currentCENTER.Z);
+                    newCenterX = new Point3D(_currentCENTER.X, _currentCENTER.Y + (_H / 2.0 - _B / 2.0 - _B * i - i * _OFFSET), _currentCENTER.Z);
                     break;
                 case FrameSide.Sided:
                     // With more than two beams, the two outer beams move out to ±1.7·3.5 = ±5.95,
