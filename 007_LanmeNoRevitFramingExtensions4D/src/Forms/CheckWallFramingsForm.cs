@@ -433,8 +433,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
     {
       try
       {
-        var o = AppDomainUtils.ApplicationData.DeserializeXml(typeof(ColumnSizePeristance), fileName) as ColumnSizePeristance;
-        return o;
+        return AppDomainUtils.ApplicationData.DeserializeXml(typeof(ColumnSizePeristance), fileName) as ColumnSizePeristance;
       }
       catch 
       {
