@@ -26,8 +26,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.Model.Configurati
 
         public static ConfigurationGroupItem GetNotAssignedItem()
         {
-            ConfigurationGroupItem notAssignedItem = new ConfigurationGroupItem("-1", Localization.GetString("labelNotAssigned"));
-            return notAssignedItem;
+            return new ConfigurationGroupItem("-1", Localization.GetString("labelNotAssigned"));
         }
 
         public bool IsValidConfigurationGroup()
