@@ -255,8 +255,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
                 c.LineVerticalSideFaces7,
                 c.LineVerticalSideFaces8
             };
-            var smartDetailRules = listRules.Where(x => x != null).ToList();
-            return smartDetailRules;
+            return listRules.Where(x => x != null).ToList();
         }
 
         public static SmartDetailsConfiguration CreateEmptyNonValidConfiguration(SmartDetailsConfigurationType configType)
