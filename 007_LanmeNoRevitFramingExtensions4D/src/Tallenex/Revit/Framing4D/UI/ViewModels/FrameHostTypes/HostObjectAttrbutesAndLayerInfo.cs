@@ -574,8 +574,7 @@ namespace Tallenex.Revit.Framing4D.UI.ViewModels.FrameHostTypes
         /// </summary>
         public bool IsEmptyLink()
         {
-            var result = this.LayerInfo.All(x => x.IsEmptyLink());
-            return result;
+            return this.LayerInfo.All(x => x.IsEmptyLink());
         }
     }
 }
