@@ -173,9 +173,9 @@ public partial class MainWindow :
     {
         if (this._configManager == null)
             return false;
-        // The cast goes through object, so a current configuration that is not a
-        // DefaultWorkShopmanager throws InvalidCastException to the caller.
-        DefaultWorkShopmanager currentConfig = (DefaultWorkShopmanager) (object) this._configManager.GetCurentConfig();
+        // A current configuration that is not a DefaultWorkShopmanager throws
+        // InvalidCastException to the caller.
+        DefaultWorkShopmanager currentConfig = (DefaultWorkShopmanager) this._configManager.GetCurentConfig();
         this.CurrentConfigName = currentConfig.ConfigurationName;
         this._configManager.RefreshAssemblyViews();
         this._assembySheetConfigItemVM = null;
