@@ -127,16 +127,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
 
             // Persist is called only from this OK handler, so closing the window any other way
             // leaves link changes unsaved.
-            shower.Form.buttonOk.Click += (RoutedEventHandler) ((sender, args) =>
+            shower.Form.buttonOk.Click += (sender, args) =>
             {
                 frameHostTypesConfig.Persist();
-            });
+            };
 
             // This cast holds only for the editing-mode manager; ShowForm is the sole caller and
             // always initializes in that mode.
             var configManager = shower.ConfigManager as PartOrSheathingConfigurationVmConfigManager<T>;
 
-            configManager.ConfigurationDuplicated += (EventHandler<ConfigurationDuplicatedEventArgs>)((sender, args) =>
+            configManager.ConfigurationDuplicated += (sender, args) =>
             {
                 // Looks the copy up by GUID among the repository's base info entries; if no entry
                 // matches, the link data is left unchanged.
@@ -167,11 +167,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
                 {
                     frameHostTypesConfig.AddNewPanelingConfig(newBag);
                 }
-            });
+            };
 
             // Renames by configuration id, so the link data keeps the same entry and only its
             // displayed name changes.
-            configManager.ConfigurationRenamed += (EventHandler<ConfigurationRenamedEventArgs>)((sender, args) =>
+            configManager.ConfigurationRenamed += (sender, args) =>
             {
                 if (isSheathingConfig)
                 {
@@ -181,10 +181,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
                 {
                     frameHostTypesConfig.RenamePanelingConfig(args.ConfigurationId, args.ConfigurationName);
                 }
-            });
+            };
 
             // Removes the entry by id from the sheathing or paneling list that matches T.
-            configManager.ConfigurationDeleted += (EventHandler<ConfigurationDeletedEventArgs>)((sender, args) =>
+            configManager.ConfigurationDeleted += (sender, args) =>
             {
                 if (isSheathingConfig)
                 {
@@ -196,7 +196,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
                     frameHostTypesConfig.DeletePanelingConfig(args.ConfigurationId);
 
                 }
-            });
+            };
 
             // Selecting a layer in the link panel switches the window's configuration combo box to
             // the configuration linked to that layer.
@@ -281,18 +281,18 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
             };
             // Checked and Unchecked do the same work; Refresh runs first so the active tab is
             // chosen from the rebuilt tree.
-            hideUnusedTabsCheckbox.Checked += (RoutedEventHandler)((sender, args) =>
+            hideUnusedTabsCheckbox.Checked += (sender, args) =>
             {
                 shower.Form.Refresh();
                 // this TabUI has probably changed, whole tree has been refreshed
                 shower.Form.SetActiveTabWithFirstVisibleNode();
-            });
-            hideUnusedTabsCheckbox.Unchecked += (RoutedEventHandler)((sender, args) =>
+            };
+            hideUnusedTabsCheckbox.Unchecked += (sender, args) =>
             {
                 shower.Form.Refresh();
                 // this TabUI has probably changed, whole tree has been refreshed
                 shower.Form.SetActiveTabWithFirstVisibleNode();
-            });
+            };
             // Binds to the view model current at opening; the ConfigurationChanged handler rebinds
             // when another configuration is selected.
             Binding b = new Binding(pathBinding)
@@ -307,7 +307,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
             // Each newly selected configuration gets fresh visibility settings from the same
             // metadata, and the checkbox is rebound to its HideUnusedTabs. Without this the
             // checkbox would keep driving the previous view model.
-            configManager.ConfigurationChanged += (EventHandler<ConfigurationChangedEventArgs<T>>)((sender, args) =>
+            configManager.ConfigurationChanged += (sender, args) =>
             {
                 {
                     var sheathingConfigurationVm = args.ConfigVm as SheathingConfigurationVM;
@@ -337,7 +337,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
                         hideUnusedTabsCheckbox.SetBinding(ToggleButton.IsCheckedProperty, binding);
                     }
                 }
-            });
+            };
 
             return shower.Form.ShowDialog();
         }
@@ -381,7 +381,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
             var configManager = shower.ConfigManager as SinglePartOrSheathingConfigurationVmConfigManager<T>;
             // Reapplies the opening metadata to every newly selected configuration, then reselects
             // the first visible tab.
-            configManager.ConfigurationChanged += (EventHandler<ConfigurationChangedEventArgs<T>>)((sender, args) =>
+            configManager.ConfigurationChanged += (sender, args) =>
             {
                 var sheathingConfigurationVm = args.ConfigVm as SheathingConfigurationVM;
                 if (sheathingConfigurationVm != null)
@@ -399,7 +399,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
 
                 // this can be different Tab VM for section / facade tools -> the tree has been refreshed
                 shower.Form.SetActiveTabWithFirstVisibleNode();
-            });
+            };
 
             // Hides the save button and the more-options menu in this mode.
             shower.Form.btSaveA.Visibility = Visibility.Hidden;
