@@ -35,7 +35,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
         {
           if (this._defaultLocation != null)
           {
-            this._directions = new List<ConnectionDirection>((IEnumerable<ConnectionDirection>) new ConnectionDirection[1]
+            this._directions = new List<ConnectionDirection>(new ConnectionDirection[1]
             {
               this._defaultLocation.Value
             });
