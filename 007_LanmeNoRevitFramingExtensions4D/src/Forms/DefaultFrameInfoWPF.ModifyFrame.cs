@@ -62,12 +62,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
             
             try
             {
-                var m = _defaultsFrameInfo.DefaultVerticalStudsInfo.RuleParameters.First(x => x.Name == "ruleStudSpacingVM");
-                var m1 = m.ValueObject as VerticalSpacingVM;
-                m1.FreeBothEndsVisible = frame.CommonWallFrameInfo.StudSpacingType == SpacingType.FreeBoth;
-                m.ValueString = m1.StudSpacingType.ToString();
+                var studSpacing = _defaultsFrameInfo.DefaultVerticalStudsInfo.RuleParameters.First(x => x.Name == "ruleStudSpacingVM");
+                var spacingVm = studSpacing.ValueObject as VerticalSpacingVM;
+                spacingVm.FreeBothEndsVisible = frame.CommonWallFrameInfo.StudSpacingType == SpacingType.FreeBoth;
+                studSpacing.ValueString = spacingVm.StudSpacingType.ToString();
 
-                VerticalStudPropertyChanged(m, null);
+                VerticalStudPropertyChanged(studSpacing, null);
             }
             catch
             {
@@ -214,15 +214,15 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
             FormShowReason.ModifyTypeConfiguration, _typesFilter, ct, extendEndsEnabled);
             _bracingGroupInfoVM.CreateRuleParameters(doc, "", beamCache, ct);
 
-            var bt = treeInfo.Brace.DisplayName;
-            var by = new ObservableCollectionEx<IRuleParameterExtendedProvider>()
+            var braceCaption = treeInfo.Brace.DisplayName;
+            var braceProviders = new ObservableCollectionEx<IRuleParameterExtendedProvider>()
             {
                 _bracingInfoVM,
                 _bracingCornerInfoVM,
                 _bracingGroupInfoVM
             };
             NameIRuleParameterProviderExtended BracingInfoTreeNode =
-                new NameIRuleParameterProviderExtended(bt, by, "Brace", Visibility.Collapsed);
+                new NameIRuleParameterProviderExtended(braceCaption, braceProviders, "Brace", Visibility.Collapsed);
 
             BracingInfoTreeNode.ImageResourceName = treeInfo.Brace.ResourceImage;
             treeTabs.Add(BracingInfoTreeNode);
