@@ -92,10 +92,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
                         WPF.StandartNoggingsManager.UpdateFromRuleParameters(ProjectDocument);
                         WPF.RefreshStandardNoggingManagers();
                         WPF.StandartNoggingsManager.RaisePropertyChanged("insertNoggings_Rule");
-                        var r = new ObservableCollectionEx<IRuleParameterExtendedProvider>(WPF.StandartNoggingsManager.ViewModels);
-                        curRuleParam.RuleParamProvider = r;
+                        var noggingProviders = new ObservableCollectionEx<IRuleParameterExtendedProvider>(WPF.StandartNoggingsManager.ViewModels);
+                        curRuleParam.RuleParamProvider = noggingProviders;
 
-                        tc.ItemsSource = r;
+                        tc.ItemsSource = noggingProviders;
                         WPF.TreeInfo.SetTabNames(WPF.TreeTabs, GLOBAL_STATE.GetCurrentStructuralMaterialType());
                         try
                         {
@@ -161,11 +161,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
 
                         WPF.VerticalNoggingsManager.RaisePropertyChanged("insertNoggings_Rule");
 
-                        var r = new ObservableCollectionEx<IRuleParameterExtendedProvider>(WPF.VerticalNoggingsManager.ViewModels);
-                        r.AddRange(WPF.VerticalFreeNoggingsManager.ViewModels);
-                        curRuleParam.RuleParamProvider = r;
+                        var noggingProviders = new ObservableCollectionEx<IRuleParameterExtendedProvider>(WPF.VerticalNoggingsManager.ViewModels);
+                        noggingProviders.AddRange(WPF.VerticalFreeNoggingsManager.ViewModels);
+                        curRuleParam.RuleParamProvider = noggingProviders;
 
-                        tc.ItemsSource = r;
+                        tc.ItemsSource = noggingProviders;
                         WPF.TreeInfo.SetTabNames(WPF.TreeTabs, GLOBAL_STATE.GetCurrentStructuralMaterialType());
                         try
                         {
