@@ -472,13 +472,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms
             if (keyValue is null)
                 return;
             
-            var c = CurrentConfiguration.DefaultCommonFramingSettings.ConfigType;
+            var currentConfigType = CurrentConfiguration.DefaultCommonFramingSettings.ConfigType;
 
             // When the type changes, the active name is stored before the type combobox changes,
             // so it is already set while that selection change is processed. When the type stays
             // the same, the matching configuration is selected by name directly, and nothing
             // happens if no item matches.
-            if (newConfigType != c)
+            if (newConfigType != currentConfigType)
             {
                 WPF.FormMultiConfigController.ActiveConfigName = eventArgs.FramingConfigName;
                 cbConfigType.SelectedValue = keyValue.KeyPROP;
