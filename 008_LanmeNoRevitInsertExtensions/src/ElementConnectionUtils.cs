@@ -33,36 +33,36 @@ namespace LanmeNo.Revit.InsertExtensions
         }
         public static bool IsTBConnection(Element mainElement, ElementArray elementsArray)
         {
-            bool flag = true;
+            bool isTBConnection = true;
             foreach (Element item in elementsArray)
             {
                 if (item.Id != mainElement.Id)
                 {
-                    ElementArray elementArray = ElementConnectionsArray(item, 0);
-                    if (elementArray.Size > 0)
+                    ElementArray joinsAtEnd0 = ElementConnectionsArray(item, 0);
+                    if (joinsAtEnd0.Size > 0)
                     {
-                        foreach (Element item2 in elementArray)
+                        foreach (Element joinedAtEnd0 in joinsAtEnd0)
                         {
-                            if (item.Id != item2.Id && item2.Id == mainElement.Id)
+                            if (item.Id != joinedAtEnd0.Id && joinedAtEnd0.Id == mainElement.Id)
                             {
-                                flag = false;
+                                isTBConnection = false;
                             }
                         }
                     }
-                    ElementArray elementArray2 = ElementConnectionsArray(item, 1);
-                    if (elementArray2.Size > 0)
+                    ElementArray joinsAtEnd1 = ElementConnectionsArray(item, 1);
+                    if (joinsAtEnd1.Size > 0)
                     {
-                        foreach (Element item3 in elementArray2)
+                        foreach (Element joinedAtEnd1 in joinsAtEnd1)
                         {
-                            if (item.Id != item3.Id && item3.Id == mainElement.Id)
+                            if (item.Id != joinedAtEnd1.Id && joinedAtEnd1.Id == mainElement.Id)
                             {
-                                flag = false;
+                                isTBConnection = false;
                             }
                         }
                     }
                 }
             }
-            return flag;
+            return isTBConnection;
         }
 
         public static bool IsLinesParallel(Element mainElement, ElementArray elementsArray)
@@ -73,9 +73,9 @@ namespace LanmeNo.Revit.InsertExtensions
                 {
                     try
                     {
-                        Line locationCurveLine = Geometry.LocationUtils.GetLocationCurveLine(mainElement);
-                        Line locationCurveLine2 = Geometry.LocationUtils.GetLocationCurveLine(item);
-                        return Geometry.LineUtils.IsLinesParallel(locationCurveLine, locationCurveLine2);
+                        Line mainLine = Geometry.LocationUtils.GetLocationCurveLine(mainElement);
+                        Line itemLine = Geometry.LocationUtils.GetLocationCurveLine(item);
+                        return Geometry.LineUtils.IsLinesParallel(mainLine, itemLine);
                     }
                     catch
                     {
@@ -140,14 +140,14 @@ namespace LanmeNo.Revit.InsertExtensions
         {
             try
             {
-                Curve locationCurveCurve = Geometry.LocationUtils.GetLocationCurveCurve(mainElement);
+                Curve mainCurve = Geometry.LocationUtils.GetLocationCurveCurve(mainElement);
                 Element connectedToElement = GetConnectedToElement(mainElement, startOrEnd);
                 if (connectedToElement != null)
                 {
-                    Curve locationCurveCurve2 = Geometry.LocationUtils.GetLocationCurveCurve(connectedToElement);
-                    if (!Geometry.CurveUtils.IsCollinearCurves(locationCurveCurve, locationCurveCurve2) && (ConnectingByEndsCallOnlyPrechecked(mainElement, connectedToElement, out int wall0End, out int wall1End, out WallConnectionType wtc, out Element _, out Element _) && wtc == WallConnectionType.ExplicitConnectionByEnds))
+                    Curve connectedToCurve = Geometry.LocationUtils.GetLocationCurveCurve(connectedToElement);
+                    if (!Geometry.CurveUtils.IsCollinearCurves(mainCurve, connectedToCurve) && (ConnectingByEndsCallOnlyPrechecked(mainElement, connectedToElement, out int wall0End, out int wall1End, out WallConnectionType wtc, out Element _, out Element _) && wtc == WallConnectionType.ExplicitConnectionByEnds))
                     {
-                        return IsWallEndIntersectableWithItself(mainElement, connectedToElement, locationCurveCurve, wall0End, wall1End, connectionType);
+                        return IsWallEndIntersectableWithItself(mainElement, connectedToElement, mainCurve, wall0End, wall1End, connectionType);
                     }
                 }
             }
@@ -174,8 +174,8 @@ namespace LanmeNo.Revit.InsertExtensions
                 {
                     wall = mainElement as Wall;
                 }
-                bool parameterValueAsBooleanNotNullable = ElementUtils.ParameterUtilsAc.GetParameterValueAsBooleanNotNullable(mainElement, BuiltInParameter.WALL_BOTTOM_IS_ATTACHED);
-                if (!parameterValueAsBooleanNotNullable)
+                bool bottomIsAttached = ElementUtils.ParameterUtilsAc.GetParameterValueAsBooleanNotNullable(mainElement, BuiltInParameter.WALL_BOTTOM_IS_ATTACHED);
+                if (!bottomIsAttached)
                 {
                     curve = Geometry.ProjectionUtils.CurveProjectionOnPlane(lc0, Geometry.PlaneUtils.NewPlane(XYZ.BasisZ, Geometry.PointUtils.GetXYZWithZ(Geometry.CurveUtils.GetEndPoint(lc0, wallEnd0), GetWallBottomZ(wall, lc0))));
                 }
@@ -245,15 +245,15 @@ namespace LanmeNo.Revit.InsertExtensions
             neededWallEnd = -1;
             try
             {
-                Curve locationCurveCurve = Geometry.LocationUtils.GetLocationCurveCurve(mainElement);
-                Curve locationCurveCurve2 = Geometry.LocationUtils.GetLocationCurveCurve(connectedTo);
-                Plane plane = Geometry.PlaneUtils.NewPlane(GetElementNormal(mainElement), Geometry.CurveUtils.GetEndPoint(locationCurveCurve2, 0));
-                if (!Geometry.CurveUtils.IsCollinearCurves(locationCurveCurve, locationCurveCurve2))
+                Curve mainCurve = Geometry.LocationUtils.GetLocationCurveCurve(mainElement);
+                Curve connectedToCurve = Geometry.LocationUtils.GetLocationCurveCurve(connectedTo);
+                Plane plane = Geometry.PlaneUtils.NewPlane(GetElementNormal(mainElement), Geometry.CurveUtils.GetEndPoint(connectedToCurve, 0));
+                if (!Geometry.CurveUtils.IsCollinearCurves(mainCurve, connectedToCurve))
                 {
-                    XYZ xYZ = Geometry.IntersectionUtils.LinePlaneIntersection(plane.Normal, plane.Origin, Geometry.CurveUtils.GetEndPoint(locationCurveCurve, 0), Geometry.CurveUtils.GetEndPoint(locationCurveCurve, 1));
-                    if (xYZ != null)
+                    XYZ intersection = Geometry.IntersectionUtils.LinePlaneIntersection(plane.Normal, plane.Origin, Geometry.CurveUtils.GetEndPoint(mainCurve, 0), Geometry.CurveUtils.GetEndPoint(mainCurve, 1));
+                    if (intersection != null)
                     {
-                        Geometry.CurveUtils.IsPointOnCurve(locationCurveCurve, xYZ);
+                        Geometry.CurveUtils.IsPointOnCurve(mainCurve, intersection);
                     }
                 }
             }
@@ -269,43 +269,43 @@ namespace LanmeNo.Revit.InsertExtensions
             wtc = WallConnectionType.ExplicitConnectionByEnds;
             wall0End = -1;
             wall1End = -1;
-            LocationCurve locationCurve = (LocationCurve)mainElement.Location;
-            LocationCurve locationCurve2 = (LocationCurve)connectedTo.Location;
-            bool flag = false;
-            bool flag2 = false;
+            LocationCurve mainLocation = (LocationCurve)mainElement.Location;
+            LocationCurve connectedToLocation = (LocationCurve)connectedTo.Location;
+            bool mainJoinsConnectedTo = false;
+            bool connectedToJoinsMain = false;
             for (int i = 0; i < 2; i++)
             {
-                foreach (Element item in locationCurve.get_ElementsAtJoin(i))
+                foreach (Element item in mainLocation.get_ElementsAtJoin(i))
                 {
                     if (item.Id == connectedTo.Id)
                     {
                         wall0End = i;
-                        flag = true;
+                        mainJoinsConnectedTo = true;
                         break;
                     }
                 }
             }
             for (int j = 0; j < 2; j++)
             {
-                foreach (Element item2 in locationCurve2.get_ElementsAtJoin(j))
+                foreach (Element item in connectedToLocation.get_ElementsAtJoin(j))
                 {
-                    if (item2.Id == mainElement.Id)
+                    if (item.Id == mainElement.Id)
                     {
                         wall1End = j;
-                        flag2 = true;
+                        connectedToJoinsMain = true;
                         break;
                     }
                 }
             }
-            if (flag & flag2)
+            if (mainJoinsConnectedTo & connectedToJoinsMain)
             {
                 wtc = WallConnectionType.ExplicitConnectionByEnds;
                 return true;
             }
-            if (flag | flag2)
+            if (mainJoinsConnectedTo | connectedToJoinsMain)
             {
                 wtc = WallConnectionType.ImplicitConnection;
-                if (flag)
+                if (mainJoinsConnectedTo)
                 {
                     connector = mainElement;
                     connectsTo = connectedTo;
@@ -323,12 +323,12 @@ namespace LanmeNo.Revit.InsertExtensions
         public static bool IsLInternal(Element mainElement, Element connectedTo, int connectedToEnd)
         {
             XYZ elementNormal = GetElementNormal(mainElement);
-            XYZ zero = XYZ.BasisZ;
-            XYZ xYZ = elementNormal.CrossProduct(zero);
+            XYZ basisZ = XYZ.BasisZ;
+            XYZ mainDirection = elementNormal.CrossProduct(basisZ);
             Curve locationCurveCurve = Geometry.LocationUtils.GetLocationCurveCurve(connectedTo);
             XYZ vector = Geometry.VectorUtils.GetVector(Geometry.CurveUtils.GetEndPoint(locationCurveCurve, connectedToEnd), Geometry.CurveUtils.GetEndPoint(locationCurveCurve, (connectedToEnd + 1) % 2));
-            double num = vector.AngleOnPlaneTo(xYZ, zero);
-            if (Utilities.DoubleUtilities.IsDoublesEqual(num, Math.PI / 2.0))
+            double angle = vector.AngleOnPlaneTo(mainDirection, basisZ);
+            if (Utilities.DoubleUtilities.IsDoublesEqual(angle, Math.PI / 2.0))
             {
                 return true;
             }
@@ -338,12 +338,12 @@ namespace LanmeNo.Revit.InsertExtensions
         public static bool IsLExternal(Element mainElement, Element connectedTo, int connectedToEnd)
         {
             XYZ elementNormal = GetElementNormal(mainElement);
-            XYZ xYZ = XYZ.BasisZ;
-            XYZ xYZ2 = elementNormal.CrossProduct(xYZ);
+            XYZ basisZ = XYZ.BasisZ;
+            XYZ mainDirection = elementNormal.CrossProduct(basisZ);
             Curve locationCurveCurve = Geometry.LocationUtils.GetLocationCurveCurve(connectedTo);
             XYZ vector = Geometry.VectorUtils.GetVector(Geometry.CurveUtils.GetEndPoint(locationCurveCurve, connectedToEnd), Geometry.CurveUtils.GetEndPoint(locationCurveCurve, (connectedToEnd + 1) % 2));
-            double num = vector.AngleOnPlaneTo(xYZ2, xYZ);
-            if (Utilities.DoubleUtilities.IsDoublesEqual(num, 3.0 * Math.PI / 2.0))
+            double angle = vector.AngleOnPlaneTo(mainDirection, basisZ);
+            if (Utilities.DoubleUtilities.IsDoublesEqual(angle, 3.0 * Math.PI / 2.0))
             {
                 return true;
             }
