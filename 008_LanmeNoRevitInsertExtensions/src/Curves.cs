@@ -53,12 +53,12 @@ namespace LanmeNo.Revit.InsertExtensions
                         {
                             curve = LocationExtensionUtils.GetLocationCurveCurveRecalculated(host);
                             double offset = 0.0;
-                            Parameter parameter = ParameterUtilsAc.GetParameter_InstanceOrType(element, BuiltInParameter.CURTAIN_WALL_SYSPANEL_OFFSET);
-                            if (parameter != null)
+                            Parameter offsetParameter = ParameterUtilsAc.GetParameter_InstanceOrType(element, BuiltInParameter.CURTAIN_WALL_SYSPANEL_OFFSET);
+                            if (offsetParameter != null)
                             {
                                 try
                                 {
-                                    offset = ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(parameter);
+                                    offset = ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(offsetParameter);
                                 }
                                 catch
                                 {
@@ -66,20 +66,20 @@ namespace LanmeNo.Revit.InsertExtensions
                             }
 
                             Transform transform = panel.Transform;
-                            XYZ endPoint = curve.GetEndPoint(0);
-                            XYZ endPoint2 = curve.GetEndPoint(1);
-                            XYZ origin = new XYZ(endPoint.X, endPoint.Y, transform.Origin.Z) + panel.FacingOrientation * offset;
-                            XYZ end = new XYZ(endPoint2.X, endPoint2.Y, transform.Origin.Z) + panel.FacingOrientation * offset;
+                            XYZ curveStart = curve.GetEndPoint(0);
+                            XYZ curveEnd = curve.GetEndPoint(1);
+                            XYZ origin = new XYZ(curveStart.X, curveStart.Y, transform.Origin.Z) + panel.FacingOrientation * offset;
+                            XYZ end = new XYZ(curveEnd.X, curveEnd.Y, transform.Origin.Z) + panel.FacingOrientation * offset;
                             _ = LineUtils.NewLineBound(origin, end);
 
                             Line line = curve as Line;
                             double width = line.Length;
-                            Parameter parameter2 = ParameterUtilsAc.GetParameter_InstanceOrType(element, BuiltInParameter.CURTAIN_WALL_PANELS_WIDTH);
-                            if (parameter2 != null)
+                            Parameter widthParameter = ParameterUtilsAc.GetParameter_InstanceOrType(element, BuiltInParameter.CURTAIN_WALL_PANELS_WIDTH);
+                            if (widthParameter != null)
                             {
                                 try
                                 {
-                                    width = ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(parameter2);
+                                    width = ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(widthParameter);
                                 }
                                 catch
                                 {
@@ -177,9 +177,9 @@ namespace LanmeNo.Revit.InsertExtensions
                 Parameter parameter = ParameterUtilsAc.GetParameter_InstanceOrType(e, BuiltInParameter.STRUCTURAL_BEND_DIR_ANGLE);
                 if (parameter != null)
                 {
-                    double parameterValueAsDoubleNotNullable = ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(parameter);
-                    return DoubleUtilities.IsDoublesEqual(parameterValueAsDoubleNotNullable, 1.5707963267948966) ||
-                        DoubleUtilities.IsDoublesEqual(parameterValueAsDoubleNotNullable, -1.5707963267948966);
+                    double bendAngle = ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(parameter);
+                    return DoubleUtilities.IsDoublesEqual(bendAngle, 1.5707963267948966) ||
+                        DoubleUtilities.IsDoublesEqual(bendAngle, -1.5707963267948966);
                 }
             }
             catch
@@ -271,12 +271,12 @@ namespace LanmeNo.Revit.InsertExtensions
         private static double GetBeamTopZDirectionMoveCoef(Element e)
         {
             double result = 0.0;
-            int parameterValueAsInteger = ParameterUtilsAc.GetParameterValueAsInteger(e, BuiltInParameter.Z_JUSTIFICATION, 0);
-            if (parameterValueAsInteger == 1 || parameterValueAsInteger == 2)
+            int zJustification = ParameterUtilsAc.GetParameterValueAsInteger(e, BuiltInParameter.Z_JUSTIFICATION, 0);
+            if (zJustification == 1 || zJustification == 2)
             {
                 result = 0.5;
             }
-            else if (parameterValueAsInteger == 0)
+            else if (zJustification == 0)
             {
                 result = 0.0;
             }
@@ -321,12 +321,12 @@ namespace LanmeNo.Revit.InsertExtensions
         private static double GetBeamBottomZDirectionMoveCoef(Element e)
         {
             double result = 0.0;
-            int parameterValueAsInteger = ParameterUtilsAc.GetParameterValueAsInteger(e, BuiltInParameter.Z_JUSTIFICATION, 0);
-            if (parameterValueAsInteger == 1 || parameterValueAsInteger == 2)
+            int zJustification = ParameterUtilsAc.GetParameterValueAsInteger(e, BuiltInParameter.Z_JUSTIFICATION, 0);
+            if (zJustification == 1 || zJustification == 2)
             {
                 result = -0.5;
             }
-            else if (parameterValueAsInteger == 0)
+            else if (zJustification == 0)
             {
                 result = -1.0;
             }
@@ -404,10 +404,10 @@ namespace LanmeNo.Revit.InsertExtensions
                 {
                     try
                     {
-                        double parameterValueAsDoubleNotNullable = ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(element, BuiltInParameter.INSTANCE_ELEVATION_PARAM);
-                        XYZ endPoint = CurveUtils.GetEndPoint(curve, 0);
-                        XYZ endPoint2 = CurveUtils.GetEndPoint(curve, 1);
-                        return LineUtils.NewLineBound(PointUtils.GetXYZWithZ(endPoint, endPoint.Z + parameterValueAsDoubleNotNullable), PointUtils.GetXYZWithZ(endPoint2, endPoint2.Z + parameterValueAsDoubleNotNullable));
+                        double elevation = ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(element, BuiltInParameter.INSTANCE_ELEVATION_PARAM);
+                        XYZ startPoint = CurveUtils.GetEndPoint(curve, 0);
+                        XYZ endPoint = CurveUtils.GetEndPoint(curve, 1);
+                        return LineUtils.NewLineBound(PointUtils.GetXYZWithZ(startPoint, startPoint.Z + elevation), PointUtils.GetXYZWithZ(endPoint, endPoint.Z + elevation));
                     }
                     catch
                     {
@@ -444,10 +444,10 @@ namespace LanmeNo.Revit.InsertExtensions
                 {
                     try
                     {
-                        double parameterValueAsDoubleNotNullable = ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(element, BuiltInParameter.INSTANCE_ELEVATION_PARAM);
-                        XYZ endPoint = CurveUtils.GetEndPoint(curve, 0);
-                        XYZ endPoint2 = CurveUtils.GetEndPoint(curve, 1);
-                        return LineUtils.NewLineBound(PointUtils.GetXYZWithZ(endPoint, endPoint.Z + parameterValueAsDoubleNotNullable), PointUtils.GetXYZWithZ(endPoint2, endPoint2.Z + parameterValueAsDoubleNotNullable));
+                        double elevation = ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(element, BuiltInParameter.INSTANCE_ELEVATION_PARAM);
+                        XYZ startPoint = CurveUtils.GetEndPoint(curve, 0);
+                        XYZ endPoint = CurveUtils.GetEndPoint(curve, 1);
+                        return LineUtils.NewLineBound(PointUtils.GetXYZWithZ(startPoint, startPoint.Z + elevation), PointUtils.GetXYZWithZ(endPoint, endPoint.Z + elevation));
                     }
                     catch
                     {
