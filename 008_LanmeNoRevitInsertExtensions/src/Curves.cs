@@ -178,8 +178,8 @@ namespace LanmeNo.Revit.InsertExtensions
                 if (parameter != null)
                 {
                     double bendAngle = ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(parameter);
-                    return DoubleUtilities.IsDoublesEqual(bendAngle, 1.5707963267948966) ||
-                        DoubleUtilities.IsDoublesEqual(bendAngle, -1.5707963267948966);
+                    return DoubleUtilities.IsDoublesEqual(bendAngle, Math.PI / 2.0) ||
+                        DoubleUtilities.IsDoublesEqual(bendAngle, -Math.PI / 2.0);
                 }
             }
             catch
