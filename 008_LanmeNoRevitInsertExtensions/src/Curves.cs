@@ -194,7 +194,7 @@ namespace LanmeNo.Revit.InsertExtensions
             double size = 0.0;
             if (e is Wall)
             {
-                Wall wall = (e as HostObject) as Wall;
+                Wall wall = e as Wall;
                 size = wall.Width;
                 _ = (double)ParameterUtilsAc.GetParameterValue(wall, BuiltInParameter.WALL_TOP_OFFSET)!;
             }
