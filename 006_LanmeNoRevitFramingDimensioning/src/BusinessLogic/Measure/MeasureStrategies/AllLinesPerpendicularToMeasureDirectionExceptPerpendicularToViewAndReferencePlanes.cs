@@ -77,44 +77,43 @@ public class AllLinesPerpendicularToMeasureDirectionExceptPerpendicularToViewAnd
             // Invisible lines are included, and only lines whose reference the instance reports as
             // a model line and not a reference plane are kept.
             var tuples = LineUtils.GetLinesAntTransformsAll(element.Instance, out tr, includeInvisibleLines, _view).Select(tp => Tuple.Create(tp.Item1, new Tuple<Transform, XYZ>(linkedTransform.Multiply(tp.Item2), GetProjectedDirection(linkedTransform.Multiply(tp.Item2).OfVector(tp.Item1.Direction), _viewPlane)))).Where(x => x.Item1.Reference != null).Where(x => fi.GetReferenceType(x.Item1.Reference).IsModelLineInFamilyAndNotReferencePlane()).ToList();
-            var list = new List<Tuple<Plane, Tuple<Line, Tuple<Transform, XYZ>>>>();
+            var linesWithPlanes = new List<Tuple<Plane, Tuple<Line, Tuple<Transform, XYZ>>>>();
             foreach (var tuple in tuples)
             {
-                var obj = tuple.Item1.CreateTransformed(tuple.Item2.Item1) as Line;
+                var transformedLine = tuple.Item1.CreateTransformed(tuple.Item2.Item1) as Line;
                 // The cross product is zero when the line runs along the view direction, so it
                 // would show as a point; such lines are dropped. Example: view direction (0,0,1)
                 // and a line along (0,0,1) give (0,0,0).
-                var xyz = obj.Direction.CrossProduct(viewDirection);
-                if (!VectorUtils.IsVectorsEqual(xyz, XYZ.Zero))
+                var planeNormal = transformedLine.Direction.CrossProduct(viewDirection);
+                if (!VectorUtils.IsVectorsEqual(planeNormal, XYZ.Zero))
                 {
-                    var planeByNormalAndOriginPoint = PlaneUtils.NewPlane(xyz, obj.Origin);
-                    list.Add(new Tuple<Plane, Tuple<Line, Tuple<Transform, XYZ>>>(planeByNormalAndOriginPoint, tuple));
+                    var planeByNormalAndOriginPoint = PlaneUtils.NewPlane(planeNormal, transformedLine.Origin);
+                    linesWithPlanes.Add(new Tuple<Plane, Tuple<Line, Tuple<Transform, XYZ>>>(planeByNormalAndOriginPoint, tuple));
                 }
             }
-            var list2 = list;
             // Lines whose projected direction is parallel to the measure direction are preferred;
             // if there are none, lines parallel to the view direction are used instead.
-            var source = list2.FindAll((Tuple<Plane, Tuple<Line, Tuple<Transform, XYZ>>> l) => measureDirection.IsParallel(l.Item2.Item2.Item2) && l.Item2.Item1.Reference != null);
-            if (!source.Any())
+            var chosenLines = linesWithPlanes.FindAll((Tuple<Plane, Tuple<Line, Tuple<Transform, XYZ>>> l) => measureDirection.IsParallel(l.Item2.Item2.Item2) && l.Item2.Item1.Reference != null);
+            if (!chosenLines.Any())
             {
-                source = list2.FindAll((Tuple<Plane, Tuple<Line, Tuple<Transform, XYZ>>> l) => viewDirection.IsParallel(l.Item2.Item2.Item2) && l.Item2.Item1.Reference != null);
+                chosenLines = linesWithPlanes.FindAll((Tuple<Plane, Tuple<Line, Tuple<Transform, XYZ>>> l) => viewDirection.IsParallel(l.Item2.Item2.Item2) && l.Item2.Item1.Reference != null);
             }
             // Section measurements reverse that preference, with view-direction lines first and
             // measure-direction lines as the fallback, and they replace the selection made above.
             if (_isSectionMeasurement)
             {
-                source = list2.FindAll((Tuple<Plane, Tuple<Line, Tuple<Transform, XYZ>>> l) => viewDirection.IsParallel(l.Item2.Item2.Item2) && l.Item2.Item1.Reference != null);
-                if (!source.Any())
+                chosenLines = linesWithPlanes.FindAll((Tuple<Plane, Tuple<Line, Tuple<Transform, XYZ>>> l) => viewDirection.IsParallel(l.Item2.Item2.Item2) && l.Item2.Item1.Reference != null);
+                if (!chosenLines.Any())
                 {
-                    source = list2.FindAll((Tuple<Plane, Tuple<Line, Tuple<Transform, XYZ>>> l) => measureDirection.IsParallel(l.Item2.Item2.Item2) && l.Item2.Item1.Reference != null);
+                    chosenLines = linesWithPlanes.FindAll((Tuple<Plane, Tuple<Line, Tuple<Transform, XYZ>>> l) => measureDirection.IsParallel(l.Item2.Item2.Item2) && l.Item2.Item1.Reference != null);
                 }
             }
-            if (source.Any())
+            if (chosenLines.Any())
             {
                 var referenceConverter = element.GetReferenceConverter();
                 // The midpoint is taken in family coordinates and moved by the combined transform;
                 // the reference goes through the converter that the element supplies.
-                return source.Select(x => Tuple.Create(x.Item2.Item2.Item1.OfPoint(CurveUtils.GetMiddlePointOfCurve(x.Item2.Item1)), referenceConverter(x.Item2.Item1.Reference))).ToList();
+                return chosenLines.Select(x => Tuple.Create(x.Item2.Item2.Item1.OfPoint(CurveUtils.GetMiddlePointOfCurve(x.Item2.Item1)), referenceConverter(x.Item2.Item1.Reference))).ToList();
             }
         }
         catch
