@@ -21,8 +21,8 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Providers
         {
             // For a null element the null-conditional chain gives null, so the result is an empty
             // string and no exception is thrown.
-            Element element1 = element?.Document.GetElement(element.GetTypeId());
-            return element1 != null ? (object)element1.Name : string.Empty;
+            Element typeElement = element?.Document.GetElement(element.GetTypeId());
+            return typeElement != null ? (object)typeElement.Name : string.Empty;
         }
 
         public bool SetValue(Element item, object value)
