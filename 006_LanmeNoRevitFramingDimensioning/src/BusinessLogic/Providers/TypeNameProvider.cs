@@ -14,7 +14,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Providers
         {
             Element element = item.Element.Instance.Document.GetElement(item.Element.Instance.GetTypeId());
             // If the type id resolves to no element, the result is an empty string.
-            return element != null ? (object)element.Name : string.Empty;
+            return element != null ? element.Name : string.Empty;
         }
 
         public object Provide(Element element)
@@ -22,7 +22,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Providers
             // For a null element the null-conditional chain gives null, so the result is an empty
             // string and no exception is thrown.
             Element typeElement = element?.Document.GetElement(element.GetTypeId());
-            return typeElement != null ? (object)typeElement.Name : string.Empty;
+            return typeElement != null ? typeElement.Name : string.Empty;
         }
 
         public bool SetValue(Element item, object value)
