@@ -48,7 +48,7 @@ namespace LanmeNo.Revit.FramingDimensioning.DataAccess.Repositories
 
         private void CacheItems()
         {
-            this._cachedItems = (IDictionary<object, T>)new Dictionary<object, T>();
+            this._cachedItems = new Dictionary<object, T>();
             foreach (T obj in this._repositoryToCache.Get())
             {
                 object key = this._idProvider(obj);
@@ -68,6 +68,6 @@ namespace LanmeNo.Revit.FramingDimensioning.DataAccess.Repositories
         }
         public List<T> GetForCategories(IEnumerable<BuiltInCategory> categories) => categories.SelectMany<BuiltInCategory, T>(GetItemsForCategory).ToList();
 
-        private IEnumerable<T> GetItemsForCategory(BuiltInCategory bic) => this.GetForCatagory((long)(int)bic);
+        private IEnumerable<T> GetItemsForCategory(BuiltInCategory bic) => this.GetForCatagory((long)bic);
     }
 }
