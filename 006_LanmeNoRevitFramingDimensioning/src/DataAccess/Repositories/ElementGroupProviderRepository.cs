@@ -18,14 +18,14 @@ namespace LanmeNo.Revit.FramingDimensioning.DataAccess.Repositories
 
         public Maybe<IValueProvider<Element, int>> Get(string id) => !int.TryParse(id, out int key) || !this._valueProviders.ContainsKey(key) ? Maybe<IValueProvider<Element, int>>.None() : Maybe<IValueProvider<Element, int>>.Some(this._valueProviders[key]);
 
-        private void InitializeAvailableValueProviders() => this._valueProviders = (IDictionary<object, IValueProvider<Element, int>>)new Dictionary<object, IValueProvider<Element, int>>()
+        private void InitializeAvailableValueProviders() => this._valueProviders = new Dictionary<object, IValueProvider<Element, int>>()
     {
       {
-        (object) 1,
+        1,
         null
       },
       {
-        (object) 2,
+        2,
         null
       }
     };
