@@ -85,8 +85,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.ArcCuts
                             var ip = IntersectionUtils.GetCurvesIntersectionPoint(arc, lineThroughArnCenter);
                             if (ip != null)
                             {
-                                var rs = NewArc(ips[0], ips[1], ip);
-                                return rs;
+                                return NewArc(ips[0], ips[1], ip);
                             }
                         }
                     }
