@@ -117,8 +117,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Service
             // starts a rectangle pick, which itself returns null if cancelled.
             if (selectedElements.Count != 0)
             {
-                var res = selectedElements;
-                return res;
+                return selectedElements;
             }
             return PickElements();
         }
