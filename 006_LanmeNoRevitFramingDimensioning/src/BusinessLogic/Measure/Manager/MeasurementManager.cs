@@ -786,8 +786,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.Manager
                 direction = (sideProjection - toMeasureCenterPlane.Project(horizontalCenter)).Normalize();
             }
 
-            var result = new Offset(direction, isMeasurement);
-            return result;
+            return new Offset(direction, isMeasurement);
         }
 
         /// <summary>
@@ -819,8 +818,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.Manager
                 direction = (sideProjection - toMeasureCenterPlane.Project(verticalCenter)).Normalize();
             }
 
-            var result = new Offset(direction, isMeasurement);
-            return result;
+            return new Offset(direction, isMeasurement);
         }
 
         /// <summary>
