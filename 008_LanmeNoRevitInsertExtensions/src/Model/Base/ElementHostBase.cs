@@ -165,8 +165,7 @@ namespace LanmeNo.Revit.InsertExtensions.Model.Base
 
             var moveVector = sidePoint - lineToMove.GetCenter();
 
-            var returnLine = lineToMove.MoveLine(moveVector);
-            return returnLine;
+            return lineToMove.MoveLine(moveVector);
 
         }
 
@@ -408,8 +407,7 @@ namespace LanmeNo.Revit.InsertExtensions.Model.Base
             XYZ higestPointLength = getLinePoint(LengthCurve) - Center;
             XYZ higestPointWidth = getLinePoint(WidthCurve) - Center;
 
-            XYZ returnPoint = Center + higestPointHeight + higestPointLength + higestPointWidth;
-            return returnPoint;
+            return Center + higestPointHeight + higestPointLength + higestPointWidth;
         }
 
         public abstract List<Element> GetElementsInBoundingBox();
