@@ -354,8 +354,7 @@ namespace LanmeNo.MepUtils.TraverseMep
 
         private Element GetElementById(ElementId eid)
         {
-            Element element = _doc.GetElement(eid);
-            return element;
+            return _doc.GetElement(eid);
         }
 
 
