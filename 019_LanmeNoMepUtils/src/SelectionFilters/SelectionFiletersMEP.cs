@@ -85,9 +85,9 @@ namespace LanmeNo.MepUtils.SelectionFilters
                                 if (fi.Symbol.GetPartType() == PartType.Elbow)
                                 {
                                     var elementsOnElbow = ConnectorUtils.GetConnectedElements(fi);
-                                    foreach (var item2 in elementsOnElbow)
+                                    foreach (var elementOnElbow in elementsOnElbow)
                                     {
-                                        if (!IsRangePipe(item2 as Pipe))
+                                        if (!IsRangePipe(elementOnElbow as Pipe))
                                         {
                                             return false;
                                         }
