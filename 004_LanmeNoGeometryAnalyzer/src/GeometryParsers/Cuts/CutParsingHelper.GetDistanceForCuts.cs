@@ -536,11 +536,11 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.Cuts {
 				// center-only version.
 				List<XYZ> distinctPoints = fi.EdgesAll.GetPoints().GetDistinctPoints();
 				distinctPoints.Add(centerPointTransform.OfPoint(fi.C));
-				using (List<XYZ>.Enumerator enumerator2 = distinctPoints.GetEnumerator())
+				using (List<XYZ>.Enumerator pointEnumerator = distinctPoints.GetEnumerator())
 				{
-					while (enumerator2.MoveNext())
+					while (pointEnumerator.MoveNext())
 					{
-						XYZ current = enumerator2.Current;
+						XYZ current = pointEnumerator.Current;
 						Line tmpHitLine = LineUtils.NewLine(current, current + dir * 1e6, true);
 						using (List<FaceInfo>.Enumerator enumerator = faces.GetEnumerator())
 						{
