@@ -63,10 +63,10 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.PartParsers.PartProfileProvid
                         List<Curve> bottomCurvesForIntr = new List<Curve>();
 
                         List<Tuple<XYZ, XYZ, Curve>> centerPointsArray = new List<Tuple<XYZ, XYZ, Curve>>();
-                        foreach (FaceInfo item1 in initialCutFaces)
+                        foreach (FaceInfo cutFace in initialCutFaces)
                         {
-                            Curve interSectLineBack = item1.PlaneByCenter.Intersect(backPlane);
-                            Curve interSectLineFront = item1.PlaneByCenter.Intersect(frontPlane);
+                            Curve interSectLineBack = cutFace.PlaneByCenter.Intersect(backPlane);
+                            Curve interSectLineFront = cutFace.PlaneByCenter.Intersect(frontPlane);
 
                             // A cut face with no intersection against either plane is skipped.
                             if (interSectLineBack != null && interSectLineFront != null)
@@ -83,7 +83,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.PartParsers.PartProfileProvid
                                 // The kept line is rebuilt through the point that
                                 // GetPointProjectedPerpendicular gives for C. That point becomes
                                 // the origin for the ray casts below.
-                                XYZ perpendecularOrigin = farestIntersectLine.GetPointProjectedPerpendicular(item1.C);
+                                XYZ perpendecularOrigin = farestIntersectLine.GetPointProjectedPerpendicular(cutFace.C);
                                 farestIntersectLine = perpendecularOrigin.NewLine(farestIntersectLine.Direction(), false);
                                 // Each tuple holds an origin, a direction and a line. The same
                                 // lines also form the pool that every cut is intersected against.
@@ -94,23 +94,23 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.PartParsers.PartProfileProvid
                         if (!centerPointsArray.IsNullOrEmptyIList())
                         {
                             List<Curve> curves = new List<Curve>();
-                            foreach (var item1 in centerPointsArray)
+                            foreach (var originAndLine in centerPointsArray)
                             {
                                 // Only lines that are not parallel to this one in either direction
                                 // can bound it, so the line itself and its parallels are excluded.
-                                List<Curve> intersectCurves = bottomCurvesForIntr.FindAll(x => !x.Direction().AreEqualInAnyDirection(item1.Item2));
+                                List<Curve> intersectCurves = bottomCurvesForIntr.FindAll(x => !x.Direction().AreEqualInAnyDirection(originAndLine.Item2));
                                 // Rays of 1000000 units run forward and backward from the origin,
                                 // and the nearest crossing on each side becomes one end of the
                                 // edge. For example, with crossings 2 and 5 units ahead and 3
                                 // units behind, the edge runs from 3 behind to 2 ahead.
-                                List<XYZ> intersectionOne = intersectCurves.GetIntersectionsWithCurves(item1.Item1.NewLine(item1.Item1.OffsetPoint(item1.Item2, 1000000), true));
-                                List<XYZ> intersectionTwo = intersectCurves.GetIntersectionsWithCurves(item1.Item1.NewLine(item1.Item1.OffsetPoint(item1.Item2.Negate(), 1000000), true));
+                                List<XYZ> intersectionOne = intersectCurves.GetIntersectionsWithCurves(originAndLine.Item1.NewLine(originAndLine.Item1.OffsetPoint(originAndLine.Item2, 1000000), true));
+                                List<XYZ> intersectionTwo = intersectCurves.GetIntersectionsWithCurves(originAndLine.Item1.NewLine(originAndLine.Item1.OffsetPoint(originAndLine.Item2.Negate(), 1000000), true));
 
                                 // A line that has no crossing on one of its sides yields no edge.
                                 if (!intersectionOne.IsNullOrEmptyIList() && !intersectionTwo.IsNullOrEmptyIList())
                                 {
-                                    XYZ intersectionPointOne = item1.Item1.FindNearestPoint(intersectionOne);
-                                    XYZ intersectionPointTwo = item1.Item1.FindNearestPoint(intersectionTwo);
+                                    XYZ intersectionPointOne = originAndLine.Item1.FindNearestPoint(intersectionOne);
+                                    XYZ intersectionPointTwo = originAndLine.Item1.FindNearestPoint(intersectionTwo);
                                     if (intersectionPointOne != null && intersectionPointTwo != null)
                                     {
                                         curves.Add(intersectionPointOne.NewLine(intersectionPointTwo, true));
