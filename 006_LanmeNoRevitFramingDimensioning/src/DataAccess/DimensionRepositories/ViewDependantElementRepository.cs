@@ -49,9 +49,9 @@ namespace LanmeNo.Revit.FramingDimensioning.DataAccess.DimensionRepositories
             {
                 //delete the elements in the order of the ids in the dimension group
 
-                foreach (long id1 in dimensionGroup.Dimensions)
+                foreach (long dimensionId in dimensionGroup.Dimensions)
                 {
-                    var elementId = (int)id1;
+                    var elementId = (int)dimensionId;
                     var slaveElement = CollectorUtils.GetElement(_doc, elementId);
 
                     if (slaveElement != null)
