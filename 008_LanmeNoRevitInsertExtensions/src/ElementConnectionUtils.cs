@@ -325,8 +325,8 @@ namespace LanmeNo.Revit.InsertExtensions
             XYZ elementNormal = GetElementNormal(mainElement);
             XYZ basisZ = XYZ.BasisZ;
             XYZ mainDirection = elementNormal.CrossProduct(basisZ);
-            Curve locationCurveCurve = Geometry.LocationUtils.GetLocationCurveCurve(connectedTo);
-            XYZ vector = Geometry.VectorUtils.GetVector(Geometry.CurveUtils.GetEndPoint(locationCurveCurve, connectedToEnd), Geometry.CurveUtils.GetEndPoint(locationCurveCurve, (connectedToEnd + 1) % 2));
+            Curve connectedToCurve = Geometry.LocationUtils.GetLocationCurveCurve(connectedTo);
+            XYZ vector = Geometry.VectorUtils.GetVector(Geometry.CurveUtils.GetEndPoint(connectedToCurve, connectedToEnd), Geometry.CurveUtils.GetEndPoint(connectedToCurve, (connectedToEnd + 1) % 2));
             double angle = vector.AngleOnPlaneTo(mainDirection, basisZ);
             if (Utilities.DoubleUtilities.IsDoublesEqual(angle, Math.PI / 2.0))
             {
@@ -340,8 +340,8 @@ namespace LanmeNo.Revit.InsertExtensions
             XYZ elementNormal = GetElementNormal(mainElement);
             XYZ basisZ = XYZ.BasisZ;
             XYZ mainDirection = elementNormal.CrossProduct(basisZ);
-            Curve locationCurveCurve = Geometry.LocationUtils.GetLocationCurveCurve(connectedTo);
-            XYZ vector = Geometry.VectorUtils.GetVector(Geometry.CurveUtils.GetEndPoint(locationCurveCurve, connectedToEnd), Geometry.CurveUtils.GetEndPoint(locationCurveCurve, (connectedToEnd + 1) % 2));
+            Curve connectedToCurve = Geometry.LocationUtils.GetLocationCurveCurve(connectedTo);
+            XYZ vector = Geometry.VectorUtils.GetVector(Geometry.CurveUtils.GetEndPoint(connectedToCurve, connectedToEnd), Geometry.CurveUtils.GetEndPoint(connectedToCurve, (connectedToEnd + 1) % 2));
             double angle = vector.AngleOnPlaneTo(mainDirection, basisZ);
             if (Utilities.DoubleUtilities.IsDoublesEqual(angle, 3.0 * Math.PI / 2.0))
             {
