@@ -584,19 +584,19 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
                     {
                         try
                         {
-                            string text = Path.GetFileName(fileName);
+                            string nameWithExtension = Path.GetFileName(fileName);
                             // Example with prefix "sp_": "sp_Basic.xml" gives Files and Value
                             // "Basic" and FullPath the full path. "sg_Basic.xml" fails the test,
                             // and a name shorter than the prefix makes Substring throw and is
                             // skipped by the catch.
-                            if (text.Substring(0, filePrefix.Length) == filePrefix)
+                            if (nameWithExtension.Substring(0, filePrefix.Length) == filePrefix)
                             {
-                                string text2 = Path.GetFileNameWithoutExtension(text).Substring(filePrefix.Length);
+                                string configurationName = Path.GetFileNameWithoutExtension(nameWithExtension).Substring(filePrefix.Length);
                                 dataTable.Rows.Add(new object[]
                                 {
                                     fileName,
-                                    text2,
-                                    text2
+                                    configurationName,
+                                    configurationName
                                 });
                             }
                         }
@@ -664,45 +664,45 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
         /// </summary>
         public virtual void SaveFileAs()
         {
-            string text = null;
+            string configurationName = null;
             FormGetValue formGetValue = new FormGetValue(this._buttonSaveAs.Text, typeof(string), Localization.GetString("messageEnterConfigurationName"));
             this.SetSelectedValue(ref formGetValue);
             if (formGetValue.ShowDialog() == DialogResult.OK)
             {
-                text = formGetValue.ReturnValue;
+                configurationName = formGetValue.ReturnValue;
             }
-            if (FileNameUtils.IsFileNameValid(text, true))
+            if (FileNameUtils.IsFileNameValid(configurationName, true))
             {
-                string text2 = null;
-                string text3 = null;
-                this.GetFiles(text, out text2, out text3);
+                string parametersFile = null;
+                string groupingFile = null;
+                this.GetFiles(configurationName, out parametersFile, out groupingFile);
                 // Only the "sp_" file is checked. If it exists, a warning is shown and nothing is
                 // written.
-                if (File.Exists(text2))
+                if (File.Exists(parametersFile))
                 {
                     string key = "messageConfiguration001";
                     object[] args = new string[]
                     {
-                        text
+                        configurationName
                     };
                     MessageBoxUtilities.ShowText(Localization.GetString(key, args), MessageBoxIcon.Warning);
                     return;
                 }
-                string fileName = AppDomainUtils.ApplicationData.GetFileName(this._selectedParametersFileName);
-                string fileName2 = AppDomainUtils.ApplicationData.GetFileName(this._groupingFileName);
+                string workingParametersFile = AppDomainUtils.ApplicationData.GetFileName(this._selectedParametersFileName);
+                string workingGroupingFile = AppDomainUtils.ApplicationData.GetFileName(this._groupingFileName);
                 // The name and a fresh GUID go into the working grouping file before it is copied,
                 // so the new "sg_" file and the working file carry the same values.
-                ElementFilterSelected.SetConfigurationName(fileName2, text);
-                ElementFilterSelected.SetConfigurationUID(fileName2, Guid.NewGuid().ToString());
-                InputOutputUtilities.CopyFile(fileName, text2);
-                InputOutputUtilities.CopyFile(fileName2, text3);
+                ElementFilterSelected.SetConfigurationName(workingGroupingFile, configurationName);
+                ElementFilterSelected.SetConfigurationUID(workingGroupingFile, Guid.NewGuid().ToString());
+                InputOutputUtilities.CopyFile(workingParametersFile, parametersFile);
+                InputOutputUtilities.CopyFile(workingGroupingFile, groupingFile);
                 if (_formulasController != null)
                 {
-                    _formulasController.CopyFormulasToApropriateConfigurationBySelectedParametersFile(fileName, text2);
+                    _formulasController.CopyFormulasToApropriateConfigurationBySelectedParametersFile(workingParametersFile, parametersFile);
                 }
                 // Sort/filter state is stored as "<name>.xml", and FromSelection is cleared so
                 // later SetSortFilter calls use the stored state.
-                this.SerializeSortFilterController(text);
+                this.SerializeSortFilterController(configurationName);
                 if (this.SortFilterController != null)
                 {
                     this.SortFilterController.FromSelection = false;
@@ -711,7 +711,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
                 // not copy the just-saved files back and reload. The grouping file is re-read
                 // first so its new name matches the added row.
                 this.IsLoaded = false;
-                this.AddRow(text2, text);
+                this.AddRow(parametersFile, configurationName);
                 this._elementFilterSelected = (AppDomainUtils.ApplicationData.DeserializeXml(typeof(ElementFilterSelected), (this._groupingFileName)) as ElementFilterSelected);
                 this.SetSavedConfigurationItem(false);
                 this.SetConfigurationControls();
@@ -795,10 +795,10 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
                     return;
 
                 string foldername = Path.Combine(_multiConfigurationFolder, categoryName);
-                string text = Path.Combine(foldername, "sp_" + configurationName + ".xml");
-                string text2 = Path.Combine(foldername, "sg_" + configurationName + ".xml");
-                dspFFN = AppDomainUtils.ApplicationData.GetFileName(text);
-                dsgFFN = AppDomainUtils.ApplicationData.GetFileName(text2);
+                string parametersPath = Path.Combine(foldername, "sp_" + configurationName + ".xml");
+                string groupingPath = Path.Combine(foldername, "sg_" + configurationName + ".xml");
+                dspFFN = AppDomainUtils.ApplicationData.GetFileName(parametersPath);
+                dsgFFN = AppDomainUtils.ApplicationData.GetFileName(groupingPath);
             }
             catch (Exception ex)
             {
@@ -886,17 +886,17 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
         public void CopyConfigurationFiles(string configurationName)
         {
             string sourceFileName = Path.Combine(this._folder, "sp_" + configurationName + ".xml");
-            string text = Path.Combine(this._folder, "sg_" + configurationName + ".xml");
-            string sourceFileName2 = AppDomainUtils.ApplicationData.GetFileName(sourceFileName);
-            string text2 = AppDomainUtils.ApplicationData.GetFileName(text);
+            string groupingName = Path.Combine(this._folder, "sg_" + configurationName + ".xml");
+            string sourceFullFileName = AppDomainUtils.ApplicationData.GetFileName(sourceFileName);
+            string groupingSourceFullFileName = AppDomainUtils.ApplicationData.GetFileName(groupingName);
             string destFileName = AppDomainUtils.ApplicationData.GetFileName(this._selectedParametersFileName, AppDomainUtils.ApplicationData.FileExistsAction.Create);
-            string text3 = AppDomainUtils.ApplicationData.GetFileName(this._groupingFileName, AppDomainUtils.ApplicationData.FileExistsAction.Create);
-            InputOutputUtilities.CopyFile(sourceFileName2, destFileName);
-            InputOutputUtilities.CopyFile(text2, text3);
+            string groupingDestFileName = AppDomainUtils.ApplicationData.GetFileName(this._groupingFileName, AppDomainUtils.ApplicationData.FileExistsAction.Create);
+            InputOutputUtilities.CopyFile(sourceFullFileName, destFileName);
+            InputOutputUtilities.CopyFile(groupingSourceFullFileName, groupingDestFileName);
 
             if (_formulasController != null)
             {
-                _formulasController.CopyFormulasFilesBySelectedParametersFile(sourceFileName2, destFileName);
+                _formulasController.CopyFormulasFilesBySelectedParametersFile(sourceFullFileName, destFileName);
                 OpenFormulasByCurrentSelectedParametersFile();
             }
         }
@@ -910,19 +910,19 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
         {
             string foldername = Path.Combine(this._multiConfigurationFolder, categoryName);
             string sourceFileName = Path.Combine(foldername, "sp_" + configurationName + ".xml");
-            string text = Path.Combine(foldername, "sg_" + configurationName + ".xml");
-            string sourceFileName2 = AppDomainUtils.ApplicationData.GetFileName(sourceFileName);
-            string text2 = AppDomainUtils.ApplicationData.GetFileName(text);
+            string groupingName = Path.Combine(foldername, "sg_" + configurationName + ".xml");
+            string sourceFullFileName = AppDomainUtils.ApplicationData.GetFileName(sourceFileName);
+            string groupingSourceFullFileName = AppDomainUtils.ApplicationData.GetFileName(groupingName);
             string fileName = "sp_" + categoryName + ".xml";
             string destFileName = AppDomainUtils.ApplicationData.GetFileName(fileName, AppDomainUtils.ApplicationData.FileExistsAction.Create);
-            string fileName2 = "grouping_" + fileName;
-            string destFileName2 = AppDomainUtils.ApplicationData.GetFileName(fileName2, AppDomainUtils.ApplicationData.FileExistsAction.Create);
-            InputOutputUtilities.CopyFile(sourceFileName2, destFileName);
-            InputOutputUtilities.CopyFile(text2, destFileName2);
+            string groupingDestName = "grouping_" + fileName;
+            string groupingDestFileName = AppDomainUtils.ApplicationData.GetFileName(groupingDestName, AppDomainUtils.ApplicationData.FileExistsAction.Create);
+            InputOutputUtilities.CopyFile(sourceFullFileName, destFileName);
+            InputOutputUtilities.CopyFile(groupingSourceFullFileName, groupingDestFileName);
 
             if (_formulasController != null)
             {
-                _formulasController.CopyFormulasFilesBySelectedParametersFile(sourceFileName2, destFileName);
+                _formulasController.CopyFormulasFilesBySelectedParametersFile(sourceFullFileName, destFileName);
             }
         }
 
@@ -1020,46 +1020,46 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
                     return;
                 }
                 oldValue = dataRowView["Value"].ToString();
-                string text = null;
+                string newName = null;
                 FormGetValue formGetValue = new FormGetValue(this._buttonRename.Text, typeof(string), Localization.GetString("messageEnterConfigurationName"));
                 this.SetSelectedValue(ref formGetValue);
                 if (formGetValue.ShowDialog() == DialogResult.OK)
                 {
-                    text = formGetValue.ReturnValue;
+                    newName = formGetValue.ReturnValue;
                 }
                 // The old files are deleted and the new ones are copied from the current working
                 // files. The renamed setup therefore holds the table's present state, not its old
                 // stored content. The working grouping file gets the new name first and keeps its
                 // UID.
-                if (FileNameUtils.IsFileNameValid(text, true))
+                if (FileNameUtils.IsFileNameValid(newName, true))
                 {
                     string sourceFile = null;
-                    string text2 = null;
-                    this.GetFiles(text, out sourceFile, out text2);
-                    if (!string.Equals(text, oldValue, StringComparison.OrdinalIgnoreCase) && File.Exists(sourceFile))
+                    string groupingFile = null;
+                    this.GetFiles(newName, out sourceFile, out groupingFile);
+                    if (!string.Equals(newName, oldValue, StringComparison.OrdinalIgnoreCase) && File.Exists(sourceFile))
                     {
                         object[] args = new string[]
                         {
-                            text
+                            newName
                         };
                         MessageBoxUtilities.ShowText(Localization.GetString("messageConfiguration001", args), MessageBoxIcon.Warning);
                         return;
                     }
-                    this.GetFiles(oldValue, out string oldSourceFile, out string oldText2);
+                    this.GetFiles(oldValue, out string oldSourceFile, out string oldGroupingFile);
                     InputOutputUtilities.DeleteFile(oldSourceFile);
-                    InputOutputUtilities.DeleteFile(oldText2);
-                    string text3 = AppDomainUtils.ApplicationData.GetFileName(this._selectedParametersFileName);
-                    string text4 = AppDomainUtils.ApplicationData.GetFileName(this._groupingFileName);
-                    ElementFilterSelected.SetConfigurationName(text4, text);
-                    InputOutputUtilities.CopyFile(text3, sourceFile);
-                    InputOutputUtilities.CopyFile(text4, text2);
+                    InputOutputUtilities.DeleteFile(oldGroupingFile);
+                    string workingParametersFile = AppDomainUtils.ApplicationData.GetFileName(this._selectedParametersFileName);
+                    string workingGroupingFile = AppDomainUtils.ApplicationData.GetFileName(this._groupingFileName);
+                    ElementFilterSelected.SetConfigurationName(workingGroupingFile, newName);
+                    InputOutputUtilities.CopyFile(workingParametersFile, sourceFile);
+                    InputOutputUtilities.CopyFile(workingGroupingFile, groupingFile);
                     if (_formulasController != null)
                     {
-                        _formulasController.MoveFileBySelectedParametersFile(text3, sourceFile);
+                        _formulasController.MoveFileBySelectedParametersFile(workingParametersFile, sourceFile);
                     }
                     if (this.SortFilterController != null && !string.IsNullOrEmpty(this.singleCategory))
                     {
-                        this.SortFilterController.Rename(this.singleCategory, oldValue, text);
+                        this.SortFilterController.Rename(this.singleCategory, oldValue, newName);
                     }
                     // The row is updated in place from the re-read name. IsLoaded is cleared while
                     // the list moves to the placeholder and back to the renamed row, so no setup
@@ -1108,21 +1108,21 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
                         this.SaveFileAs();
                         return;
                     }
-                    string obj = dataRowView["Value"].ToString();
+                    string configurationName = dataRowView["Value"].ToString();
                     string path = null;
-                    string text = null;
-                    this.GetFiles(obj, out path, out text);
+                    string groupingPath = null;
+                    this.GetFiles(configurationName, out path, out groupingPath);
                     InputOutputUtilities.DeleteFile(path);
-                    InputOutputUtilities.DeleteFile(text);
-                    string text2 = AppDomainUtils.ApplicationData.GetFileName(this._selectedParametersFileName);
+                    InputOutputUtilities.DeleteFile(groupingPath);
+                    string workingParametersFile = AppDomainUtils.ApplicationData.GetFileName(this._selectedParametersFileName);
                     string fileName = AppDomainUtils.ApplicationData.GetFileName(this._groupingFileName);
-                    ElementFilterSelected.SetConfigurationName(fileName, obj);
-                    InputOutputUtilities.CopyFile(text2, path);
-                    InputOutputUtilities.CopyFile(fileName, text);
+                    ElementFilterSelected.SetConfigurationName(fileName, configurationName);
+                    InputOutputUtilities.CopyFile(workingParametersFile, path);
+                    InputOutputUtilities.CopyFile(fileName, groupingPath);
                     this.SerializeSortFilterController(this._comboBoxSavedConfiguration.SelectedValue.ToString());
                     if (_formulasController != null)
                     {
-                        _formulasController.CopyFormulasFilesBySelectedParametersFile(text2, path);
+                        _formulasController.CopyFormulasFilesBySelectedParametersFile(workingParametersFile, path);
                     }
                 }
             }
@@ -1310,13 +1310,13 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
                     DataRowView dataRowView = this._comboBoxSavedConfiguration.SelectedItem as DataRowView;
                     if (dataRowView != null && !(dataRowView["Value"] is DBNull))
                     {
-                        string obj = dataRowView["Value"].ToString();
-                        string text = null;
-                        string text2 = null;
-                        this.GetFiles(obj, out text, out text2);
+                        string configurationName = dataRowView["Value"].ToString();
+                        string parametersPath = null;
+                        string groupingPath = null;
+                        this.GetFiles(configurationName, out parametersPath, out groupingPath);
 
                         string source = AppDomainUtils.ApplicationData.GetFileName(this._selectedParametersFileName);
-                        _formulasController.CopyFormulasToApropriateConfigurationBySelectedParametersFile(source, text);
+                        _formulasController.CopyFormulasToApropriateConfigurationBySelectedParametersFile(source, parametersPath);
                     }
                 }
                 catch (Exception ex)
