@@ -935,12 +935,12 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
         {
             string sourceFileName = fileName;
             string directoryName = Path.GetDirectoryName(fileName);
-            string fileName2 = "grouping_" + Path.GetFileName(fileName);
-            string sourceFileName2 = Path.Combine(directoryName, fileName2);
+            string groupingName = "grouping_" + Path.GetFileName(fileName);
+            string groupingSourceFileName = Path.Combine(directoryName, groupingName);
             string destFileName = AppDomainUtils.ApplicationData.GetFileName(this._selectedParametersFileName, AppDomainUtils.ApplicationData.FileExistsAction.Create);
-            string text = AppDomainUtils.ApplicationData.GetFileName(this._groupingFileName, AppDomainUtils.ApplicationData.FileExistsAction.Create);
+            string groupingDestFileName = AppDomainUtils.ApplicationData.GetFileName(this._groupingFileName, AppDomainUtils.ApplicationData.FileExistsAction.Create);
             InputOutputUtilities.CopyFile(sourceFileName, destFileName);
-            InputOutputUtilities.CopyFile(sourceFileName2, text);
+            InputOutputUtilities.CopyFile(groupingSourceFileName, groupingDestFileName);
             CloseDataRefresh();
         }
 
@@ -978,16 +978,16 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
                 // changes both. With IsLoaded true, the switch runs the selection handler, which
                 // clears the row filter and updates the buttons.
                 int selectedIndex = this._comboBoxSavedConfiguration.SelectedIndex;
-                string text = this._comboBoxSavedConfiguration.Text;
+                string configurationName = this._comboBoxSavedConfiguration.Text;
                 string path = null;
                 string fileName = null;
-                this.GetFiles(text, out path, out fileName);
+                this.GetFiles(configurationName, out path, out fileName);
                 this._comboBoxSavedConfiguration.SelectedIndex = 0;
                 InputOutputUtilities.DeleteFile(path);
                 InputOutputUtilities.DeleteFile(fileName);
                 if (this.SortFilterController != null && !string.IsNullOrEmpty(this.singleCategory))
                 {
-                    this.SortFilterController.Delete(this.singleCategory, text);
+                    this.SortFilterController.Delete(this.singleCategory, configurationName);
                 }
                 (this._comboBoxSavedConfiguration.DataSource as DataView).Delete(selectedIndex);
             }
@@ -1237,8 +1237,8 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.BidDataFormMultiConfiguration
                 string activeConfigurationName = this.GetActiveConfigurationName();
                 if (!string.IsNullOrWhiteSpace(activeConfigurationName))
                 {
-                    string text = Path.Combine(this._folder, "sg_" + activeConfigurationName + ".xml");
-                    ElementFilterSelected.SetConfigurationUID(AppDomainUtils.ApplicationData.GetFileName(text), UID);
+                    string groupingName = Path.Combine(this._folder, "sg_" + activeConfigurationName + ".xml");
+                    ElementFilterSelected.SetConfigurationUID(AppDomainUtils.ApplicationData.GetFileName(groupingName), UID);
                 }
             }
             catch (Exception ex)
