@@ -222,13 +222,13 @@ public partial class CalculateValue : Form
                             // parameter name; the loop below picks the first matching position.
                             if (parameterNames.Contains(txt))
                             {
-                                int num = 0;
+                                int parameterIndex = 0;
 
                                 for (int parameter = 0; parameter < parameterNames.Count; parameter++)
                                 {
                                     if (txt == parameterNames[parameter])
                                     {
-                                        num = parameter;
+                                        parameterIndex = parameter;
                                         break;
                                     }
                                 }
@@ -238,10 +238,10 @@ public partial class CalculateValue : Form
                                 // Numeric values are inlined as numbers unless the target storage
                                 // type is String; anything else becomes a quoted literal, escaped
                                 // as a C# string literal, so abc is written as "abc".
-                                if (double.TryParse(_parametersValues[num][i].ToString(), out value)
+                                if (double.TryParse(_parametersValues[parameterIndex][i].ToString(), out value)
                                     && _storageType != StorageType.String)
                                 {
-                                    textSplit[j] = _parametersValues[num][i].ToString();
+                                    textSplit[j] = _parametersValues[parameterIndex][i].ToString();
 
                                     // Converts the culture's decimal separator to a dot, so under
                                     // a comma culture 2,5 becomes 2.5.
@@ -254,7 +254,7 @@ public partial class CalculateValue : Form
                                         textSplit[j] += ".0";
                                 }
                                 else
-                                    textSplit[j] = CommonForCalculateValue.ToTextLiteral(_parametersValues[num][i].ToString());
+                                    textSplit[j] = CommonForCalculateValue.ToTextLiteral(_parametersValues[parameterIndex][i].ToString());
                             }
                         }
 
@@ -272,16 +272,16 @@ public partial class CalculateValue : Form
                         // With no backslash, the whole trimmed formula must be exactly one
                         // parameter name; a numeric value has its decimal separator turned into a
                         // dot, and any other value is quoted and escaped as a C# string literal.
-                        string text1 = txtFormula.Trim();
-                        string text2 = string.Empty;
+                        string trimmedFormula = txtFormula.Trim();
+                        string valueText = string.Empty;
 
-                        int num = 0;
+                        int parameterIndex = 0;
                         bool parameterFound = false;
                         for (int parameter = 0; parameter < parameterNames.Count; parameter++)
                         {
-                            if (text1 == parameterNames[parameter])
+                            if (trimmedFormula == parameterNames[parameter])
                             {
-                                num = parameter;
+                                parameterIndex = parameter;
                                 parameterFound = true;
                                 break;
                             }
@@ -289,16 +289,16 @@ public partial class CalculateValue : Form
 
                         if (parameterFound)
                         {
-                            text2 = _parametersValues[num][i].ToString();
+                            valueText = _parametersValues[parameterIndex][i].ToString();
 
                             double value = 0;
                             // As above, a String target keeps numeric text as a quoted literal.
-                            if (double.TryParse(text2, out value) && _storageType != StorageType.String)
-                                text2 = text2.Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, ".");
+                            if (double.TryParse(valueText, out value) && _storageType != StorageType.String)
+                                valueText = valueText.Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, ".");
                             else
-                                text2 = CommonForCalculateValue.ToTextLiteral(text2);
+                                valueText = CommonForCalculateValue.ToTextLiteral(valueText);
 
-                            parsedCalculationFormulas.Add(text2);
+                            parsedCalculationFormulas.Add(valueText);
                         }
                         else
                         {
