@@ -862,12 +862,12 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 							foreach (var type in typeElement)
 							{
 								categoryNode = null;
-								foreach (var item2 in type.SubGroups)
+								foreach (var familyNameGroup in type.SubGroups)
 								{
 
 									TreeNode typeNames = null;
 									FamilySymbol familyType = null;
-									foreach (var family in item2)
+									foreach (var family in familyNameGroup)
 									{
 										if (categoryNode == null)
 										{
@@ -876,7 +876,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 										}
 										if (typeNames == null)
 										{
-											typeNames = new TreeNode(item2.Key.ToString());
+											typeNames = new TreeNode(familyNameGroup.Key.ToString());
 										}
 										var typenode = new TreeNode(family.Name);
 										familyType = family;
@@ -1092,19 +1092,19 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 			{
 				var curtainInst = famInst[countFams];
 				countFams++;
-				foreach (var sybolo in kvp.Key.Symbols())
+				foreach (var symbol in kvp.Key.Symbols())
 				{
 					// Only the first type with the matching name is used, and the break stops the
 					// search.
-					if (sybolo.Name == kvp.Value)
+					if (symbol.Name == kvp.Value)
 					{
 						DataRow myRow = DataTable.NewRow();
-						myRow["CategoryID"] = sybolo.Category.Id;
-						myRow["CategoryName"] = sybolo.Category.Name;
+						myRow["CategoryID"] = symbol.Category.Id;
+						myRow["CategoryName"] = symbol.Category.Name;
 						myRow["FamilyID"] = kvp.Key.Id;
 						myRow["FamilyName"] = kvp.Key.Name;
-						myRow["TypeID"] = sybolo.Id;
-						myRow["TypeName"] = sybolo.Name;
+						myRow["TypeID"] = symbol.Id;
+						myRow["TypeName"] = symbol.Name;
 						myRow["InstanceID"] = curtainInst.Id;
 						_dataTable.Rows.Add(myRow);
 						break;
@@ -1135,11 +1135,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 			}
 			// Collects from the Windows category whichever categoryId was passed, taking both
 			// instances and types, so families are found even when they have no placed instance.
-			var result4 = new FilteredElementCollector(_document).OfCategory(BuiltInCategory.OST_Windows).ToElements();
+			var windowElements = new FilteredElementCollector(_document).OfCategory(BuiltInCategory.OST_Windows).ToElements();
 
 			var elementHash = new Dictionary<ElementId, Family>();
 
-			foreach (var element in result4)
+			foreach (var element in windowElements)
 			{
 				if (element is FamilyInstance)
 				{
@@ -1172,31 +1172,31 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
 			foreach (var item in elementHash)
 			{
-				foreach (var sybolo in item.Value.Symbols())
+				foreach (var symbol in item.Value.Symbols())
 				{
 					var myRow = _dataTableAssemblies.NewRow();
-					myRow["CategoryID"] = sybolo.Category.Id;
-					myRow["CategoryName"] = sybolo.Category.Name;
+					myRow["CategoryID"] = symbol.Category.Id;
+					myRow["CategoryName"] = symbol.Category.Name;
 					myRow["FamilyID"] = item.Key;
 					myRow["FamilyName"] = item.Value.Name;
-					myRow["TypeID"] = sybolo.Id;
-					myRow["TypeName"] = sybolo.Name;
+					myRow["TypeID"] = symbol.Id;
+					myRow["TypeName"] = symbol.Name;
 					_dataTableAssemblies.Rows.Add(myRow);
 
-					var item22 = new ListViewItem();
+					var assemblyTypeItem = new ListViewItem();
 					// A missing preview becomes a blank 128x128 bitmap, so every item has an image
 					// under its key.
-					var previewImage = sybolo.GetPreviewImage(new Size(128, 128)) ?? new Bitmap(128, 128);
-					imageListAssemblies.Images.Add((sybolo.Id).IntOrLong().ToString(), previewImage);
+					var previewImage = symbol.GetPreviewImage(new Size(128, 128)) ?? new Bitmap(128, 128);
+					imageListAssemblies.Images.Add((symbol.Id).IntOrLong().ToString(), previewImage);
 
-					var sym = (FamilySymbol)CollectorUtils.GetElement(_document, sybolo.Id);
+					var sym = (FamilySymbol)CollectorUtils.GetElement(_document, symbol.Id);
 					// The label is the type's ALL_MODEL_TYPE_NAME value, read from the element
 					// fetched again by its id.
 					var param = (string)ParameterUtilsAc.GetParameterValue(sym, BuiltInParameter.ALL_MODEL_TYPE_NAME);
-					item22.Text = param;
-					item22.ImageKey = (sybolo.Id).IntOrLong().ToString();
-					item22.Tag = sybolo.Id;
-					assemblyListView.Items.Add(item22);
+					assemblyTypeItem.Text = param;
+					assemblyTypeItem.ImageKey = (symbol.Id).IntOrLong().ToString();
+					assemblyTypeItem.Tag = symbol.Id;
+					assemblyListView.Items.Add(assemblyTypeItem);
 				}
 			}
 			assemblyListView.Refresh();
@@ -1210,7 +1210,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 		public void FillDataTableAssembliesForReplaceFiltered(HashSet<ElementId> filteredFamilies)
 		{
 			var docs = LanmeNo.ElementUtils.DocumentUtils.GetAllDocuments(_document);
-			var result4 = new FilteredElementCollector(_document).OfCategory(BuiltInCategory.OST_Windows).ToElements();
+			var windowElements = new FilteredElementCollector(_document).OfCategory(BuiltInCategory.OST_Windows).ToElements();
 
 			_dataTableAssemblies.Clear();
 			imageListAssemblies.Images.Clear();
@@ -1222,24 +1222,24 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 				if (el is Family)
 				{
 					Family family = el as Family;
-					foreach (var sybolo in (family).Symbols())
+					foreach (var symbol in (family).Symbols())
 					{
 						var myRow = _dataTableAssemblies.NewRow();
-						myRow["CategoryID"] = sybolo.Category.Id;
-						myRow["CategoryName"] = sybolo.Category.Name;
+						myRow["CategoryID"] = symbol.Category.Id;
+						myRow["CategoryName"] = symbol.Category.Name;
 						myRow["FamilyID"] = family.Id;
 						myRow["FamilyName"] = family.Name;
-						myRow["TypeID"] = sybolo.Id;
-						myRow["TypeName"] = sybolo.Name;
+						myRow["TypeID"] = symbol.Id;
+						myRow["TypeName"] = symbol.Name;
 						_dataTableAssemblies.Rows.Add(myRow);
 
 						var item = new ListViewItem();
-						var previewImage = sybolo.GetPreviewImage(new Size(128, 128)) ?? new Bitmap(128, 128);
-						imageListAssemblies.Images.Add((sybolo.Id).IntOrLong().ToString(), previewImage);
+						var previewImage = symbol.GetPreviewImage(new Size(128, 128)) ?? new Bitmap(128, 128);
+						imageListAssemblies.Images.Add((symbol.Id).IntOrLong().ToString(), previewImage);
 
-						item.Text = (string)ParameterUtilsAc.GetParameterValue(sybolo, BuiltInParameter.ALL_MODEL_TYPE_NAME);
-						item.ImageKey = (sybolo.Id).IntOrLong().ToString();
-						item.Tag = sybolo.Id;
+						item.Text = (string)ParameterUtilsAc.GetParameterValue(symbol, BuiltInParameter.ALL_MODEL_TYPE_NAME);
+						item.ImageKey = (symbol.Id).IntOrLong().ToString();
+						item.Tag = symbol.Id;
 						assemblyListView.Items.Add(item);
 					}
 				}
@@ -1664,9 +1664,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 			{
 				foreach (var fi in fs)
 				{
-					var fs22 = (Family)fi.Family;
-					var manparam = ParameterUtilsAc.GetParameterValue(fs22, BuiltInParameter.FAMILY_HOSTING_BEHAVIOR);
-					if ((int)manparam == 4)
+					var family = fi.Family;
+					var hostingBehavior = ParameterUtilsAc.GetParameterValue(family, BuiltInParameter.FAMILY_HOSTING_BEHAVIOR);
+					if ((int)hostingBehavior == 4)
 					{
 						fams.Add(fi.Family);
 						break;
@@ -1710,8 +1710,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 				foreach (var fi in grp)
 				{
 					var fs = (Family)fi.Family;
-					var manparam = ParameterUtilsAc.GetParameterValue(fs, BuiltInParameter.FAMILY_HOSTING_BEHAVIOR);
-					if ((int)manparam == 4)
+					var hostingBehavior = ParameterUtilsAc.GetParameterValue(fs, BuiltInParameter.FAMILY_HOSTING_BEHAVIOR);
+					if ((int)hostingBehavior == 4)
 					{
 						fams.Add(fi.Family);
 						break;
@@ -1948,13 +1948,13 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 					item.Text = (string)ParameterUtilsAc.GetParameterValue(elementType, BuiltInParameter.ALL_MODEL_TYPE_NAME);
 					if (assemblys)
 					{
-						var text44 = " / " + getWxH(elementType);
-						item.Text += text44;
-						var manco = GetAssemblyId(elementType);
-						if (manco != null)
+						var sizeSuffix = " / " + getWxH(elementType);
+						item.Text += sizeSuffix;
+						var assemblyId = GetAssemblyId(elementType);
+						if (assemblyId != null)
 						{
-							var fs22 = (FamilySymbol)CollectorUtils.GetElement(_document, manco);
-							item.Text += "\n" + fs22.Family.Name + " : " + getWxH(fs22);
+							var assemblyType = (FamilySymbol)CollectorUtils.GetElement(_document, assemblyId);
+							item.Text += "\n" + assemblyType.Family.Name + " : " + getWxH(assemblyType);
 						}
 					}
 					item.ImageKey = (tag.TypeId).IntOrLong().ToString();
@@ -2016,8 +2016,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 				if (a is FamilySymbol)
 				{
 					var fss = a as FamilySymbol;
-					var p44 = FormatDefaultName(fss);
-					text = " / " + p44;
+					var assemblySize = FormatDefaultName(fss);
+					text = " / " + assemblySize;
 				}
 			}
 			return text;
@@ -2050,13 +2050,13 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
 					if (assemblys)
 					{
-						string text44 = " / " + getWxH(elementType);
-						item.Text += text44;
-						var manco = GetAssemblyId(elementType);
-						if (manco != null)
+						string sizeSuffix = " / " + getWxH(elementType);
+						item.Text += sizeSuffix;
+						var assemblyId = GetAssemblyId(elementType);
+						if (assemblyId != null)
 						{
-							var fs22 = (FamilySymbol)CollectorUtils.GetElement(_document, manco);
-							item.Text += "\n" + fs22.Family.Name + " : " + getWxH(fs22);
+							var assemblyType = (FamilySymbol)CollectorUtils.GetElement(_document, assemblyId);
+							item.Text += "\n" + assemblyType.Family.Name + " : " + getWxH(assemblyType);
 						}
 					}
 
@@ -2212,13 +2212,13 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 							lviItem.Text = (String)ParameterUtilsAc.GetParameterValue(type, BuiltInParameter.ALL_MODEL_TYPE_NAME);
 							if (assemblys)
 							{
-								string text44 = " / " + getWxH(type);
-								lviItem.Text += text44;
-								var manco = GetAssemblyId(type);
-								if (manco != null)
+								string sizeSuffix = " / " + getWxH(type);
+								lviItem.Text += sizeSuffix;
+								var assemblyId = GetAssemblyId(type);
+								if (assemblyId != null)
 								{
-									var fs22 = (FamilySymbol)CollectorUtils.GetElement(_document, manco);
-									lviItem.Text += "\n" + fs22.Family.Name + " : " + getWxH(fs22);
+									var assemblyType = (FamilySymbol)CollectorUtils.GetElement(_document, assemblyId);
+									lviItem.Text += "\n" + assemblyType.Family.Name + " : " + getWxH(assemblyType);
 								}
 							}
 							lviItem.ImageKey = (type.Id).IntOrLong().ToString();
