@@ -222,14 +222,14 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
             // tree.
             try
             {
-                var initialSelectedElements2 = uiApp.ActiveUIDocument.GetSelectionElements();
+                var currentSelection = uiApp.ActiveUIDocument.GetSelectionElements();
                 // Only a null argument triggers the lookup; an explicit empty list from the caller
                 // is kept and ends in SelectFirstNode.
                 if (initialSelectedElements == null && uiApp != null && uiApp?.ActiveUIDocument != null &&
-                    !initialSelectedElements2.IsNullOrEmptyIList())
+                    !currentSelection.IsNullOrEmptyIList())
                 {
                     initialSelectedElements = new  List<Element>();
-                    foreach (var element in initialSelectedElements2)
+                    foreach (var element in currentSelection)
                     {
                         // Only a FamilyInstance exposes Symbol, whose type id is what gets matched
                         // against leaf tags, so every other element kind is dropped here.
@@ -1282,10 +1282,10 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                     }
 
                     imageListAssemblies.Images.Add(fs.Id.IntOrLong().ToString(), preview);
-                    var fs2 = (FamilySymbol) CollectorUtils.GetElement(_document, fs.Id);
+                    var fetchedType = (FamilySymbol) CollectorUtils.GetElement(_document, fs.Id);
                     // The item label is the type's family-name parameter and the Tag holds the
                     // type id, which selection handlers on assemblyListView read.
-                    item.Text = (string) fs2.GetParameterValue(BuiltInParameter.ALL_MODEL_FAMILY_NAME);
+                    item.Text = (string) fetchedType.GetParameterValue(BuiltInParameter.ALL_MODEL_FAMILY_NAME);
                     item.ImageKey = fs.Id.IntOrLong().ToString();
                     item.Tag = fs.Id;
                     assemblyListView.Items.Add(item);
@@ -1797,12 +1797,12 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
         {
             try
             {
-                var initialSelectedElements2 = _uiApp.ActiveUIDocument.GetSelectionElements();
+                var currentSelection = _uiApp.ActiveUIDocument.GetSelectionElements();
                 if (_uiApp != null && _uiApp != null && _uiApp.ActiveUIDocument != null &&
-                    !initialSelectedElements2.IsNullOrEmptyIList())
+                    !currentSelection.IsNullOrEmptyIList())
                 {
                     initialSelectedElements = new List<Element>();
-                    foreach (var element in initialSelectedElements2)
+                    foreach (var element in currentSelection)
                     {
                         if (element != null && element is FamilyInstance)
                         {
@@ -2933,11 +2933,11 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
             string sepX = string.Empty;
             var width = elementFs.GetParameter(BuiltInParameter.CASEWORK_WIDTH).AsDouble();
             var height = elementFs.GetParameter(BuiltInParameter.CASEWORK_HEIGHT).AsDouble();
-            var num1 = elementFs.GetParameter(BuiltInParameter.CASEWORK_WIDTH).AsValueString();
-            var num2 = elementFs.GetParameter(BuiltInParameter.CASEWORK_HEIGHT).AsValueString();
-            this.getWithoutEmptyDecimals(width, height, ref num1, ref num2);
+            var widthText = elementFs.GetParameter(BuiltInParameter.CASEWORK_WIDTH).AsValueString();
+            var heightText = elementFs.GetParameter(BuiltInParameter.CASEWORK_HEIGHT).AsValueString();
+            this.getWithoutEmptyDecimals(width, height, ref widthText, ref heightText);
             MUniversalTypeBrowser.findUnitNameAddin(elementFs.Name, ref first, ref second, ref sepX);
-            string str = string.Empty;
+            string defaultName = string.Empty;
             if (sepX == "")
             {
                 sepX = "x";
@@ -2956,14 +2956,14 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
 
             if (first == " ")
             {
-                str = num1 + first + sepX + first + num2 + second;
+                defaultName = widthText + first + sepX + first + heightText + second;
             }
             else
             {
-                str = num1 + first + sepX + num2 + second;
+                defaultName = widthText + first + sepX + heightText + second;
             }
 
-            return str;
+            return defaultName;
         }
 
         /// <summary>
@@ -2997,8 +2997,6 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
             string str2 = number2.ToString();
             int index1 = str1.Length;
             int index2 = str2.Length;
-            int num1 = str1.Length;
-            int num2 = str2.Length;
             index1 = stringNumber1.LastIndexOf(",");
             if (index1 != -1)
             {
@@ -3013,16 +3011,16 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                 }
             }
 
-            int num3 = stringNumber1.LastIndexOf(".");
-            int num4 = stringNumber2.LastIndexOf(".");
-            if (num3 != -1 && stringNumber1.HasOnlyZeroDigitsAfter(num3))
+            int dotIndex1 = stringNumber1.LastIndexOf(".");
+            int dotIndex2 = stringNumber2.LastIndexOf(".");
+            if (dotIndex1 != -1 && stringNumber1.HasOnlyZeroDigitsAfter(dotIndex1))
             {
-                stringNumber1 = stringNumber1.Substring(0, num3);
+                stringNumber1 = stringNumber1.Substring(0, dotIndex1);
             }
 
-            if (num4 != -1 && stringNumber2.HasOnlyZeroDigitsAfter(num4))
+            if (dotIndex2 != -1 && stringNumber2.HasOnlyZeroDigitsAfter(dotIndex2))
             {
-                stringNumber2 = stringNumber2.Substring(0, num4);
+                stringNumber2 = stringNumber2.Substring(0, dotIndex2);
             }
         }
 
@@ -3046,33 +3044,33 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                 elementFs = (windowElement as FamilyInstance).Symbol;
             }
 
-            double width1 = (double) windowElement.GetParameterValue(BuiltInParameter.WINDOW_WIDTH);
-            double height1 = (double) windowElement.GetParameterValue(BuiltInParameter.WINDOW_HEIGHT);
-            double width2 = (double) elementFs.GetParameterValue(BuiltInParameter.WINDOW_WIDTH);
-            double height2 = (double) elementFs.GetParameterValue(BuiltInParameter.WINDOW_HEIGHT);
-            double width3;
-            double height3;
-            if ((double) width1 == 0.0 && (double) height1 == 0.0)
+            double instanceWidth = (double) windowElement.GetParameterValue(BuiltInParameter.WINDOW_WIDTH);
+            double instanceHeight = (double) windowElement.GetParameterValue(BuiltInParameter.WINDOW_HEIGHT);
+            double typeWidth = (double) elementFs.GetParameterValue(BuiltInParameter.WINDOW_WIDTH);
+            double typeHeight = (double) elementFs.GetParameterValue(BuiltInParameter.WINDOW_HEIGHT);
+            double width;
+            double height;
+            if (instanceWidth == 0.0 && instanceHeight == 0.0)
             {
-                width3 = width2;
-                height3 = height2;
+                width = typeWidth;
+                height = typeHeight;
             }
             else
             {
-                width3 = width1;
-                height3 = height1;
+                width = instanceWidth;
+                height = instanceHeight;
             }
 
             string stringNumber1 = windowElement.GetParameter(BuiltInParameter.WINDOW_WIDTH).AsValueString();
             string stringNumber2 = windowElement.GetParameter(BuiltInParameter.WINDOW_HEIGHT).AsValueString();
-            string num1 = elementFs.GetParameter(BuiltInParameter.WINDOW_WIDTH).AsValueString();
-            string num2 = elementFs.GetParameter(BuiltInParameter.WINDOW_HEIGHT).AsValueString();
+            string typeWidthText = elementFs.GetParameter(BuiltInParameter.WINDOW_WIDTH).AsValueString();
+            string typeHeightText = elementFs.GetParameter(BuiltInParameter.WINDOW_HEIGHT).AsValueString();
             string number1;
             string number2;
             if (stringNumber1 == "0.0" || stringNumber1 == "0,0")
             {
-                number1 = num1;
-                number2 = num2;
+                number1 = typeWidthText;
+                number2 = typeHeightText;
             }
             else
             {
@@ -3080,7 +3078,7 @@ namespace LanmeNo.Revit.Extentions.Forms.Moddles.UniversalBrowser2
                 number2 = stringNumber2;
             }
 
-            this.getWithoutEmptyDecimals(width3, height3, ref number1, ref number2);
+            this.getWithoutEmptyDecimals(width, height, ref number1, ref number2);
             return number1 + "x" + number2;
         }
         
