@@ -1052,12 +1052,12 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
                                 useWidth75 = false;
                                 useWidth100 = false;
                                 fix = false;
-                                foreach (var item3 in addtitionalRadiators.Radiators)
+                                foreach (var foundRadiator in addtitionalRadiators.Radiators)
                                 {
-                                    if (!item3.Radiator.Element.GetParameterValueAsBooleanNotNullable(SizeLock_ParameterName))
+                                    if (!foundRadiator.Radiator.Element.GetParameterValueAsBooleanNotNullable(SizeLock_ParameterName))
                                     {
-                                        item3.Action = RadiatorAction.ChangeType;
-                                        item3.RadiatorUid = item3.Radiator.Element.UniqueId;
+                                        foundRadiator.Action = RadiatorAction.ChangeType;
+                                        foundRadiator.RadiatorUid = foundRadiator.Radiator.Element.UniqueId;
                                     }
                                 }
                             }
@@ -1074,11 +1074,11 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
                                     var radiators = addtitionalRadiators.GetIncludeInPowerCalculation();
                                     if (radiators != null)
                                     {
-                                        foreach (var item3 in radiators)
+                                        foreach (var foundRadiator in radiators)
                                         {
-                                            UpdateParameters(item3.Radiator.Element as FamilyInstance);
+                                            UpdateParameters(foundRadiator.Radiator.Element as FamilyInstance);
                                             DocumentRefreshUtils.RegenerateDocument(_document);
-                                            var ei = item3.Radiator;
+                                            var ei = foundRadiator.Radiator;
                                             var radiatorInstance = ei.Element as FamilyInstance;
                                             FamilySymbol radiatorSymbol = null;
                                             double radiatorPower = 0;
@@ -1097,11 +1097,11 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
 
                                     List<int> toRemove = new List<int>();
 
-                                    foreach (var item3 in addtitionalRadiators.Radiators)
+                                    foreach (var foundRadiator in addtitionalRadiators.Radiators)
                                     {
                                         for (int i = 0; i < widnowsInRoom.Count(); i++)
                                         {
-                                            if ((widnowsInRoom[i].Element.UniqueId == item3.WindowsUid) && (item3.Action == RadiatorAction.IncludeInPowerCalculation))
+                                            if ((widnowsInRoom[i].Element.UniqueId == foundRadiator.WindowsUid) && (foundRadiator.Action == RadiatorAction.IncludeInPowerCalculation))
                                             {
                                                 toRemove.Add(i);
                                             }
@@ -1123,35 +1123,35 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
                                 if (includeOtherElements)
                                 {
                                     if (fix)
-                                        foreach (var item3 in widnowsInRoom)
+                                        foreach (var roomWindow in widnowsInRoom)
                                         {
                                             windowCount++;
                                             double w = 0;
                                             double h = 0;
-                                            (item3.Element as FamilyInstance).GetWidthAndHeight(ref w, ref h);
+                                            (roomWindow.Element as FamilyInstance).GetWidthAndHeight(ref w, ref h);
                                             sum += w;
                                             widthDtatas.Add(new WidthDtata(windowCount, w));
                                         }
                                     else
-                                        foreach (var item3 in radiator)
+                                        foreach (var foundRadiator in radiator)
                                         {
                                             windowCount++;
                                             double w = 1;
                                             sum += w;
                                             widthDtatas.Add(new WidthDtata(windowCount, w));
                                         }
-                                    foreach (var item3 in widthDtatas)
+                                    foreach (var widthData in widthDtatas)
                                     {
-                                        item3.WidthFactor = item3.Width / sum;
+                                        widthData.WidthFactor = widthData.Width / sum;
                                     }
                                 }
                                 windowCount = -1;
-                                foreach (FoundRadiator item3 in radiator)
+                                foreach (FoundRadiator foundRadiator in radiator)
                                 {
                                     try
                                     {
                                         RadiatorParameters radiatorParameters = new RadiatorParameters(_document);
-                                        if (radiatorParameters.IsRadiator(item3.Radiator.Element as FamilyInstance))
+                                        if (radiatorParameters.IsRadiator(foundRadiator.Radiator.Element as FamilyInstance))
                                         {
                                             JustPower = false;
                                         }
@@ -1159,7 +1159,7 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
                                         {
                                             JustPower = UpdateJustPower;
                                         }
-                                        item3.JustPower = JustPower;
+                                        foundRadiator.JustPower = JustPower;
                                         double spaceTemperature = 0;
                                         windowCount++;
                                         double? power = null;
@@ -1167,7 +1167,7 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
                                         double? designHeatingLoad = null;
 
                                         ElementInfoCS ei = null;
-                                        ei = new ElementInfoCS(CollectorUtils.GetElement(_document, item3.RadiatorUid), true);
+                                        ei = new ElementInfoCS(CollectorUtils.GetElement(_document, foundRadiator.RadiatorUid), true);
 
                                         GetData_LoadAndTemperature(spaces, ei, ref designHeatingLoad, ref spaceTemperature);
                                         if (designHeatingLoad.HasValue)
@@ -1188,7 +1188,7 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
                                         if (!includeOtherElements) { power = recalculatedPowerNew / count; }
                                         else
                                         {
-                                            int widthIndex = fix ? widnowsInRoom.FindIndex(windowInRoom => windowInRoom.Element.UniqueId == item3.WindowsUid) : windowCount;
+                                            int widthIndex = fix ? widnowsInRoom.FindIndex(windowInRoom => windowInRoom.Element.UniqueId == foundRadiator.WindowsUid) : windowCount;
                                             if (widthIndex < 0 || widthIndex >= widthDtatas.Count) { continue; }
                                             power = (double)recalculatedPowerNew * widthDtatas[widthIndex].WidthFactor;
                                         }
@@ -1202,7 +1202,7 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
                                         double factorTC = -1;
                                         #endregion
 
-                                        var familyInstanceF2 = item3.Radiator.Element as FamilyInstance;
+                                        var familyInstanceF2 = foundRadiator.Radiator.Element as FamilyInstance;
 
                                         List<FamilySymbol> symbols = new List<FamilySymbol>();
                                         foreach (FamilySymbol fs in ElementInfoUtils.Symbols(familyInstanceF2.Symbol.Family))
@@ -1220,9 +1220,9 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
                                         if (useWidth75)
                                         {
                                             Document doc = _document;
-                                            if (!string.IsNullOrEmpty(item3.LinkedInstanceUID))
+                                            if (!string.IsNullOrEmpty(foundRadiator.LinkedInstanceUID))
                                             {
-                                                DocumentInfo di = DocumentInfo.GetLinkedDocument(LinkedDocumentInformationData, item3.LinkedInstanceUID);
+                                                DocumentInfo di = DocumentInfo.GetLinkedDocument(LinkedDocumentInformationData, foundRadiator.LinkedInstanceUID);
                                                 if (di != null)
                                                 {
                                                     if (di.Doc != null)
@@ -1231,7 +1231,7 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
                                                     }
                                                 }
                                             }
-                                            var win = GetWindow(CollectorUtils.GetElement(doc, item3.WindowsUid));
+                                            var win = GetWindow(CollectorUtils.GetElement(doc, foundRadiator.WindowsUid));
                                             if (win != null)
                                             {
                                                 double w = 0;
@@ -1945,7 +1945,7 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
                 if (roomsElements == null)
                 {
                     fic.OfCategory(BuiltInCategory.OST_MechanicalEquipment).WhereElementIsNotElementType();
-                    radiatorGroupInstances = fic.Select(item => new { item, item2 = item as FamilyInstance }).Where(item => IsRadiator(item.item2)).Select(item => item.item2).ToList();
+                    radiatorGroupInstances = fic.Select(item => new { item, instance = item as FamilyInstance }).Where(item => IsRadiator(item.instance)).Select(item => item.instance).ToList();
                 }
                 else
                 {
@@ -1959,14 +1959,14 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
 
                             fic = new FilteredElementCollector(_document);
                             fic.OfCategory(BuiltInCategory.OST_MechanicalEquipment).WhereElementIsNotElementType();
-                            foreach (var item2 in fic.Select(item => new { item, elementInfo = new ElementInfoCS(item, true) })
+                            foreach (var roomRadiator in fic.Select(item => new { item, elementInfo = new ElementInfoCS(item, true) })
                             .Select(a => new { a, se = ElementInfoCS.GetSpatialElement(a.elementInfo, false) })
                             .Select(a => new { a, elementNumber = a.se?.Number })
                             .Where(a => a.elementNumber == roomNumber && IsRadiator(a.a.a.item as FamilyInstance))
                             .Select(a => a.a.a.item as FamilyInstance)
                             .ToList())
                             {
-                                radiatorGroupInstances.Add(item2);
+                                radiatorGroupInstances.Add(roomRadiator);
                             }
                         }
                         catch (Exception exc)
@@ -2050,13 +2050,13 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
                         }
                         fic = new FilteredElementCollector(_document);
                         fic.OfCategory(BuiltInCategory.OST_MechanicalEquipment).WhereElementIsNotElementType();
-                        foreach (var item2 in fic.Select(item => new { item, elementInfo = new ElementInfoCS(item, true) })
+                        foreach (var roomRadiator in fic.Select(item => new { item, elementInfo = new ElementInfoCS(item, true) })
                         .Select(a => new { a, se = ElementInfoCS.GetSpatialElement(a.elementInfo, false) })
                         .Select(a => new { a, elementNumber = a.se?.Number })
                         .Where(a => a.elementNumber == roomNumber && IsRadiator(a.a.a.item as FamilyInstance))
                         .Select(a => a.a.a.item as FamilyInstance).ToList())
                         {
-                            radiatorGroupInstances.Add(item2);
+                            radiatorGroupInstances.Add(roomRadiator);
                         }
 
                         GC.Collect();
