@@ -524,23 +524,23 @@ namespace LanmeNo.Revit.Extentions.BID.AnalyzeQuantities
                     return;
                 }
 
-                List<string> list2 = newController.CheckFilterSelected4Delete(list);
-                if (list2.Count <= 0)
+                List<string> fieldsToDelete = newController.CheckFilterSelected4Delete(list);
+                if (fieldsToDelete.Count <= 0)
                 {
                     return;
                 }
 
                 string[] fields = newController.GetFilterSelectedFields(out string _, null);
-                var list3 = new List<string>();
+                var keptFields = new List<string>();
                 foreach (string keyField in fields)
                 {
-                    if (!list2.Contains(keyField))
+                    if (!fieldsToDelete.Contains(keyField))
                     {
-                        list3.Add(keyField);
+                        keptFields.Add(keyField);
                     }
                 }
 
-                ElementInfoControlerAQ1.SerializeSelected(list3);
+                ElementInfoControlerAQ1.SerializeSelected(keptFields);
             }
         }
 
