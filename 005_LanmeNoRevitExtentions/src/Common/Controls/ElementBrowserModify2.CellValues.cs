@@ -447,23 +447,23 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                             string parameterTextGetFrom = dataGridViewRow.Cells["Parameter Name"].Value.ToString();
                             Parameter parameterGetFrom = dataGridViewRow.Cells["Parameter"].Value as Parameter;
 
-                            foreach (var dataGridViewRow2 in notReadOnlyRows)
+                            foreach (var targetRow in notReadOnlyRows)
                             {
-                                Element element2 = (GetBoundRow(dataGridViewRow2)["ZALTEZAElementHid"] as ElementInfoCS).Element;
+                                Element targetElement = (GetBoundRow(targetRow)["ZALTEZAElementHid"] as ElementInfoCS).Element;
 
                                 try
                                 {
-                                    if (element2 != null && !DocumentUtils.IsElementLinked(element2, uiApp.ActiveUIDocument.Document))
+                                    if (targetElement != null && !DocumentUtils.IsElementLinked(targetElement, uiApp.ActiveUIDocument.Document))
                                     {
-                                        selectedParameter = element2.GetParameter(selectedParameter.Definition.Name);
+                                        selectedParameter = targetElement.GetParameter(selectedParameter.Definition.Name);
 
                                         if (selectedParameter.StorageType == StorageType.String)
                                         {
-                                            selectedParameter.Set(dataGridViewRow2.Cells[parameterTextGetFrom].Value is System.DBNull ? string.Empty : Convert.ToString(dataGridViewRow2.Cells[parameterTextGetFrom].Value));
+                                            selectedParameter.Set(targetRow.Cells[parameterTextGetFrom].Value is System.DBNull ? string.Empty : Convert.ToString(targetRow.Cells[parameterTextGetFrom].Value));
                                         }
                                         else
                                         {
-                                            Parameter value = element2.GetParameter(parameterGetFrom.Definition.Name);
+                                            Parameter value = targetElement.GetParameter(parameterGetFrom.Definition.Name);
                                             switch (value.StorageType)
                                             {
                                                 case StorageType.Double:
@@ -483,7 +483,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
                                         try
                                         {
-                                            dataGridViewRow2.Cells[selectedParameter.Definition.Name].Value = dataGridViewRow2.Cells[parameterTextGetFrom].Value;
+                                            targetRow.Cells[selectedParameter.Definition.Name].Value = targetRow.Cells[parameterTextGetFrom].Value;
                                         }
                                         catch
                                         {
