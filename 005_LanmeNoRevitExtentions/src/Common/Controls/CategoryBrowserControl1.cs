@@ -823,56 +823,56 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                             {
                                 // A fresh root is started for each category group.
                                 catNode = null;
-                                foreach (var item1 in item.SubGroups)
+                                foreach (var familyNameGroup in item.SubGroups)
                                 {
                                     TreeNode node = null;
                                     FamilySymbol? fs = null;
-                                    foreach (var subItem1 in item1)
+                                    foreach (var familyType in familyNameGroup)
                                     {
                                         if (catNode == null)
                                         {
-                                            catNode = new TreeNode(subItem1.Category.Name);
-                                            catNode.Tag = new TreeNodeTagInfo(subItem1.Category.Id, null, null);
+                                            catNode = new TreeNode(familyType.Category.Name);
+                                            catNode.Tag = new TreeNodeTagInfo(familyType.Category.Id, null, null);
                                         }
                                         if (node == null)
                                         {
-                                            node = new TreeNode(item1.Key.ToString());
+                                            node = new TreeNode(familyNameGroup.Key.ToString());
                                         }
-                                        TreeNode subNode = new TreeNode(subItem1.Name);
-                                        fs = subItem1;
+                                        TreeNode subNode = new TreeNode(familyType.Name);
+                                        fs = familyType;
                                         TreeNodeTagInfo ft;
                                         if (changeImage)
                                         {
                                             ElementId assId = null;
                                             if (fs.Category.Id.IntOrLong() == (long)BuiltInCategory.OST_Windows)
                                             {
-                                                assId = GetAssemblyId(subItem1);
+                                                assId = GetAssemblyId(familyType);
 
                                             }
                                             else if (fs.Category.Id.IntOrLong() == (long)BuiltInCategory.OST_Doors)
                                             {
-                                                assId = GetAssemblyId(subItem1);
+                                                assId = GetAssemblyId(familyType);
                                             }
 
                                             if (assId != null)
                                             {
                                                 FamilySymbol assF = (FamilySymbol)ElementUtils.CollectorUtils.GetElement(_uiApp.ActiveUIDocument.Document, assId);
-                                                ft = new TreeNodeTagInfo(catId, subItem1.Id, assF.GetPreviewImage(new System.Drawing.Size(128, 128)));
+                                                ft = new TreeNodeTagInfo(catId, familyType.Id, assF.GetPreviewImage(new System.Drawing.Size(128, 128)));
                                             }
                                             else
                                             {
-                                                ft = new TreeNodeTagInfo(subItem1.Category.Id, subItem1.Id, subItem1.GetPreviewImage(new System.Drawing.Size(128, 128)));
+                                                ft = new TreeNodeTagInfo(familyType.Category.Id, familyType.Id, familyType.GetPreviewImage(new System.Drawing.Size(128, 128)));
                                             }
                                         }
                                         else
                                         {
-                                            ft = new TreeNodeTagInfo(subItem1.Category.Id, subItem1.Id, subItem1.GetPreviewImage(new System.Drawing.Size(128, 128)));
+                                            ft = new TreeNodeTagInfo(familyType.Category.Id, familyType.Id, familyType.GetPreviewImage(new System.Drawing.Size(128, 128)));
                                         }
                                         subNode.Tag = ft;
                                         node.Nodes.Add(subNode);
                                         // Set for every type, so the family node ends up tagged
                                         // with the last type's family id.
-                                        node.Tag = new TreeNodeTagInfo(subItem1.Category.Id, fs.Family.Id, null);
+                                        node.Tag = new TreeNodeTagInfo(familyType.Category.Id, fs.Family.Id, null);
                                     }
                                     // Empty family nodes and, further down, empty category roots
                                     // are left out.
@@ -2365,12 +2365,12 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
             // Reads width and height both as numbers and as display strings from the type's
             // DOOR_WIDTH and DOOR_HEIGHT parameters; the trimming below decides by the strings.
-            var param1 = ElementUtils.ParameterUtilsAc.GetParameter(elementFs, BuiltInParameter.DOOR_WIDTH).AsDouble();
-            var param2 = ElementUtils.ParameterUtilsAc.GetParameter(elementFs, BuiltInParameter.DOOR_HEIGHT).AsDouble();
+            var width = ElementUtils.ParameterUtilsAc.GetParameter(elementFs, BuiltInParameter.DOOR_WIDTH).AsDouble();
+            var height = ElementUtils.ParameterUtilsAc.GetParameter(elementFs, BuiltInParameter.DOOR_HEIGHT).AsDouble();
             string sizeX = ElementUtils.ParameterUtilsAc.GetParameter(elementFs, BuiltInParameter.DOOR_WIDTH).AsValueString();
             string sizeY = ElementUtils.ParameterUtilsAc.GetParameter(elementFs, BuiltInParameter.DOOR_HEIGHT).AsValueString();
             // Drops zero-only decimals from the display strings, e.g. "1200.0" becomes "1200".
-            getWithoutEmptyDecimals(param1, param2, ref sizeX, ref sizeY);
+            getWithoutEmptyDecimals(width, height, ref sizeX, ref sizeY);
             // Takes from the type name the text between the first number and the separator, the
             // separator itself and the text after the second number.
             findUnitNameAddin(elementFs.Name, ref first, ref second, ref separatorX);
@@ -2426,33 +2426,33 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
         {
             string str1 = number1.ToString();
             string str2 = number2.ToString();
-            int index1 = str1.Length;
-            int index2 = str2.Length;
-            int index3 = str1.Length;
-            int index4 = str2.Length;
-            index1 = stringNumber1.LastIndexOf(",");
-            index2 = stringNumber2.LastIndexOf(",");
-            index3 = stringNumber1.LastIndexOf(".");
-            index4 = stringNumber2.LastIndexOf(".");
+            int commaIndex1 = str1.Length;
+            int commaIndex2 = str2.Length;
+            int dotIndex1 = str1.Length;
+            int dotIndex2 = str2.Length;
+            commaIndex1 = stringNumber1.LastIndexOf(",");
+            commaIndex2 = stringNumber2.LastIndexOf(",");
+            dotIndex1 = stringNumber1.LastIndexOf(".");
+            dotIndex2 = stringNumber2.LastIndexOf(".");
             // Both strings with a comma are cut at their last comma, else both with a dot at their
             // last dot, else both stay as they are; a string is cut only when its digits after the
             // separator are all zeros. E.g. "1200,0"/"1500,0" become "1200"/"1500",
             // while "1200.5"/"1500" stay unchanged since only one has a dot.
-            if (index1 != -1 && index2 != -1)
+            if (commaIndex1 != -1 && commaIndex2 != -1)
             {
-                if (stringNumber1.HasOnlyZeroDigitsAfter(index1))
-                    stringNumber1 = stringNumber1.Substring(0, index1);
-                if (stringNumber2.HasOnlyZeroDigitsAfter(index2))
-                    stringNumber2 = stringNumber2.Substring(0, index2);
+                if (stringNumber1.HasOnlyZeroDigitsAfter(commaIndex1))
+                    stringNumber1 = stringNumber1.Substring(0, commaIndex1);
+                if (stringNumber2.HasOnlyZeroDigitsAfter(commaIndex2))
+                    stringNumber2 = stringNumber2.Substring(0, commaIndex2);
             }
             else
             {
-                if (index3 == -1 || index4 == -1)
+                if (dotIndex1 == -1 || dotIndex2 == -1)
                     return;
-                if (stringNumber1.HasOnlyZeroDigitsAfter(index3))
-                    stringNumber1 = stringNumber1.Substring(0, index3);
-                if (stringNumber2.HasOnlyZeroDigitsAfter(index4))
-                    stringNumber2 = stringNumber2.Substring(0, index4);
+                if (stringNumber1.HasOnlyZeroDigitsAfter(dotIndex1))
+                    stringNumber1 = stringNumber1.Substring(0, dotIndex1);
+                if (stringNumber2.HasOnlyZeroDigitsAfter(dotIndex2))
+                    stringNumber2 = stringNumber2.Substring(0, dotIndex2);
             }
         }
 
