@@ -2476,27 +2476,27 @@ public class MCategoryBrowserControl1 : UserControl {
 	{
 		string str1 = number1.ToString();
 		string str2 = number2.ToString();
-		int pos = str1.Length;
-		int pos2 = str2.Length;
-		int pos3 = str1.Length;
-		int pos4 = str2.Length;
+		int commaIndex1 = str1.Length;
+		int commaIndex2 = str2.Length;
+		int dotIndex1 = str1.Length;
+		int dotIndex2 = str2.Length;
 
-		pos = stringNumber1.LastIndexOf(",");
-		pos2 = stringNumber2.LastIndexOf(",");
-		pos3 = stringNumber1.LastIndexOf(".");
-		pos4 = stringNumber2.LastIndexOf(".");
+		commaIndex1 = stringNumber1.LastIndexOf(",");
+		commaIndex2 = stringNumber2.LastIndexOf(",");
+		dotIndex1 = stringNumber1.LastIndexOf(".");
+		dotIndex2 = stringNumber2.LastIndexOf(".");
 
-		if (pos != -1 && pos2 != -1) {
-			if (stringNumber1.HasOnlyZeroDigitsAfter(pos))
-				stringNumber1 = stringNumber1.Substring(0, pos);
-			if (stringNumber2.HasOnlyZeroDigitsAfter(pos2))
-				stringNumber2 = stringNumber2.Substring(0, pos2);
+		if (commaIndex1 != -1 && commaIndex2 != -1) {
+			if (stringNumber1.HasOnlyZeroDigitsAfter(commaIndex1))
+				stringNumber1 = stringNumber1.Substring(0, commaIndex1);
+			if (stringNumber2.HasOnlyZeroDigitsAfter(commaIndex2))
+				stringNumber2 = stringNumber2.Substring(0, commaIndex2);
 		}
-		else if (pos3 != -1 && pos4 != -1) {
-			if (stringNumber1.HasOnlyZeroDigitsAfter(pos3))
-				stringNumber1 = stringNumber1.Substring(0, pos3);
-			if (stringNumber2.HasOnlyZeroDigitsAfter(pos4))
-				stringNumber2 = stringNumber2.Substring(0, pos4);
+		else if (dotIndex1 != -1 && dotIndex2 != -1) {
+			if (stringNumber1.HasOnlyZeroDigitsAfter(dotIndex1))
+				stringNumber1 = stringNumber1.Substring(0, dotIndex1);
+			if (stringNumber2.HasOnlyZeroDigitsAfter(dotIndex2))
+				stringNumber2 = stringNumber2.Substring(0, dotIndex2);
 		}
 	}
 
