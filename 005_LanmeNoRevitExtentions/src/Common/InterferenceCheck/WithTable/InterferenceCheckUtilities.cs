@@ -259,59 +259,59 @@ public class InterferenceCheckUtilities
 		{
 			return;
 		}
-		HashSet<Element> hashSet = new HashSet<Element>();
-		foreach (KeyValuePair<Element, List<Element>> item in _elementIntersectionDictionary)
+		HashSet<Element> duplicateKeys = new HashSet<Element>();
+		foreach (KeyValuePair<Element, List<Element>> entry in _elementIntersectionDictionary)
 		{
 			try
 			{
-				if (item.Key.Id == null || hashSet.Contains(item.Key) || item.Value == null)
+				if (entry.Key.Id == null || duplicateKeys.Contains(entry.Key) || entry.Value == null)
 				{
 					continue;
 				}
-				List<long> list = new List<long>();
-				list.Add(item.Key.Id.IntOrLong());
-				foreach (Element item2 in item.Value)
+				List<long> ids = new List<long>();
+				ids.Add(entry.Key.Id.IntOrLong());
+				foreach (Element intersectingElement in entry.Value)
 				{
-					list.Add(item2.Id.IntOrLong());
+					ids.Add(intersectingElement.Id.IntOrLong());
 				}
-				if (list == null || list.Count <= 0)
+				if (ids == null || ids.Count <= 0)
 				{
 					continue;
 				}
-				list = (from k in list
+				ids = (from k in ids
 					orderby k
 					select k).ToList();
-				foreach (KeyValuePair<Element, List<Element>> item3 in _elementIntersectionDictionary)
+				foreach (KeyValuePair<Element, List<Element>> otherEntry in _elementIntersectionDictionary)
 				{
 					try
 					{
-						if (item3.Key.Id == null || item3.Key.Id.IntOrLong() == item.Key.Id.IntOrLong() || item3.Value == null)
+						if (otherEntry.Key.Id == null || otherEntry.Key.Id.IntOrLong() == entry.Key.Id.IntOrLong() || otherEntry.Value == null)
 						{
 							continue;
 						}
-						List<long> list2 = new List<long>();
-						list2.Add(item3.Key.Id.IntOrLong());
-						foreach (Element item4 in item3.Value)
+						List<long> otherIds = new List<long>();
+						otherIds.Add(otherEntry.Key.Id.IntOrLong());
+						foreach (Element otherIntersectingElement in otherEntry.Value)
 						{
-							list2.Add(item4.Id.IntOrLong());
+							otherIds.Add(otherIntersectingElement.Id.IntOrLong());
 						}
-						if (list2 == null || list2.Count <= 0)
+						if (otherIds == null || otherIds.Count <= 0)
 						{
 							continue;
 						}
-						list2 = (from k in list2
+						otherIds = (from k in otherIds
 							orderby k
 							select k).ToList();
 						if (!onlyOneWithAnother)
 						{
-							if (list.SequenceEqual(list2) && !hashSet.Contains(item3.Key))
+							if (ids.SequenceEqual(otherIds) && !duplicateKeys.Contains(otherEntry.Key))
 							{
-								hashSet.Add(item3.Key);
+								duplicateKeys.Add(otherEntry.Key);
 							}
 						}
-						else if (list.Count == 2 && list2.Count == 2 && list.SequenceEqual(list2) && !hashSet.Contains(item3.Key))
+						else if (ids.Count == 2 && otherIds.Count == 2 && ids.SequenceEqual(otherIds) && !duplicateKeys.Contains(otherEntry.Key))
 						{
-							hashSet.Add(item3.Key);
+							duplicateKeys.Add(otherEntry.Key);
 						}
 					}
 					catch
@@ -323,15 +323,15 @@ public class InterferenceCheckUtilities
 			{
 			}
 		}
-		if (hashSet == null || hashSet.Count <= 0)
+		if (duplicateKeys == null || duplicateKeys.Count <= 0)
 		{
 			return;
 		}
-		foreach (Element item5 in hashSet)
+		foreach (Element duplicateKey in duplicateKeys)
 		{
-			if (_elementIntersectionDictionary.ContainsKey(item5))
+			if (_elementIntersectionDictionary.ContainsKey(duplicateKey))
 			{
-				_elementIntersectionDictionary.Remove(item5);
+				_elementIntersectionDictionary.Remove(duplicateKey);
 			}
 		}
 	}
@@ -467,11 +467,11 @@ public class InterferenceCheckUtilities
 				{
 					continue;
 				}
-				foreach (Element item2 in item.Value)
+				foreach (Element intersectingElement in item.Value)
 				{
 					try
 					{
-						list.Add(item2.Id);
+						list.Add(intersectingElement.Id);
 					}
 					catch
 					{
@@ -645,8 +645,8 @@ public class InterferenceCheckUtilities
 											list.Add(familyInstance.Id);
 											filteredElementCollector.Excluding(list);
 											ElementIntersectsSolidFilter solidFilter = new ElementIntersectsSolidFilter(item);
-											IList<Element> list2 = filteredElementCollector.WherePasses(solidFilter).ToElements();
-											if (list2 == null || list2.Count <= 0)
+											IList<Element> foundElements = filteredElementCollector.WherePasses(solidFilter).ToElements();
+											if (foundElements == null || foundElements.Count <= 0)
 											{
 												continue;
 											}
@@ -654,14 +654,14 @@ public class InterferenceCheckUtilities
 											{
 												intersectingElements = new List<Element>();
 											}
-											foreach (Element item2 in list2)
+											foreach (Element foundElement in foundElements)
 											{
 												try
 												{
-													if (item2 != null && item2.Id != null && !hashSet.Contains(item2.Id.IntOrLong()))
+													if (foundElement != null && foundElement.Id != null && !hashSet.Contains(foundElement.Id.IntOrLong()))
 													{
-														intersectingElements.Add(item2);
-														hashSet.Add(item2.Id.IntOrLong());
+														intersectingElements.Add(foundElement);
+														hashSet.Add(foundElement.Id.IntOrLong());
 													}
 												}
 												catch
@@ -761,14 +761,14 @@ public class InterferenceCheckUtilities
 									list.Add(familyInstance.Id);
 									filteredElementCollector.Excluding(list);
 									ElementIntersectsSolidFilter solidFilter = new ElementIntersectsSolidFilter(solid);
-									IList<Element> list2 = filteredElementCollector.WherePasses(solidFilter).ToElements();
-									if (list2 != null && list2.Count > 0)
+									IList<Element> foundElements = filteredElementCollector.WherePasses(solidFilter).ToElements();
+									if (foundElements != null && foundElements.Count > 0)
 									{
 										if (intersectingElements == null)
 										{
 											intersectingElements = new List<Element>();
 										}
-										foreach (Element item in list2)
+										foreach (Element item in foundElements)
 										{
 											try
 											{
@@ -881,9 +881,9 @@ public class InterferenceCheckUtilities
 			{
 				continue;
 			}
-			foreach (Element item2 in item.Value)
+			foreach (Element selectedElement in item.Value)
 			{
-				if (item2 == null || item2.Category == null || item2.Category.Id == null)
+				if (selectedElement == null || selectedElement.Category == null || selectedElement.Category.Id == null)
 				{
 					continue;
 				}
@@ -892,14 +892,14 @@ public class InterferenceCheckUtilities
 					spatialElementCategories = new List<long>();
 					spatialCategoryElements = new Dictionary<long, Dictionary<long, List<Element>>>();
 				}
-				SpatialElement spatialElement = ElementInfoCS.GetSpatialElement(item2, false);
+				SpatialElement spatialElement = ElementInfoCS.GetSpatialElement(selectedElement, false);
 				if (spatialElement == null)
 				{
 					continue;
 				}
-				if (!spatialElementCategories.Contains(item2.Category.Id.IntOrLong()))
+				if (!spatialElementCategories.Contains(selectedElement.Category.Id.IntOrLong()))
 				{
-					spatialElementCategories.Add(item2.Category.Id.IntOrLong());
+					spatialElementCategories.Add(selectedElement.Category.Id.IntOrLong());
 				}
 				try
 				{
@@ -907,11 +907,11 @@ public class InterferenceCheckUtilities
 					{
 						spatialCategoryElements.Add(spatialElement.Id.IntOrLong(), new Dictionary<long, List<Element>>());
 					}
-					if (!spatialCategoryElements[spatialElement.Id.IntOrLong()].ContainsKey(item2.Category.Id.IntOrLong()))
+					if (!spatialCategoryElements[spatialElement.Id.IntOrLong()].ContainsKey(selectedElement.Category.Id.IntOrLong()))
 					{
-						spatialCategoryElements[spatialElement.Id.IntOrLong()].Add(item2.Category.Id.IntOrLong(), new List<Element>());
+						spatialCategoryElements[spatialElement.Id.IntOrLong()].Add(selectedElement.Category.Id.IntOrLong(), new List<Element>());
 					}
-					spatialCategoryElements[spatialElement.Id.IntOrLong()][item2.Category.Id.IntOrLong()].Add(item2);
+					spatialCategoryElements[spatialElement.Id.IntOrLong()][selectedElement.Category.Id.IntOrLong()].Add(selectedElement);
 				}
 				catch
 				{
@@ -935,9 +935,9 @@ public class InterferenceCheckUtilities
 			{
 				if (item.Key != null && item.Value != null && item.Value.Count > 0)
 				{
-					foreach (Element item2 in item.Value)
+					foreach (Element intersectingElement in item.Value)
 					{
-						ElementRelations.Rows.Add(item.Key.UniqueId, item2.UniqueId);
+						ElementRelations.Rows.Add(item.Key.UniqueId, intersectingElement.UniqueId);
 					}
 				}
 			}
@@ -948,12 +948,12 @@ public class InterferenceCheckUtilities
 		AditionalInfo = new DataTable();
 		AditionalInfo.Columns.Add("UNIQUE_ID", typeof(string));
 		AditionalInfo.Columns.Add("SpatialElementId", typeof(int));
-		foreach (KeyValuePair<long, long> item3 in elementSpaceDictionary)
+		foreach (KeyValuePair<long, long> elementSpace in elementSpaceDictionary)
 		{
-			Element element = CollectorUtils.GetElement(_uiApp.ActiveUIDocument.Document, item3.Key);
+			Element element = CollectorUtils.GetElement(_uiApp.ActiveUIDocument.Document, elementSpace.Key);
 			if (element != null)
 			{
-				AditionalInfo.Rows.Add(element.UniqueId, item3.Value);
+				AditionalInfo.Rows.Add(element.UniqueId, elementSpace.Value);
 			}
 		}
 	}
