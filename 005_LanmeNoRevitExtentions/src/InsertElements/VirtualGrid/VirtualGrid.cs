@@ -965,29 +965,29 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                                    out XYZ widthVector, out double lengthOfGrid, out double widthOfGrid)
         {
             List<XYZ> points = WALL_getSpaceBoundingpoints(this._spatialElement, this._wall);
-            List<XYZ> list2 = new List<XYZ>();
+            List<XYZ> outlinePoints = new List<XYZ>();
 
             // Shared face edges and faces added once per matching subface produce repeated points;
             // EqualsXYZ removes them before the hull.
             foreach (XYZ point in points)
             {
-                if (!list2.Any(x => PolygonXYZManager.XYZComparer.EqualsXYZ(x, point)))
+                if (!outlinePoints.Any(x => PolygonXYZManager.XYZComparer.EqualsXYZ(x, point)))
                 {
-                    list2.Add(point);
+                    outlinePoints.Add(point);
                 }
             }
 
             // A quarter turn about the wall curve's direction, pivoting on the lowest point, lays
             // a vertical face flat so the planar hull and rectangle steps apply; t.Inverse undoes
             // the turn afterwards. Ordering by Z throws when no face points were found.
-            Transform t = Transform.CreateRotationAtPoint(this._wall.GetLocationCurveCurve().GetVectorOfCurve(), Math.PI / 2, list2.OrderBy(x => (x.Z)).First());
-            List<XYZ> list4_1 = new List<XYZ>();
-            foreach (XYZ point in list2)
-                list4_1.Add(t.OfPoint(point));
-            list2 = list4_1;
+            Transform t = Transform.CreateRotationAtPoint(this._wall.GetLocationCurveCurve().GetVectorOfCurve(), Math.PI / 2, outlinePoints.OrderBy(x => (x.Z)).First());
+            List<XYZ> flatPoints = new List<XYZ>();
+            foreach (XYZ point in outlinePoints)
+                flatPoints.Add(t.OfPoint(point));
+            outlinePoints = flatPoints;
 
 
-            list2 = LanmeNo.Geometry.Polygons.Polygons.PolygonXYZ.MakeConvexHull(list2);
+            outlinePoints = LanmeNo.Geometry.Polygons.Polygons.PolygonXYZ.MakeConvexHull(outlinePoints);
 
             List<XYZ> pointsForEdge = new List<XYZ>();
 
@@ -1009,7 +1009,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                 // aligned to.
                 if (wallCurve.IsCyclic == false)
                 {
-                    pointsForEdge = (from x in (from point in list2 let distance = wallCurve.Distance(point) select new { point = point, distance }) orderby x.distance select x.point).ToList();
+                    pointsForEdge = (from x in (from point in outlinePoints let distance = wallCurve.Distance(point) select new { point = point, distance }) orderby x.distance select x.point).ToList();
                 }
                 else
                 {
@@ -1017,15 +1017,15 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                     if (arc != null)
                     {
                         var p = arc.Evaluate(0.5, true);
-                        pointsForEdge = (from x in (from point in list2 let distance = p.DistanceTo(point) select new { point = point, distance }) orderby x.distance select x.point).ToList();
+                        pointsForEdge = (from x in (from point in outlinePoints let distance = p.DistanceTo(point) select new { point = point, distance }) orderby x.distance select x.point).ToList();
                     }
                 }
             }
             else
             {
-                pointsForEdge = list2;
+                pointsForEdge = outlinePoints;
             }
-            var polygon = new PolygonXYZ(list2.ToArray());
+            var polygon = new PolygonXYZ(outlinePoints.ToArray());
             polygon.ZCoord = points[0].Z;
 
             polygon.neededPoint1 = pointsForEdge[0];
@@ -1039,38 +1039,38 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                 Array.Reverse(polygon.Points);
             }
 
-            list2 = polygon.FindSmallestBoundingRectangle().ToList();
+            outlinePoints = polygon.FindSmallestBoundingRectangle().ToList();
             XYZ xTempStart = XYZ.Zero;
             XYZ xTempEnd = XYZ.Zero;
             polygon.GetEdgePoints(out xTempStart, out xTempEnd);
 
 
-            List<XYZ> list4_2 = new List<XYZ>();
-            foreach (XYZ point in list2)
-                list4_2.Add(t.Inverse.OfPoint(point));
-            list2 = list4_2;
+            List<XYZ> modelPoints = new List<XYZ>();
+            foreach (XYZ point in outlinePoints)
+                modelPoints.Add(t.Inverse.OfPoint(point));
+            outlinePoints = modelPoints;
 
             xTempStart = t.Inverse.OfPoint(xTempStart);
             xTempEnd = t.Inverse.OfPoint(xTempEnd);
 
             // Of the two edge corners, the one with the smaller X, then the smaller Y, becomes the
             // origin, so the start does not depend on hull order.
-            var list3 = (from x in new List<XYZ> { xTempStart, xTempEnd } orderby x.X, x.Y select x).ToList();
+            var orderedCorners = (from x in new List<XYZ> { xTempStart, xTempEnd } orderby x.X, x.Y select x).ToList();
 
-            xCornerOnEdge = list3[0];
-            var otherCornerOnEdge = list3[1];
+            xCornerOnEdge = orderedCorners[0];
+            var otherCornerOnEdge = orderedCorners[1];
 
 
             // The rectangle corner farthest from the other edge corner is its diagonal opposite,
             // which is the corner next to the origin across the width. Example: corners (0,0),
             // (10,0), (10,4), (0,4) with the edge (0,0)-(10,0) give (0,4) and a width of 4.
-            list3 = (from item in list2
+            orderedCorners = (from item in outlinePoints
                      let point = item
                      let distance = point.DistanceTo(otherCornerOnEdge)
                      orderby distance descending
                      select point).ToList();
 
-            XYZ xCornerOtherEdgeCandidateOne = list3[0];
+            XYZ xCornerOtherEdgeCandidateOne = orderedCorners[0];
             lengthVector = VectorUtils.GetVector(xCornerOnEdge, otherCornerOnEdge);
             widthVector = VectorUtils.GetVector(xCornerOnEdge, xCornerOtherEdgeCandidateOne);
             lengthOfGrid = xCornerOnEdge.DistanceTo(otherCornerOnEdge);
@@ -1082,7 +1082,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
 
             // The lowest Z among the rectangle corners becomes the height of the two edge corners;
             // the width corner keeps its own Z.
-            foreach (var item in list2)
+            foreach (var item in outlinePoints)
             {
                 if (item?.Z < minErr)
                 {
@@ -1265,7 +1265,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
             List<XYZ> points = this._spatialElement.GetBoundryPoints();
             points = PolygonXYZ.MakeConvexHull(points);
 
-            List<XYZ> list2 = new List<XYZ>();
+            List<XYZ> pointsForEdge = new List<XYZ>();
             if (this._wall != null)
             {
                 Curve wallCurve = this._wall.GetLocationCurveCurve();
@@ -1281,7 +1281,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                 }
                 if (wallCurve.IsCyclic == false)
                 {
-                    list2 = (from x in (from point in points let distance = wallCurve.Distance(point) select new { point = point, distance }) orderby x.distance select x.point).ToList();
+                    pointsForEdge = (from x in (from point in points let distance = wallCurve.Distance(point) select new { point = point, distance }) orderby x.distance select x.point).ToList();
                 }
                 else
                 {
@@ -1289,21 +1289,21 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                     if (arc != null)
                     {
                         var p = arc.Evaluate(0.5, true);
-                        list2 = (from x in (from point in points let distance = p.DistanceTo(point) select new { point = point, distance }) orderby x.distance select x.point).ToList();
+                        pointsForEdge = (from x in (from point in points let distance = p.DistanceTo(point) select new { point = point, distance }) orderby x.distance select x.point).ToList();
                     }
                 }
             }
             else
             {
                 // Without a wall, the hull order alone decides the reference edge.
-                list2 = points;
+                pointsForEdge = points;
             }
 
             var polygon = new PolygonXYZ(points.ToArray());
             polygon.ZCoord = this._spatialElement.GetLocationPointPoint().Z;
-            polygon.neededPoint1 = list2[0];
-            polygon.neededPoint2 = list2[1];
-            var line = LineUtils.NewLineUnbound(list2[0], VectorUtils.GetVector(list2[0], list2[1]));
+            polygon.neededPoint1 = pointsForEdge[0];
+            polygon.neededPoint2 = pointsForEdge[1];
+            var line = LineUtils.NewLineUnbound(pointsForEdge[0], VectorUtils.GetVector(pointsForEdge[0], pointsForEdge[1]));
             polygon.edge = line;
             if (polygon.PolygonIsOrientedClockwise())
             {
@@ -1316,17 +1316,17 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
             polygon.GetEdgePoints(out xTempStart, out xTempEnd);
 
 
-            var list3 = (from x in new List<XYZ> { xTempStart, xTempEnd } orderby x.X, x.Y select x).ToList();
+            var orderedCorners = (from x in new List<XYZ> { xTempStart, xTempEnd } orderby x.X, x.Y select x).ToList();
 
-            xCornerOnEdge = list3[0];
-            var otherCornerOnEdge = list3[1];
+            xCornerOnEdge = orderedCorners[0];
+            var otherCornerOnEdge = orderedCorners[1];
             // The same diagonal rule as in the wall variant picks the corner that fixes the width.
-            list3 = (from item in points
+            orderedCorners = (from item in points
                      let point = item
                      let distance = point.DistanceTo(otherCornerOnEdge)
                      orderby distance descending
                      select point).ToList();
-            XYZ xCornerOtherEdgeCandidateOne = list3[0];
+            XYZ xCornerOtherEdgeCandidateOne = orderedCorners[0];
             lengthVector = VectorUtils.GetVector(xCornerOnEdge, otherCornerOnEdge);
             widthVector = VectorUtils.GetVector(xCornerOnEdge, xCornerOtherEdgeCandidateOne);
             lengthOfGrid = xCornerOnEdge.DistanceTo(otherCornerOnEdge);
