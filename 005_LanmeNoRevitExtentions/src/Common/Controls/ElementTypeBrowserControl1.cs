@@ -542,7 +542,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 Autodesk.Revit.DB.FamilySymbol elementFs = null;
                 foreach (var item in gp)
                 {
-                    TreeNode node1 = new TreeNode(item["TypeName"].ToString());
+                    TreeNode typeNode = new TreeNode(item["TypeName"].ToString());
                     // The row is read as "TypeId" although the column is named "TypeID". DataRow
                     // lookup by name falls back to a case-insensitive match, so it resolves to
                     // that column.
@@ -608,8 +608,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                         typeTagInfo = new TreeNodeTagInfo(catId, (Autodesk.Revit.DB.ElementId)item["TypeId"], elementFs.GetPreviewImage(new System.Drawing.Size(128, 128)));
                     }
 
-                    node1.Tag = typeTagInfo;
-                    node.Nodes.Add(node1);
+                    typeNode.Tag = typeTagInfo;
+                    node.Nodes.Add(typeNode);
                 }
 
                 // The family node's tag carries the family id in the position where leaves carry a
@@ -703,11 +703,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                                     rootNode.Tag = tagInfo;
                                 }
 
-                                TreeNode node1 = new TreeNode(elementT.Name);
+                                TreeNode typeNode = new TreeNode(elementT.Name);
                                 TreeNodeTagInfo typeTagInfo = new TreeNodeTagInfo(item, elementT.Id, elementT.GetPreviewImage(new System.Drawing.Size(128, 128)));
-                                node1.Tag = typeTagInfo;
+                                typeNode.Tag = typeTagInfo;
 
-                                rootNode.Nodes.Add(node1);
+                                rootNode.Nodes.Add(typeNode);
                             }
                         }
                     }
@@ -773,21 +773,21 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     {
                         TreeNode node = new TreeNode(gp.Key.ToString());
                         Autodesk.Revit.DB.FamilySymbol elementFs = null;
-                        foreach (var item1 in gp)
+                        foreach (var familySymbol in gp)
                         {
-                            TreeNode node1 = new TreeNode(item1.Name);
-                            elementFs = item1;
+                            TreeNode typeNode = new TreeNode(familySymbol.Name);
+                            elementFs = familySymbol;
                             TreeNodeTagInfo typeTagInfo = null;
                             if (changeImage)
                             {
                                 Autodesk.Revit.DB.ElementId assemblyId = null;
                                 if ((item).IntOrLong() == (long)BuiltInCategory.OST_Windows)
                                 {
-                                    assemblyId = GetAssemblyId(item1);
+                                    assemblyId = GetAssemblyId(familySymbol);
                                 }
                                 else if ((item).IntOrLong() == (long)BuiltInCategory.OST_Doors)
                                 {
-                                    assemblyId = GetAssemblyId(item1);
+                                    assemblyId = GetAssemblyId(familySymbol);
                                 }
                                 // Unlike fillTreeView(ElementId), there is no fallback through an
                                 // instance, since these types come from a collector rather than
@@ -795,20 +795,20 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                                 if (assemblyId is not null)
                                 {
                                     Autodesk.Revit.DB.FamilySymbol assemblyElementFs = (Autodesk.Revit.DB.FamilySymbol)CollectorUtils.GetElement(_uiApp.ActiveUIDocument.Document, assemblyId);
-                                    typeTagInfo = new TreeNodeTagInfo(item, item1.Id, assemblyElementFs.GetPreviewImage(new System.Drawing.Size(128, 128)));
+                                    typeTagInfo = new TreeNodeTagInfo(item, familySymbol.Id, assemblyElementFs.GetPreviewImage(new System.Drawing.Size(128, 128)));
                                 }
                                 else
                                 {
-                                    typeTagInfo = new TreeNodeTagInfo(item, item1.Id, item1.GetPreviewImage(new System.Drawing.Size(128, 128)));
+                                    typeTagInfo = new TreeNodeTagInfo(item, familySymbol.Id, familySymbol.GetPreviewImage(new System.Drawing.Size(128, 128)));
                                 }
                             }
                             else
                             {
-                                typeTagInfo = new TreeNodeTagInfo(item, item1.Id, item1.GetPreviewImage(new System.Drawing.Size(128, 128)));
+                                typeTagInfo = new TreeNodeTagInfo(item, familySymbol.Id, familySymbol.GetPreviewImage(new System.Drawing.Size(128, 128)));
                             }
-                            node1.Tag = typeTagInfo;
+                            typeNode.Tag = typeTagInfo;
 
-                            node.Nodes.Add(node1);
+                            node.Nodes.Add(typeNode);
 
                         }
 
@@ -1132,14 +1132,14 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     {
                         TreeNode node = new TreeNode(gp.Key.ToString());
                         Autodesk.Revit.DB.FamilySymbol elementFs = null;
-                        foreach (var item1 in gp)
+                        foreach (var familySymbol in gp)
                         {
-                            TreeNode node1 = new TreeNode(item1.Name);
-                            elementFs = item1;
-                            TreeNodeTagInfo typeTagInfo = new TreeNodeTagInfo(item, item1.Id, item1.GetPreviewImage(new System.Drawing.Size(128, 128)));
-                            node1.Tag = typeTagInfo;
+                            TreeNode typeNode = new TreeNode(familySymbol.Name);
+                            elementFs = familySymbol;
+                            TreeNodeTagInfo typeTagInfo = new TreeNodeTagInfo(item, familySymbol.Id, familySymbol.GetPreviewImage(new System.Drawing.Size(128, 128)));
+                            typeNode.Tag = typeTagInfo;
 
-                            node.Nodes.Add(node1);
+                            node.Nodes.Add(typeNode);
 
                         }
 
@@ -1666,12 +1666,12 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     }
                     else
                     {
-                        TreeNode node1 = new TreeNode(item.Name);
+                        TreeNode typeNode = new TreeNode(item.Name);
                         elementFs = item;
                         TreeNodeTagInfo typeTagInfo = new TreeNodeTagInfo(categoryId, item.Id, item.GetPreviewImage(new System.Drawing.Size(128, 128)));
-                        node1.Tag = typeTagInfo;
+                        typeNode.Tag = typeTagInfo;
 
-                        node.Nodes.Add(node1);
+                        node.Nodes.Add(typeNode);
                     }
                 }
                 if (!skipFamily)
@@ -1730,14 +1730,14 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                         {
                             TreeNode node = new TreeNode(gp.Key.ToString());
                             Autodesk.Revit.DB.FamilySymbol elementFs = null;
-                            foreach (var item1 in gp)
+                            foreach (var familySymbol in gp)
                             {
-                                TreeNode node1 = new TreeNode(item1.Name);
-                                elementFs = item1;
-                                TreeNodeTagInfo typeTagInfo = new TreeNodeTagInfo(item, item1.Id, item1.GetPreviewImage(new System.Drawing.Size(128, 128)));
-                                node1.Tag = typeTagInfo;
+                                TreeNode typeNode = new TreeNode(familySymbol.Name);
+                                elementFs = familySymbol;
+                                TreeNodeTagInfo typeTagInfo = new TreeNodeTagInfo(item, familySymbol.Id, familySymbol.GetPreviewImage(new System.Drawing.Size(128, 128)));
+                                typeNode.Tag = typeTagInfo;
 
-                                node.Nodes.Add(node1);
+                                node.Nodes.Add(typeNode);
                             }
 
                             TreeNodeTagInfo tagInfoF = new TreeNodeTagInfo(item, elementFs.Family.Id, null);
@@ -1779,14 +1779,14 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 {
                     TreeNode node = new TreeNode(gp.Key.ToString());
                     Autodesk.Revit.DB.FamilySymbol elementFs = null;
-                    foreach (var item1 in gp)
+                    foreach (var familySymbol in gp)
                     {
-                        TreeNode node1 = new TreeNode(item1.Name);
-                        elementFs = item1;
-                        TreeNodeTagInfo typeTagInfo = new TreeNodeTagInfo(categoryId, item1.Id, item1.GetPreviewImage(new System.Drawing.Size(128, 128)));
-                        node1.Tag = typeTagInfo;
+                        TreeNode typeNode = new TreeNode(familySymbol.Name);
+                        elementFs = familySymbol;
+                        TreeNodeTagInfo typeTagInfo = new TreeNodeTagInfo(categoryId, familySymbol.Id, familySymbol.GetPreviewImage(new System.Drawing.Size(128, 128)));
+                        typeNode.Tag = typeTagInfo;
 
-                        node.Nodes.Add(node1);
+                        node.Nodes.Add(typeNode);
                     }
 
                     TreeNodeTagInfo tagInfoF = new TreeNodeTagInfo(categoryId, elementFs.Family.Id, null);
@@ -1916,13 +1916,13 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             string wisthHeightString = string.Empty;
             if (GetAssemblyId(fs) != null)
             {
-                ElementId assemblyId1 = GetAssemblyId(fs);
-                Element element1 = CollectorUtils.GetElement(_uiApp.ActiveUIDocument.Document, assemblyId1);
-                if (element1 is Autodesk.Revit.DB.FamilySymbol)
+                ElementId assemblyId = GetAssemblyId(fs);
+                Element assemblyElement = CollectorUtils.GetElement(_uiApp.ActiveUIDocument.Document, assemblyId);
+                if (assemblyElement is Autodesk.Revit.DB.FamilySymbol)
                 {
-                    FamilySymbol wsFS = (FamilySymbol)element1;
-                    string doubleItemWidthAsString1 = FormatDefaultName(wsFS);
-                    wisthHeightString = " / " + doubleItemWidthAsString1;
+                    FamilySymbol wsFS = (FamilySymbol)assemblyElement;
+                    string assemblySize = FormatDefaultName(wsFS);
+                    wisthHeightString = " / " + assemblySize;
                 }
             }
             return wisthHeightString;
