@@ -1511,24 +1511,24 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.DataReader
                                                 {
 
                                                     bool allcolsMatch = true;
-                                                    foreach (DataGridViewColumn item2 in dataReader.bidBrowser.dataGridView.Columns)
+                                                    foreach (DataGridViewColumn column in dataReader.bidBrowser.dataGridView.Columns)
                                                     {
-                                                        if (item2.Name.ToLower().Equals(DataReaderGlobalParameters.columnName_Guid.ToLower()))
+                                                        if (column.Name.ToLower().Equals(DataReaderGlobalParameters.columnName_Guid.ToLower()))
                                                         {
 
                                                         }
                                                         else
                                                         {
-                                                            if (item2.Visible)
+                                                            if (column.Visible)
                                                             {
                                                                 // Only columns present in the stored dictionary are
                                                                 // compared; a column added later does not prevent a
                                                                 // match.
-                                                                if (createdParameters.Keys.Contains(item2.Name.ToLower()))
+                                                                if (createdParameters.Keys.Contains(column.Name.ToLower()))
                                                                 {
                                                                     // Both sides are lowercased text: a stored "office"
                                                                     // matches a cell "Office" but not "Office 2".
-                                                                    if (createdParameters[item2.Name.ToLower()].Equals(item.Cells[item2.Name].Value.ToString().ToLower()))
+                                                                    if (createdParameters[column.Name.ToLower()].Equals(item.Cells[column.Name].Value.ToString().ToLower()))
                                                                     {
                                                                     }
                                                                     else
@@ -1543,13 +1543,13 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.DataReader
 
                                                     if (allcolsMatch)
                                                     {
-                                                        foreach (DataGridViewCell item2 in item.Cells)
+                                                        foreach (DataGridViewCell cell in item.Cells)
                                                         {
                                                             // Group fields and the HVAC id column keep their own
                                                             // color when the row is painted.
-                                                            if ((!this.dataReader.bidBrowser.GroupFields.Contains(item2.OwningColumn.Name)) && (!item2.OwningColumn.Name.ToLower().Equals(RoomSpaceGlobalParameters.parameterName_HVACId.ToLower())))
+                                                            if ((!this.dataReader.bidBrowser.GroupFields.Contains(cell.OwningColumn.Name)) && (!cell.OwningColumn.Name.ToLower().Equals(RoomSpaceGlobalParameters.parameterName_HVACId.ToLower())))
                                                             {
-                                                                item2.Style.BackColor = System.Drawing.Color.FromArgb(255, 220, 231, 163);
+                                                                cell.Style.BackColor = System.Drawing.Color.FromArgb(255, 220, 231, 163);
                                                             }
                                                         }
                                                         //color rows
@@ -1602,21 +1602,21 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.DataReader
                                                     foreach (DataGridViewRow item in dataReader.bidBrowser.dataGridView.Rows)
                                                     {
                                                         bool allcolsMatch = true;
-                                                        foreach (DataGridViewColumn item2 in dataReader.bidBrowser.dataGridView.Columns)
+                                                        foreach (DataGridViewColumn column in dataReader.bidBrowser.dataGridView.Columns)
                                                         {
-                                                            if (item2.Name.ToLower().Equals(DataReaderGlobalParameters.columnName_Guid.ToLower()))
+                                                            if (column.Name.ToLower().Equals(DataReaderGlobalParameters.columnName_Guid.ToLower()))
                                                             {
                                                             }
                                                             else
                                                             {
-                                                                if (!this.dataReader.bidBrowser.GroupFields.Contains(item2.Name))
+                                                                if (!this.dataReader.bidBrowser.GroupFields.Contains(column.Name))
                                                                 {
-                                                                    if (item2.Visible)
+                                                                    if (column.Visible)
                                                                     {
                                                                         Autodesk.Revit.DB.Parameter param = null;
                                                                         try
                                                                         {
-                                                                            param = _uiApp.ActiveUIDocument.Document.ProjectInformation.GetParameter(item2.Name);
+                                                                            param = _uiApp.ActiveUIDocument.Document.ProjectInformation.GetParameter(column.Name);
                                                                         }
                                                                         catch
                                                                         {
@@ -1628,8 +1628,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.DataReader
                                                                             // parameter would receive, then both sides are
                                                                             // trimmed and lowercased; " Office " in the file
                                                                             // matches "office" in the project.
-                                                                            string oldValue = GetParameterValueConverted(param, item2.Name, item.Cells[item2.Name].Value);
-                                                                            var dictionarvalue = dictwithNameNonOstColumns[item2.Name];
+                                                                            string oldValue = GetParameterValueConverted(param, column.Name, item.Cells[column.Name].Value);
+                                                                            var dictionarvalue = dictwithNameNonOstColumns[column.Name];
 
                                                                             oldValue = oldValue.Trim();
                                                                             dictionarvalue = dictionarvalue.Trim();
@@ -1656,11 +1656,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.DataReader
 
                                                         if (allcolsMatch)
                                                         {
-                                                            foreach (DataGridViewCell item2 in item.Cells)
+                                                            foreach (DataGridViewCell cell in item.Cells)
                                                             {
-                                                                if ((!this.dataReader.bidBrowser.GroupFields.Contains(item2.OwningColumn.Name)) && (!item2.OwningColumn.Name.ToLower().Equals(RoomSpaceGlobalParameters.parameterName_HVACId.ToLower())))
+                                                                if ((!this.dataReader.bidBrowser.GroupFields.Contains(cell.OwningColumn.Name)) && (!cell.OwningColumn.Name.ToLower().Equals(RoomSpaceGlobalParameters.parameterName_HVACId.ToLower())))
                                                                 {
-                                                                    item2.Style.BackColor = System.Drawing.Color.FromArgb(255, 220, 231, 163);
+                                                                    cell.Style.BackColor = System.Drawing.Color.FromArgb(255, 220, 231, 163);
                                                                 }
                                                             }
                                                             //color rows
