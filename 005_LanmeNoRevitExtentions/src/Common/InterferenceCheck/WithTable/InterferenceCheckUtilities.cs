@@ -184,13 +184,13 @@ public class InterferenceCheckUtilities
 		}
 		Progress.Show(Localization.GetString("commandInterferenceCheck"), true, false);
 		_elementIntersectionDictionary = new Dictionary<Element, List<Element>>();
-		int num = 1;
+		int instanceNumber = 1;
 		FillSpaceElementsDictionary();
 		foreach (Element selectedFamilyInstance in _selectedFamilyInstances)
 		{
 			if (selectedFamilyInstance != null && selectedFamilyInstance.Category != null && selectedFamilyInstance.Category.Id != null)
 			{
-				Progress.SetStatus(num + "/" + _selectedFamilyInstances.Count + " " + selectedFamilyInstance.Name + " ID : " + selectedFamilyInstance.Id.IntOrLong());
+				Progress.SetStatus(instanceNumber + "/" + _selectedFamilyInstances.Count + " " + selectedFamilyInstance.Name + " ID : " + selectedFamilyInstance.Id.IntOrLong());
 				List<Element> intersectingElements = null;
 				if (selectedFamilyInstance.Category.Id.IntOrLong() == -2008099)
 				{
@@ -205,7 +205,7 @@ public class InterferenceCheckUtilities
 					_elementIntersectionDictionary.Add(selectedFamilyInstance, intersectingElements);
 				}
 			}
-			num++;
+			instanceNumber++;
 		}
 		Progress.Hide(true);
 	}
@@ -731,20 +731,20 @@ public class InterferenceCheckUtilities
 									XYZ point = (element.Location as LocationPoint).Point;
 									XYZ min = boundingBoxXYZ.Min;
 									XYZ max = boundingBoxXYZ.Max;
-									double num = new XYZ(max.X, max.Y, min.Z).DistanceTo(min);
-									num /= 2.0;
-									if (num < defaultRadius)
+									double radius = new XYZ(max.X, max.Y, min.Z).DistanceTo(min);
+									radius /= 2.0;
+									if (radius < defaultRadius)
 									{
-										num = defaultRadius;
+										radius = defaultRadius;
 									}
-									double val = new XYZ(min.X, min.Y, max.Z).DistanceTo(min);
+									double height = new XYZ(min.X, min.Y, max.Z).DistanceTo(min);
 									CurveLoop curveLoop = new CurveLoop();
 									_ = familyInstance.Document.Application;
-									Arc arc = CurveUtils.NewArc(point, num, 0.0, Math.PI, XYZ.BasisX, XYZ.BasisY);
-									Arc arc2 = CurveUtils.NewArc(point, num, Math.PI, 2.0 * Math.PI, XYZ.BasisX, XYZ.BasisY);
+									Arc arc = CurveUtils.NewArc(point, radius, 0.0, Math.PI, XYZ.BasisX, XYZ.BasisY);
+									Arc arc2 = CurveUtils.NewArc(point, radius, Math.PI, 2.0 * Math.PI, XYZ.BasisX, XYZ.BasisY);
 									curveLoop.Append(arc);
 									curveLoop.Append(arc2);
-									Solid solid = GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { curveLoop }, transform.BasisZ, val);
+									Solid solid = GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { curveLoop }, transform.BasisZ, height);
 									FilteredElementCollector filteredElementCollector = new FilteredElementCollector(familyInstance.Document, collection);
 									List<ElementId> list = new List<ElementId>();
 									try
