@@ -16,7 +16,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
                 if (dg.SelectedCells.Count == 1)
                 {
                     //Si solo uno esta seleccionado
-                    bool flag = false;
+                    bool pickWritableParameter = false;
                     Element elm = null;
                     elements = new List<Element>();
                     parameterName = dg.Columns[dg.SelectedCells[0].ColumnIndex].Name;
@@ -35,15 +35,15 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
                             else
                             {
                                 elements.Add(elm);
-                                flag = true;
+                                pickWritableParameter = true;
                             }
                         }
                     }
 
                     if (category != null)
                     {
-                        if (elements.Count == 0) flag = true;
-                        if (flag)
+                        if (elements.Count == 0) pickWritableParameter = true;
+                        if (pickWritableParameter)
                         {
                             parameterName = InstaceTextParametersGetter.GetAllVisibleNotReadOnlyParameters(doc, category, "BID", null, "");
                         }
@@ -71,7 +71,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
                     //Si esta seleccionado una medida de varias filas
                     //Si esta seleccionado varias columnas de varias filas
                     Element elm = null;
-                    bool flag = false;
+                    bool pickWritableParameter = false;
                     elements = new List<Element>();
                     parameterName = dg.Columns[dg.SelectedCells[0].ColumnIndex].Name;
                     foreach (var row in DgvUtils.GetSelectedRows(dg))
@@ -98,15 +98,15 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2MenuCommands
                                 else
                                 {
                                     elements.Add(elm);
-                                    flag = true;
+                                    pickWritableParameter = true;
                                 }
                             }
                         }
                     }
                     if (category != null)
                     {
-                        if (elements.Count == 0) flag = true;
-                        if (flag)
+                        if (elements.Count == 0) pickWritableParameter = true;
+                        if (pickWritableParameter)
                         {
                             parameterName = InstaceTextParametersGetter.GetAllVisibleNotReadOnlyParameters(doc, category, "BID", null, "");
                         }
