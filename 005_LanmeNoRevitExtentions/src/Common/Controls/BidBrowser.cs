@@ -856,12 +856,12 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                         selectedColumnIndexes[cell.ColumnIndex] = true;
                     }
                 }
-                bool flag = true;
+                bool rowMatches = true;
                 foreach (bool b in selectedColumnIndexes.Values)
                 {
                     if (!b)
                     {
-                        flag = false;
+                        rowMatches = false;
                         break;
                     }
                 }
@@ -881,7 +881,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     newRow = oldRow;
                 }
 
-                if (flag) //добавляем строки, которые удовлетворяют условиям
+                if (rowMatches) //добавляем строки, которые удовлетворяют условиям
                 {
                     DataRow dr = t.NewRow();
                     foreach (DataColumn column in t.Columns)
@@ -924,12 +924,12 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                         selectedColumnIndexes[column.Index] = true;
                     }
                 }
-                bool flag = true;
+                bool rowMatches = true;
                 foreach (bool b in selectedColumnIndexes.Values)
                 {
                     if (!b)
                     {
-                        flag = false;
+                        rowMatches = false;
                         break;
                     }
                 }
@@ -946,7 +946,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     newRow = oldRow;
                 }
 
-                if (flag)
+                if (rowMatches)
                 {
                     DataRow dr = t.NewRow();
                     foreach (DataColumn column in t.Columns)
@@ -1986,7 +1986,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 treeView.Focus();
                 return;
             }
-            bool flag = false;
+            bool childFound = false;
 
             // Matches by caption, so a saved value must equal a node's text, including the
             // localised caption of empty groups.
@@ -1997,7 +1997,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     childNode.Expand();
                     index++;
                     allNodesFound = true;
-                    flag = true;
+                    childFound = true;
                     ExpandNodes(childNode, ref index, ref allNodesFound);
                     break;
                 }
@@ -2005,7 +2005,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             // Example: RowFilter L1, Walls. The root has L1, so L1 is expanded and its children
             // are searched for Walls. If Walls is missing, the inner call sets allNodesFound to
             // false, the outer call keeps it false, and SetData falls back to the root.
-            if (!(flag && allNodesFound))
+            if (!(childFound && allNodesFound))
             {
                 allNodesFound = false;
             }
