@@ -920,7 +920,7 @@ public class MCategoryBrowserControl1 : UserControl {
 			// name; it is used once a type id, not a family id, appears in the list.
 			var familiesSymbols = from e in filteredFamilies select new { e, fs = CollectorUtils.GetElement(_document, e) as FamilySymbol };
 			var familyGroup = from c in familiesSymbols where c.fs != null group c.fs by c.fs.Category.Name into g select new { Key = g.Key, SubGroups = from c in g group c by c.Family.Name };
-			bool flag = false;
+			bool typesGrouped = false;
 			// Each id here is treated as a category; its root collects every Family in the
 			// filtered list whose category matches.
 			foreach (var elementId in this.familyHash) {
@@ -1010,7 +1010,7 @@ public class MCategoryBrowserControl1 : UserControl {
 					}
 					else if (element is FamilySymbol) {
 						// The first type id switches to grouped mode: every type in the list is
-						// placed under roots per category and family, and flag then ends both
+						// placed under roots per category and family, and typesGrouped then ends both
 						// loops, so no further category ids are processed.
 						foreach (var ks in familyGroup) {
 							rootNode = null;
@@ -1069,12 +1069,12 @@ public class MCategoryBrowserControl1 : UserControl {
 								this.familyTree.Nodes.Add(rootNode);
 							}
 						}
-						flag = true;
+						typesGrouped = true;
 						break;
 					}
 				}
 
-				if (flag)
+				if (typesGrouped)
 					break;
 
 				// isRoot is false for a reused annotation root, which is already in the tree.
@@ -2082,7 +2082,7 @@ public class MCategoryBrowserControl1 : UserControl {
 
 			ListViewImages.View = System.Windows.Forms.View.LargeIcon;
 
-			bool flag = false;
+			bool previewMissing = false;
 
 			if (element != null)
 			{
@@ -2091,13 +2091,13 @@ public class MCategoryBrowserControl1 : UserControl {
 				{
 					try
 					{
-						// A missing preview becomes a blank bitmap and sets flag, which switches
+						// A missing preview becomes a blank bitmap and sets previewMissing, which switches
 						// the view to List below.
 						var revitImage = fs.GetPreviewImage(new Size(128, 128));
 						if (revitImage == null)
 						{
 							revitImage = new Bitmap(128, 128);
-							flag = true;
+							previewMissing = true;
 						}
 
 						ImageListImagesLarge.Images.Add(((Element)fs).Id.IntOrLong().ToString(), revitImage);
@@ -2136,7 +2136,7 @@ public class MCategoryBrowserControl1 : UserControl {
 
 						ListViewImages.Items.Add(newItem);
 
-						if (flag == true)
+						if (previewMissing == true)
 						{
 							ListViewImages.View = System.Windows.Forms.View.List;
 						}
