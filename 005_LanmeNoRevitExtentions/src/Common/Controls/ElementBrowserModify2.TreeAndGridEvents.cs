@@ -39,15 +39,15 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                     object value = this.copiedValues[index];
                     index++;
                     int columnIndex = dataGridViewCell.ColumnIndex + item.ColumnIndex - this.minColumnIndex;
-                    int num = dataGridViewCell.RowIndex + item.RowIndex - this.minRowIndex;
-                    if (columnIndex < 0 || columnIndex >= this.bidBrowser.DataGridView.ColumnCount || num >= this.bidBrowser.DataGridView.RowCount || num < 0)
+                    int rowIndex = dataGridViewCell.RowIndex + item.RowIndex - this.minRowIndex;
+                    if (columnIndex < 0 || columnIndex >= this.bidBrowser.DataGridView.ColumnCount || rowIndex >= this.bidBrowser.DataGridView.RowCount || rowIndex < 0)
                     {
                         continue;
                     }
-                    DataGridViewCell dataGridViewCell2 = this.bidBrowser.DataGridView.Rows[num].Cells[columnIndex];
-                    if (!dataGridViewCell2.ReadOnly)
+                    DataGridViewCell targetCell = this.bidBrowser.DataGridView.Rows[rowIndex].Cells[columnIndex];
+                    if (!targetCell.ReadOnly)
                     {
-                        dataGridViewCell2.Value = value;
+                        targetCell.Value = value;
                     }
                 }
             }
@@ -87,8 +87,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
         public virtual void GenericButton1_Click(object sender, EventArgs e)
         {
             List<Document> documents = this._allDocuments;
-            bool flag = this.InitFromEmptySelection(documents, ref this._allElements);
-            if (flag)
+            bool initialized = this.InitFromEmptySelection(documents, ref this._allElements);
+            if (initialized)
             {
                 MODIFY2_TEST modify = base.FindForm() as MODIFY2_TEST;
                 if (modify != null)
