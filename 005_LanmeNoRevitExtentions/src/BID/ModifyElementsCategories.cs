@@ -140,11 +140,11 @@ namespace LanmeNo.Revit.Extentions.BID
 		 
 			bool hasOpenForm = ProgressUtilities.IsShown();
 			ProgressUtilities.Hide();
-			bool? flag = categoriesWithGroupingSelectMainView.ShowDialog();
+			bool? dialogResult = categoriesWithGroupingSelectMainView.ShowDialog();
 
 			if (hasOpenForm) ProgressUtilities.ShowProgress(false);
 
-			if (flag.HasValue && flag.Value)
+			if (dialogResult.HasValue && dialogResult.Value)
 			{
 				var catvmlsit = (categoriesWithGroupingSelectMainView?.DataContext as CategoriesSelectionWithGroupingViewModel).SelectedCategories;
 				foreach (var catvm in catvmlsit)
@@ -207,11 +207,11 @@ namespace LanmeNo.Revit.Extentions.BID
 			categoriesWithGroupingSelectMainView.Title = text;
 			bool hasOpenForm = ProgressUtilities.IsShown();
 			ProgressUtilities.Hide();
-			bool? flag = categoriesWithGroupingSelectMainView.ShowDialog();
+			bool? dialogResult = categoriesWithGroupingSelectMainView.ShowDialog();
 
 			if (hasOpenForm) ProgressUtilities.ShowProgress(false);
 
-			if (flag.HasValue && flag.Value)
+			if (dialogResult.HasValue && dialogResult.Value)
 			{
 				var catvmlsit = (categoriesWithGroupingSelectMainView?.DataContext as CategoriesSelectionWithGroupingViewModel).SelectedCategories;
 				foreach (var catvm in catvmlsit)
