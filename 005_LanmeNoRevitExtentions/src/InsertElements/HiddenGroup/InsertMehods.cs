@@ -634,7 +634,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.HiddenGroup
                         {
                             try
                             {
-                                int num = 0;
+                                int missingCount = 0;
                                 //Get line
                                 foreach (var _id in item.Value.Item1)
                                 {
@@ -651,13 +651,13 @@ namespace LanmeNo.Revit.Extentions.InsertElements.HiddenGroup
                                             continue;
                                         }
                                     }
-                                    num++;
+                                    missingCount++;
                                 }
                                 //If elements are deleted delete the reference plane as well
                                 //This could happen when family is deleted for instance by the user.
                                 try
                                 {
-                                    if (num == item.Value.Item1.Count && item.Value.Item2 != ElementId.InvalidElementId.IntOrLong())
+                                    if (missingCount == item.Value.Item1.Count && item.Value.Item2 != ElementId.InvalidElementId.IntOrLong())
                                     {
                                         try
                                         {
