@@ -486,13 +486,13 @@ namespace LanmeNo.Revit.Extentions.BID.AnalyzeQuantities
                     else
                     {
                         var keyValues = new List<KeyValue>();
-                        var flag = false;
+                        var total = false;
                         if (!(row.Cells["Total"].Value is DBNull))
                         {
-                            flag = (bool)row.Cells["Total"].Value;
+                            total = (bool)row.Cells["Total"].Value;
                         }
 
-                        KeyValue.AddItem(ref keyValues, "Total", flag.ToString());
+                        KeyValue.AddItem(ref keyValues, "Total", total.ToString());
                         parameterInfo.KeyValueList = keyValues;
                     }
 
