@@ -835,21 +835,21 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 										if (assemblyId != null)
 										{
 											var fs = (FamilySymbol)CollectorUtils.GetElement(_document, assemblyId);
-											nodeTag = new TreeNodeTagInfo(item, (ElementId)type.Id, fs.GetPreviewImage(new Size(128, 128)));
+											nodeTag = new TreeNodeTagInfo(item, type.Id, fs.GetPreviewImage(new Size(128, 128)));
 										}
 										else
 										{
-											nodeTag = new TreeNodeTagInfo(item, (ElementId)type.Id, type.GetPreviewImage(new Size(128, 128)));
+											nodeTag = new TreeNodeTagInfo(item, type.Id, type.GetPreviewImage(new Size(128, 128)));
 										}
 									}
 									else
 									{
-										nodeTag = new TreeNodeTagInfo(item, (ElementId)type.Id, type.GetPreviewImage(new Size(128, 128)));
+										nodeTag = new TreeNodeTagInfo(item, type.Id, type.GetPreviewImage(new Size(128, 128)));
 									}
 									typenode.Tag = nodeTag;
 									typeNames.Nodes.Add(typenode);
 								}
-								typeNames.Tag = new TreeNodeTagInfo(item, (ElementId)family.Id, null);
+								typeNames.Tag = new TreeNodeTagInfo(item, family.Id, null);
 								categoryNode.Nodes.Add(typeNames);
 							}
 						}
@@ -896,7 +896,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 											if (assemblyId != null)
 											{
 												var fs = (FamilySymbol)CollectorUtils.GetElement(_document, assemblyId);
-												nodeTag = new TreeNodeTagInfo(item, (ElementId)family.Id, fs.GetPreviewImage(new Size(128, 128)));
+												nodeTag = new TreeNodeTagInfo(item, family.Id, fs.GetPreviewImage(new Size(128, 128)));
 											}
 											else
 											{
@@ -1004,23 +1004,23 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 								if (assemblyId != null)
 								{
 									var fs = (FamilySymbol)CollectorUtils.GetElement(_document, assemblyId);
-									tiClass = new TreeNodeTagInfo(item, (ElementId)type.Id, fs.GetPreviewImage(new Size(128, 128)));
+									tiClass = new TreeNodeTagInfo(item, type.Id, fs.GetPreviewImage(new Size(128, 128)));
 								}
 								else
 								{
-									tiClass = new TreeNodeTagInfo(item, (ElementId)type.Id, type.GetPreviewImage(new Size(128, 128)));
+									tiClass = new TreeNodeTagInfo(item, type.Id, type.GetPreviewImage(new Size(128, 128)));
 								}
 							}
 							else
 							{
-								tiClass = new TreeNodeTagInfo(item, (ElementId)type.Id, type.GetPreviewImage(new Size(128, 128)));
+								tiClass = new TreeNodeTagInfo(item, type.Id, type.GetPreviewImage(new Size(128, 128)));
 							}
 							typenode.Tag = tiClass;
 							familyTypes.Nodes.Add(typenode);
 						}
 						// familySymbol holds the last type of the group, and a group always has at
 						// least one type, so the family id can be read here.
-						familyTypes.Tag = new TreeNodeTagInfo(item, (ElementId)familySymbol.Family.Id, null);
+						familyTypes.Tag = new TreeNodeTagInfo(item, familySymbol.Family.Id, null);
 						categoryNode.Nodes.Add(familyTypes);
 					}
 					familyTree.Nodes.Add(categoryNode);
@@ -1312,11 +1312,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 						{
 							var typenode = new TreeNode(type.Name);
 							familySymbol = type;
-							var tiClass = new TreeNodeTagInfo(item, (ElementId)type.Id, type.GetPreviewImage(new Size(128, 128)));
+							var tiClass = new TreeNodeTagInfo(item, type.Id, type.GetPreviewImage(new Size(128, 128)));
 							typenode.Tag = tiClass;
 							familyTypes.Nodes.Add(typenode);
 						}
-						familyTypes.Tag = new TreeNodeTagInfo(item, (ElementId)familySymbol.Family.Id, null);
+						familyTypes.Tag = new TreeNodeTagInfo(item, familySymbol.Family.Id, null);
 						categoryNode.Nodes.Add(familyTypes);
 					}
 					familyTree.Nodes.Add(categoryNode);
@@ -1726,7 +1726,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 					foreach (FamilySymbol type in grp.Symbols())
 					{
 						var typenode = new TreeNode(type.Name);
-						var nodeTag = new TreeNodeTagInfo(grp.Id, (ElementId)type.Id, type.GetPreviewImage(new Size(128, 128)));
+						var nodeTag = new TreeNodeTagInfo(grp.Id, type.Id, type.GetPreviewImage(new Size(128, 128)));
 						typenode.Tag = nodeTag;
 						familyTypes.Nodes.Add(typenode);
 					}
@@ -1781,14 +1781,14 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 					}
 					var typenode = new TreeNode(type.Name);
 					familySymbol = type;
-					var nodeTag = new TreeNodeTagInfo(categoryId, (ElementId)type.Id, type.GetPreviewImage(new Size(128, 128)));
+					var nodeTag = new TreeNodeTagInfo(categoryId, type.Id, type.GetPreviewImage(new Size(128, 128)));
 					typenode.Tag = nodeTag;
 					familyTypes.Nodes.Add(typenode);
 				}
 
 				if (!stopInternal)
 				{
-					familyTypes.Tag = new TreeNodeTagInfo(categoryId, (ElementId)familySymbol.Family.Id, null);
+					familyTypes.Tag = new TreeNodeTagInfo(categoryId, familySymbol.Family.Id, null);
 					categoryNode.Nodes.Add(familyTypes);
 				}
 			}
@@ -1832,11 +1832,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 							{
 								var typenode = new TreeNode(type.Name);
 								familySymbol = type;
-								var nodeTag = new TreeNodeTagInfo(item, (ElementId)type.Id, type.GetPreviewImage(new Size(128, 128)));
+								var nodeTag = new TreeNodeTagInfo(item, type.Id, type.GetPreviewImage(new Size(128, 128)));
 								typenode.Tag = nodeTag;
 								familyTypes.Nodes.Add(typenode);
 							}
-							familyTypes.Tag = new TreeNodeTagInfo(item, (ElementId)familySymbol.Family.Id, null);
+							familyTypes.Tag = new TreeNodeTagInfo(item, familySymbol.Family.Id, null);
 							categoryNode.Nodes.Add(familyTypes);
 						}
 						familyTree.Nodes.Add(categoryNode);
@@ -1872,11 +1872,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 					{
 						var typenode = new TreeNode(type.Name);
 						familySymbol = type;
-						var nodeTag = new TreeNodeTagInfo(categoryId, (ElementId)type.Id, type.GetPreviewImage(new Size(128, 128)));
+						var nodeTag = new TreeNodeTagInfo(categoryId, type.Id, type.GetPreviewImage(new Size(128, 128)));
 						typenode.Tag = nodeTag;
 						familyTypes.Nodes.Add(typenode);
 					}
-					familyTypes.Tag = new TreeNodeTagInfo(categoryId, (ElementId)familySymbol.Family.Id, null);
+					familyTypes.Tag = new TreeNodeTagInfo(categoryId, familySymbol.Family.Id, null);
 					categoryNode.Nodes.Add(familyTypes);
 				}
 				familyTree.Nodes.Add(categoryNode);
