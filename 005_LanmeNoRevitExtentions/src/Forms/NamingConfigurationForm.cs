@@ -196,8 +196,8 @@ namespace LanmeNo.Revit.Extentions.Forms
             foreach (FamilySymbol famSymbol in this._family.Symbols())
             {
                 DataRow row = this._dataTable.NewRow();
-                row["TypeID"] = (object)famSymbol.Id;
-                row["Type Name"] = (object)famSymbol.Name;
+                row["TypeID"] = famSymbol.Id;
+                row["Type Name"] = famSymbol.Name;
                 this._dataTable.Rows.Add(row);
             }
         }
@@ -209,7 +209,7 @@ namespace LanmeNo.Revit.Extentions.Forms
         /// </summary>
         void FillGridView()
         {
-            this.dataGridView.DataSource = (object)this._dataTable;
+            this.dataGridView.DataSource = this._dataTable;
             this.dataGridView.Columns[0].Visible = false;
             this.dataGridView.Columns[1].Width = this.dataGridView.Width - 80;
             try
@@ -229,7 +229,7 @@ namespace LanmeNo.Revit.Extentions.Forms
         void FillGridView(Dictionary<Autodesk.Revit.DB.FamilySymbol, string> dc)
         {
 
-            this.dataGridView.DataSource = (object)GetDataTableFromDictionary(dc);
+            this.dataGridView.DataSource = GetDataTableFromDictionary(dc);
             this.dataGridView.Columns[0].Visible = false;
             this.dataGridView.Columns[1].Width = this.dataGridView.Width - 80;
            
@@ -251,8 +251,8 @@ namespace LanmeNo.Revit.Extentions.Forms
             foreach (System.Collections.Generic.KeyValuePair<FamilySymbol, string> p in dc)
             {
                 DataRow row = dt.NewRow();
-                row["TypeID"] = (object)p.Key.Id;
-                row["Type Name"] = (object)p.Key.Name;
+                row["TypeID"] = p.Key.Id;
+                row["Type Name"] = p.Key.Name;
                 dt.Rows.Add(row);
             }
             return dt;
