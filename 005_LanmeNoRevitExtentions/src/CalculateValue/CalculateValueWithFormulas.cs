@@ -888,10 +888,10 @@ namespace LanmeNo.Revit.Extentions.CalculateValue
                         double valueInDUT = Math.Round(f.SingleValueApi.To_Parameter_Dut(_selectedParameter.P), 2);
                         // ToString uses the current culture, the same formatting the lookup in
                         // GenerateLastUsedFormulaAndSetSelectedForCurrentSesion applies.
-                        comboBoxParametersCalculateFormula.Items.Add((object)valueInDUT.ToString());
+                        comboBoxParametersCalculateFormula.Items.Add(valueInDUT.ToString());
                     }
                     else 
-                        comboBoxParametersCalculateFormula.Items.Add((object)f.formulaTXT);
+                        comboBoxParametersCalculateFormula.Items.Add(f.formulaTXT);
                 }
             }
         }
