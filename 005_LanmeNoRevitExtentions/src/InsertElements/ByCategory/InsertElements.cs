@@ -437,7 +437,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.ByCategory
                 bool res = false;
                 foreach (long categoryId in CategoryIds)
                 {
-                    if (categoryId == (long)category.IntOrLong())
+                    if (categoryId == category.IntOrLong())
                     { 
                         res = true;
                         break;
