@@ -70,8 +70,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
         public BidBrowserModify2 GetBidBrowser()
         {
-            var ret = bidBrowser;
-            return ret;
+            return bidBrowser;
         }
 
         #region Component Designer generated code
