@@ -87,8 +87,7 @@ namespace LanmeNo.Revit.Extentions.BID.WallSplits
 			schemaBuilder.AddSimpleField("WallEndsSplits", typeof(string));
 			schemaBuilder.SetSchemaName(SchemaName);
 
-			Schema result = schemaBuilder.Finish();
-			return result;
+			return schemaBuilder.Finish();
 		}
 
 		#endregion
