@@ -107,7 +107,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.Modify2.Controllers
 
                             if (el.IsValidType(frmCategoryTypeChange.SelectedElementId))
                             {
-                                if (((FamilyInstance)(el as FamilyInstance)).Symbol.Id != frmCategoryTypeChange.SelectedElementId)
+                                if ((el as FamilyInstance).Symbol.Id != frmCategoryTypeChange.SelectedElementId)
                                 {
                                     parameters = SaveParameters(el as FamilyInstance, columnNames);
                                     el.ChangeTypeId(frmCategoryTypeChange.SelectedElementId);
