@@ -1328,7 +1328,7 @@ namespace LanmeNo.Revit.Extentions.Forms
 
                 //******* finde the middle point
 
-                Line lineInCurtWall = (Line)(lc.Curve as Line);
+                Line lineInCurtWall = lc.Curve as Line;
                 XYZ pointCWMidlle = CurveUtils.GetMiddlePointOfCurve(lineInCurtWall);
 
                 XYZ pointCWMidllePlusOffset = new XYZ(pointCWMidlle.X, pointCWMidlle.Y, pointCWMidlle.Z + baseOffset);
