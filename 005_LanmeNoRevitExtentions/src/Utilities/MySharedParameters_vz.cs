@@ -440,13 +440,13 @@ namespace LanmeNo.Revit.Extentions.Utilities
         /// </summary>
         public static DefinitionFile AccessOrCreateExternalSharedParameterFile(Autodesk.Revit.ApplicationServices.Application app, string SharedParameterFileName)
         {
-            string text = ApplicationData.GetFileName(SharedParameterFileName, false);
+            string fullFileName = ApplicationData.GetFileName(SharedParameterFileName, false);
             Microsoft.VisualBasic.Devices.Computer computer = new Microsoft.VisualBasic.Devices.Computer();
-            if (!computer.FileSystem.FileExists(text))
+            if (!computer.FileSystem.FileExists(fullFileName))
             {
-                computer.FileSystem.WriteAllText(text, string.Empty, false, System.Text.Encoding.Unicode);
+                computer.FileSystem.WriteAllText(fullFileName, string.Empty, false, System.Text.Encoding.Unicode);
             }
-            app.SharedParametersFilename = text;
+            app.SharedParametersFilename = fullFileName;
             return app.OpenSharedParameterFile();
         }
 
@@ -454,13 +454,13 @@ namespace LanmeNo.Revit.Extentions.Utilities
         {
             // DeleteIfExist is passed on to ApplicationData.GetFileName; the existence check and
             // the empty Unicode file creation are the same as in the first overload.
-            string text = ApplicationData.GetFileName(SharedParameterFileName, DeleteIfExist);
+            string fullFileName = ApplicationData.GetFileName(SharedParameterFileName, DeleteIfExist);
             Microsoft.VisualBasic.Devices.Computer computer = new Microsoft.VisualBasic.Devices.Computer();
-            if (!computer.FileSystem.FileExists(text))
+            if (!computer.FileSystem.FileExists(fullFileName))
             {
-                computer.FileSystem.WriteAllText(text, string.Empty, false, System.Text.Encoding.Unicode);
+                computer.FileSystem.WriteAllText(fullFileName, string.Empty, false, System.Text.Encoding.Unicode);
             }
-            app.Application.SharedParametersFilename = text;
+            app.Application.SharedParametersFilename = fullFileName;
             return app.Application.OpenSharedParameterFile();
         }
 
@@ -472,16 +472,16 @@ namespace LanmeNo.Revit.Extentions.Utilities
         /// </summary>
         public static DefinitionFile AccessOrCreateExternalSharedParameterFile(UIApplication app, string SharedParameterFileName, Dictionary<string, Definition> paramDefs)
         {
-            string text = ApplicationData.GetFileName(SharedParameterFileName, false);
+            string fullFileName = ApplicationData.GetFileName(SharedParameterFileName, false);
             Microsoft.VisualBasic.Devices.Computer computer = new Microsoft.VisualBasic.Devices.Computer();
-            if (!computer.FileSystem.FileExists(text))
+            if (!computer.FileSystem.FileExists(fullFileName))
             {
-                computer.FileSystem.WriteAllText(text, string.Empty, false, System.Text.Encoding.Unicode);
+                computer.FileSystem.WriteAllText(fullFileName, string.Empty, false, System.Text.Encoding.Unicode);
             }
             else
             {
                 Boolean flParam = false;
-                StreamReader sr = new StreamReader(text);
+                StreamReader sr = new StreamReader(fullFileName);
                 string line;
                 while ((line = sr.ReadLine()) != null)
                 {
@@ -515,8 +515,8 @@ namespace LanmeNo.Revit.Extentions.Utilities
                             }
                             // The reader is closed before the empty file is written.
                             sr.Close();
-                            text = ApplicationData.GetFileName(SharedParameterFileName, true);
-                            computer.FileSystem.WriteAllText(text, string.Empty, false, System.Text.Encoding.Unicode);
+                            fullFileName = ApplicationData.GetFileName(SharedParameterFileName, true);
+                            computer.FileSystem.WriteAllText(fullFileName, string.Empty, false, System.Text.Encoding.Unicode);
                             break;
                         }
                     }
@@ -530,9 +530,9 @@ namespace LanmeNo.Revit.Extentions.Utilities
                 sr.Close();
 
             }
-            // text is either the original path or the replacement path, depending on whether a
+            // fullFileName is either the original path or the replacement path, depending on whether a
             // mismatch was found.
-            app.Application.SharedParametersFilename = text;
+            app.Application.SharedParametersFilename = fullFileName;
             return app.Application.OpenSharedParameterFile();
         }
     }
