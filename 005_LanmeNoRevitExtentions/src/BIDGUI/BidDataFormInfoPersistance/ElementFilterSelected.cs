@@ -35,11 +35,11 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.DataSerializations
         {
             try
             {
-                // If the file cannot be read, obj is null, the assignment throws, and nothing is
+                // If the file cannot be read, filterSelected is null, the assignment throws, and nothing is
                 // written.
-                var obj = LanmeNo.Utilities.SerializationUtils.Serializer.DeserializeXml(typeof(ElementFilterSelected), fullFileName, false, false) as ElementFilterSelected;
-                obj.ConfigurationName = configurationName;
-                LanmeNo.Utilities.SerializationUtils.Serializer.SerializeXml(obj, fullFileName);
+                var filterSelected = LanmeNo.Utilities.SerializationUtils.Serializer.DeserializeXml(typeof(ElementFilterSelected), fullFileName, false, false) as ElementFilterSelected;
+                filterSelected.ConfigurationName = configurationName;
+                LanmeNo.Utilities.SerializationUtils.Serializer.SerializeXml(filterSelected, fullFileName);
             }
             catch (Exception)
             {
@@ -50,9 +50,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.DataSerializations
         {
             try
             {
-                var obj = LanmeNo.Utilities.SerializationUtils.Serializer.DeserializeXml(typeof(ElementFilterSelected), fullFileName, false, false) as ElementFilterSelected;
-                obj.UID = configurationUID;
-                LanmeNo.Revit.Extentions.Utilities.Serializer.SerializeXml(obj, fullFileName);
+                var filterSelected = LanmeNo.Utilities.SerializationUtils.Serializer.DeserializeXml(typeof(ElementFilterSelected), fullFileName, false, false) as ElementFilterSelected;
+                filterSelected.UID = configurationUID;
+                LanmeNo.Revit.Extentions.Utilities.Serializer.SerializeXml(filterSelected, fullFileName);
             }
             catch (Exception)
             {
