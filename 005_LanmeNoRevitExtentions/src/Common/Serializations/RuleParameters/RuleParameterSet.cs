@@ -61,9 +61,9 @@ namespace LanmeNo.Revit.Extentions.Common.Serializations.RuleParameters
         /// </summary>
         public double GetValueDouble(string name, double defaultValue = 0)
         {
-            string text = GetValueString(name);
-            if (double.TryParse(text, NumberStyles.Float, CultureInfo.CurrentCulture, out double value)) return value;
-            if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value)) return value;
+            string valueText = GetValueString(name);
+            if (double.TryParse(valueText, NumberStyles.Float, CultureInfo.CurrentCulture, out double value)) return value;
+            if (double.TryParse(valueText, NumberStyles.Float, CultureInfo.InvariantCulture, out value)) return value;
             return defaultValue;
         }
 
@@ -73,8 +73,8 @@ namespace LanmeNo.Revit.Extentions.Common.Serializations.RuleParameters
         /// </summary>
         public double GetValueDouble1(string name, double defaultValue)
         {
-            string text = GetValueString(name)?.Replace(',', '.');
-            return double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out double value) ? value : defaultValue;
+            string valueText = GetValueString(name)?.Replace(',', '.');
+            return double.TryParse(valueText, NumberStyles.Float, CultureInfo.InvariantCulture, out double value) ? value : defaultValue;
         }
 
         /// <summary>True only for a value reading "True" (any case).</summary>
