@@ -802,9 +802,9 @@ namespace LanmeNo.Revit.Extentions.Forms
                 if (!foundHostWall)
                 {
 
-                    string text = string.Format(Localization.GetString("messageCurrtainWallDoesNotHaveHost"), curtWall.Id.ToString());
+                    string messageText = string.Format(Localization.GetString("messageCurrtainWallDoesNotHaveHost"), curtWall.Id.ToString());
                     string messageBoxCaption = Localization.GetString("messageBoxCaptionCurrtainWallDoesNotHaveHostError");
-                    if (System.Windows.Forms.MessageBox.Show(text,
+                    if (System.Windows.Forms.MessageBox.Show(messageText,
                        messageBoxCaption,
                         MessageBoxButtons.OK,
                          MessageBoxIcon.Warning,
@@ -1445,9 +1445,9 @@ namespace LanmeNo.Revit.Extentions.Forms
                 if (!foundHostWall)
                 {
 
-                    string text = string.Format(Localization.GetString("messageCurrtainWallDoesNotHaveHost"), curtWall.Id.ToString());
+                    string messageText = string.Format(Localization.GetString("messageCurrtainWallDoesNotHaveHost"), curtWall.Id.ToString());
                     string messageBoxCaption = Localization.GetString("messageBoxCaptionCurrtainWallDoesNotHaveHostError");
-                    if (System.Windows.Forms.MessageBox.Show(text,
+                    if (System.Windows.Forms.MessageBox.Show(messageText,
                        messageBoxCaption,
                         MessageBoxButtons.OK,
                          MessageBoxIcon.Warning,
