@@ -1348,14 +1348,14 @@ namespace LanmeNo.Revit.Extentions.Forms
                                         // A failure can show up to three warnings: not editable,
                                         // in-place, and always the exception message. Setting fs
                                         // to null afterwards stops placement.
-                                        string str = AppDomainUtils.ConfigAppDomain.GetComponentName();
+                                        string componentName = AppDomainUtils.ConfigAppDomain.GetComponentName();
                                         if (!fs.Family.IsEditable)
                                         {
-                                            System.Windows.Forms.MessageBox.Show(Localization.GetString("messageFamilyIsNotEditable"), str, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                            System.Windows.Forms.MessageBox.Show(Localization.GetString("messageFamilyIsNotEditable"), componentName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                         }
                                         if (fs.Family.IsInPlace)
                                         {
-                                            System.Windows.Forms.MessageBox.Show(Localization.GetString("messageFamilyEditIsInPlace"), str, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                            System.Windows.Forms.MessageBox.Show(Localization.GetString("messageFamilyEditIsInPlace"), componentName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                         }
                                         // EditFamily throws for non-editable and in-place families, so the family
                                         // document is open only when the failure came later.
@@ -1363,7 +1363,7 @@ namespace LanmeNo.Revit.Extentions.Forms
                                         {
                                             oDocumentOpened.Close(false);
                                         }
-                                        System.Windows.Forms.MessageBox.Show(ee.Message, str, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                        System.Windows.Forms.MessageBox.Show(ee.Message, componentName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                         fs = null;
                                     }
                                 }
@@ -1611,10 +1611,10 @@ namespace LanmeNo.Revit.Extentions.Forms
                 }
 
                 int selectIndex = comboBoxDocuments.SelectedIndex;
-                object obj = comboBoxDocuments.SelectedItem;
-                if (obj != null)
+                object selectedItem = comboBoxDocuments.SelectedItem;
+                if (selectedItem != null)
                 {
-                    System.Data.DataRowView r = obj as System.Data.DataRowView;
+                    System.Data.DataRowView r = selectedItem as System.Data.DataRowView;
                     if (r != null)
                     {
                         if (r[MCategoryBrowserConstants.ColumnName_Title].Equals(title) && (int)r[MCategoryBrowserConstants.ColumnName_HashCode] == docHashCode)
