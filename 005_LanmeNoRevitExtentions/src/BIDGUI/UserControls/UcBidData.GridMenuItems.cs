@@ -835,7 +835,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                             }
                             if (null != elements && elements.Count > 0)
                             {
-                                bool flag = this.AddToSelectedAndAllParametersIfNotExist(parameterName, elements);
+                                bool addedNewParameter = this.AddToSelectedAndAllParametersIfNotExist(parameterName, elements);
                                 System.Windows.Forms.DataGridViewSelectedRowCollection selectedRows = formSelecintToTransfer.dataGrid.SelectedRows;
                                 System.Collections.Generic.List<Element> changedElements = new System.Collections.Generic.List<Element>();
                                 this.StartTransaction(Ac.Mui.Localization.GetString("menuItemCopyValue"));
@@ -866,7 +866,7 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.UserControls
                                     this.RefreshDataLIGHT(
                                     changedElements,
                                     new System.Collections.Generic.List<string>() { parameterName },
-                                    flag
+                                    addedNewParameter
                                     );
                                 }
                             }
