@@ -694,10 +694,10 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 {
                     if (bidBrowser.dataGridView.Columns.Contains("ZALTEZAElementHid") && !(row.Cells["ZALTEZAElementHid"].Value is System.DBNull))
                     {
-                        var obj = (ElementInfoCS)row.Cells["ZALTEZAElementHid"].Value;
-                        if (obj.Element != null)
+                        var elementInfo = (ElementInfoCS)row.Cells["ZALTEZAElementHid"].Value;
+                        if (elementInfo.Element != null)
                         {
-                            elements.Add(obj);
+                            elements.Add(elementInfo);
                         }
                     }
                 }
