@@ -23,28 +23,28 @@ namespace LanmeNo.Revit.Extentions.KeyNotes
         public static object GetPropertyValue(Element e, string property)
         {
             object oValue = null;
-            object obj = e;
+            object current = e;
 
             // Example: "Category.Name" reads e.Category and then its Name. "Mark" has no such
             // property or field, so the "Mark" parameter value is returned and any later segments
             // are ignored. e and property must be non-null.
             foreach (string propertyName in property.Split('.'))
             {
-                Type type = obj.GetType();
+                Type type = current.GetType();
                 // Reset for each segment, so a segment that fails to resolve returns null rather
                 // than the previous segment's value.
                 oValue = null;
                 PropertyInfo info = type.GetProperty(propertyName);
                 if (info != null)
                 {
-                    oValue = info.GetValue(obj, null);
+                    oValue = info.GetValue(current, null);
                     if (oValue != null)
                     {
-                        obj = oValue;
+                        current = oValue;
                     }
                     else
                     {
-                        obj = null;
+                        current = null;
                         break;
                     }
                 }
@@ -53,14 +53,14 @@ namespace LanmeNo.Revit.Extentions.KeyNotes
                     FieldInfo info2 = type.GetField(propertyName);
                     if (info2 != null)
                     {
-                        oValue = info2.GetValue(obj);
+                        oValue = info2.GetValue(current);
                         if (oValue != null)
                         {
-                            obj = oValue;
+                            current = oValue;
                         }
                         else
                         {
-                            obj = null;
+                            current = null;
                             break;
                         }
                     }
@@ -69,9 +69,9 @@ namespace LanmeNo.Revit.Extentions.KeyNotes
                         // The parameter fallback applies only to an Element that has a Parameters
                         // property; any other object with an unknown name ends the walk with null.
                         PropertyInfo ppar = type.GetProperty("Parameters");
-                        if (ppar != null && obj is Element)
+                        if (ppar != null && current is Element)
                         {
-                            var par = ((Element)obj).GetParameter(propertyName);
+                            var par = ((Element)current).GetParameter(propertyName);
                             if (par == null)
                             {
                                 break;
