@@ -46,8 +46,7 @@ namespace Tallenex.Revit.Extensions.Forms.GravityPointErrorReport
         {
             try
             {
-                object obj = ApplicationData.DeserializeXml(typeof(ConfigurableWindowSettings), fileName);
-                return (ConfigurableWindowSettings)obj;
+                return (ConfigurableWindowSettings)ApplicationData.DeserializeXml(typeof(ConfigurableWindowSettings), fileName);
             }
             catch
             {
