@@ -114,8 +114,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses.Forms
 
         private Button NewButton(string mlCode, DialogResult result)
         {
-            Button button = new Button { Text = Localization.GetString(mlCode), DialogResult = result, AutoSize = true };
-            return button;
+            return new Button { Text = Localization.GetString(mlCode), DialogResult = result, AutoSize = true };
         }
     }
 }
