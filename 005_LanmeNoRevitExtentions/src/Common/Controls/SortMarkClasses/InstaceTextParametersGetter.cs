@@ -825,8 +825,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls.SortMarkClasses
         }
         public static List<ForgeTypeId> GetArchitecturalParametersGroup()
         {
-            List<ForgeTypeId> parameterGroups = new List<ForgeTypeId>() { GroupTypeId.IdentityData, GroupTypeId.Data, GroupTypeId.General };
-            return parameterGroups;
+            return new List<ForgeTypeId>() { GroupTypeId.IdentityData, GroupTypeId.Data, GroupTypeId.General };
         }
 
         public static List<ParameterInfo> GetAllTypeParameters(Document doc, Element element, ForgeTypeId parameterGroup)
