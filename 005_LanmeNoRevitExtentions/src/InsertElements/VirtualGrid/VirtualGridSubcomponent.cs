@@ -332,8 +332,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                         var virtualGridInGroups = RvtGroup.GetGroupElementsVG(spatial, binding.BindsToGroup);
                         if (virtualGridInGroups.Count > 0)
                         {
-                            var vgSubcomponent = virtualGridInGroups[0];
-                            return vgSubcomponent;
+                            return virtualGridInGroups[0];
                         }
                     }
                 }
