@@ -41,8 +41,8 @@ public static class LineUtils
             {
                 if (isFinite)
                 {
-                    double num = point.DistanceTo(endOrDirection);
-                    if (!DoubleUtilities.IsDoublesEqual(num, 0.0) && (num > ShortCurveTolerance || DoubleUtilities.IsDoublesEqual(num, ShortCurveTolerance)))
+                    double length = point.DistanceTo(endOrDirection);
+                    if (!DoubleUtilities.IsDoublesEqual(length, 0.0) && (length > ShortCurveTolerance || DoubleUtilities.IsDoublesEqual(length, ShortCurveTolerance)))
                     {
                         result = Line.CreateBound(point, endOrDirection);
                     }
@@ -81,17 +81,17 @@ public static class LineUtils
 
     public static Line MoveLineToSameLevel(Line line, double elevetion)
     {
-        XYZ endPoint = new XYZ(GetEndPoint(line, 0).X, GetEndPoint(line, 0).Y, elevetion);
-        XYZ endPoint2 = new XYZ(GetEndPoint(line, 1).X, GetEndPoint(line, 1).Y, elevetion);
-        return NewLine(endPoint, endPoint2, true);
+        XYZ start = new XYZ(GetEndPoint(line, 0).X, GetEndPoint(line, 0).Y, elevetion);
+        XYZ end = new XYZ(GetEndPoint(line, 1).X, GetEndPoint(line, 1).Y, elevetion);
+        return NewLine(start, end, true);
     }
 
     public static void LengthenLine(ref XYZ pStart, ref XYZ pEnd, double lengthenStart, double lengthenEnd)
     {
-        XYZ pStart2 = pStart + (pStart - pEnd).Normalize() * lengthenStart;
-        XYZ pEnd2 = pEnd + (pEnd - pStart).Normalize() * lengthenEnd;
-        pStart = pStart2;
-        pEnd = pEnd2;
+        XYZ newStart = pStart + (pStart - pEnd).Normalize() * lengthenStart;
+        XYZ newEnd = pEnd + (pEnd - pStart).Normalize() * lengthenEnd;
+        pStart = newStart;
+        pEnd = newEnd;
     }
 
     public static Line LengthenLine(this Line sourceLine, double lengthen)
@@ -109,24 +109,24 @@ public static class LineUtils
 
     public static Line LengthenLineToPoint(this Line oLine, XYZ oPoint)
     {
-        XYZ p = GetEndPoint(oLine, 0);
-        XYZ endPoint = GetEndPoint(oLine, 1);
-        if (p.DistanceTo(oPoint) < endPoint.DistanceTo(oPoint))
+        XYZ start = GetEndPoint(oLine, 0);
+        XYZ end = GetEndPoint(oLine, 1);
+        if (start.DistanceTo(oPoint) < end.DistanceTo(oPoint))
         {
-            p = oPoint;
+            start = oPoint;
         }
         else
         {
-            endPoint = oPoint;
+            end = oPoint;
         }
-        return NewLineBound(p, endPoint);
+        return NewLineBound(start, end);
     }
 
     public static Line MoveLine(this Line sourceline, XYZ dv)
     {
-        XYZ endPoint = CurveUtils.GetEndPoint(sourceline, 0) + dv;
-        XYZ endOrDirection = CurveUtils.GetEndPoint(sourceline, 1) + dv;
-        return NewLine(endPoint, endOrDirection, true);
+        XYZ start = CurveUtils.GetEndPoint(sourceline, 0) + dv;
+        XYZ end = CurveUtils.GetEndPoint(sourceline, 1) + dv;
+        return NewLine(start, end, true);
     }
 
     public static Line MoveLine(Line sourceline, double dx, double dy, double dz)
@@ -139,9 +139,9 @@ public static class LineUtils
     {
         if (line?.IsBound == true)
         {
-            XYZ endPoint = CurveUtils.GetEndPoint(line, 0);
-            XYZ direction = (CurveUtils.GetEndPoint(line, 1) - endPoint).Normalize();
-            return NewLine(endPoint, direction, false);
+            XYZ start = CurveUtils.GetEndPoint(line, 0);
+            XYZ direction = (CurveUtils.GetEndPoint(line, 1) - start).Normalize();
+            return NewLine(start, direction, false);
         }
         return line;
     }
@@ -151,13 +151,13 @@ public static class LineUtils
         Line result = null;
         try
         {
-            XYZ endPoint = GetEndPoint(line, 0);
-            XYZ endPoint2 = GetEndPoint(line, 1);
-            if (endPoint != null && endPoint2 != null)
+            XYZ start = GetEndPoint(line, 0);
+            XYZ end = GetEndPoint(line, 1);
+            if (start != null && end != null)
             {
-                XYZ endOrDirection = new XYZ(Math.Round(endPoint.X, roudTo), Math.Round(endPoint.Y, roudTo), Math.Round(endPoint.Z, roudTo));
-                XYZ endPoint3 = new XYZ(Math.Round(endPoint2.X, roudTo), Math.Round(endPoint2.Y, roudTo), Math.Round(endPoint2.Z, roudTo));
-                result = NewLine(endOrDirection, endPoint3, true);
+                XYZ roundedStart = new XYZ(Math.Round(start.X, roudTo), Math.Round(start.Y, roudTo), Math.Round(start.Z, roudTo));
+                XYZ roundedEnd = new XYZ(Math.Round(end.X, roudTo), Math.Round(end.Y, roudTo), Math.Round(end.Z, roudTo));
+                result = NewLine(roundedStart, roundedEnd, true);
             }
         }
         catch
@@ -168,20 +168,20 @@ public static class LineUtils
 
     public static Line GetHorizontalLineFromStartPoint(Line line)
     {
-        XYZ endPoint = GetEndPoint(line, 0);
-        XYZ endPoint2 = GetEndPoint(line, 1);
-        XYZ pEnd = new XYZ(endPoint.X, endPoint.Y, endPoint.Z);
-        XYZ pStart = new XYZ(endPoint2.X, endPoint2.Y, endPoint.Z);
-        return NewLineBound(pEnd, pStart);
+        XYZ start = GetEndPoint(line, 0);
+        XYZ end = GetEndPoint(line, 1);
+        XYZ horizontalStart = new XYZ(start.X, start.Y, start.Z);
+        XYZ horizontalEnd = new XYZ(end.X, end.Y, start.Z);
+        return NewLineBound(horizontalStart, horizontalEnd);
     }
 
     public static TriState IsLineVertical(this Line line)
     {
         try
         {
-            XYZ endPoint = GetEndPoint(line, 0);
-            XYZ endPoint2 = GetEndPoint(line, 1);
-            if (Math.Abs(endPoint.X - endPoint2.X) < 0.001 && Math.Abs(endPoint.Y - endPoint2.Y) < 0.001)
+            XYZ start = GetEndPoint(line, 0);
+            XYZ end = GetEndPoint(line, 1);
+            if (Math.Abs(start.X - end.X) < 0.001 && Math.Abs(start.Y - end.Y) < 0.001)
             {
                 return TriState.True;
             }
@@ -197,9 +197,9 @@ public static class LineUtils
     {
         try
         {
-            XYZ endPoint = GetEndPoint(line, 0);
-            XYZ endPoint2 = GetEndPoint(line, 1);
-            if (Math.Abs(endPoint.X - endPoint2.X) < 0.001 && Math.Abs(endPoint.Y - endPoint2.Y) < 0.001)
+            XYZ start = GetEndPoint(line, 0);
+            XYZ end = GetEndPoint(line, 1);
+            if (Math.Abs(start.X - end.X) < 0.001 && Math.Abs(start.Y - end.Y) < 0.001)
             {
                 return true;
             }
@@ -215,9 +215,9 @@ public static class LineUtils
     {
         try
         {
-            XYZ vectorOfCurve = VectorUtils.GetVectorOfCurve(line);
-            XYZ vectorOfCurve2 = VectorUtils.GetVectorOfCurve(wallLc);
-            if (DoubleUtilities.IsDoublesEqual(vectorOfCurve.DotProduct(vectorOfCurve2), 0.0))
+            XYZ lineVector = VectorUtils.GetVectorOfCurve(line);
+            XYZ wallVector = VectorUtils.GetVectorOfCurve(wallLc);
+            if (DoubleUtilities.IsDoublesEqual(lineVector.DotProduct(wallVector), 0.0))
             {
                 return true;
             }
@@ -232,9 +232,9 @@ public static class LineUtils
     {
         try
         {
-            XYZ vectorOfCurve = VectorUtils.GetVectorOfCurve(curve1);
-            XYZ vectorOfCurve2 = VectorUtils.GetVectorOfCurve(curve2);
-            if (DoubleUtilities.IsDoublesEqual(vectorOfCurve.DotProduct(vectorOfCurve2), 0.0))
+            XYZ vector1 = VectorUtils.GetVectorOfCurve(curve1);
+            XYZ vector2 = VectorUtils.GetVectorOfCurve(curve2);
+            if (DoubleUtilities.IsDoublesEqual(vector1.DotProduct(vector2), 0.0))
             {
                 return true;
             }
@@ -249,12 +249,12 @@ public static class LineUtils
     {
         try
         {
-            XYZ vector = null;
-            vector = ((!line1.IsBound) ? ((line1.Evaluate(1.0, false) - line1.Evaluate(0.0, false)).Normalize()) : (CurveUtils.GetEndPoint(line1, 1) - CurveUtils.GetEndPoint(line1, 0)).Normalize());
+            XYZ vector1 = null;
+            vector1 = ((!line1.IsBound) ? ((line1.Evaluate(1.0, false) - line1.Evaluate(0.0, false)).Normalize()) : (CurveUtils.GetEndPoint(line1, 1) - CurveUtils.GetEndPoint(line1, 0)).Normalize());
             XYZ vector2 = null;
             vector2 = ((!line2.IsBound) ? ((line2.Evaluate(1.0, false) - line2.Evaluate(0.0, false)).Normalize()) : (CurveUtils.GetEndPoint(line2, 1) - CurveUtils.GetEndPoint(line2, 0)).Normalize());
-            vector.CrossProduct(vector2).GetLength();
-            if (Math.Abs(Math.Pow(vector.CrossProduct(vector2).GetLength(), 2.0)) < 0.001)
+            vector1.CrossProduct(vector2).GetLength();
+            if (Math.Abs(Math.Pow(vector1.CrossProduct(vector2).GetLength(), 2.0)) < 0.001)
             {
                 return true;
             }
@@ -269,11 +269,11 @@ public static class LineUtils
     {
         try
         {
-            XYZ endPoint = GetEndPoint(line1, 0);
-            XYZ endPoint2 = GetEndPoint(line1, 1);
-            XYZ pointProjected = ProjectionUtils.GetPointProjected(line2, endPoint);
-            XYZ pointProjected2 = ProjectionUtils.GetPointProjected(line2, endPoint2);
-            if (endPoint.DistanceTo(pointProjected) < 0.001 && endPoint2.DistanceTo(pointProjected2) < 0.001 && (GetEndPoint(line2, 0).DistanceTo(pointProjected) < 0.001 || GetEndPoint(line2, 0).DistanceTo(pointProjected2) < 0.001) && (GetEndPoint(line2, 1).DistanceTo(pointProjected) < 0.001 || GetEndPoint(line2, 1).DistanceTo(pointProjected2) < 0.001))
+            XYZ start = GetEndPoint(line1, 0);
+            XYZ end = GetEndPoint(line1, 1);
+            XYZ projectedStart = ProjectionUtils.GetPointProjected(line2, start);
+            XYZ projectedEnd = ProjectionUtils.GetPointProjected(line2, end);
+            if (start.DistanceTo(projectedStart) < 0.001 && end.DistanceTo(projectedEnd) < 0.001 && (GetEndPoint(line2, 0).DistanceTo(projectedStart) < 0.001 || GetEndPoint(line2, 0).DistanceTo(projectedEnd) < 0.001) && (GetEndPoint(line2, 1).DistanceTo(projectedStart) < 0.001 || GetEndPoint(line2, 1).DistanceTo(projectedEnd) < 0.001))
             {
                 return true;
             }
@@ -294,38 +294,38 @@ public static class LineUtils
                 return null;
             }
 
-            XYZ vectorOfCurve = VectorUtils.GetVectorOfCurve(line1);
-            XYZ vectorOfCurve2 = VectorUtils.GetVectorOfCurve(line2);
-            double num = vectorOfCurve.AngleTo(vectorOfCurve2);
-            if (num > 0.001 && Math.Abs(Math.PI - num) > 0.001)
+            XYZ vector1 = VectorUtils.GetVectorOfCurve(line1);
+            XYZ vector2 = VectorUtils.GetVectorOfCurve(line2);
+            double angle = vector1.AngleTo(vector2);
+            if (angle > 0.001 && Math.Abs(Math.PI - angle) > 0.001)
             {
                 return null;
             }
-            XYZ endPoint = GetEndPoint(line1, 0);
-            XYZ endPoint2 = GetEndPoint(line1, 1);
-            XYZ endPoint3 = GetEndPoint(line2, 0);
-            XYZ endPoint4 = GetEndPoint(line2, 1);
+            XYZ line1Start = GetEndPoint(line1, 0);
+            XYZ line1End = GetEndPoint(line1, 1);
+            XYZ line2Start = GetEndPoint(line2, 0);
+            XYZ line2End = GetEndPoint(line2, 1);
             List<XYZ> points = new List<XYZ>
             {
-                endPoint,
-                endPoint2,
-                endPoint3,
-                endPoint4
+                line1Start,
+                line1End,
+                line2Start,
+                line2End
             };
-            var source = (from a in (from point in points
-                                     select new { point, dist = commonPoint.GetDistanceByVector(point, vectorOfCurve) }).OrderBy(a => a.dist)
+            var sortedPoints = (from a in (from point in points
+                                     select new { point, dist = commonPoint.GetDistanceByVector(point, vector1) }).OrderBy(a => a.dist)
                           select new { a.point, a.dist }).ToList();
-            XYZ pStart = source[0].point;
-            XYZ pEnd = source[source.Count - 1].point;
-            Line line3 = NewLineBound(pStart, pEnd);
+            XYZ pStart = sortedPoints[0].point;
+            XYZ pEnd = sortedPoints[sortedPoints.Count - 1].point;
+            Line consolidated = NewLineBound(pStart, pEnd);
             foreach (XYZ item in points)
             {
-                if (ProjectionUtils.GetPointProjected(line3, item).DistanceTo(item) > 0.001)
+                if (ProjectionUtils.GetPointProjected(consolidated, item).DistanceTo(item) > 0.001)
                 {
                     return null;
                 }
             }
-            return line3;
+            return consolidated;
         }
         catch (Exception)
         {
@@ -337,25 +337,25 @@ public static class LineUtils
     {
         try
         {
-            XYZ endPoint = GetEndPoint(line1, 0);
-            XYZ endPoint2 = GetEndPoint(line1, 1);
-            XYZ endPoint3 = GetEndPoint(line2, 0);
-            XYZ endPoint4 = GetEndPoint(line2, 1);
-            if (endPoint.DistanceTo(endPoint3) < 0.001)
+            XYZ line1Start = GetEndPoint(line1, 0);
+            XYZ line1End = GetEndPoint(line1, 1);
+            XYZ line2Start = GetEndPoint(line2, 0);
+            XYZ line2End = GetEndPoint(line2, 1);
+            if (line1Start.DistanceTo(line2Start) < 0.001)
             {
-                return endPoint;
+                return line1Start;
             }
-            if (endPoint.DistanceTo(endPoint4) < 0.001)
+            if (line1Start.DistanceTo(line2End) < 0.001)
             {
-                return endPoint;
+                return line1Start;
             }
-            if (endPoint2.DistanceTo(endPoint3) < 0.001)
+            if (line1End.DistanceTo(line2Start) < 0.001)
             {
-                return endPoint2;
+                return line1End;
             }
-            if (endPoint2.DistanceTo(endPoint4) < 0.001)
+            if (line1End.DistanceTo(line2End) < 0.001)
             {
-                return endPoint2;
+                return line1End;
             }
         }
         catch (Exception)
@@ -405,19 +405,19 @@ public static class LineUtils
                         continue;
                     }
                     t = null;
-                    GeometryElement geometryElement = item.GetSymbolGeometryElementFromGeometryInstance(ref t);
-                    if (!(geometryElement != null))
+                    GeometryElement symbolGeometry = item.GetSymbolGeometryElementFromGeometryInstance(ref t);
+                    if (!(symbolGeometry != null))
                     {
                         continue;
                     }
-                    foreach (GeometryObject item2 in geometryElement)
+                    foreach (GeometryObject symbolItem in symbolGeometry)
                     {
-                        if (item2 is Line)
+                        if (symbolItem is Line)
                         {
-                            Line line2 = (Line)item2;
-                            if (line2 != null)
+                            Line symbolLine = (Line)symbolItem;
+                            if (symbolLine != null)
                             {
-                                list.Add(line2);
+                                list.Add(symbolLine);
                             }
                         }
                     }
@@ -461,23 +461,23 @@ public static class LineUtils
                     continue;
                 }
                 t = null;
-                GeometryElement geometryElement = item.GetSymbolGeometryElementFromGeometryInstance(ref t);
-                if (!(geometryElement != null))
+                GeometryElement symbolGeometry = item.GetSymbolGeometryElementFromGeometryInstance(ref t);
+                if (!(symbolGeometry != null))
                 {
                     continue;
                 }
-                foreach (GeometryObject item2 in geometryElement)
+                foreach (GeometryObject symbolItem in symbolGeometry)
                 {
-                    if (item2 is Line)
+                    if (symbolItem is Line)
                     {
-                        Line line2 = (Line)item2;
-                        if (line2 != null)
+                        Line symbolLine = (Line)symbolItem;
+                        if (symbolLine != null)
                         {
                             if (t == null)
                             {
                                 t = Transform.Identity;
                             }
-                            list.Add(new Tuple<Line, Transform>(line2, t));
+                            list.Add(new Tuple<Line, Transform>(symbolLine, t));
                         }
                     }
                 }
@@ -488,16 +488,16 @@ public static class LineUtils
 
     public static Line MakeLineUpward(Line line)
     {
-        XYZ endPoint = GetEndPoint(line, 0);
-        XYZ endPoint2 = GetEndPoint(line, 1);
+        XYZ start = GetEndPoint(line, 0);
+        XYZ end = GetEndPoint(line, 1);
         Line result = null;
-        if (endPoint.Z < endPoint2.Z)
+        if (start.Z < end.Z)
         {
-            result = NewLineBound(endPoint, endPoint2);
+            result = NewLineBound(start, end);
         }
         else
         {
-            result = NewLineBound(endPoint2, endPoint);
+            result = NewLineBound(end, start);
         }
         return result;
     }
@@ -525,33 +525,33 @@ public static class LineUtils
 
     public static double Distance(Curve oLine1, Curve oLine2)
     {
-        XYZ endPoint = CurveUtils.GetEndPoint(oLine1, 0);
-        XYZ endPoint2 = CurveUtils.GetEndPoint(oLine1, 1);
-        XYZ endPoint3 = CurveUtils.GetEndPoint(oLine2, 0);
-        XYZ endPoint4 = CurveUtils.GetEndPoint(oLine2, 1);
-        return Math.Min(Math.Min(Math.Min(endPoint.DistanceTo(endPoint3), endPoint.DistanceTo(endPoint4)), endPoint2.DistanceTo(endPoint3)), endPoint2.DistanceTo(endPoint4));
+        XYZ line1Start = CurveUtils.GetEndPoint(oLine1, 0);
+        XYZ line1End = CurveUtils.GetEndPoint(oLine1, 1);
+        XYZ line2Start = CurveUtils.GetEndPoint(oLine2, 0);
+        XYZ line2End = CurveUtils.GetEndPoint(oLine2, 1);
+        return Math.Min(Math.Min(Math.Min(line1Start.DistanceTo(line2Start), line1Start.DistanceTo(line2End)), line1End.DistanceTo(line2Start)), line1End.DistanceTo(line2End));
     }
 
     public static double Distance3D(Line line1, Line line2)
     {
-        XYZ endPoint = line1.GetEndPoint(0);
-        XYZ endPoint2 = line2.GetEndPoint(0);
-        XYZ direction = line1.Direction;
+        XYZ point1 = line1.GetEndPoint(0);
+        XYZ point2 = line2.GetEndPoint(0);
+        XYZ direction1 = line1.Direction;
         XYZ direction2 = line2.Direction;
-        XYZ xyz = direction.CrossProduct(direction2);
-        double length = xyz.GetLength();
+        XYZ crossProduct = direction1.CrossProduct(direction2);
+        double length = crossProduct.GetLength();
         if (DoubleUtilities.IsZero(length))
         {
             return Line.CreateUnbound(line1.GetEndPoint(0), line1.Direction).Distance(line2.GetEndPoint(0));
         }
-        return Math.Abs(xyz.DotProduct(endPoint2 - endPoint) / length);
+        return Math.Abs(crossProduct.DotProduct(point2 - point1) / length);
     }
 
     public static double PointSide(Line line, XYZ point2D)
     {
-        XYZ endPoint = line.GetEndPoint(0);
-        XYZ endPoint2 = line.GetEndPoint(1);
-        return (endPoint2.X - endPoint.X) * (point2D.Y - endPoint.Y) - (endPoint2.Y - endPoint.Y) * (point2D.X - endPoint.X);
+        XYZ start = line.GetEndPoint(0);
+        XYZ end = line.GetEndPoint(1);
+        return (end.X - start.X) * (point2D.Y - start.Y) - (end.Y - start.Y) * (point2D.X - start.X);
     }
 
     public static LineConection IsConectedOnEnd(this Curve mainLine, Curve oLine2)
@@ -561,15 +561,15 @@ public static class LineUtils
         {
             try
             {
-                XYZ endPoint = CurveUtils.GetEndPoint(mainLine, 0);
-                XYZ endPoint2 = CurveUtils.GetEndPoint(mainLine, 1);
-                XYZ endPoint3 = CurveUtils.GetEndPoint(oLine2, 0);
-                XYZ endPoint4 = CurveUtils.GetEndPoint(oLine2, 1);
-                if (endPoint.DistanceTo(endPoint3) < 0.0001 || DoubleUtilities.IsDoublesEqual(endPoint.DistanceTo(endPoint3), 0.0) || endPoint.DistanceTo(endPoint4) < 0.0001 || DoubleUtilities.IsDoublesEqual(endPoint.DistanceTo(endPoint4), 0.0))
+                XYZ mainStart = CurveUtils.GetEndPoint(mainLine, 0);
+                XYZ mainEnd = CurveUtils.GetEndPoint(mainLine, 1);
+                XYZ otherStart = CurveUtils.GetEndPoint(oLine2, 0);
+                XYZ otherEnd = CurveUtils.GetEndPoint(oLine2, 1);
+                if (mainStart.DistanceTo(otherStart) < 0.0001 || DoubleUtilities.IsDoublesEqual(mainStart.DistanceTo(otherStart), 0.0) || mainStart.DistanceTo(otherEnd) < 0.0001 || DoubleUtilities.IsDoublesEqual(mainStart.DistanceTo(otherEnd), 0.0))
                 {
                     result = LineConection.Start;
                 }
-                else if (endPoint2.DistanceTo(endPoint3) < 0.0001 || DoubleUtilities.IsDoublesEqual(endPoint2.DistanceTo(endPoint3), 0.0) || endPoint2.DistanceTo(endPoint4) < 0.0001 || DoubleUtilities.IsDoublesEqual(endPoint2.DistanceTo(endPoint4), 0.0))
+                else if (mainEnd.DistanceTo(otherStart) < 0.0001 || DoubleUtilities.IsDoublesEqual(mainEnd.DistanceTo(otherStart), 0.0) || mainEnd.DistanceTo(otherEnd) < 0.0001 || DoubleUtilities.IsDoublesEqual(mainEnd.DistanceTo(otherEnd), 0.0))
                 {
                     result = LineConection.End;
                 }
@@ -583,21 +583,21 @@ public static class LineUtils
 
     public static bool RightOfLineIsDownward(Line line, XYZ normal)
     {
-        XYZ xyz = (GetEndPoint(line, 1) - GetEndPoint(line, 0)).Normalize();
-        XYZ xyz2 = (GetEndPoint(line, 0) + GetEndPoint(line, 1)) / 2.0;
-        XYZ xyz3 = xyz.CrossProduct(normal).Normalize();
-        return xyz3.Z < 0.0;
+        XYZ direction = (GetEndPoint(line, 1) - GetEndPoint(line, 0)).Normalize();
+        XYZ midPoint = (GetEndPoint(line, 0) + GetEndPoint(line, 1)) / 2.0;
+        XYZ rightVector = direction.CrossProduct(normal).Normalize();
+        return rightVector.Z < 0.0;
     }
 
     public static void ConnectLines(ref Line oLine1, ref Line oLine2)
     {
-        Line line = MakeLineUnbound(oLine1);
-        Line line2 = MakeLineUnbound(oLine2);
-        if (line.Intersect(line2, out IntersectionResultArray results) == SetComparisonResult.Overlap)
+        Line unbound1 = MakeLineUnbound(oLine1);
+        Line unbound2 = MakeLineUnbound(oLine2);
+        if (unbound1.Intersect(unbound2, out IntersectionResultArray results) == SetComparisonResult.Overlap)
         {
-            XYZ xYZPoint = results[0].XYZPoint;
-            oLine1 = LengthenLineToPoint(oLine1, xYZPoint);
-            oLine2 = LengthenLineToPoint(oLine2, xYZPoint);
+            XYZ intersection = results[0].XYZPoint;
+            oLine1 = LengthenLineToPoint(oLine1, intersection);
+            oLine2 = LengthenLineToPoint(oLine2, intersection);
         }
     }
 
@@ -653,18 +653,18 @@ public static class LineUtils
                 {
                     continue;
                 }
-                GeometryInstance obj = (GeometryInstance)item;
-                GeometryElement geometryElement2 = obj.GetSymbolGeometry();
-                if (!(geometryElement2 != null))
+                GeometryInstance instance = (GeometryInstance)item;
+                GeometryElement symbolGeometry = instance.GetSymbolGeometry();
+                if (!(symbolGeometry != null))
                 {
                     continue;
                 }
-                foreach (GeometryObject item2 in geometryElement2)
+                foreach (GeometryObject symbolItem in symbolGeometry)
                 {
-                    if (item2 is Line)
+                    if (symbolItem is Line)
                     {
-                        Line item3 = (Line)item2;
-                        list.Add(new Tuple<Transform, Line>(obj.Transform, item3));
+                        Line symbolLine = (Line)symbolItem;
+                        list.Add(new Tuple<Transform, Line>(instance.Transform, symbolLine));
                     }
                 }
             }
@@ -701,17 +701,17 @@ public static class LineUtils
     {
         if (left != null && right != null)
         {
-            XYZ endPoint = CurveUtils.GetEndPoint(left, 0);
-            XYZ endPoint2 = CurveUtils.GetEndPoint(left, 1);
-            XYZ endPoint3 = CurveUtils.GetEndPoint(right, 0);
-            XYZ endPoint4 = CurveUtils.GetEndPoint(right, 1);
-            XYZ pointProjected = ProjectionUtils.GetPointProjected(left, endPoint3);
-            if (pointProjected != null && !PointUtils.IsTwoPointsEqual(pointProjected, endPoint) && !PointUtils.IsTwoPointsEqual(pointProjected, endPoint2))
+            XYZ leftStart = CurveUtils.GetEndPoint(left, 0);
+            XYZ leftEnd = CurveUtils.GetEndPoint(left, 1);
+            XYZ rightStart = CurveUtils.GetEndPoint(right, 0);
+            XYZ rightEnd = CurveUtils.GetEndPoint(right, 1);
+            XYZ projectedRightStart = ProjectionUtils.GetPointProjected(left, rightStart);
+            if (projectedRightStart != null && !PointUtils.IsTwoPointsEqual(projectedRightStart, leftStart) && !PointUtils.IsTwoPointsEqual(projectedRightStart, leftEnd))
             {
                 return true;
             }
-            XYZ pointProjected2 = ProjectionUtils.GetPointProjected(left, endPoint4);
-            if (pointProjected2 != null && !PointUtils.IsTwoPointsEqual(pointProjected2, endPoint) && !PointUtils.IsTwoPointsEqual(pointProjected2, endPoint2))
+            XYZ projectedRightEnd = ProjectionUtils.GetPointProjected(left, rightEnd);
+            if (projectedRightEnd != null && !PointUtils.IsTwoPointsEqual(projectedRightEnd, leftStart) && !PointUtils.IsTwoPointsEqual(projectedRightEnd, leftEnd))
             {
                 return true;
             }
@@ -725,28 +725,28 @@ public static class LineUtils
         {
             if (left != null && right != null)
             {
-                XYZ endPoint = CurveUtils.GetEndPoint(left, 0);
-                Plane plane = PlaneUtils.NewPlane(linesLiesOnPlaneNormal, endPoint);
+                XYZ leftStart = CurveUtils.GetEndPoint(left, 0);
+                Plane plane = PlaneUtils.NewPlane(linesLiesOnPlaneNormal, leftStart);
                 right = ProjectionUtils.LineProjectationOnPlane(plane, right);
-                XYZ endPoint2 = CurveUtils.GetEndPoint(left, 1);
-                XYZ endPoint3 = CurveUtils.GetEndPoint(right, 0);
-                XYZ endPoint4 = CurveUtils.GetEndPoint(right, 1);
+                XYZ leftEnd = CurveUtils.GetEndPoint(left, 1);
+                XYZ rightStart = CurveUtils.GetEndPoint(right, 0);
+                XYZ rightEnd = CurveUtils.GetEndPoint(right, 1);
                 XYZ vectorOfCurve = left.GetVectorOfCurve();
-                XYZ_ByDirectionComparer xYZ_ByDirectionComparer = new XYZ_ByDirectionComparer(vectorOfCurve);
-                XYZ direction = ((xYZ_ByDirectionComparer.Compare(endPoint, endPoint3) == -1) ? endPoint3 : endPoint);
-                XYZ direction2 = ((xYZ_ByDirectionComparer.Compare(endPoint2, endPoint4) == -1) ? endPoint2 : endPoint4);
-                Plane plane2 = PlaneUtils.NewPlane(resultLiesOnPlaneNormal, endPoint);
-                direction = ProjectionUtils.PointProjectionOnPlane(plane2, direction);
-                direction2 = ProjectionUtils.PointProjectionOnPlane(plane2, direction2);
-                if (VectorUtils.GetVector(direction, direction2).IsAlmostEqualTo(vectorOfCurve))
+                XYZ_ByDirectionComparer comparer = new XYZ_ByDirectionComparer(vectorOfCurve);
+                XYZ commonStart = ((comparer.Compare(leftStart, rightStart) == -1) ? rightStart : leftStart);
+                XYZ commonEnd = ((comparer.Compare(leftEnd, rightEnd) == -1) ? leftEnd : rightEnd);
+                Plane resultPlane = PlaneUtils.NewPlane(resultLiesOnPlaneNormal, leftStart);
+                commonStart = ProjectionUtils.PointProjectionOnPlane(resultPlane, commonStart);
+                commonEnd = ProjectionUtils.PointProjectionOnPlane(resultPlane, commonEnd);
+                if (VectorUtils.GetVector(commonStart, commonEnd).IsAlmostEqualTo(vectorOfCurve))
                 {
                     if (getCommonLineOnLeftOneNotInMiddle)
                     {
-                        return NewLineBound(ProjectionUtils.PointProjectionOnPlane(plane, direction), ProjectionUtils.PointProjectionOnPlane(plane, direction2));
+                        return NewLineBound(ProjectionUtils.PointProjectionOnPlane(plane, commonStart), ProjectionUtils.PointProjectionOnPlane(plane, commonEnd));
                     }
-                    XYZ midPoint = endPoint + resultLiesOnPlaneNormal * PointUtils.GetDistance(endPoint, endPoint3, resultLiesOnPlaneNormal) / 2.0;
-                    Plane plane3 = PlaneUtils.NewPlane(resultLiesOnPlaneNormal, midPoint);
-                    return NewLineBound(ProjectionUtils.PointProjectionOnPlane(plane3, direction), ProjectionUtils.PointProjectionOnPlane(plane3, direction2));
+                    XYZ midPoint = leftStart + resultLiesOnPlaneNormal * PointUtils.GetDistance(leftStart, rightStart, resultLiesOnPlaneNormal) / 2.0;
+                    Plane midPlane = PlaneUtils.NewPlane(resultLiesOnPlaneNormal, midPoint);
+                    return NewLineBound(ProjectionUtils.PointProjectionOnPlane(midPlane, commonStart), ProjectionUtils.PointProjectionOnPlane(midPlane, commonEnd));
                 }
             }
         }
@@ -760,29 +760,29 @@ public static class LineUtils
     {
         try
         {
-            XYZ endPoint = CurveUtils.GetEndPoint(left, 0);
-            Plane plane = PlaneUtils.NewPlane(linesLiesOnPlaneNormal, endPoint);
+            XYZ leftStart = CurveUtils.GetEndPoint(left, 0);
+            Plane plane = PlaneUtils.NewPlane(linesLiesOnPlaneNormal, leftStart);
 
             right = ProjectionUtils.LineProjectationOnPlane(plane, right);
-            XYZ endPoint2 = CurveUtils.GetEndPoint(left, 1);
-            XYZ endPoint3 = CurveUtils.GetEndPoint(right, 0);
-            XYZ endPoint4 = CurveUtils.GetEndPoint(right, 1);
+            XYZ leftEnd = CurveUtils.GetEndPoint(left, 1);
+            XYZ rightStart = CurveUtils.GetEndPoint(right, 0);
+            XYZ rightEnd = CurveUtils.GetEndPoint(right, 1);
             XYZ vectorOfCurve = leftVector;
-            XYZ_ByDirectionComparer xYZ_ByDirectionComparer = new XYZ_ByDirectionComparer(vectorOfCurve);
-            XYZ direction = ((xYZ_ByDirectionComparer.Compare(endPoint, endPoint3) == -1) ? endPoint3 : endPoint);
-            XYZ direction2 = ((xYZ_ByDirectionComparer.Compare(endPoint2, endPoint4) == -1) ? endPoint2 : endPoint4);
-            Plane plane2 = PlaneUtils.NewPlane(resultLiesOnPlaneNormal, endPoint);
-            direction = IntersectionUtils.LinePlaneIntersection(plane2, LengthenLine(NewLineBound(direction, direction + resultLiesOnPlaneNormal * 5.0), 999.0, 999.0));
-            direction2 = IntersectionUtils.LinePlaneIntersection(plane2, LengthenLine(NewLineBound(direction2, direction2 + resultLiesOnPlaneNormal * 5.0), 999.0, 999.0));
-            if (VectorUtils.IsVectorPointingToSide(VectorUtils.GetVector(direction, direction2), vectorOfCurve))
+            XYZ_ByDirectionComparer comparer = new XYZ_ByDirectionComparer(vectorOfCurve);
+            XYZ commonStart = ((comparer.Compare(leftStart, rightStart) == -1) ? rightStart : leftStart);
+            XYZ commonEnd = ((comparer.Compare(leftEnd, rightEnd) == -1) ? leftEnd : rightEnd);
+            Plane resultPlane = PlaneUtils.NewPlane(resultLiesOnPlaneNormal, leftStart);
+            commonStart = IntersectionUtils.LinePlaneIntersection(resultPlane, LengthenLine(NewLineBound(commonStart, commonStart + resultLiesOnPlaneNormal * 5.0), 999.0, 999.0));
+            commonEnd = IntersectionUtils.LinePlaneIntersection(resultPlane, LengthenLine(NewLineBound(commonEnd, commonEnd + resultLiesOnPlaneNormal * 5.0), 999.0, 999.0));
+            if (VectorUtils.IsVectorPointingToSide(VectorUtils.GetVector(commonStart, commonEnd), vectorOfCurve))
             {
                 if (getCommonLineOnLeftOneNotInMiddle)
                 {
-                    return NewLineBound(ProjectionUtils.PointProjectionOnPlane(plane, direction), ProjectionUtils.PointProjectionOnPlane(plane, direction2));
+                    return NewLineBound(ProjectionUtils.PointProjectionOnPlane(plane, commonStart), ProjectionUtils.PointProjectionOnPlane(plane, commonEnd));
                 }
-                XYZ midPoint = endPoint + resultLiesOnPlaneNormal * PointUtils.GetDistance(endPoint, endPoint3, resultLiesOnPlaneNormal) / 2.0;
-                Plane plane3 = PlaneUtils.NewPlane(resultLiesOnPlaneNormal, midPoint);
-                return NewLineBound(ProjectionUtils.PointProjectionOnPlane(plane3, direction), ProjectionUtils.PointProjectionOnPlane(plane3, direction2));
+                XYZ midPoint = leftStart + resultLiesOnPlaneNormal * PointUtils.GetDistance(leftStart, rightStart, resultLiesOnPlaneNormal) / 2.0;
+                Plane midPlane = PlaneUtils.NewPlane(resultLiesOnPlaneNormal, midPoint);
+                return NewLineBound(ProjectionUtils.PointProjectionOnPlane(midPlane, commonStart), ProjectionUtils.PointProjectionOnPlane(midPlane, commonEnd));
             }
         }
         catch
@@ -830,11 +830,11 @@ public static class LineUtils
         try
         {
             Line oLine = NewLineUnbound(point, perpendicularVector);
-            XYZ curvesIntersectionPoint = IntersectionUtils.GetCurvesIntersectionPoint(line1, oLine);
-            XYZ curvesIntersectionPoint2 = IntersectionUtils.GetCurvesIntersectionPoint(line2, oLine);
-            if (curvesIntersectionPoint != null && curvesIntersectionPoint2 != null)
+            XYZ intersection1 = IntersectionUtils.GetCurvesIntersectionPoint(line1, oLine);
+            XYZ intersection2 = IntersectionUtils.GetCurvesIntersectionPoint(line2, oLine);
+            if (intersection1 != null && intersection2 != null)
             {
-                return MakeLineGoDirection(NewLineBound(curvesIntersectionPoint, curvesIntersectionPoint2), perpendicularVector);
+                return MakeLineGoDirection(NewLineBound(intersection1, intersection2), perpendicularVector);
             }
         }
         catch
@@ -936,47 +936,47 @@ public static class LineUtils
 
     public static XYZ GetCenter(Line line)
     {
-        XYZ endPoint = line.GetEndPoint(0);
-        XYZ endPoint2 = line.GetEndPoint(1);
-        return (endPoint + endPoint2) / 2.0;
+        XYZ start = line.GetEndPoint(0);
+        XYZ end = line.GetEndPoint(1);
+        return (start + end) / 2.0;
     }
 
     public static XYZ GetLowestPoint(this Line line)
     {
-        XYZ endPoint = line.GetEndPoint(0);
-        XYZ endPoint2 = line.GetEndPoint(1);
-        if (!(endPoint.Z < endPoint2.Z))
+        XYZ start = line.GetEndPoint(0);
+        XYZ end = line.GetEndPoint(1);
+        if (!(start.Z < end.Z))
         {
-            return endPoint2;
+            return end;
         }
-        return endPoint;
+        return start;
     }
 
     public static XYZ GetHighestPoint(this Line line)
     {
-        XYZ endPoint = line.GetEndPoint(0);
-        XYZ endPoint2 = line.GetEndPoint(1);
-        if (!(endPoint.Z >= endPoint2.Z))
+        XYZ start = line.GetEndPoint(0);
+        XYZ end = line.GetEndPoint(1);
+        if (!(start.Z >= end.Z))
         {
-            return endPoint2;
+            return end;
         }
-        return endPoint;
+        return start;
     }
 
     public static Line GetFarestLine(this Line mainLine, IEnumerable<Line> otherLines)
     {
-        double num = -1.0;
-        Line line = mainLine;
+        double maxDistance = -1.0;
+        Line farestLine = mainLine;
         foreach (Line otherLine in otherLines)
         {
-            double num2 = Distance3D(mainLine, otherLine);
-            if (num < num2 || num == -1.0)
+            double distance = Distance3D(mainLine, otherLine);
+            if (maxDistance < distance || maxDistance == -1.0)
             {
-                line = otherLine;
-                num = num2;
+                farestLine = otherLine;
+                maxDistance = distance;
             }
         }
-        return line;
+        return farestLine;
     }
 
     public static bool IsPointInLine(this Line line, XYZ point)
@@ -1010,9 +1010,9 @@ public static class LineUtils
 
     public static bool IsLinesConnected(this Line mainLine, Line connectedLine)
     {
-        XYZ endPoint = connectedLine.GetEndPoint(0);
-        XYZ endPoint2 = connectedLine.GetEndPoint(1);
-        return IsPointInLine(mainLine, endPoint) || IsPointInLine(mainLine, endPoint2);
+        XYZ start = connectedLine.GetEndPoint(0);
+        XYZ end = connectedLine.GetEndPoint(1);
+        return IsPointInLine(mainLine, start) || IsPointInLine(mainLine, end);
     }
 
     public static bool IsLinesConnectedByEndPoints(this Line line1, Line line2)
@@ -1022,7 +1022,7 @@ public static class LineUtils
 
     public static Line TrimmLineToCurves<T>(Line line, List<T> curves) where T : Curve
     {
-        Line line2 = line;
+        Line trimmed = line;
         try
         {
             Curve curve = CurveUtils.MakeUnbound(line);
@@ -1034,22 +1034,22 @@ public static class LineUtils
                 {
                     continue;
                 }
-                XYZ endPoint = line2.GetEndPoint(0);
-                XYZ endPoint2 = line2.GetEndPoint(1);
-                if (VectorUtils.IsVectorsEqual(vector, VectorUtils.GetVector(endPoint2, curvesIntersectionPoint)))
+                XYZ start = trimmed.GetEndPoint(0);
+                XYZ end = trimmed.GetEndPoint(1);
+                if (VectorUtils.IsVectorsEqual(vector, VectorUtils.GetVector(end, curvesIntersectionPoint)))
                 {
-                    line2 = NewLineBound(endPoint, curvesIntersectionPoint);
+                    trimmed = NewLineBound(start, curvesIntersectionPoint);
                 }
-                if (VectorUtils.IsVectorsEqual(vector.Negate(), VectorUtils.GetVector(endPoint, curvesIntersectionPoint)))
+                if (VectorUtils.IsVectorsEqual(vector.Negate(), VectorUtils.GetVector(start, curvesIntersectionPoint)))
                 {
-                    line2 = NewLineBound(curvesIntersectionPoint, endPoint2);
+                    trimmed = NewLineBound(curvesIntersectionPoint, end);
                 }
             }
         }
         catch
         {
         }
-        return line2;
+        return trimmed;
     }
 
     public static Line TrimmLineToCurvesV2<T>(Line line, List<T> curves, XYZ curvesOnPlaneNormal) where T : Curve
@@ -1059,14 +1059,14 @@ public static class LineUtils
         {
             Plane plane = Plane.CreateByNormalAndOrigin(curvesOnPlaneNormal, line.GetEndPoint(0));
             line = ProjectionUtils.CurveProjectionOnPlane(line, plane) as Line;
-            Line line2 = line.LenthenCurve(0.5, 0.5) as Line;
+            Line lengthened = line.LenthenCurve(0.5, 0.5) as Line;
             XYZ vector = line.Direction;
             List<XYZ> list = new List<XYZ>();
             foreach (T otherCurve in curves)
             {
                 Curve curve = ProjectionUtils.CurveProjectionOnPlane(otherCurve, plane);
                 curve = curve.LenthenCurve(0.5, 0.5);
-                XYZ curvesIntersectionPoint = IntersectionUtils.GetCurvesIntersectionPoint(line2, curve);
+                XYZ curvesIntersectionPoint = IntersectionUtils.GetCurvesIntersectionPoint(lengthened, curve);
                 if (curvesIntersectionPoint != null)
                 {
                     list.Add(curvesIntersectionPoint);
@@ -1077,15 +1077,15 @@ public static class LineUtils
                 XYZ middlePointOfCurve = line.GetMiddlePointOfCurve();
                 XYZ_ByDirectionComparer comparer = new XYZ_ByDirectionComparer(vector);
                 list.Sort(comparer);
-                XYZ xYZ = list.First();
-                XYZ xYZ2 = list.Last();
-                if (VectorUtils.IsVectorsEqual(vector, VectorUtils.GetVector(middlePointOfCurve, xYZ2)))
+                XYZ first = list.First();
+                XYZ last = list.Last();
+                if (VectorUtils.IsVectorsEqual(vector, VectorUtils.GetVector(middlePointOfCurve, last)))
                 {
-                    result = NewLineBound(result.GetEndPoint(0), xYZ2);
+                    result = NewLineBound(result.GetEndPoint(0), last);
                 }
-                if (VectorUtils.IsVectorsEqual(vector.Negate(), VectorUtils.GetVector(middlePointOfCurve, xYZ)))
+                if (VectorUtils.IsVectorsEqual(vector.Negate(), VectorUtils.GetVector(middlePointOfCurve, first)))
                 {
-                    result = NewLineBound(xYZ, result.GetEndPoint(1));
+                    result = NewLineBound(first, result.GetEndPoint(1));
                 }
             }
         }
@@ -1101,28 +1101,28 @@ public static class LineUtils
         {
             if (line != null && line.IsBound && plane != null)
             {
-                XYZ xyz = ((!useRealIntersectionNotProjection) ? IntersectionUtils.LinePlaneIntersection(plane, line) : IntersectionUtils.LinePlaneIntersectionRealNotProjection(plane, line));
-                if (xyz != null)
+                XYZ intersection = ((!useRealIntersectionNotProjection) ? IntersectionUtils.LinePlaneIntersection(plane, line) : IntersectionUtils.LinePlaneIntersectionRealNotProjection(plane, line));
+                if (intersection != null)
                 {
-                    bool flag = VectorUtils.GetVector(xyz, line.GetEndPoint(0)).IsVectorPointingToSide(plane.Normal);
-                    bool flag2 = VectorUtils.GetVector(xyz, line.GetEndPoint(1)).IsVectorPointingToSide(plane.Normal);
-                    XYZ endPoint;
-                    if (flag && flag2)
+                    bool startOnSide = VectorUtils.GetVector(intersection, line.GetEndPoint(0)).IsVectorPointingToSide(plane.Normal);
+                    bool endOnSide = VectorUtils.GetVector(intersection, line.GetEndPoint(1)).IsVectorPointingToSide(plane.Normal);
+                    XYZ keptEnd;
+                    if (startOnSide && endOnSide)
                     {
-                        endPoint = ((!line.Direction.IsVectorPointingToSide(plane.Normal)) ? line.GetEndPoint(0) : line.GetEndPoint(1));
+                        keptEnd = ((!line.Direction.IsVectorPointingToSide(plane.Normal)) ? line.GetEndPoint(0) : line.GetEndPoint(1));
                     }
-                    else if (flag)
+                    else if (startOnSide)
                     {
-                        endPoint = line.GetEndPoint(0);
+                        keptEnd = line.GetEndPoint(0);
                     }
                     else
                     {
-                        endPoint = line.GetEndPoint(1);
+                        keptEnd = line.GetEndPoint(1);
                     }
-                    Line line2 = MakeLineGoDirection(NewLineBound(xyz, endPoint), line.Direction);
-                    if (line2 != null)
+                    Line trimmed = MakeLineGoDirection(NewLineBound(intersection, keptEnd), line.Direction);
+                    if (trimmed != null)
                     {
-                        line = line2;
+                        line = trimmed;
                     }
                 }
             }
@@ -1139,14 +1139,14 @@ public static class LineUtils
         {
             if (line != null && line.IsBound && plane != null)
             {
-                XYZ xyz = ((!useRealIntersectionNotProjection) ? IntersectionUtils.LinePlaneIntersection(plane, line) : IntersectionUtils.LinePlaneIntersectionRealNotProjection(plane, line));
-                if (xyz != null)
+                XYZ intersection = ((!useRealIntersectionNotProjection) ? IntersectionUtils.LinePlaneIntersection(plane, line) : IntersectionUtils.LinePlaneIntersectionRealNotProjection(plane, line));
+                if (intersection != null)
                 {
-                    XYZ endPoint = line.GetEndPoint((endPointToTrimmExtend + 1) % 2);
-                    Line line2 = MakeLineGoDirection(NewLineBound(xyz, endPoint), line.Direction);
-                    if (line2 != null)
+                    XYZ keptEnd = line.GetEndPoint((endPointToTrimmExtend + 1) % 2);
+                    Line trimmed = MakeLineGoDirection(NewLineBound(intersection, keptEnd), line.Direction);
+                    if (trimmed != null)
                     {
-                        line = line2;
+                        line = trimmed;
                     }
                 }
             }
