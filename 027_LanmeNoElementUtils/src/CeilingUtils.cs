@@ -17,29 +17,28 @@ namespace LanmeNo.ElementUtils
     {
       try
       {
-        IList<Reference> topFaces = HostObjectUtils.GetTopFaces((HostObject) ceiling);
+        IList<Reference> topFaces = HostObjectUtils.GetTopFaces(ceiling);
         if (topFaces != null && topFaces.Count > 0)
         {
-          PlanarFace planarFace1 = (PlanarFace) null;
-          double num = double.MinValue;
-          foreach (Reference reference in (IEnumerable<Reference>) topFaces)
+          PlanarFace largestFace = null;
+          double largestArea = double.MinValue;
+          foreach (Reference reference in topFaces)
           {
-            GeometryObject geometryObject = ((Element) ceiling).GetGeometryObjectFromReference(reference);
-            if (geometryObject is PlanarFace && (geometryObject as PlanarFace).Area > num)
+            GeometryObject geometryObject = ceiling.GetGeometryObjectFromReference(reference);
+            if (geometryObject is PlanarFace && (geometryObject as PlanarFace).Area > largestArea)
             {
-              PlanarFace planarFace2;
-              planarFace1 = planarFace2 = geometryObject as PlanarFace;
-              num = ((Face) planarFace2).Area;
+              largestFace = geometryObject as PlanarFace;
+              largestArea = largestFace.Area;
             }
           }
-          if (planarFace1 != (GeometryObject) null)
-            return planarFace1;
+          if (largestFace != null)
+            return largestFace;
         }
       }
       catch
       {
       }
-      return (PlanarFace) null;
+      return null;
     }
 
 
@@ -48,13 +47,13 @@ namespace LanmeNo.ElementUtils
       try
       {
         PlanarFace topFace = CeilingUtils.GetTopFace(ceiling);
-        if (topFace != (GeometryObject) null)
-          return FaceUtils.GetNormal((Face) topFace);
+        if (topFace != null)
+          return FaceUtils.GetNormal(topFace);
       }
       catch
       {
       }
-      return (XYZ) null;
+      return null;
     }
 
     public static XYZ GetOrigin(Ceiling ceiling)
@@ -62,39 +61,39 @@ namespace LanmeNo.ElementUtils
       try
       {
         PlanarFace topFace = CeilingUtils.GetTopFace(ceiling);
-        if (topFace != (GeometryObject) null)
+        if (topFace != null)
           return topFace.Origin;
       }
       catch
       {
       }
-      return (XYZ) null;
+      return null;
     }
 
     public static XYZ GetSpanDirection(Ceiling ceiling)
     {
       try
       {
-        ModelLine modelLine = (ModelLine) null;
+        ModelLine modelLine = null;
         List<ElementId> elementIdList = new List<ElementId>();
-        bool flag = false;
+        bool startedTransaction = false;
         try
         {
-          SubTransaction subTransaction = new SubTransaction(((Element) ceiling).Document);
-          Transaction transaction = new Transaction(((Element) ceiling).Document, "Ceiling");
+          SubTransaction subTransaction = new SubTransaction(ceiling.Document);
+          Transaction transaction = new Transaction(ceiling.Document, "Ceiling");
           try
           {
             subTransaction.Start();
           }
           catch
           {
-            flag = true;
-            ((Transaction) transaction).Start();
+            startedTransaction = true;
+            transaction.Start();
             subTransaction.Start();
           }
           try
           {
-            elementIdList = ((IEnumerable<ElementId>) DocumentUtils.DeleteElement(((Element) ceiling).Document, ((Element) ceiling).Id)).ToList<ElementId>();
+            elementIdList = DocumentUtils.DeleteElement(ceiling.Document, ceiling.Id).ToList<ElementId>();
           }
           catch
           {
@@ -102,12 +101,12 @@ namespace LanmeNo.ElementUtils
           finally
           {
             subTransaction.RollBack();
-            if (flag)
-              ((Transaction) transaction).RollBack();
+            if (startedTransaction)
+              transaction.RollBack();
           }
           List<Element> ceilingElements = new List<Element>();
-          elementIdList.ForEach((Action<ElementId>) (x => ceilingElements.Add(CollectorUtils.GetElement(((Element) ceiling).Document, x))));
-          Element hostElement = ceilingElements.Where<Element>((Func<Element, bool>) (x => x is ModelLine)).Where<Element>((Func<Element, bool>) (x => (object) ParameterUtilsAc.GetParameter(x, HostParameter) == null)).FirstOrDefault<Element>();
+          elementIdList.ForEach(x => ceilingElements.Add(CollectorUtils.GetElement(ceiling.Document, x)));
+          Element hostElement = ceilingElements.Where<Element>(x => x is ModelLine).Where<Element>(x => (object) ParameterUtilsAc.GetParameter(x, HostParameter) == null).FirstOrDefault<Element>();
           modelLine = hostElement as ModelLine;
           if (modelLine != null)
             return (modelLine.GeometryCurve as Line).Direction;
@@ -115,8 +114,7 @@ namespace LanmeNo.ElementUtils
         catch (Exception ex)
         {
         }
-        double d = 0.0;
-        return Transform.CreateRotationAtPoint(XYZ.BasisZ, d, XYZ.Zero).OfVector(XYZ.BasisX).Normalize();
+        return Transform.CreateRotationAtPoint(XYZ.BasisZ, 0.0, XYZ.Zero).OfVector(XYZ.BasisX).Normalize();
       }
       catch
       {
@@ -142,7 +140,7 @@ namespace LanmeNo.ElementUtils
       if (element != null && element.Category != null && element.Category.Id.IntOrLong() == -2000038L)
       {
         ElementId typeId = element.GetTypeId();
-        if (typeId != (ElementId) null)
+        if (typeId != null)
         {
           ElementType elementType = CollectorUtils.GetElement(element.Document, typeId) as ElementType;
           if (elementType != null)
