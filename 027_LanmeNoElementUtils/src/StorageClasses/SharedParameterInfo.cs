@@ -85,7 +85,7 @@ namespace LanmeNo.ElementUtils.StorageClasses
 					BindingMap parameterBindings = document.ParameterBindings;
 					try
 					{
-						List<SharedParameterInfo> list2 = new List<SharedParameterInfo>();
+						List<SharedParameterInfo> list = new List<SharedParameterInfo>();
 						DefinitionBindingMapIterator definitionBindingMapIterator = null;
 						definitionBindingMapIterator = parameterBindings.ForwardIterator();
 						while (definitionBindingMapIterator.MoveNext())
@@ -102,7 +102,7 @@ namespace LanmeNo.ElementUtils.StorageClasses
 							{
 								isInstance = true;
 							}
-							SharedParameterInfo sharedParameterInfo2 = new SharedParameterInfo(definitionBindingMapIterator.Key, isInstance);
+							SharedParameterInfo sharedParameterInfo = new SharedParameterInfo(definitionBindingMapIterator.Key, isInstance);
 							if (includeCategoryList)
 							{
 								try
@@ -115,19 +115,19 @@ namespace LanmeNo.ElementUtils.StorageClasses
 										typeBinding = definitionBindingMapIterator.Current as TypeBinding;
 										if (typeBinding != null && typeBinding.Categories != null && typeBinding.Categories.Size > 0)
 										{
-											sharedParameterInfo2.Categories = GeneralUtils.ConvertToList(typeBinding.Categories);
+											sharedParameterInfo.Categories = GeneralUtils.ConvertToList(typeBinding.Categories);
 										}
 									}
 									else if (instanceBinding != null && instanceBinding.Categories != null && instanceBinding.Categories.Size > 0)
 									{
-										sharedParameterInfo2.Categories = GeneralUtils.ConvertToList(instanceBinding.Categories);
+										sharedParameterInfo.Categories = GeneralUtils.ConvertToList(instanceBinding.Categories);
 									}
 								}
 								catch { }
 							}
-							list2.Add(sharedParameterInfo2);
+							list.Add(sharedParameterInfo);
 						}
-						return list2;
+						return list;
 					}
 					catch
 					{
