@@ -968,10 +968,10 @@ namespace LanmeNo.ElementUtils
                     {
                         if (!parameter.Definition.Name.Equals(roomNumberName))
                         {
-                            Parameter parameter2 = targetElement.LookupParameter(parameter.Definition.Name);
-                            if (parameter2 != null && !parameter2.IsReadOnly)
+                            Parameter targetParameter = targetElement.LookupParameter(parameter.Definition.Name);
+                            if (targetParameter != null && !targetParameter.IsReadOnly)
                             {
-                                ParameterUtilsAc.SetParameterValue(parameter, parameter2);
+                                ParameterUtilsAc.SetParameterValue(parameter, targetParameter);
                             }
                         }
                     }
@@ -979,10 +979,10 @@ namespace LanmeNo.ElementUtils
                     {
                         if (!parameter.Definition.Name.Equals(roomNumberName))
                         {
-                            Parameter parameter2 = targetElement.LookupParameter(parameter.Definition.Name);
-                            if (parameter2 != null && !parameter2.IsReadOnly)
+                            Parameter targetParameter = targetElement.LookupParameter(parameter.Definition.Name);
+                            if (targetParameter != null && !targetParameter.IsReadOnly)
                             {
-                                ParameterUtilsAc.SetParameterValue(parameter, parameter2);
+                                ParameterUtilsAc.SetParameterValue(parameter, targetParameter);
                             }
                         }
                         else
@@ -992,11 +992,11 @@ namespace LanmeNo.ElementUtils
                                 string baseLevel = parameter.AsString();
                                 string baseLevelMod = baseLevel + "a";
                                 ParameterUtilsAc.SetParameterValue(parameter, baseLevelMod);
-                                Parameter parameter2 = targetElement.LookupParameter(parameter.Definition.Name);
-                                if (parameter2 != null && !parameter2.IsReadOnly)
+                                Parameter targetParameter = targetElement.LookupParameter(parameter.Definition.Name);
+                                if (targetParameter != null && !targetParameter.IsReadOnly)
                                 {
                                     string targetElementLevelNameModOne = baseLevel + "b";
-                                    ParameterUtilsAc.SetParameterValue(parameter2, targetElementLevelNameModOne);
+                                    ParameterUtilsAc.SetParameterValue(targetParameter, targetElementLevelNameModOne);
                                 }
                             }
                             catch { }
@@ -1306,10 +1306,10 @@ namespace LanmeNo.ElementUtils
                     {
                         if (!parameter.Definition.Name.Equals(roomNumberName))
                         {
-                            Parameter parameter2 = targetElement.LookupParameter(parameter.Definition.Name);
-                            if (parameter2 != null && !parameter2.IsReadOnly)
+                            Parameter targetParameter = targetElement.LookupParameter(parameter.Definition.Name);
+                            if (targetParameter != null && !targetParameter.IsReadOnly)
                             {
-                                ParameterUtilsAc.SetParameterValue(parameter, parameter2);
+                                ParameterUtilsAc.SetParameterValue(parameter, targetParameter);
                             }
                         }
                     }
@@ -1317,10 +1317,10 @@ namespace LanmeNo.ElementUtils
                     {
                         if (!parameter.Definition.Name.Equals(roomNumberName))
                         {
-                            Parameter parameter2 = targetElement.LookupParameter(parameter.Definition.Name);
-                            if (parameter2 != null && !parameter2.IsReadOnly)
+                            Parameter targetParameter = targetElement.LookupParameter(parameter.Definition.Name);
+                            if (targetParameter != null && !targetParameter.IsReadOnly)
                             {
-                                ParameterUtilsAc.SetParameterValue(parameter, parameter2);
+                                ParameterUtilsAc.SetParameterValue(parameter, targetParameter);
                             }
                         }
                         else
@@ -1330,11 +1330,11 @@ namespace LanmeNo.ElementUtils
                                 string baseLevel = parameter.AsString();
                                 string baseLevelMod = baseLevel + "a";
                                 ParameterUtilsAc.SetParameterValue(parameter, baseLevelMod);
-                                Parameter parameter2 = targetElement.LookupParameter(parameter.Definition.Name);
-                                if (parameter2 != null && !parameter2.IsReadOnly)
+                                Parameter targetParameter = targetElement.LookupParameter(parameter.Definition.Name);
+                                if (targetParameter != null && !targetParameter.IsReadOnly)
                                 {
                                     string targetElementLevelNameModOne = baseLevel + "b";
-                                    ParameterUtilsAc.SetParameterValue(parameter2, targetElementLevelNameModOne);
+                                    ParameterUtilsAc.SetParameterValue(targetParameter, targetElementLevelNameModOne);
                                 }
                             }
                             catch { }
