@@ -12,8 +12,8 @@ public static class ProjectionUtils
 {
     public static XYZ PointProjectionOnPlane(XYZ n, XYZ p, XYZ tp)
     {
-        XYZ xYZ = new XYZ(tp.X + n.X, tp.Y + n.Y, tp.Z + n.Z);
-        return IntersectionUtils.LinePlaneIntersection(n, p, tp, xYZ);
+        XYZ pointAlongNormal = new XYZ(tp.X + n.X, tp.Y + n.Y, tp.Z + n.Z);
+        return IntersectionUtils.LinePlaneIntersection(n, p, tp, pointAlongNormal);
     }
 
     /// <summary>
@@ -184,10 +184,10 @@ public static class ProjectionUtils
             List<XYZ> pts = new List<XYZ>();
             foreach (XYZ point in points)
             {
-                XYZ xYZ = PointProjectionOnPlane(p.Normal, p.Origin, point);
-                if (xYZ != null)
+                XYZ projected = PointProjectionOnPlane(p.Normal, p.Origin, point);
+                if (projected != null)
                 {
-                    pts.Add(xYZ);
+                    pts.Add(projected);
                 }
             }
 
