@@ -470,10 +470,10 @@ namespace LanmeNo.Geometry
                 {
                     foreach (Edge edge in edgeLoop)
                     {
-                        List<XYZ> xYZs = edge.Tessellate().ToList();
-                        for (int i = 0; i < xYZs.Count - 1; i++)
+                        List<XYZ> points = edge.Tessellate().ToList();
+                        for (int i = 0; i < points.Count - 1; i++)
                         {
-                            ModelLine modelLine = DrawLine(oDocument, xYZs[i], xYZs[i + 1]);
+                            ModelLine modelLine = DrawLine(oDocument, points[i], points[i + 1]);
                             modelLines.Add(modelLine);
                         }
                     }
@@ -516,10 +516,10 @@ namespace LanmeNo.Geometry
             try
             {
 
-                List<XYZ> xYZs = edge.Tessellate().ToList();
-                for (int i = 0; i < xYZs.Count - 1; i++)
+                List<XYZ> points = edge.Tessellate().ToList();
+                for (int i = 0; i < points.Count - 1; i++)
                 {
-                    DrawLine(doc, xYZs[i], xYZs[i + 1]);
+                    DrawLine(doc, points[i], points[i + 1]);
                 }
             }
             catch { }
