@@ -216,8 +216,7 @@ namespace LanmeNo.CompoundStructureExtensions.Classes
                 {
                     XYZ dir = VectorUtils.GetVectorOfCurve(this.CenterCurve);
                     XYZ dir2 = VectorUtils.GetCrossProduct(wallOrientation, dir).Normalize();
-                    Curve newCenterCurve = this.CenterCurve.CreateOffset(this.Layer.Width / 2, dir2);
-                    return newCenterCurve;
+                    return this.CenterCurve.CreateOffset(this.Layer.Width / 2, dir2);
                 }
             }
             return null;
@@ -236,8 +235,7 @@ namespace LanmeNo.CompoundStructureExtensions.Classes
                 {
                     XYZ dir = VectorUtils.GetVectorOfCurve(this.CenterCurve);
                     XYZ dir2 = VectorUtils.GetCrossProduct(wallOrientation.Negate(), dir).Normalize();
-                    Curve newCenterCurve = this.CenterCurve.CreateOffset(this.Layer.Width / 2, dir2);
-                    return newCenterCurve;
+                    return this.CenterCurve.CreateOffset(this.Layer.Width / 2, dir2);
                 }
             }
             return null;
