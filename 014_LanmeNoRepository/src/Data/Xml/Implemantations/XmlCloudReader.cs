@@ -194,8 +194,7 @@ namespace LanmeNo.Repository.Data.Xml.Implemantations
 				}
 			}
 
-			string xmlString = sb.ToString();
-			return xmlString;
+			return sb.ToString();
 		}
 
 		private void CreateBucketIfNotExist()
