@@ -186,8 +186,7 @@ namespace LanmeNo.WorkshopDrawings.Image.CurvesTo2DProvider
             // Only the X and Y of the box centre are used; Z is zero because depth along the
             // normal is not drawn.
             var xyz = new XYZ((min.X + max.X) / 2, (min.Y + max.Y) / 2, 0);
-            var moveToCenterMatrix = new Matrix4(new Vector4(xyz.X, xyz.Y, 0));
-            return moveToCenterMatrix;
+            return new Matrix4(new Vector4(xyz.X, xyz.Y, 0));
         }
 
         public XYZ[] GetBoundsPoints()
