@@ -76,8 +76,7 @@ namespace LanmeNo.ElementUtils
 
             if (p == null) return null;
 
-            Element el = element.Document.GetElement(p.AsElementId());
-            return el;
+            return element.Document.GetElement(p.AsElementId());
         }
 
         public static Element GetAssembly(this Element element)
