@@ -18,8 +18,7 @@ public class RevitColorUtils
                 var red = Convert.ToByte("" + hexCode[0] + hexCode[1], 16);
                 var green = Convert.ToByte("" + hexCode[2] + hexCode[3], 16);
                 var blue = Convert.ToByte("" + hexCode[4] + hexCode[5], 16);
-                var revitColor = new Color(red, green, blue);
-                return revitColor;
+                return new Color(red, green, blue);
             }
         }
         catch
