@@ -343,8 +343,7 @@ namespace LanmeNo.ElementUtils
         /// </summary>
         public static string GetElementUniqueSpecificIdByFamilyNameCategoryAssemblyAndGroup(Element element)
         {
-            string id = GetFamilyName(element) + element.Category?.Id?.IntOrLong().ToString() + element.AssemblyInstanceId.IntOrLong().ToString() + element.GetGroupID().IntOrLong().ToString();
-            return id;
+            return GetFamilyName(element) + element.Category?.Id?.IntOrLong().ToString() + element.AssemblyInstanceId.IntOrLong().ToString() + element.GetGroupID().IntOrLong().ToString();
         }
 
         public static string GetElementUniqueSpecificIdByFamilyNameAndCategory(Element element)
