@@ -714,8 +714,7 @@ namespace LanmeNo.ElementUtils
             List<ModelLine> mlines = new List<ModelLine>();
             var modelLines = GetModelLines(doc, floor);
 
-            var floorBoundaryModelLines = modelLines.Where(ml => ml.HasParameter(BuiltInParameter.CURVE_ELEM_OFFSET_PARAM)).ToList();
-            return floorBoundaryModelLines;
+            return modelLines.Where(ml => ml.HasParameter(BuiltInParameter.CURVE_ELEM_OFFSET_PARAM)).ToList();
         }
         private static List<ModelLine> GetModelLines(Document doc, Floor floor)
         {
