@@ -784,8 +784,7 @@ namespace LanmeNo.ElementUtils
                 var reference = uiDoc.Selection.PickObject(objectType, statusPrompt);
                 if (reference != null)
                 {
-                    var element = uiDoc.Document.GetElement(reference);
-                    return element;
+                    return uiDoc.Document.GetElement(reference);
                 }
             }
             catch (Exception)
@@ -1001,8 +1000,7 @@ namespace LanmeNo.ElementUtils
                 }
                 if (reference != null)
                 {
-                    var element = uiApp.ActiveUIDocument.Document.GetElement(reference);
-                    return element;
+                    return uiApp.ActiveUIDocument.Document.GetElement(reference);
                 }
             }
             catch (Autodesk.Revit.Exceptions.OperationCanceledException)
@@ -1029,8 +1027,7 @@ namespace LanmeNo.ElementUtils
                 var reference = uiApp.ActiveUIDocument.Selection.PickObject(objectType, selectionFilter, statusPrompt);
                 if (reference != null)
                 {
-                    var element = uiApp.ActiveUIDocument.Document.GetElement(reference);
-                    return element;
+                    return uiApp.ActiveUIDocument.Document.GetElement(reference);
                 }
             }
             catch (Exception)
@@ -1054,8 +1051,7 @@ namespace LanmeNo.ElementUtils
                 if (reference != null)
                 {
                     pickedPoint = reference.GlobalPoint;
-                    var element = uiApp.ActiveUIDocument.Document.GetElement(reference);
-                    return element;
+                    return uiApp.ActiveUIDocument.Document.GetElement(reference);
                 }
             }
             catch (Exception)
@@ -1079,8 +1075,7 @@ namespace LanmeNo.ElementUtils
                 if (reference != null)
                 {
                     pickedPoint = reference.GlobalPoint;
-                    var element = uiDoc.Document.GetElement(reference);
-                    return element;
+                    return uiDoc.Document.GetElement(reference);
                 }
             }
             catch (Exception)
@@ -1099,8 +1094,7 @@ namespace LanmeNo.ElementUtils
                 var reference = uiApp.ActiveUIDocument.Selection.PickObject(objectType, statusPrompt);
                 if (reference != null)
                 {
-                    var element = uiApp.ActiveUIDocument.Document.GetElement(reference);
-                    return element;
+                    return uiApp.ActiveUIDocument.Document.GetElement(reference);
                 }
             }
             catch (Exception)
@@ -1115,8 +1109,7 @@ namespace LanmeNo.ElementUtils
         {
             try
             {
-                var reference = uiApp.ActiveUIDocument.Selection.PickObject(objectType, selectionFilter, statusPrompt);
-                return reference;
+                return uiApp.ActiveUIDocument.Selection.PickObject(objectType, selectionFilter, statusPrompt);
             }
             catch (Exception)
             {
@@ -1734,8 +1727,7 @@ namespace LanmeNo.ElementUtils
             try
             {
                 ClearSelection(uiApp.ActiveUIDocument);
-                Reference reference = uiApp.ActiveUIDocument.Selection.PickObject(objectType, statusPrompt);
-                return reference;
+                return uiApp.ActiveUIDocument.Selection.PickObject(objectType, statusPrompt);
             }
             catch (Exception)
             {
@@ -1748,8 +1740,7 @@ namespace LanmeNo.ElementUtils
             try
             {
                 ClearSelection(uiApp.ActiveUIDocument);
-                Reference reference = uiApp.ActiveUIDocument.Selection.PickObject(objectType, filter, statusPrompt);
-                return reference;
+                return uiApp.ActiveUIDocument.Selection.PickObject(objectType, filter, statusPrompt);
             }
             catch (Exception)
             {
