@@ -190,8 +190,7 @@ public static class WallUtilities
         var l = w.GetLocationCurve();
         if (l != null)
         {
-            var p = CurveUtils.GetEndPoint(l.Curve, endPoint);
-            return p;
+            return CurveUtils.GetEndPoint(l.Curve, endPoint);
         }
 
         return null;
@@ -269,8 +268,7 @@ public static class WallUtilities
         {
             var line = curve as Line;
             var app = doc.Application;
-            var boundedLine = line.MakeLineUnbound();
-            return boundedLine;
+            return line.MakeLineUnbound();
         }
 
         return curve;
@@ -285,8 +283,7 @@ public static class WallUtilities
         {
             var newStartP = CurveUtils.GetEndPoint(line, 0) + line.Direction.Negate() * lenthenBy;
             var newEndP = CurveUtils.GetEndPoint(line, 1) + line.Direction * shortenBy;
-            var boundedLine = LineUtils.NewLineBound(newStartP, newEndP);
-            return boundedLine;
+            return LineUtils.NewLineBound(newStartP, newEndP);
         }
 
         return curve;
