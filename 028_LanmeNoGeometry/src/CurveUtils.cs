@@ -53,8 +53,7 @@ namespace LanmeNo.Geometry
         {
             var pi = 3.14159265358979;
             var angle = offset / (arc.Radius + arcRadiusOffset);
-            var arcLength = (2 * pi * arc.Radius * (angle / (2 * pi)));
-            return arcLength;
+            return (2 * pi * arc.Radius * (angle / (2 * pi)));
         }
 
         public static XYZ GetArcTangetVectorAtEnd(Arc arc, int end)
@@ -87,8 +86,7 @@ namespace LanmeNo.Geometry
             while (middle < -2 * pi)
                 middle += 2 * pi;
 
-            var dir = new XYZ(arc.Center.X + arc.Radius * Math.Cos(middle), arc.Center.Y + arc.Radius * Math.Sin(middle), 0);
-            return dir;
+            return new XYZ(arc.Center.X + arc.Radius * Math.Cos(middle), arc.Center.Y + arc.Radius * Math.Sin(middle), 0);
         }
 
         public static Curve ConnectToOneLineByMostDistantPoints(List<Curve> curves)
@@ -110,8 +108,7 @@ namespace LanmeNo.Geometry
 
                     //get two most distant points
                     var sorted = PointUtils.SortPointsInDirection(pointsCurves, (dirLine as Line).Direction);
-                    var linesToZero = LineUtils.NewLineBound(sorted.First(), sorted.Last());
-                    return linesToZero;
+                    return LineUtils.NewLineBound(sorted.First(), sorted.Last());
                 }
             }
             return null;
@@ -1187,8 +1184,7 @@ namespace LanmeNo.Geometry
             {
                 if (grid != null && grid.Curve != null)
                 {
-                    var curve = grid.Curve;
-                    return curve;
+                    return grid.Curve;
                 }
             }
             catch (Exception)
