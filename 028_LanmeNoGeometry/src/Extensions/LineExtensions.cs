@@ -54,8 +54,7 @@ namespace LanmeNo.Geometry.Extensions
         {
             int pointAState = plane.PointSideOfPlane(line.GetEndPoint(0));
             int bState = plane.PointSideOfPlane(line.GetEndPoint(1));
-            bool isOnDifferentSides = pointAState != bState;
-            return isOnDifferentSides;
+            return pointAState != bState;
         }
 
         ///<summary>
