@@ -30,8 +30,7 @@ namespace LanmeNo.Geometry
         {
             try
             {
-                var lc = element?.Location as LocationCurve;
-                return lc;
+                return element?.Location as LocationCurve;
             }
             catch (Exception e)
             {
@@ -50,8 +49,7 @@ namespace LanmeNo.Geometry
                     return null;
                 }
 
-                var curve = lc.Curve;
-                return curve;
+                return lc.Curve;
             }
             catch (Exception e)
             {
@@ -106,8 +104,7 @@ namespace LanmeNo.Geometry
         {
             try
             {
-                var lp = element?.Location as LocationPoint;
-                return lp;
+                return element?.Location as LocationPoint;
             }
             catch (Exception e)
             {
