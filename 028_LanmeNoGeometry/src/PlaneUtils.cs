@@ -221,8 +221,7 @@ namespace LanmeNo.Geometry
             {
                 if (normal != null && origin != null)
                 {
-                    Plane plane = Plane.CreateByNormalAndOrigin(normal, origin);
-                    return plane;
+                    return Plane.CreateByNormalAndOrigin(normal, origin);
                 }
             }
             catch (Exception ex)
