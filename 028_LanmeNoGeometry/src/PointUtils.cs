@@ -71,8 +71,7 @@ namespace LanmeNo.Geometry
                 var pointsDistance = point1.DistanceTo(point2);
                 
                 var projVec = (point2 - point1).Normalize();
-                var targetPoint = point1 + projVec * pointsDistance / 2;
-                return targetPoint;
+                return point1 + projVec * pointsDistance / 2;
             }
             catch (Exception)
             {
@@ -187,8 +186,7 @@ namespace LanmeNo.Geometry
             {
                 var line1 = LocationUtils.GetLocationCurveCurve(element1) as Line;
                 var line2 = LocationUtils.GetLocationCurveCurve(element2) as Line;
-                var point = LineUtils.GetCommonPoint(line1, line2);
-                return point;
+                return LineUtils.GetCommonPoint(line1, line2);
             }
             catch (Exception)
             {
