@@ -61,8 +61,7 @@ public class SurveyData
     
     private string GetSurveyId()
     {
-        string guid = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(SurveyUrl));
-        return guid;
+        return Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(SurveyUrl));
     }
     
     private void GetActivationKeys()
