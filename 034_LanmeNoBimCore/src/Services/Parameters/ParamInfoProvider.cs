@@ -136,8 +136,7 @@ public class ParamInfoProvider : IParamInfoProvider {
 
         string sGuid = p.IsShared ? p.GUID.ToString() : "-1";
 
-        string uid = $"{name}-{parameterSource}-{sGuid}-{(long)bip}";
-        return uid;
+        return $"{name}-{parameterSource}-{sGuid}-{(long)bip}";
     }
 
     public static string ConstructParameterGuid(string displayName, Enums.ParameterSource parameterSource,
@@ -149,8 +148,7 @@ public class ParamInfoProvider : IParamInfoProvider {
 
         string sGuid = isShared ? sharedParameterGuid : "-1";
 
-        string uid = $"{name}-{parameterSource.ToString()}-{sGuid}-{(int)bip}";
-        return uid;
+        return $"{name}-{parameterSource.ToString()}-{sGuid}-{(int)bip}";
     }
 
 
