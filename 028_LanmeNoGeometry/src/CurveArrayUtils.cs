@@ -551,7 +551,7 @@ namespace LanmeNo.Geometry
 
         public static double GetTopZ(CurveArray oCurveArray)
         {
-            double maxZ = -1e18;
+            double maxZ = Constants.DOUBLE_MIN_VALUE;
 
             try
             {
