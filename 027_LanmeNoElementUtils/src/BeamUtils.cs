@@ -1704,9 +1704,9 @@ namespace LanmeNo.ElementUtils
 
       LocationPoint lp = element.Location as LocationPoint;
       Level level = LevelUtils.Level(element);
-      XYZ xyz1 = new XYZ(lp.Point.X, lp.Point.Y, lp.Point.Z + elementHeight + BeamUtils.GetBeamH(optimalBeam) - level.Elevation);
+      XYZ insertionPoint = new XYZ(lp.Point.X, lp.Point.Y, lp.Point.Z + elementHeight + BeamUtils.GetBeamH(optimalBeam) - level.Elevation);
 
-      return CreateFamilyInstanceUtils.NewFamilyInstance(uiApp.ActiveUIDocument.Document, xyz1, optimalBeam, level, Autodesk.Revit.DB.Structure.StructuralType.Beam);
+      return CreateFamilyInstanceUtils.NewFamilyInstance(uiApp.ActiveUIDocument.Document, insertionPoint, optimalBeam, level, Autodesk.Revit.DB.Structure.StructuralType.Beam);
     }
 
     public static FamilyInstance CreateCurtainBeam(UIApplication uiApp, Wall curtainWall, FamilySymbol optimalCurtainBeam)
@@ -1821,8 +1821,8 @@ namespace LanmeNo.ElementUtils
 
     public static void RotateCurtainBeam(UIApplication uiApp, Wall curtainWall, FamilyInstance beam)
     {
-      Line line2 = ((curtainWall.Location as LocationCurve).Curve as Line);
-      XYZ point = line2.GetLineMiddle();
+      Line wallLine = ((curtainWall.Location as LocationCurve).Curve as Line);
+      XYZ point = wallLine.GetLineMiddle();
       double angleBetween = 0;
       if (curtainWall.Orientation.X > 0)
       {
