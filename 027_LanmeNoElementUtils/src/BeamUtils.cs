@@ -2968,10 +2968,10 @@ namespace LanmeNo.ElementUtils
 
         if (h.IsDoubleEqual(0))
         {
-          double w1111 = 0;
-          double h1111 = 0;
-          BeamUtils.GetBeamWHbySolid(e, out w1111, out h1111);
-          h = h1111 / 2;
+          double solidWidth = 0;
+          double solidHeight = 0;
+          BeamUtils.GetBeamWHbySolid(e, out solidWidth, out solidHeight);
+          h = solidHeight / 2;
         }
 
         var length = CurveUtils.GetLength(oLineLocationLine);

@@ -1,5 +1,5 @@
 /*
- * The visual-tree walk that Ga4TrackerHelper_original.cs uses to name an event's source window and header.
+ * The visual-tree walk that Ga4TrackerHelper.cs uses to name an event's source window and header.
  */
 using System.Windows;
 using System.Windows.Media;
