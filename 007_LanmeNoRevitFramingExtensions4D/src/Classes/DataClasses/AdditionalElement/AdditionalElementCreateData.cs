@@ -45,7 +45,7 @@ public class AdditionalElementCreateData : NoggingInfo
 
     private int _number = -1;
     public bool SplitCrossedStuds { get; set; }
-    public bool SplitCrossedStudsVertically { get; set; } // #38333
+    public bool SplitCrossedStudsVertically { get; set; }
     public LineBeamAndSegmentUID StartSegment { get; set; }
     public LineBeamAndSegmentUID EndSegment { get; set; }
     /// <summary>
@@ -218,7 +218,7 @@ public class AdditionalElementCreateData : NoggingInfo
         return distanceFromMeasureSegment;
     }
 
-    /// <summary> //[IMP-5402]
+    /// <summary>
     /// 	<para>
     /// 		This method will determe if additional element offset
     /// 		need to be recalculated to be
