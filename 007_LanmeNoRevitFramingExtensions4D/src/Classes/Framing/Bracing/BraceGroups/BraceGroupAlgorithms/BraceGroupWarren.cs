@@ -210,7 +210,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups.
             }
 
 
-            //gh issue 3 fix
             var endPointToFoolBadHack = segmentEndPoint;
 
             // For header braces the stop limit moves forward by EndSpacing − EndOffset, so the
