@@ -2085,7 +2085,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
             return allow;
         }
 
-        //Bug #12869 fix for wrong tJoint update parameters
+        // Fix for wrong tJoint update parameters
         public void ReUpdateSides(TotalFrame totalWallFrame, WallFramingManager wallFramingMngr)
         {
             try
@@ -2406,7 +2406,6 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
             }
         }
 
-        //used for bug 11164
         public void CalculateTopBottomLinesWithOffsetV2(out List<Curve> topCurvesWithOfffsets, out List<Curve> bottomCurvesWithOfffsets)
         {
             topCurvesWithOfffsets = new List<Curve>();
