@@ -27,14 +27,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 				this.GroupName = "Header";
 				this.DisplayName = FramingLocalizationUtils.GetString("globalCaptionHeader");
 			}
-			bool flag = this.StudsType == StudType.SillStud;
-			if (flag)
+			if (this.StudsType == StudType.SillStud)
 			{
 				this.GroupName = "Sill";
 				this.DisplayName = FramingLocalizationUtils.GetString("globalCaptionSill");
 			}
-			bool flag2 = this.StudsType == StudType.TopSupportHeaderStud;
-			if (flag2)
+			if (this.StudsType == StudType.TopSupportHeaderStud)
 			{
 				this.GroupName = "SupportHeaderStud";
 				this.DisplayName = FramingLocalizationUtils.GetString("globalCaptionTopSupport");
@@ -45,29 +43,26 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 		{
 			try
 			{
-				bool flag = this.StudsType == StudType.SillStud;
-				if (flag)
+				if (this.StudsType == StudType.SillStud)
 				{
-					RuleParameterExtended ruleParameterExtended = new RuleParameterExtended
+					RuleParameterExtended sillParametersGroup = new RuleParameterExtended
 					{
 						ToolTipDescription = "Black",
 						Name = "additionalParametersGroup",
 						Caption = "Additional Parameters",
 						ValueObject = this._additionalParameters
 					};
-					base.RuleParameters.Add(ruleParameterExtended);
+					base.RuleParameters.Add(sillParametersGroup);
 					this._additionalParameters.Add(this._openingInfo.RuleParametersB.FindParameter("openingSillRotateByRule"));
 					this._additionalParameters.Add(this._openingInfo.RuleParametersB.FindParameter("openingSillIsSkylightLikeRule"));
-					bool flag2 = !this._additionalParameters.Any() || this._additionalParameters.All((RuleParameterExtended x) => !x.IsVisible);
-					if (flag2)
+					if (!this._additionalParameters.Any() || this._additionalParameters.All((RuleParameterExtended x) => !x.IsVisible))
 					{
-						ruleParameterExtended.IsVisible = false;
+						sillParametersGroup.IsVisible = false;
 					}
 				}
-				bool flag3 = this.StudsType == StudType.HeaderStud;
-				if (flag3)
+				if (this.StudsType == StudType.HeaderStud)
 				{
-					RuleParameterExtended ruleParameterExtended2 = new RuleParameterExtended
+					RuleParameterExtended headerParametersGroup = new RuleParameterExtended
 					{
 						IsVisible = GLOBAL_STATE.IsFloorRoof(),
 						ToolTipDescription = "Black",
@@ -75,13 +70,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 						Caption = "Additional Parameters",
 						ValueObject = this._additionalParameters
 					};
-					base.RuleParameters.Add(ruleParameterExtended2);
+					base.RuleParameters.Add(headerParametersGroup);
 					this._additionalParameters.Add(this._openingInfo.RuleParametersB.FindParameter("openingHeaderRotateByRule"));
 					this._additionalParameters.Add(this._openingInfo.RuleParametersB.FindParameter("openingHeaderIsSkylightLikeRule"));
-					bool flag4 = ruleParameterExtended2.IsVisible && !this._additionalParameters.Any() || this._additionalParameters.All((RuleParameterExtended x) => !x.IsVisible);
-					if (flag4)
+					if (headerParametersGroup.IsVisible && !this._additionalParameters.Any() || this._additionalParameters.All((RuleParameterExtended x) => !x.IsVisible))
 					{
-						ruleParameterExtended2.IsVisible = false;
+						headerParametersGroup.IsVisible = false;
 					}
 				}
 			}
@@ -96,14 +90,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 		{
 			try
 			{
-				bool flag = this.StudsType == StudType.SillStud;
-				if (flag)
+				if (this.StudsType == StudType.SillStud)
 				{
 					this._openingInfo.SillIsSkylightLike = this._additionalParameters.FindParameter("openingSillIsSkylightLikeRule").GetValueBoolean();
 					this._openingInfo.SillRotateBySlope = this._additionalParameters.FindParameter("openingSillRotateByRule").GetValueBoolean();
 				}
-				bool flag2 = this.StudsType == StudType.HeaderStud;
-				if (flag2)
+				if (this.StudsType == StudType.HeaderStud)
 				{
 					this._openingInfo.HeaderIsSkylightLike = this._additionalParameters.FindParameter("openingHeaderIsSkylightLikeRule").GetValueBoolean();
 					this._openingInfo.HeaderRotateBySlope = this._additionalParameters.FindParameter("openingHeaderRotateByRule").GetValueBoolean();
