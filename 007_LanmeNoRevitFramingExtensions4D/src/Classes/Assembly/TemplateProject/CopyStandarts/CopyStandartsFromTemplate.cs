@@ -560,13 +560,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.TemplateProject.Cop
                         if (oldView != null && newView != null)
                         {
                             List<Element> elementsOfViewViewSpecific = ElementUtils.CollectorUtils.GetElementsOfViewViewSpecific(newView);
-                            bool flag = !CollectionUtils.IsNullOrEmptyIList(elementsOfViewViewSpecific);
-                            if (flag)
+                            bool hasViewSpecificElements = !CollectionUtils.IsNullOrEmptyIList(elementsOfViewViewSpecific);
+                            if (hasViewSpecificElements)
                             {
                                 elementsOfViewViewSpecific.RemoveAll((Element x) => x.Category != null && x.Category.Id.IntOrLong() == -2000055L);
                                 elementsOfViewViewSpecific.RemoveAll((Element x) => x.Category == null);
-                                flag = !CollectionUtils.IsNullOrEmptyIList(elementsOfViewViewSpecific);
-                                if (flag)
+                                hasViewSpecificElements = !CollectionUtils.IsNullOrEmptyIList(elementsOfViewViewSpecific);
+                                if (hasViewSpecificElements)
                                 {
                                     List<ElementId> list = (from x in elementsOfViewViewSpecific
                                                             where !(x is ReferencePlane)
