@@ -549,11 +549,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CurtainWall
                             {
 
                                 XYZ cpi;
-                                bool flag = false;
+                                bool unboundIntersection = false;
                                 if (reversed.Contains(hcur.UID) || sameRev.Contains(hcur.UID))
                                 {
                                     cpi = IntersectionUtils.GetCurvesIntersectionPoint(v.SegmentLine, CurveUtils.MakeUnbound(pc));
-                                    flag = true;
+                                    unboundIntersection = true;
                                 }
                                 else
                                 {
@@ -565,7 +565,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CurtainWall
                                     var ix = pc.GetCurveEndIndexCloserToPoint(cpi);
                                     if (ix == 0)
                                     {
-                                        if (reversed.Contains(hcur.UID) || !flag)
+                                        if (reversed.Contains(hcur.UID) || !unboundIntersection)
                                         {
                                             if (_frame.CommonWallFrameInfo.ToolsSettings.MiterNoggingEndsConnectedToFrameSide)
                                             {
@@ -582,7 +582,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CurtainWall
                                     }
                                     else if (ix == 1)
                                     {
-                                        if (sameRev.Contains(hcur.UID) || !flag)
+                                        if (sameRev.Contains(hcur.UID) || !unboundIntersection)
                                         {
                                             if (_frame.CommonWallFrameInfo.ToolsSettings.MiterNoggingEndsConnectedToFrameSide)
                                             {
