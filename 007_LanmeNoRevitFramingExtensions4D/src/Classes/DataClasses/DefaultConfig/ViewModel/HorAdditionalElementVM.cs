@@ -265,10 +265,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
         try
         {
           // Defaults to 1 when there is no create data.
-          int num = 1;
+          int elementNumber = 1;
           if (_createData.IsNotNull())
           {
-            num = _createData.Number;
+            elementNumber = _createData.Number;
           }
 
           // The tooltip text carries the allowed range. PropertyChangedMy rewrites it, together
@@ -277,7 +277,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
           {
             Name = "numberRule",
             Caption = Ac.Mui.Localization.GetString("globalCaptionNumber"),
-            ValueString = Convert.ToString(num),
+            ValueString = Convert.ToString(elementNumber),
             ToolTipDescription = "maximum500;minimum1",
           };
           // In a rows situation, judged from Rotate90 and ArrayInRows, the caption becomes the
