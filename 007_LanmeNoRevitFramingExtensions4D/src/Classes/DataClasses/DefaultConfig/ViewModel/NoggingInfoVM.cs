@@ -826,16 +826,16 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
     /// </summary>
     public string GetInsertNoggingsCaption()
     {
-      string text = Ac.Mui.Localization.GetString("globalCaptionApply", "Apply ") + " " + StudTypeUtilities.GetEnumName(this.StudsType, _configurationType, GLOBAL_STATE.GetCurrentStructuralMaterialType());
-      return text + GetRomanNumberFromIndexSkipFirst(this.Index);
+      string applyCaption = Ac.Mui.Localization.GetString("globalCaptionApply", "Apply ") + " " + StudTypeUtilities.GetEnumName(this.StudsType, _configurationType, GLOBAL_STATE.GetCurrentStructuralMaterialType());
+      return applyCaption + GetRomanNumberFromIndexSkipFirst(this.Index);
     }
 
     private void CreateRuleInsertNoggings(ConfigurationType ct, StructuralMaterialType mt)
     {
       // For example, Index 3 gives the localized "Apply" word, the stud type name and " - III".
-      string text = Ac.Mui.Localization.GetString("globalCaptionApply", "Apply ") + " " + StudTypeUtilities.GetEnumName(this.StudsType, ct, mt);
-      text = text + GetRomanNumberFromIndexSkipFirst(this.Index);
-      _ruleParameters.Add(CreateRuleInsertNoggings(this._base, text));
+      string applyCaption = Ac.Mui.Localization.GetString("globalCaptionApply", "Apply ") + " " + StudTypeUtilities.GetEnumName(this.StudsType, ct, mt);
+      applyCaption = applyCaption + GetRomanNumberFromIndexSkipFirst(this.Index);
+      _ruleParameters.Add(CreateRuleInsertNoggings(this._base, applyCaption));
 
       var rpRotateBySlope = new RuleParameterExtended();
       rpRotateBySlope.Name = "rotateBySlope";
