@@ -59,11 +59,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Features.Numbering
                 {
                     // When set, stud segments whose beams are gone still produce an entry, keeping
                     // their position in the count.
-                    bool flag = frame.CommonWallFrameInfo.ToolsSettings.AutoAllignCripplesWithStuds.Value;
-                    NumberVerticals(GetVerticalLinesBeamsForStudsLeft(frame, doc, flag).OrderBy(x => x.SegmentLine.GetEndPoint(0), new XYZ_ByDirectionComparer(frame.CommonWallFrameInfo.FrameV.LeftToRight)).ToList(), frame.CommonWallFrameInfo.FrameV.LeftToRight, setInsertLeftRight);
+                    bool alignCripplesWithStuds = frame.CommonWallFrameInfo.ToolsSettings.AutoAllignCripplesWithStuds.Value;
+                    NumberVerticals(GetVerticalLinesBeamsForStudsLeft(frame, doc, alignCripplesWithStuds).OrderBy(x => x.SegmentLine.GetEndPoint(0), new XYZ_ByDirectionComparer(frame.CommonWallFrameInfo.FrameV.LeftToRight)).ToList(), frame.CommonWallFrameInfo.FrameV.LeftToRight, setInsertLeftRight);
                     // The negated direction makes the right side's run start at its own end, and
                     // position ties are judged along that direction.
-                    NumberVerticals(GetVerticalLinesBeamsForStudsRight(frame, doc, flag).OrderBy(x => x.SegmentLine.GetEndPoint(0), new XYZ_ByDirectionComparer(frame.CommonWallFrameInfo.FrameV.LeftToRight.Negate())).ToList(), frame.CommonWallFrameInfo.FrameV.LeftToRight.Negate(), setInsertLeftRight);
+                    NumberVerticals(GetVerticalLinesBeamsForStudsRight(frame, doc, alignCripplesWithStuds).OrderBy(x => x.SegmentLine.GetEndPoint(0), new XYZ_ByDirectionComparer(frame.CommonWallFrameInfo.FrameV.LeftToRight.Negate())).ToList(), frame.CommonWallFrameInfo.FrameV.LeftToRight.Negate(), setInsertLeftRight);
 
                     // With Studs cleared, the fetch returns only the other enabled kinds, the
                     // cripples. On this path they get number 0 and both brace flags false.
