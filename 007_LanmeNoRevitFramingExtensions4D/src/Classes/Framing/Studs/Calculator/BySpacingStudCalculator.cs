@@ -484,8 +484,8 @@ public class BySpacingStudCalculator : IStudsCalculator {
     /// to the profile and links its plates.
     /// </summary>
     protected VerticalFrameSegment AddNewSegment(Line line, VerticalFrameSegmentGroup segmentGroup, FrameSide side) {
-        int num = GetNumber(segmentGroup);
-        VerticalFrameSegment verticalFrameSegment = new VerticalFrameSegment(line, num, side);
+        int segmentNumber = GetNumber(segmentGroup);
+        VerticalFrameSegment verticalFrameSegment = new VerticalFrameSegment(line, segmentNumber, side);
         segmentGroup.Segments.Add(verticalFrameSegment);
         Reconnect(verticalFrameSegment);
         return verticalFrameSegment;
@@ -526,15 +526,15 @@ public class BySpacingStudCalculator : IStudsCalculator {
     /// throws.
     /// </summary>
     protected static int GetNumber(VerticalFrameSegmentGroup segmentGroup) {
-        var num = 0;
+        var nextNumber = 0;
         try {
             if (segmentGroup.Segments.Any()) {
-                num = segmentGroup.Segments.Max(x => x.Number) + 1;
+                nextNumber = segmentGroup.Segments.Max(x => x.Number) + 1;
             }
         }
         catch {
         }
 
-        return num;
+        return nextNumber;
     }
 }
