@@ -35,7 +35,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
                 // rounded up. For a distance of 1.0 that is ceil(1.0 / 0.492125984) = 3, which
                 // gives candidates about 0.49, 0.98 and 1.48 from the left point; the last one
                 // is kept only if it still meets both top and bottom.
-                int num = (int)Math.Ceiling(PointUtils.GetDistance(left, right, xv) / _spacing);
+                int candidateCount = (int)Math.Ceiling(PointUtils.GetDistance(left, right, xv) / _spacing);
                 Transform trans = Transform.CreateTranslation(xv * _spacing);
                 Line line = LineUtils.NewLineUnbound(left, _framingManager.Frame.CommonWallFrameInfo.FrameV.BottomToTop);
                 line = _framingManager.DatumPlane.PushCurveOnPlane(line, false) as Line;
@@ -44,7 +44,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
                 // itself and the first one is a full step in.
                 line = line.CreateTransformed(trans) as Line; ;
                 int segmentIndex = 0;
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < candidateCount; i++)
                 {
                     var t = HeaderFrameProfileUtils.GetIntersectionPoint(_profile.Top, line, out var topLine);
                     var b = HeaderFrameProfileUtils.GetIntersectionPoint(_profile.Bottom, line, out var bottomLine);
