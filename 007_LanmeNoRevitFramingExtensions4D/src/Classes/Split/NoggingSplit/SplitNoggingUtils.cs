@@ -94,13 +94,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Split.NoggingSplit
 		{
 			if (seg!=null)
 			{
-				bool flag = false;
+				bool hasSplitBeams = false;
 				if (seg.ProfileCurve?.FramingBeamsMngr?.FramingBeams!=null)
 				{
-					flag = seg.ProfileCurve.FramingBeamsMngr.FramingBeams.Any(x => x.SplittedBeams!=null && x.SplittedBeams.Count>0);
+					hasSplitBeams = seg.ProfileCurve.FramingBeamsMngr.FramingBeams.Any(x => x.SplittedBeams!=null && x.SplittedBeams.Count>0);
 				}
 
-				if (seg.Splits!=null || flag)
+				if (seg.Splits!=null || hasSplitBeams)
 				{
 					var needSplitsData = GetNeededSplits(doc, seg);
 					for (int i=0;i<seg.ProfileCurve.FramingBeamsMngr.FramingBeams.Count;i++)
