@@ -505,7 +505,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils {
 
         private bool RecalculateVCoreToCoreCenter(HostObjectProfileInLayer wall0Profile, ref XYZ realCoreToCore,
             IConnectingLayerInfo wall1Profile, Curve lc0Core, ref XYZ coreToCoreCenter, double core0Width) {
-            bool flag = false;
+            bool recalculated = false;
             double core1Width = wall1Profile.Width;
             Curve lc1Core = wall1Profile.LayerCurve;
 
@@ -561,9 +561,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils {
                 coreToCoreCenter = wall0Profile.ProfilePlane.PointProjectionOnPlane(coreToCoreCenter);
                 realCoreToCore = coreToCoreCenter;
 
-                flag = true;
+                recalculated = true;
             }
-            return flag;
+            return recalculated;
         }
 
         //extracted to make the code a bit more readable
