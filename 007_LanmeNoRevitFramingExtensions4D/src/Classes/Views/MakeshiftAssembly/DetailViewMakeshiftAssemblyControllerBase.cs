@@ -140,9 +140,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
                     // becomes (-5,-3,-1) to (5,3,1). The target's transform is not touched.
                     double width = Math.Abs(cropBox.Max.X - cropBox.Min.X);
                     double height = Math.Abs(cropBox.Max.Y - cropBox.Min.Y);
-                    double num = Math.Abs(cropBox.Max.Z - cropBox.Min.Z);
-                    viewBoundingBox.Min = new XYZ(-width / 2.0, -height / 2.0, -num / 2.0);
-                    viewBoundingBox.Max = new XYZ(width / 2.0, height / 2.0, num / 2.0);
+                    double boxDepth = Math.Abs(cropBox.Max.Z - cropBox.Min.Z);
+                    viewBoundingBox.Min = new XYZ(-width / 2.0, -height / 2.0, -boxDepth / 2.0);
+                    viewBoundingBox.Max = new XYZ(width / 2.0, height / 2.0, boxDepth / 2.0);
 
                     Parameter cropRegionAnnotationVisibilityParameter = copiedFrom.get_Parameter(BuiltInParameter.VIEWER_CROP_REGION_VISIBLE);
                     // Both crop flags are read as integers where 1 means on. They are written back
