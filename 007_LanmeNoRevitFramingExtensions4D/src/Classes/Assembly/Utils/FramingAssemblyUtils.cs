@@ -16,23 +16,23 @@ public static class FramingAssemblyUtils
     {
         try
         {
-            var list1 = GetViewsWithViewInfo(views);
-            if (list1.Any())
+            var viewsWithInfo = GetViewsWithViewInfo(views);
+            if (viewsWithInfo.Any())
             {
-                var list2 = list1.FindAll(x => UniqueComparer.IsEqual(sectionConfig, x.Item1));
-                if (list2.Any())
+                var matchingViews = viewsWithInfo.FindAll(x => UniqueComparer.IsEqual(sectionConfig, x.Item1));
+                if (matchingViews.Any())
                 {
-                    if (list2.Count == 1)
+                    if (matchingViews.Count == 1)
                     {
-                        return list2.First().Item1;
+                        return matchingViews.First().Item1;
                     }
                     
-                    var list3 = list2.FindAll(x => sectionConfig.ViewTemplate != null &&
+                    var sameTemplateViews = matchingViews.FindAll(x => sectionConfig.ViewTemplate != null &&
                                                    sectionConfig.ViewTemplate.ViewTemplateID ==
                                                    x.Item2.ViewTemplateId);
-                    if (list3.Any())
+                    if (sameTemplateViews.Any())
                     {
-                        return list3.First().Item1;
+                        return sameTemplateViews.First().Item1;
                     }
                 }
             }
@@ -51,22 +51,22 @@ public static class FramingAssemblyUtils
         {
             if (templateInfo != null)
             {
-                var list1 = GetViewsWithViewInfo(views);
-                if (list1.Any())
+                var viewsWithInfo = GetViewsWithViewInfo(views);
+                if (viewsWithInfo.Any())
                 {
-                    var list2 = list1.FindAll(x => UniqueComparer.IsEqualFraming(x.Item2, templateInfo, x.Item1, templateView));
-                    if (list2.Any())
+                    var matchingViews = viewsWithInfo.FindAll(x => UniqueComparer.IsEqualFraming(x.Item2, templateInfo, x.Item1, templateView));
+                    if (matchingViews.Any())
                     {
-                        list2 = list2.FindAll(x => x.Item2.IsMakeshiftAssemblyView == templateInfo.IsMakeshiftAssemblyView);
-                        if (list2.Count == 1)
+                        matchingViews = matchingViews.FindAll(x => x.Item2.IsMakeshiftAssemblyView == templateInfo.IsMakeshiftAssemblyView);
+                        if (matchingViews.Count == 1)
                         {
-                            return list2.First().Item1;
+                            return matchingViews.First().Item1;
                         }
                         
-                        var list3 = list2.FindAll(x => x.Item1.ViewTemplateId != ElementId.InvalidElementId && UniqueComparer.IsViewTemplatesOfViewsEqual(x.Item1, templateView));
-                        if (list3.Any()) return list3.First().Item1;
+                        var sameTemplateViews = matchingViews.FindAll(x => x.Item1.ViewTemplateId != ElementId.InvalidElementId && UniqueComparer.IsViewTemplatesOfViewsEqual(x.Item1, templateView));
+                        if (sameTemplateViews.Any()) return sameTemplateViews.First().Item1;
                         
-                        return list2.First().Item1;
+                        return matchingViews.First().Item1;
                     }
                 }
             }
