@@ -586,8 +586,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
             Dictionary<MarkingUiCategory, List<IParamInfo>> namingPartsByCategoriesVms,
             MarkingUiCategory paramsCategory)
         {
-            var result = NamingRuleByParameter.InitNamigRulesViewModel(namingRules, namingPartsByCategoriesVms[paramsCategory]);
-            return result;
+            return NamingRuleByParameter.InitNamigRulesViewModel(namingRules, namingPartsByCategoriesVms[paramsCategory]);
         }
         
         public void SettingsChangeed(object sender, PropertyChangedEventArgs e)
