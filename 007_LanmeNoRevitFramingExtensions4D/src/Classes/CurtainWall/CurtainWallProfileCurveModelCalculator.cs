@@ -147,8 +147,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CurtainWall
             {
                 return false;
             }
-            var result = (nms.Managers?.Any(nm => nm.Settings.Settings.InsertNoggings)) ?? false;
-            return result;
+            return (nms.Managers?.Any(nm => nm.Settings.Settings.InsertNoggings)) ?? false;
         }
 
         private bool IsVerticalSegmentFromCurtainWallEnabled()
@@ -158,8 +157,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CurtainWall
             {
                 return false;
             }
-            var result = (nms.Managers?.Any(nm => nm.Settings.Settings.InsertNoggings)) ?? false;
-            return result;
+            return (nms.Managers?.Any(nm => nm.Settings.Settings.InsertNoggings)) ?? false;
         }
 
         private bool? IsCurtainWallVerticalsLong()
@@ -168,8 +166,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CurtainWall
             {
                 if (IsVerticalSegmentFromCurtainWallEnabled())
                 {
-                    var result = _frame.VerticalNoggingManagers?.Managers?.Any(nm => nm.Settings.Settings.IsShortBays());
-                    return result;
+                    return _frame.VerticalNoggingManagers?.Managers?.Any(nm => nm.Settings.Settings.IsShortBays());
                 }
 
             }
