@@ -52,8 +52,7 @@ public static class AddDetailsShow
             var detailsConfiguration = repository.GetConfiguration(lastUsedConfiguration);
             if (detailsConfiguration != null)
             {
-                var result = new AddDetailsInFrame(doc, frames, detailsConfiguration).AddUpdateDetails(false);
-                return result;
+                return new AddDetailsInFrame(doc, frames, detailsConfiguration).AddUpdateDetails(false);
             }
         }
 
