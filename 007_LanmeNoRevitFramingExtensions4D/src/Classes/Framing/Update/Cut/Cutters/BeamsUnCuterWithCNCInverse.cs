@@ -52,8 +52,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut.Cutters
                     {
                         // A stud whose end was inverted through a separate command is filtered
                         // out, so its cut is left alone.
-                        var result = !_cncInverser.ElementIsInversedWithSeparateCommandDoNotAllowToCut(studInCut, cutEndPoint);
-                        return result;
+                        return !_cncInverser.ElementIsInversedWithSeparateCommandDoNotAllowToCut(studInCut, cutEndPoint);
                     };
                 }
                 else
@@ -68,8 +67,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Cut.Cutters
                         };
                         _allowBeamToCut = (noggingEndInCut) =>
                         {
-                            var result = !_cncInverser.ElementIsInversedWithSeparateCommandDoNotAllowToCut(noggingEndInCut, cutEndPoint);
-                            return result;
+                            return !_cncInverser.ElementIsInversedWithSeparateCommandDoNotAllowToCut(noggingEndInCut, cutEndPoint);
                         };
                     }
                 }
