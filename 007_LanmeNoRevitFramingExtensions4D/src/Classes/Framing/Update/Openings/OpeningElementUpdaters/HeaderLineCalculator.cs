@@ -26,8 +26,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Open
         private readonly Document _doc;
 
         public static HeaderLineCalculator GetVirtualCalculator(Document doc, TotalFrame frame, StudType headerType = StudType.HeaderStud) {
-            var result = new HeaderLineCalculator(doc, frame, headerType) { FamilySymbolAndDimensionProvider = new VirtualFamilySymbolAndDimensionProvider() };
-            return result;
+            return new HeaderLineCalculator(doc, frame, headerType) { FamilySymbolAndDimensionProvider = new VirtualFamilySymbolAndDimensionProvider() };
         }
 
         private StudType _headerStudType = StudType.HeaderStud;
