@@ -1260,14 +1260,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 			{
 				if (ruleParameterExtended.GetValueBoolean())
 				{
-					RuleParameterExtended ruleParameterExtended2 = this._allParameters.FirstOrDefault((RuleParameterExtended x) => x.Name == "AutoAllignCripplesWithNearestStudsRule");
-					if (ruleParameterExtended2 != null && ruleParameterExtended2.GetValueBoolean())
+					RuleParameterExtended nearestStudsRule = this._allParameters.FirstOrDefault((RuleParameterExtended x) => x.Name == "AutoAllignCripplesWithNearestStudsRule");
+					if (nearestStudsRule != null && nearestStudsRule.GetValueBoolean())
 					{
 						// The other flag is cleared only when it is true, so the reverse branch
 						// below never sets this one back and no change loop forms. Example:
 						// nearest-stud is true, the user ticks this flag, and nearest-stud becomes
 						// "False".
-						ruleParameterExtended2.ValueString = false.ToString();
+						nearestStudsRule.ValueString = false.ToString();
 					}
 				}
 				this._allParameters.SetReadOnlyForParameter("MinimumStudCrippleDistanceFromOpeningEdge", !ruleParameterExtended.GetValueBoolean());
@@ -1280,10 +1280,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 			// by this branch.
 			if (ruleParameterExtended.Name == "AutoAllignCripplesWithNearestStudsRule" && ruleParameterExtended.GetValueBoolean())
 			{
-				RuleParameterExtended ruleParameterExtended3 = this._allParameters.FirstOrDefault((RuleParameterExtended x) => x.Name == "AutoAllignCripplesWithStudsRule");
-				if (ruleParameterExtended3 != null && ruleParameterExtended3.GetValueBoolean())
+				RuleParameterExtended alignWithStudsRule = this._allParameters.FirstOrDefault((RuleParameterExtended x) => x.Name == "AutoAllignCripplesWithStudsRule");
+				if (alignWithStudsRule != null && alignWithStudsRule.GetValueBoolean())
 				{
-					ruleParameterExtended3.ValueString = false.ToString();
+					alignWithStudsRule.ValueString = false.ToString();
 				}
 			}
 			// Unlocks the physical-elements option only while aligning with the main frame. Its
@@ -1306,10 +1306,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 				try
 				{
 					bool valueBoolean = ruleParameterExtended.GetValueBoolean();
-					RuleParameterExtended ruleParameterExtended4 = this._allParameters.FindParameter("rpZJustification");
-					if (valueBoolean && ruleParameterExtended4 != null)
+					RuleParameterExtended zJustificationRule = this._allParameters.FindParameter("rpZJustification");
+					if (valueBoolean && zJustificationRule != null)
 					{
-						ruleParameterExtended4.ValueString = Enum.GetName(typeof(BeamZJustification), BeamZJustification.Origin);
+						zJustificationRule.ValueString = Enum.GetName(typeof(BeamZJustification), BeamZJustification.Origin);
 					}
 					this._allParameters.SetReadOnlyForParameter("rpZJustification", ruleParameterExtended.GetValueBoolean());
 				}
