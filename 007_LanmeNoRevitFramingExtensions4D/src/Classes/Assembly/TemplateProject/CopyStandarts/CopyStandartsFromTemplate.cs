@@ -390,26 +390,26 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.TemplateProject.Cop
                 {
                     Element templateHead = ElementUtils.CollectorUtils.GetElement(_templateDocument, templateView.GetParameterValueAsElementId(BuiltInParameter.SYMBOL_SHEET_NUMBER_PARAM));
                     Element templateTail = ElementUtils.CollectorUtils.GetElement(_templateDocument, templateView.GetParameterValueAsElementId(BuiltInParameter.SYMBOL_REFERENCE_NOTE_PARAM));
-                    ElementId current = ElementId.InvalidElementId;
-                    ElementId current2 = ElementId.InvalidElementId;
+                    ElementId headTypeId = ElementId.InvalidElementId;
+                    ElementId tailTypeId = ElementId.InvalidElementId;
                     if (templateHead != null)
                     {
-                        Element element = headAndTailTypes.Find(x => x.Name == templateHead.Name);
-                        if (element != null)
+                        Element headType = headAndTailTypes.Find(x => x.Name == templateHead.Name);
+                        if (headType != null)
                         {
-                            current = element.Id;
+                            headTypeId = headType.Id;
                         }
                     }
                     if (templateTail != null)
                     {
-                        Element element2 = headAndTailTypes.Find(x => x.Name == templateTail.Name);
-                        if (element2 != null)
+                        Element tailType = headAndTailTypes.Find(x => x.Name == templateTail.Name);
+                        if (tailType != null)
                         {
-                            current2 = element2.Id;
+                            tailTypeId = tailType.Id;
                         }
                     }
-                    projectView.SetParameterValue(BuiltInParameter.SYMBOL_SHEET_NUMBER_PARAM, current);
-                    projectView.SetParameterValue(BuiltInParameter.SYMBOL_REFERENCE_NOTE_PARAM, current2);
+                    projectView.SetParameterValue(BuiltInParameter.SYMBOL_SHEET_NUMBER_PARAM, headTypeId);
+                    projectView.SetParameterValue(BuiltInParameter.SYMBOL_REFERENCE_NOTE_PARAM, tailTypeId);
                     templateView.CopyParameterValue(projectView, BuiltInParameter.SECTION_BASE_CALLOUT_LINE_INCLUDE);
                 }
             }
