@@ -46,8 +46,8 @@ public class RoofPartSelectionManagerWithPanelsSupport
                 {
                     var frameHost = frameHosts[j];
 
-                    var flag = GLOBAL_STATE.IsValidFrameHostPredicate(false);
-                    if (!flag(frameHost)) continue;
+                    var isValidFrameHost = GLOBAL_STATE.IsValidFrameHostPredicate(false);
+                    if (!isValidFrameHost(frameHost)) continue;
 
                     var hostInfo = megaRoofsInfos.Find(megaRoof => megaRoof.HostSides.Any(hs => hs.SidePanels.Any(sp => sp.CreatedElementGUID == frameHost.UniqueId)));
                     if (hostInfo != null)
