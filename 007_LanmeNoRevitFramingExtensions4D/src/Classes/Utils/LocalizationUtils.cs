@@ -12,14 +12,14 @@ public class LocalizationUtils
     public static List<Inline> GetInlinesList(string formatedText)
     {
         var list = new List<Inline>();
-        var flag = false;
+        var isBold = false;
         foreach (var text in formatedText.Split(new string[] { "<b>", "</b>" }, StringSplitOptions.None))
         {
-            if (flag)
+            if (isBold)
                 list.Add(new Bold(new Run(text)));
             else
                 list.Add(new Run(text));
-            flag = !flag;
+            isBold = !isBold;
         }
         return list;
     }
