@@ -1085,11 +1085,11 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                 var points2 = bf.Select(p => moveToZero.Transform(p)).ToList();
 
                 // The start and end of the placement item are copied into WPF points for the path.
-                var start555 = item.PlacementItem.GetStartPoint();
-                var end555 = item.PlacementItem.GetEndPoint();
+                var placementStart = item.PlacementItem.GetStartPoint();
+                var placementEnd = item.PlacementItem.GetEndPoint();
 
-                var startPoint = new Point3D(start555.X, start555.Y, start555.Z);
-                var endPoint = new Point3D(end555.X, end555.Y, end555.Z);
+                var startPoint = new Point3D(placementStart.X, placementStart.Y, placementStart.Z);
+                var endPoint = new Point3D(placementEnd.X, placementEnd.Y, placementEnd.Z);
 
                 var point3DCollection = new Point3DCollection(new[]{ startPoint, endPoint});
 
