@@ -449,10 +449,10 @@ public class DetailsUpdaterBase
             {
                 try
                 {
-                    FamilyInstance ss = GetVerticalBeam(frameStartToEndDir, intersect, doc);
+                    FamilyInstance leftBeam = GetVerticalBeam(frameStartToEndDir, intersect, doc);
                     if (nextToIndex < topSeg.Count)
                     {
-                        FamilyInstance ss2 = GetVerticalBeam(frameStartToEndDir, topSeg[nextToIndex], doc);
+                        FamilyInstance rightBeam = GetVerticalBeam(frameStartToEndDir, topSeg[nextToIndex], doc);
                         if (!IsHoles && GLOBAL_STATE.IsWoodTool())
                         {
                             PlanarFace pl = faceForInsert.Face as PlanarFace;
@@ -463,14 +463,14 @@ public class DetailsUpdaterBase
                                 org = faceForInsert.T.OfPoint(org);
                             }
 
-                            Curve lcl = ss.GetLocationCurveCurveAsCopy();
+                            Curve lcl = leftBeam.GetLocationCurveCurveAsCopy();
                             XYZ prjPln = GetIntersectionPointOnFaceByLine(nm, org, lcl);
                             if (prjPln != null && lcl.GetEndPoint(0).GetVector(prjPln).IsAlmostEqualTo(lcl.GetEndPoint(1).GetVector(prjPln)))
                             {
                                 return null;
                             }
 
-                            Curve lcr = ss2.GetLocationCurveCurveAsCopy();
+                            Curve lcr = rightBeam.GetLocationCurveCurveAsCopy();
                             XYZ prjPlnr = GetIntersectionPointOnFaceByLine(nm, org, lcr);
                             if (prjPlnr != null && lcr.GetEndPoint(0).GetVector(prjPlnr).IsAlmostEqualTo(lcr.GetEndPoint(1).GetVector(prjPlnr)))
                             {
