@@ -64,18 +64,18 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening
                             Element host = null;
                             foreach (Element opening in openings)
                             {
-                                Element temp = opening.GetHostElement();
-                                if (temp == null)
+                                Element openingHost = opening.GetHostElement();
+                                if (openingHost == null)
                                 {
                                     MessageBoxUtilities.ShowMessage1(Localization.GetString("globalMessageSelectOpeningsFromSameFrame"), MessageBoxIcon.Warning, true, false);
                                     return Result.Cancelled;
                                 }
                                 if (host == null)
                                 {
-                                    host = temp;
+                                    host = openingHost;
                                     continue;
                                 }
-                                if (host.Id != temp.Id)
+                                if (host.Id != openingHost.Id)
                                 {
                                     MessageBoxUtilities.ShowMessage1(Localization.GetString("globalMessageSelectOpeningsFromSameFrame"), MessageBoxIcon.Warning, true, false);
                                     return Result.Cancelled;
