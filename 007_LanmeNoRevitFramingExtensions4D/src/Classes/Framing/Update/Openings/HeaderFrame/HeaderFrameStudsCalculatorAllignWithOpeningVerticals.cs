@@ -67,10 +67,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
                         {
                             // The index i grows only for kept segments, so the indexes stay
                             // consecutive with no gaps even when positions are dropped.
-                            var sss = new DataClasses.VerticalFrameSegment(CurveUtils.MakeCurveGoDirection(_framingManager.DatumPlane.PushCurveOnPlane(insertLine, false), _framingManager.DatumPlane.BottomToTop) as Line, i++, frameSide);
-                            sss.TopUID = topLine.SegmentUID;
-                            sss.BottomUID = bottomLine.SegmentUID;
-                            group.Segments.Add(sss);
+                            var studSegment = new DataClasses.VerticalFrameSegment(CurveUtils.MakeCurveGoDirection(_framingManager.DatumPlane.PushCurveOnPlane(insertLine, false), _framingManager.DatumPlane.BottomToTop) as Line, i++, frameSide);
+                            studSegment.TopUID = topLine.SegmentUID;
+                            studSegment.BottomUID = bottomLine.SegmentUID;
+                            group.Segments.Add(studSegment);
                         }
                     }
                 }
