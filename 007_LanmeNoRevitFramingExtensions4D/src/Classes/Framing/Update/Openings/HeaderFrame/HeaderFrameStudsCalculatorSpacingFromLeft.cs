@@ -53,10 +53,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
                         var insertLine = LineUtils.NewLineBound(b, t);
                         if (insertLine != null)
                         {
-                            var sss = new VerticalFrameSegment(CurveUtils.MakeCurveGoDirection(_framingManager.DatumPlane.PushCurveOnPlane(insertLine, false), _framingManager.DatumPlane.BottomToTop) as Line, segmentIndex++, frameSide);
-                            sss.TopUID = topLine.SegmentUID;
-                            sss.BottomUID = bottomLine.SegmentUID;
-                            group.Segments.Add(sss);
+                            var studSegment = new VerticalFrameSegment(CurveUtils.MakeCurveGoDirection(_framingManager.DatumPlane.PushCurveOnPlane(insertLine, false), _framingManager.DatumPlane.BottomToTop) as Line, segmentIndex++, frameSide);
+                            studSegment.TopUID = topLine.SegmentUID;
+                            studSegment.BottomUID = bottomLine.SegmentUID;
+                            group.Segments.Add(studSegment);
                         }
                     }
                     // The shift happens for every candidate, kept or not, so the spacing stays
