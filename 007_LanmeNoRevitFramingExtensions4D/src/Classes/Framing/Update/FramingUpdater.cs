@@ -1034,8 +1034,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update
 
                     if (_frame.BracingGroupManager != null)
                     {
-                        var test = new BraceGroupUpdater(_frame, FrameHost, _frameManager.FramingSymbols.VerticalStudSymbol.Symbol, true);
-                        test.UpdateBraceGroups();
+                        var braceGroupUpdater = new BraceGroupUpdater(_frame, FrameHost, _frameManager.FramingSymbols.VerticalStudSymbol.Symbol, true);
+                        braceGroupUpdater.UpdateBraceGroups();
                     }
 
                     noggingsMixupMng.UpdateVerticalFreeNoggings(realOpeningBoxes, openingBoxesNoggings);
