@@ -74,7 +74,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Trim
                         translatedStart, jit, out var topIntersectCustom, out bool headerExists, out var symbolLengthCut, out var packExtensionCut);
 
 
-                    var tmp = VectorUtils.GetVectorOfCurve(insertLine);
+                    var insertDirection = VectorUtils.GetVectorOfCurve(insertLine);
                     // Removes half of each cut from the insert length; for example, a 2.0 line
                     // with packExtensionCut 0.2 and symbolLengthCut 0.1 gives 2.0 - 0.1 - 0.05 =
                     // 1.85.
@@ -83,7 +83,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Trim
                     // beam already in that slot rather than leaving a stale stud.
                     var skip = elementCutLength < _frame.CommonWallFrameInfo.ToolsSettings.GetMinimalDistanceWithDeleteSetting(StudType.TopTrimmerStud);
 
-                    Update(segment, counter, skip, tmp, topBottomVec,
+                    Update(segment, counter, skip, insertDirection, topBottomVec,
                         headerExists, insertLine, jit, topIntersectCustom,
                         openingUid, elementCutLength, openingHeader);
                     // Advances in step with the series so item n always writes beam slot n.
