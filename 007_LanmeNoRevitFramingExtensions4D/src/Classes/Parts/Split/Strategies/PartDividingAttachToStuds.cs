@@ -472,8 +472,8 @@ public class PartDividingAttachToStuds : PartSplittingStrategyBase, IPartDividin
                     break;
                 }
                 
-                var ddd = PointUtils.GetDistanceWithSign(divideStartPointBehavior, divideEndPoint, direction);
-                var isRemainderWithinSheet = ddd < sheetDimensions.GetWidth(verticalDivision) || ddd.IsDoublesEqual(sheetDimensions.GetWidth(verticalDivision));
+                var remainderDistance = PointUtils.GetDistanceWithSign(divideStartPointBehavior, divideEndPoint, direction);
+                var isRemainderWithinSheet = remainderDistance < sheetDimensions.GetWidth(verticalDivision) || remainderDistance.IsDoublesEqual(sheetDimensions.GetWidth(verticalDivision));
                 if (!isRemainderWithinSheet)
                 {
                     AddVerticalDivisionLine(new SplittingCurve(line1));
