@@ -287,9 +287,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags.TagOverla
                         zOutline.MinimumPoint += xyz;
                         zOutline.MaximumPoint += xyz;
 
-                        var bbb = CheckIfThereAreIntersectingTags(tagsOutlines, zOutline, view);
+                        var hasIntersectingTags = CheckIfThereAreIntersectingTags(tagsOutlines, zOutline, view);
 
-                        if (!bbb)
+                        if (!hasIntersectingTags)
                             return xyz;
                     }
 
