@@ -84,12 +84,12 @@ public class
     {
         try
         {
-            var tmp = frame.FindAdditionalElementByStud(elem.UniqueId, out var tmpFilter);
-            if (tmp != null && Allowed(tmpFilter))
+            var additionalElement = frame.FindAdditionalElementByStud(elem.UniqueId, out var elementType);
+            if (additionalElement != null && Allowed(elementType))
             {
                 //можно отмечать основной горизонтальный не внешний
-                if (tmpFilter == AdditionalElementType.Horizontal &&
-                    tmp is AdditionalElementCreateData data)
+                if (elementType == AdditionalElementType.Horizontal &&
+                    additionalElement is AdditionalElementCreateData data)
                 {
                     if (data.HorizontalAdditionalElementType.IsExternal())
                         return false;
