@@ -5,7 +5,7 @@
  * arrive in PropertyChangedMy, which passes them to the block view model and the base class. It
  * then handles two rules itself: the rotate rule relabels the count and locks or unlocks spacing,
  * and the lock-to rule notifies the owner and constrains the insert direction.
- * CreateRuleParameters must run first, because it sets _doc, _isModify and _temp, which the
+ * CreateRuleParameters must run first, because it sets _doc, _isModify and _blockVm, which the
  * handlers rely on.
  */
 using System;
@@ -57,7 +57,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
         /// Assigned only in CreateRuleParameters; until then it is null, so the null-conditional
         /// calls in UpdateFromRuleParameters and PropertyChangedMy do nothing.
         /// </summary>
-        private AdditionalVerticalElementBlockVm _temp;
+        private AdditionalVerticalElementBlockVm _blockVm;
 
 
         public AdditionalVerticalInfo _base1
@@ -68,7 +68,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 
         /// <summary>
         /// After CreateRuleParameters this holds the same collection instance as
-        /// _temp.RuleParameters, so rows added here also appear in the block view model's list.
+        /// _blockVm.RuleParameters, so rows added here also appear in the block view model's list.
         /// </summary>
         public ObservableCollectionEx<RuleParameterExtended> RuleParameters
         {
@@ -133,13 +133,13 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                 studType = StudType.VerAdditionalElementSupportStud;
             }
 
-            _temp = new AdditionalVerticalElementBlockVm(_base, additionalElementType, studType, true, true,
+            _blockVm = new AdditionalVerticalElementBlockVm(_base, additionalElementType, studType, true, true,
                 _typesFilter, _doc,
                 null, false, eventAggregator);
             // The block view model builds the rules from the beam cache, configuration and
             // material, and its collection is adopted on the next line.
-            _temp.CreateCustomJoinRuleParameters(beamCache, ct, mt, false);
-            RuleParameters = _temp.RuleParameters;
+            _blockVm.CreateCustomJoinRuleParameters(beamCache, ct, mt, false);
+            RuleParameters = _blockVm.RuleParameters;
 
             // The pick-element row is appended after the block's rules, so it always ends up last
             // in the list.
@@ -335,7 +335,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
         public void UpdateFromRuleParameters(Document doc, bool updateParams = false)
         {
 
-            _temp?.UpdateCustomJoinParameters();
+            _blockVm?.UpdateCustomJoinParameters();
         }
 
 
@@ -411,7 +411,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
         {
             try
             {
-                _temp?.PropertyChangedMy(sender, e);
+                _blockVm?.PropertyChangedMy(sender, e);
                 if (sender is RuleParameterExtended param)
                 {
                     base.PropertyChanged(param, _doc, RuleParameters);
