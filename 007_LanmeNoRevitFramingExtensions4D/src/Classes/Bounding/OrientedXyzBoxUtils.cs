@@ -114,7 +114,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Bounding
                         bool bottomSloped = opening.OpeningInfo.OpeningBottomIsSloped(fv);
                         if ((topSloped || bottomSloped))
                         {
-                            box = new LanmeNo.Revit.Extentions.Calculate.Intersections.PolygonBoxXYZ(opening.OpeningInfo.GetOffsetedProfileCurveModelOfOpening(opening, fv, calculateRealBoxHeight, headerHeight, sillHeight, bottomSloped, topSloped).AllCurves, fv.LeftToRight, fv.BottomToTop, boxStartPoint, boxEndPoint, boxStartPoint, boxEndPoint, boxFacingDirection, direction, false); ;
+                            box = new LanmeNo.Revit.Extentions.Calculate.Intersections.PolygonBoxXYZ(opening.OpeningInfo.GetOffsetedProfileCurveModelOfOpening(opening, fv, calculateRealBoxHeight, headerHeight, sillHeight, bottomSloped, topSloped).AllCurves, fv.LeftToRight, fv.BottomToTop, boxStartPoint, boxEndPoint, boxStartPoint, boxEndPoint, boxFacingDirection, direction, false);
                         }
                         box.OpeningUID = opening.OpeningInfo.OpeningUID;
                         boxes.Add(box);
