@@ -113,7 +113,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.CNC.MarkingConfig
                 }
             }
             catch { }
-            return new MarkingConfigVM(); ;
+            return new MarkingConfigVM();
         }
 
         public List<MarkingConfigVM> GetConfigBaseInfo(bool addToCount = false)
