@@ -29,7 +29,7 @@ public class ErpParametersCopier
         if (frameHost?.DirectFrameHost != null)
         {
             _elementsToCopyFrom =
-                new List<Element>() {frameHost.ParentHost}; ;
+                new List<Element>() {frameHost.ParentHost};
 
             var ht = ElementUtils.ElementInfoUtils.GetElementType(frameHost.ParentHost);
             if (ht != null)
