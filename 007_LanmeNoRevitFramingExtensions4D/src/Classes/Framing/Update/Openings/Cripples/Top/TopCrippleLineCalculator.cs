@@ -95,7 +95,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Crip
               // at (1, 0, 2) to (1.3, 0, 2) before it is raised.
               var transform = Transform.CreateTranslation(zeroTranslatedItem.TranslationFromZeroXAxis);
               var currentLineData = singleData.Transform(transform) as CrippleInsertLineData;
-              var newSp = transform.OfPoint(oldSp); ;
+              var newSp = transform.OfPoint(oldSp);
               var newData = (GetTopCrippleInsertLineData(ref newSp));
               if (newData != null) {
                 newData = newData.Transform(Transform.CreateTranslation(zeroTranslatedItem.TranslationFromXAxisToYAxis)) as CrippleInsertLineData;
