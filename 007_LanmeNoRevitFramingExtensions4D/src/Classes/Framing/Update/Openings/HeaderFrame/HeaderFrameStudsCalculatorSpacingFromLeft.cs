@@ -42,7 +42,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Head
 
                 // The line is shifted once before the loop, so no stud sits on the left point
                 // itself and the first one is a full step in.
-                line = line.CreateTransformed(trans) as Line; ;
+                line = line.CreateTransformed(trans) as Line;
                 int segmentIndex = 0;
                 for (int i = 0; i < candidateCount; i++)
                 {
