@@ -24,7 +24,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis
                 var wallHost = host.ParentHost as Wall;
                 if (wallHost != null)
                 {
-                    isArcWall = host.DirectFrameHost.GetLocationCurveCurve() is Arc; ;
+                    isArcWall = host.DirectFrameHost.GetLocationCurveCurve() is Arc;
                 }
 
                 if (isArcWall)
