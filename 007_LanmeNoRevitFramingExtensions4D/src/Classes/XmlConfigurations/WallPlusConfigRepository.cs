@@ -232,7 +232,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations
 					if (!string.IsNullOrWhiteSpace(layerConfigVM.ConfigurationGUID))
 					{
 						layerConfigVM.ConfigurationName = this.Configurations
-							.First(x => x.Item.GUID == layerConfigVM.ConfigurationGUID).Item.ConfigurationName; ;
+							.First(x => x.Item.GUID == layerConfigVM.ConfigurationGUID).Item.ConfigurationName;
 					}
 
 				}
