@@ -1080,9 +1080,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                 }
 
                 // Collects both end caps of this member as one mesh.
-                MeshBuilder builder_ = new MeshBuilder(false, true, false);
+                MeshBuilder capsBuilder = new MeshBuilder(false, true, false);
 
-                var points2 = bf.Select(p => moveToZero.Transform(p)).ToList();
+                var sectionPoints = bf.Select(p => moveToZero.Transform(p)).ToList();
 
                 // The start and end of the placement item are copied into WPF points for the path.
                 var placementStart = item.PlacementItem.GetStartPoint();
@@ -1104,7 +1104,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                 // section's X direction; this forms the body of the member.
                 var extrude = new MyExtrude(point3DCollection)
                 {
-                    Section = new PointCollection(points2),
+                    Section = new PointCollection(sectionPoints),
                     Path = point3DCollection,
                     SectionXAxis = xAxis,
                     IsPathClosed = false,
@@ -1122,8 +1122,8 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
                 // Both caps use the same section, axes and builder, so p1 and p2 have equal counts
                 // and vertex t of one matches vertex t of the other. Both are empty when
                 // triangulation fails.
-                var p1 = AddPolygon(builder_, points2, xAxis, yAxis, startPoint);
-                var p2 = AddPolygon(builder_, points2, xAxis, yAxis, endPoint);
+                var p1 = AddPolygon(capsBuilder, sectionPoints, xAxis, yAxis, startPoint);
+                var p2 = AddPolygon(capsBuilder, sectionPoints, xAxis, yAxis, endPoint);
                 var thickness = 1;
 
                 // The cap outlines use the unscaled points; only the lengthwise edges below use
@@ -1169,7 +1169,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 
                 
                 // The caps get the same material as the swept body.
-                var box = new MeshGeometryVisual3D { MeshGeometry = builder_.ToMesh(true) };
+                var box = new MeshGeometryVisual3D { MeshGeometry = capsBuilder.ToMesh(true) };
 
                 SetMaterial(item, box);
 
