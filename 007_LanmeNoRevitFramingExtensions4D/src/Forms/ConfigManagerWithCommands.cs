@@ -13,7 +13,7 @@ using System.Windows;
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Forms

@@ -11,7 +11,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Persistance;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartDetails.VM.InserdDetailsDialog;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using LanmeNo.Revit.FramingExtensions4D.Forms;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies;

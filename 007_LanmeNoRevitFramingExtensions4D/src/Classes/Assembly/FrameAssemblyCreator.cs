@@ -31,7 +31,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement.VisibilityByLayer;
 using LanmeNo.Utilities.Extensions;
 using LanmeNo.Utilities.AppDomainUtils;

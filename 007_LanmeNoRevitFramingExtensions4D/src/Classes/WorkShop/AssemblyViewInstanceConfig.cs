@@ -3,7 +3,7 @@
  * edited in the assembly view window without the configuration commands (save, rename, ...).
  * Written from MainWindow, which opens the window on one.
  */
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop
 {

@@ -7,7 +7,7 @@ using LanmeNo.Repository.Configuration;
 using LanmeNo.Repository.Repositories.Interfaces;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using LanmeNo.Utilities.AppDomainUtils;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations

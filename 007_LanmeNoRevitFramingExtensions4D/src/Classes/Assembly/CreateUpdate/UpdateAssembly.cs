@@ -18,7 +18,7 @@ using LanmeNo.Geometry.Extensions;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.AssemblyPartialUpdate;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.CustomViews;
 using Tallenex.Revit.Extensions.Forms.GravityPointErrorReport;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartAssemblies;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartViews;

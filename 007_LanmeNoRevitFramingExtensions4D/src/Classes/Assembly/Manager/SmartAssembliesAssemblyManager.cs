@@ -13,7 +13,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement.IncludeInAssembly;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies.MessageBoxWpfTemplates;

@@ -5,7 +5,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.MultiHostA
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 

@@ -31,7 +31,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.AssemblyPartialUpdate;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.CustomViews;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using Tallenex.Revit.Extensions.Forms.GravityPointErrorReport;
 using LanmeNo.Utilities;
 using Autodesk.Revit.DB;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.AssemblyPartialUpdate
 {

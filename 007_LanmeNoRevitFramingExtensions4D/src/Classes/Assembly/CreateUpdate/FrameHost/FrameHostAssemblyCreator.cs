@@ -15,7 +15,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;

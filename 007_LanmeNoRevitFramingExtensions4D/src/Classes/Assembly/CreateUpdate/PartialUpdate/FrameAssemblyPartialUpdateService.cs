@@ -2,7 +2,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.AssemblyPartialUpdate;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.GenericModelStackAssembly;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.MultiHostAssembly.Persistance;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Persistance;

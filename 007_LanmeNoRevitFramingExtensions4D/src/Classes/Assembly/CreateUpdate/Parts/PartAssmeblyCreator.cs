@@ -13,7 +13,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using Tallenex.Revit.Extensions.Forms.GravityPointErrorReport;
 using LanmeNo.Geometry;
 using LanmeNo.GeometryAnalyzer.Analyzers;

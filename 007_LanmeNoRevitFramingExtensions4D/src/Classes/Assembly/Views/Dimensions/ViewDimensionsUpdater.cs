@@ -10,7 +10,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Views.Tag;
 using LanmeNo.Revit.FramingDimensioning.DataAccess.Repositories;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.AssemblyPartialUpdate;
-using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags;
 using LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement;
 using LanmeNo.ElementUtils;

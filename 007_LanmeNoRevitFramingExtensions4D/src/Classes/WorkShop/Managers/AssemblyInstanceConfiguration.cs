@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 
-namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
 {
     /// <summary>
     /// The configuration one assembly instance is made by, with the dimensioning configurations

@@ -1,6 +1,6 @@
 using Autodesk.Revit.DB;
 
-namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
 {
     public static class AssemblyInstanceConfigurationExtensions
     {

@@ -2,7 +2,7 @@ using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Persistance;
 using LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 
-namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
 {
     /// <summary>The workshop configuration an assembly was made by.</summary>
     public static class AssemblyConfigurationExtensions

@@ -3,7 +3,7 @@ using Autodesk.Revit.DB;
 using LanmeNo.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using LanmeNo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 
-namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
 {
     /// <summary>The dimensioning configurations assemblies of a document are dimensioned by.</summary>
     public static class DimensioningConfigsExtensions

@@ -1,7 +1,7 @@
 using System;
 using LanmeNo.Common.DTO;
 
-namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
 {
     /// <summary>
     /// A workshop (shop drawing) configuration as kept in its XML file: its name and id, and the

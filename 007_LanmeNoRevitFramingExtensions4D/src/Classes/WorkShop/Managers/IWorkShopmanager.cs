@@ -1,4 +1,4 @@
-namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
+namespace LanmeNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers
 {
     /// <summary>A workshop (shop drawing) configuration, known by its name.</summary>
     public interface IWorkShopmanager
