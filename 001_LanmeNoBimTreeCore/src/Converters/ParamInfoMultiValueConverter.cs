@@ -163,6 +163,7 @@ namespace LanmeNo.BimTreeCore.Converters
                         
                         if (_bimElementVm.Value.HasElement())
                         {
+                            var bimElementVm = _bimElementVm;
                             _debouncer.Debounce(() =>
                             {
                                 _taskExecutor.ExecuteWithExternalEvent(() =>
@@ -173,18 +174,18 @@ namespace LanmeNo.BimTreeCore.Converters
                                     success = _docH.StartTransaction(_transactionName);
                                     try
                                     {
-                                        _beforeSetAction?.Invoke(_bimElementVm.Value, ParamVm.Pi, newValue);
+                                        _beforeSetAction?.Invoke(bimElementVm.Value, ParamVm.Pi, newValue);
 
                                         if (_setAction == null)
                                         {
-                                            _bimElementVm.SetParameterAndElementValue(ParamVm.Pi, newValue);
+                                            bimElementVm.SetParameterAndElementValue(ParamVm.Pi, newValue);
                                         }
                                         else
                                         {
-                                            _setAction?.Invoke(_bimElementVm.Value, ParamVm.Pi, newValue);
+                                            _setAction?.Invoke(bimElementVm.Value, ParamVm.Pi, newValue);
                                         }
 
-                                        _afterSetAction?.Invoke(_bimElementVm.Value, ParamVm.Pi, newValue);
+                                        _afterSetAction?.Invoke(bimElementVm.Value, ParamVm.Pi, newValue);
 
                                         if (success)
                                         {
