@@ -1,8 +1,8 @@
 /*
  * Splits CNC elements into groups whose tf type values are equal within a tolerance, and gives
- * each group a text label. Only elements whose document displays imperial units are grouped. The
- * label comes either from the first element's 'FM Mils' type parameter or from tf converted to
- * millimetres. Any exception ends grouping and returns the groups built so far.
+ * each group a text label. The label comes from tf converted to millimetres when the first
+ * element's document displays metric units, else from its 'FM Mils' type parameter. Any
+ * exception ends grouping and returns the groups built so far.
  */
 using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using LanmeNo.ElementUtils;
@@ -43,7 +43,6 @@ namespace LanmeNo.CncUtils.HowickV2
                 // DoubleEqualityComparerWithTolerance merges nearly equal tf values into one
                 // group, whose key is the first value seen.
                 var cncElementsGroupedByTf = cncElements
-                    .Where(x => x.InstanceElement.Document.DisplayUnitSystem == DisplayUnit.IMPERIAL)
                     .GroupBy(
                         x => ParameterUtilsAc.GetParameterValueInstaceOrTypeDoubleNotNulable(x.InstanceElement.Symbol, "tf"),
                         x=>x,

@@ -108,12 +108,29 @@ namespace LanmeNo.Tests.CncUtils
             var thin = Profile(0.1, "33");
             var alsoThin = Profile(0.1 + 1e-9, "33b");
             var thick = Profile(0.2, "54");
-            var metricDoc = new Document("Metric");
-            var metricMember = new CNCElement(metricDoc.AddElement(new FamilyInstance { Symbol = thin }), Line.CreateBound(XYZ.Zero, XYZ.BasisZ), CNCElementType.stud);
 
-            var groups = new CncElementsByTfGrouper().Group(new List<CNCElement> { Stud(10, thin), Stud(10, thick), Stud(10, alsoThin), metricMember });
+            var groups = new CncElementsByTfGrouper().Group(new List<CNCElement> { Stud(10, thin), Stud(10, thick), Stud(10, alsoThin) });
 
             Assert.Equal(new[] { "33", "54" }, groups.Select(g => g.TfTextRepresentation));
+            Assert.Equal(new[] { 2, 1 }, groups.Select(g => g.CncElements.Count));
+        }
+
+        [Fact]
+        public void Metric_members_are_grouped_by_flange_and_labelled_in_millimetres()
+        {
+            _doc.DisplayUnitSystem = DisplayUnit.METRIC;
+            FamilySymbol Profile(double tfMillimetres)
+            {
+                var symbol = _doc.AddElement(new FamilySymbol { Name = tfMillimetres.ToString() });
+                SetDouble(symbol, "tf", tfMillimetres / 304.8);
+                return symbol;
+            }
+            var thin = Profile(1.5);
+            var thick = Profile(2);
+
+            var groups = new CncElementsByTfGrouper().Group(new List<CNCElement> { Stud(10, thin), Stud(10, thick), Stud(10, thin) });
+
+            Assert.Equal(new[] { "1.5", "2" }, groups.Select(g => g.TfTextRepresentation));
             Assert.Equal(new[] { 2, 1 }, groups.Select(g => g.CncElements.Count));
         }
     }
