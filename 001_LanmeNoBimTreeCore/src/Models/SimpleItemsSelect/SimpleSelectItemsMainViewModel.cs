@@ -55,8 +55,8 @@ namespace LanmeNo.BimTreeCore.Models.SimpleItemsSelect
         }
 
         /// <summary>
-        /// Selected items keep the order they have in the available list, not the order of the
-        /// GUIDs. Example: available A, B, C with the GUIDs of C and A gives selected A, C and
+        /// Selected items keep the order of the GUIDs, not the order they have in the available
+        /// list. Example: available A, B, C with the GUIDs of C and A gives selected C, A and
         /// available B. RemoveAll works on the list passed to the constructor, so the caller's list
         /// loses the selected items too.
         /// </summary>
@@ -65,7 +65,7 @@ namespace LanmeNo.BimTreeCore.Models.SimpleItemsSelect
             //выбранные
             SelectItemsVM = new SimpleSelectItemsViewModel<T>
             {
-                SelectedItems = new ObservableCollectionWithItemChangeEvent<T>(_availableItems.FindAll(x => _selectedGuids.Any(s => x.GUID == s)))
+                SelectedItems = new ObservableCollectionWithItemChangeEvent<T>(_availableItems.FindAll(x => _selectedGuids.Any(s => x.GUID == s)).OrderBy(x => _selectedGuids.IndexOf(x.GUID)))
             };
             //Получили и удалили
             _availableItems.RemoveAll(x => _selectedGuids.Any(s => x.GUID == s));
