@@ -50,5 +50,13 @@ namespace LanmeNo.Tests.CncWood
             Assert.Contains("DimensionX=\"304.8\"", slot);
             Assert.Contains("Depth=\"76.2\"", slot);
         }
+
+        [Fact]
+        public void A_drilling_whose_pilot_hole_is_never_made_is_read_and_written_as_phcNever()
+        {
+            var drilling = (Drilling)new XmlSerializer(typeof(Drilling)).Deserialize(new StringReader("<Drilling PilotHoleCreation=\"phcNever\" />"));
+
+            Assert.Contains("PilotHoleCreation=\"phcNever\"", Xml(drilling));
+        }
     }
 }

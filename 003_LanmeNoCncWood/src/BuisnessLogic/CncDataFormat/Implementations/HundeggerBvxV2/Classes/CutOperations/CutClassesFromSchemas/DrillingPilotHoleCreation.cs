@@ -8,5 +8,5 @@ public enum DrillingPilotHoleCreation
 {
     phcProductionParameter,
 
-    pchNever,
+    phcNever,
 }
