@@ -361,7 +361,7 @@ namespace LanmeNo.CncWood
                         ConfigureConfigurationPaths();
                         break;
                     case $@"{nameof(Resources.cConfigureExportParameters)}":
-                        ConfigureExportParametersForFileStructure();
+                        Result = ConfigureExportParametersForFileStructure();
                         break;
                     case $@"{nameof(Resources.cAdvancedConfiguration)}":
                         Result = ShowAdvancedExportConfigWindow(new DocumentContainer(uiApp));
