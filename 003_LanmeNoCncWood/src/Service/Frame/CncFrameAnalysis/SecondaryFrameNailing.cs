@@ -100,9 +100,9 @@ namespace LanmeNo.CncWood.Service.Frame.CncFrameAnalysis
                                                 curve = curve.CreateOffset(config.FramingNailSettings.SideOffset, potentialFrame.Normal);
                                             }
                                             var layouts = layouter.GetDetailLayouts(curve as Line);
-                                            List<XYZ> resultingLocations = new List<XYZ>();
                                             foreach (DetailsLayout layout in layouts)
                                             {
+                                                List<XYZ> resultingLocations = new List<XYZ>();
                                                 foreach (PointDetailInsertion inserter in layout.LayoutPoints())
                                                 {
                                                     var grundLocation = inserter.LayoutLocation + layer.ExternalFromCoreP.Normal.Negate() * 100.0;
