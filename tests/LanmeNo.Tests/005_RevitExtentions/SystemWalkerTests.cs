@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Reflection;
 using Autodesk.Revit.DB;
 using LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker;
 using LanmeNo.Tests.MepUtils;
@@ -51,6 +53,41 @@ namespace LanmeNo.Tests.RevitExtentions
             var union = Assert.Single(root.Childs);
             Assert.Same(run.Union, union.Element);
             Assert.Same(run.Pipe2, Assert.Single(union.Childs).Element);
+        }
+
+        private static SystemTreeElement Valve(Document doc, double pressureDrop, bool balanced)
+        {
+            var e = doc.AddElement(new FamilyInstance());
+            e.AddParameter(new Parameter(new InternalDefinition(SystemGlobalParameters.Balanced_ParameterName, SpecTypeId.Boolean.YesNo), StorageType.Integer)).Set(balanced ? 1 : 0);
+            e.AddParameter(new Parameter(new InternalDefinition(SystemGlobalParameters.PressureDropB_ParameterName, SpecTypeId.Number), StorageType.Double)).Set(0.0);
+            return new SystemTreeElement(e) { PressureDrop = pressureDrop };
+        }
+
+        [Fact]
+        public void Balancing_a_branch_whose_first_valve_is_already_balanced_still_balances_the_others()
+        {
+            var doc = new Document();
+            var supply = new SystemTreeElement(doc.AddElement(new FamilyInstance()));
+            var returnRoot = new SystemTreeElement(doc.AddElement(new FamilyInstance()));
+            SystemTreeElement first = Valve(doc, 5, true), second = Valve(doc, 2, false);
+            supply.AddChild(first);
+            supply.AddChild(second);
+            var returnLeaves = new Dictionary<ElementId, SystemTreeElement>();
+            foreach (var leaf in new[] { first, second })
+            {
+                var back = new SystemTreeElement(leaf.Element);
+                returnRoot.AddChild(back);
+                returnLeaves.Add(leaf.Id, back);
+            }
+            var manager = new SystemManager();
+            typeof(SystemManager).GetField("leavesSupply", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manager, new Dictionary<ElementId, SystemTreeElement> { { first.Id, first }, { second.Id, second } });
+            typeof(SystemManager).GetField("leavesReturn", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manager, returnLeaves);
+
+            typeof(SystemManager).GetMethod("BalanceSystem", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(SystemTreeElement), typeof(TreeWalkDirection) }, null)
+                .Invoke(manager, new object[] { supply, new TreeWalkDirection(TreeWalkDirection.Direction.Supply) });
+
+            Assert.True(second.Balanced);
+            Assert.Equal(3.0, second.Element.LookupParameter(SystemGlobalParameters.PressureDropB_ParameterName).AsDouble(), 6);
         }
     }
 }

@@ -212,7 +212,7 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
             foreach (SystemTreeElement teChild in tree.Childs)
             {
                 if (teChild.Balanced)
-                    return true;
+                    continue;
 
                 balanced &= BalanceSystem(teChild, direction);
             }

@@ -238,7 +238,7 @@ namespace LanmeNo.Revit.Extentions.MEP.SystemElementsWalker
             {
                 if (c.Balanced)
                 {
-                    return true;
+                    continue;
                 }
 
                 verified &= BalanceSystem(c, direction);
