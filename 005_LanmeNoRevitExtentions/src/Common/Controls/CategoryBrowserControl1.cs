@@ -1026,11 +1026,15 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
             {
                // Each id must name a family instance; the cast throws otherwise.
                FamilyInstance fs = (FamilyInstance)ElementUtils.CollectorUtils.GetElement(_uiApp.ActiveUIDocument.Document, item);
+               // A later instance of a family already listed is skipped.
+               if (familyNamesHashSet.Keys.Any(f => f.Id == fs.Symbol.Family.Id))
+               {
+                   continue;
+               }
                fsList.Add(fs);
                names.Add(fs.Symbol.Name);
                families.Add(fs.Symbol.Family);
-               // Maps each instance's family to its type name; Dictionary.Add throws if the same
-               // Family key is already present.
+               // Maps each instance's family to its type name.
                familyNamesHashSet.Add(fs.Symbol.Family, fs.Symbol.Name);
             }
              // i pairs the k-th dictionary entry with the k-th selected instance, so the row's

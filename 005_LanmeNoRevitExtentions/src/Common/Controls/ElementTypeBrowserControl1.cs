@@ -859,8 +859,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
         }
 
         /// <summary>
-        /// Adds one row per selected instance: the type that instance uses, found by name among its
-        /// family's symbols, with the instance id stored in InstanceID.
+        /// Adds one row per family of the selected instances: the type its first selected instance
+        /// uses, found by name among the family's symbols, with that instance id stored in InstanceID.
         /// </summary>
         private void FillDataTableAssemblies(ElementId categoryId, List<int> selectedElementsIds)
         {
@@ -874,11 +874,14 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                 // The cast throws if an id does not name a FamilyInstance; the int id is widened
                 // to long for the lookup.
                 Autodesk.Revit.DB.FamilyInstance element = (Autodesk.Revit.DB.FamilyInstance)CollectorUtils.GetElement(_uiApp.ActiveUIDocument.Document, (long)elementId);
+                // A later instance of a family already listed is skipped.
+                if (dictFaliesTypeNames.Keys.Any(f => f.Id == element.Symbol.Family.Id))
+                {
+                    continue;
+                }
                 selFamInsts.Add(element);
                 curtainWallTypeNames.Add(element.Symbol.Name);
                 fam.Add(element.Symbol.Family);
-                // Dictionary.Add throws when two selected instances share a family, so each id is
-                // expected to come from a different family.
                 dictFaliesTypeNames.Add(element.Symbol.Family, element.Symbol.Name);
             }
 

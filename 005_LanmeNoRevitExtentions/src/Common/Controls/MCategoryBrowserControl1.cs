@@ -1192,11 +1192,14 @@ public class MCategoryBrowserControl1 : UserControl {
 		List<string> assembliesNames = new List<string>();
 		List<FamilyInstance> familyInstances = new List<FamilyInstance>();
 
-		// Each id must belong to a family instance, since the cast is unchecked, and no two
-		// instances may share a family, because Dictionary.Add throws on a repeated family key.
+		// Each id must belong to a family instance, since the cast is unchecked. Only the first
+		// instance of a family is kept; a later one of the same family is skipped.
 		// Each family is paired with the type name of its selected instance.
 		foreach (int idInt in selectedElementsIds) {
 			var fInst = (FamilyInstance)CollectorUtils.GetElement(_document, (long)idInt);
+			if (collectionView.Keys.Any(f => f.Id == fInst.Symbol.Family.Id)) {
+				continue;
+			}
 
 			familyInstances.Add(fInst);
 			assembliesNames.Add(fInst.Symbol.Name);
