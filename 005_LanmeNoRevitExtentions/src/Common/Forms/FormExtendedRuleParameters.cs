@@ -297,10 +297,9 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
             ParameterSet = oParameterSet;
             try
             {
-                // Every call flips the parsed boolean of Calculate_Array_Distance before the table
-                // is built; a missing parameter or a value that does not parse as a boolean is
-                // left alone. CellValueChanged stores the opposite of the checkbox state so that
-                // this flip shows it as checked again.
+                // Every call rewrites the parsed boolean of Calculate_Array_Distance as True or
+                // False before the table is built, so the checkbox shows the stored value; a missing
+                // parameter or a value that does not parse as a boolean is left alone.
                 RuleParameter _parameter = ParameterSet.GetRuleParameter("Calculate_Array_Distance");
 
                 if (_parameter != null)
@@ -308,7 +307,6 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
                     bool _value = false;
                     if (bool.TryParse(_parameter.ValueString, out _value))
                     {
-                        _value = !_value;
                         _parameter.ValueString = _value.ToString();
                     }
                 }
@@ -504,11 +502,7 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
         {
             // Rebinds through BindData, so the extra columns and the hidden-column setup are
             // applied, then restyles. The bound set already holds the shown
-            // Calculate_Array_Distance, so it is inverted first for the BindData flip to restore it.
-            RuleParameter _parameter = ParameterSet.GetRuleParameter("Calculate_Array_Distance");
-            bool _value = false;
-            if (_parameter != null && bool.TryParse(_parameter.ValueString, out _value))
-                _parameter.ValueString = (!_value).ToString();
+            // Calculate_Array_Distance, which BindData keeps.
             BindData(ParameterSet);
             InitalizeGridLook();
         }
@@ -836,9 +830,8 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
 
                             this.vgManager.GridInfo.Calculate_Array_Distance = oldValueCalculateArrayDistance;
 
-                            // The new set replaces the one shown; rebinding flips
-                            // Calculate_Array_Distance as every BindData call does, and the change
-                            // counts as pending.
+                            // The new set replaces the one shown, and the change counts as
+                            // pending.
                             RuleParameterSet set = this.vgManager.GridInfo.CreateRuleParameterSet(this._doc, this.vgManager.Space, this.vgManager);
 
                             this.BindData(set);
@@ -898,12 +891,12 @@ namespace LanmeNo.Revit.Extentions.Common.Forms
                         // the rebind below.
                         RefreshParameterSet();
 
-                        // Checking makes Distance_X and Distance_Y editable; unchecking makes them
-                        // read-only.
-                        if (validatedValue == true)
+                        // Checking makes Distance_X and Distance_Y read-only, since the distances
+                        // are then calculated; unchecking makes them editable.
+                        if (validatedValue == false)
                         {
 
-                            // Stores the opposite state, which BindData flips back when it rebinds
+                            // Stores the unchecked state, which BindData shows when it rebinds
                             // below.
                             RuleParameter _distSelector = this.ParameterSet.GetRuleParameter("Calculate_Array_Distance");
                             if (_distSelector != null)

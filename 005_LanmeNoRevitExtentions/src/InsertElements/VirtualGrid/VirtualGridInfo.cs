@@ -564,26 +564,6 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
                         }
 
 
-                        // Inverts the Calculate_Array_Distance text before the set is shown again,
-                        // so "True" becomes "False". A missing row or text that does not parse is
-                        // left unchanged.
-                        try
-                        {
-                            var clc = rulePs.GetRuleParameter("Calculate_Array_Distance");
-                            if (clc != null)
-                            {
-                                bool v = false;
-                                if (bool.TryParse(clc.ValueString, out v))
-                                {
-                                    v = !v;
-                                    clc.ValueString = v.ToString();
-                                }
-                            }
-
-                        }
-                        catch { }
-                        
-
                         // Reopens with the same rulePs taken from the form; the marker stays where
                         // it is.
                         continue;
@@ -1026,8 +1006,7 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
             RuleParameter rpCalcDist = new RuleParameter();
             rpCalcDist.Name = "Calculate_Array_Distance";
             rpCalcDist.Caption = rtt + Localization.GetString("globalCaptionDistributeByCalculatedThrow");
-            // Writes the field as it is; UpdateFromRuleParameters stores the inverse of what it
-            // reads from this row.
+            // Writes the field as it is; UpdateFromRuleParameters reads it back the same way.
             rpCalcDist.ValueString = System.Convert.ToString(Calculate_Array_Distance);
             rpCalcDist.SetDataType(typeof(bool)); 
             parameterSet.RuleParameters.Add(rpCalcDist);
@@ -1209,13 +1188,9 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
             Number_X = rezultParameters.GetValueInteger("Number_X", Number_X);
             Number_Y = rezultParameters.GetValueInteger("Number_Y", Number_Y);
 
+            // The checkbox value is stored as it is shown; CreateRuleParameterSet writes the field
+            // straight into the row.
             Calculate_Array_Distance = rezultParameters.GetValueBoolean("Calculate_Array_Distance");
-
-            // The checkbox value is stored inverted: a row holding "True" leaves
-            // Calculate_Array_Distance false. CreateRuleParameterSet writes the field straight
-            // into the row, and the PickNewWall branch inverts the row text before reopening the
-            // form.
-            Calculate_Array_Distance = !Calculate_Array_Distance;
 
             if (gridType == VirtualGridType.Diffuser)
             {
@@ -1243,9 +1218,8 @@ namespace LanmeNo.Revit.Extentions.InsertElements.VirtualGrid
         /// <summary>
         /// Copies back the values the grid holds after UpdateVirtualGridProxy, including ones
         /// worked out there such as Spacing and the true counts, so the next rule set shows them.
-        /// Calculate_Array_Distance is copied as the grid holds it, without the inversion applied
-        /// when reading the form. The Start and End values, the real distances and Calculated_Throw
-        /// are not copied.
+        /// Calculate_Array_Distance is copied as the grid holds it. The Start and End values, the
+        /// real distances and Calculated_Throw are not copied.
         /// </summary>
         void UpdateFromVirtualGrid(VirtualGrid vGrid)
         {
