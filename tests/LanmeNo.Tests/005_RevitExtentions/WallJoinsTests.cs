@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils.WallUtils;
 using LanmeNo.Revit.Extentions.BID.WallJoins;
@@ -68,6 +69,32 @@ namespace LanmeNo.Tests.RevitExtentions
             bEnd.Shortened = true;
             WallJoinsPersistance.SetWallJoinInformation(b, new WallEnds(b) { wallEnds = new SerializableDictionary<WallEndType, WallEndInformation> { [WallEndType.Start] = bEnd } });
             Assert.True(kept.IsShorthenedAndConnectingShorthenedToo(_doc));
+        }
+
+        [Fact]
+        public void Disallowing_joins_at_the_end_points_of_several_selected_walls_opens_each_joint_once_keeping_the_original_ends()
+        {
+            var type = _doc.AddElement(new WallType { Name = "Stud", Width = 1 });
+            var a = AddWall(new XYZ(0, 0, 0), new XYZ(10, 0, 0));
+            var b = AddWall(new XYZ(10, 10, 0), new XYZ(10, 0, 0));
+            var c = AddWall(new XYZ(0, 20, 0), new XYZ(10, 20, 0));
+            var x = AddWall(new XYZ(10, 20, 0), new XYZ(10, 30, 0));
+            foreach (var wall in new[] { a, b, c, x })
+                wall.ChangeTypeId(type.Id);
+            Join(a, WallEndType.End, b);
+            Join(b, WallEndType.End, a);
+            Join(c, WallEndType.End, x);
+            Join(x, WallEndType.Start, c);
+
+            typeof(WallJoinsManager).GetMethod("DisallowWallJoinsToSelected", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(new WallJoinsManager(null), new object[] { new List<Wall> { a, b, c }, null, 0.0, WallShorteningType.AtEndPoint, false });
+
+            WallEndInformation aEnd = WallJoinsPersistance.GetWallJoinInformation(a)?.wallEnds[WallEndType.End];
+            WallEndInformation bEnd = WallJoinsPersistance.GetWallJoinInformation(b)?.wallEnds[WallEndType.End];
+            Assert.NotEqual(aEnd?.Shortened, bEnd?.Shortened);
+            Assert.True(aEnd.OrgXYZ.IsAlmostEqualTo(new XYZ(10, 0, 0)));
+            Assert.True(bEnd.OrgXYZ.IsAlmostEqualTo(new XYZ(10, 0, 0)));
+            Assert.True(WallJoinsPersistance.GetWallJoinInformation(c).wallEnds[WallEndType.End].Shortened);
         }
     }
 }

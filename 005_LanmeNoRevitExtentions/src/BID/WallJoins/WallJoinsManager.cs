@@ -102,10 +102,12 @@ namespace LanmeNo.Revit.Extentions.BID.WallJoins
                         WTConfigurations = WallConnections.InvestigateWallsConnections22(wall, selectedWalls);
                         break;
                     case WallShorteningType.AtStartPoint:
-                        WTConfigurations = WallConnections.InvestigateWallsConnectionsOneEnd(wall, WallEndType.Start);
+                        WTConfigurations.AddRange(WallConnections.InvestigateWallsConnectionsOneEnd(wall, WallEndType.Start).Where(j => !WTConfigurations.Any(k =>
+                            k.Wall0.Id == j.Wall1.Id && k.Wall0EndType == j.Wall1EndType && k.Wall1.Id == j.Wall0.Id && k.Wall1EndType == j.Wall0EndType)));
                         break;
                     case WallShorteningType.AtEndPoint:
-                        WTConfigurations = WallConnections.InvestigateWallsConnectionsOneEnd(wall, WallEndType.End);
+                        WTConfigurations.AddRange(WallConnections.InvestigateWallsConnectionsOneEnd(wall, WallEndType.End).Where(j => !WTConfigurations.Any(k =>
+                            k.Wall0.Id == j.Wall1.Id && k.Wall0EndType == j.Wall1EndType && k.Wall1.Id == j.Wall0.Id && k.Wall1EndType == j.Wall0EndType)));
                         break;
                 }
                 
