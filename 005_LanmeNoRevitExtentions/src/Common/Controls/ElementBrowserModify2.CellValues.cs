@@ -455,7 +455,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                                 {
                                     if (targetElement != null && !DocumentUtils.IsElementLinked(targetElement, uiApp.ActiveUIDocument.Document))
                                     {
-                                        selectedParameter = targetElement.GetParameter(selectedParameter.Definition.Name);
+                                        selectedParameter = targetElement.GetParameter(selectedParameterName);
 
                                         if (selectedParameter.StorageType == StorageType.String)
                                         {
