@@ -90,12 +90,9 @@ public class FormModifyElementsGroupingByParameters : Form, IF1Help
 	private void DataGridView_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
 	{
 		// The lookup runs lazily. If nothing is found, it is tried again on every formatting call
-		// and the cell is left unchanged.
+		// and no column is taken for the view column.
 		if (_viewName == null) {
 			GetViewNameParameterNameForColumn();
-		}
-		if (_viewName == null) {
-			return;
 		}
 		DataGridView dataGridView = (DataGridView)sender;
 		HashSet<string> hashSet = (HashSet<string>)dataGridView.Rows[e.RowIndex].Cells["ZALTEZAElementHIDParameters"].Value;
