@@ -100,9 +100,18 @@ namespace LanmeNo.Revit.Extentions.Calculate.Heating
         public override void AddInsertedRadiatorData(ref DataRow dataRow, Element radiator, Element window,
             bool serialize = false, string ruleParametersSet_Serialized = null)
         {
-            base.AddInsertedRadiatorData(ref dataRow, radiator, window, serialize, ruleParametersSet_Serialized);
+            base.AddInsertedRadiatorData(ref dataRow, radiator, window, false, ruleParametersSet_Serialized);
             if(ruleParametersSet_Serialized != null && dataRow != null)
                 dataRow[_rss_FieldName] = ruleParametersSet_Serialized;
+            if (serialize)
+            {
+                try
+                {
+                    Serialize();
+                }
+                catch (Exception ex)
+                { }
+            }
         }
         public override void CorrectRadiatorsPositions()
         {
