@@ -53,7 +53,7 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Common
         }
         public Curve GetWidthLine()
         {
-            return _faceBoundary.CenterL;
+            return _faceBoundary.CenterW;
         }
 
         public  FaceAnalyzerForDimensions SwapForBiggerLength()
