@@ -26,7 +26,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.TrussRT.TrussMemberMark.View
                 return;
             }
             _contentLoaded = true;
-            Uri resourceLocater = new Uri("/LanmeNo.CncUtils;component/exportdestination/view/cncexportdestinationtabtemplates.xaml", UriKind.Relative);
+            Uri resourceLocater = new Uri("/LanmeNo.Revit.FramingExtensions4D;component/trussrt/trussmembermark/view/trussmembermarktabtemplates.xaml", UriKind.Relative);
             System.Windows.Application.LoadComponent(this, resourceLocater);
         }
     }
