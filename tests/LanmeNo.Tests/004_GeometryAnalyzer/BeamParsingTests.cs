@@ -81,5 +81,33 @@ namespace LanmeNo.Tests.GeometryAnalyzer
             // BTL cut takes: the parser answers null (a failure would give an empty list).
             Assert.Null(new CleanCutParserBTL().Calculate(parsed, endCut));
         }
+
+        [Fact]
+        public void A_structural_column_is_parsed_along_its_family_frame_s_Z_axis()
+        {
+            var doc = new Document("Columns");
+            var model = new GeometryElement(new GeometryObject[]
+            {
+                GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { TestBeams.Loop(new[] { new XYZ(-0.25, -0.5, 0), new XYZ(0.25, -0.5, 0), new XYZ(0.25, 0.5, 0), new XYZ(-0.25, 0.5, 0) }) }, XYZ.BasisZ, 10),
+            });
+            // A post as Revit places a column: its length along its frame's Z axis, its hand and facing along X and Y.
+            var column = doc.AddElement(new FamilyInstance
+            {
+                Location = new LocationPoint(XYZ.Zero),
+                Transform = Transform.Identity,
+                HandOrientation = XYZ.BasisX,
+                FacingOrientation = XYZ.BasisY,
+                Geometry = model,
+                OriginalGeometry = model,
+                StructuralType = Autodesk.Revit.DB.Structure.StructuralType.Column,
+            });
+            column.Category = Category.GetCategory(doc, BuiltInCategory.OST_StructuralColumns);
+
+            IParsedBeam parsed = TestBeams.Parser().Parse(column, Transform.Identity);
+
+            Assert.NotNull(parsed);
+            Assert.True(parsed.PV.Right.IsAlmostEqualTo(XYZ.BasisZ));
+            Assert.Equal(10, parsed.L_by_Solids_PV, 6);
+        }
     }
 }

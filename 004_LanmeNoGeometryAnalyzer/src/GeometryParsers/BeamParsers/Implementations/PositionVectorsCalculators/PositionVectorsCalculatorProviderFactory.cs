@@ -19,7 +19,7 @@ public class PositionVectorsCalculatorProviderFactory : IProvider<IValueProvider
                 ),
             new Tuple<Func<Element, bool>, IPositionVectorsCalculator>(
                 e => {if (e == null) { return false; } return e.Category?.Id.IntOrLong()== (int)BuiltInCategory.OST_StructuralColumns; },
-                new BeamPositionVectorsCalculator()
+                new PositionVectorsCalculatorStructuralColumns()
                 ),
             new Tuple<Func<Element, bool>, IPositionVectorsCalculator>(
                 e => {if (e == null) { return false; } return e.Category?.Id.IntOrLong()== (int)BuiltInCategory.OST_GenericModel; },
