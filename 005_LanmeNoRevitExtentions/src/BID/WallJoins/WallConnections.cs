@@ -48,11 +48,20 @@ namespace LanmeNo.Revit.Extentions.BID.WallJoins
             {
                 foreach (WallEndType endType in new[] { WallEndType.Start, WallEndType.End })
                 {
-                    joins.AddRange(InvestigateWallsConnectionsOneEnd(w, endType).Where(j => !joins.Any(k =>
-                        k.Wall0.Id == j.Wall1.Id && k.Wall0EndType == j.Wall1EndType && k.Wall1.Id == j.Wall0.Id && k.Wall1EndType == j.Wall0EndType)));
+                    AddUnlisted(joins, InvestigateWallsConnectionsOneEnd(w, endType));
                 }
             }
             return joins;
+        }
+
+        /// <summary>
+        /// Adds the found joints that are not listed yet; a joint is listed when it stands in the
+        /// list as seen from its other wall.
+        /// </summary>
+        public static void AddUnlisted(List<WallsToConnectJoin> joins, IEnumerable<WallsToConnectJoin> found)
+        {
+            joins.AddRange(found.Where(j => !joins.Any(k =>
+                k.Wall0.Id == j.Wall1.Id && k.Wall0EndType == j.Wall1EndType && k.Wall1.Id == j.Wall0.Id && k.Wall1EndType == j.Wall0EndType)));
         }
 
         /// <summary>The end of the wall that is joined to the other wall, or Midlle when neither is.</summary>

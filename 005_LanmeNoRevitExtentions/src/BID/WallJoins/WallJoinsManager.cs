@@ -102,12 +102,10 @@ namespace LanmeNo.Revit.Extentions.BID.WallJoins
                         WTConfigurations = WallConnections.InvestigateWallsConnections22(wall, selectedWalls);
                         break;
                     case WallShorteningType.AtStartPoint:
-                        WTConfigurations.AddRange(WallConnections.InvestigateWallsConnectionsOneEnd(wall, WallEndType.Start).Where(j => !WTConfigurations.Any(k =>
-                            k.Wall0.Id == j.Wall1.Id && k.Wall0EndType == j.Wall1EndType && k.Wall1.Id == j.Wall0.Id && k.Wall1EndType == j.Wall0EndType)));
+                        WallConnections.AddUnlisted(WTConfigurations, WallConnections.InvestigateWallsConnectionsOneEnd(wall, WallEndType.Start));
                         break;
                     case WallShorteningType.AtEndPoint:
-                        WTConfigurations.AddRange(WallConnections.InvestigateWallsConnectionsOneEnd(wall, WallEndType.End).Where(j => !WTConfigurations.Any(k =>
-                            k.Wall0.Id == j.Wall1.Id && k.Wall0EndType == j.Wall1EndType && k.Wall1.Id == j.Wall0.Id && k.Wall1EndType == j.Wall0EndType)));
+                        WallConnections.AddUnlisted(WTConfigurations, WallConnections.InvestigateWallsConnectionsOneEnd(wall, WallEndType.End));
                         break;
                 }
                 
