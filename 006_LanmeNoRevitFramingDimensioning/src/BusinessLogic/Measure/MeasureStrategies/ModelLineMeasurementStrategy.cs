@@ -144,7 +144,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrateg
         {
             if (element.Instance is FamilyInstance && LocationUtils.IsElementPointBased(element.Instance))
             {
-                return GetFamilyInstanceModelLineReference(measurable, measureDirection);
+                return GetFamilyInstanceModelLineReference(measurable, measureDirection, element);
             }
 
             //// Get the transformation and xyz-vectors from the element.
@@ -226,11 +226,11 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrateg
             };
         }
 
-        private List<Tuple<XYZ, Reference>> GetFamilyInstanceModelLineReference(ElementMeasure measurable, XYZ measureDirection)
+        private List<Tuple<XYZ, Reference>> GetFamilyInstanceModelLineReference(ElementMeasure measurable, XYZ measureDirection, ElementOrLinkedElement element)
         {
             try
             {
-                var fi = measurable.Element.Instance as FamilyInstance;
+                var fi = element.Instance as FamilyInstance;
 
                 //// Find reference line for active dimensions.
                 var listReferences = new List<Reference>();
@@ -244,9 +244,9 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrateg
                 var viewDirection = measurable.ViewDirection;
 
                 var projection = true;
-                var linkedTransform = measurable.Element.GetLinkedTransform();
+                var linkedTransform = element.GetLinkedTransform();
 
-                var elRefs = LineUtils.GetLinesAntTransformsAll(measurable.Element.Instance, out transform, projection, _view)
+                var elRefs = LineUtils.GetLinesAntTransformsAll(element.Instance, out transform, projection, _view)
                     .Select(tp => Tuple.Create(
                             tp.Item1,
                             new Tuple<Transform, XYZ>(
@@ -278,7 +278,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrateg
                 }
 
                 //// Точка установки в трансформации
-                var locMiddlePoint = measurable.Element.Instance.GelLocationMiddlePoint();
+                var locMiddlePoint = element.Instance.GelLocationMiddlePoint();
                 if (locMiddlePoint == null)
                 {
                     return null;
@@ -314,7 +314,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrateg
 
                 if (bestFitting != null)
                 {
-                    var referenceConvertor = measurable.Element.GetReferenceConverter();
+                    var referenceConvertor = element.GetReferenceConverter();
                     return new List<Tuple<XYZ, Reference>>
                     {
                         Tuple.Create(
