@@ -35,13 +35,12 @@ public class Points
 
     }
 
-    public static List<XYZ> GetPointsOnLine(ElementHost elementHost, bool isFixNumber, int total, double distance,
+    public static List<XYZ> GetPointsOnLine(ElementHost elementHost, SDRule rule, bool isFixNumber, int total, double distance,
         double rest, double segmentLength, LayoutDirection layoutDirection, XYZ gravityPoint,
         ref List<string> pointLocations)
     {
         try
         {
-            const SDRule rule = null;
             var justification = InsertElementByFace.SetJustification(rule.XAxis.LayoutDirection);
             var startParameter = elementHost.LengthCurve.GetEndParameter(0);
             var endParameter = elementHost.LengthCurve.GetEndParameter(1);
@@ -340,19 +339,19 @@ public class Points
 
                 if (justification == Justification.Center && isFixNumber == false)
                 {
-                    return SetPointsFromMaxDistance(elementHost, distance, rest, segmentLength, layoutDirection,
+                    return SetPointsFromMaxDistance(elementHost, rule, distance, rest, segmentLength, layoutDirection,
                         points, startEndLast0, startEndLast1, gravityPoint, ref pointLocations);
                 }
 
                 if (justification == Justification.According_Start && isFixNumber == false)
                 {
-                    return SetPointsFromMaxDistance(elementHost, distance, rest, segmentLength, layoutDirection,
+                    return SetPointsFromMaxDistance(elementHost, rule, distance, rest, segmentLength, layoutDirection,
                         points, startEndLast0, startEndLast1, gravityPoint, ref pointLocations);
                 }
 
                 if (justification == Justification.According_End && isFixNumber == false)
                 {
-                    return SetPointsFromMaxDistance(elementHost, distance, rest, segmentLength, layoutDirection,
+                    return SetPointsFromMaxDistance(elementHost, rule, distance, rest, segmentLength, layoutDirection,
                         points, startEndLast0, startEndLast1, gravityPoint, ref pointLocations);
                 }
 
@@ -417,7 +416,7 @@ public class Points
     /// <param name="startEndLast0">StartPoint</param>
     /// <param name="startEndLast1">End Point</param>
     /// <returns></returns>
-    private static List<XYZ> SetPointsFromMaxDistance(ElementHost elementHost, double distance, double rest,
+    private static List<XYZ> SetPointsFromMaxDistance(ElementHost elementHost, SDRule rule, double distance, double rest,
         double segmentLength,
         LayoutDirection layoutDirection, List<XYZ> points, XYZ startEndLast0, XYZ startEndLast1, XYZ gravityPoint, ref List<string> pointLocation)
     {
@@ -428,7 +427,7 @@ public class Points
             maxFixNumber = points.Count + 1;
         }
 
-        return Points.GetPointsOnLine(elementHost, true, maxFixNumber, distance, rest, segmentLength,
+        return Points.GetPointsOnLine(elementHost, rule, true, maxFixNumber, distance, rest, segmentLength,
             layoutDirection, gravityPoint,
             ref pointLocation);
     }
