@@ -33,7 +33,9 @@ namespace LanmeNo.Wpf.Styles
                 // getter; loading first would re-enter the getter while the field is still null
                 // and recurse without end.
                 _resourceDictionary = new ResourceDictionary();
+                var themeType = ThemeType;
                 LoadThemeType(ThemeType.Light);
+                ThemeType = themeType;
                 return _resourceDictionary;
             }
         }
