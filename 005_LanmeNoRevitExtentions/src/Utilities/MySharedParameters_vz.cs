@@ -326,7 +326,10 @@ namespace LanmeNo.Revit.Extentions.Utilities
                                             // A new project made from the template receives the
                                             // same parameters and is then closed without saving.
                                             oDocument = app.Application.NewProjectDocument(tmplName);
+                                            var transaction = new Transaction(oDocument, "Create shared parameters");
+                                            transaction.Start();
                                             CreateSharedParameters(app, FileName, GroupName, paramDefs, oDocument, true);
+                                            transaction.Commit();
                                             oDocument.Close(false);
                                         }
                                     }
