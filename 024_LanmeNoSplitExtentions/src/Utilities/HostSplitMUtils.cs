@@ -176,8 +176,7 @@ namespace LanmeNo.SplitExtentions.Utilities
                     HostInfo hostInfo = hostInfos.Find(hI => hI.HostSides.Any(hs => hs.SidePanels.Any(sp => sp.CreatedElementGUID == r.Host.UniqueId)));
                     if (hostInfo != null)                    
                     {
-                        Transform t = null;
-                        hostObject = docH.GetElement(hostInfo.HostGuid, out t) as HostObject;                                                
+                        hostObject = docH.GetElement(hostInfo.HostGuid, out transform) as HostObject;
                     }
                 }
 
@@ -209,7 +208,7 @@ namespace LanmeNo.SplitExtentions.Utilities
                                 fi = new FaceInfo(r.SelectedFace, r.SelectedFace.Reference, r.Host, r.Transform);
                             }                              
                             
-                            HostSplitM mr = HostSplitM.Create(docH, roofSelected, fi, infoPersistance, curvePersistanceSchema, transform, lt);
+                            HostSplitM mr = HostSplitM.Create(docH, roofSelected, fi, infoPersistance, curvePersistanceSchema, r.Transform, lt);
                             m.SelectedHostInUiWhichLeadedToFormingThisObject = new List<HostSplitM>() { mr };
                              if (isTopRoofOrFloor && mr.HostModel.Layer != LayerType.Exterior)
                             {
