@@ -20,7 +20,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Manager.TypeChange
             try
             {
                 var assemblyConfigInfoOfMainAssemblie = Persistance.FrameAssemblyInfoExtensions.Get(main);
-                if (assemblyConfigInfoOfMainAssemblie != null)
+                if (assemblyConfigInfoOfMainAssemblie.AssemblyConfiguration != null)
                 {
                     foreach (var assemblieReplaced in asseembliesWithSameTypeAsMain)
                     {
