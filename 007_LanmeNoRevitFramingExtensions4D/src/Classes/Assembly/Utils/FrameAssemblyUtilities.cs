@@ -42,10 +42,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Utils
         public static List<Element> GetAllFrameElementsAsInFramingAssembly(FramingHost frameHost, bool removeElementsAlreadyInAssembly = true, bool filterOutBuildInPlaceAndLinkToConnected = true)
         {
             WallAndFrames selection = WallAndFrames.Get(frameHost);
-            return GetAllFrameElementsAsInFramingAssembly(selection, removeElementsAlreadyInAssembly);
+            return GetAllFrameElementsAsInFramingAssembly(selection, removeElementsAlreadyInAssembly, filterOutBuildInPlaceAndLinkToConnected);
         }
 
-        public static List<Element> GetAllFrameElementsAsInFramingAssembly(this WallAndFrames hostAndFrames, bool removeElementsAlreadyInAssembly = true)
+        public static List<Element> GetAllFrameElementsAsInFramingAssembly(this WallAndFrames hostAndFrames, bool removeElementsAlreadyInAssembly = true, bool filterOutBuildInPlaceAndLinkToConnected = true)
         {
             List<Element> totalframeElements = new List<Element>();
             try
@@ -58,7 +58,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.Utils
                         allFrameBeams.AddRange(totalWallFrame.GetAllFrameBeams(hostAndFrames.FrameHost.Document, true, false));
                     });
                     List<Element> superComponents = allFrameBeams.Cast<Element>().ToList().GetSuperComponents();
-                    totalframeElements = GetSubComponents(allFrameBeams, hostAndFrames.FrameHost, superComponents, removeElementsAlreadyInAssembly);
+                    totalframeElements = GetSubComponents(allFrameBeams, hostAndFrames.FrameHost, superComponents, removeElementsAlreadyInAssembly, filterOutBuildInPlaceAndLinkToConnected);
                     //Getting the panelling and stuff
                     try
                     {
