@@ -199,7 +199,7 @@ namespace LanmeNo.ElementExtentions
                     {
                         var inOutConnectors =
                             fittingInstance.GetInOutConnector(fittingConnectors);
-                        var elementOrient = (element as FamilyInstance).FacingOrientation.Normalize();
+                        var elementOrient = (element as FamilyInstance)?.FacingOrientation.Normalize() ?? fittingInstance.HandOrientation;
                         if (check2SpaceElement)
                         {
                             var elementOrientOverride = ElementInfoCS.GetVector2SpaceElement(element as FamilyInstance, false);
