@@ -4,6 +4,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.ViewModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Split.PlateSplitFromFrameEnds;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Utils;
 using LanmeNo.Revit.FramingExtensions4D.FramingJoins;
 
 namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
@@ -189,6 +190,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
         }
 
         NonRotatableType = new CommonTypeInfoBase(ni.NonRotatableType);
+        FrameJoinSpitInfo = ni.FrameJoinSpitInfo?.CloneXML();
+        _platesSplitInfo = ni._platesSplitInfo?.CloneXML();
+        _customConnection = ni._customConnection?.CloneXML();
+        MiscFrameEndSettings = ni.MiscFrameEndSettings?.CloneXML();
       }
       catch
       {
