@@ -759,9 +759,9 @@ public class DefaultFrameInfo : BindableBase
         if (openingCategoryId == (long)BuiltInCategory.OST_Windows)
         {
             ranges = WindowOpeningsRanges.NonBearingWalls.Ranges;
+            confData.OpeningType = WallOpeningType.Window;
             if (confData.BearingTypeOf == BearingType.Bearing)
             {
-                confData.OpeningType = WallOpeningType.Window;
                 ranges = WindowOpeningsRanges.BearingWalls.Ranges;
             }
         }
