@@ -121,9 +121,9 @@ public class BottomProfileNodeGroup
             set => _number = value;
       }
 
-      private List<TopProfileNode> _nodes;
+      private List<BottomProfileNode> _nodes;
 
-      public List<TopProfileNode> Nodes
+      public List<BottomProfileNode> Nodes
       {
             get => _nodes;
             set => _nodes = value;
