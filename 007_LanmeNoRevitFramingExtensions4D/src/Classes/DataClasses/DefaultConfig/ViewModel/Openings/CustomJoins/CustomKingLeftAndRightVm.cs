@@ -156,12 +156,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
       }
       else
       {
-        // In preview with separate sides, the right side takes the right view model's connection
-        // directly.
-        if (isPreview)
-        {
-          _openingConfig.CustomKingType.CustomKingTypeRight = RightKingsVm.CustomConnection;
-        }
+        // With separate sides, the right side takes the right view model's connection directly,
+        // so it no longer follows a left side set by an earlier symmetrical update.
+        _openingConfig.CustomKingType.CustomKingTypeRight = RightKingsVm.CustomConnection;
       }
     }
 
