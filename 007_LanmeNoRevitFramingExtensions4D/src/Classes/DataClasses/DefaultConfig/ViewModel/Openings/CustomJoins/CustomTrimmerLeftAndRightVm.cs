@@ -148,11 +148,10 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
             }
             else
             {
-                // Outside preview, the right type keeps the object its view model was built on; in
-                // preview, the as-cast gives null if CustomConnection is not a
-                // CustomTrimmerConnection.
-                if (isPreview) 
-                    _customTrimmerType.CustomTypeRight = RightTrimmersVm.CustomConnection as CustomTrimmerConnection;
+                // The right type takes the object its view model was built on back, so it no longer
+                // follows a left side set by an earlier symmetrical update; the as-cast gives null if
+                // CustomConnection is not a CustomTrimmerConnection.
+                _customTrimmerType.CustomTypeRight = RightTrimmersVm.CustomConnection as CustomTrimmerConnection;
             }
         }
 
