@@ -145,11 +145,16 @@ public class CustomTopBottomTrimmerLeftAndRightVm
       // its edited values when it is copied.
       _customTopBottomTrimmerType.IsSymetrical = LeftVm.RuleParameters.FindParameter("rpAreSymetrical").GetValueBoolean();
 
-      // Previews leave the stored right connection alone; only a real save overwrites it, with the
-      // result of ObjectCopier.CloneXML on Left.
+      // Symmetrical previews leave the stored right connection alone; only a real save overwrites
+      // it, with the result of ObjectCopier.CloneXML on Left. With separate sides the right
+      // connection is the right editor's again, not a copy left over from a symmetrical save.
       if (_customTopBottomTrimmerType.IsSymetrical && !isPreview)
       {
          _customTopBottomTrimmerType.Right = ObjectCopier.CloneXML(_customTopBottomTrimmerType.Left);
+      }
+      else if (!_customTopBottomTrimmerType.IsSymetrical)
+      {
+         _customTopBottomTrimmerType.Right = RightVm.CustomConnection;
       }
    }
 }
