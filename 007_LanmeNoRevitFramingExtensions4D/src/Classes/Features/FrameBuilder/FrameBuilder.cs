@@ -24,6 +24,12 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Features.FrameBuilder
         private FrameBuilderSettings _settings;
         private Document _doc;
 
+        public FrameBuilder(FrameBuilderSettings settings, Document doc)
+        {
+            _settings = settings;
+            _doc = doc;
+        }
+
         public bool Build(IEnumerable<Curve> curves)
         {
             foreach (Curve curve in curves)
