@@ -317,13 +317,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups.
             }
 
 
-            // These helpers search _allParameters, so they affect only parameters already added to
-            // that list.
-            AddHorizonatalsChanged(_base.AddBridgingNogging);
-            AddDiagonalsChanged(_base.AddDiagonalBracing);
-            SpacingTypeChanged(_base.SpacingType);
-
-            // Added after the helper calls above, so none of them looks for it.
+            // None of the helper calls below looks for it.
             RuleParameterExtended rpBuildInPlace = new RuleParameterExtended()
             {
                 Name = "ruleBuildInPlace",
@@ -340,6 +334,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Bracing.BraceGroups.
             _allParameters.AddRange(groupDiagonals);
             _allParameters.AddRange(groupHorizontals);
             _allParameters.AddRange(groupSettings);
+
+            // These helpers search _allParameters, so they run once every parameter is in it. A
+            // switched-off section locks its options; a switched-on one keeps them as built.
+            if (!_base.AddBridgingNogging)
+                AddHorizonatalsChanged(false);
+            if (!_base.AddDiagonalBracing)
+                AddDiagonalsChanged(false);
+            SpacingTypeChanged(_base.SpacingType);
 
             // beam type , rotate by slope fix
             DefaultFrameInfoWPF.RetriggerRuleParameter(_ruleParameters.FindParameter(GroupName + "ruleBeamType"));
