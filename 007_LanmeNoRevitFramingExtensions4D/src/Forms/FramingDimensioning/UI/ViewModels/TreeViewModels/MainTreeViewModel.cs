@@ -352,9 +352,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
                         ConfigurationSelectionViewModel.SelectedMeasureConfiguration.Model.Rules.Add(ruleCopy);
 
                         _treeViewModel.SelectedMeasureRule.AddRule(ruleCopy, true);
-                        _eventAggregator.GetEvent<MeasureRuleChangeEvent>().Publish(_treeViewModel.SelectedMeasureRule);
 
                         _treeViewModel.ReorderTabProviders();
+                        _eventAggregator.GetEvent<MeasureRuleChangeEvent>().Publish(_treeViewModel.SelectedMeasureRule);
                         _treeViewModel.RebindNestedTabColor();
 
                         // The new tab needs its add and remove callbacks attached as well.
