@@ -157,7 +157,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
       else
       {
         // With separate sides, the right side takes the right view model's connection directly,
-        // so it no longer follows a left side set by an earlier symmetrical update.
+        // in preview and on save alike.
         _openingConfig.CustomKingType.CustomKingTypeRight = RightKingsVm.CustomConnection;
       }
     }

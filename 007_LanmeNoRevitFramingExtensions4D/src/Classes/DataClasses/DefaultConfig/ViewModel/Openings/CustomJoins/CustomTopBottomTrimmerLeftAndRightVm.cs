@@ -147,7 +147,7 @@ public class CustomTopBottomTrimmerLeftAndRightVm
 
       // Symmetrical previews leave the stored right connection alone; only a real save overwrites
       // it, with the result of ObjectCopier.CloneXML on Left. With separate sides the right
-      // connection is the right editor's again, not a copy left over from a symmetrical save.
+      // connection is the right editor's.
       if (_customTopBottomTrimmerType.IsSymetrical && !isPreview)
       {
          _customTopBottomTrimmerType.Right = ObjectCopier.CloneXML(_customTopBottomTrimmerType.Left);

@@ -148,9 +148,9 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
             }
             else
             {
-                // The right type takes the object its view model was built on back, so it no longer
-                // follows a left side set by an earlier symmetrical update; the as-cast gives null if
-                // CustomConnection is not a CustomTrimmerConnection.
+                // With separate sides, the right type is the right view model's connection, in
+                // preview and on save alike; the as-cast gives null if CustomConnection is not a
+                // CustomTrimmerConnection.
                 _customTrimmerType.CustomTypeRight = RightTrimmersVm.CustomConnection as CustomTrimmerConnection;
             }
         }
