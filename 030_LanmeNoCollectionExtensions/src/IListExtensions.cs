@@ -70,22 +70,22 @@ namespace LanmeNo.CollectionExtensions
 
         public static bool CountIsLess<T>(this IList<T> collection, int count)
         {
-            return collection.IsNotEmpty() && collection.Count > count;
+            return collection.IsNotEmpty() && collection.Count < count;
         }
 
         public static bool CountIsMore<T>(this IList<T> collection, int count)
         {
-            return collection.IsNotEmpty() && collection.Count < count;
+            return collection.IsNotEmpty() && collection.Count > count;
         }
         
         public static bool CountIsLessOrEqual<T>(this IList<T> collection, int count)
         {
-            return collection.IsNotEmpty() && (collection.Count == count || collection.Count > count);
+            return collection.IsNotEmpty() && (collection.Count == count || collection.Count < count);
         }
         
         public static bool CountIsMoreOrEqual<T>(this IList<T> collection, int count)
         {
-            return collection.IsNotEmpty() && (collection.Count == count || collection.Count < count);
+            return collection.IsNotEmpty() && (collection.Count == count || collection.Count > count);
         }
     }
 }
