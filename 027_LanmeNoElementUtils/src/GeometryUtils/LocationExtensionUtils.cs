@@ -147,6 +147,10 @@ namespace LanmeNo.ElementUtils.GeometryUtils
                             Line copyNewLocation = LineUtils.NewLineBound(projectedPoint, originalPoint2);
                             copyLocation.Curve = copyNewLocation;
                         }
+                        else
+                        {
+                            originalLocation.Curve = lineOriginal;
+                        }
                         DocumentRefreshUtils.RegenerateDocument(doc);
                     }
                 }
