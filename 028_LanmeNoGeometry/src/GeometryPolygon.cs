@@ -161,10 +161,11 @@ namespace LanmeNo.Geometry
             int j = PointsInXYPlane.Count() - 1;
             for (int i = 0; i < PointsInXYPlane.Count(); i++)
             {
-                // The segment qualifies when testPoint.Y lies between its two Y values, with both
-                // ends included within DoubleUtilities tolerance.
-                if ((PointsInXYPlane[i].Y < testPoint.Y || DoubleUtilities.IsDoublesEqual(PointsInXYPlane[i].Y, testPoint.Y)) && (PointsInXYPlane[j].Y >= testPoint.Y || DoubleUtilities.IsDoublesEqual(PointsInXYPlane[j].Y, testPoint.Y)) ||
-                    (PointsInXYPlane[j].Y < testPoint.Y || DoubleUtilities.IsDoublesEqual(PointsInXYPlane[j].Y, testPoint.Y)) && (PointsInXYPlane[i].Y >= testPoint.Y || DoubleUtilities.IsDoublesEqual(PointsInXYPlane[i].Y, testPoint.Y)))
+                // The segment qualifies when testPoint.Y lies above its lower end and at or below
+                // its upper end, within DoubleUtilities tolerance, so a corner at that height is
+                // counted once.
+                if ((PointsInXYPlane[i].Y < testPoint.Y && !DoubleUtilities.IsDoublesEqual(PointsInXYPlane[i].Y, testPoint.Y)) && (PointsInXYPlane[j].Y >= testPoint.Y || DoubleUtilities.IsDoublesEqual(PointsInXYPlane[j].Y, testPoint.Y)) ||
+                    (PointsInXYPlane[j].Y < testPoint.Y && !DoubleUtilities.IsDoublesEqual(PointsInXYPlane[j].Y, testPoint.Y)) && (PointsInXYPlane[i].Y >= testPoint.Y || DoubleUtilities.IsDoublesEqual(PointsInXYPlane[i].Y, testPoint.Y)))
                 {
                     // Finds the X where the segment crosses the horizontal line through testPoint,
                     // by linear interpolation. For example, from (0,0) to (4,4) at Y=1 gives
@@ -172,7 +173,6 @@ namespace LanmeNo.Geometry
                     if (PointsInXYPlane[i].X + (testPoint.Y - PointsInXYPlane[i].Y) / (PointsInXYPlane[j].Y - PointsInXYPlane[i].Y) * (PointsInXYPlane[j].X - PointsInXYPlane[i].X) < testPoint.X)
                     {
                         result = !result;
-                        break;
                     }
                 }
                 j = i;
