@@ -308,9 +308,12 @@ namespace LanmeNo.Geometry
 								if (edgeArrIter.Current is Edge)
 								{
 									var points = (edgeArrIter.Current as Edge).Tessellate();
-									var newLine = LineUtils.NewLine(points.ElementAt(0), points.ElementAt(1));
+									for (int i = 0; i < points.Count - 1; i++)
+									{
+										var newLine = LineUtils.NewLine(points.ElementAt(i), points.ElementAt(i + 1));
 
-									ret.Add(newLine);
+										ret.Add(newLine);
+									}
 								}
 							}
 						}
@@ -339,9 +342,12 @@ namespace LanmeNo.Geometry
 												{
 													var points = (edgeArrIter.Current as Edge).Tessellate();
 
-													var newLine = LineUtils.NewLine(points.ElementAt(0), points.ElementAt(1));
+													for (int i = 0; i < points.Count - 1; i++)
+													{
+														var newLine = LineUtils.NewLine(points.ElementAt(i), points.ElementAt(i + 1));
 
-													ret.Add(newLine);
+														ret.Add(newLine);
+													}
 												}
 											}
 										}
