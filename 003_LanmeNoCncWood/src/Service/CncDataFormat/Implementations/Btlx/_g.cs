@@ -231,9 +231,8 @@ namespace LanmeNo.CncWood.Service.CncDataFormat.Implementations.Btlx
             }
             catch (Exception)
             {
+                throw;
             }
-
-            return null;
         }
 
         private bool IsValidCutByConfig(GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes.ICut cI, ExporterConfiguration.FrameAnalyzerConfiguration frameAnalyzerConfig)
