@@ -177,7 +177,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat.Implementations.Btlx
             }
             catch (Exception)
             {
-
+                throw;
             }
 
             return null;
