@@ -214,6 +214,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
             }
             catch (Exception)
             {
+                throw;
             }
 
             return JobsForPersistance.Any();
