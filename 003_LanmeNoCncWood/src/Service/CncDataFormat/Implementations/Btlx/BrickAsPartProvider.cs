@@ -33,8 +33,6 @@ namespace LanmeNo.CncWood.Service.CncDataFormat.Implementations.Btlx
 
         PartType CreateBrickPart(IParsedHost parsedHost, IParsedLayer layer, GeometryAnalyzer.GeometryParsers.BrickParsers.IParsedBrick parsedBrick)
         {
-            // Any exception here, including one from a null brick, is swallowed and the method
-            // returns null, so callers of Provide must handle a null part.
             try
             {
                 var btlxPart = _partProcessingHelper.CreateBeamPart(parsedHost, layer, parsedBrick.ParsedBeam);
@@ -45,8 +43,8 @@ namespace LanmeNo.CncWood.Service.CncDataFormat.Implementations.Btlx
             }
             catch (Exception)
             {
+                throw;
             }
-            return null;
         }
     }
 }

@@ -54,8 +54,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat.Implementations.Btlx
         }
 
         /// <summary>
-        /// Returns null instead of throwing if any step fails, because the whole body sits in one
-        /// catch-all, so callers must skip null parts. The reference point is the beam's
+        /// An error in any step is passed on to the caller. The reference point is the beam's
         /// bottom-left corner in frame coordinates, and the X and Y axes are its right and top face
         /// normals mapped by the host rotation.
         /// </summary>
@@ -192,11 +191,8 @@ namespace LanmeNo.CncWood.Service.CncDataFormat.Implementations.Btlx
             }
             catch (Exception e)
             {
-                
+                throw;
             }
-
-            // Reached only when the outer catch swallowed an exception.
-            return null;
         }
 
         /// <summary>
