@@ -122,7 +122,10 @@ namespace LanmeNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.ProfileCutPar
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.TraceError("Profile contour could not be created: " + ex);
+            }
             return null;
         }
 
