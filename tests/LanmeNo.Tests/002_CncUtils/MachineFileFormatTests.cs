@@ -8,6 +8,7 @@ using Autodesk.Revit.UI;
 using LanmeNo.CncUtils.HowickV2;
 using LanmeNo.CncUtils.Pinnacle;
 using LanmeNo.CncUtils.Royal_AMS_XL206;
+using LanmeNo.CncUtils.ScottsdaleCnc.Model;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementExtentions.StorageClasses.CNC;
 using LanmeNo.ElementExtentions.StorageClasses.CNC.DataClasses;
@@ -120,12 +121,21 @@ namespace LanmeNo.Tests.CncUtils
         }
 
         [Fact]
-        public void Royal_AMS_XL206_adds_millimetre_coordinates_and_the_member_width()
+        public void Royal_AMS_XL206_adds_coordinates_in_the_files_unit_and_the_member_width()
         {
             var lines = Export(new RoyalAmsXL206Exporter(_frame, _truss), "W1.csv");
 
             Assert.Equal("UNIT,INCH", lines[0]);
-            Assert.Equal("COMPONENT,S1,LABEL_INV,1,24.000,304.800,0.000,304.800,609.600,1.614,NOTCH,12.000", lines[4]);
+            Assert.Equal("COMPONENT,S1,LABEL_INV,1,24.000,12.000,0.000,12.000,24.000,1.614,NOTCH,12.000", lines[4]);
+        }
+
+        [Fact]
+        public void Arkitech_coordinates_follow_the_documents_inch_units_like_its_lengths()
+        {
+            var units = new LengthToStringCncConverter(_doc);
+
+            Assert.Equal("12.000", units.Convert(1));
+            Assert.Equal(12.0, units.GetCoord(1));
         }
 
         [Fact]

@@ -468,7 +468,7 @@ namespace LanmeNo.CncUtils.Royal_AMS_XL206
 
 		public double GetCoord(double coord2d)
 		{
-			return Math.Round(Revit.UnitUtilities.MyUnit.ConvertFromInternalUnitsToMillimeters(coord2d), _numberOfDigitsAfterSeparator);
+			return Math.Round(Revit.UnitUtilities.MyUnit.CovertFromAPI(_dutForExport, coord2d), _numberOfDigitsAfterSeparator);
 		}
 
 		protected virtual void InitUnits(Document doc)
@@ -524,7 +524,7 @@ namespace LanmeNo.CncUtils.Royal_AMS_XL206
 
 		private double GetCoord(double coord2d)
 		{
-			return Math.Round(Revit.UnitUtilities.MyUnit.ConvertFromInternalUnitsToMillimeters(coord2d), _numberOfDigitsAfterSeparator);
+			return Math.Round(Revit.UnitUtilities.MyUnit.CovertFromAPI(_dutForExport, coord2d), _numberOfDigitsAfterSeparator);
 		}
 	}
 
