@@ -136,8 +136,8 @@ namespace LanmeNo.CncUtils.HowickV2
         /// <summary>
         /// The order of steps matters. The format must be set before SetFilePath and GetFileMode
         /// read it. The optional delete must come before the File.Exists check so a deleted file
-        /// gets a new header. Units must be set before any length is formatted. Any exception is
-        /// caught at the end of this method, so the caller gets no error.
+        /// gets a new header. Units must be set before any length is formatted. An exception other
+        /// than UnauthorizedAccessException reaches the caller.
         /// </summary>
         public virtual void ExportDataInner<T>(List<T> trussMembers, ref string filePath, CncType cncType) where T : CNCElement
         {
@@ -259,6 +259,7 @@ namespace LanmeNo.CncUtils.HowickV2
             }
             catch
             {
+                throw;
             }
         }
 

@@ -48,9 +48,8 @@ namespace LanmeNo.CncUtils.HowickV2
         #region method
         /// <summary>
         /// Adds text such as ,C,89.00,41.00,0.75,none after the COMPONENT fields, where none stands
-        /// for a missing material grade. Any exception is caught, so the member's commands are
-        /// still written even if its profile block or coordinates are missing or only partly
-        /// written.
+        /// for a missing material grade. An exception reaches the caller of ExportData, so a missing
+        /// or partly written profile block or coordinates fails the export instead of passing.
         /// </summary>
         protected override void AfterComponentLineBeforeCommands(TextWriter writer, CNCElement member)
         {
@@ -78,7 +77,9 @@ namespace LanmeNo.CncUtils.HowickV2
                 writer.Write($",{To3DigitsDecimalPlace(x1)},{To3DigitsDecimalPlace(y1)},{To3DigitsDecimalPlace(x2)},{To3DigitsDecimalPlace(y2)}");
             }
             catch
-            {}
+            {
+                throw;
+            }
         }
 
         private string GetGrade(CNCElement member)

@@ -121,6 +121,15 @@ namespace LanmeNo.Tests.CncUtils
         }
 
         [Fact]
+        public void HowickV2_and_Royal_AMS_XL206_fail_the_export_when_a_members_coordinates_cannot_be_mapped()
+        {
+            _frame.Members[1].LenghtenedLine = null;
+
+            Assert.Throws<NullReferenceException>(() => Export(new HowickExporterV2(_frame, _truss, false, false, null, true), "W1.csv"));
+            Assert.Throws<NullReferenceException>(() => Export(new RoyalAmsXL206Exporter(_frame, _truss), "W2.csv"));
+        }
+
+        [Fact]
         public void Royal_AMS_XL206_adds_coordinates_in_the_files_unit_and_the_member_width()
         {
             var lines = Export(new RoyalAmsXL206Exporter(_frame, _truss), "W1.csv");

@@ -392,6 +392,7 @@ namespace LanmeNo.CncUtils.Royal_AMS_XL206
 			}
 			catch
 			{
+				throw;
 			}
 		}
 
@@ -519,6 +520,7 @@ namespace LanmeNo.CncUtils.Royal_AMS_XL206
 			}
 			catch
 			{
+				throw;
 			}
 		}
 
