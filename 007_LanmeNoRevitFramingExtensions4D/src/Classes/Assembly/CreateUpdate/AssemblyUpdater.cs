@@ -63,6 +63,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
         private Result UpdateAssembly(List<MultiHostAssemblyInstanceInfo> assemblies,
             PartialUpdateSettingsByConfiguration updateSettings)
         {
+            var result = Result.Succeeded;
             try
             {
                 if (assemblies != null && assemblies.Count > 0)
@@ -98,10 +99,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
                                     assemblyConfigSystem, _documentParametersProvider, _taggingManager, 
                                     partialUpdateSettings);
 
-                                assemblyUpdater.Update();
+                                if (assemblyUpdater.Update() == Result.Failed)
+                                {
+                                    result = Result.Failed;
+                                }
                             }
                             catch
                             {
+                                result = Result.Failed;
                             }
                         }
                         if (Progress.IsShown)
@@ -125,7 +130,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
 
                 AssemblyErrorLoger.ShowReportIfHasAnyItems();
             }
-            return Result.Succeeded;
+            return result;
         }
 
 

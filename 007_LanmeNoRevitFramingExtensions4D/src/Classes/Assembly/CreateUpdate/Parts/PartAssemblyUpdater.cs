@@ -54,6 +54,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Parts
 
         private static Result UpdateAssembly(List<MultiHostAssemblyInstanceInfo> assemblies, UIApplication uiApp, ISmartTags taggingManager = null)
         {
+            var result = Result.Succeeded;
             try
             {
                 if (assemblies != null && assemblies.Count > 0)
@@ -75,10 +76,14 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Parts
                             {
                                 var conf = assemblyConfigurationSystem.GetAssemblyConfigFramingTools(item.Assembly);
                                 var assemblyUpdater = new PartAssemblyUpdater(item, uiApp, conf, documentParametersProvider,taggingManager);
-                                assemblyUpdater.Update();
+                                if (assemblyUpdater.Update() == Result.Failed)
+                                {
+                                    result = Result.Failed;
+                                }
                             }
                             catch
                             {
+                                result = Result.Failed;
                             }
                         }
 
@@ -104,7 +109,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate.Parts
                 AssemblyErrorLoger.ShowReportIfHasAnyItems();
             }
 
-            return Result.Succeeded;
+            return result;
         }
 
         protected override void SetAssemblyExtendedData(DefaultWorkShopmanager conf)
