@@ -1,6 +1,6 @@
 /*
  * Drives the quick-hide dockable pane through one shared controller and a static cache holding one
- * tree model per primary view id. SetUIApplication hooks Revit events once: a change to elements
+ * tree model per document and primary view id. SetUIApplication hooks Revit events once: a change to elements
  * other than views marks the tree stale, and Idling then rebuilds the models of the open views.
  * View activation caches the pane's model under the previous view and shows the model of the new
  * view, and an empty selection clears the tree selection. Reach the controller through
@@ -57,9 +57,10 @@ public class QuickHideTreeWindow
     /// </summary>
     private static IExecutor<Action> _taskExecutor = null;
     /// <summary>
-    /// Static cache keyed by primary view id, so each view keeps its own checked nodes.
+    /// Static cache keyed by document and primary view id, so each view keeps its own checked
+    /// nodes even where another open document has a view with the same id.
     /// </summary>
-    public static Dictionary<ElementId, QuickHideRepresenterModel> ViewQuickHideRepresenterModels { get; set; } = [];
+    public static Dictionary<(Document, ElementId), QuickHideRepresenterModel> ViewQuickHideRepresenterModels { get; set; } = [];
 
     public QuickHideTreeWindow UpdateDocumentTree()
     {
@@ -124,12 +125,12 @@ public class QuickHideTreeWindow
                 // SetDocument replaces the DataContext with the new view's model.
                 var oldViewId = ViewUtils.GetPrimaryViewId(app.ActiveUIDocument, e?.PreviousActiveView?.Id);
                 var newViewId = ViewUtils.GetPrimaryViewId(app.ActiveUIDocument, e?.CurrentActiveView?.Id);
-                instance.ClearTreeViewSelection().SaveData(oldViewId).SetDocument(app, newViewId);
+                instance.ClearTreeViewSelection().SaveData(e?.PreviousActiveView?.Document, oldViewId).SetDocument(app, newViewId);
                 // When there is no previous view, the model just set is also cached under the new
                 // view.
                 if (oldViewId == null)
                 {
-                    instance.ClearTreeViewSelection().SaveData(newViewId);
+                    instance.ClearTreeViewSelection().SaveData(app.ActiveUIDocument.Document, newViewId);
                 }
             }
         });
@@ -170,7 +171,7 @@ public class QuickHideTreeWindow
                         if (view?.IsInTemporaryViewMode(TemporaryViewMode.TemporaryHideIsolate) != true)
                         {
                             var primaryViewId = ViewUtils.GetPrimaryViewId(app.ActiveUIDocument, view.Id);
-                            instance.SetDocument(app, primaryViewId, false).ClearTreeViewSelection().SaveData(primaryViewId);
+                            instance.SetDocument(app, primaryViewId, false).ClearTreeViewSelection().SaveData(app.ActiveUIDocument.Document, primaryViewId);
                         }
                     }
 
@@ -249,20 +250,20 @@ public class QuickHideTreeWindow
     }
 
     /// <summary>
-    /// Stores the pane's current model, which may be null, under viewId and replaces any earlier
-    /// entry; a null id stores nothing.
+    /// Stores the pane's current model, which may be null, under the document and viewId and
+    /// replaces any earlier entry; a null id stores nothing.
     /// </summary>
-    public QuickHideTreeWindow SaveData(ElementId viewId)
+    public QuickHideTreeWindow SaveData(Document document, ElementId viewId)
     {
         if (viewId != null)
         {
-            if (ViewQuickHideRepresenterModels.ContainsKey(viewId))
+            if (ViewQuickHideRepresenterModels.ContainsKey((document, viewId)))
             {
-                ViewQuickHideRepresenterModels[viewId] = QuickHideMainView.DataContext as QuickHideRepresenterModel;
+                ViewQuickHideRepresenterModels[(document, viewId)] = QuickHideMainView.DataContext as QuickHideRepresenterModel;
             }
             else
             {
-                ViewQuickHideRepresenterModels.Add(viewId, QuickHideMainView.DataContext as QuickHideRepresenterModel);
+                ViewQuickHideRepresenterModels.Add((document, viewId), QuickHideMainView.DataContext as QuickHideRepresenterModel);
             }
         }
 
@@ -271,7 +272,7 @@ public class QuickHideTreeWindow
 
     public QuickHideTreeWindow SetDocument(UIApplication UiApp, ElementId viewId, bool getCached = true)
     {
-        ViewQuickHideRepresenterModels.TryGetValue(viewId, out QuickHideRepresenterModel viewQuickHideRepresenterModel);
+        ViewQuickHideRepresenterModels.TryGetValue((UiApp.ActiveUIDocument.Document, viewId), out QuickHideRepresenterModel viewQuickHideRepresenterModel);
 
         // A cached model is reused as it is, keeping the checked nodes it held when it was saved.
         if (getCached && viewQuickHideRepresenterModel != null)
