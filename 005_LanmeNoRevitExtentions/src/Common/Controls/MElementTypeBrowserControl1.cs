@@ -1885,7 +1885,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
 		/// <summary>
 		/// Chooses the list content by the selected node's level: at level 0, one item for each
-		/// child node; at level 1, one item for the node itself; at level 2, the type from its tag.
+		/// child node; at level 1, one item for a type node, or one for each type of a family node;
+		/// at level 2, the type from its tag.
 		/// Nodes without a tag are ignored. The list view and its image list are cleared first.
 		/// </summary>
 		private void familyTree_AfterSelect(object sender, TreeViewEventArgs e)
@@ -2024,9 +2025,9 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 		}
 
 		/// <summary>
-		/// Builds one item from the node's own tag; the elementId argument is not read. Any failure
-		/// while building the item leaves the list empty, because the whole build is inside the
-		/// try.
+		/// Builds one item from the node's own tag; the elementId argument is not read. A family
+		/// node lists its child types instead. Any other failure while building the item leaves
+		/// the list empty, because the whole build is inside the try.
 		/// </summary>
 		private void addTypeImagesToListView(ElementId elementId, TreeNode rootNode)
 		{
@@ -2045,7 +2046,13 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 					var item = new ListViewItem();
 					this.ImageListImagesLarge.Images.Add((tag.TypeId).IntOrLong().ToString(), tag.PreviewImage);
 					var el = CollectorUtils.GetElement(_document, tag.TypeId);
-					var elementType = (ElementType)el;
+					var elementType = el as ElementType;
+					// A family node lists its child types instead.
+					if (elementType == null)
+					{
+						addCategoryImagesToListView(tag.CategoryId, rootNode);
+						return;
+					}
 					item.Text = (string)ParameterUtilsAc.GetParameterValue(elementType, BuiltInParameter.ALL_MODEL_TYPE_NAME);
 
 					if (assemblys)
