@@ -279,7 +279,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
 		/// <summary>
 		/// Selecting the first root raises AfterSelect, which for a level 0 node fills the list
-		/// with one item per child node. Does nothing on an empty tree.
+		/// with the types under it. Does nothing on an empty tree.
 		/// </summary>
 		private void SelectFirstNode()
 		{
@@ -711,8 +711,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 			}
 			familyTree.Nodes.Add(categoryNode);
 
-			// Going through null forces AfterSelect, so the list view shows the new root's
-			// children.
+			// Going through null forces AfterSelect, so the list view shows the types under the
+			// new root.
 			if (familyTree.Nodes.Count != 0)
 			{
 				familyTree.SelectedNode = null;
@@ -1885,8 +1885,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 
 		/// <summary>
 		/// Chooses the list content by the selected node's level: at level 0, one item for each
-		/// child node; at level 1, one item for a type node, or one for each type of a family node;
-		/// at level 2, the type from its tag.
+		/// type child, or for each type of a family child; at level 1, one item for a type node,
+		/// or one for each type of a family node; at level 2, the type from its tag.
 		/// Nodes without a tag are ignored. The list view and its image list are cleared first.
 		/// </summary>
 		private void familyTree_AfterSelect(object sender, TreeViewEventArgs e)
@@ -1918,10 +1918,10 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 		}
 
 		/// <summary>
-		/// Makes one item per child of the root, from the id in the child's tag, which must resolve
-		/// to an ElementType. A null preview is replaced by a blank 128x128 bitmap stored back in
-		/// the tag, so later selections reuse it. With assemblys set, a label might read "T1 /
-		/// 900x1200", followed by a line with the assembly family name and its size.
+		/// Makes one item per child of the root, from the id in the child's tag; a family child
+		/// instead lists the types beneath it. A null preview is replaced by a blank 128x128 bitmap
+		/// stored back in the tag, so later selections reuse it. With assemblys set, a label might
+		/// read "T1 / 900x1200", followed by a line with the assembly family name and its size.
 		/// </summary>
 		private void addCategoryImagesToListView(ElementId catId, TreeNode rootNode)
 		{
@@ -1942,8 +1942,10 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
 					this.ImageListImagesLarge.Images.Add((tag.TypeId).IntOrLong().ToString(), tag.PreviewImage);
 					var el = CollectorUtils.GetElement(_document, tag.TypeId);
 					var elementType = el as ElementType;
+					// A family child lists the types beneath it instead of itself.
 					if (elementType == null)
 					{
+						addCategoryImagesToListView(catId, node);
 						continue;
 					}
 					item.Text = (string)ParameterUtilsAc.GetParameterValue(elementType, BuiltInParameter.ALL_MODEL_TYPE_NAME);
