@@ -439,11 +439,11 @@ namespace LanmeNo.Revit.Extentions.MEP.CompleteSystemElementsWalker
             {
                 foreach (var child in systemTreeElement.Childs)
                 {
-                    if (systemTreeElement.Childs.Count == 1 && child.SystemTreeElementAdditionalInfo != null && child.SystemTreeElementAdditionalInfo.PipeAssignedType == PipeAssignedType.Range || child.SystemTreeElementAdditionalInfo.PipeAssignedType == PipeAssignedType.Sprinkler)
+                    if (systemTreeElement.Childs.Count == 1 && child.SystemTreeElementAdditionalInfo != null && (child.SystemTreeElementAdditionalInfo.PipeAssignedType == PipeAssignedType.Range || child.SystemTreeElementAdditionalInfo.PipeAssignedType == PipeAssignedType.Sprinkler))
                     {
                         break;
                     }
-                    if (!((child.SystemTreeElementAdditionalInfo.PipeAssignedType == PipeAssignedType.Range) || (child.SystemTreeElementAdditionalInfo.PipeAssignedType == PipeAssignedType.Sprinkler)))
+                    if (!((child.SystemTreeElementAdditionalInfo?.PipeAssignedType == PipeAssignedType.Range) || (child.SystemTreeElementAdditionalInfo?.PipeAssignedType == PipeAssignedType.Sprinkler)))
                     {
                         // jetzt checken ob ein Element, den Kriterien entspricht.
                         bool wasSet = false;
