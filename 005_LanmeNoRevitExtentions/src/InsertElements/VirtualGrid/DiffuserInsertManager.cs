@@ -460,7 +460,7 @@ public class DiffuserInsertManager : IElementInsertion
 									{
 										rAngRF = vectorToSpace.AngleOnPlaneTo(ins.FacingOrientation, XYZ.BasisZ);
 									}
-									Line rLineVectRF = LineUtils.NewLine(ins.GetLocationPoint().Point, ins.FacingOrientation, true);
+									Line rLineVectRF = LineUtils.NewLine(ins.GetLocationPoint().Point, ins.FacingOrientation, false);
 									TransformationUtils.RotateElement(doc, ins.Id, rLineVectRF, rAngRF, true);
 								}
 								catch
@@ -513,7 +513,7 @@ public class DiffuserInsertManager : IElementInsertion
 						// about Z. For a facing of (0,1,0) and a hand of (1,0,0), that angle is
 						// 3π/2.
 						double rAngRF = ins.FacingOrientation.AngleOnPlaneTo(ins.HandOrientation, XYZ.BasisZ);
-						Line rLineVectRF1 = LineUtils.NewLine(ins.GetLocationPoint().Point, ins.HandOrientation);
+						Line rLineVectRF1 = LineUtils.NewLine(ins.GetLocationPoint().Point, ins.HandOrientation, false);
 						TransformationUtils.RotateElement(doc, ins.Id, rLineVectRF1, rAngRF, true);
 						// The target normal is the wall orientation, or the reverse of
 						// VectorToSpace when that is set. The second rotation uses the angle from
@@ -524,7 +524,7 @@ public class DiffuserInsertManager : IElementInsertion
 							normalWall = vectorToSpace.Negate();
 						}
 						XYZ crossProd = ins.FacingOrientation.CrossProduct(normalWall);
-						Line rLineVectRF2 = LineUtils.NewLine(ins.GetLocationPoint().Point, ins.FacingOrientation);
+						Line rLineVectRF2 = LineUtils.NewLine(ins.GetLocationPoint().Point, ins.FacingOrientation, false);
 						double rAngRF2 = crossProd.AngleOnPlaneTo(ins.HandOrientation, XYZ.BasisZ);
 						TransformationUtils.RotateElement(doc, ins.Id, rLineVectRF2, rAngRF2, true);
 					}
