@@ -139,8 +139,8 @@ public class AllFrameDataProvider : ICncFrameDataProvider<
                     continue;
                 }
             }
-            ProgressUtilities.Hide();
         }
+        ProgressUtilities.Hide();
 
         if (CollectionUtils.IsNullOrEmptyIList(
                 data))
