@@ -49,7 +49,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
         }
 
         /// <summary>
-        /// If fails returns false
+        /// Returns false when no frame gives a job; an error in a frame reaches the caller
         /// </summary>
         public bool FormatDataForPersistance(List<IParsedHost> parsedFrames)
         {
@@ -109,6 +109,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
                         }
                         catch (Exception)
                         {
+                            throw;
                         }
                     }
 
@@ -120,6 +121,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
             }
             catch (Exception)
             {
+                throw;
             }
 
             return JobsForPersistance.Any();
