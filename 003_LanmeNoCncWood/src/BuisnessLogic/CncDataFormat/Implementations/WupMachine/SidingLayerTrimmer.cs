@@ -271,7 +271,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
             }
             catch
             {
-
+                throw;
             }
         }
 
@@ -660,7 +660,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
             }
             catch (Exception ex)
             {
-
+                throw;
             }
         }
 
