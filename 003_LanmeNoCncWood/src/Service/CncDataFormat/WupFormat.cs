@@ -207,6 +207,7 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
             }
             catch
             {
+                throw;
             }
 
             return JobsForPersistance.Any();
