@@ -69,8 +69,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 					component.ParentLayer = mob2Layer;
 					if (sheat.Cuts.IsNotEmpty())
 					{
-						CollectValidCutsAndChangePositionIfPossible(wup, panels, sheat);
-						List<ComponentOperation> operations = _operationsAnalyzer.Analyze(component, sheat, sheat.Cuts, wup.ParsedHost, panels, dimmensionsWereSwaped: false, frameAnalyzerConfig);
+						List<ICut> validCuts = CollectValidCutsAndChangePositionIfPossible(wup, panels, sheat);
+						List<ComponentOperation> operations = _operationsAnalyzer.Analyze(component, sheat, validCuts, wup.ParsedHost, panels, dimmensionsWereSwaped: false, frameAnalyzerConfig);
 						if (operations.IsNotEmpty())
 						{
 							component.Operations = operations;
