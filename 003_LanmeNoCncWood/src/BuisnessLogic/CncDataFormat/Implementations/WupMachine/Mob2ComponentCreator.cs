@@ -50,6 +50,10 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 			try
 			{
 				int mainFrameIndex = wup.FrameLayers.FindIndex((Service.CncDataFormat.HostLayer x) => x.LayerType == LayerDesignationType.MainFrame);
+				if (mainFrameIndex < 0)
+				{
+					return;
+				}
 				Service.CncDataFormat.HostLayer hostLayer = wup.FrameLayers[mainFrameIndex];
 				if (!(hostLayer.ParsedLayer is ParsedLayerCombined parsedLayerCombined) || parsedLayerCombined.Panels == null || parsedLayerCombined.Panels.Sheets.IsEmpty())
 				{
@@ -104,6 +108,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 			}
 			catch
 			{
+				throw;
 			}
 		}
 
