@@ -257,10 +257,6 @@ namespace LanmeNo.CncUtils.HowickV2
             catch (UnauthorizedAccessException )
             {
             }
-            catch
-            {
-                throw;
-            }
         }
 
         /// <summary>

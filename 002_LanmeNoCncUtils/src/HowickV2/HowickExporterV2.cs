@@ -53,33 +53,26 @@ namespace LanmeNo.CncUtils.HowickV2
         /// </summary>
         protected override void AfterComponentLineBeforeCommands(TextWriter writer, CNCElement member)
         {
-            try
-            {
-                var webHeightAsString = ToOutupUnitsRoundedAsString(member.InstanceElement.GetH());
-                var flangeWidthAsString = ToOutupUnitsRoundedAsString(BeamUtils.GetBeamBf(member.InstanceElement));
-                var tfAsString = ToOutupUnitsRoundedAsString(BeamUtils.GetTF(member.InstanceElement));
-                var grade = (new HowickV2GradeProvider()).GetGrade(member);
-                writer.Write(Separator + "C" + Separator + webHeightAsString + Separator + flangeWidthAsString + Separator + tfAsString + Separator + grade);
+            var webHeightAsString = ToOutupUnitsRoundedAsString(member.InstanceElement.GetH());
+            var flangeWidthAsString = ToOutupUnitsRoundedAsString(BeamUtils.GetBeamBf(member.InstanceElement));
+            var tfAsString = ToOutupUnitsRoundedAsString(BeamUtils.GetTF(member.InstanceElement));
+            var grade = (new HowickV2GradeProvider()).GetGrade(member);
+            writer.Write(Separator + "C" + Separator + webHeightAsString + Separator + flangeWidthAsString + Separator + tfAsString + Separator + grade);
 
-                // Each end point of LenghtenedLine is passed twice, so all four corners start on
-                // that line. PrepareBeamModelCoordinates maps them into the frame's coordinates,
-                // and only the two bottom corners are written.
-                var beamModelInit = new OrcaCnc.Model.BeamModel(
-                    member.LenghtenedLine.GetEndPoint(0),
-                    member.LenghtenedLine.GetEndPoint(0),
-                    member.LenghtenedLine.GetEndPoint(1),
-                    member.LenghtenedLine.GetEndPoint(1));
-                var coordinatesPoints = _scottsdaleCncFrame.PrepareBeamModelCoordinates(beamModelInit);
-                var x1 = GetCoord(coordinatesPoints.BottomLeft.X);
-                var y1 = GetCoord(coordinatesPoints.BottomLeft.Y);
-                var x2 = GetCoord(coordinatesPoints.BottomRight.X);
-                var y2 = GetCoord(coordinatesPoints.BottomRight.Y);
-                writer.Write($",{To3DigitsDecimalPlace(x1)},{To3DigitsDecimalPlace(y1)},{To3DigitsDecimalPlace(x2)},{To3DigitsDecimalPlace(y2)}");
-            }
-            catch
-            {
-                throw;
-            }
+            // Each end point of LenghtenedLine is passed twice, so all four corners start on
+            // that line. PrepareBeamModelCoordinates maps them into the frame's coordinates,
+            // and only the two bottom corners are written.
+            var beamModelInit = new OrcaCnc.Model.BeamModel(
+                member.LenghtenedLine.GetEndPoint(0),
+                member.LenghtenedLine.GetEndPoint(0),
+                member.LenghtenedLine.GetEndPoint(1),
+                member.LenghtenedLine.GetEndPoint(1));
+            var coordinatesPoints = _scottsdaleCncFrame.PrepareBeamModelCoordinates(beamModelInit);
+            var x1 = GetCoord(coordinatesPoints.BottomLeft.X);
+            var y1 = GetCoord(coordinatesPoints.BottomLeft.Y);
+            var x2 = GetCoord(coordinatesPoints.BottomRight.X);
+            var y2 = GetCoord(coordinatesPoints.BottomRight.Y);
+            writer.Write($",{To3DigitsDecimalPlace(x1)},{To3DigitsDecimalPlace(y1)},{To3DigitsDecimalPlace(x2)},{To3DigitsDecimalPlace(y2)}");
         }
 
         private string GetGrade(CNCElement member)

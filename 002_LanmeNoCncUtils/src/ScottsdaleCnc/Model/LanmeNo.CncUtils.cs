@@ -373,27 +373,20 @@ namespace LanmeNo.CncUtils.Royal_AMS_XL206
 
 		private void AfterComponentLineBeforeCommands(TextWriter writer, CNCElement member)
 		{
-			try
-			{
-				string height = _units.ToOutputUnitsRoundedAsString(BeamUtils.GetB(member.InstanceElement));
+			string height = _units.ToOutputUnitsRoundedAsString(BeamUtils.GetB(member.InstanceElement));
 
-				OrcaCnc.Model.BeamModel bm = new OrcaCnc.Model.BeamModel(member.LenghtenedLine.GetEndPoint(0), member.LenghtenedLine.GetEndPoint(0), member.LenghtenedLine.GetEndPoint(1), member.LenghtenedLine.GetEndPoint(1));
-				var bmTransformed = _scottsdaleCncFrame.PrepareBeamModelCoordinates(bm);
+			OrcaCnc.Model.BeamModel bm = new OrcaCnc.Model.BeamModel(member.LenghtenedLine.GetEndPoint(0), member.LenghtenedLine.GetEndPoint(0), member.LenghtenedLine.GetEndPoint(1), member.LenghtenedLine.GetEndPoint(1));
+			var bmTransformed = _scottsdaleCncFrame.PrepareBeamModelCoordinates(bm);
 
-				double startX = _units.GetCoord(bmTransformed.BottomLeft.X);
-				double startY = _units.GetCoord(bmTransformed.BottomLeft.Y);
-				double endX = _units.GetCoord(bmTransformed.BottomRight.X);
-				double endY = _units.GetCoord(bmTransformed.BottomRight.Y);
+			double startX = _units.GetCoord(bmTransformed.BottomLeft.X);
+			double startY = _units.GetCoord(bmTransformed.BottomLeft.Y);
+			double endX = _units.GetCoord(bmTransformed.BottomRight.X);
+			double endY = _units.GetCoord(bmTransformed.BottomRight.Y);
 
-				writer.Write(",{0},{1},{2},{3}", _units.To3DigitsDecimalPlace(startX),
-					_units.To3DigitsDecimalPlace(startY), _units.To3DigitsDecimalPlace(endX),
-					_units.To3DigitsDecimalPlace(endY));
-				writer.Write("," + height);
-			}
-			catch
-			{
-				throw;
-			}
+			writer.Write(",{0},{1},{2},{3}", _units.To3DigitsDecimalPlace(startX),
+				_units.To3DigitsDecimalPlace(startY), _units.To3DigitsDecimalPlace(endX),
+				_units.To3DigitsDecimalPlace(endY));
+			writer.Write("," + height);
 		}
 
 		private string GetLabel(CNCElement member, XYZ vecOfHostElementLocationLine)
@@ -503,25 +496,18 @@ namespace LanmeNo.CncUtils.Royal_AMS_XL206
 
 		protected override void AfterComponentLineBeforeCommands(TextWriter writer, CNCElement member)
 		{
-			try
-			{
-				string height = ToOutupUnitsRoundedAsString(BeamUtils.GetB(member.InstanceElement));
+			string height = ToOutupUnitsRoundedAsString(BeamUtils.GetB(member.InstanceElement));
 
-				OrcaCnc.Model.BeamModel bm = new OrcaCnc.Model.BeamModel(member.LenghtenedLine.GetEndPoint(0), member.LenghtenedLine.GetEndPoint(0), member.LenghtenedLine.GetEndPoint(1), member.LenghtenedLine.GetEndPoint(1));
-				var bmTransformed = _scottsdaleCncFrame.PrepareBeamModelCoordinates(bm);
+			OrcaCnc.Model.BeamModel bm = new OrcaCnc.Model.BeamModel(member.LenghtenedLine.GetEndPoint(0), member.LenghtenedLine.GetEndPoint(0), member.LenghtenedLine.GetEndPoint(1), member.LenghtenedLine.GetEndPoint(1));
+			var bmTransformed = _scottsdaleCncFrame.PrepareBeamModelCoordinates(bm);
 
-				double leftX = GetCoord(bmTransformed.BottomLeft.X);
-				double leftY = GetCoord(bmTransformed.BottomLeft.Y);
-				double rightX = GetCoord(bmTransformed.BottomRight.X);
-				double rightY = GetCoord(bmTransformed.BottomRight.Y);
+			double leftX = GetCoord(bmTransformed.BottomLeft.X);
+			double leftY = GetCoord(bmTransformed.BottomLeft.Y);
+			double rightX = GetCoord(bmTransformed.BottomRight.X);
+			double rightY = GetCoord(bmTransformed.BottomRight.Y);
 
-				writer.Write($",{To3DigitsDecimalPlace(leftX)},{To3DigitsDecimalPlace(leftY)},{To3DigitsDecimalPlace(rightX)},{To3DigitsDecimalPlace(rightY)}");
-				writer.Write($",{height}");
-			}
-			catch
-			{
-				throw;
-			}
+			writer.Write($",{To3DigitsDecimalPlace(leftX)},{To3DigitsDecimalPlace(leftY)},{To3DigitsDecimalPlace(rightX)},{To3DigitsDecimalPlace(rightY)}");
+			writer.Write($",{height}");
 		}
 
 		private double GetCoord(double coord2d)

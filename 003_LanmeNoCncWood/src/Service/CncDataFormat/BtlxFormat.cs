@@ -68,153 +68,146 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
         /// </summary>
         public bool FormatDataForPersistance(List<IParsedHost> parsedFrames)
         {
-            try
+            if (!parsedFrames.IsNullOrEmptyIList())
             {
-                if (!parsedFrames.IsNullOrEmptyIList())
+                List<string> jobNames = new List<string>();
+
+                foreach (IParsedHost frame in parsedFrames)
                 {
-                    List<string> jobNames = new List<string>();
+                    List<LayerAndParts> layerAndParts = new List<LayerAndParts>();
+                    int uidIndex = 1;
 
-                    foreach (IParsedHost frame in parsedFrames)
+                    if (frame.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.ExportLayers == ExporteLayersType.SheathingWithCuts)
                     {
-                        List<LayerAndParts> layerAndParts = new List<LayerAndParts>();
-                        int uidIndex = 1;
+                        frame.ParsedLayers.RemoveAll(l => !FrameLayerTypeUtils.IsSheathing(l.GetLayerTypeFromConfig()));
+                    }
 
-                        if (frame.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.ExportLayers == ExporteLayersType.SheathingWithCuts)
+                    foreach (var layer in frame.ParsedLayers)
+                    {
+                        if (layer.IsVirtualByCompoundLayerStructureInfo || layer.IsVirtual)
                         {
-                            frame.ParsedLayers.RemoveAll(l => !FrameLayerTypeUtils.IsSheathing(l.GetLayerTypeFromConfig()));
+                            continue;
                         }
 
-                        foreach (var layer in frame.ParsedLayers)
+                        bool layerNailingPerformed = false;
+
+                        List<PartType> layerParts = new List<PartType>();
+                        List<RawpartWithParts> rawParts = new List<RawpartWithParts>();
+
+                        if (layer is ParsedFaramingLayer parsedFramingLayer)
                         {
-                            if (layer.IsVirtualByCompoundLayerStructureInfo || layer.IsVirtual)
+                            layerParts = AnalyzeFraming(frame, layer, parsedFramingLayer.ParsedBeams);
+                        }
+                        else if (layer is ParsedLayerCombined parsedLayerCombined)
+                        {
+                            layerParts = AnalyzeFraming(frame, layer, parsedLayerCombined.Framings?.ParsedBeams);
+                        }
+                        else if (layer is ParsedLayerPaneling parsedLayerPaneling)
+                        {
+                            layerParts = AnalyzeSheathing(frame, layer, parsedLayerPaneling.Sheets, ref layerNailingPerformed);
+                        }
+                        else if (layer is ParsedLayerCLT parsedLayerCLT)
+                        {
+                            List<PartType> cltFramingParts = AnalyzeFraming(frame, layer, parsedLayerCLT.ParsedBeams);
+
+                            if (!cltFramingParts.IsNullOrEmptyIList())
                             {
-                                continue;
+                                layerParts.AddRange(cltFramingParts);
                             }
 
-                            bool layerNailingPerformed = false;
+                            List<PartType> cltSheathingParts = AnalyzeSheathing(frame, layer, parsedLayerCLT.Sheets, ref layerNailingPerformed);
 
-                            List<PartType> layerParts = new List<PartType>();
-                            List<RawpartWithParts> rawParts = new List<RawpartWithParts>();
-
-                            if (layer is ParsedFaramingLayer parsedFramingLayer)
+                            if (!cltSheathingParts.IsNullOrEmptyIList())
                             {
-                                layerParts = AnalyzeFraming(frame, layer, parsedFramingLayer.ParsedBeams);
-                            }
-                            else if (layer is ParsedLayerCombined parsedLayerCombined)
-                            {
-                                layerParts = AnalyzeFraming(frame, layer, parsedLayerCombined.Framings?.ParsedBeams);
-                            }
-                            else if (layer is ParsedLayerPaneling parsedLayerPaneling)
-                            {
-                                layerParts = AnalyzeSheathing(frame, layer, parsedLayerPaneling.Sheets, ref layerNailingPerformed);
-                            }
-                            else if (layer is ParsedLayerCLT parsedLayerCLT)
-                            {
-                                List<PartType> cltFramingParts = AnalyzeFraming(frame, layer, parsedLayerCLT.ParsedBeams);
-
-                                if (!cltFramingParts.IsNullOrEmptyIList())
-                                {
-                                    layerParts.AddRange(cltFramingParts);
-                                }
-
-                                List<PartType> cltSheathingParts = AnalyzeSheathing(frame, layer, parsedLayerCLT.Sheets, ref layerNailingPerformed);
-
-                                if (!cltSheathingParts.IsNullOrEmptyIList())
-                                {
-                                    layerParts.AddRange(cltSheathingParts);
-                                }
-
-                                List<RawpartWithParts> cltRawParts = AnalyzeSheathingRawParts(frame, parsedLayerCLT, ref layerNailingPerformed);
-
-                                if (!cltRawParts.IsNullOrEmptyIList())
-                                {
-                                    rawParts.AddRange(cltRawParts);
-                                }
-                            }
-                            else if (layer is ParsedLayerBricks parsedBricks)
-                            {
-                                layerParts = AnalyzeBricks(frame, layer, parsedBricks.Bricks);
+                                layerParts.AddRange(cltSheathingParts);
                             }
 
-                            if (layerParts.IsNotEmpty() || rawParts.IsNotEmpty())
+                            List<RawpartWithParts> cltRawParts = AnalyzeSheathingRawParts(frame, parsedLayerCLT, ref layerNailingPerformed);
+
+                            if (!cltRawParts.IsNullOrEmptyIList())
                             {
-                                if (layerParts.IsNotEmpty())
-                                {
-                                    layerParts = AddLayerOutlinePart(frame, layer, layerParts);
-
-                                    layerParts.ForEach(part => { part.UID = uidIndex; uidIndex++; });
-                                }
-
-                                if (rawParts.IsNotEmpty())
-                                {
-                                    rawParts.ForEach(rawPart => { if (rawPart.Rawpart != null) { rawPart.Rawpart.UID = uidIndex; uidIndex++; } rawPart.Parts.ForEach(p => { p.UID = uidIndex; uidIndex++; }); });
-                                }
-
-                                layerAndParts.Add(new LayerAndParts(layer, layerParts, rawParts));
+                                rawParts.AddRange(cltRawParts);
                             }
                         }
-
-                        if (!layerAndParts.IsNullOrEmptyIList())
+                        else if (layer is ParsedLayerBricks parsedBricks)
                         {
-                            BTLx job = new BTLx();
-                            job.ConfigApplied = frame.Frame.FrameAnalyzerConfig;
-                            AssignJobInformation(job, frame.Frame.FrameAnalyzerConfig);
-                            job.ParsedFrame = frame;
-                            job.LayersAndParts = layerAndParts;
+                            layerParts = AnalyzeBricks(frame, layer, parsedBricks.Bricks);
+                        }
 
-                            var formattedParts = new List<PartType>();
-
-                            foreach (var la in layerAndParts)
+                        if (layerParts.IsNotEmpty() || rawParts.IsNotEmpty())
+                        {
+                            if (layerParts.IsNotEmpty())
                             {
-                                List<PartType> parts = la.Parts;
+                                layerParts = AddLayerOutlinePart(frame, layer, layerParts);
 
-                                if (!la.RawParts.IsNullOrEmptyIList())
-                                {
-                                    parts.AddRange(la.RawParts.SelectMany(x => x.Parts));
-                                }
-
-                                List<PartType> formattedLayerParts = AgregatePartsForQuantity(parts, frame.Frame.GetHostElement());
-
-                                if (formattedLayerParts.IsNotEmpty())
-                                {
-                                    formattedParts.AddRange(formattedLayerParts);
-                                }
+                                layerParts.ForEach(part => { part.UID = uidIndex; uidIndex++; });
                             }
 
-                            job.Project.Parts.Part = formattedParts;
-
-                            if (layerAndParts.Any(x => x.RawParts.IsNotEmpty()))
+                            if (rawParts.IsNotEmpty())
                             {
-                                job.Project.Rawparts.Rawpart = layerAndParts.SelectMany(x => x.RawParts.Select(y => y.Rawpart)).ToList();
+                                rawParts.ForEach(rawPart => { if (rawPart.Rawpart != null) { rawPart.Rawpart.UID = uidIndex; uidIndex++; } rawPart.Parts.ForEach(p => { p.UID = uidIndex; uidIndex++; }); });
                             }
 
-                            string jobPath = _fileNameAndFolderCachedProvider.Provide(frame.Frame.FrameAnalyzerConfig).FileNameProvider.GenerateFileName(frame);
-
-                            string nameWithoutExt = jobPath.Replace(_fileNameAndFolderCachedProvider.Provide(frame.Frame.FrameAnalyzerConfig).FileNameProvider.FileExtention(), "");
-                            jobNames.Add(nameWithoutExt);
-                            int jobCount = jobNames.FindAll(x => x == nameWithoutExt).Count;
-
-                            if (jobCount > 1)
-                            {
-                                nameWithoutExt += $"({jobCount})";
-
-                                jobPath = nameWithoutExt + _fileNameAndFolderCachedProvider.Provide(frame.Frame.FrameAnalyzerConfig).FileNameProvider.FileExtention();
-                            }
-
-                            job.Path = jobPath;
-
-                            JobsForPersistance.Add(job);
+                            layerAndParts.Add(new LayerAndParts(layer, layerParts, rawParts));
                         }
                     }
 
-                    CreateCompositions();
-                    SplitJobMembersByParameter();
-                    GenerateJobFileNames();
+                    if (!layerAndParts.IsNullOrEmptyIList())
+                    {
+                        BTLx job = new BTLx();
+                        job.ConfigApplied = frame.Frame.FrameAnalyzerConfig;
+                        AssignJobInformation(job, frame.Frame.FrameAnalyzerConfig);
+                        job.ParsedFrame = frame;
+                        job.LayersAndParts = layerAndParts;
+
+                        var formattedParts = new List<PartType>();
+
+                        foreach (var la in layerAndParts)
+                        {
+                            List<PartType> parts = la.Parts;
+
+                            if (!la.RawParts.IsNullOrEmptyIList())
+                            {
+                                parts.AddRange(la.RawParts.SelectMany(x => x.Parts));
+                            }
+
+                            List<PartType> formattedLayerParts = AgregatePartsForQuantity(parts, frame.Frame.GetHostElement());
+
+                            if (formattedLayerParts.IsNotEmpty())
+                            {
+                                formattedParts.AddRange(formattedLayerParts);
+                            }
+                        }
+
+                        job.Project.Parts.Part = formattedParts;
+
+                        if (layerAndParts.Any(x => x.RawParts.IsNotEmpty()))
+                        {
+                            job.Project.Rawparts.Rawpart = layerAndParts.SelectMany(x => x.RawParts.Select(y => y.Rawpart)).ToList();
+                        }
+
+                        string jobPath = _fileNameAndFolderCachedProvider.Provide(frame.Frame.FrameAnalyzerConfig).FileNameProvider.GenerateFileName(frame);
+
+                        string nameWithoutExt = jobPath.Replace(_fileNameAndFolderCachedProvider.Provide(frame.Frame.FrameAnalyzerConfig).FileNameProvider.FileExtention(), "");
+                        jobNames.Add(nameWithoutExt);
+                        int jobCount = jobNames.FindAll(x => x == nameWithoutExt).Count;
+
+                        if (jobCount > 1)
+                        {
+                            nameWithoutExt += $"({jobCount})";
+
+                            jobPath = nameWithoutExt + _fileNameAndFolderCachedProvider.Provide(frame.Frame.FrameAnalyzerConfig).FileNameProvider.FileExtention();
+                        }
+
+                        job.Path = jobPath;
+
+                        JobsForPersistance.Add(job);
+                    }
                 }
-            }
-            catch (Exception)
-            {
-                throw;
+
+                CreateCompositions();
+                SplitJobMembersByParameter();
+                GenerateJobFileNames();
             }
 
             return JobsForPersistance.Any();

@@ -37,177 +37,170 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
         public bool FormatDataForPersistance(List<IParsedHost> parsedFrames)
         {
-            try
+            if (!parsedFrames.IsNullOrEmptyIList())
             {
-                if (!parsedFrames.IsNullOrEmptyIList())
+                var wallsForPersisting = new List<(string, Wup)>();
+
+                foreach (var host in parsedFrames)
                 {
-                    var wallsForPersisting = new List<(string, Wup)>();
-
-                    foreach (var host in parsedFrames)
+                    var analyzedWall = new Wup(_docH);
+                    analyzedWall.BP = host.BP;
+                    if (parsedFrames.Count == 1)
                     {
-                        var analyzedWall = new Wup(_docH);
-                        analyzedWall.BP = host.BP;
-                        if (parsedFrames.Count == 1)
-                        {
-                            host.Frame.FrameAnalyzerConfig.ExportConfig.AssemblyStationConfig.MergeSidingTrimmingLine = false;
-                        }
-                        analyzedWall.FrameAnalyzerConfig = host.Frame.FrameAnalyzerConfig;
-                        analyzedWall.ParsedHost = host;
-                        analyzedWall.FrameLayers = new List<HostLayer>();
-                        analyzedWall.ExportedFrom = string.Format(analyzedWall.ExportedFrom, _docH.UiApp.Application.VersionName);
-                        analyzedWall.ProjectName = string.Format(analyzedWall.ProjectName, _docH.CurrentProjectFileNameWithoutExtension);
-                        analyzedWall.HostName =
-                            host.Frame.GetHostElement()
-                                .GetFM_SortMark(true);
-                        analyzedWall.WallPanelName = string.Format(analyzedWall.WallPanelName, host.Frame.GetHostElement().GetFM_SortMark(true));
-                        analyzedWall.ElementDesignation = string.Format(analyzedWall.ElementDesignation, Wup.DefineElementDesignation(host.Frame.GetHostElement()));
-                        analyzedWall.PanelNameCombined = host.Frame.GetHostElement().Get_FMSortMark();
-                        analyzedWall.lx = host.BoundingL;
-                        analyzedWall.ly = host.BoundingH;
-                        analyzedWall.lz = host.GetAllLayersThickness(true);
-                        analyzedWall.CornerPoints = host.BP.GetCornerPointsOfPlanesIntersectingPlane(host.BP.Back);
-                        host.CornerPoints = host.BP.GetCornerPointsOfPlanesIntersectingPlane(host.BP.Back);
-
-                        analyzedWall.CreateComponents(host);
-
-                        var fileName = _fileNameAndFolderCachedProvider.Provide(host.Frame.FrameAnalyzerConfig).FileNameProvider.GenerateFileName(host);
-                        analyzedWall.Frames = new List<Wup>() { analyzedWall };
-                        wallsForPersisting.Add((fileName, analyzedWall));
+                        host.Frame.FrameAnalyzerConfig.ExportConfig.AssemblyStationConfig.MergeSidingTrimmingLine = false;
                     }
-                    if (wallsForPersisting.Count > 1)
-                    {
-                        AddRotatedPlatesNailingLayerIfInAnyFrame(wallsForPersisting);
-                    }
-                    JobsForPersistance.Add(wallsForPersisting);
-                    if (parsedFrames.Any(x => x.Frame.FrameAnalyzerConfig.ExportConfig.AssemblyStationConfig.JointToOneFile) && wallsForPersisting.Count > 1)
-                    {
-                        var mergeSidingTrimmingLine = parsedFrames.Any(x => x.Frame.FrameAnalyzerConfig.ExportConfig.AssemblyStationConfig.MergeSidingTrimmingLine);
-                        //1. Remove all other jobs.
-                        //2. Rearange one job others jointed to one job.
-                        var wups = JobsForPersistance[0].Select(x => x.Item2).ToList();
-                        var wupMain = wups.Find(x => x.FrameAnalyzerConfig.ExportConfig.AssemblyStationConfig.JointToOneFile);
-                        JobsForPersistance.Clear();
-                        var folderWallsForPersisting = new List<(string, Wup)>();
-                        foreach (var group in GroupWallsBySeparationParam(wups))
-                        {
-                            var fileName =
-                                _fileNameAndFolderCachedProvider.Provide(wupMain.FrameAnalyzerConfig).FileNameProvider.GenerateFileName(group.Item2.Select(x => x.ParsedHost).ToList());
+                    analyzedWall.FrameAnalyzerConfig = host.Frame.FrameAnalyzerConfig;
+                    analyzedWall.ParsedHost = host;
+                    analyzedWall.FrameLayers = new List<HostLayer>();
+                    analyzedWall.ExportedFrom = string.Format(analyzedWall.ExportedFrom, _docH.UiApp.Application.VersionName);
+                    analyzedWall.ProjectName = string.Format(analyzedWall.ProjectName, _docH.CurrentProjectFileNameWithoutExtension);
+                    analyzedWall.HostName =
+                        host.Frame.GetHostElement()
+                            .GetFM_SortMark(true);
+                    analyzedWall.WallPanelName = string.Format(analyzedWall.WallPanelName, host.Frame.GetHostElement().GetFM_SortMark(true));
+                    analyzedWall.ElementDesignation = string.Format(analyzedWall.ElementDesignation, Wup.DefineElementDesignation(host.Frame.GetHostElement()));
+                    analyzedWall.PanelNameCombined = host.Frame.GetHostElement().Get_FMSortMark();
+                    analyzedWall.lx = host.BoundingL;
+                    analyzedWall.ly = host.BoundingH;
+                    analyzedWall.lz = host.GetAllLayersThickness(true);
+                    analyzedWall.CornerPoints = host.BP.GetCornerPointsOfPlanesIntersectingPlane(host.BP.Back);
+                    host.CornerPoints = host.BP.GetCornerPointsOfPlanesIntersectingPlane(host.BP.Back);
 
-                            var clearSpacing = wupMain.FrameAnalyzerConfig.ExportConfig.AssemblyStationConfig.ClearSpacing;
-                            group.Item2[0].JoinMainFrame(_docH.Doc,
-                                                         group.Item2,
-                                                         wupMain.FrameAnalyzerConfig.ExportConfig.AssemblyStationConfig.ConnectTopBottomPlates,
-                                                         wupMain.FrameAnalyzerConfig.ExportConfig.AssemblyStationConfig.MarkPlateCuts,
-                                                         mergeSidingTrimmingLine, clearSpacing);
-                            var stringBuilder = new System.Text.StringBuilder();
-                            for (var index = 0; index < group.Item2.Count; index++)
-                            {
-                                var wupItem = group.Item2[index];
-                                stringBuilder.Append(wupItem.ParsedHost.Frame.GetHostElement().GetFM_SortMark(true));
+                    analyzedWall.CreateComponents(host);
 
-                                if (index != group.Item2.Count - 1)
-                                    stringBuilder.Append("_");
-
-                            }
-
-                            group.Item2[0].PanelNameCombined = stringBuilder.ToString();
-                            group.Item2[0].Frames = group.Item2;
-                            folderWallsForPersisting.Add((fileName, group.Item2[0]));
-                        }
-
-                        JobsForPersistance.Add(folderWallsForPersisting);
-                    }
+                    var fileName = _fileNameAndFolderCachedProvider.Provide(host.Frame.FrameAnalyzerConfig).FileNameProvider.GenerateFileName(host);
+                    analyzedWall.Frames = new List<Wup>() { analyzedWall };
+                    wallsForPersisting.Add((fileName, analyzedWall));
                 }
-
-                {//1312 separate export files panel by parameter value
-                    if (JobsForPersistance.Any() && parsedFrames.Any(x => x.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.SeparateFilesParameter != null &&
-                                                                         x.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.SeparateFilesParameter.mlCode != "labelNone"))
-                    {
-                        ParameterInfoBase parameterInfo = parsedFrames.Find(x => x.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.SeparateFilesParameter != null &&
-                                                                                 x.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.SeparateFilesParameter.mlCode != "labelNone")
-                                                                      .Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.SeparateFilesParameter;
-                        var newJobsForPersisting = new List<List<(string wallFileName, Wup wup)>>();
-
-                        var fileNames = new List<string>();
-
-                        foreach (var wupJobInfo in JobsForPersistance) //если джобы уже распределены по группам по парам., то добавляем деление по парам.
-                        {
-                            var newJobsForPersistFile = new List<(string wallFileName, Wup wup)>();
-                            foreach (var (wallFileName, wup) in wupJobInfo)
-                            {
-                                var keys = CollectKeys(wup, parameterInfo);
-
-                                foreach (var key in keys)
-                                {
-                                    List<HostLayer> collectedLayers = CollectLayersByGroupKey(wup, key);
-                                    if (!collectedLayers.IsNullOrEmptyIList())
-                                    {
-                                        var wupCollected = wup.DublicateMainInfo();
-                                        wupCollected.FrameLayers = collectedLayers;
-
-                                        wupCollected.Frames = new List<Wup>();
-                                        foreach (var frame in wup.Frames)
-                                        {
-                                            var collectedFrame = frame.DublicateMainInfo();
-                                            collectedFrame.FrameLayers = CollectLayersByGroupKey(frame, key);
-                                            wupCollected.Frames.Add(collectedFrame);
-                                        }
-
-                                        //update name
-                                        var extension = Path.GetExtension(wallFileName);
-                                        string jobFileName = Path.GetFileNameWithoutExtension(wallFileName);
-                                        if (!string.IsNullOrWhiteSpace(key))
-                                        {
-                                            jobFileName = jobFileName + "_" + key;
-                                        }
-
-                                        fileNames.Add(jobFileName);
-                                        var finedDuplicateCount = fileNames.FindAll(x => x == jobFileName).Count;
-                                        if (finedDuplicateCount > 1)
-                                            jobFileName = $"{jobFileName}({finedDuplicateCount})";
-
-                                        jobFileName += extension;
-                                        //Name formating
-                                        newJobsForPersistFile.Add((jobFileName, wupCollected));
-                                    }
-                                }
-                            }
-
-                            if (!newJobsForPersistFile.IsNullOrEmptyIList())
-                                newJobsForPersisting.Add(newJobsForPersistFile);
-                        }
-                        JobsForPersistance = newJobsForPersisting;
-                    }
+                if (wallsForPersisting.Count > 1)
+                {
+                    AddRotatedPlatesNailingLayerIfInAnyFrame(wallsForPersisting);
                 }
-
-                {// option for Frame in Config: rotate 90, split for 2 files
-                    if (JobsForPersistance.Any() && parsedFrames.Any(x => x.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.FrameTranslation != FrameTranslationType.NoTranslation))
+                JobsForPersistance.Add(wallsForPersisting);
+                if (parsedFrames.Any(x => x.Frame.FrameAnalyzerConfig.ExportConfig.AssemblyStationConfig.JointToOneFile) && wallsForPersisting.Count > 1)
+                {
+                    var mergeSidingTrimmingLine = parsedFrames.Any(x => x.Frame.FrameAnalyzerConfig.ExportConfig.AssemblyStationConfig.MergeSidingTrimmingLine);
+                    //1. Remove all other jobs.
+                    //2. Rearange one job others jointed to one job.
+                    var wups = JobsForPersistance[0].Select(x => x.Item2).ToList();
+                    var wupMain = wups.Find(x => x.FrameAnalyzerConfig.ExportConfig.AssemblyStationConfig.JointToOneFile);
+                    JobsForPersistance.Clear();
+                    var folderWallsForPersisting = new List<(string, Wup)>();
+                    foreach (var group in GroupWallsBySeparationParam(wups))
                     {
-                        FrameTranslationType frameTranslation = parsedFrames.Find(x => x.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.FrameTranslation != FrameTranslationType.NoTranslation)
-                                                                              .Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.FrameTranslation;
-                        var newJobsForPersisting = new List<List<(string wallFileName, Wup wup)>>();
+                        var fileName =
+                            _fileNameAndFolderCachedProvider.Provide(wupMain.FrameAnalyzerConfig).FileNameProvider.GenerateFileName(group.Item2.Select(x => x.ParsedHost).ToList());
 
-                        foreach (var wupJobInfo in JobsForPersistance) //если джобы уже распределены по группам по парам., то добавляем деление по парам.
+                        var clearSpacing = wupMain.FrameAnalyzerConfig.ExportConfig.AssemblyStationConfig.ClearSpacing;
+                        group.Item2[0].JoinMainFrame(_docH.Doc,
+                                                     group.Item2,
+                                                     wupMain.FrameAnalyzerConfig.ExportConfig.AssemblyStationConfig.ConnectTopBottomPlates,
+                                                     wupMain.FrameAnalyzerConfig.ExportConfig.AssemblyStationConfig.MarkPlateCuts,
+                                                     mergeSidingTrimmingLine, clearSpacing);
+                        var stringBuilder = new System.Text.StringBuilder();
+                        for (var index = 0; index < group.Item2.Count; index++)
                         {
-                            var newJobsForPersistFile = new List<(string wallFileName, Wup wup)>();
-                            foreach (var (wallFileName, wup) in wupJobInfo)
-                            {
-                                var wupCollected = Wup.TransformFrame(wup, frameTranslation);
+                            var wupItem = group.Item2[index];
+                            stringBuilder.Append(wupItem.ParsedHost.Frame.GetHostElement().GetFM_SortMark(true));
 
-                                newJobsForPersistFile.Add((wallFileName, wupCollected));
-                            }
+                            if (index != group.Item2.Count - 1)
+                                stringBuilder.Append("_");
 
-                            if (!newJobsForPersistFile.IsNullOrEmptyIList())
-                                newJobsForPersisting.Add(newJobsForPersistFile);
                         }
 
-                        JobsForPersistance = newJobsForPersisting;
+                        group.Item2[0].PanelNameCombined = stringBuilder.ToString();
+                        group.Item2[0].Frames = group.Item2;
+                        folderWallsForPersisting.Add((fileName, group.Item2[0]));
                     }
+
+                    JobsForPersistance.Add(folderWallsForPersisting);
                 }
             }
-            catch
-            {
-                throw;
+
+            {//1312 separate export files panel by parameter value
+                if (JobsForPersistance.Any() && parsedFrames.Any(x => x.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.SeparateFilesParameter != null &&
+                                                                     x.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.SeparateFilesParameter.mlCode != "labelNone"))
+                {
+                    ParameterInfoBase parameterInfo = parsedFrames.Find(x => x.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.SeparateFilesParameter != null &&
+                                                                             x.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.SeparateFilesParameter.mlCode != "labelNone")
+                                                                  .Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.SeparateFilesParameter;
+                    var newJobsForPersisting = new List<List<(string wallFileName, Wup wup)>>();
+
+                    var fileNames = new List<string>();
+
+                    foreach (var wupJobInfo in JobsForPersistance) //если джобы уже распределены по группам по парам., то добавляем деление по парам.
+                    {
+                        var newJobsForPersistFile = new List<(string wallFileName, Wup wup)>();
+                        foreach (var (wallFileName, wup) in wupJobInfo)
+                        {
+                            var keys = CollectKeys(wup, parameterInfo);
+
+                            foreach (var key in keys)
+                            {
+                                List<HostLayer> collectedLayers = CollectLayersByGroupKey(wup, key);
+                                if (!collectedLayers.IsNullOrEmptyIList())
+                                {
+                                    var wupCollected = wup.DublicateMainInfo();
+                                    wupCollected.FrameLayers = collectedLayers;
+
+                                    wupCollected.Frames = new List<Wup>();
+                                    foreach (var frame in wup.Frames)
+                                    {
+                                        var collectedFrame = frame.DublicateMainInfo();
+                                        collectedFrame.FrameLayers = CollectLayersByGroupKey(frame, key);
+                                        wupCollected.Frames.Add(collectedFrame);
+                                    }
+
+                                    //update name
+                                    var extension = Path.GetExtension(wallFileName);
+                                    string jobFileName = Path.GetFileNameWithoutExtension(wallFileName);
+                                    if (!string.IsNullOrWhiteSpace(key))
+                                    {
+                                        jobFileName = jobFileName + "_" + key;
+                                    }
+
+                                    fileNames.Add(jobFileName);
+                                    var finedDuplicateCount = fileNames.FindAll(x => x == jobFileName).Count;
+                                    if (finedDuplicateCount > 1)
+                                        jobFileName = $"{jobFileName}({finedDuplicateCount})";
+
+                                    jobFileName += extension;
+                                    //Name formating
+                                    newJobsForPersistFile.Add((jobFileName, wupCollected));
+                                }
+                            }
+                        }
+
+                        if (!newJobsForPersistFile.IsNullOrEmptyIList())
+                            newJobsForPersisting.Add(newJobsForPersistFile);
+                    }
+                    JobsForPersistance = newJobsForPersisting;
+                }
+            }
+
+            {// option for Frame in Config: rotate 90, split for 2 files
+                if (JobsForPersistance.Any() && parsedFrames.Any(x => x.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.FrameTranslation != FrameTranslationType.NoTranslation))
+                {
+                    FrameTranslationType frameTranslation = parsedFrames.Find(x => x.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.FrameTranslation != FrameTranslationType.NoTranslation)
+                                                                          .Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.FrameTranslation;
+                    var newJobsForPersisting = new List<List<(string wallFileName, Wup wup)>>();
+
+                    foreach (var wupJobInfo in JobsForPersistance) //если джобы уже распределены по группам по парам., то добавляем деление по парам.
+                    {
+                        var newJobsForPersistFile = new List<(string wallFileName, Wup wup)>();
+                        foreach (var (wallFileName, wup) in wupJobInfo)
+                        {
+                            var wupCollected = Wup.TransformFrame(wup, frameTranslation);
+
+                            newJobsForPersistFile.Add((wallFileName, wupCollected));
+                        }
+
+                        if (!newJobsForPersistFile.IsNullOrEmptyIList())
+                            newJobsForPersisting.Add(newJobsForPersistFile);
+                    }
+
+                    JobsForPersistance = newJobsForPersisting;
+                }
             }
 
             return JobsForPersistance.Any();

@@ -53,75 +53,61 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.EasyFrame
         /// </summary>
         public bool FormatDataForPersistance(List<IParsedHost> parsedFrames)
         {
-            try
+            if (!parsedFrames.IsNullOrEmptyIList())
             {
-                if (!parsedFrames.IsNullOrEmptyIList())
+                foreach (var fr in parsedFrames)
                 {
-                    foreach (var fr in parsedFrames)
+                    var job = new Job();
+                    job.JobName = fr.Frame.FrameAnalyzerConfig.MarkingConfig.FrameMarkingRules.GenerateFrameName(fr.Frame.GetHostElement(), "0", _docH);
+
+                    var bundle = new Bundle() { BundleName = fr.Frame.FrameAnalyzerConfig.MarkingConfig.FrameMarkingRules.GenerateMarkName(fr.Frame.GetHostElement(), "0", _docH) };
+                    var buildingComponent = new BuildingComponent() { ComponentName = fr.Frame.FrameAnalyzerConfig.MarkingConfig.FrameMarkingRules.GenerateComponentName(fr.Frame.GetHostElement(), "0", _docH) };
+                    buildingComponent.Parts = new List<Part>();
+
+                    foreach (var eo in fr.ParsedLayers)
                     {
-                        try
+                        if (!eo.IsVirtualByCompoundLayerStructureInfo)
                         {
-                            var job = new Job();
-                            job.JobName = fr.Frame.FrameAnalyzerConfig.MarkingConfig.FrameMarkingRules.GenerateFrameName(fr.Frame.GetHostElement(), "0", _docH);
-
-                            var bundle = new Bundle() { BundleName = fr.Frame.FrameAnalyzerConfig.MarkingConfig.FrameMarkingRules.GenerateMarkName(fr.Frame.GetHostElement(), "0", _docH) };
-                            var buildingComponent = new BuildingComponent() { ComponentName = fr.Frame.FrameAnalyzerConfig.MarkingConfig.FrameMarkingRules.GenerateComponentName(fr.Frame.GetHostElement(), "0", _docH) };
-                            buildingComponent.Parts = new List<Part>();
-
-                            foreach (var eo in fr.ParsedLayers)
+                            if (!eo.IsVirtual)
                             {
-                                if (!eo.IsVirtualByCompoundLayerStructureInfo)
+                                var parts = new List<Part>();
+
+                                if (eo is ParsedFaramingLayer pf)
                                 {
-                                    if (!eo.IsVirtual)
-                                    {
-                                        var parts = new List<Part>();
+                                    parts = AnalyzeFraming(fr, eo, pf.ParsedBeams);
+                                }
 
-                                        if (eo is ParsedFaramingLayer pf)
-                                        {
-                                            parts = AnalyzeFraming(fr, eo, pf.ParsedBeams);
-                                        }
+                                if (eo is ParsedLayerCombined lc)
+                                {
+                                    parts = AnalyzeFraming(fr, eo, lc.Framings?.ParsedBeams);
+                                }
+                                else if (eo is ParsedLayerPaneling || eo is ParsedLayerCLT)
+                                    continue;
 
-                                        if (eo is ParsedLayerCombined lc)
-                                        {
-                                            parts = AnalyzeFraming(fr, eo, lc.Framings?.ParsedBeams);
-                                        }
-                                        else if (eo is ParsedLayerPaneling || eo is ParsedLayerCLT)
-                                            continue;
-
-                                        if (!parts.IsNullOrEmptyIList())
-                                        {
-                                            buildingComponent.Parts.AddRange(parts);
-                                        }
-                                    }
+                                if (!parts.IsNullOrEmptyIList())
+                                {
+                                    buildingComponent.Parts.AddRange(parts);
                                 }
                             }
-
-                            if (!buildingComponent.Parts.IsNullOrEmptyIList())
-                            {
-                                bundle.BuildingComponents = new List<EasyFrameEzf.EasyFrameEzf.BuildingComponent>() { buildingComponent };
-                                job.Bundles = new List<Bundle>() { bundle };
-                                var batch = new Batch();
-                                batch.Jobs = new List<Job>() { job };
-
-                                var fileName = _fileNameAndFolderCachedProvider.Provide(fr.Frame.FrameAnalyzerConfig).FileNameProvider.GenerateFileName(fr);
-                                JobsForPersistance.Add(new Tuple<string, EasyFrameEzf.EasyFrameEzf.Batch, IParsedHost>(fileName, batch, fr));
-                            }
-                        }
-                        catch (Exception)
-                        {
-                            throw;
                         }
                     }
 
-                    if (parsedFrames.Any(x => x.Frame.FrameAnalyzerConfig.ExportConfig.AssemblyStationConfig.JointToOneFile) && JobsForPersistance.Count > 1)
+                    if (!buildingComponent.Parts.IsNullOrEmptyIList())
                     {
-                        SplitAndJoinFrames(parsedFrames);
+                        bundle.BuildingComponents = new List<EasyFrameEzf.EasyFrameEzf.BuildingComponent>() { buildingComponent };
+                        job.Bundles = new List<Bundle>() { bundle };
+                        var batch = new Batch();
+                        batch.Jobs = new List<Job>() { job };
+
+                        var fileName = _fileNameAndFolderCachedProvider.Provide(fr.Frame.FrameAnalyzerConfig).FileNameProvider.GenerateFileName(fr);
+                        JobsForPersistance.Add(new Tuple<string, EasyFrameEzf.EasyFrameEzf.Batch, IParsedHost>(fileName, batch, fr));
                     }
                 }
-            }
-            catch (Exception)
-            {
-                throw;
+
+                if (parsedFrames.Any(x => x.Frame.FrameAnalyzerConfig.ExportConfig.AssemblyStationConfig.JointToOneFile) && JobsForPersistance.Count > 1)
+                {
+                    SplitAndJoinFrames(parsedFrames);
+                }
             }
 
             return JobsForPersistance.Any();

@@ -47,69 +47,62 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
 
 		public void Generate(Service.CncDataFormat.Wup wup, FrameAnalyzerConfiguration frameAnalyzerConfig)
 		{
-			try
+			int mainFrameIndex = wup.FrameLayers.FindIndex((Service.CncDataFormat.HostLayer x) => x.LayerType == LayerDesignationType.MainFrame);
+			if (mainFrameIndex < 0)
 			{
-				int mainFrameIndex = wup.FrameLayers.FindIndex((Service.CncDataFormat.HostLayer x) => x.LayerType == LayerDesignationType.MainFrame);
-				if (mainFrameIndex < 0)
+				return;
+			}
+			Service.CncDataFormat.HostLayer hostLayer = wup.FrameLayers[mainFrameIndex];
+			if (!(hostLayer.ParsedLayer is ParsedLayerCombined parsedLayerCombined) || parsedLayerCombined.Panels == null || parsedLayerCombined.Panels.Sheets.IsEmpty())
+			{
+				return;
+			}
+			IParsedPanelingLayer panels = parsedLayerCombined.Panels;
+			Service.CncDataFormat.HostLayer mob2Layer = Service.CncDataFormat.HostLayer.CreateByInternalPlane(hostLayer.ParsedLayer.PI);
+			mob2Layer.Components = new List<Service.CncDataFormat.Component>();
+			mob2Layer.RecalculatedLayerIndex = 1;
+			mob2Layer.IsExteriorFromCore = false;
+			mob2Layer.LayerType = LayerDesignationType.Mob2Optimization;
+			foreach (IParsedSheat sheat in panels.Sheets)
+			{
+				Service.CncDataFormat.Component component = _componentCreator.CreateSheathing(panels, sheat);
+				component.Height = 0.0;
+				component.CornerPoints = component.CornerPoints.TranslatePoints(Transform.CreateTranslation(wup.BP.Top.Normal * hostLayer.ParsedLayer.GetThickness()));
+				component.ParentLayer = mob2Layer;
+				if (sheat.Cuts.IsNotEmpty())
 				{
-					return;
-				}
-				Service.CncDataFormat.HostLayer hostLayer = wup.FrameLayers[mainFrameIndex];
-				if (!(hostLayer.ParsedLayer is ParsedLayerCombined parsedLayerCombined) || parsedLayerCombined.Panels == null || parsedLayerCombined.Panels.Sheets.IsEmpty())
-				{
-					return;
-				}
-				IParsedPanelingLayer panels = parsedLayerCombined.Panels;
-				Service.CncDataFormat.HostLayer mob2Layer = Service.CncDataFormat.HostLayer.CreateByInternalPlane(hostLayer.ParsedLayer.PI);
-				mob2Layer.Components = new List<Service.CncDataFormat.Component>();
-				mob2Layer.RecalculatedLayerIndex = 1;
-				mob2Layer.IsExteriorFromCore = false;
-				mob2Layer.LayerType = LayerDesignationType.Mob2Optimization;
-				foreach (IParsedSheat sheat in panels.Sheets)
-				{
-					Service.CncDataFormat.Component component = _componentCreator.CreateSheathing(panels, sheat);
-					component.Height = 0.0;
-					component.CornerPoints = component.CornerPoints.TranslatePoints(Transform.CreateTranslation(wup.BP.Top.Normal * hostLayer.ParsedLayer.GetThickness()));
-					component.ParentLayer = mob2Layer;
-					if (sheat.Cuts.IsNotEmpty())
+					List<ICut> validCuts = CollectValidCutsAndChangePositionIfPossible(wup, panels, sheat);
+					List<ComponentOperation> operations = _operationsAnalyzer.Analyze(component, sheat, validCuts, wup.ParsedHost, panels, dimmensionsWereSwaped: false, frameAnalyzerConfig);
+					if (operations.IsNotEmpty())
 					{
-						List<ICut> validCuts = CollectValidCutsAndChangePositionIfPossible(wup, panels, sheat);
-						List<ComponentOperation> operations = _operationsAnalyzer.Analyze(component, sheat, validCuts, wup.ParsedHost, panels, dimmensionsWereSwaped: false, frameAnalyzerConfig);
-						if (operations.IsNotEmpty())
-						{
-							component.Operations = operations;
-						}
+						component.Operations = operations;
 					}
-					mob2Layer.Components.Add(component);
-					Service.CncDataFormat.Component ebtComponent = _componentCreator.CreateSheathing(panels, sheat);
-					ebtComponent.Name = "EBT";
-					ebtComponent.TypeOfComponent = ComponentType.EBT;
-					ebtComponent.ParentLayer = mob2Layer;
-					mob2Layer.Components.Add(ebtComponent);
 				}
-				int firstLayerIndex = 1;
-				int insertOffset = -1;
-				int insertIndex = mainFrameIndex + insertOffset;
-				if (insertIndex < 0)
-				{
-					mob2Layer.RecalculatedLayerIndex = firstLayerIndex;
-					wup.FrameLayers.Insert(0, mob2Layer);
-					return;
-				}
-				if (insertIndex < wup.FrameLayers.Count)
-				{
-					mob2Layer.RecalculatedLayerIndex = wup.FrameLayers[insertIndex].RecalculatedLayerIndex;
-				}
-				for (int i = mainFrameIndex - 1; i >= 0; i--)
-				{
-					wup.FrameLayers[i].RecalculatedLayerIndex++;
-				}
-				wup.FrameLayers.Insert(insertIndex, mob2Layer);
+				mob2Layer.Components.Add(component);
+				Service.CncDataFormat.Component ebtComponent = _componentCreator.CreateSheathing(panels, sheat);
+				ebtComponent.Name = "EBT";
+				ebtComponent.TypeOfComponent = ComponentType.EBT;
+				ebtComponent.ParentLayer = mob2Layer;
+				mob2Layer.Components.Add(ebtComponent);
 			}
-			catch
+			int firstLayerIndex = 1;
+			int insertOffset = -1;
+			int insertIndex = mainFrameIndex + insertOffset;
+			if (insertIndex < 0)
 			{
-				throw;
+				mob2Layer.RecalculatedLayerIndex = firstLayerIndex;
+				wup.FrameLayers.Insert(0, mob2Layer);
+				return;
 			}
+			if (insertIndex < wup.FrameLayers.Count)
+			{
+				mob2Layer.RecalculatedLayerIndex = wup.FrameLayers[insertIndex].RecalculatedLayerIndex;
+			}
+			for (int i = mainFrameIndex - 1; i >= 0; i--)
+			{
+				wup.FrameLayers[i].RecalculatedLayerIndex++;
+			}
+			wup.FrameLayers.Insert(insertIndex, mob2Layer);
 		}
 
 		private List<ICut> CollectValidCutsAndChangePositionIfPossible(Service.CncDataFormat.Wup wup, IParsedPanelingLayer panelsLayer, IParsedSheat sheathing)

@@ -73,206 +73,199 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
         {
 
             TrimSidingOpenings(parsedHostFrame, wL, parsedLayer, frameAnalyzerConfig);
-            try
+            var layerPlane = wL.ParsedLayer.CurvesParsingPlane;
+
+            var controlCode = 2;
+
+
+            var ssExtBottomConf = frameAnalyzerConfig.AdvancedConfig.SidingTrimmingSettings.GetConfig(SidingTrimmingType.ExteriorBottom);
+            var ssExtTopConf = frameAnalyzerConfig.AdvancedConfig.SidingTrimmingSettings.GetConfig(SidingTrimmingType.ExteriorTop);
+            var ssExtLeftConf = frameAnalyzerConfig.AdvancedConfig.SidingTrimmingSettings.GetConfig(SidingTrimmingType.ExteriorLeft);
+            var ssExtRightConf = frameAnalyzerConfig.AdvancedConfig.SidingTrimmingSettings.GetConfig(SidingTrimmingType.ExteriorRight);
+
+            var ssExtBottomConfBlockConf = frameAnalyzerConfig.AdvancedConfig.SidingBlockedArea.GetConfig(SidingTrimmingType.ExteriorBottom);
+            var ssExtTopConfBlockConf = frameAnalyzerConfig.AdvancedConfig.SidingBlockedArea.GetConfig(SidingTrimmingType.ExteriorTop);
+            var ssExtLeftConfBlockConf = frameAnalyzerConfig.AdvancedConfig.SidingBlockedArea.GetConfig(SidingTrimmingType.ExteriorLeft);
+            var ssExtRightConfBlockConf = frameAnalyzerConfig.AdvancedConfig.SidingBlockedArea.GetConfig(SidingTrimmingType.ExteriorRight);
+
+            var ssExtBottomTrimList = new List<ComponentOperation>();
+            var ssExtTopTrimList = new List<ComponentOperation>();
+            var ssExtLeftTrimList = new List<ComponentOperation>();
+            var ssExtRightTrimList = new List<ComponentOperation>();
+
+            var blockedAreaList = new List<ComponentOperation>();
+
+            SheetLayersCombinedTrimmingInfo combinedLayer = new SheetLayersCombinedTrimmingInfo();
+            combinedLayer.LayerType = wL.IsExteriorFromCore ? LayerType.ExteriorFromCore : LayerType.InteriorFromCore;
+            combinedLayer.LayerPlane = layerPlane;
+
+            var components = wL.Components.FindAll(x => x.ParsedElement != null);
+            var sidingsBoundary = components == null
+                ? null
+                : BoundingPlanesUtils.CreateBoundingPlanes(components.Select(x => x.ParsedElement.BP).ToList(),
+                    parsedHostFrame.FrameVectors);
+
+            foreach (var profile in parsedLayer.GetSidingsTrimWithOffsetProfiles())
             {
-                var layerPlane = wL.ParsedLayer.CurvesParsingPlane;
+                #region BelowCurves
 
-                var controlCode = 2;
-
-
-                var ssExtBottomConf = frameAnalyzerConfig.AdvancedConfig.SidingTrimmingSettings.GetConfig(SidingTrimmingType.ExteriorBottom);
-                var ssExtTopConf = frameAnalyzerConfig.AdvancedConfig.SidingTrimmingSettings.GetConfig(SidingTrimmingType.ExteriorTop);
-                var ssExtLeftConf = frameAnalyzerConfig.AdvancedConfig.SidingTrimmingSettings.GetConfig(SidingTrimmingType.ExteriorLeft);
-                var ssExtRightConf = frameAnalyzerConfig.AdvancedConfig.SidingTrimmingSettings.GetConfig(SidingTrimmingType.ExteriorRight);
-
-                var ssExtBottomConfBlockConf = frameAnalyzerConfig.AdvancedConfig.SidingBlockedArea.GetConfig(SidingTrimmingType.ExteriorBottom);
-                var ssExtTopConfBlockConf = frameAnalyzerConfig.AdvancedConfig.SidingBlockedArea.GetConfig(SidingTrimmingType.ExteriorTop);
-                var ssExtLeftConfBlockConf = frameAnalyzerConfig.AdvancedConfig.SidingBlockedArea.GetConfig(SidingTrimmingType.ExteriorLeft);
-                var ssExtRightConfBlockConf = frameAnalyzerConfig.AdvancedConfig.SidingBlockedArea.GetConfig(SidingTrimmingType.ExteriorRight);
-
-                var ssExtBottomTrimList = new List<ComponentOperation>();
-                var ssExtTopTrimList = new List<ComponentOperation>();
-                var ssExtLeftTrimList = new List<ComponentOperation>();
-                var ssExtRightTrimList = new List<ComponentOperation>();
-
-                var blockedAreaList = new List<ComponentOperation>();
-
-                SheetLayersCombinedTrimmingInfo combinedLayer = new SheetLayersCombinedTrimmingInfo();
-                combinedLayer.LayerType = wL.IsExteriorFromCore ? LayerType.ExteriorFromCore : LayerType.InteriorFromCore;
-                combinedLayer.LayerPlane = layerPlane;
-
-                var components = wL.Components.FindAll(x => x.ParsedElement != null);
-                var sidingsBoundary = components == null
-                    ? null
-                    : BoundingPlanesUtils.CreateBoundingPlanes(components.Select(x => x.ParsedElement.BP).ToList(),
-                        parsedHostFrame.FrameVectors);
-
-                foreach (var profile in parsedLayer.GetSidingsTrimWithOffsetProfiles())
+                if (!profile.BottomCurves.IsNullOrEmptyIList() && ssExtBottomConf != null)
                 {
-                    #region BelowCurves
+                    var sideCurves = GetSideCurves(sidingsBoundary, sidingsBoundary.Bottom, profile.BottomCurves);
 
-                    if (!profile.BottomCurves.IsNullOrEmptyIList() && ssExtBottomConf != null)
+                    if (sideCurves.IsNotEmpty())
                     {
-                        var sideCurves = GetSideCurves(sidingsBoundary, sidingsBoundary.Bottom, profile.BottomCurves);
+                        var sideProcessingResult =
+                            ProcessSideForTrimAndBlockedArea(frameAnalyzerConfig, parsedHostFrame, wL,
+                                combinedLayer, layerPlane, sideCurves, ssExtBottomConf, ssExtBottomConfBlockConf);
 
-                        if (sideCurves.IsNotEmpty())
+                        if (sideProcessingResult.TrimOperations.IsNotEmpty())
+                            ssExtBottomTrimList.AddRange(sideProcessingResult.TrimOperations);
+
+                        if (sideProcessingResult.BlockedAreaOperations != null)
                         {
-                            var sideProcessingResult =
-                                ProcessSideForTrimAndBlockedArea(frameAnalyzerConfig, parsedHostFrame, wL,
-                                    combinedLayer, layerPlane, sideCurves, ssExtBottomConf, ssExtBottomConfBlockConf);
-
-                            if (sideProcessingResult.TrimOperations.IsNotEmpty())
-                                ssExtBottomTrimList.AddRange(sideProcessingResult.TrimOperations);
-
-                            if (sideProcessingResult.BlockedAreaOperations != null)
-                            {
-                                wL.BlockedAreasLoops.AddRange(sideProcessingResult.BlockedAreasLoops);
-                                blockedAreaList.AddRange(sideProcessingResult.BlockedAreaOperations);
-                            }
+                            wL.BlockedAreasLoops.AddRange(sideProcessingResult.BlockedAreasLoops);
+                            blockedAreaList.AddRange(sideProcessingResult.BlockedAreaOperations);
                         }
                     }
+                }
 
-                    #endregion
+                #endregion
 
-                    #region AboveCurves
+                #region AboveCurves
 
-                    if (!profile.TopCurves.IsNullOrEmptyIList() && ssExtTopConf != null)
+                if (!profile.TopCurves.IsNullOrEmptyIList() && ssExtTopConf != null)
+                {
+                    var sideCurves = GetSideCurves(sidingsBoundary, sidingsBoundary.Top, profile.TopCurves);
+
+                    if (sideCurves.IsNotEmpty())
                     {
-                        var sideCurves = GetSideCurves(sidingsBoundary, sidingsBoundary.Top, profile.TopCurves);
+                        var sideProcessingResult =
+                            ProcessSideForTrimAndBlockedArea(frameAnalyzerConfig, parsedHostFrame, wL,
+                                combinedLayer, layerPlane, sideCurves, ssExtTopConf, ssExtTopConfBlockConf);
 
-                        if (sideCurves.IsNotEmpty())
+                        if (sideProcessingResult.TrimOperations.IsNotEmpty())
+                            ssExtTopTrimList.AddRange(sideProcessingResult.TrimOperations);
+
+                        if (sideProcessingResult.BlockedAreaOperations != null)
                         {
-                            var sideProcessingResult =
-                                ProcessSideForTrimAndBlockedArea(frameAnalyzerConfig, parsedHostFrame, wL,
-                                    combinedLayer, layerPlane, sideCurves, ssExtTopConf, ssExtTopConfBlockConf);
-
-                            if (sideProcessingResult.TrimOperations.IsNotEmpty())
-                                ssExtTopTrimList.AddRange(sideProcessingResult.TrimOperations);
-
-                            if (sideProcessingResult.BlockedAreaOperations != null)
-                            {
-                                wL.BlockedAreasLoops.AddRange(sideProcessingResult.BlockedAreasLoops);
-                                blockedAreaList.AddRange(sideProcessingResult.BlockedAreaOperations);
-                            }
+                            wL.BlockedAreasLoops.AddRange(sideProcessingResult.BlockedAreasLoops);
+                            blockedAreaList.AddRange(sideProcessingResult.BlockedAreaOperations);
                         }
                     }
+                }
 
-                    #endregion
+                #endregion
 
-                    #region LeftSideCurves
+                #region LeftSideCurves
 
-                    if (!profile.LeftSideCurves.IsNullOrEmptyIList() && ssExtLeftConf != null)
+                if (!profile.LeftSideCurves.IsNullOrEmptyIList() && ssExtLeftConf != null)
+                {
+                    var sideCurves = GetSideCurves(sidingsBoundary, sidingsBoundary.Left, profile.LeftSideCurves);
+
+                    if (sideCurves.IsNotEmpty())
                     {
-                        var sideCurves = GetSideCurves(sidingsBoundary, sidingsBoundary.Left, profile.LeftSideCurves);
+                        var sideProcessingResult =
+                            ProcessSideForTrimAndBlockedArea(frameAnalyzerConfig, parsedHostFrame, wL,
+                                combinedLayer, layerPlane, sideCurves, ssExtLeftConf, ssExtLeftConfBlockConf);
 
-                        if (sideCurves.IsNotEmpty())
+                        if (sideProcessingResult.TrimOperations.IsNotEmpty())
+                            ssExtLeftTrimList.AddRange(sideProcessingResult.TrimOperations);
+
+                        if (sideProcessingResult.BlockedAreaOperations != null)
                         {
-                            var sideProcessingResult =
-                                ProcessSideForTrimAndBlockedArea(frameAnalyzerConfig, parsedHostFrame, wL,
-                                    combinedLayer, layerPlane, sideCurves, ssExtLeftConf, ssExtLeftConfBlockConf);
-
-                            if (sideProcessingResult.TrimOperations.IsNotEmpty())
-                                ssExtLeftTrimList.AddRange(sideProcessingResult.TrimOperations);
-
-                            if (sideProcessingResult.BlockedAreaOperations != null)
-                            {
-                                wL.BlockedAreasLoops.AddRange(sideProcessingResult.BlockedAreasLoops);
-                                blockedAreaList.AddRange(sideProcessingResult.BlockedAreaOperations);
-                            }
+                            wL.BlockedAreasLoops.AddRange(sideProcessingResult.BlockedAreasLoops);
+                            blockedAreaList.AddRange(sideProcessingResult.BlockedAreaOperations);
                         }
                     }
+                }
 
-                    #endregion
+                #endregion
 
-                    #region RightSideCurves
+                #region RightSideCurves
 
-                    if (!profile.RightSideCurves.IsNullOrEmptyIList() && ssExtRightConf != null)
+                if (!profile.RightSideCurves.IsNullOrEmptyIList() && ssExtRightConf != null)
+                {
+                    var sideCurves = GetSideCurves(sidingsBoundary, sidingsBoundary.Right, profile.RightSideCurves);
+
+                    if (sideCurves.IsNotEmpty())
                     {
-                        var sideCurves = GetSideCurves(sidingsBoundary, sidingsBoundary.Right, profile.RightSideCurves);
+                        var sideProcessingResult =
+                            ProcessSideForTrimAndBlockedArea(frameAnalyzerConfig, parsedHostFrame, wL,
+                                combinedLayer, layerPlane, sideCurves, ssExtRightConf, ssExtRightConfBlockConf);
 
-                        if (sideCurves.IsNotEmpty())
+                        if (sideProcessingResult.TrimOperations.IsNotEmpty())
+                            ssExtRightTrimList.AddRange(sideProcessingResult.TrimOperations);
+
+                        if (sideProcessingResult.BlockedAreaOperations != null)
                         {
-                            var sideProcessingResult =
-                                ProcessSideForTrimAndBlockedArea(frameAnalyzerConfig, parsedHostFrame, wL,
-                                    combinedLayer, layerPlane, sideCurves, ssExtRightConf, ssExtRightConfBlockConf);
-
-                            if (sideProcessingResult.TrimOperations.IsNotEmpty())
-                                ssExtRightTrimList.AddRange(sideProcessingResult.TrimOperations);
-
-                            if (sideProcessingResult.BlockedAreaOperations != null)
-                            {
-                                wL.BlockedAreasLoops.AddRange(sideProcessingResult.BlockedAreasLoops);
-                                blockedAreaList.AddRange(sideProcessingResult.BlockedAreaOperations);
-                            }
+                            wL.BlockedAreasLoops.AddRange(sideProcessingResult.BlockedAreasLoops);
+                            blockedAreaList.AddRange(sideProcessingResult.BlockedAreaOperations);
                         }
                     }
-
-                    #endregion
-                }
-
-                #region Operation lists handling
-
-                // сортировка производится для удобства отладки
-
-                if (!ssExtTopTrimList.IsNullOrEmptyIList())
-                {
-                    ssExtTopTrimList = ssExtTopTrimList.OrderBy(x => x.lx).ToList();
-                    if (frameAnalyzerConfig.ExportConfig.AssemblyStationConfig.JointToOneFile && 
-                                            frameAnalyzerConfig.ExportConfig.AssemblyStationConfig.MergeSidingTrimmingLine)
-                    {
-                        wL.SidingsTrimOperations.Top = (new TrimOperationsWithConfig(ssExtTopConf, ssExtTopTrimList));
-                    }
-                    else
-                    {
-                        wL.Operations.Add(_operationsAnalyzer.CreateStartOperationRef(ssExtTopConf.CommandCode, controlCode));
-                        wL.Operations.AddRange(ssExtTopTrimList);
-                    }
-                }
-
-                if (!ssExtBottomTrimList.IsNullOrEmptyIList())
-                {
-                    ssExtBottomTrimList = ssExtBottomTrimList.OrderBy(x => x.lx).ToList();
-                    if (frameAnalyzerConfig.ExportConfig.AssemblyStationConfig.JointToOneFile && 
-                        frameAnalyzerConfig.ExportConfig.AssemblyStationConfig.MergeSidingTrimmingLine)
-                    {
-                        wL.SidingsTrimOperations.Bottom = (new TrimOperationsWithConfig(ssExtBottomConf, ssExtBottomTrimList));
-                    }
-                    else
-                    {
-                        wL.Operations.Add(_operationsAnalyzer.CreateStartOperationRef(ssExtBottomConf.CommandCode, controlCode));
-                        wL.Operations.AddRange(ssExtBottomTrimList);
-                    }
-                }
-
-                if (!ssExtLeftTrimList.IsNullOrEmptyIList())
-                {
-                    ssExtLeftTrimList = ssExtLeftTrimList.OrderBy(x => x.lx).ToList();
-                    ssExtLeftTrimList = OrderPPByCutDirecion(ssExtLeftTrimList, ssExtLeftConf.CutDirection);
-
-                    wL.Operations.Add(_operationsAnalyzer.CreateStartOperationRef(ssExtLeftConf.CommandCode, controlCode));
-                    wL.Operations.AddRange(ssExtLeftTrimList);
-                }
-
-                if (!ssExtRightTrimList.IsNullOrEmptyIList())
-                {
-                    ssExtRightTrimList = ssExtRightTrimList.OrderBy(x => x.lx).ToList();
-                    ssExtRightTrimList = OrderPPByCutDirecion(ssExtRightTrimList, ssExtRightConf.CutDirection);
-
-                    wL.Operations.Add(_operationsAnalyzer.CreateStartOperationRef(ssExtRightConf.CommandCode, controlCode));
-                    wL.Operations.AddRange(ssExtRightTrimList);
-                }
-
-                if (!blockedAreaList.IsNullOrEmptyIList())
-                {
-                    wL.Operations.AddRange(blockedAreaList);
                 }
 
                 #endregion
             }
-            catch
+
+            #region Operation lists handling
+
+            // сортировка производится для удобства отладки
+
+            if (!ssExtTopTrimList.IsNullOrEmptyIList())
             {
-                throw;
+                ssExtTopTrimList = ssExtTopTrimList.OrderBy(x => x.lx).ToList();
+                if (frameAnalyzerConfig.ExportConfig.AssemblyStationConfig.JointToOneFile && 
+                                        frameAnalyzerConfig.ExportConfig.AssemblyStationConfig.MergeSidingTrimmingLine)
+                {
+                    wL.SidingsTrimOperations.Top = (new TrimOperationsWithConfig(ssExtTopConf, ssExtTopTrimList));
+                }
+                else
+                {
+                    wL.Operations.Add(_operationsAnalyzer.CreateStartOperationRef(ssExtTopConf.CommandCode, controlCode));
+                    wL.Operations.AddRange(ssExtTopTrimList);
+                }
             }
+
+            if (!ssExtBottomTrimList.IsNullOrEmptyIList())
+            {
+                ssExtBottomTrimList = ssExtBottomTrimList.OrderBy(x => x.lx).ToList();
+                if (frameAnalyzerConfig.ExportConfig.AssemblyStationConfig.JointToOneFile && 
+                    frameAnalyzerConfig.ExportConfig.AssemblyStationConfig.MergeSidingTrimmingLine)
+                {
+                    wL.SidingsTrimOperations.Bottom = (new TrimOperationsWithConfig(ssExtBottomConf, ssExtBottomTrimList));
+                }
+                else
+                {
+                    wL.Operations.Add(_operationsAnalyzer.CreateStartOperationRef(ssExtBottomConf.CommandCode, controlCode));
+                    wL.Operations.AddRange(ssExtBottomTrimList);
+                }
+            }
+
+            if (!ssExtLeftTrimList.IsNullOrEmptyIList())
+            {
+                ssExtLeftTrimList = ssExtLeftTrimList.OrderBy(x => x.lx).ToList();
+                ssExtLeftTrimList = OrderPPByCutDirecion(ssExtLeftTrimList, ssExtLeftConf.CutDirection);
+
+                wL.Operations.Add(_operationsAnalyzer.CreateStartOperationRef(ssExtLeftConf.CommandCode, controlCode));
+                wL.Operations.AddRange(ssExtLeftTrimList);
+            }
+
+            if (!ssExtRightTrimList.IsNullOrEmptyIList())
+            {
+                ssExtRightTrimList = ssExtRightTrimList.OrderBy(x => x.lx).ToList();
+                ssExtRightTrimList = OrderPPByCutDirecion(ssExtRightTrimList, ssExtRightConf.CutDirection);
+
+                wL.Operations.Add(_operationsAnalyzer.CreateStartOperationRef(ssExtRightConf.CommandCode, controlCode));
+                wL.Operations.AddRange(ssExtRightTrimList);
+            }
+
+            if (!blockedAreaList.IsNullOrEmptyIList())
+            {
+                wL.Operations.AddRange(blockedAreaList);
+            }
+
+            #endregion
         }
 
         private List<ComponentOperation> OrderPPByCutDirecion(List<ComponentOperation> operations,
@@ -359,263 +352,83 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
         /// </summary>
         private void TrimSidingOpenings(IParsedHost parsedHostFrame, HostLayer wL, IParsedSidingLayer parsedLayer, FrameAnalyzerConfiguration frameAnalyzerConfig)
         {
-            try
+            var profiles = parsedLayer.GetOffsettedOpeningsProfiles();
+
+            if (profiles.IsEmpty())
             {
-                var profiles = parsedLayer.GetOffsettedOpeningsProfiles();
+                return;
+            }
 
-                if (profiles.IsEmpty())
+            var exOpenTopConf = frameAnalyzerConfig.AdvancedConfig.SidingTrimmingSettings.GetConfig(SidingTrimmingType.PanelOpeningTop);
+            var exOpenBottomConf = frameAnalyzerConfig.AdvancedConfig.SidingTrimmingSettings.GetConfig(SidingTrimmingType.PanelOpeningBottom);
+            var exOpenLeftConf = frameAnalyzerConfig.AdvancedConfig.SidingTrimmingSettings.GetConfig(SidingTrimmingType.PanelOpeningLeft);
+            var exOpenRightConf = frameAnalyzerConfig.AdvancedConfig.SidingTrimmingSettings.GetConfig(SidingTrimmingType.PanelOpeningRight);
+
+            var exOpenTopConfBlockConf = frameAnalyzerConfig.AdvancedConfig.SidingBlockedArea.GetConfig(SidingTrimmingType.PanelOpeningTop);
+            var exOpenBottomConfBlockConf = frameAnalyzerConfig.AdvancedConfig.SidingBlockedArea.GetConfig(SidingTrimmingType.PanelOpeningBottom);
+            var exOpenLeftConfBlockConf = frameAnalyzerConfig.AdvancedConfig.SidingBlockedArea.GetConfig(SidingTrimmingType.PanelOpeningLeft);
+            var exOpenRightConfBlockConf = frameAnalyzerConfig.AdvancedConfig.SidingBlockedArea.GetConfig(SidingTrimmingType.PanelOpeningRight);
+
+            var layerPlane = wL.ParsedLayer.CurvesParsingPlane;
+
+            var controlCode = 2;
+            var componentsOperations = new List<ComponentOperation>();
+            var toSort = new Dictionary<double, List<ComponentOperation>>();
+
+            SheetLayersCombinedTrimmingInfo combinedLayer = new SheetLayersCombinedTrimmingInfo();
+            combinedLayer.LayerType = wL.IsExteriorFromCore ? LayerType.ExteriorFromCore : LayerType.InteriorFromCore;
+            combinedLayer.LayerPlane = layerPlane;
+
+            foreach (var crvs in profiles)
+            {
+                foreach (var profile in crvs)
                 {
-                    return;
-                }
-
-                var exOpenTopConf = frameAnalyzerConfig.AdvancedConfig.SidingTrimmingSettings.GetConfig(SidingTrimmingType.PanelOpeningTop);
-                var exOpenBottomConf = frameAnalyzerConfig.AdvancedConfig.SidingTrimmingSettings.GetConfig(SidingTrimmingType.PanelOpeningBottom);
-                var exOpenLeftConf = frameAnalyzerConfig.AdvancedConfig.SidingTrimmingSettings.GetConfig(SidingTrimmingType.PanelOpeningLeft);
-                var exOpenRightConf = frameAnalyzerConfig.AdvancedConfig.SidingTrimmingSettings.GetConfig(SidingTrimmingType.PanelOpeningRight);
-
-                var exOpenTopConfBlockConf = frameAnalyzerConfig.AdvancedConfig.SidingBlockedArea.GetConfig(SidingTrimmingType.PanelOpeningTop);
-                var exOpenBottomConfBlockConf = frameAnalyzerConfig.AdvancedConfig.SidingBlockedArea.GetConfig(SidingTrimmingType.PanelOpeningBottom);
-                var exOpenLeftConfBlockConf = frameAnalyzerConfig.AdvancedConfig.SidingBlockedArea.GetConfig(SidingTrimmingType.PanelOpeningLeft);
-                var exOpenRightConfBlockConf = frameAnalyzerConfig.AdvancedConfig.SidingBlockedArea.GetConfig(SidingTrimmingType.PanelOpeningRight);
-
-                var layerPlane = wL.ParsedLayer.CurvesParsingPlane;
-
-                var controlCode = 2;
-                var componentsOperations = new List<ComponentOperation>();
-                var toSort = new Dictionary<double, List<ComponentOperation>>();
-
-                SheetLayersCombinedTrimmingInfo combinedLayer = new SheetLayersCombinedTrimmingInfo();
-                combinedLayer.LayerType = wL.IsExteriorFromCore ? LayerType.ExteriorFromCore : LayerType.InteriorFromCore;
-                combinedLayer.LayerPlane = layerPlane;
-
-                foreach (var crvs in profiles)
-                {
-                    foreach (var profile in crvs)
+                    List<ComponentOperation> listOfOps = new List<ComponentOperation>();
+                    if (profile == null)
                     {
-                        List<ComponentOperation> listOfOps = new List<ComponentOperation>();
-                        if (profile == null)
+                        continue;
+                    }
+                    var mergeCloseLoop = frameAnalyzerConfig.AdvancedConfig.SidingBlockedArea.MergeCloseLoopBlockedAreas &&
+                                                                     exOpenTopConf?.Perform == true && 
+                                                                     exOpenBottomConf?.Perform == true && 
+                                                                     exOpenLeftConf?.Perform == true && 
+                                                                     exOpenRightConf?.Perform == true &&
+                                                                     profile.AllCurves.IsClosedLoop();
+                    var createBlocked = frameAnalyzerConfig.AdvancedConfig.SidingBlockedArea.Perform;
+
+                    //Left
+                    if (!profile.LeftSideCurves.IsNullOrEmptyIList() && exOpenLeftConf != null)
+                    {
+                        if (exOpenLeftConf.Perform)
                         {
-                            continue;
-                        }
-                        var mergeCloseLoop = frameAnalyzerConfig.AdvancedConfig.SidingBlockedArea.MergeCloseLoopBlockedAreas &&
-                                                                         exOpenTopConf?.Perform == true && 
-                                                                         exOpenBottomConf?.Perform == true && 
-                                                                         exOpenLeftConf?.Perform == true && 
-                                                                         exOpenRightConf?.Perform == true &&
-                                                                         profile.AllCurves.IsClosedLoop();
-                        var createBlocked = frameAnalyzerConfig.AdvancedConfig.SidingBlockedArea.Perform;
-
-                        //Left
-                        if (!profile.LeftSideCurves.IsNullOrEmptyIList() && exOpenLeftConf != null)
-                        {
-                            if (exOpenLeftConf.Perform)
+                            var operations = TrimByCurves(frameAnalyzerConfig, parsedHostFrame.BP, layerPlane,
+                                    wL, profile.LeftSideCurves, exOpenLeftConf.ControlCode,
+                                    exOpenLeftConf.CommandCode, exOpenLeftConf.CutStartOffset,
+                                    exOpenLeftConf.CutEndOffset, exOpenLeftConf.TiltAngle, true);
+                            if (!operations.IsNullOrEmptyIList())
                             {
-                                var operations = TrimByCurves(frameAnalyzerConfig, parsedHostFrame.BP, layerPlane,
-                                        wL, profile.LeftSideCurves, exOpenLeftConf.ControlCode,
-                                        exOpenLeftConf.CommandCode, exOpenLeftConf.CutStartOffset,
-                                        exOpenLeftConf.CutEndOffset, exOpenLeftConf.TiltAngle, true);
-                                if (!operations.IsNullOrEmptyIList())
-                                {
-                                    operations = OrderPPByCutDirecion(operations, exOpenLeftConf.CutDirection);
-                                    listOfOps.Add(_operationsAnalyzer.CreateStartOperationRef(exOpenLeftConf.CommandCode, controlCode));
-                                    listOfOps.AddRange(operations);
-                                }
-                            }
-
-                            if (createBlocked && !mergeCloseLoop && !exOpenLeftConfBlockConf.BlockedAreaOffset.IsDoublesEqual(0d))
-                            {
-                                var curvesAndLayers = new List<CurveAndLayers>();
-                                curvesAndLayers.AddRange(profile.LeftSideCurves.Select(x => new CurveAndLayers()
-                                {
-                                    TrimCurve = x,
-                                    Layers = new List<HostLayer> { wL },
-                                    CombinedCurves = new List<Curve>{ x },
-                                    PanelingLayers = new List<IParsedLayer> { wL.ParsedLayer }
-                                }));
-
-                                var blockedAreaCreationResult = this._blockedAreaCreator.CreateBlockedAreasForSeparateCurves(frameAnalyzerConfig,
-                                                                                                              combinedLayer,
-                                                                                                              curvesAndLayers,
-                                                                                                              parsedHostFrame,
-                                                                                                              exOpenLeftConfBlockConf.BlockedAreaOffset);
-
-                                if (!blockedAreaCreationResult.Item2.IsNullOrEmptyIList() && blockedAreaCreationResult.Item2.Count > 1)
-                                {
-                                    wL.BlockedAreasLoops.AddRange(blockedAreaCreationResult.Item1);
-                                    componentsOperations.AddRange(blockedAreaCreationResult.Item2);
-                                }
+                                operations = OrderPPByCutDirecion(operations, exOpenLeftConf.CutDirection);
+                                listOfOps.Add(_operationsAnalyzer.CreateStartOperationRef(exOpenLeftConf.CommandCode, controlCode));
+                                listOfOps.AddRange(operations);
                             }
                         }
 
-                        //Top
-                        if (!profile.TopCurves.IsNullOrEmptyIList() && exOpenTopConf != null)
+                        if (createBlocked && !mergeCloseLoop && !exOpenLeftConfBlockConf.BlockedAreaOffset.IsDoublesEqual(0d))
                         {
-                            if (exOpenTopConf.Perform)
-                            {
-                                var operations = TrimByCurves(frameAnalyzerConfig, parsedHostFrame.BP, layerPlane,
-                                        wL, profile.TopCurves, exOpenTopConf.ControlCode,
-                                        exOpenTopConf.CommandCode, exOpenTopConf.CutStartOffset,
-                                        exOpenTopConf.CutEndOffset, exOpenTopConf.TiltAngle);
-                                if (!operations.IsNullOrEmptyIList())
-                                {
-                                    listOfOps.Add(_operationsAnalyzer.CreateStartOperationRef(exOpenTopConf.CommandCode, controlCode));
-                                    listOfOps.AddRange(operations);
-                                }
-                            }
-                            if (createBlocked && !mergeCloseLoop && !exOpenTopConfBlockConf.BlockedAreaOffset.IsDoublesEqual(0d))
-                            {
-                                var curvesAndLayers = new List<CurveAndLayers>();
-                                curvesAndLayers.AddRange(profile.TopCurves.Select(x => new CurveAndLayers()
-                                {
-                                    TrimCurve = x,
-                                    Layers = new List<HostLayer> { wL },
-                                    CombinedCurves = new List<Curve> { x },
-                                    PanelingLayers = new List<IParsedLayer> { wL.ParsedLayer }
-                                }));
-
-                                var blockedAreaCreationResult = this._blockedAreaCreator.CreateBlockedAreasForSeparateCurves(frameAnalyzerConfig,
-                                                                                                              combinedLayer,
-                                                                                                              curvesAndLayers,
-                                                                                                              parsedHostFrame,
-                                                                                                              exOpenTopConfBlockConf.BlockedAreaOffset);
-
-                                if (!blockedAreaCreationResult.Item2.IsNullOrEmptyIList() && blockedAreaCreationResult.Item2.Count > 1)
-                                {
-                                    wL.BlockedAreasLoops.AddRange(blockedAreaCreationResult.Item1);
-                                    componentsOperations.AddRange(blockedAreaCreationResult.Item2);
-                                }
-                            }
-                        }
-
-                        //Right
-                        if (!profile.RightSideCurves.IsNullOrEmptyIList() && exOpenRightConf != null)
-                        {
-                            if (exOpenRightConf.Perform)
-                            {
-                                var operations = TrimByCurves(frameAnalyzerConfig, parsedHostFrame.BP, layerPlane,
-                                        wL, profile.RightSideCurves, exOpenRightConf.ControlCode,
-                                        exOpenRightConf.CommandCode, exOpenRightConf.CutStartOffset,
-                                        exOpenRightConf.CutEndOffset, exOpenRightConf.TiltAngle);
-                                if (!operations.IsNullOrEmptyIList())
-                                {
-                                    operations = OrderPPByCutDirecion(operations, exOpenRightConf.CutDirection);
-                                    listOfOps.Add(_operationsAnalyzer.CreateStartOperationRef(exOpenRightConf.CommandCode, controlCode));
-                                    listOfOps.AddRange(operations);
-                                }
-                            }
-                            if (createBlocked && !mergeCloseLoop && !exOpenRightConfBlockConf.BlockedAreaOffset.IsDoublesEqual(0d))
-                            {
-                                var curvesAndLayers = new List<CurveAndLayers>();
-                                curvesAndLayers.AddRange(profile.RightSideCurves.Select(x => new CurveAndLayers()
-                                {
-                                    TrimCurve = x,
-                                    Layers = new List<HostLayer> { wL },
-                                    CombinedCurves = new List<Curve> { x },
-                                    PanelingLayers = new List<IParsedLayer> { wL.ParsedLayer }
-                                }));
-
-                                var blockedAreaCreationResult = this._blockedAreaCreator.CreateBlockedAreasForSeparateCurves(frameAnalyzerConfig,
-                                                                                                              combinedLayer,
-                                                                                                              curvesAndLayers,
-                                                                                                              parsedHostFrame,
-                                                                                                              exOpenRightConfBlockConf.BlockedAreaOffset);
-
-                                if (!blockedAreaCreationResult.Item2.IsNullOrEmptyIList() && blockedAreaCreationResult.Item2.Count > 1)
-                                {
-                                    wL.BlockedAreasLoops.AddRange(blockedAreaCreationResult.Item1);
-                                    componentsOperations.AddRange(blockedAreaCreationResult.Item2);
-                                }
-                            }
-                        }
-
-                        //Bottom
-                        if (!profile.BottomCurves.IsNullOrEmptyIList() && exOpenBottomConf != null)
-                        {
-                            if (exOpenBottomConf.Perform)
-                            {
-                                var operations = TrimByCurves(frameAnalyzerConfig, parsedHostFrame.BP, layerPlane,
-                                    wL, profile.BottomCurves, exOpenBottomConf.ControlCode,
-                                    exOpenBottomConf.CommandCode, exOpenBottomConf.CutStartOffset,
-                                    exOpenBottomConf.CutEndOffset, exOpenBottomConf.TiltAngle);
-                                if (!operations.IsNullOrEmptyIList())
-                                {
-                                    listOfOps.Add(_operationsAnalyzer.CreateStartOperationRef(exOpenBottomConf.CommandCode, controlCode));
-                                    listOfOps.AddRange(operations);
-                                }
-                            }
-
-                            if (createBlocked && !mergeCloseLoop && !exOpenBottomConfBlockConf.BlockedAreaOffset.IsDoublesEqual(0d))
-                            {
-                                var curvesAndLayers = new List<CurveAndLayers>();
-                                curvesAndLayers.AddRange(profile.BottomCurves.Select(x => new CurveAndLayers()
-                                {
-                                    TrimCurve = x,
-                                    Layers = new List<HostLayer> { wL },
-                                    CombinedCurves = new List<Curve> { x },
-                                    PanelingLayers = new List<IParsedLayer> { wL.ParsedLayer }
-                                }));
-
-                                var blockedAreaCreationResult = this._blockedAreaCreator.CreateBlockedAreasForSeparateCurves(frameAnalyzerConfig,
-                                                                                                              combinedLayer,
-                                                                                                              curvesAndLayers,
-                                                                                                              parsedHostFrame,
-                                                                                                              exOpenBottomConfBlockConf.BlockedAreaOffset);
-
-                                if (!blockedAreaCreationResult.Item2.IsNullOrEmptyIList() && blockedAreaCreationResult.Item2.Count > 1)
-                                {
-                                    wL.BlockedAreasLoops.AddRange(blockedAreaCreationResult.Item1);
-                                    componentsOperations.AddRange(blockedAreaCreationResult.Item2);
-                                }
-                            }
-                        }
-
-                        if (createBlocked && mergeCloseLoop)
-                        {
-                            var offsetValue = new List<double>{
-                                                                  exOpenLeftConfBlockConf.BlockedAreaOffset,
-                                                                  exOpenBottomConfBlockConf.BlockedAreaOffset,
-                                                                  exOpenRightConfBlockConf.BlockedAreaOffset,
-                                                                  exOpenTopConfBlockConf.BlockedAreaOffset
-                                                              }.Max();
-
-                            var profileCurves = profile.AllCurves.Select(x => x).ToList();
-                            List<Curve> connected = CurveArrayUtils.ConnectecConnectedParallelCurves(profile.AllCurves);
-
-                            if (!connected.IsNullOrEmptyIList())
-                            {
-                                List<Curve> CW = CurvesAnalyzer.MakeCurvesGoClockwiseByLowestLeftPoint(this._docH.Doc, connected, parsedHostFrame.FrameVectors.LeftToRight, parsedHostFrame.FrameVectors.BottomToTop, _docH.Doc.Application.ShortCurveTolerance, false);
-                                if (CW.Count == connected.Count)
-                                {
-                                    profileCurves = CW;
-                                }
-                            }
-
                             var curvesAndLayers = new List<CurveAndLayers>();
-                            curvesAndLayers.AddRange(profileCurves.Select(x => new CurveAndLayers()
+                            curvesAndLayers.AddRange(profile.LeftSideCurves.Select(x => new CurveAndLayers()
                             {
                                 TrimCurve = x,
                                 Layers = new List<HostLayer> { wL },
-                                CombinedCurves = new List<Curve> { x },
+                                CombinedCurves = new List<Curve>{ x },
                                 PanelingLayers = new List<IParsedLayer> { wL.ParsedLayer }
                             }));
-                            var blockedAreaCreationResult = new ValueTuple<List<List<Curve>>, List<ComponentOperation>>(new List<List<Curve>>(),new List<ComponentOperation>()) ;
 
-                            if (profileCurves.All(x => x is Arc) && profileCurves.All(x => (x as Arc).Center.ArePointsEqual((profileCurves[0] as Arc).Center)))
-                            {
-                                blockedAreaCreationResult = this._blockedAreaCreator.CreateBlockedAreaForDrillHole(frameAnalyzerConfig,
-                                                                                                               combinedLayer,
-                                                                                                               curvesAndLayers[0],
-                                                                                                               parsedHostFrame,
-                                                                                                               offsetValue);
-                            }
-                            else
-                            {
-                                blockedAreaCreationResult = this._blockedAreaCreator.CreateBlockedAreaForInnerLoop(frameAnalyzerConfig,
-                                                                                                               combinedLayer,
-                                                                                                               curvesAndLayers,
-                                                                                                               parsedHostFrame,
-                                                                                                               offsetValue);
-                            }
+                            var blockedAreaCreationResult = this._blockedAreaCreator.CreateBlockedAreasForSeparateCurves(frameAnalyzerConfig,
+                                                                                                          combinedLayer,
+                                                                                                          curvesAndLayers,
+                                                                                                          parsedHostFrame,
+                                                                                                          exOpenLeftConfBlockConf.BlockedAreaOffset);
 
                             if (!blockedAreaCreationResult.Item2.IsNullOrEmptyIList() && blockedAreaCreationResult.Item2.Count > 1)
                             {
@@ -623,44 +436,217 @@ namespace LanmeNo.CncWood.BuisnessLogic.CncDataFormat.Implementations.WupMachine
                                 componentsOperations.AddRange(blockedAreaCreationResult.Item2);
                             }
                         }
+                    }
 
-                        if (!listOfOps.IsNullOrEmptyIList())
+                    //Top
+                    if (!profile.TopCurves.IsNullOrEmptyIList() && exOpenTopConf != null)
+                    {
+                        if (exOpenTopConf.Perform)
                         {
-                            //Сортировка резов по Lx (между собой), перемещение множества резов наверх
-                            var lx = listOfOps.Where(x => x.OperationType != ComponentOperationType.PSF
-                                                       && x.OperationType != ComponentOperationType.PSG
-                                                       && x.OperationType != ComponentOperationType.PSGRef
-                                                       && x.OperationType != ComponentOperationType.PAFRef).Min(lx => lx.lx);
-
-                            if (toSort.ContainsKey(lx))
+                            var operations = TrimByCurves(frameAnalyzerConfig, parsedHostFrame.BP, layerPlane,
+                                    wL, profile.TopCurves, exOpenTopConf.ControlCode,
+                                    exOpenTopConf.CommandCode, exOpenTopConf.CutStartOffset,
+                                    exOpenTopConf.CutEndOffset, exOpenTopConf.TiltAngle);
+                            if (!operations.IsNullOrEmptyIList())
                             {
-                                toSort[lx].AddRange(listOfOps);
+                                listOfOps.Add(_operationsAnalyzer.CreateStartOperationRef(exOpenTopConf.CommandCode, controlCode));
+                                listOfOps.AddRange(operations);
                             }
-                            else
+                        }
+                        if (createBlocked && !mergeCloseLoop && !exOpenTopConfBlockConf.BlockedAreaOffset.IsDoublesEqual(0d))
+                        {
+                            var curvesAndLayers = new List<CurveAndLayers>();
+                            curvesAndLayers.AddRange(profile.TopCurves.Select(x => new CurveAndLayers()
                             {
-                                toSort.Add(lx, listOfOps);
+                                TrimCurve = x,
+                                Layers = new List<HostLayer> { wL },
+                                CombinedCurves = new List<Curve> { x },
+                                PanelingLayers = new List<IParsedLayer> { wL.ParsedLayer }
+                            }));
+
+                            var blockedAreaCreationResult = this._blockedAreaCreator.CreateBlockedAreasForSeparateCurves(frameAnalyzerConfig,
+                                                                                                          combinedLayer,
+                                                                                                          curvesAndLayers,
+                                                                                                          parsedHostFrame,
+                                                                                                          exOpenTopConfBlockConf.BlockedAreaOffset);
+
+                            if (!blockedAreaCreationResult.Item2.IsNullOrEmptyIList() && blockedAreaCreationResult.Item2.Count > 1)
+                            {
+                                wL.BlockedAreasLoops.AddRange(blockedAreaCreationResult.Item1);
+                                componentsOperations.AddRange(blockedAreaCreationResult.Item2);
                             }
                         }
                     }
-                }
 
-                if (toSort != null && toSort.Count > 0)
-                {
-                    toSort = toSort.OrderBy(x => x.Key).ToDictionary(k => k.Key, v => v.Value);
-                    foreach (var o in toSort)
+                    //Right
+                    if (!profile.RightSideCurves.IsNullOrEmptyIList() && exOpenRightConf != null)
                     {
-                        wL.Operations.AddRange(o.Value);
+                        if (exOpenRightConf.Perform)
+                        {
+                            var operations = TrimByCurves(frameAnalyzerConfig, parsedHostFrame.BP, layerPlane,
+                                    wL, profile.RightSideCurves, exOpenRightConf.ControlCode,
+                                    exOpenRightConf.CommandCode, exOpenRightConf.CutStartOffset,
+                                    exOpenRightConf.CutEndOffset, exOpenRightConf.TiltAngle);
+                            if (!operations.IsNullOrEmptyIList())
+                            {
+                                operations = OrderPPByCutDirecion(operations, exOpenRightConf.CutDirection);
+                                listOfOps.Add(_operationsAnalyzer.CreateStartOperationRef(exOpenRightConf.CommandCode, controlCode));
+                                listOfOps.AddRange(operations);
+                            }
+                        }
+                        if (createBlocked && !mergeCloseLoop && !exOpenRightConfBlockConf.BlockedAreaOffset.IsDoublesEqual(0d))
+                        {
+                            var curvesAndLayers = new List<CurveAndLayers>();
+                            curvesAndLayers.AddRange(profile.RightSideCurves.Select(x => new CurveAndLayers()
+                            {
+                                TrimCurve = x,
+                                Layers = new List<HostLayer> { wL },
+                                CombinedCurves = new List<Curve> { x },
+                                PanelingLayers = new List<IParsedLayer> { wL.ParsedLayer }
+                            }));
+
+                            var blockedAreaCreationResult = this._blockedAreaCreator.CreateBlockedAreasForSeparateCurves(frameAnalyzerConfig,
+                                                                                                          combinedLayer,
+                                                                                                          curvesAndLayers,
+                                                                                                          parsedHostFrame,
+                                                                                                          exOpenRightConfBlockConf.BlockedAreaOffset);
+
+                            if (!blockedAreaCreationResult.Item2.IsNullOrEmptyIList() && blockedAreaCreationResult.Item2.Count > 1)
+                            {
+                                wL.BlockedAreasLoops.AddRange(blockedAreaCreationResult.Item1);
+                                componentsOperations.AddRange(blockedAreaCreationResult.Item2);
+                            }
+                        }
+                    }
+
+                    //Bottom
+                    if (!profile.BottomCurves.IsNullOrEmptyIList() && exOpenBottomConf != null)
+                    {
+                        if (exOpenBottomConf.Perform)
+                        {
+                            var operations = TrimByCurves(frameAnalyzerConfig, parsedHostFrame.BP, layerPlane,
+                                wL, profile.BottomCurves, exOpenBottomConf.ControlCode,
+                                exOpenBottomConf.CommandCode, exOpenBottomConf.CutStartOffset,
+                                exOpenBottomConf.CutEndOffset, exOpenBottomConf.TiltAngle);
+                            if (!operations.IsNullOrEmptyIList())
+                            {
+                                listOfOps.Add(_operationsAnalyzer.CreateStartOperationRef(exOpenBottomConf.CommandCode, controlCode));
+                                listOfOps.AddRange(operations);
+                            }
+                        }
+
+                        if (createBlocked && !mergeCloseLoop && !exOpenBottomConfBlockConf.BlockedAreaOffset.IsDoublesEqual(0d))
+                        {
+                            var curvesAndLayers = new List<CurveAndLayers>();
+                            curvesAndLayers.AddRange(profile.BottomCurves.Select(x => new CurveAndLayers()
+                            {
+                                TrimCurve = x,
+                                Layers = new List<HostLayer> { wL },
+                                CombinedCurves = new List<Curve> { x },
+                                PanelingLayers = new List<IParsedLayer> { wL.ParsedLayer }
+                            }));
+
+                            var blockedAreaCreationResult = this._blockedAreaCreator.CreateBlockedAreasForSeparateCurves(frameAnalyzerConfig,
+                                                                                                          combinedLayer,
+                                                                                                          curvesAndLayers,
+                                                                                                          parsedHostFrame,
+                                                                                                          exOpenBottomConfBlockConf.BlockedAreaOffset);
+
+                            if (!blockedAreaCreationResult.Item2.IsNullOrEmptyIList() && blockedAreaCreationResult.Item2.Count > 1)
+                            {
+                                wL.BlockedAreasLoops.AddRange(blockedAreaCreationResult.Item1);
+                                componentsOperations.AddRange(blockedAreaCreationResult.Item2);
+                            }
+                        }
+                    }
+
+                    if (createBlocked && mergeCloseLoop)
+                    {
+                        var offsetValue = new List<double>{
+                                                              exOpenLeftConfBlockConf.BlockedAreaOffset,
+                                                              exOpenBottomConfBlockConf.BlockedAreaOffset,
+                                                              exOpenRightConfBlockConf.BlockedAreaOffset,
+                                                              exOpenTopConfBlockConf.BlockedAreaOffset
+                                                          }.Max();
+
+                        var profileCurves = profile.AllCurves.Select(x => x).ToList();
+                        List<Curve> connected = CurveArrayUtils.ConnectecConnectedParallelCurves(profile.AllCurves);
+
+                        if (!connected.IsNullOrEmptyIList())
+                        {
+                            List<Curve> CW = CurvesAnalyzer.MakeCurvesGoClockwiseByLowestLeftPoint(this._docH.Doc, connected, parsedHostFrame.FrameVectors.LeftToRight, parsedHostFrame.FrameVectors.BottomToTop, _docH.Doc.Application.ShortCurveTolerance, false);
+                            if (CW.Count == connected.Count)
+                            {
+                                profileCurves = CW;
+                            }
+                        }
+
+                        var curvesAndLayers = new List<CurveAndLayers>();
+                        curvesAndLayers.AddRange(profileCurves.Select(x => new CurveAndLayers()
+                        {
+                            TrimCurve = x,
+                            Layers = new List<HostLayer> { wL },
+                            CombinedCurves = new List<Curve> { x },
+                            PanelingLayers = new List<IParsedLayer> { wL.ParsedLayer }
+                        }));
+                        var blockedAreaCreationResult = new ValueTuple<List<List<Curve>>, List<ComponentOperation>>(new List<List<Curve>>(),new List<ComponentOperation>()) ;
+
+                        if (profileCurves.All(x => x is Arc) && profileCurves.All(x => (x as Arc).Center.ArePointsEqual((profileCurves[0] as Arc).Center)))
+                        {
+                            blockedAreaCreationResult = this._blockedAreaCreator.CreateBlockedAreaForDrillHole(frameAnalyzerConfig,
+                                                                                                           combinedLayer,
+                                                                                                           curvesAndLayers[0],
+                                                                                                           parsedHostFrame,
+                                                                                                           offsetValue);
+                        }
+                        else
+                        {
+                            blockedAreaCreationResult = this._blockedAreaCreator.CreateBlockedAreaForInnerLoop(frameAnalyzerConfig,
+                                                                                                           combinedLayer,
+                                                                                                           curvesAndLayers,
+                                                                                                           parsedHostFrame,
+                                                                                                           offsetValue);
+                        }
+
+                        if (!blockedAreaCreationResult.Item2.IsNullOrEmptyIList() && blockedAreaCreationResult.Item2.Count > 1)
+                        {
+                            wL.BlockedAreasLoops.AddRange(blockedAreaCreationResult.Item1);
+                            componentsOperations.AddRange(blockedAreaCreationResult.Item2);
+                        }
+                    }
+
+                    if (!listOfOps.IsNullOrEmptyIList())
+                    {
+                        //Сортировка резов по Lx (между собой), перемещение множества резов наверх
+                        var lx = listOfOps.Where(x => x.OperationType != ComponentOperationType.PSF
+                                                   && x.OperationType != ComponentOperationType.PSG
+                                                   && x.OperationType != ComponentOperationType.PSGRef
+                                                   && x.OperationType != ComponentOperationType.PAFRef).Min(lx => lx.lx);
+
+                        if (toSort.ContainsKey(lx))
+                        {
+                            toSort[lx].AddRange(listOfOps);
+                        }
+                        else
+                        {
+                            toSort.Add(lx, listOfOps);
+                        }
                     }
                 }
+            }
 
-                if (!componentsOperations.IsNullOrEmptyIList())
+            if (toSort != null && toSort.Count > 0)
+            {
+                toSort = toSort.OrderBy(x => x.Key).ToDictionary(k => k.Key, v => v.Value);
+                foreach (var o in toSort)
                 {
-                    wL.Operations.AddRange(componentsOperations);
+                    wL.Operations.AddRange(o.Value);
                 }
             }
-            catch (Exception ex)
+
+            if (!componentsOperations.IsNullOrEmptyIList())
             {
-                throw;
+                wL.Operations.AddRange(componentsOperations);
             }
         }
 

@@ -33,18 +33,11 @@ namespace LanmeNo.CncWood.Service.CncDataFormat.Implementations.Btlx
 
         PartType CreateBrickPart(IParsedHost parsedHost, IParsedLayer layer, GeometryAnalyzer.GeometryParsers.BrickParsers.IParsedBrick parsedBrick)
         {
-            try
-            {
-                var btlxPart = _partProcessingHelper.CreateBeamPart(parsedHost, layer, parsedBrick.ParsedBeam);
-                btlxPart.ParsedBrick = parsedBrick;
-                btlxPart.ParsedHost = parsedHost;
-                btlxPart.ParsedLayer = layer;
-                return btlxPart;
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            var btlxPart = _partProcessingHelper.CreateBeamPart(parsedHost, layer, parsedBrick.ParsedBeam);
+            btlxPart.ParsedBrick = parsedBrick;
+            btlxPart.ParsedHost = parsedHost;
+            btlxPart.ParsedLayer = layer;
+            return btlxPart;
         }
     }
 }

@@ -60,139 +60,132 @@ namespace LanmeNo.CncWood.Service.CncDataFormat.Implementations.Btlx
         /// </summary>
         public BTLxXml.PartType CreateBeamPart(IParsedHost parsedHost, IParsedLayer layer, IParsedBeam analyzedBeam)
         {
+            // LAYER COMPONENT TYPES REDEFINING (ACCORDING TO THE FRAME CONFIG)
+            var partType = new BTLxXml.PartType();
             try
             {
-                // LAYER COMPONENT TYPES REDEFINING (ACCORDING TO THE FRAME CONFIG)
-                var partType = new BTLxXml.PartType();
-                try
-                {
-                    // Role comes from the frame-config component types, the layer's frame config
-                    // type, the frame vectors and the rotate-90 export flag; any failure there is
-                    // absorbed by the inner catch rather than aborting the part.
-                    partType.MemberRole = analyzedBeam.DefineFinalComponentType(layer.GetBeamComponentTypesByFrameConfig(analyzedBeam.E),
-                                                                                layer.GetFramesConfigType(),
-                                                                                parsedHost.Frame.GetFrameVectors(),
-                                                                                parsedHost.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.ExportRotated90Clocwise);
-                }
-                catch (Exception e)
-                {
-                    // Fallback so a member whose role cannot be determined is still exported, as a
-                    // stud.
-                    partType.MemberRole = ComponentType.Stud;
-                }
-
-                // VECTORS
-                partType.CornerPoints = analyzedBeam.CornerPoints;
-
-                // ID
-                partType.ElementNumber = analyzedBeam.BeamCNCPartNumberOrId();
-                try
-                {
-                    int val = 0;
-                    // Element numbers must be integers: a part number such as "A12" that fails
-                    // int.TryParse is replaced by the element id as text, while "12" stays as is.
-                    if (!int.TryParse(partType.ElementNumber, out val))
-                    {
-                        partType.ElementNumber = analyzedBeam.E.Id.IntOrLong().ToString();
-                    }
-                }
-                catch
-                {
-
-                }
-
-                //LAYER INDEX
-                partType.LayerSpecified = true;
-                partType.Layer = layer.LayerIndex;
-
-                // Indexes
-                partType.AssemblyNumber = ""; // if needed, set later
-                partType.Storey = ""; // if needed, set later
-                partType.Group = ""; // if needed, set later
-                partType.StoreyType = BtlxFormat.DefineElementStoreyType(parsedHost.Frame.GetHostElement());
-                partType.ModuleNumber = ""; // if needed, set later
-                partType.Package = ""; // if needed, set later
-                partType.Material = ""; // if needed, set later
-                partType.TimberGrade = ""; // if needed, set later
-                partType.QualityGrade = ""; // if needed, set later
-                // Taken from the integer form of the part number or id and cast straight to uint.
-                partType.SingleMemberNumber = (uint)analyzedBeam.BeamCNCPartNumberOrIdInteger();
-                partType.Designation = analyzedBeam.BeamCNCPartNameOrId();
-
-                // Transformations
-                partType.Transformations = new BTLxXml.ComponentTypeTransformations();
-                partType.Transformations.Transformation = new List<BTLxXml.ReferenceType> { new BTLxXml.ReferenceType() };
-
-                // Transformations - GUID
-                partType.Transformations.Transformation[0].GUID = @"{" + Guid.NewGuid().ToString().ToUpper() + @"}";
-
-                // Transformations - position (ROTATION)
-                partType.Transformations.Transformation[0].Position = new BTLxXml.CoordinateSystemType();
-                partType.Transformations.Transformation[0].Position.ReferencePoint = new BTLxXml.CoordinateType();
-                // Each coordinate of the bottom-left corner, measured against the frame bounding
-                // planes, is converted to millimetres and rounded to the host precision.
-                partType.Transformations.Transformation[0].Position.ReferencePoint.X = analyzedBeam.CornerPoints.BLPbyFrameBP.X.ConvertToMillimetersWithRounding(parsedHost.GetRoundingPrecision());
-                partType.Transformations.Transformation[0].Position.ReferencePoint.Y = analyzedBeam.CornerPoints.BLPbyFrameBP.Y.ConvertToMillimetersWithRounding(parsedHost.GetRoundingPrecision());
-                partType.Transformations.Transformation[0].Position.ReferencePoint.Z = analyzedBeam.CornerPoints.BLPbyFrameBP.Z.ConvertToMillimetersWithRounding(parsedHost.GetRoundingPrecision());
-
-                // Face normals are mapped through the host rotation and normalised, so the
-                // exported axes are unit vectors in the rotated XYZ system.
-                var x_dir = parsedHost.RotationToXYZTransform.OfVector(analyzedBeam.BP.Right.Normal).Normalize();
-                var y_dir = parsedHost.RotationToXYZTransform.OfVector(analyzedBeam.BP.Top.Normal).Normalize();
-
-                // For a View host the position and axes computed above are discarded in favour of
-                // the origin and world X and Y.
-                if (parsedHost.Frame.GetHostElement() is View)
-                {
-                    partType.Transformations.Transformation[0].Position.ReferencePoint.X = 0D.ConvertToMillimetersWithRounding(parsedHost.GetRoundingPrecision());
-                    partType.Transformations.Transformation[0].Position.ReferencePoint.Y = 0D.ConvertToMillimetersWithRounding(parsedHost.GetRoundingPrecision());
-                    partType.Transformations.Transformation[0].Position.ReferencePoint.Z = 0D.ConvertToMillimetersWithRounding(parsedHost.GetRoundingPrecision());
-                    x_dir = XYZ.BasisX;
-                    y_dir = XYZ.BasisY;
-                }
-
-                partType.Transformations.Transformation[0].Position.XVector = new BTLxXml.CoordinateType();
-                // CorrectZero turns near-zero components into exact 0.0, so an axis such as (1,
-                // 1e-17, 0) is written as (1, 0, 0).
-                partType.Transformations.Transformation[0].Position.XVector.X = CorrectZero(x_dir.X);
-                partType.Transformations.Transformation[0].Position.XVector.Y = CorrectZero(x_dir.Y);
-                partType.Transformations.Transformation[0].Position.XVector.Z = CorrectZero(x_dir.Z);
-
-                partType.Transformations.Transformation[0].Position.YVector = new BTLxXml.CoordinateType();
-                partType.Transformations.Transformation[0].Position.YVector.X = CorrectZero(y_dir.X);
-                partType.Transformations.Transformation[0].Position.YVector.Y = CorrectZero(y_dir.Y);
-                partType.Transformations.Transformation[0].Position.YVector.Z = CorrectZero(y_dir.Z);
-
-                // USER ATRIBUTES
-                partType.UserAttributes = CreateUserAttributes(analyzedBeam.E, parsedHost.Frame.FrameAnalyzerConfig?.AdvancedConfig?.UserAttributesByText?.StructuralFramingAttributes);
-                // The flag follows the null result of CreateUserAttributes, so the attribute block
-                // is left out when nothing was collected; the ?. chain passes null when no
-                // attribute config exists.
-                partType.UserAttributesSpecified = partType.UserAttributes != null;
-
-                // Size in millimeters
-                partType.Length = analyzedBeam.L_by_Solids.ConvertToMillimetersWithRounding(parsedHost.GetRoundingPrecision());
-                partType.Width = analyzedBeam.W_by_Solids.ConvertToMillimetersWithRounding(parsedHost.GetRoundingPrecision());
-                partType.Height = analyzedBeam.H_by_Solids.ConvertToMillimetersWithRounding(parsedHost.GetRoundingPrecision());
-
-                // PROCESSING QUALITY?
-
-                switch (parsedHost.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.ProcessingQuality)
-                {
-                    case ProcessingQualityEnum.AUTOMATIC: partType.ProcessingQuality = BTLxXml.ProcessingQualityType.automatic; break;
-                    case ProcessingQualityEnum.FAST: partType.ProcessingQuality = BTLxXml.ProcessingQualityType.fast; break;
-                    case ProcessingQualityEnum.VISIBLE: partType.ProcessingQuality = BTLxXml.ProcessingQualityType.visible; break;
-                }
-
-                // Set regardless of which switch branch ran.
-                partType.ProcessingQualitySpecified = true;
-
-                return partType;
+                // Role comes from the frame-config component types, the layer's frame config
+                // type, the frame vectors and the rotate-90 export flag; any failure there is
+                // absorbed by the inner catch rather than aborting the part.
+                partType.MemberRole = analyzedBeam.DefineFinalComponentType(layer.GetBeamComponentTypesByFrameConfig(analyzedBeam.E),
+                                                                            layer.GetFramesConfigType(),
+                                                                            parsedHost.Frame.GetFrameVectors(),
+                                                                            parsedHost.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.ExportRotated90Clocwise);
             }
             catch (Exception e)
             {
-                throw;
+                // Fallback so a member whose role cannot be determined is still exported, as a
+                // stud.
+                partType.MemberRole = ComponentType.Stud;
             }
+
+            // VECTORS
+            partType.CornerPoints = analyzedBeam.CornerPoints;
+
+            // ID
+            partType.ElementNumber = analyzedBeam.BeamCNCPartNumberOrId();
+            try
+            {
+                int val = 0;
+                // Element numbers must be integers: a part number such as "A12" that fails
+                // int.TryParse is replaced by the element id as text, while "12" stays as is.
+                if (!int.TryParse(partType.ElementNumber, out val))
+                {
+                    partType.ElementNumber = analyzedBeam.E.Id.IntOrLong().ToString();
+                }
+            }
+            catch
+            {
+
+            }
+
+            //LAYER INDEX
+            partType.LayerSpecified = true;
+            partType.Layer = layer.LayerIndex;
+
+            // Indexes
+            partType.AssemblyNumber = ""; // if needed, set later
+            partType.Storey = ""; // if needed, set later
+            partType.Group = ""; // if needed, set later
+            partType.StoreyType = BtlxFormat.DefineElementStoreyType(parsedHost.Frame.GetHostElement());
+            partType.ModuleNumber = ""; // if needed, set later
+            partType.Package = ""; // if needed, set later
+            partType.Material = ""; // if needed, set later
+            partType.TimberGrade = ""; // if needed, set later
+            partType.QualityGrade = ""; // if needed, set later
+            // Taken from the integer form of the part number or id and cast straight to uint.
+            partType.SingleMemberNumber = (uint)analyzedBeam.BeamCNCPartNumberOrIdInteger();
+            partType.Designation = analyzedBeam.BeamCNCPartNameOrId();
+
+            // Transformations
+            partType.Transformations = new BTLxXml.ComponentTypeTransformations();
+            partType.Transformations.Transformation = new List<BTLxXml.ReferenceType> { new BTLxXml.ReferenceType() };
+
+            // Transformations - GUID
+            partType.Transformations.Transformation[0].GUID = @"{" + Guid.NewGuid().ToString().ToUpper() + @"}";
+
+            // Transformations - position (ROTATION)
+            partType.Transformations.Transformation[0].Position = new BTLxXml.CoordinateSystemType();
+            partType.Transformations.Transformation[0].Position.ReferencePoint = new BTLxXml.CoordinateType();
+            // Each coordinate of the bottom-left corner, measured against the frame bounding
+            // planes, is converted to millimetres and rounded to the host precision.
+            partType.Transformations.Transformation[0].Position.ReferencePoint.X = analyzedBeam.CornerPoints.BLPbyFrameBP.X.ConvertToMillimetersWithRounding(parsedHost.GetRoundingPrecision());
+            partType.Transformations.Transformation[0].Position.ReferencePoint.Y = analyzedBeam.CornerPoints.BLPbyFrameBP.Y.ConvertToMillimetersWithRounding(parsedHost.GetRoundingPrecision());
+            partType.Transformations.Transformation[0].Position.ReferencePoint.Z = analyzedBeam.CornerPoints.BLPbyFrameBP.Z.ConvertToMillimetersWithRounding(parsedHost.GetRoundingPrecision());
+
+            // Face normals are mapped through the host rotation and normalised, so the
+            // exported axes are unit vectors in the rotated XYZ system.
+            var x_dir = parsedHost.RotationToXYZTransform.OfVector(analyzedBeam.BP.Right.Normal).Normalize();
+            var y_dir = parsedHost.RotationToXYZTransform.OfVector(analyzedBeam.BP.Top.Normal).Normalize();
+
+            // For a View host the position and axes computed above are discarded in favour of
+            // the origin and world X and Y.
+            if (parsedHost.Frame.GetHostElement() is View)
+            {
+                partType.Transformations.Transformation[0].Position.ReferencePoint.X = 0D.ConvertToMillimetersWithRounding(parsedHost.GetRoundingPrecision());
+                partType.Transformations.Transformation[0].Position.ReferencePoint.Y = 0D.ConvertToMillimetersWithRounding(parsedHost.GetRoundingPrecision());
+                partType.Transformations.Transformation[0].Position.ReferencePoint.Z = 0D.ConvertToMillimetersWithRounding(parsedHost.GetRoundingPrecision());
+                x_dir = XYZ.BasisX;
+                y_dir = XYZ.BasisY;
+            }
+
+            partType.Transformations.Transformation[0].Position.XVector = new BTLxXml.CoordinateType();
+            // CorrectZero turns near-zero components into exact 0.0, so an axis such as (1,
+            // 1e-17, 0) is written as (1, 0, 0).
+            partType.Transformations.Transformation[0].Position.XVector.X = CorrectZero(x_dir.X);
+            partType.Transformations.Transformation[0].Position.XVector.Y = CorrectZero(x_dir.Y);
+            partType.Transformations.Transformation[0].Position.XVector.Z = CorrectZero(x_dir.Z);
+
+            partType.Transformations.Transformation[0].Position.YVector = new BTLxXml.CoordinateType();
+            partType.Transformations.Transformation[0].Position.YVector.X = CorrectZero(y_dir.X);
+            partType.Transformations.Transformation[0].Position.YVector.Y = CorrectZero(y_dir.Y);
+            partType.Transformations.Transformation[0].Position.YVector.Z = CorrectZero(y_dir.Z);
+
+            // USER ATRIBUTES
+            partType.UserAttributes = CreateUserAttributes(analyzedBeam.E, parsedHost.Frame.FrameAnalyzerConfig?.AdvancedConfig?.UserAttributesByText?.StructuralFramingAttributes);
+            // The flag follows the null result of CreateUserAttributes, so the attribute block
+            // is left out when nothing was collected; the ?. chain passes null when no
+            // attribute config exists.
+            partType.UserAttributesSpecified = partType.UserAttributes != null;
+
+            // Size in millimeters
+            partType.Length = analyzedBeam.L_by_Solids.ConvertToMillimetersWithRounding(parsedHost.GetRoundingPrecision());
+            partType.Width = analyzedBeam.W_by_Solids.ConvertToMillimetersWithRounding(parsedHost.GetRoundingPrecision());
+            partType.Height = analyzedBeam.H_by_Solids.ConvertToMillimetersWithRounding(parsedHost.GetRoundingPrecision());
+
+            // PROCESSING QUALITY?
+
+            switch (parsedHost.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.ProcessingQuality)
+            {
+                case ProcessingQualityEnum.AUTOMATIC: partType.ProcessingQuality = BTLxXml.ProcessingQualityType.automatic; break;
+                case ProcessingQualityEnum.FAST: partType.ProcessingQuality = BTLxXml.ProcessingQualityType.fast; break;
+                case ProcessingQualityEnum.VISIBLE: partType.ProcessingQuality = BTLxXml.ProcessingQualityType.visible; break;
+            }
+
+            // Set regardless of which switch branch ran.
+            partType.ProcessingQualitySpecified = true;
+
+            return partType;
         }
 
         /// <summary>

@@ -37,202 +37,195 @@ namespace LanmeNo.CncWood.Service.CncDataFormat.Implementations.Btlx
         PartType CreateBeamPart(LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed.IParsedHost parsedHost, LanmeNo.CncWood.Service.Frame.LayeredFrame.Parsed.IParsedLayer layer, LanmeNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces.IParsedBeamWithCuts analyzedBeam)
         {
 
-            try
+            var btlxPart = _partProcessingHelper.CreateBeamPart(parsedHost, layer, analyzedBeam.ParsedBeam);
+
+            btlxPart.ParsedBeam = analyzedBeam;
+            btlxPart.ParsedHost = parsedHost;
+            btlxPart.ParsedLayer = layer;
+
+            #region Module маркировка
+            if (TotalFrameHelperUtils.IsPlateByContains(analyzedBeam.ParsedBeam?.E) || analyzedBeam.ParsedBeam != null && analyzedBeam.ParsedBeam.E.IsLog())
             {
-                var btlxPart = _partProcessingHelper.CreateBeamPart(parsedHost, layer, analyzedBeam.ParsedBeam);
-
-                btlxPart.ParsedBeam = analyzedBeam;
-                btlxPart.ParsedHost = parsedHost;
-                btlxPart.ParsedLayer = layer;
-
-                #region Module маркировка
-                if (TotalFrameHelperUtils.IsPlateByContains(analyzedBeam.ParsedBeam?.E) || analyzedBeam.ParsedBeam != null && analyzedBeam.ParsedBeam.E.IsLog())
+                if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.PlatesMarkingRules?.ModuleMarkNamingRule != null)
                 {
-                    if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.PlatesMarkingRules?.ModuleMarkNamingRule != null)
-                    {
-                        btlxPart.ModuleNumber = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.PlatesMarkingRules.GenerateModuleMarkName(analyzedBeam.ParsedBeam?.E);
-                    }
+                    btlxPart.ModuleNumber = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.PlatesMarkingRules.GenerateModuleMarkName(analyzedBeam.ParsedBeam?.E);
                 }
-                else if (TotalFrameHelperUtils.IsStudByContainsOrEmptyUsage(analyzedBeam.ParsedBeam?.E) && !TotalFrameHelperUtils.IsDetail(analyzedBeam.ParsedBeam?.E))
-                {
-                    if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.StudsMarkingRules?.ModuleMarkNamingRule != null)
-                    {
-                        btlxPart.ModuleNumber = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.StudsMarkingRules.GenerateModuleMarkName(analyzedBeam.ParsedBeam?.E);
-                    }
-                }
-                else if (TotalFrameHelperUtils.IsDetail(analyzedBeam.ParsedBeam?.E))
-                {
-                    if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.WoodenDetailsMarkingRules?.ModuleMarkNamingRule != null)
-                    {
-                        btlxPart.ModuleNumber = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.WoodenDetailsMarkingRules.GenerateModuleMarkName(analyzedBeam.ParsedBeam?.E);
-                    }
-                }
-                #endregion
-
-                #region Прочие типы маркировки
-                if (TotalFrameHelperUtils.IsPlateByContains(analyzedBeam.ParsedBeam?.E) || analyzedBeam.ParsedBeam != null && analyzedBeam.ParsedBeam.E.IsLog())
-                {
-                    if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.PlatesMarkingRules?.AnnotationNamingRule != null)
-                    {
-                        btlxPart.Annotation = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.PlatesMarkingRules.GenerateAnnotation(analyzedBeam.ParsedBeam?.E);
-                    }
-                    if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.PlatesMarkingRules?.ElementNumberNamingRule != null)
-                    {
-                        btlxPart.ElementNumber = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.PlatesMarkingRules.GenerateElementNumberName(analyzedBeam.ParsedBeam?.E);
-                    }
-                    if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.PlatesMarkingRules?.GroupNamingRule != null)
-                    {
-                        btlxPart.Group = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.PlatesMarkingRules.GenerateGroupName(analyzedBeam.ParsedBeam?.E);
-                    }
-                    if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.PlatesMarkingRules?.AssemblyNumberNamingRule != null)
-                    {
-                        btlxPart.AssemblyNumber = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.PlatesMarkingRules.GenerateAssemblyNumberName(analyzedBeam.ParsedBeam?.E);
-                    }
-                }
-                else if (TotalFrameHelperUtils.IsStudByContainsOrEmptyUsage(analyzedBeam.ParsedBeam?.E))
-                {
-                    if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.StudsMarkingRules?.AnnotationNamingRule != null)
-                    {
-                        btlxPart.Annotation = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.StudsMarkingRules.GenerateAnnotation(analyzedBeam.ParsedBeam?.E);
-                    }
-                    if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.StudsMarkingRules?.ElementNumberNamingRule != null)
-                    {
-                        btlxPart.ElementNumber = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.StudsMarkingRules.GenerateElementNumberName(analyzedBeam.ParsedBeam?.E);
-                    }
-                    if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.StudsMarkingRules?.GroupNamingRule != null)
-                    {
-                        btlxPart.Group = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.StudsMarkingRules.GenerateGroupName(analyzedBeam.ParsedBeam?.E);
-                    }
-                    if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.StudsMarkingRules?.AssemblyNumberNamingRule != null)
-                    {
-                        btlxPart.AssemblyNumber = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.StudsMarkingRules.GenerateAssemblyNumberName(analyzedBeam.ParsedBeam?.E);
-                    }
-                }
-                #endregion
-
-                btlxPart.Processings = new ComponentTypeProcessings();
-
-                if (analyzedBeam.Cuts.Any(x => x.Type == LanmeNo.GeometryAnalyzer.Enums.CutType.BlockHouseHalfLapBTL))
-                {
-                    GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.AlongSideCutParsers.AlongSideCutParser.GroupAlongSideCuts(analyzedBeam);
-                }
-
-                var operationsList = new List<ProcessingBaseType>();
-
-                if (!analyzedBeam.Cuts.IsNullOrEmptyIList())
-                {
-                    analyzedBeam.Cuts = analyzedBeam.Cuts.OrderBy(x => x.DistanceFromStart1).ToList();
-
-                    var seatCuts = analyzedBeam.Cuts.FindAll(x => x.Type == GeometryAnalyzer.Enums.CutType.SeatCut && x.CutData.CutFaces != null && x.CutData.CutFaces.Count == 1)?.Cast<GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes.SeatCut>().ToList();
-
-                    if (seatCuts?.Count > 1)
-                    {
-                        var groupedSeatCuts = seatCuts.GroupBy(x => x.DistanceFromStartByCenter, new LanmeNo.Utilities.Comparers.DoubleEqualityComparer());
-
-                        foreach (var group in groupedSeatCuts)
-                        {
-                            double length = group.ElementAt(0).CutLenght;
-                            if (group.Count() > 1 && group.All(x => length.IsDoublesEqual(x.CutLenght) && (Math.PI / 2.0).IsDoublesEqual(x.Angle) && 0d.IsDoublesEqual(x.Bevel) && (Math.PI / 2.0).IsDoublesEqual(x.RotationAngle)))
-                            {
-                                var newBlockHouseHalfLapBTLCut = new GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes.BlockHouseHalfLapBTL(group.ToList());
-
-                                analyzedBeam.Cuts.RemoveAll(x => newBlockHouseHalfLapBTLCut.ShapingLapCuts.Any(c => c.GUID == x.GUID));
-                                analyzedBeam.Cuts.Add(newBlockHouseHalfLapBTLCut);
-                            }
-                        }
-                    }
-
-                    foreach (var cI in analyzedBeam.Cuts)
-                    {
-                        if (IsValidCutByConfig(cI, parsedHost.Frame.FrameAnalyzerConfig))
-                        {
-                            var calculatedCut = _btlxCutsManager.CalculateCut(parsedHost, analyzedBeam.ParsedBeam, cI);
-
-                            if (calculatedCut != null)
-                            {
-                                switch (parsedHost.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.ProcessingQuality)
-                                {
-                                    case ProcessingQualityEnum.AUTOMATIC:
-                                        calculatedCut.ProcessingQuality = BTLxXml.ProcessingQualityType.automatic;
-                                        break;
-                                    case ProcessingQualityEnum.FAST:
-                                        calculatedCut.ProcessingQuality = BTLxXml.ProcessingQualityType.fast;
-                                        break;
-                                    case ProcessingQualityEnum.VISIBLE:
-                                        calculatedCut.ProcessingQuality = BTLxXml.ProcessingQualityType.visible;
-                                        break;
-                                }
-
-                                if (calculatedCut.ProcessedCut == null)
-                                {
-                                    calculatedCut.ProcessedCut = cI;
-                                }
-                                operationsList.Add(calculatedCut);
-                            }
-                        }
-                    }
-                }
-
-                var cCN = _btlxCutsManager.CreateBeamLabelMarking(analyzedBeam.ParsedBeam, btlxPart.MemberRole, parsedHost, parsedHost.GetRoundingPrecision());
-                if (!cCN.IsNullOrEmptyIList())
-                {
-                    foreach (var o in cCN)
-                    {
-                        if (o != null)
-                        {
-                            operationsList.Add(o);
-                        }
-                    }
-                }
-
-                var mrk = _btlxCutsManager.AddPositionMarkings(analyzedBeam, parsedHost, btlxPart.MemberRole, parsedHost.GetRoundingPrecision());
-                if (!mrk.IsNullOrEmptyIList())
-                {
-                    mrk = mrk.OrderBy(x => _btlxCutsManager.GetLenghtMeas(x.PositionLines)).ToList();
-                    mrk.ForEach(x =>
-                    {
-                        if (x.PositionLines != null)
-                        {
-                            operationsList.Add(x.PositionLines);
-                        }
-                        if (x.Mark != null)
-                        {
-                            operationsList.Add(x.Mark);
-                        }
-                    });
-                }
-
-                if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.WoodenDetailsMarkingRules?.CommonNamingRule.PrintDetailPositionLines == true)
-                {
-                    if (!analyzedBeam.HostedDetails.IsNullOrEmptyIList())
-                    {
-                        var mrkD = _btlxCutsManager.AddDetailsPositionMarkings(analyzedBeam, parsedHost);
-                        if (!mrkD.IsNullOrEmptyIList())
-                        {
-                            mrkD = mrkD.OrderBy(x => _btlxCutsManager.GetLenghtMeas(x.PositionLines)).ToList();
-                            mrkD.ForEach(x =>
-                            {
-                                if (x.PositionLines != null)
-                                {
-                                    operationsList.Add(x.PositionLines);
-                                }
-                                if (x.Mark != null)
-                                {
-                                    operationsList.Add(x.Mark);
-                                }
-                            });
-                        }
-                    }
-                }
-
-                btlxPart.Processings.Items = operationsList;
-
-                return btlxPart;
             }
-            catch (Exception)
+            else if (TotalFrameHelperUtils.IsStudByContainsOrEmptyUsage(analyzedBeam.ParsedBeam?.E) && !TotalFrameHelperUtils.IsDetail(analyzedBeam.ParsedBeam?.E))
             {
-                throw;
+                if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.StudsMarkingRules?.ModuleMarkNamingRule != null)
+                {
+                    btlxPart.ModuleNumber = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.StudsMarkingRules.GenerateModuleMarkName(analyzedBeam.ParsedBeam?.E);
+                }
             }
+            else if (TotalFrameHelperUtils.IsDetail(analyzedBeam.ParsedBeam?.E))
+            {
+                if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.WoodenDetailsMarkingRules?.ModuleMarkNamingRule != null)
+                {
+                    btlxPart.ModuleNumber = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.WoodenDetailsMarkingRules.GenerateModuleMarkName(analyzedBeam.ParsedBeam?.E);
+                }
+            }
+            #endregion
+
+            #region Прочие типы маркировки
+            if (TotalFrameHelperUtils.IsPlateByContains(analyzedBeam.ParsedBeam?.E) || analyzedBeam.ParsedBeam != null && analyzedBeam.ParsedBeam.E.IsLog())
+            {
+                if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.PlatesMarkingRules?.AnnotationNamingRule != null)
+                {
+                    btlxPart.Annotation = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.PlatesMarkingRules.GenerateAnnotation(analyzedBeam.ParsedBeam?.E);
+                }
+                if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.PlatesMarkingRules?.ElementNumberNamingRule != null)
+                {
+                    btlxPart.ElementNumber = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.PlatesMarkingRules.GenerateElementNumberName(analyzedBeam.ParsedBeam?.E);
+                }
+                if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.PlatesMarkingRules?.GroupNamingRule != null)
+                {
+                    btlxPart.Group = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.PlatesMarkingRules.GenerateGroupName(analyzedBeam.ParsedBeam?.E);
+                }
+                if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.PlatesMarkingRules?.AssemblyNumberNamingRule != null)
+                {
+                    btlxPart.AssemblyNumber = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.PlatesMarkingRules.GenerateAssemblyNumberName(analyzedBeam.ParsedBeam?.E);
+                }
+            }
+            else if (TotalFrameHelperUtils.IsStudByContainsOrEmptyUsage(analyzedBeam.ParsedBeam?.E))
+            {
+                if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.StudsMarkingRules?.AnnotationNamingRule != null)
+                {
+                    btlxPart.Annotation = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.StudsMarkingRules.GenerateAnnotation(analyzedBeam.ParsedBeam?.E);
+                }
+                if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.StudsMarkingRules?.ElementNumberNamingRule != null)
+                {
+                    btlxPart.ElementNumber = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.StudsMarkingRules.GenerateElementNumberName(analyzedBeam.ParsedBeam?.E);
+                }
+                if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.StudsMarkingRules?.GroupNamingRule != null)
+                {
+                    btlxPart.Group = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.StudsMarkingRules.GenerateGroupName(analyzedBeam.ParsedBeam?.E);
+                }
+                if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.StudsMarkingRules?.AssemblyNumberNamingRule != null)
+                {
+                    btlxPart.AssemblyNumber = parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.StudsMarkingRules.GenerateAssemblyNumberName(analyzedBeam.ParsedBeam?.E);
+                }
+            }
+            #endregion
+
+            btlxPart.Processings = new ComponentTypeProcessings();
+
+            if (analyzedBeam.Cuts.Any(x => x.Type == LanmeNo.GeometryAnalyzer.Enums.CutType.BlockHouseHalfLapBTL))
+            {
+                GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.AlongSideCutParsers.AlongSideCutParser.GroupAlongSideCuts(analyzedBeam);
+            }
+
+            var operationsList = new List<ProcessingBaseType>();
+
+            if (!analyzedBeam.Cuts.IsNullOrEmptyIList())
+            {
+                analyzedBeam.Cuts = analyzedBeam.Cuts.OrderBy(x => x.DistanceFromStart1).ToList();
+
+                var seatCuts = analyzedBeam.Cuts.FindAll(x => x.Type == GeometryAnalyzer.Enums.CutType.SeatCut && x.CutData.CutFaces != null && x.CutData.CutFaces.Count == 1)?.Cast<GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes.SeatCut>().ToList();
+
+                if (seatCuts?.Count > 1)
+                {
+                    var groupedSeatCuts = seatCuts.GroupBy(x => x.DistanceFromStartByCenter, new LanmeNo.Utilities.Comparers.DoubleEqualityComparer());
+
+                    foreach (var group in groupedSeatCuts)
+                    {
+                        double length = group.ElementAt(0).CutLenght;
+                        if (group.Count() > 1 && group.All(x => length.IsDoublesEqual(x.CutLenght) && (Math.PI / 2.0).IsDoublesEqual(x.Angle) && 0d.IsDoublesEqual(x.Bevel) && (Math.PI / 2.0).IsDoublesEqual(x.RotationAngle)))
+                        {
+                            var newBlockHouseHalfLapBTLCut = new GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes.BlockHouseHalfLapBTL(group.ToList());
+
+                            analyzedBeam.Cuts.RemoveAll(x => newBlockHouseHalfLapBTLCut.ShapingLapCuts.Any(c => c.GUID == x.GUID));
+                            analyzedBeam.Cuts.Add(newBlockHouseHalfLapBTLCut);
+                        }
+                    }
+                }
+
+                foreach (var cI in analyzedBeam.Cuts)
+                {
+                    if (IsValidCutByConfig(cI, parsedHost.Frame.FrameAnalyzerConfig))
+                    {
+                        var calculatedCut = _btlxCutsManager.CalculateCut(parsedHost, analyzedBeam.ParsedBeam, cI);
+
+                        if (calculatedCut != null)
+                        {
+                            switch (parsedHost.Frame.FrameAnalyzerConfig.ExportConfig.FrameElementsConfig.ProcessingQuality)
+                            {
+                                case ProcessingQualityEnum.AUTOMATIC:
+                                    calculatedCut.ProcessingQuality = BTLxXml.ProcessingQualityType.automatic;
+                                    break;
+                                case ProcessingQualityEnum.FAST:
+                                    calculatedCut.ProcessingQuality = BTLxXml.ProcessingQualityType.fast;
+                                    break;
+                                case ProcessingQualityEnum.VISIBLE:
+                                    calculatedCut.ProcessingQuality = BTLxXml.ProcessingQualityType.visible;
+                                    break;
+                            }
+
+                            if (calculatedCut.ProcessedCut == null)
+                            {
+                                calculatedCut.ProcessedCut = cI;
+                            }
+                            operationsList.Add(calculatedCut);
+                        }
+                    }
+                }
+            }
+
+            var cCN = _btlxCutsManager.CreateBeamLabelMarking(analyzedBeam.ParsedBeam, btlxPart.MemberRole, parsedHost, parsedHost.GetRoundingPrecision());
+            if (!cCN.IsNullOrEmptyIList())
+            {
+                foreach (var o in cCN)
+                {
+                    if (o != null)
+                    {
+                        operationsList.Add(o);
+                    }
+                }
+            }
+
+            var mrk = _btlxCutsManager.AddPositionMarkings(analyzedBeam, parsedHost, btlxPart.MemberRole, parsedHost.GetRoundingPrecision());
+            if (!mrk.IsNullOrEmptyIList())
+            {
+                mrk = mrk.OrderBy(x => _btlxCutsManager.GetLenghtMeas(x.PositionLines)).ToList();
+                mrk.ForEach(x =>
+                {
+                    if (x.PositionLines != null)
+                    {
+                        operationsList.Add(x.PositionLines);
+                    }
+                    if (x.Mark != null)
+                    {
+                        operationsList.Add(x.Mark);
+                    }
+                });
+            }
+
+            if (parsedHost.Frame.FrameAnalyzerConfig?.MarkingConfig?.WoodenDetailsMarkingRules?.CommonNamingRule.PrintDetailPositionLines == true)
+            {
+                if (!analyzedBeam.HostedDetails.IsNullOrEmptyIList())
+                {
+                    var mrkD = _btlxCutsManager.AddDetailsPositionMarkings(analyzedBeam, parsedHost);
+                    if (!mrkD.IsNullOrEmptyIList())
+                    {
+                        mrkD = mrkD.OrderBy(x => _btlxCutsManager.GetLenghtMeas(x.PositionLines)).ToList();
+                        mrkD.ForEach(x =>
+                        {
+                            if (x.PositionLines != null)
+                            {
+                                operationsList.Add(x.PositionLines);
+                            }
+                            if (x.Mark != null)
+                            {
+                                operationsList.Add(x.Mark);
+                            }
+                        });
+                    }
+                }
+            }
+
+            btlxPart.Processings.Items = operationsList;
+
+            return btlxPart;
         }
 
         private bool IsValidCutByConfig(GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes.ICut cI, ExporterConfiguration.FrameAnalyzerConfiguration frameAnalyzerConfig)
