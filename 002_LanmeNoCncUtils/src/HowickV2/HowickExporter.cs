@@ -136,126 +136,119 @@ namespace LanmeNo.CncUtils.HowickV2
         /// <summary>
         /// The order of steps matters. The format must be set before SetFilePath and GetFileMode
         /// read it. The optional delete must come before the File.Exists check so a deleted file
-        /// gets a new header. Units must be set before any length is formatted. An exception other
-        /// than UnauthorizedAccessException reaches the caller.
+        /// gets a new header. Units must be set before any length is formatted. Any exception
+        /// reaches the caller.
         /// </summary>
         public virtual void ExportDataInner<T>(List<T> trussMembers, ref string filePath, CncType cncType) where T : CNCElement
         {
-            try
+            SetExportFileFormat();
+            SetFilePath(ref filePath);
+
+            if (_deleteFileIfExists)
             {
-                SetExportFileFormat();
-                SetFilePath(ref filePath);
-
-                if (_deleteFileIfExists)
-                {
-                    InputOutputUtilities.DeleteFile(filePath);
-                }
-
-                InitUnits();
-
-                // If this is true, only COMPONENT lines are added and no second header is written.
-                _appendToExistingFile = File.Exists(filePath) && GetFileMode() == FileMode.Append;
-
-                // Create empties the file and Append writes at its end; GetFileMode makes the
-                // choice.
-                using (var fileStream = new FileStream(filePath, GetFileMode()))
-                {
-                    using TextWriter writer = new StreamWriter(fileStream);
-                    WriteHeader(writer);
-                    var comparer = new TupleDoubleStringComparer();
-                    // Worked out once per file and passed to GetLabel for every member.
-                    var leftToRightVectorOfParentElement = CNCElementCollection.GetLeftToRightVectorOfParentElement(_cncElementCollection.ParentElement);
-                    foreach (var trussMember in trussMembers)
-                    {
-
-                        var member = (CNCElement) trussMember;
-                        // Members without a sort mark or without a command list produce no line at
-                        // all.
-                        if (member == null || string.IsNullOrWhiteSpace(member.FM_SortMark) || member.RawCommandsAndDistances == null)
-                        {
-                            continue;
-                        }
-
-                        var memberLenthAsString = ToOutupUnitsRoundedAsString(member.memberLenght);
-                        var label = _cncElementCollection.GetLabel(member, leftToRightVectorOfParentElement, _isInverseLabels);
-                        // Writes the sort mark, the label, the constant 1 and the length, for
-                        // example COMPONENT,W12,label,1,2400.00 in metric. No line break is
-                        // written yet, because the hook and the commands continue the same line.
-                        writer.Write(
-                            "COMPONENT" + Separator + "{0}" + Separator + "{1}" + Separator + "{2}" + Separator + "{3}",
-                            member.FM_SortMark,
-                            label,
-                            "1",
-                            memberLenthAsString);
-                        AfterComponentLineBeforeCommands(writer, member);
-                        // Only plates and studs get cut commands, and only at ends whose cut-angle
-                        // parameter is non-zero. Both ends use the USER_DEFINED__2 entry. The
-                        // start command sits at its DimensionFromStartEnd and the end command that
-                        // far back from the length, so a length of 3000 with a dimension of 20
-                        // gives 20 and 2980.
-                        if (member.MemberType.IsPlate() || member.MemberType.IsStud())
-                        {
-                            if (ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(member.InstanceElement, GlobalSettings.CUT_ANGLE_START) !=0d)
-                            {
-                                var startCutCommandInfo=_cncElementCollection.GetCncCommandInfo(CncCommand.USER_DEFINED__2);
-                                member.RawCommandsAndDistances.Add(new Tuple<double, string>(startCutCommandInfo.DimensionFromStartEnd, startCutCommandInfo.CommandCode));
-                            }
-
-                            if (ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(member.InstanceElement, GlobalSettings.CUT_ANGLE_END) !=0d)
-                            {
-                                var endCutCommandInfo=_cncElementCollection.GetCncCommandInfo(CncCommand.USER_DEFINED__2);
-                                member.RawCommandsAndDistances.Add(new Tuple<double, string>(member.memberLenght - endCutCommandInfo.DimensionFromStartEnd, endCutCommandInfo.CommandCode));
-                            }
-                        }
-
-                        // Sorting by distance comes before reversing and writing. Distinct keeps
-                        // the first of any pairs that TupleDoubleStringComparer reports as equal.
-                        member.RawCommandsAndDistances = member.RawCommandsAndDistances
-                            .OrderBy(X => X.Item1)
-                            .Distinct(comparer).ToList();
-                        try
-                        {
-                            // Entries whose code is none, in any case, are dropped. Entries with
-                            // a null code are kept, and any other exception is caught here
-                            // instead of ending the file.
-                            member.RawCommandsAndDistances.RemoveAll(x => x.Item2?.ToLower() == "none");
-                        }
-                        catch
-                        {
-                        }
-
-                        // Offsetting and replacement both run on the sorted list before any
-                        // reversal, so they see distances measured from the member's start.
-                        _startEndDimpleOffseter.Offset(member);
-                        _dimpleToCustomCommandReplacer.Replace(member);
-                        // The member's own parameter can flip the exporter-wide setting; see
-                        // IsInverseNeeded.
-                        if (IsInverseNeeded(member, _isInverseCommands))
-                        {
-                            member.RawCommandsAndDistances = _commandsReverser.Reverse(member);
-                        }
-
-                        // Write commands
-                        var collectedCommands = new List<string>();
-                        foreach (var rawCommandAndDistance in member.RawCommandsAndDistances)
-                        {
-                            var commandDistance = ToOutupUnitsRoundedAsString(rawCommandAndDistance.Item1);
-                            collectedCommands.Add(Separator + rawCommandAndDistance.Item2 + Separator + commandDistance);
-                        }
-
-                        // A second deduplication runs on the formatted text. With the same code,
-                        // distances of 100.004 and 100.001 mm both become 100.00 and are written
-                        // only once.
-                        collectedCommands = collectedCommands.Distinct().ToList();
-                        collectedCommands.ForEach(x => { writer.Write(x); });
-                        // Each member's line ends with exactly one line break.
-                        writer.Write(writer.NewLine);
-                    }
-                }
+                InputOutputUtilities.DeleteFile(filePath);
             }
 
-            catch (UnauthorizedAccessException )
+            InitUnits();
+
+            // If this is true, only COMPONENT lines are added and no second header is written.
+            _appendToExistingFile = File.Exists(filePath) && GetFileMode() == FileMode.Append;
+
+            // Create empties the file and Append writes at its end; GetFileMode makes the
+            // choice.
+            using (var fileStream = new FileStream(filePath, GetFileMode()))
             {
+                using TextWriter writer = new StreamWriter(fileStream);
+                WriteHeader(writer);
+                var comparer = new TupleDoubleStringComparer();
+                // Worked out once per file and passed to GetLabel for every member.
+                var leftToRightVectorOfParentElement = CNCElementCollection.GetLeftToRightVectorOfParentElement(_cncElementCollection.ParentElement);
+                foreach (var trussMember in trussMembers)
+                {
+
+                    var member = (CNCElement) trussMember;
+                    // Members without a sort mark or without a command list produce no line at
+                    // all.
+                    if (member == null || string.IsNullOrWhiteSpace(member.FM_SortMark) || member.RawCommandsAndDistances == null)
+                    {
+                        continue;
+                    }
+
+                    var memberLenthAsString = ToOutupUnitsRoundedAsString(member.memberLenght);
+                    var label = _cncElementCollection.GetLabel(member, leftToRightVectorOfParentElement, _isInverseLabels);
+                    // Writes the sort mark, the label, the constant 1 and the length, for
+                    // example COMPONENT,W12,label,1,2400.00 in metric. No line break is
+                    // written yet, because the hook and the commands continue the same line.
+                    writer.Write(
+                        "COMPONENT" + Separator + "{0}" + Separator + "{1}" + Separator + "{2}" + Separator + "{3}",
+                        member.FM_SortMark,
+                        label,
+                        "1",
+                        memberLenthAsString);
+                    AfterComponentLineBeforeCommands(writer, member);
+                    // Only plates and studs get cut commands, and only at ends whose cut-angle
+                    // parameter is non-zero. Both ends use the USER_DEFINED__2 entry. The
+                    // start command sits at its DimensionFromStartEnd and the end command that
+                    // far back from the length, so a length of 3000 with a dimension of 20
+                    // gives 20 and 2980.
+                    if (member.MemberType.IsPlate() || member.MemberType.IsStud())
+                    {
+                        if (ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(member.InstanceElement, GlobalSettings.CUT_ANGLE_START) !=0d)
+                        {
+                            var startCutCommandInfo=_cncElementCollection.GetCncCommandInfo(CncCommand.USER_DEFINED__2);
+                            member.RawCommandsAndDistances.Add(new Tuple<double, string>(startCutCommandInfo.DimensionFromStartEnd, startCutCommandInfo.CommandCode));
+                        }
+
+                        if (ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(member.InstanceElement, GlobalSettings.CUT_ANGLE_END) !=0d)
+                        {
+                            var endCutCommandInfo=_cncElementCollection.GetCncCommandInfo(CncCommand.USER_DEFINED__2);
+                            member.RawCommandsAndDistances.Add(new Tuple<double, string>(member.memberLenght - endCutCommandInfo.DimensionFromStartEnd, endCutCommandInfo.CommandCode));
+                        }
+                    }
+
+                    // Sorting by distance comes before reversing and writing. Distinct keeps
+                    // the first of any pairs that TupleDoubleStringComparer reports as equal.
+                    member.RawCommandsAndDistances = member.RawCommandsAndDistances
+                        .OrderBy(X => X.Item1)
+                        .Distinct(comparer).ToList();
+                    try
+                    {
+                        // Entries whose code is none, in any case, are dropped. Entries with
+                        // a null code are kept, and any other exception is caught here
+                        // instead of ending the file.
+                        member.RawCommandsAndDistances.RemoveAll(x => x.Item2?.ToLower() == "none");
+                    }
+                    catch
+                    {
+                    }
+
+                    // Offsetting and replacement both run on the sorted list before any
+                    // reversal, so they see distances measured from the member's start.
+                    _startEndDimpleOffseter.Offset(member);
+                    _dimpleToCustomCommandReplacer.Replace(member);
+                    // The member's own parameter can flip the exporter-wide setting; see
+                    // IsInverseNeeded.
+                    if (IsInverseNeeded(member, _isInverseCommands))
+                    {
+                        member.RawCommandsAndDistances = _commandsReverser.Reverse(member);
+                    }
+
+                    // Write commands
+                    var collectedCommands = new List<string>();
+                    foreach (var rawCommandAndDistance in member.RawCommandsAndDistances)
+                    {
+                        var commandDistance = ToOutupUnitsRoundedAsString(rawCommandAndDistance.Item1);
+                        collectedCommands.Add(Separator + rawCommandAndDistance.Item2 + Separator + commandDistance);
+                    }
+
+                    // A second deduplication runs on the formatted text. With the same code,
+                    // distances of 100.004 and 100.001 mm both become 100.00 and are written
+                    // only once.
+                    collectedCommands = collectedCommands.Distinct().ToList();
+                    collectedCommands.ForEach(x => { writer.Write(x); });
+                    // Each member's line ends with exactly one line break.
+                    writer.Write(writer.NewLine);
+                }
             }
         }
 

@@ -112,6 +112,18 @@ namespace LanmeNo.Tests.CncUtils
         }
 
         [Fact]
+        public void Howick_fails_the_export_when_its_file_cannot_be_written()
+        {
+            var path = Path.Combine(_dir, "W1.csv");
+            new HowickExporter(_frame, false, false, null, false).ExportData(_frame.Members, ref path, "", CncType.Howick);
+            File.Delete(path);
+            Directory.CreateDirectory(path);
+
+            path = Path.Combine(_dir, "W1.csv");
+            Assert.Throws<UnauthorizedAccessException>(() => new HowickExporter(_frame, false, false, null, false).ExportData(_frame.Members, ref path, "", CncType.Howick));
+        }
+
+        [Fact]
         public void HowickV2_adds_its_version_and_each_members_profile_and_truss_coordinates()
         {
             var lines = Export(new HowickExporterV2(_frame, _truss, false, false, null, true), "W1.csv");
