@@ -189,9 +189,8 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
         /// <returns><see cref="FrameAnalyzerConfiguration"/> or <see cref="null"/> if error</returns>
         public FrameAnalyzerConfiguration Provide(ExportConfiguration exportConfig)
         {
-            // A null exportConfig returns null. An exception thrown after fAC has been created is
-            // swallowed by the catch below, and the partly filled configuration is returned
-            // instead of null. Only failures before that point give null.
+            // A null exportConfig returns null, and so does any exception, so a partly filled
+            // configuration is never returned.
             FrameAnalyzerConfiguration fAC = null;
             try
             {
@@ -432,7 +431,7 @@ namespace LanmeNo.CncWood.BuisnessLogic.Export
             }
             catch
             {
-
+                fAC = null;
             }
             return fAC;
         }
