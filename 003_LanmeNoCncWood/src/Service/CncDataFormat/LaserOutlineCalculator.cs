@@ -396,63 +396,55 @@ namespace LanmeNo.CncWood.Service.CncDataFormat
 
         public void WriteOutlines(StreamWriter wr, List<LaserOutlineCode> laserOutlines)
         {
-            try
+            if (laserOutlines.IsNotEmpty())
             {
-                if (laserOutlines.IsNotEmpty())
+                foreach (var laserOutlineCode in laserOutlines)
                 {
-                    foreach (var laserOutlineCode in laserOutlines)
+                    wr.WriteLine($"{laserOutlineCode.SpNumber};");
+                    wr.WriteLine($"PU;");
+                    wr.WriteLine(
+                        FormattableString.Invariant($"ZH {MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(laserOutlineCode.Z, _docH.CurrentProjectDocument, 3)};"));
+                    foreach (var laserCode in laserOutlineCode.Outlines)
                     {
-                        wr.WriteLine($"{laserOutlineCode.SpNumber};");
-                        wr.WriteLine($"PU;");
                         wr.WriteLine(
-                            FormattableString.Invariant($"ZH {MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(laserOutlineCode.Z, _docH.CurrentProjectDocument, 3)};"));
-                        foreach (var laserCode in laserOutlineCode.Outlines)
+                            FormattableString.Invariant($"PA {MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(laserCode.Sp.X, _docH.CurrentProjectDocument, 3)}, {MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(laserCode.Sp.Y, _docH.CurrentProjectDocument, 3)};"));
+                        if (laserCode.FollowingPoints.IsEmpty())
                         {
+                            wr.WriteLine("PD;");
                             wr.WriteLine(
-                                FormattableString.Invariant($"PA {MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(laserCode.Sp.X, _docH.CurrentProjectDocument, 3)}, {MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(laserCode.Sp.Y, _docH.CurrentProjectDocument, 3)};"));
-                            if (laserCode.FollowingPoints.IsEmpty())
+                                FormattableString.Invariant($"CI {MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(laserCode.Radius, _docH.CurrentProjectDocument, 3)};"));
+                            wr.WriteLine("PU;");
+                        }
+                        else
+                        {
+                            var list = new List<string>();
+                            var index = 0;
+                            foreach (var point in laserCode.FollowingPoints)
                             {
-                                wr.WriteLine("PD;");
-                                wr.WriteLine(
-                                    FormattableString.Invariant($"CI {MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(laserCode.Radius, _docH.CurrentProjectDocument, 3)};"));
-                                wr.WriteLine("PU;");
+                                list.Add(FormattableString.Invariant($"{MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(point.X, _docH.CurrentProjectDocument, 3)}"));
+                                list.Add(FormattableString.Invariant($"{MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(point.Y, _docH.CurrentProjectDocument, 3)}"));
+                                index++;
                             }
-                            else
+                            if (laserCode.ArcMidPointsAt.IsNotEmpty())
                             {
-                                var list = new List<string>();
-                                var index = 0;
-                                foreach (var point in laserCode.FollowingPoints)
+                                foreach(var pos in laserCode.ArcMidPointsAt)
                                 {
-                                    list.Add(FormattableString.Invariant($"{MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(point.X, _docH.CurrentProjectDocument, 3)}"));
-                                    list.Add(FormattableString.Invariant($"{MyUnit.ConvertToMillimetersFromApiWithRoundingSpecifiedPrecision(point.Y, _docH.CurrentProjectDocument, 3)}"));
-                                    index++;
-                                }
-                                if (laserCode.ArcMidPointsAt.IsNotEmpty())
-                                {
-                                    foreach(var pos in laserCode.ArcMidPointsAt)
+                                    list[ (pos ) *2 ] = list[ pos * 2 ].StartsWith("PD ") ? "PD AT " + list[ pos * 2 ].Substring(3) : "AT " + list[ pos * 2 ];
+                                    if( (pos + 2) * 2 < list.Count )
                                     {
-                                        list[ (pos ) *2 ] = list[ pos * 2 ].StartsWith("PD ") ? "PD AT " + list[ pos * 2 ].Substring(3) : "AT " + list[ pos * 2 ];
-                                        if( (pos + 2) * 2 < list.Count )
-                                        {
-                                            list[ (pos + 1) * 2 + 1] = list[ (pos + 1) * 2 + 1] + ";";
-                                            list[ (pos + 1) * 2 + 2] = "PD " + list[ (pos + 1) * 2 + 2];
-                                        }
+                                        list[ (pos + 1) * 2 + 1] = list[ (pos + 1) * 2 + 1] + ";";
+                                        list[ (pos + 1) * 2 + 2] = "PD " + list[ (pos + 1) * 2 + 2];
                                     }
-                                    
                                 }
-                                var toWrite = string.Join(", ", list).Replace(";,", ";");
-                                wr.WriteLine("PD " + toWrite + ";");
-                                wr.WriteLine($"PU;");
+
                             }
+                            var toWrite = string.Join(", ", list).Replace(";,", ";");
+                            wr.WriteLine("PD " + toWrite + ";");
+                            wr.WriteLine($"PU;");
                         }
                     }
                 }
             }
-            catch (Exception)
-            {
-                
-            }
-           
         }
     }
 }
