@@ -77,6 +77,17 @@ namespace LanmeNo.Tests.ElementExtentions
             Assert.False(connection.ThisIntersectingMemberConnectsWithEndPoint);
         }
 
+        [Fact]
+        public void A_member_that_cannot_be_made_fails_the_member_list_instead_of_cutting_it_short()
+        {
+            // A thin curved member set off its face: its arc can't be moved like a line.
+            var curved = _doc.AddElement(new FamilyInstance { Location = new LocationCurve(Arc.Create(XYZ.Zero, new XYZ(10, 0, 0), new XYZ(5, 2, 0))), FacingOrientation = XYZ.BasisY });
+            curved.AddParameter(new Parameter(new InternalDefinition("Face Offset", SpecTypeId.Length), StorageType.Double)).Set(0.1);
+            var members = new List<FamilyInstance> { Stud(0, 8).InstanceElement, curved, Stud(0, 8).InstanceElement };
+
+            Assert.Throws<System.NullReferenceException>(() => CncElementUtils.ExtractLocationCurvesForTrussMembers(members, CNCElementType.stud));
+        }
+
         [Theory]
         [InlineData(CncConnectionType.SBE_PEL, true, new[] { CncCommand.Dimple, CncCommand.Swage, CncCommand.End_Truss })]
         [InlineData(CncConnectionType.SBE_PEL, false, new[] { CncCommand.Dimple, CncCommand.Lip_Cut, CncCommand.End_Truss })]

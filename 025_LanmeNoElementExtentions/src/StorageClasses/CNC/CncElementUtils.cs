@@ -49,32 +49,25 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
     {
         /// <summary>
         /// Wraps each non-null instance with CNCElement.Create and gives every result the same
-        /// cncElementType; instances for which Create returns null are dropped. Any exception ends
-        /// the loop silently and keeps the members already built, and postAction still runs on that
-        /// partial list and may replace it.
+        /// cncElementType; instances for which Create returns null are dropped. Any exception
+        /// reaches the caller. postAction runs on the built list and may replace it.
         /// </summary>
         public static List<CNCElement> ExtractLocationCurvesForTrussMembers(
             List<FamilyInstance> members, CNCElementType cncElementType,
             Func<List<CNCElement>, List<CNCElement>> postAction = null)
         {
             List<CNCElement> ret = new List<CNCElement>();
-            try
+            foreach (FamilyInstance e in members)
             {
-                foreach (FamilyInstance e in members)
+                if (e != null)
                 {
-                    if (e != null)
+                    var location = CNCElement.Create(e);
+                    if (location != null)
                     {
-                        var location = CNCElement.Create(e);
-                        if (location != null)
-                        {
-                            location.MemberType = cncElementType;
-                            ret.Add(location);
-                        }
+                        location.MemberType = cncElementType;
+                        ret.Add(location);
                     }
                 }
-            }
-            catch
-            {
             }
             if (postAction != null)
             {
