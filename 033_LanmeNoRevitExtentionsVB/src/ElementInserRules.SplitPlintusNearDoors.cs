@@ -53,187 +53,184 @@ namespace LanmeNo.Revit.Extentions.VB
             var LayoutRuleValue = 0.0;
             var oLayoutCount = 0;
             var LMeasureToMax = false;
-            if (m_SEExtension <= 0.0001)
+            switch (oLayoutRule)
             {
-                switch (oLayoutRule)
+                case LayoutRule.DistByLength:
+                    LayoutRuleValue = Conversions.ToDouble(sLayoutRuleValue);
+
+                    break;
+                case LayoutRule.DistByLayoutCount:
+                    oLayoutCount = Conversions.ToInteger(sLayoutRuleValue);
+                    LMeasureToMax = true;
+
+                    break;
+            }
+
+            var oSEExtensionDouble = m_SEExtension;
+            var oLayoutDirectonDouble = m_SEExtension;
+            var oSEExtensioFTDouble = UnitsToApiConversionExtensionMethods.Document_Length_DUT_ToApi(oSEExtensionDouble, uiApp.ActiveUIDocument.Document);
+            var oLayoutDirectonFTDouble = UnitsToApiConversionExtensionMethods.Document_Length_DUT_ToApi(oLayoutDirectonDouble, uiApp.ActiveUIDocument.Document);
+            var oLayoutRuleValueFeetDouble = UnitsToApiConversionExtensionMethods.Document_Length_DUT_ToApi(LayoutRuleValue, uiApp.ActiveUIDocument.Document);
+            var oFloorElevationFeetDouble = UnitsToApiConversionExtensionMethods.Document_Length_DUT_ToApi(oFloorElevation, uiApp.ActiveUIDocument.Document);
+            var oFloorOffsetFeetDouble = UnitsToApiConversionExtensionMethods.Document_Length_DUT_ToApi(oFloorOfset, uiApp.ActiveUIDocument.Document);
+
+
+            foreach (DataRow row in this._relatedElements1.Rows)
+            {
+                try
                 {
-                    case LayoutRule.DistByLength:
-                        LayoutRuleValue = Conversions.ToDouble(sLayoutRuleValue);
-
-                        break;
-                    case LayoutRule.DistByLayoutCount:
-                        oLayoutCount = Conversions.ToInteger(sLayoutRuleValue);
-                        LMeasureToMax = true;
-
-                        break;
-                }
-
-                var oSEExtensionDouble = m_SEExtension;
-                var oLayoutDirectonDouble = m_SEExtension;
-                var oSEExtensioFTDouble = UnitsToApiConversionExtensionMethods.Document_Length_DUT_ToApi(oSEExtensionDouble, uiApp.ActiveUIDocument.Document);
-                var oLayoutDirectonFTDouble = UnitsToApiConversionExtensionMethods.Document_Length_DUT_ToApi(oLayoutDirectonDouble, uiApp.ActiveUIDocument.Document);
-                var oLayoutRuleValueFeetDouble = UnitsToApiConversionExtensionMethods.Document_Length_DUT_ToApi(LayoutRuleValue, uiApp.ActiveUIDocument.Document);
-                var oFloorElevationFeetDouble = UnitsToApiConversionExtensionMethods.Document_Length_DUT_ToApi(oFloorElevation, uiApp.ActiveUIDocument.Document);
-                var oFloorOffsetFeetDouble = UnitsToApiConversionExtensionMethods.Document_Length_DUT_ToApi(oFloorOfset, uiApp.ActiveUIDocument.Document);
-
-
-                foreach (DataRow row in this._relatedElements1.Rows)
-                {
-                    try
+                    var oElement = (Element)row["ElementObject"];
+                    var IsValid = false;
+                    if (oFamilySymbol.Category.Id.IntOrLong() == BuiltInCategory.OST_DuctFitting.IntOrLong() && oElement.Category.Id.IntOrLong() == BuiltInCategory.OST_DuctCurves.IntOrLong())
                     {
-                        var oElement = (Element)row["ElementObject"];
-                        var IsValid = false;
-                        if (oFamilySymbol.Category.Id.IntOrLong() == BuiltInCategory.OST_DuctFitting.IntOrLong() && oElement.Category.Id.IntOrLong() == BuiltInCategory.OST_DuctCurves.IntOrLong())
+                        IsValid = true;
+                    }
+
+                    if (oFamilySymbol.Category.Id.IntOrLong() == BuiltInCategory.OST_PipeFitting.IntOrLong() && oElement.Category.Id.IntOrLong() == BuiltInCategory.OST_PipeCurves.IntOrLong())
+                    {
+                        IsValid = true;
+                    }
+
+                    if (oFamilySymbol.Category.Id.IntOrLong() == BuiltInCategory.OST_CableTrayFitting.IntOrLong() && oElement.Category.Id.IntOrLong() == BuiltInCategory.OST_CableTray.IntOrLong())
+                    {
+                        IsValid = true;
+                    }
+
+                    if (oFamilySymbol.Category.Id.IntOrLong() == BuiltInCategory.OST_ConduitFitting.IntOrLong() && oElement.Category.Id.IntOrLong() == BuiltInCategory.OST_Conduit.IntOrLong())
+                    {
+                        IsValid = true;
+                    }
+
+                    if (!IsValid)
+                        continue;
+
+                    var info = new ElementInfo(oElement, true);
+                    info.SetLevelObjectByName();
+                    var defaultOffsetParam = info.LevelObject;
+
+                    var diam = ParameterUtilsAc.GetParameterValue(oElement, BuiltInParameter.RBS_PIPE_DIAMETER_PARAM);
+                    if (diam is null)
+                    {
+                        diam = ParameterUtilsAc.GetParameterValue(oElement, BuiltInParameter.RBS_CONDUIT_DIAMETER_PARAM);
+                    }
+
+                    if (diam != null)
+                    {
+                        Conversions.ToDouble(diam);
+                    }
+
+                    if (!DocumentUtils.IsActiveUIDocument(uiApp, oElement.Document)) continue;
+                    if (oElement.Location == null) continue;
+                    if (!(oElement.Location is LocationCurve)) continue;
+                    var locationCurve = oElement.GetLocationCurveCurveRecalculated().Clone();
+                    if (!(locationCurve is Autodesk.Revit.DB.Line)) continue;
+                    var vertical = ((Autodesk.Revit.DB.Line)locationCurve).IsLineVertical();
+                    XYZ connectPointInf = LanmeNo.Geometry.CurveUtils.GetEndPoint(locationCurve, 0);
+                    var connectPointSup = LanmeNo.Geometry.CurveUtils.GetEndPoint(locationCurve, 1);
+                    var dir = (LanmeNo.Geometry.CurveUtils.GetEndPoint(locationCurve, 1) - LanmeNo.Geometry.CurveUtils.GetEndPoint(locationCurve, 0)).Normalize();
+                    var dirh = dir.CrossProduct(new XYZ(0, 0, 1)).Normalize();
+
+                    var distanceStart = 0.0;
+                    var distanceEnd = 0.0;
+                    var pointsOnLine = GetPointsOnLineByRuleParameters(oElement, locationCurve, oSEExtensioFTDouble, oLayoutDirectonFTDouble, LMeasureToMax, oLayoutCount, oLayoutRuleValueFeetDouble, eJustification, ref distanceStart, ref distanceEnd);
+                    if (pointsOnLine == null) continue;
+
+                    var test = pointsOnLine
+                        .Select(c => new { item = c, d = c.DistanceTo(connectPointInf) }).OrderBy(c => c.d).Select(c => c.item).ToList();
+                    var oRemovedListPoints = new List<Element>();
+                    var sideConnectors = ((MEPCurve)oElement).GetMepCurvesSideElementsWithInCurveConnectorType();
+                    if (!sideConnectors.IsNullOrEmptyIList())
+                    {
+                        test.RemoveAll(c => sideConnectors.SelectMany(c2 => c2.GetElementFacePoints()).Any(c2 => c.DistanceTo(c2) < 0.0001));
+                        foreach (var element in sideConnectors)
                         {
-                            IsValid = true;
+                            element.Disconect();
                         }
+                        oRemovedListPoints.Add(oElement);
+                    }
 
-                        if (oFamilySymbol.Category.Id.IntOrLong() == BuiltInCategory.OST_PipeFitting.IntOrLong() && oElement.Category.Id.IntOrLong() == BuiltInCategory.OST_PipeCurves.IntOrLong())
+                    foreach (var insertPoint in test)
+                    {
+                        var combinedPoint = insertPoint + dirh * oFloorOffsetFeetDouble;
+
+                        FamilyInstance newElement = null;
+                        Element newCurveElement = null;
+
+                        List<Connector> con = null;
+
+                        DocumentRefreshUtils.RegenerateDocument(oDocument);
+
+                        con = null;
+                        var subtransa = new SubTransaction(oDocument);
+                        subtransa.Start();
+
+                        try
                         {
-                            IsValid = true;
-                        }
-
-                        if (oFamilySymbol.Category.Id.IntOrLong() == BuiltInCategory.OST_CableTrayFitting.IntOrLong() && oElement.Category.Id.IntOrLong() == BuiltInCategory.OST_CableTray.IntOrLong())
-                        {
-                            IsValid = true;
-                        }
-
-                        if (oFamilySymbol.Category.Id.IntOrLong() == BuiltInCategory.OST_ConduitFitting.IntOrLong() && oElement.Category.Id.IntOrLong() == BuiltInCategory.OST_Conduit.IntOrLong())
-                        {
-                            IsValid = true;
-                        }
-
-                        if (!IsValid)
-                            continue;
-
-                        var info = new ElementInfo(oElement, true);
-                        info.SetLevelObjectByName();
-                        var defaultOffsetParam = info.LevelObject;
-
-                        var diam = ParameterUtilsAc.GetParameterValue(oElement, BuiltInParameter.RBS_PIPE_DIAMETER_PARAM);
-                        if (diam is null)
-                        {
-                            diam = ParameterUtilsAc.GetParameterValue(oElement, BuiltInParameter.RBS_CONDUIT_DIAMETER_PARAM);
-                        }
-
-                        if (diam != null)
-                        {
-                            Conversions.ToDouble(diam);
-                        }
-
-                        if (!DocumentUtils.IsActiveUIDocument(uiApp, oElement.Document)) continue;
-                        if (oElement.Location == null) continue;
-                        if (!(oElement.Location is LocationCurve)) continue;
-                        var locationCurve = oElement.GetLocationCurveCurveRecalculated().Clone();
-                        if (!(locationCurve is Autodesk.Revit.DB.Line)) continue;
-                        var vertical = ((Autodesk.Revit.DB.Line)locationCurve).IsLineVertical();
-                        XYZ connectPointInf = LanmeNo.Geometry.CurveUtils.GetEndPoint(locationCurve, 0);
-                        var connectPointSup = LanmeNo.Geometry.CurveUtils.GetEndPoint(locationCurve, 1);
-                        var dir = (LanmeNo.Geometry.CurveUtils.GetEndPoint(locationCurve, 1) - LanmeNo.Geometry.CurveUtils.GetEndPoint(locationCurve, 0)).Normalize();
-                        var dirh = dir.CrossProduct(new XYZ(0, 0, 1)).Normalize();
-
-                        var distanceStart = 0.0;
-                        var distanceEnd = 0.0;
-                        var pointsOnLine = GetPointsOnLineByRuleParameters(oElement, locationCurve, oSEExtensioFTDouble, oLayoutDirectonFTDouble, LMeasureToMax, oLayoutCount, oLayoutRuleValueFeetDouble, eJustification, ref distanceStart, ref distanceEnd);
-                        if (pointsOnLine == null) continue;
-
-                        var test = pointsOnLine
-                            .Select(c => new { item = c, d = c.DistanceTo(connectPointInf) }).OrderBy(c => c.d).Select(c => c.item).ToList();
-                        var oRemovedListPoints = new List<Element>();
-                        var sideConnectors = ((MEPCurve)oElement).GetMepCurvesSideElementsWithInCurveConnectorType();
-                        if (!sideConnectors.IsNullOrEmptyIList())
-                        {
-                            test.RemoveAll(c => sideConnectors.SelectMany(c2 => c2.GetElementFacePoints()).Any(c2 => c.DistanceTo(c2) < 0.0001));
-                            foreach (var element in sideConnectors)
-                            {
-                                element.Disconect();
-                            }
-                            oRemovedListPoints.Add(oElement);
-                        }
-
-                        foreach (var insertPoint in test)
-                        {
-                            var combinedPoint = insertPoint + dirh * oFloorOffsetFeetDouble;
-
-                            FamilyInstance newElement = null;
-                            Element newCurveElement = null;
-
-                            List<Connector> con = null;
+                            var unionRejected = false;
+                            newCurveElement = oElement.SplitElement(combinedPoint);
+                            if (oElement != null && newCurveElement != null)
+                                if (!sideConnectors.IsNullOrEmptyIList())
+                                {
+                                    oRemovedListPoints.Add(newCurveElement);
+                                }
 
                             DocumentRefreshUtils.RegenerateDocument(oDocument);
+                            var conectors = oDocument.GetConnectorsAtPoint(combinedPoint);
+                            if (conectors != null)
+                                if (conectors.Count == 2)
+                                {
+                                    newElement = FittingUtils.NewUnionFitting(oDocument, conectors[0], conectors[1], dir);
+                                    DocumentRefreshUtils.RegenerateDocument(oDocument);
+                                    if (!MepCurveUtils.CheckUnionConnectors(ref newElement, (MEPCurve)oElement, ref con))
+                                    {
+                                        DocumentRefreshUtils.RegenerateDocument(uiApp);
+                                        newElement = null;
+                                        unionRejected = true;
+                                    }
+                                    else if (newElement != null)
+                                    {
+                                        ElementInfoUtils.ChangeTypeId(ref newElement, oFamilySymbol.Id);
+                                        ElementTransformUtils.MoveElement(oDocument, newElement.Id, XYZ.Zero);
+                                        DocumentRefreshUtils.RegenerateDocument(oDocument);
+                                    }
+                                }
 
-                            con = null;
-                            var subtransa = new SubTransaction(oDocument);
-                            subtransa.Start();
+                            if (!unionRejected)
+                                subtransa.Commit();
+                        }
+                        catch (Exception ex)
+                        {
+                            subtransa.RollBack();
+                        }
 
+                        DocumentRefreshUtils.RegenerateDocument(uiApp);
+                        if (newElement != null)
+                        {
+                            DocumentRefreshUtils.RegenerateDocument(uiApp);
+                            oElementSet.AddItem(oElement, newElement).Connectors = con;
                             try
                             {
-                                var unionRejected = false;
-                                newCurveElement = oElement.SplitElement(combinedPoint);
-                                if (oElement != null && newCurveElement != null)
-                                    if (!sideConnectors.IsNullOrEmptyIList())
-                                    {
-                                        oRemovedListPoints.Add(newCurveElement);
-                                    }
-
-                                DocumentRefreshUtils.RegenerateDocument(oDocument);
-                                var conectors = oDocument.GetConnectorsAtPoint(combinedPoint);
-                                if (conectors != null)
-                                    if (conectors.Count == 2)
-                                    {
-                                        newElement = FittingUtils.NewUnionFitting(oDocument, conectors[0], conectors[1], dir);
-                                        DocumentRefreshUtils.RegenerateDocument(oDocument);
-                                        if (!MepCurveUtils.CheckUnionConnectors(ref newElement, (MEPCurve)oElement, ref con))
-                                        {
-                                            DocumentRefreshUtils.RegenerateDocument(uiApp);
-                                            newElement = null;
-                                            unionRejected = true;
-                                        }
-                                        else if (newElement != null)
-                                        {
-                                            ElementInfoUtils.ChangeTypeId(ref newElement, oFamilySymbol.Id);
-                                            ElementTransformUtils.MoveElement(oDocument, newElement.Id, XYZ.Zero);
-                                            DocumentRefreshUtils.RegenerateDocument(oDocument);
-                                        }
-                                    }
-
-                                if (!unionRejected)
-                                    subtransa.Commit();
+                                oElement = newCurveElement;
                             }
                             catch (Exception ex)
                             {
-                                subtransa.RollBack();
+                                ProjectData.SetProjectError(ex);
+                                ProjectData.ClearProjectError();
                             }
 
-                            DocumentRefreshUtils.RegenerateDocument(uiApp);
-                            if (newElement != null)
-                            {
-                                DocumentRefreshUtils.RegenerateDocument(uiApp);
-                                oElementSet.AddItem(oElement, newElement).Connectors = con;
-                                try
-                                {
-                                    oElement = newCurveElement;
-                                }
-                                catch (Exception ex)
-                                {
-                                    ProjectData.SetProjectError(ex);
-                                    ProjectData.ClearProjectError();
-                                }
-
-                                ProceedConnect2Category(ref newElement, oRuleParameterSet, locationCurve);
-                            }
-                        }
-
-                        ConnectorUtils.ConnectAtPoint(oDocument, connectPointInf);
-                        ConnectorUtils.ConnectAtPoint(oDocument, connectPointSup);
-                        if (!oRemovedListPoints.IsNullOrEmptyIList() && !sideConnectors.IsNullOrEmptyIList())
-                        {
-                            ConnectorConnectedToElementConnector.Reconnect(sideConnectors, oRemovedListPoints);
+                            ProceedConnect2Category(ref newElement, oRuleParameterSet, locationCurve);
                         }
                     }
-                    catch (Exception ex)
+
+                    ConnectorUtils.ConnectAtPoint(oDocument, connectPointInf);
+                    ConnectorUtils.ConnectAtPoint(oDocument, connectPointSup);
+                    if (!oRemovedListPoints.IsNullOrEmptyIList() && !sideConnectors.IsNullOrEmptyIList())
                     {
+                        ConnectorConnectedToElementConnector.Reconnect(sideConnectors, oRemovedListPoints);
                     }
+                }
+                catch (Exception ex)
+                {
                 }
             }
         }

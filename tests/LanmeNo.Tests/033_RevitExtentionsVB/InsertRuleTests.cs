@@ -101,5 +101,32 @@ namespace LanmeNo.Tests.RevitExtentionsVB
 
             Assert.Null(comments.AsString());
         }
+
+        [Fact]
+        public void The_split_rule_splits_a_pipe_also_when_it_has_a_start_and_end_extension()
+        {
+            var doc = new Document("Split");
+            doc.GetUnits().SetFormatOptions(SpecTypeId.Length, new FormatOptions(UnitTypeId.Millimeters));
+            var pipe = Autodesk.Revit.DB.Plumbing.Pipe.Create(doc, null, null, null, XYZ.Zero, new XYZ(10, 0, 0));
+            pipe.Category = Category.GetCategory(doc, BuiltInCategory.OST_PipeCurves);
+            var fitting = doc.AddElement(new FamilySymbol { Category = Category.GetCategory(doc, BuiltInCategory.OST_PipeFitting) });
+            var rows = new DataTable();
+            rows.Columns.Add("ElementObject", typeof(object));
+            rows.Rows.Add(pipe);
+            var parameters = new LanmeNo.Revit.Extentions.Common.Serializations.RuleParameters.RuleParameterSet();
+            parameters.AddRuleParameterDouble("SEExtension", "", 100);
+            parameters.AddRuleParameterDouble("LayoutRule", "", (int)LanmeNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration.LayoutRule.DistByLayoutCount);
+            parameters.AddRuleParameterDouble("LayoutRuleValue", "", 3);
+            parameters.AddRuleParameterDouble("Justification", "", (int)Justification.Center);
+            var uiApp = new Autodesk.Revit.UI.UIApplication { ActiveUIDocument = new Autodesk.Revit.UI.UIDocument(doc) };
+            var rules = new LanmeNo.Revit.Extentions.VB.ElementInserRules(uiApp, null) { _relatedElements1 = rows, _ruleParameterSet = parameters };
+
+            // Three points over the pipe stretched 100 mm at each end: only the middle one is on it.
+            new Transaction(doc, "Insert").Start();
+            typeof(LanmeNo.Revit.Extentions.VB.ElementInserRules).GetMethod("InsetElementsSplit", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(rules, new object[] { uiApp, parameters, fitting, new LanmeNo.ElementExtentions.StorageClasses.InsertedElementData() });
+
+            Assert.Equal(5, ((LocationCurve)pipe.Location).Curve.Length, 6);
+        }
     }
 }
