@@ -4,6 +4,7 @@ using System.Reflection;
 using Autodesk.Revit.DB;
 using LanmeNo.ElementUtils.WallUtils;
 using LanmeNo.Revit.Extentions.BID.WallJoins;
+using LanmeNo.Revit.Extentions.BID.WallJoins.Configuration;
 using LanmeNo.Revit.Extentions.BID.WallJoins.Enums;
 using LanmeNo.Utilities.SerializationUtils;
 using Xunit;
@@ -95,6 +96,27 @@ namespace LanmeNo.Tests.RevitExtentions
             Assert.True(aEnd.OrgXYZ.IsAlmostEqualTo(new XYZ(10, 0, 0)));
             Assert.True(bEnd.OrgXYZ.IsAlmostEqualTo(new XYZ(10, 0, 0)));
             Assert.True(WallJoinsPersistance.GetWallJoinInformation(c).wallEnds[WallEndType.End].Shortened);
+        }
+
+        [Fact]
+        public void Shortening_the_stem_of_a_T_whose_type_forbids_unjoining_leaves_the_wall_and_its_join_data_alone()
+        {
+            var type = _doc.AddElement(new WallType { Name = "Fixed", Width = 1 });
+            var a = AddWall(new XYZ(0, 0, 0), new XYZ(10, 0, 0));
+            var c = AddWall(new XYZ(5, -5, 0), new XYZ(5, 0, 0));
+            a.ChangeTypeId(type.Id);
+            c.ChangeTypeId(type.Id);
+            Join(c, WallEndType.End, a);
+            foreach (var (side, y) in new[] { ("Exterior", 0.5), ("Interior", -0.5) })
+                HostObjectUtils.SetFaces(a, side, new List<Reference> { new Reference(a) { GeometryObject = new PlanarFace(new XYZ(0, y, 0), XYZ.BasisX, XYZ.BasisZ, new List<IEnumerable<Edge>>()) } });
+            var manager = new WallJoinsManager(null);
+            typeof(WallJoinsManager).GetField("_wallTypesConfig", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(manager, new WallTypesXmlInformation { WallTypes = { new WallTypeJoinsInformation { TypeName = "Fixed", UnjoinAllowed = false } } });
+
+            manager.DisallowWallJoinsToOneEnd(c, 0.1, WallShorteningType.ShorthenOneEnd, WallEndType.End);
+
+            Assert.True(((LocationCurve)c.Location).Curve.GetEndPoint(1).IsAlmostEqualTo(new XYZ(5, 0, 0)));
+            Assert.Null(WallJoinsPersistance.GetWallJoinInformation(c));
         }
     }
 }

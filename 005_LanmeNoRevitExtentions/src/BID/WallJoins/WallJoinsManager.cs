@@ -805,6 +805,10 @@ namespace LanmeNo.Revit.Extentions.BID.WallJoins
         private void ProceedTJT2(WallsToConnectJoin wtc, double gapDistanceInFeet)
         {
             gapDistanceInFeet = GetGapDistanceFromTypesConfig(wtc.TTypeJoiner, gapDistanceInFeet);
+            if (!IsUnjoinAllowedFromTypesConfig(wtc.TTypeJoiner))
+            {
+                return;
+            }
 
             LocationCurve location = LocationUtils.GetLocationCurve(wtc.TTypeJoiner);
 
