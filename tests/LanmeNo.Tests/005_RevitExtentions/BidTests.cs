@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Analysis;
 using Autodesk.Revit.UI;
+using LanmeNo.Common.Excecutors.Interfaces;
 using LanmeNo.ElementExtentions;
 using LanmeNo.ElementUtils.WallUtils;
 using LanmeNo.Revit.Extentions.BIDGUI.ElementViewController;
@@ -63,6 +65,32 @@ namespace LanmeNo.Tests.RevitExtentions
             var box = ((View3D)doc.ActiveView).GetSectionBox();
             Assert.Equal(9.0, box.Min.Z, 6);
             Assert.Equal(13.5, box.Max.Z, 6);
+        }
+
+        [Fact]
+        public void Grid_rows_added_to_a_boxed_selection_are_boxed_too()
+        {
+            var doc = new Document("Rows");
+            doc.ActiveView = doc.AddElement(new View3D());
+            var first = doc.AddElement(new Wall { BoundingBox = new BoundingBoxXYZ { Min = new XYZ(0, 0, 10), Max = new XYZ(4, 1, 12.5) } });
+            var added = doc.AddElement(new Wall { BoundingBox = new BoundingBoxXYZ { Min = new XYZ(0, 0, 20), Max = new XYZ(4, 1, 22) } });
+            var creator = new DynamicSectionBoxCreatorExec(new DocumentContainer(new UIApplication { ActiveUIDocument = new UIDocument(doc) }))
+            {
+                TaskExecutor = new DirectExecutor(), DynamicSectionBoxStatus = true, _isLoaded = true
+            };
+
+            creator.PerformSelection(new List<Element> { first });
+            creator.PerformSelection(new List<Element> { first, added });
+
+            Assert.Equal(21.5, ((View3D)doc.ActiveView).GetSectionBox().Max.Z, 6);
+        }
+
+        private class DirectExecutor : IExecutor<Action>
+        {
+            public UIApplication UiApp { get; set; }
+            public void Execute(Action action) => action();
+            public void ExecuteWithExternalEvent(Action action) => action();
+            public void Dispose() { }
         }
     }
 }

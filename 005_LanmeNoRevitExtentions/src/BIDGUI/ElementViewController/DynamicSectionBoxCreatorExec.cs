@@ -989,8 +989,8 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
 
         /// <summary>
         /// Compares the new selection's ids with the last handled selection. Example: after {1, 2},
-        /// a selection of {2, 3} shares id 2 and returns without boxing, while {4} replaces the
-        /// cache and boxes. The first call always boxes, and null or empty input does nothing.
+        /// a selection of {2, 1} is the same and returns without boxing, while {1, 2, 3} replaces
+        /// the cache and boxes. The first call always boxes, and null or empty input does nothing.
         /// </summary>
         public void PerformSelection(List<Element> elements)
         {
@@ -1005,8 +1005,8 @@ namespace LanmeNo.Revit.Extentions.BIDGUI.ElementViewController
                     }
                     else
                     {
-                        // Return if any matching element id found from previous selection
-                        if (!_selectedElementsIdCache.Any(x => selectionIds.Any(s => s == x)))
+                        // Return if the previous selection had the same element ids
+                        if (!new HashSet<long>(_selectedElementsIdCache).SetEquals(selectionIds))
                         {
                             _selectedElementsIdCache = selectionIds;
                         }
