@@ -41,9 +41,9 @@ namespace LanmeNo.Revit.Extentions.Utilities
             public ForgeTypeId ParameterGroup = new ForgeTypeId();
             public bool InstanceParameter = true;
             /// <summary>
-            /// Categories the parameter must be bound to. CreateSharedParameters may replace this
-            /// set with only the categories still missing, which changes the caller's own
-            /// Definition object.
+            /// Categories the parameter must be bound to. CreateSharedParameters binds only the
+            /// categories still missing through a copy, so the caller's own Definition keeps this
+            /// set.
             /// </summary>
             public CategorySet Categories;
             /// <summary>
@@ -238,7 +238,7 @@ namespace LanmeNo.Revit.Extentions.Utilities
                         {
                             var fl = false;
                             var aa = "";
-                            var pDef = paramDef;
+                            var pDef = new Definition(paramDef.Name, paramDef.ParameterType, paramDef.ParameterGroup, paramDef.InstanceParameter, paramDef.Categories, paramDef.Visible);
                             // Collects the wanted categories that are not yet bound, and their
                             // names in aa for the message text. Example: wanted Doors and Windows
                             // with only Doors bound gives pCats = {Windows} and aa = "Windows"
@@ -258,9 +258,8 @@ namespace LanmeNo.Revit.Extentions.Utilities
                                 var fl2 = false;
                                 try
                                 {
-                                    // pDef refers to the same object as paramDef, so the caller's
-                                    // Definition now holds only the missing categories, and the
-                                    // template pass below reuses it in that form.
+                                    // pDef is a copy of paramDef, so the caller's Definition
+                                    // keeps all wanted categories for the template pass below.
                                     pDef.Categories = pCats;
                                     fl2 = InsertParameterBindings(app, oDocument, rBSDefGroup, pDef);
                                     // Set whenever no exception is thrown, even when Insert
