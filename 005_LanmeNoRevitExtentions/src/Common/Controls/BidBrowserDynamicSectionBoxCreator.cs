@@ -165,7 +165,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                         }
                         else
                         {
-                            minHigher = 100;
+                            minHigher = maxSelected + 100;
                         }
 
 
@@ -255,7 +255,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                         }
                         else
                         {
-                            minHigher = 100;
+                            minHigher = maxSelected + 100;
                         }
 
 
@@ -464,7 +464,7 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                         }
                         else
                         {
-                            minHigher = 100;
+                            minHigher = maxSelected + 100;
                         }
 
                         minSelected = minSelected - 1;
