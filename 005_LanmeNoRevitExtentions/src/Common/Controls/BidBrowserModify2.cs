@@ -2100,8 +2100,8 @@ namespace LanmeNo.Revit.Extentions.Common.Controls
                         // The name comes from the chosen parameter of the host. Doubles go through
                         // MyUnit.CovertFromApiWithRounding, Yes/No integers become true or false,
                         // and other integers become their number. Element ids give the referenced
-                        // element's name, and a negative id gives an empty name.
-                        switch (parameter.StorageType)
+                        // element's name; a negative id, or a host without the parameter, gives an empty name.
+                        switch (parameter?.StorageType)
                         {
                             case StorageType.Double:
                                 assemblyName = MyUnit.CovertFromApiWithRounding(parameter, false).ToString();
