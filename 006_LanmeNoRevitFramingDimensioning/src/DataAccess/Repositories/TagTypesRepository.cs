@@ -57,15 +57,15 @@ public class TagTypesRepository : IDimensionTypesRepository {
 		return _tagTypeModels;
 	}
 
-	public DimensionType GetTagType(String id) {
+	public FamilySymbol GetTagType(String id) {
 		Maybe<DisplayModel> maybe = Get(id: id);
-		DimensionType rtn = null;
+		FamilySymbol rtn = null;
 		maybe.Do(d => {
-			rtn = (DimensionType)_documentProvider.Provide().GetElement(d.Id);
+			rtn = (FamilySymbol)_documentProvider.Provide().GetElement(d.Id);
 		});
 		// When the id is unknown, falls back to the element of the first Get() entry, which is the
 		// none entry.
-		return rtn ?? (DimensionType)_documentProvider.Provide().GetElement(Get().First().Id);
+		return rtn ?? (FamilySymbol)_documentProvider.Provide().GetElement(Get().First().Id);
 	}
 
 	public static IEnumerable<FamilySymbol> GetRebarTagTypes(Document doc) {
