@@ -434,7 +434,7 @@ namespace LanmeNo.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasure
                     foreach (ICut cut in parsedBeam.Cuts)
                     {
                         if (cut.Position != CutPosition.None &&
-                            !CutParsingHelperUtils.IsOpeningCut(cut))
+                            !CutParsingHelperUtils.IsOpeningCut(cut) && cut.CutData != null)
                         {
                             Plane boundingPlane =
                                 parsedBeam.BP.GetBoundingPlaneByPosition(cut.Position);
