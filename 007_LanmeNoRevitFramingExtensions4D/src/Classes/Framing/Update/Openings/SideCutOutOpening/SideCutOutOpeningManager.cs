@@ -207,7 +207,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.Side
 
                         OrientedBoundingBoxFromElementsWithOpeningInfo existingBox =
                             crippleBoxes.Find(x => x.Beams.Where(y => y.IsValidObject).Any(y => y.Id == sideCripple.Id));
-                        crippleBoxes.RemoveAll(x => x.Beams.Any(y => y.Id == sideCripple.Id));
+                        crippleBoxes.RemoveAll(x => x.Beams.Where(y => y.IsValidObject).Any(y => y.Id == sideCripple.Id));
 
                         OpeningOverlayManager.DeleteOutIntersectingElementsInSameOpening(crippleBoxes,
                             new List<OrientedBoundingBoxFromElementsWithOpeningInfo>() { existingBox }, false);
