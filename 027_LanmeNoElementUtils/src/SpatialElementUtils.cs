@@ -284,7 +284,7 @@ namespace LanmeNo.ElementUtils
                     room = rooms.FirstOrDefault();
                 }
 
-                if (roomFirst || room != null)
+                if (roomFirst && room != null)
                 {
                     return room;
                 }

@@ -128,5 +128,19 @@ namespace LanmeNo.Tests.ElementUtils
 
             Assert.Same(hall, door.GetWindowDoorRoom());
         }
+
+        [Fact]
+        public void A_space_at_the_point_is_taken_unless_a_room_comes_first()
+        {
+            var box = new BoundingBoxXYZ { Min = new XYZ(0, 0, 0), Max = new XYZ(10, 10, 3) };
+            var room = _doc.AddElement(new Autodesk.Revit.DB.Architecture.Room { BoundingBox = box });
+            var space = _doc.AddElement(new Autodesk.Revit.DB.Mechanical.Space { BoundingBox = box });
+            var spaceOnly = new Document();
+            var lone = spaceOnly.AddElement(new Autodesk.Revit.DB.Mechanical.Space { BoundingBox = box });
+
+            Assert.Same(space, SpatialElementUtils.GetSpatialElementAtPoint(_doc, new XYZ(5, 5, 1), false));
+            Assert.Same(room, SpatialElementUtils.GetSpatialElementAtPoint(_doc, new XYZ(5, 5, 1), true));
+            Assert.Same(lone, SpatialElementUtils.GetSpatialElementAtPoint(spaceOnly, new XYZ(5, 5, 1), true));
+        }
     }
 }
