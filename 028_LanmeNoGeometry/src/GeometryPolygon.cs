@@ -16,8 +16,8 @@ namespace LanmeNo.Geometry
     {
         private Document _doc;
         /// <summary>
-        /// Points in the order gathered: each curve's start, then its end, then its middle point
-        /// for an arc.
+        /// Points in the order gathered: each curve's start, then its middle point for an arc,
+        /// then its end.
         /// </summary>
         private List<XYZ> PointsInModel = new List<XYZ>();
         private List<XYZ> PointsInXYPlane = new List<XYZ>();
@@ -35,13 +35,13 @@ namespace LanmeNo.Geometry
                     // Adjacent curves share end points, so this list holds each shared corner
                     // twice; the Edge constructor below skips such duplicates.
                     PointsInModel.Add(CurveUtils.GetEndPoint(curve, 0));
-                    PointsInModel.Add(CurveUtils.GetEndPoint(curve, 1));
                     if (curve is Arc)
                     {
                         // Adding an arc's middle point gives its bulge at least one vertex besides
                         // the chord ends.
                         PointsInModel.Add(CurveUtils.GetMiddlePointOfCurve(curve));
                     }
+                    PointsInModel.Add(CurveUtils.GetEndPoint(curve, 1));
                 }
 
                 if (xVector != null && yVector != null)
@@ -72,11 +72,6 @@ namespace LanmeNo.Geometry
                     {
                         PointsInModel.Add(p0);
                     }
-                    var p1 = CurveUtils.GetEndPoint(edge.AsCurve(), 1);
-                    if (!PointsInModel.Any(x => x.IsAlmostEqualTo(p1)))
-                    {
-                        PointsInModel.Add(p1);
-                    }
                     if (edge.AsCurve() is Arc)
                     {
                         var midP = CurveUtils.GetMiddlePointOfCurve(edge.AsCurve());
@@ -84,6 +79,11 @@ namespace LanmeNo.Geometry
                         {
                             PointsInModel.Add(midP);
                         }
+                    }
+                    var p1 = CurveUtils.GetEndPoint(edge.AsCurve(), 1);
+                    if (!PointsInModel.Any(x => x.IsAlmostEqualTo(p1)))
+                    {
+                        PointsInModel.Add(p1);
                     }
                 }
 
