@@ -980,16 +980,9 @@ namespace LanmeNo.Geometry
 
         public static XYZ GetFloorNormal(Floor floor)
         {
-            try
-            {
-                var p0 = XYZ.Zero;
-                var pro = floor.GetVerticalProjectionPoint(p0, FloorFace.Top);
-                return RoundOffMicroValues(floor.GetNormalAtVerticalProjectionPoint(pro, FloorFace.Top));
-            }
-            catch
-            {
-            }
-            return XYZ.Zero;
+            var p0 = XYZ.Zero;
+            var pro = floor.GetVerticalProjectionPoint(p0, FloorFace.Top);
+            return RoundOffMicroValues(floor.GetNormalAtVerticalProjectionPoint(pro, FloorFace.Top));
         }
 
         /// <summary>
