@@ -14,6 +14,7 @@ using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.FrameModules;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Framing.Update.Openings.JoinedOpening;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Profile;
 using LanmeNo.Revit.FramingExtensions4D.Classes.Selection;
@@ -174,6 +175,34 @@ namespace LanmeNo.Tests.FramingExtensions4D
             FrameLayerM layer = ExportedLayer(doc, wall, plates[0], false);
 
             Assert.Contains(layer.GetLayerModules(), m => m.Members.Select(x => x.Id).OrderBy(id => id.Value).SequenceEqual(kings.Select(k => k.Id)));
+        }
+
+        /// <summary>
+        /// The modules a wall's frame gives (here a preassembled joined opening) are marked with the wall's mark.
+        /// </summary>
+        [Fact]
+        public void The_frame_modules_of_a_wall_carry_the_wall_mark()
+        {
+            var doc = ExportModel.Project();
+            var (wall, _, _) = ExportModel.FramedWall(doc);
+            wall.AddParameter(new Parameter(new InternalDefinition("Mark", SpecTypeId.String.Text, BuiltInParameter.ALL_MODEL_MARK), StorageType.String)).Set("W7");
+            var timber = ExportModel.Timber(doc, "45x145");
+            var kings = new KingStudManagerWithCustomBlock();
+            var king = ExportModel.Member(doc, timber, new XYZ(2, 0, 1), new XYZ(2, 0, 7), XYZ.BasisY, ExportModel.StudWidth, ExportModel.StudDepth);
+            kings.LeftStuds.Segments.Add(new VerticalFrameSegment { ProfileCurve = new ProfileCurve((king.Location as LocationCurve).Curve) });
+            kings.LeftStuds.Segments[0].ProfileCurve.FramingBeamsMngr.FramingBeams.Add(new FramingBeam(king));
+            var joined = new JoinedFrameOpening
+            {
+                OpeningUid = "join-1",
+                InBetweens = new JoinedOpeningInBetweens { InBetweens = { new InBetweenVerticalOpeningJoin { Config = new JoinedOpeningConfig { IsPreassembled = true } } } },
+                LeftKingManager = kings,
+                RightKingManager = new KingStudManagerWithCustomBlock(),
+            };
+            var frame = new TotalFrame { CommonWallFrameInfo = new CommonFrameInfo { WallUID = wall.UniqueId, FrameV = new FrameVectors(wall) }, FrameOpenings = new List<FrameOpening> { new FrameOpening { JoinedOpening = joined } }, SideSegments = new List<EndFrameSegment>() };
+
+            var module = Assert.Single(new FrameModulesExporter(frame, doc).Export());
+
+            Assert.Equal("JoinedOpening W7  1", module.Mark);
         }
     }
 }

@@ -35,6 +35,7 @@ namespace LanmeNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Fram
             _frame = frame;
             _doc = doc;
             _markConfig = LanmeNo.Revit.FramingExtensions4D.Classes.Mark.MarkConfig.GetConfig(frame.GetConfigurationType());
+            _wallMark = ParameterUtilsAc.GetMark(frame.CommonWallFrameInfo.GetFrameHost(doc)?.DirectFrameHost);
         }
 
 
