@@ -806,7 +806,7 @@ public class DefaultFrameInfo : BindableBase
             var conf = ranges.FirstOrDefault(x =>
                 width >= x.From && width < x.To && x.ConfigurationGUID != null && x.ConfigurationGUID.GUID != "-1");
             if (conf == null)
-                conf = ranges.FirstOrDefault(x =>
+                conf = ranges.LastOrDefault(x =>
                     width > x.From && x.ConfigurationGUID != null && x.ConfigurationGUID.GUID != "-1");
             if (conf == null)
                 conf = ranges.FirstOrDefault(x =>
