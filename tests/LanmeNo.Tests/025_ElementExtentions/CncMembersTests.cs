@@ -58,6 +58,15 @@ namespace LanmeNo.Tests.ElementExtentions
             Assert.False(_doc.IsModifiable);
         }
 
+        [Fact]
+        public void A_members_file_that_cannot_be_written_fails_the_export()
+        {
+            var frame = new FrameCollection { CncExportDestination = TypeOfCncExport.File };
+            string path = System.IO.Directory.CreateTempSubdirectory("cnc").FullName;
+
+            Assert.Throws<System.UnauthorizedAccessException>(() => frame.ExportData(new List<CNCElement> { Plate(XYZ.BasisZ) }, ref path, "Frame"));
+        }
+
         [Theory]
         [InlineData(0, 8, 1, CncConnectionType.SBE_PML)]
         [InlineData(0, 8, -1, CncConnectionType.SBE_PMN)]

@@ -680,58 +680,51 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
 
         public void ExportData<T>(List<T> trussMembers, ref string filePath, string exportFolderName, CncType cncType = CncType.SimpleLog) where T : CNCElement
         {
-            try
+            if (trussMembers != null &&
+                trussMembers.Count > 0)
             {
-                if (trussMembers != null &&
-                    trussMembers.Count > 0)
+                if (CncExportDestination == TypeOfCncExport.CommentsParameter)
                 {
-                    if (CncExportDestination == TypeOfCncExport.CommentsParameter)
+                    DocHolder.StartTransaction("Export CNC");
+                    foreach (var trussMediumMem in trussMembers)
                     {
-                        DocHolder.StartTransaction("Export CNC");
-                        foreach (var trussMediumMem in trussMembers)
-                        {
-                            T trussMember = trussMediumMem;
-                            trussMember.InstanceElement.SetParameterValue(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, trussMember.CommandsString);
-                        }
-                        DocHolder.CommitTransaction(false, false);
+                        T trussMember = trussMediumMem;
+                        trussMember.InstanceElement.SetParameterValue(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, trussMember.CommandsString);
                     }
-                    else if (CncExportDestination == TypeOfCncExport.File)
-                    {
+                    DocHolder.CommitTransaction(false, false);
+                }
+                else if (CncExportDestination == TypeOfCncExport.File)
+                {
 
-                        if (cncType == CncType.HowickMetroll)
-                        {
-                            ExportDataToFileHowick(trussMembers, ref filePath, exportFolderName, cncType);
-                        }
-                        else if (cncType == CncType.PinacleX5)
-                        {
-                            ExportDataToFilePinacleX5(trussMembers, ref filePath, exportFolderName, cncType);
-                        }
-                        else if (cncType == CncType.MetCon)
-                        {
-                            ExportDataToFileMetCon(trussMembers, ref filePath, exportFolderName, cncType);
-                        }
-                        else if(cncType == CncType.ScotSim)
-                        {
-                            ExportDataToFileMetCon(trussMembers, ref filePath, exportFolderName, cncType);
-                        }
-                        else
-                        {
-                            ExportDataToFile(trussMembers, ref filePath, exportFolderName, cncType);
-                        }
-
-                    }
-                    else if (CncExportDestination == TypeOfCncExport.CalculateScrews)
+                    if (cncType == CncType.HowickMetroll)
                     {
-                        ExportCalculateSrews(trussMembers);
+                        ExportDataToFileHowick(trussMembers, ref filePath, exportFolderName, cncType);
                     }
-                    
+                    else if (cncType == CncType.PinacleX5)
+                    {
+                        ExportDataToFilePinacleX5(trussMembers, ref filePath, exportFolderName, cncType);
+                    }
+                    else if (cncType == CncType.MetCon)
+                    {
+                        ExportDataToFileMetCon(trussMembers, ref filePath, exportFolderName, cncType);
+                    }
+                    else if(cncType == CncType.ScotSim)
+                    {
+                        ExportDataToFileMetCon(trussMembers, ref filePath, exportFolderName, cncType);
+                    }
+                    else
+                    {
+                        ExportDataToFile(trussMembers, ref filePath, exportFolderName, cncType);
+                    }
+
+                }
+                else if (CncExportDestination == TypeOfCncExport.CalculateScrews)
+                {
+                    ExportCalculateSrews(trussMembers);
                 }
 
+            }
 
-            }
-            catch (Exception e)
-            {
-            }
 
         }
 
@@ -774,269 +767,239 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
         }
         private void ExportDataToFile<T>(List<T> trussMembers, ref string filePath, string exportFolderName, CncType cncType) where T : CNCElement
         {
-            try
-            {
                  
-                var filemode = FileMode.Create;
+            var filemode = FileMode.Create;
 
-                if (exportFileFormat == CncExportFileFormat.OneCSVFile || exportFileFormat == CncExportFileFormat.TwoCSVFiles)
-                {
-                    filePath = Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileNameWithoutExtension(filePath))+ ".csv";
-                }
-                if (exportFileFormat == CncExportFileFormat.OneCSVFile)
-                {
-                    filemode = FileMode.Append;
-                }
+            if (exportFileFormat == CncExportFileFormat.OneCSVFile || exportFileFormat == CncExportFileFormat.TwoCSVFiles)
+            {
+                filePath = Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileNameWithoutExtension(filePath))+ ".csv";
+            }
+            if (exportFileFormat == CncExportFileFormat.OneCSVFile)
+            {
+                filemode = FileMode.Append;
+            }
 
-                var fileExists = File.Exists(filePath);
-                using (var fileStream = new FileStream(filePath, filemode))
+            var fileExists = File.Exists(filePath);
+            using (var fileStream = new FileStream(filePath, filemode))
+            {
+                using (var sw = new StreamWriter(fileStream))
                 {
-                    using (var sw = new StreamWriter(fileStream))
+                    if (!fileExists || filemode == FileMode.Create)
                     {
-                        if (!fileExists || filemode == FileMode.Create)
+                        sw.WriteLine(exportFolderName);
+                        if (!string.IsNullOrWhiteSpace(Framing_Member_Type))
                         {
-                            sw.WriteLine(exportFolderName);
-                            if (!string.IsNullOrWhiteSpace(Framing_Member_Type))
+                            sw.WriteLine(" " + Framing_Member_Type + " " + FM_SortMark);
+                        }
+                        else
+                        {
+                            sw.WriteLine(" " + FM_SortMark);
+                        }
+                    }
+
+                    foreach (var trussMediumMem in trussMembers)
+                    {
+                        T trussMember = trussMediumMem;
+                        if ((trussMember != null && !string.IsNullOrWhiteSpace(trussMember.FM_SortMark) &&
+                            trussMember.Commands != null && trussMember.Commands.Count > 0) || (cncType == CncType.SimpleLog && !string.IsNullOrWhiteSpace(trussMember.CommandsString)))
+                        {
+                            if (cncType == CncType.SimpleLog)
                             {
-                                sw.WriteLine(" " + Framing_Member_Type + " " + FM_SortMark);
+                                sw.WriteLine("  " + trussMember.FM_SortMark + "," + trussMember.CommandsString);
                             }
                             else
                             {
-                                sw.WriteLine(" " + FM_SortMark);
-                            }
-                        }
-
-                        foreach (var trussMediumMem in trussMembers)
-                        {
-                            T trussMember = trussMediumMem;
-                            if ((trussMember != null && !string.IsNullOrWhiteSpace(trussMember.FM_SortMark) &&
-                                trussMember.Commands != null && trussMember.Commands.Count > 0) || (cncType == CncType.SimpleLog && !string.IsNullOrWhiteSpace(trussMember.CommandsString)))
-                            {
-                                if (cncType == CncType.SimpleLog)
+                                sw.WriteLine("  " + trussMember.FramingMemberType + " " + trussMember.FM_SortMark + " " + trussMember.InstanceElement.Symbol.Name);
+                                foreach (var command in trussMember.Commands)
                                 {
-                                    sw.WriteLine("  " + trussMember.FM_SortMark + "," + trussMember.CommandsString);
-                                }
-                                else
-                                {
-                                    sw.WriteLine("  " + trussMember.FramingMemberType + " " + trussMember.FM_SortMark + " " + trussMember.InstanceElement.Symbol.Name);
-                                    foreach (var command in trussMember.Commands)
-                                    {
-                                        sw.WriteLine("   " + command);
-                                    }
+                                    sw.WriteLine("   " + command);
                                 }
                             }
                         }
                     }
                 }
+            }
 
-            }
-            catch (UnauthorizedAccessException uae)
-            {
-
-            }
-            catch (Exception e)
-            {
-            }
         }
 
         private void ExportDataToFilePinacleX5<T>(List<T> trussMembers, ref string filePath, string exportFolderName, CncType cncType) where T : CNCElement
         {
-            try
+            var space = " ";
+            var comma = ",";
+            var cncCommmandFormat = "{0}{1}{2}{3}";
+            if (exportFileFormat == CncExportFileFormat.None)
             {
-                var space = " ";
-                var comma = ",";
-                var cncCommmandFormat = "{0}{1}{2}{3}";
-                if (exportFileFormat == CncExportFileFormat.None)
-                {
-                    exportFileFormat = CncExportFileFormat.OneCSVFile;
-                }
-                var filemode = FileMode.Create;
+                exportFileFormat = CncExportFileFormat.OneCSVFile;
+            }
+            var filemode = FileMode.Create;
 
-                if (exportFileFormat == CncExportFileFormat.OneCSVFile || exportFileFormat == CncExportFileFormat.TwoCSVFiles)
-                {
-                    filePath = Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileNameWithoutExtension(filePath)) + ".csv";
-                }
-                if (exportFileFormat == CncExportFileFormat.OneCSVFile)
-                {
-                    filemode = FileMode.Append;
-                }
+            if (exportFileFormat == CncExportFileFormat.OneCSVFile || exportFileFormat == CncExportFileFormat.TwoCSVFiles)
+            {
+                filePath = Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileNameWithoutExtension(filePath)) + ".csv";
+            }
+            if (exportFileFormat == CncExportFileFormat.OneCSVFile)
+            {
+                filemode = FileMode.Append;
+            }
 
               
-                var fileExists = File.Exists(filePath);
-                using (var fileStream = new FileStream(filePath, filemode))
-                {
+            var fileExists = File.Exists(filePath);
+            using (var fileStream = new FileStream(filePath, filemode))
+            {
                  
-                    using (TextWriter writer = new StreamWriter(fileStream))
+                using (TextWriter writer = new StreamWriter(fileStream))
+                {
+                    if (!fileExists || filemode == FileMode.Create)
                     {
-                        if (!fileExists || filemode == FileMode.Create)
-                        {
-                            writer.WriteLine(DocHolder.CurrentProjectFileNameWithoutExtension);
-                        }
+                        writer.WriteLine(DocHolder.CurrentProjectFileNameWithoutExtension);
+                    }
 
-                        var comparerTuple = new TupleDoubleStringComparer();
-                        var firstElementVector = ParentElement.GetVectorOfElementLocationLine();
+                    var comparerTuple = new TupleDoubleStringComparer();
+                    var firstElementVector = ParentElement.GetVectorOfElementLocationLine();
 
-                        foreach (var trussMediumMem in trussMembers)
-                        {
-                            T trussMember = trussMediumMem;
+                    foreach (var trussMediumMem in trussMembers)
+                    {
+                        T trussMember = trussMediumMem;
 
                         
-                            if (trussMember != null && !string.IsNullOrWhiteSpace(trussMember.FM_SortMark) &&
-                               trussMember.RawCommandsAndDistances != null && trussMember.RawCommandsAndDistances.Count > 0)
-                            {
+                        if (trussMember != null && !string.IsNullOrWhiteSpace(trussMember.FM_SortMark) &&
+                           trussMember.RawCommandsAndDistances != null && trussMember.RawCommandsAndDistances.Count > 0)
+                        {
                             
-                                writer.WriteLine(trussMember.FM_SortMark + comma + "IN=0 CU=0 GA=0 PR=0 PA=0 QT=0 MM=0 DE=0 X1=0 Y1=2 X2=0 Y2=0 HI=0");
+                            writer.WriteLine(trussMember.FM_SortMark + comma + "IN=0 CU=0 GA=0 PR=0 PA=0 QT=0 MM=0 DE=0 X1=0 Y1=2 X2=0 Y2=0 HI=0");
 
-                                if (trussMember.MemberType.IsPlate() || trussMember.MemberType.IsStud())
+                            if (trussMember.MemberType.IsPlate() || trussMember.MemberType.IsStud())
+                            {
+                                if (trussMember.InstanceElement.GetParameterValueAsDoubleNotNullable(GlobalSettings.CUT_ANGLE_START) != 0)
                                 {
-                                    if (trussMember.InstanceElement.GetParameterValueAsDoubleNotNullable(GlobalSettings.CUT_ANGLE_START) != 0)
-                                    {
-                                        var command = GetCncCommandInfo(CncCommand.End_Truss);
-                                        trussMember.RawCommandsAndDistances.Add(new Tuple<double, string>(command.DimensionFromStartEnd, command.CommandCode));
+                                    var command = GetCncCommandInfo(CncCommand.End_Truss);
+                                    trussMember.RawCommandsAndDistances.Add(new Tuple<double, string>(command.DimensionFromStartEnd, command.CommandCode));
                                            
-                                    }
-                                    if (trussMember.InstanceElement.GetParameterValueAsDoubleNotNullable(GlobalSettings.CUT_ANGLE_END) != 0)
-                                    {
-                                        var command = GetCncCommandInfo(CncCommand.End_Truss);
-                                        trussMember.RawCommandsAndDistances.Add(new Tuple<double, string>(trussMember.memberLenght - command.DimensionFromStartEnd, command.CommandCode));
-                                    }
-
                                 }
-                                trussMember.RawCommandsAndDistances = trussMember.RawCommandsAndDistances.OrderBy(x=>x.Item1).Distinct(comparerTuple).ToList();
-                                var cannonItems = new List<string>();
-                                foreach (var konectionTuple in trussMember.RawCommandsAndDistances)
+                                if (trussMember.InstanceElement.GetParameterValueAsDoubleNotNullable(GlobalSettings.CUT_ANGLE_END) != 0)
                                 {
-                                    var dist = MyUnit.CovertFromApiWithRoundingLengthOnly(konectionTuple.Item1,
-                                        DocHolder.CurrentProjectDocument);
-                                    dist = Math.Round(dist,1);
-                                    var commandAsString = string.Format(cncCommmandFormat, space, konectionTuple.Item2, comma, dist);
- 
-                                    cannonItems.Add(commandAsString);
+                                    var command = GetCncCommandInfo(CncCommand.End_Truss);
+                                    trussMember.RawCommandsAndDistances.Add(new Tuple<double, string>(trussMember.memberLenght - command.DimensionFromStartEnd, command.CommandCode));
                                 }
 
-                                cannonItems = cannonItems.Distinct().ToList();
-
-                                cannonItems.ForEach(x =>
-                                {
-                                    writer.WriteLine(x);
-                                });
                             }
+                            trussMember.RawCommandsAndDistances = trussMember.RawCommandsAndDistances.OrderBy(x=>x.Item1).Distinct(comparerTuple).ToList();
+                            var cannonItems = new List<string>();
+                            foreach (var konectionTuple in trussMember.RawCommandsAndDistances)
+                            {
+                                var dist = MyUnit.CovertFromApiWithRoundingLengthOnly(konectionTuple.Item1,
+                                    DocHolder.CurrentProjectDocument);
+                                dist = Math.Round(dist,1);
+                                var commandAsString = string.Format(cncCommmandFormat, space, konectionTuple.Item2, comma, dist);
+
+                                cannonItems.Add(commandAsString);
+                            }
+
+                            cannonItems = cannonItems.Distinct().ToList();
+
+                            cannonItems.ForEach(x =>
+                            {
+                                writer.WriteLine(x);
+                            });
                         }
                     }
                 }
-
-            }
-            catch (UnauthorizedAccessException uae)
-            {
-
-            }
-            catch (Exception e)
-            {
             }
 
         }
 
         private void ExportDataToFileHowick<T>(List<T> trussMembers, ref string filePath, string exportFolderName, CncType cncType) where T : CNCElement
         {
-            try
+            if (exportFileFormat == CncExportFileFormat.None)
             {
-                if (exportFileFormat == CncExportFileFormat.None)
-                {
-                    exportFileFormat = CncExportFileFormat.OneCSVFile;
-                }
-                var filemode = FileMode.Create;
+                exportFileFormat = CncExportFileFormat.OneCSVFile;
+            }
+            var filemode = FileMode.Create;
              
-                if (exportFileFormat == CncExportFileFormat.OneCSVFile || exportFileFormat == CncExportFileFormat.TwoCSVFiles)
-                {
-                    filePath = Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileNameWithoutExtension(filePath)) + ".csv";
-                }
-                if (exportFileFormat == CncExportFileFormat.OneCSVFile )
-                {
-                    filemode = FileMode.Append;
-                }
+            if (exportFileFormat == CncExportFileFormat.OneCSVFile || exportFileFormat == CncExportFileFormat.TwoCSVFiles)
+            {
+                filePath = Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileNameWithoutExtension(filePath)) + ".csv";
+            }
+            if (exportFileFormat == CncExportFileFormat.OneCSVFile )
+            {
+                filemode = FileMode.Append;
+            }
 
-                var fileExists = File.Exists(filePath);
+            var fileExists = File.Exists(filePath);
 
-                var comma = ",";
+            var comma = ",";
 
-                using (var fileStream = new FileStream(filePath, filemode))
+            using (var fileStream = new FileStream(filePath, filemode))
+            {
+                using (TextWriter writer = new StreamWriter(fileStream))
                 {
-                    using (TextWriter writer = new StreamWriter(fileStream))
+                    int decimalPlaces = 1;
+                    var documentRoundUnit = UnitTypeId.Millimeters;
+                    var documentUnitName = "MILLIMETRE";
+                    if (DocumentUtils.GetDocumentDisplayUnits(DocHolder.CurrentProjectDocument) == DisplayUnit.IMPERIAL)
                     {
-                        int decimalPlaces = 1;
-                        var documentRoundUnit = UnitTypeId.Millimeters;
-                        var documentUnitName = "MILLIMETRE";
-                        if (DocumentUtils.GetDocumentDisplayUnits(DocHolder.CurrentProjectDocument) == DisplayUnit.IMPERIAL)
+                        decimalPlaces = 3;
+                        documentRoundUnit = UnitTypeId.Inches;
+                        documentUnitName = "INCH";
+                    }
+                    if (!fileExists || filemode == FileMode.Create)
+                    {
+                        writer.WriteLine("UNIT" + comma + documentUnitName);
+                        writer.WriteLine("PROFILE" + comma + "DEFAULT_PROFILE");
+                        writer.WriteLine(string.Format("FRAMESET" + comma + "{0}" + comma + "{1}", FM_SortMark, DocHolder.GetProjectNumber()));
+                    }
+
+                    var comparerTuple = new TupleDoubleStringComparer();
+                    var firstElementVector = GetLeftToRightVectorOfParentElement(ParentElement);
+
+                    foreach (var trussMediumMem in trussMembers)
+                    {
+                        T trussMember = trussMediumMem;
+
+
+                        if (trussMember != null && !string.IsNullOrWhiteSpace(trussMember.FM_SortMark) &&
+                           trussMember.RawCommandsAndDistances != null)
                         {
-                            decimalPlaces = 3;
-                            documentRoundUnit = UnitTypeId.Inches;
-                            documentUnitName = "INCH";
-                        }
-                        if (!fileExists || filemode == FileMode.Create)
-                        {
-                            writer.WriteLine("UNIT" + comma + documentUnitName);
-                            writer.WriteLine("PROFILE" + comma + "DEFAULT_PROFILE");
-                            writer.WriteLine(string.Format("FRAMESET" + comma + "{0}" + comma + "{1}", FM_SortMark, DocHolder.GetProjectNumber()));
-                        }
+                            var length = MyUnit.CovertFromAPI(documentRoundUnit, trussMember.memberLenght);
+                            length = Math.Round(length,decimalPlaces);
+                            var labelStr = GetLabel(trussMember, firstElementVector, false);
+                            writer.Write(string.Format("COMPONENT" + comma + "{0}" + comma + "{1}" + comma + "{2}" + comma + "{3}", trussMember.FM_SortMark,
+                                labelStr, "1", length));
 
-                        var comparerTuple = new TupleDoubleStringComparer();
-                        var firstElementVector = GetLeftToRightVectorOfParentElement(ParentElement);
-
-                        foreach (var trussMediumMem in trussMembers)
-                        {
-                            T trussMember = trussMediumMem;
-
-
-                            if (trussMember != null && !string.IsNullOrWhiteSpace(trussMember.FM_SortMark) &&
-                               trussMember.RawCommandsAndDistances != null)
+                            if (trussMember.MemberType.IsPlate() || trussMember.MemberType.IsStud())
                             {
-                                var length = MyUnit.CovertFromAPI(documentRoundUnit, trussMember.memberLenght);
-                                length = Math.Round(length,decimalPlaces);
-                                var labelStr = GetLabel(trussMember, firstElementVector, false);
-                                writer.Write(string.Format("COMPONENT" + comma + "{0}" + comma + "{1}" + comma + "{2}" + comma + "{3}", trussMember.FM_SortMark,
-                                    labelStr, "1", length));
-
-                                if (trussMember.MemberType.IsPlate() || trussMember.MemberType.IsStud())
+                                if (trussMember.InstanceElement.GetParameterValueAsDoubleNotNullable(GlobalSettings.CUT_ANGLE_START) != 0)
                                 {
-                                    if (trussMember.InstanceElement.GetParameterValueAsDoubleNotNullable(GlobalSettings.CUT_ANGLE_START) != 0)
-                                    {
-                                        var command = GetCncCommandInfo(CncCommand.End_Truss);
-                                        trussMember.RawCommandsAndDistances.Add(new Tuple<double, string>(command.DimensionFromStartEnd, command.CommandCode));
-
-                                    }
-                                    if (trussMember.InstanceElement.GetParameterValueAsDoubleNotNullable(GlobalSettings.CUT_ANGLE_END) != 0)
-                                    {
-                                        var command = GetCncCommandInfo(CncCommand.End_Truss);
-                                        trussMember.RawCommandsAndDistances.Add(new Tuple<double, string>(trussMember.memberLenght - command.DimensionFromStartEnd, command.CommandCode));
-                                    }
+                                    var command = GetCncCommandInfo(CncCommand.End_Truss);
+                                    trussMember.RawCommandsAndDistances.Add(new Tuple<double, string>(command.DimensionFromStartEnd, command.CommandCode));
 
                                 }
-                                trussMember.RawCommandsAndDistances = trussMember.RawCommandsAndDistances
-                                    .OrderBy(x => x.Item1).Distinct(comparerTuple).ToList();
-                                var cannonItems = new List<string>();
-                                foreach (var konectionTuple in trussMember.RawCommandsAndDistances)
+                                if (trussMember.InstanceElement.GetParameterValueAsDoubleNotNullable(GlobalSettings.CUT_ANGLE_END) != 0)
                                 {
-                                    var dist = MyUnit.CovertFromAPI(documentRoundUnit,
-                                        konectionTuple.Item1);
-                                    dist = Math.Round(dist,decimalPlaces);
-                                    cannonItems.Add(comma + konectionTuple.Item2 + comma + dist.ToString());
+                                    var command = GetCncCommandInfo(CncCommand.End_Truss);
+                                    trussMember.RawCommandsAndDistances.Add(new Tuple<double, string>(trussMember.memberLenght - command.DimensionFromStartEnd, command.CommandCode));
                                 }
 
-                                cannonItems = cannonItems.Distinct().ToList();
-
-                                cannonItems.ForEach(x => { writer.Write(x); });
-
-                                writer.Write(writer.NewLine);
                             }
+                            trussMember.RawCommandsAndDistances = trussMember.RawCommandsAndDistances
+                                .OrderBy(x => x.Item1).Distinct(comparerTuple).ToList();
+                            var cannonItems = new List<string>();
+                            foreach (var konectionTuple in trussMember.RawCommandsAndDistances)
+                            {
+                                var dist = MyUnit.CovertFromAPI(documentRoundUnit,
+                                    konectionTuple.Item1);
+                                dist = Math.Round(dist,decimalPlaces);
+                                cannonItems.Add(comma + konectionTuple.Item2 + comma + dist.ToString());
+                            }
+
+                            cannonItems = cannonItems.Distinct().ToList();
+
+                            cannonItems.ForEach(x => { writer.Write(x); });
+
+                            writer.Write(writer.NewLine);
                         }
                     }
                 }
-            }
-            catch (UnauthorizedAccessException uae)
-            {
-            }
-            catch (Exception e)
-            {
             }
         }
         public static XYZ GetLeftToRightVectorOfParentElement(Element parent)
@@ -1053,61 +1016,52 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
         }
         private void ExportDataToFileMetCon<T>(List<T> trussMembers, ref string filePath, string exportFolderName, CncType cncType) where T : CNCElement
         {
-            try
+            var pathToDelete = filePath;
+            ExportDataToFileMetConORD(trussMembers,ref filePath,exportFolderName,cncType);
+            var filemode = FileMode.Append;
+
+            filePath = Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileNameWithoutExtension(pathToDelete)) + "_PRT.DEL";
+
+            var comma = ",";
+            using (var fileStream = new FileStream(filePath, filemode))
             {
-                var pathToDelete = filePath;
-                ExportDataToFileMetConORD(trussMembers,ref filePath,exportFolderName,cncType);
-                var filemode = FileMode.Append;
-
-                filePath = Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileNameWithoutExtension(pathToDelete)) + "_PRT.DEL";
-
-                var comma = ",";
-                using (var fileStream = new FileStream(filePath, filemode))
+                using (TextWriter writer = new StreamWriter(fileStream))
                 {
-                    using (TextWriter writer = new StreamWriter(fileStream))
+                    var comparerTuple = new TupleDoubleStringComparer();
+                    var firstElementVector = ParentElement.GetVectorOfElementLocationLine();
+                    var uni = GetMetConUnitRound();
+                    foreach (var trussMediumMem in trussMembers)
                     {
-                        var comparerTuple = new TupleDoubleStringComparer();
-                        var firstElementVector = ParentElement.GetVectorOfElementLocationLine();
-                        var uni = GetMetConUnitRound();
-                        foreach (var trussMediumMem in trussMembers)
-                        {
-                            T trussMember = trussMediumMem;
+                        T trussMember = trussMediumMem;
                             
-                            if (trussMember != null && !string.IsNullOrWhiteSpace(_elementIdentityFormatter(trussMember,string.Empty)) &&
-                                trussMember.RawCommandsAndDistances != null && trussMember.RawCommandsAndDistances.Count > 0)
+                        if (trussMember != null && !string.IsNullOrWhiteSpace(_elementIdentityFormatter(trussMember,string.Empty)) &&
+                            trussMember.RawCommandsAndDistances != null && trussMember.RawCommandsAndDistances.Count > 0)
+                        {
+                            var length = MyUnit.ConvertFromInternalUnitsToDecimalInches(trussMember.memberLenght);
+                            length = Math.Round(length,uni);
+                            trussMember.RawCommandsAndDistances.Add(new Tuple<double, string>(0.32808399, "7"));
+                            trussMember.RawCommandsAndDistances = trussMember.RawCommandsAndDistances
+                                .OrderBy(x => x.Item1).Distinct(comparerTuple).ToList();
+                            var cannonItems = new List<string>();
+                            foreach (var konectionTuple in trussMember.RawCommandsAndDistances)
                             {
-                                var length = MyUnit.ConvertFromInternalUnitsToDecimalInches(trussMember.memberLenght);
-                                length = Math.Round(length,uni);
-                                trussMember.RawCommandsAndDistances.Add(new Tuple<double, string>(0.32808399, "7"));
-                                trussMember.RawCommandsAndDistances = trussMember.RawCommandsAndDistances
-                                    .OrderBy(x => x.Item1).Distinct(comparerTuple).ToList();
-                                var cannonItems = new List<string>();
-                                foreach (var konectionTuple in trussMember.RawCommandsAndDistances)
-                                {
-                                    var dist = MyUnit.ConvertFromInternalUnitsToDecimalInches(
-                                        konectionTuple.Item1);
-                                    dist = Math.Round(dist, uni);
-                                    var commandOfmember = konectionTuple.Item2 + comma + "0" + comma + dist.ToString();
-                                    cannonItems.Add(commandOfmember);
-                                }
-
-                                var elementTag = "\"" +_elementIdentityFormatter(trussMember,string.Empty)  + "\"";
-                                cannonItems = cannonItems.Distinct().ToList();
-                                foreach (var commandAndValue in cannonItems)
-                                {
-                                    writer.WriteLine(string.Format("{0}{1}{2}{3}{4}{5}{6}{7}{8}", elementTag, comma, length, comma, "\"R\"", comma, commandAndValue, comma, "F"));
-                                }
-                                
+                                var dist = MyUnit.ConvertFromInternalUnitsToDecimalInches(
+                                    konectionTuple.Item1);
+                                dist = Math.Round(dist, uni);
+                                var commandOfmember = konectionTuple.Item2 + comma + "0" + comma + dist.ToString();
+                                cannonItems.Add(commandOfmember);
                             }
+
+                            var elementTag = "\"" +_elementIdentityFormatter(trussMember,string.Empty)  + "\"";
+                            cannonItems = cannonItems.Distinct().ToList();
+                            foreach (var commandAndValue in cannonItems)
+                            {
+                                writer.WriteLine(string.Format("{0}{1}{2}{3}{4}{5}{6}{7}{8}", elementTag, comma, length, comma, "\"R\"", comma, commandAndValue, comma, "F"));
+                            }
+
                         }
                     }
                 }
-            }
-            catch (UnauthorizedAccessException uae)
-            {
-            }
-            catch (Exception e)
-            {
             }
         }
 
@@ -1117,78 +1071,69 @@ namespace LanmeNo.ElementExtentions.StorageClasses.CNC
         }
         private void ExportDataToFileMetConORD<T>(List<T> trussMembers, ref string filePath, string exportFolderName, CncType cncType) where T : CNCElement
         {
-            try
+            var filemode = FileMode.Append;
+
+            filePath = Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileNameWithoutExtension(filePath)) + "_ORD.DEL";
+
+            var comma = ",";
+            var headerline1Format = "{0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10},{11},{12},{13}" + ",,";
+            var firstNameGroup = "SWAH-S08-Floor 4";//first element tag
+            var differsentGroups = "1"; //second element tag
+            var nameHeaderQuantity = "1"; //quantity --- always 1
+            var nameHeaderdimension = "lenght";// dimension
+            var name3  = "materialOfBeam"; // material name
+            var name4  = "\"\"";// Description
+            var name5  = "typeName";// type
+            var name6  = "SWAH-S08-Floor 4-C1";
+            var name7  = "\"R\"";// "F" frame "R" roof
+            var name8  = "\"\"";// Buildup comments
+            var name9  = "SWAH-S08-Floor 4-C1";
+            var name10  = "\"\"";
+            var name11  = "\"\"";
+            var name12  = "\"\"";
+
+            using (var fileStream = new FileStream(filePath, filemode))
             {
-                var filemode = FileMode.Append;
-
-                filePath = Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileNameWithoutExtension(filePath)) + "_ORD.DEL";
-
-                var comma = ",";
-                var headerline1Format = "{0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10},{11},{12},{13}" + ",,";
-                var firstNameGroup = "SWAH-S08-Floor 4";//first element tag
-                var differsentGroups = "1"; //second element tag
-                var nameHeaderQuantity = "1"; //quantity --- always 1
-                var nameHeaderdimension = "lenght";// dimension
-                var name3  = "materialOfBeam"; // material name
-                var name4  = "\"\"";// Description
-                var name5  = "typeName";// type
-                var name6  = "SWAH-S08-Floor 4-C1";
-                var name7  = "\"R\"";// "F" frame "R" roof
-                var name8  = "\"\"";// Buildup comments
-                var name9  = "SWAH-S08-Floor 4-C1";
-                var name10  = "\"\"";
-                var name11  = "\"\"";
-                var name12  = "\"\"";
-
-                using (var fileStream = new FileStream(filePath, filemode))
+                using (TextWriter writer = new StreamWriter(fileStream))
                 {
-                    using (TextWriter writer = new StreamWriter(fileStream))
+                    var comparerTuple = new TupleDoubleStringComparer();
+                    var uni = GetMetConUnitRound();
+
+                    var levelName = ParentElement.GetMark();
+                    foreach (var trussMediumMem in trussMembers)
                     {
-                        var comparerTuple = new TupleDoubleStringComparer();
-                        var uni = GetMetConUnitRound();
+                        T trussMember = trussMediumMem;
 
-                        var levelName = ParentElement.GetMark();
-                        foreach (var trussMediumMem in trussMembers)
+                        if (trussMember != null && !string.IsNullOrWhiteSpace(_elementIdentityFormatter(trussMember,"FULL")) &&
+                            trussMember.RawCommandsAndDistances != null && trussMember.RawCommandsAndDistances.Count > 0)
                         {
-                            T trussMember = trussMediumMem;
+                            var length = MyUnit.ConvertFromInternalUnitsToDecimalInches(trussMember.memberLenght);
+                            length = Math.Round(length,uni);
 
-                            if (trussMember != null && !string.IsNullOrWhiteSpace(_elementIdentityFormatter(trussMember,"FULL")) &&
-                                trussMember.RawCommandsAndDistances != null && trussMember.RawCommandsAndDistances.Count > 0)
-                            {
-                                var length = MyUnit.ConvertFromInternalUnitsToDecimalInches(trussMember.memberLenght);
-                                length = Math.Round(length,uni);
-
-                                nameHeaderdimension = length.ToString();
+                            nameHeaderdimension = length.ToString();
                                 
 
-                                name5 = "\"" + trussMember.InstanceElement.GetObjectType().Name + "\"";
-                                var mat = trussMember.InstanceElement.GetFirstMaterialOfElement();
-                                if (mat != null)
-                                {
-                                    name3 = "\"" + mat.Name + "\"";
-                                }
-                                else
-                                {
-                                    name3 = "\"\"";
-                                }
-
-                                var name = _elementIdentityFormatter(trussMember,"FULL");
-                                name6 = "\"" + name + "\"";
-                                name9 = "\"" + levelName + " " + name + " " + DocHolder.ProjectInformation.OrganizationName + "\"";
-                                firstNameGroup = "\"" +_elementIdentityFormatter(trussMember,"FIRST") + "\"";
-                                writer.WriteLine(string.Format(headerline1Format, firstNameGroup,
-                                    differsentGroups, nameHeaderQuantity, nameHeaderdimension, name3, name4, name5,
-                                    name6, name7, name8, name9, name10, name11, name12));
+                            name5 = "\"" + trussMember.InstanceElement.GetObjectType().Name + "\"";
+                            var mat = trussMember.InstanceElement.GetFirstMaterialOfElement();
+                            if (mat != null)
+                            {
+                                name3 = "\"" + mat.Name + "\"";
                             }
+                            else
+                            {
+                                name3 = "\"\"";
+                            }
+
+                            var name = _elementIdentityFormatter(trussMember,"FULL");
+                            name6 = "\"" + name + "\"";
+                            name9 = "\"" + levelName + " " + name + " " + DocHolder.ProjectInformation.OrganizationName + "\"";
+                            firstNameGroup = "\"" +_elementIdentityFormatter(trussMember,"FIRST") + "\"";
+                            writer.WriteLine(string.Format(headerline1Format, firstNameGroup,
+                                differsentGroups, nameHeaderQuantity, nameHeaderdimension, name3, name4, name5,
+                                name6, name7, name8, name9, name10, name11, name12));
                         }
                     }
                 }
-            }
-            catch (UnauthorizedAccessException uae)
-            {
-            }
-            catch (Exception e)
-            {
             }
         }
         public string GetLabel(CNCElement member, XYZ vecOfHostElementLocationLine, bool isInverseLabels)
